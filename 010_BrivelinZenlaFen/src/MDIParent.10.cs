@@ -1,0 +1,593 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.ViewVisibilityTemplates;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Configuration;
+using Brivelin.CyUtil.Win32;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
+using System.Globalization;
+using System.Threading;
+
+namespace Brivelin.ZenlaFen
+{
+  /// <summary>
+  /// The Main Form
+  /// </summary>
+  public partial class MDIParent : Form, IMDIParent
+  {
+    /// <summary>
+    /// Handles the Menu Item Message 
+    /// </summary>
+    bool OnMenuItem_MessageEditWizards(ToolBase d, MouseButtons e)
+    {
+      if (d == null)
+        return false;
+
+      UltraToolbar fwToolbar = null;
+      RibbonGroup rg = null;
+
+      IView activeMDIContainerType = ActiveMdiChild as IView;
+      
+      if (d.OwnerIsToolbar == true)
+        fwToolbar = d.Owner as UltraToolbar;
+      else if (d.OwnerIsMenu == true)
+      {
+        ToolBase menu = d;
+
+        // Climbs nested popup menus up to the outermost menu tool. Its owner is the toolbar or
+        // ribbon group that hosts the whole chain.
+        while (menu != null && menu.Owner != null && menu.OwnerIsMenu == true)
+          menu = menu.Owner as ToolBase;
+
+        if (menu != null)
+        {
+          fwToolbar = menu.Owner as UltraToolbar;
+          if (fwToolbar == null)
+            rg = menu.Owner as RibbonGroup;
+        }
+      }
+      else if (d.OwnerIsRibbonGroup == true)
+      {
+        ToolBase menu = d;
+
+        while (menu != null && menu.Owner != null && menu.OwnerIsMenu == true)
+          menu = menu.Owner as ToolBase;
+
+        if (menu != null)
+          rg = menu.Owner as RibbonGroup;
+      }
+      else
+        return false;
+
+      // A tool is handled only when it sits on the "Modification" toolbar or under a ribbon group.
+      // Any other toolbar, or an owner chain that ends in neither, falls through to the other
+      // handlers.
+      if ((rg == null && fwToolbar == null) || (fwToolbar != null && fwToolbar.Key != "Modification"))
+        return false;
+
+      // Clicking the category menu itself on the toolbar only opens it. It returns true so no
+      // other handler acts on it.
+      if (rg == null && d.Key == "ModificationCategories")
+        return true;
+
+      // Only direct children of the "ModificationCategories" menu reach here. The picked
+      // category's icon and caption are copied onto eq, and that category's tools in em are made
+      // visible. Tools shown for an earlier category are not hidden here.
+      if (d.OwnerIsMenu == true && ((ToolBase)d.Owner).Key == "ModificationCategories")
+      {
+        //Set the values
+        eq.SharedProps.AppearancesSmall.Appearance.Image = d.SharedProps.AppearancesSmall.Appearance.Image;
+        eq.SharedProps.Caption = d.SharedProps.Caption;
+
+        IEnumerable<KeyValuePair<ToolBase, CyCore.PlugIn.ToolsData>> tbsPerCategory = null;
+        foreach (var item in dg)
+        {
+          if (item.Key.Key == d.Key)
+          {
+            tbsPerCategory = item.Value;
+            break;
+          }
+        }
+
+        if (tbsPerCategory != null)
+        {
+          foreach (var item in tbsPerCategory)
+          {
+            ToolBase tb = em.Tools[item.Key.Key];
+            if (tb != null)
+            {
+              tb.InstanceProps.Visible = DefaultableBoolean.True;
+            }
+          }
+        }
+        return true;
+      }
+
+      // This is the state button in eq whose tool set in dg holds the clicked tool. It is found
+      // from the toolbar's checked button, the owning menu key, or the ribbon group.
+      ToolBase selectedModificationToolbar = null;
+
+      if (fwToolbar != null)
+      {
+        foreach (ToolBase button in this.eq.Tools)
+        {
+          StateButtonTool stateButton = button as StateButtonTool;
+          if (stateButton != null && stateButton.Checked == true)
+          {
+            selectedModificationToolbar = stateButton;
+            break;
+          }
+        }
+      }
+      else
+      {
+        ToolBase omb = d.Owner as ToolBase;
+        if (omb != null)
+        {
+          foreach (ToolBase popupTool in this.eq.Tools)
+          {
+            // The owning menu key minus "Menu" must equal the state button key. For example, a
+            // menu keyed "DrawMenu" maps to button "Draw".
+            if (omb.Key.Replace("Menu", "") == popupTool.Key)
+            {
+              StateButtonTool sbItem = popupTool as StateButtonTool;
+              if (sbItem != null)
+              {
+                selectedModificationToolbar = sbItem;
+                break;
+              }
+            }
+          }
+
+        }
+        else
+        {
+          // Only reached for ribbon-owned tools, since toolbar owners were taken above. rgroup is
+          // used without a null check, so the owner must be a RibbonGroup here.
+          RibbonGroup rgroup = d.Owner as RibbonGroup;
+          // we need to find the toolbars popup tool based on the context tab
+          foreach (ToolBase popupTool in this.eq.Tools)
+          {
+            // The button key is compared against a localized resource string. The match therefore
+            // depends on the current UI language.
+            if (rgroup.Key == "EditWizards" && popupTool.Key == Brivelin.CyCore.ResourceHelper.GetString("strEditingToolbar"))
+            {
+              StateButtonTool sbItem = popupTool as StateButtonTool;
+              if (sbItem != null)
+              {
+                selectedModificationToolbar = sbItem;
+                break;
+              }
+            }
+          }
+
+        }
+
+        if (selectedModificationToolbar == null)
+          return false;
+      }
+
+      // On the toolbar path, having no checked state button is not an error. The click is reported
+      // as handled.
+      if (selectedModificationToolbar == null)
+        return true;
+
+      IEnumerable<KeyValuePair<ToolBase, CyCore.PlugIn.ToolsData>> tbs = null;
+      foreach (var item in dg)
+      {
+        if (item.Key.Key == selectedModificationToolbar.Key)
+        {
+          tbs = item.Value;
+          break;
+        }
+      }
+
+      if (tbs == null)
+        return true;
+
+      CyCore.PlugIn.ToolsData PITBSelected = null;
+      // Always Guid.Empty here, and no category id is ever passed to the tools.
+      Guid categoryID = Guid.Empty;
+
+      foreach (var item in tbs)
+      {
+        if (item.Key.Key == d.Key)
+        {
+          PITBSelected = item.Value;
+          break;
+        }
+      }
+
+      if (PITBSelected != null)
+      {
+        // A right click with no right-click handler runs the tool through the other
+        // executeMultiselectTool overload instead.
+        if (e == MouseButtons.Left)
+        {
+          if (PITBSelected.ToolClickHandler != null)
+            this.executeMultiselectTool(PITBSelected.ToolClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
+        }
+        else if (e == MouseButtons.Right)
+        {
+          if (PITBSelected.ToolRightClickHandler != null)
+            this.executeMultiselectTool(PITBSelected.ToolRightClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
+          else
+            this.executeMultiselectTool(PITBSelected, null);
+        }
+        // Ribbon state buttons are unchecked after running, so they act like push buttons. The
+        // method still returns false after a tool has run.
+        if (d.OwnerIsRibbonGroup == true && d is StateButtonTool)
+          ((StateButtonTool)d).InitializeChecked(false);
+      }
+
+      return false;
+    }
+
+    /// <summary>
+    /// Handles the menu item message of the application
+    /// </summary>
+    bool OnMenuItem_Message(ToolBase d)
+    {
+      if (d == null)
+        return false;
+      
+      UltraToolbar fwToolbar = null;
+      if (d.OwnerIsToolbar == true)
+      {
+        fwToolbar = d.Owner as UltraToolbar;
+        // Every tool placed directly on toolbar en counts as handled, and nothing is run for it.
+        if (fwToolbar == this.en)
+        {
+          return true;
+        }
+        else return false;
+      }
+      else if (d.OwnerIsRibbonGroup == true)
+      {
+        // The first ribbon group holding a matching entry with a handler wins. Menu entries are
+        // checked before plug-in entries in each group.
+        foreach (var ribbonGroup in dx)
+        {
+          MenuEntry menuEntry = ribbonGroup.FindMenuEntry(d.Key);
+          if (menuEntry != null && menuEntry.ClickHandler != null)
+          {
+            IView activeMDIContainerType = ActiveMdiChild as IView;
+            bool isChecked = false;
+
+            StateButtonTool sbTool = d as StateButtonTool;
+            if (sbTool != null)
+              isChecked = sbTool.Checked;
+
+            menuEntry.ClickHandler(activeMDIContainerType, menuEntry.EntryID, isChecked);
+            return true;
+          }
+          else
+          {
+            PlugInMenuEntry pe = ribbonGroup.FindPlugInMenuEntry(d.Key);
+            if (pe != null && pe.EventHandler != null)
+            {
+              IView activeMDIContainerType = ActiveMdiChild as IView;
+              pe.EventHandler(activeMDIContainerType, pe.Key);
+              return true;
+            }
+          }
+        }
+      }
+      else if (d.OwnerIsMenu == true || d.OwnerIsRibbonGroup == true)
+      {
+        ToolBase menu = d;
+
+        while (menu != null && menu.Owner != null && menu.OwnerIsMenu == true)
+          menu = menu.Owner as ToolBase;
+
+        if (menu != null)
+          fwToolbar = menu.Owner as UltraToolbar;
+
+        if (fwToolbar != this.en)
+          return false;
+
+        PopupMenuTool pmToolBar = menu as PopupMenuTool;
+        if (pmToolBar == null)
+          return false;
+
+        foreach (var cmdict in dm)
+        {
+          // Menu groups in dm are matched by their menuID text against the key of the top-level
+          // popup menu.
+          if (cmdict != null && cmdict.menuID.ToString() == pmToolBar.Key)
+          {
+            MenuEntry item = cmdict.FindTool(d);
+            if (item != null && item.ClickHandler != null)
+            {
+              IView activeMDIContainerType = ActiveMdiChild as IView;
+              bool isChecked = false;
+
+              StateButtonTool sbTool = d as StateButtonTool;
+              if (sbTool != null)
+                isChecked = sbTool.Checked;
+
+              item.ClickHandler(activeMDIContainerType, item.EntryID, isChecked);
+              return true;
+            }
+          }
+        }
+      }
+
+      return false;
+    }
+
+    /// <summary>
+    /// Handles the message of the toolbars menu
+    /// </summary>
+    bool OnToolbarMenu_Message(ToolBase d)
+    {
+      // Showing or hiding all toolbars skips the main menu bar so the menu can never be hidden.
+      // Each change is saved.
+      if (d.Key == "ShowAllToolbars" || d.Key == "HideAllToolbars")
+      {
+        foreach (UltraToolbar tb in this.fs.Toolbars)
+        {
+          if (tb.Key == "MainMenubar")
+            continue;
+
+          if (d.Key == "ShowAllToolbars")
+            tb.Visible = true;
+          else
+            tb.Visible = false;
+
+          CyConfigCategory cat = this.GetConfigCategory(tb, true);
+          this.SaveToolbarVisibility(tb, cat, true);
+        }
+        return true;
+      }
+      else if (d.Key.StartsWith("ToolbarMenu"))
+      {
+        StateButtonTool sbTool = d as StateButtonTool;
+        if (sbTool == null)
+          return false;
+
+        // State button keys are "ToolbarMenu" plus the toolbar key. For example,
+        // "ToolbarMenuDrawing" toggles toolbar "Drawing".
+        string StrippedToolbarKey = sbTool.Key.Replace("ToolbarMenu", "");
+
+        UltraToolbar tbSelected = null;
+        if (this.fs.Toolbars.Exists(StrippedToolbarKey))
+          tbSelected = this.fs.Toolbars[StrippedToolbarKey];
+
+        if (tbSelected == null)
+          return false;
+
+        tbSelected.Visible = (sbTool.Checked);
+        CyConfigCategory cat = this.GetConfigCategory(tbSelected, true);
+        this.SaveToolbarVisibility(tbSelected, cat, true);
+        return true;
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// Handles the return of toolbar menu items
+    /// </summary>
+    bool OnPlugInMenuItem_Message(ToolBase d)
+    {
+      if (d == null)
+        return false;
+
+      string key = d.Key;
+      if (string.IsNullOrEmpty(key))
+        return false;
+
+      PlugInMenuEntry cmiFound = null;
+
+      PopupMenuTool owningPopuptool = d.OwningMenu;
+      if (owningPopuptool == null)
+      {
+        RibbonGroup rg = d.OwningRibbonGroup;
+        if (rg == null)
+          return false;
+
+        // Plug-in entries on the tab keyed NOT_SET are looked up in the help entries de.
+        if (rg.Tab.Key == ApplicationRibbonTabs.NOT_SET.ToString() && de != null)
+        {
+          cmiFound = de.GetByKey(key) as PlugInMenuEntry;
+        }
+      }
+
+      // search the top level popuptool
+      while (owningPopuptool != null && owningPopuptool.OwningMenu != null)
+        owningPopuptool = owningPopuptool.OwningMenu;
+
+      if (owningPopuptool == null && cmiFound == null)
+        return false;
+
+      // The plug-in entry source is chosen by the key of the outermost popup menu.
+      // Application-menu popups try da, then db, then dc.
+      if (cmiFound == null)
+      {
+        if (owningPopuptool.Key == "OutputMenu")
+        {
+          if (dd == null)
+            return false;
+
+          cmiFound = dd.GetByKey(key) as PlugInMenuEntry;
+        }
+        else if (owningPopuptool.Key == "HelpMenu" || owningPopuptool.Key == "PlugInHelp")
+        {
+          if (de == null)
+            return false;
+
+          cmiFound = de.GetByKey(key) as PlugInMenuEntry;
+        }
+        else if (owningPopuptool.Key == "FileMenu")
+        {
+          if (da == null)
+            return false;
+
+          cmiFound = da.GetByKey(key) as PlugInMenuEntry;
+        }
+        else if (owningPopuptool.Key == "ViewMenu")
+        {
+          if (db == null)
+            return false;
+
+          cmiFound = db.GetByKey(key) as PlugInMenuEntry;
+        }
+        else if (owningPopuptool.Key == "Settings" && owningPopuptool.OwnerIsApplicationMenuArea == false)
+        {
+          if (dc == null)
+            return false;
+
+          cmiFound = dc.GetByKey(key) as PlugInMenuEntry;
+        }
+        else if (owningPopuptool.OwnerIsApplicationMenuArea == true)
+        {
+          if (da != null)
+            cmiFound = da.GetByKey(key) as PlugInMenuEntry;
+
+          if (cmiFound == null)
+          {
+            if (db != null)
+              cmiFound = db.GetByKey(key) as PlugInMenuEntry;
+          }
+
+          if (cmiFound == null)
+          {
+            if (dc != null)
+              cmiFound = dc.GetByKey(key) as PlugInMenuEntry;
+          }
+
+          if (cmiFound == null)
+            return false;
+        }
+      }
+
+      if (cmiFound != null && cmiFound.EventHandler != null)
+      {
+        // Exceptions thrown by a plug-in handler are shown and logged instead of reaching the UI.
+        // The click still counts as handled.
+        try
+        {
+          cmiFound.EventHandler((ActiveMdiChild as IView), cmiFound.Key);
+        }
+        catch (Exception ex)
+        {
+          string plugInName = ResourceHelper.GetString("strUnknown");
+
+          if (cmiFound.PlugIn != null && cmiFound.PlugIn.Name != null)
+            plugInName = cmiFound.PlugIn.Name;
+
+          string title = ResourceHelper.GetString("strPlugInExceptionTitle");
+          string message = string.Format(ResourceHelper.GetString("strPlugInExceptionMsg"),
+             plugInName,
+             ex.Message,
+             ex.StackTrace);
+          MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+          Logging.Log(this, message, LoggingType.Error);
+        }
+
+        return true;
+      }
+
+      return false;
+    }
+
+    /// <summary>
+    /// Handles the Message of the Language StateButton Toolbar
+    /// </summary>
+    bool OnLanguageTool_Message(StateButtonTool d)
+    {
+      // Only state buttons inside the "Language" popup are treated as languages. The key must be a
+      // valid culture name, or the CultureInfo constructor throws.
+      if (d != null)
+      {
+        PopupMenuTool PmLanguage = fs.Tools["Language"] as PopupMenuTool;
+        if (PmLanguage != null && PmLanguage.Tools.Exists(d.Key))
+        {
+          System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(d.Key);
+          RegistryAccess.SetStringRegistryValue("Language", ci.Name);
+
+          // PmLanguage.Tag must hold the key of the currently checked language. A null Tag throws
+          // here.
+          StateButtonTool prevelantItem = PmLanguage.Tools[PmLanguage.Tag.ToString()] as StateButtonTool;
+          if (prevelantItem != null)
+            prevelantItem.Checked = false;
+          d.Checked = true;
+
+          PmLanguage.Tag = d.Key;
+
+          // A restart notice is shown only when the language really changes. The new culture is
+          // also applied to this thread right away.
+          if (prevelantItem != null && d.Key != prevelantItem.Key)
+            MessageBox.Show(ResourceHelper.GetString("strRestartNeeded"), Brivelin.CyUtil.VersionResources.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+
+          System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(d.Key);
+
+          return true;
+        }
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// Handels the PlugIn Toolbars visiblity return
+    /// </summary>
+    bool OnToolbarVisibilityChange(ToolBase d)
+    {
+      // Only tools keyed by a GUID can be view visibility template items. Other keys fall through
+      // to other handlers.
+      Guid toolGuid;
+      if (!Guid.TryParse(d.Key, out toolGuid))
+        return false;
+      
+      if (ViewVisibilityTemplateSettings.IsActiveTool(toolGuid))
+      {
+        ViewVisibilityTemplateSettings.OnVisibilityItemClicked(d);
+        return true;
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// Runs a menu bar plug-in tool from dn with an empty category id. The click is reported as
+    /// handled even when no handler exists for that mouse button.
+    /// </summary>
+    bool OnMenuBar_MessageClickTool(ToolBase d, MouseButtons e)
+    {
+      if (d == null)
+        return false;
+      CyCore.PlugIn.ToolsData selected = null;
+      foreach (var item in dn)
+      {
+        if (item.Key != null && item.Key == d.Key)
+        {
+          selected = item.Value;
+          break;
+        }
+      }
+
+      if (selected != null)
+      {
+        // Runs the tool only when the clicked key also equals the tool's ToolID text.
+        if (d.Key == selected.ToolID.ToString())
+        {
+          IView activeMDIContainerType = ActiveMdiChild as IView;
+          if (e == MouseButtons.Left && selected.ToolClickHandler != null)
+          {
+            selected.ToolClickHandler(activeMDIContainerType, Guid.Empty);
+          }
+          else if (e == MouseButtons.Right && selected.ToolRightClickHandler != null)
+          {
+            selected.ToolRightClickHandler(activeMDIContainerType, Guid.Empty);
+          }
+          return true;
+        }
+      }
+      return false;
+    }
+  }
+}

@@ -1,0 +1,479 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+using Brivelin.CyBase;
+using Brivelin.CyCore; 
+using Brivelin.CyUtil; 
+using Brivelin.CyPlugIn; 
+using Brivelin.CyUtil.IO;
+using Brivelin.CyVisu;
+using Brivelin.CyVisu.Public;
+using Brivelin.Cy3DLibrary;
+using Brivelin.CyAEC;
+using Brivelin.DalbeNia;
+using Brivelin.DalbeNia.DocTypes;
+ 
+namespace Brivelin.ZenlaFen
+{
+	public partial class MDIParent : System.Windows.Forms.Form, IMDIParent
+	{
+		private void UpdateViewToolsState(bool enabled, ViewMap3D view)
+		{
+			// Setting Checked on the state buttons below would otherwise raise ToolClick, and the
+			// change would be handled as if the user had clicked. ToolClick is turned back on in
+			// the finally block whatever its state was on entry.
+			this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
+			try
+			{
+			Infragistics.Win.UltraWinToolbars.ToolEnumerator toolEnumerator = this.ei.Tools.GetEnumerator();
+			try
+			{
+				while (toolEnumerator.MoveNext())
+				{
+					Infragistics.Win.UltraWinToolbars.ToolBase current = toolEnumerator.Current;
+					// Every tool in this collection gets the same enabled state. No tool is kept
+					// enabled.
+					current.SharedProps.Enabled = enabled;
+				}
+			}
+			finally
+			{
+				IDisposable disposable = toolEnumerator as IDisposable;
+				if (disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			// An exception from any of these keyed lookups or settings is swallowed. The display
+			// and background sync below still runs.
+			try
+			{
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.ef.Tools["ViewMenu"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase;
+					Infragistics.Win.UltraWinToolbars.ToolBase toolBase2 = popupMenuTool.Tools["Adjust3DView"];
+					if (toolBase2 != null)
+					{
+						toolBase2.SharedProps.Enabled = enabled;
+					}
+				}
+				toolBase = this.fs.Ribbon.Tabs["RibbonView"].Groups["ViewNew"].Tools["AdjustView3D"];
+				toolBase.SharedProps.Enabled = enabled;
+			}
+			catch (Exception)
+			{
+			}
+			// Mode buttons are synced only when enabling with a view. When disabling, they keep
+			// whatever checked state they had.
+			if (enabled && view != null)
+			{
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase3 = this.ei.Tools["DisplayMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				if (toolBase3 != null)
+				{
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool2 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
+					DisplayMode displayMode = view.DisplayMode;
+					Infragistics.Win.UltraWinToolbars.ToolBase toolBase4;
+					// A display mode not listed here leaves the menu's checked button and icon
+					// unchanged.
+					if (displayMode == DisplayMode.ModeWire)
+					{
+						toolBase4 = (popupMenuTool2.Tools["DispWire"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase4 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
+							stateButtonTool.Checked = true;
+							// The popup menu takes the active mode's icon, so the toolbar shows
+							// the current mode without opening the menu.
+							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool.SharedProps.AppearancesSmall.Appearance.Image;
+						}
+					}
+					else if (displayMode == DisplayMode.ModeInklined)
+					{
+						toolBase4 = (popupMenuTool2.Tools["DispInklined"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase4 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool5 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
+							stateButtonTool5.Checked = true;
+							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool5.SharedProps.AppearancesSmall.Appearance.Image;
+						}
+					}
+					else if (displayMode == DisplayMode.ModeFullFeatured)
+					{
+						toolBase4 = (popupMenuTool2.Tools["DispFullFeatured"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase4 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool4 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
+							stateButtonTool4.Checked = true;
+							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool4.SharedProps.AppearancesSmall.Appearance.Image;
+						}
+					}
+					else if (displayMode == DisplayMode.ModeGTex)
+					{
+						toolBase4 = (popupMenuTool2.Tools["DispGTex"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase4 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool3 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
+							stateButtonTool3.Checked = true;
+							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool3.SharedProps.AppearancesSmall.Appearance.Image;
+						}
+					}
+					else if (displayMode == DisplayMode.ModeHiddenLine)
+					{
+						toolBase4 = (popupMenuTool2.Tools["DispHiddenLine"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase4 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
+							stateButtonTool2.Checked = true;
+							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool2.SharedProps.AppearancesSmall.Appearance.Image;
+						}
+					}
+				}
+				toolBase3 = (this.ei.Tools["ViewOrtho"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase3 != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool6 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
+					stateButtonTool6.Checked = view.IsOrtho;
+				}
+				toolBase3 = (this.ei.Tools["InternalLights"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase3 != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool7 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
+					stateButtonTool7.Checked = view.InternalLightsOn;
+				}
+				toolBase3 = (this.ei.Tools["BackgroundMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool);
+				if (toolBase3 != null)
+				{
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool3 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
+					BackgroundMode backgroundMode = view.BackgroundMode;
+					Infragistics.Win.UltraWinToolbars.ToolBase toolBase5;
+					// Every case returns. Code added after this switch would never run, but the
+					// finally block still turns ToolClick back on.
+					switch (backgroundMode)
+					{
+					case BackgroundMode.None:
+						toolBase5 = (popupMenuTool3.Tools["BackColor"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool8 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool8.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool8.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					case BackgroundMode.Image:
+						toolBase5 = (popupMenuTool3.Tools["BackPic"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool9 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool9.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool9.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					case BackgroundMode.Tile:
+						toolBase5 = (popupMenuTool3.Tools["BackPicTile"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool10 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool10.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool10.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					case BackgroundMode.Center:
+						toolBase5 = (popupMenuTool3.Tools["BackPicCenter"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool11 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool11.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool11.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					case BackgroundMode.Gradient:
+						toolBase5 = (popupMenuTool3.Tools["BackGradient"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool12 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool12.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool12.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					case BackgroundMode.Environment:
+						toolBase5 = (popupMenuTool3.Tools["BackPicEnvironment"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (toolBase5 != null)
+						{
+							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool13 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
+							stateButtonTool13.Checked = true;
+							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool13.SharedProps.AppearancesSmall.Appearance.Image;
+							return;
+						}
+						return;
+					default:
+						return;
+					}
+				}
+			}
+			}
+			finally
+			{
+				this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
+			}
+		}
+
+		
+		private void UpdateDrawingAidsState()
+		{
+			// This remembers whether ToolClick was on. It is turned off and back on only in that
+			// case, so a caller that already suppressed events gets them back still suppressed.
+			bool flag = this.fs.EventManager.IsEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick);
+			try
+			{
+				if (flag)
+				{
+					this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
+				}
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.eg.Tools["Grid"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					stateButtonTool.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
+				}
+				toolBase = (this.eg.Tools["Snap"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					stateButtonTool2.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
+				}
+				toolBase = (this.eg.Tools["SnapOnObjects"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool3 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					stateButtonTool3.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
+				}
+				toolBase = (this.eg.Tools["ShowLineWidth"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool4 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					stateButtonTool4.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
+				}
+				toolBase = (this.eg.Tools["ShowGuides"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (toolBase != null)
+				{
+					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool5 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					stateButtonTool5.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
+				}
+			}
+		}
+
+		
+		/// <summary>
+		/// This makes a group of state buttons act like radio buttons. The given tool is checked
+		/// and every other state button is unchecked, first on the toolbar and then in the tool's
+		/// owning menu, if it has one.
+		/// </summary>
+		private static void CheckExclusiveTool(Infragistics.Win.UltraWinToolbars.ToolBase tool, Infragistics.Win.UltraWinToolbars.UltraToolbar toolbar, bool visibleOnly)
+		{
+			Infragistics.Win.UltraWinToolbars.ToolEnumerator toolEnumerator = toolbar.Tools.GetEnumerator();
+			try
+			{
+				while (toolEnumerator.MoveNext())
+				{
+					Infragistics.Win.UltraWinToolbars.ToolBase current = toolEnumerator.Current;
+					// With visibleOnly, only tools whose Visible is exactly True take part.
+					// Default and False are both skipped and keep their Checked state.
+					if (!visibleOnly || current.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
+					{
+						Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = current as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+						if (stateButtonTool != null)
+						{
+							// Buttons are matched by instance, not by key. If tool is not on this
+							// toolbar, every state button on it ends up unchecked.
+							stateButtonTool.Checked = ((object)stateButtonTool == (object)tool);
+						}
+					}
+				}
+			}
+			finally
+			{
+				IDisposable disposable = toolEnumerator as IDisposable;
+				if (disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			if (tool.OwnerIsMenu)
+			{
+				Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool = tool.OwningMenu;
+				if (popupMenuTool != null)
+				{
+					toolEnumerator = popupMenuTool.Tools.GetEnumerator();
+					try
+					{
+						while (toolEnumerator.MoveNext())
+						{
+							Infragistics.Win.UltraWinToolbars.ToolBase current2 = toolEnumerator.Current;
+							if (!visibleOnly || current2.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
+							{
+								Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = current2 as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+								if (stateButtonTool2 != null)
+								{
+									stateButtonTool2.Checked = ((object)stateButtonTool2 == (object)tool);
+								}
+							}
+						}
+					}
+					finally
+					{
+						IDisposable disposable = toolEnumerator as IDisposable;
+						if (disposable != null)
+						{
+							disposable.Dispose();
+						}
+					}
+					// The menu then shows the chosen tool's icon and caption, so the current
+					// choice is visible while the menu is closed.
+					popupMenuTool.SharedProps.AppearancesSmall.Appearance.Image = tool.SharedProps.AppearancesSmall.Appearance.Image;
+					popupMenuTool.SharedProps.Caption = tool.SharedProps.Caption;
+				}
+			}
+		}
+
+		
+		/// <summary>
+		/// Each catalog subfolder is resolved against the same CatalogPath root. The AEC folder
+		/// comes from GlobalConfig.AECPaths, not from the IO registry.
+		/// </summary>
+		private void InitCatalogDirectories()
+		{
+			this.ez.RootDirectory = GlobalConfig.CatalogPath;
+			this.ez.ObjectsDirectory = IOManager.IORegistry[CyFileType.Objects].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this.ez.TexturesDirectory = IOManager.IORegistry[CyFileType.Textures].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this.ez.MaterialsDirectory = IOManager.IORegistry[CyFileType.Materials].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this.ez.Graphics2DDirectory = IOManager.IORegistry[CyFileType.Graphics2D].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this.ez.AECDirectory = GlobalConfig.AECPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+		}
+
+		
+		/// <summary>
+		/// Panels appear in the order they are added. The first one springs to fill the width left
+		/// over after the three fixed 80-pixel panels. For example, on a 1000-pixel bar it gets
+		/// about 760 pixels, less borders.
+		/// </summary>
+		private void CreateStatusPanels()
+		{
+			Infragistics.Win.UltraWinStatusBar.UltraStatusPanel ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Spring;
+			this.er = ultraStatusPanel;
+			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
+			ultraStatusPanel.Width = 80;
+			this.es = ultraStatusPanel;
+			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
+			ultraStatusPanel.Width = 80;
+			this.et = ultraStatusPanel;
+			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
+			ultraStatusPanel.Width = 80;
+			this.eu = ultraStatusPanel;
+		}
+
+		private void InitTabbedMdi()
+		{
+			// Tabs are capped at 150 pixels, and longer titles are cut with an ellipsis.
+			this.ex.TabGroupSettings.MaxTabWidth = 150;
+			this.ex.TabSettings.TabAppearance.TextTrimming = Infragistics.Win.TextTrimming.EllipsisCharacter;
+			this.ex.SplitterBorderStyle = Infragistics.Win.UIElementBorderStyle.None;
+			this.ex.SplitterWidth = 3;
+			// Tabbed mode follows the TabbedMDI button's checked state. If that tool is not a
+			// state button, the current setting is kept.
+			Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.fs.Tools["TabbedMDI"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+			if (toolBase != null)
+			{
+				ex.Enabled = ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase).Checked;
+			}
+		}
+
+		
+		/// <summary>
+		/// This sets a tool and, for a popup menu, all its nested tools recursively. With
+		/// keepHidden, tools already hidden stay as they are.
+		/// </summary>
+		private void SetToolState(Infragistics.Win.UltraWinToolbars.ToolBase tool, bool keepHidden, bool enabled, bool visible, bool includeMenus, ArrayList alwaysEnabledKeys)
+		{
+			try
+			{
+				if (alwaysEnabledKeys != null)
+				{
+					for (int i = 0; i < alwaysEnabledKeys.Count; i++)
+					{
+						// Keys are compared through ToString, so the list may hold any objects. A
+						// match forces Enabled on and returns at once, leaving Visible alone and
+						// not visiting a menu's children.
+						if (tool.Key == alwaysEnabledKeys[i].ToString())
+						{
+							tool.SharedProps.Enabled = true;
+							return;
+						}
+					}
+				}
+				// A menu's own state is set before its children, and the children are always
+				// visited.
+				if (tool is Infragistics.Win.UltraWinToolbars.PopupMenuTool)
+				{
+					bool flag = !includeMenus;
+					if (!flag)
+					{
+						bool flag2 = tool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.False;
+						// The keepHidden rule applies to a menu only when includeMenus is true.
+						// With includeMenus false, the menu itself is always set, even when
+						// hidden. Its children are visited in both cases.
+						flag = !(flag2 & keepHidden);
+					}
+					if (flag)
+					{
+						tool.SharedProps.Enabled = enabled;
+						tool.InstanceProps.Visible = (visible ? Infragistics.Win.DefaultableBoolean.True : Infragistics.Win.DefaultableBoolean.False);
+					}
+					Infragistics.Win.UltraWinToolbars.ToolEnumerator toolEnumerator = ((Infragistics.Win.UltraWinToolbars.PopupMenuTool)tool).Tools.GetEnumerator();
+					try
+					{
+						while (toolEnumerator.MoveNext())
+						{
+							Infragistics.Win.UltraWinToolbars.ToolBase current = toolEnumerator.Current;
+							this.SetToolState(current, keepHidden, enabled, visible, includeMenus, alwaysEnabledKeys);
+						}
+					}
+					finally
+					{
+						IDisposable disposable = toolEnumerator as IDisposable;
+						if (disposable != null)
+						{
+							disposable.Dispose();
+						}
+					}
+				}
+				else if (!(tool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.False & keepHidden))
+				{
+					tool.SharedProps.Enabled = enabled;
+					tool.InstanceProps.Visible = (visible ? Infragistics.Win.DefaultableBoolean.True : Infragistics.Win.DefaultableBoolean.False);
+				}
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
+		}
+	}
+}

@@ -1,0 +1,661 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyUtil;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinDock;
+using Infragistics.Win.UltraWinToolbars;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.ZenlaFen
+{
+  public partial class MDIParent : Form, IMDIParent
+  {
+    public void UpdateUI()
+    {
+      // Status bar visibility is read first and restored in the finally block, so it comes back
+      // even if a tool update throws.
+      bool isVisible = true;
+      try
+      {
+        isVisible = getStatusBar();
+        bool isDocumentAvailable = Application.DocList.Count > 0;
+        if (!isDocumentAvailable)
+        {
+          UpdateTool(this.eo, this.ej, false);
+          this.eo.Checked = false;
+        }
+        ArrayList removeToolList = new ArrayList();
+        // remove from Ribbon and Toolbars, when no document is available
+        if (!isDocumentAvailable)
+        {
+          removeToolList.Add("Open");
+          removeToolList.Add("New");
+          removeToolList.Add("Licensing");
+          removeToolList.Add("Exit");
+          removeToolList.Add("StatusBar");
+          removeToolList.Add("MRUFiles");
+          removeToolList.Add("HelpContent");
+          removeToolList.Add("HelpIndex");
+          removeToolList.Add("HelpFind");
+          removeToolList.Add("HelpInfo");
+          removeToolList.Add("TrainingVideos");
+          removeToolList.Add("UIRibbon");
+          removeToolList.Add("UIToolBars");
+          removeToolList.Add("ViewToolbars");
+          PopupMenuTool ppLanguage = this.fs.Tools["Language"] as PopupMenuTool;
+          if (ppLanguage != null)
+          {
+            foreach (ToolBase languageTool in ppLanguage.Tools)
+            {
+              removeToolList.Add(languageTool.Key);
+            }
+          }
+          if (da != null)
+          {
+            foreach (StringObjectPair pair in da)
+            {
+              PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
+              if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
+              {
+                removeToolList.Add(entry.Key);
+              }
+            }
+          }
+          if (this.db != null)
+          {
+            foreach (StringObjectPair pair in this.db)
+            {
+              PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
+              if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
+              {
+                removeToolList.Add(entry.Key);
+              }
+            }
+          }
+          if (this.dc != null)
+          {
+            foreach (StringObjectPair pair in this.dc)
+            {
+              PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
+              if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
+              {
+                removeToolList.Add(entry.Key);
+              }
+            }
+          }
+          if (this.de != null)
+          {
+            foreach (StringObjectPair pair in this.de)
+            {
+              PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
+              if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
+              {
+                removeToolList.Add(entry.Key);
+              }
+            }
+          }
+        }
+        if (this.ef != null)
+        {
+          foreach (ToolBase tool in this.ef.Tools)
+          {
+            UpdateTool(tool, false, isDocumentAvailable, true, false, removeToolList);
+          }
+        }
+        if (this.eg != null)
+        {
+          foreach (ToolBase tool in this.eg.Tools)
+          {
+            // Undo and Redo take the open-document branch with the document flag forced to false
+            // whenever fc or fg has no items. This keeps them off even when a document is open.
+            if (tool.Key == "Undo" && this.fc.Items.Count == 0 ||
+                tool.Key == "Redo" && this.fg.Items.Count == 0)
+            {
+              UpdateTool(tool, true, false, true, false, removeToolList);
+            }
+            else
+            {
+              UpdateTool(tool, true, isDocumentAvailable, true, false, removeToolList);
+            }
+          }
+          if (isDocumentAvailable)
+          {
+            SetMaxRows();
+          }
+        }
+        if (eh != null)
+        {
+          foreach (ToolBase tool in eh.Tools)
+          {
+            // This one tool is the only entry in eh that is always updated as if a document were
+            // available, and it alone gets the remove list. Every other eh tool gets null.
+            if (tool.Key == new Guid("{10B2936B-B8B9-45B0-B339-241F221F117F}").ToString())
+            {
+              UpdateTool(tool, false, true, false, false, removeToolList);
+            }
+            else
+            {
+              // A null list means no key in eh gets the special handling that the listed keys
+              // receive.
+              UpdateTool(tool, true, isDocumentAvailable, true, false, null);
+            }
+          }
+        }
+        if (this.ej != null)
+        {
+          ArrayList categorieToolsToRemove = new ArrayList();
+          if (!isDocumentAvailable)
+          {
+            // Only the "Tools" category key is singled out, and only when no document is open.
+            categorieToolsToRemove.Add("Tools");
+          }
+          foreach (ToolBase tool in this.ej.Tools)
+          {
+            UpdateTool(tool, true, isDocumentAvailable, true, true, categorieToolsToRemove);
+          }
+        }
+        if (this.ek != null)
+        {
+          foreach (ToolBase tool in this.ek.Tools)
+          {
+            UpdateTool(tool, true, isDocumentAvailable, false, true, null);
+          }
+          // ct is cleared on every call in which ek exists.
+          this.ct.Clear();
+        }
+        // eo is checked only when exactly one document is open and that document has exactly one
+        // view. With no document it was unchecked above.
+        if (isDocumentAvailable && Application.DocList.Count == 1)
+        {
+          Document theDocument = Application.DocList[0] as Document;
+          if (theDocument != null && theDocument.Views.Count == 1)
+          {
+            this.eo.Checked = true;
+          }
+        }
+        // remove from Ribbon and Toolbars, all Plugin-Application-Tools
+        foreach (RibbonGroupData rdata in this.dx)
+        {
+          foreach (MenuEntry entry in rdata.MenuEntries)
+          {
+            if (!entry.DocumentRelated && !removeToolList.Contains(entry.EntryID))
+            {
+              removeToolList.Add(entry.EntryID);
+            }
+          }
+          // Tools are listed only for whole groups that are not document-related. A
+          // document-related group contributes no tool IDs here even if some of its entries are
+          // not document-related.
+          if (!rdata.DocumentRelated)
+          {
+            foreach (ToolsData tdata in rdata.ToolsDataList)
+            {
+              removeToolList.Add(tdata.ToolID.ToString());
+            }
+          }
+        }
+        if (this.el != null)
+        {
+          ArrayList toolRemoveList = new ArrayList();
+          // Category IDs, their tools and one level of sub or how tools are collected only when no
+          // document is open. With a document open this list stays empty.
+          if (!isDocumentAvailable)
+          {
+            foreach (object obj in this.cx.Values)
+            {
+              CategoryToolsData cData = obj as CategoryToolsData;
+              if (cData != null && cData.DocumentRelated == false)
+              {
+                toolRemoveList.Add(cData.CategoryID.ToString());
+                foreach (ToolsData tData in cData.CategoryTools)
+                {
+                  toolRemoveList.Add(tData.ToolID.ToString());
+                  foreach (ToolsData stData in tData.SubOrHowTools)
+                  {
+                    toolRemoveList.Add(stData.ToolID.ToString());
+                  }
+                }
+              }
+            }
+          }
+          foreach (ToolBase tool in this.el.Tools)
+          {
+            UpdateTool(tool, true, isDocumentAvailable, true, true, toolRemoveList);
+          }
+          ArrayList unhideToolList = new ArrayList();
+          // The ribbon pass gets the union of both lists, so a key can appear twice. Only
+          // membership matters to the lookup.
+          unhideToolList.AddRange(removeToolList);
+          unhideToolList.AddRange(toolRemoveList);
+          foreach (RibbonTab tab in fs.Ribbon.Tabs)
+          {
+            foreach (RibbonGroup group in tab.Groups)
+            {
+              foreach (ToolBase tool in group.Tools)
+              {
+                UpdateTool(tool, true, isDocumentAvailable, true, true, unhideToolList);
+              }
+            }
+          }
+          // set category dropdown default tool
+          ToolBase defaultTool = null;
+          // With no document, the first collected category becomes the dropdown default.
+          // Otherwise, or when that key is not in el, the first el tool is used.
+          if (!isDocumentAvailable && toolRemoveList.Count > 0)
+          {
+            defaultTool = this.el.Tools[toolRemoveList[0] as string];
+          }
+          if (defaultTool == null && this.el.Tools.Count > 0)
+          {
+            defaultTool = this.el.Tools[0];
+          }
+          if (defaultTool != null)
+          {
+            this.UpdateTool(defaultTool, this.el, false);
+            this.UpdateTool(defaultTool, this.ej, false);
+            this.ep.SharedProps.AppearancesSmall.Appearance.Image = defaultTool.SharedProps.AppearancesSmall.Appearance.Image;
+            this.ep.SharedProps.Caption = defaultTool.SharedProps.Caption;
+            SetMaximumDockableAreaSize();
+
+            // Running the default tool as a left click keeps the active category in step with the
+            // caption and image copied to ep above.
+            this.UpdateTool(defaultTool, MouseButtons.Left);
+          }
+        }
+        if (this.em != null)
+        {
+          foreach (ToolBase tool in this.em.Tools)
+          {
+            tool.SharedProps.Enabled = isDocumentAvailable;
+          }
+        }
+        if (this.en != null)
+        {
+          UpdateStatusGroup(isDocumentAvailable);
+        }
+      }
+      finally
+      {
+        setStatusBar(isVisible);
+      }
+    }
+    
+    public void UpdateDocumentUI()
+    {
+      bool isVisible = true;
+      try
+      {
+        isVisible = getStatusBar();
+
+        Document theDocument = Application.ActiveDocument;
+        if (theDocument != null)
+        {
+          BFoilInternal internalFoil = null;
+          // Only the first BFoilInternal in the document group is used. A document without one
+          // makes this method throw.
+          foreach (IBaseObject ibase in theDocument.DocumentGroup.BaseObjectList)
+          {
+            internalFoil = ibase as BFoilInternal;
+            if (internalFoil != null)
+            {
+              break;
+            }
+          }
+          if (internalFoil == null)
+          {
+            throw new BaseNullReferenceException("UpdateDocumentUI: internalFoil is null!");
+          }
+          ValueList valueList = ev.ValueList;
+          // The view point list is rebuilt from scratch, so no view points from a previously
+          // active document remain.
+          valueList.ValueListItems.Clear();
+          ValueListItem setItem = null;
+          foreach (IBaseObject foilBaseObject in internalFoil.BaseObjectList)
+          {
+            BViewPoint viewPoint = foilBaseObject as BViewPoint;
+            if (viewPoint != null)
+            {
+              ValueListItem item = new ValueListItem();
+              item.DataValue = viewPoint;
+              // The list shows each view point's object name and keeps the view point itself as
+              // the item value.
+              item.DisplayText = viewPoint.Props.ObjectName;
+              valueList.ValueListItems.Add(item);
+            }
+          }
+          if (setItem != null)
+          {
+            this.ev.SelectedItem  = setItem;
+          }
+        }
+        else
+        {
+          this.ev.ValueList.ValueListItems.Clear();
+        }
+
+        // The combo text is reset to its tooltip, so the box shows the tooltip text after every
+        // refresh.
+        this.ev.Text = this.ev.SharedProps.ToolTipText;
+        UpdateModificationHowButtons(false);
+      }
+      finally
+      {
+        setStatusBar(isVisible);
+      }
+    }
+    
+    public void UpdateTitleBar()
+    {
+      Document theDocument = Application.ActiveDocument;
+      if (theDocument == null)
+      {
+        this.Text = VersionResources.Caption;
+      }
+      else
+      {
+        // An unsaved document has no file name, so its document name is shown instead. Example:
+        // "Caption - Drawing1" versus "Caption - C:\parts\a.cad".
+        if (String.IsNullOrEmpty(theDocument.DocumentFileName))
+        {
+          this.Text = String.Format("{0} - {1}", VersionResources.Caption, theDocument.DocumentName);
+        }
+        else
+        {
+          this.Text = String.Format("{0} - {1}", VersionResources.Caption, theDocument.DocumentFileName);
+        }
+      }
+    }
+
+    public void AddToolboxItem(ToolboxItemData itemData)
+    {
+      // The call is silently ignored when there is no dock area or no item data. A null control is
+      // ignored the same way further down.
+      if (this.fj.DockAreas.Count == 0 || itemData == null)
+      {
+        return;
+      }
+      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      if (steuelemente != null && itemData.Control != null)
+      {
+        // A pane key that already exists is logged as a warning and the item is not added.
+        if (steuelemente.Panes.IndexOf(itemData.Key) >= 0)
+        {
+
+          Logging.Log(this, "AddToolboxItem", String.Format("Key {0} already exists.", itemData.Key), LoggingType.Warning);
+          return;
+        }
+        int imageIndex = -1;
+        if (itemData.Image != null)
+        {
+          imageIndex = this.fj.ImageList.Images.IndexOfKey(itemData.ImageKey);
+        }
+        // The "imgReplacement" image is used when the item has no image or its key is not in the
+        // image list. If that key is also missing, the index stays -1.
+        if (imageIndex < 0)
+        {
+          imageIndex = this.fj.ImageList.Images.IndexOfKey("imgReplacement");
+        }
+        DockableControlPane newElement = new DockableControlPane(itemData.Key, itemData.Text, itemData.Control);
+        // A height of -1 leaves the flyout height unspecified, so only the 195 pixel width is set
+        // here.
+        newElement.FlyoutSize = new System.Drawing.Size(195, -1);
+        newElement.Size = new System.Drawing.Size(177, 455);
+        try
+        {
+          steuelemente.Panes.Add(newElement);
+          newElement.Settings.Appearance.Image = imageIndex;
+        }
+        catch
+        {
+        }
+      }
+    }
+
+    public void ActivateToolboxItem(Control control)
+    {
+      DockableControlPane element = null;
+      // This requires at least one dock area. Unlike AddToolboxItem, no count check is made.
+      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      if (steuelemente != null && control != null)
+      {
+        // The loop does not stop at a match, so the last pane hosting the control wins.
+        foreach (DockableControlPane child in steuelemente.Panes)
+        {
+          if (child != null && child.Control == control)
+          {
+            element = child;
+          }
+        }
+      }
+      if (element != null)
+      {
+        element.Activate();
+      }
+      else
+      {
+        if (control != null)
+        {
+          Logging.Log(this, "ActivateToolboxItem", String.Format("ToolboxItem with {0} not found.", control), LoggingType.Warning);
+        }
+        else
+        {
+          Logging.Log(this, "ActivateToolboxItem", "Delivered null reference.", LoggingType.Warning);
+        }
+      }
+    }
+
+    public void RemoveToolboxItem(Control control)
+    {
+      DockableControlPane element = null;
+      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      if (steuelemente != null && control != null)
+      {
+        foreach (DockableControlPane child in steuelemente.Panes)
+        {
+          if (child != null && child.Control == control)
+          {
+            element = child;
+          }
+        }
+      }
+      if (element != null)
+      {
+        steuelemente.Panes.Remove(element);
+      }
+    }
+
+    public bool GetToolCheckedState(string toolKey)
+    {
+      // A null or empty key reports unchecked without a lookup. A key that is not found, or that
+      // is not a state button, also reports false.
+      if (String.IsNullOrEmpty(toolKey))
+      {
+        return false;
+      }
+      StateButtonTool isButtonTool = FindTool(this.fs.Tools, toolKey);
+      return (isButtonTool != null && isButtonTool.Checked);
+    }
+    
+    public void SetToolCheckedState(string toolKey, bool checkedState)
+    {
+      if (String.IsNullOrEmpty(toolKey))
+      {
+        return;
+      }
+      try
+      {
+        // ToolClick events are suspended so that setting Checked does not run the tool's click
+        // handler. The finally block re-enables them even if the lookup throws.
+        this.fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
+        StateButtonTool isButtonTool = FindTool(this.fs.Tools, toolKey);
+        if (isButtonTool != null)
+        {
+          isButtonTool.Checked = checkedState;
+        }
+      }
+      finally
+      {
+        this.fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true);
+      }
+    }
+
+    public ToolBase FindToolByID(string toolID)
+    {
+      // Exists is tested first so that an unknown ID returns null instead of failing in the
+      // indexer.
+      if (this.fs.Tools.Exists(toolID))
+      {
+        return this.fs.Tools[toolID];
+      }
+      return null;
+    }
+    
+    public void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey)
+    {
+      bool isVisible = true;
+      try
+      {
+        isVisible = getStatusBar();
+        // The category is registered before its button is built, so an image or toolbar failure
+        // below leaves it in cx.
+        this.cx.Add(categoryToolData.CategoryID, categoryToolData);
+        StateButtonTool categoryTool = new StateButtonTool(categoryToolData.CategoryID.ToString());
+        Infragistics.Win.Appearance a = new Infragistics.Win.Appearance();
+        a.Image = categoryToolData.CategoryAndToolsImageList.Images[categoryToolData.CategoryImageIndex];
+        categoryTool.SharedProps.AppearancesSmall.Appearance.Image = a.Image;
+        categoryTool.SharedProps.Caption = categoryToolData.CategoryName;
+        categoryTool.SharedProps.CustomizerCaption = categoryToolData.CategoryName;
+        this.fs.Tools.Add(categoryTool);
+        this.ep.Tools.AddTool(categoryTool.Key);
+        if (this.el != null)
+        {
+          this.el.Tools.AddTool(categoryTool.Key);
+        }
+
+        // A category with no tool list still gets its category button. Only the per-tool setup is
+        // skipped.
+        if (categoryToolData.CategoryTools == null)
+        {
+          return;
+        }
+        // firstTool is passed by reference so that only the first tool added is treated as the
+        // first one, across all calls in this loop.
+        bool firstTool = true;
+        foreach (ToolsData tdata in categoryToolData.CategoryTools)
+        {
+          this.CategoryAddTool(ref firstTool, categoryToolData.CategoryAndToolsImageList, tdata, ribbonTab, ribbonGroupKey);
+        }
+      }
+      finally
+      {
+        setStatusBar(isVisible);
+      }
+    }
+
+
+
+    /// <summary>
+    /// The search runs over top-level tools, then their sub or how tools, then one deeper level. A
+    /// sub tool that has its own list is not compared itself; only its children are. The search
+    /// stops at the first match, and the list that held that match is the one whose check states
+    /// are refreshed.
+    /// </summary>
+    public void CategoryUpdateTool(ToolsData toolsData)
+    {
+      if (toolsData == null)
+      {
+        return;
+      }
+      ToolsDataList list = null;
+      foreach (object tdata in cx.Values)
+      {
+        CategoryToolsData cdata = tdata as CategoryToolsData;
+        if (cdata != null)
+        {
+          foreach (ToolsData cattool in cdata.CategoryTools)
+          {
+            if (cattool.ToolID.Equals(toolsData.ToolID))
+            {
+              cattool.UpdateToolsData(toolsData);
+              list = cdata.CategoryTools;
+              break;
+            }
+
+            foreach (ToolsData cattoolhow in cattool.SubOrHowTools)
+            {
+              if (cattoolhow.SubOrHowTools != null)
+              {
+                foreach (ToolsData subcattoolhow in cattoolhow.SubOrHowTools)
+                {
+                  if (subcattoolhow.ToolID.Equals(toolsData.ToolID))
+                  {
+                    subcattoolhow.UpdateToolsData(toolsData);
+                    list = cattoolhow.SubOrHowTools;
+                    break;
+                  }
+                }
+                if (list != null)
+                {
+                  break;
+                }
+              }
+              else
+              {
+                if (cattoolhow.ToolID.Equals(toolsData.ToolID))
+                {
+                  cattoolhow.UpdateToolsData(toolsData);
+                  list = cattool.SubOrHowTools;
+                  break;
+                }
+              }
+            }
+            if (list != null)
+            {
+              break;
+            }
+          }
+
+          if (list != null)
+          {
+            break;
+          }
+        }
+      }
+
+      if (list != null)
+      {
+        // If the updated tool is hidden by default, the first entry of its list becomes the
+        // checked one. Otherwise the updated tool itself is checked.
+        ToolsData defaultTool = (toolsData.IsHiddenByDefault == true) ? list[0] : toolsData;
+        foreach (ToolsData checkTool in list)
+        {
+          if (checkTool != null)
+          {
+            // Hidden-by-default tools and entries not present on ek as state buttons keep their
+            // current check state. All others end with exactly the default tool checked.
+            if (!checkTool.IsHiddenByDefault)
+            {
+              StateButtonTool toolOnToolbar = this.ek.Tools[checkTool.ToolID.ToString()] as StateButtonTool;
+              if (toolOnToolbar != null)
+              {
+                if (checkTool.ToolID.Equals(defaultTool.ToolID))
+                {
+                  toolOnToolbar.Checked = true;
+                }
+                else
+                {
+                  toolOnToolbar.Checked = false;
+                }
+              }
+            }
+          }
+        }
+      } 
+    }
+  }
+}

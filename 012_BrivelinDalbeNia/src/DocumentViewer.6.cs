@@ -1,0 +1,728 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using Infragistics.Win.UltraWinTree;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Infragistics.Win;
+using Brivelin.CyUtil;
+using Brivelin.CyCore.ViewCategories;
+using System.Drawing;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Model;
+
+namespace Brivelin.DalbeNia
+{
+    public partial class DocumentViewer : UserControl, ISupportInitialize
+    {
+        private void EnsureCurrentItemsShown(ViewMan requestedViewMan, UltraTreeNode documentNode)
+        {
+            if (this.y)
+            {
+                return;
+            }
+            // A call made while w is already true only resets w to false and returns, so two calls
+            // in a row do the work once. The first call raises w and runs on. Any later exit that
+            // does not clear w leaves the next call as the one that gets skipped.
+            if (!this.w)
+            {
+                this.w = true;
+            }
+            else
+            {
+                this.w = false;
+                return;
+            }
+            Document document = documentNode.Tag as Document;
+            if (document == null)
+            {
+                return;
+            }
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            if (environment == null)
+            {
+                return;
+            }
+            // With no requested ViewMan, the active view map's ViewMan is used. When there is no
+            // active view map, nothing is done.
+            ViewMan viewMan = requestedViewMan;
+            if (viewMan == null)
+            {
+                IViewMap activeViewMap = Brivelin.CyCore.Application.ActiveViewMap;
+                if (activeViewMap == null)
+                {
+                    return;
+                }
+                viewMan = activeViewMap.ViewMan;
+            }
+            BBuilding building = null;
+            foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+            {
+                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                // This only triggers when the current building's node is unchecked. If the current
+                // building is already shown, the building branch below is skipped entirely.
+                if (building2 != null && building2 == environment.CurrentBuilding && ultraTreeNode.CheckedState == CheckState.Unchecked)
+                {
+                    building = building2;
+                    break;
+                }
+            }
+            if (building != null)
+            {
+                foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+                {
+                    BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                    // Anything not Unchecked counts, so an Indeterminate building node also
+                    // matches. Only the first such building is passed to cz before the highlights
+                    // are rebuilt.
+                    if (building2 != null && building2 != building && ultraTreeNode.CheckedState != CheckState.Unchecked)
+                    {
+                        this.cz(building2);
+                        this.HighlightActiveItems(viewMan, documentNode);
+                        this.w = false;
+                        return;
+                    }
+                }
+                foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+                {
+                    BFoilShell foilShell = ultraTreeNode.Tag as BFoilShell;
+                    // Only a fully Checked foil shell is taken here; Indeterminate does not count.
+                    // This is reached only when no other building is still checked.
+                    if (foilShell != null && ultraTreeNode.CheckedState == CheckState.Checked)
+                    {
+                        dc(ultraTreeNode, true);
+                        this.bb(foilShell, viewMan, true);
+                        this.w = false;
+                        return;
+                    }
+                }
+            }
+            BStory story = null;
+            UltraTreeNode ultraTreeNode2 = null;
+            foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+            {
+                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                if (building2 != null)
+                {
+                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                    {
+                        BStory story2 = ultraTreeNode3.Tag as BStory;
+                        // The break only leaves the inner story loop and the outer loop goes on.
+                        // If several buildings have an unchecked current story, the last one in
+                        // node order is kept, together with its building node.
+                        if (story2 != null && story2 == building2.CurrentStory && ultraTreeNode3.CheckedState == CheckState.Unchecked)
+                        {
+                            story = story2;
+                            ultraTreeNode2 = ultraTreeNode;
+                            break;
+                        }
+                    }
+                }
+            }
+            if (story != null)
+            {
+                foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                {
+                    BStory story2 = ultraTreeNode3.Tag as BStory;
+                    if (story2 != null && story2 != story && ultraTreeNode3.CheckedState != CheckState.Unchecked)
+                    {
+                        this.da(story2, false);
+                        this.HighlightActiveItems(viewMan, documentNode);
+                        this.w = false;
+                        return;
+                    }
+                }
+            }
+            this.w = false;
+        }
+        
+        private void UpdateCheckStates(ViewMan requestedViewMan, UltraTreeNode documentNode)
+        {
+            // w is raised for the whole update and cleared only at the normal end. The early
+            // returns below leave it true, which makes the next EnsureCurrentItemsShown call
+            // return at once.
+            this.w = true;
+            Document document = documentNode.Tag as Document;
+            if (document == null)
+            {
+                return;
+            }
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            if (environment == null)
+            {
+                return;
+            }
+            ViewMan viewMan = requestedViewMan;
+            if (viewMan == null)
+            {
+                IViewMap activeViewMap = Brivelin.CyCore.Application.ActiveViewMap;
+                if (activeViewMap == null)
+                {
+                    return;
+                }
+                viewMan = activeViewMap.ViewMan;
+            }
+            foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+            {
+                if (ultraTreeNode.Tag is ViewCollList)
+                {
+                    foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
+                    {
+                        if (ultraTreeNode2.Tag is ViewCategory)
+                        {
+                            // A category is checked when at least one of its views has a visible
+                            // form. An empty category, or one with all forms hidden, ends up
+                            // unchecked.
+                            bool @checked = false;
+                            foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                            {
+                                IView view = ultraTreeNode3.Tag as IView;
+                                if (view != null)
+                                {
+                                    ultraTreeNode3.CheckedState = CheckState.Unchecked;
+                                    if (view.ViewMap.ViewForm.Visible)
+                                    {
+                                        ultraTreeNode3.CheckedState = CheckState.Checked;
+                                        @checked = true;
+                                    }
+                                }
+                            }
+                            ultraTreeNode2.CheckedState = CheckState.Unchecked;
+                            if (@checked)
+                            {
+                                ultraTreeNode2.CheckedState = CheckState.Checked;
+                            }
+                        }
+                        IView view2 = ultraTreeNode2.Tag as IView;
+                        if (view2 != null)
+                        {
+                            ultraTreeNode2.CheckedState = CheckState.Unchecked;
+                            if (view2.ViewMap.ViewForm.Visible)
+                            {
+                                ultraTreeNode2.CheckedState = CheckState.Checked;
+                            }
+                        }
+                    }
+                }
+            }
+            bool flag = false;
+            foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+            {
+                BFoilShell foilShell = ultraTreeNode.Tag as BFoilShell;
+                if (foilShell != null)
+                {
+                    // A foil shell node is only ever switched on here, never off. It becomes
+                    // checked when it is unchecked and the view's ExcludedFoils does not contain
+                    // it.
+                    if (ultraTreeNode.CheckedState == CheckState.Unchecked && !viewMan.ViewVisibilities.ExcludedFoils.Contains(foilShell))
+                    {
+                        ultraTreeNode.CheckedState = CheckState.Checked;
+                    }
+                    // A checked foil shell whose fore color equals ab sets flag. The loop stops at
+                    // the first such shell. While flag is true, no building, story or layer below
+                    // gets dc(..., true) in the main loop.
+                    if (ultraTreeNode.CheckedState == CheckState.Checked && ultraTreeNode.Override.NodeAppearance.ForeColor == DocumentViewer.ab)
+                    {
+                        flag = true;
+                        break;
+                    }
+                }
+            }
+            bool flag2 = false;
+            BBuilding building = this.cw(environment);
+            foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
+            {
+                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                if (building2 != null)
+                {
+                    bool flag3 = building2 == building;
+                    bool flag4 = this.ca(viewMan, building2);
+                    ultraTreeNode.CheckedState = CheckState.Unchecked;
+                    if (flag4)
+                    {
+                        flag2 = true;
+                        ultraTreeNode.CheckedState = CheckState.Checked;
+                        if (flag3)
+                        {
+                            dc(ultraTreeNode, !flag);
+                        }
+                    }
+                    else
+                    {
+                        dc(ultraTreeNode, false);
+                    }
+                    
+                    BStory story = this.cx();
+                    if (flag3 && story == null)
+                    {
+                        story = building2.CurrentStory;
+                    }
+                    bool flag5 = false;
+                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                    {
+                        BStory story2 = ultraTreeNode3.Tag as BStory;
+                        if (story2 != null)
+                        {
+                            bool flag6 = story2 == story;
+                            bool flag7 = this.bz(viewMan, story2);
+                            if (!flag4)
+                            {
+                                this.db(ultraTreeNode3);
+                            }
+                            else
+                            {
+                                // A story is highlighted only when no flagged foil shell was
+                                // found, its building is the current one, and the story is the
+                                // chosen one. The chosen story is cx when that is non-null,
+                                // otherwise the building's CurrentStory.
+                                dc(ultraTreeNode3, !flag && flag3 && flag6);
+                                ultraTreeNode3.CheckedState = CheckState.Unchecked;
+                                if (flag7)
+                                {
+                                    flag5 = true;
+                                    ultraTreeNode3.CheckedState = CheckState.Checked;
+                                }
+                            }
+                            bool flag8 = false;
+                            bool flag9 = false;
+                            foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                            {
+                                BFoil foil = ultraTreeNode4.Tag as BFoil;
+                                if (foil != null)
+                                {
+                                    // Outside the y state, a layer that ct reports as not shown is
+                                    // unchecked. If that layer is its story's current layer, flag9
+                                    // is set so the replacement search below runs.
+                                    bool flag10 = foil == story2.CurrentFoil;
+                                    bool flag11 = this.ct(viewMan, foil);
+                                    if (!this.y && !flag11)
+                                    {
+                                        if (flag10)
+                                        {
+                                            dc(ultraTreeNode4, false);
+                                            flag9 = true;
+                                        }
+                                        ultraTreeNode4.CheckedState = CheckState.Unchecked;
+                                    }
+                                    if (!flag7)
+                                    {
+                                        this.db(ultraTreeNode4);
+                                    }
+                                    else
+                                    {
+                                        // A layer is highlighted only when all of these hold: no
+                                        // flag from the foil shells, the current building, the
+                                        // current story, the current layer, and the current layer
+                                        // was not just hidden.
+                                        dc(ultraTreeNode4, !flag && flag3 && flag6 && flag10 && !flag9);
+                                        ultraTreeNode4.CheckedState = CheckState.Unchecked;
+                                        if (flag11)
+                                        {
+                                            flag8 = true;
+                                            ultraTreeNode4.CheckedState = CheckState.Checked;
+                                        }
+                                    }
+                                }
+                            }
+                            // The current layer was turned off above, so the first other layer in
+                            // this story that is still checked is passed to cy and highlighted.
+                            // The continue then skips the fallback below, which would otherwise
+                            // highlight the hidden current layer again.
+                            if (flag9)
+                            {
+                                foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                                {
+                                    BFoil foil = ultraTreeNode4.Tag as BFoil;
+                                    if (foil != story2.CurrentFoil && ultraTreeNode4.CheckedState == CheckState.Checked)
+                                    {
+                                        this.cy(foil);
+                                        dc(ultraTreeNode4, true);
+                                        break;
+                                    }
+                                }
+                                continue;
+                            }
+                            // When no layer in the story ended up checked, the current layer of
+                            // the chosen story is still highlighted. This keeps the active layer
+                            // marked even while it is hidden.
+                            if (!flag8)
+                            {
+                                foreach (UltraTreeNode treeNode in ultraTreeNode3.Nodes)
+                                {
+                                    var foil = treeNode.Tag as BFoil;
+                                    if (foil != null && flag6 && foil == story2.CurrentFoil)
+                                    {
+                                        dc(treeNode, true);
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    // When no story of this building is checked, the story equal to cx is
+                    // highlighted and then passed to db. This happens only for the current
+                    // building.
+                    if (!flag5)
+                    {
+                        foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                        {
+                            BStory story2 = ultraTreeNode3.Tag as BStory;
+                            if (story2 != null)
+                            {
+                                if (flag3 && story2 == this.cx())
+                                {
+                                    dc(ultraTreeNode3, true);
+                                    this.db(ultraTreeNode3);
+                                    break;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            // When no building is checked, unchecked foil shells have their highlight cleared.
+            // Checked shells keep whatever they had.
+            if (!flag2)
+            {
+                foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+                {
+                    if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Unchecked)
+                    {
+                        dc(ultraTreeNode2, false);
+                    }
+                }
+            }
+            this.w = false;
+        }
+        
+        private void ClearHighlights(UltraTreeNode node)
+        {
+            // A null node means every root in l. Otherwise children are cleared before the node
+            // itself, over the whole subtree.
+            if (node == null)
+            {
+                foreach (UltraTreeNode ultraTreeNode in this.l.Nodes)
+                {
+                    this.ClearHighlights(ultraTreeNode);
+                }
+                return;
+            }
+            foreach (UltraTreeNode ultraTreeNode in node.Nodes)
+            {
+                this.ClearHighlights(ultraTreeNode);
+            }
+            dc(node, false);
+        }
+        private void HighlightActiveItems(ViewMan requestedViewMan, UltraTreeNode documentNode)
+        {
+            this.ClearHighlights(null);
+            Document document = documentNode.Tag as Document;
+            if (document == null)
+            {
+                return;
+            }
+            // The highlight is cleared on all documents first, so a document that is not active
+            // ends with no highlight at all.
+            if (document != Brivelin.CyCore.Application.ActiveDocument)
+            {
+                return;
+            }
+            dc(documentNode, true);
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            if (environment == null)
+            {
+                return;
+            }
+            ViewMan viewMan = requestedViewMan;
+            if (viewMan == null)
+            {
+                IViewMap activeViewMap = Brivelin.CyCore.Application.ActiveViewMap;
+                if (activeViewMap == null)
+                {
+                    return;
+                }
+                viewMan = activeViewMap.ViewMan;
+            }
+            UltraTreeNode ultraTreeNode = this.cs(documentNode, document);
+            if (ultraTreeNode != null)
+            {
+                foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
+                {
+                    if (ultraTreeNode2.Tag is ViewCategory)
+                    {
+                        foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                        {
+                            IView view = ultraTreeNode3.Tag as IView;
+                            if (view != null)
+                            {
+                                if (view == Brivelin.CyCore.Application.ActiveView)
+                                {
+                                    dc(ultraTreeNode3, true);
+                                }
+                                else
+                                {
+                                    dc(ultraTreeNode3, false);
+                                }
+                            }
+                        }
+                    }
+                    IView view2 = ultraTreeNode2.Tag as IView;
+                    if (view2 != null)
+                    {
+                        if (view2 == Brivelin.CyCore.Application.ActiveView)
+                        {
+                            dc(ultraTreeNode2, true);
+                        }
+                        else
+                        {
+                            dc(ultraTreeNode2, false);
+                        }
+                    }
+                }
+            }
+            // A checked foil shell that is the active foil of the active view map wins over every
+            // building. It is highlighted, visibility is adjusted, and the method returns without
+            // visiting any building, story or layer.
+            foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+            {
+                BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
+                if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                {
+                    dc(ultraTreeNode2, true);
+                    viewMan.AdjustVisibility();
+                    return;
+                }
+            }
+            bool flag = false;
+            BBuilding building = this.cw(environment);
+            foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+            {
+                BBuilding building2 = ultraTreeNode2.Tag as BBuilding;
+                if (building2 == null)
+                {
+                    BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
+                    if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                    {
+                        dc(ultraTreeNode2, true);
+                        continue;
+                    }
+                    continue;
+                }
+                else
+                {
+                    BStory story = this.cx();
+                    bool flag2 = false;
+                    bool @checked = ultraTreeNode2.CheckedState == CheckState.Checked;
+                    bool flag3 = building2 == building;
+                    if (@checked)
+                    {
+                        if (flag3)
+                        {
+                            if (story != null)
+                            {
+                                // When the current building is checked, its CurrentStory is
+                                // overwritten with cx when cx is non-null, before cz runs.
+                                building2.CurrentStory = story;
+                            }
+                            this.cz(building2);
+                        }
+                        flag2 = true;
+                        flag = true;
+                        dc(ultraTreeNode2, flag3);
+                    }
+                    else
+                    {
+                        dc(ultraTreeNode2, false);
+                    }
+                    // The chosen story falls back to the building's CurrentStory only for the
+                    // current building. Other buildings keep cx, which may be null.
+                    if (flag3 && story == null)
+                    {
+                        story = building2.CurrentStory;
+                    }
+                    bool flag4 = false;
+                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                    {
+                        BStory story2 = ultraTreeNode3.Tag as BStory;
+                        if (story2 != null)
+                        {
+                            bool flag5 = ultraTreeNode3.CheckedState == CheckState.Checked;
+                            bool flag6 = story2 == story;
+                            // flag7 always equals flag2. A story's children are highlighted only
+                            // when their building node is checked; otherwise they go to db.
+                            bool flag7 = flag2;
+                            if (flag2)
+                            {
+                                if (flag3 && @checked && flag6 && flag5)
+                                {
+                                    dc(ultraTreeNode3, true);
+                                }
+                            }
+                            else
+                            {
+                                flag7 = false;
+                            }
+                            if (flag5)
+                            {
+                                flag4 = true;
+                            }
+                            bool flag8 = false;
+                            foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                            {
+                                BFoil foil = ultraTreeNode4.Tag as BFoil;
+                                if (foil != null)
+                                {
+                                    bool flag9 = ultraTreeNode4.CheckedState == CheckState.Checked;
+                                    bool flag10 = foil == story2.CurrentFoil;
+                                    if (flag7)
+                                    {
+                                        dc(ultraTreeNode4, false);
+                                        // The highlight is cleared first and then set again only
+                                        // when all six conditions hold. The HighlightActiveFoil
+                                        // call below can still mark nested layers.
+                                        if (flag3 && @checked && flag6 && flag5 && flag9 && flag10)
+                                        {
+                                            dc(ultraTreeNode4, true);
+                                        }
+                                        HighlightActiveFoil(ultraTreeNode4);
+                                    }
+                                    else
+                                    {
+                                        this.db(ultraTreeNode4);
+                                    }
+                                    if (flag9)
+                                    {
+                                        flag8 = true;
+                                    }
+                                }
+                            }
+                            if (flag7)
+                            {
+                                dc(ultraTreeNode3, flag6);
+                            }
+                            else
+                            {
+                                this.db(ultraTreeNode3);
+                            }
+                            // In the y state, a story whose layers are all unchecked gets the
+                            // current layer of the building's current story checked and passed to
+                            // bb. This runs for each such story node and always targets the
+                            // current story, not the story being visited.
+                            if (this.y && !flag8)
+                            {
+                                UltraTreeNode ultraTreeNode5 = this.cr(this.cr(ultraTreeNode2, building2.CurrentStory), building2.CurrentStory.CurrentFoil);
+                                dc(ultraTreeNode5, false);
+                                ultraTreeNode5.CheckedState = CheckState.Checked;
+                                dc(ultraTreeNode5, true);
+                                this.bb(building2.CurrentStory.CurrentFoil, viewMan, true);
+                                flag8 = true;
+                            }
+                        }
+                    }
+                    // In the y state, a building with no checked story gets its current story node
+                    // checked. dc is called with false before the check and with true after it.
+                    if (this.y && !flag4)
+                    {
+                        UltraTreeNode ultraTreeNode5 = this.cr(ultraTreeNode2, building2.CurrentStory);
+                        dc(ultraTreeNode5, false);
+                        ultraTreeNode5.CheckedState = CheckState.Checked;
+                        dc(ultraTreeNode5, true);
+                        flag4 = true;
+                    }
+                }
+            }
+            // When no building is checked, every checked foil shell is highlighted instead.
+            if (!flag)
+            {
+                foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+                {
+                    if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                    {
+                        dc(ultraTreeNode2, true);
+                    }
+                }
+            }
+            viewMan.AdjustVisibility();
+        }
+        private static void HighlightActiveFoil(UltraTreeNode node)
+        {
+            bool flag = false;
+            // The flag is tested inside the loop, so once a match is found the parent is
+            // highlighted again on every later pass. Only BFoil children are searched further;
+            // other child nodes stop the descent.
+            foreach (UltraTreeNode childNode in node.Nodes)
+            {
+                BFoil foil = childNode.Tag as BFoil;
+                if (foil != null)
+                {
+                    if (foil == Brivelin.CyCore.Application.ActiveFoil)
+                    {
+                        DocumentViewer.dc(childNode, true);
+                        flag = true;
+                    }
+                    else
+                    {
+                        DocumentViewer.HighlightActiveFoil(childNode);
+                    }
+                }
+                if (flag)
+                {
+                    DocumentViewer.dc(node, true);
+                }
+            }
+        }
+
+        private void InsertViewNode(UltraTreeNode documentNode, UltraTreeNode parentNode, IView view)
+        {
+            // The key joins the document guid and the view guid, so the same view under two
+            // documents gets two different keys.
+            string text = view.ViewGuid.ToString();
+            Document document = documentNode.Tag as Document;
+            if (document != null)
+            {
+                text = document.DocumentGuid + text;
+            }
+            UltraTreeNode ultraTreeNode = null;
+            BView viewFoil = view.ViewMap.ViewFoil;
+            // A failed Add, such as a key that is already present, is logged and the node is left
+            // out.
+            try
+            {
+                // With no Document on the tag, no node is created and nothing else happens.
+                if (document != null)
+                {
+                    ultraTreeNode = parentNode.Nodes.Add(text, document.DocumentName + Document.docNameViewNameSeperator + viewFoil.ViewName);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logging.Log(null, "InsertViewNode", ex, LoggingType.Error);
+                return;
+            }
+            if (ultraTreeNode != null)
+            {
+                if (viewFoil != null)
+                {
+                    ultraTreeNode.LeftImages.Add(viewFoil.CreateTreeImage());
+                }
+                else
+                {
+                    // The view form's icon is scaled to 16 by 16, the same size as the other left
+                    // images.
+                    Bitmap value = new Bitmap(((Form)view.ViewMap.ViewForm).Icon.ToBitmap(), 16, 16);
+                    ultraTreeNode.LeftImages.Add(value);
+                }
+                ultraTreeNode.Override.LabelEdit = DefaultableBoolean.True;
+                ultraTreeNode.Override.NodeStyle = NodeStyle.Standard;
+                // The node starts checked and is unchecked when the view form is hidden. The Tag
+                // is set last, after the check state is final.
+                ultraTreeNode.CheckedState = CheckState.Checked;
+                if (!view.ViewMap.ViewForm.Visible)
+                {
+                    ultraTreeNode.CheckedState = CheckState.Unchecked;
+                }
+                ultraTreeNode.Tag = view;
+            }
+        }
+    }
+}

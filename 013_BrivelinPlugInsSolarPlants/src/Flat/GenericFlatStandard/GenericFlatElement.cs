@@ -1,0 +1,253 @@
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyPlugIn;
+using Brivelin.CyPlugIn.Interfaces;
+using Brivelin.CySolid;
+using Brivelin.CySolid.Collections;
+using Brivelin.CyUtil;
+using Brivelin.CyVisu.Public;
+using Brivelin.PlugIns.SolarPlants.Flat.Flex;
+using Brivelin.PlugIns.SolarPlants.Flat.FlatBase;
+using Brivelin.PlugIns.SolarPlants.Flat.Internals;
+using Brivelin.PlugIns.SolarPlants.Resources;
+using System;
+using System.Runtime.Serialization;
+
+namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
+{
+	/// <summary>
+	/// Row element of a generic flat-roof plant. It builds the 3D nodes for the stands, modules and
+	/// axis profiles, plus the 2D module symbols, for one grid row.
+	/// </summary>
+	[Serializable]
+	public class GenericFlatElement : FlatRoofElementBase
+	{
+		internal static V2DObjectList moduleSymbol2D;
+
+		public GenericFlatElement(Document doc, SolarModulRowProperties props) : base(doc, props)
+		{
+		}
+
+		public GenericFlatElement(GenericFlatElement source) : base(source)
+		{
+		}
+
+		public GenericFlatElement(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		/// <summary>
+		/// A copy gets a fresh object GUID. CloneUndo keeps the GUID so the undo copy still refers
+		/// to the same object.
+		/// </summary>
+		public override object Clone()
+		{
+			GenericFlatElement obj = new GenericFlatElement(this);
+			obj.objectGuid = Guid.NewGuid();
+			return obj;
+		}
+
+		public override object CloneUndo()
+		{
+			return new GenericFlatElement(this);
+		}
+
+		public override string GetTypeName(TypeNameCase nameCase)
+		{
+			return nameCase switch
+			{
+				TypeNameCase.Plural => Strings.strGenericFlatRoofPlural, 
+				TypeNameCase.Genitive => Strings.strGenericFlatRoofGenitive, 
+				_ => Strings.strGenericFlatRoofSingular, 
+			};
+		}
+
+		/// <summary>
+		/// These statics are shared by every instance, so a reset affects all rows at once.
+		/// </summary>
+		internal static void ResetCache()
+		{
+			cachedString1 = "";
+			cachedString2 = "";
+			moduleSymbol2D = null;
+		}
+
+		internal static string cachedString1 = "";
+
+		internal static string cachedString2 = "";
+
+		/// <summary>
+		/// Only the first 3D view found decides visibility. With no document or no 3D view, the
+		/// subtype counts as visible.
+		/// </summary>
+		private bool IsSubTypeVisible(int subType)
+		{
+			ViewMan3D viewMan3D = null;
+			if (objectDocument != null)
+			{
+				foreach (IView view in objectDocument.Views)
+				{
+					viewMan3D = view.ViewMap.ViewMan as ViewMan3D;
+					if (viewMan3D != null)
+					{
+						break;
+					}
+				}
+			}
+			if (viewMan3D != null)
+			{
+				return viewMan3D.ViewVisibilities.IsObjectSubTypeVisible(this, subType);
+			}
+			return true;
+		}
+
+		private void AddAxisProfiles(GenericFlatProperties plantProps, GridFlex grid, Line3[] axisCoords)
+		{
+			if (axisCoords != null && plantProps != null && visualizationObject != null && IsSubTypeVisible(1))
+			{
+				// Profile tilt in radians is 90° minus the module slope. For example, a slope of
+				// 10° gives 80°, about 1.396 rad.
+				double num = (0.0 - (plantProps.ModuleSlope - 90.0)) * (Math.PI / 180.0);
+				Matrix34 matrix = Matrix34.RotationX((0.0 - plantProps.ModuleSlope) * (Math.PI / 180.0));
+				// Offset from the axis line to the profile centre. It is half the profile height
+				// up and half its width across, rotated with the module plane.
+				Vector3 vector = new Vector3(0.0, plantProps.ProfileHeightH / 2.0, plantProps.ProfileWidthH / 2.0);
+				// The second profile lies AxisDistance further along the tilted plane than the
+				// first.
+				Vector3 vector2 = new Vector3(0.0, vector.y + plantProps.AxisDistance, 0.0);
+				vector = matrix.MultNormalNotNormalize(vector);
+				vector2 = matrix.MultNormalNotNormalize(vector2);
+				SolidCollList solidCollList = new SolidCollList();
+				Line3[] array = axisCoords;
+				foreach (Line3 line in array)
+				{
+					Line3List line3List = new Line3List();
+					Vector3 vector3 = line.p2 - line.p1;
+					// Axis lines are stored at z = 0, so each profile is raised to StandHeight1
+					// here.
+					Vector3 vector4 = new Vector3(line.p1.x, line.p1.y, plantProps.StandHeight1) + vector;
+					Vector3 vector5 = vector4 + vector3;
+					Vector3 vector6 = vector4 + vector2;
+					Vector3 vector7 = vector6 + vector3;
+					Line3 item = new Line3(vector4, vector5);
+					Line3 item2 = new Line3(vector6, vector7);
+					line3List.Add(item);
+					line3List.Add(item2);
+					Line3List line3List2 = line3List;
+					foreach (Line3 item3 in line3List2)
+					{
+						Solid solid = plantProps.CreateProfileSolid(item3, num);
+						if (solid != null)
+						{
+							solidCollList.Add(solid);
+						}
+					}
+				}
+				foreach (Solid item4 in solidCollList)
+				{
+					ISceneNode iSceneNode = item4.VisualizationObject(visualizationMaterials);
+					visualizationObject.AddChild(iSceneNode);
+				}
+			}
+		}
+
+		protected override void RebuildVisuObject()
+		{
+			SolarModulRowProperties rowProps = RowProps;
+			// The rebuild only runs on an empty visualization object. Any existing children mean
+			// it is already built.
+			if (rowProps == null || visualizationObject == null || visualizationObject.ChildCount != 0)
+			{
+				return;
+			}
+			BaseSolarArea parentAreaElement = ParentAreaElement;
+			if (parentAreaElement == null)
+			{
+				return;
+			}
+			SolarAreaProperties props = parentAreaElement.Props;
+			if (props == null)
+			{
+				return;
+			}
+			if (!(parentAreaElement.IPlantProperties is GenericFlatProperties genericFlatProperties))
+			{
+				return;
+			}
+			if (!(props.Grid is GenericFlatGrid genericFlatGrid))
+			{
+				return;
+			}
+			((V2DObjectCollList)replacement2D).Clear();
+			int fieldCountX = genericFlatGrid.FieldCountX;
+			int fieldCountY = genericFlatGrid.FieldCountY;
+			// The row index must address an existing grid row, otherwise nothing is drawn.
+			if (fieldCountX == 0 || fieldCountY == 0 || rowProps.RowIndex >= fieldCountY)
+			{
+				return;
+			}
+			GridRow gridRow = genericFlatGrid.GridRows[rowProps.RowIndex];
+			if (gridRow.StandCoords != null)
+			{
+				for (int i = 0; i < gridRow.StandCoords.Length; i++)
+				{
+					Vector2 vector = gridRow.StandCoords[i];
+					ISceneNode iSceneNode = genericFlatProperties.NodeStand.Clone() as ISceneNode;
+					// The stand is lifted by half its bounding-box height, so a node centred on
+					// its origin rests on z = 0.
+					iSceneNode.LocalTransform.Move(vector.x, vector.y, 0.5 * iSceneNode.WorldBounds.BoxHeight);
+					visualizationObject.AddChild(iSceneNode);
+				}
+			}
+			if (!props.DefaultDirY)
+			{
+				Matrix4.RotationZ(Math.PI / 2.0);
+			}
+			double num = 0.0;
+			if (genericFlatProperties.ModuleOrientation == eModuleOrientation.Horizontal)
+			{
+				num = Math.PI / 2.0;
+			}
+			// Modules sit at the mean of both stand heights. For example, heights 0.3 and 0.7 give
+			// 0.5.
+			double num2 = (genericFlatProperties.StandHeight1 + genericFlatProperties.StandHeight2) / 2.0;
+			ISceneNode iSceneNode2 = genericFlatProperties.SolarModule;
+			// Composed transform: lift by half the module thickness plus the profile height, turn
+			// for horizontal orientation, then tilt by the slope. The per-field translation is
+			// appended in the loop.
+			Matrix4 matrix = Matrix4.Translation(0.0, 0.0, 0.5 * iSceneNode2.WorldBounds.BoxHeight + genericFlatProperties.ProfileHeightH) * Matrix4.RotationZ(num) * Matrix4.RotationX((0.0 - genericFlatProperties.ModuleSlope) * (Math.PI / 180.0));
+			for (int j = 0; j < fieldCountX; j++)
+			{
+				int rowIndex = rowProps.RowIndex;
+				if (!genericFlatGrid.Fields[j, rowIndex].PlaceModule)
+				{
+					continue;
+				}
+				Vector2 gridFieldPoint = genericFlatGrid.GetGridFieldPoint(j, rowIndex);
+				iSceneNode2 = genericFlatProperties.SolarModule.Clone() as ISceneNode;
+				Matrix4 matrix2 = matrix * Matrix4.Translation(gridFieldPoint.x, gridFieldPoint.y, num2);
+				iSceneNode2.LocalTransform.Transform(matrix2);
+				V2DObjectList symbol = moduleSymbol2D.Clone() as V2DObjectList;
+				((V2DObjectCollList)symbol).Transform(matrix2);
+				foreach (V2DObject item in symbol)
+				{
+					// Assignable fields use the module line style, all others the system line
+					// style.
+					item.LineProps = (genericFlatGrid.Fields[j, rowProps.RowIndex].IsAssignable ? props.ModuleLineProps : props.SystemLineProps);
+				}
+				visualizationObject.AddChild(iSceneNode2);
+				((V2DObjectCollList)replacement2D).AddRange(symbol);
+			}
+			AddAxisProfiles(genericFlatProperties, genericFlatGrid, gridRow.AxisCoords);
+			// Everything above is built in grid-local coordinates and is moved to world space once
+			// here, for both 3D and 2D.
+			visualizationObject.TransformControl.SetTransform(genericFlatGrid.LocalToWorldTransformation);
+			((V2DObjectCollList)replacement2D).Transform(genericFlatGrid.LocalToWorldTransformation);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace NineRays.Decompiler
+{
+    using System;
+
+    /// <summary>
+    /// Dummy class for decompilation support.
+    /// </summary>
+    internal class NotDecompile : Attribute
+    {
+
+    }
+}

@@ -1,0 +1,616 @@
+namespace Brivelin.PlugIns.SolarPlants.PartsList
+{
+    using FenviVan.MelvaTix.Elements.Roof;
+    using Brivelin.CyAEC;
+    using Brivelin.CyAEC.Elements;
+    using Brivelin.CyAEC.Model;
+    using Brivelin.CyCore;
+    using Brivelin.CyCore.Export;
+    using Brivelin.CyCore.Serialization;
+    using Brivelin.CyGUI.Base;
+    using Brivelin.CyGUI.Database;
+    using Brivelin.CyMath;
+    using Brivelin.CyMath.Geo2D;
+    using Brivelin.CyUtil;
+    using Brivelin.CyVisu;
+    using Brivelin.CyVisu.Public;
+    using Brivelin.PlugIns.SolarPlants;
+    using Brivelin.PlugIns.SolarPlants.Flat;
+    using Brivelin.PlugIns.SolarPlants.Flat.Flex;
+    using Brivelin.PlugIns.SolarPlants.Resources;
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.IO;
+    
+    /// <summary>
+    /// Tracks the solar plants and solar areas of the active document and builds their parts lists.
+    /// It reacts to document events and to changes of chimneys, roof windows and dormers, and holds
+    /// the static article catalogues loaded from CSV files in the culture folder.
+    /// </summary>
+    public class PartsListHandler
+    {
+        private readonly List<PlantListItem> plantList;
+        private static List<MountingArticle> assemblySystemArticles;
+        private static List<ModuleArticle> panels;
+        private Brivelin.CyCore.Document activeDocument;
+        private int plantCounter = 1;
+
+        internal event EventHandler OrderChanged;
+        internal event EventHandler PartsListRebuilded;
+        internal event EventHandler SelectionChanged;
+
+        internal PartsListHandler()
+        {
+            // These handlers are attached to static events, so this instance stays reachable for
+            // as long as those events hold it.
+            Application.DocManager.DocumentLoaded += new DocumentEventHandler(this.OnDocumentLoaded);
+            Application.DocManager.ActiveDocumentChanged += new DocumentEventHandler(this.OnActiveDocumentChanged);
+            Application.DocManager.DocumentClosed += new DocumentEventHandler(this.OnDocumentClosed);
+            Application.DocManager.DocumentCreated += new DocumentEventHandler(this.OnDocumentCreated);
+            Document.ChangedObjects += new ChangeObjectsEventHandler(this.OnChangedObjects);
+            plantList = new List<PlantListItem>();
+        }
+
+        /// <summary>
+        /// Exposes the live list itself; index 0 is the summary placeholder once RefreshPlantList
+        /// has run.
+        /// </summary>
+        internal List<PlantListItem> PlantList =>
+            plantList;
+
+        /// <summary>
+        /// Inserts a row into the parts list of the plant or area with GUID b. OrderChanged is
+        /// raised whenever a plant or area is found, even if nothing was inserted.
+        /// </summary>
+        internal void AddPartsListItem(PlantPartsListItem a, Guid b)
+        {
+            BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarPlant;
+            if (plant != null)
+            {
+                if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
+                {
+                    ((BaseRoofSolarPlantProperties) plant.ExtendedProps).PartsList.InsertPartsListData(a);
+                }
+                if (this.OrderChanged != null)
+                {
+                    this.OrderChanged(this, null);
+                }
+            }
+            else
+            {
+                BaseSolarArea solarArea = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarArea;
+                if (solarArea != null)
+                {
+                    SolarPlantPartsListProperties partsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+                    if (partsListProps != null)
+                    {
+                        partsListProps.PartsList.InsertPartsListData(a);
+                    }
+                    if (this.OrderChanged != null)
+                    {
+                        this.OrderChanged(this, null);
+                    }
+                }
+            }
+        }
+
+        private void OnDocumentLoaded(DocumentEventArgs a)
+        {
+            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            this.RefreshPlantList(true);
+            this.activeDocument = a.Document;
+        }
+
+        private void OnActiveDocumentChanged(DocumentEventArgs a)
+        {
+            this.activeDocument = a.Document;
+            this.RefreshPlantList(false);
+        }
+
+        private void OnDocumentCreated(DocumentEventArgs a)
+        {
+            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            a.Document.SelectingBaseObject += new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            this.activeDocument = a.Document;
+        }
+
+        private void OnChangedObjects(object a, ChangeObjectsEventArgs b)
+        {
+            // Only changes from the active document are handled; other open documents are ignored.
+            if (a == this.activeDocument)
+            {
+                foreach (IBaseObject obj2 in b.Objects)
+                {
+                    if (obj2 is BaseRoofShapeEx)
+                    {
+                        SolarPlants.JL(obj2.Document, (BaseRoofShapeEx) obj2);
+                    }
+                    if ((obj2 is BaseChimney) || (obj2 is BaseRoofWindow))
+                    {
+                        this.UpdateAffectedPlants(obj2);
+                    }
+                    BaseSolarPlant plant = obj2 as BaseSolarPlant;
+                    if (plant != null)
+                    {
+                        // Detach before attaching so each plant holds this handler at most once,
+                        // however often ChangedObjects reports the same plant.
+                        plant.PlantProps.AppliedToObject -= new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
+                        plant.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
+                    }
+                }
+            }
+        }
+
+        private void UpdateAffectedPlants(IBaseObject a)
+        {
+            if (a is BaseChimney)
+            {
+                foreach (PlantListItem item in plantList)
+                {
+                    bool flag = false;
+                    BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                    if (plant != null)
+                    {
+                        // A chimney can only affect plants on the same roof. A plant that already
+                        // has invalid module indices is always updated; any other plant is updated
+                        // only if its bounds meet the chimney's bounds.
+                        if (plant.ParentRoofCrease.ParentRoof == ((BaseChimney) a).ParentRoof)
+                        {
+                            BaseRoofSolarPlantProperties extendedProps = plant.ExtendedProps as BaseRoofSolarPlantProperties;
+                            if ((extendedProps != null) && (extendedProps.InvalidIndizies.Count > 0))
+                            {
+                                flag = true;
+                            }
+                            else
+                            {
+                                IBounds worldBounds = ((BConstructionalElement) a).GetVisualizationObject().WorldBounds;
+                                IBounds bounds2 = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
+                                // World bounds are reduced to axis-aligned rectangles in plan (x,
+                                // y), so height is ignored in this test.
+                                Poly2 poly = new Poly2();
+                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMin.y));
+                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMin.y));
+                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMax.y));
+                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMax.y));
+                                Poly2 poly2 = new Poly2();
+                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMin.y));
+                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMin.y));
+                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMax.y));
+                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMax.y));
+                                if (poly2.IsAnyPointInside(poly))
+                                {
+                                    flag = true;
+                                }
+                            }
+                        }
+                        if (flag)
+                        {
+                            // InitializeUpdate and FinalizeUpdate are paired in try/finally, so
+                            // the update bracket is closed even if UpdateSolarPlant throws.
+                            bool initialized = plant.InitializeUpdate();
+                            try
+                            {
+                                plant.UpdateSolarPlant(false, false, true, false);
+                            }
+                            finally
+                            {
+                                plant.FinalizeUpdate(initialized);
+                            }
+                        }
+                    }
+                }
+            }
+            // Roof windows and dormers match plants by roof section rather than by geometry. For a
+            // chimney both casts give null, so this loop does nothing.
+            BaseRoofWindow window = a as BaseRoofWindow;
+            BaseDormerShape shape = a as BaseDormerShape;
+            foreach (PlantListItem item2 in plantList)
+            {
+                BaseSolarPlant plant2 = a.Document.FindBaseObjectByGuid(item2.Guid) as BaseSolarPlant;
+                if (((shape != null) || (window != null)) && (plant2 != null))
+                {
+                    bool flag3;
+                    if (window != null)
+                    {
+                        flag3 = plant2.ParentRoofCrease.ParentSection == window.ParentRoofCrease.ParentSection;
+                    }
+                    else
+                    {
+                        flag3 = plant2.ParentRoofCrease.ParentSection == shape.ParentSection;
+                    }
+                    if (flag3)
+                    {
+                        bool flag4 = plant2.InitializeUpdate();
+                        try
+                        {
+                            plant2.UpdateSolarPlant(false, false, true, false);
+                        }
+                        finally
+                        {
+                            plant2.FinalizeUpdate(flag4);
+                        }
+                    }
+                }
+            }
+        }
+
+        private void OnDocumentClosed(DocumentEventArgs a)
+        {
+            a.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            a.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            plantList.Clear();
+        }
+
+        /// <summary>
+        /// The flag attaches change handlers to each plant and area. The load path passes true;
+        /// switching the active document passes false, so handlers are not attached a second time.
+        /// </summary>
+        private void RefreshPlantList(bool a)
+        {
+            // The counter restarts at 1 and grows by one per listed plant or area. New objects are
+            // later named from it through strSolarPlantCounter.
+            plantCounter = 1;
+            plantList.Clear();
+            // Entry 0 is the placeholder for the summary across all plants. Loops over real plants
+            // and areas therefore start at index 1.
+            plantList.Add(new PlantListItem(Guid.Empty, Strings.strAllPlants));
+            BEnvironment environment = AECManager.GetEnvironment(activeDocument);
+            foreach (BaseSolarPlant plant in environment.GetObjects(ObjectSearchScope.All, null, typeof(BaseSolarPlant)))
+            {
+                string objectName = plant.PlantProps.ObjectName;
+                // Plants without a name in PlantProps fall back to the name held by the
+                // roof-mounted extended properties.
+                if (string.IsNullOrEmpty(objectName))
+                {
+                    BaseRoofSolarPlantProperties extendedProps = plant.ExtendedProps as BaseRoofSolarPlantProperties;
+                    if (extendedProps != null)
+                    {
+                        objectName = extendedProps.ObjectName;
+                    }
+                }
+                plantList.Add(new PlantListItem(plant.ObjectGuid, objectName));
+                this.plantCounter++;
+                if (a)
+                {
+                    plant.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
+                }
+            }
+            foreach (BaseSolarArea area in environment.GetObjects(ObjectSearchScope.All, null, typeof(BaseSolarArea)))
+            {
+                string objectName = area.Props.ObjectName;
+                plantList.Add(new PlantListItem(area.ObjectGuid, objectName));
+                this.plantCounter++;
+                if (a)
+                {
+                    area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                }
+            }
+            if (this.OrderChanged != null)
+            {
+                this.OrderChanged(this, null);
+            }
+        }
+
+        private static void LoadMountingArticles(List<MountingArticle> a, string b)
+        {
+            a.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            if (File.Exists(path))
+            {
+                DataTable table = new CsvFileLoader(path).Load();
+                for (int i = 0; i < table.Rows.Count; i++)
+                {
+                    DataRow row = table.Rows[i];
+                    // Rows with an empty column 1 are skipped. Column 5 is the article number;
+                    // when it repeats, the first row wins and later rows are dropped.
+                    if ((string) row[1] != string.Empty)
+                    {
+                        string articleNumber = row[5].ToString();
+                        MountingArticle article = a.Find(e => e.ArticleNumber == articleNumber);
+                        if (article == null)
+                        {
+                            article = new MountingArticle(row);
+                            a.Add(article);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void LoadModuleArticles(List<ModuleArticle> a, string b)
+        {
+            a.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            if (File.Exists(path))
+            {
+                DataTable table = new CsvFileLoader(path).Load();
+                for (int i = 0; i < table.Rows.Count; i++)
+                {
+                    DataRow row = table.Rows[i];
+                    // Only rows with a non-empty column 0 are kept, and duplicates are not
+                    // filtered here.
+                    if (!string.IsNullOrEmpty(row[0].ToString()))
+                    {
+                        ModuleArticle item = new ModuleArticle(row);
+                        a.Add(item);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Merges the lists of all plants and areas into one list under Guid.Empty, then recomputes
+        /// the rounded amounts of the merged rows.
+        /// </summary>
+        internal PlantPartsList BuildSummaryPartsList()
+        {
+            PlantPartsList list = new PlantPartsList {
+                Name = ResourceHelper.GetString("strSumPartsList"),
+                ID = Guid.Empty.ToString()
+            };
+            // Start at 1 to skip the summary entry. Entry 0 carries Guid.Empty, and
+            // BuildPartsList(Guid.Empty) calls back into this method, so including it would
+            // recurse without end.
+            for (int i = 1; i < plantList.Count; i++)
+            {
+                PlantPartsList list2 = this.BuildPartsList(plantList[i].Guid);
+                foreach (PlantPartsListItem item2 in list2.ItemList)
+                {
+                    list.InsertPartsListData(item2);
+                }
+            }
+            foreach (PartsListItem item3 in list.ItemList)
+            {
+                // Round the net amount up to whole sales units. For example, AmountNet 10.5 with
+                // UnitAmount 3 gives 3.5, which becomes an Amount of 4.
+                item3.Amount = Math.Ceiling((item3.AmountNet / item3.UnitAmount));
+            }
+            return list;
+        }
+
+        internal PlantPartsList BuildPartsList(Guid a)
+        {
+            if (a == Guid.Empty)
+            {
+                return BuildSummaryPartsList();
+            }
+            // For an unknown GUID or an object that is neither plant nor area, an empty list is
+            // returned.
+            PlantPartsList list = new PlantPartsList();
+            IBaseObject obj2 = activeDocument.FindBaseObjectByGuid(a);
+            if (obj2 is BaseSolarPlant)
+            {
+                BaseSolarPlant plant = (BaseSolarPlant) obj2;
+                if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
+                {
+                    list = (PlantPartsList)plant.PartsListProps.PartsList;
+                    ((BaseRoofSolarPlantProperties)plant.ExtendedProps).jO();
+                }
+                list.Name = plant.PlantProps.ObjectName;
+                list.ID = plant.ObjectGuid.ToString();
+                return list;
+            }
+            if (!(obj2 is BaseSolarArea))
+                return list;
+            BaseSolarArea solarArea = (BaseSolarArea) obj2;
+            list = (solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties).PartsList;
+            list.Name = solarArea.Props.ObjectName;
+            return list;
+        }
+
+        internal void RebuildPartsList(BaseSolarPlant a, bool b = true)
+        {
+            if (a.ExtendedProps is RoofMountingProfileSystemProperties ext)
+            {
+                // A failure in the parts-list creator is logged and swallowed. Name, ID and the
+                // PartsListRebuilded event still follow.
+                try
+                {
+                    SolarPlantPartsListProperties partsListProps = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+                    PartsListCreator.MP(a.PlantProps, ext, partsListProps);
+                }
+                catch (Exception exception)
+                {
+                    Logging.Log(this, exception);
+                }
+                ext.PartsList.Name = ext.ObjectName;
+                BaseSolarPlant parent = ext.Parent as BaseSolarPlant;
+                if (parent != null)
+                {
+                    ext.PartsList.ID = parent.ObjectGuid.ToString();
+                }
+            }
+            // Callers pass false to rebuild without notifying listeners.
+            if (this.PartsListRebuilded != null && b)
+            {
+                this.PartsListRebuilded(null, null);
+            }
+        }
+
+        private void OnSelectingBaseObject(object a, SelectObjectEventArgs b)
+        {
+            if (b.BaseObject is BaseSolarPlant && this.SelectionChanged != null)
+            {
+                this.SelectionChanged(b.BaseObject, b);
+            }
+        }
+
+        private void OnDocumentBaseObjectModified(Brivelin.CyCore.Document a, BaseObjectEventArgs b)
+        {
+            if (a == this.activeDocument)
+            {
+                // Changes to roof windows, chimneys and dormers update neighbouring plants; plant
+                // and area events maintain the list.
+                if ((b.Sender is BaseRoofWindow) || (b.Sender is BaseChimney) || (b.Sender is BaseDormerShape))
+                {
+                    this.UpdateAffectedPlants(b.Sender);
+                }
+                else if ((b.Sender is BaseSolarPlant) || (b.Sender is BaseSolarArea))
+                {
+                    switch (b.Description)
+                    {
+                        case BaseObjectEventDescription.ObjectCreated:
+                        case BaseObjectEventDescription.ObjectModified:
+                        {
+                            // Both creation and modification append a new entry named from the
+                            // counter. The name is then written back to the object from that last
+                            // entry.
+                            plantList.Add(new PlantListItem(b.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
+                            if (b.Sender is BaseSolarPlant)
+                            {
+                                BaseSolarPlant sender = (BaseSolarPlant) b.Sender;
+                                sender.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
+                                sender.PlantProps.ObjectName = plantList[plantList.Count - 1].Name;
+                                this.RebuildPartsList(sender, true);
+                            }
+                            else
+                            {
+                                BaseSolarArea area = (BaseSolarArea) b.Sender;
+                                area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                                foreach (IAECElement element in area.Children)
+                                {
+                                    if (element is SolarModulRowElement)
+                                    {
+                                        ((SolarModulRowElement)element).RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                                    }
+                                }
+                                area.Props.ObjectName = plantList[plantList.Count - 1].Name;
+                                this.RebuildAreaPartsList(area);
+                            }
+                            break;
+                        }
+                        case BaseObjectEventDescription.ObjectDeleted:
+                        case BaseObjectEventDescription.ObjectModifyingAborted:
+                            // If no entry matches, Find returns null and List.Remove(null) returns
+                            // false without throwing, so an unknown object is ignored.
+                            plantList.Remove(plantList.Find(item2 => (item2.Guid == b.Sender.ObjectGuid)));
+                            if (this.PartsListRebuilded != null)
+                            {
+                                this.PartsListRebuilded(null, null);
+                            }
+                            break;
+                    }
+                }
+            }
+        }
+
+        private void RebuildAreaPartsList(BaseSolarArea a)
+        {
+            SolarPlantPartsListProperties properties = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+            if (properties == null)
+            {
+                // Create the parts-list properties on first use so the creator always has a target
+                // to fill.
+                properties = new SolarPlantPartsListProperties(typeof(BaseSolarArea), 0);
+                a.Properties.Add((BaseProperties) properties);
+            } 
+            try
+            {
+                PartsListCreator.Mq(a, properties);
+            }
+            catch (Exception exception)
+            {
+                Logging.Log(this, exception);
+            }
+            properties.PartsList.Name = properties.ObjectName;
+            BaseSolarArea parent = properties.Parent as BaseSolarArea;
+            if (parent != null)
+            {
+                properties.PartsList.ID = parent.ObjectGuid.ToString();
+            }
+            if (this.PartsListRebuilded != null)
+            {
+                this.PartsListRebuilded(null, null);
+            }
+        }
+
+        /// <summary>
+        /// Shared handler for plant dialog applies, area rebuilds and module-row rebuilds.
+        /// </summary>
+        private void OnPlantOrAreaChanged(object a, object b)
+        {
+            // Every listed plant is renamed and rebuilt whatever the sender was. The area branch
+            // depends only on the sender, either an area or a module row resolved to its parent
+            // area.
+            for (int i = 1; i < PlantList.Count; i++)
+            {
+                PlantListItem item = PlantList[i];
+                BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                if (plant != null)
+                {
+                    PlantListItem item2 = plantList.Find(e => (e.Guid == plant.ObjectGuid));
+                    if (item2 != null)
+                    {
+                        item2.Name = plant.PlantProps.ObjectName;
+                    }
+                    this.RebuildPartsList(plant, true);
+                    continue;
+                }
+                BaseSolarArea area = a as BaseSolarArea;
+                if (area == null)
+                {
+                    SolarModulRowElement element = a as SolarModulRowElement;
+                    if (element != null)
+                    {
+                        area = element.ParentAreaElement;
+                    }
+                }
+                if (area != null)
+                {
+                    PlantListItem item3 = plantList.Find(e => (e.Guid == area.ObjectGuid));
+                    if (item3 != null)
+                    {
+                        item3.Name = area.Props.ObjectName;
+                    }
+                    this.RebuildAreaPartsList(area);
+                    foreach (IAECElement element2 in area.Children)
+                    {
+                        SolarModulRowElement element3 = element2 as SolarModulRowElement;
+                        // Attach only to rows with no handler yet. Rows added after the area was
+                        // set up get hooked once, and existing rows are not subscribed twice.
+                        if ((element3 != null) && (element3.RowRebuilded == null))
+                        {
+                            element3.RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                        }
+                    }
+                }
+            }
+        }
+
+        internal static List<ModuleArticle> Panels
+        {
+            get
+            {
+                // An empty list counts as not loaded. If the file is missing or yields no rows,
+                // every access tries to load it again.
+                if ((panels == null) || (panels.Count == 0))
+                {
+                    panels = new List<ModuleArticle>();
+                    LoadModuleArticles(panels, Strings.filModuleArticles);
+                }
+                return panels;
+            }
+        }
+
+        public static List<MountingArticle> AssemblySystemArticles
+        {
+            get
+            {
+                // Same lazy load as Panels: an empty list triggers a reload on each access.
+                if ((assemblySystemArticles == null) || (assemblySystemArticles.Count == 0))
+                {
+                    assemblySystemArticles = new List<MountingArticle>();
+                    LoadMountingArticles(assemblySystemArticles, Strings.filArticles);
+                }
+                return assemblySystemArticles;
+            }
+        }
+
+        /// <summary>
+        /// Returns the first article with this number, or null if none matches.
+        /// </summary>
+        internal static MountingArticle FindMountingArticle(string a) =>
+            AssemblySystemArticles.Find(e => (e.ArticleNumber == a));
+    }
+}

@@ -1,0 +1,178 @@
+using System;
+using System.Drawing.Drawing2D;
+
+using Brivelin.CyGUI;
+using Brivelin.CyGUI.CyForms;
+using Brivelin.CyGUI.Tools.BaseTool;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Collections;
+using Brivelin.CyUtil.Configuration;
+using Brivelin.CyUtil.Attributes;
+using Brivelin.CyUtil.Serialization;
+using Brivelin.CyUtil.Enumerations;
+using Brivelin.CyMath;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Brivelin.CyGUI.Controls;
+
+using Bati.CyAEC;
+using Bati.CyAEC.DocumentObjects;
+using Bati.CyAEC.DocumentObjects.Navigation.TreeBrowser;
+using Bati.CyAEC.DocumentObjects.Protection.Drainage;
+using Bati.CyAEC.DocumentObjects.Stair;
+using Bati.CyAEC.DocumentObjects.Covering.Balustrade;
+using Bati.CyAEC.DocumentObjects.ParallelObjects;
+using Bati.CyAEC.DocumentObjects.Covering.CoverDrain;
+using Bati.CyAEC.Tools.BaseTool;
+using Bati.CyAEC.Tools.System;
+using Bati.CyAEC.Tools.Drawing;
+using Bati.CyAEC.Tools.Drawing.Line;
+using Bati.CyAEC.Tools.Drawing.Polygon;
+using Bati.CyAEC.Tools.Generic.Editing;
+using Bati.CyAEC.Tools.Element;
+using Bati.CyAEC.Tools.Object;
+using Bati.CyAEC.Tools.Object.Selection;
+using Bati.CyAEC.Tools.Object.Drawing;
+using Bati.CyAEC.Tools.Object.Editing;
+using Bati.CyAEC.Units;
+using Bati.CyAEC.Document;
+using Bati.CyAEC.Tools;
+using Bati.CyAEC.Catalog;
+using Bati.CyAEC.DocumentObjects.Foundation;
+using Bati.CyAEC.CyForms.ObjectSelector.TreeBrowserNodes;
+using Bati.CyAEC.Tools.Drawing.Rect;
+using Bati.CyAEC.Tools.Drawing.Circle;
+using Bati.CyAEC.Tools.Selection;
+using Bati.CyAEC.Tools.System.Base;
+using Bati.CyAEC.Tools.ShadowSystem;
+using Bati.CyAEC.Tools.PolySorting;
+using Bati.CyAEC.Tools.Polygon;
+using Bati.CyAEC.Utilities.CalculationCircle;
+using Bati.CyAEC.Utilities.Geometry.Objects.LineSegment;
+using Bati.CyAEC.Utilities.Geometry.Objects.Polygon;
+using Bati.CyAEC.Utilities.CalculationCircle.ShadowPolygon;
+using Bati.CyAEC.Utilities.Geometry.Objects.Line;
+using Bati.CyAEC.Utilities.Geometry.Classes;
+using Bati.CyAEC.Tools.BaseTool.Snapping;
+using Brivelin.CyGUI.Commands;
+using Bati.CyAEC.DocumentObjects.Guidelines;
+using Bati.CyAEC.Utilities.Calculation.Construction;
+using Bati.CyAEC.Utilities.Geometry.Objects.FigureTypes;
+using Bati.CyAEC.CyForms.CatalogDialog;
+using Bati.CyAEC.Tools.Move;
+
+namespace Brivelin.PlugIns.SolarPlants.Plants {
+	/// <summary>
+	/// Anchor that adds allowed mounting directions and a maximum distance to the base mounting
+	/// item.
+	/// </summary>
+	[Serializable]
+	[ClassVersion(5)]
+	public class MountingAnchorItem : MountingSystemItem {
+		private const int s_classVersion = 5;
+		private MountingDirection m_mountingDirections;
+		private double m_maxDistance;
+		public MountingAnchorItem(string identifier)
+			: base(identifier) {
+
+			// A new anchor allows both vertical and horizontal mounting.
+			m_mountingDirections = MountingDirection.Vertical | MountingDirection.Horizontal;
+		}
+
+		public MountingAnchorItem(MountingAnchorItem source)
+			: base(source) {
+			source.CopyAnchorValuesTo(this);
+		}
+
+		protected MountingAnchorItem(SerializationInfo info, StreamingContext context)
+			: base(info, context) {
+
+			// The version checked here is that of the current class, not the one stored in the
+			// stream; reading a field missing from older data is caught and only logged.
+			int serialVersion = Util.GetCurrentClassVersion(this.GetType().FullName);
+
+			try {
+				if (serialVersion > 1) {
+					m_mountingDirections = (MountingDirection)info.GetInt32("mountingDirections");
+				}
+
+				// maxDistance is read only from class version 5 on; for older versions it stays
+				// zero.
+				if (serialVersion > 4) {
+					m_maxDistance = info.GetDouble("maxDistance");
+				}
+			} catch (Exception ex) {
+				Logging.Log(this, ex.Message);
+			}
+		}
+
+		public double MaxDistance {
+			get {
+				return m_maxDistance;
+			}
+			set {
+				m_maxDistance = value;
+			}
+		}
+
+		/// <summary>
+		/// A destination that is not an anchor is left entirely unchanged, base values included.
+		/// </summary>
+		public override void CopyValuesTo(MountingSystemItem destination) {
+			if (destination == null) {
+				throw new BaseArgumentNullException("destination");
+			}
+
+			if (destination == this) {
+				return;
+			}
+
+			MountingAnchorItem target = destination as MountingAnchorItem;
+
+			if (target == null) {
+				return;
+			}
+
+			// Anchor fields are copied before the base fields.
+			CopyAnchorValuesTo(target);
+			base.CopyValuesTo(target);
+		}
+
+		/// <summary>
+		/// A source that is not an anchor is ignored without error.
+		/// </summary>
+		public override void CopyValuesFrom(MountingSystemItem source) {
+			if (source == null) {
+				throw new BaseArgumentNullException("source");
+			}
+
+			if (source == this) {
+				return;
+			}
+
+			MountingAnchorItem variableSource = source as MountingAnchorItem;
+
+			if (variableSource == null) {
+				return;
+			}
+			variableSource.CopyValuesTo(this);
+		}
+
+		public override object Clone() {
+			return new MountingAnchorItem(this);
+		}
+
+		private void CopyAnchorValuesTo(MountingAnchorItem destination) {
+			destination.m_mountingDirections = m_mountingDirections;
+			destination.m_maxDistance = m_maxDistance;
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			// The enum is stored as a boxed enum value, while the constructor reads it with
+			// GetInt32.
+			info.AddValue("mountingDirections", m_mountingDirections);
+			info.AddValue("maxDistance", m_maxDistance);
+		}
+	}
+}

@@ -1,0 +1,92 @@
+using Brivelin.CyCore;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyUtil;
+using Brivelin.PlugIns.OpeningConstruction.Objects;
+using Brivelin.PlugIns.OpeningConstruction.Tools;
+
+namespace Brivelin.PlugIns.OpeningConstruction.Tools
+{
+	/// <summary>
+	/// Snaps tool input to the grid nodes of the construction's raster, meaning every cumulative
+	/// field boundary on X and Y.
+	/// </summary>
+	public class ConstructionRasterToolConstraint : ToolConstraint
+	{
+		private readonly Vector3List rasterPoints;
+
+		public ConstructionRasterToolConstraint(BViewConstruction viewFoil)
+		{
+			if (viewFoil == null)
+			{
+				throw new BaseArgumentNullException("viewFoil");
+			}
+
+			foreach (IBaseObject baseObject in viewFoil.BaseObjectList)
+			{
+				RasterObject rasterObject = baseObject as RasterObject;
+				if (rasterObject == null)
+				{
+					// The loop stops at the first object that is not a RasterObject. Only a raster
+					// listed first is used; otherwise rasterPoints stays null and no snapping
+					// happens.
+					break;
+				}
+
+				int n3 = rasterObject.RasterReference.FieldsX.Count;
+				int n4 = rasterObject.RasterReference.FieldsY.Count;
+
+				// With n fields on an axis there are n+1 boundaries. For example, 2 by 3 fields
+				// give 12 nodes: the origin, the X axis, the Y axis, then the interior grid.
+				rasterPoints = new Vector3List((n3 + 1)*(n4 + 1));
+				rasterPoints.Add(new Vector3(0.0, 0.0, 0.0));
+
+				double num3 = 0.0;
+				double num4 = 0.0;
+
+				for (int i = 0; i < n3; i++)
+				{
+					num3 += rasterObject.RasterReference.FieldsX[i];
+					rasterPoints.Add(new Vector3(num3, 0.0, 0.0));
+				}
+
+				for (int i = 0; i < n4; i++)
+				{
+					num4 += rasterObject.RasterReference.FieldsY[i];
+					rasterPoints.Add(new Vector3(0.0, num4, 0.0));
+				}
+
+				num3 = 0.0;
+				for (int i = 0; i < n3; i++)
+				{
+					num3 += rasterObject.RasterReference.FieldsX[i];
+					num4 = 0.0;
+					for (int j = 0; j < n4; j++)
+					{
+						num4 += rasterObject.RasterReference.FieldsY[j];
+						rasterPoints.Add(new Vector3(num3, num4, 0.0));
+					}
+				}
+
+				// Only the first raster is read.
+				return;
+			}
+		}
+
+		public override bool ConstrainPoint(Tool tool, ref Vector3 point)
+		{
+			if (point != null && rasterPoints != null && rasterPoints.Count > 0)
+			{
+				Vector3 nearestPoint = rasterPoints.GetNearestPoint(point);
+				if (nearestPoint != null)
+				{
+					point.CopyValuesFrom(nearestPoint);
+					return true;
+				}
+			}
+
+			return false;
+		}
+	}
+}

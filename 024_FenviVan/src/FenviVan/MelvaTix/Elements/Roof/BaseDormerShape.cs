@@ -1,0 +1,1086 @@
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+    using System;
+    using System.Diagnostics;
+    using System.Reflection;
+    using FenviVan.MelvaTix.Elements.Common;
+    using Brivelin.CyAEC;
+    using Brivelin.CyAEC.Elements;
+    using Brivelin.CyAEC.Elements.Layer;
+    using Brivelin.CyAEC.Elements.Roof;
+    using Brivelin.CyAEC.Elements.Wall;
+    using Brivelin.CyCore;
+    using Brivelin.CyCore.Collections;
+    using Brivelin.CyCore.Tools;
+    using Brivelin.CyCore.UndoRedo;
+    using Brivelin.CyCore.V2D;
+    using Brivelin.CyGUI.Base;
+    using Brivelin.CyGUI.Drawing;
+    using Brivelin.CyMath;
+    using Brivelin.CyMath.Geo3D;
+    using Brivelin.CyNcStruct.Lib3D;
+    using Brivelin.CyRoof;
+    using Brivelin.CyUtil;
+    using System.Linq;
+
+    [Serializable]
+    public class BaseDormerShape : BaseDormer, IAECTreeElement, IDifferentPasteable
+    {
+        public static event DormerObjectEventHandler DormerMove;
+        private BaseRoofShape undoRoofShape;
+        public BaseDormerShape(Document doc, RoofSection parent, bool cursoring, System.Collections.IList propsList) : base(doc, parent, cursoring, propsList)
+        {
+            this.drawingPriority = AECManager.wallDrawingPriority + 2;
+            this.ParentSection = parent;
+        }
+
+        public BaseDormerShape(BaseDormerShape source) : base(source)
+        {
+        }
+
+        protected BaseDormerShape(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)
+        {
+        }
+
+        public BaseDormerShape(DormerShapeProperties dormerProps) : base(dormerProps)
+        {
+        }
+
+        public override object Clone()
+        {
+            return new BaseDormerShape(this) {
+                objectGuid = Guid.NewGuid()
+            };
+        }
+
+        protected override void InitializeUpdateUndo()
+        {
+            // When the dialog saved a copy of the whole roof shape, the undo entry records that
+            // roof. Otherwise it records only the dormer, through the base class.
+            if (this.undoRoofShape != null)
+            {
+                if ((this.objectDocument != null) && (this.objectDocument.DocUndoManager != null))
+                {
+                    string typeName = this.GetTypeName(TypeNameCase.LOWER_FORMAT);
+                    this.objectDocument.DocUndoManager.OpenEntry(UndoManager.UndoType.TRANSFORMATION, typeName);
+                    this.objectDocument.DocUndoManager.AddElement(this.undoRoofShape);
+                }
+            }
+            else
+            {
+                base.InitializeUpdateUndo();
+            }
+        }
+
+        public override object CloneUndo()
+        {
+            return new BaseDormerShape(this);
+        }
+
+        public override System.Collections.IList PreparePageDialog(CyDialogPageArgs args)
+        {
+            if (args == null)
+            {
+                return null;
+            }
+            // Cleared first so that no roof copy from an earlier dialog is used for undo.
+            this.undoRoofShape = null;
+            // With template sections the structure is built without a roof copy for undo. Without
+            // them a copy of the roof shape is taken first, so the change can be undone.
+            if ((DormerProperties.TemplateRoofSections != null) && (DormerProperties.TemplateRoofSections.Count > 0))
+            {
+                this.CreateShapeStructure();
+            }
+            else
+            {
+                // Holds the enclosing roof shape, if there is one, as undo copy.
+                BaseRoofShape shape = this.FindParent(typeof(BaseRoofShape)) as BaseRoofShape;
+                if (shape != null)
+                {
+                    this.undoRoofShape = shape.CloneUndo() as BaseRoofShape;
+                }
+                this.CreateShapeStructure();
+            }
+            return base.PreparePageDialog(args);
+        }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            try
+            {
+                if (viewMan != null)
+                {
+                    // Special case dormer
+                    if (viewMan is ViewManTopView)
+                    {
+                        // find the top viewmap
+                        ViewMap2D topViewMap = null;
+                        // Takes the first non-null view map as the top view. If there is none, the
+                        // application's active view map supplies the AEC view properties.
+                        foreach (ViewMap2D vm in viewMan)
+                        {
+                            if (vm != null)
+                            {
+                                topViewMap = vm;
+                                break;
+                            }
+                        }
+                        ViewAECProperties properties;
+                        if (topViewMap != null)
+                        {
+                            properties = topViewMap.ViewFoil.Properties.GetTypedObject(typeof(ViewAECProperties)) as ViewAECProperties;
+                        }
+                        else
+                        {
+                            properties = Application.ActiveViewMap.ViewFoil.Properties.GetTypedObject(typeof(ViewAECProperties)) as ViewAECProperties;
+                        }
+
+                        // When the view gives AEC properties the roof is drawn through the
+                        // replacement drawing. Otherwise each roof surface of this dormer is drawn
+                        // as a plain polygon. The search does not descend into nested dormers.
+                        if (properties != null)
+                        {
+                            RoofReplacementDraw drawData = new RoofReplacementDraw(this);
+                            drawData.At(viewMan, properties);
+                        }
+                        else
+                        {
+                            // Replacement not possible - draw the original ones.
+                            // Search the roof surface children - draw a poly3DEx
+                            foreach (BaseRoofSurface surface in this.FindChildren(typeof(BaseRoofSurface), true, typeof(BaseDormer)))
+                            {
+                                CyRoofSurface roofSurface = surface.RoofSurface;
+                                if (roofSurface != null)
+                                {
+                                    viewMan.InsertPoly3Ex(this, new Poly3Ex(roofSurface), new LineProperties(), new Brivelin.CyCore.Hatchures.HatchFillProperties(), V2DObjectBehaviorFlags.TRANSPARENT);
+                                // Also insert "dormer created holes" as visible polygons - not as structure with AEC methods.
+                                    if (roofSurface.Holes != null)
+                                    {
+                                        foreach (Poly3 holePoly in roofSurface.Holes)
+                                        {
+                                            // Holes with fewer than three points are skipped; only
+                                            // holes cut by a dormer are drawn.
+                                            if (holePoly.Points.Count >= 3)
+                                            {
+                                                CyRoofSurface s = holePoly as CyRoofSurface;
+                                                if ((s != null) && s.IsFromDormer)
+                                                {
+                                                    viewMan.InsertPoly3Ex(this, new Poly3Ex(holePoly), new LineProperties(), new Brivelin.CyCore.Hatchures.HatchFillProperties(), V2DObjectBehaviorFlags.TRANSPARENT);
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    if (viewMan is ViewManSection)
+                    {
+                        this.InsertSolid2DRep(viewMan, new LineProperties(), new Brivelin.CyCore.Hatchures.HatchFillProperties());
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, e, LoggingType.CONSOLE);
+            }
+        }
+
+        public override void Insert3DRep(ViewMan3D viewMan)
+        {
+            // With no solids built yet, nothing is added to the 3D view.
+            if ((this.solids != null) && (this.solids.Count > 0))
+            {
+                base.Insert3DRep(viewMan);
+            }
+        }
+
+        public override Tool GetMutationTool(Modifications modification)
+        {
+            // Pivot and vertex moves need a tool from the handler of DormerMove. With no
+            // subscriber, or for other changes, no tool is returned.
+            if ((DormerMove != null) && FlagSet.AnyFlagsSet(modification, Modifications.PIVOT | Modifications.VERTEX))
+            {
+                DormerObjectEventArgs dormerObjectEventArgs;
+                DormerMove(this, out dormerObjectEventArgs);
+                return dormerObjectEventArgs.Tool;
+            }
+            return null;
+        }
+
+        public override int AddChildElement(IAECElement childElement, bool undoRedo)
+        {
+            int num = base.AddChildElement(childElement, undoRedo);
+            BaseRoofShape.OnInsert(childElement, this);
+            return num;
+        }
+
+        public override bool IsMutableBy(Modifications modification)
+        {
+            // Only internal, internal-guid and fixed changes are allowed; the user cannot edit the
+            // dormer directly.
+            if (FlagSet.AnyFlagsSet(modification, Modifications.INTERNAL | Modifications.INTERNAL_GUID | Modifications.FIXED))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        public override void UpdateModified(BaseObjectEventArgs eventArgs)
+        {
+            try
+            {
+                base.UpdateModified(eventArgs);
+            }
+            catch (Exception exception)
+            {
+                Logging.Log(null, MethodBase.GetCurrentMethod().Name, exception, LoggingType.CONSOLE);
+            }
+        }
+
+        public override void OnReconstructReferences()
+        {
+            base.OnReconstructReferences();
+            BaseRoofSection parent = this.Parent as BaseRoofSection;
+            if (parent != null)
+            {
+                this.DormerProperties.ParentSection = (RoofSection)parent.SectionProperties.Data;
+            }
+        }
+
+        public override void OnReconstructSolidGeometry()
+        {
+        }
+
+        public override void InitDelegates(TreeMutationReason reason)
+        {
+            // When the roof is set up as the root, this dormer receives the tree update delegates.
+            // On document open the section coordinates are restored first and the update data
+            // delegate is set. The default reason sets nothing.
+            if (!BaseRoofShape.InitDelegatesWithRoofAsRoot(true, this, reason))
+            {
+                base.InitDelegates(reason);
+            }
+            else if (reason == TreeMutationReason.DOCUMENT_OPEN)
+            {
+                this.SetSectionCoordinates(this.FindParent(typeof(BaseRoofSection)) as BaseRoofSection);
+                base.Tree.SetGetUpdateDataDelegate = this;
+                base.Tree.SetUpdateDelegates = this;
+            }
+            else if (reason != default(TreeMutationReason))
+            {
+                base.Tree.SetUpdateDelegates = this;
+            }
+        }
+
+        public virtual void RebuildTree(AECElement sender, object data)
+        {
+            // Only changes to panels and windows rebuild the dormer's geometry.
+            if (sender is BaseRoofPanel || sender is BaseRoofWindow)
+            {
+                this.ConstructSolidGeometry();
+            }
+        }
+
+        public override void UpdateTree(Document.UndoMode undoMode, object updateData, bool reactive, bool replace, bool sendEvents)
+        {
+            // Section edges follow the parent section before the tree update uses them.
+            this.SetSectionCoordinates(this.FindParent(typeof(BaseRoofSection)) as BaseRoofSection);
+            base.UpdateTree(undoMode, updateData, reactive, replace, sendEvents);
+        }
+
+        public override AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
+        {
+            // The types and recursive arguments are ignored: all children are always cloned
+            // recursively. New guids are then handed out, and the section's wall guids are
+            // redirected to the cloned walls.
+            BaseDormerShape shape1 = base.CloneWithChildren(null, true, recursiveStop, guidsBeOver) as BaseDormerShape;
+            BaseRoofShape.SetNewGuids(shape1, this);
+            if (shape1 != null)
+            {
+                shape1.RefreshSectionReferences(this);
+            }
+            return shape1;
+        }
+
+        public BaseRoofSection FindRoofSection(Guid sectionReference)
+        {
+            foreach (BaseRoofSection section1 in base.FindChildren(typeof (BaseRoofSection), false))
+            {
+                if ((section1 as BaseRoofSection).ObjectGuid == sectionReference)
+                {
+                    return section1;
+                }
+            }
+            return null;
+        }
+
+        public BaseRoofSection GetRoofSection(int index)
+        {
+            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+            if ((index >= 0) && (index < list1.Count))
+            {
+                return (list1[index] as BaseRoofSection);
+            }
+            return null;
+        }
+
+        public override RoofCrease GetRoofCreaseAtPos(Vector3 pos)
+        {
+            try
+            {
+                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofCrease), true, null);
+                double num1 = base.GetLevelZ();
+                foreach (BaseRoofCrease crease1 in list1)
+                {
+                    BaseRoofSurface surface1 = crease1.IsPosInside(pos);
+                    if (surface1 != null)
+                    {
+                        Plane plane1 = (surface1.RoofSurface).GetPolygonPlane();
+                        // A vertical surface plane gives no height, so pos.z is kept. The level is
+                        // then added, so the result is an absolute height. Note that pos is
+                        // changed only in this copy.
+                        if (!Util.NearZero(plane1.Normal.z))
+                        {
+                            pos.z = plane1.GetZHeightAt(pos.x, pos.y);
+                        }
+                        pos.z += num1;
+                        return crease1.CreaseProperties.Data;
+                    }
+                }
+                return null;
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, exception1);
+                return null;
+            }
+        }
+
+        public override void RoofsectionsSetParent()
+        {
+            try
+            {
+                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+                if (properties1 != null)
+                {
+                    properties1.ClearBuffer();
+                }
+                BaseRoofShape.SetRoofPropertyHandles(this);
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+            }
+        }
+
+        public override DormerBaseProperties DormerProperties
+        {
+            get
+            {
+                try
+                {
+                    return (base.objectProps.GetTypedObject(typeof (DormerShapeProperties)) as DormerBaseProperties);
+                }
+                catch (Exception exception1)
+                {
+                    Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+                    return null;
+                }
+            }
+        }
+
+        public override RoofStyleBaseProperties RoofProps
+        {
+            get
+            {
+                return (base.objectProps.GetTypedObject(typeof (DormerShapeProperties)) as RoofStyleBaseProperties);
+            }
+        }
+
+        private BaseLayoutProperties GetLayoutFromWallProperty(Guid wallGuid)
+        {
+            BaseWall wall1 = base.FindChildren(typeof (BaseWall), false).GetByKey(wallGuid) as BaseWall;
+            if (wall1 != null)
+            {
+                return wall1.LayoutProps;
+            }
+            return null;
+        }
+
+        public override BaseWallProperties FrontWallProps
+        {
+            get
+            {
+                BaseWallProperties properties1 = base.FrontWallProps;
+                if (properties1 == null)
+                {
+                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.FRONT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                }
+                return properties1;
+            }
+        }
+
+        public override BaseWallProperties LeftWallProps
+        {
+            get
+            {
+                BaseWallProperties properties1 = base.LeftWallProps;
+                if (properties1 == null)
+                {
+                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.LEFT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                }
+                return properties1;
+            }
+        }
+
+        public override BaseWallProperties RightWallProps
+        {
+            get
+            {
+                BaseWallProperties properties1 = base.RightWallProps;
+                if (properties1 == null)
+                {
+                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.RIGHT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                }
+                return properties1;
+            }
+        }
+
+        public override BaseLayoutProperties FrontWallLayoutProps
+        {
+            get
+            {
+                try
+                {
+                    BaseLayoutProperties wall2 = base.FrontWallLayoutProps;
+                    if (wall2 != null)
+                    {
+                        return wall2;
+                    }
+                    
+                    // Order of lookup: the layout stored on the dormer, then the layout of the
+                    // wall named by the section's guid, then the application default for this wall
+                    // location. Any exception gives null.
+                    return this.GetLayoutFromWallProperty(this.DormerProperties.SecFront.WallInfo.WallGuid) 
+                        ?? Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.FRONT), typeof(BaseLayoutProperties)) as BaseLayoutProperties;
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+            set
+            {
+                base.FrontWallLayoutProps = value;
+            }
+        }
+
+        public override BaseLayoutProperties LeftWallLayoutProps
+        {
+            get
+            {
+                try
+                {
+                    BaseLayoutProperties wall2 = base.LeftWallLayoutProps;
+                    if (wall2 != null)
+                    {
+                        return wall2;
+                    }
+                    return this.GetLayoutFromWallProperty(this.DormerProperties.SecLeft.WallInfo.WallGuid) 
+                        ?? Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.LEFT), typeof(BaseLayoutProperties)) as BaseLayoutProperties;
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+            set
+            {
+                base.LeftWallLayoutProps = value;
+            }
+        }
+
+        public override BaseLayoutProperties RightWallLayoutProps
+        {
+            get
+            {
+                try
+                {
+                    BaseLayoutProperties wall2 = base.RightWallLayoutProps;
+                    if (wall2 != null)
+                    {
+                        return wall2;
+                    }
+                    return this.GetLayoutFromWallProperty(this.DormerProperties.SecRight.WallInfo.WallGuid) 
+                        ?? Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.RIGHT), typeof(BaseLayoutProperties)) as BaseLayoutProperties;
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+            set
+            {
+                base.RightWallLayoutProps = value;
+            }
+        }
+
+        public void CreateShapeStructure(RoofSectionList sections)
+        {
+            try
+            {
+                foreach (RoofSection section1 in sections)
+                {
+                    // Sections whose reference edge is shorter than 0.0001 are skipped, as they
+                    // have no usable direction.
+                    if (section1.ReferenceEdge.Length > 0.0001)
+                    {
+                        section1.SetParents();
+                        BaseRoofSection section2 = new BaseRoofSection(this.Document, section1);
+                        this.AddChildElement(section2, false);
+                        section2.ChangeSectionShapeStructure(section2.SectionProperties.Data);
+                    }
+                }
+                // Template data is cleared once the child sections exist, so the structure is not
+                // built a second time.
+                this.DormerProperties.Clear();
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(null, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+            }
+        }
+
+        public void CreateShapeStructure()
+        {
+            try
+            {
+                this.CreateShapeStructure(this.DormerProperties.TemplateRoofSections);
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+            }
+        }
+
+        public override void CopyValuesToCyRoof(CyRoofSection parentSection, CyRoofStyle destination, int dormerIndex)
+        {
+            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+            if (list1.Count < 1)
+            {
+                Trace.WriteLine("CopyValuesToCyRoof : Cursoring");
+                base.CopyValuesToCyRoof(parentSection, destination, dormerIndex);
+            }
+            else
+            {
+                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+                if (properties1 != null)
+                {
+                    try
+                    {
+                        // Drops the cached derived data so that the copy below works from the
+                        // current section values.
+                        properties1.ClearBuffer();
+                        // Reads indexes 0 to 2 without a count check, so a dormer with only one or
+                        // two sections throws. The catch below logs it, and
+                        // base.CopyValuesToCyRoof still runs afterwards.
+                        for (int num1 = 0; num1 < 3; num1++)
+                        {
+                            BaseRoofSection section1 = list1[num1] as BaseRoofSection;
+                            if (section1 != null)
+                            {
+                                IxreTia.Section section2 = section1.SectionProperties.Data;
+                                section1.CreateAndFillSectionData(ref section2);
+                                // Stamps each section and crease with its element's guid.
+                                // FindRoofSection and the window placement later find the tree
+                                // element again from this reference.
+                                section2.BaseObjectReference = section1.ObjectGuid;
+                                foreach (BaseRoofCrease crease1 in section1.FindChildren(typeof(BaseRoofCrease), false))
+                                {
+                                    crease1.CreaseProperties.Data.BaseObjectReference = crease1.ObjectGuid;
+                                }
+                            }
+                        }
+                    }
+                    catch (Exception exception1)
+                    {
+                        Logging.Log(this, exception1);
+                    }
+                    base.CopyValuesToCyRoof(parentSection, destination, dormerIndex);
+                }
+                else
+                {
+                    base.CopyValuesToCyRoof(parentSection, destination, dormerIndex);
+                }
+            }
+        }
+
+        public override AECElement GetSectionElement(RoofSection parentSection)
+        {
+            IxreTia.Section section1 = parentSection as IxreTia.Section;
+            if (section1 == null)
+            {
+                return null;
+            }
+            BaseRoofShape shape1 = section1.ParentObject as BaseRoofShape;
+            if (shape1 == null)
+            {
+                return null;
+            }
+            // Setting ParentSection here is a side effect, even when no element is found.
+            this.ParentSection = section1;
+            return shape1.FindRoofSection(section1.BaseObjectReference);
+        }
+
+        public override bool InsertIntoRoof(AECElement roofSection)
+        {
+            try
+            {
+                BaseRoofSection section1 = roofSection as BaseRoofSection;
+                if (section1 == null)
+                {
+                    return false;
+                }
+                BaseRoofShape shape1 = section1.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if (shape1 == null)
+                {
+                    return false;
+                }
+                this.SetSectionCoordinates(this.FindParent(typeof(BaseRoofSection)) as BaseRoofSection);
+                // If this dormer is already a child of the section, the roof is only recomputed.
+                // Otherwise it is added, the surfaces are rebuilt, and the walls are placed on the
+                // roof's foil.
+                if (section1.FindChildren(typeof(BaseDormerShape), false).Contains(this))
+                {
+                    shape1.CopyValuesTo(shape1.Roof);
+                    return shape1.Roof.ComputeRoof();
+                }
+                section1.AddChildElement(this, false);
+                if (shape1.RebuildSurfaces(true))
+                {
+                    this.PlaceWalls(shape1.Foil, false);
+                    return true;
+                }
+                return false;
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+                return false;
+            }
+        }
+
+        public override bool InsertIntoRoof(RoofSection parentSection, bool addChild)
+        {
+            bool flag1 = false;
+            try
+            {
+                // View updates stay off during the insert. They are turned back on in the finally
+                // block only when this call turned them off.
+                flag1 = this.Document.DisableAllViewMans(ViewManEnableToggleFlags.UPDATE_UNDO);
+                IxreTia.Section section1 = parentSection as IxreTia.Section;
+                if (section1 == null)
+                {
+                    return false;
+                }
+                BaseRoofShape shape1 = section1.ParentObject as BaseRoofShape;
+                if (shape1 == null)
+                {
+                    return false;
+                }
+                // An undo entry for the whole roof shape is recorded before the roof is changed.
+                TreeUndoEntry entry1 = new TreeUndoEntry(this.Document, UndoManager.UndoType.TRANSFORMATION, ResourceHelper.GetString("strInsertDormer"));
+                entry1.AddUndoElement(shape1);
+                entry1.CloseEntry();
+                this.ParentSection = section1;
+                BaseRoofSection section2 = shape1.FindRoofSection(section1.BaseObjectReference);
+                if (section2 == null)
+                {
+                    return false;
+                }
+                this.SetSectionCoordinates(this.FindParent(typeof(BaseRoofSection)) as BaseRoofSection);
+                if (section2.FindChildren(typeof(BaseDormerShape), false).Contains(this))
+                {
+                    shape1.CopyValuesTo(shape1.Roof);
+                    return shape1.Roof.ComputeRoof();
+                }
+                section2.AddChildElement(this, false);
+                return shape1.RebuildSurfaces(true);
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+                return false;
+            }
+            finally
+            {
+                if (flag1)
+                {
+                    this.Document.EnableAllViewMans(true);
+                }
+            }
+        }
+
+        public override void DocumentInsert(Document doc, BFoil foil)
+        {
+            BaseRoofSection parent = this.FindParent(typeof (BaseRoofSection)) as BaseRoofSection;
+            if (parent != null)
+            {
+                BaseRoofShape shape1 = parent.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if (shape1 != null)
+                {
+                    // The roof is replaced in the document before the walls are placed, so that
+                    // they are placed on the current roof.
+                    shape1.ReplaceRoofInDocument(true, foil);
+                    base.PlaceWalls(foil);
+                }
+            }
+        }
+
+        protected override bool CreateSolids()
+        {
+            this.ConstructSolidGeometry();
+            return true;
+        }
+
+        internal void GetSectionReferences(BaseRoofSection clone, BaseObjectCollList cloneSections, DormerShapeProperties dormerSourceProps)
+        {
+            if (clone != null)
+            {
+                Line3 edge = clone.SectionProperties.Data.ReferenceEdge;
+                Vector3 vector1 = edge.p2 - edge.p1;
+                // Builds a frame on the parent section's reference edge: move to the dormer's
+                // local position, rotate by minus the edge's angle in plan, then move to the edge
+                // start p1. With an edge from (0,0) to (0,5), atan2 gives 90°, so the frame turns
+                // by -90°.
+                Matrix34 matrix1 = (Matrix34.Translation(dormerSourceProps.LocalPosition.x, dormerSourceProps.LocalPosition.y, 0.0) * Matrix34.RotationZ((double) -Util.Atan2(vector1.y, vector1.x))) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
+                // Local reference edges for the three sections, by index: 0 is the front edge
+                // along x, of length Width; 1 is the left edge from y=1 back to the origin; 2 is
+                // the right edge from the far end x=Width to y=1. Only the direction of the
+                // unit-length side edges matters.
+                Line3[] line1 = new Line3[] { new Line3(0.0, 0.0, 0.0, dormerSourceProps.Width, 0.0, 0.0), new Line3(0.0, 1.0, 0.0, 0.0, 0.0, 0.0), new Line3(dormerSourceProps.Width, 0.0, 0.0, dormerSourceProps.Width, 1.0, 0.0) };
+                // Child sections are matched to these edges by position, so the order of the
+                // children fixes which one is front, left and right.
+                for (int num1 = 0; num1 < 3; num1++)
+                {
+                    // Fewer than three children leaves the missing edges unset, with no exception.
+                    if (num1 < cloneSections.Count)
+                    {
+                        BaseRoofSection section1 = cloneSections[num1] as BaseRoofSection;
+                        if (section1 != null)
+                        {
+                            IxreTia.Section section2 = section1.SectionProperties.Data;
+                            section2.ReferenceEdge.p1 = matrix1.MultPoint(line1[num1].p1);
+                            section2.ReferenceEdge.p2 = matrix1.MultPoint(line1[num1].p2);
+                        }
+                    }
+                }
+            }
+        }
+
+        public void SetSectionCoordinates(BaseRoofSection parentSectionElement)
+        {
+            DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+            if (properties1 != null)
+            {
+                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+                this.GetSectionReferences(parentSectionElement, list1, properties1);
+                properties1.ClearBuffer();
+            }
+        }
+
+        public override void ConstructSolidGeometry()
+        {
+            try
+            {
+                // The cached visualization is dropped before it is rebuilt, so no stale mesh stays
+                // on screen.
+                if (this.visualizationObject != null)
+                {
+                    this.DisposeVisualizationObject(false);
+                }
+                base.ClearSolidGeometry();
+                base.InitRoofSolids();
+                base.InitMaterials();
+                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+                // Sections 1 and 2, the left and right sides, point to each other as opposite
+                // sections. This is set only when exactly three sections exist.
+                if (list1.Count == 3)
+                {
+                    BaseRoofSection section1 = list1[1] as BaseRoofSection;
+                    BaseRoofSection section2 = list1[2] as BaseRoofSection;
+                    section1.SectionProperties.Data.OppoSection = section2.SectionProperties.Data;
+                    section2.SectionProperties.Data.OppoSection = section1.SectionProperties.Data;
+                }
+                // Creases are refreshed before their own section builds its solid, so the solid
+                // uses the current corners.
+                foreach (BaseRoofSection section3 in list1)
+                {
+                    foreach (BaseRoofCrease crease1 in section3.FindChildren(typeof (BaseRoofCrease), true))
+                    {
+                        crease1.UpdateInternals();
+                        crease1.ComputeCorners();
+                    }
+                    section3.ConstructSolidGeometry();
+                }
+                // Roof structure is built only when the enclosing roof shape is not free timber
+                // work. With no roof shape it stays off.
+                base.WithRoofStructure = false;
+                BaseRoofShape shape1 = base.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if ((shape1 != null) && !shape1.ShapeProps.IsFreeTimberWork)
+                {
+                    base.WithRoofStructure = true;
+                }
+                // Windows and panels are placed before base.CreateSolids, and walls only
+                // afterwards. The wall axes below are taken from the back plane and the built
+                // geometry.
+                this.PlaceRoofWindows();
+                this.PlaceRoofPanels();
+                base.CreateSolids();
+                // Removes walls that a section has switched off before the missing walls are
+                // placed, so a wall that is turned off is not kept.
+                this.RemovePotentialWallConnections();
+                this.PlaceWalls();
+                BaseObjectCollList list2 = base.FindChildren(typeof (BaseWall), false);
+                if (list2.Count > 0)
+                {
+                    PlanePN pn1 = base.GetBackPlane();
+                    foreach (BaseWall wall1 in list2)
+                    {
+                        Line3 line1 = base.GetWallAxis(wall1, pn1);
+                        if (line1 != null)
+                        {
+                            wall1.CenterLine.CopyValuesFrom(line1);
+                        }
+                        // Auto-height walls follow the dormer's maximum height each time the
+                        // geometry is rebuilt.
+                        if (wall1.Props.AutoHeight)
+                        {
+                            wall1.Height = base.GetMaxHeight();
+                        }
+                    }
+                }
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+            }
+        }
+
+        public override bool Rebuild()
+        {
+            return false;
+        }
+
+        private void PlaceRoofWindows()
+        {
+            try
+            {
+                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofWindow), false);
+                if (list1.Count >= 1)
+                {
+                    BaseObjectCollList list2 = base.FindChildren(typeof (BaseRoofCrease), true);
+                    DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+                    if (properties1 != null)
+                    {
+                        properties1.ClearBuffer();
+                    }
+                    foreach (BaseRoofWindow window in list1)
+                    {
+                        window.OnParentChanged();
+                        IxreTia.Crease crease1 = window.ParentRoofCrease as IxreTia.Crease;
+                        if (crease1 != null)
+                        {
+                            // A window is placed only when its crease belongs to this dormer.
+                            if (list2.GetByKey(crease1.BaseObjectReference) is BaseRoofCrease)
+                            {
+                                crease1.PlaceRoofWindow(window);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, exception1);
+            }
+        }
+
+        private void PlaceRoofPanels()
+        {
+            try
+            {
+                foreach (IAECElement element1 in base.Children)
+                {
+                    BaseRoofPanel panel1 = (AECElement)element1 as BaseRoofPanel;
+                    if (panel1 != null)
+                    {
+                        panel1.OnParentChanged();
+                        IxreTia.Crease crease1 = panel1.ParentRoofCrease as IxreTia.Crease;
+                        if (crease1 != null)
+                        {
+                            crease1.PlaceRoofPanel(panel1);
+                        }
+                    }
+                }
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(this, exception1);
+            }
+        }
+
+        private void PlaceWalls()
+        {
+            BaseObjectCollList list1 = base.FindChildren(typeof (BaseWall), false);
+            PlanePN pn1 = this.GetBackPlane();
+            // A wall is placed only when its section asks for one and no child wall carries that
+            // section's guid already. This keeps repeated rebuilds from adding duplicate walls.
+            if ((this.DormerProperties.SecLeft.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecLeft.WallInfo.WallGuid))
+            {
+                base.PlaceSingleWall(null, pn1, WallLocation.LEFT, false);
+            }
+            if ((this.DormerProperties.SecRight.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecRight.WallInfo.WallGuid))
+            {
+                base.PlaceSingleWall(null, pn1, WallLocation.RIGHT, false);
+            }
+            if ((this.DormerProperties.SecFront.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecFront.WallInfo.WallGuid))
+            {
+                base.PlaceSingleWall(null, pn1, WallLocation.FRONT, false);
+            }
+        }
+
+        private void RemovePotentialWallConnections()
+        {
+            BaseObjectCollList list1 = base.FindChildren(typeof (BaseWall), false);
+            BaseObjectCollList list2 = new BaseObjectCollList();
+            if (list1.Count > 0)
+            {
+                foreach (BaseWall wall1 in list1.OfType<BaseWall>())
+                {
+                    foreach (RoofSection section1 in this.DormerProperties.RoofSections)
+                    {
+                        // A wall is removed only when a section names it by guid and has Create
+                        // turned off. Walls that no section names are kept.
+                        if (((section1.WallInfo != null) && !section1.WallInfo.Create) && (section1.WallInfo.WallGuid == wall1.ObjectGuid))
+                        {
+                            list2.Add(wall1);
+                        }
+                    }
+                }
+            }
+            // Removal runs over a separate list so the children are not changed while they are
+            // being enumerated.
+            foreach (BaseWall wall2 in list2.OfType<BaseWall>())
+            {
+                this.RemoveChildElement(wall2, false);
+            }
+        }
+
+        internal void AssignWallLayouts(BaseObjectCollList walls)
+        {
+            try
+            {
+                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+                double num1 = 0.001;
+                foreach (BaseWall wall1 in walls)
+                {
+                    RayXYZ ray1 = new RayXYZ(wall1.CenterLine, null);
+                    Vector3 vector1 = ray1.Dir.Normalized();
+                    // Half the wall thickness along the left normal in plan. Subtracting it moves
+                    // the centre line onto one face of the wall; a 0.3 thick wall shifts by 0.15.
+                    Vector3 vector2 = new Vector3(-vector1.y, vector1.x, 0.0) * (0.5 * wall1.Thickness);
+                    ray1.Org -= vector2;
+                    foreach (BaseRoofSection section1 in list1)
+                    {
+                        RayXYZ ray2 = new RayXYZ(section1.SectionProperties.Data.ReferenceEdge, null);
+                        // Checks whether the shifted wall line lies on the section's reference
+                        // edge within 0.001. On a match the section's wall guid is cleared and the
+                        // wall's layout goes to the slot picked by its subtype. Subtypes 0/100,
+                        // 1/101 and 2/102 map to front, left and right. Any other subtype is
+                        // ignored.
+                        if (RayXYZ.LineAboutLine(ray1, ray2, 0.001, ref num1))
+                        {
+                            section1.SectionProperties.Data.WallInfo.WallGuid = Guid.Empty;
+                            switch (wall1.LayoutProps.BaseObjectSubType)
+                            {
+                                case 0:
+                                case 100:
+                                    this.FrontWallLayoutProps = wall1.LayoutProps;
+                                    break;
+                                case 1:
+                                case 101:
+                                    this.LeftWallLayoutProps = wall1.LayoutProps;
+                                    break;
+                                case 2:
+                                case 102:
+                                    this.RightWallLayoutProps = wall1.LayoutProps;
+                                    break;
+                            }
+                            // A wall is matched with at most one section; the first match wins.
+                            break;
+                        }
+                    }
+                }
+                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+                if (properties1 != null)
+                {
+                    properties1.ClearBuffer();
+                }
+            }
+            catch (Exception exception1)
+            {
+                Logging.Log(null, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+            }
+        }
+
+        internal void RefreshSectionReferences(BaseDormerShape source)
+        {
+            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+            BaseObjectCollList list2 = source.FindChildren(typeof (BaseRoofSection), false);
+            BaseObjectCollList list3 = base.FindChildren(typeof (BaseWall), false);
+            BaseObjectCollList list4 = source.FindChildren(typeof (BaseWall), false);
+            // Pairs source and clone sections by index. A wall guid that the source section holds
+            // becomes the clone's wall at the same child position. A missing index throws, and it
+            // is logged for each pass of the loop.
+            for (int num1 = 0; num1 < 3; num1++)
+            {
+                try
+                {
+                    BaseRoofSection section1 = list2[num1] as BaseRoofSection;
+                    BaseRoofSection section2 = list1[num1] as BaseRoofSection;
+                    if ((section1 != null) && (section2 != null))
+                    {
+                        int num2 = list4.IndexOfKey(section1.SectionProperties.Data.WallInfo.WallGuid);
+                        // The clone is expected to hold its walls in the same order as the source.
+                        // An index past the clone's wall count is skipped.
+                        if ((num2 >= 0) && (num2 < list3.Count))
+                        {
+                            BaseWall wall1 = list3[num2] as BaseWall;
+                            if (wall1 != null)
+                            {
+                                section2.SectionProperties.Data.WallInfo.WallGuid = wall1.ObjectGuid;
+                            }
+                        }
+                    }
+                }
+                catch (Exception exception1)
+                {
+                    Logging.Log(null, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
+                }
+            }
+            DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
+            if (properties1 != null)
+            {
+                properties1.ClearBuffer();
+            }
+        }
+
+        public bool CheckChildren(BaseObjectCollList objects, out PasteObjectEventArgs args)
+        {
+            args = new PasteObjectEventArgs(objects);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System.Xml;
+using FenviVan.MelvaTix;
+
+namespace f
+{
+	internal partial class q
+	{
+		private void AppendSectionalWhrTable()
+		{
+			XmlNode newChild = jg.CreateElement("Table");
+			jm(newChild, "series", "wHR");
+			jm(newChild, "title", ResourceHelper.GetString("strSectional_wHR"));
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jl(newChild, "");
+			jh.AppendChild(newChild);
+		}
+	}
+}

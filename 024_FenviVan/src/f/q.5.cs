@@ -1,0 +1,154 @@
+using System;
+using System.Text;
+using System.Xml;
+using System.Windows.Forms;
+using Brivelin.CyMath;
+using Brivelin.CyNcStruct;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Enums;
+using Brivelin.CyUtil;
+
+namespace f
+{
+    internal partial class q
+    {
+        private void kk()
+        {
+            XmlNode _node = jg.CreateElement("Table");
+            jm(_node, "series", "kHR");
+            jm(_node, "title", FenviVan.MelvaTix.ResourceHelper.GetString("strSectional_kHR"));
+
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+            jl(_node, "");
+
+            jh.AppendChild(_node);
+        }
+
+        public XmlNode FindEntry(String series, String size)
+        {
+            try
+            {
+                string xmlpath = "";
+                xmlpath = "/Stuctural-Steel-Sections/Table[@series=\"" + series + "\"]";
+                xmlpath = xmlpath + "/Type[@size=\"" + size + "\"]";
+                XmlNodeList xList = jg.SelectNodes(xmlpath);
+                if (xList.Count == 0)
+                {
+                    throw new Exception(FenviVan.MelvaTix.ResourceHelper.GetString("strErrSectionalSteelNotFound"));
+                }
+                if (xList.Count > 1)
+                {
+                    throw new Exception(FenviVan.MelvaTix.ResourceHelper.GetString("strErrSectionalSteelToMutchTypes"));
+                }
+
+                return (xList[0]);
+
+            }
+            catch (Exception cEx)
+            {
+                Brivelin.CyUtil.Logging.Log(this, cEx.StackTrace, LoggingType.Error);
+                return (null);
+            }
+        }
+
+        public XmlDocument XmlTable
+        {
+            get
+            {
+                return jg;
+            }
+
+        }
+
+   }
+}
