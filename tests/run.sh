@@ -1,0 +1,24 @@
+#!/bin/bash
+# Builds everything and runs every test project (bin/*.Tests.dll) under Mono and Xvfb.
+# Writes the closing line "N passed, N failed" to bin/test-summary.txt and prints it.
+set -uo pipefail
+cd "$(dirname "$0")/.."
+dotnet build Program.slnx -nologo -v q -clp:ErrorsOnly || exit 1
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
+runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all
+rm -f bin/TestResults.xml
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -xml bin/TestResults.xml
+status=$?
+python3 - <<'PY' | tee bin/test-summary.txt
+import xml.etree.ElementTree as ET
+try:
+    asm = ET.parse("bin/TestResults.xml").getroot().findall("assembly")
+except Exception:
+    asm = []
+passed = sum(int(a.get("passed", 0)) for a in asm)
+failed = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in asm)
+print(f"{passed} passed, {failed} failed")
+PY
+if [ ! -s bin/TestResults.xml ]; then exit 1; fi
+exit $status
