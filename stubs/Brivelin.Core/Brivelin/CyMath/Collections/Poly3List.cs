@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyUtil.Collections;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyMath.Collections
+{
+	/// <summary>
+	/// A list of <see cref="Poly3"/>.
+	/// </summary>
+	[Serializable]
+	public class Poly3List : BaseList<Poly3>
+	{
+		public Poly3List() { }
+
+		public Poly3List(int capacity) : base(capacity) { }
+
+		public Poly3List(IEnumerable<Poly3> collection) : base(collection) { }
+	}
+}

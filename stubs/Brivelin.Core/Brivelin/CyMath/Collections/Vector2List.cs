@@ -1,0 +1,20 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyUtil.Collections;
+
+namespace Brivelin.CyMath.Collections
+{
+	/// <summary>
+	/// A list of <see cref="Vector2"/>.
+	/// </summary>
+	[Serializable]
+	public class Vector2List : BaseList<Vector2>
+	{
+		public Vector2List() { }
+
+		public Vector2List(int capacity) : base(capacity) { }
+
+		public Vector2List(IEnumerable<Vector2> collection) : base(collection) { }
+	}
+}

@@ -1,0 +1,75 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyMath.Geo2D
+{
+	/// <summary>
+	/// An axis-aligned bounding box in the plane. An empty box has min greater than max.
+	/// </summary>
+	[Serializable]
+	public class BBox2 : ICloneable
+	{
+		public Vector2 min;
+		public Vector2 max;
+
+		public BBox2()
+		{
+			min = new Vector2(double.MaxValue, double.MaxValue);
+			max = new Vector2(double.MinValue, double.MinValue);
+		}
+
+		/// <summary>The box spanned by two corners in any order.</summary>
+		public BBox2(Vector2 p1, Vector2 p2) : this()
+		{
+			Add(p1);
+			Add(p2);
+		}
+
+		public BBox2(double minX, double minY, double maxX, double maxY) : this(new Vector2(minX, minY), new Vector2(maxX, maxY)) { }
+
+		public BBox2(IEnumerable<Vector2> points) : this()
+		{
+			foreach (Vector2 p in points)
+			{
+				Add(p);
+			}
+		}
+
+		public bool IsEmpty { get { return min.x > max.x; } }
+
+		public double Width { get { return IsEmpty ? 0.0 : max.x - min.x; } }
+
+		public double Height { get { return IsEmpty ? 0.0 : max.y - min.y; } }
+
+		public object Clone()
+		{
+			BBox2 box = new BBox2();
+			box.min = new Vector2(min);
+			box.max = new Vector2(max);
+			return box;
+		}
+
+		public Vector2 GetCenter() { return new Vector2((min.x + max.x) * 0.5, (min.y + max.y) * 0.5); }
+
+		public void Add(Vector2 p)
+		{
+			min.x = Math.Min(min.x, p.x); min.y = Math.Min(min.y, p.y);
+			max.x = Math.Max(max.x, p.x); max.y = Math.Max(max.y, p.y);
+		}
+
+		public void Add(BBox2 box)
+		{
+			if (!box.IsEmpty)
+			{
+				Add(box.min);
+				Add(box.max);
+			}
+		}
+
+		public bool IsPointInside(Vector2 p)
+		{
+			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
+		}
+	}
+}

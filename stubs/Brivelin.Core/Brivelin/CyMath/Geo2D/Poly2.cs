@@ -1,0 +1,179 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyMath.Geo2D
+{
+	/// <summary>
+	/// A polygon (or polyline when not closed) in the plane.
+	/// </summary>
+	[Serializable]
+	public class Poly2 : ICloneable
+	{
+		private Vector2List points = new Vector2List();
+		private bool closed = true;
+		[NonSerialized]
+		private object tag;
+
+		public Poly2() { }
+
+		/// <summary>A polygon of <paramref name="count"/> points at the origin.</summary>
+		public Poly2(int count, bool closed)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				points.Add(new Vector2());
+			}
+			this.closed = closed;
+		}
+
+		public Poly2(IEnumerable<Vector2> points)
+		{
+			foreach (Vector2 p in points)
+			{
+				this.points.Add(new Vector2(p));
+			}
+		}
+
+		public Poly2(Poly2 source) : this(source.points)
+		{
+			closed = source.closed;
+		}
+
+		/// <summary>The projection of a 3D polygon onto a plane (XY: drops z, XZ: drops y, YZ/X: drops x).</summary>
+		public Poly2(Poly3 poly, Util.AxisType axis)
+		{
+			foreach (Vector3 p in poly.Points)
+			{
+				switch (axis)
+				{
+					case Util.AxisType.Y:
+						points.Add(new Vector2(p.x, p.z));
+						break;
+					case Util.AxisType.X:
+						points.Add(new Vector2(p.y, p.z));
+						break;
+					default:
+						points.Add(new Vector2(p.x, p.y));
+						break;
+				}
+			}
+			closed = poly.Closed;
+		}
+
+		public Vector2List Points
+		{
+			get { return points; }
+			set { points = value; }
+		}
+
+		public bool Closed
+		{
+			get { return closed; }
+			set { closed = value; }
+		}
+
+		public object Tag
+		{
+			get { return tag; }
+			set { tag = value; }
+		}
+
+		public int Count { get { return points.Count; } }
+
+		public int PointCount { get { return points.Count; } }
+
+		public Vector2 this[int index]
+		{
+			get { return points[index]; }
+			set { points[index] = value; }
+		}
+
+		public bool IsValid { get { return points.Count >= (closed ? 3 : 2); } }
+
+		public object Clone() { return new Poly2(this); }
+
+		public void AddPoint(Vector2 p) { points.Add(p); }
+
+		public void AddPoint(double x, double y) { points.Add(new Vector2(x, y)); }
+
+		/// <summary>The signed area: positive for counter-clockwise point order.</summary>
+		public double SignedArea
+		{
+			get
+			{
+				double sum = 0.0;
+				for (int i = 0; i < points.Count; i++)
+				{
+					Vector2 a = points[i];
+					Vector2 b = points[(i + 1) % points.Count];
+					sum += a.x * b.y - b.x * a.y;
+				}
+				return 0.5 * sum;
+			}
+		}
+
+		public double Area { get { return Math.Abs(SignedArea); } }
+
+		/// <summary>
+		/// The point order: Positive is counter-clockwise. Setting it reverses the points where they run
+		/// the other way.
+		/// </summary>
+		public Util.WindingRule Winding
+		{
+			get { return SignedArea >= 0.0 ? Util.WindingRule.Positive : Util.WindingRule.Clockwise; }
+			set
+			{
+				bool ccw = value == Util.WindingRule.Positive || value == Util.WindingRule.CCW || value == Util.WindingRule.CounterClockwise;
+				bool cw = value == Util.WindingRule.Clockwise;
+				if ((ccw && SignedArea < 0.0) || (cw && SignedArea > 0.0))
+				{
+					Revert();
+				}
+			}
+		}
+
+		public void Revert() { points.Reverse(); }
+
+		public BBox2 GetBBox() { return new BBox2(points); }
+
+		public Line2 GetEdge(int index) { return new Line2(points[index], points[(index + 1) % points.Count]); }
+
+		public void Translate(double dx, double dy)
+		{
+			foreach (Vector2 p in points)
+			{
+				p.Translate(dx, dy);
+			}
+		}
+
+		/// <summary>Point in polygon by the crossing rule.</summary>
+		public bool IsPointInside(Vector2 p)
+		{
+			bool inside = false;
+			for (int i = 0, j = points.Count - 1; i < points.Count; j = i++)
+			{
+				Vector2 a = points[i];
+				Vector2 b = points[j];
+				if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x)
+				{
+					inside = !inside;
+				}
+			}
+			return inside;
+		}
+
+		/// <summary>A rectangle width x height with its first corner at the origin (counter-clockwise).</summary>
+		public static Poly2 CreateShapeRectangular(double width, double height)
+		{
+			Poly2 poly = new Poly2();
+			poly.AddPoint(0, 0);
+			poly.AddPoint(width, 0);
+			poly.AddPoint(width, height);
+			poly.AddPoint(0, height);
+			return poly;
+		}
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyMath.Geo3D
+{
+	/// <summary>
+	/// A line segment in 3D from p1 to p2.
+	/// </summary>
+	[Serializable]
+	public class Line3 : ICloneable
+	{
+		public Vector3 p1;
+		public Vector3 p2;
+
+		public Line3()
+		{
+			p1 = new Vector3();
+			p2 = new Vector3();
+		}
+
+		public Line3(Vector3 p1, Vector3 p2)
+		{
+			this.p1 = p1;
+			this.p2 = p2;
+		}
+
+		public Line3(Line3 source)
+		{
+			p1 = new Vector3(source.p1);
+			p2 = new Vector3(source.p2);
+		}
+
+		public Vector3 P1 { get { return p1; } set { p1 = value; } }
+		public Vector3 P2 { get { return p2; } set { p2 = value; } }
+
+		public double Length { get { return p1.GetDistanceTo(p2); } }
+
+		/// <summary>The unit direction from p1 to p2.</summary>
+		public Vector3 Direction { get { return Vector3.Normalize(p2 - p1); } }
+
+		public Vector3 MidPoint { get { return p1.MidPoint(p2); } }
+
+		public object Clone() { return new Line3(this); }
+
+		/// <summary>The point at <paramref name="distance"/> from p1 towards p2.</summary>
+		public Vector3 CreateCollinearPoint(double distance) { return p1 + Direction * distance; }
+
+		/// <summary>The point p1 + lambda (p2 - p1).</summary>
+		public Vector3 CreateCollinearPointEx(double lambda) { return p1 + (p2 - p1) * lambda; }
+
+		public void Revert()
+		{
+			Vector3 p = p1;
+			p1 = p2;
+			p2 = p;
+		}
+
+		public void Transform(Matrix34 m)
+		{
+			p1.Transform(m);
+			p2.Transform(m);
+		}
+	}
+}

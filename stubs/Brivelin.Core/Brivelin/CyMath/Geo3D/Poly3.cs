@@ -1,0 +1,260 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
+
+namespace Brivelin.CyMath.Geo3D
+{
+	/// <summary>
+	/// A polygon (or polyline when not closed) in 3D.
+	/// </summary>
+	[Serializable]
+	public class Poly3 : ICloneable
+	{
+		private Vector3List points = new Vector3List();
+		private bool closed = true;
+		[NonSerialized]
+		private object tag;
+
+		public Poly3() { }
+
+		public Poly3(IEnumerable<Vector3> points)
+		{
+			foreach (Vector3 p in points)
+			{
+				this.points.Add(new Vector3(p));
+			}
+		}
+
+		/// <summary>The 2D polygon lifted to the height <paramref name="z"/>.</summary>
+		public Poly3(Poly2 poly, double z)
+		{
+			foreach (Vector2 p in poly.Points)
+			{
+				points.Add(new Vector3(p.x, p.y, z));
+			}
+			closed = poly.Closed;
+		}
+
+		public Poly3(Poly3 source) : this(source.points)
+		{
+			closed = source.closed;
+			tag = source.tag;
+		}
+
+		public Vector3List Points
+		{
+			get { return points; }
+			set { points = value; }
+		}
+
+		public bool Closed
+		{
+			get { return closed; }
+			set { closed = value; }
+		}
+
+		public object Tag
+		{
+			get { return tag; }
+			set { tag = value; }
+		}
+
+		public int Count { get { return points.Count; } }
+
+		public int PointCount { get { return points.Count; } }
+
+		public Vector3 this[int index]
+		{
+			get { return points[index]; }
+			set { points[index] = value; }
+		}
+
+		/// <summary>Valid: at least three points when closed, two when open.</summary>
+		public bool IsValid { get { return points.Count >= (closed ? 3 : 2); } }
+
+		public int EdgeCount
+		{
+			get
+			{
+				if (points.Count < 2)
+				{
+					return 0;
+				}
+				return closed ? points.Count : points.Count - 1;
+			}
+		}
+
+		public object Clone() { return new Poly3(this); }
+
+		public void AddPoint(Vector3 p) { points.Add(p); }
+
+		public void AddPoint(double x, double y, double z) { points.Add(new Vector3(x, y, z)); }
+
+		public Line3 GetEdge(int index) { return new Line3(points[index], points[(index + 1) % points.Count]); }
+
+		public Line3List GetEdges()
+		{
+			Line3List edges = new Line3List();
+			for (int i = 0; i < EdgeCount; i++)
+			{
+				edges.Add(GetEdge(i));
+			}
+			return edges;
+		}
+
+		/// <summary>The normal by Newell's method (right-hand rule on the point order); zero for degenerate polygons.</summary>
+		public Vector3 GetNormal()
+		{
+			Vector3 n = new Vector3();
+			for (int i = 0; i < points.Count; i++)
+			{
+				Vector3 a = points[i];
+				Vector3 b = points[(i + 1) % points.Count];
+				n.x += (a.y - b.y) * (a.z + b.z);
+				n.y += (a.z - b.z) * (a.x + b.x);
+				n.z += (a.x - b.x) * (a.y + b.y);
+			}
+			return n.Normalize();
+		}
+
+		/// <summary>The polygon's plane; null for fewer than three points or no area.</summary>
+		public Plane GetPolygonPlane()
+		{
+			if (points.Count < 3)
+			{
+				return null;
+			}
+			Vector3 n = GetNormal();
+			if (n.IsZero)
+			{
+				return null;
+			}
+			return new Plane(n, points[0]);
+		}
+
+		/// <summary>The enclosed area (of the closed polygon).</summary>
+		public double Area
+		{
+			get
+			{
+				Vector3 sum = new Vector3();
+				for (int i = 0; i < points.Count; i++)
+				{
+					sum.AddToPoint(Vector3.CrossProduct(points[i], points[(i + 1) % points.Count]));
+				}
+				return 0.5 * sum.Length;
+			}
+		}
+
+		public double Length
+		{
+			get
+			{
+				double length = 0.0;
+				for (int i = 0; i < EdgeCount; i++)
+				{
+					length += GetEdge(i).Length;
+				}
+				return length;
+			}
+		}
+
+		/// <summary>The mean of the points.</summary>
+		public Vector3 GetCenter()
+		{
+			Vector3 c = new Vector3();
+			if (points.Count == 0)
+			{
+				return c;
+			}
+			foreach (Vector3 p in points)
+			{
+				c.AddToPoint(p);
+			}
+			return c / points.Count;
+		}
+
+		public BBox3 GetBBox() { return new BBox3(points); }
+
+		/// <summary>Four corners with right angles.</summary>
+		public bool IsRectangle
+		{
+			get
+			{
+				if (points.Count != 4)
+				{
+					return false;
+				}
+				for (int i = 0; i < 4; i++)
+				{
+					Vector3 a = points[(i + 3) % 4] - points[i];
+					Vector3 b = points[(i + 1) % 4] - points[i];
+					if (a.IsZero || b.IsZero || Math.Abs(Vector3.DotProduct(a.Normalized(), b.Normalized())) > 1e-5)
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+		}
+
+		public void Revert() { points.Reverse(); }
+
+		/// <summary>Removes repeated points and points on a straight line between their neighbours.</summary>
+		public void RemoveUnnecessaryPoints()
+		{
+			for (int i = points.Count - 1; i >= 0 && points.Count > 1; i--)
+			{
+				int next = (i + 1) % points.Count;
+				if ((closed || next != 0) && points[i].NearEqual(points[next]))
+				{
+					points.RemoveAt(i);
+				}
+			}
+			for (int i = points.Count - 1; i >= 0 && points.Count > 3; i--)
+			{
+				if (!closed && (i == 0 || i == points.Count - 1))
+				{
+					continue;
+				}
+				Vector3 prev = points[(i + points.Count - 1) % points.Count];
+				Vector3 next = points[(i + 1) % points.Count];
+				if (Vector3.CrossProduct(points[i] - prev, next - points[i]).Length < 1e-9)
+				{
+					points.RemoveAt(i);
+				}
+			}
+		}
+
+		public void Translate(Vector3 v)
+		{
+			foreach (Vector3 p in points)
+			{
+				p.AddToPoint(v);
+			}
+		}
+
+		public void Translate(double x, double y, double z) { Translate(new Vector3(x, y, z)); }
+
+		public void Transform(Matrix34 m)
+		{
+			foreach (Vector3 p in points)
+			{
+				p.Transform(m);
+			}
+		}
+
+		/// <summary>A rectangle width x height in the XY plane with its first corner at the origin (counter-clockwise).</summary>
+		public static Poly3 CreateShapeRectangular(double width, double height)
+		{
+			Poly3 poly = new Poly3();
+			poly.AddPoint(0, 0, 0);
+			poly.AddPoint(width, 0, 0);
+			poly.AddPoint(width, height, 0);
+			poly.AddPoint(0, height, 0);
+			return poly;
+		}
+	}
+}

@@ -1,0 +1,105 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath.Collections;
+
+namespace Brivelin.CyMath.Geo3D
+{
+	/// <summary>
+	/// A planar polygon with holes: Contours[0] is the outer contour, the others are holes.
+	/// </summary>
+	[Serializable]
+	public class Poly3Ex : ICloneable
+	{
+		private Poly3List contours = new Poly3List();
+		[NonSerialized]
+		private object tag;
+
+		public Poly3Ex() { }
+
+		public Poly3Ex(Poly3 contour)
+		{
+			AddContour(contour);
+		}
+
+		public Poly3Ex(Poly3Ex source)
+		{
+			foreach (Poly3 contour in source.contours)
+			{
+				contours.Add(new Poly3(contour));
+			}
+			tag = source.tag;
+		}
+
+		public Poly3List Contours { get { return contours; } }
+
+		public int ContourCount { get { return contours.Count; } }
+
+		public object Tag
+		{
+			get { return tag; }
+			set { tag = value; }
+		}
+
+		public object Clone() { return new Poly3Ex(this); }
+
+		public void AddContour(Poly3 contour) { contours.Add(contour); }
+
+		public void AddHole(Poly3 hole) { contours.Add(hole); }
+
+		/// <summary>The outer area less the holes.</summary>
+		public double Area
+		{
+			get
+			{
+				double area = 0.0;
+				for (int i = 0; i < contours.Count; i++)
+				{
+					area += i == 0 ? contours[i].Area : -contours[i].Area;
+				}
+				return area;
+			}
+		}
+
+		public BBox3 GetBBox()
+		{
+			BBox3 box = new BBox3();
+			foreach (Poly3 contour in contours)
+			{
+				box.Add(contour.GetBBox());
+			}
+			return box;
+		}
+
+		public Plane GetPolygonPlane() { return contours.Count > 0 ? contours[0].GetPolygonPlane() : null; }
+
+		/// <summary>The contour with the largest area.</summary>
+		public Poly3 GetLargestPoly()
+		{
+			Poly3 largest = null;
+			foreach (Poly3 contour in contours)
+			{
+				if (largest == null || contour.Area > largest.Area)
+				{
+					largest = contour;
+				}
+			}
+			return largest;
+		}
+
+		public void Translate(Vector3 v)
+		{
+			foreach (Poly3 contour in contours)
+			{
+				contour.Translate(v);
+			}
+		}
+
+		public void Transform(Matrix34 m)
+		{
+			foreach (Poly3 contour in contours)
+			{
+				contour.Transform(m);
+			}
+		}
+	}
+}

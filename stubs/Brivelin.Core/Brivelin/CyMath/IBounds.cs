@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyMath
+{
+	/// <summary>
+	/// A bounded region.
+	/// </summary>
+	public interface IBounds
+	{
+		bool IntersectsBounds(IBounds bounds);
+	}
+}

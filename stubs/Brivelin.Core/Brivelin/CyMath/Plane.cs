@@ -1,0 +1,98 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyMath
+{
+	/// <summary>
+	/// A plane in Hessian normal form: Normal . p = D.
+	/// </summary>
+	[Serializable]
+	public class Plane : ICloneable
+	{
+		private Vector3 normal = Vector3.unitZ;
+		private double d;
+
+		public Plane() { }
+
+		/// <summary>The plane through <paramref name="point"/> with the given normal (normalized here).</summary>
+		public Plane(Vector3 normal, Vector3 point)
+		{
+			this.normal = Vector3.Normalize(normal);
+			this.d = Vector3.DotProduct(this.normal, point);
+		}
+
+		public Plane(Vector3 normal, double d)
+		{
+			this.normal = Vector3.Normalize(normal);
+			this.d = d;
+		}
+
+		/// <summary>The plane of a polygon (Newell normal, through its first point).</summary>
+		public Plane(Poly3 poly)
+		{
+			this.normal = poly.GetNormal();
+			this.d = poly.Points.Count > 0 ? Vector3.DotProduct(this.normal, poly.Points[0]) : 0.0;
+		}
+
+		public static Plane planeXY { get { return new Plane(Vector3.unitZ, 0.0); } }
+
+		public Vector3 Normal
+		{
+			get { return normal; }
+			set { normal = value; }
+		}
+
+		public double D
+		{
+			get { return d; }
+			set { d = value; }
+		}
+
+		/// <summary>The foot of the perpendicular from the origin.</summary>
+		public virtual Vector3 Point
+		{
+			get { return normal * d; }
+		}
+
+		public object Clone() { return new Plane(new Vector3(normal), d); }
+
+		/// <summary>The signed distance of <paramref name="p"/>, positive on the side the normal points to.</summary>
+		public double GetDistance(Vector3 p) { return Vector3.DotProduct(normal, p) - d; }
+
+		public Util.PlaneSide GetPlaneSide(Vector3 p)
+		{
+			double distance = GetDistance(p);
+			if (Math.Abs(distance) < Util.Epsilon)
+			{
+				return Util.PlaneSide.On;
+			}
+			return distance > 0.0 ? Util.PlaneSide.Front : Util.PlaneSide.Back;
+		}
+
+		/// <summary>True when both planes have the same normal and offset within <paramref name="epsilon"/>.</summary>
+		public bool EqualsEx(Plane plane, double epsilon)
+		{
+			return plane != null && normal.NearEqual(plane.normal, epsilon) && Math.Abs(d - plane.d) < epsilon;
+		}
+
+		/// <summary>The projection of <paramref name="p"/> onto the plane.</summary>
+		public Vector3 Project(Vector3 p) { return p - normal * GetDistance(p); }
+
+		/// <summary>The matrix that maps the plane's local system (z along the normal) to the world.</summary>
+		public Matrix4 CreateMatrix()
+		{
+			Vector3 xAxis = Vector3.CrossProduct(Vector3.unitZ, normal);
+			if (xAxis.Length < Util.Epsilon)
+			{
+				xAxis = normal.z >= 0.0 ? Vector3.unitX : Vector3.negativeUnitX;
+			}
+			xAxis.Normalize();
+			Vector3 yAxis = Vector3.CrossProduct(normal, xAxis).Normalize();
+			Vector3 o = Point;
+			return new Matrix4(new Matrix34(xAxis.x, xAxis.y, xAxis.z, yAxis.x, yAxis.y, yAxis.z, normal.x, normal.y, normal.z, o.x, o.y, o.z));
+		}
+
+		public Matrix4 CreateInverseMatrix() { return Matrix4.Invert(CreateMatrix()); }
+	}
+}

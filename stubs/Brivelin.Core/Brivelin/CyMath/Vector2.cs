@@ -1,0 +1,100 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Globalization;
+
+namespace Brivelin.CyMath
+{
+	/// <summary>
+	/// A point or direction in the plane.
+	/// </summary>
+	[Serializable]
+	public class Vector2 : ICloneable
+	{
+		public double x;
+		public double y;
+
+		public Vector2() { }
+
+		public Vector2(double x, double y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public Vector2(Vector2 source)
+		{
+			this.x = source.x;
+			this.y = source.y;
+		}
+
+		public Vector2(Vector3 source)
+		{
+			this.x = source.x;
+			this.y = source.y;
+		}
+
+		public static Vector2 zeroVector { get { return new Vector2(); } }
+		public static Vector2 unitX { get { return new Vector2(1, 0); } }
+		public static Vector2 unitY { get { return new Vector2(0, 1); } }
+
+		public double X { get { return x; } set { x = value; } }
+		public double Y { get { return y; } set { y = value; } }
+
+		public double Length { get { return Math.Sqrt(x * x + y * y); } }
+
+		public object Clone() { return new Vector2(this); }
+
+		public void CopyValuesFrom(Vector2 source)
+		{
+			x = source.x;
+			y = source.y;
+		}
+
+		public Vector2 Normalize()
+		{
+			double length = Length;
+			if (length > 0.0)
+			{
+				x /= length;
+				y /= length;
+			}
+			return this;
+		}
+
+		public static Vector2 Vector2FromAngle(double angle) { return new Vector2(Math.Cos(angle), Math.Sin(angle)); }
+
+		public double GetDistanceTo(Vector2 v) { return (this - v).Length; }
+
+		public double DotProduct(Vector2 v) { return x * v.x + y * v.y; }
+
+		/// <summary>The z component of the cross product.</summary>
+		public double CrossProduct(Vector2 v) { return x * v.y - y * v.x; }
+
+		public Vector2 Perpendiculared() { return new Vector2(-y, x); }
+
+		public Vector2 AddedToPoint(Vector2 v) { return new Vector2(x + v.x, y + v.y); }
+
+		public Vector2 Subtracted(Vector2 v) { return new Vector2(x - v.x, y - v.y); }
+
+		public void Translate(double dx, double dy) { x += dx; y += dy; }
+
+		public bool NearEqual(Vector2 v) { return NearEqual(v, Util.Epsilon); }
+
+		public bool NearEqual(Vector2 v, double epsilon)
+		{
+			return (object)v != null && Math.Abs(x - v.x) < epsilon && Math.Abs(y - v.y) < epsilon;
+		}
+
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
+		public static Vector2 operator *(Vector2 a, double f) { return new Vector2(a.x * f, a.y * f); }
+		public static Vector2 operator *(double f, Vector2 a) { return new Vector2(a.x * f, a.y * f); }
+		public static Vector2 operator /(Vector2 a, double f) { return new Vector2(a.x / f, a.y / f); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0}; {1})", x, y);
+		}
+	}
+}

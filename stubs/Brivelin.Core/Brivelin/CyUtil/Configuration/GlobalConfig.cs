@@ -1,0 +1,125 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace Brivelin.CyUtil.Configuration
+{
+	/// <summary>
+	/// The program's configuration: its data folders and the user configuration file.
+	/// The data folder is "Data" beside the program unless set; the user's folder is
+	/// %APPDATA%/Brivelin unless set.
+	/// </summary>
+	public static class GlobalConfig
+	{
+		private static string appDataPath;
+		private static string userDataPath;
+		private static CyConfig userConfig;
+
+		/// <summary>The program's folder.</summary>
+		public static string AppPath
+		{
+			get { return AppDomain.CurrentDomain.BaseDirectory; }
+		}
+
+		/// <summary>The program's data folder (shipped data: line types, database, catalogues).</summary>
+		public static string AppDataPath
+		{
+			get { return appDataPath ?? Path.Combine(AppPath, "Data"); }
+			set { appDataPath = value; }
+		}
+
+		/// <summary>The user's writable folder (user configuration and user files).</summary>
+		public static string UserDataPath
+		{
+			get { return userDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Brivelin"); }
+			set
+			{
+				userDataPath = value;
+				userConfig = null;
+			}
+		}
+
+		/// <summary>The culture-specific files shipped with the program.</summary>
+		public static string AppCulturePath
+		{
+			get { return Path.Combine(AppDataPath, "Culture"); }
+		}
+
+		public static string DatabasePath
+		{
+			get { return Path.Combine(AppDataPath, "Database"); }
+		}
+
+		public static string CatalogPath
+		{
+			get { return Path.Combine(AppDataPath, "Catalog"); }
+		}
+
+		/// <summary>The user configuration (UserConfig.xml in the user's folder), read on first use.</summary>
+		public static CyConfig UserConfig
+		{
+			get
+			{
+				if (userConfig == null)
+				{
+					userConfig = new CyConfig(Path.Combine(UserDataPath, "UserConfig.xml"));
+				}
+				return userConfig;
+			}
+		}
+
+		/// <summary>The categories of the user configuration.</summary>
+		public static CyConfigCategoryCollection Categories
+		{
+			get { return UserConfig.Categories; }
+		}
+
+		/// <summary>(Re)reads the user configuration.</summary>
+		public static void Initialize()
+		{
+			userConfig = null;
+			_ = UserConfig;
+		}
+
+		/// <summary>The user's folder for a kind of configuration file; created when <paramref name="create"/> is set.</summary>
+		public static string GetLocalStoragePath(CyConfigStorageType storageType, bool create)
+		{
+			string path = storageType == CyConfigStorageType.AppCultureConfigFile ? Path.Combine(UserDataPath, "Culture") : UserDataPath;
+			if (create)
+			{
+				Directory.CreateDirectory(path);
+			}
+			return path;
+		}
+
+		/// <summary>The name of the category that holds the settings of <paramref name="obj"/> of the given kind.</summary>
+		public static string GetCategoryName(CyConfigCategoryType categoryType, object obj)
+		{
+			return categoryType + "." + (obj == null ? string.Empty : obj.GetType().FullName);
+		}
+
+		/// <summary>
+		/// True when <paramref name="category"/> is another object's category in which <paramref name="obj"/>
+		/// keeps its settings in a sub-category of its own.
+		/// </summary>
+		public static bool IsEmbeddedCategory(CyConfigCategory category, object obj)
+		{
+			return category != null && obj != null && !category.Name.StartsWith(obj.GetType().Name, StringComparison.Ordinal);
+		}
+
+		/// <summary>
+		/// The sub-category of <paramref name="category"/> for <paramref name="obj"/>, named by its type and,
+		/// when not negative, the prefix index; created when missing.
+		/// </summary>
+		public static CyConfigCategory CreateSubCategory(CyConfigCategory category, object obj, int prefixIndex)
+		{
+			if (category == null || obj == null)
+			{
+				return null;
+			}
+			string name = obj.GetType().Name + (prefixIndex >= 0 ? prefixIndex.ToString(CultureInfo.InvariantCulture) : string.Empty);
+			return category.Categories[name, true];
+		}
+	}
+}

@@ -1,1 +1,0 @@
-// Stand-in for the program's missing core framework: filled by the core issue.
