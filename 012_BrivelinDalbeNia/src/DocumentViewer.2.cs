@@ -22,7 +22,7 @@ namespace Brivelin.DalbeNia
 		/// are set for the whole loop and cleared at the end, so the AfterCheck calls below run
 		/// with both flags raised; an exception inside the loop would leave them set.
 		/// </summary>
-		private void buildingNode_AddTasks(ViewMan viewMan, UltraTreeNode nodeBuilding)
+		private void SelectViewCategory(ViewMan viewMan, UltraTreeNode nodeBuilding)
 		{
 			_skip = true;
 			_isCheck = true;
@@ -33,9 +33,9 @@ namespace Brivelin.DalbeNia
 					if (nodeBuilding.CheckedState == System.Windows.Forms.CheckState.Checked)
 					{
 						node.CheckedState = nodeBuilding.CheckedState;
-						// Passes null as the sender and the new state as a bool, so the handler
-						// processes this child directly rather than through a tree event.
-						documentTree_AfterCheck(null, node,
+						// Passes the view manager and the new state, so the child is shown or
+						// hidden directly rather than through a tree event.
+						SetDocTreeSubNodesVisibility(viewMan, node,
 							nodeBuilding.CheckedState == System.Windows.Forms.CheckState.Checked);
 					}
 					else
@@ -48,7 +48,7 @@ namespace Brivelin.DalbeNia
 						if (viewMan.ViewManDoc.Views.Count > 1 && counter > 1)
 						{
 							node.CheckedState = nodeBuilding.CheckedState;
-							documentTree_AfterCheck(null, node,
+							SetDocTreeSubNodesVisibility(viewMan, node,
 								nodeBuilding.CheckedState == System.Windows.Forms.CheckState.Checked);
 						}
 					}
@@ -63,7 +63,7 @@ namespace Brivelin.DalbeNia
 		/// happens if the dialog is cancelled, the view has no document, or nothing is selected.
 		/// The foilGuid argument is not read here.
 		/// </summary>
-		private void viewNode_AddTasks(IView view, Guid foilGuid)
+		private void OnMoveToFoil(IView view, Guid foilGuid)
 		{
 			var frm = new ChangeFoilDialog();
 			if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -183,7 +183,7 @@ namespace Brivelin.DalbeNia
 		{
 			// Hides every cached plug-in button first, so only the tasks reported by the currently
 			// selected node are shown again below.
-			foreach (var t in _customTasks)
+			foreach (var t in mapDocCustomTask2TBEntry)
 			{
 				t.Value.SharedProps.Visible = false;
 			}
@@ -235,7 +235,7 @@ namespace Brivelin.DalbeNia
 						ButtonTool buttonContextTool;
 						// _customTasks is keyed by the task object, so a task that compares equal
 						// to a cached one reuses its button instead of creating another.
-						_customTasks.TryGetValue(customTasks[i], out buttonContextTool);
+						mapDocCustomTask2TBEntry.TryGetValue(customTasks[i], out buttonContextTool);
 						if (buttonContextTool != null)
 						{
 							buttonContextTool.SharedProps.Visible = true;
@@ -263,7 +263,7 @@ namespace Brivelin.DalbeNia
 							customTaskButton.Tag = baseObject.Document.DocumentGuid;
 							_documentToolbarsManager.Tools.Add(customTaskButton);
 							(_documentToolbarsManager.Tools["ultraContextFoil"] as PopupMenuTool).Tools.Add(customTaskButton);
-							_customTasks.Add(customTasks[i], customTaskButton);
+							mapDocCustomTask2TBEntry.Add(customTasks[i], customTaskButton);
 						}
 					}
 				}

@@ -31,11 +31,11 @@ namespace Brivelin.DalbeNia
         private void FillRightPanel(UltraTreeNode node)
         {
             //Make the default visible
-            m.Toolbars["Default"].DockedColumn = 0;
-            m.Toolbars["Default"].Visible = true;
-            m.Toolbars["Default"].Tools["SetCurrent"].SharedProps.Visible = true;
-            m.Toolbars["Default"].Tools["Properties"].SharedProps.Visible = false;
-            m.Toolbars["Default"].Tools["Delete"].SharedProps.Visible = false;
+            _documentToolbarsManager.Toolbars["Default"].DockedColumn = 0;
+            _documentToolbarsManager.Toolbars["Default"].Visible = true;
+            _documentToolbarsManager.Toolbars["Default"].Tools["SetCurrent"].SharedProps.Visible = true;
+            _documentToolbarsManager.Toolbars["Default"].Tools["Properties"].SharedProps.Visible = false;
+            _documentToolbarsManager.Toolbars["Default"].Tools["Delete"].SharedProps.Visible = false;
 
             //Make the Views visible
             Document doc = (node.Tag as IView)?.Document;
@@ -44,34 +44,34 @@ namespace Brivelin.DalbeNia
             // views. Assumes the view node always has a parent; a root node would throw here.
             if (node.Parent.Nodes.Cast<UltraTreeNode>().Count(a => a.Parent.Tag != null) > 1)
             {
-                m.Toolbars["View"].DockedColumn = 1;
-                m.Toolbars["View"].DockedRow = 0;
-                m.Toolbars["View"].Visible = true;
-                m.Toolbars["View"].Tools["ViewMoveUp"].SharedProps.Visible = true;
-                m.Toolbars["View"].Tools["ViewMoveDown"].SharedProps.Visible = true;
+                _documentToolbarsManager.Toolbars["View"].DockedColumn = 1;
+                _documentToolbarsManager.Toolbars["View"].DockedRow = 0;
+                _documentToolbarsManager.Toolbars["View"].Visible = true;
+                _documentToolbarsManager.Toolbars["View"].Tools["ViewMoveUp"].SharedProps.Visible = true;
+                _documentToolbarsManager.Toolbars["View"].Tools["ViewMoveDown"].SharedProps.Visible = true;
             }
             else
             {
-                m.Toolbars["View"].Visible = false;
-                m.Toolbars["View"].Tools["ViewMoveUp"].SharedProps.Visible = false;
-                m.Toolbars["View"].Tools["ViewMoveDown"].SharedProps.Visible = false;
+                _documentToolbarsManager.Toolbars["View"].Visible = false;
+                _documentToolbarsManager.Toolbars["View"].Tools["ViewMoveUp"].SharedProps.Visible = false;
+                _documentToolbarsManager.Toolbars["View"].Tools["ViewMoveDown"].SharedProps.Visible = false;
             }//Make the Views Invisible
 
             //Categories will only be included in the view panel
             //in the right menu.
             if (doc?.ViewCategories.Count > 0)
             {
-                if (m.Tools["ultraContextView"] is PopupMenuTool)
+                if (_documentToolbarsManager.Tools["ultraContextView"] is PopupMenuTool)
                 {
-                    PopupMenuTool context = m.Tools["ultraContextView"] as PopupMenuTool;
+                    PopupMenuTool context = _documentToolbarsManager.Tools["ultraContextView"] as PopupMenuTool;
                     if (context != null)
                     {
                         // Remove any earlier "RemoveFromCategory" so it is added again only when
                         // this view sits under a category; otherwise it would stay on views
                         // outside any category.
-                        int q = m.Tools.IndexOf("RemoveFromCategory");
+                        int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
                         if (q >= 0)
-                            m.Tools.RemoveAt(q);
+                            _documentToolbarsManager.Tools.RemoveAt(q);
                         if (node.Parent.Tag is ViewCategory)
                         {
 
@@ -82,7 +82,7 @@ namespace Brivelin.DalbeNia
                             app.Image = null;
                             button.SharedProps.AppearancesSmall.Appearance = app;
                             button.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
-                            m.Tools.Add(button);
+                            _documentToolbarsManager.Tools.Add(button);
                             context.Tools.AddTool(button.Key);
                         }
 
@@ -96,11 +96,11 @@ namespace Brivelin.DalbeNia
                             app.Image = null;
                             button.SharedProps.AppearancesSmall.Appearance = app;
                             button.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
-                            m.Tools.Add(button);
+                            _documentToolbarsManager.Tools.Add(button);
                             context.Tools.AddTool(button.Key);
                         }
 
-                        var sub = m.Tools["MoveToCategory"] as PopupMenuTool;
+                        var sub = _documentToolbarsManager.Tools["MoveToCategory"] as PopupMenuTool;
                         if (sub != null)
                         {
                             // Copy the keys with ToList before removing, because the loop removes
@@ -112,11 +112,11 @@ namespace Brivelin.DalbeNia
                                     // Each category button is registered in the shared tool
                                     // collection as well as the submenu; both must be cleared or
                                     // re-adding a button with the same key would clash.
-                                    if (m.Tools.Exists(item))
+                                    if (_documentToolbarsManager.Tools.Exists(item))
                                     {
-                                        q = m.Tools.IndexOf(item);
+                                        q = _documentToolbarsManager.Tools.IndexOf(item);
                                         if (q >= 0)
-                                            m.Tools.RemoveAt(q);
+                                            _documentToolbarsManager.Tools.RemoveAt(q);
                                     }
                                 }
                             }
@@ -132,45 +132,45 @@ namespace Brivelin.DalbeNia
                                 app.Image = null;
                                 button.SharedProps.AppearancesSmall.Appearance = app;
                                 button.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
-                                m.Tools.Add(button);
+                                _documentToolbarsManager.Tools.Add(button);
                                 sub.Tools.AddTool(button.Key);
                             }
                         }
                     }
                 }
             }
-            else if (m.Tools["ultraContextView"] is PopupMenuTool)
+            else if (_documentToolbarsManager.Tools["ultraContextView"] is PopupMenuTool)
             {
-                int q = m.Tools.IndexOf("RemoveFromCategory");
+                int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
                 if (q >= 0)
-                    m.Tools.RemoveAt(q);
-                q = m.Tools.IndexOf("MoveToCategory");
+                    _documentToolbarsManager.Tools.RemoveAt(q);
+                q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
                 if (q >= 0)
                 {
-                    var sub = m.Tools["MoveToCategory"] as PopupMenuTool;
+                    var sub = _documentToolbarsManager.Tools["MoveToCategory"] as PopupMenuTool;
                     if (sub != null)
                     {
                         foreach (string item in sub.Tools.Cast<ToolBase>().Select(a => a.Key)
                             .ToList())
                         {
                             {
-                                if (m.Tools.Exists(item))
+                                if (_documentToolbarsManager.Tools.Exists(item))
                                 {
-                                    q = m.Tools.IndexOf(item);
+                                    q = _documentToolbarsManager.Tools.IndexOf(item);
                                     if (q >= 0)
-                                        m.Tools.RemoveAt(q);
+                                        _documentToolbarsManager.Tools.RemoveAt(q);
                                 }
                             }
                         }
                     }
                     // The index is looked up again because removing the child buttons above can
                     // shift positions in the collection.
-                    q = m.Tools.IndexOf("MoveToCategory");
-                    m.Tools.RemoveAt(q);
+                    q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
+                    _documentToolbarsManager.Tools.RemoveAt(q);
                 }
             }
             // Attach the context menu last, after its tools have been rebuilt.
-            m.SetContextMenuUltra(l, "ultraContextView");
+            _documentToolbarsManager.SetContextMenuUltra(_documentTree, "ultraContextView");
         }
 
         /// <summary>
@@ -180,47 +180,47 @@ namespace Brivelin.DalbeNia
         /// </summary>
         private void UpdatePanel()
         {
-            foreach (UltraToolbar toolbar in m.Toolbars)
+            foreach (UltraToolbar toolbar in _documentToolbarsManager.Toolbars)
             {
                 if (toolbar.Key != "Actions")
                     toolbar.Visible = false;
             }
 
             // With no active node only the "Actions" toolbar stays visible.
-            UltraTreeNode node = l.ActiveNode;
+            UltraTreeNode node = _documentTree.ActiveNode;
             if (node == null)
                 return;
 
             if (node.Tag is Document)
-                FillDocumentPanel();
+                projectNode_AddTasks();
             if (node.Tag is BBuilding)
             {
                 BEnvironment environment = (node.Tag as BBuilding).Parent as BEnvironment;
-                FillEnvironmentPanel(environment);
+                environmentNode_AddTasks(environment);
             }
             if (node.Tag is BStory)
             {
                 BBuilding building = (node.Tag as BStory).Parent as BBuilding;
-                FillStoryPanel(building);
+                buildingNode_AddTasks(building);
             }
             if (node.Tag is BApartment)
             {
                 BBuilding building = (node.Tag as BApartment).Parent as BBuilding;
-                FillApartmentPanel(building);
+                apartmentNode_AddTasks(building);
             }
             if (node.Tag is BFoil)
             {
                 // A layer's story comes from the parent tree node rather than from the layer
                 // itself.
                 BStory story = node.Parent.Tag as BStory;
-                FillFoilPanel(story);
+                storyNode_AddTasks(story);
             }
             if (node.Tag is ViewCollList)
-                FillViewListPanel();
+                viewCategoriesNode_AddTasks();
             if (node.Tag is ViewCategory)
-                FillCategoryPanel(node);
+                viewCategoryNode_AddTasks(node);
             if (node.Tag is ApartmentList)
-                FillApartmentListPanel();
+                apartmentNode_AddTasks();
             if (node.Tag is IView)
                 FillRightPanel(node);
         }
@@ -230,7 +230,7 @@ namespace Brivelin.DalbeNia
         /// </summary>
         private UltraTreeNode FindDocumentNode(Document doc)
         {
-            foreach (UltraTreeNode node in l.Nodes)
+            foreach (UltraTreeNode node in _documentTree.Nodes)
             {
                 if (node.Tag == doc)
                     return node;
@@ -256,7 +256,7 @@ namespace Brivelin.DalbeNia
                         {
                             if (item.CheckedState == CheckState.Checked)
                             {
-                                SetCurrentFoil(item.Tag as BFoil);
+                                ActivateFoil(item.Tag as BFoil);
                                 break;
                             }
                         }
@@ -282,16 +282,16 @@ namespace Brivelin.DalbeNia
                         // The fore colour equal to ab marks the shell as current; only then does
                         // the first checked building take over as current, and the highlight moves
                         // from the shell to that building.
-                        if (node.Override.NodeAppearance.ForeColor == ab)
+                        if (node.Override.NodeAppearance.ForeColor == _selectionForeColor)
                         {
                             foreach (UltraTreeNode root in node.Parent.Nodes)
                             {
                                 BBuilding build = root.Tag as BBuilding;
                                 if (build != null && root.CheckedState == CheckState.Checked)
                                 {
-                                    SetCurrentBuilding(build);
-                                    InvalidateColor(node, false);
-                                    InvalidateColor(root, true);
+                                    ActivateBuilding(build);
+                                    EnableNode(node, false);
+                                    EnableNode(root, true);
                                     break;
                                 }
                             }
@@ -317,8 +317,8 @@ namespace Brivelin.DalbeNia
                         }
                         if (!isChecked)
                         {
-                            SetCurrentFoil(node.Tag as BFoilShell);
-                            InvalidateColor(node, true);
+                            ActivateFoil(node.Tag as BFoilShell);
+                            EnableNode(node, true);
                         }
 
                     }
@@ -348,7 +348,7 @@ namespace Brivelin.DalbeNia
                             }
                         }
                         if (checkBuilding)
-                            SetCurrentFoil(foil);
+                            ActivateFoil(foil);
                     }
                 }
 
@@ -357,6 +357,15 @@ namespace Brivelin.DalbeNia
                 // have been settled above.
                 ChangedCheckFoil(foil, view, newState);
             }
+        }
+
+        /// <summary>
+        /// Shows or hides the foil in the view manager once the node-based handler has settled the
+        /// current building, story and foil.
+        /// </summary>
+        private void ChangedCheckFoil(BFoil foil, ViewMan view, bool newState)
+        {
+            SetFoilVisibility(foil, view, newState);
         }
 
         /// <summary>
@@ -414,12 +423,12 @@ namespace Brivelin.DalbeNia
                             BStory tmpStory = item.Tag as BStory;
                         // If the selected story is hidden, this newly shown story takes the
                         // highlight and the hidden story's layers lose theirs.
-                        if (tmpStory != null && tmpStory == GetSelectedStory() && item.CheckedState == CheckState.Unchecked)
+                        if (tmpStory != null && tmpStory == GetCurrentStory() && item.CheckedState == CheckState.Unchecked)
                             {
                                 tmpChecked = true;
                                 foreach (UltraTreeNode c in item.Nodes)
                                 {
-                                    this.InvalidateColor(c, false);
+                                    this.EnableNode(c, false);
                                 }
                                 break;
                             }
@@ -427,7 +436,7 @@ namespace Brivelin.DalbeNia
                     }
 
                     if (tmpChecked)
-                        this.InvalidateStoryColor(story, false);
+                        this.ActivateStory(story, false);
 
                 }
                 else
@@ -464,20 +473,20 @@ namespace Brivelin.DalbeNia
                             }
 
                             if (building != null)
-                                SetCurrentBuilding(building);
+                                ActivateBuilding(building);
                         }
                     }
 
                     // Hiding the selected story moves the highlight to the first story that is
                     // still checked.
-                    if (story == GetSelectedStory())
+                    if (story == GetCurrentStory())
                     {
                         foreach (UltraTreeNode item in node.Parent.Nodes)
                         {
                             if (item.CheckedState == CheckState.Checked)
                             {
 
-                                InvalidateStoryColor(item.Tag as BStory, false);
+                                ActivateStory(item.Tag as BStory, false);
                                 break;
                             }
                         }
@@ -545,7 +554,7 @@ namespace Brivelin.DalbeNia
                     // shell is visible.
                     if (!tmpChecked)
                     {
-                        this.SetCurrentBuilding(building);
+                        this.ActivateBuilding(building);
                     }
 
                     //If all story is not checked check the current
@@ -610,7 +619,7 @@ namespace Brivelin.DalbeNia
                             if (otherBuild != null)
                             {
                                 changeChecked = true;
-                                SetCurrentBuilding(otherBuild);
+                                ActivateBuilding(otherBuild);
                                 break;
                             }
                         }
@@ -623,8 +632,8 @@ namespace Brivelin.DalbeNia
                             BFoilShell foilShell = item.Tag as BFoilShell;
                             if (foilShell != null && item.CheckedState == CheckState.Checked)
                             {
-                                this.SetCurrentFoil(foilShell);
-                                InvalidateColor(item, true);
+                                this.ActivateFoil(foilShell);
+                                EnableNode(item, true);
                                 break;
                             }
                         }

@@ -36,21 +36,21 @@ namespace Brivelin.DalbeNia
 		/// Shows or hides the object on a tree node. Buildings, stories and foils go to their own
 		/// handlers; views show or hide their form and update the node's check mark.
 		/// </summary>
-		void be(ViewMan viewMan, UltraTreeNode node, bool visible)
+		void SetDocTreeSubNodesVisibility(ViewMan viewMan, UltraTreeNode node, bool visible)
 		{
 			if (node.Tag is BBuilding)
 			{
-				bd(viewMan, node, visible);
+				ChangedCheckBuilding(viewMan, node, visible);
 				return;
 			}
 			if (node.Tag is BStory)
 			{
-				bc(viewMan, node, visible);
+				ChangedCheckStory(viewMan, node, visible);
 				return;
 			}
 			if (node.Tag is BFoil)
 			{
-				bb(viewMan, node, visible);
+				ChangedCheckFoil(viewMan, node, visible);
 				return;
 			}
 			if (node.Tag is IView)
@@ -62,7 +62,7 @@ namespace Brivelin.DalbeNia
 				// nodes, then among direct view nodes. The break leaves only the inner loop, so a
 				// match inside a category does not stop the outer scan, and a later direct match
 				// can replace it.
-				foreach (UltraTreeNode current in cs(ba(view.Document), view.Document).Nodes)
+				foreach (UltraTreeNode current in FindViewsNode(FindDocumentNode(view.Document), view.Document).Nodes)
 				{
 					if (current.Tag is ViewCategory)
 					{
@@ -87,16 +87,16 @@ namespace Brivelin.DalbeNia
 				// document node is passed to cf either way.
 				if ((node.Parent as UltraTreeNode).Tag is ViewCategory)
 				{
-					cf(node.Parent.Parent as UltraTreeNode);
+					ClearHighlights(node.Parent.Parent as UltraTreeNode);
 				}
 				else
 				{
-					cf(node.Parent as UltraTreeNode);
+					ClearHighlights(node.Parent as UltraTreeNode);
 				}
 				if (visible)
 				{
 					view.ViewMap.ViewForm.Show();
-					dc(node, true);
+					EnableNode(node, true);
 					return;
 				}
 				// When the active view is hidden, another checked view is activated first, so the
@@ -104,15 +104,15 @@ namespace Brivelin.DalbeNia
 				// view stays active.
 				if (view == Application.ActiveView && flag)
 				{
-					dc(ultraTreeNode, true);
+					EnableNode(ultraTreeNode, true);
 					Application.ActivateView(ultraTreeNode.Tag as IView);
 				}
 				view.ViewMap.ViewForm.Visible = false;
 				view.ViewMap.ViewForm.Hide();
-				dc(node, false);
+				EnableNode(node, false);
 			}
 		}
-		void bf(UltraTreeNode node)
+		void CloseDocument(UltraTreeNode node)
 		{
 			// Only document nodes close anything; all other node kinds are ignored.
 			if (!(node.Tag is Document document))
@@ -121,7 +121,7 @@ namespace Brivelin.DalbeNia
 			}
 			Application.DocManager.CloseDocument(Application.MDIParent, document);
 		}
-		void bg(UltraTreeNode node)
+		void HideView(UltraTreeNode node)
 		{
 			if (node.Tag is IView view && Application.DocManager is DocumentManager documentManager)
 			{
@@ -129,14 +129,14 @@ namespace Brivelin.DalbeNia
 				// once it is closed, and the document is still needed to rebuild the tree.
 				Document document = view.Document;
 				documentManager.CloseView(view);
-				co(document);
+				UpdateDocumentNode(document);
 			}
 		}
 		/// <summary>
 		/// Activates the object on a node: a document, view, building, story, foil or apartment.
 		/// Each branch ends by passing the document node to cg.
 		/// </summary>
-		void bh(UltraTreeNode node)
+		void SetActive(UltraTreeNode node)
 		{
 			if (node.Tag is Document document)
 			{
@@ -158,7 +158,7 @@ namespace Brivelin.DalbeNia
 					BFoil currentFoil = bEnvironment.CurrentBuilding.CurrentStory.CurrentFoil;
 					Application.ActiveViewMap.ActiveFoil = currentFoil;
 				}
-				cg(null, node);
+				HighlightActiveItems(null, node);
 				return;
 			}
 			IView view = node.Tag as IView;
@@ -168,32 +168,32 @@ namespace Brivelin.DalbeNia
 				{
 					return;
 				}
-				UltraTreeNode nodeForDocument = ba(view.Document);
+				UltraTreeNode nodeForDocument = FindDocumentNode(view.Document);
 				Application.ActivateView(view);
-				ce(null, nodeForDocument);
-				cg(null, nodeForDocument);
+				UpdateCheckStates(null, nodeForDocument);
+				HighlightActiveItems(null, nodeForDocument);
 			}
 			else if (node.Tag is BBuilding building)
 			{
-				cz(building);
+				ActivateBuilding(building);
 				// Activating a hidden building, story or foil also checks its node, so the item is
 				// shown again.
 				if (node.CheckedState == CheckState.Unchecked)
 				{
 					node.CheckedState = CheckState.Checked;
 				}
-				UltraTreeNode nodeForDocument = ba(building.Document);
-				cg(null, nodeForDocument);
+				UltraTreeNode nodeForDocument = FindDocumentNode(building.Document);
+				HighlightActiveItems(null, nodeForDocument);
 			}
 			else if (node.Tag is BStory story)
 			{
-				da(story, true);
+				ActivateStory(story, true);
 				if (node.CheckedState == CheckState.Unchecked)
 				{
 					node.CheckedState = CheckState.Checked;
 				}
-				UltraTreeNode nodeForDocument = ba(story.Document);
-				cg(null, nodeForDocument);
+				UltraTreeNode nodeForDocument = FindDocumentNode(story.Document);
+				HighlightActiveItems(null, nodeForDocument);
 			}
 			else if (node.Tag is BFoil bFoil)
 			{
@@ -203,16 +203,16 @@ namespace Brivelin.DalbeNia
 					return;
 				}
 				ViewMan viewMan = activeViewMap.ViewMan;
-				cy(bFoil);
+				ActivateFoil(bFoil);
 				if (node.CheckedState == CheckState.Unchecked)
 				{
 					node.CheckedState = CheckState.Checked;
 					// The foil is made visible only when its node was unchecked; a foil that is
 					// already checked is only made current.
-					bb(bFoil, viewMan, true);
+					ChangedCheckFoil(bFoil, viewMan, true);
 				}
-				UltraTreeNode nodeForDocument = ba(bFoil.Document);
-				cg(null, nodeForDocument);
+				UltraTreeNode nodeForDocument = FindDocumentNode(bFoil.Document);
+				HighlightActiveItems(null, nodeForDocument);
 			}
 			else if (node.Tag is BApartment bApartment)
 			{
@@ -228,15 +228,15 @@ namespace Brivelin.DalbeNia
 					return;
 				}
 				bBuilding.CurrentApartment = bApartment;
-				UltraTreeNode nodeForDocument = ba(bApartment.Document);
-				cg(null, nodeForDocument);
+				UltraTreeNode nodeForDocument = FindDocumentNode(bApartment.Document);
+				HighlightActiveItems(null, nodeForDocument);
 			}
 		}
 		/// <summary>
 		/// Opens the property dialog for the node's object and copies the possibly renamed name
 		/// back to the node text.
 		/// </summary>
-		void bi(UltraTreeNode node)
+		void ShowProperties(UltraTreeNode node)
 		{
 			if (node.Tag is Document document)
 			{
@@ -298,7 +298,7 @@ namespace Brivelin.DalbeNia
 		/// name is saved before the copy and put back afterwards, so the new building does not take
 		/// the old building's name.
 		/// </summary>
-		void bj(UltraTreeNode node)
+		void AddBuilding(UltraTreeNode node)
 		{
 			if (!(node.Tag is Document document))
 			{
@@ -325,7 +325,7 @@ namespace Brivelin.DalbeNia
 			};
 			cyListDialog.DataEventHandling = PageEventHandlingType.UpdateOnShowPage;
 			cyListDialog.DefaultsEventHandling = PageEventHandlingType.ReadDefaults;
-			if (cyListDialog.ShowDialog(l, basePropertiesCollList) == DialogResult.OK)
+			if (cyListDialog.ShowDialog(_documentTree, basePropertiesCollList) == DialogResult.OK)
 			{
 				// Everything is added only after OK. Each new building starts with one default
 				// story at the building's base level, and every view is switched to that story's
@@ -343,14 +343,14 @@ namespace Brivelin.DalbeNia
 				{
 					view.ViewMap.ActiveFoil = bBuilding2.CurrentStory.CurrentFoil;
 				}
-				co(document);
+				UpdateDocumentNode(document);
 			}
 		}
 		/// <summary>
 		/// Swaps a building node with its neighbour in the given direction. Nothing happens at
 		/// either end or when the neighbour is not a building.
 		/// </summary>
-		void bk(UltraTreeNode node, bool up)
+		void BuildingMove(UltraTreeNode node, bool up)
 		{
 			UltraTreeNode parent = node.Parent;
 			if (!(parent?.Tag is Document))
@@ -369,7 +369,7 @@ namespace Brivelin.DalbeNia
 					parent.Nodes.RemoveAt(num);
 					parent.Nodes.Insert(num - 1, node);
 					parent.Nodes[num - 1].Selected = true;
-					l.ActiveNode = parent.Nodes[num - 1];
+					_documentTree.ActiveNode = parent.Nodes[num - 1];
 					// The environment list is moved with the same indices as the tree nodes. This
 					// only works if building nodes come first under the document node, in the same
 					// order as bEnvironment.Buildings.
@@ -385,14 +385,14 @@ namespace Brivelin.DalbeNia
 					parent.Nodes.RemoveAt(num2);
 					parent.Nodes.Insert(num2 + 1, node);
 					parent.Nodes[num2 + 1].Selected = true;
-					l.ActiveNode = parent.Nodes[num2 + 1];
+					_documentTree.ActiveNode = parent.Nodes[num2 + 1];
 					bEnvironment.Buildings.RemoveAt(num2);
 					bEnvironment.Buildings.Insert(num2 + 1, node.Tag as BBuilding);
 				}
 			}
-			qD();
+			UpdatePanel();
 		}
-		void bl(UltraTreeNode node, bool descending)
+		void BuildingSort(UltraTreeNode node, bool ascending)
 		{
 			UltraTreeNode parent = node.Parent;
 			// The key is saved before the sort because co rebuilds the nodes, so the old node
@@ -409,13 +409,13 @@ namespace Brivelin.DalbeNia
 			}
 			// The order comes from building entry points; descending just negates the comparer
 			// result.
-			bEnvironment.Buildings.Sort(descending ? ((IComparer)Comparer<BBuilding>.Create((BBuilding n1, BBuilding n2) => -BuildingManager.CompareBuildingEntryPoints(n1, n2))) : ((IComparer)Comparer<BBuilding>.Create((BBuilding n1, BBuilding n2) => BuildingManager.CompareBuildingEntryPoints(n1, n2))));
-			co(bEnvironment.Document);
-			UltraTreeNode nodeByKey = l.GetNodeByKey(key);
-			l.ActiveNode = nodeByKey;
+			bEnvironment.Buildings.Sort(!ascending ? ((IComparer)Comparer<BBuilding>.Create((BBuilding n1, BBuilding n2) => -BuildingManager.CompareBuildingEntryPoints(n1, n2))) : ((IComparer)Comparer<BBuilding>.Create((BBuilding n1, BBuilding n2) => BuildingManager.CompareBuildingEntryPoints(n1, n2))));
+			UpdateDocumentNode(bEnvironment.Document);
+			UltraTreeNode nodeByKey = _documentTree.GetNodeByKey(key);
+			_documentTree.ActiveNode = nodeByKey;
 			nodeByKey.Selected = true;
 		}
-		void bm(UltraTreeNode node, bool above)
+		void AddStory(UltraTreeNode node, bool above)
 		{
 			if (Application.ActiveViewMap == null)
 			{
@@ -473,7 +473,7 @@ namespace Brivelin.DalbeNia
 				}
 				cyListDialog.DataEventHandling = PageEventHandlingType.UpdateOnShowPage;
 				cyListDialog.DefaultsEventHandling = PageEventHandlingType.ReadDefaults;
-				if (cyListDialog.ShowDialog(l, basePropertiesCollList) == DialogResult.OK)
+				if (cyListDialog.ShowDialog(_documentTree, basePropertiesCollList) == DialogResult.OK)
 				{
 					bool viewMansEnabled = building.Document.DisableAllViewMans(ViewManEnableToggleFlags.ConstructibleOnly);
 					storyTransferProperties.StoryProps.CopyValuesFrom(storyProperties);
@@ -482,7 +482,7 @@ namespace Brivelin.DalbeNia
 					{
 						view.ViewMap.ActiveFoil = building.CurrentStory.CurrentFoil;
 					}
-					co(building.Document);
+					UpdateDocumentNode(building.Document);
 					// Managers are enabled again only if they were enabled before.
 					if (viewMansEnabled)
 					{
@@ -491,17 +491,17 @@ namespace Brivelin.DalbeNia
 				}
 			}
 		}
-		void bn(UltraTreeNode node)
+		void AddCategory(UltraTreeNode node)
 		{
 			Document document = node.Parent.Tag as Document;
 			if (document != null && new CategoryCreation(document).ShowDialog() == DialogResult.OK)
 			{
-				co(document);
-				UltraTreeNode ultraTreeNode = ba(document);
-				bh(ultraTreeNode);
+				UpdateDocumentNode(document);
+				UltraTreeNode ultraTreeNode = FindDocumentNode(document);
+				SetActive(ultraTreeNode);
 			}
 		}
-		void bo(UltraTreeNode node)
+		void RemoveCategory(UltraTreeNode node)
 		{
 			if (node.Tag is ViewCategory viewCategory)
 			{
@@ -509,11 +509,11 @@ namespace Brivelin.DalbeNia
 				if (document != null)
 				{
 					document.ViewCategories.Remove(viewCategory);
-					co(document);
+					UpdateDocumentNode(document);
 				}
 			}
 		}
-		void bp(UltraTreeNode node)
+		void RemoveFromCategory(UltraTreeNode node)
 		{
 			IView view = node.Tag as IView;
 			// Finds the category whose GUID list holds this view and takes the view out of it. A
@@ -522,10 +522,10 @@ namespace Brivelin.DalbeNia
 			if (viewCategory != null)
 			{
 				viewCategory.ViewGuidList.Remove(view.ViewGuid);
-				co(view.Document);
+				UpdateDocumentNode(view.Document);
 			}
 		}
-		void bq(UltraTreeNode node)
+		void AddApartment(UltraTreeNode node)
 		{
 			if (node.Tag is BBuilding bBuilding)
 			{
@@ -538,14 +538,14 @@ namespace Brivelin.DalbeNia
 				// The apartment that was just added is taken as the last item in the list and made
 				// current.
 				bBuilding.CurrentApartment = bBuilding.Apartments[bBuilding.Apartments.Count - 1];
-				co(bBuilding.Document);
+				UpdateDocumentNode(bBuilding.Document);
 			}
 		}
 		/// <summary>
 		/// Opens a top-view plan for an apartment that has rooms. All foils start hidden, and then
 		/// the floor foil of each room is shown.
 		/// </summary>
-		void br(UltraTreeNode node)
+		void AddApartmentView(UltraTreeNode node)
 		{
 			if (!(node.Tag is BApartment bApartment) || bApartment.Props.Rooms.Count <= 0)
 			{

@@ -66,7 +66,7 @@ namespace Brivelin.DalbeNia
                 foreach (var view in story.Document.Views)
                     view.ViewMap.ActiveFoil = fm;
 
-				RefreshDocuments(story.Document);
+				UpdateDocumentNode(story.Document);
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(index - 1, node);
 
 						parent.Nodes[index - 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[index - 1];
+						_documentTree.ActiveNode = parent.Nodes[index - 1];
 
 						// Performs actions on CyAec objects
 						var foils = ((BStory)parent.Tag).Foils.BaseObjectList;
@@ -112,7 +112,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(index + 1, node);
 
 						parent.Nodes[index + 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[index + 1];
+						_documentTree.ActiveNode = parent.Nodes[index + 1];
 
 						// Performs actions on CyAec objects
 						var foils = ((BStory)parent.Tag).Foils.BaseObjectList;
@@ -144,10 +144,10 @@ namespace Brivelin.DalbeNia
 
         // Refreshing rebuilds the tree from the model, so the node is found again by its saved key
         // to restore the selection.
-        RefreshDocuments(story.Document);
+        UpdateDocumentNode(story.Document);
 
-        var sel = tree.GetNodeByKey(key);
-        tree.ActiveNode = sel;
+        var sel = _documentTree.GetNodeByKey(key);
+        _documentTree.ActiveNode = sel;
         sel.Selected = true;
       }
     }
@@ -178,7 +178,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(currIndex - 1, st.node);
 
 						parent.Nodes[currIndex - 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[currIndex - 1];
+						_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
 
 						// These stay -1 when a view is not found as a BView in DocumentGroup, and
 						// then DocumentGroup is left unchanged.
@@ -230,7 +230,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(currIndex + 1, st.node);
 
 						parent.Nodes[currIndex + 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[currIndex + 1];
+						_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
 
 						int indexDocView = -1;
 						int indexDocViewAfter = -1;
@@ -299,7 +299,7 @@ namespace Brivelin.DalbeNia
 							parent.Nodes.Insert(currIndex - 1, node);
 
 							parent.Nodes[currIndex - 1].Selected = true;
-							tree.ActiveNode = parent.Nodes[currIndex - 1];
+							_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
 						}
 					}
 
@@ -324,7 +324,7 @@ namespace Brivelin.DalbeNia
 							parent.Nodes.Insert(currIndex + 1, node);
 
 							parent.Nodes[currIndex + 1].Selected = true;
-							tree.ActiveNode = parent.Nodes[currIndex + 1];
+							_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
 						}
 					}
 				}
@@ -359,7 +359,7 @@ namespace Brivelin.DalbeNia
 				parent.Nodes.RemoveAt(index);
 				parent.Nodes.Insert(index - 1, node);
 
-				tree.ActiveNode = parent.Nodes[index - 1];
+				_documentTree.ActiveNode = parent.Nodes[index - 1];
 				parent.Nodes[index - 1].Selected = true;
 			}
 
@@ -374,7 +374,7 @@ namespace Brivelin.DalbeNia
 				parent.Nodes.RemoveAt(index);
 				parent.Nodes.Insert(index + 1, node);
 
-				tree.ActiveNode = parent.Nodes[index + 1];
+				_documentTree.ActiveNode = parent.Nodes[index + 1];
 				parent.Nodes[index + 1].Selected = true;
 			}
 		}
@@ -411,7 +411,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.RemoveAt(index);
 						parent.Nodes.Insert(index - 1, node);
 
-						tree.ActiveNode = parent.Nodes[index - 1];
+						_documentTree.ActiveNode = parent.Nodes[index - 1];
 						parent.Nodes[index - 1].Selected = true;
 
 					}
@@ -426,7 +426,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.RemoveAt(index);
 						parent.Nodes.Insert(index + 1, node);
 
-						tree.ActiveNode = parent.Nodes[index + 1];
+						_documentTree.ActiveNode = parent.Nodes[index + 1];
 						parent.Nodes[index + 1].Selected = true;
 					}
 				}
@@ -470,7 +470,7 @@ namespace Brivelin.DalbeNia
 				node.Parent.Nodes.Remove(node);
 
 				env.RemoveBuilding(bld, Document.UndoMode.Standard);
-				RefreshDocuments(env.Document);
+				UpdateDocumentNode(env.Document);
 			}
 			else if (node.Tag is BStory)
 			{
@@ -485,7 +485,7 @@ namespace Brivelin.DalbeNia
 
 				bld.Document.Remove(story);
 
-				RefreshDocuments(bld.Document);
+				UpdateDocumentNode(bld.Document);
 
 				var env = bld.Parent as BEnvironment;
 				if (env?.Terrain.TerrainObject == null)
@@ -532,7 +532,7 @@ namespace Brivelin.DalbeNia
 				bld.Apartments.Remove(apartment);
 				node.Parent.Nodes.Remove(node);
 
-				RefreshDocuments(bld.Document);
+				UpdateDocumentNode(bld.Document);
 				
 			}
 			else if (((node.Tag is BFoil) || node.Tag is BFoilAEC))
@@ -554,7 +554,7 @@ namespace Brivelin.DalbeNia
 				sto.RemoveFoil(foil, false, Document.UndoMode.Standard);
 				sto.Document.Remove(foil);
 
-				RefreshDocuments(sto.Document);
+				UpdateDocumentNode(sto.Document);
 				
 			}
 
@@ -568,12 +568,12 @@ namespace Brivelin.DalbeNia
 				if (doc != null)
 				{
 					doc.ViewCategories.Remove(folder);
-					RefreshDocuments(doc);
+					UpdateDocumentNode(doc);
 					// Removing a folder changes the view model, so it is rebuilt and the view
 					// panel is refreshed with the result.
-					var sto = RefreshViewModel(doc);
+					var sto = FindDocumentNode(doc);
 
-					RefreshViewPanel(sto);
+					UpdateCheckStates(null, sto);
 				}
 			}
 		}
@@ -603,7 +603,7 @@ namespace Brivelin.DalbeNia
 
 			// Each top-level node is passed to UpdateViewPanel, including nodes that are not
 			// documents.
-			foreach (var node in tree.Nodes)
+			foreach (var node in _documentTree.Nodes)
 			{
 				if (node.Tag is Document)
 				{
@@ -633,7 +633,7 @@ namespace Brivelin.DalbeNia
 					}
 				}
 
-				UpdateViewPanel(viewMan, node);
+				UpdateCheckStates(viewMan, node);
 			}
 
 			isPopulatingDocument = false;

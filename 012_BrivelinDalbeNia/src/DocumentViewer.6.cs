@@ -17,20 +17,20 @@ namespace Brivelin.DalbeNia
     {
         private void EnsureCurrentItemsShown(ViewMan requestedViewMan, UltraTreeNode documentNode)
         {
-            if (this.y)
+            if (this.isUpdatingVisiblity)
             {
                 return;
             }
             // A call made while w is already true only resets w to false and returns, so two calls
             // in a row do the work once. The first call raises w and runs on. Any later exit that
             // does not clear w leaves the next call as the one that gets skipped.
-            if (!this.w)
+            if (!this.isPopulatingDocument)
             {
-                this.w = true;
+                this.isPopulatingDocument = true;
             }
             else
             {
-                this.w = false;
+                this.isPopulatingDocument = false;
                 return;
             }
             Document document = documentNode.Tag as Document;
@@ -77,9 +77,9 @@ namespace Brivelin.DalbeNia
                     // are rebuilt.
                     if (building2 != null && building2 != building && ultraTreeNode.CheckedState != CheckState.Unchecked)
                     {
-                        this.cz(building2);
+                        this.ActivateBuilding(building2);
                         this.HighlightActiveItems(viewMan, documentNode);
-                        this.w = false;
+                        this.isPopulatingDocument = false;
                         return;
                     }
                 }
@@ -90,9 +90,9 @@ namespace Brivelin.DalbeNia
                     // This is reached only when no other building is still checked.
                     if (foilShell != null && ultraTreeNode.CheckedState == CheckState.Checked)
                     {
-                        dc(ultraTreeNode, true);
-                        this.bb(foilShell, viewMan, true);
-                        this.w = false;
+                        EnableNode(ultraTreeNode, true);
+                        this.ChangedCheckFoil(foilShell, viewMan, true);
+                        this.isPopulatingDocument = false;
                         return;
                     }
                 }
@@ -126,14 +126,14 @@ namespace Brivelin.DalbeNia
                     BStory story2 = ultraTreeNode3.Tag as BStory;
                     if (story2 != null && story2 != story && ultraTreeNode3.CheckedState != CheckState.Unchecked)
                     {
-                        this.da(story2, false);
+                        this.ActivateStory(story2, false);
                         this.HighlightActiveItems(viewMan, documentNode);
-                        this.w = false;
+                        this.isPopulatingDocument = false;
                         return;
                     }
                 }
             }
-            this.w = false;
+            this.isPopulatingDocument = false;
         }
         
         private void UpdateCheckStates(ViewMan requestedViewMan, UltraTreeNode documentNode)
@@ -141,7 +141,7 @@ namespace Brivelin.DalbeNia
             // w is raised for the whole update and cleared only at the normal end. The early
             // returns below leave it true, which makes the next EnsureCurrentItemsShown call
             // return at once.
-            this.w = true;
+            this.isPopulatingDocument = true;
             Document document = documentNode.Tag as Document;
             if (document == null)
             {
@@ -221,7 +221,7 @@ namespace Brivelin.DalbeNia
                     // A checked foil shell whose fore color equals ab sets flag. The loop stops at
                     // the first such shell. While flag is true, no building, story or layer below
                     // gets dc(..., true) in the main loop.
-                    if (ultraTreeNode.CheckedState == CheckState.Checked && ultraTreeNode.Override.NodeAppearance.ForeColor == DocumentViewer.ab)
+                    if (ultraTreeNode.CheckedState == CheckState.Checked && ultraTreeNode.Override.NodeAppearance.ForeColor == DocumentViewer._selectionForeColor)
                     {
                         flag = true;
                         break;
@@ -229,14 +229,14 @@ namespace Brivelin.DalbeNia
                 }
             }
             bool flag2 = false;
-            BBuilding building = this.cw(environment);
+            BBuilding building = this.GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
                 BBuilding building2 = ultraTreeNode.Tag as BBuilding;
                 if (building2 != null)
                 {
                     bool flag3 = building2 == building;
-                    bool flag4 = this.ca(viewMan, building2);
+                    bool flag4 = this.checkIfFoilsAreSelected(viewMan, building2);
                     ultraTreeNode.CheckedState = CheckState.Unchecked;
                     if (flag4)
                     {
@@ -244,15 +244,15 @@ namespace Brivelin.DalbeNia
                         ultraTreeNode.CheckedState = CheckState.Checked;
                         if (flag3)
                         {
-                            dc(ultraTreeNode, !flag);
+                            EnableNode(ultraTreeNode, !flag);
                         }
                     }
                     else
                     {
-                        dc(ultraTreeNode, false);
+                        EnableNode(ultraTreeNode, false);
                     }
                     
-                    BStory story = this.cx();
+                    BStory story = this.GetCurrentStory();
                     if (flag3 && story == null)
                     {
                         story = building2.CurrentStory;
@@ -275,7 +275,7 @@ namespace Brivelin.DalbeNia
                                 // found, its building is the current one, and the story is the
                                 // chosen one. The chosen story is cx when that is non-null,
                                 // otherwise the building's CurrentStory.
-                                dc(ultraTreeNode3, !flag && flag3 && flag6);
+                                EnableNode(ultraTreeNode3, !flag && flag3 && flag6);
                                 ultraTreeNode3.CheckedState = CheckState.Unchecked;
                                 if (flag7)
                                 {
@@ -294,12 +294,12 @@ namespace Brivelin.DalbeNia
                                     // unchecked. If that layer is its story's current layer, flag9
                                     // is set so the replacement search below runs.
                                     bool flag10 = foil == story2.CurrentFoil;
-                                    bool flag11 = this.ct(viewMan, foil);
-                                    if (!this.y && !flag11)
+                                    bool flag11 = this.IsFoilVisible(viewMan, foil);
+                                    if (!this.isUpdatingVisiblity && !flag11)
                                     {
                                         if (flag10)
                                         {
-                                            dc(ultraTreeNode4, false);
+                                            EnableNode(ultraTreeNode4, false);
                                             flag9 = true;
                                         }
                                         ultraTreeNode4.CheckedState = CheckState.Unchecked;
@@ -314,7 +314,7 @@ namespace Brivelin.DalbeNia
                                         // flag from the foil shells, the current building, the
                                         // current story, the current layer, and the current layer
                                         // was not just hidden.
-                                        dc(ultraTreeNode4, !flag && flag3 && flag6 && flag10 && !flag9);
+                                        EnableNode(ultraTreeNode4, !flag && flag3 && flag6 && flag10 && !flag9);
                                         ultraTreeNode4.CheckedState = CheckState.Unchecked;
                                         if (flag11)
                                         {
@@ -335,8 +335,8 @@ namespace Brivelin.DalbeNia
                                     BFoil foil = ultraTreeNode4.Tag as BFoil;
                                     if (foil != story2.CurrentFoil && ultraTreeNode4.CheckedState == CheckState.Checked)
                                     {
-                                        this.cy(foil);
-                                        dc(ultraTreeNode4, true);
+                                        this.ActivateFoil(foil);
+                                        EnableNode(ultraTreeNode4, true);
                                         break;
                                     }
                                 }
@@ -352,7 +352,7 @@ namespace Brivelin.DalbeNia
                                     var foil = treeNode.Tag as BFoil;
                                     if (foil != null && flag6 && foil == story2.CurrentFoil)
                                     {
-                                        dc(treeNode, true);
+                                        EnableNode(treeNode, true);
                                         break;
                                     }
                                 }
@@ -369,9 +369,9 @@ namespace Brivelin.DalbeNia
                             BStory story2 = ultraTreeNode3.Tag as BStory;
                             if (story2 != null)
                             {
-                                if (flag3 && story2 == this.cx())
+                                if (flag3 && story2 == this.GetCurrentStory())
                                 {
-                                    dc(ultraTreeNode3, true);
+                                    EnableNode(ultraTreeNode3, true);
                                     this.db(ultraTreeNode3);
                                     break;
                                 }
@@ -388,11 +388,11 @@ namespace Brivelin.DalbeNia
                 {
                     if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Unchecked)
                     {
-                        dc(ultraTreeNode2, false);
+                        EnableNode(ultraTreeNode2, false);
                     }
                 }
             }
-            this.w = false;
+            this.isPopulatingDocument = false;
         }
         
         private void ClearHighlights(UltraTreeNode node)
@@ -401,7 +401,7 @@ namespace Brivelin.DalbeNia
             // itself, over the whole subtree.
             if (node == null)
             {
-                foreach (UltraTreeNode ultraTreeNode in this.l.Nodes)
+                foreach (UltraTreeNode ultraTreeNode in this._documentTree.Nodes)
                 {
                     this.ClearHighlights(ultraTreeNode);
                 }
@@ -411,7 +411,7 @@ namespace Brivelin.DalbeNia
             {
                 this.ClearHighlights(ultraTreeNode);
             }
-            dc(node, false);
+            EnableNode(node, false);
         }
         private void HighlightActiveItems(ViewMan requestedViewMan, UltraTreeNode documentNode)
         {
@@ -427,7 +427,7 @@ namespace Brivelin.DalbeNia
             {
                 return;
             }
-            dc(documentNode, true);
+            EnableNode(documentNode, true);
             BEnvironment environment = AECManager.GetEnvironment(document);
             if (environment == null)
             {
@@ -443,7 +443,7 @@ namespace Brivelin.DalbeNia
                 }
                 viewMan = activeViewMap.ViewMan;
             }
-            UltraTreeNode ultraTreeNode = this.cs(documentNode, document);
+            UltraTreeNode ultraTreeNode = this.FindViewsNode(documentNode, document);
             if (ultraTreeNode != null)
             {
                 foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
@@ -457,11 +457,11 @@ namespace Brivelin.DalbeNia
                             {
                                 if (view == Brivelin.CyCore.Application.ActiveView)
                                 {
-                                    dc(ultraTreeNode3, true);
+                                    EnableNode(ultraTreeNode3, true);
                                 }
                                 else
                                 {
-                                    dc(ultraTreeNode3, false);
+                                    EnableNode(ultraTreeNode3, false);
                                 }
                             }
                         }
@@ -471,11 +471,11 @@ namespace Brivelin.DalbeNia
                     {
                         if (view2 == Brivelin.CyCore.Application.ActiveView)
                         {
-                            dc(ultraTreeNode2, true);
+                            EnableNode(ultraTreeNode2, true);
                         }
                         else
                         {
-                            dc(ultraTreeNode2, false);
+                            EnableNode(ultraTreeNode2, false);
                         }
                     }
                 }
@@ -488,13 +488,13 @@ namespace Brivelin.DalbeNia
                 BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
                 if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
                 {
-                    dc(ultraTreeNode2, true);
+                    EnableNode(ultraTreeNode2, true);
                     viewMan.AdjustVisibility();
                     return;
                 }
             }
             bool flag = false;
-            BBuilding building = this.cw(environment);
+            BBuilding building = this.GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
             {
                 BBuilding building2 = ultraTreeNode2.Tag as BBuilding;
@@ -503,14 +503,14 @@ namespace Brivelin.DalbeNia
                     BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
                     if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
                     {
-                        dc(ultraTreeNode2, true);
+                        EnableNode(ultraTreeNode2, true);
                         continue;
                     }
                     continue;
                 }
                 else
                 {
-                    BStory story = this.cx();
+                    BStory story = this.GetCurrentStory();
                     bool flag2 = false;
                     bool @checked = ultraTreeNode2.CheckedState == CheckState.Checked;
                     bool flag3 = building2 == building;
@@ -524,15 +524,15 @@ namespace Brivelin.DalbeNia
                                 // overwritten with cx when cx is non-null, before cz runs.
                                 building2.CurrentStory = story;
                             }
-                            this.cz(building2);
+                            this.ActivateBuilding(building2);
                         }
                         flag2 = true;
                         flag = true;
-                        dc(ultraTreeNode2, flag3);
+                        EnableNode(ultraTreeNode2, flag3);
                     }
                     else
                     {
-                        dc(ultraTreeNode2, false);
+                        EnableNode(ultraTreeNode2, false);
                     }
                     // The chosen story falls back to the building's CurrentStory only for the
                     // current building. Other buildings keep cx, which may be null.
@@ -555,7 +555,7 @@ namespace Brivelin.DalbeNia
                             {
                                 if (flag3 && @checked && flag6 && flag5)
                                 {
-                                    dc(ultraTreeNode3, true);
+                                    EnableNode(ultraTreeNode3, true);
                                 }
                             }
                             else
@@ -576,13 +576,13 @@ namespace Brivelin.DalbeNia
                                     bool flag10 = foil == story2.CurrentFoil;
                                     if (flag7)
                                     {
-                                        dc(ultraTreeNode4, false);
+                                        EnableNode(ultraTreeNode4, false);
                                         // The highlight is cleared first and then set again only
                                         // when all six conditions hold. The HighlightActiveFoil
                                         // call below can still mark nested layers.
                                         if (flag3 && @checked && flag6 && flag5 && flag9 && flag10)
                                         {
-                                            dc(ultraTreeNode4, true);
+                                            EnableNode(ultraTreeNode4, true);
                                         }
                                         HighlightActiveFoil(ultraTreeNode4);
                                     }
@@ -598,7 +598,7 @@ namespace Brivelin.DalbeNia
                             }
                             if (flag7)
                             {
-                                dc(ultraTreeNode3, flag6);
+                                EnableNode(ultraTreeNode3, flag6);
                             }
                             else
                             {
@@ -608,25 +608,25 @@ namespace Brivelin.DalbeNia
                             // current layer of the building's current story checked and passed to
                             // bb. This runs for each such story node and always targets the
                             // current story, not the story being visited.
-                            if (this.y && !flag8)
+                            if (this.isUpdatingVisiblity && !flag8)
                             {
                                 UltraTreeNode ultraTreeNode5 = this.cr(this.cr(ultraTreeNode2, building2.CurrentStory), building2.CurrentStory.CurrentFoil);
-                                dc(ultraTreeNode5, false);
+                                EnableNode(ultraTreeNode5, false);
                                 ultraTreeNode5.CheckedState = CheckState.Checked;
-                                dc(ultraTreeNode5, true);
-                                this.bb(building2.CurrentStory.CurrentFoil, viewMan, true);
+                                EnableNode(ultraTreeNode5, true);
+                                this.ChangedCheckFoil(building2.CurrentStory.CurrentFoil, viewMan, true);
                                 flag8 = true;
                             }
                         }
                     }
                     // In the y state, a building with no checked story gets its current story node
                     // checked. dc is called with false before the check and with true after it.
-                    if (this.y && !flag4)
+                    if (this.isUpdatingVisiblity && !flag4)
                     {
                         UltraTreeNode ultraTreeNode5 = this.cr(ultraTreeNode2, building2.CurrentStory);
-                        dc(ultraTreeNode5, false);
+                        EnableNode(ultraTreeNode5, false);
                         ultraTreeNode5.CheckedState = CheckState.Checked;
-                        dc(ultraTreeNode5, true);
+                        EnableNode(ultraTreeNode5, true);
                         flag4 = true;
                     }
                 }
@@ -638,7 +638,7 @@ namespace Brivelin.DalbeNia
                 {
                     if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
                     {
-                        dc(ultraTreeNode2, true);
+                        EnableNode(ultraTreeNode2, true);
                     }
                 }
             }
@@ -657,7 +657,7 @@ namespace Brivelin.DalbeNia
                 {
                     if (foil == Brivelin.CyCore.Application.ActiveFoil)
                     {
-                        DocumentViewer.dc(childNode, true);
+                        DocumentViewer.EnableNode(childNode, true);
                         flag = true;
                     }
                     else
@@ -667,7 +667,7 @@ namespace Brivelin.DalbeNia
                 }
                 if (flag)
                 {
-                    DocumentViewer.dc(node, true);
+                    DocumentViewer.EnableNode(node, true);
                 }
             }
         }

@@ -83,7 +83,7 @@ namespace Brivelin.DalbeNia
 								isVisibleChild = true;
 							}
 
-							ci( documentNode, child, view );
+							InsertViewNode( documentNode, child, view );
 						}
 					}
 
@@ -298,11 +298,11 @@ namespace Brivelin.DalbeNia
 		/// </summary>
 		private void UpdateDocumentNode( Document doc, UltraTreeNode t )
 		{
-			if ( y || doc is null )
+			if ( isUpdatingVisiblity || doc is null )
 				return;
 
 			if ( t is null )
-				t = ba( doc );
+				t = FindDocumentNode( doc );
 
 			if ( t is null )
 				return;
@@ -312,12 +312,12 @@ namespace Brivelin.DalbeNia
 			if ( env is null )
 				return;
 
-			l.BeginUpdate(  );
+			_documentTree.BeginUpdate(  );
 			// The old child nodes are cleared before rebuilding, because category node keys are
 			// added with Add and would collide with the previous set.
 			t.Nodes.Clear(  );
 
-			w = true;
+			isPopulatingDocument = true;
 
 			foreach ( var node in env.Buildings )
 			{
@@ -376,18 +376,18 @@ namespace Brivelin.DalbeNia
 			{
 				if ( !g_list.Contains( v.ViewGuid ) )
 				{
-					ci( t, tn, v );
+					InsertViewNode( t, tn, v );
 				}
 			}
 
 			tn.Expanded = true;
 
-			ce( null, t );
+			UpdateCheckStates( null, t );
 			ExpandActiveFoilNodes( doc, t );
-			cg( null, t );
+			HighlightActiveItems( null, t );
 
-			w = false;
-			l.EndUpdate( true );
+			isPopulatingDocument = false;
+			_documentTree.EndUpdate( true );
 		}
 
 		/// <summary>
@@ -396,9 +396,9 @@ namespace Brivelin.DalbeNia
 		/// <param name="doc">Document to add</param>
 		private void AddDocument( Document doc )
 		{
-			w = true;
+			isPopulatingDocument = true;
 
-			UltraTreeNode mainTree = l.Nodes.Add(
+			UltraTreeNode mainTree = _documentTree.Nodes.Add(
 				doc.DocumentGuid.ToString(  ),
 				doc.DocumentName
 			);
@@ -408,19 +408,19 @@ namespace Brivelin.DalbeNia
 
 			UpdateDocumentNode( doc );
 
-			qD(  );
+			UpdatePanel(  );
 
-			w = false;
+			isPopulatingDocument = false;
 		}
 
 		private void RemoveDocument( Document document )
 		{
-			UltraTreeNode node = ba( document );
+			UltraTreeNode node = FindDocumentNode( document );
 
 			if ( node is null )
 				return;
 
-			l.Nodes.Remove( node );
+			_documentTree.Nodes.Remove( node );
 		}
 
 		private void ReloadDocuments()
@@ -431,9 +431,9 @@ namespace Brivelin.DalbeNia
 				return;
 			}
 
-			l.Nodes.Clear(  );
+			_documentTree.Nodes.Clear(  );
 
-			foreach ( UltraToolbar toolbar in m.Toolbars )
+			foreach ( UltraToolbar toolbar in _documentToolbarsManager.Toolbars )
 			{
 				if ( toolbar.Key != "Actions" )
 				{
@@ -678,12 +678,12 @@ namespace Brivelin.DalbeNia
 
 			try
 			{
-				w = true;
+				isPopulatingDocument = true;
 				foil.SetActive(  );
 			}
 			finally
 			{
-				w = false;
+				isPopulatingDocument = false;
 			}
 		}
 
@@ -769,7 +769,7 @@ namespace Brivelin.DalbeNia
 
 			if ( highlight )
 			{
-				node.Override.NodeAppearance.ForeColor = ab;
+				node.Override.NodeAppearance.ForeColor = _selectionForeColor;
 
 				// Only building and storey nodes are auto-expanded when highlighted.
 				if ( !node.Expanded && node.Tag is BBuilding or BStory )
@@ -779,7 +779,7 @@ namespace Brivelin.DalbeNia
 			}
 			else
 			{
-				node.Override.NodeAppearance.ForeColor = aa;
+				node.Override.NodeAppearance.ForeColor = _selectionBackColor;
 			}
 		}
 

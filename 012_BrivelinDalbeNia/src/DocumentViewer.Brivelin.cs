@@ -174,28 +174,28 @@ namespace Brivelin.DalbeNia
             Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool32_10 = new Infragistics.Win.UltraWinToolbars.ButtonTool("Rename");
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DocumentViewer));
             Infragistics.Win.UltraWinTree.Override treeview_Override = new Infragistics.Win.UltraWinTree.Override();
-            this.ultraToolbarsManager1 = new Infragistics.Win.UltraWinToolbars.UltraToolbarsManager(this.components);
-            this.treeView = new Infragistics.Win.UltraWinTree.UltraTree();
+            this._documentToolbarsManager = new Infragistics.Win.UltraWinToolbars.UltraToolbarsManager(this.components);
+            this._documentTree = new Infragistics.Win.UltraWinTree.UltraTree();
             this.catalogToolbarsDockAreaLeft = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
             this.catalogToolbarsDockAreaRight = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
             this.catalogToolbarsDockAreaTop = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
             this.catalogToolbarsDockAreaBottom = new Infragistics.Win.UltraWinToolbars.UltraToolbarsDockArea();
-            ((System.ComponentModel.ISupportInitialize)(this.ultraToolbarsManager1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.treeView)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this._documentToolbarsManager)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this._documentTree)).BeginInit();
             this.SuspendLayout();
             // 
             // ultraToolbarsManager1
             // 
-            this.ultraToolbarsManager1.DesignerFlags = 1;
-            this.ultraToolbarsManager1.DockWithinContainer = this;
-            this.ultraToolbarsManager1.ImageSizeLarge = new System.Drawing.Size(24, 24);
-            this.ultraToolbarsManager1.LockToolbars = true;
-            this.ultraToolbarsManager1.MdiMergeable = false;
+            this._documentToolbarsManager.DesignerFlags = 1;
+            this._documentToolbarsManager.DockWithinContainer = this;
+            this._documentToolbarsManager.ImageSizeLarge = new System.Drawing.Size(24, 24);
+            this._documentToolbarsManager.LockToolbars = true;
+            this._documentToolbarsManager.MdiMergeable = false;
             optionSet1.AllowAllUp = false;
-            this.ultraToolbarsManager1.OptionSets.Add(optionSet1);
-            this.ultraToolbarsManager1.ShowFullMenusDelay = 0;
-            this.ultraToolbarsManager1.ShowShortcutsInToolTips = true;
-            this.ultraToolbarsManager1.Style = Infragistics.Win.UltraWinToolbars.ToolbarStyle.OfficeXP;
+            this._documentToolbarsManager.OptionSets.Add(optionSet1);
+            this._documentToolbarsManager.ShowFullMenusDelay = 0;
+            this._documentToolbarsManager.ShowShortcutsInToolTips = true;
+            this._documentToolbarsManager.Style = Infragistics.Win.UltraWinToolbars.ToolbarStyle.OfficeXP;
             ultraToolbar1.DockedColumn = 0;
             ultraToolbar1.DockedRow = 0;
             ultraToolbar1.IsStockToolbar = false;
@@ -341,7 +341,7 @@ namespace Brivelin.DalbeNia
             ultraToolbar9.Settings.AllowHiding = Infragistics.Win.DefaultableBoolean.False;
             resources.ApplyResources(ultraToolbar9, "ultraToolbar9");
             ultraToolbar9.Visible = false;
-            this.ultraToolbarsManager1.Toolbars.AddRange(new Infragistics.Win.UltraWinToolbars.UltraToolbar[] {
+            this._documentToolbarsManager.Toolbars.AddRange(new Infragistics.Win.UltraWinToolbars.UltraToolbar[] {
             ultraToolbar1,
             ultraToolbar2,
             ultraToolbar3,
@@ -608,7 +608,7 @@ namespace Brivelin.DalbeNia
             ultraContextApartments.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             buttonTool32_10});
             ultraContextApartments.ForceApplyResources = "SharedPropsInternal";
-            this.ultraToolbarsManager1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
+            this._documentToolbarsManager.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             buttonTool15_1,
             buttonTool16_1,
             buttonTool17_1,
@@ -647,24 +647,24 @@ namespace Brivelin.DalbeNia
             buttonTool85_1,
             buttonTool86_1,
             ultraContextApartments});
-            this.ultraToolbarsManager1.UseFlatMode = Infragistics.Win.DefaultableBoolean.True;
-            this.ultraToolbarsManager1.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
-            this.ultraToolbarsManager1.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.OnButtonClicked);
+            this._documentToolbarsManager.UseFlatMode = Infragistics.Win.DefaultableBoolean.True;
+            this._documentToolbarsManager.UseOsThemes = Infragistics.Win.DefaultableBoolean.False;
+            this._documentToolbarsManager.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.OnDocToolbarTool);
             // 
             // treeView
             // 
-            resources.ApplyResources(this.treeView, "treeView");
-            this.treeView.Name = "treeView";
+            resources.ApplyResources(this._documentTree, "treeView");
+            this._documentTree.Name = "treeView";
             treeview_Override.NodeDoubleClickAction = Infragistics.Win.UltraWinTree.NodeDoubleClickAction.ToggleExpansion;
-            this.treeView.Override = treeview_Override;
-            this.treeView.AfterCheck += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.OnNodeCheckChanged);
-            this.treeView.AfterCollapse += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.OnNodeCollapsed);
-            this.treeView.AfterExpand += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.OnNodeExpanded);
-            this.treeView.AfterLabelEdit += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.OnAfterLabelEdit);
-            this.treeView.AfterSelect += new Infragistics.Win.UltraWinTree.AfterNodeSelectEventHandler(this.OnAfterSelect);
-            this.treeView.Click += new System.EventHandler(this.OnClick);
-            this.treeView.DoubleClick += new System.EventHandler(this.OnDoubleClick);
-            this.treeView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.OnMouseDown);
+            this._documentTree.Override = treeview_Override;
+            this._documentTree.AfterCheck += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.DocTree_BeforeCheck);
+            this._documentTree.AfterCollapse += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.DocTree_BeforeCollapse);
+            this._documentTree.AfterExpand += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.DocTree_BeforeExpand);
+            this._documentTree.AfterLabelEdit += new Infragistics.Win.UltraWinTree.AfterNodeChangedEventHandler(this.DocTree_AfterLabelEdit);
+            this._documentTree.AfterSelect += new Infragistics.Win.UltraWinTree.AfterNodeSelectEventHandler(this.DocTree_AfterSelect);
+            this._documentTree.Click += new System.EventHandler(this.OnClick);
+            this._documentTree.DoubleClick += new System.EventHandler(this.DocTree_DoubleClick);
+            this._documentTree.MouseDown += new System.Windows.Forms.MouseEventHandler(this.docContents_MouseUp);
             // 
             // catalogToolbarsDockAreaLeft
             // 
@@ -674,7 +674,7 @@ namespace Brivelin.DalbeNia
             this.catalogToolbarsDockAreaLeft.ForeColor = System.Drawing.SystemColors.ControlText;
             resources.ApplyResources(this.catalogToolbarsDockAreaLeft, "catalogToolbarsDockAreaLeft");
             this.catalogToolbarsDockAreaLeft.Name = "catalogToolbarsDockAreaLeft";
-            this.catalogToolbarsDockAreaLeft.ToolbarsManager = this.ultraToolbarsManager1;
+            this.catalogToolbarsDockAreaLeft.ToolbarsManager = this._documentToolbarsManager;
             // 
             // catalogToolbarsDockAreaRight
             // 
@@ -684,7 +684,7 @@ namespace Brivelin.DalbeNia
             this.catalogToolbarsDockAreaRight.ForeColor = System.Drawing.SystemColors.ControlText;
             resources.ApplyResources(this.catalogToolbarsDockAreaRight, "catalogToolbarsDockAreaRight");
             this.catalogToolbarsDockAreaRight.Name = "catalogToolbarsDockAreaRight";
-            this.catalogToolbarsDockAreaRight.ToolbarsManager = this.ultraToolbarsManager1;
+            this.catalogToolbarsDockAreaRight.ToolbarsManager = this._documentToolbarsManager;
             // 
             // catalogToolbarsDockAreaTop
             // 
@@ -694,7 +694,7 @@ namespace Brivelin.DalbeNia
             this.catalogToolbarsDockAreaTop.ForeColor = System.Drawing.SystemColors.ControlText;
             resources.ApplyResources(this.catalogToolbarsDockAreaTop, "catalogToolbarsDockAreaTop");
             this.catalogToolbarsDockAreaTop.Name = "catalogToolbarsDockAreaTop";
-            this.catalogToolbarsDockAreaTop.ToolbarsManager = this.ultraToolbarsManager1;
+            this.catalogToolbarsDockAreaTop.ToolbarsManager = this._documentToolbarsManager;
             // 
             // catalogToolbarsDockAreaBottom
             // 
@@ -704,20 +704,20 @@ namespace Brivelin.DalbeNia
             this.catalogToolbarsDockAreaBottom.ForeColor = System.Drawing.SystemColors.ControlText;
             resources.ApplyResources(this.catalogToolbarsDockAreaBottom, "catalogToolbarsDockAreaBottom");
             this.catalogToolbarsDockAreaBottom.Name = "catalogToolbarsDockAreaBottom";
-            this.catalogToolbarsDockAreaBottom.ToolbarsManager = this.ultraToolbarsManager1;
+            this.catalogToolbarsDockAreaBottom.ToolbarsManager = this._documentToolbarsManager;
             // 
             // DocumentViewer
             // 
             this.AllowDrop = true;
-            this.Controls.Add(this.treeView);
+            this.Controls.Add(this._documentTree);
             this.Controls.Add(this.catalogToolbarsDockAreaLeft);
             this.Controls.Add(this.catalogToolbarsDockAreaRight);
             this.Controls.Add(this.catalogToolbarsDockAreaBottom);
             this.Controls.Add(this.catalogToolbarsDockAreaTop);
             this.Name = "DocumentViewer";
             resources.ApplyResources(this, "$this");
-            ((System.ComponentModel.ISupportInitialize)(this.ultraToolbarsManager1)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.treeView)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this._documentToolbarsManager)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this._documentTree)).EndInit();
             this.ResumeLayout(false);
         }
     }

@@ -24,18 +24,22 @@ namespace Brivelin.DalbeNia
     public partial class DocumentViewer : UserControl, ISupportInitialize
     {
         private IContainer components;
-        private UltraTree docContents;
+        private UltraTree _documentTree;
         private ViewerToolbarFlags toolbarFlags;
-        private UltraToolbarsManager UltraToolbarsManager1;
+        private UltraToolbarsManager _documentToolbarsManager;
         private bool bChanging;
-        private UltraToolbarsDockArea _UTDockLeft;
-        private UltraToolbarsDockArea _UTDockRight;
-        private UltraToolbarsDockArea _UTDockBottom;
-        private UltraToolbarsDockArea _UTDockTop;
+        private UltraToolbarsDockArea catalogToolbarsDockAreaLeft;
+        private UltraToolbarsDockArea catalogToolbarsDockAreaRight;
+        private UltraToolbarsDockArea catalogToolbarsDockAreaBottom;
+        private UltraToolbarsDockArea catalogToolbarsDockAreaTop;
         private bool bActiveChange;
         private bool bEventChange;
         private bool bFoilChange;
         private bool bVisFoilChange;
+        private bool isUpdatingVisiblity;
+        private bool isPopulatingDocument;
+        private bool _skip;
+        private bool _isCheck;
         private readonly Dictionary<CustomTask, ButtonTool> mapDocCustomTask2TBEntry = new Dictionary<CustomTask, ButtonTool>();
 
         #region Construction and Destruction
@@ -108,7 +112,7 @@ namespace Brivelin.DalbeNia
                     // type is exactly BFoil.
                     if ( args.Sender is BBuilding || args.Sender is BStory || args.Sender.GetType().IsSubclassOf(typeof(BFoil)))
                     {
-                        RefreshDocTree(document);                        
+                        UpdateDocumentNode(document);                        
                     }
                 }
                 else if (args.Description == BaseObjectEventDescription.Set)
@@ -138,7 +142,7 @@ namespace Brivelin.DalbeNia
                                 view.ViewMap.ActiveFoil = fNewFoil;
                             }
                         }
-                        RefreshDocTree(document);
+                        UpdateDocumentNode(document);
                         bFoilChange = false;
                     }
                 }
@@ -146,8 +150,8 @@ namespace Brivelin.DalbeNia
                 {
                     if (args.Sender is BView)
                     {
-                        RefreshDocTree(document);
-                        CloseView(document);
+                        UpdateDocumentNode(document);
+                        Populate(document);
                     }
                     else if ((args.Sender is BFoil))
                     {
@@ -172,8 +176,8 @@ namespace Brivelin.DalbeNia
                                 view.ViewMap.ActiveFoil = newFoil;
                             }
                         }
-                        RefreshDocTree(document);
-                        CloseView(document);
+                        UpdateDocumentNode(document);
+                        Populate(document);
                     }
                     else if (args.Sender is BStory)
                     {
@@ -213,7 +217,7 @@ namespace Brivelin.DalbeNia
                                     view.ViewMap.ActiveFoil = newStory.CurrentFoil;
                                 }
 
-                                RefreshDocTree(document);
+                                UpdateDocumentNode(document);
                                 // bFoilChange is reset only inside this branch. When the storey
                                 // has no building it stays true, and the foil and selection
                                 // handlers keep returning early.
@@ -238,7 +242,7 @@ namespace Brivelin.DalbeNia
                             // would throw here.
                             view.ViewMap.ActiveFoil = oldBld.CurrentStory.CurrentFoil;
                         }
-                        RefreshDocTree(document);
+                        UpdateDocumentNode(document);
                     }
                 }
                 else if (args.Description == BaseObjectEventDescription.RemoveFromBatch)
@@ -252,7 +256,7 @@ namespace Brivelin.DalbeNia
                             {
                                 env.RemoveBuilding(bld);
                             }
-                            RefreshDocTree(document);
+                            UpdateDocumentNode(document);
                         }
                     }
                     {
@@ -262,7 +266,7 @@ namespace Brivelin.DalbeNia
                             // The storey is taken out of its building's list in place, with no
                             // replacement storey.
                             story.Building.RemoveStory(story, true);
-                            RefreshDocTree(document);
+                            UpdateDocumentNode(document);
                         }
                     }
                     {
@@ -292,7 +296,7 @@ namespace Brivelin.DalbeNia
                                 {
                                     env.Terrain.TerrainObject.Rebuild(false);
                                 }
-                                RefreshDocTree(document);
+                                UpdateDocumentNode(document);
                             }
                         }
                     }
@@ -312,7 +316,7 @@ namespace Brivelin.DalbeNia
                             {
                                 view.ViewMap.ActiveFoil = building.CurrentStory.CurrentFoil;
                             }
-                            RefreshDocTree(building.Document);
+                            UpdateDocumentNode(building.Document);
                         }
                     }
                     {
@@ -334,7 +338,7 @@ namespace Brivelin.DalbeNia
                             {
                                 view.ViewMap.ActiveFoil = story.CurrentFoil;
                             }
-                            RefreshDocTree(story.Document);
+                            UpdateDocumentNode(story.Document);
                         }
                     }
                 }
@@ -376,7 +380,7 @@ namespace Brivelin.DalbeNia
             }
 
             bChanging = false;
-            LoadDocTree(e.Document);
+            AddDocument(e.Document);
             // The model-change handler is attached after the tree is loaded, so the initial load
             // cannot trigger a refresh.
             e.Document.DocumentBaseObjectModified += Document_DocumentBaseObjectModified;
@@ -416,11 +420,11 @@ namespace Brivelin.DalbeNia
             // instead of removing one document node.
             if (Application.DocList.Count > 0)
             {
-                RemoveDocTree(e.Document);
+                RemoveDocument(e.Document);
             }
             else
             {
-                docContents.Nodes.Clear();
+                _documentTree.Nodes.Clear();
                 UpdateToolbar();
             }
             e.Document.DocumentBaseObjectModified -= Document_DocumentBaseObjectModified;
@@ -439,7 +443,7 @@ namespace Brivelin.DalbeNia
             foreach (var kvp in toRemove)
             {
                 mapDocCustomTask2TBEntry.Remove(kvp.Key);
-                UltraToolbarsManager1.Tools.Remove(kvp.Value);
+                _documentToolbarsManager.Tools.Remove(kvp.Value);
             }
         }
 
@@ -459,7 +463,7 @@ namespace Brivelin.DalbeNia
                 if (!nodeGuid.Equals(e.Document.DocumentGuid))
                 {
                     node.Key = e.Document.DocumentGuid.ToString();
-                    RefreshDocTree(e.Document, node);
+                    UpdateDocumentNode(e.Document, node);
                 }
             }
         }
@@ -468,12 +472,12 @@ namespace Brivelin.DalbeNia
         {
             if( bChanging ) {return;}
             if( bEventChange ) {
-                LoadDocTree(e.Document);
+                AddDocument(e.Document);
             } else {
                 if (FindNode(e.Document) == null)
-                    LoadDocTree(e.Document);
+                    AddDocument(e.Document);
                 else
-                    RefreshDocTree(e.Document);
+                    UpdateDocumentNode(e.Document);
             }
             // bActiveChange makes the active-view and active-foil events that follow skip their
             // own refresh, since the tree has just been rebuilt. OnActiveViewChanged resets it.
@@ -482,7 +486,7 @@ namespace Brivelin.DalbeNia
 
         private void OnActiveViewChanged(ViewEventArgs e)
         {
-            if( !bEventChange && !bActiveChange && !bChanging ) {RefreshDocTree(e.View.Document);}
+            if( !bEventChange && !bActiveChange && !bChanging ) {UpdateDocumentNode(e.View.Document);}
             bActiveChange = false;
         }
 
@@ -499,7 +503,7 @@ namespace Brivelin.DalbeNia
             var foundNode = FindNode(node, foil, true);
             if (foundNode == null)
             {
-                RefreshAllDocTrees();
+                ReloadDocuments();
                 foundNode = FindNode(node, foil, true);
             }
             if (foundNode != null)
@@ -518,7 +522,7 @@ namespace Brivelin.DalbeNia
         private void OnViewClosed(ViewEventArgs e)
         {
             if (e.View.Document.Views.Count > 0)
-                RefreshDocTree(e.View.Document);
+                UpdateDocumentNode(e.View.Document);
         }
 
         private void OnViewVisibilityChanged(ViewEventArgs e)
@@ -528,8 +532,8 @@ namespace Brivelin.DalbeNia
             if (e.View == null || bVisFoilChange) return;
             var node = FindNode(e.View.Document);
             if (node == null) return;
-            SetDocTreeNodeCheckState(e.View.ViewMap.ViewMan, node);
-            SetDocNodeVisibility(e.View.ViewMap.ViewMan, node);
+            UpdateCheckStates(e.View.ViewMap.ViewMan, node);
+            HighlightActiveItems(e.View.ViewMap.ViewMan, node);
         }
         #endregion
 
@@ -539,13 +543,13 @@ namespace Brivelin.DalbeNia
             // Refresh overrides tree selection, which may be null
             if (e.Tool.Key == "Refresh")
             {
-                RefreshAllDocTrees();
+                ReloadDocuments();
                 return;
             }
 
-            if (docContents.ActiveNode != null)
+            if (_documentTree.ActiveNode != null)
             {
-                var node = docContents.ActiveNode;
+                var node = _documentTree.ActiveNode;
                 switch (e.Tool.Key)
                 {
                     case "Rename":
@@ -572,7 +576,7 @@ namespace Brivelin.DalbeNia
                         break;
                     case "Delete":
                         {
-                            Delete(node);
+                            cmdRemovePublic(node);
                             break;
                         }
                     case "NewBuilding":
@@ -614,39 +618,39 @@ namespace Brivelin.DalbeNia
                         BuildingSort(node, false);
                         break;
                     case "NewFoil":
-                        AddFoil(node);
+                        cmdNewFoilHandle(node);
                         break;
                     case "FoilMoveUp":
                         {
-                            FoilMove(node, true);
+                            cmdLowerRaiseFoilModelHandle(node, true);
                             break;
                         }
                     case "FoilMoveDown":
-                        FoilMove(node, false);
+                        cmdLowerRaiseFoilModelHandle(node, false);
                         break;
                     case "FoilSortAscending":
-                        FoilSort(node, true);
+                        cmdLowerRaiseFoilNameHandle(node, true);
                         break;
                     case "FoilSortDescending":
-                        FoilSort(node, false);
+                        cmdLowerRaiseFoilNameHandle(node, false);
                         break;
                     case "ViewMoveUp":
-                        ViewMove(node, true);
+                        cmdLowerRaiseViewModelHandle(node, true);
                         break;
                     case "ViewMoveDown":
-                        ViewMove(node, false);
+                        cmdLowerRaiseViewModelHandle(node, false);
                         break;
                     case "CategoryMoveUp":
-                        CategoryMove(node, true);
+                        cmdLowerRaiseViewFolderModelHandle(node, true);
                         break;
                     case "CategoryMoveDown":
-                        CategoryMove(node, false);
+                        cmdLowerRaiseViewFolderModelHandle(node, false);
                         break;
                     case "ApartmentMoveUp":
-                        ApartmentMove(node, true);
+                        cmdLowerRaiseApartmentModelHandle(node, true);
                         break;
                     case "ApartmentMoveDown":
-                        ApartmentMove(node, false);
+                        cmdLowerRaiseApartmentModelHandle(node, false);
                         break;
                     default:
                         // Move to ViewCategory
@@ -659,10 +663,10 @@ namespace Brivelin.DalbeNia
                                 if (vc != null)
                                     vc.ViewGuidList.Remove(view.ViewGuid);
                                 // Add to new vc
-                                vc = Application.ActiveDocument.ViewCategories.Find(c => c.ViewGuidList.Contains(new Guid(e.Tool.Key)));
+                                vc = Application.ActiveDocument.ViewCategories.Find(c => c.ViewCategoryName == e.Tool.Key);
                                 if (vc != null)
                                     vc.ViewGuidList.Add(view.ViewGuid);
-                                RefreshDocTree(Application.ActiveDocument);
+                                UpdateDocumentNode(Application.ActiveDocument);
                             }
                         }
                         // Execute function in CustomTask.
@@ -683,13 +687,13 @@ namespace Brivelin.DalbeNia
         private void docContents_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Right) return;
-            var node = docContents.GetNodeFromPoint(new Point(e.X, e.Y));
+            var node = _documentTree.GetNodeFromPoint(new Point(e.X, e.Y));
             if (node != null)
             {
                 // A right click selects and activates the node under the pointer first, so the
                 // toolbar reflects that node.
                 node.Selected = true;
-                docContents.ActiveNode = node;
+                _documentTree.ActiveNode = node;
                 UpdateToolbar();
             }
         }
@@ -698,13 +702,18 @@ namespace Brivelin.DalbeNia
         {
             // Ctrl plus double-click makes the first selected node active. A plain double-click
             // does nothing here.
-            if (docContents.SelectedNodes != null && docContents.SelectedNodes.Count > 0 && (System.Windows.Forms.Control.ModifierKeys & Keys.Control) == Keys.Control)
-                SetActive(docContents.SelectedNodes[0]);
+            if (_documentTree.SelectedNodes != null && _documentTree.SelectedNodes.Count > 0 && (System.Windows.Forms.Control.ModifierKeys & Keys.Control) == Keys.Control)
+                SetActive(_documentTree.SelectedNodes[0]);
+        }
+
+        private void OnClick(object sender, EventArgs e)
+        {
+            // A click only selects; DocTree_AfterSelect updates the toolbar.
         }
 
         private void DocTree_ClipboardCopy(object sender, EventArgs e)
         {
-            ShowProperties(docContents.ActiveNode);
+            ShowProperties(_documentTree.ActiveNode);
         }
 
         private void DocTree_AfterSelect(object sender, SelectEventArgs e)
@@ -745,7 +754,7 @@ namespace Brivelin.DalbeNia
                     v.ViewMap.UpdateView( ViewUpdateReason.ViewChange, v.ViewMap );
                 }
                 Application.MDIParent.UpdateTitleBar();
-                RefreshDocTree(doc);
+                UpdateDocumentNode(doc);
             }
             else if ((view = e.TreeNode.Tag as IView) != null)
             {
@@ -777,7 +786,7 @@ namespace Brivelin.DalbeNia
                 view.ViewName = e.TreeNode.Text;
 
                 view.ViewMap.UpdateView( ViewUpdateReason.ViewChange, view.ViewMap );
-                RefreshDocTree( doc2 );
+                UpdateDocumentNode( doc2 );
             }
             else if ((story = e.TreeNode.Tag as BStory) != null)
             {
@@ -816,7 +825,7 @@ namespace Brivelin.DalbeNia
             if (bFoilChange || bVisFoilChange) return;
             // When no view map is active, one is looked up from the checked node. Without either,
             // the check change is not applied to the views.
-            var viewMap = Application.ActiveViewMap ?? FindCandidateViewMap(e.TreeNode);
+            var viewMap = Application.ActiveViewMap ?? GetViewMapForNode(e.TreeNode);
             if (viewMap == null) return;
             bool foundView = true;
             var viewMan = viewMap.ViewMan;
@@ -847,7 +856,7 @@ namespace Brivelin.DalbeNia
                 bVisFoilChange = true;
                 SetDocTreeSubNodesVisibility(viewMan, e.TreeNode, e.TreeNode.CheckedState == CheckState.Checked);
                 var node = FindNode(viewMan.ViewManDoc);
-                SetDocTreeNodeCheckState(viewMan, node);
+                UpdateCheckStates(viewMan, node);
                 viewMan.AdjustVisibility();
                 bVisFoilChange = false;
             }

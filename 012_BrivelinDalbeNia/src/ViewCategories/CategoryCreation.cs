@@ -36,8 +36,8 @@ namespace Brivelin.DalbeNia.ViewCategories
         if (_document.ViewCategories.Find(x => x.ViewCategoryName == txtCategoryName.Text) == null)
           _document.ViewCategories.Add(new ViewCategory(txtCategoryName.Text));
         else {
-          MessageBox.Show(Strings.strViewCategories,
-            Strings.strViewCategorieNameExists, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+          MessageBox.Show(Strings.strViewCategorieNameExists,
+            Strings.strViewCategories, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
           // Cancelling keeps the dialog open so the user can choose another name.
           e.Cancel = true;
         }
