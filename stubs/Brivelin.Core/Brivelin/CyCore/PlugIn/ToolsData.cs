@@ -1,0 +1,76 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyCore.PlugIn
+{
+    /// <summary>Description of a plug-in tool: its id, caption, image, kind and click handlers.</summary>
+    public class ToolsData
+    {
+        /// <summary>Kind of tool button; the parts spell several kinds two ways, which are one value here.</summary>
+        public enum TypeOfTool
+        {
+            Button,
+            ButtonTool = Button,
+            SimpleButton = Button,
+            Normal = Button,
+            Plain = Button,
+            PUSH = Button,
+            clickDontSave = Button,
+            StateButton,
+            StateTool = StateButton,
+            State = StateButton,
+            ToggledTool = StateButton,
+            boolCheck = StateButton,
+            Tool = StateButton,
+            TOOL = StateButton,
+            Element = StateButton,
+            StateButtonGroup,
+            PopupMenu,
+            Popup = PopupMenu,
+            SubMenu = PopupMenu,
+            SubOrHow = PopupMenu,
+            SUB = PopupMenu,
+            PopUpCheckButton,
+            PopupSelection,
+            CategoryTool,
+            HowToFunction,
+            DialogBased,
+            ElementPlusModal,
+            ActionTool,
+            Container,
+            Repeat,
+        }
+
+        public ToolsData()
+        {
+        }
+
+        public ToolsData(Guid toolID)
+        {
+            ToolID = toolID;
+        }
+
+        public Guid ToolID { get; set; }
+        public string ToolName { get; set; }
+        public string ToolTipText { get; set; }
+        public int ToolImageIndex { get; set; }
+        public TypeOfTool ToolType { get; set; }
+        public TypeOfTool RibbonToolType { get; set; }
+        public ToolsDataList SubOrHowTools { get; set; }
+        public ToolClickEventHandler ToolClickHandler { get; set; }
+        public ToolRightClickEventHandler ToolRightClickHandler { get; set; }
+        public bool FirstInGroup { get; set; }
+        public bool IsHiddenByDefault { get; set; }
+        public bool IgnoreRibbonOnAddingTool { get; set; }
+        public string RibbonGroup { get; set; }
+        public object Tag { get; set; }
+
+        /// <summary>Handler run by a right click on a tool that has no right-click handler of its own.</summary>
+        public Action DefaultRightClickHandler { get; set; } = delegate { };
+
+        /// <summary>Makes the objects the tool works on visible in the view; nothing is hidden in the stand-in's views.</summary>
+        public void EnsureObjectVisibility(IView view)
+        {
+        }
+    }
+}
