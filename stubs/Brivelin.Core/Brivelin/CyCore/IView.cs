@@ -1,8 +1,20 @@
 // Stand-in for the program's missing core framework.
+using System;
+
 namespace Brivelin.CyCore
 {
     /// <summary>A view of a document (2D or 3D); handed to tool and menu handlers.</summary>
     public interface IView
     {
+        Document Document { get; }
+
+        IViewMap ViewMap { get; }
+
+        Guid ViewGuid { get; }
+
+        string ViewName { get; }
+
+        /// <summary>The foil that new elements drawn in this view go into.</summary>
+        BFoil ActiveFoil { get; }
     }
 }

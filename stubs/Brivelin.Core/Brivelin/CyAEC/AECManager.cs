@@ -1,0 +1,59 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC
+{
+    /// <summary>Access to the buildings of a document.</summary>
+    public static class AECManager
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static void Initialize()
+        {
+            IsInitialized = true;
+        }
+
+        /// <summary>The document's environment (its buildings), or null when it has none.</summary>
+        public static BEnvironment GetEnvironment(Document document)
+        {
+            if (document == null)
+            {
+                return null;
+            }
+            foreach (IBaseObject baseObject in document.DocumentGroup.BaseObjectList)
+            {
+                var environment = baseObject as BEnvironment;
+                if (environment != null)
+                {
+                    return environment;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Gives a new document its environment with one building of one story (with one foil).</summary>
+        public static BEnvironment CreateEnvironment(Document document, string buildingName, string storyName)
+        {
+            var environment = new BEnvironment(document);
+            document.Insert(environment, document.DocumentGroup, Document.UndoMode.WithoutUndo);
+            var building = new BBuilding(document, environment);
+            building.Props.ObjectName = buildingName;
+            document.Insert(building, environment, Document.UndoMode.WithoutUndo);
+            var story = new BStory(document, building, new StoryProperties { ObjectName = storyName }, building.Props.BaseLevel);
+            document.Insert(story, building, Document.UndoMode.WithoutUndo);
+            return environment;
+        }
+
+        /// <summary>The story a foil belongs to, or null.</summary>
+        public static BStory GetStoryFromFoil(BFoil foil)
+        {
+            IBaseObject parent = foil != null ? foil.Parent : null;
+            while (parent != null && !(parent is BStory))
+            {
+                parent = parent.Parent;
+            }
+            return parent as BStory;
+        }
+    }
+}

@@ -1,0 +1,365 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyPlugIn;
+using Brivelin.CyUtil;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>
+    /// The application: its identity, settings, document manager and main window, and the plug-ins that
+    /// CollectPlugIns finds in the program's folder and InitializePlugIns initialises with the host.
+    /// </summary>
+    public static class Application
+    {
+        /// <summary>The search pattern of the plug-in assemblies in the program's folder.</summary>
+        public const string PlugInSearchPattern = "Brivelin.PlugIns.*.dll";
+
+        private static readonly List<IPlugIn> s_plugIns = new List<IPlugIn>();
+        private static readonly List<PlugInLoadError> s_loadErrors = new List<PlugInLoadError>();
+        private static readonly Dictionary<Type, ObjectTypeRegistration> s_objectTypes = new Dictionary<Type, ObjectTypeRegistration>();
+        private static readonly List<object> s_baseProperties = new List<object>();
+        private static PlugInHost s_plugInHost;
+
+        /// <summary>The id of this host application, which plug-ins check for.</summary>
+        public static Guid AppGuid { get; set; } = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
+
+        public static string VersionID
+        {
+            get { return typeof(Application).Assembly.GetName().Version.ToString(); }
+        }
+
+        public static string ProductName { get; set; } = "Program";
+
+        /// <summary>The folder of the program; the plug-in assemblies are looked for here.</summary>
+        public static string ProgramFolder { get; set; } = Path.GetDirectoryName(typeof(Application).Assembly.Location);
+
+        public static bool IsInitialized { get; private set; }
+
+        public static AppSettings Settings { get; private set; }
+
+        public static DocManager DocManager { get; private set; }
+
+        /// <summary>The main window; set by the program when it registers its loaders and writers.</summary>
+        public static IMDIParent MDIParent { get; set; }
+
+        /// <summary>The main window as owner of dialogs.</summary>
+        public static IWin32Window MDIWindow
+        {
+            get { return MDIParent as IWin32Window; }
+        }
+
+        public static PlugInHost PlugInHost
+        {
+            get { return s_plugInHost; }
+        }
+
+        public static IList<IPlugIn> PlugIns
+        {
+            get { return s_plugIns; }
+        }
+
+        public static IList<PlugInLoadError> PlugInLoadErrors
+        {
+            get { return s_loadErrors; }
+        }
+
+        public static Document ActiveDocument
+        {
+            get { return DocManager != null ? DocManager.ActiveDocument : null; }
+        }
+
+        public static List<Document> DocList
+        {
+            get { return DocManager != null ? DocManager.Documents : new List<Document>(); }
+        }
+
+        public static IView ActiveView
+        {
+            get { return DocManager != null ? DocManager.ActiveView : null; }
+        }
+
+        public static IViewMap ActiveViewMap
+        {
+            get { return ActiveView != null ? ActiveView.ViewMap : null; }
+        }
+
+        public static BFoil ActiveFoil
+        {
+            get { return ActiveView != null ? ActiveView.ActiveFoil : null; }
+        }
+
+        public static string StatusbarText
+        {
+            get { return MDIParent != null ? MDIParent.StatusText : string.Empty; }
+            set
+            {
+                if (MDIParent != null)
+                {
+                    MDIParent.StatusText = value;
+                }
+            }
+        }
+
+        /// <summary>The object types registered by the core and the plug-ins.</summary>
+        public static ICollection<ObjectTypeRegistration> BaseObjectTypes
+        {
+            get { return s_objectTypes.Values; }
+        }
+
+        /// <summary>The default properties objects registered by the core and the plug-ins.</summary>
+        public static IList<object> BasePropertiesObjects
+        {
+            get { return s_baseProperties; }
+        }
+
+        /// <summary>Creates the settings and the document manager.</summary>
+        public static void Initialize()
+        {
+            Settings = new AppSettings();
+            DocManager = new DocManager();
+            s_plugInHost = new PlugInHost();
+            IsInitialized = true;
+        }
+
+        /// <summary>
+        /// Loads every plug-in assembly of the program's folder and creates each public IPlugIn class in it.
+        /// An assembly or class that fails is logged, remembered for ReportPlugInsLoadErrors and skipped.
+        /// </summary>
+        public static void CollectPlugIns()
+        {
+            if (!Directory.Exists(ProgramFolder))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(ProgramFolder, PlugInSearchPattern).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+            {
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetTypes();
+                }
+                catch (Exception ex)
+                {
+                    AddLoadError(Path.GetFileName(file), ex);
+                    continue;
+                }
+                foreach (Type type in types)
+                {
+                    if (!type.IsClass || type.IsAbstract || !typeof(IPlugIn).IsAssignableFrom(type)
+                        || s_plugIns.Exists(p => p.GetType() == type))
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        s_plugIns.Add((IPlugIn)Activator.CreateInstance(type));
+                    }
+                    catch (Exception ex)
+                    {
+                        AddLoadError(type.FullName, ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Calls Initialize(host) on every collected plug-in; one that throws is logged, remembered and dropped.</summary>
+        public static void InitializePlugIns()
+        {
+            foreach (IPlugIn plugIn in s_plugIns.ToArray())
+            {
+                try
+                {
+                    plugIn.Initialize(s_plugInHost);
+                }
+                catch (Exception ex)
+                {
+                    AddLoadError(plugIn.GetType().FullName, ex);
+                    s_plugIns.Remove(plugIn);
+                }
+            }
+        }
+
+        private static void AddLoadError(string source, Exception ex)
+        {
+            s_loadErrors.Add(new PlugInLoadError(source, ex));
+            Logging.Log(null, "CollectPlugIns", source + ": " + ex.Message, LoggingType.Error);
+        }
+
+        /// <summary>
+        /// Shows the plug-ins that failed to load. A plug-in made for another host application refuses
+        /// to load by design; it is only logged.
+        /// </summary>
+        public static void ReportPlugInsLoadErrors()
+        {
+            var text = new StringBuilder();
+            foreach (PlugInLoadError error in s_loadErrors)
+            {
+                if (!(error.Error is InvalidHostAppException))
+                {
+                    text.AppendLine(error.Source + ": " + error.Error.Message);
+                }
+            }
+            if (text.Length > 0)
+            {
+                MessageBox.Show(MDIWindow, text.ToString(), ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>Registers an object type under a category and display name.</summary>
+        public static void RegisterBaseObjectType(string category, Type objectType, string typeName, bool visible)
+        {
+            s_objectTypes[objectType] = new ObjectTypeRegistration(category, objectType, typeName, visible);
+        }
+
+        /// <summary>Registers an object type that is not shown to the user.</summary>
+        public static void RegisterInternalBaseObjectType(Type objectType, string typeName)
+        {
+            RegisterBaseObjectType(null, objectType, typeName ?? objectType.Name, false);
+        }
+
+        public static void RegisterBasePropertiesObject(object properties)
+        {
+            if (properties != null && !s_baseProperties.Contains(properties))
+            {
+                s_baseProperties.Add(properties);
+            }
+        }
+
+        /// <summary>Registers the core's own object types (the model's containers and elements).</summary>
+        public static void RegisterCoreBaseObjectTypes()
+        {
+            RegisterInternalBaseObjectType(typeof(BaseObject), null);
+            RegisterInternalBaseObjectType(typeof(BFoilShell), null);
+            RegisterBaseObjectType("Core", typeof(BFoil), "Foil", true);
+            RegisterBaseObjectType("Core", typeof(BView), "View", false);
+            RegisterBaseObjectType("Core", typeof(BGroup), "Group", true);
+            RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BEnvironment), "Environment", false);
+            RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BBuilding), "Building", true);
+            RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BStory), "Story", true);
+        }
+
+        /// <summary>Registers the default properties of the core's settings.</summary>
+        public static void RegisterCoreBaseProperties()
+        {
+            RegisterBasePropertiesObject(Settings);
+        }
+
+        public static event EventHandler AppInitialized;
+
+        public static void OnAppInitialized()
+        {
+            var handler = AppInitialized;
+            if (handler != null)
+            {
+                handler(null, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>The core's own tools need nothing prepared in the stand-in.</summary>
+        public static void InitializeCoreTools()
+        {
+        }
+
+        /// <summary>The plug-ins read their defaults from the global configuration themselves.</summary>
+        public static void ReadGlobalDefaults()
+        {
+        }
+
+        /// <summary>Shows the plug-ins that want to be shown when the program starts.</summary>
+        public static void ShowStartupPlugIns()
+        {
+            foreach (IPlugIn plugIn in s_plugIns.ToArray())
+            {
+                var startup = plugIn as IStartupPlugIn;
+                if (startup != null && startup.ShowOnStartup)
+                {
+                    try
+                    {
+                        startup.OnStartup();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logging.Log(plugIn, ex);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Asks the plug-ins whether the application may close.</summary>
+        public static void NotifyPlugInsApplicationClosing(CancelEventArgs args)
+        {
+            if (s_plugInHost != null)
+            {
+                s_plugInHost.OnApplicationClosing(args);
+            }
+        }
+
+        /// <summary>The main window is closing: every document is closed (a modified one asks first).</summary>
+        public static void OnMdiParentClosing(CancelEventArgs e)
+        {
+            if (DocManager == null)
+            {
+                return;
+            }
+            while (DocManager.Documents.Count > 0)
+            {
+                DocManager.ActiveDocument = DocManager.Documents[DocManager.Documents.Count - 1];
+                if (!DocManager.CloseDocument(MDIWindow))
+                {
+                    e.Cancel = true;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>A view window was activated.</summary>
+        public static void OnMdiChildActivate(IView view)
+        {
+            if (DocManager != null && view != null)
+            {
+                DocManager.ActiveView = view;
+            }
+        }
+
+        /// <summary>Disposes the plug-ins at the end of the program.</summary>
+        public static void FinalizePlugIns()
+        {
+            foreach (IPlugIn plugIn in s_plugIns)
+            {
+                try
+                {
+                    plugIn.Dispose();
+                }
+                catch (Exception ex)
+                {
+                    Logging.Log(plugIn, ex);
+                }
+            }
+            s_plugIns.Clear();
+        }
+
+        public static void EnableUndoButton(bool enabled)
+        {
+            if (MDIParent != null)
+            {
+                MDIParent.EnableUndoButton(enabled);
+            }
+        }
+
+        public static void EnableRedoButton(bool enabled)
+        {
+            if (MDIParent != null)
+            {
+                MDIParent.EnableRedoButton(enabled);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyUtil.Collections;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>A collection of references to model objects (a selection, a search result); it does not own them.</summary>
+    [Serializable]
+    public class BaseObjectCollList : BaseList<IBaseObject>
+    {
+        public BaseObjectCollList()
+        {
+        }
+
+        public BaseObjectCollList(IEnumerable<IBaseObject> items) : base(items)
+        {
+        }
+    }
+}

@@ -1,0 +1,395 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.IO;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>
+    /// The open documents and their views: creates, opens (through the loaders registered for documents),
+    /// saves (through the writers), closes them, and tells which document and view are active.
+    /// </summary>
+    public class DocManager
+    {
+        private readonly List<Document> m_documents = new List<Document>();
+        private Document m_activeDocument;
+        private IView m_activeView;
+        private int m_newDocumentCount;
+
+        public event DocumentEventHandler DocumentCreated;
+        public event DocumentEventHandler DocumentLoading;
+        public event DocumentEventHandler DocumentLoaded;
+        public event DocumentEventHandler DocumentWriting;
+        public event DocumentEventHandler DocumentWritten;
+        public event DocumentEventHandler DocumentClosed;
+        public event DocumentEventHandler ActiveDocumentChanged;
+        public event ViewEventHandler ActiveViewChanged;
+        public event ViewEventHandler ViewCreated;
+        public event ViewEventHandler ViewClosing;
+        public event ViewEventHandler ViewClosed;
+
+        public List<Document> Documents
+        {
+            get { return m_documents; }
+        }
+
+        /// <summary>True while a document is being closed.</summary>
+        public bool IsClosingDocument { get; private set; }
+
+        public Document ActiveDocument
+        {
+            get { return m_activeDocument; }
+            set
+            {
+                if (m_activeDocument == value)
+                {
+                    return;
+                }
+                m_activeDocument = value;
+                Raise(ActiveDocumentChanged, value);
+            }
+        }
+
+        public IView ActiveView
+        {
+            get { return m_activeView; }
+            set
+            {
+                if (m_activeView == value)
+                {
+                    return;
+                }
+                m_activeView = value;
+                if (value != null)
+                {
+                    ActiveDocument = value.Document;
+                }
+                var handler = ActiveViewChanged;
+                if (handler != null)
+                {
+                    handler(new ViewEventArgs(value));
+                }
+            }
+        }
+
+        #region New
+
+        /// <summary>A new document with one building of one story, shown in a new 2D view.</summary>
+        public Document NewDocument()
+        {
+            var document = new Document();
+            document.Name = string.Format("Document{0}", ++m_newDocumentCount);
+            AECManager.CreateEnvironment(document, "Building 1", "Story 1");
+            document.Modified = false;
+            m_documents.Add(document);
+            Raise(DocumentCreated, document);
+            ActiveDocument = document;
+            New2DView(document);
+            return document;
+        }
+
+        public IView New2DView()
+        {
+            return New2DView(m_activeDocument);
+        }
+
+        public IView New3DView()
+        {
+            return NewView(m_activeDocument, new ViewMan3D(m_activeDocument), false);
+        }
+
+        public IView New3DFullscreenView()
+        {
+            return NewView(m_activeDocument, new ViewMan3D(m_activeDocument), true);
+        }
+
+        private IView New2DView(Document document)
+        {
+            return NewView(document, new ViewMan2D(document), false);
+        }
+
+        private IView NewView(Document document, ViewMan viewMan, bool fullscreen)
+        {
+            if (document == null || Application.MDIParent == null)
+            {
+                return null;
+            }
+            IView view = Application.MDIParent.CreateView(document, viewMan, GetActiveFoil(document), fullscreen);
+            if (view != null)
+            {
+                var handler = ViewCreated;
+                if (handler != null)
+                {
+                    handler(new ViewEventArgs(view));
+                }
+                ActiveView = view;
+            }
+            return view;
+        }
+
+        /// <summary>The foil new elements go into: the current story's current foil, else the document's first foil.</summary>
+        public static BFoil GetActiveFoil(Document document)
+        {
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            if (environment != null && environment.CurrentBuilding != null && environment.CurrentBuilding.CurrentStory != null)
+            {
+                return environment.CurrentBuilding.CurrentStory.CurrentFoil;
+            }
+            foreach (IBaseObject baseObject in document.FoilShell.BaseObjectList)
+            {
+                var foil = baseObject as BFoil;
+                if (foil != null && !(foil is BView))
+                {
+                    return foil;
+                }
+            }
+            var newFoil = new BFoil(document, document.Name);
+            document.AddFoil(newFoil, true);
+            return newFoil;
+        }
+
+        #endregion
+
+        #region Open
+
+        /// <summary>Asks for a document file and opens it.</summary>
+        public Document OpenDocument(IWin32Window owner)
+        {
+            IORegister register = IOManager.IORegistry[CyFileType.Cyc];
+            using (var dialog = new OpenFileDialog())
+            {
+                dialog.Filter = register.LoadableFileTypes;
+                if (dialog.ShowDialog(owner) != DialogResult.OK)
+                {
+                    return null;
+                }
+                return OpenDocument(dialog.FileName);
+            }
+        }
+
+        /// <summary>Opens a document file through the loader registered for its extension and shows it in a 2D view.</summary>
+        public Document OpenDocument(string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return null;
+            }
+            string fullName = Path.GetFullPath(fileName);
+            Document open = m_documents.Find(d => string.Equals(d.DocumentFileName, fullName, StringComparison.OrdinalIgnoreCase));
+            if (open != null)
+            {
+                ActiveDocument = open;
+                return open;
+            }
+            IFileLoader loader = IOManager.IORegistry[CyFileType.Cyc].FindLoaderByExtension(Path.GetExtension(fullName));
+            if (loader == null)
+            {
+                throw new BaseArgumentException(string.Format("No loader reads {0}.", fullName), "fileName");
+            }
+            var document = loader.Load(fullName) as Document;
+            if (document == null)
+            {
+                return null;
+            }
+            Raise(DocumentLoading, document);
+            document.DocumentFileName = fullName;
+            document.Name = Path.GetFileName(fullName);
+            document.Modified = false;
+            m_documents.Add(document);
+            Raise(DocumentLoaded, document);
+            ActiveDocument = document;
+            New2DView(document);
+            return document;
+        }
+
+        #endregion
+
+        #region Save
+
+        /// <summary>Saves the active document; asks for a file when it has none or for "save as".</summary>
+        public bool SaveDocument(IWin32Window owner, bool saveAs)
+        {
+            Document document = m_activeDocument;
+            if (document == null)
+            {
+                return false;
+            }
+            string fileName = document.DocumentFileName;
+            if (saveAs || string.IsNullOrEmpty(fileName))
+            {
+                using (var dialog = new SaveFileDialog())
+                {
+                    dialog.Filter = IOManager.IORegistry[CyFileType.Cyc].WritableFileTypes;
+                    dialog.FileName = document.Name;
+                    if (dialog.ShowDialog(owner) != DialogResult.OK)
+                    {
+                        return false;
+                    }
+                    fileName = dialog.FileName;
+                }
+            }
+            SaveDocument(document, fileName);
+            return true;
+        }
+
+        /// <summary>Writes the document to the file through the writer registered for its extension.</summary>
+        public void SaveDocument(Document document, string fileName)
+        {
+            IORegister register = IOManager.IORegistry[CyFileType.Cyc];
+            IFileWriter writer = register.FindWriterByExtension(Path.GetExtension(fileName));
+            if (writer == null)
+            {
+                throw new BaseArgumentException(string.Format("No writer writes {0}.", fileName), "fileName");
+            }
+            Raise(DocumentWriting, document);
+            writer.Write(fileName, document);
+            document.DocumentFileName = Path.GetFullPath(fileName);
+            document.Name = Path.GetFileName(fileName);
+            document.Modified = false;
+            Raise(DocumentWritten, document);
+        }
+
+        public void SaveAllDocuments(IWin32Window owner)
+        {
+            Document active = m_activeDocument;
+            foreach (Document document in m_documents.ToArray())
+            {
+                m_activeDocument = document;
+                SaveDocument(owner, false);
+            }
+            m_activeDocument = active;
+        }
+
+        /// <summary>After a fatal error: writes every open document to the temporary folder; returns the files written.</summary>
+        public List<string> EmergencySaveAllDocuments()
+        {
+            var fileNames = new List<string>();
+            IORegister register = IOManager.IORegistry[CyFileType.Cyc];
+            foreach (Document document in m_documents)
+            {
+                try
+                {
+                    IFileWriter writer = register.Writers.Count > 0 ? register.Writers[0] : null;
+                    if (writer == null)
+                    {
+                        continue;
+                    }
+                    string name = Path.GetFileNameWithoutExtension(document.Name ?? "Document");
+                    string fileName = Path.Combine(Path.GetTempPath(), name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "." + writer.Extensions[0].TrimStart('.'));
+                    writer.Write(fileName, document);
+                    fileNames.Add(fileName);
+                }
+                catch (Exception ex)
+                {
+                    Logging.Log(null, ex);
+                }
+            }
+            return fileNames;
+        }
+
+        #endregion
+
+        #region Close
+
+        /// <summary>Closes the active document; a modified one asks whether to save it first.</summary>
+        public bool CloseDocument(IWin32Window owner)
+        {
+            Document document = m_activeDocument;
+            if (document == null)
+            {
+                return false;
+            }
+            if (document.Modified)
+            {
+                DialogResult answer = MessageBox.Show(owner, string.Format("Save changes to {0}?", document.Name), Application.ProductName,
+                                                      MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (answer == DialogResult.Cancel)
+                {
+                    return false;
+                }
+                if (answer == DialogResult.Yes && !SaveDocument(owner, false))
+                {
+                    return false;
+                }
+            }
+            CloseDocument(document);
+            return true;
+        }
+
+        /// <summary>Closes the document and its views without asking.</summary>
+        public void CloseDocument(Document document)
+        {
+            IsClosingDocument = true;
+            try
+            {
+                document.ToolStack.AbortAllTools();
+                foreach (IView view in document.Views.ToArray())
+                {
+                    CloseView(view);
+                }
+                m_documents.Remove(document);
+                if (m_activeView != null && m_activeView.Document == document)
+                {
+                    ActiveView = null;
+                }
+                if (m_activeDocument == document)
+                {
+                    ActiveDocument = m_documents.Count > 0 ? m_documents[m_documents.Count - 1] : null;
+                }
+                Raise(DocumentClosed, document);
+            }
+            finally
+            {
+                IsClosingDocument = false;
+            }
+        }
+
+        /// <summary>Closes a view of a document and forgets it.</summary>
+        public void CloseView(IView view)
+        {
+            var closing = ViewClosing;
+            if (closing != null)
+            {
+                closing(new ViewEventArgs(view));
+            }
+            if (Application.MDIParent != null)
+            {
+                Application.MDIParent.CloseView(view);
+            }
+            OnViewClosed(view);
+        }
+
+        /// <summary>A view window was closed: it leaves its document's views.</summary>
+        public void OnViewClosed(IView view)
+        {
+            if (view.Document == null || !view.Document.Views.Remove(view))
+            {
+                return;
+            }
+            if (m_activeView == view)
+            {
+                ActiveView = null;
+            }
+            var closed = ViewClosed;
+            if (closed != null)
+            {
+                closed(new ViewEventArgs(view));
+            }
+        }
+
+        #endregion
+
+        private static void Raise(DocumentEventHandler handler, Document document)
+        {
+            if (handler != null)
+            {
+                handler(new DocumentEventArgs(document));
+            }
+        }
+    }
+}

@@ -1,0 +1,562 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyCore.UndoRedo;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>
+    /// A document: its model objects (DocumentGroup), its foils (FoilShell), the selection, the tools that run
+    /// on it, its undo stacks and its views. It is written to a file as DocumentData through the
+    /// serialisation of its objects.
+    /// </summary>
+    public class Document
+    {
+        /// <summary>Whether and how a model change is recorded for undo; the parts spell it many ways.</summary>
+        public enum UndoMode
+        {
+            Standard,
+            Add = Standard,
+            ADD_NEW_UNDO = Standard,
+            CreateUndo = Standard,
+            UndoCreate = Standard,
+            SaveUndos = Standard,
+            Undo = Standard,
+            Permanent = Standard,
+            NonCancel = Standard,
+            EntireGlobalAction = Standard,
+            PostModEntryWithRedraw = Standard,
+            DialogColorChanged = Standard,
+            DontTouchStatus = Standard,
+            UndoEntryClosed = Standard,
+            AppendToEntry,
+            AddToCurrentBlock = AppendToEntry,
+            WithoutUndo,
+            NoUndo = WithoutUndo,
+            Off = WithoutUndo,
+            None = WithoutUndo,
+            eNone = WithoutUndo,
+            SkipUndo = WithoutUndo,
+            UndoNothing = WithoutUndo,
+        }
+
+        public delegate void DocumentBaseObjectEventHandler(Document document, IBaseObject baseObject);
+
+        private readonly BaseObject m_documentGroup;
+        private readonly BFoilShell m_foilShell;
+        private readonly BaseObjectCollList m_selectedObjects = new BaseObjectCollList();
+        private readonly List<IView> m_views = new List<IView>();
+        private readonly List<ViewMan> m_viewMans = new List<ViewMan>();
+        private readonly Dictionary<string, string> m_properties = new Dictionary<string, string>();
+
+        public Document()
+        {
+            DocumentGuid = Guid.NewGuid();
+            m_documentGroup = new BaseObject(this);
+            m_foilShell = new BFoilShell(this);
+            ToolStack = new ToolStack();
+            DocUndoManager = new UndoManager(this);
+        }
+
+        public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
+        public event EventHandler SelectedObjectsChanged;
+
+        public Guid DocumentGuid { get; private set; }
+
+        /// <summary>The file the document was read from or written to; null for a new document.</summary>
+        public string DocumentFileName { get; set; }
+
+        /// <summary>The document's title: its file name, or the name a new document was given.</summary>
+        public string Name { get; set; }
+
+        public bool Modified { get; set; }
+
+        /// <summary>The root of the model: buildings' environment and other top-level objects.</summary>
+        public BaseObject DocumentGroup
+        {
+            get { return m_documentGroup; }
+        }
+
+        /// <summary>The document's own foils (not those of stories) and the views' foils.</summary>
+        public BFoilShell FoilShell
+        {
+            get { return m_foilShell; }
+        }
+
+        public BaseObjectCollList SelectedObjects
+        {
+            get { return m_selectedObjects; }
+        }
+
+        public ToolStack ToolStack { get; }
+
+        public UndoManager DocUndoManager { get; }
+
+        public List<IView> Views
+        {
+            get { return m_views; }
+        }
+
+        public List<ViewMan> ViewMans
+        {
+            get { return m_viewMans; }
+        }
+
+        /// <summary>Document properties (title, author, comments) that are written with the document.</summary>
+        public Dictionary<string, string> Properties
+        {
+            get { return m_properties; }
+        }
+
+        public void AddViewMan(ViewMan viewMan)
+        {
+            if (!m_viewMans.Contains(viewMan))
+            {
+                m_viewMans.Add(viewMan);
+            }
+        }
+
+        /// <summary>Adds a foil to the document's foils; with makeCurrent it also becomes the active foil of new views.</summary>
+        public void AddFoil(BFoil foil, bool makeCurrent)
+        {
+            if (foil == null || m_foilShell.BaseObjectList.Contains(foil))
+            {
+                return;
+            }
+            foil.Document = this;
+            m_foilShell.BaseObjectList.Add(foil);
+        }
+
+        /// <summary>The object of the given id in the model or among the foils, or null.</summary>
+        public IBaseObject FindBaseObjectByGuid(Guid guid)
+        {
+            if (guid == Guid.Empty)
+            {
+                return null;
+            }
+            return m_documentGroup.BaseObjectList.FindByGuid(guid) ?? m_foilShell.BaseObjectList.FindByGuid(guid);
+        }
+
+        /// <summary>All model objects below the given one (depth first).</summary>
+        public IEnumerable<IBaseObject> GetAllObjects(IBaseObject root)
+        {
+            foreach (IBaseObject child in root.BaseObjectList)
+            {
+                yield return child;
+                foreach (IBaseObject below in GetAllObjects(child))
+                {
+                    yield return below;
+                }
+            }
+        }
+
+        #region Inserting and removing
+
+        public void Insert(IBaseObject baseObject, IBaseObject foil, UndoMode undoMode)
+        {
+            Insert(baseObject, foil, undoMode, true);
+        }
+
+        /// <summary>Inserts an object into a foil (or another container), recorded for undo unless the mode says otherwise.</summary>
+        public void Insert(IBaseObject baseObject, IBaseObject foil, UndoMode undoMode, bool redraw)
+        {
+            if (baseObject == null)
+            {
+                throw new ArgumentNullException("baseObject");
+            }
+            IBaseObject container = foil ?? m_documentGroup;
+            baseObject.Document = this;
+            container.BaseObjectList.Add(baseObject);
+            if (undoMode != UndoMode.WithoutUndo)
+            {
+                DocUndoManager.Record(UndoStep.Inserted(baseObject, container.BaseObjectList), "Insert");
+            }
+            Modified = true;
+            OnBaseObjectModified(baseObject);
+        }
+
+        public void Insert(IEnumerable<IBaseObject> baseObjects, IBaseObject foil, UndoMode undoMode)
+        {
+            DocUndoManager.OpenEntry(UndoManager.UndoType.Insert, "Insert", null);
+            try
+            {
+                foreach (IBaseObject baseObject in baseObjects)
+                {
+                    Insert(baseObject, foil, undoMode, false);
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Removes an object from its container, recorded for undo unless the mode says otherwise.</summary>
+        public void Remove(IBaseObject baseObject, UndoMode undoMode)
+        {
+            IBaseObject parent = baseObject.Parent;
+            if (parent == null)
+            {
+                return;
+            }
+            int index = parent.BaseObjectList.IndexOf(baseObject);
+            if (index < 0)
+            {
+                return;
+            }
+            parent.BaseObjectList.RemoveAt(index);
+            m_selectedObjects.Remove(baseObject);
+            if (undoMode != UndoMode.WithoutUndo)
+            {
+                DocUndoManager.Record(UndoStep.Removed(baseObject, parent.BaseObjectList, index), "Delete");
+            }
+            Modified = true;
+            OnBaseObjectModified(baseObject);
+        }
+
+        private void OnBaseObjectModified(IBaseObject baseObject)
+        {
+            var handler = DocumentBaseObjectModified;
+            if (handler != null)
+            {
+                handler(this, baseObject);
+            }
+        }
+
+        #endregion
+
+        #region Selection
+
+        public void Select(IBaseObject baseObject, bool addToSelection)
+        {
+            if (!addToSelection)
+            {
+                m_selectedObjects.Clear();
+            }
+            if (baseObject != null && !m_selectedObjects.Contains(baseObject))
+            {
+                m_selectedObjects.Add(baseObject);
+            }
+            OnSelectedObjectsChanged();
+        }
+
+        public void ClearSelection()
+        {
+            m_selectedObjects.Clear();
+            OnSelectedObjectsChanged();
+        }
+
+        private void OnSelectedObjectsChanged()
+        {
+            var handler = SelectedObjectsChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>True when exactly one group is selected.</summary>
+        public bool SelectedObjectsAreOneGroup
+        {
+            get { return m_selectedObjects.Count == 1 && m_selectedObjects[0] is BGroup; }
+        }
+
+        public void DeleteSelectedObjects()
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return;
+            }
+            var selection = new List<IBaseObject>(m_selectedObjects);
+            DocUndoManager.OpenEntry(UndoManager.UndoType.DeleteElement, "Delete", null);
+            try
+            {
+                foreach (IBaseObject baseObject in selection)
+                {
+                    Remove(baseObject, UndoMode.Standard);
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+            ClearSelection();
+        }
+
+        #endregion
+
+        #region Clipboard
+
+        /// <summary>Copies the selected objects to the clipboard (as a serialised copy).</summary>
+        public void CopySelection()
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return;
+            }
+            var copies = new List<IBaseObject>();
+            foreach (IBaseObject baseObject in m_selectedObjects)
+            {
+                var cloneable = baseObject as ICloneable;
+                if (cloneable != null)
+                {
+                    copies.Add((IBaseObject)cloneable.Clone());
+                }
+            }
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, copies.ToArray());
+                ModelClipboard.Data = stream.ToArray();
+            }
+        }
+
+        /// <summary>Copies the selected objects to the clipboard and removes them.</summary>
+        public void CutSelection()
+        {
+            CopySelection();
+            DeleteSelectedObjects();
+        }
+
+        /// <summary>Inserts the clipboard's objects into the view's active foil and selects them.</summary>
+        public void Paste(IView view, bool atOriginalPosition)
+        {
+            byte[] data = ModelClipboard.Data;
+            if (data == null)
+            {
+                return;
+            }
+            IBaseObject[] objects;
+            using (var stream = new MemoryStream(data))
+            {
+                objects = (IBaseObject[])new BinaryFormatter().Deserialize(stream);
+            }
+            BFoil foil = view != null ? view.ActiveFoil : null;
+            var baseObjects = new List<IBaseObject>();
+            foreach (IBaseObject baseObject in objects)
+            {
+                // Every paste gets new ids, so that the same clipboard can be pasted again.
+                var cloneable = baseObject as ICloneable;
+                baseObjects.Add(cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject);
+            }
+            Insert(baseObjects, foil, UndoMode.Standard);
+            m_selectedObjects.Clear();
+            m_selectedObjects.AddRange(baseObjects);
+            OnSelectedObjectsChanged();
+        }
+
+        #endregion
+
+        #region Changing the selected objects
+
+        /// <summary>Starts the tool that moves (or, with copy, copies) the selection by two points.</summary>
+        public void MoveSelection(IView view, bool copy)
+        {
+            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, copy, copy ? "Copy" : "Move");
+        }
+
+        /// <summary>Starts the tool that mirrors (or, with copy, mirrors a copy of) the selection about a line of two points.</summary>
+        public void MirrorSelection(IView view, bool copy, bool withUndo)
+        {
+            StartTransformTool(ToolTransformSelection.TransformKind.Mirror, AxisType.Z, copy, "Mirror");
+        }
+
+        /// <summary>Starts the tool that rotates the selection about the given axis by three points.</summary>
+        public void RotateSelection(IView view, AxisType axis, bool copy)
+        {
+            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, copy, "Rotate");
+        }
+
+        /// <summary>Rotation in the view's plane: about the z axis in the plan.</summary>
+        public void RotateSelectionInViewPlane(IView view, bool copy)
+        {
+            RotateSelection(view, AxisType.Z, copy);
+        }
+
+        private void StartTransformTool(ToolTransformSelection.TransformKind kind, AxisType axis, bool copy, string undoText)
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return;
+            }
+            ToolStack.Push(new ToolTransformSelection(this, kind, axis, copy, undoText), true);
+        }
+
+        /// <summary>Transforms the selected objects, or copies of them, as one undo entry.</summary>
+        public void TransformSelection(Matrix4 matrix, bool copy, string undoText)
+        {
+            var selection = new List<IBaseObject>(m_selectedObjects);
+            DocUndoManager.OpenEntry(UndoManager.UndoType.TRANSFORMATION, undoText, null);
+            try
+            {
+                var copies = new List<IBaseObject>();
+                foreach (IBaseObject baseObject in selection)
+                {
+                    var element = baseObject as BaseObject;
+                    if (element == null)
+                    {
+                        continue;
+                    }
+                    if (copy)
+                    {
+                        var clone = (BaseObject)element.Clone();
+                        clone.Transform(matrix, false);
+                        Insert(clone, element.Parent, UndoMode.Standard, false);
+                        copies.Add(clone);
+                    }
+                    else
+                    {
+                        element.Transform(matrix, true);
+                        OnBaseObjectModified(element);
+                    }
+                }
+                if (copy)
+                {
+                    m_selectedObjects.Clear();
+                    m_selectedObjects.AddRange(copies);
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+            Modified = true;
+        }
+
+        /// <summary>Puts the selected objects of one container into a new group in their place.</summary>
+        public void GroupSelectedObjects(IView view)
+        {
+            if (m_selectedObjects.Count < 2)
+            {
+                return;
+            }
+            var selection = new List<IBaseObject>(m_selectedObjects);
+            IBaseObject container = selection[0].Parent;
+            var group = new BGroup(this);
+            DocUndoManager.OpenEntry(UndoManager.UndoType.Group, "Group", null);
+            try
+            {
+                foreach (IBaseObject baseObject in selection)
+                {
+                    Remove(baseObject, UndoMode.Standard);
+                }
+                // The members go into the group before it is inserted, so the group's undo step restores them with it.
+                foreach (IBaseObject baseObject in selection)
+                {
+                    group.BaseObjectList.Add(baseObject);
+                }
+                Insert(group, container, UndoMode.Standard, false);
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+            Select(group, false);
+        }
+
+        /// <summary>Replaces each selected group by its members.</summary>
+        public void UngroupSelectedObjects(IView view)
+        {
+            var groups = new List<BGroup>();
+            foreach (IBaseObject baseObject in m_selectedObjects)
+            {
+                var group = baseObject as BGroup;
+                if (group != null)
+                {
+                    groups.Add(group);
+                }
+            }
+            if (groups.Count == 0)
+            {
+                return;
+            }
+            m_selectedObjects.Clear();
+            DocUndoManager.OpenEntry(UndoManager.UndoType.Group, "Ungroup", null);
+            try
+            {
+                foreach (BGroup group in groups)
+                {
+                    IBaseObject container = group.Parent;
+                    var members = new List<IBaseObject>(group.BaseObjectList);
+                    Remove(group, UndoMode.Standard);
+                    foreach (IBaseObject member in members)
+                    {
+                        var copy = (IBaseObject)((BaseObject)member).CloneUndo();
+                        Insert(copy, container, UndoMode.Standard, false);
+                        m_selectedObjects.Add(copy);
+                    }
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+            OnSelectedObjectsChanged();
+        }
+
+        #endregion
+
+        #region Reading and writing
+
+        /// <summary>What is written to a document file.</summary>
+        public DocumentData GetDocumentData()
+        {
+            return new DocumentData
+            {
+                DocumentGuid = DocumentGuid,
+                Objects = m_documentGroup.BaseObjectList.ToArray(),
+                Foils = m_foilShell.BaseObjectList.ToArray(),
+                Properties = new Dictionary<string, string>(m_properties),
+            };
+        }
+
+        /// <summary>Takes over the objects read from a document file.</summary>
+        public void SetDocumentData(DocumentData data)
+        {
+            DocumentGuid = data.DocumentGuid;
+            m_documentGroup.BaseObjectList.Clear();
+            m_foilShell.BaseObjectList.Clear();
+            foreach (IBaseObject baseObject in data.Objects)
+            {
+                m_documentGroup.BaseObjectList.Add(baseObject);
+            }
+            foreach (IBaseObject foil in data.Foils)
+            {
+                m_foilShell.BaseObjectList.Add(foil);
+            }
+            m_documentGroup.Document = this;
+            m_foilShell.Document = this;
+            m_properties.Clear();
+            if (data.Properties != null)
+            {
+                foreach (var pair in data.Properties)
+                {
+                    m_properties[pair.Key] = pair.Value;
+                }
+            }
+            DocUndoManager.Clear();
+            m_selectedObjects.Clear();
+            Modified = false;
+        }
+
+        #endregion
+
+        /// <summary>Shows the document's properties dialog.</summary>
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            using (var dialog = new DocumentPropertiesDialog(this))
+            {
+                return dialog.ShowDialog(owner);
+            }
+        }
+
+        public override string ToString()
+        {
+            return Name ?? string.Empty;
+        }
+    }
+}

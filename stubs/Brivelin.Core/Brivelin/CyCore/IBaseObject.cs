@@ -1,0 +1,15 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>An object of a document's model: foils, buildings, stories and the elements inserted into them.</summary>
+    public interface IBaseObject
+    {
+        Guid ObjectGuid { get; }
+        string Name { get; set; }
+        Document Document { get; set; }
+        IBaseObject Parent { get; set; }
+        BaseObjectList BaseObjectList { get; }
+    }
+}

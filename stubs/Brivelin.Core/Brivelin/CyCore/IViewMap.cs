@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+using System.Drawing;
+using System.Windows.Forms;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>The mapping between a view's window and the model: device points to world points and back.</summary>
+    public interface IViewMap
+    {
+        ViewMan ViewMan { get; }
+        BView ViewFoil { get; set; }
+        BFoil ActiveFoil { get; set; }
+        Form ViewForm { get; }
+        Control ViewControl { get; }
+        Vector3 DCtoWC(Point devicePoint);
+        Point WCtoDC(Vector3 worldPoint);
+        void UpdateView();
+        void Print();
+    }
+}

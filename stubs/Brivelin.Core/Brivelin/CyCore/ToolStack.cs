@@ -1,0 +1,126 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>A document's running tools; the top one takes the points that the views hand on.</summary>
+    public class ToolStack
+    {
+        private readonly List<Tool> m_tools = new List<Tool>();
+
+        public event EventHandler ActiveToolChanged;
+
+        public bool IsEmpty
+        {
+            get { return m_tools.Count == 0; }
+        }
+
+        public int Count
+        {
+            get { return m_tools.Count; }
+        }
+
+        /// <summary>The top tool, or null.</summary>
+        public Tool Peek()
+        {
+            return m_tools.Count == 0 ? null : m_tools[m_tools.Count - 1];
+        }
+
+        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first.</summary>
+        public void Push(Tool tool, bool abortOthers)
+        {
+            if (abortOthers)
+            {
+                AbortAllTools();
+            }
+            Tool previous = Peek();
+            if (previous != null)
+            {
+                previous.OnDeactivate();
+            }
+            m_tools.Add(tool);
+            tool.OnActivate();
+            OnActiveToolChanged();
+        }
+
+        public void Push(Tool tool)
+        {
+            Push(tool, false);
+        }
+
+        /// <summary>Takes the top tool off without finishing it.</summary>
+        public Tool Pop()
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return null;
+            }
+            m_tools.RemoveAt(m_tools.Count - 1);
+            tool.OnDeactivate();
+            Tool next = Peek();
+            if (next != null)
+            {
+                next.OnActivate();
+            }
+            OnActiveToolChanged();
+            return tool;
+        }
+
+        /// <summary>Aborts and removes every tool, top first.</summary>
+        public void AbortAllTools()
+        {
+            while (m_tools.Count > 0)
+            {
+                Tool tool = Peek();
+                try
+                {
+                    tool.Finish(true);
+                }
+                finally
+                {
+                    Pop();
+                }
+            }
+        }
+
+        /// <summary>Hands a point of the model to the top tool; a tool that is done is finished and removed.</summary>
+        public Tool.Result TransferPoint(IViewMap viewMap, Vector3 point)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            Tool.Result result = tool.HandlePoint(viewMap, point);
+            switch (result)
+            {
+                case Tool.Result.Finished:
+                    tool.Finish(false);
+                    Pop();
+                    break;
+                case Tool.Result.Abort:
+                case Tool.Result.Error:
+                    tool.Finish(true);
+                    Pop();
+                    break;
+                case Tool.Result.CompleteNew:
+                    tool.Restart();
+                    break;
+            }
+            return result;
+        }
+
+        private void OnActiveToolChanged()
+        {
+            var handler = ActiveToolChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+    }
+}

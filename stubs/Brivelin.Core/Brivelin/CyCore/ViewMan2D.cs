@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>A plan (2D) view manager.</summary>
+    public class ViewMan2D : ViewMan
+    {
+        public ViewMan2D(Document document) : base(document)
+        {
+        }
+
+        /// <summary>Drawing scale denominator (100 for 1:100).</summary>
+        public double Scale { get; set; } = 100;
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>A 3D view manager.</summary>
+    public class ViewMan3D : ViewMan
+    {
+        public ViewMan3D(Document document) : base(document)
+        {
+        }
+
+        protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
+        {
+            return new ViewMap3D(view, this, viewForm);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>
+    /// A view's window onto the model: a plain panel whose clicks become model points (plan coordinates
+    /// from the pixel position, the scale and the origin; the height of the active foil's story) that are
+    /// handed to the document's active tool, as the real view does.
+    /// </summary>
+    public class ViewMap : IViewMap
+    {
+        private readonly Panel m_panel;
+
+        public ViewMap(IView view, ViewMan viewMan, Form viewForm)
+        {
+            View = view;
+            ViewMan = viewMan;
+            ViewForm = viewForm;
+            m_panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
+            m_panel.MouseClick += OnPanelMouseClick;
+            m_panel.MouseMove += OnPanelMouseMove;
+        }
+
+        public IView View { get; }
+        public ViewMan ViewMan { get; }
+        public BView ViewFoil { get; set; }
+        public BFoil ActiveFoil { get; set; }
+        public Form ViewForm { get; }
+
+        public Control ViewControl
+        {
+            get { return m_panel; }
+        }
+
+        /// <summary>Pixels per model unit (metre).</summary>
+        public double PixelsPerUnit { get; set; } = 50;
+
+        /// <summary>The pixel position of the model's origin.</summary>
+        public Point Origin { get; set; } = new Point(20, 300);
+
+        public Vector3 DCtoWC(Point devicePoint)
+        {
+            double x = (devicePoint.X - Origin.X) / PixelsPerUnit;
+            double y = (Origin.Y - devicePoint.Y) / PixelsPerUnit;
+            BStory story = AECManager.GetStoryFromFoil(ActiveFoil);
+            return new Vector3(x, y, story != null ? story.Level : 0.0);
+        }
+
+        public Point WCtoDC(Vector3 worldPoint)
+        {
+            return new Point((int)Math.Round(Origin.X + worldPoint.x * PixelsPerUnit),
+                             (int)Math.Round(Origin.Y - worldPoint.y * PixelsPerUnit));
+        }
+
+        /// <summary>Hands a model point to the document's active tool, as a click in the view does.</summary>
+        public Tools.Tool.Result HandPoint(Vector3 worldPoint)
+        {
+            Document document = ViewMan.Document;
+            if (Application.DocManager != null && View != null)
+            {
+                Application.DocManager.ActiveView = View;
+            }
+            return document.ToolStack.TransferPoint(this, worldPoint);
+        }
+
+        private void OnPanelMouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                HandPoint(DCtoWC(e.Location));
+            }
+            else if (e.Button == MouseButtons.Right)
+            {
+                ViewMan.Document.ToolStack.AbortAllTools();
+            }
+        }
+
+        private void OnPanelMouseMove(object sender, MouseEventArgs e)
+        {
+            Vector3 point = DCtoWC(e.Location);
+            if (Application.MDIParent != null)
+            {
+                Application.MDIParent.StatusCoord = string.Format("{0:0.00}\t{1:0.00}\t{2:0.00}", point.x, point.y, point.z);
+            }
+        }
+
+        /// <summary>Redraws the panel (the model's drawing needs the CAD engine's renderer).</summary>
+        public void UpdateView()
+        {
+            m_panel.Invalidate();
+        }
+
+        /// <summary>Printing a view needs the CAD engine's renderer; nothing is printed.</summary>
+        public void Print()
+        {
+        }
+    }
+}
