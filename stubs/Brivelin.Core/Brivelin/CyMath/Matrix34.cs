@@ -74,6 +74,13 @@ namespace Brivelin.CyMath
 			return new Vector3(x * m11 + y * m21 + z * m31 + m41, x * m12 + y * m22 + z * m32 + m42, x * m13 + y * m23 + z * m33 + m43);
 		}
 
+		/// <summary>The x and y of the transformed point (texture coordinates).</summary>
+		public Vector2 MultPointUV(double x, double y, double z)
+		{
+			Vector3 p = MultPoint(x, y, z);
+			return new Vector2(p.x, p.y);
+		}
+
 		/// <summary>Transforms a direction (no translation) and normalizes it.</summary>
 		public Vector3 MultNormal(Vector3 n) { return MultNormalNotNormalize(n).Normalize(); }
 

@@ -30,6 +30,12 @@ namespace Brivelin.CyMath
 
 		public object Clone() { return new Matrix4(this); }
 
+		/// <summary>Makes this the system with the given origin and axes (local to world).</summary>
+		public void SetCoordinateSystem(Vector3 origin, Vector3 xAxis, Vector3 yAxis, Vector3 zAxis)
+		{
+			m = new Matrix34(xAxis.x, xAxis.y, xAxis.z, yAxis.x, yAxis.y, yAxis.z, zAxis.x, zAxis.y, zAxis.z, origin.x, origin.y, origin.z);
+		}
+
 		public Matrix34 GetMatrix34() { return new Matrix34(m); }
 
 		public Vector3 MultPoint(Vector3 p) { return m.MultPoint(p); }

@@ -43,6 +43,10 @@ namespace Brivelin.CyMath
 			set { normal = value; }
 		}
 
+		/// <summary>A user object carried with the plane.</summary>
+		[field: NonSerialized]
+		public object Tag { get; set; }
+
 		public double D
 		{
 			get { return d; }

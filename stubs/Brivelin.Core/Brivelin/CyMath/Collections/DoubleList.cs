@@ -16,5 +16,18 @@ namespace Brivelin.CyMath.Collections
 		public DoubleList(int capacity) : base(capacity) { }
 
 		public DoubleList(IEnumerable<double> collection) : base(collection) { }
+
+		/// <summary>Sorts the values and drops each that lies within <paramref name="tolerance"/> of the last one kept.</summary>
+		public void RemoveDuplicates(double tolerance)
+		{
+			Sort();
+			for (int i = Count - 1; i > 0; i--)
+			{
+				if (this[i] - this[i - 1] <= tolerance)
+				{
+					RemoveAt(i);
+				}
+			}
+		}
 	}
 }

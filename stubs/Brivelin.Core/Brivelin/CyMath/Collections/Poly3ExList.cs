@@ -17,5 +17,38 @@ namespace Brivelin.CyMath.Collections
 		public Poly3ExList(int capacity) : base(capacity) { }
 
 		public Poly3ExList(IEnumerable<Poly3Ex> collection) : base(collection) { }
+
+		public void Translate(Vector3 v)
+		{
+			ForEach(p => p.Translate(v));
+		}
+
+		/// <summary>Rotates about the axis through <paramref name="center"/> by <paramref name="angle"/> (radians).</summary>
+		public void Rotate(Vector3 center, Vector3 axis, double angle)
+		{
+			Matrix34 m = Matrix4.Rotation(center, axis, angle).GetMatrix34();
+			ForEach(p => p.Transform(m));
+		}
+
+		public BBox3 GetBBox()
+		{
+			BBox3 box = new BBox3();
+			ForEach(p => box.Add(p.GetBBox()));
+			return box;
+		}
+
+		/// <summary>The polygon whose largest contour has the largest area, or null.</summary>
+		public Poly3Ex GetLargestPoly()
+		{
+			Poly3Ex largest = null;
+			foreach (Poly3Ex poly in this)
+			{
+				if (largest == null || poly.GetLargestPoly().Area > largest.GetLargestPoly().Area)
+				{
+					largest = poly;
+				}
+			}
+			return largest;
+		}
 	}
 }

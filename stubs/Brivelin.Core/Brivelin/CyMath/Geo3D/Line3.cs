@@ -40,7 +40,35 @@ namespace Brivelin.CyMath.Geo3D
 
 		public Vector3 MidPoint { get { return p1.MidPoint(p2); } }
 
+		/// <summary>The angle of the direction in the xy plane (radians, from the x axis).</summary>
+		public double Angle { get { return Math.Atan2(p2.y - p1.y, p2.x - p1.x); } }
+
 		public object Clone() { return new Line3(this); }
+
+		/// <summary>The direction p2 - p1, of unit length when <paramref name="normalized"/> is set.</summary>
+		public Vector3 GetDirection(bool normalized)
+		{
+			Vector3 direction = p2 - p1;
+			return normalized ? direction.Normalize() : direction;
+		}
+
+		/// <summary>Lengthens the segment by <paramref name="atStart"/> before p1 and <paramref name="atEnd"/> after p2.</summary>
+		public void Extend(double atStart, double atEnd)
+		{
+			Vector3 direction = GetDirection(true);
+			p1 = p1 - direction * atStart;
+			p2 = p2 + direction * atEnd;
+		}
+
+		/// <summary>Same end points; in either order when <paramref name="ignoreDirection"/> is set.</summary>
+		public bool NearEqual(Line3 line, bool ignoreDirection)
+		{
+			if (line == null)
+			{
+				return false;
+			}
+			return (p1.NearEqual(line.p1) && p2.NearEqual(line.p2)) || (ignoreDirection && p1.NearEqual(line.p2) && p2.NearEqual(line.p1));
+		}
 
 		/// <summary>The point at <paramref name="distance"/> from p1 towards p2.</summary>
 		public Vector3 CreateCollinearPoint(double distance) { return p1 + Direction * distance; }

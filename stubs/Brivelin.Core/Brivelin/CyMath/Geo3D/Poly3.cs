@@ -37,6 +37,8 @@ namespace Brivelin.CyMath.Geo3D
 			closed = poly.Closed;
 		}
 
+		public Poly3(Poly2 poly) : this(poly, 0.0) { }
+
 		public Poly3(Poly3 source) : this(source.points)
 		{
 			closed = source.closed;
@@ -102,6 +104,53 @@ namespace Brivelin.CyMath.Geo3D
 				edges.Add(GetEdge(i));
 			}
 			return edges;
+		}
+
+		/// <summary>The first edge that leaves a right-angled corner, or null.</summary>
+		public Line3 GetRightAngleEdge()
+		{
+			for (int i = 0; i < EdgeCount; i++)
+			{
+				Vector3 previous = points[(i + points.Count - 1) % points.Count] - points[i];
+				Vector3 next = points[(i + 1) % points.Count] - points[i];
+				if (!previous.IsZero && !next.IsZero && Math.Abs(Vector3.DotProduct(previous.Normalized(), next.Normalized())) < 1e-5)
+				{
+					return GetEdge(i);
+				}
+			}
+			return null;
+		}
+
+		/// <summary>The longest edge, or null when there is none.</summary>
+		public Line3 GetLongestEdge()
+		{
+			Line3 longest = null;
+			for (int i = 0; i < EdgeCount; i++)
+			{
+				Line3 edge = GetEdge(i);
+				if (longest == null || edge.Length > longest.Length)
+				{
+					longest = edge;
+				}
+			}
+			return longest;
+		}
+
+		/// <summary>The same points, in any order when <paramref name="ignoreOrder"/> is set.</summary>
+		public bool AllPointsEqual(Poly3 poly, bool ignoreOrder)
+		{
+			if (poly == null || poly.points.Count != points.Count)
+			{
+				return false;
+			}
+			for (int i = 0; i < points.Count; i++)
+			{
+				if (ignoreOrder ? poly.points.IndexOf(points[i], true) < 0 : !points[i].NearEqual(poly.points[i]))
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>The normal by Newell's method (right-hand rule on the point order); zero for degenerate polygons.</summary>

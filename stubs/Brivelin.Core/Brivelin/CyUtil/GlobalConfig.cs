@@ -3,7 +3,9 @@ using System;
 using System.Globalization;
 using System.IO;
 
-namespace Brivelin.CyUtil.Configuration
+using Brivelin.CyUtil.Configuration;
+
+namespace Brivelin.CyUtil
 {
 	/// <summary>
 	/// The program's configuration: its data folders and the user configuration file.
@@ -15,6 +17,12 @@ namespace Brivelin.CyUtil.Configuration
 		private static string appDataPath;
 		private static string userDataPath;
 		private static CyConfig userConfig;
+
+		/// <summary>Entries below this level are not logged.</summary>
+		public static LoggingLevelType LoggingLevel { get; set; } = LoggingLevelType.Error;
+
+		/// <summary>Whether solid operations keep a copy of their operands to restore on failure.</summary>
+		public static bool BackupSolids { get; set; }
 
 		/// <summary>The program's folder.</summary>
 		public static string AppPath

@@ -1,0 +1,92 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyNcStruct
+{
+	/// <summary>
+	/// The base of the NC structure's objects: a name and parameters, under a parent node.
+	/// </summary>
+	[Serializable]
+	public abstract class NcBaseObj : ISerializable
+	{
+		protected string mName;
+		protected NcParaCollection mParameter = new NcParaCollection();
+		// The parent node.
+		internal object ax;
+
+		protected NcBaseObj(NcBaseNode parent)
+		{
+			ax = parent;
+		}
+
+		protected NcBaseObj(SerializationInfo info, StreamingContext context)
+		{
+			mName = info.GetString("name");
+			mParameter = (NcParaCollection)info.GetValue("parameter", typeof(NcParaCollection));
+		}
+
+		public string Name
+		{
+			get { return mName; }
+			set { mName = value; }
+		}
+
+		public NcParaCollection Parameter { get { return mParameter; } }
+
+		public NcBaseNode Parent { get { return ax as NcBaseNode; } }
+
+		public object Tag { get; set; }
+
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("name", mName);
+			info.AddValue("parameter", mParameter);
+		}
+
+		public abstract NcBaseObj Clone(object parentObj);
+
+		/// <summary>Copies name, parameters and tag of <paramref name="source"/>.</summary>
+		public virtual void Copy(NcBaseObj source)
+		{
+			mName = source.mName;
+			mParameter = source.mParameter.Clone();
+			Tag = source.Tag;
+		}
+
+		public double GetParaDouble(int index)
+		{
+			return mParameter[index].mVal.dVal;
+		}
+
+		/// <summary>Same type and name, and parameter values equal within <paramref name="tolerance"/>.</summary>
+		internal virtual bool __nbeed30030705ea8d7cf3fd64(NcBaseObj obj, double tolerance)
+		{
+			if (obj == null || obj.GetType() != GetType() || obj.mName != mName || obj.mParameter.Count != mParameter.Count)
+			{
+				return false;
+			}
+			for (int i = 0; i < mParameter.Count; i++)
+			{
+				if (Util.Abs(mParameter[i].mVal.dVal - obj.mParameter[i].mVal.dVal) > tolerance)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>Evaluates the parameters against the parent's.</summary>
+		internal virtual bool __nf47e2242c4492d73b6cccf02()
+		{
+			NcBaseObj parentObj = ax as NcBaseObj;
+			NcParaCollection parentParameter = parentObj == null ? null : parentObj.Parameter;
+			foreach (NcPara para in mParameter)
+			{
+				para.ComputeValues(this, parentParameter);
+			}
+			return true;
+		}
+	}
+}

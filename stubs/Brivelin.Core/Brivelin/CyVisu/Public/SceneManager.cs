@@ -1,0 +1,28 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyVisu.SceneGraph;
+
+namespace Brivelin.CyVisu.Public
+{
+	/// <summary>
+	/// Creates scene nodes and materials.
+	/// </summary>
+	public static class SceneManager
+	{
+		public static IGeometryNode CreateGeometryNode()
+		{
+			return new GeometryNode();
+		}
+
+		public static ISceneNode CreateGroupNode()
+		{
+			return new SceneNode();
+		}
+
+		public static IMaterial CreateBaseMaterial()
+		{
+			Material material = new Material();
+			material.Name = "Base";
+			return material;
+		}
+	}
+}
