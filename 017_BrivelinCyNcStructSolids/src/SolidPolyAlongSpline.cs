@@ -246,12 +246,14 @@ namespace Brivelin.CyNcStruct.Solids
 				Vector3 axisY;
 				Vector3 axisZ;
 				int lastIndex = mSpline.Count - 1;
-				// prevIndex is the predecessor used for the mitre, and also the index of the last
-				// accepted entry in sections.
+				// prevIndex is the index of the last accepted entry in sections; sectionPoints holds
+				// the spline point of each entry, the predecessor used for the mitre. After a
+				// dropped section the two no longer match.
 				int prevIndex = -1;
+				int[] sectionPoints = new int[mSpline.Count];
 				for (int index = 0; index <= lastIndex; index++)
 				{
-					PlanePN plane = ComputeCutPlane(index, prevIndex, out axisX, out axisY, out axisZ);
+					PlanePN plane = ComputeCutPlane(index, prevIndex < 0 ? -1 : sectionPoints[prevIndex], out axisX, out axisY, out axisZ);
 					if (plane != null)
 					{
 						// Extensions of 1e-5 or less are ignored.
@@ -312,7 +314,7 @@ namespace Brivelin.CyNcStruct.Solids
 						if (prevIndex > -1)
 						{
 							Brivelin.CyMath.Geo3D.Poly3 prevSection = sections[prevIndex];
-							Vector3 direction = Vector3.Normalize(mSpline[index] - mSpline[prevIndex]);
+							Vector3 direction = Vector3.Normalize(mSpline[index] - mSpline[sectionPoints[prevIndex]]);
 							for (int pointIndex = 0; pointIndex < section.Points.Count && !overlaps; pointIndex++)
 							{
 								Vector3 delta = section.Points[pointIndex] - prevSection.Points[pointIndex];
@@ -330,6 +332,7 @@ namespace Brivelin.CyNcStruct.Solids
 							section.Points[0].Tag = sectionMatrix;
 							sections.Add(section);
 							prevIndex++;
+							sectionPoints[prevIndex] = index;
 						}
 						else
 						{

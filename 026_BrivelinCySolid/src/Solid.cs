@@ -2132,8 +2132,9 @@ namespace Brivelin.CySolid
 				if (null != currPoly && 0 != currPoly.Contours.Count &&
 					plane.EqualsEx(currPoly.Contours[0].GetPolygonPlane(), 1e-05))
 				{
-					// The face is converted again rather than reusing currPoly.
-					ret.Add(ExConversion(nextFace));
+					// currPoly is reused: converting the face again would reverse its vertices a
+					// second time and flip the winding.
+					ret.Add(currPoly);
 				}
 			}
 
