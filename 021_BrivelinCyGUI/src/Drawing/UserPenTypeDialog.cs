@@ -341,8 +341,8 @@ namespace Brivelin.CyGUI.Drawing
                         {
                             dblPattern[i] = this.m_lineData.UserFixedLinePattern[i];
                         }
-                    dblPattern[dblPattern.Length - 2] = sDist.WeiteSchwarz;
-                    dblPattern[dblPattern.Length - 1] = sDist.WeiteWeiss;
+                    dblPattern[dblPattern.Length - 2] = sDist.LineLength;
+                    dblPattern[dblPattern.Length - 1] = sDist.LineDistance;
                     if (this.m_lineData != null)
                         this.m_lineData.UserFixedLinePattern = dblPattern;
                     // After the first segment the fixed/stretching choice is locked, so the
@@ -357,7 +357,7 @@ namespace Brivelin.CyGUI.Drawing
                 SegmentDialog sh = new SegmentDialog();
                 if (sh.ShowDialog() == DialogResult.OK)
                 {
-                    // Same append for stretching patterns, with sh.Black as the dash and sh.White
+                    // Same append for stretching patterns, with sh.LineLength as the dash and sh.LineDistance
                     // as the gap.
                     float[] pattern = new float[this.m_lineData?.UserLinePattern?.Length + 2 ?? 2];
                     if (m_lineData != null)
@@ -365,8 +365,8 @@ namespace Brivelin.CyGUI.Drawing
                         {
                             pattern[i] = this.m_lineData.UserLinePattern[i];
                         }
-                    pattern[pattern.Length - 2] = sh.Black;
-                    pattern[pattern.Length - 1] = sh.White;
+                    pattern[pattern.Length - 2] = sh.LineLength;
+                    pattern[pattern.Length - 1] = sh.LineDistance;
                     if (this.m_lineData != null)
                         this.m_lineData.UserLinePattern = pattern;
                     this.chkFixedSementLength.Enabled = false;
@@ -418,19 +418,20 @@ namespace Brivelin.CyGUI.Drawing
             ListViewItem lst = this.listViewSegments.CheckedItems[0];
             if (m_lineData.FixedLength)
             {
-                int wound;
-                int wound2;
-                int.TryParse(lst.SubItems[1].Name, out wound);
-                int.TryParse(lst.SubItems[2].Name, out wound2);
+                // Name holds fractional millimetres such as "3.5", so it is read as a double.
+                double wound;
+                double wound2;
+                double.TryParse(lst.SubItems[1].Name, out wound);
+                double.TryParse(lst.SubItems[2].Name, out wound2);
                 SegmentDistanceDialog sh = new SegmentDistanceDialog();
                 // Name holds millimetres, and dividing by 1000 gives metres as stored in the
                 // pattern.
-                sh.WeiteSchwarz = wound / 1000d;
-                sh.WeiteWeiss = (wound2) / 1000d;
+                sh.LineLength = wound / 1000d;
+                sh.LineDistance = (wound2) / 1000d;
                 if (sh.ShowDialog(this) == DialogResult.OK)
                 {
-                    m_lineData.UserFixedLinePattern[this.listViewSegments.CheckedItems[0].Index * 2] = sh.WeiteSchwarz;
-                    m_lineData.UserFixedLinePattern[this.listViewSegments.CheckedItems[0].Index * 2 + 1] = sh.WeiteWeiss;
+                    m_lineData.UserFixedLinePattern[this.listViewSegments.CheckedItems[0].Index * 2] = sh.LineLength;
+                    m_lineData.UserFixedLinePattern[this.listViewSegments.CheckedItems[0].Index * 2 + 1] = sh.LineDistance;
                     this.generatePreviewFix();
                 }
             }
@@ -439,13 +440,13 @@ namespace Brivelin.CyGUI.Drawing
                 int.TryParse(lst.SubItems[1].Text, out int wound);
                 int.TryParse(lst.SubItems[2].Text, out int wound2);
                 SegmentDialog sh = new SegmentDialog();
-                sh.Black = wound;
-                sh.White = wound2;
+                sh.LineLength = wound;
+                sh.LineDistance = wound2;
                 sh.Text = this.listViewSegments.CheckedItems[0].Text;
                 if (sh.ShowDialog(this) == DialogResult.OK)
                 {
-                    m_lineData.UserLinePattern[this.listViewSegments.CheckedItems[0].Index * 2] = sh.Black;
-                    m_lineData.UserLinePattern[this.listViewSegments.CheckedItems[0].Index * 2 + 1] = sh.White;
+                    m_lineData.UserLinePattern[this.listViewSegments.CheckedItems[0].Index * 2] = sh.LineLength;
+                    m_lineData.UserLinePattern[this.listViewSegments.CheckedItems[0].Index * 2 + 1] = sh.LineDistance;
                     this.generateBMPPreview();
                 }
             }
@@ -470,8 +471,8 @@ namespace Brivelin.CyGUI.Drawing
                 int i = 0;
                 foreach (ListViewItem lst in this.listViewSegments.Items)
                 {
-                    dblPattern[i++] = (int.Parse(lst.SubItems[1].Name) / 1000d);
-                    dblPattern[i++] = (int.Parse(lst.SubItems[2].Name) / 1000d);
+                    dblPattern[i++] = (double.Parse(lst.SubItems[1].Name) / 1000d);
+                    dblPattern[i++] = (double.Parse(lst.SubItems[2].Name) / 1000d);
                 }
                 m_lineData.UserFixedLinePattern = dblPattern;
                 this.generatePreviewFix();

@@ -44,6 +44,21 @@ namespace Brivelin.CyMath
 
 		public object Clone() { return new Vector2(this); }
 
+		public void SetValues(double x, double y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		/// <summary>Turns this point about <paramref name="center"/> by <paramref name="angle"/> (radians, counter-clockwise).</summary>
+		public void Rotate(Vector2 center, double angle)
+		{
+			double c = Math.Cos(angle), s = Math.Sin(angle);
+			double dx = x - center.x, dy = y - center.y;
+			x = center.x + dx * c - dy * s;
+			y = center.y + dx * s + dy * c;
+		}
+
 		public void CopyValuesFrom(Vector2 source)
 		{
 			x = source.x;

@@ -34,6 +34,11 @@ namespace Brivelin.CyUtil
 			Write(sender, method, message, type);
 		}
 
+		public static void Log(object sender, string method, Exception exception)
+		{
+			Write(sender, method, exception == null ? null : exception.ToString(), LoggingType.Exception);
+		}
+
 		public static void Log(object sender, string method, Exception exception, LoggingType type)
 		{
 			Write(sender, method, exception == null ? null : exception.ToString(), type);

@@ -16,5 +16,21 @@ namespace Brivelin.CyMath.Collections
 		public Vector2List(int capacity) : base(capacity) { }
 
 		public Vector2List(IEnumerable<Vector2> collection) : base(collection) { }
+
+		/// <summary>Removes each point that lies near an earlier one.</summary>
+		public void RemoveDuplicates()
+		{
+			for (int i = Count - 1; i > 0; i--)
+			{
+				for (int j = 0; j < i; j++)
+				{
+					if (this[i].NearEqual(this[j]))
+					{
+						RemoveAt(i);
+						break;
+					}
+				}
+			}
+		}
 	}
 }

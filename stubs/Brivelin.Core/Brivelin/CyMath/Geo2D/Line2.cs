@@ -44,6 +44,12 @@ namespace Brivelin.CyMath.Geo2D
 
 		public object Clone() { return new Line2(this); }
 
+		public void CopyValuesFrom(Line2 source)
+		{
+			p1 = new Vector2(source.p1);
+			p2 = new Vector2(source.p2);
+		}
+
 		/// <summary>The point p1 + lambda (p2 - p1).</summary>
 		public Vector2 CreateCollinearPointEx(double lambda) { return p1 + (p2 - p1) * lambda; }
 	}

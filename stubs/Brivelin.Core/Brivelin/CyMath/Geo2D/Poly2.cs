@@ -137,6 +137,40 @@ namespace Brivelin.CyMath.Geo2D
 
 		public void Revert() { points.Reverse(); }
 
+		/// <summary>Turns all points about <paramref name="center"/> by <paramref name="angle"/> (radians).</summary>
+		public void Rotate(Vector2 center, double angle)
+		{
+			foreach (Vector2 p in points)
+			{
+				p.Rotate(center, angle);
+			}
+		}
+
+		/// <summary>The centre of gravity of the enclosed area (the mean of the points when it has none).</summary>
+		public Vector2 GetCentroid()
+		{
+			double area = SignedArea;
+			if (Math.Abs(area) < 1e-12)
+			{
+				Vector2 mean = new Vector2();
+				foreach (Vector2 p in points)
+				{
+					mean = mean + p;
+				}
+				return points.Count > 0 ? mean / points.Count : mean;
+			}
+			double cx = 0.0, cy = 0.0;
+			for (int i = 0; i < points.Count; i++)
+			{
+				Vector2 a = points[i];
+				Vector2 b = points[(i + 1) % points.Count];
+				double f = a.x * b.y - b.x * a.y;
+				cx += (a.x + b.x) * f;
+				cy += (a.y + b.y) * f;
+			}
+			return new Vector2(cx / (6.0 * area), cy / (6.0 * area));
+		}
+
 		public BBox2 GetBBox() { return new BBox2(points); }
 
 		public Line2 GetEdge(int index) { return new Line2(points[index], points[(index + 1) % points.Count]); }

@@ -1,0 +1,95 @@
+// Stand-in for the program's missing core framework.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Brivelin.CyGUI.Base
+{
+	/// <summary>
+	/// The core's dialog: a fixed dialog form with OK and Cancel buttons below its content. When it
+	/// closes it raises <see cref="FinishingDialog"/> with the result; a handler may cancel the closing.
+	/// </summary>
+	public class CyDialog : Form
+	{
+		protected Button btnOK;
+		protected Button btnCancel;
+		private readonly FlowLayoutPanel buttonPanel;
+		private CyDialogData dialogData;
+
+		public CyDialog()
+		{
+			btnOK = new Button();
+			btnOK.Name = "btnOK";
+			btnOK.Text = "OK";
+			btnOK.DialogResult = DialogResult.OK;
+			btnCancel = new Button();
+			btnCancel.Name = "btnCancel";
+			btnCancel.Text = "Cancel";
+			btnCancel.DialogResult = DialogResult.Cancel;
+			buttonPanel = new FlowLayoutPanel();
+			buttonPanel.Name = "buttonPanel";
+			buttonPanel.Dock = DockStyle.Bottom;
+			buttonPanel.FlowDirection = FlowDirection.RightToLeft;
+			buttonPanel.Height = 35;
+			buttonPanel.Controls.Add(btnCancel);
+			buttonPanel.Controls.Add(btnOK);
+			Controls.Add(buttonPanel);
+			AcceptButton = btnOK;
+			CancelButton = btnCancel;
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+		}
+
+		/// <summary>The data handed to <see cref="ShowDialog(IWin32Window, CyDialogData)"/>.</summary>
+		public CyDialogData DialogData
+		{
+			get { return dialogData; }
+		}
+
+		public event CyFinishDialogEventHandler FinishingDialog;
+
+		/// <summary>Shows the dialog for <paramref name="data"/>, which it edits.</summary>
+		public DialogResult ShowDialog(IWin32Window owner, CyDialogData data)
+		{
+			dialogData = data;
+			if (data != null)
+			{
+				Text = data.DialogTitle;
+			}
+			return owner == null ? ShowDialog() : ShowDialog(owner);
+		}
+
+		protected virtual void OnFinishingDialog(object sender, CyFinishDialogEventArgs e)
+		{
+			if (FinishingDialog != null)
+			{
+				FinishingDialog(sender, e);
+			}
+		}
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			// The content was laid out for the client area above the buttons.
+			ClientSize = new Size(ClientSize.Width, ClientSize.Height + buttonPanel.Height);
+			base.OnLoad(e);
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (e.Cancel)
+			{
+				return;
+			}
+			CyFinishDialogEventArgs args = new CyFinishDialogEventArgs(DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult);
+			OnFinishingDialog(this, args);
+			if (args.Cancel)
+			{
+				e.Cancel = true;
+				DialogResult = DialogResult.None;
+			}
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyGUI.Drawing
+{
+	/// <summary>
+	/// How an area is filled.
+	/// </summary>
+	public enum FillStyle
+	{
+		Empty,
+		Solid,
+		Hatch
+	}
+}

@@ -1,0 +1,19 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyGUI.Sketches
+{
+	/// <summary>
+	/// A primitive in a sketch with the tag it was added with.
+	/// </summary>
+	public class SketchItem
+	{
+		public SketchItem(SketchPrimitive primitive, object tag)
+		{
+			Primitive = primitive;
+			Tag = tag;
+		}
+
+		public SketchPrimitive Primitive { get; private set; }
+
+		public object Tag { get; set; }
+	}
+}
