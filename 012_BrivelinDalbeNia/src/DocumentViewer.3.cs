@@ -428,7 +428,7 @@ namespace Brivelin.DalbeNia
                                 tmpChecked = true;
                                 foreach (UltraTreeNode c in item.Nodes)
                                 {
-                                    this.EnableNode(c, false);
+                                    EnableNode(c, false);
                                 }
                                 break;
                             }
@@ -436,7 +436,7 @@ namespace Brivelin.DalbeNia
                     }
 
                     if (tmpChecked)
-                        this.ActivateStory(story, false);
+                        ActivateStory(story, false);
 
                 }
                 else

@@ -11,17 +11,13 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
-using Brivelin.CyCore.AttributeSelector;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.ViewCategories;
 using Brivelin.DalbeNia.ApartmentViews;
-using Brivelin.DalbeNia.Properties;
 using Brivelin.DalbeNia.Resources;
 using Brivelin.DalbeNia.ViewCategories;
 using Brivelin.CyGUI;
-using Brivelin.CyGUI.AttributeSelector;
 using Brivelin.CyGUI.Base;
-using Brivelin.CyGUI.ViewCategories;
 using Brivelin.CyMath;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinTree;
@@ -123,7 +119,7 @@ namespace Brivelin.DalbeNia
 		}
 		void HideView(UltraTreeNode node)
 		{
-			if (node.Tag is IView view && Application.DocManager is DocumentManager documentManager)
+			if (node.Tag is IView view && Application.DocManager is DocManager documentManager)
 			{
 				// The document is read before CloseView, because the view can no longer be used
 				// once it is closed, and the document is still needed to rebuild the tree.
@@ -570,7 +566,7 @@ namespace Brivelin.DalbeNia
 					apartmentViewManTopView.ViewVisibilities.ExcludedFoils.Remove(item.Foil);
 				}
 			}
-			ApartmentView2DProperties apartmentView2DProperties = new ApartmentView2DProperties(cameraView: false)
+			ApartmentView2DProperties apartmentView2DProperties = new ApartmentView2DProperties(isSectionView: false)
 			{
 				ApartmentGuid = bApartment.ObjectGuid
 			};

@@ -8,17 +8,13 @@ using System.Windows.Forms;
 
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
-using Brivelin.CyCore.Input;
 using Brivelin.CyCore.ViewCategories;
-using Brivelin.CyCore.ViewDefinitions;
 using Brivelin.CyCore.ViewVisibilities;
 
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Collections;
 using Brivelin.CyAEC.Model;
 
-using Brivelin.CyGui.ExTreeView;
-using Brivelin.CyGui.LayoutPanel;
 
 using Infragistics.Win.UltraWinTree;
 
@@ -168,7 +164,7 @@ namespace Brivelin.DalbeNia
 				if (parent.Tag is ViewCollList)
 				{
 					//Counts folders
-					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is FolderSubView);
+					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
 					int currIndex = node.Parent.Nodes.IndexOf(st.node);
 
 					if (raise && currIndex > folderCount)
@@ -275,7 +271,7 @@ namespace Brivelin.DalbeNia
 				else
 				{
 					//Working with view model
-					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewModelBaseFolder)parent.Tag).CategoryGuid);
+					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewCategory)parent.Tag).CategoryGuid);
 					var currIndex = node.Parent.Nodes.IndexOf(st.node);
 
 					if (raise && currIndex > 0)
@@ -346,7 +342,7 @@ namespace Brivelin.DalbeNia
 			var folder = node.Tag as ViewCategory;
 			var parent = node.Parent;
 
-			int folderCount = parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is FolderSubView);
+			int folderCount = parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
 
 			int index = parent.Nodes.IndexOf(node);
 

@@ -126,7 +126,7 @@ namespace Brivelin.DalbeNia
                     BStory story2 = ultraTreeNode3.Tag as BStory;
                     if (story2 != null && story2 != story && ultraTreeNode3.CheckedState != CheckState.Unchecked)
                     {
-                        this.ActivateStory(story2, false);
+                        ActivateStory(story2, false);
                         this.HighlightActiveItems(viewMan, documentNode);
                         this.isPopulatingDocument = false;
                         return;
@@ -229,7 +229,7 @@ namespace Brivelin.DalbeNia
                 }
             }
             bool flag2 = false;
-            BBuilding building = this.GetCurrentBuilding(environment);
+            BBuilding building = GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
                 BBuilding building2 = ultraTreeNode.Tag as BBuilding;
@@ -252,7 +252,7 @@ namespace Brivelin.DalbeNia
                         EnableNode(ultraTreeNode, false);
                     }
                     
-                    BStory story = this.GetCurrentStory();
+                    BStory story = GetCurrentStory();
                     if (flag3 && story == null)
                     {
                         story = building2.CurrentStory;
@@ -264,10 +264,10 @@ namespace Brivelin.DalbeNia
                         if (story2 != null)
                         {
                             bool flag6 = story2 == story;
-                            bool flag7 = this.bz(viewMan, story2);
+                            bool flag7 = this.checkIfFoilsAreSelected(viewMan, story2);
                             if (!flag4)
                             {
-                                this.db(ultraTreeNode3);
+                                DisableNode(ultraTreeNode3);
                             }
                             else
                             {
@@ -294,7 +294,7 @@ namespace Brivelin.DalbeNia
                                     // unchecked. If that layer is its story's current layer, flag9
                                     // is set so the replacement search below runs.
                                     bool flag10 = foil == story2.CurrentFoil;
-                                    bool flag11 = this.IsFoilVisible(viewMan, foil);
+                                    bool flag11 = IsFoilVisible(viewMan, foil);
                                     if (!this.isUpdatingVisiblity && !flag11)
                                     {
                                         if (flag10)
@@ -306,7 +306,7 @@ namespace Brivelin.DalbeNia
                                     }
                                     if (!flag7)
                                     {
-                                        this.db(ultraTreeNode4);
+                                        DisableNode(ultraTreeNode4);
                                     }
                                     else
                                     {
@@ -369,10 +369,10 @@ namespace Brivelin.DalbeNia
                             BStory story2 = ultraTreeNode3.Tag as BStory;
                             if (story2 != null)
                             {
-                                if (flag3 && story2 == this.GetCurrentStory())
+                                if (flag3 && story2 == GetCurrentStory())
                                 {
                                     EnableNode(ultraTreeNode3, true);
-                                    this.db(ultraTreeNode3);
+                                    DisableNode(ultraTreeNode3);
                                     break;
                                 }
                             }
@@ -443,7 +443,7 @@ namespace Brivelin.DalbeNia
                 }
                 viewMan = activeViewMap.ViewMan;
             }
-            UltraTreeNode ultraTreeNode = this.FindViewsNode(documentNode, document);
+            UltraTreeNode ultraTreeNode = FindViewsNode(documentNode, document);
             if (ultraTreeNode != null)
             {
                 foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
@@ -494,7 +494,7 @@ namespace Brivelin.DalbeNia
                 }
             }
             bool flag = false;
-            BBuilding building = this.GetCurrentBuilding(environment);
+            BBuilding building = GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
             {
                 BBuilding building2 = ultraTreeNode2.Tag as BBuilding;
@@ -510,7 +510,7 @@ namespace Brivelin.DalbeNia
                 }
                 else
                 {
-                    BStory story = this.GetCurrentStory();
+                    BStory story = GetCurrentStory();
                     bool flag2 = false;
                     bool @checked = ultraTreeNode2.CheckedState == CheckState.Checked;
                     bool flag3 = building2 == building;
@@ -588,7 +588,7 @@ namespace Brivelin.DalbeNia
                                     }
                                     else
                                     {
-                                        this.db(ultraTreeNode4);
+                                        DisableNode(ultraTreeNode4);
                                     }
                                     if (flag9)
                                     {
@@ -602,7 +602,7 @@ namespace Brivelin.DalbeNia
                             }
                             else
                             {
-                                this.db(ultraTreeNode3);
+                                DisableNode(ultraTreeNode3);
                             }
                             // In the y state, a story whose layers are all unchecked gets the
                             // current layer of the building's current story checked and passed to
@@ -610,7 +610,7 @@ namespace Brivelin.DalbeNia
                             // current story, not the story being visited.
                             if (this.isUpdatingVisiblity && !flag8)
                             {
-                                UltraTreeNode ultraTreeNode5 = this.cr(this.cr(ultraTreeNode2, building2.CurrentStory), building2.CurrentStory.CurrentFoil);
+                                UltraTreeNode ultraTreeNode5 = FindNode(FindNode(ultraTreeNode2, building2.CurrentStory), building2.CurrentStory.CurrentFoil);
                                 EnableNode(ultraTreeNode5, false);
                                 ultraTreeNode5.CheckedState = CheckState.Checked;
                                 EnableNode(ultraTreeNode5, true);
@@ -623,7 +623,7 @@ namespace Brivelin.DalbeNia
                     // checked. dc is called with false before the check and with true after it.
                     if (this.isUpdatingVisiblity && !flag4)
                     {
-                        UltraTreeNode ultraTreeNode5 = this.cr(ultraTreeNode2, building2.CurrentStory);
+                        UltraTreeNode ultraTreeNode5 = FindNode(ultraTreeNode2, building2.CurrentStory);
                         EnableNode(ultraTreeNode5, false);
                         ultraTreeNode5.CheckedState = CheckState.Checked;
                         EnableNode(ultraTreeNode5, true);

@@ -425,7 +425,7 @@ namespace Brivelin.DalbeNia
             else
             {
                 _documentTree.Nodes.Clear();
-                UpdateToolbar();
+                UpdatePanel();
             }
             e.Document.DocumentBaseObjectModified -= Document_DocumentBaseObjectModified;
 
@@ -454,7 +454,7 @@ namespace Brivelin.DalbeNia
 
         private void SaveDocument(DocumentEventArgs e)
         {
-            var node = FindNode(e.Document);
+            var node = FindDocumentNode(e.Document);
             if (node != null)
             {
                 // A document node's key is its document guid. When saving changes the guid, the
@@ -474,7 +474,7 @@ namespace Brivelin.DalbeNia
             if( bEventChange ) {
                 AddDocument(e.Document);
             } else {
-                if (FindNode(e.Document) == null)
+                if (FindDocumentNode(e.Document) == null)
                     AddDocument(e.Document);
                 else
                     UpdateDocumentNode(e.Document);
@@ -496,7 +496,7 @@ namespace Brivelin.DalbeNia
             if (e.View == null) return;
             var foil = e.View.ActiveFoil;
             if (foil == null) return;
-            var node = FindNode( foil.Document );
+            var node = FindDocumentNode( foil.Document );
             if (node == null) return;
             // When the foil has no node yet, all trees are refreshed once and the lookup is
             // repeated. If it still fails, only the toolbar is updated.
@@ -516,7 +516,7 @@ namespace Brivelin.DalbeNia
                     SetFoilVisibility(foil, e.View.ViewMap.ViewMan, true);
                 }
             }
-            UpdateToolbar(e.View.ViewMap.ViewMan, node);
+            HighlightActiveItems(e.View.ViewMap.ViewMan, node);
         }
 
         private void OnViewClosed(ViewEventArgs e)
@@ -530,7 +530,7 @@ namespace Brivelin.DalbeNia
             // bVisFoilChange is set while DocTree_BeforeCheck applies visibility itself, so this
             // handler does not write check states back in the middle of that change.
             if (e.View == null || bVisFoilChange) return;
-            var node = FindNode(e.View.Document);
+            var node = FindDocumentNode(e.View.Document);
             if (node == null) return;
             UpdateCheckStates(e.View.ViewMap.ViewMan, node);
             HighlightActiveItems(e.View.ViewMap.ViewMan, node);
@@ -694,7 +694,7 @@ namespace Brivelin.DalbeNia
                 // toolbar reflects that node.
                 node.Selected = true;
                 _documentTree.ActiveNode = node;
-                UpdateToolbar();
+                UpdatePanel();
             }
         }
 
@@ -721,7 +721,7 @@ namespace Brivelin.DalbeNia
             // Selection changes made while bFoilChange is set do not update the toolbar.
             if (bFoilChange) return;
             if (e.NewSelections.Count == 0) return;
-            UpdateToolbar();
+            UpdatePanel();
         }
 
         private void DocTree_BeforeCollapse(object sender, NodeEventArgs e)
@@ -855,7 +855,7 @@ namespace Brivelin.DalbeNia
                 // here.
                 bVisFoilChange = true;
                 SetDocTreeSubNodesVisibility(viewMan, e.TreeNode, e.TreeNode.CheckedState == CheckState.Checked);
-                var node = FindNode(viewMan.ViewManDoc);
+                var node = FindDocumentNode(viewMan.ViewManDoc);
                 UpdateCheckStates(viewMan, node);
                 viewMan.AdjustVisibility();
                 bVisFoilChange = false;

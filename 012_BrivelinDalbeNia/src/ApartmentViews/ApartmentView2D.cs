@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
-using Brivelin.CyCore.ObjectProperties;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.CyCore.Views;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Brivelin.CyCore.ObjectProperties;
 using Brivelin.CyCore.Views;
 
 namespace Brivelin.DalbeNia.ApartmentViews

@@ -1,7 +1,6 @@
 using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Hatchures;
-using Brivelin.CyCore.ObjectProperties;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.CyAEC.Elements;

@@ -1,5 +1,4 @@
 using Brivelin.CyCore;
-using Brivelin.CyCore.ObjectProperties;
 
 namespace Brivelin.DalbeNia.ApartmentViews
 {

@@ -10,7 +10,6 @@ using Brivelin.CyMath;
 using Infragistics.Win.UltraWinTree;
 using Brivelin.DalbeNia.Resources;
 using Brivelin.CyAEC.Model;
-using Brivelin.CyCore.Media;
 using Brivelin.CyGUI;
 using Brivelin.CyAEC;
 using Application = Brivelin.CyCore.Application;

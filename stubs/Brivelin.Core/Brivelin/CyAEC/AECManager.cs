@@ -46,6 +46,11 @@ namespace Brivelin.CyAEC
         }
 
         /// <summary>The story a foil belongs to, or null.</summary>
+        public static BStory GetStoryFromFoil(Document document, BFoil foil)
+        {
+            return GetStoryFromFoil(foil);
+        }
+
         public static BStory GetStoryFromFoil(BFoil foil)
         {
             IBaseObject parent = foil != null ? foil.Parent : null;

@@ -86,6 +86,20 @@ namespace Brivelin.CyCore
             get { return DocManager != null ? DocManager.ActiveView : null; }
         }
 
+        /// <summary>Makes the view the active one and brings its window to the front.</summary>
+        public static void ActivateView(IView view)
+        {
+            if (DocManager == null || view == null)
+            {
+                return;
+            }
+            DocManager.ActiveView = view;
+            if (view.ViewMap != null && view.ViewMap.ViewForm != null)
+            {
+                view.ViewMap.ViewForm.Activate();
+            }
+        }
+
         public static IViewMap ActiveViewMap
         {
             get { return ActiveView != null ? ActiveView.ViewMap : null; }

@@ -1,12 +1,13 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 
 namespace Brivelin.CyCore
 {
     /// <summary>A foil (layer): the elements inserted into it are its children.</summary>
     [Serializable]
-    public class BFoil : BaseObject
+    public class BFoil : BGroup
     {
         private bool m_isSelectable = true;
         private bool m_isVisible = true;
@@ -49,6 +50,35 @@ namespace Brivelin.CyCore
         {
             get { return m_isVisible; }
             set { m_isVisible = value; }
+        }
+
+        /// <summary>The foil's name, under the name the document tree sorts by.</summary>
+        public string FoilName
+        {
+            get { return Name; }
+        }
+
+        /// <summary>The plane the foil draws in.</summary>
+        public WorkingPlane WorkingPlane
+        {
+            get { return m_workingPlane ?? (m_workingPlane = new WorkingPlane(Name)); }
+            set { m_workingPlane = value; }
+        }
+
+        private WorkingPlane m_workingPlane;
+
+        /// <summary>Makes this foil the active foil of every view of its document.</summary>
+        public void SetActive()
+        {
+            if (Document == null)
+                return;
+            foreach (IView view in Document.Views)
+                view.ViewMap.ActiveFoil = this;
+        }
+
+        public DialogResult ShowDialog()
+        {
+            return PropertiesDialog.Show(this, Name);
         }
     }
 }

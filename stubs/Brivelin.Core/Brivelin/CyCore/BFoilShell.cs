@@ -6,13 +6,13 @@ namespace Brivelin.CyCore
 {
     /// <summary>A container of foils (of a document or of a story); its children are BFoil objects.</summary>
     [Serializable]
-    public class BFoilShell : BaseObject
+    public class BFoilShell : BFoil
     {
         public BFoilShell()
         {
         }
 
-        public BFoilShell(Document document) : base(document)
+        public BFoilShell(Document document) : base(document, null)
         {
         }
 

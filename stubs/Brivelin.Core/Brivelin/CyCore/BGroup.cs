@@ -8,6 +8,10 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BGroup : BaseObject
     {
+        public BGroup()
+        {
+        }
+
         public BGroup(Document document) : base(document)
         {
         }

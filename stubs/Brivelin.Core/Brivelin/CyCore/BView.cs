@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Drawing;
 using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore
@@ -8,6 +9,9 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BView : BFoil
     {
+        [NonSerialized] protected IView view;
+        private System.Collections.ArrayList m_properties = new System.Collections.ArrayList();
+
         public BView()
         {
         }
@@ -18,6 +22,39 @@ namespace Brivelin.CyCore
 
         protected BView(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            m_properties = (System.Collections.ArrayList)info.GetValue("Properties", typeof(System.Collections.ArrayList));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Properties", m_properties);
+        }
+
+        /// <summary>The view's properties (View2DProperties and the kinds derived from it).</summary>
+        public System.Collections.IList Properties
+        {
+            get { return m_properties; }
+        }
+
+        /// <summary>The view this foil belongs to; set when the view shows it.</summary>
+        public IView View
+        {
+            get { return view; }
+            set { view = value; }
+        }
+
+        /// <summary>The view's own name (without the document's name).</summary>
+        public string ViewName
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        /// <summary>The image the document tree shows for the view; the stand-in draws none.</summary>
+        public virtual Image CreateTreeImage()
+        {
+            return new Bitmap(16, 16);
         }
     }
 }

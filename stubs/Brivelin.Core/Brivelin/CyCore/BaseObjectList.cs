@@ -6,7 +6,7 @@ namespace Brivelin.CyCore
 {
     /// <summary>The child objects of a model object; adding a child makes the owner its parent.</summary>
     [Serializable]
-    public class BaseObjectList : BaseList<IBaseObject>
+    public class BaseObjectList : BaseObjectCollList
     {
         private IBaseObject m_owner;
 
@@ -38,6 +38,11 @@ namespace Brivelin.CyCore
             {
                 item.Document = m_owner.Document;
             }
+        }
+
+        public void Sort(System.Collections.IComparer comparer)
+        {
+            Sort((a, b) => comparer.Compare(a, b));
         }
 
         /// <summary>The object of the given id in this list or below, or null.</summary>

@@ -22,7 +22,7 @@ namespace Brivelin.CyCore
         private int m_newDocumentCount;
 
         public event DocumentEventHandler DocumentCreated;
-        public event DocumentEventHandler DocumentLoading;
+        public event DocumentCancelEventHandler DocumentLoading;
         public event DocumentEventHandler DocumentLoaded;
         public event DocumentEventHandler DocumentWriting;
         public event DocumentEventHandler DocumentWritten;
@@ -32,6 +32,8 @@ namespace Brivelin.CyCore
         public event ViewEventHandler ViewCreated;
         public event ViewEventHandler ViewClosing;
         public event ViewEventHandler ViewClosed;
+        public event ViewEventHandler ActiveViewFoilChanged;
+        public event ViewEventHandler ViewVisibilityChanged;
 
         public List<Document> Documents
         {
@@ -196,7 +198,10 @@ namespace Brivelin.CyCore
             {
                 return null;
             }
-            Raise(DocumentLoading, document);
+            if (DocumentLoading != null)
+            {
+                DocumentLoading(new DocumentCancelEventArgs(document));
+            }
             document.DocumentFileName = fullName;
             document.Name = Path.GetFileName(fullName);
             document.Modified = false;
@@ -319,6 +324,56 @@ namespace Brivelin.CyCore
             }
             CloseDocument(document);
             return true;
+        }
+
+        /// <summary>Closes the document: the active one through CloseDocument(owner), which asks to save it, else without asking.</summary>
+        public bool CloseDocument(IWin32Window owner, Document document)
+        {
+            if (document == m_activeDocument)
+            {
+                return CloseDocument(owner);
+            }
+            CloseDocument(document);
+            return true;
+        }
+
+        /// <summary>Shows a view of a kind a plug-in made (its view manager and view foil) in a new window.</summary>
+        public IView NewCustomView(Document document, ViewMan viewMan, BView viewFoil, System.Drawing.Icon icon, BFoil activeFoil)
+        {
+            IView view = NewView(document, viewMan, false);
+            if (view != null)
+            {
+                viewFoil.View = view;
+                view.ViewMap.ViewFoil = viewFoil;
+                var form = view.ViewMap.ViewForm;
+                if (form != null && icon != null)
+                {
+                    form.Icon = icon;
+                }
+                if (activeFoil != null)
+                {
+                    view.ViewMap.ActiveFoil = activeFoil;
+                }
+            }
+            return view;
+        }
+
+        /// <summary>Tells the listeners that the active foil of a view changed.</summary>
+        public void OnActiveViewFoilChanged(IView view)
+        {
+            if (ActiveViewFoilChanged != null)
+            {
+                ActiveViewFoilChanged(new ViewEventArgs(view));
+            }
+        }
+
+        /// <summary>Tells the listeners that a view was shown or hidden.</summary>
+        public void OnViewVisibilityChanged(IView view)
+        {
+            if (ViewVisibilityChanged != null)
+            {
+                ViewVisibilityChanged(new ViewEventArgs(view));
+            }
         }
 
         /// <summary>Closes the document and its views without asking.</summary>

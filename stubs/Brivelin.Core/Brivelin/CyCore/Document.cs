@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyCore.ViewCategories;
 using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;
 
@@ -45,12 +47,12 @@ namespace Brivelin.CyCore
             UndoNothing = WithoutUndo,
         }
 
-        public delegate void DocumentBaseObjectEventHandler(Document document, IBaseObject baseObject);
+        public delegate void DocumentBaseObjectEventHandler(Document document, BaseObjectEventArgs args);
 
         private readonly BaseObject m_documentGroup;
         private readonly BFoilShell m_foilShell;
         private readonly BaseObjectCollList m_selectedObjects = new BaseObjectCollList();
-        private readonly List<IView> m_views = new List<IView>();
+        private readonly ViewCollList m_views = new ViewCollList();
         private readonly List<ViewMan> m_viewMans = new List<ViewMan>();
         private readonly Dictionary<string, string> m_properties = new Dictionary<string, string>();
 
@@ -73,6 +75,19 @@ namespace Brivelin.CyCore
 
         /// <summary>The document's title: its file name, or the name a new document was given.</summary>
         public string Name { get; set; }
+
+        /// <summary>The document's title, under the name the document tree uses.</summary>
+        public string DocumentName
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        /// <summary>What separates the document's name from a view's name in the view's title.</summary>
+        public const string docNameViewNameSeperator = ": ";
+
+        /// <summary>The folders the document's views are sorted into.</summary>
+        public List<ViewCategory> ViewCategories { get; } = new List<ViewCategory>();
 
         public bool Modified { get; set; }
 
@@ -97,7 +112,7 @@ namespace Brivelin.CyCore
 
         public UndoManager DocUndoManager { get; }
 
-        public List<IView> Views
+        public ViewCollList Views
         {
             get { return m_views; }
         }
@@ -157,6 +172,22 @@ namespace Brivelin.CyCore
 
         #region Inserting and removing
 
+        public void Insert(IBaseObject baseObject, IBaseObject foil)
+        {
+            Insert(baseObject, foil, UndoMode.Standard, true);
+        }
+
+        /// <summary>Inserts an object under a name (the name of an object that has none yet).</summary>
+        public void Insert(IBaseObject baseObject, IBaseObject foil, string name)
+        {
+            var named = baseObject as BaseObject;
+            if (named != null && string.IsNullOrEmpty(named.Name))
+            {
+                named.Name = name;
+            }
+            Insert(baseObject, foil, UndoMode.Standard, true);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil, UndoMode undoMode)
         {
             Insert(baseObject, foil, undoMode, true);
@@ -177,7 +208,7 @@ namespace Brivelin.CyCore
                 DocUndoManager.Record(UndoStep.Inserted(baseObject, container.BaseObjectList), "Insert");
             }
             Modified = true;
-            OnBaseObjectModified(baseObject);
+            OnBaseObjectModified(baseObject, BaseObjectEventDescription.Add, null);
         }
 
         public void Insert(IEnumerable<IBaseObject> baseObjects, IBaseObject foil, UndoMode undoMode)
@@ -193,6 +224,69 @@ namespace Brivelin.CyCore
             finally
             {
                 DocUndoManager.CloseEntry();
+            }
+        }
+
+        public void Remove(IBaseObject baseObject)
+        {
+            Remove(baseObject, UndoMode.Standard);
+        }
+
+        /// <summary>Moves objects to another foil, as one undo step when withUndo is set.</summary>
+        public void ChangeObjectFoil(BaseObjectCollList baseObjects, BFoil destinationFoil, bool withUndo)
+        {
+            if (destinationFoil == null)
+            {
+                return;
+            }
+            UndoMode undoMode = withUndo ? UndoMode.Standard : UndoMode.WithoutUndo;
+            DocUndoManager.OpenEntry(UndoManager.UndoType.Insert, "Move to foil", null);
+            try
+            {
+                foreach (IBaseObject baseObject in baseObjects.ToArray())
+                {
+                    if (baseObject.Parent == destinationFoil)
+                    {
+                        continue;
+                    }
+                    Remove(baseObject, undoMode);
+                    Insert(baseObject, destinationFoil, undoMode, false);
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Switches the view managers off while the model changes; true when they were on.</summary>
+        public bool DisableAllViewMans(ViewManEnableToggleFlags flags)
+        {
+            bool wasEnabled = m_viewMansEnabled;
+            m_viewMansEnabled = false;
+            return wasEnabled;
+        }
+
+        public void EnableAllViewMans(bool enable)
+        {
+            m_viewMansEnabled = enable;
+            if (enable)
+            {
+                UpdateAllViews(ViewUpdateReason.Property, null);
+            }
+        }
+
+        private bool m_viewMansEnabled = true;
+
+        /// <summary>Shows every view of the document anew.</summary>
+        public void UpdateAllViews(ViewUpdateReason reason, IViewMap sender)
+        {
+            foreach (IView view in m_views)
+            {
+                if (view.ViewMap != null)
+                {
+                    view.ViewMap.UpdateView();
+                }
             }
         }
 
@@ -216,15 +310,16 @@ namespace Brivelin.CyCore
                 DocUndoManager.Record(UndoStep.Removed(baseObject, parent.BaseObjectList, index), "Delete");
             }
             Modified = true;
-            OnBaseObjectModified(baseObject);
+            OnBaseObjectModified(baseObject, BaseObjectEventDescription.Delete, null);
         }
 
-        private void OnBaseObjectModified(IBaseObject baseObject)
+        /// <summary>Tells the listeners that an object was added, changed or deleted (data: its replacement, if any).</summary>
+        public void OnBaseObjectModified(IBaseObject baseObject, BaseObjectEventDescription description, object data)
         {
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {
-                handler(this, baseObject);
+                handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
         }
 
@@ -411,7 +506,7 @@ namespace Brivelin.CyCore
                     else
                     {
                         element.Transform(matrix, true);
-                        OnBaseObjectModified(element);
+                        OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
                     }
                 }
                 if (copy)

@@ -8,7 +8,7 @@ using Brivelin.CyCore.PlugIn;
 namespace Brivelin.CyCore
 {
     /// <summary>The main window as the core and the plug-ins see it (the program's MDIParent implements it).</summary>
-    public interface IMDIParent
+    public interface IMDIParent : IWin32Window
     {
         bool IsApplicationClosing { get; }
         string StatusText { get; set; }
@@ -18,6 +18,9 @@ namespace Brivelin.CyCore
         void CloseView(IView view);
         void UpdateUI();
         void UpdateTitleBar();
+
+        /// <summary>The toolbar tool of that key (an Infragistics ToolBase), or null.</summary>
+        object FindToolByID(string toolID);
 
         void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey);
         void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey);

@@ -12,7 +12,10 @@ namespace Brivelin.CyCore
 
         Guid ViewGuid { get; }
 
-        string ViewName { get; }
+        string ViewName { get; set; }
+
+        /// <summary>The foils the view shows.</summary>
+        FoilMap FoilMap { get; }
 
         /// <summary>The foil that new elements drawn in this view go into.</summary>
         BFoil ActiveFoil { get; }

@@ -16,6 +16,7 @@ namespace Brivelin.CyCore
         Vector3 DCtoWC(Point devicePoint);
         Point WCtoDC(Vector3 worldPoint);
         void UpdateView();
+        void UpdateView(ViewUpdateReason reason, IViewMap sender);
         void Print();
     }
 }

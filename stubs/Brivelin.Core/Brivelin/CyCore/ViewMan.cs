@@ -1,4 +1,8 @@
 // Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyCore.ViewVisibilities;
+
 namespace Brivelin.CyCore
 {
     /// <summary>What a view shows of its document; the 2D and 3D kinds create their view maps.</summary>
@@ -11,14 +15,54 @@ namespace Brivelin.CyCore
 
         public Document Document { get; }
 
+        /// <summary>The document, under the name the document tree uses.</summary>
+        public Document ViewManDoc
+        {
+            get { return Document; }
+        }
+
+        protected Guid viewManGuid = Guid.NewGuid();
+
+        /// <summary>The foils this view hides.</summary>
+        public ViewVisibility ViewVisibilities { get; } = new ViewVisibility();
+
+        /// <summary>The window of the view map being created (for view maps built by CreateViewMap(IView)).</summary>
+        internal System.Windows.Forms.Form PendingViewForm { get; private set; }
+
         /// <summary>The view map of the view that shows this view manager; set when the view creates it.</summary>
         public IViewMap ViewMap { get; private set; }
 
         /// <summary>Creates the view map (the panel and its mapping) for a view window.</summary>
         public IViewMap CreateViewMap(IView view, System.Windows.Forms.Form viewForm)
         {
-            ViewMap = NewViewMap(view, viewForm);
+            PendingViewForm = viewForm;
+            ViewMap = CreateViewMap(view);
+            PendingViewForm = null;
             return ViewMap;
+        }
+
+        /// <summary>Creates the view map for a view; the kinds of view manager create their own kind.</summary>
+        public virtual IViewMap CreateViewMap(IView view)
+        {
+            return NewViewMap(view, PendingViewForm);
+        }
+
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        /// <summary>How an object's area is filled in this view; null for the object's own fill.</summary>
+        public virtual HatchFillProperties GetFillProperties(BaseObject baseObject)
+        {
+            return null;
+        }
+
+        /// <summary>Brings the view in line with the visibilities: shows the view anew.</summary>
+        public void AdjustVisibility()
+        {
+            if (ViewMap != null)
+                ViewMap.UpdateView();
         }
 
         protected virtual IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)

@@ -91,6 +91,11 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Redraws the panel (the model's drawing needs the CAD engine's renderer).</summary>
+        public void UpdateView(ViewUpdateReason reason, IViewMap sender)
+        {
+            UpdateView();
+        }
+
         public void UpdateView()
         {
             m_panel.Invalidate();

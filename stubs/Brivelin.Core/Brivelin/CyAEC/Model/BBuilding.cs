@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Collections;
 using Brivelin.CyCore;
 
 namespace Brivelin.CyAEC.Model
@@ -42,20 +44,9 @@ namespace Brivelin.CyAEC.Model
             set { m_props.ObjectName = value; }
         }
 
-        public List<BStory> Stories
+        public ChildObjectList<BStory> Stories
         {
-            get
-            {
-                var stories = new List<BStory>();
-                foreach (IBaseObject child in BaseObjectList)
-                {
-                    if (child is BStory)
-                    {
-                        stories.Add((BStory)child);
-                    }
-                }
-                return stories;
-            }
+            get { return new ChildObjectList<BStory>(this); }
         }
 
         /// <summary>The story new elements go into: the chosen one, else the lowest.</summary>
@@ -83,6 +74,88 @@ namespace Brivelin.CyAEC.Model
         public void RemoveStory(BStory story)
         {
             Document.Remove(story, Document.UndoMode.Standard);
+        }
+
+        /// <summary>Takes the story out of the building; with rememberIndex it keeps its place for AddStory.</summary>
+        public void RemoveStory(BStory story, bool rememberIndex)
+        {
+            RemoveStory(story, rememberIndex, false);
+        }
+
+        public void RemoveStory(BStory story, bool rememberIndex, bool withUndo)
+        {
+            int index = Stories.IndexOf(story);
+            if (rememberIndex)
+            {
+                story.ReInsertIndex = index;
+            }
+            if (index < 0)
+            {
+                return;
+            }
+            if (withUndo)
+            {
+                Document.Remove(story, Document.UndoMode.Standard);
+            }
+            else
+            {
+                BaseObjectList.Remove(story);
+            }
+            if (m_currentStoryGuid == story.ObjectGuid)
+            {
+                CurrentStory = null;
+            }
+        }
+
+        /// <summary>Puts a story into the building: at its remembered place, else on top.</summary>
+        public void AddStory(BStory story)
+        {
+            ChildObjectList<BStory> stories = Stories;
+            if (stories.Contains(story))
+            {
+                return;
+            }
+            int index = story.ReInsertIndex >= 0 && story.ReInsertIndex <= stories.Count ? story.ReInsertIndex : stories.Count;
+            if (story.Parent != null && story.Parent != this)
+            {
+                story.Parent.BaseObjectList.Remove(story);
+            }
+            stories.Insert(index, story);
+            CurrentStory = story;
+        }
+
+        /// <summary>Adds a new story above or below the story the properties name, and makes it current.</summary>
+        public BStory AddStory(StoryTransferProperties transferProperties)
+        {
+            ChildObjectList<BStory> stories = Stories;
+            int index = stories.IndexOf(transferProperties.SourceStory);
+            index = index < 0 ? stories.Count : (transferProperties.Above ? index + 1 : index);
+            var story = new BStory(Document, this, transferProperties.StoryProps, transferProperties.StoryProps.Level);
+            story.ReInsertIndex = index;
+            AddStory(story);
+            return story;
+        }
+
+        [NonSerialized] private ApartmentList m_apartments = new ApartmentList();
+
+        public ApartmentList Apartments
+        {
+            get { return m_apartments ?? (m_apartments = new ApartmentList()); }
+        }
+
+        public BApartment CurrentApartment { get; set; }
+
+        /// <summary>Adds an apartment with the given properties.</summary>
+        public BApartment AddApartment(ApartmentProperties props)
+        {
+            var apartment = new BApartment(Document, this, props);
+            Apartments.Add(apartment);
+            return apartment;
+        }
+
+        public DialogResult ShowDialog()
+        {
+            return PropertiesDialog.Show(m_props, m_props.ObjectName);
         }
     }
 }

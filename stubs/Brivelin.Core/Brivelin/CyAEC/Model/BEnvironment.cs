@@ -27,23 +27,49 @@ namespace Brivelin.CyAEC.Model
             info.AddValue("CurrentBuilding", CurrentBuilding != null ? CurrentBuilding.ObjectGuid : Guid.Empty);
         }
 
-        public List<BBuilding> Buildings
+        public ChildObjectList<BBuilding> Buildings
         {
-            get
-            {
-                var buildings = new List<BBuilding>();
-                foreach (IBaseObject child in BaseObjectList)
-                {
-                    if (child is BBuilding)
-                    {
-                        buildings.Add((BBuilding)child);
-                    }
-                }
-                return buildings;
-            }
+            get { return new ChildObjectList<BBuilding>(this); }
         }
 
         /// <summary>The building new elements go into: the chosen one, else the first.</summary>
+        [NonSerialized] private Terrain m_terrain;
+
+        public Terrain Terrain
+        {
+            get { return m_terrain ?? (m_terrain = new Terrain(Document)); }
+        }
+
+        /// <summary>The foil new buildings are inserted into before they join the environment.</summary>
+        public BFoil Foil
+        {
+            get { return Terrain.Foil; }
+        }
+
+        /// <summary>Makes the building one of the environment's buildings.</summary>
+        public void AddBuilding(BBuilding building)
+        {
+            if (building.Parent == this && BaseObjectList.Contains(building))
+            {
+                return;
+            }
+            if (building.Parent != null && building.Parent != this)
+            {
+                building.Parent.BaseObjectList.Remove(building);
+            }
+            BaseObjectList.Add(building);
+        }
+
+        public void RemoveBuilding(BBuilding building)
+        {
+            BaseObjectList.Remove(building);
+        }
+
+        public void RemoveBuilding(BBuilding building, Document.UndoMode undoMode)
+        {
+            Document.Remove(building, undoMode);
+        }
+
         public BBuilding CurrentBuilding
         {
             get

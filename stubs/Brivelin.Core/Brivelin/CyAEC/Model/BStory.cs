@@ -77,6 +77,51 @@ namespace Brivelin.CyAEC.Model
             get { return m_props.Height; }
         }
 
+        /// <summary>The story's place in its building while it is taken out; -1 for none.</summary>
+        public int ReInsertIndex { get; set; } = -1;
+
+        /// <summary>The foil the story is batched into; the stand-in batches none.</summary>
+        public BFoil Foil
+        {
+            get { return null; }
+        }
+
+        public System.Windows.Forms.DialogResult ShowDialog()
+        {
+            return PropertiesDialog.Show(m_props, m_props.ObjectName);
+        }
+
+        /// <summary>Adds a foil to the story and makes it the current one.</summary>
+        public void AddFoil(BFoil foil)
+        {
+            if (foil.Parent != null && foil.Parent != m_foils)
+            {
+                foil.Parent.BaseObjectList.Remove(foil);
+            }
+            if (!m_foils.BaseObjectList.Contains(foil))
+            {
+                m_foils.BaseObjectList.Add(foil);
+            }
+            CurrentFoil = foil;
+        }
+
+        /// <summary>Takes a foil out of the story.</summary>
+        public void RemoveFoil(BFoil foil, bool removeFromBatch, Document.UndoMode undoMode)
+        {
+            if (!m_foils.BaseObjectList.Contains(foil))
+            {
+                return;
+            }
+            if (Document != null)
+            {
+                Document.Remove(foil, undoMode);
+            }
+            else
+            {
+                m_foils.BaseObjectList.Remove(foil);
+            }
+        }
+
         public BBuilding Building
         {
             get { return Parent as BBuilding; }

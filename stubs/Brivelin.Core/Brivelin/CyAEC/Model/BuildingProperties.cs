@@ -1,13 +1,13 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore;
 
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>The values of a building: name and the level its lowest story stands on.</summary>
     [Serializable]
-    public class BuildingProperties
+    public class BuildingProperties : BaseProperties
     {
-        public string ObjectName { get; set; }
         public double BaseLevel { get; set; }
 
         public void CopyValuesFrom(BuildingProperties source)

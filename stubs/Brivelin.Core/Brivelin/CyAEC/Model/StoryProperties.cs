@@ -1,15 +1,21 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore;
 
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>The values of a story: name, level of its floor and height.</summary>
     [Serializable]
-    public class StoryProperties
+    public class StoryProperties : BaseProperties
     {
-        public string ObjectName { get; set; }
         public double Level { get; set; }
         public double Height { get; set; } = 2.5;
+
+        /// <summary>The name of a new story above (below) another.</summary>
+        public void SetDefaultName(bool above)
+        {
+            ObjectName = above ? "New story above" : "New story below";
+        }
 
         public void CopyValuesFrom(StoryProperties source)
         {

@@ -111,6 +111,14 @@ namespace Brivelin.CyCore.UndoRedo
             }
         }
 
+        /// <summary>Records the object's state before a change of the given kind, as an entry of its own.</summary>
+        public void AddOneEntry(UndoType type, IBaseObject element)
+        {
+            var entry = new UndoEntry(type, type.ToString());
+            entry.AddChanged(element);
+            AddOneEntry(entry);
+        }
+
         /// <summary>Removes the entry at the given position (0 is the newest) from the undo stack.</summary>
         public void RemoveOneEntry(int index)
         {

@@ -14,6 +14,8 @@ namespace Brivelin.CyGUI.Base
 		protected Button btnCancel;
 		private readonly FlowLayoutPanel buttonPanel;
 		private CyDialogData dialogData;
+		/// <summary>The control that has the focus when the dialog opens.</summary>
+		protected Control initiallyFocusedControl;
 
 		public CyDialog()
 		{
@@ -66,6 +68,15 @@ namespace Brivelin.CyGUI.Base
 			if (FinishingDialog != null)
 			{
 				FinishingDialog(sender, e);
+			}
+		}
+
+		protected override void OnShown(System.EventArgs e)
+		{
+			base.OnShown(e);
+			if (initiallyFocusedControl != null)
+			{
+				initiallyFocusedControl.Focus();
 			}
 		}
 

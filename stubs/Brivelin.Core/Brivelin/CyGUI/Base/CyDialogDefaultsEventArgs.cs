@@ -15,6 +15,17 @@ namespace Brivelin.CyGUI.Base
 			PrefixIndex = -1;
 		}
 
+		/// <summary>Defaults for the given properties; restore says whether saved defaults are read back.</summary>
+		public CyDialogDefaultsEventArgs(object properties, bool restore) : this()
+		{
+			Properties = properties;
+			Restore = restore;
+		}
+
+		public object Properties { get; private set; }
+
+		public bool Restore { get; private set; }
+
 		public CyConfigCategory ConfigCategory { get; set; }
 
 		public int PrefixIndex { get; set; }

@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>The floor area of a room, on the foil the room was drawn on.</summary>
+    [Serializable]
+    public class BaseFloor : BaseObject
+    {
+        public BaseFloor(Document document, BRoom room) : base(document)
+        {
+            Room = room;
+        }
+
+        public BRoom Room { get; private set; }
+
+        public BFoil Foil { get; set; }
+    }
+}

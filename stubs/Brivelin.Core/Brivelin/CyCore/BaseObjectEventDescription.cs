@@ -1,0 +1,13 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>What happened to an object of a document's model.</summary>
+    public enum BaseObjectEventDescription
+    {
+        Add,
+        Set,
+        Delete,
+        RemoveFromBatch,
+        UndoRemoveFromBatch
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>A view map of the model's geometry (plan or 3D).</summary>
+    public interface IViewMapGeo : IViewMap
+    {
+        void ZoomAll();
+    }
+}

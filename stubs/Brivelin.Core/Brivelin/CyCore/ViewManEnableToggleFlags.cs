@@ -1,0 +1,13 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>Which view managers DisableAllViewMans switches off while the model changes.</summary>
+    [Flags]
+    public enum ViewManEnableToggleFlags
+    {
+        All = 0,
+        ConstructibleOnly = 1
+    }
+}

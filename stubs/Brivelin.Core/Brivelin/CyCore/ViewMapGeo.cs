@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+using System.Windows.Forms;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>A view map of the model's geometry. A static foil keeps the view on its own foil.</summary>
+    public class ViewMapGeo : ViewMap, IViewMapGeo
+    {
+        public ViewMapGeo(IView view, ViewMan viewMan, Form viewForm) : base(view, viewMan, viewForm)
+        {
+        }
+
+        public bool StaticFoil { get; set; }
+
+        /// <summary>Fits the model into the view: the origin goes back to its start.</summary>
+        public void ZoomAll()
+        {
+            Origin = new System.Drawing.Point(20, 300);
+            UpdateView();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>Why a view is updated.</summary>
+    public enum ViewUpdateReason
+    {
+        ViewChange,
+        Property
+    }
+}

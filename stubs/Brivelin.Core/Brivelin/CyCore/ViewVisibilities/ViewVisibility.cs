@@ -1,0 +1,25 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore.ViewVisibilities
+{
+    /// <summary>What a view manager hides: the foils excluded from its view.</summary>
+    [Serializable]
+    public class ViewVisibility
+    {
+        public List<BFoil> ExcludedFoils { get; } = new List<BFoil>();
+
+        /// <summary>Hides every foil of the document.</summary>
+        public void SetNoFoilsVisible(Document document)
+        {
+            ExcludedFoils.Clear();
+            foreach (IBaseObject baseObject in document.GetAllObjects(document.DocumentGroup))
+            {
+                var foil = baseObject as BFoil;
+                if (foil != null && !(foil is BView))
+                    ExcludedFoils.Add(foil);
+            }
+        }
+    }
+}
