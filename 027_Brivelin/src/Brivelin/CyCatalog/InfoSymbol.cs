@@ -8,6 +8,7 @@ using Brivelin.CyCore.V2D;
 using Brivelin.CyCore.Serialization;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Controls;
+using CatalogTreeView = Brivelin.CyGUI.Controls.CatalogTreeView;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
 namespace Brivelin.CyCatalog

@@ -11,7 +11,7 @@ namespace Brivelin.CyCatalog.Addresses
         private string[] postalCodeRange;
         private BusinessSegmentInfo businessFilter;
         private string name;
-        private PostalCodeSearchOption postalCodeSearchOptions;
+        private PostalCodeSearchOptions postalCodeSearchOptions;
 
         /// <summary>
         /// Konstruktor
@@ -90,7 +90,7 @@ namespace Brivelin.CyCatalog.Addresses
         /// <summary>
         /// Die einzuhaltenden Postleitzahloptionen.
         /// </summary>
-        public PostalCodeSearchOption PostalCodeSearchOptions
+        public PostalCodeSearchOptions PostalCodeSearchOptions
         {
             get { return postalCodeSearchOptions; }
             set { postalCodeSearchOptions = value; }

@@ -2,8 +2,9 @@
 using System;
 using System.Globalization;
 using System.IO;
+using Brivelin.CyUtil.Configuration;
 
-namespace Brivelin.CyUtil.Configuration
+namespace Brivelin.CyUtil
 {
 	/// <summary>
 	/// The program's configuration: its data folders and the user configuration file.

@@ -1,0 +1,18 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.V2D;
+
+namespace Brivelin.CyCore.Serialization
+{
+	/// <summary>
+	/// A symbol as stored in a symbol file: its 2D drawing objects.
+	/// </summary>
+	public class PersistentSymbol
+	{
+		public PersistentSymbol(V2DObjectList v2DObjects)
+		{
+			this.V2DObjects = v2DObjects;
+		}
+
+		public V2DObjectList V2DObjects { get; private set; }
+	}
+}

@@ -1,0 +1,30 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Graphics2D;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyUtil.IO;
+
+namespace Brivelin.CyCore.Serialization
+{
+	/// <summary>
+	/// Loads symbol files (.cyy, chunk files). Decoding the drawing chunk into 2D objects is the
+	/// engine's part: the stand-in reads the file and hands back a symbol without drawing objects.
+	/// </summary>
+	public class SymbolLoader : IGraphics2DLoader
+	{
+		public string[] Extensions
+		{
+			get { return new string[] { ".cyy" }; }
+		}
+
+		/// <summary>
+		/// The symbol of the file, or null when the file is not a chunk file.
+		/// </summary>
+		public PersistentSymbol LoadSymbol(string fileName)
+		{
+			BrivelinFile file = new BrivelinFile();
+			if (!file.Read(fileName))
+				return null;
+			return new PersistentSymbol(new V2DObjectList());
+		}
+	}
+}

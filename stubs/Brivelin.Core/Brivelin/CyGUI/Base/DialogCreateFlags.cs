@@ -1,0 +1,20 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyGUI.Base
+{
+	/// <summary>
+	/// What a <see cref="CyDialog"/> creates besides its own controls.
+	/// </summary>
+	[Flags]
+	public enum DialogCreateFlags
+	{
+		None = 0,
+		/// <summary>OK and Cancel.</summary>
+		StdButtons = 1,
+		Apply = 2,
+		OK = 4,
+		HelpButton = 8,
+		StatusBar = 16
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Infragistics WinForms controls.
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinTabControl
+{
+	/// <summary>
+	/// The page of one tab of an <see cref="UltraTabControl"/>.
+	/// </summary>
+	public class UltraTabPageControl : Panel
+	{
+	}
+}
