@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+
 using Brivelin.CyUtil.Configuration;
 
 namespace Brivelin.CyUtil
@@ -16,6 +17,12 @@ namespace Brivelin.CyUtil
 		private static string appDataPath;
 		private static string userDataPath;
 		private static CyConfig userConfig;
+
+		/// <summary>Entries below this level are not logged.</summary>
+		public static LoggingLevelType LoggingLevel { get; set; } = LoggingLevelType.Error;
+
+		/// <summary>Whether solid operations keep a copy of their operands to restore on failure.</summary>
+		public static bool BackupSolids { get; set; }
 
 		/// <summary>The program's folder.</summary>
 		public static string AppPath
