@@ -68,6 +68,14 @@ namespace Brivelin.CyCatalog.Tests
             Assert.Equal(new[] { "Acme" }, Texts(catalog.ProducerTree.Nodes));
             Assert.Equal(new[] { "Doors", "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes));
 
+            // The database's category file offers the categories that a producer supports.
+            Application.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            File.WriteAllText(Path.Combine(db, "categories.xml"), "<CategoriesFile><Category categoryID='C1'><Caption cultureInfoName='en-GB'>Doors</Caption></Category><Category categoryID='C2'><Caption cultureInfoName='en-GB'>Windows</Caption></Category></CategoriesFile>");
+            catalog.ShowCategories();
+            Assert.Single(catalog.CategoryBox.Items);
+            catalog.CategoryBox.SelectedIndex = 0;
+            catalog.FilterBySelectedCategory();
+            Assert.Equal(new[] { "Doors", "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes));
             catalog.FilterByCategory("C2", string.Empty);
             Assert.Equal(new[] { "Window" }, Texts(catalog.ProducerTree.Nodes[0].Nodes));
 
@@ -312,7 +320,7 @@ namespace Brivelin.CyCatalog.Tests
                 Assert.Equal(0, operation.SelectedIndex);
                 Find<TextBox>(dialog, "txtPdfFile").Text = pdf;
                 operation.SelectedIndex = 1;   // Add
-                dialog.FinishDialog(DialogResult.OK);
+                ((Button)dialog.AcceptButton).PerformClick();
             }
 
             BrivelinFile written = new BrivelinFile();
@@ -333,7 +341,7 @@ namespace Brivelin.CyCatalog.Tests
                 dialog.Show();
                 Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
                 Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;   // Remove
-                dialog.FinishDialog(DialogResult.Cancel);
+                ((Button)dialog.CancelButton).PerformClick();
             }
             BrivelinFile file = new BrivelinFile();
             file.Read(symbol);
@@ -344,7 +352,7 @@ namespace Brivelin.CyCatalog.Tests
                 dialog.Show();
                 Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
                 Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;
-                dialog.FinishDialog(DialogResult.OK);
+                ((Button)dialog.AcceptButton).PerformClick();
             }
             file.Read(symbol);
             Assert.Equal(new[] { "INFO" }, file.Chunks.Select(ch => ch.ChunkID.ToString()));

@@ -26,6 +26,7 @@ namespace Brivelin.CyCatalog
         private readonly TreeView producerTree = new TreeView();
         private readonly TextBox searchBox = new TextBox();
         private readonly CheckBox preferredOnly = new CheckBox();
+        private readonly ComboBox categoryBox = new ComboBox();
         private readonly ListView symbolList = new ListView();
         private readonly ListView addressList = new ListView();
         private readonly TextBox addressFilterBox = new TextBox();
@@ -40,10 +41,14 @@ namespace Brivelin.CyCatalog
             this.preferredOnly.Text = ResourceHelper.GetString("strPreferredOnly");
             this.preferredOnly.Dock = DockStyle.Top;
             this.preferredOnly.CheckedChanged += delegate { this.ShowProducers(); };
+            this.categoryBox.Dock = DockStyle.Top;
+            this.categoryBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.categoryBox.DisplayMember = "CategoryDescription";
+            this.categoryBox.SelectionChangeCommitted += delegate { this.FilterBySelectedCategory(); };
             ToolStrip producerTools = new ToolStrip();
             producerTools.Items.Add(ResourceHelper.GetString("strSavePreferred"), null, delegate { this.SavePreferredProducers(); });
             producerTools.Items.Add(ResourceHelper.GetString("strImportCatalog"), null, this.OnImportCatalog);
-            this.AddPage("strProducers", this.producerTree, this.searchBox, this.preferredOnly, producerTools);
+            this.AddPage("strProducers", this.producerTree, this.categoryBox, this.searchBox, this.preferredOnly, producerTools);
 
             this.symbolList.View = View.List;
             this.symbolList.Dock = DockStyle.Fill;
@@ -114,6 +119,11 @@ namespace Brivelin.CyCatalog
             get { return this.producerTree; }
         }
 
+        public ComboBox CategoryBox
+        {
+            get { return this.categoryBox; }
+        }
+
         public ListView SymbolList
         {
             get { return this.symbolList; }
@@ -126,6 +136,33 @@ namespace Brivelin.CyCatalog
         #endregion
 
         #region Producer catalogues
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            this.ShowCategories();
+            this.ShowProducers();
+        }
+
+        /// <summary>
+        /// Lists the top-level categories of the database's category file that a producer supports.
+        /// </summary>
+        public void ShowCategories()
+        {
+            this.categoryBox.Items.Clear();
+            foreach (CategoryItem item in new ProducerCategoryLoader(GlobalConfig.DatabasePath).GetBrivelinFirstLevelCategoriesFiltered())
+                this.categoryBox.Items.Add(item);
+        }
+
+        /// <summary>
+        /// Shows the products of the chosen category, narrowed by the search text.
+        /// </summary>
+        public void FilterBySelectedCategory()
+        {
+            CategoryItem item = this.categoryBox.SelectedItem as CategoryItem;
+            if (item != null)
+                this.FilterByCategory(item.CategoryID, this.searchBox.Text);
+        }
+
         /// <summary>
         /// Lists the producer catalogues of the database folder (only the preferred ones when so
         /// chosen); their contents are read when a producer is opened.

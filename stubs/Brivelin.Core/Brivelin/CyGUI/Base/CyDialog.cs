@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// The program's dialog base: a form with the buttons its flags ask for. It initialises itself
+	/// The program's dialog base: a form with OK, Cancel and the buttons its flags ask for. It initialises itself
 	/// on load (OnInitDialog), asks OnFinishingDialog before it closes with OK or Cancel, and moves
 	/// its data with UpdateDialogData on Apply.
 	/// </summary>
@@ -27,15 +27,9 @@ namespace Brivelin.CyGUI.Base
 			this.buttonPanel.FlowDirection = FlowDirection.RightToLeft;
 			this.buttonPanel.Height = 32;
 			this.buttonPanel.Name = "buttonPanel";
-			if ((flags & DialogCreateFlags.StdButtons) != 0)
-			{
-				this.CancelButton = this.AddButton("btnCancel", "Cancel", DialogResult.Cancel);
-				this.AcceptButton = this.AddButton("btnOK", "OK", DialogResult.OK);
-			}
-			else if ((flags & DialogCreateFlags.OK) != 0)
-			{
-				this.AcceptButton = this.AddButton("btnOK", "OK", DialogResult.OK);
-			}
+			// Every dialog has OK and Cancel; the flags add Apply, Help and a status bar.
+			this.CancelButton = this.AddButton("btnCancel", "Cancel", DialogResult.Cancel);
+			this.AcceptButton = this.AddButton("btnOK", "OK", DialogResult.OK);
 			if ((flags & DialogCreateFlags.Apply) != 0)
 			{
 				Button apply = this.AddButton("btnApply", "Apply", DialogResult.None);
@@ -73,7 +67,7 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>
 		/// Ends the dialog with the result, unless OnFinishingDialog cancels.
 		/// </summary>
-		public void FinishDialog(DialogResult result)
+		private void FinishDialog(DialogResult result)
 		{
 			CyFinishDialogEventArgs e = new CyFinishDialogEventArgs(result);
 			this.OnFinishingDialog(this, e);

@@ -10,7 +10,6 @@ namespace Brivelin.CyGUI.Base
 	public enum DialogCreateFlags
 	{
 		None = 0,
-		/// <summary>OK and Cancel.</summary>
 		StdButtons = 1,
 		Apply = 2,
 		OK = 4,
