@@ -8,6 +8,14 @@ namespace Brivelin.CyVisu.Public
 	/// </summary>
 	public static class SceneManager
 	{
+		public static bool IsInitialized { get; private set; }
+
+		/// <summary>Prepares the scene at start-up.</summary>
+		public static void StartupInitialize()
+		{
+			IsInitialized = true;
+		}
+
 		public static IGeometryNode CreateGeometryNode()
 		{
 			return new GeometryNode();
