@@ -4,8 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
+using System.ComponentModel;
+using System.Drawing;
+using Brivelin.CyCore;
 using System.Threading;
 using System.Windows.Forms;
 using Brivelin.CyCore.PlugIn;
@@ -114,7 +115,7 @@ namespace Brivelin.PlugIns.Update.Tests
         private static Dictionary<string, MenuEntry> InitializePlugIn()
         {
             var host = new RecordingHost();
-            new Update().Initialize((IPlugInHost)host.GetTransparentProxy());
+            new Update().Initialize(host);
             return host.Entries.ToDictionary(e => e.Text);
         }
 
@@ -139,21 +140,31 @@ namespace Brivelin.PlugIns.Update.Tests
             return rows;
         }
 
-        private class RecordingHost : RealProxy
+        /// <summary>Until the program's fixture exists: a host that records the menu entries a plug-in adds.</summary>
+        private class RecordingHost : IPlugInHost
         {
             public readonly List<MenuEntry> Entries = new List<MenuEntry>();
 
-            public RecordingHost() : base(typeof(IPlugInHost))
-            {
-            }
+            public event CancelEventHandler ApplicationClosing;
 
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                if (call.MethodName == "PlugInMenubarAddMenuEntries")
-                    Entries.AddRange((MenuEntryList)call.Args[2]);
-                return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
-            }
+            public void PlugInMenubarAddMenuEntries(Guid menuID, ImageList entryImages, MenuEntryList menuEntryList) { Entries.AddRange(menuEntryList); }
+            public void PlugInMenubarAddMenu(Guid menuID, string menuText, Image menuImage, string ribbonTabKey, string ribbonGroupKey) { }
+            public void AddRibbonTabWithGroupsAndTools(RibbonTabData ribbonTabData) { }
+            public void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey) { }
+            public void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey) { }
+            public void CategoryUpdateTool(ToolsData toolsData) { }
+            public void ModificationToolbarAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup) { }
+            public void ToolbarAddTools(ToolbarToolsData toolbarToolsData) { }
+            public void QuickAccessToolBarAddExistingTools(Guid key) { }
+            public void RibbonTabAddExistingTool(string toolKey, string ribbonTabKey, string ribbonGroupKey) { }
+            public void RibbonTabAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup, bool createSubMenu) { }
+            public void RibbonToolAddPopupMenu(ImageList imageList, ToolsData tool, string parentToolId, bool cretaSubPopupMenus = false) { }
+            public void RibbonTabAddGroup(string ribbonTabKey, RibbonGroupData newGroup, ImageList imageList) { }
+            public void MenuAddEntry(PlugInMenuEntry menuEntry) { }
+            public void AddToolboxItem(ToolboxItemData itemData) { }
+            public void RegisterBaseObjectType(string category, Type objectType, string typeName, bool visible) { }
+            public void RegisterBasePropertiesObject(object properties) { }
+            public string GetHelpFilePath(string helpFileName) { return null; }
         }
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Resources;
 
@@ -17,6 +18,12 @@ namespace Brivelin.CyUtil
 
         /// <summary>The version resource file; by default VersionResources.resx in the program's folder.</summary>
         public static string FileName { get; set; }
+
+        /// <summary>The program's icon (the system's application icon stands in for it).</summary>
+        public static Icon AppIcon
+        {
+            get { return SystemIcons.Application; }
+        }
 
         public static void Initialize()
         {

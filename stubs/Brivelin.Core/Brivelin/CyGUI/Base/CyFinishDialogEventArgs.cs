@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// Raised when a dialog finishes; setting Cancel keeps it open.
+	/// Passed to a dialog when a closing button is pressed; Cancel keeps the dialog open.
 	/// </summary>
 	public class CyFinishDialogEventArgs : EventArgs
 	{
 		public CyFinishDialogEventArgs(DialogResult result)
 		{
-			Result = result;
+			this.Result = result;
 		}
 
 		public DialogResult Result { get; private set; }

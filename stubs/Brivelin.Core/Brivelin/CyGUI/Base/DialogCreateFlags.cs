@@ -3,12 +3,19 @@ using System;
 
 namespace Brivelin.CyGUI.Base
 {
-    /// <summary>The buttons a dialog is created with.</summary>
-    [Flags]
-    public enum DialogCreateFlags
-    {
-        None = 0,
-        OkButton = 1,
-        CancelButton = 2
-    }
+	/// <summary>
+	/// The buttons and bars a dialog is created with.
+	/// </summary>
+	[Flags]
+	public enum DialogCreateFlags
+	{
+		None = 0,
+		StdButtons = 1,
+		Apply = 2,
+		OK = 4,
+		OkButton = OK,
+		HelpButton = 8,
+		StatusBar = 16,
+		CancelButton = 32
+	}
 }

@@ -79,6 +79,14 @@ namespace Brivelin.CyGUI.Controls
 
 		public NumericValueType ValueType { get; set; }
 
+		public bool Editable
+		{
+			get { return !textBox.ReadOnly; }
+			set { textBox.ReadOnly = !value; }
+		}
+
+		public int LabelWidth { get; set; }
+
 		public void BeginInit()
 		{
 		}

@@ -2,11 +2,12 @@
 namespace Brivelin.CyGUI.Controls
 {
 	/// <summary>
-	/// The kind of value a <see cref="NumericEditor"/> edits.
+	/// What a numeric editor's value is.
 	/// </summary>
 	public enum NumericValueType
 	{
 		Default,
-		Length
+		Length,
+		Millimeter
 	}
 }
