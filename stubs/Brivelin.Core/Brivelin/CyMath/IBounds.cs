@@ -7,5 +7,11 @@ namespace Brivelin.CyMath
 	public interface IBounds
 	{
 		bool IntersectsBounds(IBounds bounds);
+
+		Vector3 BoxMin { get; }
+
+		Vector3 BoxMax { get; }
+
+		bool IntersectsRay(Ray ray);
 	}
 }

@@ -10,6 +10,8 @@ namespace Brivelin.CyMath
 	public class Matrix4 : ICloneable
 	{
 		private Matrix34 m;
+		/// <summary>The fourth column (projective part); 0, 0, 0, 1 for an affine matrix.</summary>
+		private double m14, m24, m34, m44 = 1.0;
 
 		public Matrix4()
 		{
@@ -24,6 +26,105 @@ namespace Brivelin.CyMath
 		public Matrix4(Matrix4 source)
 		{
 			m = new Matrix34(source.m);
+			m14 = source.m14; m24 = source.m24; m34 = source.m34; m44 = source.m44;
+		}
+
+		/// <summary>A matrix from 16 values, row by row (row vector convention).</summary>
+		public Matrix4(double[] values)
+		{
+			m = new Matrix34();
+			FromArray(values);
+		}
+
+		private bool IsAffine { get { return m14 == 0.0 && m24 == 0.0 && m34 == 0.0 && m44 == 1.0; } }
+
+		/// <summary>
+		/// The 16 values row by row; with row vectors this is the column-major order that OpenGL loads.
+		/// </summary>
+		public double[] AsArray
+		{
+			get
+			{
+				return new double[] { m.m11, m.m12, m.m13, m14, m.m21, m.m22, m.m23, m24,
+					m.m31, m.m32, m.m33, m34, m.m41, m.m42, m.m43, m44 };
+			}
+		}
+
+		private void FromArray(double[] a)
+		{
+			m.m11 = a[0]; m.m12 = a[1]; m.m13 = a[2]; m14 = a[3];
+			m.m21 = a[4]; m.m22 = a[5]; m.m23 = a[6]; m24 = a[7];
+			m.m31 = a[8]; m.m32 = a[9]; m.m33 = a[10]; m34 = a[11];
+			m.m41 = a[12]; m.m42 = a[13]; m.m43 = a[14]; m44 = a[15];
+		}
+
+		public double this[int row, int column]
+		{
+			get { return AsArray[row * 4 + column]; }
+			set { double[] a = AsArray; a[row * 4 + column] = value; FromArray(a); }
+		}
+
+		public Matrix4 Transposed()
+		{
+			double[] a = AsArray, t = new double[16];
+			for (int r = 0; r < 4; r++)
+				for (int c = 0; c < 4; c++)
+					t[c * 4 + r] = a[r * 4 + c];
+			return new Matrix4(t);
+		}
+
+		/// <summary>The inverse (Gauss-Jordan with pivoting); a singular matrix gives the identity.</summary>
+		public Matrix4 Inverse()
+		{
+			double[] a = AsArray, inv = new Matrix4().AsArray;
+			for (int c = 0; c < 4; c++)
+			{
+				int pivot = c;
+				for (int r = c + 1; r < 4; r++)
+					if (Math.Abs(a[r * 4 + c]) > Math.Abs(a[pivot * 4 + c]))
+						pivot = r;
+				if (Math.Abs(a[pivot * 4 + c]) < 1e-300)
+					return new Matrix4();
+				for (int k = 0; k < 4; k++)
+				{
+					double t = a[c * 4 + k]; a[c * 4 + k] = a[pivot * 4 + k]; a[pivot * 4 + k] = t;
+					t = inv[c * 4 + k]; inv[c * 4 + k] = inv[pivot * 4 + k]; inv[pivot * 4 + k] = t;
+				}
+				double d = a[c * 4 + c];
+				for (int k = 0; k < 4; k++) { a[c * 4 + k] /= d; inv[c * 4 + k] /= d; }
+				for (int r = 0; r < 4; r++)
+				{
+					if (r == c) continue;
+					double f = a[r * 4 + c];
+					for (int k = 0; k < 4; k++) { a[r * 4 + k] -= f * a[c * 4 + k]; inv[r * 4 + k] -= f * inv[c * 4 + k]; }
+				}
+			}
+			return new Matrix4(inv);
+		}
+
+		/// <summary>The view matrix of an eye at <paramref name="eye"/> looking at <paramref name="target"/> (view looks down -z).</summary>
+		public static Matrix4 LookAt(Vector3 eye, Vector3 target, Vector3 up)
+		{
+			Vector3 z = (eye - target).Normalize();
+			Vector3 x = Vector3.CrossProduct(up, z).Normalize();
+			Vector3 y = Vector3.CrossProduct(z, x);
+			return new Matrix4(new double[] { x.x, y.x, z.x, 0, x.y, y.y, z.y, 0, x.z, y.z, z.z, 0,
+				-x.DotProduct(eye), -y.DotProduct(eye), -z.DotProduct(eye), 1 });
+		}
+
+		/// <summary>A perspective projection (as glFrustum) with the vertical field of view in radians.</summary>
+		public static Matrix4 Perspective(double fieldOfView, double aspect, double near, double far)
+		{
+			double f = 1.0 / Math.Tan(fieldOfView / 2.0);
+			return new Matrix4(new double[] { f / aspect, 0, 0, 0, 0, f, 0, 0,
+				0, 0, (far + near) / (near - far), -1, 0, 0, 2 * far * near / (near - far), 0 });
+		}
+
+		/// <summary>An orthographic projection (as glOrtho).</summary>
+		public static Matrix4 Orthographic(double width, double height, double near, double far)
+		{
+			return new Matrix4(new double[] { 2 / width, 0, 0, 0, 0, 2 / height, 0, 0,
+				0, 0, -2 / (far - near), 0, 0, 0, -(far + near) / (far - near), 1 });
 		}
 
 		public static Matrix4 identityMatrix { get { return new Matrix4(); } }
@@ -36,7 +137,7 @@ namespace Brivelin.CyMath
 
 		public Vector3 MultNormal(Vector3 n) { return m.MultNormal(n); }
 
-		public static Matrix4 Invert(Matrix4 matrix) { return new Matrix4(Matrix34.Invert(matrix.m)); }
+		public static Matrix4 Invert(Matrix4 matrix) { return matrix.IsAffine ? new Matrix4(Matrix34.Invert(matrix.m)) : matrix.Inverse(); }
 
 		public static Matrix4 Translation(double x, double y, double z) { return new Matrix4(Matrix34.Translation(x, y, z)); }
 		public static Matrix4 Translation(Vector3 v) { return new Matrix4(Matrix34.Translation(v)); }
@@ -59,7 +160,17 @@ namespace Brivelin.CyMath
 			return new Matrix4(Matrix34.Translation(-center.x, -center.y, -center.z) * r * Matrix34.Translation(center));
 		}
 
-		public static Matrix4 operator *(Matrix4 a, Matrix4 b) { return new Matrix4(a.m * b.m); }
+		public static Matrix4 operator *(Matrix4 a, Matrix4 b)
+		{
+			if (a.IsAffine && b.IsAffine)
+				return new Matrix4(a.m * b.m);
+			double[] x = a.AsArray, y = b.AsArray, p = new double[16];
+			for (int r = 0; r < 4; r++)
+				for (int c = 0; c < 4; c++)
+					for (int k = 0; k < 4; k++)
+						p[r * 4 + c] += x[r * 4 + k] * y[k * 4 + c];
+			return new Matrix4(p);
+		}
 
 		public static explicit operator Matrix34(Matrix4 matrix) { return new Matrix34(matrix.m); }
 	}

@@ -135,6 +135,13 @@ namespace Brivelin.CyMath
 
 		public Vector3 Transformed(Matrix34 m) { return m.MultPoint(this); }
 
+		public void Transform(Matrix4 m) { CopyValuesFrom(m.MultPoint(this)); }
+
+		public Vector3 Transformed(Matrix4 m) { return m.MultPoint(this); }
+
+		/// <summary>Transforms this direction by the matrix without its translation; the length may change.</summary>
+		public void TransformDirection(Matrix4 m) { CopyValuesFrom(m.GetMatrix34().MultNormalNotNormalize(this)); }
+
 		public double GetDistanceTo(Vector3 v) { return Subtracted(v).Length; }
 
 		public Vector3 MidPoint(Vector3 v) { return new Vector3((x + v.x) * 0.5, (y + v.y) * 0.5, (z + v.z) * 0.5); }

@@ -26,6 +26,7 @@ namespace Tao.OpenGl
         public const int GL_BACK = 0x0405;
         public const int GL_CULL_FACE = 0x0B44;
         public const int GL_DEPTH_TEST = 0x0B71;
+        public const int GL_DEPTH_FUNC = 0x0B74;
         public const int GL_BLEND = 0x0BE2;
         public const int GL_TEXTURE_2D = 0x0DE1;
         public const int GL_UNSIGNED_BYTE = 0x1401;
@@ -35,6 +36,7 @@ namespace Tao.OpenGl
         public const int GL_TEXTURE = 0x1702;
         public const int GL_DEPTH_COMPONENT = 0x1902;
         public const int GL_RGBA = 0x1908;
+        public const int GL_RGBA8 = 0x8058;
         public const int GL_FLAT = 0x1D00;
         public const int GL_SMOOTH = 0x1D01;
         public const int GL_RENDERER = 0x1F01;
@@ -57,6 +59,7 @@ namespace Tao.OpenGl
         public const int GL_TEXTURE0_ARB = 0x84C0;
         public const int GL_TEXTURE1_ARB = 0x84C1;
         public const int GL_TEXTURE2_ARB = 0x84C2;
+        public const int GL_TEXTURE3_ARB = 0x84C3;
         public const int GL_TEXTURE_CUBE_MAP = 0x8513;
         public const int GL_TEXTURE_CUBE_MAP_POSITIVE_X = 0x8515;
         public const int GL_RGBA32F_ARB = 0x8814;
@@ -99,6 +102,7 @@ namespace Tao.OpenGl
         [DllImport(Lib)] public static extern void glDisableClientState(int array);
         [DllImport(Lib)] public static extern void glDisableVertexAttribArray(int index);
         [DllImport(Lib)] public static extern void glDrawArrays(int mode, int first, int count);
+        [DllImport(Lib)] public static extern void glDrawBuffer(int mode);
         [DllImport(Lib)] public static extern void glEnable(int cap);
         [DllImport(Lib)] public static extern void glEnableClientState(int array);
         [DllImport(Lib)] public static extern void glEnableVertexAttribArray(int index);
@@ -111,6 +115,7 @@ namespace Tao.OpenGl
         [DllImport(Lib)] public static extern void glGenRenderbuffersEXT(int n, int[] renderbuffers);
         [DllImport(Lib)] public static extern void glGenTextures(int n, int[] textures);
         [DllImport(Lib)] public static extern int glGetAttribLocation(int program, string name);
+        [DllImport(Lib)] public static extern void glGetIntegerv(int pname, out int param);
         [DllImport(Lib)] public static extern void glGetProgramInfoLog(int program, int bufSize, out int length, StringBuilder infoLog);
         [DllImport(Lib)] public static extern void glGetProgramiv(int program, int pname, out int param);
         [DllImport(Lib)] public static extern void glGetShaderInfoLog(int shader, int bufSize, out int length, StringBuilder infoLog);
@@ -126,6 +131,7 @@ namespace Tao.OpenGl
         [DllImport(Lib)] public static extern void glPolygonOffset(float factor, float units);
         [DllImport(Lib)] public static extern void glPopMatrix();
         [DllImport(Lib)] public static extern void glPushMatrix();
+        [DllImport(Lib)] public static extern void glReadBuffer(int mode);
         [DllImport(Lib)] public static extern void glReadPixels(int x, int y, int width, int height, int format, int type, byte[] pixels);
         [DllImport(Lib)] public static extern void glRenderbufferStorageEXT(int target, int internalformat, int width, int height);
         [DllImport(Lib)] public static extern void glScaled(double x, double y, double z);
@@ -142,9 +148,20 @@ namespace Tao.OpenGl
         [DllImport(Lib)] public static extern void glUseProgram(int program);
         [DllImport(Lib)] public static extern void glVertex3d(double x, double y, double z);
         [DllImport(Lib)] public static extern void glVertex4d(double x, double y, double z, double w);
-        [DllImport(Lib)] public static extern void glVertexAttribPointer(int index, int size, int type, int normalized, int stride, float[] pointer);
+        [DllImport(Lib, EntryPoint = "glVertexAttribPointer")] private static extern void glVertexAttribPointerPtr(int index, int size, int type, int normalized, int stride, IntPtr pointer);
         [DllImport(Lib)] public static extern void glVertexPointer(int size, int type, int stride, IntPtr pointer);
         [DllImport(Lib)] public static extern void glViewport(int x, int y, int width, int height);
+
+        /// <summary>The array is read when drawing, so it stays pinned until the next call.</summary>
+        private static GCHandle attribPin;
+
+        public static void glVertexAttribPointer(int index, int size, int type, int normalized, int stride, float[] pointer)
+        {
+            if (attribPin.IsAllocated)
+                attribPin.Free();
+            attribPin = GCHandle.Alloc(pointer, GCHandleType.Pinned);
+            glVertexAttribPointerPtr(index, size, type, normalized, stride, attribPin.AddrOfPinnedObject());
+        }
 
         public static string glGetString(int name)
         {

@@ -1,0 +1,25 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyVisu.Public
+{
+	/// <summary>A colored line in world space, owned by a scene node.</summary>
+	[Serializable]
+	public class ColoredLine3
+	{
+		public ColoredLine3() { }
+
+		public ColoredLine3(Vector3 start, Vector3 end, Color4 color)
+		{
+			Start = start;
+			End = end;
+			Color = color;
+		}
+
+		public Vector3 Start { get; set; }
+		public Vector3 End { get; set; }
+		public Color4 Color { get; set; }
+		public ISceneNode ParentNode { get; set; }
+	}
+}

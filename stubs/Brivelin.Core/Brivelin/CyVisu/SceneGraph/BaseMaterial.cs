@@ -1,0 +1,39 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyVisu.Public;
+
+namespace Brivelin.CyVisu.SceneGraph
+{
+	/// <summary>A plain surface material, light grey and opaque by default.</summary>
+	[Serializable]
+	public class BaseMaterial : IMaterial
+	{
+		public BaseMaterial()
+		{
+			BaseColor = new Color4(0.8, 0.8, 0.8);
+			DiffuseIntensity = 1.0;
+			SpecularColor = new Color4(1, 1, 1);
+			SpecularIntensity = 0.2;
+			Shininess = 0.2;
+			EmissiveColor = new Color4(0, 0, 0);
+			TextureModulation = true;
+			NormalMapGain = 1.0;
+		}
+
+		public Color4 BaseColor { get; set; }
+		public double DiffuseIntensity { get; set; }
+		public Color4 SpecularColor { get; set; }
+		public double SpecularIntensity { get; set; }
+		public double Shininess { get; set; }
+		public Color4 EmissiveColor { get; set; }
+		public double EmissiveIntensity { get; set; }
+		public double Transparency { get; set; }
+		public bool HasTransparency { get { return Transparency > 0.0; } }
+		public bool TwoSided { get; set; }
+		public ITexture BaseTexture { get; set; }
+		public bool HasTexture { get { return BaseTexture != null; } }
+		public bool TextureModulation { get; set; }
+		public ITexture NormalMap { get; set; }
+		public double NormalMapGain { get; set; }
+	}
+}

@@ -1,0 +1,159 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
+using Brivelin.CyVisu.Collections;
+using Brivelin.CyVisu.Public;
+
+namespace Brivelin.CyVisu.SceneGraph
+{
+	/// <summary>
+	/// The base of the scene nodes: local transform (changed through the core's transform control),
+	/// children, measurements, lines and snap points; its bounds are those of its children.
+	/// </summary>
+	[Serializable]
+	public class SceneNode : ISceneNode
+	{
+		private readonly List<ISceneNode> children = new List<ISceneNode>();
+		private readonly Transform3D localTransform = new Transform3D();
+		private readonly Transform3D textureTransform = new Transform3D();
+		private readonly Measurement3DList measures = new Measurement3DList();
+		private readonly ColoredLine3List lines3D = new ColoredLine3List();
+		private readonly List<Vector3> snapPoints = new List<Vector3>();
+		private ISceneNode parent;
+		private ITransformControl transformControl;
+
+		[field: NonSerialized]
+		public event EventHandler BoundsChanged;
+
+		public SceneNode()
+		{
+			Visible = true;
+			localTransform.Changed += OnTransformChanged;
+		}
+
+		[OnDeserialized]
+		private void OnDeserialized(StreamingContext context)
+		{
+			localTransform.Changed += OnTransformChanged;
+		}
+
+		public string Name { get; set; }
+		public ISceneNode Parent { get { return parent; } }
+		public bool IsInternal { get; set; }
+		public bool Visible { get; set; }
+		public bool IsSelected { get; set; }
+		public bool IsTransparent { get; set; }
+		public bool IsHighlighted { get; set; }
+		public bool IsCustomized { get; set; }
+		public Vector3 GhostOffset { get; set; }
+		public bool HasGhost { get { return GhostOffset != null; } }
+
+		public int ChildCount { get { return children.Count; } }
+
+		public ISceneNode GetChild(int index) { return children[index]; }
+
+		public void AddChild(ISceneNode child)
+		{
+			children.Add(child);
+			SceneNode node = child as SceneNode;
+			if (node != null)
+				node.parent = this;
+			RaiseBoundsChanged();
+		}
+
+		public void RemoveChild(ISceneNode child)
+		{
+			if (children.Remove(child))
+			{
+				SceneNode node = child as SceneNode;
+				if (node != null)
+					node.parent = null;
+				RaiseBoundsChanged();
+			}
+		}
+
+		public Transform3D LocalTransform { get { return localTransform; } }
+
+		/// <summary>The local transform followed by the parent's world transform.</summary>
+		public Transform3D WorldTransform
+		{
+			get
+			{
+				if (parent == null)
+					return new Transform3D(localTransform);
+				return new Transform3D(localTransform.Matrix * parent.WorldTransform.Matrix);
+			}
+		}
+
+		public Transform3D TextureTransform { get { return textureTransform; } }
+
+		/// <summary>The core's transform control (App.Scene.NodeTransformControl) aimed at this node.</summary>
+		public ITransformControl TransformControl
+		{
+			get
+			{
+				if (transformControl == null)
+				{
+					transformControl = SceneManager.CreateTransformControl();
+					transformControl.Target = this;
+				}
+				return transformControl;
+			}
+		}
+
+		/// <summary>The world bounds of the children (and of the node's own geometry).</summary>
+		public virtual IBounds WorldBounds
+		{
+			get
+			{
+				BoundingBox box = new BoundingBox();
+				foreach (ISceneNode child in children)
+					box.AddBounds(child.WorldBounds);
+				return box;
+			}
+		}
+
+		public bool HasMeasures { get { return measures.Count > 0; } }
+		public IMeasurement3DList Measures { get { return measures; } }
+		public bool HasLines3D { get { return lines3D.Count > 0; } }
+		public IColoredLine3List Lines3D { get { return lines3D; } }
+		public bool HasSnapPoints { get { return snapPoints.Count > 0; } }
+		public IList<Vector3> SnapPoints { get { return snapPoints; } }
+
+		public virtual IDisplayList DisplayList { get { return null; } }
+
+		/// <summary>The nearest hit among the children; <paramref name="r"/>'s length becomes its distance.</summary>
+		public virtual bool GetRayIntersection(Ray r, ref ISceneNode node, Vector3 pos, Vector3 nrm, Vector2 tex, out int face)
+		{
+			bool found = false;
+			face = -1;
+			foreach (ISceneNode child in children)
+			{
+				int childFace;
+				if (child.GetRayIntersection(r, ref node, pos, nrm, tex, out childFace))
+				{
+					found = true;
+					face = childFace;
+				}
+			}
+			return found;
+		}
+
+		private void OnTransformChanged(object sender, EventArgs e)
+		{
+			RaiseBoundsChanged();
+		}
+
+		/// <summary>Tells the listeners, and the parent's, that the bounds have changed.</summary>
+		protected void RaiseBoundsChanged()
+		{
+			if (BoundsChanged != null)
+				BoundsChanged(this, EventArgs.Empty);
+			SceneNode node = parent as SceneNode;
+			if (node != null)
+				node.RaiseBoundsChanged();
+		}
+	}
+}
