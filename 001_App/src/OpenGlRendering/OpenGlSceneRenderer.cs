@@ -238,9 +238,9 @@ namespace OpenGlRendering
 
                 Gl.glBegin(Gl.GL_TRIANGLE_FAN);
                 Gl.glVertex4d(v.x, v.y, v.z, v.w);
-                // Slice count is half the pixel radius, e.g. radius 12 gives 6 slices; a radius
-                // below 2 gives 0 slices and a division by zero in the angle, making NaN vertices.
-                int slices = SnapPointRadius / 2;
+                // Slice count is half the pixel radius, at least 3, e.g. radius 12 gives 6 slices
+                // and a radius below 6 gives 3, so the angle never divides by zero.
+                int slices = Math.Max(3, SnapPointRadius / 2);
 
                 // The loop runs to slices inclusive so the last fan vertex repeats the first and
                 // closes the circle.

@@ -43,6 +43,10 @@ namespace Brivelin.CyVisu
 			display = IntPtr.Zero;
 			screen = 0;
 			error = null;
+			// WinForms opens its display when its platform layer starts.
+			Type platform = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			if (platform != null)
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(platform.TypeHandle);
 			Type x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
 			FieldInfo displayField = x11 == null ? null : x11.GetField("DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic);
 			FieldInfo screenField = x11 == null ? null : x11.GetField("ScreenNo", BindingFlags.Static | BindingFlags.NonPublic);
