@@ -48,7 +48,7 @@ namespace App.Tests
             Bitmap bumps = new Bitmap(4, 4);
             for (int i = 0; i < 16; i++)
                 bumps.SetPixel(i % 4, i / 4, Color.FromArgb(100 + 20 * (i % 4), 128, 230));
-            box.Material = new BaseMaterial { BaseColor = new Color4(0.2, 0.4, 0.8), NormalMap = new Texture(bumps) };
+            box.Material = new Material { BaseColor = new Color4(0.2, 0.4, 0.8), NormalMap = new Texture(bumps) };
             box.GhostOffset = new Vector3(0, 0, 0.5);
             box.SnapPoints.Add(new Vector3(1, -1, 1));
             IGeometryNode floor = SceneTests.Box(new Vector3(-4, -4, -1.2), new Vector3(4, 4, -1));

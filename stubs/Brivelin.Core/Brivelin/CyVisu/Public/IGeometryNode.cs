@@ -5,8 +5,10 @@ namespace Brivelin.CyVisu.Public
 	public interface IGeometryNode : ISceneNode
 	{
 		IMaterial Material { get; set; }
+		int SolidMaterialIndex { get; set; }
 		void AddVertex(double x, double y, double z, double u, double v);
 		void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v);
+		void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddFace();
 	}
 }

@@ -4,6 +4,7 @@ namespace Brivelin.CyVisu.Public
 	/// <summary>A surface material.</summary>
 	public interface IMaterial
 	{
+		string Name { get; set; }
 		Color4 BaseColor { get; set; }
 		double DiffuseIntensity { get; set; }
 		Color4 SpecularColor { get; set; }

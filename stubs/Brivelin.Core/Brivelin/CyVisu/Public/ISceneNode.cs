@@ -9,6 +9,7 @@ namespace Brivelin.CyVisu.Public
 	public interface ISceneNode
 	{
 		string Name { get; set; }
+		object Tag { get; set; }
 		ISceneNode Parent { get; }
 		int ChildCount { get; }
 		ISceneNode GetChild(int index);

@@ -45,28 +45,28 @@ namespace Brivelin.CyVisu.Public
 
 		public static ICameraNode CreateCameraNode() { return new CameraNode(); }
 
-		public static IMaterial CreateBaseMaterial() { return new BaseMaterial(); }
+		public static IMaterial CreateBaseMaterial() { return new Material { Name = "Base" }; }
 
-		public static IMaterial DefaultMaterial { get { return defaultMaterial ?? (defaultMaterial = new BaseMaterial()); } }
+		public static IMaterial DefaultMaterial { get { return defaultMaterial ?? (defaultMaterial = new Material()); } }
 
 		public static IMaterial SelectionMaterial
 		{
-			get { return selectionMaterial ?? (selectionMaterial = new BaseMaterial { BaseColor = new Color4(1.0, 0.5, 0.0) }); }
+			get { return selectionMaterial ?? (selectionMaterial = new Material { BaseColor = new Color4(1.0, 0.5, 0.0) }); }
 		}
 
 		public static IMaterial TransparentMaterial
 		{
-			get { return transparentMaterial ?? (transparentMaterial = new BaseMaterial { Transparency = 0.7 }); }
+			get { return transparentMaterial ?? (transparentMaterial = new Material { Transparency = 0.7 }); }
 		}
 
 		public static IMaterial HighlightMaterial
 		{
-			get { return highlightMaterial ?? (highlightMaterial = new BaseMaterial { BaseColor = new Color4(1.0, 1.0, 0.4) }); }
+			get { return highlightMaterial ?? (highlightMaterial = new Material { BaseColor = new Color4(1.0, 1.0, 0.4) }); }
 		}
 
 		public static IMaterial CustomMaterial
 		{
-			get { return customMaterial ?? (customMaterial = new BaseMaterial { BaseColor = new Color4(0.4, 0.6, 1.0) }); }
+			get { return customMaterial ?? (customMaterial = new Material { BaseColor = new Color4(0.4, 0.6, 1.0) }); }
 		}
 
 		/// <summary>Releases what a node holds (nodes that hold nothing are left to the collector).</summary>

@@ -17,6 +17,11 @@ namespace Brivelin.CyVisu.SceneGraph
 		private readonly List<double[]> vertices = new List<double[]>();
 		private readonly List<int[]> triangles = new List<int[]>();
 		private int faceStart;
+		/// <summary>
+		/// The hole contours of each face (hole index, x, y, z, nx, ny, nz, u, v); they are kept but
+		/// not cut out of the face's triangles.
+		/// </summary>
+		private readonly List<double[]> holeVertices = new List<double[]>();
 
 		public IMaterial Material { get; set; }
 
@@ -34,6 +39,11 @@ namespace Brivelin.CyVisu.SceneGraph
 		public void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v)
 		{
 			vertices.Add(new double[] { x, y, z, nx, ny, nz, u, v });
+		}
+
+		public void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v)
+		{
+			holeVertices.Add(new double[] { holeIndex, x, y, z, nx, ny, nz, u, v });
 		}
 
 		/// <summary>

@@ -40,6 +40,7 @@ namespace Brivelin.CyVisu.SceneGraph
 		}
 
 		public string Name { get; set; }
+		public object Tag { get; set; }
 		public ISceneNode Parent { get { return parent; } }
 		public bool IsInternal { get; set; }
 		public bool Visible { get; set; }
@@ -49,6 +50,8 @@ namespace Brivelin.CyVisu.SceneGraph
 		public bool IsCustomized { get; set; }
 		public Vector3 GhostOffset { get; set; }
 		public bool HasGhost { get { return GhostOffset != null; } }
+
+		public IList<ISceneNode> Children { get { return children; } }
 
 		public int ChildCount { get { return children.Count; } }
 

@@ -4,11 +4,11 @@ using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyVisu.SceneGraph
 {
-	/// <summary>A plain surface material, light grey and opaque by default.</summary>
+	/// <summary>A surface material, light grey and opaque by default.</summary>
 	[Serializable]
-	public class BaseMaterial : IMaterial
+	public class Material : IMaterial
 	{
-		public BaseMaterial()
+		public Material()
 		{
 			BaseColor = new Color4(0.8, 0.8, 0.8);
 			DiffuseIntensity = 1.0;
@@ -20,6 +20,7 @@ namespace Brivelin.CyVisu.SceneGraph
 			NormalMapGain = 1.0;
 		}
 
+		public string Name { get; set; }
 		public Color4 BaseColor { get; set; }
 		public double DiffuseIntensity { get; set; }
 		public Color4 SpecularColor { get; set; }
