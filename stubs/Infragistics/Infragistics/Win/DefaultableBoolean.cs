@@ -1,0 +1,19 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Shared;
+
+namespace Infragistics.Win
+{
+  /// <summary>A boolean setting that may be left to its default.</summary>
+  public enum DefaultableBoolean
+  {
+    Default,
+    True,
+    False
+  }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
+
+namespace Infragistics.Win.Misc
+{
+  public enum GroupBoxBorderStyle
+  {
+    Default,
+    None,
+    Rectangular3D,
+    RectangularSolid,
+    RectangularInset,
+    HeaderSolid,
+    Etched
+  }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
+
+namespace Infragistics.Win.UltraWinDock
+{
+  /// <summary>A docked area of the host form that holds dockable windows.</summary>
+  public class WindowDockingArea : Panel
+  {
+    public UltraDockManager Owner { get; set; }
+  }
+}

@@ -1,0 +1,246 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+  /// <summary>A tool of the toolbars manager. The manager's Tools hold the root tools; toolbars, menus and
+  /// ribbon groups hold instances of them (same key), which share the root's SharedProps. An instance is
+  /// shown as a real menu item or toolbar button; clicking it raises ToolClick on the tool and the manager.</summary>
+  public abstract class ToolBase : KeyedSubObjectBase
+  {
+    private SharedProps sharedProps = new SharedProps();
+    private InstanceProps instanceProps;
+    private List<ToolStripItem> items = new List<ToolStripItem>();
+    internal IToolsOwner owner;
+
+    protected ToolBase(string key) : base(key)
+    {
+      instanceProps = new InstanceProps(this);
+      sharedProps.AddUser(this);
+    }
+
+    public event ToolClickEventHandler ToolClick;
+
+    public SharedProps SharedProps
+    {
+      get { return RootTool.sharedProps; }
+    }
+
+    public SharedProps SharedPropsInternal
+    {
+      get { return SharedProps; }
+    }
+
+    public InstanceProps InstanceProps
+    {
+      get { return instanceProps; }
+    }
+
+    public string ForceApplyResources { get; set; }
+
+    public bool IsRootTool
+    {
+      get { return owner is UltraToolbarsManager; }
+    }
+
+    public UltraToolbarsManager ToolbarsManager
+    {
+      get { return owner != null ? owner.Manager : null; }
+    }
+
+    public object Owner
+    {
+      get { return owner; }
+    }
+
+    public UltraToolbar OwningToolbar
+    {
+      get { return owner as UltraToolbar; }
+    }
+
+    public PopupMenuTool OwningMenu
+    {
+      get { return owner as PopupMenuTool; }
+    }
+
+    public RibbonGroup OwningRibbonGroup
+    {
+      get { return owner as RibbonGroup; }
+    }
+
+    public bool OwnerIsToolbar
+    {
+      get { return owner is UltraToolbar; }
+    }
+
+    public bool OwnerIsMenu
+    {
+      get { return owner is PopupMenuTool; }
+    }
+
+    public bool OwnerIsRibbonGroup
+    {
+      get { return owner is RibbonGroup; }
+    }
+
+    public bool EnabledResolved
+    {
+      get { return SharedProps.Enabled; }
+    }
+
+    public bool VisibleResolved
+    {
+      get { return InstanceProps.Visible == DefaultableBoolean.Default ? SharedProps.Visible : InstanceProps.Visible == DefaultableBoolean.True; }
+    }
+
+    /// <summary>False: the stand-in's ribbon has no application menu.</summary>
+    public bool OwnerIsApplicationMenuArea
+    {
+      get { return false; }
+    }
+
+    /// <summary>The control that a control container tool shows.</summary>
+    public Control Control { get; set; }
+
+    /// <summary>The root tool of this key in the manager, or this tool while it has none.</summary>
+    internal ToolBase RootTool
+    {
+      get
+      {
+        if (owner is UltraToolbarsManager)
+          return this;
+        UltraToolbarsManager manager = ToolbarsManager;
+        ToolBase root = manager != null ? manager.Tools.Find(Key) : null;
+        return root ?? this;
+      }
+    }
+
+    /// <summary>A new instance of this tool, to be placed in a toolbar, menu or group.</summary>
+    internal ToolBase CreateInstance()
+    {
+      ToolBase copy = (ToolBase)MemberwiseClone();
+      copy.owner = null;
+      copy.instanceProps = new InstanceProps(copy);
+      copy.items = new List<ToolStripItem>();
+      copy.ToolClick = null;
+      copy.OnInstanceCreated(this);
+      return copy;
+    }
+
+    internal virtual void OnInstanceCreated(ToolBase source)
+    {
+    }
+
+    /// <summary>Creates the Windows Forms item that shows this instance in a menu or on a toolbar.</summary>
+    internal ToolStripItem CreateItem(bool inMenu)
+    {
+      ToolStripItem item = CreateItemCore(inMenu);
+      item.Name = Key;
+      item.Tag = this;
+      item.MouseUp += OnItemMouseUp;
+      items.Add(item);
+      SharedProps.AddUser(this);
+      SyncItem(item);
+      return item;
+    }
+
+    internal virtual ToolStripItem CreateItemCore(bool inMenu)
+    {
+      ToolStripItem item;
+      if (inMenu)
+        item = new ToolStripMenuItem();
+      else
+        item = new ToolStripButton();
+      item.Click += delegate { OnItemClick(null); };
+      return item;
+    }
+
+    /// <summary>A right click on an item: the tool becomes the manager's active tool and the manager
+    /// raises BeforeToolbarListDropdown, as for the toolbar list menu.</summary>
+    private void OnItemMouseUp(object sender, MouseEventArgs e)
+    {
+      UltraToolbarsManager manager = ToolbarsManager ?? RootTool.ToolbarsManager;
+      if (e.Button == MouseButtons.Right && manager != null)
+        manager.OnToolRightClick(this);
+    }
+
+    internal IEnumerable<ToolStripItem> Items
+    {
+      get
+      {
+        items.RemoveAll(i => i.IsDisposed);
+        return items.ToArray();
+      }
+    }
+
+    internal void SyncItems()
+    {
+      foreach (ToolStripItem item in Items)
+        SyncItem(item);
+    }
+
+    /// <summary>Shows a change of state kept on the root tool on the items of all its instances.</summary>
+    internal void SyncAllInstances()
+    {
+      foreach (ToolBase user in RootTool.SharedProps.Users)
+        user.SyncItems();
+    }
+
+    internal virtual void SyncItem(ToolStripItem item)
+    {
+      SharedProps props = SharedProps;
+      item.Text = InstanceProps.Caption ?? props.Caption;
+      item.ToolTipText = props.ToolTipText;
+      item.Enabled = props.Enabled;
+      item.Visible = VisibleResolved;
+      Image image = props.AppearancesSmall.Appearance.GetImage() ?? props.AppearancesSmall.AppearanceOnToolbar.GetImage();
+      if (image != null)
+        item.Image = image;
+      ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+      if (menuItem != null && props.Shortcut != Shortcut.None)
+      {
+        try
+        {
+          menuItem.ShortcutKeys = (Keys)props.Shortcut;
+        }
+        catch (InvalidEnumArgumentException)
+        {
+        }
+      }
+    }
+
+    internal void OwnerToolsChanged()
+    {
+      if (owner != null)
+        owner.ToolsChanged();
+    }
+
+    /// <summary>A click on this instance's item.</summary>
+    internal virtual void OnItemClick(ListToolItem listToolItem)
+    {
+      RaiseToolClick(listToolItem);
+    }
+
+    internal void RaiseToolClick(ListToolItem listToolItem)
+    {
+      ToolClickEventArgs e = new ToolClickEventArgs(this, listToolItem);
+      UltraToolbarsManager manager = ToolbarsManager ?? RootTool.ToolbarsManager;
+      if (manager != null && !manager.EventManager.IsEnabled(ToolbarEventIds.ToolClick))
+        return;
+      if (ToolClick != null)
+        ToolClick(this, e);
+      ToolBase root = RootTool;
+      if (root != this && root.ToolClick != null)
+        root.ToolClick(root, e);
+      if (manager != null)
+        manager.OnToolClick(e);
+    }
+  }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+  /// <summary>What the user changed on a toolbar.</summary>
+  public enum ToolbarChangeType
+  {
+    ToolMoved,
+    DockedPositionChanged,
+    DockedRowChanged,
+    DockedColumnChanged,
+    FloatingLocationChanged,
+    FloatingSizeChanged,
+    VisibleChanged
+  }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
+
+namespace Infragistics.Win.UltraWinTree
+{
+  public enum ExpandAllType
+  {
+    Always,
+    OnlyNodesWithChildren
+  }
+}
