@@ -45,6 +45,13 @@ namespace Infragistics.Win.UltraWinToolbars
       }
     }
 
+    protected override void OnParentChanged(EventArgs e)
+    {
+      base.OnParentChanged(e);
+      if (toolbarsManager != null)
+        toolbarsManager.ArrangeToolbars();
+    }
+
     /// <summary>Sizes the area to the strips it holds.</summary>
     internal void FitToStrips()
     {

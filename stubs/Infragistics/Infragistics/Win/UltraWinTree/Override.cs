@@ -14,6 +14,7 @@ namespace Infragistics.Win.UltraWinTree
   public class Override
   {
     internal UltraTree tree;
+    internal UltraTreeNode node;
     private NodeStyle nodeStyle;
     private DefaultableBoolean labelEdit;
     private Appearance nodeAppearance = new Appearance();
@@ -26,6 +27,8 @@ namespace Infragistics.Win.UltraWinTree
         nodeStyle = value;
         if (tree != null)
           tree.ApplyOverride();
+        if (node != null)
+          node.ApplyNodeStyle();
       }
     }
 

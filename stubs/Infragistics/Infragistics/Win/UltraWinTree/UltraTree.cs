@@ -24,6 +24,8 @@ namespace Infragistics.Win.UltraWinTree
       base.AfterCheck += OnBaseAfterCheck;
       base.AfterCollapse += (s, e) => Raise(AfterCollapse, e.Node);
       base.AfterExpand += (s, e) => Raise(AfterExpand, e.Node);
+      LabelEdit = true;
+      base.BeforeLabelEdit += OnBaseBeforeLabelEdit;
       base.AfterLabelEdit += OnBaseAfterLabelEdit;
       base.AfterSelect += OnBaseAfterSelect;
     }
@@ -97,15 +99,30 @@ namespace Infragistics.Win.UltraWinTree
 
     internal void ApplyOverride()
     {
-      CheckBoxes = treeOverride.NodeStyle == NodeStyle.CheckBox || treeOverride.NodeStyle == NodeStyle.CheckBoxTriState;
-      LabelEdit = treeOverride.LabelEdit == DefaultableBoolean.True;
+      if (treeOverride.NodeStyle == NodeStyle.CheckBox || treeOverride.NodeStyle == NodeStyle.CheckBoxTriState)
+        CheckBoxes = true;
     }
 
     internal void SetChecked(UltraTreeNode node, bool value)
     {
-      if (!CheckBoxes && (node.Override.NodeStyle == NodeStyle.CheckBox || node.Override.NodeStyle == NodeStyle.CheckBoxTriState))
-        CheckBoxes = true;
+      node.ApplyNodeStyle();
       node.Checked = value;
+    }
+
+    /// <summary>Whether a node's text may be edited: its own setting, else the tree's.</summary>
+    internal bool CanEdit(UltraTreeNode node)
+    {
+      DefaultableBoolean edit = node.Override.LabelEdit;
+      if (edit == DefaultableBoolean.Default)
+        edit = treeOverride.LabelEdit;
+      return edit == DefaultableBoolean.True;
+    }
+
+    private void OnBaseBeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
+    {
+      UltraTreeNode node = e.Node as UltraTreeNode;
+      if (node == null || !CanEdit(node))
+        e.CancelEdit = true;
     }
 
     private void OnBaseAfterCheck(object sender, TreeViewEventArgs e)

@@ -23,6 +23,7 @@ namespace Infragistics.Win.UltraWinTree
     {
       nodes = new TreeNodesCollection(base.Nodes);
       leftImages = new NodeImagesCollection(this);
+      nodeOverride.node = this;
     }
 
     public UltraTreeNode(string key) : this()
@@ -125,8 +126,18 @@ namespace Infragistics.Win.UltraWinTree
 
     public bool Visible { get; set; } = true;
 
+    /// <summary>Starts editing the node's text, where the node or the tree allows it.</summary>
+    public new void BeginEdit()
+    {
+      UltraTree tree = Control;
+      if (tree != null && tree.CanEdit(this))
+        base.BeginEdit();
+    }
+
+    /// <summary>Applies the node's settings once it (and its children) are in a tree.</summary>
     internal void OnAdded()
     {
+      ApplyNodeStyle();
       if (checkedState == CheckState.Checked && !Checked)
       {
         UltraTree tree = Control;
@@ -135,6 +146,16 @@ namespace Infragistics.Win.UltraWinTree
         else
           Checked = true;
       }
+      ApplyImage();
+      foreach (UltraTreeNode child in nodes)
+        child.OnAdded();
+    }
+
+    internal void ApplyNodeStyle()
+    {
+      UltraTree tree = Control;
+      if (tree != null && (nodeOverride.NodeStyle == NodeStyle.CheckBox || nodeOverride.NodeStyle == NodeStyle.CheckBoxTriState))
+        tree.CheckBoxes = true;
     }
 
     internal void ApplyImage()
