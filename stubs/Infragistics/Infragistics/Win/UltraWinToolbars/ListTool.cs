@@ -66,11 +66,7 @@ namespace Infragistics.Win.UltraWinToolbars
       ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
       if (dropDownItem == null)
         return;
-      ToolStripItem[] old = new ToolStripItem[dropDownItem.DropDownItems.Count];
-      dropDownItem.DropDownItems.CopyTo(old, 0);
       dropDownItem.DropDownItems.Clear();
-      foreach (ToolStripItem oldItem in old)
-        oldItem.Dispose();
       int count = 0;
       foreach (ListToolItem entry in ListToolItems)
       {

@@ -98,11 +98,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       if (strip == null)
         return;
-      ToolStripItem[] old = new ToolStripItem[strip.Items.Count];
-      strip.Items.CopyTo(old, 0);
       strip.Items.Clear();
-      foreach (ToolStripItem item in old)
-        item.Dispose();
       foreach (RibbonGroup group in groups)
       {
         if (!group.Visible)

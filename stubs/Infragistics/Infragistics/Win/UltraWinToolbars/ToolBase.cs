@@ -175,7 +175,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       get
       {
-        items.RemoveAll(i => i.IsDisposed);
+        items.RemoveAll(i => i.IsDisposed || i.Owner == null);
         return items.ToArray();
       }
     }

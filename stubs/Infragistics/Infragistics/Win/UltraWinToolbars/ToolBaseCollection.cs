@@ -129,11 +129,8 @@ namespace Infragistics.Win.UltraWinToolbars
         ((UltraToolbarsManager)owner).RemoveInstances(tool.Key);
       }
       foreach (ToolStripItem item in tool.Items)
-      {
         if (item.Owner != null)
           item.Owner.Items.Remove(item);
-        item.Dispose();
-      }
       if (tool.owner == owner)
         tool.owner = null;
     }
@@ -162,11 +159,8 @@ namespace Infragistics.Win.UltraWinToolbars
     /// tool that begins a group.</summary>
     internal static void Fill(ToolStripItemCollection target, ToolBaseCollection tools, bool inMenu)
     {
-      ToolStripItem[] old = new ToolStripItem[target.Count];
-      target.CopyTo(old, 0);
+      // The old items are only taken out (not disposed): one of them may be the item being clicked.
       target.Clear();
-      foreach (ToolStripItem item in old)
-        item.Dispose();
       foreach (ToolBase tool in tools.List.ToArray())
       {
         if (tool.InstanceProps.IsFirstInGroup && target.Count > 0)

@@ -72,10 +72,22 @@ namespace Infragistics.Win.UltraWinToolbars
       }
     }
 
+    /// <summary>Whether this toolbar is the main menu bar (a MenuStrip); a change makes a new strip.</summary>
     public bool IsMainMenuBar
     {
       get { return isMainMenuBar; }
-      set { isMainMenuBar = value; }
+      set
+      {
+        if (isMainMenuBar == value)
+          return;
+        isMainMenuBar = value;
+        if (strip != null)
+        {
+          DropStrip();
+          if (manager != null)
+            manager.ArrangeToolbars();
+        }
+      }
     }
 
     public bool IsStockToolbar { get; set; }
@@ -125,13 +137,14 @@ namespace Infragistics.Win.UltraWinToolbars
       return strip;
     }
 
+    /// <summary>Takes the strip out of its container (not disposed: a click on one of its items may be
+    /// what removes it).</summary>
     internal void DropStrip()
     {
       if (strip != null)
       {
         if (strip.Parent != null)
           strip.Parent.Controls.Remove(strip);
-        strip.Dispose();
         strip = null;
       }
     }

@@ -147,24 +147,37 @@ namespace Infragistics.Win.UltraWinToolbars
       ArrangeToolbars();
     }
 
-    /// <summary>Shows the popup menu of the key as the control's context menu.</summary>
+    /// <summary>Shows the popup menu of the key as the control's context menu (one context menu strip
+    /// a control, filled from the popup menu each time it opens); a null key takes it away.</summary>
     public void SetContextMenuUltra(Control control, string popupMenuKey)
     {
       if (control == null)
         return;
-      ContextMenuStrip old;
-      if (contextMenus.TryGetValue(control, out old))
+      ContextMenuStrip menu;
+      if (!contextMenus.TryGetValue(control, out menu))
       {
-        if (control.ContextMenuStrip == old)
-          control.ContextMenuStrip = null;
-        contextMenus.Remove(control);
-        old.Dispose();
+        menu = new ContextMenuStrip();
+        ContextMenuStrip current = menu;
+        menu.Opening += delegate(object sender, CancelEventArgs e)
+        {
+          PopupMenuTool shown = tools.Find(current.Name) as PopupMenuTool;
+          if (shown == null)
+            e.Cancel = true;
+          else
+            ToolsCollection.Fill(current.Items, shown.Tools, true);
+        };
+        contextMenus[control] = menu;
       }
       PopupMenuTool popup = string.IsNullOrEmpty(popupMenuKey) ? null : tools.Find(popupMenuKey) as PopupMenuTool;
       if (popup == null)
+      {
+        menu.Name = null;
+        if (control.ContextMenuStrip == menu)
+          control.ContextMenuStrip = null;
         return;
-      ContextMenuStrip menu = popup.CreateContextMenu();
-      contextMenus[control] = menu;
+      }
+      menu.Name = popupMenuKey;
+      ToolsCollection.Fill(menu.Items, popup.Tools, true);
       control.ContextMenuStrip = menu;
     }
 
@@ -172,7 +185,7 @@ namespace Infragistics.Win.UltraWinToolbars
     public string GetContextMenuUltra(Control control)
     {
       ContextMenuStrip menu;
-      return control != null && contextMenus.TryGetValue(control, out menu) ? menu.Name : null;
+      return control != null && contextMenus.TryGetValue(control, out menu) && control.ContextMenuStrip == menu ? menu.Name : null;
     }
 
     public void ShowPopup(string popupMenuKey)
@@ -261,7 +274,7 @@ namespace Infragistics.Win.UltraWinToolbars
           }
           Form form = dockWithinContainer as Form;
           MenuStrip menuStrip = strip as MenuStrip;
-          if (form != null && menuStrip != null && form.MainMenuStrip == null)
+          if (form != null && menuStrip != null && form.MainMenuStrip != menuStrip)
             form.MainMenuStrip = menuStrip;
         }
         foreach (UltraToolbarsDockArea area in areas)
