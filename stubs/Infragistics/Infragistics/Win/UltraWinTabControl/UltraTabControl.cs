@@ -1,70 +1,50 @@
-// Stand-in for the Infragistics WinForms controls.
+// Stand-in for the Infragistics WinForms controls (Infragistics.*), built over standard Windows Forms.
+using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinTabControl
 {
-	/// <summary>
-	/// A tab control: a row of tab buttons over the page of the selected tab.
-	/// </summary>
-	public class UltraTabControl : Panel, ISupportInitialize
-	{
-		private readonly UltraTabsCollection tabs = new UltraTabsCollection();
-		private readonly FlowLayoutPanel header = new FlowLayoutPanel();
-		private UltraTab selectedTab;
+  /// <summary>A tab control: its pages are the tabs' page controls; the shared controls page is kept
+  /// out of the tabs.</summary>
+  public class UltraTabControl : TabControl, System.ComponentModel.ISupportInitialize
+  {
+    public void BeginInit() { }
 
-		public UltraTabControl()
-		{
-			this.header.Dock = DockStyle.Top;
-			this.header.Height = 28;
-			this.Controls.Add(this.header);
-			this.tabs.Changed += delegate { this.RebuildHeader(); };
-		}
+    public void EndInit() { }
 
-		public UltraTabsCollection Tabs
-		{
-			get { return this.tabs; }
-		}
+    private readonly UltraTabsCollection tabs = new UltraTabsCollection();
 
-		public UltraTabSharedControlsPage SharedControlsPage { get; set; }
+    public UltraTabsCollection Tabs
+    {
+      get { return tabs; }
+    }
 
-		public UltraTab SelectedTab
-		{
-			get { return this.selectedTab; }
-			set
-			{
-				this.selectedTab = value;
-				foreach (UltraTab tab in this.tabs)
-				{
-					if (tab.TabPage != null)
-					{
-						tab.TabPage.Dock = DockStyle.Fill;
-						tab.TabPage.Visible = tab == value;
-						if (tab == value)
-							tab.TabPage.BringToFront();
-					}
-				}
-			}
-		}
+    public UltraTabSharedControlsPage SharedControlsPage { get; set; }
 
-		private void RebuildHeader()
-		{
-			this.header.Controls.Clear();
-			foreach (UltraTab tab in this.tabs)
-			{
-				UltraTab current = tab;
-				Button button = new Button();
-				button.Text = tab.Text;
-				button.AutoSize = true;
-				button.Click += delegate { this.SelectedTab = current; };
-				this.header.Controls.Add(button);
-			}
-			if (this.tabs.Count > 0)
-				this.SelectedTab = this.tabs[0];
-		}
+    protected override Control.ControlCollection CreateControlsInstance()
+    {
+      return new PageCollection(this);
+    }
 
-		public void BeginInit() { }
+    /// <summary>Takes the tab pages and leaves out the shared controls page.</summary>
+    private class PageCollection : TabControl.ControlCollection
+    {
+      public PageCollection(TabControl owner) : base(owner)
+      {
+      }
 
-		public void EndInit() { }
-	}
+      public override void Add(Control value)
+      {
+        if (value is UltraTabSharedControlsPage)
+          return;
+        base.Add(value);
+      }
+    }
+  }
 }
