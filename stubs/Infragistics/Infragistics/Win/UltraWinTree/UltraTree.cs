@@ -89,6 +89,14 @@ namespace Infragistics.Win.UltraWinTree
       ExpandAll();
     }
 
+    /// <summary>Ends an update; the tree is drawn anew, at once when immediate is set.</summary>
+    public void EndUpdate(bool immediate)
+    {
+      EndUpdate();
+      if (immediate)
+        Refresh();
+    }
+
     public void BeginInit()
     {
     }
