@@ -53,7 +53,11 @@ namespace Brivelin.CyCore
                     return;
                 }
                 m_activeDocument = value;
-                Raise(ActiveDocumentChanged, value);
+                // Listeners (the document tree) are told of a document becoming active, not of none being active.
+                if (value != null)
+                {
+                    Raise(ActiveDocumentChanged, value);
+                }
             }
         }
 
@@ -72,7 +76,7 @@ namespace Brivelin.CyCore
                     ActiveDocument = value.Document;
                 }
                 var handler = ActiveViewChanged;
-                if (handler != null)
+                if (handler != null && value != null)
                 {
                     handler(new ViewEventArgs(value));
                 }
