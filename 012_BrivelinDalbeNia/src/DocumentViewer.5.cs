@@ -433,11 +433,11 @@ namespace Brivelin.DalbeNia
 		#endregion
 
 		/// <summary>
-		/// True when at least one foil of the story is excluded from the view's visibilities.
+		/// True when at least one foil of the story is shown, that is not excluded from the view's visibilities.
 		/// </summary>
 		private bool checkIfFoilsAreSelected(ViewMan viewMan, BStory story)
 		{
-			return story.Foils.BaseObjectList.OfType<BFoil>().Any(foil => viewMan.ViewVisibilities.ExcludedFoils.Contains(foil));
+			return story.Foils.BaseObjectList.OfType<BFoil>().Any(foil => !viewMan.ViewVisibilities.ExcludedFoils.Contains(foil));
 		}
 
 		// Checks if any foil of the building's stories is excluded from the view.

@@ -69,6 +69,26 @@ namespace Brivelin.DalbeNia.Tests
             Assert.Empty(_tree.Nodes);
         }
 
+        [Fact]
+        public void CheckBoxesShowOrHideFoilsStoriesAndBuildingsInTheView()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMan viewMan = Application.ActiveViewMap.ViewMan;
+            UltraTreeNode buildingNode = Children(_tree.Nodes[0]).Single(n => n.Tag is BBuilding);
+            UltraTreeNode storyNode = Children(buildingNode).Single();
+            UltraTreeNode foilNode = Children(storyNode).Single();
+
+            foilNode.CheckedState = CheckState.Unchecked;
+            Assert.Contains((BFoil)foilNode.Tag, viewMan.ViewVisibilities.ExcludedFoils);
+            foilNode.CheckedState = CheckState.Checked;
+            Assert.Empty(viewMan.ViewVisibilities.ExcludedFoils);
+
+            buildingNode.CheckedState = CheckState.Unchecked;
+            Assert.Contains((BFoil)foilNode.Tag, viewMan.ViewVisibilities.ExcludedFoils);
+            buildingNode.CheckedState = CheckState.Checked;
+            Assert.Empty(viewMan.ViewVisibilities.ExcludedFoils);
+        }
+
         private static List<UltraTreeNode> Children(UltraTreeNode node)
         {
             return node.Nodes.Cast<UltraTreeNode>().ToList();

@@ -94,8 +94,9 @@ namespace Brivelin.CyCore
             document.Modified = false;
             m_documents.Add(document);
             Raise(DocumentCreated, document);
-            ActiveDocument = document;
+            // The first view makes the document active, so that the document is shown with its view.
             New2DView(document);
+            ActiveDocument = document;
             return document;
         }
 
@@ -211,8 +212,9 @@ namespace Brivelin.CyCore
             document.Modified = false;
             m_documents.Add(document);
             Raise(DocumentLoaded, document);
-            ActiveDocument = document;
+            // The first view makes the document active, so that the document is shown with its view.
             New2DView(document);
+            ActiveDocument = document;
             return document;
         }
 

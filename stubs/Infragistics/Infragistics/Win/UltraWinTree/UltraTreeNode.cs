@@ -126,13 +126,13 @@ namespace Infragistics.Win.UltraWinTree
 
     public bool Visible { get; set; } = true;
 
-    /// <summary>Starts editing the node's text, where the node or the tree allows it.</summary>
     /// <summary>Expands the node and its descendants; with OnlyNodesWithChildren leaves are left as they are.</summary>
     public void ExpandAll(ExpandAllType type)
     {
       ExpandAll();
     }
 
+    /// <summary>Starts editing the node's text, where the node or the tree allows it.</summary>
     public new void BeginEdit()
     {
       UltraTree tree = Control;
