@@ -89,6 +89,112 @@ namespace Brivelin.DalbeNia.Tests
             Assert.Empty(viewMan.ViewVisibilities.ExcludedFoils);
         }
 
+        [Fact]
+        public void TreeCommandsChangeTheModel()
+        {
+            Document document = Application.DocManager.NewDocument();
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            BBuilding building = environment.Buildings[0];
+
+            Command(_tree.Nodes[0], "NewBuilding", Ok);
+            Assert.Equal(2, environment.Buildings.Count);
+
+            Command(Node(building), "NewStoryAbove", Ok);
+            BStory upper = building.Stories[1];
+            Assert.Equal(building.Stories[0].Height, upper.Level);
+            Command(Node(upper), "NewFoil", Ok);
+            Assert.Equal(2, upper.Foils.BaseObjectList.Count);
+            Command(Node(building), "NewApartment", Ok);
+            Assert.Single(building.Apartments);
+
+            Command(Node(upper), "SetCurrent");
+            Assert.Same(upper, building.CurrentStory);
+            Command(Node(upper), "Delete");
+            Assert.Single(building.Stories);
+
+            UltraTreeNode viewsNode = Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList);
+            Command(viewsNode, "NewCategory", dialog => { dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans"; Ok(dialog); });
+            ViewCategory plans = document.ViewCategories.Single();
+            IView view = document.Views[0];
+            Command(Node(view), "Plans");
+            Assert.Equal(new[] { view.ViewGuid }, plans.ViewGuidList);
+            Assert.Same(plans, Node(view).Parent.Tag);
+            Command(Node(view), "RemoveFromCategory");
+            Assert.Empty(plans.ViewGuidList);
+
+            Command(_tree.Nodes[0], "CloseDocument", dialog => dialog.DialogResult = DialogResult.No);
+            Assert.Empty(Application.DocList);
+            Assert.Empty(_tree.Nodes);
+        }
+
+        private static void Ok(Form dialog)
+        {
+            dialog.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>The node of the object in the tree.</summary>
+        private UltraTreeNode Node(object tag)
+        {
+            return All(_tree.Nodes.Cast<UltraTreeNode>()).First(n => n.Tag == tag);
+        }
+
+        private static IEnumerable<UltraTreeNode> All(IEnumerable<UltraTreeNode> nodes)
+        {
+            foreach (UltraTreeNode node in nodes)
+            {
+                yield return node;
+                foreach (UltraTreeNode child in All(node.Nodes.Cast<UltraTreeNode>()))
+                    yield return child;
+            }
+        }
+
+        /// <summary>Selects the node and clicks the entry of its context menu; each dialog that opens gets the next answer.</summary>
+        private void Command(UltraTreeNode node, string key, params Action<Form>[] answers)
+        {
+            node.Selected = true;
+            _tree.ActiveNode = node;
+            ToolStripItem item = Items(_tree.ContextMenuStrip.Items).First(i => i.Name == key);
+            var pending = new Queue<Action<Form>>(answers);
+            var unexpected = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                if (pending.Count > 0)
+                    pending.Dequeue()(dialog);
+                else
+                {
+                    unexpected.Add(dialog.Text);
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            try
+            {
+                item.PerformClick();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.Empty(pending);
+            Assert.Empty(unexpected);
+        }
+
+        private static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                var menu = item as ToolStripMenuItem;
+                if (menu != null)
+                    foreach (ToolStripItem child in Items(menu.DropDownItems))
+                        yield return child;
+            }
+        }
+
         private static List<UltraTreeNode> Children(UltraTreeNode node)
         {
             return node.Nodes.Cast<UltraTreeNode>().ToList();

@@ -11,7 +11,11 @@ using Infragistics.Shared;
 namespace Infragistics.Win.UltraWinEditors
 {
   /// <summary>A text box.</summary>
-  public class UltraTextEditor : TextBox
+  public class UltraTextEditor : TextBox, System.ComponentModel.ISupportInitialize
   {
+    public void BeginInit() { }
+
+    public void EndInit() { }
+
   }
 }
