@@ -67,6 +67,8 @@ namespace Brivelin.CyCatalog.Tests
             catalog.SearchProducts("DOOR");
             Assert.Equal(new[] { "Acme" }, Texts(catalog.ProducerTree.Nodes));
             Assert.Equal(new[] { "Doors", "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes));
+            catalog.ExpandNode(catalog.ProducerTree.Nodes[0].Nodes[0]);
+            Assert.Equal(new[] { "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes[0].Nodes));
 
             // The database's category file offers the categories that a producer supports.
             Application.CurrentCulture = new System.Globalization.CultureInfo("en-GB");

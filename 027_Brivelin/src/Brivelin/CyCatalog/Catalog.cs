@@ -207,11 +207,9 @@ namespace Brivelin.CyCatalog
             foreach (TreeNode producerNode in hits.Nodes)
             {
                 this.producerTree.Nodes.Add(producerNode);
+                // The hits open like the nodes of the browsed catalogue.
                 foreach (TreeNode hit in producerNode.Nodes)
-                {
-                    if (!(hit.Tag is CatalogTreeNodeProducerInfo))
-                        hit.Nodes.Add(new TreeNode());
-                }
+                    hit.Nodes.Add(new TreeNode());
             }
             this.producerTree.EndUpdate();
         }
