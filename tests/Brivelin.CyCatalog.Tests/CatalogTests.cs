@@ -111,6 +111,17 @@ namespace Brivelin.CyCatalog.Tests
         }
 
         [Fact]
+        public void ProductsCarryTheirPdfSheetAndFollowingProductsStay()
+        {
+            string acme = Producer("Acme", "<ASSEMBLY id='A1' name='Door' synonyms='C1;'><PRODUCT_INFO><MEDIA src='media/door.pdf'/></PRODUCT_INFO></ASSEMBLY><ASSEMBLY id='A2' name='Gate' synonyms='C1;'/><ASSEMBLY id='A3' name='Hatch' synonyms='C1;'/>");
+            File.WriteAllBytes(Path.Combine(acme, "media", "door.pdf"), new byte[] { 1, 2 });
+            ProducerCatalogHandler handler = new ProducerCatalogHandler(db);
+            ArrayList items = handler.GetItemsForProducer((CatalogTreeNodeProducerInfo)handler.GetProducerAscending()[0], new ProducerCatalogFilterProduct("", "", CatalogFilterEnum.Category, false));
+            Assert.Equal(new[] { "Door", "Gate", "Hatch" }, items.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
+            Assert.Equal(new byte[] { 1, 2 }, ((CatalogTreeNodeProduct)items[0]).PdfData);
+        }
+
+        [Fact]
         public void PreferredCompaniesAreWrittenAndRead()
         {
             Producer("Acme", AcmeProducts);
