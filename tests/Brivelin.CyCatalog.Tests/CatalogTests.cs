@@ -212,11 +212,11 @@ namespace Brivelin.CyCatalog.Tests
             string dir = Path.Combine(db, "Addresses");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "Categories.xml"), "<Categories><Category ID='1' Name='Roofing'/><MainCategory ID='1' Name='Construction'/></Categories>");
-            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<Professions><Occupations><Occupation ID='1' Name='Roofer'/></Occupations><OccupationGroup ID='1' Names='1' Categories='1' MainCategories='1'/></Professions>");
+            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<Professions><Occupations><Occupation ID='1' Name='Roofer'/></Occupations><OccupationGroup ID='0' Names='1' Categories='1' MainCategories='1'/></Professions>");
             File.WriteAllText(Path.Combine(dir, "Countries.xml"), "<Countries><Germany><FederaleState ID='BY' Name='Bavaria'/></Germany></Countries>");
             File.WriteAllText(Path.Combine(dir, "Addresses.xml"), "<CatalogEntries><Entries>"
-                + "<Entry Company='Alpha Roofs' Name='Maier' FirstName='Eva' PostalCode='80331' Town='Munich' WorkingStatus='0'><OccupationGroup ID='1'><Names ID='1'/><Category ID='1'/><MainCategory ID='1'/><WorkingRadius ID='BY'/></OccupationGroup></Entry>"
-                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin'><OccupationGroup ID='1'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
+                + "<Entry Company='Alpha Roofs' Name='Maier' FirstName='Eva' PostalCode='80331' Town='Munich' WorkingStatus='0'><OccupationGroup ID='0'><Names ID='1'/><Category ID='1'/><MainCategory ID='1'/><WorkingRadius ID='BY'/></OccupationGroup></Entry>"
+                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin'><OccupationGroup ID='0'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
                 + "</Entries></CatalogEntries>");
         }
 
@@ -245,6 +245,14 @@ namespace Brivelin.CyCatalog.Tests
             Assert.Equal("Alpha Roofing", written[0].Company);
             Assert.Equal(new[] { "Roofer" }, written[0].BusinessesInfo.Names);
             Assert.Equal(new[] { "Bavaria" }, written[0].WorkingRadius);
+
+            // The lists grow: a new category and a new occupation group under IDs not yet taken.
+            BusinessSegmentInfo group = handler.AddOccupationGroup("Plumber");
+            handler.AddCategory("Plumbing");
+            Assert.NotEqual("0", group.ID);
+            AddressDataHandler reread = new AddressDataHandler();
+            Assert.True(reread.Categories.ContainsValue("Plumbing"));
+            Assert.Equal(2, reread.OccupationGroups.Count);
         }
 
         [Fact]

@@ -340,7 +340,7 @@ namespace Brivelin.CyCatalog.Addresses
                             return null;
                 }
                 //getting new id
-                while (this._categories.ContainsKey(this._newOccupationGroup.ToString()))
+                while (this._occupationGroups.ContainsKey(this._newOccupationGroup.ToString()))
                 {
                     this._newOccupationGroup++;
                 }
