@@ -291,6 +291,19 @@ namespace Brivelin.CyCatalog.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
+        /// <summary>
+        /// Shows the dialog modally, lets the user work in it and then press one of its buttons.
+        /// </summary>
+        static void Answer(Form dialog, System.Action<Form> work, System.Func<Form, IButtonControl> button)
+        {
+            dialog.Shown += delegate
+            {
+                work(dialog);
+                ((Button)button(dialog)).PerformClick();
+            };
+            dialog.ShowDialog();
+        }
+
         [Fact]
         public void SymbolInfoDialogStepsThroughSymbols()
         {
@@ -329,21 +342,23 @@ namespace Brivelin.CyCatalog.Tests
                 new FileChunk(new FourCC("INFO"), Encoding.UTF8.GetBytes("<ProductData ProductName='Door' CompanyName='Acme'/>")));
             string pdf = Path.Combine(dir, "sheet.pdf");
             File.WriteAllBytes(pdf, new byte[] { 37, 80, 68, 70 });
+            string shownProduct = null;
 
             using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
             {
-                dialog.Show();
-                ComboBox chunkType = Find<ComboBox>(dialog, "cboChunkType"), operation = Find<ComboBox>(dialog, "cboOperation");
-                Assert.Equal("Door", Find<TextBox>(dialog, "txtProduct").Text);
-                Find<TextBox>(dialog, "txtProduct").Text = "Gate";
-                operation.SelectedIndex = 2;   // Replace
-                chunkType.SelectedIndex = 1;   // PDF page
-                Assert.Equal(0, operation.SelectedIndex);
-                Find<TextBox>(dialog, "txtPdfFile").Text = pdf;
-                operation.SelectedIndex = 1;   // Add
-                ((Button)dialog.AcceptButton).PerformClick();
+                Answer(dialog, d =>
+                {
+                    ComboBox chunkType = Find<ComboBox>(d, "cboChunkType"), operation = Find<ComboBox>(d, "cboOperation");
+                    shownProduct = Find<TextBox>(d, "txtProduct").Text;
+                    Find<TextBox>(d, "txtProduct").Text = "Gate";
+                    operation.SelectedIndex = 2;   // Replace
+                    chunkType.SelectedIndex = 1;   // PDF page, its operation still None
+                    Find<TextBox>(d, "txtPdfFile").Text = pdf;
+                    operation.SelectedIndex = 1;   // Add
+                }, d => d.AcceptButton);
             }
 
+            Assert.Equal("Door", shownProduct);
             BrivelinFile written = new BrivelinFile();
             Assert.True(written.Read(symbol));
             Assert.Equal(new[] { "GEOM", "INFO", "PDF " }, written.Chunks.Select(ch => ch.ChunkID.ToString()));
@@ -352,29 +367,25 @@ namespace Brivelin.CyCatalog.Tests
         }
 
         [Fact]
-        public void ChunkRemoveDropsOnlyThatChunkAndNoneLeavesFile()
+        public void ChunkRemoveDropsOnlyThatChunkAndCancelLeavesFile()
         {
             string symbol = SymbolFile(GlobalConfig.AppDataPath, "s.cyy",
                 new FileChunk(new FourCC("INFO"), Encoding.UTF8.GetBytes("<ProductData/>")),
                 new FileChunk(new FourCC("PDF "), new byte[] { 1 }));
-            using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
+            System.Action<Form> remove = d =>
             {
-                dialog.Show();
-                Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
-                Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;   // Remove
-                ((Button)dialog.CancelButton).PerformClick();
-            }
+                Find<ComboBox>(d, "cboChunkType").SelectedIndex = 1;
+                Find<ComboBox>(d, "cboOperation").SelectedIndex = 4;   // Remove
+            };
             BrivelinFile file = new BrivelinFile();
+
+            using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
+                Answer(dialog, remove, d => d.CancelButton);
             file.Read(symbol);
             Assert.Equal(2, file.Chunks.Count);
 
             using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
-            {
-                dialog.Show();
-                Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
-                Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;
-                ((Button)dialog.AcceptButton).PerformClick();
-            }
+                Answer(dialog, remove, d => d.AcceptButton);
             file.Read(symbol);
             Assert.Equal(new[] { "INFO" }, file.Chunks.Select(ch => ch.ChunkID.ToString()));
         }

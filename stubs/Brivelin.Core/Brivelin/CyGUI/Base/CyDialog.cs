@@ -1,101 +1,143 @@
 // Stand-in for the program's missing core framework.
-using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// The program's dialog base: a form with OK, Cancel and the buttons its flags ask for. It initialises itself
-	/// on load (OnInitDialog), asks OnFinishingDialog before it closes with OK or Cancel, and moves
-	/// its data with UpdateDialogData on Apply.
+	/// The core's dialog: a fixed dialog form with OK and Cancel buttons below its content. When it
+	/// closes it raises <see cref="FinishingDialog"/> with the result; a handler may cancel the closing.
+	/// It initialises itself on load (OnInitDialog) and moves its data with UpdateDialogData on Apply
+	/// and OK; its flags add Apply, Help and a status bar.
 	/// </summary>
 	public class CyDialog : Form
 	{
-		/// <summary>
-		/// Set while the dialog moves data between its controls and its model.
-		/// </summary>
+		protected Button btnOK;
+		protected Button btnCancel;
+		private readonly FlowLayoutPanel buttonPanel;
+		private CyDialogData dialogData;
+		private readonly ToolTip toolTips = new ToolTip();
+
+		/// <summary>Set while the dialog moves data between its controls and its model.</summary>
 		protected bool updatingDialogData;
 
-		private readonly ToolTip toolTips = new ToolTip();
-		private readonly FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
-
-		public CyDialog() : this(DialogCreateFlags.StdButtons) { }
+		public CyDialog()
+		{
+			btnOK = new Button();
+			btnOK.Name = "btnOK";
+			btnOK.Text = "OK";
+			btnOK.DialogResult = DialogResult.OK;
+			btnCancel = new Button();
+			btnCancel.Name = "btnCancel";
+			btnCancel.Text = "Cancel";
+			btnCancel.DialogResult = DialogResult.Cancel;
+			buttonPanel = new FlowLayoutPanel();
+			buttonPanel.Name = "buttonPanel";
+			buttonPanel.Dock = DockStyle.Bottom;
+			buttonPanel.FlowDirection = FlowDirection.RightToLeft;
+			buttonPanel.Height = 35;
+			buttonPanel.Controls.Add(btnCancel);
+			buttonPanel.Controls.Add(btnOK);
+			Controls.Add(buttonPanel);
+			AcceptButton = btnOK;
+			CancelButton = btnCancel;
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+		}
 
 		public CyDialog(DialogCreateFlags flags)
+			: this()
 		{
-			this.buttonPanel.Dock = DockStyle.Bottom;
-			this.buttonPanel.FlowDirection = FlowDirection.RightToLeft;
-			this.buttonPanel.Height = 32;
-			this.buttonPanel.Name = "buttonPanel";
-			// Every dialog has OK and Cancel; the flags add Apply, Help and a status bar.
-			this.CancelButton = this.AddButton("btnCancel", "Cancel", DialogResult.Cancel);
-			this.AcceptButton = this.AddButton("btnOK", "OK", DialogResult.OK);
 			if ((flags & DialogCreateFlags.Apply) != 0)
 			{
-				Button apply = this.AddButton("btnApply", "Apply", DialogResult.None);
-				apply.Click += delegate { this.UpdateDialogData(true); };
+				Button btnApply = new Button();
+				btnApply.Name = "btnApply";
+				btnApply.Text = "Apply";
+				btnApply.Click += delegate { UpdateDialogData(true); };
+				buttonPanel.Controls.Add(btnApply);
 			}
 			if ((flags & DialogCreateFlags.HelpButton) != 0)
 			{
-				this.HelpButton = true;
+				HelpButton = true;
 			}
-			this.Controls.Add(this.buttonPanel);
 			if ((flags & DialogCreateFlags.StatusBar) != 0)
 			{
 				StatusStrip statusBar = new StatusStrip();
 				statusBar.Name = "statusBar";
-				this.Controls.Add(statusBar);
+				Controls.Add(statusBar);
 			}
 		}
 
 		public ToolTip ToolTips
 		{
-			get { return this.toolTips; }
+			get { return toolTips; }
 		}
 
-		private Button AddButton(string name, string text, DialogResult result)
+		/// <summary>The data handed to <see cref="ShowDialog(IWin32Window, CyDialogData)"/>.</summary>
+		public CyDialogData DialogData
 		{
-			Button button = new Button();
-			button.Name = name;
-			button.Text = text;
-			if (result != DialogResult.None)
-				button.Click += delegate { this.FinishDialog(result); };
-			this.buttonPanel.Controls.Add(button);
-			return button;
+			get { return dialogData; }
 		}
 
-		/// <summary>
-		/// Ends the dialog with the result, unless OnFinishingDialog cancels.
-		/// </summary>
-		private void FinishDialog(DialogResult result)
+		public event CyFinishDialogEventHandler FinishingDialog;
+
+		/// <summary>Shows the dialog for <paramref name="data"/>, which it edits.</summary>
+		public DialogResult ShowDialog(IWin32Window owner, CyDialogData data)
 		{
-			CyFinishDialogEventArgs e = new CyFinishDialogEventArgs(result);
-			this.OnFinishingDialog(this, e);
-			if (e.Cancel)
-				return;
-			if (result == DialogResult.OK)
-				this.UpdateDialogData(true);
-			this.DialogResult = result;
-			this.Close();
+			dialogData = data;
+			if (data != null)
+			{
+				Text = data.DialogTitle;
+			}
+			return owner == null ? ShowDialog() : ShowDialog(owner);
 		}
 
-		protected override void OnLoad(EventArgs e)
+		protected virtual void OnFinishingDialog(object sender, CyFinishDialogEventArgs e)
 		{
-			this.OnInitDialog(this, new CyInitDialogEventArgs());
-			base.OnLoad(e);
+			if (FinishingDialog != null)
+			{
+				FinishingDialog(sender, e);
+			}
 		}
 
 		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
 		{
 		}
 
-		protected virtual void OnFinishingDialog(object sender, CyFinishDialogEventArgs e)
-		{
-		}
-
 		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
 		{
 			return UpdateDialogDataResult.None;
+		}
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			OnInitDialog(this, new CyInitDialogEventArgs());
+			// The content was laid out for the client area above the buttons.
+			ClientSize = new Size(ClientSize.Width, ClientSize.Height + buttonPanel.Height);
+			base.OnLoad(e);
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (e.Cancel)
+			{
+				return;
+			}
+			CyFinishDialogEventArgs args = new CyFinishDialogEventArgs(DialogResult == DialogResult.None ? DialogResult.Cancel : DialogResult);
+			OnFinishingDialog(this, args);
+			if (args.Cancel)
+			{
+				e.Cancel = true;
+				DialogResult = DialogResult.None;
+			}
+			else if (args.Result == DialogResult.OK)
+			{
+				UpdateDialogData(true);
+			}
 		}
 	}
 }

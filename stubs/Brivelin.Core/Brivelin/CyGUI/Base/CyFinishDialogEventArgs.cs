@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// Passed to a dialog when a closing button is pressed; Cancel keeps the dialog open.
+	/// Raised when a dialog finishes; setting Cancel keeps it open.
 	/// </summary>
 	public class CyFinishDialogEventArgs : EventArgs
 	{
 		public CyFinishDialogEventArgs(DialogResult result)
 		{
-			this.Result = result;
+			Result = result;
 		}
 
 		public DialogResult Result { get; private set; }

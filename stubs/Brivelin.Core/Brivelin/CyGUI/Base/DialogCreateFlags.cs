@@ -4,7 +4,7 @@ using System;
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// What a <see cref="CyDialog"/> creates besides its own controls.
+	/// What a <see cref="CyDialog"/> creates besides its content and its OK and Cancel buttons.
 	/// </summary>
 	[Flags]
 	public enum DialogCreateFlags

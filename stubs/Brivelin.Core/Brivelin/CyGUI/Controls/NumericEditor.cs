@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
@@ -6,49 +7,112 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Controls
 {
 	/// <summary>
-	/// An editor of one number: a text box that shows and takes the value.
+	/// A text box for a number: the text is read when the user leaves it or presses Enter, clamped to
+	/// MinValue..MaxValue, and <see cref="ValueChanged"/> is raised when the value changes.
 	/// </summary>
 	public class NumericEditor : UserControl, ISupportInitialize
 	{
-		private readonly TextBox textBox = new TextBox();
+		private readonly TextBox textBox;
 		private double value;
+		private double minValue = double.MinValue;
+		private double maxValue = double.MaxValue;
+		private int decimalPlaces = -1;
 
 		public NumericEditor()
 		{
-			this.textBox.Dock = DockStyle.Fill;
-			this.textBox.Leave += delegate
+			textBox = new TextBox();
+			textBox.Name = "textBox";
+			textBox.Dock = DockStyle.Fill;
+			textBox.Leave += delegate { ReadText(); };
+			textBox.KeyDown += delegate(object sender, KeyEventArgs e)
 			{
-				double parsed;
-				if (double.TryParse(this.textBox.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed))
-					this.value = parsed;
-				this.textBox.Text = this.value.ToString(CultureInfo.CurrentCulture);
+				if (e.KeyCode == Keys.Enter)
+				{
+					ReadText();
+				}
 			};
-			this.Controls.Add(this.textBox);
-			this.textBox.Text = "0";
+			Controls.Add(textBox);
+			Height = textBox.Height;
+			ShowValue();
 		}
+
+		public event EventHandler ValueChanged;
 
 		public double Value
 		{
-			get { return this.value; }
+			get { return value; }
 			set
 			{
-				this.value = value;
-				this.textBox.Text = value.ToString(CultureInfo.CurrentCulture);
+				double clamped = Math.Max(minValue, Math.Min(maxValue, value));
+				bool changed = clamped != this.value;
+				this.value = clamped;
+				ShowValue();
+				if (changed && ValueChanged != null)
+				{
+					ValueChanged(this, EventArgs.Empty);
+				}
 			}
 		}
 
-		public bool Editable
+		public double MinValue
 		{
-			get { return !this.textBox.ReadOnly; }
-			set { this.textBox.ReadOnly = !value; }
+			get { return minValue; }
+			set { minValue = value; }
 		}
 
-		public int LabelWidth { get; set; }
+		public double MaxValue
+		{
+			get { return maxValue; }
+			set { maxValue = value; }
+		}
+
+		/// <summary>Digits shown after the decimal point; -1 shows the value as it is.</summary>
+		public int DecimalPlaces
+		{
+			get { return decimalPlaces; }
+			set
+			{
+				decimalPlaces = value;
+				ShowValue();
+			}
+		}
 
 		public NumericValueType ValueType { get; set; }
 
-		public void BeginInit() { }
+		public bool Editable
+		{
+			get { return !textBox.ReadOnly; }
+			set { textBox.ReadOnly = !value; }
+		}
 
-		public void EndInit() { }
+		/// <summary>The width of the editor's caption.</summary>
+		public int LabelWidth { get; set; }
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+			ShowValue();
+		}
+
+		private void ShowValue()
+		{
+			textBox.Text = decimalPlaces < 0 ? value.ToString("R", CultureInfo.CurrentCulture) : value.ToString("F" + decimalPlaces, CultureInfo.CurrentCulture);
+		}
+
+		private void ReadText()
+		{
+			double parsed;
+			if (double.TryParse(textBox.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed))
+			{
+				Value = parsed;
+			}
+			else
+			{
+				ShowValue();
+			}
+		}
 	}
 }
