@@ -19,9 +19,11 @@ namespace Brivelin.CyCatalog.Tests
     /// <summary>
     /// The catalogue jobs of part 027 on a database folder made in a temp folder.
     /// </summary>
-    public class CatalogTests
+    public class CatalogTests : System.IDisposable
     {
         readonly string db;
+        readonly string appDataPath = GlobalConfig.AppDataPath;
+        readonly System.Globalization.CultureInfo culture = Application.CurrentCulture;
 
         public CatalogTests()
         {
@@ -29,6 +31,14 @@ namespace Brivelin.CyCatalog.Tests
             GlobalConfig.AppDataPath = root;
             db = GlobalConfig.DatabasePath;
             Directory.CreateDirectory(db);
+        }
+
+        public void Dispose()
+        {
+            string root = GlobalConfig.AppDataPath;
+            GlobalConfig.AppDataPath = appDataPath;
+            Application.CurrentCulture = culture;
+            Directory.Delete(root, true);
         }
 
         string Producer(string name, string products)
