@@ -6,7 +6,7 @@ namespace Brivelin.CyCore.Graphics2D
 	/// <summary>
 	/// A loader of 2D drawings.
 	/// </summary>
-	public interface IGraphics2DLoader : ILoader
+	public interface IGraphics2DLoader : IFileLoader
 	{
 	}
 }

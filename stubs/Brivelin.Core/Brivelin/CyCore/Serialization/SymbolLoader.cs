@@ -16,6 +16,16 @@ namespace Brivelin.CyCore.Serialization
 			get { return new string[] { ".cyy" }; }
 		}
 
+		public string Description
+		{
+			get { return "Symbol"; }
+		}
+
+		public object Load(string fileName)
+		{
+			return this.LoadSymbol(fileName);
+		}
+
 		/// <summary>
 		/// The symbol of the file, or null when the file is not a chunk file.
 		/// </summary>

@@ -1,14 +1,26 @@
 // Stand-in for the program's missing core framework.
 namespace Brivelin.CyUtil.IO
 {
-	/// <summary>
-	/// The kinds of files that the IO registry has loaders and writers for.
-	/// </summary>
-	public enum CyFileType
-	{
-		Cyy,
-		/// <summary>The symbol file is the Cyy file.</summary>
-		SymbolsFile = Cyy,
-		Graphics2D
-	}
+    /// <summary>The kinds of files the application reads and writes; two spellings of one kind are one value.</summary>
+    public enum CyFileType
+    {
+        Cyc,
+        Cy2DFoil = Cyc,
+        Project,
+        Template,
+        Cyy,
+        SymbolsFile = Cyy,
+        eSymbol = Cyy,
+        CyReport,
+        CyReportTemplate,
+        Cy3DLibrary,
+        Visu3DObject,
+        Objects,
+        Textures,
+        TEXTURE = Textures,
+        Materials,
+        Graphics2D,
+        Format2D,
+        Image,
+    }
 }

@@ -2,42 +2,72 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 
 namespace Brivelin.CyUtil.IO
 {
-	/// <summary>
-	/// The loaders and writers registered for one file type.
-	/// </summary>
-	public class IORegister
-	{
-		private readonly List<ILoader> loaders = new List<ILoader>();
-		private readonly List<IWriter> writers = new List<IWriter>();
+    /// <summary>The loaders and writers registered for one file type.</summary>
+    public class IORegister
+    {
+        public IORegister(CyFileType fileType)
+        {
+            FileType = fileType;
+        }
 
-		public List<ILoader> Loaders
-		{
-			get { return this.loaders; }
-		}
+        public CyFileType FileType { get; }
+        public List<IFileLoader> Loaders { get; } = new List<IFileLoader>();
+        public List<IFileWriter> Writers { get; } = new List<IFileWriter>();
 
-		public List<IWriter> Writers
-		{
-			get { return this.writers; }
-		}
+        /// <summary>True when a loader of this type reads files with the file's extension.</summary>
+        public bool IsSupportedFileType(string fileName)
+        {
+            return !string.IsNullOrEmpty(fileName) && FindLoaderByExtension(Path.GetExtension(fileName)) != null;
+        }
 
-		/// <summary>
-		/// The first loader that reads files with the extension of the given file name, or null.
-		/// </summary>
-		public ILoader FindLoaderByExtension(string fileName)
-		{
-			string extension = Path.GetExtension(fileName ?? string.Empty);
-			foreach (ILoader loader in this.loaders)
-			{
-				foreach (string loaderExtension in loader.Extensions)
-				{
-					if (string.Equals(loaderExtension, extension, StringComparison.OrdinalIgnoreCase))
-						return loader;
-				}
-			}
-			return null;
-		}
-	}
+        /// <summary>The loader that reads the extension (with or without the dot) or the file name's extension, or null.</summary>
+        public IFileLoader FindLoaderByExtension(string extension)
+        {
+            string ext = Normalize(Path.HasExtension(extension) ? Path.GetExtension(extension) : extension);
+            return Loaders.Find(l => Array.Exists(l.Extensions, e => Normalize(e) == ext));
+        }
+
+        /// <summary>The writer that writes the extension (with or without the dot), or null.</summary>
+        public IFileWriter FindWriterByExtension(string extension)
+        {
+            string ext = Normalize(extension);
+            return Writers.Find(w => Array.Exists(w.Extensions, e => Normalize(e) == ext));
+        }
+
+        /// <summary>The filter of a file dialog for the loaders ("Description|*.ext|...").</summary>
+        public string LoadableFileTypes
+        {
+            get { return BuildFilter(Loaders.ConvertAll(l => Tuple.Create(l.Description, l.Extensions))); }
+        }
+
+        /// <summary>The filter of a save dialog for the writers.</summary>
+        public string WritableFileTypes
+        {
+            get { return BuildFilter(Writers.ConvertAll(w => Tuple.Create(w.Description, w.Extensions))); }
+        }
+
+        private static string BuildFilter(List<Tuple<string, string[]>> kinds)
+        {
+            var filter = new StringBuilder();
+            foreach (var kind in kinds)
+            {
+                if (filter.Length > 0)
+                {
+                    filter.Append('|');
+                }
+                var patterns = Array.ConvertAll(kind.Item2, e => "*." + Normalize(e));
+                filter.Append(kind.Item1).Append('|').Append(string.Join(";", patterns));
+            }
+            return filter.ToString();
+        }
+
+        private static string Normalize(string extension)
+        {
+            return (extension ?? string.Empty).TrimStart('.').ToLowerInvariant();
+        }
+    }
 }
