@@ -23,6 +23,5 @@ namespace Infragistics.Win
     public DefaultableBoolean Italic { get; set; }
     public DefaultableBoolean Underline { get; set; }
     public string Name { get; set; }
-    public float SizeInPoints { get; set; }
   }
 }

@@ -24,7 +24,7 @@ namespace Infragistics.Win.UltraWinDock
       DockedLocation = dockedLocation;
     }
 
-    public DockedLocation DockedLocation { get; private set; }
+    private DockedLocation DockedLocation { get; set; }
 
     /// <summary>The panel that shows this area, once the manager has a host control.</summary>
     public Control Control

@@ -37,11 +37,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public Appearance CellAppearance { get; set; } = new Appearance();
 
-    public UltraGridBand Band
-    {
-      get { return band; }
-    }
-
     public bool Hidden
     {
       get { return hidden; }

@@ -10,7 +10,7 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>A group of state buttons of which one at most is checked.</summary>
+  /// <summary>A named group of state buttons (plain data: no tool of the parts joins one).</summary>
   public class OptionSet : KeyedSubObjectBase
   {
     public OptionSet(string key) : base(key)

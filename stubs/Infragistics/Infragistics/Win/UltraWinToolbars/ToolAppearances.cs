@@ -16,7 +16,6 @@ namespace Infragistics.Win.UltraWinToolbars
     private readonly SharedProps owner;
     private Appearance appearance = new Appearance();
     private Appearance appearanceOnToolbar = new Appearance();
-    private Appearance appearanceOnMenu = new Appearance();
 
     internal ToolAppearances(SharedProps owner)
     {
@@ -33,12 +32,6 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       get { return appearanceOnToolbar; }
       set { appearanceOnToolbar = value ?? new Appearance(); owner.Changed(); }
-    }
-
-    public Appearance AppearanceOnMenu
-    {
-      get { return appearanceOnMenu; }
-      set { appearanceOnMenu = value ?? new Appearance(); owner.Changed(); }
     }
   }
 }

@@ -45,11 +45,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public string ForceApplyResources { get; set; }
 
-    public bool IsRootTool
-    {
-      get { return owner is UltraToolbarsManager; }
-    }
-
     public UltraToolbarsManager ToolbarsManager
     {
       get { return owner != null ? owner.Manager : null; }
@@ -90,12 +85,7 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return owner is RibbonGroup; }
     }
 
-    public bool EnabledResolved
-    {
-      get { return SharedProps.Enabled; }
-    }
-
-    public bool VisibleResolved
+    internal bool VisibleResolved
     {
       get { return InstanceProps.Visible == DefaultableBoolean.Default ? SharedProps.Visible : InstanceProps.Visible == DefaultableBoolean.True; }
     }

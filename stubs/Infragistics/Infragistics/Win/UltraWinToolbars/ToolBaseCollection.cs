@@ -63,13 +63,6 @@ namespace Infragistics.Win.UltraWinToolbars
       return InsertTool(List.Count, key);
     }
 
-    public void AddToolRange(string[] keys)
-    {
-      foreach (string key in keys)
-        Attach(List.Count, InstanceOf(key));
-      Changed();
-    }
-
     public ToolBase InsertTool(int index, string key)
     {
       ToolBase tool = InstanceOf(key);

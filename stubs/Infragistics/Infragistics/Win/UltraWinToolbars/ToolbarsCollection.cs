@@ -20,13 +20,6 @@ namespace Infragistics.Win.UltraWinToolbars
       this.manager = manager;
     }
 
-    public UltraToolbar AddToolbar(string key)
-    {
-      UltraToolbar toolbar = new UltraToolbar(key);
-      Add(toolbar);
-      return toolbar;
-    }
-
     public int Add(UltraToolbar toolbar)
     {
       if (Exists(toolbar.Key))

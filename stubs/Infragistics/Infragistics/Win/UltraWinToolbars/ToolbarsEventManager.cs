@@ -27,18 +27,5 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       return !disabled.Contains(eventId);
     }
-
-    public bool AllEventsEnabled
-    {
-      get { return disabled.Count == 0; }
-      set
-      {
-        if (value)
-          disabled.Clear();
-        else
-          foreach (ToolbarEventIds id in Enum.GetValues(typeof(ToolbarEventIds)))
-            disabled.Add(id);
-      }
-    }
   }
 }

@@ -104,8 +104,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public Size ImageSizeLarge { get; set; }
 
-    public Size ImageSizeSmall { get; set; }
-
     public int DesignerFlags { get; set; }
 
     /// <summary>Hides all toolbars (the ribbon stays).</summary>
@@ -179,13 +177,6 @@ namespace Infragistics.Win.UltraWinToolbars
       menu.Name = popupMenuKey;
       ToolsCollection.Fill(menu.Items, popup.Tools, true);
       control.ContextMenuStrip = menu;
-    }
-
-    /// <summary>The key of the popup menu set as the control's context menu, or null.</summary>
-    public string GetContextMenuUltra(Control control)
-    {
-      ContextMenuStrip menu;
-      return control != null && contextMenus.TryGetValue(control, out menu) && control.ContextMenuStrip == menu ? menu.Name : null;
     }
 
     public void ShowPopup(string popupMenuKey)
