@@ -12,7 +12,7 @@ namespace Infragistics.Win.UltraWinEditors
 {
   /// <summary>A set of option buttons, one radio button for each item, of which one is checked. Checking one
   /// (by a click or by CheckedIndex) raises ValueChanged.</summary>
-  public class UltraOptionSet : Panel
+  public class UltraOptionSet : Panel, ISupportInitialize
   {
     private readonly ValueListItemsCollection items = new ValueListItemsCollection();
     private readonly List<RadioButton> buttons = new List<RadioButton>();
@@ -110,6 +110,14 @@ namespace Infragistics.Win.UltraWinEditors
         itemSpacingHorizontal = value;
         BuildButtons();
       }
+    }
+
+    public void BeginInit()
+    {
+    }
+
+    public void EndInit()
+    {
     }
 
     private void BuildButtons()

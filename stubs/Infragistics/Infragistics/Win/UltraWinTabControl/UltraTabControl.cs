@@ -23,6 +23,14 @@ namespace Infragistics.Win.UltraWinTabControl
 
     public UltraTabSharedControlsPage SharedControlsPage { get; set; }
 
+    public void BeginInit()
+    {
+    }
+
+    public void EndInit()
+    {
+    }
+
     protected override Control.ControlCollection CreateControlsInstance()
     {
       return new PageCollection(this);
@@ -41,14 +49,6 @@ namespace Infragistics.Win.UltraWinTabControl
           return;
         base.Add(value);
       }
-    }
-
-    public void BeginInit()
-    {
-    }
-
-    public void EndInit()
-    {
     }
   }
 }
