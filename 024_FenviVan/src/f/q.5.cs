@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Brivelin.CyMath;
 using Brivelin.CyNcStruct;
 using Brivelin.CyAEC;
-using Brivelin.CyAEC.Enums;
 using Brivelin.CyUtil;
 
 namespace f

@@ -1,5 +1,5 @@
 namespace FenviVan.MelvaTix {
-    using CyUtil;
+    using Brivelin.CyUtil;
     using System.Windows.Forms;
 
     internal partial class q {

@@ -4,12 +4,12 @@ using System.Xml;
 using System.Diagnostics;  // Debug.assert
 using System.Windows.Forms;
 
-using CyUtil;
-using CyCore;
-using CyMath;
-using CyAEC;
-using CyGUI;
-using CyStruct;
+using Brivelin.CyUtil;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyAEC;
+using Brivelin.CyGUI;
+using Brivelin.CyNcStruct;
 #endregion
 
 

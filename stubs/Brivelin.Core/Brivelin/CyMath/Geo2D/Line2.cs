@@ -46,5 +46,33 @@ namespace Brivelin.CyMath.Geo2D
 
 		/// <summary>The point p1 + lambda (p2 - p1).</summary>
 		public Vector2 CreateCollinearPointEx(double lambda) { return p1 + (p2 - p1) * lambda; }
+
+		/// <summary>
+		/// The line the distance beside this one: positive to the right of the direction p1 to p2,
+		/// negative to the left.
+		/// </summary>
+		public Line2 CreateParallel(double distance)
+		{
+			Vector2 d = Direction;
+			Vector2 offset = new Vector2(d.y, -d.x) * distance;
+			return new Line2(p1 + offset, p2 + offset);
+		}
+
+		/// <summary>
+		/// Intersection of the infinite lines through this line and other: LambdaA and LambdaB
+		/// locate the point on each (0 at p1, 1 at p2). Parallel lines give no intersection.
+		/// </summary>
+		public IntersectionResult Intersection(Line2 other)
+		{
+			Vector2 a = p2 - p1;
+			Vector2 b = other.p2 - other.p1;
+			double denominator = a.x * b.y - a.y * b.x;
+			if (Math.Abs(denominator) < 1e-12)
+				return new IntersectionResult();
+			Vector2 c = other.p1 - p1;
+			double lambdaA = (c.x * b.y - c.y * b.x) / denominator;
+			double lambdaB = (c.x * a.y - c.y * a.x) / denominator;
+			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
+		}
 	}
 }

@@ -1,0 +1,7 @@
+namespace FenviVan.MelvaTix.IxreTia {
+    /// <summary>
+    /// Kind of a trapezoidal profile, stored with the profile data.
+    /// </summary>
+    public enum eTrapezProfileTyp {
+    }
+}
