@@ -103,6 +103,12 @@ namespace Brivelin.CyUtil.Configuration
 			options[itemName, true].Value = value;
 		}
 
+		/// <summary>The sub-category of that name, or null.</summary>
+		public CyConfigCategory FindCategory(string name)
+		{
+			return categories.FindCategory(name);
+		}
+
 		public override string ToString()
 		{
 			return name;

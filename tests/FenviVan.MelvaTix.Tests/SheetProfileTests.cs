@@ -1,0 +1,53 @@
+using Brivelin.CyMath.Geo2D;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class SheetProfileTests
+    {
+        static void AssertBounds(Poly2 poly, double minX, double maxX, double minY, double maxY)
+        {
+            BBox2 box = poly.GetBBox();
+            Assert.Equal(minX, box.min.x, 6);
+            Assert.Equal(maxX, box.max.x, 6);
+            Assert.Equal(minY, box.min.y, 6);
+            Assert.Equal(maxY, box.max.y, 6);
+        }
+
+        [Fact]
+        public void CladdingProfilesGiveClosedCrossSectionsCentredOnTheSheet()
+        {
+            ISheetProfileData trapez = new TrapezProfileData();
+            Poly2 trapezPoly = trapez.CreateCrossSectionPoly();
+            // Four waves: start and end point and four points a wave on either side.
+            Assert.Equal(36, trapezPoly.PointCount);
+            Assert.True(trapezPoly.Closed);
+            Assert.Equal(0.8, trapez.ElementWidth, 6);
+            AssertBounds(trapezPoly, -0.4, 0.4, -0.06, 0.06);
+
+            ISheetProfileData seam = new StandingSeamData();
+            Poly2 seamPoly = seam.CreateCrossSectionPoly();
+            Assert.Equal(12, seamPoly.PointCount);
+            Assert.Equal(1.0, seam.ElementWidth, 6);
+            AssertBounds(seamPoly, -0.507, 0.5, -0.06, 0.06);
+
+            ISheetProfileData corrugated = new CorrugatedSheetCladdingData();
+            Poly2 corrugatedPoly = corrugated.CreateCrossSectionPoly();
+            Assert.Equal(242, corrugatedPoly.PointCount);
+            Assert.Equal(0.762, corrugated.ElementWidth, 6);
+            AssertBounds(corrugatedPoly, -0.381, 0.381, -0.009, 0.009);
+        }
+
+        [Fact]
+        public void TooNarrowSegmentsGiveAnEmptyCrossSection()
+        {
+            // The flat parts of the wave would be negative: the profile is not built.
+            TrapezProfileData trapez = new TrapezProfileData { SegmentWidth = 0.1 };
+            Assert.Equal(0, trapez.CreateCrossSectionPoly().PointCount);
+
+            StandingSeamData seam = new StandingSeamData { SegmentWidth = 0.005 };
+            Assert.Equal(0, seam.CreateCrossSectionPoly().PointCount);
+        }
+    }
+}
