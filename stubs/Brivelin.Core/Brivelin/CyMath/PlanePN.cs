@@ -28,5 +28,20 @@ namespace Brivelin.CyMath
 			D = Vector3.DotProduct(Normal, point);
 		}
 
+		/// <summary>
+		/// The point where the line through a and b meets the plane; null when the line runs
+		/// parallel to it.
+		/// </summary>
+		public Vector3 Intersection(Vector3 a, Vector3 b)
+		{
+			Vector3 direction = b - a;
+			double denominator = Vector3.DotProduct(Normal, direction);
+			if (Math.Abs(denominator) < Util.Epsilon)
+			{
+				return null;
+			}
+			return a + direction * ((D - Vector3.DotProduct(Normal, a)) / denominator);
+		}
+
 	}
 }

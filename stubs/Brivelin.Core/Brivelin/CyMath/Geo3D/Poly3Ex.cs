@@ -30,6 +30,15 @@ namespace Brivelin.CyMath.Geo3D
 			tag = source.tag;
 		}
 
+		/// <summary>The contours of the plane polygon at the height z.</summary>
+		public Poly3Ex(Brivelin.CyMath.Geo2D.Poly2Ex source, double z)
+		{
+			foreach (Brivelin.CyMath.Geo2D.Poly2 contour in source.Contours)
+			{
+				contours.Add(new Poly3(contour, z));
+			}
+		}
+
 		public Poly3List Contours { get { return contours; } }
 
 		public int ContourCount { get { return contours.Count; } }

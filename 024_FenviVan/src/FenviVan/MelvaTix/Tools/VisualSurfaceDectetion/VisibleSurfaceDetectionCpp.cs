@@ -384,10 +384,10 @@ namespace FenviVan.MelvaTix.Tools.VisualSurfaceDectetion
                         if (sl == null || sl.Count == 0) continue;
 
                         // b counts as fully covered by a in plan only when the overlap area equals
-                        // b's own projected area. If it also lies nowhere above a's plane, that
-                        // overlap is kept in jointList and later cut out of a as a hole.
+                        // b's own projected area. If it also lies above a's plane, that overlap is
+                        // kept in jointList and later cut out of a as a hole.
                         if (Math.Abs(sl[0].Area - b.p2ex.Area) < 0.000000000001
-                            && !IsPolyPn3InFront(a.ParentFace.plane, b.ParentFace.plane, sl[0]))
+                            && IsPolyPn3InFront(a.ParentFace.plane, b.ParentFace.plane, sl[0]))
                         {
                             //add relative surface to jointList
                             jointList.Add(sl[0]);
@@ -396,10 +396,10 @@ namespace FenviVan.MelvaTix.Tools.VisualSurfaceDectetion
                         foreach (Poly3 jp in sl)
                         {
                             // One point of the overlap lying above a's plane is enough to mark b
-                            // as in front. In that case b is skipped here. Otherwise b's whole
-                            // projected triangle goes into spList, not just the overlap, and the
-                            // loop stops after the first such piece.
-                            if (!IsPolyPn3InFront(a.ParentFace.plane, b.ParentFace.plane, jp))
+                            // as in front. In that case b's whole projected triangle goes into
+                            // spList, not just the overlap, and the loop stops after the first
+                            // such piece. Otherwise b is skipped here.
+                            if (IsPolyPn3InFront(a.ParentFace.plane, b.ParentFace.plane, jp))
                             {
                                 // A zero-area b would only add a degenerate polygon to the union
                                 // and difference, so it is dropped.

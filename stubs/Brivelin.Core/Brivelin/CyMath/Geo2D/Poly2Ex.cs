@@ -1,0 +1,35 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyMath.Geo2D
+{
+	/// <summary>
+	/// A polygon in the plane with holes: the first contour is the outline, the others the holes.
+	/// </summary>
+	[Serializable]
+	public class Poly2Ex
+	{
+		private readonly Poly2List contours = new Poly2List();
+
+		public Poly2Ex() { }
+
+		/// <summary>The polygon seen from the top: x and y of each contour.</summary>
+		public Poly2Ex(Poly3Ex source)
+		{
+			foreach (Poly3 contour in source.Contours)
+			{
+				Poly2 poly = new Poly2();
+				foreach (Vector3 p in contour.Points)
+				{
+					poly.Points.Add(new Vector2(p.x, p.y));
+				}
+				poly.Closed = contour.Closed;
+				contours.Add(poly);
+			}
+		}
+
+		public Poly2List Contours { get { return contours; } }
+	}
+}
