@@ -4,10 +4,18 @@ using Brivelin.CyVisu.SceneGraph;
 namespace Brivelin.CyVisu.Public
 {
 	/// <summary>
-	/// Creates scene nodes and materials.
+	/// The 3D scene of the application: creates scene nodes and materials.
 	/// </summary>
 	public static class SceneManager
 	{
+		public static bool IsInitialized { get; private set; }
+
+		/// <summary>Prepares the scene at start-up.</summary>
+		public static void StartupInitialize()
+		{
+			IsInitialized = true;
+		}
+
 		public static IGeometryNode CreateGeometryNode()
 		{
 			return new GeometryNode();
