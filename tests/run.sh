@@ -1,5 +1,6 @@
 #!/bin/bash
 # Builds everything and runs every test project (bin/*.Tests.dll) under Mono and Xvfb.
+# The assemblies share one application domain: Mono aborts when a second domain loads the core.
 # Writes the closing line "N passed, N failed" to bin/test-summary.txt and prints it.
 set -uo pipefail
 cd "$(dirname "$0")/.."
@@ -8,7 +9,7 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 rm -f bin/TestResults.xml
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -xml bin/TestResults.xml
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
 status=$?
 python3 - <<'PY' | tee bin/test-summary.txt
 import xml.etree.ElementTree as ET

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;

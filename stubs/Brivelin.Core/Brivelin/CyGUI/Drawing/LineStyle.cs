@@ -8,6 +8,8 @@ namespace Brivelin.CyGUI.Drawing
 	{
 		Empty,
 		Solid,
+		/// <summary>The solid line under the name the roof library uses.</summary>
+		Straight = Solid,
 		Filled
 	}
 }

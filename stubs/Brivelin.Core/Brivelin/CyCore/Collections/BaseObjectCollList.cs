@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Brivelin.CyUtil.Collections;
 
-namespace Brivelin.CyCore
+namespace Brivelin.CyCore.Collections
 {
     /// <summary>A collection of references to model objects (a selection, a search result); it does not own them.</summary>
     [Serializable]
