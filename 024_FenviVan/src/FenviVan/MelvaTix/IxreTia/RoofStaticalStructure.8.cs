@@ -1,7 +1,7 @@
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Common;
 using FenviVan.MelvaTix.Elements.Roof;
-using FenviVan.BatiCAM.NcStruct.CAM.Birdmouths;
+using FenviVan.RennotraCAM.NcStruct.CAM.Birdmouths;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyCore;

@@ -20,7 +20,7 @@ using FenviVan.MelvaTix.GeoTools;
 using ConstructionAxis = FenviVan.MelvaTix.Elements.Roof.AECRoofCreasePropertiesData.ConstructionAxis;
 namespace FenviVan.MelvaTix.IxreTia
 {
-  public class RoofStaticalStructure
+  public partial class RoofStaticalStructure
   {
     protected AECRoofElement roof;
     protected BaseObjectCollList constuctAgainList;

@@ -732,7 +732,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             continue;
                         BeamRafter myBeam = (axis.Tag as RafterAxisProps).parentBeam;
                         BeamRafter otherBeam = (otherAxis.Tag as RafterAxisProps).parentBeam;
-                        FenviVan.BatiCAM.NcStruct.CAM.HouseLapJoints.ParaRidgeLap _cut_via_beams = new FenviVan.BatiCAM.NcStruct.CAM.HouseLapJoints.ParaRidgeLap();
+                        FenviVan.RennotraCAM.NcStruct.CAM.HouseLapJoints.ParaRidgeLap _cut_via_beams = new FenviVan.RennotraCAM.NcStruct.CAM.HouseLapJoints.ParaRidgeLap();
                         // The saw's local x gives the lap length, and the depth is taken from the
                         // opposite beam's height.
                         _cut_via_beams.Length = saw.locPt.x;

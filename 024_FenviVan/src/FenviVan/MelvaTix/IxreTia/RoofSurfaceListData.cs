@@ -45,7 +45,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		public RoofSurfaceListData(RoofSurfaceListData source) : base()
 		{
 			if (source == null)
-				throw new BaseArgumentNullException("source", "Trying to initialize a 'TimberListData' object using a null reference.");
+				throw new BaseArgumentNullException("source", "Trying to initialize a 'RoofSurfaceListData' object using a null reference.");
 
 			// Shares the same collection instance with the source rather than copying its
 			// elements, so changes made through either object show in both.
@@ -753,7 +753,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			RoofSurfaceListData data = destination as RoofSurfaceListData;
 
 			if (!(destination is RoofSurfaceListData))
-				throw new BaseArgumentException("Parameter 'destination' is not of type 'TimberListData'.");
+				throw new BaseArgumentException("Parameter 'destination' is not of type 'RoofSurfaceListData'.");
 
 			base.CopyValuesTo(destination);
 

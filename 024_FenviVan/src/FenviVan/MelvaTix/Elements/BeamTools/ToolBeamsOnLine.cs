@@ -44,10 +44,12 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
                 flags = ToolFlags.ContinousUsage;
                 if (cursor == null)
                 {
-                    (cursor as CursorBeamSelect).cursorFlags = FenviVan.MelvaTix.Elements.BeamTools.CursorBeamSelectFlags.boxed |
+                    CursorBeamSelect cur = new CursorBeamSelect(this);
+                    cur.cursorFlags = FenviVan.MelvaTix.Elements.BeamTools.CursorBeamSelectFlags.boxed |
                                                              FenviVan.MelvaTix.Elements.BeamTools.CursorBeamSelectFlags.boxArrow |
                                                              FenviVan.MelvaTix.Elements.BeamTools.CursorBeamSelectFlags.line |
                                                              FenviVan.MelvaTix.Elements.BeamTools.CursorBeamSelectFlags.cross;
+                    this.cursor = cur;
                 }
                 else
                 {

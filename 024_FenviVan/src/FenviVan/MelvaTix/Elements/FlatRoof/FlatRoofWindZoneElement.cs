@@ -1077,6 +1077,21 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         }
       }
 
+      if (m_AreaH != null)
+      {
+        var lineH = new Brivelin.CyGUI.Drawing.LineProperties();
+        lineH.LineStyle = Brivelin.CyGUI.Drawing.LineStyle.Solid;
+        lineH.LineColor = m_ColorAreaH;
+
+        var fillH = new Brivelin.CyCore.Hatchures.HatchFillProperties();
+        fillH.FillStyle = Brivelin.CyGUI.Drawing.FillStyle.Solid;
+        fillH.FillColor = Color.FromArgb(alpha, m_ColorAreaH);
+        foreach (var poly3Ex in m_AreaH)
+        {
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineH, fillH, V2DObjectBehaviorFlags.Visible);
+        }
+      }
+
       if (m_AreaL != null)
       {
         var lineL = new Brivelin.CyGUI.Drawing.LineProperties();
