@@ -1,3 +1,5 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Brivelin.CyMath.Geo2D;
 using FenviVan.MelvaTix.IxreTia;
 using Xunit;
@@ -48,6 +50,26 @@ namespace FenviVan.MelvaTix.Tests
 
             StandingSeamData seam = new StandingSeamData { SegmentWidth = 0.005 };
             Assert.Equal(0, seam.CreateCrossSectionPoly().PointCount);
+        }
+
+        [Fact]
+        public void StoredProfilesLoadWithTheirValues()
+        {
+            StandingSeamData seam = new StandingSeamData { Name = "seam", Create = true, LedgeHeight = 0.05, SegmentWidth = 0.6 };
+            BinaryFormatter formatter = new BinaryFormatter();
+            using (MemoryStream stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, seam);
+                stream.Position = 0;
+                StandingSeamData loaded = (StandingSeamData)formatter.Deserialize(stream);
+
+                Assert.Equal("seam", loaded.Name);
+                Assert.True(loaded.Create);
+                Assert.Equal(0.05, loaded.LedgeHeight);
+                Assert.Equal(0.6, loaded.SegmentWidth);
+                Assert.Equal(0.01, loaded.LedgeWidthTop);
+                Assert.Equal(1, loaded.CntSegments);
+            }
         }
     }
 }
