@@ -24,17 +24,10 @@ namespace Brivelin.CyUtil.IO
             return !string.IsNullOrEmpty(fileName) && FindLoaderByExtension(Path.GetExtension(fileName)) != null;
         }
 
-<<<<<<< HEAD
         /// <summary>The loader that reads the extension (with or without the dot) or the file name's extension, or null.</summary>
         public IFileLoader FindLoaderByExtension(string extension)
         {
             string ext = Normalize(Path.HasExtension(extension) ? Path.GetExtension(extension) : extension);
-=======
-        /// <summary>The loader that reads the extension (with or without the dot), or null.</summary>
-        public IFileLoader FindLoaderByExtension(string extension)
-        {
-            string ext = Normalize(extension);
->>>>>>> part-024
             return Loaders.Find(l => Array.Exists(l.Extensions, e => Normalize(e) == ext));
         }
 
