@@ -1,5 +1,6 @@
 #!/bin/bash
 # Builds everything and runs every test project (bin/*.Tests.dll) under Mono and Xvfb.
+# The assemblies share one application domain: Mono aborts when a second domain loads the core.
 # Writes the closing line "N passed, N failed" to bin/test-summary.txt and prints it.
 set -uo pipefail
 cd "$(dirname "$0")/.."
