@@ -102,6 +102,8 @@ namespace Infragistics.Win.UltraWinToolbars
       return root.CreateInstance();
     }
 
+    /// <summary>Puts a tool in. A tool that already has a place (a root tool, or an instance elsewhere)
+    /// is placed here as a new instance of it.</summary>
     private void Attach(int index, ToolBase tool)
     {
       if (IsRoot)
@@ -110,6 +112,8 @@ namespace Infragistics.Win.UltraWinToolbars
           throw new ArgumentException("A tool with the key " + tool.Key + " already exists.");
         byKey[tool.Key] = tool;
       }
+      else if (tool.owner != null)
+        tool = tool.CreateInstance();
       tool.owner = owner;
       List.Insert(Math.Min(index, List.Count), tool);
     }
