@@ -20,7 +20,7 @@ namespace Infragistics.Win.UltraWinToolbars
     internal override ToolStripItem CreateItemCore(bool inMenu)
     {
       ToolStripSplitButton item = new ToolStripSplitButton();
-      item.ButtonClick += delegate { OnItemClick(null); };
+      item.ButtonClick += delegate { ItemClicked(item, null); };
       item.DropDownOpening += delegate
       {
         if (Control != null && item.DropDownItems.Count == 0)

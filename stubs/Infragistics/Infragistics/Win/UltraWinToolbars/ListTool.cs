@@ -77,7 +77,7 @@ namespace Infragistics.Win.UltraWinToolbars
         entryItem.Name = entry.Key;
         entryItem.Tag = entry;
         entryItem.Checked = DisplayCheckmark && entry.Checked;
-        entryItem.Click += delegate { OnItemClick(current); };
+        entryItem.Click += delegate { ItemClicked(item, current); };
         dropDownItem.DropDownItems.Add(entryItem);
       }
     }

@@ -19,6 +19,7 @@ namespace Infragistics.Win.UltraWinToolbars
     private InstanceProps instanceProps;
     private List<ToolStripItem> items = new List<ToolStripItem>();
     internal IToolsOwner owner;
+    private PopupMenuTool menuOfClick;
 
     protected ToolBase(string key) : base(key)
     {
@@ -60,9 +61,10 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return owner as UltraToolbar; }
     }
 
+    /// <summary>The menu that holds this tool; during a click, the menu (instance) it was clicked in.</summary>
     public PopupMenuTool OwningMenu
     {
-      get { return owner as PopupMenuTool; }
+      get { return menuOfClick ?? owner as PopupMenuTool; }
     }
 
     public RibbonGroup OwningRibbonGroup
@@ -77,7 +79,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public bool OwnerIsMenu
     {
-      get { return owner is PopupMenuTool; }
+      get { return OwningMenu != null; }
     }
 
     public bool OwnerIsRibbonGroup
@@ -120,12 +122,7 @@ namespace Infragistics.Win.UltraWinToolbars
       copy.instanceProps = new InstanceProps(copy);
       copy.items = new List<ToolStripItem>();
       copy.ToolClick = null;
-      copy.OnInstanceCreated(this);
       return copy;
-    }
-
-    internal virtual void OnInstanceCreated(ToolBase source)
-    {
     }
 
     /// <summary>Creates the Windows Forms item that shows this instance in a menu or on a toolbar.</summary>
@@ -148,7 +145,7 @@ namespace Infragistics.Win.UltraWinToolbars
         item = new ToolStripMenuItem();
       else
         item = new ToolStripButton();
-      item.Click += delegate { OnItemClick(null); };
+      item.Click += delegate { ItemClicked(item, null); };
       return item;
     }
 
@@ -210,6 +207,20 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       if (owner != null)
         owner.ToolsChanged();
+    }
+
+    /// <summary>A click on an item of this instance, in the menu that the item was opened from.</summary>
+    internal void ItemClicked(ToolStripItem item, ListToolItem listToolItem)
+    {
+      menuOfClick = item != null && item.OwnerItem != null ? item.OwnerItem.Tag as PopupMenuTool : null;
+      try
+      {
+        OnItemClick(listToolItem);
+      }
+      finally
+      {
+        menuOfClick = null;
+      }
     }
 
     /// <summary>A click on this instance's item.</summary>
