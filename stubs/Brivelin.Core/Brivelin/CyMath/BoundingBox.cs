@@ -1,44 +1,42 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyMath
 {
 	/// <summary>
-	/// Axis-aligned bounds given by their minimum and maximum corner.
+	/// An axis-aligned box that grows by points and other bounds; empty after <see cref="Reset"/>.
 	/// </summary>
 	[Serializable]
-	public class BoundingBox : IBounds
+	public class BoundingBox : BBox3
 	{
-		private Vector3 min;
-		private Vector3 max;
+		public BoundingBox() { }
 
-		public BoundingBox()
+		public BoundingBox(Vector3 min, Vector3 max) : base(min, max) { }
+
+		/// <summary>Empties the box.</summary>
+		public void Reset()
 		{
-			min = new Vector3(double.MaxValue, double.MaxValue, double.MaxValue);
-			max = new Vector3(double.MinValue, double.MinValue, double.MinValue);
+			min.Set(double.MaxValue, double.MaxValue, double.MaxValue);
+			max.Set(double.MinValue, double.MinValue, double.MinValue);
 		}
 
-		public BoundingBox(Vector3 min, Vector3 max)
+		public void AddPoint(double x, double y, double z)
 		{
-			this.min = new Vector3(min);
-			this.max = new Vector3(max);
+			Add(new Vector3(x, y, z));
 		}
 
-		public Vector3 Min { get { return min; } }
-
-		public Vector3 Max { get { return max; } }
-
-		public bool IsEmpty { get { return min.x > max.x; } }
-
-		public bool IntersectsBounds(IBounds bounds)
+		/// <summary>Grows the box by the other bounds; empty bounds add nothing.</summary>
+		public void AddBounds(IBounds bounds)
 		{
-			BoundingBox box = bounds as BoundingBox;
-			if (box == null || IsEmpty || box.IsEmpty)
+			BBox3 box = bounds as BBox3;
+			if (box != null)
+				Add(box);
+			else if (bounds != null && bounds.BoxMin.x <= bounds.BoxMax.x)
 			{
-				return false;
+				Add(bounds.BoxMin);
+				Add(bounds.BoxMax);
 			}
-			return min.x <= box.max.x && max.x >= box.min.x && min.y <= box.max.y && max.y >= box.min.y
-				&& min.z <= box.max.z && max.z >= box.min.z;
 		}
 	}
 }

@@ -7,6 +7,8 @@ namespace Brivelin.CyGUI.Base
 	/// <summary>
 	/// The core's dialog: a fixed dialog form with OK and Cancel buttons below its content. When it
 	/// closes it raises <see cref="FinishingDialog"/> with the result; a handler may cancel the closing.
+	/// It initialises itself on load (OnInitDialog) and moves its data with UpdateDialogData on Apply
+	/// and OK; its flags add Apply, Help and a status bar.
 	/// </summary>
 	public class CyDialog : Form
 	{
@@ -14,6 +16,10 @@ namespace Brivelin.CyGUI.Base
 		protected Button btnCancel;
 		private readonly FlowLayoutPanel buttonPanel;
 		private CyDialogData dialogData;
+		private readonly ToolTip toolTips = new ToolTip();
+
+		/// <summary>Set while the dialog moves data between its controls and its model.</summary>
+		protected bool updatingDialogData;
 
 		public CyDialog()
 		{
@@ -40,6 +46,34 @@ namespace Brivelin.CyGUI.Base
 			MinimizeBox = false;
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
+		}
+
+		public CyDialog(DialogCreateFlags flags)
+			: this()
+		{
+			if ((flags & DialogCreateFlags.Apply) != 0)
+			{
+				Button btnApply = new Button();
+				btnApply.Name = "btnApply";
+				btnApply.Text = "Apply";
+				btnApply.Click += delegate { UpdateDialogData(true); };
+				buttonPanel.Controls.Add(btnApply);
+			}
+			if ((flags & DialogCreateFlags.HelpButton) != 0)
+			{
+				HelpButton = true;
+			}
+			if ((flags & DialogCreateFlags.StatusBar) != 0)
+			{
+				StatusStrip statusBar = new StatusStrip();
+				statusBar.Name = "statusBar";
+				Controls.Add(statusBar);
+			}
+		}
+
+		public ToolTip ToolTips
+		{
+			get { return toolTips; }
 		}
 
 		/// <summary>The data handed to <see cref="ShowDialog(IWin32Window, CyDialogData)"/>.</summary>
@@ -69,8 +103,18 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
+		{
+		}
+
+		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
+		{
+			return UpdateDialogDataResult.None;
+		}
+
 		protected override void OnLoad(System.EventArgs e)
 		{
+			OnInitDialog(this, new CyInitDialogEventArgs());
 			// The content was laid out for the client area above the buttons.
 			ClientSize = new Size(ClientSize.Width, ClientSize.Height + buttonPanel.Height);
 			base.OnLoad(e);
@@ -89,6 +133,10 @@ namespace Brivelin.CyGUI.Base
 			{
 				e.Cancel = true;
 				DialogResult = DialogResult.None;
+			}
+			else if (args.Result == DialogResult.OK)
+			{
+				UpdateDialogData(true);
 			}
 		}
 	}

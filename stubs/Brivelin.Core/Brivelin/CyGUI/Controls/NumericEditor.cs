@@ -79,6 +79,15 @@ namespace Brivelin.CyGUI.Controls
 
 		public NumericValueType ValueType { get; set; }
 
+		public bool Editable
+		{
+			get { return !textBox.ReadOnly; }
+			set { textBox.ReadOnly = !value; }
+		}
+
+		/// <summary>The width of the editor's caption.</summary>
+		public int LabelWidth { get; set; }
+
 		public void BeginInit()
 		{
 		}

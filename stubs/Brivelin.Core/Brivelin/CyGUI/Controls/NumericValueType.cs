@@ -7,6 +7,7 @@ namespace Brivelin.CyGUI.Controls
 	public enum NumericValueType
 	{
 		Default,
-		Length
+		Length,
+		Millimeter
 	}
 }
