@@ -79,11 +79,15 @@ namespace Brivelin.Core.Tests
 	}
 
 	/// <summary>
-	/// Gives each test its own program data folder and user folder, with the line types loaded.
+	/// Gives each test its own program data folder and user folder, with the line types loaded;
+	/// the folders in use before are restored afterwards.
 	/// </summary>
 	public abstract class DataFolderTest : IDisposable
 	{
 		protected readonly string Folder = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
+
+		private readonly string appDataPath = GlobalConfig.AppDataPath;
+		private readonly string userDataPath = GlobalConfig.UserDataPath;
 
 		protected DataFolderTest()
 		{
@@ -95,6 +99,10 @@ namespace Brivelin.Core.Tests
 
 		public void Dispose()
 		{
+			GlobalConfig.AppDataPath = appDataPath;
+			GlobalConfig.UserDataPath = userDataPath;
+			GlobalConfig.Initialize();
+			LineProperties.LoadUserTypes();
 			if (Directory.Exists(Folder))
 			{
 				Directory.Delete(Folder, true);
