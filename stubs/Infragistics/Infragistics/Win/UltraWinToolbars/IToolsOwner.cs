@@ -10,11 +10,15 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>What holds a tools collection: the manager (root tools), a toolbar, a popup menu, a ribbon group.</summary>
+  /// <summary>What holds a tools collection: the manager (root tools), a toolbar, a popup menu, a ribbon
+  /// group, the quick access toolbar.</summary>
   internal interface IToolsOwner
   {
     UltraToolbarsManager Manager { get; }
 
-    void ToolsChanged();
+    ToolsCollection Tools { get; }
+
+    /// <summary>The strips that show the tools, each with whether it is a menu.</summary>
+    IEnumerable<KeyValuePair<ToolStrip, bool>> Strips { get; }
   }
 }

@@ -37,16 +37,19 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return ToolbarsManager; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
-      PopupMenuTool root = (RootTool as PopupMenuTool) ?? this;
-      foreach (ToolBase user in root.SharedProps.Users)
-        foreach (ToolStripItem item in user.Items)
-        {
-          ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
-          if (dropDownItem != null)
-            ToolsCollection.Fill(dropDownItem.DropDownItems, root.tools, true);
-        }
+      get
+      {
+        PopupMenuTool root = (RootTool as PopupMenuTool) ?? this;
+        foreach (ToolBase user in root.SharedProps.Users)
+          foreach (ToolStripItem item in user.Items)
+          {
+            ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
+            if (dropDownItem != null)
+              yield return new KeyValuePair<ToolStrip, bool>(dropDownItem.DropDown, true);
+          }
+      }
     }
 
     internal override ToolStripItem CreateItemCore(bool inMenu)
@@ -56,8 +59,8 @@ namespace Infragistics.Win.UltraWinToolbars
         item = new ToolStripMenuItem();
       else
         item = new ToolStripDropDownButton();
-      ToolsCollection.Fill(item.DropDownItems, Tools, true);
-      item.DropDownOpening += delegate { ToolsCollection.Fill(item.DropDownItems, Tools, true); };
+      ToolsCollection.Fill(item.DropDown, Tools, true);
+      item.DropDownOpening += delegate { ToolsCollection.Fill(item.DropDown, Tools, true); };
       return item;
     }
 
@@ -82,8 +85,8 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       ContextMenuStrip menu = new ContextMenuStrip();
       menu.Name = Key;
-      ToolsCollection.Fill(menu.Items, Tools, true);
-      menu.Opening += delegate { ToolsCollection.Fill(menu.Items, Tools, true); };
+      ToolsCollection.Fill(menu, Tools, true);
+      menu.Opening += delegate { ToolsCollection.Fill(menu, Tools, true); };
       return menu;
     }
   }

@@ -35,10 +35,13 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return ribbon.Manager; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
-      if (strip != null)
-        ToolsCollection.Fill(strip.Items, tools, false);
+      get
+      {
+        if (strip != null)
+          yield return new KeyValuePair<ToolStrip, bool>(strip, false);
+      }
     }
   }
 }

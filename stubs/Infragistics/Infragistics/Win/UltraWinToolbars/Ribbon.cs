@@ -102,7 +102,7 @@ namespace Infragistics.Win.UltraWinToolbars
         quickAccessToolbar.strip = new ToolStrip();
         quickAccessToolbar.strip.Dock = DockStyle.Top;
         panel.Controls.Add(quickAccessToolbar.strip);
-        ToolsCollection.Fill(quickAccessToolbar.strip.Items, quickAccessToolbar.Tools, false);
+        ToolsCollection.Fill(quickAccessToolbar.strip, quickAccessToolbar.Tools, false);
         Arrange();
       }
       return panel;

@@ -10,13 +10,15 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>A group of tools on a ribbon tab: a captioned section of the tab's strip.</summary>
+  /// <summary>A group of tools on a ribbon tab: a group box with the caption, holding a strip of the tools.</summary>
   public class RibbonGroup : KeyedSubObjectBase, IToolsOwner
   {
     private readonly ToolsCollection tools;
     private string caption;
     private bool visible = true;
     internal RibbonTab tab;
+    private GroupBox box;
+    private ToolStrip strip;
 
     public RibbonGroup(string key) : base(key)
     {
@@ -31,7 +33,12 @@ namespace Infragistics.Win.UltraWinToolbars
     public string Caption
     {
       get { return caption ?? string.Empty; }
-      set { caption = value; Refresh(); }
+      set
+      {
+        caption = value;
+        if (box != null)
+          box.Text = Caption;
+      }
     }
 
     public bool Visible
@@ -55,9 +62,31 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return tab != null ? tab.Manager : null; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
-      Refresh();
+      get
+      {
+        if (strip != null)
+          yield return new KeyValuePair<ToolStrip, bool>(strip, false);
+      }
+    }
+
+    internal GroupBox EnsureBox()
+    {
+      if (box == null)
+      {
+        box = new GroupBox();
+        box.Name = Key;
+        box.Text = Caption;
+        box.Tag = this;
+        box.AutoSize = true;
+        strip = new ToolStrip();
+        strip.Dock = DockStyle.Fill;
+        strip.GripStyle = ToolStripGripStyle.Hidden;
+        box.Controls.Add(strip);
+        ToolsCollection.Fill(strip, tools, false);
+      }
+      return box;
     }
 
     private void Refresh()

@@ -10,8 +10,7 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>A tab of the ribbon: a tab page with one strip that shows its groups one after another, each
-  /// begun by its caption.</summary>
+  /// <summary>A tab of the ribbon: a tab page that shows its groups side by side.</summary>
   public class RibbonTab : KeyedSubObjectBase
   {
     private readonly RibbonGroupsCollection groups;
@@ -19,7 +18,7 @@ namespace Infragistics.Win.UltraWinToolbars
     private bool visible = true;
     internal Ribbon ribbon;
     private TabPage page;
-    private ToolStrip strip;
+    private FlowLayoutPanel panel;
 
     public RibbonTab(string key) : base(key)
     {
@@ -75,10 +74,9 @@ namespace Infragistics.Win.UltraWinToolbars
         page = new TabPage(Caption);
         page.Name = Key;
         page.Tag = this;
-        strip = new ToolStrip();
-        strip.Dock = DockStyle.Fill;
-        strip.Tag = this;
-        page.Controls.Add(strip);
+        panel = new FlowLayoutPanel();
+        panel.Dock = DockStyle.Fill;
+        page.Controls.Add(panel);
         Refresh();
       }
       return page;
@@ -90,28 +88,20 @@ namespace Infragistics.Win.UltraWinToolbars
       {
         page.Dispose();
         page = null;
-        strip = null;
+        panel = null;
       }
     }
 
     internal void Refresh()
     {
-      if (strip == null)
+      if (panel == null)
         return;
-      strip.Items.Clear();
+      panel.SuspendLayout();
+      panel.Controls.Clear();
       foreach (RibbonGroup group in groups)
-      {
-        if (!group.Visible)
-          continue;
-        if (strip.Items.Count > 0)
-          strip.Items.Add(new ToolStripSeparator());
-        ToolStripLabel label = new ToolStripLabel(group.Caption);
-        label.Name = group.Key;
-        label.Tag = group;
-        strip.Items.Add(label);
-        foreach (ToolBase tool in group.Tools)
-          strip.Items.Add(tool.CreateItem(false));
-      }
+        if (group.Visible)
+          panel.Controls.Add(group.EnsureBox());
+      panel.ResumeLayout();
     }
   }
 }

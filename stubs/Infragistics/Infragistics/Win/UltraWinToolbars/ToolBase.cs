@@ -206,7 +206,7 @@ namespace Infragistics.Win.UltraWinToolbars
     internal void OwnerToolsChanged()
     {
       if (owner != null)
-        owner.ToolsChanged();
+        owner.Tools.Refill();
     }
 
     /// <summary>A click on an item of this instance, in the menu that the item was opened from.</summary>

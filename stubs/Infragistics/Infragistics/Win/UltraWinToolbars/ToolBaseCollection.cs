@@ -41,7 +41,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public int Add(ToolBase tool)
     {
-      Insert(List.Count, tool);
+      Appended(Attach(List.Count, tool));
       return List.Count - 1;
     }
 
@@ -49,13 +49,16 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       foreach (ToolBase tool in tools)
         Attach(List.Count, tool);
-      Changed();
+      Refill();
     }
 
     public void Insert(int index, ToolBase tool)
     {
-      Attach(index, tool);
-      Changed();
+      ToolBase placed = Attach(index, tool);
+      if (List.IndexOf(placed) == List.Count - 1)
+        Appended(placed);
+      else
+        Refill();
     }
 
     public ToolBase AddTool(string key)
@@ -74,7 +77,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       if (List.Remove(tool))
         Detach(tool);
-      Changed();
+      Refill();
     }
 
     public void RemoveAt(int index)
@@ -82,7 +85,7 @@ namespace Infragistics.Win.UltraWinToolbars
       ToolBase tool = List[index];
       List.RemoveAt(index);
       Detach(tool);
-      Changed();
+      Refill();
     }
 
     public void Clear()
@@ -90,7 +93,7 @@ namespace Infragistics.Win.UltraWinToolbars
       foreach (ToolBase tool in List.ToArray())
         Detach(tool);
       List.Clear();
-      Changed();
+      Refill();
     }
 
     private ToolBase InstanceOf(string key)
@@ -104,7 +107,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     /// <summary>Puts a tool in. A tool that already has a place (a root tool, or an instance elsewhere)
     /// is placed here as a new instance of it.</summary>
-    private void Attach(int index, ToolBase tool)
+    private ToolBase Attach(int index, ToolBase tool)
     {
       if (IsRoot)
       {
@@ -116,6 +119,7 @@ namespace Infragistics.Win.UltraWinToolbars
         tool = tool.CreateInstance();
       tool.owner = owner;
       List.Insert(Math.Min(index, List.Count), tool);
+      return tool;
     }
 
     private void Detach(ToolBase tool)
@@ -144,25 +148,46 @@ namespace Infragistics.Win.UltraWinToolbars
           removed = true;
         }
       if (removed)
-        Changed();
+        Refill();
     }
 
-    private void Changed()
+    /// <summary>Shows a tool added at the end on the owner's strips.</summary>
+    private void Appended(ToolBase tool)
     {
-      owner.ToolsChanged();
+      foreach (KeyValuePair<ToolStrip, bool> strip in owner.Strips)
+      {
+        if (tool.InstanceProps.IsFirstInGroup && strip.Key.Items.Count > 0)
+          strip.Key.Items.Add(new ToolStripSeparator());
+        strip.Key.Items.Add(tool.CreateItem(strip.Value));
+      }
+    }
+
+    /// <summary>Fills the owner's strips again.</summary>
+    internal void Refill()
+    {
+      foreach (KeyValuePair<ToolStrip, bool> strip in new List<KeyValuePair<ToolStrip, bool>>(owner.Strips))
+        Fill(strip.Key, this, strip.Value);
     }
 
     /// <summary>Fills a menu, drop-down or strip with the items of these tools, a separator before each
     /// tool that begins a group.</summary>
-    internal static void Fill(ToolStripItemCollection target, ToolBaseCollection tools, bool inMenu)
+    internal static void Fill(ToolStrip strip, ToolBaseCollection tools, bool inMenu)
     {
-      // The old items are only taken out (not disposed): one of them may be the item being clicked.
-      target.Clear();
-      foreach (ToolBase tool in tools.List.ToArray())
+      strip.SuspendLayout();
+      try
       {
-        if (tool.InstanceProps.IsFirstInGroup && target.Count > 0)
-          target.Add(new ToolStripSeparator());
-        target.Add(tool.CreateItem(inMenu));
+        // The old items are only taken out (not disposed): one of them may be the item being clicked.
+        strip.Items.Clear();
+        foreach (ToolBase tool in tools.List.ToArray())
+        {
+          if (tool.InstanceProps.IsFirstInGroup && strip.Items.Count > 0)
+            strip.Items.Add(new ToolStripSeparator());
+          strip.Items.Add(tool.CreateItem(inMenu));
+        }
+      }
+      finally
+      {
+        strip.ResumeLayout();
       }
     }
   }

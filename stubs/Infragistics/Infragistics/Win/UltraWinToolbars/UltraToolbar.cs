@@ -115,10 +115,13 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return manager; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
-      if (strip != null)
-        ToolsCollection.Fill(strip.Items, tools, strip is MenuStrip);
+      get
+      {
+        if (strip != null)
+          yield return new KeyValuePair<ToolStrip, bool>(strip, strip is MenuStrip);
+      }
     }
 
     internal ToolStrip EnsureStrip()
@@ -132,7 +135,7 @@ namespace Infragistics.Win.UltraWinToolbars
         strip.Visible = visible;
         if (DockedPosition == DockedPosition.Left || DockedPosition == DockedPosition.Right)
           strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
-        ToolsCollection.Fill(strip.Items, tools, strip is MenuStrip);
+        ToolsCollection.Fill(strip, tools, strip is MenuStrip);
       }
       return strip;
     }

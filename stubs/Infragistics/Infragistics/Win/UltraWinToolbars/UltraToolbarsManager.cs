@@ -162,7 +162,7 @@ namespace Infragistics.Win.UltraWinToolbars
           if (shown == null)
             e.Cancel = true;
           else
-            ToolsCollection.Fill(current.Items, shown.Tools, true);
+            ToolsCollection.Fill(current, shown.Tools, true);
         };
         contextMenus[control] = menu;
       }
@@ -175,7 +175,7 @@ namespace Infragistics.Win.UltraWinToolbars
         return;
       }
       menu.Name = popupMenuKey;
-      ToolsCollection.Fill(menu.Items, popup.Tools, true);
+      ToolsCollection.Fill(menu, popup.Tools, true);
       control.ContextMenuStrip = menu;
     }
 
@@ -191,8 +191,9 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return this; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
+      get { yield break; }
     }
 
     /// <summary>Removes the instances of a removed root tool from the toolbars, menus and ribbon.</summary>
