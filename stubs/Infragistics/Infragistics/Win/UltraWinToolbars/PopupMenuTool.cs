@@ -52,11 +52,24 @@ namespace Infragistics.Win.UltraWinToolbars
       }
     }
 
+    /// <summary>A menu item, or on a toolbar a drop-down button; with a segmented arrow the button part
+    /// (a split button, or a click on the menu item) raises ToolClick.</summary>
     internal override ToolStripItem CreateItemCore(bool inMenu)
     {
+      bool segmented = DropDownArrowStyle == DropDownArrowStyle.Segmented || DropDownArrowStyle == DropDownArrowStyle.SegmentedStateButton;
       ToolStripDropDownItem item;
       if (inMenu)
+      {
         item = new ToolStripMenuItem();
+        if (segmented)
+          item.Click += delegate { ItemClicked(item, null); };
+      }
+      else if (segmented)
+      {
+        ToolStripSplitButton split = new ToolStripSplitButton();
+        split.ButtonClick += delegate { ItemClicked(split, null); };
+        item = split;
+      }
       else
         item = new ToolStripDropDownButton();
       ToolsCollection.Fill(item.DropDown, Tools, true);
