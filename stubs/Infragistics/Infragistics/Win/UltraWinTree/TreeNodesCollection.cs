@@ -41,16 +41,6 @@ namespace Infragistics.Win.UltraWinTree
       }
     }
 
-    public bool Exists(string key)
-    {
-      return nodes.IndexOfKey(key) >= 0;
-    }
-
-    public UltraTreeNode Add()
-    {
-      return Add(new UltraTreeNode());
-    }
-
     public UltraTreeNode Add(string key)
     {
       return Add(new UltraTreeNode(key));
@@ -66,12 +56,6 @@ namespace Infragistics.Win.UltraWinTree
       nodes.Add(node);
       node.OnAdded();
       return node;
-    }
-
-    public void AddRange(UltraTreeNode[] newNodes)
-    {
-      foreach (UltraTreeNode node in newNodes)
-        Add(node);
     }
 
     public UltraTreeNode Insert(int index, UltraTreeNode node)

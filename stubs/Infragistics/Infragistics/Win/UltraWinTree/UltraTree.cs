@@ -72,21 +72,11 @@ namespace Infragistics.Win.UltraWinTree
       return GetNodeAt(point) as UltraTreeNode;
     }
 
-    public UltraTreeNode GetNodeFromPoint(int x, int y)
-    {
-      return GetNodeAt(x, y) as UltraTreeNode;
-    }
-
     /// <summary>The node of the key anywhere in the tree, or null.</summary>
     public UltraTreeNode GetNodeByKey(string key)
     {
       TreeNode[] found = base.Nodes.Find(key, true);
       return found.Length > 0 ? found[0] as UltraTreeNode : null;
-    }
-
-    public void ExpandAll(ExpandAllType type)
-    {
-      ExpandAll();
     }
 
     public void BeginInit()

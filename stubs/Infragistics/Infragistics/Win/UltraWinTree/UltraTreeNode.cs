@@ -126,6 +126,12 @@ namespace Infragistics.Win.UltraWinTree
 
     public bool Visible { get; set; } = true;
 
+    /// <summary>Expands the node and its descendants (those without children have nothing to show).</summary>
+    public void ExpandAll(ExpandAllType type)
+    {
+      ExpandAll();
+    }
+
     /// <summary>Starts editing the node's text, where the node or the tree allows it.</summary>
     public new void BeginEdit()
     {
