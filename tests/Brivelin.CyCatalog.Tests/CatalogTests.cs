@@ -19,9 +19,11 @@ namespace Brivelin.CyCatalog.Tests
     /// <summary>
     /// The catalogue jobs of part 027 on a database folder made in a temp folder.
     /// </summary>
-    public class CatalogTests
+    public class CatalogTests : System.IDisposable
     {
         readonly string db;
+        readonly string appDataPath = GlobalConfig.AppDataPath;
+        readonly System.Globalization.CultureInfo culture = Application.CurrentCulture;
 
         public CatalogTests()
         {
@@ -29,6 +31,14 @@ namespace Brivelin.CyCatalog.Tests
             GlobalConfig.AppDataPath = root;
             db = GlobalConfig.DatabasePath;
             Directory.CreateDirectory(db);
+        }
+
+        public void Dispose()
+        {
+            string root = GlobalConfig.AppDataPath;
+            GlobalConfig.AppDataPath = appDataPath;
+            Application.CurrentCulture = culture;
+            Directory.Delete(root, true);
         }
 
         string Producer(string name, string products)
@@ -67,6 +77,8 @@ namespace Brivelin.CyCatalog.Tests
             catalog.SearchProducts("DOOR");
             Assert.Equal(new[] { "Acme" }, Texts(catalog.ProducerTree.Nodes));
             Assert.Equal(new[] { "Doors", "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes));
+            catalog.ExpandNode(catalog.ProducerTree.Nodes[0].Nodes[0]);
+            Assert.Equal(new[] { "Front door" }, Texts(catalog.ProducerTree.Nodes[0].Nodes[0].Nodes));
 
             // The database's category file offers the categories that a producer supports.
             Application.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
@@ -106,6 +118,17 @@ namespace Brivelin.CyCatalog.Tests
             ArrayList hits = handler.GetItemsForProducer(producer, new ProducerCatalogFilterProduct("", "win", CatalogFilterEnum.Textphrase, false));
             Assert.Equal(new[] { "Window" }, hits.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
             Assert.Empty(handler.GetItemsForProducer(producer, null));
+        }
+
+        [Fact]
+        public void ProductsCarryTheirPdfSheetAndFollowingProductsStay()
+        {
+            string acme = Producer("Acme", "<ASSEMBLY id='A1' name='Door' synonyms='C1;'><PRODUCT_INFO><MEDIA src='media/door.pdf'/></PRODUCT_INFO></ASSEMBLY><ASSEMBLY id='A2' name='Gate' synonyms='C1;'/><ASSEMBLY id='A3' name='Hatch' synonyms='C1;'/>");
+            File.WriteAllBytes(Path.Combine(acme, "media", "door.pdf"), new byte[] { 1, 2 });
+            ProducerCatalogHandler handler = new ProducerCatalogHandler(db);
+            ArrayList items = handler.GetItemsForProducer((CatalogTreeNodeProducerInfo)handler.GetProducerAscending()[0], new ProducerCatalogFilterProduct("", "", CatalogFilterEnum.Category, false));
+            Assert.Equal(new[] { "Door", "Gate", "Hatch" }, items.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
+            Assert.Equal(new byte[] { 1, 2 }, ((CatalogTreeNodeProduct)items[0]).PdfData);
         }
 
         [Fact]
@@ -199,11 +222,11 @@ namespace Brivelin.CyCatalog.Tests
             string dir = Path.Combine(db, "Addresses");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "Categories.xml"), "<Categories><Category ID='1' Name='Roofing'/><MainCategory ID='1' Name='Construction'/></Categories>");
-            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<Professions><Occupations><Occupation ID='1' Name='Roofer'/></Occupations><OccupationGroup ID='1' Names='1' Categories='1' MainCategories='1'/></Professions>");
+            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<Professions><Occupations><Occupation ID='1' Name='Roofer'/></Occupations><OccupationGroup ID='0' Names='1' Categories='1' MainCategories='1'/></Professions>");
             File.WriteAllText(Path.Combine(dir, "Countries.xml"), "<Countries><Germany><FederaleState ID='BY' Name='Bavaria'/></Germany></Countries>");
             File.WriteAllText(Path.Combine(dir, "Addresses.xml"), "<CatalogEntries><Entries>"
-                + "<Entry Company='Alpha Roofs' Name='Maier' FirstName='Eva' PostalCode='80331' Town='Munich' WorkingStatus='0'><OccupationGroup ID='1'><Names ID='1'/><Category ID='1'/><MainCategory ID='1'/><WorkingRadius ID='BY'/></OccupationGroup></Entry>"
-                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin'><OccupationGroup ID='1'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
+                + "<Entry Company='Alpha Roofs' Name='Maier' FirstName='Eva' PostalCode='80331' Town='Munich' WorkingStatus='0'><OccupationGroup ID='0'><Names ID='1'/><Category ID='1'/><MainCategory ID='1'/><WorkingRadius ID='BY'/></OccupationGroup></Entry>"
+                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin'><OccupationGroup ID='0'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
                 + "</Entries></CatalogEntries>");
         }
 
@@ -232,6 +255,14 @@ namespace Brivelin.CyCatalog.Tests
             Assert.Equal("Alpha Roofing", written[0].Company);
             Assert.Equal(new[] { "Roofer" }, written[0].BusinessesInfo.Names);
             Assert.Equal(new[] { "Bavaria" }, written[0].WorkingRadius);
+
+            // The lists grow: a new category and a new occupation group under IDs not yet taken.
+            BusinessSegmentInfo group = handler.AddOccupationGroup("Plumber");
+            handler.AddCategory("Plumbing");
+            Assert.NotEqual("0", group.ID);
+            AddressDataHandler reread = new AddressDataHandler();
+            Assert.True(reread.Categories.ContainsValue("Plumbing"));
+            Assert.Equal(2, reread.OccupationGroups.Count);
         }
 
         [Fact]
@@ -268,6 +299,19 @@ namespace Brivelin.CyCatalog.Tests
         static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
+        /// Shows the dialog modally, lets the user work in it and then press one of its buttons.
+        /// </summary>
+        static void Answer(Form dialog, System.Action<Form> work, System.Func<Form, IButtonControl> button)
+        {
+            dialog.Shown += delegate
+            {
+                work(dialog);
+                ((Button)button(dialog)).PerformClick();
+            };
+            dialog.ShowDialog();
         }
 
         [Fact]
@@ -308,21 +352,23 @@ namespace Brivelin.CyCatalog.Tests
                 new FileChunk(new FourCC("INFO"), Encoding.UTF8.GetBytes("<ProductData ProductName='Door' CompanyName='Acme'/>")));
             string pdf = Path.Combine(dir, "sheet.pdf");
             File.WriteAllBytes(pdf, new byte[] { 37, 80, 68, 70 });
+            string shownProduct = null;
 
             using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
             {
-                dialog.Show();
-                ComboBox chunkType = Find<ComboBox>(dialog, "cboChunkType"), operation = Find<ComboBox>(dialog, "cboOperation");
-                Assert.Equal("Door", Find<TextBox>(dialog, "txtProduct").Text);
-                Find<TextBox>(dialog, "txtProduct").Text = "Gate";
-                operation.SelectedIndex = 2;   // Replace
-                chunkType.SelectedIndex = 1;   // PDF page
-                Assert.Equal(0, operation.SelectedIndex);
-                Find<TextBox>(dialog, "txtPdfFile").Text = pdf;
-                operation.SelectedIndex = 1;   // Add
-                ((Button)dialog.AcceptButton).PerformClick();
+                Answer(dialog, d =>
+                {
+                    ComboBox chunkType = Find<ComboBox>(d, "cboChunkType"), operation = Find<ComboBox>(d, "cboOperation");
+                    shownProduct = Find<TextBox>(d, "txtProduct").Text;
+                    Find<TextBox>(d, "txtProduct").Text = "Gate";
+                    operation.SelectedIndex = 2;   // Replace
+                    chunkType.SelectedIndex = 1;   // PDF page, its operation still None
+                    Find<TextBox>(d, "txtPdfFile").Text = pdf;
+                    operation.SelectedIndex = 1;   // Add
+                }, d => d.AcceptButton);
             }
 
+            Assert.Equal("Door", shownProduct);
             BrivelinFile written = new BrivelinFile();
             Assert.True(written.Read(symbol));
             Assert.Equal(new[] { "GEOM", "INFO", "PDF " }, written.Chunks.Select(ch => ch.ChunkID.ToString()));
@@ -331,29 +377,25 @@ namespace Brivelin.CyCatalog.Tests
         }
 
         [Fact]
-        public void ChunkRemoveDropsOnlyThatChunkAndNoneLeavesFile()
+        public void ChunkRemoveDropsOnlyThatChunkAndCancelLeavesFile()
         {
             string symbol = SymbolFile(GlobalConfig.AppDataPath, "s.cyy",
                 new FileChunk(new FourCC("INFO"), Encoding.UTF8.GetBytes("<ProductData/>")),
                 new FileChunk(new FourCC("PDF "), new byte[] { 1 }));
-            using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
+            System.Action<Form> remove = d =>
             {
-                dialog.Show();
-                Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
-                Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;   // Remove
-                ((Button)dialog.CancelButton).PerformClick();
-            }
+                Find<ComboBox>(d, "cboChunkType").SelectedIndex = 1;
+                Find<ComboBox>(d, "cboOperation").SelectedIndex = 4;   // Remove
+            };
             BrivelinFile file = new BrivelinFile();
+
+            using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
+                Answer(dialog, remove, d => d.CancelButton);
             file.Read(symbol);
             Assert.Equal(2, file.Chunks.Count);
 
             using (SymbolChunkEditDialog dialog = new SymbolChunkEditDialog(symbol))
-            {
-                dialog.Show();
-                Find<ComboBox>(dialog, "cboChunkType").SelectedIndex = 1;
-                Find<ComboBox>(dialog, "cboOperation").SelectedIndex = 4;
-                ((Button)dialog.AcceptButton).PerformClick();
-            }
+                Answer(dialog, remove, d => d.AcceptButton);
             file.Read(symbol);
             Assert.Equal(new[] { "INFO" }, file.Chunks.Select(ch => ch.ChunkID.ToString()));
         }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyUtil.Collections;
 
 namespace Brivelin.CyCore

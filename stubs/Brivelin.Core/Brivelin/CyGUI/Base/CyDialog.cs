@@ -1,54 +1,46 @@
 // Stand-in for the program's missing core framework.
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// The program's dialog base: a form with OK, Cancel and the buttons its flags ask for. It initialises itself
-	/// on load (OnInitDialog), asks OnFinishingDialog before it closes (a cancelled finish keeps it open),
-	/// moves its data with UpdateDialogData on OK and Apply, and focuses initiallyFocusedControl when shown.
+	/// The core's dialog: a fixed dialog form with OK and Cancel buttons below its content. When it
+	/// closes it raises <see cref="FinishingDialog"/> with the result; a handler may cancel the closing.
+	/// It initialises itself on load (OnInitDialog) and moves its data with UpdateDialogData on Apply
+	/// and OK; its flags add Apply, Help and a status bar.
 	/// </summary>
 	public class CyDialog : Form
 	{
 		protected Button btnOK;
 		protected Button btnCancel;
+		private readonly FlowLayoutPanel buttonPanel;
+		private CyDialogData dialogData;
+		private readonly ToolTip toolTips = new ToolTip();
+
+		/// <summary>Set while the dialog moves data between its controls and its model.</summary>
 		protected bool updatingDialogData;
 		/// <summary>The control that has the focus when the dialog opens.</summary>
 		protected Control initiallyFocusedControl;
 
-		private readonly ToolTip toolTips = new ToolTip();
-		private readonly FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
-		private CyDialogData dialogData;
-
-		public CyDialog() : this(DialogCreateFlags.StdButtons) { }
-
-		public CyDialog(DialogCreateFlags flags)
+		public CyDialog()
 		{
+			btnOK = new Button();
+			btnOK.Name = "btnOK";
+			btnOK.Text = "OK";
+			btnOK.DialogResult = DialogResult.OK;
+			btnCancel = new Button();
+			btnCancel.Name = "btnCancel";
+			btnCancel.Text = "Cancel";
+			btnCancel.DialogResult = DialogResult.Cancel;
+			buttonPanel = new FlowLayoutPanel();
 			buttonPanel.Name = "buttonPanel";
 			buttonPanel.Dock = DockStyle.Bottom;
 			buttonPanel.FlowDirection = FlowDirection.RightToLeft;
 			buttonPanel.Height = 35;
-			// Every dialog has OK and Cancel; the flags add Apply, Help and a status bar.
-			btnCancel = AddButton("btnCancel", "Cancel", DialogResult.Cancel);
-			btnOK = AddButton("btnOK", "OK", DialogResult.OK);
-			if ((flags & DialogCreateFlags.Apply) != 0)
-			{
-				Button apply = AddButton("btnApply", "Apply", DialogResult.None);
-				apply.Click += delegate { UpdateDialogData(true); };
-			}
-			if ((flags & DialogCreateFlags.HelpButton) != 0)
-			{
-				HelpButton = true;
-			}
+			buttonPanel.Controls.Add(btnCancel);
+			buttonPanel.Controls.Add(btnOK);
 			Controls.Add(buttonPanel);
-			if ((flags & DialogCreateFlags.StatusBar) != 0)
-			{
-				StatusStrip statusBar = new StatusStrip();
-				statusBar.Name = "statusBar";
-				Controls.Add(statusBar);
-			}
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -58,9 +50,27 @@ namespace Brivelin.CyGUI.Base
 			StartPosition = FormStartPosition.CenterParent;
 		}
 
-		public CyDialogData DialogData
+		public CyDialog(DialogCreateFlags flags)
+			: this()
 		{
-			get { return dialogData; }
+			if ((flags & DialogCreateFlags.Apply) != 0)
+			{
+				Button btnApply = new Button();
+				btnApply.Name = "btnApply";
+				btnApply.Text = "Apply";
+				btnApply.Click += delegate { UpdateDialogData(true); };
+				buttonPanel.Controls.Add(btnApply);
+			}
+			if ((flags & DialogCreateFlags.HelpButton) != 0)
+			{
+				HelpButton = true;
+			}
+			if ((flags & DialogCreateFlags.StatusBar) != 0)
+			{
+				StatusStrip statusBar = new StatusStrip();
+				statusBar.Name = "statusBar";
+				Controls.Add(statusBar);
+			}
 		}
 
 		public ToolTip ToolTips
@@ -68,8 +78,15 @@ namespace Brivelin.CyGUI.Base
 			get { return toolTips; }
 		}
 
+		/// <summary>The data handed to <see cref="ShowDialog(IWin32Window, CyDialogData)"/>.</summary>
+		public CyDialogData DialogData
+		{
+			get { return dialogData; }
+		}
+
 		public event CyFinishDialogEventHandler FinishingDialog;
 
+		/// <summary>Shows the dialog for <paramref name="data"/>, which it edits.</summary>
 		public DialogResult ShowDialog(IWin32Window owner, CyDialogData data)
 		{
 			dialogData = data;
@@ -80,32 +97,6 @@ namespace Brivelin.CyGUI.Base
 			return owner == null ? ShowDialog() : ShowDialog(owner);
 		}
 
-		private Button AddButton(string name, string text, DialogResult result)
-		{
-			Button button = new Button();
-			button.Name = name;
-			button.Text = text;
-			button.DialogResult = result;
-			if (result != DialogResult.None)
-			{
-				// A modal dialog closes by the button's DialogResult; one shown modeless is closed here.
-				button.Click += delegate
-				{
-					if (!Modal)
-					{
-						DialogResult = result;
-						Close();
-					}
-				};
-			}
-			buttonPanel.Controls.Add(button);
-			return button;
-		}
-
-		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
-		{
-		}
-
 		protected virtual void OnFinishingDialog(object sender, CyFinishDialogEventArgs e)
 		{
 			if (FinishingDialog != null)
@@ -114,12 +105,16 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
+		{
+		}
+
 		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
 		{
 			return UpdateDialogDataResult.None;
 		}
 
-		protected override void OnLoad(EventArgs e)
+		protected override void OnLoad(System.EventArgs e)
 		{
 			OnInitDialog(this, new CyInitDialogEventArgs());
 			// The content was laid out for the client area above the buttons.
@@ -127,7 +122,7 @@ namespace Brivelin.CyGUI.Base
 			base.OnLoad(e);
 		}
 
-		protected override void OnShown(EventArgs e)
+		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
 			if (initiallyFocusedControl != null)
@@ -149,9 +144,8 @@ namespace Brivelin.CyGUI.Base
 			{
 				e.Cancel = true;
 				DialogResult = DialogResult.None;
-				return;
 			}
-			if (DialogResult == DialogResult.OK)
+			else if (args.Result == DialogResult.OK)
 			{
 				UpdateDialogData(true);
 			}

@@ -4,7 +4,7 @@ using System;
 namespace Brivelin.CyGUI.Base
 {
 	/// <summary>
-	/// The buttons and bars a dialog is created with.
+	/// What a <see cref="CyDialog"/> creates besides its content and its OK and Cancel buttons.
 	/// </summary>
 	[Flags]
 	public enum DialogCreateFlags

@@ -85,6 +85,7 @@ namespace Brivelin.CyGUI.Controls
 			set { textBox.ReadOnly = !value; }
 		}
 
+		/// <summary>The width of the editor's caption.</summary>
 		public int LabelWidth { get; set; }
 
 		public void BeginInit()

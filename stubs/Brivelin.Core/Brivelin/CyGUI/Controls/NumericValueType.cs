@@ -2,7 +2,7 @@
 namespace Brivelin.CyGUI.Controls
 {
 	/// <summary>
-	/// What a numeric editor's value is.
+	/// The kind of value a <see cref="NumericEditor"/> edits.
 	/// </summary>
 	public enum NumericValueType
 	{

@@ -11,12 +11,8 @@ using Infragistics.Shared;
 namespace Infragistics.Win.Misc
 {
   /// <summary>A group box.</summary>
-  public class UltraGroupBox : GroupBox, System.ComponentModel.ISupportInitialize
+  public class UltraGroupBox : GroupBox, ISupportInitialize
   {
-    public void BeginInit() { }
-
-    public void EndInit() { }
-
     public GroupBoxViewStyle ViewStyle { get; set; }
 
     public GroupBoxBorderStyle BorderStyle { get; set; }
@@ -25,6 +21,14 @@ namespace Infragistics.Win.Misc
     {
       get { return BackColor; }
       set { BackColor = value; }
+    }
+
+    public void BeginInit()
+    {
+    }
+
+    public void EndInit()
+    {
     }
   }
 }

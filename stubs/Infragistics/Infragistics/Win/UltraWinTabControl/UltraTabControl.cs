@@ -12,12 +12,8 @@ namespace Infragistics.Win.UltraWinTabControl
 {
   /// <summary>A tab control: its pages are the tabs' page controls; the shared controls page is kept
   /// out of the tabs.</summary>
-  public class UltraTabControl : TabControl, System.ComponentModel.ISupportInitialize
+  public class UltraTabControl : TabControl, ISupportInitialize
   {
-    public void BeginInit() { }
-
-    public void EndInit() { }
-
     private readonly UltraTabsCollection tabs = new UltraTabsCollection();
 
     public UltraTabsCollection Tabs
@@ -26,6 +22,14 @@ namespace Infragistics.Win.UltraWinTabControl
     }
 
     public UltraTabSharedControlsPage SharedControlsPage { get; set; }
+
+    public void BeginInit()
+    {
+    }
+
+    public void EndInit()
+    {
+    }
 
     protected override Control.ControlCollection CreateControlsInstance()
     {

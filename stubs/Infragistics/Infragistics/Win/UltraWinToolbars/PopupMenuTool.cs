@@ -37,27 +37,43 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return ToolbarsManager; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
-      PopupMenuTool root = (RootTool as PopupMenuTool) ?? this;
-      foreach (ToolBase user in root.SharedProps.Users)
-        foreach (ToolStripItem item in user.Items)
-        {
-          ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
-          if (dropDownItem != null)
-            ToolsCollection.Fill(dropDownItem.DropDownItems, root.tools, true);
-        }
+      get
+      {
+        PopupMenuTool root = (RootTool as PopupMenuTool) ?? this;
+        foreach (ToolBase user in root.SharedProps.Users)
+          foreach (ToolStripItem item in user.Items)
+          {
+            ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
+            if (dropDownItem != null)
+              yield return new KeyValuePair<ToolStrip, bool>(dropDownItem.DropDown, true);
+          }
+      }
     }
 
+    /// <summary>A menu item, or on a toolbar a drop-down button; with a segmented arrow the button part
+    /// (a split button, or a click on the menu item) raises ToolClick.</summary>
     internal override ToolStripItem CreateItemCore(bool inMenu)
     {
+      bool segmented = DropDownArrowStyle == DropDownArrowStyle.Segmented || DropDownArrowStyle == DropDownArrowStyle.SegmentedStateButton;
       ToolStripDropDownItem item;
       if (inMenu)
+      {
         item = new ToolStripMenuItem();
+        if (segmented)
+          item.Click += delegate { ItemClicked(item, null); };
+      }
+      else if (segmented)
+      {
+        ToolStripSplitButton split = new ToolStripSplitButton();
+        split.ButtonClick += delegate { ItemClicked(split, null); };
+        item = split;
+      }
       else
         item = new ToolStripDropDownButton();
-      ToolsCollection.Fill(item.DropDownItems, Tools, true);
-      item.DropDownOpening += delegate { ToolsCollection.Fill(item.DropDownItems, Tools, true); };
+      ToolsCollection.Fill(item.DropDown, Tools, true);
+      item.DropDownOpening += delegate { ToolsCollection.Fill(item.DropDown, Tools, true); };
       return item;
     }
 
@@ -82,8 +98,8 @@ namespace Infragistics.Win.UltraWinToolbars
     {
       ContextMenuStrip menu = new ContextMenuStrip();
       menu.Name = Key;
-      ToolsCollection.Fill(menu.Items, Tools, true);
-      menu.Opening += delegate { ToolsCollection.Fill(menu.Items, Tools, true); };
+      ToolsCollection.Fill(menu, Tools, true);
+      menu.Opening += delegate { ToolsCollection.Fill(menu, Tools, true); };
       return menu;
     }
   }

@@ -126,7 +126,7 @@ namespace Infragistics.Win.UltraWinTree
 
     public bool Visible { get; set; } = true;
 
-    /// <summary>Expands the node and its descendants; with OnlyNodesWithChildren leaves are left as they are.</summary>
+    /// <summary>Expands the node and its descendants (those without children have nothing to show).</summary>
     public void ExpandAll(ExpandAllType type)
     {
       ExpandAll();
