@@ -75,16 +75,16 @@ namespace Brivelin.ZenlaFen
         return true;
 
       // Only direct children of the "ModificationCategories" menu reach here. The picked
-      // category's icon and caption are copied onto eq, and that category's tools in em are made
+      // category's icon and caption are copied onto _modificationCategoriesButton, and that category's tools in _modificationBar are made
       // visible. Tools shown for an earlier category are not hidden here.
       if (d.OwnerIsMenu == true && ((ToolBase)d.Owner).Key == "ModificationCategories")
       {
         //Set the values
-        eq.SharedProps.AppearancesSmall.Appearance.Image = d.SharedProps.AppearancesSmall.Appearance.Image;
-        eq.SharedProps.Caption = d.SharedProps.Caption;
+        _modificationCategoriesButton.SharedProps.AppearancesSmall.Appearance.Image = d.SharedProps.AppearancesSmall.Appearance.Image;
+        _modificationCategoriesButton.SharedProps.Caption = d.SharedProps.Caption;
 
         IEnumerable<KeyValuePair<ToolBase, CyCore.PlugIn.ToolsData>> tbsPerCategory = null;
-        foreach (var item in dg)
+        foreach (var item in _toolsMap)
         {
           if (item.Key.Key == d.Key)
           {
@@ -97,7 +97,7 @@ namespace Brivelin.ZenlaFen
         {
           foreach (var item in tbsPerCategory)
           {
-            ToolBase tb = em.Tools[item.Key.Key];
+            ToolBase tb = _modificationBar.Tools[item.Key.Key];
             if (tb != null)
             {
               tb.InstanceProps.Visible = DefaultableBoolean.True;
@@ -107,13 +107,13 @@ namespace Brivelin.ZenlaFen
         return true;
       }
 
-      // This is the state button in eq whose tool set in dg holds the clicked tool. It is found
+      // This is the state button in _modificationCategoriesButton whose tool set in _toolsMap holds the clicked tool. It is found
       // from the toolbar's checked button, the owning menu key, or the ribbon group.
       ToolBase selectedModificationToolbar = null;
 
       if (fwToolbar != null)
       {
-        foreach (ToolBase button in this.eq.Tools)
+        foreach (ToolBase button in this._modificationCategoriesButton.Tools)
         {
           StateButtonTool stateButton = button as StateButtonTool;
           if (stateButton != null && stateButton.Checked == true)
@@ -128,7 +128,7 @@ namespace Brivelin.ZenlaFen
         ToolBase omb = d.Owner as ToolBase;
         if (omb != null)
         {
-          foreach (ToolBase popupTool in this.eq.Tools)
+          foreach (ToolBase popupTool in this._modificationCategoriesButton.Tools)
           {
             // The owning menu key minus "Menu" must equal the state button key. For example, a
             // menu keyed "DrawMenu" maps to button "Draw".
@@ -150,7 +150,7 @@ namespace Brivelin.ZenlaFen
           // used without a null check, so the owner must be a RibbonGroup here.
           RibbonGroup rgroup = d.Owner as RibbonGroup;
           // we need to find the toolbars popup tool based on the context tab
-          foreach (ToolBase popupTool in this.eq.Tools)
+          foreach (ToolBase popupTool in this._modificationCategoriesButton.Tools)
           {
             // The button key is compared against a localized resource string. The match therefore
             // depends on the current UI language.
@@ -177,7 +177,7 @@ namespace Brivelin.ZenlaFen
         return true;
 
       IEnumerable<KeyValuePair<ToolBase, CyCore.PlugIn.ToolsData>> tbs = null;
-      foreach (var item in dg)
+      foreach (var item in _toolsMap)
       {
         if (item.Key.Key == selectedModificationToolbar.Key)
         {
@@ -239,8 +239,8 @@ namespace Brivelin.ZenlaFen
       if (d.OwnerIsToolbar == true)
       {
         fwToolbar = d.Owner as UltraToolbar;
-        // Every tool placed directly on toolbar en counts as handled, and nothing is run for it.
-        if (fwToolbar == this.en)
+        // Every tool placed directly on toolbar _plugInMenuBar counts as handled, and nothing is run for it.
+        if (fwToolbar == this._plugInMenuBar)
         {
           return true;
         }
@@ -250,7 +250,7 @@ namespace Brivelin.ZenlaFen
       {
         // The first ribbon group holding a matching entry with a handler wins. Menu entries are
         // checked before plug-in entries in each group.
-        foreach (var ribbonGroup in dx)
+        foreach (var ribbonGroup in m_ribbonDescriptorIds)
         {
           MenuEntry menuEntry = ribbonGroup.FindMenuEntry(d.Key);
           if (menuEntry != null && menuEntry.ClickHandler != null)
@@ -287,16 +287,16 @@ namespace Brivelin.ZenlaFen
         if (menu != null)
           fwToolbar = menu.Owner as UltraToolbar;
 
-        if (fwToolbar != this.en)
+        if (fwToolbar != this._plugInMenuBar)
           return false;
 
         PopupMenuTool pmToolBar = menu as PopupMenuTool;
         if (pmToolBar == null)
           return false;
 
-        foreach (var cmdict in dm)
+        foreach (var cmdict in m_MenuAllData)
         {
-          // Menu groups in dm are matched by their menuID text against the key of the top-level
+          // Menu groups in m_MenuAllData are matched by their menuID text against the key of the top-level
           // popup menu.
           if (cmdict != null && cmdict.menuID.ToString() == pmToolBar.Key)
           {
@@ -329,7 +329,7 @@ namespace Brivelin.ZenlaFen
       // Each change is saved.
       if (d.Key == "ShowAllToolbars" || d.Key == "HideAllToolbars")
       {
-        foreach (UltraToolbar tb in this.fs.Toolbars)
+        foreach (UltraToolbar tb in this.utmMDIParentManagerBasis.Toolbars)
         {
           if (tb.Key == "MainMenubar")
             continue;
@@ -355,8 +355,8 @@ namespace Brivelin.ZenlaFen
         string StrippedToolbarKey = sbTool.Key.Replace("ToolbarMenu", "");
 
         UltraToolbar tbSelected = null;
-        if (this.fs.Toolbars.Exists(StrippedToolbarKey))
-          tbSelected = this.fs.Toolbars[StrippedToolbarKey];
+        if (this.utmMDIParentManagerBasis.Toolbars.Exists(StrippedToolbarKey))
+          tbSelected = this.utmMDIParentManagerBasis.Toolbars[StrippedToolbarKey];
 
         if (tbSelected == null)
           return false;
@@ -390,10 +390,10 @@ namespace Brivelin.ZenlaFen
         if (rg == null)
           return false;
 
-        // Plug-in entries on the tab keyed NOT_SET are looked up in the help entries de.
-        if (rg.Tab.Key == ApplicationRibbonTabs.NOT_SET.ToString() && de != null)
+        // Plug-in entries on the tab keyed NOT_SET are looked up in the help entries _helpMenuPlugInEntries.
+        if (rg.Tab.Key == ApplicationRibbonTabs.NOT_SET.ToString() && _helpMenuPlugInEntries != null)
         {
-          cmiFound = de.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _helpMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
       }
 
@@ -405,59 +405,59 @@ namespace Brivelin.ZenlaFen
         return false;
 
       // The plug-in entry source is chosen by the key of the outermost popup menu.
-      // Application-menu popups try da, then db, then dc.
+      // Application-menu popups try _fileMenuPlugInEntries, then _viewMenuPlugInEntries, then _settingsMenuPlugInEntries.
       if (cmiFound == null)
       {
         if (owningPopuptool.Key == "OutputMenu")
         {
-          if (dd == null)
+          if (_outputMenuPlugInEntries == null)
             return false;
 
-          cmiFound = dd.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _outputMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
         else if (owningPopuptool.Key == "HelpMenu" || owningPopuptool.Key == "PlugInHelp")
         {
-          if (de == null)
+          if (_helpMenuPlugInEntries == null)
             return false;
 
-          cmiFound = de.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _helpMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
         else if (owningPopuptool.Key == "FileMenu")
         {
-          if (da == null)
+          if (_fileMenuPlugInEntries == null)
             return false;
 
-          cmiFound = da.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _fileMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
         else if (owningPopuptool.Key == "ViewMenu")
         {
-          if (db == null)
+          if (_viewMenuPlugInEntries == null)
             return false;
 
-          cmiFound = db.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _viewMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
         else if (owningPopuptool.Key == "Settings" && owningPopuptool.OwnerIsApplicationMenuArea == false)
         {
-          if (dc == null)
+          if (_settingsMenuPlugInEntries == null)
             return false;
 
-          cmiFound = dc.GetByKey(key) as PlugInMenuEntry;
+          cmiFound = _settingsMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
         }
         else if (owningPopuptool.OwnerIsApplicationMenuArea == true)
         {
-          if (da != null)
-            cmiFound = da.GetByKey(key) as PlugInMenuEntry;
+          if (_fileMenuPlugInEntries != null)
+            cmiFound = _fileMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
 
           if (cmiFound == null)
           {
-            if (db != null)
-              cmiFound = db.GetByKey(key) as PlugInMenuEntry;
+            if (_viewMenuPlugInEntries != null)
+              cmiFound = _viewMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
           }
 
           if (cmiFound == null)
           {
-            if (dc != null)
-              cmiFound = dc.GetByKey(key) as PlugInMenuEntry;
+            if (_settingsMenuPlugInEntries != null)
+              cmiFound = _settingsMenuPlugInEntries.GetByKey(key) as PlugInMenuEntry;
           }
 
           if (cmiFound == null)
@@ -505,7 +505,7 @@ namespace Brivelin.ZenlaFen
       // valid culture name, or the CultureInfo constructor throws.
       if (d != null)
       {
-        PopupMenuTool PmLanguage = fs.Tools["Language"] as PopupMenuTool;
+        PopupMenuTool PmLanguage = utmMDIParentManagerBasis.Tools["Language"] as PopupMenuTool;
         if (PmLanguage != null && PmLanguage.Tools.Exists(d.Key))
         {
           System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(d.Key);
@@ -553,7 +553,7 @@ namespace Brivelin.ZenlaFen
     }
 
     /// <summary>
-    /// Runs a menu bar plug-in tool from dn with an empty category id. The click is reported as
+    /// Runs a menu bar plug-in tool from m_ToolStateToolCollection with an empty category id. The click is reported as
     /// handled even when no handler exists for that mouse button.
     /// </summary>
     bool OnMenuBar_MessageClickTool(ToolBase d, MouseButtons e)
@@ -561,7 +561,7 @@ namespace Brivelin.ZenlaFen
       if (d == null)
         return false;
       CyCore.PlugIn.ToolsData selected = null;
-      foreach (var item in dn)
+      foreach (var item in m_ToolStateToolCollection)
       {
         if (item.Key != null && item.Key == d.Key)
         {

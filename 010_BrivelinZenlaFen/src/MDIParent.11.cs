@@ -24,7 +24,7 @@ using Brivelin.CyCore.Types;
 using Brivelin.CyCore.Utils;
 using Brivelin.CyUtil;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyVisu;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyAEC;
@@ -58,37 +58,37 @@ private void HandleToolClick(
 	{
 		case "New":
 			if (mouseButton == MouseButtons.Left)
-				New();
+				nm_SubmenuNew_Drawing();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "Open":
 			if (mouseButton == MouseButtons.Left)
-				Open();
+				nm_SubmenuOpen_OpenDocument();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "Save":
 			if (mouseButton == MouseButtons.Left)
-				Save(false);
+				nm_SubmenuSave_DocSave(false);
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "Close":
 			if (mouseButton == MouseButtons.Left)
-				CloseDocument();
+				nm_SubmenuClose_DocCloseActive();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "SaveAs":
 			if (mouseButton == MouseButtons.Left)
-				Save(true);
+				nm_SubmenuSave_DocSave(true);
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "SaveAll":
 			if (mouseButton == MouseButtons.Left)
-				SaveAll();
+				nm_SubmenuSave_DocSaveAll();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -201,7 +201,7 @@ private void HandleToolClick(
 			bool dockPaneFocused = false;
 			// Only the first dock area is checked. Focus inside panes of any other dock area still
 			// lets the delete go through.
-			DockAreaPane pane = DockManager.DockAreas[0];
+			DockAreaPane pane = _dockManager.DockAreas[0];
 			if (pane != null)
 			{
 				foreach (DockableControlPane dockableControlPane in pane.Panes)
@@ -229,7 +229,7 @@ private void HandleToolClick(
 			StateButtonTool tool2 = item as StateButtonTool;
 			if (tool2 == null) break;
 			if (mouseButton == MouseButtons.Left)
-				statusBar.Visible = tool2.Checked;
+				_statusBar.Visible = tool2.Checked;
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -237,7 +237,7 @@ private void HandleToolClick(
 			StateButtonTool tool3 = item as StateButtonTool;
 			if (tool3 == null) break;
 			if (mouseButton == MouseButtons.Left)
-				showToolTips = tool3.Checked;
+				m_tooltipsEnabled = tool3.Checked;
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -291,7 +291,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.ShowCommon = true;
 				Brivelin.CyCore.Application.Settings.ShowDialog(this, DialogCreateFlags.DefaultToSubPages);
-				UpdateSettingsUI();
+				UpdateDrawingAidsState();
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -301,7 +301,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.ShowCommon = false;
 				Brivelin.CyCore.Application.Settings.ShowDialog(this, DialogCreateFlags.DefaultToSubPages);
-				UpdateSettingsUI();
+				UpdateDrawingAidsState();
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -330,7 +330,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.ShowCommon = true;
 				Brivelin.CyCore.Application.Settings.ShowDialog(this, DialogCreateFlags.DefaultToSubPages, 1);
-				UpdateSettingsUI();
+				UpdateDrawingAidsState();
 			}
 			break;
 
@@ -349,7 +349,7 @@ private void HandleToolClick(
 				Brivelin.CyCore.Application.Settings.ShowCommon = true;
 				// Snap and snap on objects both open the common settings on the page with index 3.
 				Brivelin.CyCore.Application.Settings.ShowDialog(this, DialogCreateFlags.DefaultToSubPages, 3);
-				UpdateSettingsUI();
+				UpdateDrawingAidsState();
 			}
 			break;
 
@@ -365,7 +365,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.ShowCommon = true;
 				Brivelin.CyCore.Application.Settings.ShowDialog(this, DialogCreateFlags.DefaultToSubPages, 3);
-				UpdateSettingsUI();
+				UpdateDrawingAidsState();
 			}
 			break;
 
@@ -395,13 +395,13 @@ private void HandleToolClick(
 
 		case "New2DView":
 			if (mouseButton == MouseButtons.Left)
-				New2DView();
+				nm_SubmenuNew_Create2DView();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "New3DView":
 			if (mouseButton == MouseButtons.Left)
-				New3DView();
+				nm_SubmenuNew_Create3DView();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -413,9 +413,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item3 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item3 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item3.Key == "SectionViewHow1")
 						{
@@ -430,11 +430,11 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				// The indexer result is used without a null check, so the "SectionViewHow1" tool
 				// must exist in the manager.
-				if (this.ultraToolbarsManager.Tools["SectionViewHow1"].SharedProps.Enabled)
+				if (this.utmMDIParentManagerBasis.Tools["SectionViewHow1"].SharedProps.Enabled)
 					Brivelin.CyCore.Sections.Sections.StartStraightSectionTool(ActiveMdiChild as Brivelin.CyCore.IView);
 			}
 			else if (mouseButton == MouseButtons.Right)
@@ -452,7 +452,7 @@ private void HandleToolClick(
 
 		case "FullscreenWalkthrough":
 			if (mouseButton == MouseButtons.Left)
-				FullscreenWalkthrough();
+				nm_SubmenuNew_Create3DFullscreenView();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -462,7 +462,7 @@ private void HandleToolClick(
 			{
 				StateButtonTool tool10 = item as StateButtonTool;
 				if (tool10 == null) break;
-				MdiTabbed(tool10.Checked);
+				setTabbedMdiManagerState(tool10.Checked);
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -540,9 +540,9 @@ private void HandleToolClick(
 				try
 				{
 					ResetToolStack();
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item21 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item21 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item21.Key == "SelectHow1")
 						{
@@ -560,7 +560,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 			}
 			else if (mouseButton == MouseButtons.Right) { }
@@ -627,9 +627,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item5 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item5 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item5.Key == "GuideHow1" || item5.Key == "GuideHow2" || item5.Key == "GuideHow3" || item5.Key == "GuideHow4" || item5.Key == "GuideHow5" || item5.Key == "GuideHow6" || item5.Key == "GuideHow7" || item5.Key == "GuideHow8")
 						{
@@ -644,7 +644,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				// Goes straight to the handler of the first checked option among the options just
@@ -779,9 +779,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item6 = this.ultraToolbarsManager.Tools["GuideRectHow1"];
+					ToolBase item6 = this.utmMDIParentManagerBasis.Tools["GuideRectHow1"];
 					if (item6 != null)
 					{
 						item6.InstanceProps.Visible = DefaultableBoolean.True;
@@ -794,7 +794,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				// There is only one rectangle option, so the case jumps straight into it after
 				// showing it, without checking its state. sHowPrefix has already been set to
@@ -818,9 +818,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item7 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item7 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item7.Key == "GuideCircleHow1" || item7.Key == "GuideCircleHow2" || item7.Key == "GuideCircleHow3" || item7.Key == "GuideCircleHow4" || item7.Key == "GuideCircleHow5" || item7.Key == "GuideCircleHow6")
 						{
@@ -835,7 +835,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -909,9 +909,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item8 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item8 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item8.Key == "GuideEllipseHow1" || item8.Key == "GuideEllipseHow2" || item8.Key == "GuideEllipseHow3")
 						{
@@ -926,7 +926,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -973,9 +973,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item9 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item9 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item9.Key == "Guide3DHow1" || item9.Key == "Guide3DHow2" || item9.Key == "Guide3DHow3" || item9.Key == "Guide3DHow4" || item9.Key == "Guide3DHow5" || item9.Key == "Guide3DHow6" || item9.Key == "Guide3DHow7" || item9.Key == "Guide3DHow8" || item9.Key == "Guide3DHow9" || item9.Key == "Guide3DHow10" || item9.Key == "Guide3DHow11" || item9.Key == "Guide3DHow12")
 						{
@@ -990,7 +990,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -1123,9 +1123,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item10 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item10 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item10.Key == "MeasuringDistance" || item10.Key == "MeasuringLinePoint" || item10.Key == "MeasuringDistancePolygon" || item10.Key == "MeasuringAngle" || item10.Key == "MeasuringDistancePolygonText")
 						{
@@ -1140,7 +1140,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -1239,9 +1239,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item12 = this.ultraToolbarsManager.Tools["AngleMeasurementHow1"];
+					ToolBase item12 = this.utmMDIParentManagerBasis.Tools["AngleMeasurementHow1"];
 					if (item12 != null)
 					{
 						item12.InstanceProps.Visible = DefaultableBoolean.True;
@@ -1254,7 +1254,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				goto case "AngleMeasurementHow1";
 			}
@@ -1274,9 +1274,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item13 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item13 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item13.Key == "SingleMeasurementHow1" || item13.Key == "SingleMeasurementHow2" || item13.Key == "SingleMeasurementHow3" || item13.Key == "SingleMeasurementHow4" || item13.Key == "SingleMeasurementHow5")
 						{
@@ -1291,7 +1291,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -1324,9 +1324,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item14 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item14 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item14.Key == "MultiMeasurementHow1" || item14.Key == "MultiMeasurementHow2" || item14.Key == "MultiMeasurementHow3")
 						{
@@ -1341,7 +1341,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -1369,9 +1369,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item15 = this.ultraToolbarsManager.Tools["MeasurementHeight1How1"];
+					ToolBase item15 = this.utmMDIParentManagerBasis.Tools["MeasurementHeight1How1"];
 					if (item15 != null)
 					{
 						item15.InstanceProps.Visible = DefaultableBoolean.True;
@@ -1384,7 +1384,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				goto case "MeasurementHeight1How1";
 			}
@@ -1400,9 +1400,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item16 = this.ultraToolbarsManager.Tools["MeasurementHeight2How1"];
+					ToolBase item16 = this.utmMDIParentManagerBasis.Tools["MeasurementHeight2How1"];
 					if (item16 != null)
 					{
 						item16.InstanceProps.Visible = DefaultableBoolean.True;
@@ -1415,7 +1415,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				goto case "MeasurementHeight2How1";
 			}
@@ -1432,9 +1432,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item17 in this.ultraToolbarsManager.Tools)
+					foreach (ToolBase item17 in this.utmMDIParentManagerBasis.Tools)
 					{
 						if (item17.Key == "CumulativeMeasurementHow1" || item17.Key == "CumulativeMeasurementHow2")
 						{
@@ -1449,7 +1449,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 
 				foreach (object obj in tempModeTools)
@@ -1597,9 +1597,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item19 = this.ultraToolbarsManager.Tools["TextHow1"];
+					ToolBase item19 = this.utmMDIParentManagerBasis.Tools["TextHow1"];
 					if (item19 != null)
 					{
 						item19.InstanceProps.Visible = DefaultableBoolean.True;
@@ -1612,7 +1612,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				goto case "TextHow1";
 			}
@@ -1635,9 +1635,9 @@ private void HandleToolClick(
 				bool suspendUpdate = true;
 				try
 				{
-					suspendUpdate = this.SuspendUpdate();
+					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item20 = this.ultraToolbarsManager.Tools["TextLabelHowLine"];
+					ToolBase item20 = this.utmMDIParentManagerBasis.Tools["TextLabelHowLine"];
 					if (item20 != null)
 					{
 						item20.InstanceProps.Visible = DefaultableBoolean.True;
@@ -1650,7 +1650,7 @@ private void HandleToolClick(
 				}
 				finally
 				{
-					this.ResumeUpdate(suspendUpdate);
+					this.EndUpdateAndReenableToolClickEvent(suspendUpdate);
 				}
 				goto case "TextLabelHowLine";
 			}

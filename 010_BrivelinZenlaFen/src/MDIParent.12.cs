@@ -34,7 +34,7 @@ namespace Brivelin.ZenlaFen
 			if (ds == false)
 				return;
 
-			PopupMenuTool   pmt = (PopupMenuTool)this.fs.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
+			PopupMenuTool   pmt = (PopupMenuTool)this.utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
 
 			String          str_MenuCaption = string.Empty;
 
@@ -92,12 +92,12 @@ namespace Brivelin.ZenlaFen
 
 				// The "Recent" + key tool may already exist in the manager from an earlier use, so
 				// it is added only when missing.
-				if (!fs.Tools.Exists(rtb.Key))
-					fs.Tools.Add(rtb);
+				if (!utmMDIParentManagerBasis.Tools.Exists(rtb.Key))
+					utmMDIParentManagerBasis.Tools.Add(rtb);
 
 				pmt.Tools.InsertTool(0, rtb.Key);
 
-				fs.Tools[rtb.Key].Tag = rtb.Tag;
+				utmMDIParentManagerBasis.Tools[rtb.Key].Tag = rtb.Tag;
 			}
 			else
 			{
@@ -154,13 +154,13 @@ namespace Brivelin.ZenlaFen
 
 			// Clicks inside the recent-commands menu replay the original command by its stored
 			// key; they are not routed through the normal handling below.
-			if (e.Tool.OwningMenu == fs.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"])
+			if (e.Tool.OwningMenu == utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"])
 			{
 				List<string> lts = e.Tool.SharedProps.Tag as List<string>;
 
 				if (lts != null && lts.Count > 0)
 				{
-					ButtonClick(fs.Tools[lts[0].ToString()], MouseButtons.Left);
+					ButtonClick(utmMDIParentManagerBasis.Tools[lts[0].ToString()], MouseButtons.Left);
 				}
 				return;
 			}
@@ -175,7 +175,7 @@ namespace Brivelin.ZenlaFen
 				{
 					stopSectionViewInteraction();
 
-					foreach (ToolBase tb in ej.Tools)
+					foreach (ToolBase tb in _whatBar.Tools)
 					{
 						StateButtonTool sbt = tb as StateButtonTool;
 						if (sbt != null)
@@ -192,8 +192,8 @@ namespace Brivelin.ZenlaFen
 					if (e.Tool.Key != "SectionViewHow1" &&
 						e.Tool.Key != "SectionViewHow2")
 				{
-					StateButtonTool SBT = findToolByKey(
-						eh.Tools,
+					StateButtonTool SBT = FindStateButtonTool(
+						_windowBar.Tools,
 						"NewSectionView") as StateButtonTool;
 
 					if (SBT != null && SBT.Checked)
@@ -230,11 +230,11 @@ namespace Brivelin.ZenlaFen
 						case "Window":
 							break;
 						case "What":
-							CyMDIModified(tool, t, false);
-							CyMDIModified(tool, em, false);
+							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, _modificationBar, false);
 							break;
 						case "How":
-							CyMDIModified(tool, t, true);
+							CheckExclusiveTool(tool, t, true);
 							// For "How" tools the matching ButtonDescriptor is the one whose
 							// ButtonGuid text equals the tool key. If several match, the last one
 							// wins.
@@ -250,19 +250,19 @@ namespace Brivelin.ZenlaFen
 							}
 							break;
 						case "PlugIn":
-							CyMDIModified(tool, t, false);
-							CyMDIModified(tool, ej, false);
+							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, _whatBar, false);
 
-							ep.SharedProps.AppearancesSmall.Appearance.Image
+							_toolsMenuButton.SharedProps.AppearancesSmall.Appearance.Image
 								= tool.SharedProps.AppearancesSmall.Appearance.Image;
-							ep.SharedProps.Caption
+							_toolsMenuButton.SharedProps.Caption
 								= tool.SharedProps.Caption;
 							break;
 						case "Modification":
-							CyMDIModified(tool, t, false);
-							CyMDIModified(tool, ej, false);
+							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, _whatBar, false);
 
-							if (tool.OwnerIsMenu && tool.Owner == eq)
+							if (tool.OwnerIsMenu && tool.Owner == _modificationCategoriesButton)
 							{ mm_EntitySelectByValueToolStripMenuItemClicked(); }
 
 							SetSelectionMode(false);
@@ -294,7 +294,7 @@ namespace Brivelin.ZenlaFen
 				// ToolClick events are turned off while the command runs, so tool state changed by
 				// the handler does not re-enter this method. The finally block turns them back on
 				// even if the handler throws.
-				fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
+				utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
 				if (button != null && button.ClickHandler != null)
 				{
 					button.ClickHandler(button.ButtonGuid, null);
@@ -305,7 +305,7 @@ namespace Brivelin.ZenlaFen
 				}
 			}
 			catch (Exception ex) { Logging.Log(this, ex); }
-			finally { fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true); }
+			finally { utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true); }
 		}
 
 		private void showRibbonToolbars(bool bFlag)
@@ -316,22 +316,22 @@ namespace Brivelin.ZenlaFen
 
 			// If the ribbon is already showing when switching to ribbon mode, bFlag is cleared so
 			// the saved toolbar layout is kept and not cleared.
-			if (dy == true && fs.Ribbon.Visible == true)
+			if (dy == true && utmMDIParentManagerBasis.Ribbon.Visible == true)
 			{ bFlag = false;	}
 			else
-			{	fs.Ribbon.Visible = dy;	}
+			{	utmMDIParentManagerBasis.Ribbon.Visible = dy;	}
 
-			fs.HideToolbars = dy;
-			fs.Toolbars["MainMenubar"].IsMainMenuBar = !dy;
+			utmMDIParentManagerBasis.HideToolbars = dy;
+			utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = !dy;
 
 			CyConfigCategory category = GlobalConfig.Categories[MDIParentPath, true];
 
-			StateButtonTool SBT = fs.Tools["UIRibbon"] as StateButtonTool;
+			StateButtonTool SBT = utmMDIParentManagerBasis.Tools["UIRibbon"] as StateButtonTool;
 			// InitializeChecked sets the state without raising a ToolClick, unlike the Checked
 			// assignment used for "UIToolbars" below.
 			if (SBT != null)
 				SBT.InitializeChecked(dy);
-			SBT = fs.Tools["UIToolbars"] as StateButtonTool;
+			SBT = utmMDIParentManagerBasis.Tools["UIToolbars"] as StateButtonTool;
 			if (SBT != null)
 				SBT.Checked = !dy;
 
@@ -339,12 +339,12 @@ namespace Brivelin.ZenlaFen
 			{
 				// Every toolbar that has tools is shown before the saved layout is loaded, so the
 				// loaded settings can hide or place them. Empty toolbars stay hidden afterwards.
-				foreach (UltraToolbar tb in fs.Toolbars)
+				foreach (UltraToolbar tb in utmMDIParentManagerBasis.Toolbars)
 				{
 					if (tb.Tools.Count > 0)
 						tb.Visible = true;
 				}
-				loadCategoryToolbars(category);
+				doTheMenusFromAConfig(category);
 			}
 			else
 			{
@@ -354,7 +354,7 @@ namespace Brivelin.ZenlaFen
 
 			if (dy == true)
 			{
-				foreach (UltraToolbar tb in fs.Toolbars)
+				foreach (UltraToolbar tb in utmMDIParentManagerBasis.Toolbars)
 				{
 					if (tb.IsMainMenuBar == false)
 						tb.Visible = false;
@@ -362,7 +362,7 @@ namespace Brivelin.ZenlaFen
 			}
 			else
 			{
-				foreach (UltraToolbar tb in fs.Toolbars)
+				foreach (UltraToolbar tb in utmMDIParentManagerBasis.Toolbars)
 				{
 					if (tb.Visible == true)
 					{	tb.Visible = (tb.Tools.Count > 0);	}
@@ -431,13 +431,13 @@ namespace Brivelin.ZenlaFen
 
 			try
 			{
-				fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
+				utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
 				if(ctd != null)
-				{ ShortCutAction(ctd.CategoryToolRightClickHandler, ActiveMdiChild as IView, Guid.Empty, ctd, null); }
+				{ InvokeToolClickHandler(ctd.CategoryToolRightClickHandler, ActiveMdiChild as IView, Guid.Empty, ctd, null); }
                 ButtonClick(UTM.ActiveTool, MouseButtons.Right);
 			}
 			catch (Exception ex) { Logging.Log(this, ex); }
-			finally { fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true); }
+			finally { utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true); }
 		}
 
 		private void ultraToolbarsManager1_ToolValueChanged(object sender, ToolEventArgs e)
@@ -455,7 +455,7 @@ namespace Brivelin.ZenlaFen
 						ViewMap3D vm = vmv.ViewMap as ViewMap3D;
 						if (vm != null)
 						{
-							ValueList valueList = this.ev.ValueList;
+							ValueList valueList = this._viewPointCombo.ValueList;
 							// The combo acts as a one-shot picker. After the viewpoint is applied,
 							// the selection is cleared and the tooltip text is shown again.
 							if (valueList.SelectedIndex >= 0 && valueList.SelectedIndex < valueList.ValueListItems.Count)
@@ -463,8 +463,8 @@ namespace Brivelin.ZenlaFen
 								BViewPoint vp = valueList.ValueListItems[valueList.SelectedIndex].DataValue as BViewPoint;
 								if (vp != null)
 									vm.SetViewpoint(vp);
-								ev.SelectedItem = null;
-								ev.Text = ev.SharedProps.ToolTipText;
+								_viewPointCombo.SelectedItem = null;
+								_viewPointCombo.Text = _viewPointCombo.SharedProps.ToolTipText;
 							}
 						}
 					}
@@ -483,7 +483,7 @@ namespace Brivelin.ZenlaFen
 			try
 			{
 				if (e.Toolbar.Key != "MainMenubar")
-				{ SBT = fs.Tools["ToolbarMenu" + e.Toolbar.Key] as StateButtonTool; }
+				{ SBT = utmMDIParentManagerBasis.Tools["ToolbarMenu" + e.Toolbar.Key] as StateButtonTool; }
 			}
 			catch (Exception ex) { Logging.Log(this, ex); }
 			if (SBT != null)
@@ -492,21 +492,21 @@ namespace Brivelin.ZenlaFen
 			// A null category means the toolbar is not persisted, so the change is dropped. Only
 			// moving a tool also saves the tool list; position and size changes save the placement
 			// only.
-			cfg = CyMDIModified(e.Toolbar, true);
+			cfg = saveToolbarAtRuntime(e.Toolbar, true);
 			if (cfg == null)
 				return;
 
 			switch (e.ToolbarChangeType)
 			{
 				case ToolbarChangeType.ToolMoved:
-					CyMDIModified(e.Toolbar, cfg, true);
-					saveToolbarConfig(e.Toolbar, cfg, true);	break;
+					saveTlbar(e.Toolbar, cfg, true);
+					saveTlbar(e.Toolbar, cfg, true);	break;
 				case ToolbarChangeType.DockedPositionChanged:
 				case ToolbarChangeType.DockedRowChanged:
 				case ToolbarChangeType.DockedColumnChanged:
 				case ToolbarChangeType.FloatingLocationChanged:
 				case ToolbarChangeType.FloatingSizeChanged:
-					saveToolbarConfig(e.Toolbar, cfg, false);	break;
+					saveTlbar(e.Toolbar, cfg, false);	break;
 				case ToolbarChangeType.VisibleChanged:
 				default:
 					break;
@@ -519,7 +519,7 @@ namespace Brivelin.ZenlaFen
 			try
 			{
 				CyApplication.DocManager.NewDocument();
-				ActivateToolboxItem(fa);
+				ActivateToolboxItem(_documentViewer);
 			}
 			catch (Exception ex) { Logging.Log(this, ex); }
 		}
@@ -609,7 +609,7 @@ namespace Brivelin.ZenlaFen
 				if (_bViewMargin)
 				{
 
-					// Each child's form properties are stored by ViewGuid before ex.Enabled
+					// Each child's form properties are stored by ViewGuid before _tabbedMdiManager.Enabled
 					// changes, so the else branch can restore them. Adding a ViewGuid that is
 					// already stored may throw, and the exception goes to the message box.
 					foreach (Form child in this.MdiChildren)
@@ -619,7 +619,7 @@ namespace Brivelin.ZenlaFen
 						{ cw.Add(mdiv.ViewGuid, mdiv.FormProps.FormProps); }
 					}
 
-					this.ex.Enabled = _bViewMargin;
+					this._tabbedMdiManager.Enabled = _bViewMargin;
 
 					foreach (Form child in this.MdiChildren)
 					{
@@ -642,7 +642,7 @@ namespace Brivelin.ZenlaFen
 
 					try
 					{
-						this.ex.Enabled = _bViewMargin;
+						this._tabbedMdiManager.Enabled = _bViewMargin;
 
 						foreach (Form child in this.MdiChildren)
 						{

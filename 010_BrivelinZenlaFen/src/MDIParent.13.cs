@@ -87,13 +87,13 @@ namespace Brivelin.ZenlaFen
 
 			// The first tool of the group is checked as the default state, but only when the group
 			// has at least one tool and that tool is a StateButtonTool.
-			StateButtonTool	sbtZoomWindow	= ep?.Tools?.Count > 0 ? ep.Tools[0] as StateButtonTool : null;
+			StateButtonTool	sbtZoomWindow	= _toolsMenuButton?.Tools?.Count > 0 ? _toolsMenuButton.Tools[0] as StateButtonTool : null;
 			if (sbtZoomWindow != null)
 				sbtZoomWindow.Checked = true;
 
 			// The first tool of the group is checked as the default state, but only when the group
 			// has at least one tool and that tool is a StateButtonTool.
-			StateButtonTool	sbtView			= eq?.Tools?.Count > 0 ? eq.Tools[0] as StateButtonTool : null;
+			StateButtonTool	sbtView			= _modificationCategoriesButton?.Tools?.Count > 0 ? _modificationCategoriesButton.Tools[0] as StateButtonTool : null;
 			if (sbtView != null)
 				sbtView.Checked = true;
 			
@@ -101,7 +101,7 @@ namespace Brivelin.ZenlaFen
 			InitializeUI();	
 
 			// Hide any empty toolbars.
-			foreach (UltraToolbar tbs in fs.Toolbars)
+			foreach (UltraToolbar tbs in utmMDIParentManagerBasis.Toolbars)
 			{
 				// This runs after InitializeUI, so tools added there count toward the toolbar's
 				// tool total.
@@ -113,10 +113,10 @@ namespace Brivelin.ZenlaFen
 			PostInitializeUI();
 
 			// These things just need to be done once.
-			fs.Style				= Infragistics.Win.UltraWinToolbars.ToolbarStyle.Office2007;
+			utmMDIParentManagerBasis.Style				= Infragistics.Win.UltraWinToolbars.ToolbarStyle.Office2007;
 			// The handler is attached once, here in Load, so it does not fire more than once per
 			// toolbar change.
-			fs.ToolbarModified	+= new Infragistics.Win.UltraWinToolbars.ToolbarModifiedEventHandler(m_tbsManager_ToolbarModified);
+			utmMDIParentManagerBasis.ToolbarModified	+= new Infragistics.Win.UltraWinToolbars.ToolbarModifiedEventHandler(ultraToolbarsManager1_ToolbarModified);
 			
 			try
 			{
@@ -164,7 +164,7 @@ namespace Brivelin.ZenlaFen
 				UpdateUI();
 
 				// Hide any empty ribbon groups.
-				foreach (RibbonTab rtb in fs.Ribbon.Tabs)
+				foreach (RibbonTab rtb in utmMDIParentManagerBasis.Ribbon.Tabs)
 				{
 					// A ribbon group with no tools is hidden. Groups that do have tools are made
 					// visible again.
@@ -262,7 +262,7 @@ namespace Brivelin.ZenlaFen
 				return;
 
 			// Save all settings for the main app.
-			SaveAppSettings();
+			saveToolbarsAndToolbarManagerState();
 		}
 		#endregion // MDIParent_Closing
 		#region MDIParent_Closed
@@ -299,8 +299,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{
-				if (String.IsNullOrEmpty(file))
-					dv	= null;
+				dv	= String.IsNullOrEmpty(file) ? null : file;
 			}
 		}
 		#endregion // MDIParent_DragEnter
@@ -337,17 +336,17 @@ namespace Brivelin.ZenlaFen
 		{
 			// Clearing first means a selection left over from an earlier hover does not show when
 			// the popup opens again.
-			fc.ClearSelected();
+			_listBox1.ClearSelected();
 
-			if (fc.Items.Count > 0)
+			if (_listBox1.Items.Count > 0)
 			{
 				// The newest entry, row 0, is preselected, so the label reads as a single action.
 				// An empty list shows no text.
-				fc.SetSelected(0, true);
-				fd.Text		= ResourceHelper.GetString("strUndoOneAction");
+				_listBox1.SetSelected(0, true);
+				_textBox1.Text		= ResourceHelper.GetString("strUndoOneAction");
 			}
 			else 
-				fd.Text = "";
+				_textBox1.Text = "";
 		}
 		#endregion // UndoPopup_Opened
 		#region UndoPopup_Closing
@@ -356,7 +355,7 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void UndoPopup_Closing(object sender, System.EventArgs e)
 		{
-			fc.ClearSelected();
+			_listBox1.ClearSelected();
 		}
 		#endregion // UndoPopup_Closing
 		#region undoListBox_MouseDown
@@ -370,12 +369,12 @@ namespace Brivelin.ZenlaFen
 
 			// Undo is called once per selected row plus once more. With three rows selected, undo
 			// runs four times.
-			int	count	= fc.SelectedIndices.Count + 1;
+			int	count	= _listBox1.SelectedIndices.Count + 1;
 			for (int i = 0; i < count; ++i)
 				Application.ActiveFoil.Document.DocUndoManager.Undo();
 
 			// Close the undo popup.
-			((PopupControlContainerTool)fs.Tools["undo"]).ClosePopup();
+			((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["undo"]).ClosePopup();
 		}
 		#endregion // undoListBox_MouseDown
 		#region undoListBox_MouseMove
@@ -384,22 +383,22 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void undoListBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			fc.ClearSelected();
+			_listBox1.ClearSelected();
 			// Every row from the top down to the one under the pointer is selected. If the pointer
 			// is below the last row, the loop never breaks and all rows end up selected.
-			for (int i = 0; i < fc.Items.Count; ++i)
+			for (int i = 0; i < _listBox1.Items.Count; ++i)
 			{
-				fc.SetSelected(i, true);
-				if (fc.GetItemRectangle(i).Contains(e.X, e.Y))
+				_listBox1.SetSelected(i, true);
+				if (_listBox1.GetItemRectangle(i).Contains(e.X, e.Y))
 					break;
 			}
 
 			// One selected row uses the single-action text. Any other count uses the count
 			// followed by the plural text, for example "3 " plus the plural string.
-			if (fc.SelectedItems.Count == 1)
-				fd.Text		= ResourceHelper.GetString("strUndoOneAction");
+			if (_listBox1.SelectedItems.Count == 1)
+				_textBox1.Text		= ResourceHelper.GetString("strUndoOneAction");
 			else
-				fd.Text		= String.Format("{0} {1}", fc.SelectedItems.Count, 
+				_textBox1.Text		= String.Format("{0} {1}", _listBox1.SelectedItems.Count, 
 					ResourceHelper.GetString("strUndoNActions"));
 		}
 		#endregion // undoListBox_MouseMove
@@ -410,17 +409,17 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void RedoPopup_Opened(object sender, System.EventArgs e)
 		{
-			fg.ClearSelected();
+			_listBox2.ClearSelected();
 
-			if (fg.Items.Count > 0)
+			if (_listBox2.Items.Count > 0)
 			{
 				// The newest entry, row 0, is preselected, so the label reads as a single action.
 				// An empty list shows no text.
-				fg.SetSelected(0, true);
-				fh.Text		= ResourceHelper.GetString("strRedoOneAction");
+				_listBox2.SetSelected(0, true);
+				_textBox2.Text		= ResourceHelper.GetString("strRedoOneAction");
 			}
 			else 
-				fh.Text = "";
+				_textBox2.Text = "";
 		}
 		#endregion // RedoPopup_Opened
 		#region RedoPopup_Closing
@@ -429,7 +428,7 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void RedoPopup_Closing(object sender, System.EventArgs e)
 		{
-			fg.ClearSelected();
+			_listBox2.ClearSelected();
 		}
 		#endregion // RedoPopup_Closing
 		#region redoListBox_MouseDown
@@ -443,12 +442,12 @@ namespace Brivelin.ZenlaFen
 
 			// Redo is called once per selected row plus once more. With three rows selected, redo
 			// runs four times.
-			int	count	= fg.SelectedIndices.Count + 1;
+			int	count	= _listBox2.SelectedIndices.Count + 1;
 			for (int i = 0; i < count; ++i)
 				Application.ActiveFoil.Document.DocUndoManager.Redo();
 
 			// Close the redo popup.
-			((PopupControlContainerTool)fs.Tools["redo"]).ClosePopup();
+			((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["redo"]).ClosePopup();
 		}
 		#endregion // redoListBox_MouseDown
 		#region redoListBox_MouseMove
@@ -457,20 +456,20 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void redoListBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			fg.ClearSelected();
+			_listBox2.ClearSelected();
 			// Every row from the top down to the one under the pointer is selected. If the pointer
 			// is below the last row, all rows end up selected.
-			for (int i = 0; i < fg.Items.Count; ++i)
+			for (int i = 0; i < _listBox2.Items.Count; ++i)
 			{
-				fg.SetSelected(i, true);
-				if (fg.GetItemRectangle(i).Contains(e.X, e.Y))
+				_listBox2.SetSelected(i, true);
+				if (_listBox2.GetItemRectangle(i).Contains(e.X, e.Y))
 					break;
 			}
 
-			if (fg.SelectedItems.Count == 1)
-				fh.Text		= ResourceHelper.GetString("strRedoOneAction");
+			if (_listBox2.SelectedItems.Count == 1)
+				_textBox2.Text		= ResourceHelper.GetString("strRedoOneAction");
 			else
-				fh.Text		= String.Format("{0} {1}", fg.SelectedItems.Count, 
+				_textBox2.Text		= String.Format("{0} {1}", _listBox2.SelectedItems.Count, 
 					ResourceHelper.GetString("strRedoNActions"));
 		}
 		#endregion // redoListBox_MouseMove
@@ -484,11 +483,11 @@ namespace Brivelin.ZenlaFen
 			// If the active child is neither a View3D nor a View2D, the section-view and 3D output
 			// states stay as they were. Plug-ins are still notified below.
 			View3D	view3D	= ActiveMdiChild as View3D;
-			ToolBase sbtSectionView = FindTool(eh.Tools, "NewSectionView");
+			ToolBase sbtSectionView = FindStateButtonTool(_windowBar.Tools, "NewSectionView");
 			if (view3D != null)
 			{
 				ViewMap3D	map3d = view3D.ViewMap as ViewMap3D;
-				UpdateFunctionChecks(true, map3d);
+				UpdateViewToolsState(true, map3d);
 
 				// A new section view is disabled while a 3D view is active and enabled while a 2D
 				// view is active.
@@ -496,7 +495,7 @@ namespace Brivelin.ZenlaFen
 					sbtSectionView.SharedProps.Enabled = false;
 
 				// Enable the Output Menu
-				PopupMenuTool	tlsOutput	= ef.Tools["OutputMenu"] as PopupMenuTool;	
+				PopupMenuTool	tlsOutput	= _mainMenubar.Tools["OutputMenu"] as PopupMenuTool;	
 				if (tlsOutput != null)
 				{
 					PopupMenuTool out3d	= tlsOutput.Tools["3DOutput"] as PopupMenuTool;
@@ -506,12 +505,12 @@ namespace Brivelin.ZenlaFen
 			}
 			else if (ActiveMdiChild is View2D)
 			{
-				UpdateFunctionChecks(false, null);
+				UpdateViewToolsState(false, null);
 				if (sbtSectionView != null)
 					sbtSectionView.SharedProps.Enabled = true;
 
 				// Disable the Output Menu
-				PopupMenuTool	tlsOutput	= ef.Tools["OutputMenu"] as PopupMenuTool;	
+				PopupMenuTool	tlsOutput	= _mainMenubar.Tools["OutputMenu"] as PopupMenuTool;	
 				if (tlsOutput != null)
 				{
 					PopupMenuTool out3d	= tlsOutput.Tools["3DOutput"] as PopupMenuTool;
@@ -536,7 +535,7 @@ namespace Brivelin.ZenlaFen
 			if (doc == null || String.IsNullOrEmpty(doc.DocumentFileName))
 				return;
 
-			ListTool tlMRUFiles = fs.Tools["MRUFiles"] as ListTool;
+			ListTool tlMRUFiles = utmMDIParentManagerBasis.Tools["MRUFiles"] as ListTool;
 			if (tlMRUFiles == null || tlMRUFiles.ListToolItems == null)
 				return;
 
@@ -570,7 +569,7 @@ namespace Brivelin.ZenlaFen
 				return;
 
 			AddMRUFile(e.Document);
-			ActivateToolboxItem(fa);
+			ActivateToolboxItem(_documentViewer);
 			// Make sure the child gets the focus.
 			ActiveMdiChild.Focus();
 		}

@@ -23,10 +23,10 @@ namespace Brivelin.ZenlaFen
 			// Setting Checked on the state buttons below would otherwise raise ToolClick, and the
 			// change would be handled as if the user had clicked. ToolClick is turned back on in
 			// the finally block whatever its state was on entry.
-			this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
+			this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
 			try
 			{
-			Infragistics.Win.UltraWinToolbars.ToolEnumerator toolEnumerator = this.ei.Tools.GetEnumerator();
+			Infragistics.Win.UltraWinToolbars.ToolEnumerator toolEnumerator = this.m_viewBar.Tools.GetEnumerator();
 			try
 			{
 				while (toolEnumerator.MoveNext())
@@ -49,7 +49,7 @@ namespace Brivelin.ZenlaFen
 			// and background sync below still runs.
 			try
 			{
-				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.ef.Tools["ViewMenu"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this._mainMenubar.Tools["ViewMenu"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase;
@@ -59,7 +59,7 @@ namespace Brivelin.ZenlaFen
 						toolBase2.SharedProps.Enabled = enabled;
 					}
 				}
-				toolBase = this.fs.Ribbon.Tabs["RibbonView"].Groups["ViewNew"].Tools["AdjustView3D"];
+				toolBase = this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonView"].Groups["ViewNew"].Tools["AdjustView3D"];
 				toolBase.SharedProps.Enabled = enabled;
 			}
 			catch (Exception)
@@ -69,7 +69,7 @@ namespace Brivelin.ZenlaFen
 			// whatever checked state they had.
 			if (enabled && view != null)
 			{
-				Infragistics.Win.UltraWinToolbars.ToolBase toolBase3 = this.ei.Tools["DisplayMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase3 = this.m_viewBar.Tools["DisplayMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
 				if (toolBase3 != null)
 				{
 					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool2 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
@@ -130,19 +130,19 @@ namespace Brivelin.ZenlaFen
 						}
 					}
 				}
-				toolBase3 = (this.ei.Tools["ViewOrtho"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase3 = (this.m_viewBar.Tools["ViewOrtho"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase3 != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool6 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
 					stateButtonTool6.Checked = view.IsOrtho;
 				}
-				toolBase3 = (this.ei.Tools["InternalLights"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase3 = (this.m_viewBar.Tools["InternalLights"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase3 != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool7 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
 					stateButtonTool7.Checked = view.InternalLightsOn;
 				}
-				toolBase3 = (this.ei.Tools["BackgroundMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool);
+				toolBase3 = (this.m_viewBar.Tools["BackgroundMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool);
 				if (toolBase3 != null)
 				{
 					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool3 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
@@ -220,7 +220,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{
-				this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
+				this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
 			}
 		}
 
@@ -229,38 +229,38 @@ namespace Brivelin.ZenlaFen
 		{
 			// This remembers whether ToolClick was on. It is turned off and back on only in that
 			// case, so a caller that already suppressed events gets them back still suppressed.
-			bool flag = this.fs.EventManager.IsEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick);
+			bool flag = this.utmMDIParentManagerBasis.EventManager.IsEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick);
 			try
 			{
 				if (flag)
 				{
-					this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
+					this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
 				}
-				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.eg.Tools["Grid"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this._standardBar.Tools["Grid"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
 					stateButtonTool.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
 				}
-				toolBase = (this.eg.Tools["Snap"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase = (this._standardBar.Tools["Snap"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
 					stateButtonTool2.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
 				}
-				toolBase = (this.eg.Tools["SnapOnObjects"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase = (this._standardBar.Tools["SnapOnObjects"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool3 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
 					stateButtonTool3.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
 				}
-				toolBase = (this.eg.Tools["ShowLineWidth"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase = (this._standardBar.Tools["ShowLineWidth"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool4 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
 					stateButtonTool4.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 				}
-				toolBase = (this.eg.Tools["ShowGuides"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				toolBase = (this._standardBar.Tools["ShowGuides"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
 					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool5 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
@@ -271,7 +271,7 @@ namespace Brivelin.ZenlaFen
 			{
 				if (flag)
 				{
-					this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
+					this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
 				}
 			}
 		}
@@ -356,12 +356,12 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void InitCatalogDirectories()
 		{
-			this.ez.RootDirectory = GlobalConfig.CatalogPath;
-			this.ez.ObjectsDirectory = IOManager.IORegistry[CyFileType.Objects].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
-			this.ez.TexturesDirectory = IOManager.IORegistry[CyFileType.Textures].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
-			this.ez.MaterialsDirectory = IOManager.IORegistry[CyFileType.Materials].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
-			this.ez.Graphics2DDirectory = IOManager.IORegistry[CyFileType.Graphics2D].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
-			this.ez.AECDirectory = GlobalConfig.AECPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this._catalog.RootDirectory = GlobalConfig.CatalogPath;
+			this._catalog.ObjectsDirectory = IOManager.IORegistry[CyFileType.Objects].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this._catalog.TexturesDirectory = IOManager.IORegistry[CyFileType.Textures].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this._catalog.MaterialsDirectory = IOManager.IORegistry[CyFileType.Materials].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this._catalog.Graphics2DDirectory = IOManager.IORegistry[CyFileType.Graphics2D].DefaultPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
+			this._catalog.AECDirectory = GlobalConfig.AECPaths.GetDefaultPathListItem().GetSubPath(GlobalConfig.CatalogPath);
 		}
 
 		
@@ -372,36 +372,36 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void CreateStatusPanels()
 		{
-			Infragistics.Win.UltraWinStatusBar.UltraStatusPanel ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			Infragistics.Win.UltraWinStatusBar.UltraStatusPanel ultraStatusPanel = this._statusBar.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
 			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Spring;
-			this.er = ultraStatusPanel;
-			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			this._status = ultraStatusPanel;
+			ultraStatusPanel = this._statusBar.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
 			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
 			ultraStatusPanel.Width = 80;
-			this.es = ultraStatusPanel;
-			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			this._statusCoordX = ultraStatusPanel;
+			ultraStatusPanel = this._statusBar.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
 			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
 			ultraStatusPanel.Width = 80;
-			this.et = ultraStatusPanel;
-			ultraStatusPanel = this.ee.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
+			this._statusCoordY = ultraStatusPanel;
+			ultraStatusPanel = this._statusBar.Panels.Add(Infragistics.Win.UltraWinStatusBar.PanelStyle.Control);
 			ultraStatusPanel.SizingMode = Infragistics.Win.UltraWinStatusBar.PanelSizingMode.Fixed;
 			ultraStatusPanel.Width = 80;
-			this.eu = ultraStatusPanel;
+			this._statusCoordZ = ultraStatusPanel;
 		}
 
 		private void InitTabbedMdi()
 		{
 			// Tabs are capped at 150 pixels, and longer titles are cut with an ellipsis.
-			this.ex.TabGroupSettings.MaxTabWidth = 150;
-			this.ex.TabSettings.TabAppearance.TextTrimming = Infragistics.Win.TextTrimming.EllipsisCharacter;
-			this.ex.SplitterBorderStyle = Infragistics.Win.UIElementBorderStyle.None;
-			this.ex.SplitterWidth = 3;
+			this._tabbedMdiManager.TabGroupSettings.MaxTabWidth = 150;
+			this._tabbedMdiManager.TabSettings.TabAppearance.TextTrimming = Infragistics.Win.TextTrimming.EllipsisCharacter;
+			this._tabbedMdiManager.SplitterBorderStyle = Infragistics.Win.UIElementBorderStyle.None;
+			this._tabbedMdiManager.SplitterWidth = 3;
 			// Tabbed mode follows the TabbedMDI button's checked state. If that tool is not a
 			// state button, the current setting is kept.
-			Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.fs.Tools["TabbedMDI"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+			Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this.utmMDIParentManagerBasis.Tools["TabbedMDI"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
 			if (toolBase != null)
 			{
-				ex.Enabled = ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase).Checked;
+				_tabbedMdiManager.Enabled = ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase).Checked;
 			}
 		}
 

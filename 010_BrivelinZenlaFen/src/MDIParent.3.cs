@@ -26,8 +26,8 @@ namespace Brivelin.ZenlaFen
         bool isDocumentAvailable = Application.DocList.Count > 0;
         if (!isDocumentAvailable)
         {
-          UpdateTool(this.eo, this.ej, false);
-          this.eo.Checked = false;
+          CheckExclusiveTool(this._selectButton, this._whatBar, false);
+          this._selectButton.Checked = false;
         }
         ArrayList removeToolList = new ArrayList();
         // remove from Ribbon and Toolbars, when no document is available
@@ -47,7 +47,7 @@ namespace Brivelin.ZenlaFen
           removeToolList.Add("UIRibbon");
           removeToolList.Add("UIToolBars");
           removeToolList.Add("ViewToolbars");
-          PopupMenuTool ppLanguage = this.fs.Tools["Language"] as PopupMenuTool;
+          PopupMenuTool ppLanguage = this.utmMDIParentManagerBasis.Tools["Language"] as PopupMenuTool;
           if (ppLanguage != null)
           {
             foreach (ToolBase languageTool in ppLanguage.Tools)
@@ -55,9 +55,9 @@ namespace Brivelin.ZenlaFen
               removeToolList.Add(languageTool.Key);
             }
           }
-          if (da != null)
+          if (_fileMenuPlugInEntries != null)
           {
-            foreach (StringObjectPair pair in da)
+            foreach (StringObjectPair pair in _fileMenuPlugInEntries)
             {
               PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
               if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
@@ -66,9 +66,9 @@ namespace Brivelin.ZenlaFen
               }
             }
           }
-          if (this.db != null)
+          if (this._viewMenuPlugInEntries != null)
           {
-            foreach (StringObjectPair pair in this.db)
+            foreach (StringObjectPair pair in this._viewMenuPlugInEntries)
             {
               PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
               if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
@@ -77,9 +77,9 @@ namespace Brivelin.ZenlaFen
               }
             }
           }
-          if (this.dc != null)
+          if (this._settingsMenuPlugInEntries != null)
           {
-            foreach (StringObjectPair pair in this.dc)
+            foreach (StringObjectPair pair in this._settingsMenuPlugInEntries)
             {
               PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
               if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
@@ -88,9 +88,9 @@ namespace Brivelin.ZenlaFen
               }
             }
           }
-          if (this.de != null)
+          if (this._helpMenuPlugInEntries != null)
           {
-            foreach (StringObjectPair pair in this.de)
+            foreach (StringObjectPair pair in this._helpMenuPlugInEntries)
             {
               PlugInMenuEntry entry = pair.Value as PlugInMenuEntry;
               if (entry != null && entry.Activate == MenuEntryActivation.AlwaysActive)
@@ -100,27 +100,27 @@ namespace Brivelin.ZenlaFen
             }
           }
         }
-        if (this.ef != null)
+        if (this._mainMenubar != null)
         {
-          foreach (ToolBase tool in this.ef.Tools)
+          foreach (ToolBase tool in this._mainMenubar.Tools)
           {
-            UpdateTool(tool, false, isDocumentAvailable, true, false, removeToolList);
+            SetToolState(tool, false, isDocumentAvailable, true, false, removeToolList);
           }
         }
-        if (this.eg != null)
+        if (this._standardBar != null)
         {
-          foreach (ToolBase tool in this.eg.Tools)
+          foreach (ToolBase tool in this._standardBar.Tools)
           {
             // Undo and Redo take the open-document branch with the document flag forced to false
-            // whenever fc or fg has no items. This keeps them off even when a document is open.
-            if (tool.Key == "Undo" && this.fc.Items.Count == 0 ||
-                tool.Key == "Redo" && this.fg.Items.Count == 0)
+            // whenever _listBox1 or _listBox2 has no items. This keeps them off even when a document is open.
+            if (tool.Key == "Undo" && this._listBox1.Items.Count == 0 ||
+                tool.Key == "Redo" && this._listBox2.Items.Count == 0)
             {
-              UpdateTool(tool, true, false, true, false, removeToolList);
+              SetToolState(tool, true, false, true, false, removeToolList);
             }
             else
             {
-              UpdateTool(tool, true, isDocumentAvailable, true, false, removeToolList);
+              SetToolState(tool, true, isDocumentAvailable, true, false, removeToolList);
             }
           }
           if (isDocumentAvailable)
@@ -128,25 +128,25 @@ namespace Brivelin.ZenlaFen
             SetMaxRows();
           }
         }
-        if (eh != null)
+        if (_windowBar != null)
         {
-          foreach (ToolBase tool in eh.Tools)
+          foreach (ToolBase tool in _windowBar.Tools)
           {
-            // This one tool is the only entry in eh that is always updated as if a document were
-            // available, and it alone gets the remove list. Every other eh tool gets null.
+            // This one tool is the only entry in _windowBar that is always updated as if a document were
+            // available, and it alone gets the remove list. Every other _windowBar tool gets null.
             if (tool.Key == new Guid("{10B2936B-B8B9-45B0-B339-241F221F117F}").ToString())
             {
-              UpdateTool(tool, false, true, false, false, removeToolList);
+              SetToolState(tool, false, true, false, false, removeToolList);
             }
             else
             {
-              // A null list means no key in eh gets the special handling that the listed keys
+              // A null list means no key in _windowBar gets the special handling that the listed keys
               // receive.
-              UpdateTool(tool, true, isDocumentAvailable, true, false, null);
+              SetToolState(tool, true, isDocumentAvailable, true, false, null);
             }
           }
         }
-        if (this.ej != null)
+        if (this._whatBar != null)
         {
           ArrayList categorieToolsToRemove = new ArrayList();
           if (!isDocumentAvailable)
@@ -154,32 +154,32 @@ namespace Brivelin.ZenlaFen
             // Only the "Tools" category key is singled out, and only when no document is open.
             categorieToolsToRemove.Add("Tools");
           }
-          foreach (ToolBase tool in this.ej.Tools)
+          foreach (ToolBase tool in this._whatBar.Tools)
           {
-            UpdateTool(tool, true, isDocumentAvailable, true, true, categorieToolsToRemove);
+            SetToolState(tool, true, isDocumentAvailable, true, true, categorieToolsToRemove);
           }
         }
-        if (this.ek != null)
+        if (this._howBar != null)
         {
-          foreach (ToolBase tool in this.ek.Tools)
+          foreach (ToolBase tool in this._howBar.Tools)
           {
-            UpdateTool(tool, true, isDocumentAvailable, false, true, null);
+            SetToolState(tool, true, isDocumentAvailable, false, true, null);
           }
-          // ct is cleared on every call in which ek exists.
+          // ct is cleared on every call in which _howBar exists.
           this.ct.Clear();
         }
-        // eo is checked only when exactly one document is open and that document has exactly one
+        // _selectButton is checked only when exactly one document is open and that document has exactly one
         // view. With no document it was unchecked above.
         if (isDocumentAvailable && Application.DocList.Count == 1)
         {
           Document theDocument = Application.DocList[0] as Document;
           if (theDocument != null && theDocument.Views.Count == 1)
           {
-            this.eo.Checked = true;
+            this._selectButton.Checked = true;
           }
         }
         // remove from Ribbon and Toolbars, all Plugin-Application-Tools
-        foreach (RibbonGroupData rdata in this.dx)
+        foreach (RibbonGroupData rdata in this.m_ribbonDescriptorIds)
         {
           foreach (MenuEntry entry in rdata.MenuEntries)
           {
@@ -199,7 +199,7 @@ namespace Brivelin.ZenlaFen
             }
           }
         }
-        if (this.el != null)
+        if (this._plugInBar != null)
         {
           ArrayList toolRemoveList = new ArrayList();
           // Category IDs, their tools and one level of sub or how tools are collected only when no
@@ -223,58 +223,58 @@ namespace Brivelin.ZenlaFen
               }
             }
           }
-          foreach (ToolBase tool in this.el.Tools)
+          foreach (ToolBase tool in this._plugInBar.Tools)
           {
-            UpdateTool(tool, true, isDocumentAvailable, true, true, toolRemoveList);
+            SetToolState(tool, true, isDocumentAvailable, true, true, toolRemoveList);
           }
           ArrayList unhideToolList = new ArrayList();
           // The ribbon pass gets the union of both lists, so a key can appear twice. Only
           // membership matters to the lookup.
           unhideToolList.AddRange(removeToolList);
           unhideToolList.AddRange(toolRemoveList);
-          foreach (RibbonTab tab in fs.Ribbon.Tabs)
+          foreach (RibbonTab tab in utmMDIParentManagerBasis.Ribbon.Tabs)
           {
             foreach (RibbonGroup group in tab.Groups)
             {
               foreach (ToolBase tool in group.Tools)
               {
-                UpdateTool(tool, true, isDocumentAvailable, true, true, unhideToolList);
+                SetToolState(tool, true, isDocumentAvailable, true, true, unhideToolList);
               }
             }
           }
           // set category dropdown default tool
           ToolBase defaultTool = null;
           // With no document, the first collected category becomes the dropdown default.
-          // Otherwise, or when that key is not in el, the first el tool is used.
+          // Otherwise, or when that key is not in _plugInBar, the first _plugInBar tool is used.
           if (!isDocumentAvailable && toolRemoveList.Count > 0)
           {
-            defaultTool = this.el.Tools[toolRemoveList[0] as string];
+            defaultTool = this._plugInBar.Tools[toolRemoveList[0] as string];
           }
-          if (defaultTool == null && this.el.Tools.Count > 0)
+          if (defaultTool == null && this._plugInBar.Tools.Count > 0)
           {
-            defaultTool = this.el.Tools[0];
+            defaultTool = this._plugInBar.Tools[0];
           }
           if (defaultTool != null)
           {
-            this.UpdateTool(defaultTool, this.el, false);
-            this.UpdateTool(defaultTool, this.ej, false);
-            this.ep.SharedProps.AppearancesSmall.Appearance.Image = defaultTool.SharedProps.AppearancesSmall.Appearance.Image;
-            this.ep.SharedProps.Caption = defaultTool.SharedProps.Caption;
+            this.CheckExclusiveTool(defaultTool, this._plugInBar, false);
+            this.CheckExclusiveTool(defaultTool, this._whatBar, false);
+            this._toolsMenuButton.SharedProps.AppearancesSmall.Appearance.Image = defaultTool.SharedProps.AppearancesSmall.Appearance.Image;
+            this._toolsMenuButton.SharedProps.Caption = defaultTool.SharedProps.Caption;
             SetMaximumDockableAreaSize();
 
             // Running the default tool as a left click keeps the active category in step with the
-            // caption and image copied to ep above.
-            this.UpdateTool(defaultTool, MouseButtons.Left);
+            // caption and image copied to _toolsMenuButton above.
+            this.SetToolState(defaultTool, MouseButtons.Left);
           }
         }
-        if (this.em != null)
+        if (this._modificationBar != null)
         {
-          foreach (ToolBase tool in this.em.Tools)
+          foreach (ToolBase tool in this._modificationBar.Tools)
           {
             tool.SharedProps.Enabled = isDocumentAvailable;
           }
         }
-        if (this.en != null)
+        if (this._plugInMenuBar != null)
         {
           UpdateStatusGroup(isDocumentAvailable);
         }
@@ -310,7 +310,7 @@ namespace Brivelin.ZenlaFen
           {
             throw new BaseNullReferenceException("UpdateDocumentUI: internalFoil is null!");
           }
-          ValueList valueList = ev.ValueList;
+          ValueList valueList = _viewPointCombo.ValueList;
           // The view point list is rebuilt from scratch, so no view points from a previously
           // active document remain.
           valueList.ValueListItems.Clear();
@@ -330,17 +330,17 @@ namespace Brivelin.ZenlaFen
           }
           if (setItem != null)
           {
-            this.ev.SelectedItem  = setItem;
+            this._viewPointCombo.SelectedItem  = setItem;
           }
         }
         else
         {
-          this.ev.ValueList.ValueListItems.Clear();
+          this._viewPointCombo.ValueList.ValueListItems.Clear();
         }
 
         // The combo text is reset to its tooltip, so the box shows the tooltip text after every
         // refresh.
-        this.ev.Text = this.ev.SharedProps.ToolTipText;
+        this._viewPointCombo.Text = this._viewPointCombo.SharedProps.ToolTipText;
         UpdateModificationHowButtons(false);
       }
       finally
@@ -375,11 +375,11 @@ namespace Brivelin.ZenlaFen
     {
       // The call is silently ignored when there is no dock area or no item data. A null control is
       // ignored the same way further down.
-      if (this.fj.DockAreas.Count == 0 || itemData == null)
+      if (this._dockManager.DockAreas.Count == 0 || itemData == null)
       {
         return;
       }
-      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      DockAreaPane steuelemente = this._dockManager.DockAreas[0];
       if (steuelemente != null && itemData.Control != null)
       {
         // A pane key that already exists is logged as a warning and the item is not added.
@@ -392,13 +392,13 @@ namespace Brivelin.ZenlaFen
         int imageIndex = -1;
         if (itemData.Image != null)
         {
-          imageIndex = this.fj.ImageList.Images.IndexOfKey(itemData.ImageKey);
+          imageIndex = this._dockManager.ImageList.Images.IndexOfKey(itemData.ImageKey);
         }
         // The "imgReplacement" image is used when the item has no image or its key is not in the
         // image list. If that key is also missing, the index stays -1.
         if (imageIndex < 0)
         {
-          imageIndex = this.fj.ImageList.Images.IndexOfKey("imgReplacement");
+          imageIndex = this._dockManager.ImageList.Images.IndexOfKey("imgReplacement");
         }
         DockableControlPane newElement = new DockableControlPane(itemData.Key, itemData.Text, itemData.Control);
         // A height of -1 leaves the flyout height unspecified, so only the 195 pixel width is set
@@ -420,7 +420,7 @@ namespace Brivelin.ZenlaFen
     {
       DockableControlPane element = null;
       // This requires at least one dock area. Unlike AddToolboxItem, no count check is made.
-      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      DockAreaPane steuelemente = this._dockManager.DockAreas[0];
       if (steuelemente != null && control != null)
       {
         // The loop does not stop at a match, so the last pane hosting the control wins.
@@ -452,7 +452,7 @@ namespace Brivelin.ZenlaFen
     public void RemoveToolboxItem(Control control)
     {
       DockableControlPane element = null;
-      DockAreaPane steuelemente = this.fj.DockAreas[0];
+      DockAreaPane steuelemente = this._dockManager.DockAreas[0];
       if (steuelemente != null && control != null)
       {
         foreach (DockableControlPane child in steuelemente.Panes)
@@ -477,7 +477,7 @@ namespace Brivelin.ZenlaFen
       {
         return false;
       }
-      StateButtonTool isButtonTool = FindTool(this.fs.Tools, toolKey);
+      StateButtonTool isButtonTool = FindStateButtonTool(this.utmMDIParentManagerBasis.Tools, toolKey);
       return (isButtonTool != null && isButtonTool.Checked);
     }
     
@@ -491,8 +491,8 @@ namespace Brivelin.ZenlaFen
       {
         // ToolClick events are suspended so that setting Checked does not run the tool's click
         // handler. The finally block re-enables them even if the lookup throws.
-        this.fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
-        StateButtonTool isButtonTool = FindTool(this.fs.Tools, toolKey);
+        this.utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, false);
+        StateButtonTool isButtonTool = FindStateButtonTool(this.utmMDIParentManagerBasis.Tools, toolKey);
         if (isButtonTool != null)
         {
           isButtonTool.Checked = checkedState;
@@ -500,7 +500,7 @@ namespace Brivelin.ZenlaFen
       }
       finally
       {
-        this.fs.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true);
+        this.utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.ToolClick, true);
       }
     }
 
@@ -508,9 +508,9 @@ namespace Brivelin.ZenlaFen
     {
       // Exists is tested first so that an unknown ID returns null instead of failing in the
       // indexer.
-      if (this.fs.Tools.Exists(toolID))
+      if (this.utmMDIParentManagerBasis.Tools.Exists(toolID))
       {
-        return this.fs.Tools[toolID];
+        return this.utmMDIParentManagerBasis.Tools[toolID];
       }
       return null;
     }
@@ -530,11 +530,11 @@ namespace Brivelin.ZenlaFen
         categoryTool.SharedProps.AppearancesSmall.Appearance.Image = a.Image;
         categoryTool.SharedProps.Caption = categoryToolData.CategoryName;
         categoryTool.SharedProps.CustomizerCaption = categoryToolData.CategoryName;
-        this.fs.Tools.Add(categoryTool);
-        this.ep.Tools.AddTool(categoryTool.Key);
-        if (this.el != null)
+        this.utmMDIParentManagerBasis.Tools.Add(categoryTool);
+        this._toolsMenuButton.Tools.AddTool(categoryTool.Key);
+        if (this._plugInBar != null)
         {
-          this.el.Tools.AddTool(categoryTool.Key);
+          this._plugInBar.Tools.AddTool(categoryTool.Key);
         }
 
         // A category with no tool list still gets its category button. Only the per-tool setup is
@@ -636,11 +636,11 @@ namespace Brivelin.ZenlaFen
         {
           if (checkTool != null)
           {
-            // Hidden-by-default tools and entries not present on ek as state buttons keep their
+            // Hidden-by-default tools and entries not present on _howBar as state buttons keep their
             // current check state. All others end with exactly the default tool checked.
             if (!checkTool.IsHiddenByDefault)
             {
-              StateButtonTool toolOnToolbar = this.ek.Tools[checkTool.ToolID.ToString()] as StateButtonTool;
+              StateButtonTool toolOnToolbar = this._howBar.Tools[checkTool.ToolID.ToString()] as StateButtonTool;
               if (toolOnToolbar != null)
               {
                 if (checkTool.ToolID.Equals(defaultTool.ToolID))

@@ -49,7 +49,7 @@ namespace Brivelin.ZenlaFen
 					// any tool is created. A key stays registered even when no menu matches and
 					// nothing is shown.
 					this.AddMenuEntryToMap(menuEntry, ref this._fileMenuPlugInEntries);
-					var fileMenuItem = this._mainMenuBar.Tools["FileMenu"] as PopupMenuTool;
+					var fileMenuItem = this._mainMenubar.Tools["FileMenu"] as PopupMenuTool;
 					if (fileMenuItem != null)
 					{
 						if (menuEntry.SubCategory == SubMenuCategories.FileMenuRoot)
@@ -74,7 +74,7 @@ namespace Brivelin.ZenlaFen
 				case MenuCategories.ViewMenu:
 				{
 					this.AddMenuEntryToMap(menuEntry, ref this._viewMenuPlugInEntries);
-					var viewMenuItem = this._mainMenuBar.Tools["ViewMenu"] as PopupMenuTool;
+					var viewMenuItem = this._mainMenubar.Tools["ViewMenu"] as PopupMenuTool;
 					if (viewMenuItem != null)
 					{
 						if (menuEntry.SubCategory == SubMenuCategories.ViewMenuRoot)
@@ -101,7 +101,7 @@ namespace Brivelin.ZenlaFen
 				case MenuCategories.SettingsMenu:
 				{
 					this.AddMenuEntryToMap(menuEntry, ref this._settingsMenuPlugInEntries);
-					var settingsItem = this._mainMenuBar.Tools["Settings"] as PopupMenuTool;
+					var settingsItem = this._mainMenubar.Tools["Settings"] as PopupMenuTool;
 					if (settingsItem != null)
 					{
 						if (menuEntry.SubCategory == SubMenuCategories.SettingsMenuRoot)
@@ -115,7 +115,7 @@ namespace Brivelin.ZenlaFen
 				case MenuCategories.OutputMenu:
 				{
 					this.AddMenuEntryToMap(menuEntry, ref this._outputMenuPlugInEntries);
-					var outputItem = this._mainMenuBar.Tools["OutputMenu"] as PopupMenuTool;
+					var outputItem = this._mainMenubar.Tools["OutputMenu"] as PopupMenuTool;
 					if (outputItem != null)
 					{
 						if((menuEntry.SubCategory == SubMenuCategories.ReportsLists) || (menuEntry.SubCategory == SubMenuCategories.ReportRoomBook) || (menuEntry.SubCategory == SubMenuCategories.OutputReportRoot))
@@ -163,7 +163,7 @@ namespace Brivelin.ZenlaFen
 				case MenuCategories.HelpMenu:
 				{
 					this.AddMenuEntryToMap(menuEntry, ref this._helpMenuPlugInEntries);
-					var helpItem = this._mainMenuBar.Tools["HelpMenu"] as PopupMenuTool;
+					var helpItem = this._mainMenubar.Tools["HelpMenu"] as PopupMenuTool;
 					if (helpItem != null)
 					{
 						if (menuEntry.SubCategory == SubMenuCategories.HelpMenuRoot)
@@ -231,7 +231,7 @@ namespace Brivelin.ZenlaFen
 				}
 				tool.SharedProps.Caption = menuEntry.Name;
 				tool.SharedProps.CustomizerCaption = menuEntry.Name;
-				this._mainToolbarsManager.Tools.Add(tool);
+				this.utmMDIParentManagerBasis.Tools.Add(tool);
 				
 				if (menuEntry.SubEntries != null) {
 					foreach (var subEntry in menuEntry.SubEntries)
@@ -260,7 +260,7 @@ namespace Brivelin.ZenlaFen
 						subTool.SharedProps.CustomizerCaption = subEntry.Name;
 						// The sub-tool is first registered with the manager and then placed in its
 						// parent popup. It has to exist in the manager before it can be placed.
-						this._mainToolbarsManager.Tools.Add(subTool);
+						this.utmMDIParentManagerBasis.Tools.Add(subTool);
 						((PopupMenuTool)tool).Tools.Add(subTool);
 					}
 				}
@@ -284,7 +284,7 @@ namespace Brivelin.ZenlaFen
 					{
 						if (menuEntry.SubCategory == SubMenuCategories.ViewMenuUserInterfaceTools)
 						{
-							((PopupMenuTool)this._mainToolbarsManager.Tools["UserInterface"]).Tools.Add(tool);
+							((PopupMenuTool)this.utmMDIParentManagerBasis.Tools["UserInterface"]).Tools.Add(tool);
 						}
 					}
 				}
@@ -365,7 +365,7 @@ namespace Brivelin.ZenlaFen
 				var pME = pair.Value as PlugInMenuEntry;
 				if ((pME != null) && (pME.PlugInIndex == index) && (pME.PlugIn.ToString() == menuEntry))
 				{
-					if (this._mainToolbarsManager.Tools[pME.Key] != null)
+					if (this.utmMDIParentManagerBasis.Tools[pME.Key] != null)
 					{
 						return pME.Key;
 					}
@@ -405,7 +405,7 @@ namespace Brivelin.ZenlaFen
 			StateButtonTool categoryStateButtonTool = null;
 			CategoryToolList categoryKeyValuePair = null;
 
-			foreach (var item in _buildInModificationTool.Tools)
+			foreach (var item in _modificationCategoriesButton.Tools)
 			{
 				if (item.Key == categoryName)
 				{
@@ -443,8 +443,8 @@ namespace Brivelin.ZenlaFen
 				categoryStateButtonTool.SharedProps.Caption = categoryName;
 				categoryStateButtonTool.SharedProps.CustomizerCaption = categoryName;
 
-				_mainToolbarsManager.Tools.Add(categoryStateButtonTool);
-				_buildInModificationTool.Tools.AddTool(categoryStateButtonTool.Key);
+				utmMDIParentManagerBasis.Tools.Add(categoryStateButtonTool);
+				_modificationCategoriesButton.Tools.AddTool(categoryStateButtonTool.Key);
 
 
 				categoryKeyValuePair = new CategoryToolList();
@@ -459,7 +459,7 @@ namespace Brivelin.ZenlaFen
 					categoryMenu.SharedProps.AppearancesSmall.Appearance.Image = categoryAppearance.Image;
 					categoryMenu.SharedProps.Caption = categoryName;
 					categoryMenu.SharedProps.CustomizerCaption = categoryName;
-					_mainToolbarsManager.Tools.Add(categoryMenu);
+					utmMDIParentManagerBasis.Tools.Add(categoryMenu);
 
 					if (ribbonPane.Groups.Exists(ribbonGroup))
 						ribbonPane.Groups[ribbonGroup].Tools.Add(categoryMenu);
@@ -483,11 +483,11 @@ namespace Brivelin.ZenlaFen
 			if (tool.DisplayStyle == ToolsData.ToolStyle.ImageAndText)
 				toolbarButton.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
 
-			_mainToolbarsManager.Tools.Add(toolbarButton);
-			_modificationToolbar.Tools.AddTool(toolbarButton.Key);
+			utmMDIParentManagerBasis.Tools.Add(toolbarButton);
+			_modificationBar.Tools.AddTool(toolbarButton.Key);
 			// New tools start hidden, so they stay off the toolbar until something makes them
 			// visible.
-			_modificationToolbar.Tools[toolbarButton.Key].InstanceProps.Visible = DefaultableBoolean.False;
+			_modificationBar.Tools[toolbarButton.Key].InstanceProps.Visible = DefaultableBoolean.False;
 
 			categoryKeyValuePair.Add(new KeyValuePair<ToolBase, ToolsData>(toolbarButton, tool));
 
@@ -530,7 +530,7 @@ namespace Brivelin.ZenlaFen
 			ribbonTab.SharedProps.Caption = tool.ToolName;
 			ribbonTab.SharedProps.ToolTipText = tool.ToolTipText;
 
-			_mainToolbarsManager.Tools.Add(ribbonTab);
+			utmMDIParentManagerBasis.Tools.Add(ribbonTab);
 
 			if (tool.SubOrHowTools != null)
 			{
@@ -554,18 +554,18 @@ namespace Brivelin.ZenlaFen
 								// If a submenu key is already registered, the newly built instance
 								// is still filled and added. The manager's existing copy is not
 								// reused.
-								if (!_mainToolbarsManager.Tools.Exists(submenu.Key))
+								if (!utmMDIParentManagerBasis.Tools.Exists(submenu.Key))
 								{
-									this._mainToolbarsManager.Tools.Add(submenu);
+									this.utmMDIParentManagerBasis.Tools.Add(submenu);
 								}
 								// submenu must have new popupmenu item.
 								for (int j = 0; j < tool.SubOrHowTools[i].SubOrHowTools.Count; j++)
 								{
 									ToolsData subtool = tool.SubOrHowTools[i].SubOrHowTools[j];
 
-									if (_mainToolbarsManager.Tools.Exists(tool.SubOrHowTools[i].SubOrHowTools[j].ToolID.ToString()))
+									if (utmMDIParentManagerBasis.Tools.Exists(tool.SubOrHowTools[i].SubOrHowTools[j].ToolID.ToString()))
 									{
-										submenu.Tools.Add(this._mainToolbarsManager.Tools[subtool.ToolID.ToString()]);
+										submenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[subtool.ToolID.ToString()]);
 									}
 								}
 								popMenu.Tools.Add(submenu);
@@ -579,9 +579,9 @@ namespace Brivelin.ZenlaFen
 						// is added only once.
 						if (!createSubMenu || tool.SubOrHowTools[i].RibbonToolType != ToolsData.TypeOfTool.SubMenu)
 						{
-							if (_mainToolbarsManager.Tools.Exists(tool.SubOrHowTools[i].ToolID.ToString()))
+							if (utmMDIParentManagerBasis.Tools.Exists(tool.SubOrHowTools[i].ToolID.ToString()))
 							{
-								popMenu.Tools.Add(this._mainToolbarsManager.Tools[tool.SubOrHowTools[i].ToolID.ToString()]);
+								popMenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[tool.SubOrHowTools[i].ToolID.ToString()]);
 							}
 						}
 					}
@@ -603,11 +603,11 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		public void RibbonToolAddPopupMenu(ImageList imageList, ToolsData tool, string parentToolId, bool cretaSubPopupMenus = false)
 		{
-			if (!this._mainToolbarsManager.Tools.Exists(parentToolId))
+			if (!this.utmMDIParentManagerBasis.Tools.Exists(parentToolId))
 				return;
 
 			// check if parent is a popup menu.
-			var popMenu = this._mainToolbarsManager.Tools[parentToolId] as PopupMenuTool;
+			var popMenu = this.utmMDIParentManagerBasis.Tools[parentToolId] as PopupMenuTool;
 
 			if (popMenu == null)
 				return;
@@ -625,18 +625,18 @@ namespace Brivelin.ZenlaFen
 			submenu.SharedProps.ToolTipText = tool.ToolTipText;
 			// A submenu is built and filled only the first time its key appears. After that, the
 			// registered instance is linked as it is, and the new children are ignored.
-			if (this._mainToolbarsManager.Tools.IndexOf(submenu.Key) < 0)
+			if (this.utmMDIParentManagerBasis.Tools.IndexOf(submenu.Key) < 0)
 			{
-				this._mainToolbarsManager.Tools.Add(submenu);
+				this.utmMDIParentManagerBasis.Tools.Add(submenu);
 
 				// submenu must have new popupmenu item.
 				for (int i = 0; i < tool.SubOrHowTools.Count; i++)
 				{
 					ToolsData subtool = tool.SubOrHowTools[i];
 
-					if (this._mainToolbarsManager.Tools.Exists(subtool.ToolID.ToString()))
+					if (this.utmMDIParentManagerBasis.Tools.Exists(subtool.ToolID.ToString()))
 					{
-						submenu.Tools.Add(this._mainToolbarsManager.Tools[subtool.ToolID.ToString()]);
+						submenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[subtool.ToolID.ToString()]);
 					}
 				}
 				popMenu.Tools.Add(submenu);
@@ -644,7 +644,7 @@ namespace Brivelin.ZenlaFen
 			else
 			{
 				// if the submenu already exits adds its as reference
-				popMenu.Tools.Add(this._mainToolbarsManager.Tools[submenu.Key]);
+				popMenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[submenu.Key]);
 			}
 		}
 

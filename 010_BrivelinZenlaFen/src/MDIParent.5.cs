@@ -335,7 +335,7 @@ namespace Brivelin.ZenlaFen
             RibbonGroup selectedRibbonGroup;
             // If either key cannot be resolved, selectedRibbonTab may be null and the next line
             // would throw.
-            getRibbonTabAndGroup(out selectedRibbonTab, out selectedRibbonGroup, ribbonTabKey, ribbonGroupKey);
+            GetOrCreateRibbonTabAndGroup(out selectedRibbonTab, out selectedRibbonGroup, ribbonTabKey, ribbonGroupKey);
 
             // Tool der Gruppe hinzufügen
             if (utmMDIParentManagerBasis.Tools.Exists(toolKey) && selectedRibbonTab.Groups.Exists(ribbonGroupKey))
@@ -630,7 +630,7 @@ namespace Brivelin.ZenlaFen
             }
 
             if (foundTool != null)
-                mdiManager_ToolClick(utmMDIParentManagerBasis, new ToolClickEventArgs(foundTool, null));
+                ultraToolbarsManager1_ToolClick(utmMDIParentManagerBasis, new ToolClickEventArgs(foundTool, null));
         }
 
         /// <summary>
@@ -743,7 +743,7 @@ namespace Brivelin.ZenlaFen
             utmMDIParentManagerBasis.Tools.Add(popupMenuTool);
             // The menu is always placed on the plug-in toolbar first; ribbon placement is optional
             // and additional.
-            utbPlugIn.Tools.AddTool(popupMenuTool.Key); // Tool wird immer (und erstmal auch nur) auf der PlugIn-Toolbar angelegt
+            _plugInBar.Tools.AddTool(popupMenuTool.Key); // Tool wird immer (und erstmal auch nur) auf der PlugIn-Toolbar angelegt
 
             var newMenuData = new MenuData(menuID, menuText, popupMenuTool);
             m_MenuAllData.Add(newMenuData);
@@ -754,7 +754,7 @@ namespace Brivelin.ZenlaFen
             {
                 RibbonTab selectedRibbonTab;
                 RibbonGroup selectedRibbonGroup;
-                getRibbonTabAndGroup(out selectedRibbonTab, out selectedRibbonGroup, ribbonTabKey, ribbonGroupKey);
+                GetOrCreateRibbonTabAndGroup(out selectedRibbonTab, out selectedRibbonGroup, ribbonTabKey, ribbonGroupKey);
 
                 selectedRibbonGroup.Tools.Add(popupMenuTool);
             }

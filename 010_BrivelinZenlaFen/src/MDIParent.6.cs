@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Brivelin.CyAEC;
 using Brivelin.CyCore;
+using Brivelin.ZenlaFen.DocMan;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Export;
 using Brivelin.CyCore.PlugIn;
@@ -56,12 +57,12 @@ namespace Brivelin.ZenlaFen
 		{
 			// Both branches read the tab back from the collection, so the out parameter always
 			// refers to the instance held by the ribbon.
-			if (!fs.Ribbon.Tabs.Exists(tabId))
+			if (!utmMDIParentManagerBasis.Ribbon.Tabs.Exists(tabId))
 			{
 				tab = new RibbonTab(tabId);
-				fs.Ribbon.Tabs.Add(tab);
+				utmMDIParentManagerBasis.Ribbon.Tabs.Add(tab);
 			}
-			tab = fs.Ribbon.Tabs[tabId];
+			tab = utmMDIParentManagerBasis.Ribbon.Tabs[tabId];
 
 			if (!tab.Groups.Exists(groupId))
 			{
@@ -80,13 +81,13 @@ namespace Brivelin.ZenlaFen
 			RibbonTab tab;
 			// The caption is set only when the tab is created. An existing tab keeps its caption,
 			// and existing groups keep theirs too.
-			if (!fs.Ribbon.Tabs.Exists(ribbonTabData.RibbonId))
+			if (!utmMDIParentManagerBasis.Ribbon.Tabs.Exists(ribbonTabData.RibbonId))
 			{
 				tab = new RibbonTab(ribbonTabData.RibbonId);
 				tab.Caption = ribbonTabData.RibbonText;
-				fs.Ribbon.Tabs.Add(tab);
+				utmMDIParentManagerBasis.Ribbon.Tabs.Add(tab);
 			}
-			tab = fs.Ribbon.Tabs[ribbonTabData.RibbonId];
+			tab = utmMDIParentManagerBasis.Ribbon.Tabs[ribbonTabData.RibbonId];
 
 			foreach (RibbonGroupData groupData in ribbonTabData.Groups)
 			{
@@ -104,10 +105,10 @@ namespace Brivelin.ZenlaFen
 
 				foreach (MenuEntry menuEntry in groupData.MenuEntries)
 				{
-					// Menu entries are expected to already exist in fs.Tools under their EntryID
+					// Menu entries are expected to already exist in utmMDIParentManagerBasis.Tools under their EntryID
 					// string.
 					var toolname = menuEntry.EntryID.ToString();
-					group.Tools.Add(fs.Tools[toolname]);
+					group.Tools.Add(utmMDIParentManagerBasis.Tools[toolname]);
 				}
 
 				foreach (ToolsData toolsData in groupData.ToolsDataList)
@@ -116,19 +117,19 @@ namespace Brivelin.ZenlaFen
 
 					// A missing tool is created through fx and then fetched by key like an
 					// existing one.
-					if (!fs.Tools.Exists(toolName))
+					if (!utmMDIParentManagerBasis.Tools.Exists(toolName))
 					{
 						bool isInstance = false;
-						fx(ref isInstance, ribbonTabData.ToolsImageList, toolsData, default(ApplicationRibbonTabs), null);
+						buildPopupSubToolbar(ref isInstance, ribbonTabData.ToolsImageList, toolsData, default(ApplicationRibbonTabs), null);
 					}
 
-					group.Tools.Add(fs.Tools[toolName]);
+					group.Tools.Add(utmMDIParentManagerBasis.Tools[toolName]);
 				}
 
-				// dx holds each group data only once, even when a tab is added repeatedly.
-				if (!dx.Contains(groupData))
+				// m_ribbonDescriptorIds holds each group data only once, even when a tab is added repeatedly.
+				if (!m_ribbonDescriptorIds.Contains(groupData))
 				{
-					dx.Add(groupData);
+					m_ribbonDescriptorIds.Add(groupData);
 				}
 			}
 		}
@@ -144,17 +145,17 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentException("Invalid Guid (Guid is empty).", "menuID");
 			}
 			string itemName = menuID.ToString();
-			// Removing from dm inside the foreach is followed at once by return, so the enumerator
+			// Removing from m_MenuAllData inside the foreach is followed at once by return, so the enumerator
 			// is never advanced after the change. Unknown menu IDs are ignored.
-			foreach (ae data in dm)
+			foreach (MenuData data in m_MenuAllData)
 			{
 				if (itemName == data.tool.Key)
 				{
-					// The tool is removed from en's tools and also from the manager's Tools
+					// The tool is removed from _plugInMenuBar's tools and also from the manager's Tools
 					// collection.
-					en.Tools.Remove(data.tool);
-					fs.Tools.Remove(data.tool);
-					dm.Remove(data);
+					_plugInMenuBar.Tools.Remove(data.tool);
+					utmMDIParentManagerBasis.Tools.Remove(data.tool);
+					m_MenuAllData.Remove(data);
 					return;
 				}
 			}
@@ -181,10 +182,10 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentNullException("menuEntryList");
 			}
 
-			ae data = null;
+			MenuData data = null;
 			// The first entry whose menuID matches is used. An unknown menu ID, or a tool that is
 			// not a PopupMenuTool, adds nothing.
-			foreach (ae d in dm)
+			foreach (MenuData d in m_MenuAllData)
 			{
 				if (menuID == d.menuID)
 				{
@@ -205,7 +206,7 @@ namespace Brivelin.ZenlaFen
 				{
 					// A null result means no tool was created for the entry, and that entry is
 					// skipped.
-					var itool = fx(entry, entryImages, data.toolMenuEntryMap);
+					var itool = createTool(entry, entryImages, data.toolMenuEntryMap);
 					if (null != itool)
 					{
 						tool.Tools.AddTool(itool.Key);
@@ -237,7 +238,7 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentException("Invalid Guid (Guid is empty).", "menuEntryID");
 			}
 			string itemName = menuID.ToString();
-			foreach (ae data in dm)
+			foreach (MenuData data in m_MenuAllData)
 			{
 				if (itemName == data.tool.Key)
 				{
@@ -254,7 +255,7 @@ namespace Brivelin.ZenlaFen
 								// removed from the manager.
 								itool2.Tools.Remove(itool);
 							}
-							fs.Tools.Remove(itool);
+							utmMDIParentManagerBasis.Tools.Remove(itool);
 							// The map is changed inside the foreach, and the method returns
 							// straight after, so enumeration does not continue.
 							data.toolMenuEntryMap.Remove(pair);
@@ -282,7 +283,7 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentException("Invalid Guid (Guid is empty).", "menuEntryID");
 			}
 			string itemName = menuID.ToString();
-			foreach (ae data in dm)
+			foreach (MenuData data in m_MenuAllData)
 			{
 				if (itemName == data.tool.Key)
 				{
@@ -630,7 +631,7 @@ namespace Brivelin.ZenlaFen
 			// 0.
 			if (undoText != null)
 			{
-				fc.Items.Insert(0, undoText);
+				_listBox1.Items.Insert(0, undoText);
 			}
 
 			EnableUndoButton(true);
@@ -644,7 +645,7 @@ namespace Brivelin.ZenlaFen
 		{
 			if (redoText != null)
 			{
-				fg.Items.Insert(0, redoText);
+				_listBox2.Items.Insert(0, redoText);
 			}
 
 			EnableRedoButton(true);
@@ -660,10 +661,10 @@ namespace Brivelin.ZenlaFen
 			// empty.
 			if (0 <= index)
 			{
-				fc.Items.RemoveAt(index);
+				_listBox1.Items.RemoveAt(index);
 			}
 
-			if (0 == fc.Items.Count)
+			if (0 == _listBox1.Items.Count)
 			{
 				EnableUndoButton(false);
 			}
@@ -677,10 +678,10 @@ namespace Brivelin.ZenlaFen
 		{
 			if (0 <= index)
 			{
-				fg.Items.RemoveAt(index);
+				_listBox2.Items.RemoveAt(index);
 			}
 
-			if (0 == fg.Items.Count)
+			if (0 == _listBox2.Items.Count)
 			{
 				EnableRedoButton(false);
 			}
@@ -691,7 +692,7 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		public void ClearUndoListBox()
 		{
-			fc.Items.Clear();
+			_listBox1.Items.Clear();
 			EnableUndoButton(false);
 		}
 
@@ -700,7 +701,7 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		public void ClearRedoListBox()
 		{
-			fg.Items.Clear();
+			_listBox2.Items.Clear();
 			EnableRedoButton(false);
 		}
 
@@ -710,7 +711,7 @@ namespace Brivelin.ZenlaFen
 		/// <param name="enabled">flag ob aktive</param>
 		public void EnableUndoButton(bool enabled)
 		{
-			fs.Tools["undo"].SharedProps.Enabled = enabled;
+			utmMDIParentManagerBasis.Tools["undo"].SharedProps.Enabled = enabled;
 		}
 
 		/// <summary>
@@ -719,7 +720,7 @@ namespace Brivelin.ZenlaFen
 		/// <param name="enabled">flag ob aktive</param>
 		public void EnableRedoButton(bool enabled)
 		{
-			fs.Tools["redo"].SharedProps.Enabled = enabled;
+			utmMDIParentManagerBasis.Tools["redo"].SharedProps.Enabled = enabled;
 		}
 
 		/// <summary>
@@ -729,7 +730,7 @@ namespace Brivelin.ZenlaFen
 		{
 			// Only the first dock area is unpinned, and it must be a DockableGroupPane or the cast
 			// throws.
-			foreach (DockableControlPane pane in ((DockableGroupPane) fj.DockAreas[0]).Panes)
+			foreach (DockableControlPane pane in ((DockableGroupPane) _dockManager.DockAreas[0]).Panes)
 			{
 				pane.Pinned = false;
 			}
@@ -760,8 +761,8 @@ namespace Brivelin.ZenlaFen
 
 			AECManager.Initialize();
 			// Handlers are attached after AECManager.Initialize.
-			Brivelin.CyCore.Application.DocManager.DocumentLoaded += new DocumentEventHandler(fx);
-			Brivelin.CyCore.Application.DocManager.DocumentWritten += new DocumentEventHandler(ga);
+			Brivelin.CyCore.Application.DocManager.DocumentLoaded += new DocumentEventHandler(DocumentOpened);
+			Brivelin.CyCore.Application.DocManager.DocumentWritten += new DocumentEventHandler(DocumentSaved);
 		}
 
 		/// <summary>
@@ -772,15 +773,15 @@ namespace Brivelin.ZenlaFen
 			// CheckedChanged events are off while buttons are built, so that setting Checked on
 			// the current language does not raise the handler. The finally block turns them back
 			// on even after an error.
-			fs.EventManager.SetEnabled(ToolbarEventIds.CheckedChanged, false);
+			utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.CheckedChanged, false);
 			try
 			{
-				var tool = fs.Tools["Language"] as PopupMenuTool;
+				var tool = utmMDIParentManagerBasis.Tools["Language"] as PopupMenuTool;
 
 				if (null != tool)
 				{
-					// If no language is stored, the value defaults to "de-DE".
-					var currentLang = RegistryAccess.GetStringRegistryValue("Language", "de-DE");
+					// If no language is stored, the value defaults to "_helpMenuPlugInEntries-DE".
+					var currentLang = RegistryAccess.GetStringRegistryValue("Language", "_helpMenuPlugInEntries-DE");
 
 					// Create list of supported languages
 					CultureInfo[] supportedLangs = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
@@ -790,14 +791,14 @@ namespace Brivelin.ZenlaFen
 						Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath)));
 					for (int i = 0; i < directories.Count; i++)
 					{
-						// Only the last path segment is kept, e.g. "C:\App\en-US" becomes "en-US".
+						// Only the last path segment is kept, e.g. "C:\App\_plugInMenuBar-US" becomes "_plugInMenuBar-US".
 						directories[i] = Path.GetFileName(directories[i]);
 					}
 
-					// de-DE is always offered, even without a resource directory.
-					if (!directories.Contains("de-DE"))
+					// _helpMenuPlugInEntries-DE is always offered, even without a resource directory.
+					if (!directories.Contains("_helpMenuPlugInEntries-DE"))
 					{
-						directories.Insert(0, "de-DE");
+						directories.Insert(0, "_helpMenuPlugInEntries-DE");
 					}
 
 					// Cultures form the outer loop, so menu order follows GetCultures rather than
@@ -811,7 +812,7 @@ namespace Brivelin.ZenlaFen
 								var lButton = new StateButtonTool(supportedLangs[i].Name);
 								lButton.MenuDisplayStyle = StateButtonMenuDisplayStyle.DisplayCheckmark;
 								lButton.SharedProps.Caption = supportedLangs[i].DisplayName;
-								fs.Tools.Add(lButton);
+								utmMDIParentManagerBasis.Tools.Add(lButton);
 								tool.Tools.Add(lButton);
 
 								if (supportedLangs[i].Name == currentLang)
@@ -832,7 +833,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{
-				fs.EventManager.SetEnabled(ToolbarEventIds.CheckedChanged, true);
+				utmMDIParentManagerBasis.EventManager.SetEnabled(ToolbarEventIds.CheckedChanged, true);
 			}
 		}
 
@@ -844,29 +845,29 @@ namespace Brivelin.ZenlaFen
 			try
 			{
 				// The inbound pipe blocks while waiting and uses a 4096 buffer.
-				di =
+				backgroundPipe_ =
 					new ManagedPipe("BrivelinCyViewerTransfer", ManagedPipe.ManagedPipeType.Inbound,
 									ManagedPipe.BlockingMode.Wait, 4096);
-				di.Open();
+				backgroundPipe_.Open();
 				while (true)
 				{
-					di.WaitForClientToConnect();
-					string s = di.Receive();
+					backgroundPipe_.WaitForClientToConnect();
+					string s = backgroundPipe_.Receive();
 
 					if (null != s)
 					{
-						// The path is stored in dk. The posted message, with wParam 1, tells the
+						// The path is stored in m_backgroundData. The posted message, with wParam 1, tells the
 						// UI thread to read it.
-						dk = s;
+						m_backgroundData = s;
 						Invoke(new MethodInvoker(
 								   () =>
 								   {
-									   User32Api.PostMessage(Handle, dh, 1, 0);
+									   User32Api.PostMessage(Handle, m_ribbonDescriptorID, 1, 0);
 								   }));
 					}
 
 					// The client is disconnected after each message so the next one can connect.
-					di.DisconnectClient();
+					backgroundPipe_.DisconnectClient();
 				}
 			}
 			catch
@@ -881,11 +882,11 @@ namespace Brivelin.ZenlaFen
 		{
 			try
 			{
-				dj = new Thread(ListenOnPipe);
+				backgroundSender_ = new Thread(ListenOnPipe);
 				// A background thread does not keep the process alive after the main window
 				// closes.
-				dj.IsBackground = true;
-				dj.Start();
+				backgroundSender_.IsBackground = true;
+				backgroundSender_.Start();
 			}
 			catch
 			{
@@ -903,7 +904,7 @@ namespace Brivelin.ZenlaFen
 
 			if (null != VersionResources.ApplicationMenuButtonImage)
 			{
-				fs.Ribbon.ApplicationMenuButtonImage = VersionResources.ApplicationMenuButtonImage;
+				utmMDIParentManagerBasis.Ribbon.ApplicationMenuButtonImage = VersionResources.ApplicationMenuButtonImage;
 			}
 		}
 

@@ -53,9 +53,9 @@ namespace Brivelin.ZenlaFen
 			toolbase.SharedProps.CustomizerCaption = tool.ToolName;
 			// The tool must be in the manager's tool collection before an instance of it can be
 			// placed on a menu or toolbar by key.
-			this.fs.Tools.Add(toolbase);
-			this.ej.Tools.AddTool(toolbase.Key);
-			ToolBase length = this.ej.Tools[toolbase.Key];
+			this.utmMDIParentManagerBasis.Tools.Add(toolbase);
+			this._whatBar.Tools.AddTool(toolbase.Key);
+			ToolBase length = this._whatBar.Tools[toolbase.Key];
 			// The menu-bar instance starts hidden; visibility is granted later through
 			// EnableOrDisableTool.
 			length.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
@@ -93,7 +93,7 @@ namespace Brivelin.ZenlaFen
 						toolBase1.SharedProps.AppearancesSmall.Appearance = appearance;
 						toolBase1.SharedProps.Caption = tool.ToolName;
 						toolBase1.SharedProps.CustomizerCaption = tool.ToolName;
-						this.fs.Tools.Add(toolBase1);
+						this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
 						item.Tools.Add(toolBase1);
 					}
 					else if (tool.RibbonGroup != null)
@@ -119,14 +119,14 @@ namespace Brivelin.ZenlaFen
 							toolBase.SharedProps.Caption = subOrHowTool.ToolName;
 							toolBase.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
 							toolBase.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.menuTool_ToolClick);
-							this.fs.Tools.Add(toolBase);
+							this.utmMDIParentManagerBasis.Tools.Add(toolBase);
 							((PopupMenuTool)toolBase1).Tools.Add(toolBase);
 						}
 						ToolBase toolBase2;
 						// Sub-tools may be shared between several popups, so an existing tool with
 						// the same key is reused rather than added twice, which the manager would
 						// reject.
-						if (!this.fs.Tools.Exists(subOrHowTool.ToolID.ToString()))
+						if (!this.utmMDIParentManagerBasis.Tools.Exists(subOrHowTool.ToolID.ToString()))
 						{
 							if (subOrHowTool.ToolType == Brivelin.CyCore.PlugIn.ToolsData.TypeOfTool.StateButton)
 							{
@@ -155,11 +155,11 @@ namespace Brivelin.ZenlaFen
 							{
 								((StateButtonTool)toolBase2).Checked = true;
 							}
-							this.fs.Tools.Add(toolBase2);
+							this.utmMDIParentManagerBasis.Tools.Add(toolBase2);
 						}
 						else
 						{
-							toolBase2 = this.fs.Tools[subOrHowTool.ToolID.ToString()];
+							toolBase2 = this.utmMDIParentManagerBasis.Tools[subOrHowTool.ToolID.ToString()];
 						}
 						((PopupMenuTool)toolbase).Tools.AddTool(toolBase2.Key);
 						((PopupMenuTool)toolbase).Tools[toolBase2.Key].InstanceProps.IsFirstInGroup = subOrHowTool.FirstInGroup;
@@ -195,7 +195,7 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void changeStateOfToolsRelatedToTheDocument(bool enabled)
 		{
-			foreach (MDIParent.ae menuTool in this.dm)
+			foreach (MenuData menuTool in this.m_MenuAllData)
 			{
 				if (menuTool == null)
 				{
@@ -222,7 +222,7 @@ namespace Brivelin.ZenlaFen
 		/// created tool with its entry in myToolMenuEntryMap. Unknown entry types and null entries
 		/// yield null and are left out of the parent menu.
 		/// </summary>
-		private ToolBase createTool(MenuEntry me, System.Windows.Forms.ImageList imgLstFonds16, MDIParent.ad myToolMenuEntryMap)
+		private ToolBase createTool(MenuEntry me, System.Windows.Forms.ImageList imgLstFonds16, MDIParent.ToolMenuEntryMap myToolMenuEntryMap)
 		{
 			if (me == null)
 			{
@@ -240,7 +240,7 @@ namespace Brivelin.ZenlaFen
 					buttonTool.SharedProps.Enabled = count;
 				}
 				toolBase1 = buttonTool;
-				this.fs.Tools.Add(toolBase1);
+				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
 				KeyValuePair<ToolBase, MenuEntry> keyValuePair = new KeyValuePair<ToolBase, MenuEntry>(toolBase1, me);
 				myToolMenuEntryMap.Add(keyValuePair);
 			}
@@ -266,7 +266,7 @@ namespace Brivelin.ZenlaFen
 					stateButtonTool.Checked = true;
 				}
 				toolBase1 = stateButtonTool;
-				this.fs.Tools.Add(toolBase1);
+				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
 				KeyValuePair<ToolBase, MenuEntry> keyValuePair1 = new KeyValuePair<ToolBase, MenuEntry>(toolBase1, me);
 				myToolMenuEntryMap.Add(keyValuePair1);
 			}
@@ -275,7 +275,7 @@ namespace Brivelin.ZenlaFen
 				PopupMenuTool popupMenuTool = new PopupMenuTool(me.EntryID.ToString());
 				((PopupToolBase)popupMenuTool).DropDownArrowStyle = DropDownArrowStyle.Standard;
 				toolBase1 = popupMenuTool;
-				this.fs.Tools.Add(toolBase1);
+				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
 				foreach (MenuEntry subMenuEntry in me.SubMenuEntries)
 				{
 					ToolBase toolBase2 = this.createTool(subMenuEntry, imgLstFonds16, myToolMenuEntryMap);
@@ -369,10 +369,10 @@ namespace Brivelin.ZenlaFen
 			{
 				// Keys already registered are not re-added, but the existing tool is still
 				// attached to the popup or ribbon below.
-				if (!this.fs.Tools.Exists(toolBase.Key))
+				if (!this.utmMDIParentManagerBasis.Tools.Exists(toolBase.Key))
 				{
-					this.fs.Tools.Add(toolBase);
-					ToolBase toolBase1 = this.ek.Tools.AddTool(toolBase.Key);
+					this.utmMDIParentManagerBasis.Tools.Add(toolBase);
+					ToolBase toolBase1 = this._howBar.Tools.AddTool(toolBase.Key);
 					if (toolBase1 != null && tool.FirstInGroup)
 					{
 						toolBase1.InstanceProps.IsFirstInGroup = true;
@@ -420,9 +420,9 @@ namespace Brivelin.ZenlaFen
 		private void CELSIUSThenDocumentHandlerToolsAreVisibleNotice()
 		{
 			// Starts at 1 so the first tool on this toolbar always stays visible.
-			for (int i = 1; i < this.em.Tools.Count; i++)
+			for (int i = 1; i < this._modificationBar.Tools.Count; i++)
 			{
-				this.em.Tools[i].InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
+				this._modificationBar.Tools[i].InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
 			}
 		}
 
@@ -438,14 +438,14 @@ namespace Brivelin.ZenlaFen
 			// EndUpdateAndReenableToolClickEvent ends only the batch it began, so nested calls do
 			// not end an outer batch early.
 			bool isToolClickHandlerRecursing = false;
-			if (!this.fs.IsUpdating)
+			if (!this.utmMDIParentManagerBasis.IsUpdating)
 			{
-				this.fs.BeginUpdate();
+				this.utmMDIParentManagerBasis.BeginUpdate();
 				isToolClickHandlerRecursing = true;
 			}
 			// ToolClick is disabled so setting a tool's state in code does not fire the handler
 			// again.
-			this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
+			this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
 			return isToolClickHandlerRecursing;
 		}
 
@@ -457,10 +457,10 @@ namespace Brivelin.ZenlaFen
 		/// <param name="isToolClickHandlerRecursing">Set to the boolean value returned from the call to BeginUpdateAndDisableToolClickEvent().</param>
 		private void EndUpdateAndReenableToolClickEvent(bool isToolClickHandlerRecursing)
 		{
-			this.fs.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
-			if (isToolClickHandlerRecursing && this.fs.IsUpdating)
+			this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
+			if (isToolClickHandlerRecursing && this.utmMDIParentManagerBasis.IsUpdating)
 			{
-				this.fs.EndUpdate();
+				this.utmMDIParentManagerBasis.EndUpdate();
 			}
 		}
 
@@ -502,7 +502,7 @@ namespace Brivelin.ZenlaFen
 				}
 				return;
 			}
-			Infragistics.Win.UltraWinToolbars.ListTool item = this.fs.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
+			Infragistics.Win.UltraWinToolbars.ListTool item = this.utmMDIParentManagerBasis.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
 			if (item == null || item.ListToolItems == null)
 			{
 				return;
@@ -530,8 +530,8 @@ namespace Brivelin.ZenlaFen
 			IOManager.LoadMRUPaths(categories);
 			IOManager.LoadFavPaths(categories);
 			this.dy = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
-			((StateButtonTool)this.fs.Tools["UIRibbon"]).Checked = this.dy;
-			((StateButtonTool)this.fs.Tools["UIToolBars"]).Checked = this.dy;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.dy;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = !this.dy;
 		}
 
 		private void doTheMenusFromAConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)
@@ -555,9 +555,9 @@ namespace Brivelin.ZenlaFen
 				{
 					string value = cyConfigCategory.GetValue<string>("Key", string.Empty);
 					UltraToolbar item = null;
-					if (this.fs.Toolbars.Exists(value))
+					if (this.utmMDIParentManagerBasis.Toolbars.Exists(value))
 					{
-						item = this.fs.Toolbars[value];
+						item = this.utmMDIParentManagerBasis.Toolbars[value];
 					}
 					this.getToolbarConfigInternal(item, cyConfigCategory, false);
 				}
@@ -597,7 +597,7 @@ namespace Brivelin.ZenlaFen
 		private void saveToolbarsConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)
 		{
 			int index = 0;
-			foreach (UltraToolbar toolbar in this.fs.Toolbars)
+			foreach (UltraToolbar toolbar in this.utmMDIParentManagerBasis.Toolbars)
 			{
 				try
 				{
@@ -654,7 +654,7 @@ namespace Brivelin.ZenlaFen
 		private Brivelin.CyUtil.Configuration.CyConfigCategory saveToolbarAtRuntime(Infragistics.Win.UltraWinToolbars.UltraToolbar tb, bool forceCreation)
 		{
 			int count = 0;
-			ToolbarsCollection.ToolbarEnumerator enumerator = this.fs.Toolbars.GetEnumerator();
+			ToolbarsCollection.ToolbarEnumerator enumerator = this.utmMDIParentManagerBasis.Toolbars.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
@@ -694,11 +694,11 @@ namespace Brivelin.ZenlaFen
 
 		private void setTabbedMdiManagerState(bool toggle)
 		{
-			this.ex.Enabled = toggle;
-			StateButtonTool item = this.fs.Tools["TabbedMDI"] as StateButtonTool;
+			this._tabbedMdiManager.Enabled = toggle;
+			StateButtonTool item = this.utmMDIParentManagerBasis.Tools["TabbedMDI"] as StateButtonTool;
 			if (item != null)
 			{
-				item.Checked = this.ex.Enabled;
+				item.Checked = this._tabbedMdiManager.Enabled;
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace Brivelin.ZenlaFen
 			{
 				return;
 			}
-			Infragistics.Win.UltraWinToolbars.ListTool item1 = this.fs.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
+			Infragistics.Win.UltraWinToolbars.ListTool item1 = this.utmMDIParentManagerBasis.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
 			if (item1 == null || item1.ListToolItems == null)
 			{
 				return;
@@ -748,7 +748,7 @@ namespace Brivelin.ZenlaFen
 			{
 				this.saveToolbarsConfig(item);
 			}
-			item.SetValue("TabbedMdiManager", this.ex.Enabled);
+			item.SetValue("TabbedMdiManager", this._tabbedMdiManager.Enabled);
 			item.SetValue("Ribbon", this.dy);
 			// The paths are written after PersistChanges, so they are saved only on a later
 			// persist.

@@ -2,11 +2,11 @@ namespace Brivelin.ZenlaFen {
     public partial class MDIParent : System.Windows.Forms.Form, Brivelin.CyCore.IMDIParent {
         
         private void BuildToolbarsMenu() {
-            Infragistics.Win.UltraWinToolbars.PopupMenuTool ToolbarsMenu = this.fs.Tools["ViewToolbars"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+            Infragistics.Win.UltraWinToolbars.PopupMenuTool ToolbarsMenu = this.utmMDIParentManagerBasis.Tools["ViewToolbars"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
             if (ToolbarsMenu == null) {
                 return;
             }
-            foreach (Infragistics.Win.UltraWinToolbars.UltraToolbar Toolbar in this.fs.Toolbars) {
+            foreach (Infragistics.Win.UltraWinToolbars.UltraToolbar Toolbar in this.utmMDIParentManagerBasis.Toolbars) {
                 if ((Toolbar.Key != "MainMenubar")) {
                     // Keys become "ToolbarMenu" plus the toolbar key, so a second call would add a
                     // duplicate key.
@@ -20,7 +20,7 @@ namespace Brivelin.ZenlaFen {
                     // Registering the tool in the manager's root Tools collection must come before
                     // adding it to the menu, because a menu entry is an instance of a root tool
                     // with the same key.
-                    this.fs.Tools.Add(Tool);
+                    this.utmMDIParentManagerBasis.Tools.Add(Tool);
                     ToolbarsMenu.Tools.Add(Tool);
                 }
             }

@@ -47,11 +47,11 @@ namespace Brivelin.ZenlaFen
             bool blRibbon = false;
             try
             {
-                if (this.fs.Ribbon.Visible)
+                if (this.utmMDIParentManagerBasis.Ribbon.Visible)
                 {
-                    for (int i = 0; i < this.fs.Ribbon.Tabs.Count; i++)
+                    for (int i = 0; i < this.utmMDIParentManagerBasis.Ribbon.Tabs.Count; i++)
                     {
-                        RibbonTab tab = this.fs.Ribbon.Tabs[i];
+                        RibbonTab tab = this.utmMDIParentManagerBasis.Ribbon.Tabs[i];
                         if (!togTool.Key.StartsWith(tab.Key))
                         {
                             continue;
@@ -112,7 +112,7 @@ namespace Brivelin.ZenlaFen
                 {
                     if (ctData.CategoryToolRightClickHandler != null)
                     {
-                        this.fx(ctData.CategoryToolRightClickHandler, vw, Guid.Empty, ctData, null);
+                        this.InvokeToolClickHandler(ctData.CategoryToolRightClickHandler, vw, Guid.Empty, ctData, null);
                     }
 
                     // Return even when the category has no right-click handler. A category Guid
@@ -122,7 +122,7 @@ namespace Brivelin.ZenlaFen
                 else
                 {
                     // 通常ツールバーやリボンバーのトルーを判定する
-                    if (this.fs.Ribbon.Visible && blRibbon)
+                    if (this.utmMDIParentManagerBasis.Ribbon.Visible && blRibbon)
                     {
                         // スツクした値を分類する
                         if (togTool.OwningMenu != null)
@@ -165,13 +165,13 @@ namespace Brivelin.ZenlaFen
                                 {
                                     if (csData.ToolRightClickHandler != null)
                                     {
-                                        this.fx(csData.ToolRightClickHandler, vw, Guid.Empty, ctData, null);
+                                        this.InvokeToolClickHandler(csData.ToolRightClickHandler, vw, Guid.Empty, ctData, null);
                                     }
                                     else
                                     {
                                         // When a sub-tool has no right-click handler, the overload
                                         // that takes the tool data is used instead.
-                                        this.fx(csData, ctData);
+                                        this.InvokeDefaultRightClickHandler(csData, ctData);
                                     }
 
                                     return;
@@ -193,11 +193,11 @@ namespace Brivelin.ZenlaFen
                                     {
                                         if (subTosData.ToolRightClickHandler != null)
                                         {
-                                            this.fx(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);
+                                            this.InvokeToolClickHandler(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);
                                         }
                                         else
                                         {
-                                            this.fx(subTosData, ctData);
+                                            this.InvokeDefaultRightClickHandler(subTosData, ctData);
                                         }
 
                                         return;
@@ -213,11 +213,11 @@ namespace Brivelin.ZenlaFen
                         {
                             if (tosData.ToolRightClickHandler != null)
                             {
-                                this.fx(tosData.ToolRightClickHandler, vw, Guid.Empty, ctData, tosData);
+                                this.InvokeToolClickHandler(tosData.ToolRightClickHandler, vw, Guid.Empty, ctData, tosData);
                             }
                             else
                             {
-                                this.fx(tosData, ctData);
+                                this.InvokeDefaultRightClickHandler(tosData, ctData);
                             }
                         }
 
@@ -241,11 +241,11 @@ namespace Brivelin.ZenlaFen
                                     {
                                         if (tosData.ToolRightClickHandler != null)
                                         {
-                                            this.fx(tosData.ToolRightClickHandler, vw, Guid.Empty, ctData, tosData);
+                                            this.InvokeToolClickHandler(tosData.ToolRightClickHandler, vw, Guid.Empty, ctData, tosData);
                                         }
                                         else
                                         {
-                                            this.fx(tosData, ctData);
+                                            this.InvokeDefaultRightClickHandler(tosData, ctData);
                                         }
 
                                         return;
@@ -285,11 +285,11 @@ namespace Brivelin.ZenlaFen
                                                 {
                                                     if (subTosData.ToolRightClickHandler != null)
                                                     {
-                                                        this.fx(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);
+                                                        this.InvokeToolClickHandler(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);
                                                     }
                                                     else
                                                     {
-                                                        this.fx(subTosData, ctData);
+                                                        this.InvokeDefaultRightClickHandler(subTosData, ctData);
                                                     }
 
                                                     return;
@@ -327,11 +327,11 @@ namespace Brivelin.ZenlaFen
                                                         // The parent's id (tData) is passed as the context
                                                         // id, so the handler knows which top-level tool the
                                                         // child was picked under.
-                                                        this.fx(csData.ToolRightClickHandler, vw, tData.ToolID, ctData, csData);
+                                                        this.InvokeToolClickHandler(csData.ToolRightClickHandler, vw, tData.ToolID, ctData, csData);
                                                     }
                                                     else
                                                     {
-                                                        this.fx(csData, ctData);
+                                                        this.InvokeDefaultRightClickHandler(csData, ctData);
                                                     }
 
                                                     return;
@@ -347,11 +347,11 @@ namespace Brivelin.ZenlaFen
                                                                 // For a third-level match, the second-level tool's
                                                                 // id and data are passed as context, not the matched
                                                                 // tool's own data.
-                                                                this.fx(ccsData.ToolRightClickHandler, vw, csData.ToolID, ctData, csData);
+                                                                this.InvokeToolClickHandler(ccsData.ToolRightClickHandler, vw, csData.ToolID, ctData, csData);
                                                             }
                                                             else
                                                             {
-                                                                this.fx(ccsData, ctData);
+                                                                this.InvokeDefaultRightClickHandler(ccsData, ctData);
                                                             }
 
                                                             return;
@@ -397,10 +397,10 @@ namespace Brivelin.ZenlaFen
                     // 新規に表示する
                     foreach (ToolsData td in ctData.CategoryTools)
                     {
-                        // Tools are looked up by the Guid's default string form, so keys in ej
+                        // Tools are looked up by the Guid's default string form, so keys in _whatBar
                         // must be written in that same form. Ids with no matching tool are
                         // skipped.
-                        ToolBase tool1 = this.ej.Tools[td.ToolID.ToString()];
+                        ToolBase tool1 = this._whatBar.Tools[td.ToolID.ToString()];
                         if (tool1 != null)
                         {
                             tool1.InstanceProps.Visible = DefaultableBoolean.True;
@@ -425,7 +425,7 @@ namespace Brivelin.ZenlaFen
                 if (ctData.CategoryToolClickHandler != null)
                 {
                     // プラグインを実行する
-                    this.fx(ctData.CategoryToolClickHandler, vw, Guid.Empty, ctData, null);
+                    this.InvokeToolClickHandler(ctData.CategoryToolClickHandler, vw, Guid.Empty, ctData, null);
                 }
 
                 // 選択前トルーは消去する
@@ -513,10 +513,10 @@ namespace Brivelin.ZenlaFen
                             // popup. On the ribbon it is the Guid in the owning popup's key after
                             // the tab prefix, or, when there is no owning popup, the second entry
                             // of the tag on the first tool in the quick access "ToolStackMenu".
-                            if (!this.fs.Ribbon.Visible)
+                            if (!this.utmMDIParentManagerBasis.Ribbon.Visible)
                             {
                                 // スタックツールは特別な処理が必要
-                                PopupMenuTool ppTool = this.ej.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
+                                PopupMenuTool ppTool = this._whatBar.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
                                 if (ppTool != null)
                                 {
                                     foreach (ToolBase sbtItem in ppTool.Tools)
@@ -535,7 +535,7 @@ namespace Brivelin.ZenlaFen
                                 PopupMenuTool ppTool = tool.Owner as PopupMenuTool;
                                 if (ppTool != null)
                                 {
-                                    foreach (RibbonTab aTab in this.fs.Ribbon.Tabs)
+                                    foreach (RibbonTab aTab in this.utmMDIParentManagerBasis.Ribbon.Tabs)
                                     {
                                         if (ppTool.Key.StartsWith(aTab.Key))
                                         {
@@ -546,7 +546,7 @@ namespace Brivelin.ZenlaFen
                                 }
                                 else
                                 {
-                                    ppTool = (PopupMenuTool)this.fs.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
+                                    ppTool = (PopupMenuTool)this.utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
                                     if (ppTool.Tools.Count > 0)
                                     {
                                         List<string> list = ppTool.Tools[0].SharedProps.Tag as List<string>;
@@ -568,7 +568,7 @@ namespace Brivelin.ZenlaFen
                             aaaToolId = subTosData.ToolID;
                         }
 
-                        this.fx(subOrHowTosData.ToolClickHandler, vw, aaaToolId, ctData, subTosData);
+                        this.InvokeToolClickHandler(subOrHowTosData.ToolClickHandler, vw, aaaToolId, ctData, subTosData);
                     }
                 }
                 else if (subTosData != null)
@@ -587,7 +587,7 @@ namespace Brivelin.ZenlaFen
                             {
                                 if (td != null && !td.IsHiddenByDefault)
                                 {
-                                    ToolBase tool1 = this.ek.Tools[td.ToolID.ToString()];
+                                    ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
                                     if (tool1 != null)
                                     {
                                         tool1.InstanceProps.Visible = DefaultableBoolean.True;
@@ -614,7 +614,7 @@ namespace Brivelin.ZenlaFen
                         {
                             if (td != null && !td.IsHiddenByDefault)
                             {
-                                StateButtonTool sbtTool = this.ek.Tools[td.ToolID.ToString()] as StateButtonTool;
+                                StateButtonTool sbtTool = this._howBar.Tools[td.ToolID.ToString()] as StateButtonTool;
                                 // Only checked state buttons with a handler run. Plain tools and
                                 // unchecked buttons among the children are skipped here.
                                 if (sbtTool != null && sbtTool.Checked && td.ToolClickHandler != null)
@@ -622,7 +622,7 @@ namespace Brivelin.ZenlaFen
                                     Guid thisToolId = Guid.Empty;
                                     if (tosData != null)
                                     {
-                                        PopupMenuTool ppTool = this.ej.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
+                                        PopupMenuTool ppTool = this._whatBar.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
                                         if (ppTool != null)
                                         {
                                             foreach (ToolBase sbtTempItem in ppTool.Tools)
@@ -641,7 +641,7 @@ namespace Brivelin.ZenlaFen
                                         thisToolId = subTosData.ToolID;
                                     }
 
-                                    this.fx(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
+                                    this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
                                 }
                             }
                         }
@@ -654,7 +654,7 @@ namespace Brivelin.ZenlaFen
                         Guid thisSubToolId = tosData != null ? tosData.ToolID : Guid.Empty;
 
                         // 自分はプラグイン持つ場合
-                        this.fx(subTosData.ToolClickHandler, vw, thisSubToolId, ctData, subTosData);
+                        this.InvokeToolClickHandler(subTosData.ToolClickHandler, vw, thisSubToolId, ctData, subTosData);
                     }
                 }
                 else if (tosData != null)
@@ -707,7 +707,7 @@ namespace Brivelin.ZenlaFen
                                     {
                                         if (td != null && !td.IsHiddenByDefault)
                                         {
-                                            ToolBase tool1 = this.ek.Tools[td.ToolID.ToString()];
+                                            ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
                                             if (tool1 != null)
                                             {
                                                 tool1.InstanceProps.Visible = DefaultableBoolean.True;
@@ -736,13 +736,13 @@ namespace Brivelin.ZenlaFen
                                     {
                                         try
                                         {
-                                            StateButtonTool sbtTool = this.ek.Tools[td.ToolID.ToString()] as StateButtonTool;
+                                            StateButtonTool sbtTool = this._howBar.Tools[td.ToolID.ToString()] as StateButtonTool;
                                             if (sbtTool != null && sbtTool.Checked && td.ToolClickHandler != null)
                                             {
                                                 Guid thisToolId = Guid.Empty;
                                                 if (tosData != null)
                                                 {
-                                                    PopupMenuTool ppTool = this.ej.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
+                                                    PopupMenuTool ppTool = this._whatBar.Tools[tosData.ToolID.ToString()] as PopupMenuTool;
                                                     if (ppTool != null)
                                                     {
                                                         foreach (ToolBase sbtTempItem in ppTool.Tools)
@@ -761,7 +761,7 @@ namespace Brivelin.ZenlaFen
                                                     thisToolId = subTosData.ToolID;
                                                 }
 
-                                                this.fx(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
+                                                this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
                                             }
                                         }
                                         catch (Exception e1)
@@ -778,7 +778,7 @@ namespace Brivelin.ZenlaFen
                             if (subTosData.ToolClickHandler != null)
                             {
                                 Guid thisToolId = tosData != null ? tosData.ToolID : Guid.Empty;
-                                this.fx(subTosData.ToolClickHandler, vw, thisToolId, ctData, subTosData);
+                                this.InvokeToolClickHandler(subTosData.ToolClickHandler, vw, thisToolId, ctData, subTosData);
                             }
 
                             // Return so that the group's children are not also shown and run by
@@ -802,10 +802,10 @@ namespace Brivelin.ZenlaFen
                                 if (td != null && !td.IsHiddenByDefault)
                                 {
                                     // Check that the key exists first, so children with no tool in
-                                    // ek are skipped.
-                                    if (this.ek.Tools.Exists(td.ToolID.ToString()))
+                                    // _howBar are skipped.
+                                    if (this._howBar.Tools.Exists(td.ToolID.ToString()))
                                     {
-                                        ToolBase tool1 = this.ek.Tools[td.ToolID.ToString()];
+                                        ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
                                         if (tool1 != null)
                                         {
                                             tool1.InstanceProps.Visible = DefaultableBoolean.True;
@@ -829,11 +829,11 @@ namespace Brivelin.ZenlaFen
                         {
                             if (td != null && !td.IsHiddenByDefault)
                             {
-                                if (this.ek.Tools.Exists(td.ToolID.ToString()))
+                                if (this._howBar.Tools.Exists(td.ToolID.ToString()))
                                 {
                                     try
                                     {
-                                        StateButtonTool sbtTool = this.ek.Tools[td.ToolID.ToString()] as StateButtonTool;
+                                        StateButtonTool sbtTool = this._howBar.Tools[td.ToolID.ToString()] as StateButtonTool;
                                         if (sbtTool != null)
                                         {
                                             // Among the children, a state button runs its handler
@@ -850,12 +850,12 @@ namespace Brivelin.ZenlaFen
                                                 }
 
                                                 // プラグイン
-                                                this.fx(td.ToolClickHandler, vw, thisToolId, ctData, td);
+                                                this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, td);
                                             }
                                         }
                                         else
                                         {
-                                            ToolBase plainTool = this.ek.Tools[td.ToolID.ToString()];
+                                            ToolBase plainTool = this._howBar.Tools[td.ToolID.ToString()];
                                             if (td.ToolClickHandler != null)
                                             {
                                                 var thisToolId = new Guid();
@@ -865,7 +865,7 @@ namespace Brivelin.ZenlaFen
                                                 }
 
                                                 // プラグイン
-                                                this.fx(td.ToolClickHandler, vw, thisToolId, ctData, td);
+                                                this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, td);
                                             }
                                         }
                                     }
@@ -883,7 +883,7 @@ namespace Brivelin.ZenlaFen
                     if (tosData.ToolClickHandler != null)
                     {
                         // 自分はプラグイン持つ場合
-                        this.fx(tosData.ToolClickHandler, vw, Guid.Empty, ctData, tosData);
+                        this.InvokeToolClickHandler(tosData.ToolClickHandler, vw, Guid.Empty, ctData, tosData);
                     }
                 }
             }

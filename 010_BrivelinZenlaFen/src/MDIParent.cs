@@ -201,7 +201,7 @@ namespace Brivelin.ZenlaFen
         private UnpinnedTabArea _unpinnedTabAreaTop;
         private UnpinnedTabArea _unpinnedTabAreaBottom;
         private UltraToolbarsDockArea _toolbarsDockAreaLeft;
-        private UltraToolbarsManager _fileMenubar;
+        private UltraToolbarsManager utmMDIParentManagerBasis;
         private UltraToolbarsDockArea _toolbarsDockAreaRight;
         private UltraToolbarsDockArea _toolbarsDockAreaTop;
         private UltraToolbarsDockArea _toolbarsDockAreaBottom;
@@ -239,7 +239,7 @@ namespace Brivelin.ZenlaFen
 
             // Toolbar fields are bound by key; a key missing from the designer leaves its field
             // null, and later uses such as _howBar below would throw.
-            foreach (UltraToolbar tool in _fileMenubar.Toolbars)
+            foreach (UltraToolbar tool in utmMDIParentManagerBasis.Toolbars)
             {
                 switch (tool.Key)
                 {
@@ -294,31 +294,31 @@ namespace Brivelin.ZenlaFen
 
             // When the MeasuringAngle tool exists, the polygon and angle measuring buttons are
             // hidden on the How bar.
-            if (_fileMenubar.Tools.IndexOf("MeasuringAngle") >= 0)
+            if (utmMDIParentManagerBasis.Tools.IndexOf("MeasuringAngle") >= 0)
             {
                 _howBar.Tools["MeasuringDistancePolygon"].InstanceProps.Visible = DefaultableBoolean.False;
                 _howBar.Tools["MeasuringAngle"].InstanceProps.Visible = DefaultableBoolean.False;
                 _howBar.Tools["AngleMeasurementHow1"].InstanceProps.Visible = DefaultableBoolean.False;
                 _howBar.Tools["MeasuringDistancePolygonText"].InstanceProps.Visible = DefaultableBoolean.False;
             }
-            updateUIDocumentNames();
+            UpdateTitleBar();
 
             // Without a training-videos URL the menu entry is removed; otherwise its caption is
             // read from version resources, using the designer caption as the default.
             if (VersionResources.TrainingVideosUrl == null)
             {
-                var index = _fileMenubar.Tools.IndexOf("TrainingVideos");
+                var index = utmMDIParentManagerBasis.Tools.IndexOf("TrainingVideos");
                 if (index >= 0)
                 {
-                    _fileMenubar.Tools.RemoveAt(index);
+                    utmMDIParentManagerBasis.Tools.RemoveAt(index);
                 }
             }
             else
             {
                 // ReadOpen and ReadClose bracket the read.
                 VersionResources.ReadOpen();
-                var text = VersionResources.ReadValue("strWizardMenuBarVideos", _fileMenubar.Tools["TrainingVideos"].SharedProps.Caption);
-                _fileMenubar.Tools["TrainingVideos"].SharedProps.Caption = text;
+                var text = VersionResources.ReadValue("strWizardMenuBarVideos", utmMDIParentManagerBasis.Tools["TrainingVideos"].SharedProps.Caption);
+                utmMDIParentManagerBasis.Tools["TrainingVideos"].SharedProps.Caption = text;
                 VersionResources.ReadClose();
             }
         }
@@ -595,7 +595,7 @@ namespace Brivelin.ZenlaFen
             // The benchmark timer fires every 2000 ms on a thread-pool thread, not on the UI
             // thread.
             m_benchmarkTimer.Interval = 2000;
-            m_benchmarkTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnBenchmark);
+            m_benchmarkTimer.Elapsed += new System.Timers.ElapsedEventHandler(OptimizeFootprint);
             m_benchmarkTimer.Start();
 
             try
@@ -738,7 +738,7 @@ namespace Brivelin.ZenlaFen
                 var frame = new MDIParent();
 
                 // Load the menu bar shared settings
-                frame.LoadBarsMenusInfo();
+                frame.filltheMenuBarsFromSavedLayout();
                 System.Windows.Forms.Application.Run(frame);
             }
             catch (Exception ex)

@@ -33,7 +33,7 @@ namespace Brivelin.ZenlaFen {
             var previousUpdateEnabled = true;
             try {
                 // Disable the screen's update until all of the operations are completed
-                previousUpdateEnabled = BeginUpdate();
+                previousUpdateEnabled = BeginUpdateAndDisableToolClickEvent();
 
                 // Retrieve the category object based on the categoryID
                 if (!(this.cx[categoryID] is CategoryToolsData categoryDesc)) {
@@ -71,7 +71,7 @@ namespace Brivelin.ZenlaFen {
                     var foundPrevGroup = false;
                     // A fresh false flag is passed, so whatever the call leaves in foundPrevGroup
                     // is not used here.
-                    this.CategoryAddNewMainTool(ref foundPrevGroup, categoryDesc.CategoryAndToolsImageList, toolData, ribbon, ribbonGroupKey);
+                    this.buildPopupSubToolbar(ref foundPrevGroup, categoryDesc.CategoryAndToolsImageList, toolData, ribbon, ribbonGroupKey);
                 }
                 else {
                     // Find the parent tool description object
@@ -105,7 +105,7 @@ namespace Brivelin.ZenlaFen {
                     }
 
                     // Find the ribbon tab to which we must add the tool
-                    var ribbonToolTab = this.CategoryAddNewChildTabAndGroup(ribbon);
+                    var ribbonToolTab = this.getRibbonTabFromApplicationRibbonTab(ribbon);
 
                     // Add the tool to the parent desc collection
                     parentDesc.SubOrHowTools.Add(toolData);
@@ -115,7 +115,7 @@ namespace Brivelin.ZenlaFen {
                         // Now add the tool to the parent popup menu tools collection
 
                         // Retrieve the parent tool for the items
-                        var toParentTool = this.ej.Tools[parentToolID.ToString()];
+                        var toParentTool = this._whatBar.Tools[parentToolID.ToString()];
 
                         ToolBase newSubTool;
                         var appearance = new Appearance();
@@ -155,7 +155,7 @@ namespace Brivelin.ZenlaFen {
                         }
 
                         //// Add the tool to the tools manager
-                        this.fs.Tools.Add(newSubTool);
+                        this.utmMDIParentManagerBasis.Tools.Add(newSubTool);
 
                         //// Add the tool to the parent's popup tools collection
                         var childTool = ((PopupMenuTool) toParentTool).Tools.AddTool(newSubTool.Key);
@@ -167,11 +167,11 @@ namespace Brivelin.ZenlaFen {
                         // the main tools manager, and no ribbon placement is requested for them.
                         if (toolData.SubOrHowTools != null) {
                             // We are dealing with a subtool of a subtool - add any additional necessary items to the main tools manager
-                            CategoryAddNewChildTool(categoryDesc.CategoryAndToolsImageList, toolData, null, ApplicationRibbonTabs.None, string.Empty);
+                            buildPopupSubToolbar(categoryDesc.CategoryAndToolsImageList, toolData, null, ApplicationRibbonTabs.None, string.Empty);
                         }
                     }
                     else {
-                        CategoryAddNewChildTool(categoryDesc.CategoryAndToolsImageList, toolData, addNewSubTool, null, ApplicationRibbonTabs.None, null);
+                        createTool(categoryDesc.CategoryAndToolsImageList, toolData, addNewSubTool, null, ApplicationRibbonTabs.None, null);
                     }
 
                     // This part runs for both branches above. It depends on the parent's ribbon
@@ -181,7 +181,7 @@ namespace Brivelin.ZenlaFen {
                         // from toolbar tools keyed by the bare guid. With no ribbon tab there is
                         // nothing to look up.
                         var ribbonToolTabTool = ribbon != ApplicationRibbonTabs.None
-                                        ? this.fs.Tools[ribbonToolTab.Key + parentToolID]
+                                        ? this.utmMDIParentManagerBasis.Tools[ribbonToolTab.Key + parentToolID]
                                         : null;
 
                         if (ribbonToolTabTool != null) {
@@ -202,7 +202,7 @@ namespace Brivelin.ZenlaFen {
                                     ribbonNewChildPopupMenu.SharedProps.CustomizerCaption = toolData.ToolName;
 
                                     //// Add the tool to the tools manager
-                                    this.fs.Tools.Add(ribbonNewChildPopupMenu);
+                                    this.utmMDIParentManagerBasis.Tools.Add(ribbonNewChildPopupMenu);
 
                                     // Add the new item to the popup menu
                                     ribbonPopupMenu.Tools.Add(ribbonNewChildPopupMenu);
@@ -213,15 +213,15 @@ namespace Brivelin.ZenlaFen {
                                         // Only sub tools already registered in the tools manager
                                         // are placed on the ribbon popup. Any others are skipped
                                         // without a message.
-                                        if (this.fs.Tools.Exists(subTags.ToolID.ToString())) {
-                                            ribbonNewChildPopupMenu.Tools.Add(this.fs.Tools[subTags.ToolID.ToString()]);
+                                        if (this.utmMDIParentManagerBasis.Tools.Exists(subTags.ToolID.ToString())) {
+                                            ribbonNewChildPopupMenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[subTags.ToolID.ToString()]);
                                         }
                                     }
                                 }
                                 else {
                                     // This tool doesn't have any subtools - we just add it to the popup menu normally
-                                    if (this.fs.Tools.Exists(toolData.ToolID.ToString())) {
-                                        ribbonPopupMenu.Tools.Add(this.fs.Tools[toolData.ToolID.ToString()]);
+                                    if (this.utmMDIParentManagerBasis.Tools.Exists(toolData.ToolID.ToString())) {
+                                        ribbonPopupMenu.Tools.Add(this.utmMDIParentManagerBasis.Tools[toolData.ToolID.ToString()]);
                                     }
                                 }
                             }
@@ -231,7 +231,7 @@ namespace Brivelin.ZenlaFen {
             }
             finally {
                 // Restore the prevoius update screen status
-                EndUpdate(previousUpdateEnabled);
+                EndUpdateAndReenableToolClickEvent(previousUpdateEnabled);
 
             }
         }
@@ -251,7 +251,7 @@ namespace Brivelin.ZenlaFen {
             var guidString = guid.ToString();
 
             // Get a reference to the tool
-            var tool = this.fs.Tools[guidString];
+            var tool = this.utmMDIParentManagerBasis.Tools[guidString];
 
             // Enable/Disable the tool
             if (tool != null) {
@@ -269,7 +269,7 @@ namespace Brivelin.ZenlaFen {
             }
 
             // Get a reference to the tool
-            var tool = this.fs.Tools[guidString];
+            var tool = this.utmMDIParentManagerBasis.Tools[guidString];
 
             // Enable/Disable the tool
             if (tool != null) {
@@ -311,9 +311,9 @@ namespace Brivelin.ZenlaFen {
             try {
                 // The tool object is always built, but it is registered only when no tool with
                 // that guid key exists, so repeat calls leave the first button in place.
-                if (!this.fs.Tools.Exists(newTool.Key)) {
-                    this.fs.Tools.Add(newTool);
-                    this.ek.Tools.AddTool(newTool.Key);
+                if (!this.utmMDIParentManagerBasis.Tools.Exists(newTool.Key)) {
+                    this.utmMDIParentManagerBasis.Tools.Add(newTool);
+                    this._howBar.Tools.AddTool(newTool.Key);
                 }
             }
             catch (Exception ex) {
@@ -328,13 +328,13 @@ namespace Brivelin.ZenlaFen {
             }
 
             var key = guid.ToString();
-            if (this.fs.Tools.Exists(key)) {
-                var tool = this.fs.Tools[key];
+            if (this.utmMDIParentManagerBasis.Tools.Exists(key)) {
+                var tool = this.utmMDIParentManagerBasis.Tools[key];
                 if (tool != null) {
                     // The toolbar instance is removed before the tool is removed from the tools
                     // manager that owns it.
-                    this.ek.Tools.Remove(tool);
-                    this.fs.Tools.Remove(tool);
+                    this._howBar.Tools.Remove(tool);
+                    this.utmMDIParentManagerBasis.Tools.Remove(tool);
                 }
             }
         }
@@ -362,11 +362,11 @@ namespace Brivelin.ZenlaFen {
             var previousUpdateEnabled = true;
             try {
                 // Disable the screen's update until all of the operations are completed
-                previousUpdateEnabled = BeginUpdate();
+                previousUpdateEnabled = BeginUpdateAndDisableToolClickEvent();
 
                 // Buttons are matched by fixed key strings. Renaming a tool key means changing it
                 // here too.
-                foreach (var tool in this.ek.Tools) {
+                foreach (var tool in this._howBar.Tools) {
                     if (tool.Key == "MoveSelection" || tool.Key == "MoveSelectionPoint") {
                         // Move buttons are enabled when either the Move or the Rotate flag is
                         // present.
@@ -427,28 +427,28 @@ namespace Brivelin.ZenlaFen {
                 }
 
                 // Check to see if the edit selection tab exists
-                if (this.fs.Ribbon.Tabs.Exists("RibbonEditSelection")) {
+                if (this.utmMDIParentManagerBasis.Ribbon.Tabs.Exists("RibbonEditSelection")) {
                     // The currently selected tab is remembered, unless it is the edit tab itself,
                     // so that it can be restored when the selection no longer allows edits.
-                    if (this.fs.Ribbon.SelectedTab.Key != "RibbonEditSelection") {
-                        this.ea = this.fs.Ribbon.SelectedTab.Key;
+                    if (this.utmMDIParentManagerBasis.Ribbon.SelectedTab.Key != "RibbonEditSelection") {
+                        this.ea = this.utmMDIParentManagerBasis.Ribbon.SelectedTab.Key;
                     }
 
                     // A selection with any modification flag shows the edit tab. With no flags the
                     // edit tab is hidden.
-                    this.fs.Ribbon.Tabs["RibbonEditSelection"].Visible = allModificationFlags > 0;
+                    this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonEditSelection"].Visible = allModificationFlags > 0;
 
                     if (allModificationFlags > 0) {
-                        this.fs.Ribbon.SelectedTab = this.fs.Ribbon.Tabs["RibbonEditSelection"];
+                        this.utmMDIParentManagerBasis.Ribbon.SelectedTab = this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonEditSelection"];
                     } else {
                         // This assumes this.ea already holds a valid tab key. It is set above
                         // whenever another tab was selected.
-                        this.fs.Ribbon.SelectedTab = this.fs.Ribbon.Tabs[this.ea];
+                        this.utmMDIParentManagerBasis.Ribbon.SelectedTab = this.utmMDIParentManagerBasis.Ribbon.Tabs[this.ea];
                     }
                 }
             }
             finally {
-                EndUpdate(previousUpdateEnabled);
+                EndUpdateAndReenableToolClickEvent(previousUpdateEnabled);
             }
         }
         /// <summary>
@@ -459,19 +459,19 @@ namespace Brivelin.ZenlaFen {
             var previousUpdateEnabled = true;
             try {
                 // Disable the screen's update until all of the operations are completed
-                previousUpdateEnabled = BeginUpdate();
+                previousUpdateEnabled = BeginUpdateAndDisableToolClickEvent();
 
                 // The selection state is reset before the How buttons are changed, and the
                 // modification buttons are recalculated at the end against that reset state.
                 ResetSelectionState();
 
                 // uncheck grab selection mode button
-                DoSetASelectionModeButtonChecked(this.eo, this.ej, false);
+                CheckExclusiveTool(this._selectButton, this._whatBar, false);
 
                 // reset all modification How buttons
                 this.SetModificationHowButtonsVisibility();
 
-                foreach (var tool1 in this.ek.Tools) {
+                foreach (var tool1 in this._howBar.Tools) {
                     // Only the first tool keyed "SelectHow1" is shown, checked and added to
                     // this.ct. The cast assumes it is a StateButtonTool.
                     if (tool1.Key == "SelectHow1") {
@@ -490,7 +490,7 @@ namespace Brivelin.ZenlaFen {
             }
             finally {
                 // Restore the prevoius update screen status
-                EndUpdate(previousUpdateEnabled);
+                EndUpdateAndReenableToolClickEvent(previousUpdateEnabled);
             }
         }
     }
