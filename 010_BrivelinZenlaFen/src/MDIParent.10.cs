@@ -209,14 +209,14 @@ namespace Brivelin.ZenlaFen
         if (e == MouseButtons.Left)
         {
           if (PITBSelected.ToolClickHandler != null)
-            this.executeMultiselectTool(PITBSelected.ToolClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
+            this.InvokeToolClickHandler(PITBSelected.ToolClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
         }
         else if (e == MouseButtons.Right)
         {
           if (PITBSelected.ToolRightClickHandler != null)
-            this.executeMultiselectTool(PITBSelected.ToolRightClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
+            this.InvokeToolClickHandler(PITBSelected.ToolRightClickHandler, activeMDIContainerType, categoryID, null, PITBSelected);
           else
-            this.executeMultiselectTool(PITBSelected, null);
+            this.InvokeDefaultRightClickHandler(PITBSelected, null);
         }
         // Ribbon state buttons are unchecked after running, so they act like push buttons. The
         // method still returns false after a tool has run.
@@ -339,8 +339,8 @@ namespace Brivelin.ZenlaFen
           else
             tb.Visible = false;
 
-          CyConfigCategory cat = this.GetConfigCategory(tb, true);
-          this.SaveToolbarVisibility(tb, cat, true);
+          CyConfigCategory cat = this.saveToolbarAtRuntime(tb, true);
+          this.saveTlbar(tb, cat, true);
         }
         return true;
       }
@@ -362,8 +362,8 @@ namespace Brivelin.ZenlaFen
           return false;
 
         tbSelected.Visible = (sbTool.Checked);
-        CyConfigCategory cat = this.GetConfigCategory(tbSelected, true);
-        this.SaveToolbarVisibility(tbSelected, cat, true);
+        CyConfigCategory cat = this.saveToolbarAtRuntime(tbSelected, true);
+        this.saveTlbar(tbSelected, cat, true);
         return true;
       }
       return false;

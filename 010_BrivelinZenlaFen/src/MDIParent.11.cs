@@ -322,7 +322,7 @@ private void HandleToolClick(
 				// matches the setting even if the two were out of step before.
 				Brivelin.CyCore.Application.Settings.Grid.Enabled = !Brivelin.CyCore.Application.Settings.Grid.Enabled;
 				Brivelin.CyCore.Application.Settings.Grid.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings, null);
-				StateButtonTool tool5 = this.toolbarsManager.Tools["Grid"] as StateButtonTool;
+				StateButtonTool tool5 = this.utmMDIParentManagerBasis.Tools["Grid"] as StateButtonTool;
 				if (tool5 == null) break;
 				tool5.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
 			}
@@ -340,7 +340,7 @@ private void HandleToolClick(
 				// Unlike the grid, snapping raises no Changed event. Only the setting and the
 				// button state change.
 				Brivelin.CyCore.Application.Settings.Snap.Enabled = !Brivelin.CyCore.Application.Settings.Snap.Enabled;
-				StateButtonTool tool6 = this.toolbarsManager.Tools["Snap"] as StateButtonTool;
+				StateButtonTool tool6 = this.utmMDIParentManagerBasis.Tools["Snap"] as StateButtonTool;
 				if (tool6 == null) break;
 				tool6.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
 			}
@@ -357,7 +357,7 @@ private void HandleToolClick(
 			if (mouseButton == MouseButtons.Left)
 			{
 				Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled = !Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
-				StateButtonTool tool7 = this.toolbarsManager.Tools["SnapOnObjects"] as StateButtonTool;
+				StateButtonTool tool7 = this.utmMDIParentManagerBasis.Tools["SnapOnObjects"] as StateButtonTool;
 				if (tool7 == null) break;
 				tool7.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
 			}
@@ -374,7 +374,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.Common.ShowLineWidth = !Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 				Brivelin.CyCore.Application.Settings.Common.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings.Common, null);
-				StateButtonTool tool8 = this.toolbarsManager.Tools["ShowLineWidth"] as StateButtonTool;
+				StateButtonTool tool8 = this.utmMDIParentManagerBasis.Tools["ShowLineWidth"] as StateButtonTool;
 				if (tool8 == null) break;
 				tool8.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 			}
@@ -386,7 +386,7 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.Common.ShowGuides = !Brivelin.CyCore.Application.Settings.Common.ShowGuides;
 				Brivelin.CyCore.Application.Settings.Common.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings.Common, null);
-				StateButtonTool tool9 = this.toolbarsManager.Tools["ShowGuides"] as StateButtonTool;
+				StateButtonTool tool9 = this.utmMDIParentManagerBasis.Tools["ShowGuides"] as StateButtonTool;
 				if (tool9 == null) break;
 				tool9.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
 			}

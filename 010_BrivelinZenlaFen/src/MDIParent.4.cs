@@ -430,7 +430,7 @@ namespace Brivelin.ZenlaFen
 			}
 
 
-			var ribbonPane = this.GetRibbonToolbarTab(ribbon);
+			var ribbonPane = this.getRibbonTabFromApplicationRibbonTab(ribbon);
 
 
 			if (categoryStateButtonTool == null)
@@ -516,7 +516,7 @@ namespace Brivelin.ZenlaFen
 
 			ToolBase ribbonTab = null;
 
-			var ribbonPane = this.GetRibbonToolbarTab(ribbon);
+			var ribbonPane = this.getRibbonTabFromApplicationRibbonTab(ribbon);
 
 			if(tool.RibbonToolType == ToolsData.TypeOfTool.ButtonTool)
 				ribbonTab = new ButtonTool(tool.ToolID.ToString());

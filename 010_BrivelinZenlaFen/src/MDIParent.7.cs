@@ -65,7 +65,7 @@ namespace Brivelin.ZenlaFen
 				length.InstanceProps.IsFirstInGroup = true;
 				needFirstInGroup = false;
 			}
-			RibbonTab ribbonTab = this.getRibbonTab(ribbonTabToUse);
+			RibbonTab ribbonTab = this.getRibbonTabFromApplicationRibbonTab(ribbonTabToUse);
 			Infragistics.Win.UltraWinToolbars.RibbonGroup item;
 			ToolBase toolBase = null;
 			ToolBase toolBase1 = null;
@@ -118,7 +118,7 @@ namespace Brivelin.ZenlaFen
 							toolBase.SharedProps.AppearancesSmall.Appearance = appearance1;
 							toolBase.SharedProps.Caption = subOrHowTool.ToolName;
 							toolBase.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
-							toolBase.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.menuTool_ToolClick);
+							toolBase.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager1_ToolClick);
 							this.utmMDIParentManagerBasis.Tools.Add(toolBase);
 							((PopupMenuTool)toolBase1).Tools.Add(toolBase);
 						}
@@ -171,7 +171,7 @@ namespace Brivelin.ZenlaFen
 						}
 						else
 						{
-							this.addToolToRibbon(toolBase2.Key, ribbonTabToUse.ToString(), groupToSearchFirst, toolBase1 as PopupMenuTool);
+							this.addExistingToolToRibbonTab(toolBase2.Key, ribbonTabToUse.ToString(), groupToSearchFirst, toolBase1 as PopupMenuTool);
 						}
 					}
 				}
@@ -531,7 +531,7 @@ namespace Brivelin.ZenlaFen
 			IOManager.LoadFavPaths(categories);
 			this.dy = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
 			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.dy;
-			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = !this.dy;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolbars"]).Checked = !this.dy;
 		}
 
 		private void doTheMenusFromAConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)

@@ -380,7 +380,7 @@ namespace Brivelin.ZenlaFen
                 try
                 {
                     // 再帰関数を防ぐ
-                    state = this.fz();
+                    state = this.BeginUpdateAndDisableToolClickEvent();
 
                     // 前画面を表示消去する
                     foreach (var item in this.cu)
@@ -417,7 +417,7 @@ namespace Brivelin.ZenlaFen
                 }
                 finally
                 {
-                    this.A(state);
+                    this.EndUpdateAndReenableToolClickEvent(state);
                 }
 
                 // The category handler runs after the tool set has been switched, so the handler
@@ -581,8 +581,8 @@ namespace Brivelin.ZenlaFen
                         bool state = true;
                         try
                         {
-                            state = this.fz();
-                            this.K();
+                            state = this.BeginUpdateAndDisableToolClickEvent();
+                            this.CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
                             foreach (ToolsData td in subTosData.SubOrHowTools)
                             {
                                 if (td != null && !td.IsHiddenByDefault)
@@ -605,7 +605,7 @@ namespace Brivelin.ZenlaFen
                         }
                         finally
                         {
-                            this.A(state);
+                            this.EndUpdateAndReenableToolClickEvent(state);
                         }
 
                         // This runs after the display block so that handlers only fire once the
@@ -701,8 +701,8 @@ namespace Brivelin.ZenlaFen
                                 bool state = true;
                                 try
                                 {
-                                    state = this.fz();
-                                    this.K();
+                                    state = this.BeginUpdateAndDisableToolClickEvent();
+                                    this.CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
                                     foreach (ToolsData td in subTosData.SubOrHowTools)
                                     {
                                         if (td != null && !td.IsHiddenByDefault)
@@ -723,7 +723,7 @@ namespace Brivelin.ZenlaFen
                                 }
                                 finally
                                 {
-                                    this.A(state);
+                                    this.EndUpdateAndReenableToolClickEvent(state);
                                 }
 
                                 // The same pattern as the second-level branch: show the checked
@@ -795,8 +795,8 @@ namespace Brivelin.ZenlaFen
                         bool state = true;
                         try
                         {
-                            state = this.fz();
-                            this.K();
+                            state = this.BeginUpdateAndDisableToolClickEvent();
+                            this.CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
                             foreach (ToolsData td in tosData.SubOrHowTools)
                             {
                                 if (td != null && !td.IsHiddenByDefault)
@@ -822,7 +822,7 @@ namespace Brivelin.ZenlaFen
                         }
                         finally
                         {
-                            this.A(state);
+                            this.EndUpdateAndReenableToolClickEvent(state);
                         }
 
                         foreach (ToolsData td in tosData.SubOrHowTools)

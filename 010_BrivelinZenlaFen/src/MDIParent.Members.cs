@@ -64,6 +64,15 @@ namespace Brivelin.ZenlaFen
         /// <summary>Temporary How buttons of the running tool.</summary>
         private readonly ArrayList cv = new ArrayList();
 
+        /// <summary>The How tools shown for the tool chosen last.</summary>
+        private readonly ArrayList ct = new ArrayList();
+
+        /// <summary>The What tools shown for the category chosen last.</summary>
+        private readonly ArrayList cu = new ArrayList();
+
+        /// <summary>The ribbon tab that was selected before the selection tab was shown.</summary>
+        private string ea;
+
         /// <summary>The How tools shown for the mode chosen last.</summary>
         private readonly ArrayList tempModeTools = new ArrayList();
 

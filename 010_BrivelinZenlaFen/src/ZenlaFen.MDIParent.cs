@@ -370,59 +370,59 @@ namespace Brivelin.ZenlaFen {
                     if (tool.Key == "MoveSelection" || tool.Key == "MoveSelectionPoint") {
                         // Move buttons are enabled when either the Move or the Rotate flag is
                         // present.
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Rotate | Modifications.Move));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Rotate | Modifications.Move));
                     }
                     else if (tool.Key == "RotateSelectionViewPlane" || tool.Key == "RotateSelectionPointViewPlane") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateViewPlane));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateViewPlane));
                     }
                     else if (tool.Key == "RotateSelectionXAxis" || tool.Key == "RotateSelectionXPointAxis") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateXAxis));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateXAxis));
                     }
                     else if (tool.Key == "RotateSelectionYAxis" || tool.Key == "RotateSelectionYPointAxis") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateYAxis));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateYAxis));
                     }
                     else if (tool.Key == "RotateSelectionZAxis" || tool.Key == "RotateSelectionZPointAxis") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateZAxis));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.RotateZAxis));
                     }
                     else if (tool.Key == "DrawingPriorityMax" || tool.Key == "DrawingPriorityMin" || tool.Key == "DrawingPriorityUp" ||
                              tool.Key == "DrawingPriorityDown") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Priority));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Priority));
                     }
                     else if (tool.Key == "GroupObjects") {
                         // we can group if more than one objects selected
-                        this.SetButtonEnabled(tool, (selObjs != null) && (selObjs.Count > 1) && !selObjsAreOneGroup);
+                        this.EnableOrDisableTool(tool, (selObjs != null) && (selObjs.Count > 1) && !selObjsAreOneGroup);
                     }
                     else if (tool.Key == "UngroupObjects") {
                         // we can ungroup if one group is selected
-                        this.SetButtonEnabled(tool, selObjsAreOneGroup);
+                        this.EnableOrDisableTool(tool, selObjsAreOneGroup);
                     }
                     else if (tool.Key == "MultiCopySelection") {
                         // Multi-copy requires exactly one selected object.
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.CopyMultiple) && (selObjs != null) && (selObjs.Count == 1));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.CopyMultiple) && (selObjs != null) && (selObjs.Count == 1));
                     }
                     else if (tool.Key == "CopySelectionPoint") {
                         // Copy-by-point requires both a move or rotate flag and a copy flag.
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Rotate | Modifications.Move) &&
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Rotate | Modifications.Move) &&
                                                                    FlagSet.AnyFlagsSet(allModificationFlags, Modifications.CopyMove | Modifications.CopyMultiple));
                     }
                     else if (tool.Key == "AssignProperties") {
                         // Assign properties requires the Unknown flag and exactly one selected
                         // object.
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Unknown) && (selObjs != null) && (selObjs.Count == 1));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Unknown) && (selObjs != null) && (selObjs.Count == 1));
                     }
                     else if (tool.Key == "MirrorAxis") {
                         // Mirroring about an axis accepts any selection. Mirroring at the centre,
                         // in the checks below, requires exactly one selected object.
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null));
                     }
                     else if (tool.Key == "MirrorAtCenter") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null) && (selObjs.Count == 1));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null) && (selObjs.Count == 1));
                     }
                     else if (tool.Key == "MirrorCopyCenter") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null) && (selObjs.Count == 1));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null) && (selObjs.Count == 1));
                     }
                     else if (tool.Key == "MirrorCopyAxis") {
-                        this.SetButtonEnabled(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null));
+                        this.EnableOrDisableTool(tool, FlagSet.AnyFlagsSet(allModificationFlags, Modifications.Mirror) && (selObjs != null));
                     }
                 }
 
@@ -469,7 +469,7 @@ namespace Brivelin.ZenlaFen {
                 CheckExclusiveTool(this._selectButton, this._whatBar, false);
 
                 // reset all modification How buttons
-                this.SetModificationHowButtonsVisibility();
+                this.CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
 
                 foreach (var tool1 in this._howBar.Tools) {
                     // Only the first tool keyed "SelectHow1" is shown, checked and added to

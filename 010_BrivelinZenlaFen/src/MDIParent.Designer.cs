@@ -1,0 +1,234 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinDock;
+using Infragistics.Win.UltraWinStatusBar;
+using Infragistics.Win.UltraWinTabbedMdi;
+using Infragistics.Win.UltraWinToolbars;
+using Brivelin.CyCore;
+
+namespace Brivelin.ZenlaFen
+{
+    /// <summary>
+    /// The designer part of the main window: its toolbars manager with the menus, toolbars and ribbon
+    /// tabs that the other pieces look up by key, the status bar, the dock manager with the panes, and
+    /// the tabbed MDI manager.
+    /// </summary>
+    public partial class MDIParent : Form, IMDIParent
+    {
+        /// <summary>
+        /// The tools: key, kind (B button, S state button, P popup menu, L list, C combo box) and the
+        /// keys of a popup's entries.
+        /// </summary>
+        private static readonly string[][] s_toolDefinitions =
+        {
+            new[] { "FileMenu", "P", "New", "Open", "Save", "SaveAs", "SaveAll", "Close", "DocumentProperties", "FileImport", "PrinterSetup", "Print", "MRUFiles", "Licensing", "Exit" },
+            new[] { "EditMenu", "P", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties" },
+            new[] { "ViewMenu", "P", "ZoomMenu", "RefreshView", "New2DView", "New3DView", "FullscreenWalkthrough", "Adjust3DView", "StatusBar", "ToolTips", "ViewToolbars", "UserInterface", "Language" },
+            new[] { "ZoomMenu", "P", "ZoomRect", "ZoomIn", "ZoomOut", "ZoomAll" },
+            new[] { "UserInterface", "P", "UIRibbon", "UIToolbars" },
+            new[] { "Settings", "P", "CommonSettings", "AppSettings", "VisuSettings" },
+            new[] { "OutputMenu", "P", "3DOutput" },
+            new[] { "3DOutput", "P", "SavePicture", "Raytrace" },
+            new[] { "WindowMenu", "P", "TabbedMDI", "MDILayoutCascade", "MDILayoutHorizontalTile", "MDILayoutVerticalTile", "MDILayoutArrangeIcons" },
+            new[] { "HelpMenu", "P", "HelpContent", "HelpIndex", "HelpFind", "TrainingVideos", "HelpInfo" },
+            new[] { "FileImport", "P" },
+            new[] { "ViewToolbars", "P" },
+            new[] { "Language", "P" },
+            new[] { "Tools", "P" },
+            new[] { "ModificationCategories", "P" },
+            new[] { "DisplayMode", "P", "DispWire", "DispInklined", "DispFullFeatured", "DispGTex", "DispHiddenLine" },
+            new[] { "BackgroundMode", "P", "BackColor", "BackPic", "BackPicTile", "BackPicCenter", "BackPicEnvironment", "BackGradient" },
+            new[] { "MRUFiles", "L" },
+            new[] { "ViewPointCombo", "C" },
+            new[] { "StatusBar", "S" }, new[] { "ToolTips", "S" }, new[] { "UIRibbon", "S" }, new[] { "UIToolbars", "S" },
+            new[] { "TabbedMDI", "S" }, new[] { "Grid", "S" }, new[] { "Snap", "S" }, new[] { "SnapOnObjects", "S" },
+            new[] { "ShowLineWidth", "S" }, new[] { "ShowGuides", "S" }, new[] { "Select", "S" }, new[] { "SelectHow1", "S" }, new[] { "NewSectionView", "S" },
+            new[] { "ViewOrtho", "S" }, new[] { "InternalLights", "S" },
+            new[] { "DispWire", "S" }, new[] { "DispInklined", "S" }, new[] { "DispFullFeatured", "S" }, new[] { "DispGTex", "S" }, new[] { "DispHiddenLine", "S" },
+            new[] { "BackColor", "S" }, new[] { "BackPic", "S" }, new[] { "BackPicTile", "S" }, new[] { "BackPicCenter", "S" }, new[] { "BackPicEnvironment", "S" }, new[] { "BackGradient", "S" },
+        };
+
+        /// <summary>The toolbars: key, caption and the keys of their tools.</summary>
+        private static readonly string[][] s_toolbarDefinitions =
+        {
+            new[] { "MainMenubar", "Menu", "FileMenu", "EditMenu", "ViewMenu", "Settings", "OutputMenu", "WindowMenu", "HelpMenu" },
+            new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
+            new[] { "Window", "Window", "New2DView", "New3DView", "NewSectionView", "TabbedMDI" },
+            new[] { "What", "What", "Select", "Tools" },
+            new[] { "How", "How", "SelectHow1" },
+            new[] { "View3D", "3D view", "DisplayMode", "ViewOrtho", "InternalLights", "BackgroundMode", "ViewPointCombo", "AddViewPoint", "RemoveViewPoint" },
+            new[] { "PlugIn", "Plug-ins" },
+            new[] { "Modification", "Modification", "ModificationCategories", "MoveSelection", "MirrorAxis", "RotateSelectionZAxis", "MultiCopySelection", "GroupObjects", "UngroupObjects" },
+            new[] { "PlugInMenubar", "Plug-in menus" },
+        };
+
+        /// <summary>The ribbon tabs and their groups.</summary>
+        private static readonly string[][] s_ribbonDefinitions =
+        {
+            new[] { "RibbonBuilding", "Building" },
+            new[] { "RibbonConstruction", "Construction" },
+            new[] { "RibbonEdit", "Edit", "EditGroup", "EditWizards" },
+            new[] { "RibbonEditSelection", "Selection" },
+            new[] { "RibbonView", "View", "ViewNew" },
+            new[] { "RibbonLayout", "Layout" },
+            new[] { "RibbonTerrain", "Terrain" },
+            new[] { "RibbonHelp", "Help" },
+        };
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            SuspendLayout();
+
+            _imageList = new ImageList(components);
+            _smallImages = new ImageList(components);
+            _toolbarImages = new ImageList(components);
+
+            utmMDIParentManagerBasis = new UltraToolbarsManager(components);
+            utmMDIParentManagerBasis.BeginInit();
+            utmMDIParentManagerBasis.DockWithinContainer = this;
+            foreach (string[] definition in s_toolDefinitions)
+            {
+                if (!utmMDIParentManagerBasis.Tools.Exists(definition[0]))
+                {
+                    utmMDIParentManagerBasis.Tools.Add(CreateDesignerTool(definition[0], definition[1]));
+                }
+            }
+            foreach (string[] definition in s_toolDefinitions)
+            {
+                var popup = utmMDIParentManagerBasis.Tools[definition[0]] as PopupMenuTool;
+                for (int i = 2; popup != null && i < definition.Length; i++)
+                {
+                    if (!utmMDIParentManagerBasis.Tools.Exists(definition[i]))
+                    {
+                        utmMDIParentManagerBasis.Tools.Add(CreateDesignerTool(definition[i], "B"));
+                    }
+                    popup.Tools.AddTool(definition[i]);
+                }
+            }
+            foreach (string[] definition in s_toolbarDefinitions)
+            {
+                var toolbar = new UltraToolbar(definition[0]);
+                toolbar.Text = definition[1];
+                utmMDIParentManagerBasis.Toolbars.Add(toolbar);
+                for (int i = 2; i < definition.Length; i++)
+                {
+                    if (!utmMDIParentManagerBasis.Tools.Exists(definition[i]))
+                    {
+                        utmMDIParentManagerBasis.Tools.Add(CreateDesignerTool(definition[i], "B"));
+                    }
+                    toolbar.Tools.AddTool(definition[i]);
+                }
+            }
+            utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = true;
+            foreach (string[] definition in s_ribbonDefinitions)
+            {
+                RibbonTab tab = utmMDIParentManagerBasis.Ribbon.Tabs.Add(definition[0], definition[1]);
+                for (int i = 2; i < definition.Length; i++)
+                {
+                    tab.Groups.Add(definition[i]);
+                }
+            }
+            utmMDIParentManagerBasis.Ribbon.Visible = false;
+            utmMDIParentManagerBasis.ToolClick += ultraToolbarsManager1_ToolClick;
+            utmMDIParentManagerBasis.ToolValueChanged += ultraToolbarsManager1_ToolValueChanged;
+            utmMDIParentManagerBasis.BeforeToolbarListDropdown += ultraToolbarsManager1_BeforeToolbarListDropdown;
+            utmMDIParentManagerBasis.EndInit();
+
+            _toolbarsDockAreaTop = new UltraToolbarsDockArea { Name = "_toolbarsDockAreaTop", Dock = DockStyle.Top, DockedPosition = DockedPosition.Top, ToolbarsManager = utmMDIParentManagerBasis };
+            _toolbarsDockAreaLeft = new UltraToolbarsDockArea { Name = "_toolbarsDockAreaLeft", Dock = DockStyle.Left, DockedPosition = DockedPosition.Left, ToolbarsManager = utmMDIParentManagerBasis };
+            _toolbarsDockAreaRight = new UltraToolbarsDockArea { Name = "_toolbarsDockAreaRight", Dock = DockStyle.Right, DockedPosition = DockedPosition.Right, ToolbarsManager = utmMDIParentManagerBasis };
+            _toolbarsDockAreaBottom = new UltraToolbarsDockArea { Name = "_toolbarsDockAreaBottom", Dock = DockStyle.Bottom, DockedPosition = DockedPosition.Bottom, ToolbarsManager = utmMDIParentManagerBasis };
+
+            _statusBar = new UltraStatusBar { Name = "_statusBar" };
+
+            _tabbedMdiManager = new UltraTabbedMdiManager(components);
+            _tabbedMdiManager.MdiParent = this;
+
+            Name = "MDIParent";
+            Text = "MDIParent";
+            ClientSize = new Size(1024, 768);
+            IsMdiContainer = true;
+            AllowDrop = true;
+            KeyPreview = true;
+            Controls.Add(_toolbarsDockAreaLeft);
+            Controls.Add(_toolbarsDockAreaRight);
+            Controls.Add(_toolbarsDockAreaBottom);
+            Controls.Add(_toolbarsDockAreaTop);
+            Controls.Add(_statusBar);
+            Load += MDIParent_Load;
+            Layout += MDIParent_LayoutChanged;
+            Closing += MDIParent_Closing;
+            Closed += MDIParent_Closed;
+            DragEnter += MDIParent_DragEnter;
+            DragDrop += MDIParent_DragDrop;
+            MdiChildActivate += MDIParent_ActiveViewChanged;
+
+            ResumeLayout(false);
+            PerformLayout();
+
+            // The application knows its main window and the document loaders and writers before any
+            // plug-in is initialised.
+            InitializeLoadersAndWriters();
+        }
+
+        private static ToolBase CreateDesignerTool(string key, string kind)
+        {
+            ToolBase tool;
+            switch (kind)
+            {
+                case "S":
+                    tool = new StateButtonTool(key);
+                    break;
+                case "P":
+                    tool = new PopupMenuTool(key);
+                    break;
+                case "L":
+                    tool = new ListTool(key) { MaxItemsToDisplay = DEFAULT_ITEM_COUNT };
+                    break;
+                case "C":
+                    tool = new ComboBoxTool(key);
+                    break;
+                default:
+                    tool = new ButtonTool(key);
+                    break;
+            }
+            tool.SharedProps.Caption = key;
+            return tool;
+        }
+
+        /// <summary>The dock manager with the left pane (document tree) and the undo and redo lists.</summary>
+        private void InitializeDocking()
+        {
+            _dockManager = new UltraDockManager(components);
+            _dockManager.HostControl = this;
+            _dockManager.ImageList = _smallImages;
+            _dockManager.DockAreas.Add(new DockAreaPane(DockedLocation.DockedLeft, "Toolbox"));
+
+            _groupBox1 = new UltraGroupBox { Name = "_groupBox1", Text = "Undo" };
+            _listBox1 = new ListBox { Name = "_listBox1", Dock = DockStyle.Fill, SelectionMode = SelectionMode.MultiExtended };
+            _textBox1 = new TextBox { Name = "_textBox1", Dock = DockStyle.Bottom, ReadOnly = true };
+            _groupBox1.Controls.Add(_listBox1);
+            _groupBox1.Controls.Add(_textBox1);
+            _listBox1.MouseDown += undoListBox_MouseDown;
+            _listBox1.MouseMove += undoListBox_MouseMove;
+
+            _groupBox2 = new UltraGroupBox { Name = "_groupBox2", Text = "Redo" };
+            _listBox2 = new ListBox { Name = "_listBox2", Dock = DockStyle.Fill, SelectionMode = SelectionMode.MultiExtended };
+            _textBox2 = new TextBox { Name = "_textBox2", Dock = DockStyle.Bottom, ReadOnly = true };
+            _groupBox2.Controls.Add(_listBox2);
+            _groupBox2.Controls.Add(_textBox2);
+            _listBox2.MouseDown += redoListBox_MouseDown;
+            _listBox2.MouseMove += redoListBox_MouseMove;
+        }
+
+        /// <summary>The library: the catalogue pane and its list view.</summary>
+        private void InitializeLibrary()
+        {
+            _catalog = new Brivelin.CyCatalog.Catalog { Name = "_catalog", Dock = DockStyle.Fill };
+            _listView = new ListView { Name = "_listView", Dock = DockStyle.Fill, SmallImageList = _smallImages };
+        }
+    }
+}
