@@ -24,7 +24,6 @@ using Brivelin.CyCore.Types;
 using Brivelin.CyCore.Utils;
 using Brivelin.CyUtil;
 using Brivelin.CyMath;
-using static Brivelin.CyMath.Util;
 using Brivelin.CyVisu;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyAEC;

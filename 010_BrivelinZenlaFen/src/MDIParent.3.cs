@@ -256,15 +256,15 @@ namespace Brivelin.ZenlaFen
           }
           if (defaultTool != null)
           {
-            this.CheckExclusiveTool(defaultTool, this._plugInBar, false);
-            this.CheckExclusiveTool(defaultTool, this._whatBar, false);
+            CheckExclusiveTool(defaultTool, this._plugInBar, false);
+            CheckExclusiveTool(defaultTool, this._whatBar, false);
             this._toolsMenuButton.SharedProps.AppearancesSmall.Appearance.Image = defaultTool.SharedProps.AppearancesSmall.Appearance.Image;
             this._toolsMenuButton.SharedProps.Caption = defaultTool.SharedProps.Caption;
             SetMaximumDockableAreaSize();
 
             // Running the default tool as a left click keeps the active category in step with the
             // caption and image copied to _toolsMenuButton above.
-            this.SetToolState(defaultTool, MouseButtons.Left);
+            this.ButtonClick(defaultTool, MouseButtons.Left);
           }
         }
         if (this._modificationBar != null)
@@ -548,7 +548,7 @@ namespace Brivelin.ZenlaFen
         bool firstTool = true;
         foreach (ToolsData tdata in categoryToolData.CategoryTools)
         {
-          this.CategoryAddTool(ref firstTool, categoryToolData.CategoryAndToolsImageList, tdata, ribbonTab, ribbonGroupKey);
+          this.buildPopupSubToolbar(ref firstTool, categoryToolData.CategoryAndToolsImageList, tdata, ribbonTab, ribbonGroupKey);
         }
       }
       finally

@@ -988,13 +988,13 @@ namespace Brivelin.ZenlaFen
 			{
 				// Only a left-click handler gets EnsureObjectVisibility first. Handlers of any
 				// other type are silently ignored.
-				if (clickHandler is ToolClickEventHandler)
+				if (clickHandler is Brivelin.CyCore.PlugIn.ToolClickEventHandler)
 				{
 					if (null != tool)
 					{
 						tool.EnsureObjectVisibility(civView);
 					}
-					(clickHandler as ToolClickEventHandler)(civView, toolguid);
+					(clickHandler as Brivelin.CyCore.PlugIn.ToolClickEventHandler)(civView, toolguid);
 				}
 				else if (clickHandler is ToolRightClickEventHandler)
 				{

@@ -1,0 +1,18 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>What a 3D view shows behind the model.</summary>
+    public enum BackgroundMode
+    {
+        None,
+        Color = None,
+        Image,
+        BackPic = Image,
+        Tile,
+        BackPicTile = Tile,
+        Center,
+        BackPicCenter = Center,
+        Gradient,
+        Environment,
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore.PlugIn
+{
+    /// <summary>When a plug-in's menu entry is enabled.</summary>
+    public enum MenuEntryActivation
+    {
+        DocumentRelated,
+        AlwaysActive,
+    }
+}

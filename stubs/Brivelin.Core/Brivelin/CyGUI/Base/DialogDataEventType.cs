@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyGUI.Base
+{
+    /// <summary>What happened to a dialog's data.</summary>
+    public enum DialogDataEventType
+    {
+        Changed,
+    }
+}
