@@ -2,10 +2,11 @@
 namespace Brivelin.CyGUI.Controls
 {
 	/// <summary>
-	/// The kind of value that a <see cref="NumericEditor"/> shows.
+	/// The kind of value a <see cref="NumericEditor"/> edits.
 	/// </summary>
 	public enum NumericValueType
 	{
+		Default,
 		Length,
 		Millimeter
 	}
