@@ -1,7 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
 
-namespace Brivelin.CyUtil
+namespace Brivelin.CyCore.UI
 {
     /// <summary>Helpers of the user interface.</summary>
     public static class Util
