@@ -14,6 +14,7 @@ namespace Brivelin.ZenlaFen
         private static int s_viewCount;
         private readonly IViewMap m_viewMap;
         private readonly CyPersistFormProps m_formProps;
+        private readonly FoilMap m_foilMap;
 
         protected MDIChild(MDIParent parent, Document document, ViewMan viewMan, Guid viewGuid, CyFormProps formProps)
         {
@@ -24,6 +25,7 @@ namespace Brivelin.ZenlaFen
             {
                 MdiParent = parent;
             }
+            m_foilMap = new FoilMap(this);
             m_viewMap = viewMan.CreateViewMap(this, this);
             m_formProps = new CyPersistFormProps(this, CyPersistFormProps.PersistType.Default, parent, Screen.PrimaryScreen.WorkingArea, true, null);
             if (formProps != null)
@@ -49,11 +51,23 @@ namespace Brivelin.ZenlaFen
         public string ViewName
         {
             get { return Text; }
+            set { Text = value; }
+        }
+
+        public FoilMap FoilMap
+        {
+            get { return m_foilMap; }
         }
 
         public BFoil ActiveFoil
         {
             get { return m_viewMap.ActiveFoil; }
+        }
+
+        /// <summary>Document views draw the model.</summary>
+        public bool IsGraphicView
+        {
+            get { return true; }
         }
 
         public ICyPersistFormProps FormProps

@@ -133,7 +133,7 @@ namespace Brivelin.ZenlaFen
             {
                 // The second indexer argument is passed as false; a missing "MDIParent" category
                 // is handled by the null check below.
-                Configuration.CyConfigCategory ctv = GlobalConfig.UserConfig.Categories["MDIParent", false];
+                Brivelin.CyUtil.Configuration.CyConfigCategory ctv = GlobalConfig.UserConfig.Categories["MDIParent", false];
                 if (ctv != null)
                 {
                     // The settings key uses the enum's numeric value, e.g. "Toolbar:3", so

@@ -224,6 +224,49 @@ namespace Brivelin.ZenlaFen
             _listBox2.MouseMove += redoListBox_MouseMove;
         }
 
+        /// <summary>The user interface after the plug-ins registered their tools: status panels, tabbed views, menus built from the tools, version resources.</summary>
+        private void InitializeUI()
+        {
+            CreateStatusPanels();
+            InitTabbedMdi();
+            InitializeLanguagesMenu();
+            BuildToolbarsMenu();
+            InitializeVersionResources();
+            UpdateDrawingAidsState();
+            UpdateUI();
+        }
+
+        /// <summary>What needs the shown window: the pipe of the library viewer and the title.</summary>
+        private void PostInitializeUI()
+        {
+            StartPipeListener();
+            UpdateTitleBar();
+        }
+
+        /// <summary>The document tree pane.</summary>
+        private void InitializeDocumentViewer()
+        {
+            _documentViewer = new Brivelin.DalbeNia.DocumentViewer { Name = "_documentViewer", Dock = DockStyle.Fill };
+        }
+
+        /// <summary>The panes of the main window: document tree, catalogue, undo and redo lists.</summary>
+        private void InitializePlugInWindows()
+        {
+            DockAreaPane pane = _dockManager.DockAreas[0];
+            pane.Panes.Add(new DockableControlPane("DocumentViewer", "Documents", _documentViewer));
+            pane.Panes.Add(new DockableControlPane("Catalog", "Catalog", _catalog));
+            pane.Panes.Add(new DockableControlPane("Undo", "Undo", _groupBox1));
+            pane.Panes.Add(new DockableControlPane("Redo", "Redo", _groupBox2));
+        }
+
+        /// <summary>Document events update the menus, toolbars and title.</summary>
+        private void AttachDocViewerEvents()
+        {
+            Brivelin.CyCore.Application.DocManager.DocumentCreated += e => UpdateUI();
+            Brivelin.CyCore.Application.DocManager.DocumentClosed += e => UpdateUI();
+            Brivelin.CyCore.Application.DocManager.ActiveDocumentChanged += e => UpdateTitleBar();
+        }
+
         /// <summary>The library: the catalogue pane and its list view.</summary>
         private void InitializeLibrary()
         {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
@@ -109,6 +110,12 @@ namespace Brivelin.ZenlaFen
         private Brivelin.CyCore.Printing.PrintDocument PageDocument
         {
             get { return m_printDocument; }
+        }
+
+        /// <summary>The tool of the given key, for the core and the plug-ins (which know no toolbar types).</summary>
+        object IMDIParent.FindToolByID(string toolID)
+        {
+            return FindToolByID(toolID);
         }
 
         /// <summary>A click on any tool: the built-in commands first, then the plug-in tools (keyed by id).</summary>

@@ -9,6 +9,17 @@ namespace Brivelin.ZenlaFen
 {
     public partial class MDIParent : Form, IMDIParent
     {
+        /// <summary>The program's handlers of exceptions that no code caught.</summary>
+        private class ActionHandlers
+        {
+            /// <summary>An exception on the UI thread: the open documents are saved and the error is shown.</summary>
+            public void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                Brivelin.CyUtil.Logging.Log(sender, "OnThreadException", e.Exception, Brivelin.CyUtil.LoggingType.Fatal);
+                HandleSevereAppException(e.Exception);
+            }
+        }
+
         /// <summary>The tools created for a plug-in menu's entries, each with its entry.</summary>
         private class ToolMenuEntryMap : List<KeyValuePair<ToolBase, MenuEntry>>
         {
@@ -30,7 +41,7 @@ namespace Brivelin.ZenlaFen
             }
 
             /// <summary>The entry whose tool has the key of the given tool, or null.</summary>
-            public MenuEntry FindStateButtonTool(ToolBase tool)
+            public MenuEntry FindTool(ToolBase tool)
             {
                 foreach (KeyValuePair<ToolBase, MenuEntry> pair in toolMenuEntryMap)
                 {

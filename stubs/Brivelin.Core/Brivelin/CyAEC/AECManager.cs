@@ -45,6 +45,17 @@ namespace Brivelin.CyAEC
             return environment;
         }
 
+        /// <summary>Mirrors the selection (buildings keep their stories' order).</summary>
+        public static void MirrorSelection(Document document, IView view, bool copy, bool withUndo)
+        {
+            document.MirrorSelection(view, copy, withUndo);
+        }
+
+        /// <summary>Turns a view onto the building (top or side); turning the camera needs the CAD engine's renderer.</summary>
+        public static void AdjustBuildingView(bool topView, IViewMap viewMap)
+        {
+        }
+
         /// <summary>The story a foil belongs to, or null.</summary>
         public static BStory GetStoryFromFoil(Document document, BFoil foil)
         {

@@ -1,5 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Brivelin.CyGUI.Base;
 
 namespace Brivelin.CyCore
 {
@@ -22,6 +25,19 @@ namespace Brivelin.CyCore
         /// <summary>True once the update settings were added (the update manager is available).</summary>
         public bool HasUpdateSettings { get; private set; }
 
+        /// <summary>Whether the dialog opens on the common settings.</summary>
+        [Browsable(false)]
+        public bool ShowCommon { get; set; }
+
+        /// <summary>Shows the settings dialog (the given page first); OK keeps the changes.</summary>
+        public DialogResult ShowDialog(IWin32Window owner, DialogCreateFlags flags, int page = 0)
+        {
+            using (var dialog = new PropertiesDialog(ShowCommon ? (object)Common : this, "Settings"))
+            {
+                return dialog.ShowDialog(owner);
+            }
+        }
+
         public void AppendUpdateSettings()
         {
             HasUpdateSettings = true;
@@ -32,6 +48,18 @@ namespace Brivelin.CyCore
         {
             public bool Enabled { get; set; }
             public double Distance { get; set; } = 0.1;
+
+            public event EventHandler Changed;
+
+            /// <summary>Tells the listeners that the setting changed.</summary>
+            public void InvokeEvent(DialogDataEventType eventType, object sender, object argument)
+            {
+                var handler = Changed;
+                if (handler != null)
+                {
+                    handler(sender, EventArgs.Empty);
+                }
+            }
         }
 
         /// <summary>Common display options.</summary>
@@ -39,6 +67,18 @@ namespace Brivelin.CyCore
         {
             public bool ShowLineWidth { get; set; }
             public bool ShowGuides { get; set; } = true;
+
+            public event EventHandler Changed;
+
+            /// <summary>Tells the listeners that the options changed.</summary>
+            public void InvokeEvent(DialogDataEventType eventType, object sender, object argument)
+            {
+                var handler = Changed;
+                if (handler != null)
+                {
+                    handler(sender, EventArgs.Empty);
+                }
+            }
         }
     }
 }

@@ -45,6 +45,9 @@ namespace Brivelin.CyCore
 
         public static AppSettings Settings { get; private set; }
 
+        /// <summary>The settings of the 3D views.</summary>
+        public static Settings.VisuSettings VisuSettings { get; private set; }
+
         public static DocManager DocManager { get; private set; }
 
         /// <summary>The main window; set by the program when it registers its loaders and writers.</summary>
@@ -138,6 +141,7 @@ namespace Brivelin.CyCore
         public static void Initialize()
         {
             Settings = new AppSettings();
+            VisuSettings = new Settings.VisuSettings();
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
             IsInitialized = true;

@@ -101,6 +101,18 @@ namespace Brivelin.CyCore
             get { return m_baseObjectList; }
         }
 
+        /// <summary>The order in which views draw the object (higher on top).</summary>
+        public int DrawingPriority { get; set; }
+
+        /// <summary>Shows the object's properties.</summary>
+        public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
+        {
+            using (var dialog = new PropertiesDialog(this, ToString()))
+            {
+                return dialog.ShowDialog(owner);
+            }
+        }
+
         /// <summary>A copy under new ids (used by copy and paste).</summary>
         public virtual object Clone()
         {

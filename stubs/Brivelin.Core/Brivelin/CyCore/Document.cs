@@ -595,6 +595,53 @@ namespace Brivelin.CyCore
 
         #endregion
 
+        /// <summary>The changes that all the selected objects allow (none without a selection).</summary>
+        public Modifications GetSelectedObjectsModifications()
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return Modifications.Unknown;
+            }
+            return Modifications.Move | Modifications.CopyMove | Modifications.CopyMultiple | Modifications.Mirror
+                 | Modifications.Rotate | Modifications.RotateViewPlane | Modifications.RotateXAxis
+                 | Modifications.RotateYAxis | Modifications.RotateZAxis | Modifications.Priority;
+        }
+
+        /// <summary>Shows the properties of the selected object (of the document without a selection).</summary>
+        public void PropertiesDialog(IViewMap viewMap)
+        {
+            var selected = m_selectedObjects.Count == 1 ? m_selectedObjects[0] as BaseObject : null;
+            if (selected != null)
+            {
+                selected.ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+            else
+            {
+                ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+        }
+
+        /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>
+        public void ViewManRemove(BaseObject baseObject, bool redraw)
+        {
+        }
+
+        /// <summary>Puts an object into the views' representation again and redraws them.</summary>
+        public void ViewManInsert(BaseObject baseObject, bool redraw)
+        {
+            Modified = true;
+            if (redraw)
+            {
+                foreach (IView view in m_views)
+                {
+                    if (view.ViewMap != null)
+                    {
+                        view.ViewMap.UpdateView();
+                    }
+                }
+            }
+        }
+
         #region Reading and writing
 
         /// <summary>What is written to a document file.</summary>

@@ -11,5 +11,8 @@ namespace Brivelin.CyCore
         Document Document { get; set; }
         IBaseObject Parent { get; set; }
         BaseObjectList BaseObjectList { get; }
+
+        /// <summary>The order in which views draw the object (higher on top).</summary>
+        int DrawingPriority { get; set; }
     }
 }

@@ -17,6 +17,9 @@ namespace Brivelin.CyCore
         /// <summary>The foils the view shows.</summary>
         FoilMap FoilMap { get; }
 
+        /// <summary>True for a view that draws the model (2D and 3D views).</summary>
+        bool IsGraphicView { get; }
+
         /// <summary>The foil that new elements drawn in this view go into.</summary>
         BFoil ActiveFoil { get; }
     }

@@ -4,6 +4,10 @@ namespace Brivelin.CyCore
     /// <summary>A view map of the model's geometry (plan or 3D).</summary>
     public interface IViewMapGeo : IViewMap
     {
+        void ZoomIn();
+
+        void ZoomOut();
+
         void ZoomAll();
     }
 }

@@ -10,5 +10,8 @@ namespace Brivelin.CyCore
 
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
+
+        /// <summary>How the view represents 3D objects.</summary>
+        public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
     }
 }

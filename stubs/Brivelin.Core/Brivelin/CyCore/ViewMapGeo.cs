@@ -12,6 +12,20 @@ namespace Brivelin.CyCore
 
         public bool StaticFoil { get; set; }
 
+        /// <summary>Shows the model a quarter larger.</summary>
+        public void ZoomIn()
+        {
+            PixelsPerUnit *= 1.25;
+            UpdateView();
+        }
+
+        /// <summary>Shows the model a quarter smaller.</summary>
+        public void ZoomOut()
+        {
+            PixelsPerUnit /= 1.25;
+            UpdateView();
+        }
+
         /// <summary>Fits the model into the view: the origin goes back to its start.</summary>
         public void ZoomAll()
         {

@@ -83,6 +83,42 @@ namespace Brivelin.CyUtil
 			get { return UserConfig.Categories; }
 		}
 
+		/// <summary>The program's configuration file, shipped in its folder.</summary>
+		public const string ExeConfigFileName = "Program.config";
+
+		/// <summary>Whether the ribbon (not the classic toolbars) is shown when no layout was saved.</summary>
+		public static bool DefaultRibbonState { get; set; }
+
+		/// <summary>Whether the views are tabbed when no layout was saved.</summary>
+		public static bool DefaultTabbedMdiManagerState { get; set; } = true;
+
+		/// <summary>The program's help file.</summary>
+		public static string HelpFilePath { get; set; }
+
+		/// <summary>The default folders of the building catalogues.</summary>
+		public static Brivelin.CyUtil.IO.DefaultPathList AECPaths { get; } = new Brivelin.CyUtil.IO.DefaultPathList("AEC");
+
+		/// <summary>
+		/// Reads the program's configuration file (category "Application": DefaultRibbonState,
+		/// DefaultTabbedMdiManagerState, HelpFile); a missing file keeps the defaults.
+		/// </summary>
+		public static void ReadExeConfigFile()
+		{
+			CyConfig config = new CyConfig(Path.Combine(AppPath, ExeConfigFileName));
+			CyConfigCategory application = config.Categories["Application", false];
+			if (application == null)
+			{
+				return;
+			}
+			DefaultRibbonState = application.GetValue<bool>("DefaultRibbonState", DefaultRibbonState);
+			DefaultTabbedMdiManagerState = application.GetValue<bool>("DefaultTabbedMdiManagerState", DefaultTabbedMdiManagerState);
+			string helpFile = application.GetValue<string>("HelpFile", null);
+			if (!string.IsNullOrEmpty(helpFile))
+			{
+				HelpFilePath = Path.Combine(AppPath, helpFile);
+			}
+		}
+
 		/// <summary>(Re)reads the user configuration.</summary>
 		public static void Initialize()
 		{

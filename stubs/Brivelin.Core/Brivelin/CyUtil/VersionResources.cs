@@ -25,6 +25,46 @@ namespace Brivelin.CyUtil
             get { return SystemIcons.Application; }
         }
 
+        /// <summary>The caption of the main window ("strCaption"), the program's name without one.</summary>
+        public static string Caption
+        {
+            get { return Read("strCaption", "Program"); }
+        }
+
+        /// <summary>The main window's background image ("imgBackground"), or null.</summary>
+        public static Image Background
+        {
+            get { return Read<Image>("imgBackground", null); }
+        }
+
+        /// <summary>The image of the ribbon's application menu button ("imgApplicationMenuButton"), or null.</summary>
+        public static Image ApplicationMenuButtonImage
+        {
+            get { return Read<Image>("imgApplicationMenuButton", null); }
+        }
+
+        /// <summary>The address of the training videos ("strTrainingVideosURL"), or null when none is set.</summary>
+        public static string TrainingVideosUrl
+        {
+            get { return Read<string>("strTrainingVideosURL", null); }
+        }
+
+        /// <summary>One value, read with its own ReadOpen and ReadClose unless the file is open.</summary>
+        private static T Read<T>(string key, T defaultValue)
+        {
+            if (_values != null)
+                return ReadValue(key, defaultValue);
+            ReadOpen();
+            try
+            {
+                return ReadValue(key, defaultValue);
+            }
+            finally
+            {
+                ReadClose();
+            }
+        }
+
         public static void Initialize()
         {
             if (FileName == null)

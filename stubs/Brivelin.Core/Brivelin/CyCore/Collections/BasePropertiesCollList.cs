@@ -6,5 +6,16 @@ namespace Brivelin.CyCore.Collections
     /// <summary>The properties a list dialog shows, one page each.</summary>
     public class BasePropertiesCollList : List<BaseProperties>
     {
+        public BasePropertiesCollList()
+        {
+        }
+
+        /// <summary>A list for the properties of an owner (or none), with room for the given number.</summary>
+        public BasePropertiesCollList(object owner, int capacity) : base(capacity)
+        {
+            Owner = owner;
+        }
+
+        public object Owner { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace Brivelin.CyCore.Collections
 	/// <summary>
 	/// A dictionary of string keys that keeps the order in which the pairs were added.
 	/// </summary>
-	public class StringObjectDictionary : IEnumerable
+	public class StringObjectDictionary : IEnumerable<StringObjectPair>
 	{
 		private readonly List<StringObjectPair> pairs = new List<StringObjectPair>();
 
@@ -57,9 +57,14 @@ namespace Brivelin.CyCore.Collections
 			return index > -1 ? this.pairs[index].Value : null;
 		}
 
-		public IEnumerator GetEnumerator()
+		public IEnumerator<StringObjectPair> GetEnumerator()
 		{
 			return this.pairs.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
 		}
 	}
 }

@@ -25,6 +25,9 @@ namespace Brivelin.CyCore.PlugIn
         public ImageList CategoryAndToolsImageList { get; set; }
         public ToolsDataList CategoryTools { get; set; } = new ToolsDataList();
         public IPlugIn CategoryPlugIn { get; set; }
+
+        /// <summary>True when the category's tools need an open document.</summary>
+        public bool DocumentRelated { get; set; } = true;
         public ToolClickEventHandler CategoryToolClickHandler { get; set; }
         public ToolRightClickEventHandler CategoryToolRightClickHandler { get; set; }
     }

@@ -23,5 +23,21 @@ namespace Brivelin.CyCore.PlugIn
         public bool DocumentRelated { get; set; }
 
         public MenuEntryClickEventHandler ClickHandler { get; set; }
+
+        /// <summary>Kind of entry: a button, a state button or a sub-menu.</summary>
+        public enum EntryType
+        {
+            Button,
+            StateButton,
+            Menu,
+        }
+
+        public EntryType MenuEntryType { get; set; }
+
+        /// <summary>For a state button: checked when the menu is built.</summary>
+        public bool InitiallyChecked { get; set; }
+
+        /// <summary>For a sub-menu: its entries.</summary>
+        public MenuEntryList SubMenuEntries { get; set; } = new MenuEntryList();
     }
 }

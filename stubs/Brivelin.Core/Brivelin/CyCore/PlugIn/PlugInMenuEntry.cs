@@ -47,6 +47,9 @@ namespace Brivelin.CyCore.PlugIn
         public int ImageIndex { get; set; } = -1;
         public int EntryIndex { get; set; } = -1;
         public bool IsCheckable { get; set; }
+
+        /// <summary>When the entry is enabled.</summary>
+        public MenuEntryActivation Activate { get; set; }
         public List<PlugInMenuEntry> SubEntries { get; set; }
 
         /// <summary>Tool key of the entry: the plug-in, the entry name and its index.</summary>

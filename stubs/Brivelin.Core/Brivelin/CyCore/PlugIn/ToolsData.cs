@@ -41,6 +41,14 @@ namespace Brivelin.CyCore.PlugIn
             Repeat,
         }
 
+        /// <summary>How a tool button shows itself.</summary>
+        public enum ToolStyle
+        {
+            ImageAndText,
+            STYLE_IMAGE_ONLY,
+            TextOnly,
+        }
+
         public ToolsData()
         {
         }
@@ -64,6 +72,24 @@ namespace Brivelin.CyCore.PlugIn
         public bool IgnoreRibbonOnAddingTool { get; set; }
         public string RibbonGroup { get; set; }
         public object Tag { get; set; }
+        public ToolStyle DisplayStyle { get; set; } = ToolStyle.STYLE_IMAGE_ONLY;
+
+        /// <summary>For a container tool: the control it shows.</summary>
+        public System.Windows.Forms.Control ContainerControl { get; set; }
+
+        /// <summary>Takes over the caption, tip, image and handlers of a changed description of the same tool.</summary>
+        public void UpdateToolsData(ToolsData source)
+        {
+            if (source == null || source.ToolID != ToolID)
+            {
+                return;
+            }
+            ToolName = source.ToolName;
+            ToolTipText = source.ToolTipText;
+            ToolImageIndex = source.ToolImageIndex;
+            ToolClickHandler = source.ToolClickHandler;
+            ToolRightClickHandler = source.ToolRightClickHandler;
+        }
 
         /// <summary>Handler run by a right click on a tool that has no right-click handler of its own.</summary>
         public Action DefaultRightClickHandler { get; set; } = delegate { };

@@ -30,6 +30,24 @@ namespace Brivelin.CyCore.Views
 
         public bool IsSectionView { get; set; }
 
+        public bool SectionView
+        {
+            get { return IsSectionView; }
+            set { IsSectionView = value; }
+        }
+
+        public bool Exact3DObjects { get; set; }
+
+        public bool Contour3DObjects { get; set; }
+
+        public bool SectionHiddenLine { get; set; }
+
+        /// <summary>The lines of the cut of a section view.</summary>
+        public Brivelin.CyGUI.Drawing.LineProperties ClipLineProps { get; set; }
+
+        /// <summary>The fill of the cut of a section view.</summary>
+        public Brivelin.CyCore.Hatchures.HatchFillProperties ClipFillProps { get; set; }
+
         public double Scale { get; set; }
 
         public virtual object Clone()

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Collections.Generic;
+using Brivelin.CyAEC;
+using Brivelin.CyUtil.Configuration;
 
 namespace Brivelin.CyUtil.IO
 {
@@ -10,6 +12,72 @@ namespace Brivelin.CyUtil.IO
         private static readonly Dictionary<CyFileType, IORegister> s_registers = new Dictionary<CyFileType, IORegister>();
 
         public static bool IsInitialized { get; private set; }
+
+        private static readonly Dictionary<AECCategoryType, IFileTypeCategory> s_categories = new Dictionary<AECCategoryType, IFileTypeCategory>();
+
+        /// <summary>The file categories of the library objects, one per kind.</summary>
+        public static IReadOnlyDictionary<AECCategoryType, IFileTypeCategory> IOCategories
+        {
+            get
+            {
+                if (s_categories.Count == 0)
+                {
+                    foreach (AECCategoryType type in Enum.GetValues(typeof(AECCategoryType)))
+                    {
+                        s_categories[type] = new FileTypeCategory(type.ToString());
+                    }
+                }
+                return s_categories;
+            }
+        }
+
+        /// <summary>The folders used last in the file dialogs, newest first.</summary>
+        public static List<string> MRUPaths { get; } = new List<string>();
+
+        /// <summary>The user's favourite folders of the file dialogs.</summary>
+        public static List<string> FavPaths { get; } = new List<string>();
+
+        public static void LoadMRUPaths(CyConfigCategory category)
+        {
+            LoadPaths(category, "MRUPath:", MRUPaths);
+        }
+
+        public static void LoadFavPaths(CyConfigCategory category)
+        {
+            LoadPaths(category, "FavPath:", FavPaths);
+        }
+
+        public static void WriteMRUPaths(CyConfigCategory category)
+        {
+            WritePaths(category, "MRUPath:", MRUPaths);
+        }
+
+        public static void WriteFavPaths(CyConfigCategory category)
+        {
+            WritePaths(category, "FavPath:", FavPaths);
+        }
+
+        private static void LoadPaths(CyConfigCategory category, string prefix, List<string> paths)
+        {
+            paths.Clear();
+            for (int i = 0; ; i++)
+            {
+                string path = category.GetValue<string>(prefix + i, null);
+                if (path == null)
+                {
+                    break;
+                }
+                paths.Add(path);
+            }
+        }
+
+        private static void WritePaths(CyConfigCategory category, string prefix, List<string> paths)
+        {
+            for (int i = 0; i < paths.Count; i++)
+            {
+                category.SetValue(prefix + i, paths[i]);
+            }
+        }
 
         public static void Initialize()
         {

@@ -15,6 +15,14 @@ namespace Brivelin.CyUtil.IO
         }
 
         public CyFileType FileType { get; }
+
+        /// <summary>The default folders of the file type (a folder named after it).</summary>
+        public DefaultPathList DefaultPaths
+        {
+            get { return m_defaultPaths ?? (m_defaultPaths = new DefaultPathList(FileType.ToString())); }
+        }
+
+        private DefaultPathList m_defaultPaths;
         public List<IFileLoader> Loaders { get; } = new List<IFileLoader>();
         public List<IFileWriter> Writers { get; } = new List<IFileWriter>();
 

@@ -28,6 +28,8 @@ namespace Brivelin.CyVisu.Public
 		Transform3D TextureTransform { get; }
 		ITransformControl TransformControl { get; }
 		IBounds WorldBounds { get; }
+		/// <summary>The node's data chunks that are not drawn (object information of library files).</summary>
+		Brivelin.CyUtil.IO.FileChunkList NonVisualChunks { get; }
 		event EventHandler BoundsChanged;
 		bool HasMeasures { get; }
 		IMeasurement3DList Measures { get; }

@@ -21,11 +21,15 @@ namespace Brivelin.CyVisu.SceneGraph
 		private readonly Measurement3DList measures = new Measurement3DList();
 		private readonly ColoredLine3List lines3D = new ColoredLine3List();
 		private readonly List<Vector3> snapPoints = new List<Vector3>();
+		private readonly Brivelin.CyUtil.IO.FileChunkList nonVisualChunks = new Brivelin.CyUtil.IO.FileChunkList();
 		private ISceneNode parent;
 		private ITransformControl transformControl;
 
 		[field: NonSerialized]
 		public event EventHandler BoundsChanged;
+
+		/// <summary>The node's data chunks that are not drawn (object information of library files).</summary>
+		public Brivelin.CyUtil.IO.FileChunkList NonVisualChunks { get { return nonVisualChunks; } }
 
 		public SceneNode()
 		{

@@ -26,6 +26,20 @@ namespace Infragistics.Win.UltraWinStatusBar
       label.TextAlign = ContentAlignment.MiddleLeft;
     }
 
+    /// <summary>Whether the panel is shown.</summary>
+    public bool Visible
+    {
+      get { return visible; }
+      set
+      {
+        visible = value;
+        if (Control != null)
+          Control.Visible = value;
+      }
+    }
+
+    private bool visible = true;
+
     public PanelStyle Style { get; set; }
 
     public string Text

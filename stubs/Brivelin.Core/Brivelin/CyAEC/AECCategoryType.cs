@@ -1,0 +1,12 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyAEC
+{
+    /// <summary>The categories of library objects that specialised placing tools handle.</summary>
+    public enum AECCategoryType
+    {
+        AEC_GEOMETRY_MESH,
+        AEC_CYM,
+        AEC_LIB3D,
+        AEC_DYNAWIND,
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Graphics3D
+{
+    /// <summary>A 3D mesh object of a library file, placed at a position of the model.</summary>
+    [Serializable]
+    public class BMeshObject : BaseObject
+    {
+        public BMeshObject(Document document, string fileName) : base(document)
+        {
+            FileName = fileName;
+            Name = System.IO.Path.GetFileNameWithoutExtension(fileName);
+            Position = new Vector3();
+        }
+
+        protected BMeshObject(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            FileName = info.GetString("FileName");
+            Position = (Vector3)info.GetValue("Position", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("FileName", FileName);
+            info.AddValue("Position", Position);
+        }
+
+        public string FileName { get; }
+        public Vector3 Position { get; set; }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Position = matrix.MultPoint(Position);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+using System.Windows.Forms;
+
+namespace Brivelin.CyCore.Settings
+{
+    /// <summary>The settings of the ray tracer (rendering needs the CAD engine).</summary>
+    public class RaytraceSettings : BaseProperties
+    {
+        public int Width { get; set; } = 800;
+        public int Height { get; set; } = 600;
+
+        public DialogResult ShowDialog()
+        {
+            return PropertiesDialog.Show(this, ObjectName ?? "Raytrace");
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore.Settings
+{
+    /// <summary>The snap settings of 3D views.</summary>
+    public class Snap3dSettings : BaseProperties
+    {
+        public bool Enabled { get; set; }
+    }
+}

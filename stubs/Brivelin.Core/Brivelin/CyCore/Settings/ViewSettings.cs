@@ -1,0 +1,26 @@
+// Stand-in for the program's missing core framework.
+using System.Windows.Forms;
+
+namespace Brivelin.CyCore.Settings
+{
+    /// <summary>The display settings of a 3D view: display mode and background.</summary>
+    public class ViewSettings : BaseProperties
+    {
+        public DisplayMode DisplayMode { get; set; } = DisplayMode.FullFeatured;
+        public BackgroundMode BackgroundMode { get; set; } = BackgroundMode.Gradient;
+
+        public DialogResult ShowDialog()
+        {
+            return PropertiesDialog.Show(this, ObjectName ?? "View");
+        }
+
+        public void ApplyToViewMap(ViewMap3D viewMap)
+        {
+            if (viewMap != null)
+            {
+                viewMap.DisplayMode = DisplayMode;
+                viewMap.BackgroundMode = BackgroundMode;
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using System.IO;
+
+namespace Brivelin.CyUtil.IO
+{
+    /// <summary>The default folders of a file type; the first is the default one.</summary>
+    public class DefaultPathList : List<DefaultPathListItem>
+    {
+        public DefaultPathList(string relativePath)
+        {
+            Add(new DefaultPathListItem(relativePath));
+        }
+
+        public DefaultPathListItem GetDefaultPathListItem()
+        {
+            return this[0];
+        }
+
+        /// <summary>The default folder below the program's data folder.</summary>
+        public string GetDefaultPath()
+        {
+            return GetDefaultPathListItem().GetSubPath(GlobalConfig.AppDataPath);
+        }
+
+        /// <summary>The path relative to the default folder when it lies below it, else the path itself.</summary>
+        public string GetRelativePath(string path)
+        {
+            string folder = GetDefaultPath().TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return path != null && path.StartsWith(folder) ? path.Substring(folder.Length) : path;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyUtil.IO
+{
+    /// <summary>A category of files, by name.</summary>
+    public class FileTypeCategory : IFileTypeCategory
+    {
+        /// <summary>Files of no particular category.</summary>
+        public static readonly IFileTypeCategory Unspecified = new FileTypeCategory("Unspecified");
+
+        public FileTypeCategory(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyUtil.IO
+{
+    /// <summary>A category of files (library objects of one kind).</summary>
+    public interface IFileTypeCategory
+    {
+        string Name { get; }
+    }
+}
