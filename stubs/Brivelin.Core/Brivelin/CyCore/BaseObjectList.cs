@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Collections;
 using System;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyUtil.Collections;

@@ -5,6 +5,7 @@ namespace Brivelin.CyCore
     public enum ViewUpdateReason
     {
         ViewChange,
-        Property
+        Property,
+        RefreshView,
     }
 }

@@ -20,6 +20,7 @@ namespace Brivelin.CyGUI.Base
 
 		/// <summary>Set while the dialog moves data between its controls and its model.</summary>
 		protected bool updatingDialogData;
+
 		/// <summary>The control that has the focus when the dialog opens.</summary>
 		protected Control initiallyFocusedControl;
 
@@ -114,14 +115,6 @@ namespace Brivelin.CyGUI.Base
 			return UpdateDialogDataResult.None;
 		}
 
-		protected override void OnLoad(System.EventArgs e)
-		{
-			OnInitDialog(this, new CyInitDialogEventArgs());
-			// The content was laid out for the client area above the buttons.
-			ClientSize = new Size(ClientSize.Width, ClientSize.Height + buttonPanel.Height);
-			base.OnLoad(e);
-		}
-
 		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
@@ -129,6 +122,14 @@ namespace Brivelin.CyGUI.Base
 			{
 				initiallyFocusedControl.Focus();
 			}
+		}
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			OnInitDialog(this, new CyInitDialogEventArgs());
+			// The content was laid out for the client area above the buttons.
+			ClientSize = new Size(ClientSize.Width, ClientSize.Height + buttonPanel.Height);
+			base.OnLoad(e);
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e)

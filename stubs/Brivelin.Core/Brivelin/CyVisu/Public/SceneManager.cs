@@ -16,14 +16,6 @@ namespace Brivelin.CyVisu.Public
 	/// </summary>
 	public static class SceneManager
 	{
-		public static bool IsInitialized { get; private set; }
-
-		/// <summary>Prepares the scene at start-up.</summary>
-		public static void StartupInitialize()
-		{
-			IsInitialized = true;
-		}
-
 		private static readonly object renderLock = new object();
 		private static readonly List<IRenderer> renderers = new List<IRenderer>();
 		private static IMaterial defaultMaterial, selectionMaterial, transparentMaterial, highlightMaterial, customMaterial;
@@ -36,6 +28,16 @@ namespace Brivelin.CyVisu.Public
 		public static void ReleaseRenderLock() { Monitor.Exit(renderLock); }
 
 		public static ISceneGraph CreateSceneGraph() { return new App.Scene.SceneGraph(); }
+
+		/// <summary>The application's scene graph, created at start-up.</summary>
+		public static ISceneGraph SceneGraph { get; private set; }
+
+		/// <summary>Prepares the scene at start-up: creates the application's scene graph.</summary>
+		public static void StartupInitialize()
+		{
+			if (SceneGraph == null)
+				SceneGraph = CreateSceneGraph();
+		}
 
 		public static ITransformControl CreateTransformControl() { return new App.Scene.NodeTransformControl(); }
 
