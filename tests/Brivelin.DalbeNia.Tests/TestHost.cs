@@ -75,5 +75,6 @@ namespace Brivelin.DalbeNia.Tests
         public string ViewName { get; set; }
         public FoilMap FoilMap { get { return new FoilMap(this); } }
         public BFoil ActiveFoil { get { return ViewMap.ActiveFoil; } }
+        public bool IsGraphicView { get { return true; } }
     }
 }
