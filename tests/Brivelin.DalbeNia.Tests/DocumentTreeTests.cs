@@ -7,6 +7,7 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.ViewCategories;
 using Brivelin.CyUtil;
 using Infragistics.Win.UltraWinTree;
@@ -127,6 +128,59 @@ namespace Brivelin.DalbeNia.Tests
             Assert.Empty(_tree.Nodes);
         }
 
+        [Fact]
+        public void ApartmentPlanViewColoursTheApartmentsRooms()
+        {
+            Document document = Application.DocManager.NewDocument();
+            BBuilding building = AECManager.GetEnvironment(document).Buildings[0];
+            BStory story = building.Stories[0];
+            BApartment apartment = building.AddApartment(new ApartmentProperties());
+            BRoom room = Room(story, apartment);
+            BRoom otherRoom = Room(story, null);
+            Application.DocManager.New2DView();
+
+            Command(Node(apartment), "NewApartmentView");
+
+            var viewMan = (ApartmentViews.ApartmentViewManTopView)document.Views.Last().ViewMap.ViewMan;
+            Assert.Same(apartment.Props.RoomRepresentationFillProperties, viewMan.GetFillProperties(room.Floor));
+            Assert.Null(viewMan.GetFillProperties(otherRoom.Floor));
+            Assert.DoesNotContain(story.CurrentFoil, viewMan.ViewVisibilities.ExcludedFoils);
+        }
+
+        [Fact]
+        public void MoveObjectToFoilMovesTheSelectionToTheChosenFoil()
+        {
+            Document document = Application.DocManager.NewDocument();
+            BStory story = AECManager.GetEnvironment(document).Buildings[0].Stories[0];
+            BFoil source = story.CurrentFoil;
+            var destination = new BFoilAEC(document, story, "Walls", new WorkingPlane("Walls"));
+            story.AddFoil(destination);
+            var element = new BGroup(document);
+            document.Insert(element, source);
+            document.Select(element, false);
+            ToolsData tool = _host.ToolbarTools.Single(t => t.ToolName == "strMoveObjectToFoil");
+
+            Answer(() => tool.ToolClickHandler(Application.ActiveView, tool.ToolID), dialog =>
+            {
+                UltraTree foils = dialog.Controls.OfType<UltraTree>().Single();
+                All(foils.Nodes.Cast<UltraTreeNode>()).Single(n => n.Tag == destination).CheckedState = CheckState.Checked;
+                Ok(dialog);
+            });
+
+            Assert.Same(destination, element.Parent);
+            Assert.DoesNotContain(element, source.BaseObjectList);
+        }
+
+        private static BRoom Room(BStory story, BApartment apartment)
+        {
+            var room = new BRoom(story.Document, story);
+            room.Floor.Foil = story.CurrentFoil;
+            room.Props.Apartment = apartment;
+            if (apartment != null)
+                apartment.Props.Rooms.Add(room);
+            return room;
+        }
+
         private static void Ok(Form dialog)
         {
             dialog.DialogResult = DialogResult.OK;
@@ -154,6 +208,12 @@ namespace Brivelin.DalbeNia.Tests
             node.Selected = true;
             _tree.ActiveNode = node;
             ToolStripItem item = Items(_tree.ContextMenuStrip.Items).First(i => i.Name == key);
+            Answer(item.PerformClick, answers);
+        }
+
+        /// <summary>Runs the action; each dialog that opens gets the next answer, any other is cancelled.</summary>
+        private static void Answer(Action action, params Action<Form>[] answers)
+        {
             var pending = new Queue<Action<Form>>(answers);
             var unexpected = new List<string>();
             var timer = new Timer { Interval = 50 };
@@ -173,7 +233,7 @@ namespace Brivelin.DalbeNia.Tests
             timer.Start();
             try
             {
-                item.PerformClick();
+                action();
             }
             finally
             {
