@@ -171,6 +171,62 @@ namespace Brivelin.DalbeNia.Tests
             Assert.DoesNotContain(element, source.BaseObjectList);
         }
 
+        [Fact]
+        public void SortsRefusesDuplicateCategoriesAndRunsCustomTasks()
+        {
+            Document document = Application.DocManager.NewDocument();
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            environment.Buildings[0].Props.ObjectName = "B";
+            var second = new BBuilding(document, environment);
+            second.Props.ObjectName = "A";
+            document.Insert(second, environment);
+            Command(Node(second), "BuildingSortAscending");
+            Assert.Equal(new[] { "A", "B" }, environment.Buildings.Select(b => b.Props.ObjectName));
+            Command(Node(second), "BuildingSortDescending");
+            Assert.Equal(new[] { "B", "A" }, environment.Buildings.Select(b => b.Props.ObjectName));
+
+            document.ViewCategories.Add(new ViewCategory("Plans"));
+            string caption = null;
+            Command(Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList), "NewCategory", dialog =>
+            {
+                dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans";
+                Ok(dialog);
+            }, message => { caption = message.Text; Ok(message); }, dialog =>
+            {
+                dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = string.Empty;
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal("strViewCategories", caption);
+            Assert.Single(document.ViewCategories);
+
+            BStory story = environment.Buildings.Single(b => b.Props.ObjectName == "B").Stories[0];
+            var foil = new TaskFoil(document, story);
+            document.Insert(foil, null);
+            story.AddFoil(foil);
+            Command(_tree.Nodes[0], "Refresh");
+            Command(Node(foil), foil.Task.ButtonDescription.ButtonGuid.ToString());
+            Assert.Equal(1, foil.Runs);
+        }
+
+        /// <summary>A foil that offers one custom task.</summary>
+        private class TaskFoil : BFoilAEC, ICustomTaskProvider
+        {
+            public TaskFoil(Document document, BStory story) : base(document, story, "Tasks", new WorkingPlane("Tasks"))
+            {
+                Task = new CustomTask("Count", (sender, e) => Runs++, Shortcut.None);
+            }
+
+            public CustomTask Task { get; private set; }
+
+            public int Runs { get; private set; }
+
+            public bool AddCustomTasks(CustomTaskList customTasks)
+            {
+                customTasks.Add(Task);
+                return true;
+            }
+        }
+
         private static BRoom Room(BStory story, BApartment apartment)
         {
             var room = new BRoom(story.Document, story);
@@ -207,7 +263,9 @@ namespace Brivelin.DalbeNia.Tests
         {
             node.Selected = true;
             _tree.ActiveNode = node;
-            ToolStripItem item = Items(_tree.ContextMenuStrip.Items).First(i => i.Name == key);
+            // The entry of the node's context menu, else the button of the tree's toolbars.
+            ToolStripItem item = Items(_tree.ContextMenuStrip.Items).FirstOrDefault(i => i.Name == key)
+                ?? Descendants(_viewer).OfType<ToolStrip>().SelectMany(strip => Items(strip.Items)).First(i => i.Name == key);
             Answer(item.PerformClick, answers);
         }
 
@@ -216,19 +274,23 @@ namespace Brivelin.DalbeNia.Tests
         {
             var pending = new Queue<Action<Form>>(answers);
             var unexpected = new List<string>();
+            Form answering = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
                 Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                 if (dialog == null)
                     return;
-                if (pending.Count > 0)
-                    pending.Dequeue()(dialog);
-                else
+                if (dialog == answering)
+                    return;
+                answering = dialog;
+                // The answer runs after this tick, so that a dialog it opens gets ticks of its own.
+                Action<Form> answer = pending.Count > 0 ? pending.Dequeue() : f => { unexpected.Add(f.Text); f.DialogResult = DialogResult.Cancel; };
+                dialog.BeginInvoke((Action)(() =>
                 {
-                    unexpected.Add(dialog.Text);
-                    dialog.DialogResult = DialogResult.Cancel;
-                }
+                    answer(dialog);
+                    answering = null;
+                }));
             };
             timer.Start();
             try
@@ -252,6 +314,16 @@ namespace Brivelin.DalbeNia.Tests
                 if (menu != null)
                     foreach (ToolStripItem child in Items(menu.DropDownItems))
                         yield return child;
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child))
+                    yield return descendant;
             }
         }
 
