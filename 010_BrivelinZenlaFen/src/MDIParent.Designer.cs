@@ -29,10 +29,15 @@ namespace Brivelin.ZenlaFen
             new[] { "ZoomMenu", "P", "ZoomRect", "ZoomIn", "ZoomOut", "ZoomAll" },
             new[] { "UserInterface", "P", "UIRibbon", "UIToolbars" },
             new[] { "Settings", "P", "CommonSettings", "AppSettings", "VisuSettings" },
-            new[] { "OutputMenu", "P", "3DOutput" },
+            new[] { "OutputMenu", "P", "2DFormats", "3DOutput", "BatchOutput", "CNC", "Reports" },
+            new[] { "2DFormats", "P" }, new[] { "BatchOutput", "P" }, new[] { "CNC", "P" },
+            new[] { "Reports", "P", "Lists", "Roombook" }, new[] { "Lists", "P" }, new[] { "Roombook", "P" },
             new[] { "3DOutput", "P", "SavePicture", "Raytrace" },
             new[] { "WindowMenu", "P", "TabbedMDI", "MDILayoutCascade", "MDILayoutHorizontalTile", "MDILayoutVerticalTile", "MDILayoutArrangeIcons" },
-            new[] { "HelpMenu", "P", "HelpContent", "HelpIndex", "HelpFind", "TrainingVideos", "HelpInfo" },
+            new[] { "HelpMenu", "P", "HelpContent", "HelpIndex", "HelpFind", "TrainingVideos", "PlugInHelp", "HelpInfo" },
+            new[] { "PlugInHelp", "P" },
+            new[] { "ToolStackMenu", "P" },
+            new[] { "undo", "U" }, new[] { "redo", "U" },
             new[] { "FileImport", "P" },
             new[] { "ViewToolbars", "P" },
             new[] { "Language", "P" },
@@ -54,10 +59,10 @@ namespace Brivelin.ZenlaFen
         private static readonly string[][] s_toolbarDefinitions =
         {
             new[] { "MainMenubar", "Menu", "FileMenu", "EditMenu", "ViewMenu", "Settings", "OutputMenu", "WindowMenu", "HelpMenu" },
-            new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
+            new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "undo", "redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
             new[] { "Window", "Window", "New2DView", "New3DView", "NewSectionView", "TabbedMDI" },
             new[] { "What", "What", "Select", "Tools" },
-            new[] { "How", "How", "SelectHow1" },
+            new[] { "How", "How", "SelectHow1", "SectionViewHow1", "SectionViewHow2", "TextHow1", "TextLabelHowLine", "GuideRectHow1", "AngleMeasurementHow1", "MeasurementHeight1How1", "MeasurementHeight2How1" },
             new[] { "View3D", "3D view", "DisplayMode", "ViewOrtho", "InternalLights", "BackgroundMode", "ViewPointCombo", "AddViewPoint", "RemoveViewPoint" },
             new[] { "PlugIn", "Plug-ins" },
             new[] { "Modification", "Modification", "ModificationCategories", "MoveSelection", "MirrorAxis", "RotateSelectionZAxis", "MultiCopySelection", "GroupObjects", "UngroupObjects" },
@@ -131,6 +136,7 @@ namespace Brivelin.ZenlaFen
                     tab.Groups.Add(definition[i]);
                 }
             }
+            utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools.AddTool("ToolStackMenu");
             utmMDIParentManagerBasis.Ribbon.Visible = false;
             utmMDIParentManagerBasis.ToolClick += ultraToolbarsManager1_ToolClick;
             utmMDIParentManagerBasis.ToolValueChanged += ultraToolbarsManager1_ToolValueChanged;
@@ -191,6 +197,9 @@ namespace Brivelin.ZenlaFen
                 case "C":
                     tool = new ComboBoxTool(key);
                     break;
+                case "U":
+                    tool = new PopupControlContainerTool(key);
+                    break;
                 default:
                     tool = new ButtonTool(key);
                     break;
@@ -222,6 +231,8 @@ namespace Brivelin.ZenlaFen
             _groupBox2.Controls.Add(_textBox2);
             _listBox2.MouseDown += redoListBox_MouseDown;
             _listBox2.MouseMove += redoListBox_MouseMove;
+            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["undo"]).Control = _groupBox1;
+            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["redo"]).Control = _groupBox2;
         }
 
         /// <summary>The user interface after the plug-ins registered their tools: status panels, tabbed views, menus built from the tools, version resources.</summary>
@@ -249,14 +260,12 @@ namespace Brivelin.ZenlaFen
             _documentViewer = new Brivelin.DalbeNia.DocumentViewer { Name = "_documentViewer", Dock = DockStyle.Fill };
         }
 
-        /// <summary>The panes of the main window: document tree, catalogue, undo and redo lists.</summary>
+        /// <summary>The panes of the main window: document tree and catalogue.</summary>
         private void InitializePlugInWindows()
         {
             DockAreaPane pane = _dockManager.DockAreas[0];
             pane.Panes.Add(new DockableControlPane("DocumentViewer", "Documents", _documentViewer));
             pane.Panes.Add(new DockableControlPane("Catalog", "Catalog", _catalog));
-            pane.Panes.Add(new DockableControlPane("Undo", "Undo", _groupBox1));
-            pane.Panes.Add(new DockableControlPane("Redo", "Redo", _groupBox2));
         }
 
         /// <summary>Document events update the menus, toolbars and title.</summary>

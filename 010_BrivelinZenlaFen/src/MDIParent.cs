@@ -621,7 +621,9 @@ namespace Brivelin.ZenlaFen
                 }
 
                 // Set the thread to use Single Thread Apartment model for COM objects
-                System.Threading.Thread.CurrentThread.TrySetApartmentState(System.Threading.ApartmentState.STA);
+                // (only when [STAThread] has not: Mono throws for a started thread instead of answering false).
+                if (System.Threading.Thread.CurrentThread.GetApartmentState() != System.Threading.ApartmentState.STA)
+                    System.Threading.Thread.CurrentThread.TrySetApartmentState(System.Threading.ApartmentState.STA);
 
                 // Subscribe to the unhandled exception handler for the application.
                 System.Windows.Forms.Application.ThreadException += new System.Threading.ThreadExceptionEventHandler((new ActionHandlers()).OnThreadException);

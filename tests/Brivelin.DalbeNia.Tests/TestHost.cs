@@ -74,6 +74,8 @@ namespace Brivelin.DalbeNia.Tests
         public Guid ViewGuid { get; } = Guid.NewGuid();
         public string ViewName { get; set; }
         public FoilMap FoilMap { get { return new FoilMap(this); } }
+
+        public bool IsGraphicView { get { return true; } }
         public BFoil ActiveFoil { get { return ViewMap.ActiveFoil; } }
     }
 }

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.IO;
+using Brivelin.CyUtil.Update;
+using Brivelin.CyVisu.Public;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.ZenlaFen.Tests
+{
+    /// <summary>
+    /// Behind the licence check: does what MDIParent.Main does after it (configuration, core, plug-ins,
+    /// scene) and opens the main window, with the user's folder in a temporary folder.
+    /// </summary>
+    public sealed class ProgramFixture : IDisposable
+    {
+        public ProgramFixture()
+        {
+            TempFolder = Path.Combine(Path.GetTempPath(), "ZenlaFenTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(TempFolder);
+            GlobalConfig.UserDataPath = Path.Combine(TempFolder, "User");
+            Application.AppGuid = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
+
+            GlobalConfig.Initialize();
+            VersionResources.Initialize();
+            IOManager.Initialize();
+            GlobalConfig.ReadExeConfigFile();
+            Application.Initialize();
+            UpdateManager.Initialize();
+            Application.CollectPlugIns();
+            Application.RegisterCoreBaseObjectTypes();
+            Application.RegisterCoreBaseProperties();
+            SceneManager.StartupInitialize();
+            Application.OnAppInitialized();
+
+            Window = OpenWindow();
+        }
+
+        public string TempFolder { get; }
+
+        public MDIParent Window { get; private set; }
+
+        /// <summary>Creates the main window as Main does, shows it and lets it load.</summary>
+        public MDIParent OpenWindow()
+        {
+            var frame = new MDIParent();
+            Invoke(frame, "filltheMenuBarsFromSavedLayout");
+            Dialogs.Answer(() => frame.Show(), null);
+            System.Windows.Forms.Application.DoEvents();
+            return frame;
+        }
+
+        /// <summary>Opens a new main window when the last one was closed (Application.Exit closes every window).</summary>
+        public MDIParent EnsureWindow()
+        {
+            if (Window == null || Window.IsDisposed || !Window.Visible)
+            {
+                Window = OpenWindow();
+            }
+            return Window;
+        }
+
+        /// <summary>Closes the window (saving its layout as closing does) and opens a new one.</summary>
+        public MDIParent ReopenWindow()
+        {
+            Dialogs.Answer(() => Window.Close(), f => DialogResult.No);
+            Window = OpenWindow();
+            return Window;
+        }
+
+        public ToolBase Tool(string key)
+        {
+            return (ToolBase)Window.FindToolByID(key);
+        }
+
+        /// <summary>Clicks a tool of the main window as the toolbars manager reports a click.</summary>
+        public void Click(string key)
+        {
+            Window.InvokeToolClickEvent(key);
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        public static object Invoke(object target, string method, params object[] args)
+        {
+            MethodInfo info = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                                    .First(m => m.Name == method && m.GetParameters().Length == args.Length);
+            return info.Invoke(target, args);
+        }
+
+        public static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        public void Dispose()
+        {
+            foreach (Document document in Application.DocList.ToArray())
+            {
+                Application.DocManager.CloseDocument(document);
+            }
+            Dialogs.Answer(() => Window.Close(), f => DialogResult.No);
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture>
+    {
+    }
+
+    /// <summary>Answers the modal dialogs that an action opens (message boxes, dialogs) and records them.</summary>
+    public static class Dialogs
+    {
+        /// <summary>Runs the action; every modal window it opens is recorded and closed with the answer (Cancel by default).</summary>
+        public static List<string> Answer(Action action, Func<Form, DialogResult> answer)
+        {
+            var shown = new List<string>();
+            var known = new HashSet<Form>(System.Windows.Forms.Application.OpenForms.Cast<Form>());
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (known.Contains(form) || !form.Modal)
+                    {
+                        continue;
+                    }
+                    known.Add(form);
+                    shown.Add(form.GetType().Name + ": " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    form.DialogResult = answer != null ? answer(form) : DialogResult.Cancel;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return shown;
+        }
+    }
+}

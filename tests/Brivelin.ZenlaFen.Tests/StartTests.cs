@@ -1,0 +1,51 @@
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Licensing;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.ZenlaFen.Tests
+{
+    [Collection("Program")]
+    public class StartTests
+    {
+        private readonly ProgramFixture m_program;
+
+        public StartTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+        }
+
+        [Fact]
+        public void WithoutLicenceMainShowsTheTrialDialogAndEnds()
+        {
+            IMDIParent mainWindow = Application.MDIParent;
+            var shown = Dialogs.Answer(() => MDIParent.Main(new string[0]), f => DialogResult.OK);
+
+            // Continuing with the expired trial ends Main before it creates a main window.
+            Assert.Single(shown);
+            Assert.StartsWith(nameof(RhinoTrialDialog), shown[0]);
+            Assert.Same(mainWindow, Application.MDIParent);
+            m_program.EnsureWindow();
+        }
+
+        [Fact]
+        public void TheMainWindowOpensWithMenusToolbarsStatusBarPanesAndThePlugInsEntries()
+        {
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+
+            Assert.True(m_program.Window.Visible);
+            Assert.Contains(Application.PlugIns, p => p.GetType().FullName == "Brivelin.PlugIns.Update.Update");
+            Assert.True(manager.Toolbars.Exists("MainMenubar") && manager.Toolbars.Exists("Standard") && manager.Toolbars["MainMenubar"].Tools.Count > 0);
+            // The Update plug-in's menu is on the plug-in toolbar and its ribbon tab holds its groups.
+            Assert.True(manager.Toolbars["PlugIn"].Tools.Count > 0);
+            Assert.True(manager.Ribbon.Tabs.Exists("RibbonHelp") && manager.Ribbon.Tabs["RibbonHelp"].Groups.Count > 0);
+            Assert.NotNull(ProgramFixture.Field(m_program.Window, "_statusBar"));
+            var dock = (Infragistics.Win.UltraWinDock.UltraDockManager)ProgramFixture.Field(m_program.Window, "_dockManager");
+            Assert.True(dock.DockAreas[0].Panes.Count >= 2);
+        }
+    }
+}
