@@ -8,17 +8,13 @@ using System.Windows.Forms;
 
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
-using Brivelin.CyCore.Input;
 using Brivelin.CyCore.ViewCategories;
-using Brivelin.CyCore.ViewDefinitions;
 using Brivelin.CyCore.ViewVisibilities;
 
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Collections;
 using Brivelin.CyAEC.Model;
 
-using Brivelin.CyGui.ExTreeView;
-using Brivelin.CyGui.LayoutPanel;
 
 using Infragistics.Win.UltraWinTree;
 
@@ -66,7 +62,7 @@ namespace Brivelin.DalbeNia
                 foreach (var view in story.Document.Views)
                     view.ViewMap.ActiveFoil = fm;
 
-				RefreshDocuments(story.Document);
+				UpdateDocumentNode(story.Document);
 			}
 		}
 
@@ -94,7 +90,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(index - 1, node);
 
 						parent.Nodes[index - 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[index - 1];
+						_documentTree.ActiveNode = parent.Nodes[index - 1];
 
 						// Performs actions on CyAec objects
 						var foils = ((BStory)parent.Tag).Foils.BaseObjectList;
@@ -112,7 +108,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(index + 1, node);
 
 						parent.Nodes[index + 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[index + 1];
+						_documentTree.ActiveNode = parent.Nodes[index + 1];
 
 						// Performs actions on CyAec objects
 						var foils = ((BStory)parent.Tag).Foils.BaseObjectList;
@@ -144,10 +140,10 @@ namespace Brivelin.DalbeNia
 
         // Refreshing rebuilds the tree from the model, so the node is found again by its saved key
         // to restore the selection.
-        RefreshDocuments(story.Document);
+        UpdateDocumentNode(story.Document);
 
-        var sel = tree.GetNodeByKey(key);
-        tree.ActiveNode = sel;
+        var sel = _documentTree.GetNodeByKey(key);
+        _documentTree.ActiveNode = sel;
         sel.Selected = true;
       }
     }
@@ -168,7 +164,7 @@ namespace Brivelin.DalbeNia
 				if (parent.Tag is ViewCollList)
 				{
 					//Counts folders
-					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is FolderSubView);
+					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
 					int currIndex = node.Parent.Nodes.IndexOf(st.node);
 
 					if (raise && currIndex > folderCount)
@@ -178,7 +174,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(currIndex - 1, st.node);
 
 						parent.Nodes[currIndex - 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[currIndex - 1];
+						_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
 
 						// These stay -1 when a view is not found as a BView in DocumentGroup, and
 						// then DocumentGroup is left unchanged.
@@ -230,7 +226,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.Insert(currIndex + 1, st.node);
 
 						parent.Nodes[currIndex + 1].Selected = true;
-						tree.ActiveNode = parent.Nodes[currIndex + 1];
+						_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
 
 						int indexDocView = -1;
 						int indexDocViewAfter = -1;
@@ -275,7 +271,7 @@ namespace Brivelin.DalbeNia
 				else
 				{
 					//Working with view model
-					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewModelBaseFolder)parent.Tag).CategoryGuid);
+					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewCategory)parent.Tag).CategoryGuid);
 					var currIndex = node.Parent.Nodes.IndexOf(st.node);
 
 					if (raise && currIndex > 0)
@@ -299,7 +295,7 @@ namespace Brivelin.DalbeNia
 							parent.Nodes.Insert(currIndex - 1, node);
 
 							parent.Nodes[currIndex - 1].Selected = true;
-							tree.ActiveNode = parent.Nodes[currIndex - 1];
+							_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
 						}
 					}
 
@@ -324,7 +320,7 @@ namespace Brivelin.DalbeNia
 							parent.Nodes.Insert(currIndex + 1, node);
 
 							parent.Nodes[currIndex + 1].Selected = true;
-							tree.ActiveNode = parent.Nodes[currIndex + 1];
+							_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
 						}
 					}
 				}
@@ -346,7 +342,7 @@ namespace Brivelin.DalbeNia
 			var folder = node.Tag as ViewCategory;
 			var parent = node.Parent;
 
-			int folderCount = parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is FolderSubView);
+			int folderCount = parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
 
 			int index = parent.Nodes.IndexOf(node);
 
@@ -359,7 +355,7 @@ namespace Brivelin.DalbeNia
 				parent.Nodes.RemoveAt(index);
 				parent.Nodes.Insert(index - 1, node);
 
-				tree.ActiveNode = parent.Nodes[index - 1];
+				_documentTree.ActiveNode = parent.Nodes[index - 1];
 				parent.Nodes[index - 1].Selected = true;
 			}
 
@@ -374,7 +370,7 @@ namespace Brivelin.DalbeNia
 				parent.Nodes.RemoveAt(index);
 				parent.Nodes.Insert(index + 1, node);
 
-				tree.ActiveNode = parent.Nodes[index + 1];
+				_documentTree.ActiveNode = parent.Nodes[index + 1];
 				parent.Nodes[index + 1].Selected = true;
 			}
 		}
@@ -411,7 +407,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.RemoveAt(index);
 						parent.Nodes.Insert(index - 1, node);
 
-						tree.ActiveNode = parent.Nodes[index - 1];
+						_documentTree.ActiveNode = parent.Nodes[index - 1];
 						parent.Nodes[index - 1].Selected = true;
 
 					}
@@ -426,7 +422,7 @@ namespace Brivelin.DalbeNia
 						parent.Nodes.RemoveAt(index);
 						parent.Nodes.Insert(index + 1, node);
 
-						tree.ActiveNode = parent.Nodes[index + 1];
+						_documentTree.ActiveNode = parent.Nodes[index + 1];
 						parent.Nodes[index + 1].Selected = true;
 					}
 				}
@@ -437,11 +433,11 @@ namespace Brivelin.DalbeNia
 		#endregion
 
 		/// <summary>
-		/// True when at least one foil of the story is excluded from the view's visibilities.
+		/// True when at least one foil of the story is shown, that is not excluded from the view's visibilities.
 		/// </summary>
 		private bool checkIfFoilsAreSelected(ViewMan viewMan, BStory story)
 		{
-			return story.Foils.BaseObjectList.OfType<BFoil>().Any(foil => viewMan.ViewVisibilities.ExcludedFoils.Contains(foil));
+			return story.Foils.BaseObjectList.OfType<BFoil>().Any(foil => !viewMan.ViewVisibilities.ExcludedFoils.Contains(foil));
 		}
 
 		// Checks if any foil of the building's stories is excluded from the view.
@@ -470,7 +466,7 @@ namespace Brivelin.DalbeNia
 				node.Parent.Nodes.Remove(node);
 
 				env.RemoveBuilding(bld, Document.UndoMode.Standard);
-				RefreshDocuments(env.Document);
+				UpdateDocumentNode(env.Document);
 			}
 			else if (node.Tag is BStory)
 			{
@@ -485,7 +481,7 @@ namespace Brivelin.DalbeNia
 
 				bld.Document.Remove(story);
 
-				RefreshDocuments(bld.Document);
+				UpdateDocumentNode(bld.Document);
 
 				var env = bld.Parent as BEnvironment;
 				if (env?.Terrain.TerrainObject == null)
@@ -532,7 +528,7 @@ namespace Brivelin.DalbeNia
 				bld.Apartments.Remove(apartment);
 				node.Parent.Nodes.Remove(node);
 
-				RefreshDocuments(bld.Document);
+				UpdateDocumentNode(bld.Document);
 				
 			}
 			else if (((node.Tag is BFoil) || node.Tag is BFoilAEC))
@@ -554,7 +550,7 @@ namespace Brivelin.DalbeNia
 				sto.RemoveFoil(foil, false, Document.UndoMode.Standard);
 				sto.Document.Remove(foil);
 
-				RefreshDocuments(sto.Document);
+				UpdateDocumentNode(sto.Document);
 				
 			}
 
@@ -568,12 +564,12 @@ namespace Brivelin.DalbeNia
 				if (doc != null)
 				{
 					doc.ViewCategories.Remove(folder);
-					RefreshDocuments(doc);
+					UpdateDocumentNode(doc);
 					// Removing a folder changes the view model, so it is rebuilt and the view
 					// panel is refreshed with the result.
-					var sto = RefreshViewModel(doc);
+					var sto = FindDocumentNode(doc);
 
-					RefreshViewPanel(sto);
+					UpdateCheckStates(null, sto);
 				}
 			}
 		}
@@ -603,7 +599,7 @@ namespace Brivelin.DalbeNia
 
 			// Each top-level node is passed to UpdateViewPanel, including nodes that are not
 			// documents.
-			foreach (var node in tree.Nodes)
+			foreach (var node in _documentTree.Nodes)
 			{
 				if (node.Tag is Document)
 				{
@@ -633,7 +629,7 @@ namespace Brivelin.DalbeNia
 					}
 				}
 
-				UpdateViewPanel(viewMan, node);
+				UpdateCheckStates(viewMan, node);
 			}
 
 			isPopulatingDocument = false;

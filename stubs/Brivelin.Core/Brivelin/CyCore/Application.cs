@@ -45,6 +45,9 @@ namespace Brivelin.CyCore
 
         public static AppSettings Settings { get; private set; }
 
+        /// <summary>The settings of the 3D views.</summary>
+        public static Settings.VisuSettings VisuSettings { get; private set; }
+
         public static DocManager DocManager { get; private set; }
 
         /// <summary>The main window; set by the program when it registers its loaders and writers.</summary>
@@ -86,6 +89,20 @@ namespace Brivelin.CyCore
             get { return DocManager != null ? DocManager.ActiveView : null; }
         }
 
+        /// <summary>Makes the view the active one and brings its window to the front.</summary>
+        public static void ActivateView(IView view)
+        {
+            if (DocManager == null || view == null)
+            {
+                return;
+            }
+            DocManager.ActiveView = view;
+            if (view.ViewMap != null && view.ViewMap.ViewForm != null)
+            {
+                view.ViewMap.ViewForm.Activate();
+            }
+        }
+
         public static IViewMap ActiveViewMap
         {
             get { return ActiveView != null ? ActiveView.ViewMap : null; }
@@ -124,6 +141,7 @@ namespace Brivelin.CyCore
         public static void Initialize()
         {
             Settings = new AppSettings();
+            VisuSettings = new Settings.VisuSettings();
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
             IsInitialized = true;

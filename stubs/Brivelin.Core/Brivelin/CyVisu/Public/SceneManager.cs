@@ -29,6 +29,16 @@ namespace Brivelin.CyVisu.Public
 
 		public static ISceneGraph CreateSceneGraph() { return new App.Scene.SceneGraph(); }
 
+		/// <summary>The application's scene graph, created at start-up.</summary>
+		public static ISceneGraph SceneGraph { get; private set; }
+
+		/// <summary>Prepares the scene at start-up: creates the application's scene graph.</summary>
+		public static void StartupInitialize()
+		{
+			if (SceneGraph == null)
+				SceneGraph = CreateSceneGraph();
+		}
+
 		public static ITransformControl CreateTransformControl() { return new App.Scene.NodeTransformControl(); }
 
 		/// <summary>A new OpenGL renderer, registered with <see cref="Renderers"/> until disposed.</summary>
