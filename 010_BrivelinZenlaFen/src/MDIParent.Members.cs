@@ -118,10 +118,18 @@ namespace Brivelin.ZenlaFen
             return FindToolByID(toolID);
         }
 
-        /// <summary>A click on any tool: the built-in commands first, then the plug-in tools (keyed by id).</summary>
+        /// <summary>A click on any tool: handed to the handler that claims it.</summary>
         private void ButtonClick(ToolBase tool, MouseButtons mouseButtons)
         {
             if (tool == null)
+            {
+                return;
+            }
+            // The menus of the plug-ins, the toolbar and language lists and the menu bar tools claim their
+            // clicks first; the built-in commands and the plug-ins' category tools take the rest.
+            if (OnMenuItem_MessageEditWizards(tool, mouseButtons) || OnMenuItem_Message(tool) || OnToolbarMenu_Message(tool)
+                || OnPlugInMenuItem_Message(tool) || (tool is StateButtonTool && OnLanguageTool_Message((StateButtonTool)tool))
+                || OnToolbarVisibilityChange(tool) || OnMenuBar_MessageClickTool(tool, mouseButtons))
             {
                 return;
             }

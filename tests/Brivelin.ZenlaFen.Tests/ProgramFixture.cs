@@ -5,6 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
 using Brivelin.CyUtil.Update;
@@ -73,6 +76,31 @@ namespace Brivelin.ZenlaFen.Tests
             Dialogs.Answer(() => Window.Close(), f => DialogResult.No);
             Window = OpenWindow();
             return Window;
+        }
+
+        /// <summary>A new document through the File menu's "New"; it is shown in a 2D view.</summary>
+        public Document NewDocument()
+        {
+            Click("New");
+            return Application.ActiveDocument;
+        }
+
+        /// <summary>Clicks the active view at the pixel of a plan point: the view hands the model point to the tool.</summary>
+        public void HandPoint(double x, double y)
+        {
+            var viewMap = (ViewMap)Application.ActiveView.ViewMap;
+            viewMap.HandPoint(viewMap.DCtoWC(viewMap.WCtoDC(new Vector3(x, y, 0))));
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        /// <summary>Places a library object at a point with the placing tool (as the viewer pipe's object is placed).</summary>
+        public BMeshObject PlaceObject(string name, double x, double y)
+        {
+            IView view = Application.ActiveView;
+            var mesh = new BMeshObject(view.Document, Path.Combine(TempFolder, name + ".cyg"));
+            view.Document.ToolStack.Push(new ToolPlaceObject(mesh, view.Document, view.ActiveFoil, "Place", Brivelin.CyCore.Tools.Tool.ExclusiveMode.None), true);
+            HandPoint(x, y);
+            return mesh;
         }
 
         public ToolBase Tool(string key)

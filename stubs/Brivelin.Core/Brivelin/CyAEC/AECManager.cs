@@ -46,9 +46,9 @@ namespace Brivelin.CyAEC
         }
 
         /// <summary>Mirrors the selection (buildings keep their stories' order).</summary>
-        public static void MirrorSelection(Document document, IView view, bool copy, bool withUndo)
+        public static void MirrorSelection(Document document, IView view, bool alongAxis, bool copy)
         {
-            document.MirrorSelection(view, copy, withUndo);
+            document.MirrorSelection(view, alongAxis, copy);
         }
 
         /// <summary>Turns a view onto the building (top or side); turning the camera needs the CAD engine's renderer.</summary>

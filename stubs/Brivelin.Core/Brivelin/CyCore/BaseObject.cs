@@ -12,10 +12,11 @@ namespace Brivelin.CyCore
     /// through their serialisation (GetObjectData and the serialisation constructor).
     /// </summary>
     [Serializable]
-    public class BaseObject : IBaseObject, ISerializable, ICloneable
+    public class BaseObject : IBaseObject, ISerializable, ICloneable, IDeserializationCallback
     {
         [NonSerialized] private Document m_document;
         [NonSerialized] private IBaseObject m_parent;
+        [NonSerialized] private IBaseObject[] m_deserializedChildren;
         private Guid m_objectGuid = Guid.NewGuid();
         private string m_name;
         private BaseObjectList m_baseObjectList;
@@ -49,11 +50,27 @@ namespace Brivelin.CyCore
             m_objectGuid = (Guid)info.GetValue("ObjectGuid", typeof(Guid));
             m_name = info.GetString("Name");
             m_baseObjectList = new BaseObjectList(this);
-            var children = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
-            foreach (IBaseObject child in children)
+            // The children are complete only when the whole graph is read: they join the list then.
+            m_deserializedChildren = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
+        }
+
+        void IDeserializationCallback.OnDeserialization(object sender)
+        {
+            if (m_deserializedChildren == null)
+            {
+                return;
+            }
+            foreach (IBaseObject child in m_deserializedChildren)
             {
                 m_baseObjectList.Add(child);
             }
+            m_deserializedChildren = null;
+            OnDeserializationFinished();
+        }
+
+        /// <summary>Called when the object and its children are read.</summary>
+        protected virtual void OnDeserializationFinished()
+        {
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -211,10 +211,11 @@ namespace Brivelin.CyCore
             document.Name = Path.GetFileName(fullName);
             document.Modified = false;
             m_documents.Add(document);
-            Raise(DocumentLoaded, document);
-            // The first view makes the document active, so that the document is shown with its view.
+            // The first view makes the document active, so that the document is shown with its view;
+            // the loaded document is announced with its view.
             New2DView(document);
             ActiveDocument = document;
+            Raise(DocumentLoaded, document);
             return document;
         }
 

@@ -448,28 +448,29 @@ namespace Brivelin.CyCore
 
         #region Changing the selected objects
 
-        /// <summary>Starts the tool that moves (or, with copy, copies) the selection by two points.</summary>
-        public void MoveSelection(IView view, bool copy)
+        /// <summary>Starts the tool that moves the selection by two points (base and target; byPoint is the variant that picks them on objects).</summary>
+        public void MoveSelection(IView view, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, copy, copy ? "Copy" : "Move");
+            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, false, "Move");
         }
 
-        /// <summary>Starts the tool that mirrors (or, with copy, mirrors a copy of) the selection about a line of two points.</summary>
-        public void MirrorSelection(IView view, bool copy, bool withUndo)
+        /// <summary>Starts the tool that mirrors the selection (or a copy of it) about a line of two points, or about a point.</summary>
+        public void MirrorSelection(IView view, bool alongAxis, bool copy)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Mirror, AxisType.Z, copy, "Mirror");
+            StartTransformTool(alongAxis ? ToolTransformSelection.TransformKind.Mirror : ToolTransformSelection.TransformKind.MirrorAtPoint,
+                               AxisType.Z, copy, "Mirror");
         }
 
         /// <summary>Starts the tool that rotates the selection about the given axis by three points.</summary>
-        public void RotateSelection(IView view, AxisType axis, bool copy)
+        public void RotateSelection(IView view, AxisType axis, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, copy, "Rotate");
+            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, false, "Rotate");
         }
 
         /// <summary>Rotation in the view's plane: about the z axis in the plan.</summary>
-        public void RotateSelectionInViewPlane(IView view, bool copy)
+        public void RotateSelectionInViewPlane(IView view, bool byPoint)
         {
-            RotateSelection(view, AxisType.Z, copy);
+            RotateSelection(view, AxisType.Z, byPoint);
         }
 
         private void StartTransformTool(ToolTransformSelection.TransformKind kind, AxisType axis, bool copy, string undoText)

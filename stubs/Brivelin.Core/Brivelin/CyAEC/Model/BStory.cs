@@ -40,6 +40,10 @@ namespace Brivelin.CyAEC.Model
         {
             m_props = (StoryProperties)info.GetValue("Props", typeof(StoryProperties));
             m_currentFoilGuid = (Guid)info.GetValue("CurrentFoil", typeof(Guid));
+        }
+
+        protected override void OnDeserializationFinished()
+        {
             foreach (IBaseObject child in BaseObjectList)
             {
                 if (child is BFoilShell)

@@ -7,7 +7,7 @@ namespace Brivelin.CyCore.Tools
     /// <summary>
     /// Moves, copies, rotates or mirrors the selected objects with points taken from the view:
     /// move/copy: base point, target point; rotate: centre, reference point, target point (about the axis);
-    /// mirror: two points of the mirror line (a plane through them, parallel to the z axis).
+    /// mirror: two points of the mirror line (a plane through them, parallel to the z axis), or one point.
     /// </summary>
     public class ToolTransformSelection : Tool
     {
@@ -16,6 +16,7 @@ namespace Brivelin.CyCore.Tools
             Move,
             Rotate,
             Mirror,
+            MirrorAtPoint,
         }
 
         private readonly TransformKind m_kind;
@@ -32,7 +33,7 @@ namespace Brivelin.CyCore.Tools
 
         protected override Result TransferPoint(Vector3 point)
         {
-            int needed = m_kind == TransformKind.Rotate ? 3 : 2;
+            int needed = m_kind == TransformKind.Rotate ? 3 : m_kind == TransformKind.MirrorAtPoint ? 1 : 2;
             if (Points.Count < needed)
             {
                 return Result.Continue;
@@ -54,6 +55,11 @@ namespace Brivelin.CyCore.Tools
         private Matrix4 GetMatrix()
         {
             Vector3 p0 = Points[0];
+            if (m_kind == TransformKind.MirrorAtPoint)
+            {
+                // Mirroring at a point of the plan is the half turn about the vertical through it.
+                return Matrix4.Rotation(p0, new Vector3(0, 0, 1), Math.PI);
+            }
             Vector3 p1 = Points[1];
             switch (m_kind)
             {
