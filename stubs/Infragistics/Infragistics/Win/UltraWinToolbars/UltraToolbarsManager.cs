@@ -104,8 +104,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public Size ImageSizeLarge { get; set; }
 
-    public Size ImageSizeSmall { get; set; }
-
     public int DesignerFlags { get; set; }
 
     /// <summary>Hides all toolbars (the ribbon stays).</summary>
@@ -164,7 +162,7 @@ namespace Infragistics.Win.UltraWinToolbars
           if (shown == null)
             e.Cancel = true;
           else
-            ToolsCollection.Fill(current.Items, shown.Tools, true);
+            ToolsCollection.Fill(current, shown.Tools, true);
         };
         contextMenus[control] = menu;
       }
@@ -177,15 +175,8 @@ namespace Infragistics.Win.UltraWinToolbars
         return;
       }
       menu.Name = popupMenuKey;
-      ToolsCollection.Fill(menu.Items, popup.Tools, true);
+      ToolsCollection.Fill(menu, popup.Tools, true);
       control.ContextMenuStrip = menu;
-    }
-
-    /// <summary>The key of the popup menu set as the control's context menu, or null.</summary>
-    public string GetContextMenuUltra(Control control)
-    {
-      ContextMenuStrip menu;
-      return control != null && contextMenus.TryGetValue(control, out menu) && control.ContextMenuStrip == menu ? menu.Name : null;
     }
 
     public void ShowPopup(string popupMenuKey)
@@ -200,8 +191,9 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return this; }
     }
 
-    void IToolsOwner.ToolsChanged()
+    IEnumerable<KeyValuePair<ToolStrip, bool>> IToolsOwner.Strips
     {
+      get { yield break; }
     }
 
     /// <summary>Removes the instances of a removed root tool from the toolbars, menus and ribbon.</summary>

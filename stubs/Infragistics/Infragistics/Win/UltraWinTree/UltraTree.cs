@@ -72,11 +72,6 @@ namespace Infragistics.Win.UltraWinTree
       return GetNodeAt(point) as UltraTreeNode;
     }
 
-    public UltraTreeNode GetNodeFromPoint(int x, int y)
-    {
-      return GetNodeAt(x, y) as UltraTreeNode;
-    }
-
     /// <summary>The node of the key anywhere in the tree, or null.</summary>
     public UltraTreeNode GetNodeByKey(string key)
     {
