@@ -14,7 +14,6 @@ namespace Brivelin.ZenlaFen
         private static int s_viewCount;
         private readonly IViewMap m_viewMap;
         private readonly CyPersistFormProps m_formProps;
-        private readonly FoilMap m_foilMap;
 
         protected MDIChild(MDIParent parent, Document document, ViewMan viewMan, Guid viewGuid, CyFormProps formProps)
         {
@@ -25,7 +24,6 @@ namespace Brivelin.ZenlaFen
             {
                 MdiParent = parent;
             }
-            m_foilMap = new FoilMap(this);
             m_viewMap = viewMan.CreateViewMap(this, this);
             m_formProps = new CyPersistFormProps(this, CyPersistFormProps.PersistType.Default, parent, Screen.PrimaryScreen.WorkingArea, true, null);
             if (formProps != null)
@@ -54,9 +52,10 @@ namespace Brivelin.ZenlaFen
             set { Text = value; }
         }
 
+        /// <summary>The foils the view shows, as the document holds them now.</summary>
         public FoilMap FoilMap
         {
-            get { return m_foilMap; }
+            get { return new FoilMap(this); }
         }
 
         public BFoil ActiveFoil

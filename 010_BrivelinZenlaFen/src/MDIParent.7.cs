@@ -531,7 +531,7 @@ namespace Brivelin.ZenlaFen
 			IOManager.LoadFavPaths(categories);
 			this.dy = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
 			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.dy;
-			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolbars"]).Checked = !this.dy;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = this.dy;
 		}
 
 		private void doTheMenusFromAConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)

@@ -24,7 +24,7 @@ namespace Brivelin.ZenlaFen
         private static readonly string[][] s_toolDefinitions =
         {
             new[] { "FileMenu", "P", "New", "Open", "Save", "SaveAs", "SaveAll", "Close", "DocumentProperties", "FileImport", "PrinterSetup", "Print", "MRUFiles", "Licensing", "Exit" },
-            new[] { "EditMenu", "P", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties" },
+            new[] { "EditMenu", "P", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties" },
             new[] { "ViewMenu", "P", "ZoomMenu", "RefreshView", "New2DView", "New3DView", "FullscreenWalkthrough", "Adjust3DView", "StatusBar", "ToolTips", "ViewToolbars", "UserInterface", "Language" },
             new[] { "ZoomMenu", "P", "ZoomRect", "ZoomIn", "ZoomOut", "ZoomAll" },
             new[] { "UserInterface", "P", "UIRibbon", "UIToolbars" },
@@ -37,7 +37,7 @@ namespace Brivelin.ZenlaFen
             new[] { "HelpMenu", "P", "HelpContent", "HelpIndex", "HelpFind", "TrainingVideos", "PlugInHelp", "HelpInfo" },
             new[] { "PlugInHelp", "P" },
             new[] { "ToolStackMenu", "P" },
-            new[] { "undo", "U" }, new[] { "redo", "U" },
+            new[] { "Undo", "U" }, new[] { "Redo", "U" },
             new[] { "FileImport", "P" },
             new[] { "ViewToolbars", "P" },
             new[] { "Language", "P" },
@@ -59,13 +59,16 @@ namespace Brivelin.ZenlaFen
         private static readonly string[][] s_toolbarDefinitions =
         {
             new[] { "MainMenubar", "Menu", "FileMenu", "EditMenu", "ViewMenu", "Settings", "OutputMenu", "WindowMenu", "HelpMenu" },
-            new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "undo", "redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
+            new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
             new[] { "Window", "Window", "New2DView", "New3DView", "NewSectionView", "TabbedMDI" },
             new[] { "What", "What", "Select", "Tools" },
-            new[] { "How", "How", "SelectHow1", "SectionViewHow1", "SectionViewHow2", "TextHow1", "TextLabelHowLine", "GuideRectHow1", "AngleMeasurementHow1", "MeasurementHeight1How1", "MeasurementHeight2How1" },
+            new[] { "How", "How", "SelectHow1", "SectionViewHow1", "SectionViewHow2", "TextHow1", "TextLabelHowLine", "GuideRectHow1", "AngleMeasurementHow1", "MeasurementHeight1How1", "MeasurementHeight2How1",
+                    "MoveSelection", "MoveSelectionPoint", "MirrorAxis", "MirrorAtCenter", "MirrorCopyAxis", "MirrorCopyCenter",
+                    "RotateSelectionViewPlane", "RotateSelectionZAxis", "RotateSelectionXAxis", "RotateSelectionYAxis",
+                    "MultiCopySelection", "CopySelectionPoint", "DrawingPriorityUp", "DrawingPriorityDown", "AssignProperties" },
             new[] { "View3D", "3D view", "DisplayMode", "ViewOrtho", "InternalLights", "BackgroundMode", "ViewPointCombo", "AddViewPoint", "RemoveViewPoint" },
             new[] { "PlugIn", "Plug-ins" },
-            new[] { "Modification", "Modification", "ModificationCategories", "MoveSelection", "MirrorAxis", "RotateSelectionZAxis", "MultiCopySelection", "GroupObjects", "UngroupObjects" },
+            new[] { "Modification", "Modification", "ModificationCategories" },
             new[] { "PlugInMenubar", "Plug-in menus" },
         };
 
@@ -231,8 +234,8 @@ namespace Brivelin.ZenlaFen
             _groupBox2.Controls.Add(_textBox2);
             _listBox2.MouseDown += redoListBox_MouseDown;
             _listBox2.MouseMove += redoListBox_MouseMove;
-            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["undo"]).Control = _groupBox1;
-            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["redo"]).Control = _groupBox2;
+            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Undo"]).Control = _groupBox1;
+            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Redo"]).Control = _groupBox2;
         }
 
         /// <summary>The user interface after the plug-ins registered their tools: status panels, tabbed views, menus built from the tools, version resources.</summary>

@@ -78,11 +78,13 @@ namespace Brivelin.ZenlaFen.Tests
             return Window;
         }
 
-        /// <summary>A new document through the File menu's "New"; it is shown in a 2D view.</summary>
+        /// <summary>A new document through the File menu's "New"; it is shown in a 2D view drawing on its story's foil.</summary>
         public Document NewDocument()
         {
             Click("New");
-            return Application.ActiveDocument;
+            Document document = Application.ActiveDocument;
+            Application.ActiveView.ViewMap.ActiveFoil = Brivelin.CyAEC.AECManager.GetEnvironment(document).CurrentBuilding.CurrentStory.CurrentFoil;
+            return document;
         }
 
         /// <summary>Clicks the active view at the pixel of a plan point: the view hands the model point to the tool.</summary>

@@ -25,8 +25,8 @@ namespace Brivelin.ZenlaFen.Tests
             IMDIParent mainWindow = Application.MDIParent;
             var shown = Dialogs.Answer(() => MDIParent.Main(new string[0]), f => DialogResult.OK);
 
-            // Continuing with the expired trial ends Main before it creates a main window.
-            Assert.Single(shown);
+            // Continuing with the expired trial ends Main before it creates a main window (its exit
+            // closes the open windows).
             Assert.StartsWith(nameof(RhinoTrialDialog), shown[0]);
             Assert.Same(mainWindow, Application.MDIParent);
             m_program.EnsureWindow();

@@ -482,7 +482,7 @@ namespace Brivelin.CyCore
             ToolStack.Push(new ToolTransformSelection(this, kind, axis, copy, undoText), true);
         }
 
-        /// <summary>Transforms the selected objects, or copies of them, as one undo entry.</summary>
+        /// <summary>Transforms the selected objects, or copies of them (the originals stay selected), as one undo entry.</summary>
         public void TransformSelection(Matrix4 matrix, bool copy, string undoText)
         {
             var selection = new List<IBaseObject>(m_selectedObjects);
@@ -509,11 +509,6 @@ namespace Brivelin.CyCore
                         element.Transform(matrix, true);
                         OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
                     }
-                }
-                if (copy)
-                {
-                    m_selectedObjects.Clear();
-                    m_selectedObjects.AddRange(copies);
                 }
             }
             finally

@@ -8,6 +8,11 @@ namespace Brivelin.CyCore
         {
         }
 
+        protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
+        {
+            return new ViewMap2D(view, this);
+        }
+
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
 

@@ -52,6 +52,14 @@ namespace Brivelin.CyCore.Tools
             return Result.Finished;
         }
 
+        /// <summary>After a copy the base point stays, so that each further point places one more copy.</summary>
+        public override void Restart()
+        {
+            Vector3 basePoint = Points[0];
+            base.Restart();
+            Points.Add(basePoint);
+        }
+
         private Matrix4 GetMatrix()
         {
             Vector3 p0 = Points[0];
