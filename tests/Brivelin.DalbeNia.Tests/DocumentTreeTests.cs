@@ -16,22 +16,19 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.DalbeNia.Tests
 {
+    using Brivelin.ZenlaFen.Tests;
+
+    [Collection("Program")]
     public class DocumentTreeTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "DocumentTreeTests" + Guid.NewGuid().ToString("N"));
-        private readonly TestHost _host = new TestHost();
+        private readonly ProgramFixture _program;
         private readonly DocumentViewer _viewer;
         private readonly UltraTree _tree;
 
-        public DocumentTreeTests()
+        public DocumentTreeTests(ProgramFixture program)
         {
-            Directory.CreateDirectory(_folder);
-            GlobalConfig.UserDataPath = _folder;
-            Application.Initialize();
-            Application.MDIParent = _host;
-            _viewer = new DocumentViewer { Dock = DockStyle.Fill };
-            _host.Controls.Add(_viewer);
-            _host.Show();
+            _program = program;
+            _viewer = (DocumentViewer)ProgramFixture.Field(program.EnsureWindow(), "_documentViewer");
             _tree = _viewer.Controls.OfType<UltraTree>().Single();
         }
 
@@ -39,8 +36,6 @@ namespace Brivelin.DalbeNia.Tests
         {
             foreach (Document document in Application.DocList.ToArray())
                 Application.DocManager.CloseDocument(document);
-            _host.Dispose();
-            Directory.Delete(_folder, true);
         }
 
         [Fact]
@@ -158,9 +153,7 @@ namespace Brivelin.DalbeNia.Tests
             var element = new BGroup(document);
             document.Insert(element, source);
             document.Select(element, false);
-            ToolsData tool = _host.ToolbarTools.Single(t => t.ToolName == "strMoveObjectToFoil");
-
-            Answer(() => tool.ToolClickHandler(Application.ActiveView, tool.ToolID), dialog =>
+            Answer(() => _program.Click("10b2936b-b8b9-45b0-b339-241f221f117f"), dialog =>
             {
                 UltraTree foils = dialog.Controls.OfType<UltraTree>().Single();
                 All(foils.Nodes.Cast<UltraTreeNode>()).Single(n => n.Tag == destination).CheckedState = CheckState.Checked;

@@ -26,6 +26,8 @@ namespace Brivelin.PlugIns.Update.Tests
         public UpdateTests()
         {
             Directory.CreateDirectory(_folder);
+            // Takes the quit that a main window closed before (Application.Exit) left for the next message loop.
+            System.Windows.Forms.Application.DoEvents();
             GlobalConfig.UserDataPath = _folder;
             VersionResources.FileName = Path.Combine(_folder, "VersionResources.resx");
             UpdateManager.Initialize();
@@ -126,7 +128,7 @@ namespace Brivelin.PlugIns.Update.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.Controls.OfType<ListView>().Any());
                 if (dialog == null)
                     return;
                 timer.Stop();

@@ -6,7 +6,8 @@ namespace Brivelin.CyCore
     {
         ToolbarStandard,
         Toolbar = ToolbarStandard,
-        Edit,
+        // The edit tools (undo, cut, copy, paste, move to foil) sit on the standard toolbar.
+        Edit = ToolbarStandard,
         ModifyGroup,
         ToolbarWindow,
         ToolbarView3D,
