@@ -79,13 +79,6 @@ namespace Infragistics.Win.UltraWinTree
       return found.Length > 0 ? found[0] as UltraTreeNode : null;
     }
 
-<<<<<<< HEAD
-=======
-    public void ExpandAll(ExpandAllType type)
-    {
-      ExpandAll();
-    }
-
     /// <summary>Ends an update; the tree is drawn anew, at once when immediate is set.</summary>
     public void EndUpdate(bool immediate)
     {
@@ -94,7 +87,6 @@ namespace Infragistics.Win.UltraWinTree
         Refresh();
     }
 
->>>>>>> part-010
     public void BeginInit()
     {
     }
