@@ -16,7 +16,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 
 namespace Brivelin.PlugIns.Graphics2D.Editing {

@@ -134,6 +134,9 @@ namespace Brivelin.CyCore
             get { return s_baseProperties; }
         }
 
+        /// <summary>Finds the registered default properties of an object type.</summary>
+        public static BasePropertiesRegistry BaseProps { get; } = new BasePropertiesRegistry();
+
         /// <summary>Creates the settings and the document manager.</summary>
         public static void Initialize()
         {

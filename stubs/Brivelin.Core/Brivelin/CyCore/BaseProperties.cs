@@ -7,6 +7,21 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BaseProperties
     {
+        public BaseProperties()
+        {
+        }
+
+        /// <summary>Default properties of an object type and sub type (registered with the application).</summary>
+        public BaseProperties(Type objectType, int objectSubType)
+        {
+            ObjectType = objectType;
+            ObjectSubType = objectSubType;
+        }
+
+        public Type ObjectType { get; }
+
+        public int ObjectSubType { get; }
+
         public string ObjectName { get; set; }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>

@@ -1,4 +1,7 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
@@ -10,5 +13,46 @@ namespace Brivelin.CyCore
 
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
+
+        /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
+        public bool PrefersViewSpecific { get; set; }
+
+        /// <summary>The view's plane in the world: a plan view looks down the z axis, so the identity.</summary>
+        public Matrix34 Transform { get; } = new Matrix34();
+
+        /// <summary>A world point in the view plane's coordinates (z: the height above the plane).</summary>
+        public Vector3 WCtoViewManC(Vector3 point)
+        {
+            return Matrix34.Invert(Transform).MultPoint(point);
+        }
+
+        public Poly3 WCtoViewManC(Poly3 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector3 point in poly.Points)
+                result.Points.Add(WCtoViewManC(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
+
+        /// <summary>A point of the view plane in world coordinates.</summary>
+        public Vector3 ViewManCtoWC(Vector2 point)
+        {
+            return Transform.MultPoint(new Vector3(point.x, point.y, 0.0));
+        }
+
+        public Line3 ViewManCtoWC(Line2 line)
+        {
+            return new Line3(ViewManCtoWC(line.p1), ViewManCtoWC(line.p2));
+        }
+
+        public Poly3 ViewManCtoWC(Poly2 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector2 point in poly.Points)
+                result.Points.Add(ViewManCtoWC(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
     }
 }

@@ -2,6 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.Cursors;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools
@@ -17,6 +20,8 @@ namespace Brivelin.CyCore.Tools
         {
             Continue,
             Active = Continue,
+            Running = Continue,
+            NoUpdate = Continue,
             None = Continue,
             NONE = Continue,
             DEFAULT = Continue,
@@ -52,6 +57,7 @@ namespace Brivelin.CyCore.Tools
             Ok = Finished,
             NoError = Finished,
             NewObject = Finished,
+            UserAborted = Finished,
             CompleteNew,
             Abort,
             ABORT = Abort,
@@ -108,17 +114,37 @@ namespace Brivelin.CyCore.Tools
 
         protected Tool(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
         {
-            Document = doc;
-            Foil = foil;
-            UndoText = undoText;
-            Cursor = cursor;
+            document = doc;
+            this.foil = foil;
+            this.undoText = undoText;
+            this.cursor = cursor;
             Exclusive = exclusiveMode;
+            // A tool starts in the active view, as the view that started it.
+            startViewMap = Application.ActiveViewMap as IViewMapGeo;
+            currentViewMap = startViewMap;
         }
 
-        public Document Document { get; }
-        public BFoil Foil { get; set; }
-        public string UndoText { get; set; }
-        public Cursor Cursor { get; set; }
+        protected Document document;
+        protected BFoil foil;
+        protected string undoText;
+        protected Cursor cursor;
+        protected IViewMapGeo startViewMap;
+        protected IViewMapGeo currentViewMap;
+        protected Vector3 currentPoint;
+        protected Vector3 lastCurrentPoint;
+        protected int count;
+        protected bool restrictToWorkingPlane = true;
+        protected bool restrictToStartViewMap;
+        protected SnapOnObjectFlags adjustAtObjectFlags;
+        protected SnapInfo snapInfo = new SnapInfo();
+        /// <summary>The object a tool stacked above this one handed down (see OnDataReceived).</summary>
+        protected object resultingObject;
+        protected ToolOptionsControl optionsControl;
+
+        public Document Document { get { return document; } }
+        public BFoil Foil { get { return foil; } set { foil = value; } }
+        public string UndoText { get { return undoText; } set { undoText = value; } }
+        public Cursor Cursor { get { return cursor; } set { cursor = value; } }
         public ExclusiveMode Exclusive { get; }
 
         /// <summary>The points taken so far.</summary>
@@ -132,19 +158,111 @@ namespace Brivelin.CyCore.Tools
             get { return m_points.Count > 0 ? m_points[0] : null; }
         }
 
-        public IViewMap StartViewMap { get; private set; }
-        public IViewMap CurrentViewMap { get; private set; }
+        /// <summary>The last point the tool took.</summary>
+        public Vector3 CurrentPoint
+        {
+            get { return currentPoint; }
+        }
+
+        /// <summary>How many points the tool has taken for its current object.</summary>
+        public int Count
+        {
+            get { return count; }
+            set { count = value; }
+        }
+
+        public IViewMap StartViewMap { get { return startViewMap; } }
+        public IViewMap CurrentViewMap { get { return currentViewMap; } }
+
+        /// <summary>Where the cursor snapped at the current point.</summary>
+        public SnapInfo SnapInfo
+        {
+            get { return snapInfo; }
+        }
+
+        /// <summary>The objects whose properties the tool's new objects take.</summary>
+        public virtual BasePropertiesCollList Properties
+        {
+            get { return new BasePropertiesCollList(); }
+        }
+
+        /// <summary>The control that shows the tool's options, or null.</summary>
+        public ToolOptionsControl OptionsControl
+        {
+            get { return optionsControl; }
+        }
 
         /// <summary>A point handed by a view: recorded, then passed to TransferPoint.</summary>
         public Result HandlePoint(IViewMap viewMap, Vector3 point)
         {
-            if (m_points.Count == 0)
+            if (m_points.Count == 0 || startViewMap == null)
             {
-                StartViewMap = viewMap;
+                startViewMap = viewMap as IViewMapGeo;
             }
-            CurrentViewMap = viewMap;
+            currentViewMap = viewMap as IViewMapGeo;
+            lastCurrentPoint = currentPoint;
+            currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);
+        }
+
+        /// <summary>Redraws the views of the tool's document.</summary>
+        protected void UpdateAllViews(ViewUpdateReason reason)
+        {
+            if (document != null)
+            {
+                document.UpdateAllViews(reason, currentViewMap);
+            }
+        }
+
+        /// <summary>Takes the data that a tool stacked above this one hands down when it ends (resultingObject).</summary>
+        public virtual void OnDataReceived(Result result)
+        {
+        }
+
+        /// <summary>Hands this tool's result (resultingObject) to the tool below it on the stack.</summary>
+        public virtual void TransferObject()
+        {
+        }
+
+        public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            if (e.KeyCode == Keys.Escape)
+            {
+                return Result.Abort;
+            }
+            return Result.Continue;
+        }
+
+        public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        public virtual Result OnMouseEnter(object sender, EventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        public virtual Result OnMouseLeave(object sender, EventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>What a mouse button going down means for the tool.</summary>
+        public virtual Result MouseDownResult()
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>Lets the tool adapt its cursor when the cursor moves to a new point of a view.</summary>
+        public virtual void ModifyCursorOnReplace(IViewMapGeo viewMap)
+        {
+        }
+
+        /// <summary>Shows the tool's next step in the status bar.</summary>
+        public virtual void SetStatusbarText()
+        {
         }
 
         /// <summary>Takes the next point; returns Continue until the tool has what it needs.</summary>

@@ -1,0 +1,26 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>Looks up the default properties registered for an object type (Application.BaseProps).</summary>
+    public class BasePropertiesRegistry
+    {
+        /// <summary>The registered properties of the type and sub type, or null.</summary>
+        public BaseProperties FindBaseProperties(Type objectType, int subType)
+        {
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
+                    return properties;
+            }
+            return null;
+        }
+
+        public BaseProperties FindBaseProperties(Type objectType)
+        {
+            return FindBaseProperties(objectType, 0);
+        }
+    }
+}

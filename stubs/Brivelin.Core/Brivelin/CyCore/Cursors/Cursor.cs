@@ -1,0 +1,99 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Drawing;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
+
+namespace Brivelin.CyCore.Cursors
+{
+    /// <summary>The cursor a tool shows in a view: draws itself (and the tool's rubber band) at the current point.</summary>
+    public class Cursor
+    {
+        protected Tool tool;
+        protected int lineWidth = 1;
+        protected Color lineColor = Color.Black;
+
+        public Cursor(Tool tool)
+        {
+            this.tool = tool;
+        }
+
+        public Tool Tool
+        {
+            get { return tool; }
+        }
+
+        /// <summary>Draws the cursor into a view's graphics; the plain cursor draws nothing of its own.</summary>
+        public virtual void Draw(Graphics graphics, IViewMapGeo viewMap, Vector3 point)
+        {
+        }
+
+        /// <summary>Draws the cursor into a 3D view; that needs the renderer, so nothing is drawn.</summary>
+        public virtual void Draw3D(IViewMapGeo viewMap, Vector3 point)
+        {
+        }
+
+        /// <summary>Draws lines given in view manager coordinates, moved by offset, with the cursor's pen.</summary>
+        protected void DrawViewManLines2D(Graphics graphics, IViewMapGeo viewMap, Vector3 offset, Line2List lines)
+        {
+            ViewMap2D map2D = viewMap as ViewMap2D;
+            if (graphics == null || map2D == null || lines == null)
+                return;
+            Vector2 shift = new Vector2(offset);
+            using (Pen pen = new Pen(lineColor, lineWidth))
+            {
+                foreach (Line2 line in lines)
+                {
+                    graphics.DrawLine(pen, map2D.ViewManCtoDC(line.p1 + shift), map2D.ViewManCtoDC(line.p2 + shift));
+                }
+            }
+        }
+
+        /// <summary>Draws on a view's graphics with a pen of the given width and colour (the inverting pen of the real views).</summary>
+        public class GdiXorDrawing : IDisposable
+        {
+            private readonly Graphics graphics;
+            private readonly Pen pen;
+
+            public GdiXorDrawing(Graphics graphics) : this(graphics, 1, Color.Black)
+            {
+            }
+
+            public GdiXorDrawing(Graphics graphics, int width, Color color)
+            {
+                this.graphics = graphics;
+                pen = new Pen(color, width);
+            }
+
+            public GdiXorDrawing(Graphics graphics, int width, int rgb) : this(graphics, width, Color.FromArgb(rgb & 0xFF, (rgb >> 8) & 0xFF, (rgb >> 16) & 0xFF))
+            {
+            }
+
+            /// <summary>A colour as a Win32 COLORREF (red in the low byte).</summary>
+            public static int RGB(int red, int green, int blue)
+            {
+                return red | (green << 8) | (blue << 16);
+            }
+
+            public void DrawLine(Point start, Point end)
+            {
+                if (graphics != null)
+                    graphics.DrawLine(pen, start, end);
+            }
+
+            public void DrawRectangle(Point corner, Point farCorner)
+            {
+                if (graphics != null)
+                    graphics.DrawRectangle(pen, Math.Min(corner.X, farCorner.X), Math.Min(corner.Y, farCorner.Y),
+                                           Math.Abs(farCorner.X - corner.X), Math.Abs(farCorner.Y - corner.Y));
+            }
+
+            public void Dispose()
+            {
+                pen.Dispose();
+            }
+        }
+    }
+}

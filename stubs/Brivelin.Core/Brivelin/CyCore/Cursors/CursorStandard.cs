@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Tools;
+
+namespace Brivelin.CyCore.Cursors
+{
+    /// <summary>The standard cursor of a tool (cross hair, point ...).</summary>
+    public class CursorStandard : Cursor
+    {
+        public enum CursorType
+        {
+            Standard,
+            Point,
+        }
+
+        public CursorStandard(Tool tool, CursorType type) : base(tool)
+        {
+            Type = type;
+        }
+
+        public CursorType Type { get; }
+    }
+}

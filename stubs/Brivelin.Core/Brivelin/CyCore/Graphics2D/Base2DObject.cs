@@ -1,0 +1,33 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyGUI.Drawing;
+
+namespace Brivelin.CyCore.Graphics2D
+{
+    /// <summary>A 2D drawing object: in the model, or only in the view it was drawn in (view specific).</summary>
+    [Serializable]
+    public class Base2DObject : BaseObject
+    {
+        public Base2DObject(Document document, bool viewSpecific, Base2DProperties properties, bool copyProperties) : base(document)
+        {
+            IsViewSpecific = viewSpecific;
+            Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
+        }
+
+        public bool IsViewSpecific { get; set; }
+
+        /// <summary>The object's own properties.</summary>
+        public Base2DProperties Props2D { get; set; }
+
+        public LineProperties LineProps
+        {
+            get { return Props2D != null ? Props2D.LineProps : null; }
+        }
+
+        /// <summary>The foil the object lies on.</summary>
+        public BFoil Foil
+        {
+            get { return Parent as BFoil; }
+        }
+    }
+}

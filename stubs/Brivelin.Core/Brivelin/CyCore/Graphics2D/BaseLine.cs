@@ -1,0 +1,27 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Graphics2D
+{
+    /// <summary>A 2D line from a start to an end point.</summary>
+    [Serializable]
+    public class BaseLine : Base2DObject
+    {
+        public BaseLine(Document document, bool viewSpecific, Vector3 startPoint, Vector3 endPoint, Line2DProperties properties, bool copyProperties)
+            : base(document, viewSpecific, properties, copyProperties)
+        {
+            StartPoint = startPoint;
+            EndPoint = endPoint;
+        }
+
+        public Vector3 StartPoint { get; set; }
+
+        public Vector3 EndPoint { get; set; }
+
+        public double Length
+        {
+            get { return StartPoint.GetDistanceTo(EndPoint); }
+        }
+    }
+}

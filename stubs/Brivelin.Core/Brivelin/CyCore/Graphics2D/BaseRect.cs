@@ -1,0 +1,31 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Graphics2D
+{
+    /// <summary>A 2D rectangle through four corners (each next to the one before).</summary>
+    [Serializable]
+    public class BaseRect : Base2DObject
+    {
+        public BaseRect(Document document, bool viewSpecific, Vector3 p1, Vector3 p2, Vector3 p3, Vector3 p4, Filled2DProperties properties, bool copyProperties)
+            : base(document, viewSpecific, properties, copyProperties)
+        {
+            Corners = new[] { p1, p2, p3, p4 };
+        }
+
+        public Vector3[] Corners { get; }
+
+        /// <summary>Length of the side from the first to the second corner.</summary>
+        public double Length
+        {
+            get { return Corners[0].GetDistanceTo(Corners[1]); }
+        }
+
+        /// <summary>Length of the side from the first to the fourth corner.</summary>
+        public double Breadth
+        {
+            get { return Corners[0].GetDistanceTo(Corners[3]); }
+        }
+    }
+}

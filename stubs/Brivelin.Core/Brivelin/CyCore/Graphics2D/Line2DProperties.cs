@@ -1,0 +1,36 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Graphics2D
+{
+    /// <summary>Properties of 2D lines and line paths: the line, its length, and the symbol a line may be drawn with.</summary>
+    [Serializable]
+    public class Line2DProperties : Base2DProperties
+    {
+        public Line2DProperties(Type objectType) : this(objectType, 0)
+        {
+        }
+
+        public Line2DProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+
+        public double Length { get; set; }
+
+        /// <summary>The file of the symbol the line is drawn with.</summary>
+        public string SymbolPath { get; set; }
+
+        /// <summary>The symbol read from SymbolPath, or null.</summary>
+        public object Symbol { get; set; }
+
+        /// <summary>Width (x) and height (y) of the symbol on the line.</summary>
+        public Vector2 SymbolDimensions { get; set; } = new Vector2();
+
+        /// <summary>Height to width of the symbol; 1 without a symbol of some size.</summary>
+        public double GetSymbolAspectRatio()
+        {
+            return SymbolDimensions.x > 0 && SymbolDimensions.y > 0 ? SymbolDimensions.y / SymbolDimensions.x : 1.0;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath.Geo2D;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>One place the cursor snapped to.</summary>
+    public class SnapData
+    {
+        public enum SnapType
+        {
+            Point,
+            Line,
+        }
+
+        public SnapType Type { get; set; }
+
+        /// <summary>The line snapped to (view manager coordinates), for Type Line.</summary>
+        public Line2 SnapLine { get; set; }
+    }
+}

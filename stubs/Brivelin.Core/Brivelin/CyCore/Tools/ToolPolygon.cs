@@ -1,0 +1,75 @@
+// Stand-in for the program's missing core framework.
+using System.Windows.Forms;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
+using Brivelin.CyCore.Cursors;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>
+    /// A tool that takes the points of a polygon (closed) or polyline (open). The polygon is complete
+    /// (Finished) when a point meets the first one, on Enter, or when the tool is finished.
+    /// </summary>
+    public abstract class ToolPolygon : Tool
+    {
+        public enum PolyType
+        {
+            Open,
+            Closed,
+            Polygon = Closed,
+        }
+
+        protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)
+            : base(doc, foil, undoText, cursor, exclusiveMode)
+        {
+            Type = polyType;
+            Poly = new Poly3();
+            Poly.Closed = polyType == PolyType.Closed;
+        }
+
+        public PolyType Type { get; }
+
+        /// <summary>The points taken so far.</summary>
+        public Poly3 Poly { get; }
+
+        protected override Result TransferPoint(Vector3 point)
+        {
+            currentPoint = point;
+            if (Poly.Points.Count > 2 && point.NearEqual(Poly.Points[0]))
+            {
+                Poly.Closed = true;
+                count = 0;
+                return Result.Finished;
+            }
+            Poly.Points.Add(point);
+            count = Poly.Points.Count;
+            return Result.Continue;
+        }
+
+        public override Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            if (e.KeyCode == Keys.Enter)
+                return CompletePolygon();
+            return base.OnKeyDown(sender, e, viewMap);
+        }
+
+        public override Result Finish(bool aborted)
+        {
+            if (aborted)
+                return Result.Abort;
+            return CompletePolygon();
+        }
+
+        private Result CompletePolygon()
+        {
+            count = 0;
+            return Poly.Points.Count >= 2 ? Result.Finished : Result.Abort;
+        }
+
+        protected void CreateDefaultCursor(bool pointCursor)
+        {
+            cursor = new CursorStandard(this, pointCursor ? CursorStandard.CursorType.Point : CursorStandard.CursorType.Standard);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Cursors;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>A tool that draws a rectangle: two opposite corners, or an edge and a point of the opposite edge.</summary>
+    public abstract class ToolRectangle : ToolPointsBase
+    {
+        public enum RectType
+        {
+            Standard,
+            Normal = Standard,
+            DiagonalRect = Standard,
+            Directed,
+            Rounded = Directed,
+            ThreePoints = Directed,
+        }
+
+        protected ToolRectangle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int nPoints, RectType rectType)
+            : base(doc, foil, undoText, cursor, exclusiveMode, nPoints)
+        {
+            Type = rectType;
+        }
+
+        public RectType Type { get; }
+    }
+}

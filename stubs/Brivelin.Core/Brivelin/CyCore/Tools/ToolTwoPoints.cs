@@ -1,0 +1,33 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Cursors;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>A tool that takes a start and an end point.</summary>
+    public abstract class ToolTwoPoints : Tool
+    {
+        private Vector3 startPoint;
+
+        protected ToolTwoPoints(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
+            : base(doc, foil, undoText, cursor, exclusiveMode)
+        {
+        }
+
+        /// <summary>The first point of the object being drawn.</summary>
+        public new Vector3 StartPoint
+        {
+            get { return startPoint; }
+        }
+
+        /// <summary>Records the point (the first as start point) and counts it.</summary>
+        protected override Result TransferPoint(Vector3 point)
+        {
+            if (count == 0)
+                startPoint = point;
+            currentPoint = point;
+            count++;
+            return count >= 2 ? Result.Finished : Result.Continue;
+        }
+    }
+}
