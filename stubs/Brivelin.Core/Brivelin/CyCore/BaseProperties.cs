@@ -20,6 +20,15 @@ namespace Brivelin.CyCore
 
         public Type ObjectType { get; }
 
+        /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
+        public static event AddDialogPagesEventHandler AddingDialogPages;
+
+        /// <summary>Asks the plug-ins for the pages of these properties.</summary>
+        public void AddDialogPages(AddDialogPagesEventArgs args)
+        {
+            AddingDialogPages?.Invoke(this, args);
+        }
+
         public int ObjectSubType { get; }
 
         public string ObjectName { get; set; }

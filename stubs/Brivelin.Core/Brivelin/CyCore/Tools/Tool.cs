@@ -221,8 +221,9 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>Hands this tool's result (resultingObject) to the tool below it on the stack.</summary>
-        public virtual void TransferObject()
+        public virtual Result TransferObject()
         {
+            return Result.Continue;
         }
 
         public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
@@ -288,6 +289,11 @@ namespace Brivelin.CyCore.Tools
         }
 
         public virtual void OnDeactivate()
+        {
+        }
+
+        /// <summary>The tool is taken off the stack with the given result.</summary>
+        public virtual void OnDeactivate(Result result)
         {
         }
     }

@@ -7,7 +7,21 @@ namespace Brivelin.CyGUI.Base
 	public enum UpdateDialogDataResult
 	{
 		None,
+		NoChange = None,
+		NotUpdated = None,
+		Ignored = None,
+		Null = None,
 		Continue,
+		DataToDialog,
+		Updated = DataToDialog,
+		DialogUpdated = DataToDialog,
+		Success,
+		DialogToData,
+		UpdatedFromDialog = DialogToData,
+		Success_Redraw,
+		Failure,
+		Failed = Failure,
+		GetDataErrorOccurred,
 		ValidationSuccess,
 		ValidationFailed
 	}

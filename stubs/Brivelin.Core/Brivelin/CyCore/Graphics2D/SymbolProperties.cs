@@ -1,0 +1,29 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Drawing;
+
+namespace Brivelin.CyCore.Graphics2D
+{
+    /// <summary>Properties of a placed symbol: its size and the line and fill that replace the symbol's own.</summary>
+    [Serializable]
+    public class SymbolProperties : BaseProperties
+    {
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public bool KeepAspectRatio { get; set; }
+        public bool KeepWidth { get; set; }
+        public LineProperties LineProps { get; set; }
+        public HatchFillProperties FillProps { get; set; }
+
+        /// <summary>Indices of the symbol's objects that have no fill of their own.</summary>
+        public List<int> EmptyFillPropsIndizies { get; } = new List<int>();
+
+        /// <summary>Height to width of the symbol; 1 without a size.</summary>
+        public double GetSymbolAspectRatio()
+        {
+            return Width > 0 && Height > 0 ? Height / Width : 1.0;
+        }
+    }
+}

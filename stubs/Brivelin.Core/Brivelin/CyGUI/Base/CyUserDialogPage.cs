@@ -1,0 +1,62 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Brivelin.CyGUI.Base
+{
+    /// <summary>A page of a properties dialog that shows and edits one data object.</summary>
+    public class CyUserDialogPage : UserControl
+    {
+        public CyDialogData Data { get; private set; }
+
+        public Image TreeImage { get; set; }
+
+        public Image ListImage { get; set; }
+
+        /// <summary>Raised when the page's data changed.</summary>
+        public event EventHandler<CyDialogChangeEventArgs> DialogPageChanged;
+
+        /// <summary>Raised when a value changed that the preview does not show.</summary>
+        public event EventHandler NonVisualParamChanged;
+
+        /// <summary>The data the page shows and edits.</summary>
+        public void SetDataReference(CyDialogData data)
+        {
+            Data = data;
+        }
+
+        /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
+        public void InitDialogPage()
+        {
+            OnInitDialogPage(this, new CyInitDialogEventArgs());
+        }
+
+        protected virtual void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
+        {
+            UpdateDialogData(false);
+        }
+
+        /// <summary>With updateDialogData the page's values go into the data, else the data's into the page.</summary>
+        protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
+        {
+            return UpdateDialogDataResult.None;
+        }
+
+        /// <summary>Takes the page's values into its data.</summary>
+        public UpdateDialogDataResult ApplyDialogData()
+        {
+            return UpdateDialogData(true);
+        }
+
+        protected void OnDialogPageChanged(object sender, CyDialogChangeEventArgs e)
+        {
+            DialogPageChanged?.Invoke(sender, e);
+        }
+
+        protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)
+        {
+            NonVisualParamChanged?.Invoke(sender, e);
+        }
+    }
+}

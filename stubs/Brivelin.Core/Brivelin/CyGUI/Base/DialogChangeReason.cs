@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyGUI.Base
+{
+    /// <summary>Why a dialog page reports a change.</summary>
+    public enum DialogChangeReason
+    {
+        DataChanged,
+    }
+}

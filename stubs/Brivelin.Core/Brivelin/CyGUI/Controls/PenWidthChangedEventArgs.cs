@@ -1,0 +1,15 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyGUI.Controls
+{
+    public class PenWidthChangedEventArgs : EventArgs
+    {
+        public PenWidthChangedEventArgs(int penWidth)
+        {
+            PenWidth = penWidth;
+        }
+
+        public int PenWidth { get; }
+    }
+}
