@@ -54,5 +54,8 @@ namespace Brivelin.CyCore
             result.Closed = poly.Closed;
             return result;
         }
+
+        /// <summary>How the view represents 3D objects.</summary>
+        public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
     }
 }
