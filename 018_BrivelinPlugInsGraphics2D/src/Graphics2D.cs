@@ -901,7 +901,7 @@ namespace Brivelin.PlugIns.Graphics2D
                 // With a preselected object the contour is built at once and the tool is popped as
                 // completed, so it never waits for input; without one the early return leaves it
                 // on the stack until an object is chosen.
-                toolCreateContour.PolygonFromContour();
+                toolCreateContour.SaveNewObject();
                 view.Document.ToolStack.Pop(Tool.Result.Completed);
             }
         }

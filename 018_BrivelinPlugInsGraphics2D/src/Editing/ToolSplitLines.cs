@@ -16,7 +16,8 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
-using static Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.Util.AxisType;
+using Application = Brivelin.CyCore.Application;
 using Brivelin.CyUtil;
 
 namespace Brivelin.PlugIns.Graphics2D.Editing {

@@ -137,6 +137,39 @@ namespace Brivelin.CyCore
             get { return s_baseProperties; }
         }
 
+        private static readonly List<Brivelin.CyCore.PlugIn.EditToolsData> s_editTools = new List<Brivelin.CyCore.PlugIn.EditToolsData>();
+        private static readonly Dictionary<Type, string> s_optionsControlTools = new Dictionary<Type, string>();
+
+        /// <summary>The edit tools registered by the plug-ins.</summary>
+        public static IList<Brivelin.CyCore.PlugIn.EditToolsData> EditTools
+        {
+            get { return s_editTools; }
+        }
+
+        public static void RegisterEditToolsData(Brivelin.CyCore.PlugIn.EditToolsData editToolsData)
+        {
+            if (editToolsData != null && !s_editTools.Contains(editToolsData))
+                s_editTools.Add(editToolsData);
+        }
+
+        /// <summary>The tools that show an options control, with their descriptions.</summary>
+        public static IDictionary<Type, string> OptionsControlTools
+        {
+            get { return s_optionsControlTools; }
+        }
+
+        public static void RegisterOptionsControlTool(Type toolType, string description)
+        {
+            s_optionsControlTools[toolType] = description;
+        }
+
+        /// <summary>Shows the coordinates of the current point in the status bar.</summary>
+        public static void SetCurrentCoordinates(Brivelin.CyMath.Vector3 point)
+        {
+            if (MDIParent != null && point != null)
+                MDIParent.StatusCoord = string.Format("{0:0.00}\t{1:0.00}\t{2:0.00}", point.x, point.y, point.z);
+        }
+
         /// <summary>Finds the registered default properties of an object type.</summary>
         public static BasePropertiesRegistry BaseProps { get; } = new BasePropertiesRegistry();
 

@@ -96,6 +96,21 @@ namespace Brivelin.CyCore
             set { m_parent = value; }
         }
 
+        /// <summary>The foil the object lies in, or null.</summary>
+        public BFoil Foil
+        {
+            get { return m_parent as BFoil; }
+        }
+
+        /// <summary>Whether the object belongs to one view only, not to the model.</summary>
+        public virtual bool IsViewSpecific { get; set; }
+
+        /// <summary>Whether the object allows the change.</summary>
+        public virtual bool IsMutableBy(Modifications modification)
+        {
+            return true;
+        }
+
         public BaseObjectList BaseObjectList
         {
             get { return m_baseObjectList; }

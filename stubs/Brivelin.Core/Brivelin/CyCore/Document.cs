@@ -621,6 +621,40 @@ namespace Brivelin.CyCore
             }
         }
 
+        /// <summary>Inserts an object that belongs to one view only: into the view's foil (or the active foil).</summary>
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, string name)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), name);
+        }
+
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, UndoMode undoMode)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), undoMode);
+        }
+
+        private IBaseObject ExclusiveFoil(IViewMap viewMap)
+        {
+            if (viewMap == null)
+                return null;
+            return (IBaseObject)viewMap.ViewFoil ?? viewMap.ActiveFoil;
+        }
+
+        public void ViewManRemove(BaseObject baseObject)
+        {
+            ViewManRemove(baseObject, true);
+        }
+
+        public void ViewManInsert(BaseObject baseObject)
+        {
+            ViewManInsert(baseObject, true);
+        }
+
+        /// <summary>Selects an object (added to the selection or alone).</summary>
+        public void SelectObject(IBaseObject baseObject, bool addToSelection)
+        {
+            Select(baseObject, addToSelection);
+        }
+
         /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>
         public void ViewManRemove(BaseObject baseObject, bool redraw)
         {

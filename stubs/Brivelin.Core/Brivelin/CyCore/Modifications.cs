@@ -18,5 +18,6 @@ namespace Brivelin.CyCore
         RotateYAxis = 128,
         RotateZAxis = 256,
         Priority = 512,
+        Copy = 1024,
     }
 }

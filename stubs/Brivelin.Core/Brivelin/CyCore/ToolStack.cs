@@ -70,6 +70,17 @@ namespace Brivelin.CyCore
             return tool;
         }
 
+        /// <summary>Ends the top tool with a result and takes it off.</summary>
+        public Tool Pop(Tool.Result result)
+        {
+            Tool tool = Peek();
+            if (tool != null)
+            {
+                tool.OnDeactivate(result);
+            }
+            return Pop();
+        }
+
         /// <summary>Aborts and removes every tool, top first.</summary>
         public void AbortAllTools()
         {

@@ -17,6 +17,10 @@ namespace Brivelin.CyCore
         /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
         public bool PrefersViewSpecific { get; set; }
 
+        /// <summary>The drawing objects that represent each object of the model in this view.</summary>
+        public System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList> ObjectV2DDictionary { get; }
+            = new System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList>();
+
         /// <summary>The view's plane in the world: a plan view looks down the z axis, so the identity.</summary>
         public Matrix34 Transform { get; } = new Matrix34();
 
@@ -31,6 +35,20 @@ namespace Brivelin.CyCore
             Poly3 result = new Poly3();
             foreach (Vector3 point in poly.Points)
                 result.Points.Add(WCtoViewManC(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
+
+        public Line3 WCtoViewManC(Line3 line)
+        {
+            return new Line3(WCtoViewManC(line.p1), WCtoViewManC(line.p2));
+        }
+
+        public Poly3 ViewManCtoWC(Poly3 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector3 point in poly.Points)
+                result.Points.Add(Transform.MultPoint(point));
             result.Closed = poly.Closed;
             return result;
         }

@@ -8,6 +8,13 @@ namespace Brivelin.CyCore
     public enum ViewManEnableToggleFlags
     {
         All = 0,
-        ConstructibleOnly = 1
+        ConstructibleOnly = 1,
+        DisableViewManNotes = 2,
+        DisableViewManCaptions = 4,
+        UpdateViews = 8,
+        SelectionMans = 16,
+        PreviewModeOnly = 32,
+        HiddenViewMan = 64,
+        AllowInvalidateViews = 128,
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Brivelin.CyCore
@@ -11,6 +13,24 @@ namespace Brivelin.CyCore
         }
 
         public bool StaticFoil { get; set; }
+
+        /// <summary>The tool id an edit tool's click handler gets when it is started from the edit context menu.</summary>
+        public static readonly Guid EditToolContextMenuID = new Guid("{5B0B7D52-3B7E-4C5E-9F40-6C1E2A0E1F01}");
+
+        /// <summary>The tool id an edit tool's click handler gets when it is started by its registered shortcut key.</summary>
+        public static readonly Guid RegisteredShortcutMenuID = new Guid("{5B0B7D52-3B7E-4C5E-9F40-6C1E2A0E1F02}");
+
+        /// <summary>Keys that start a tool in a view.</summary>
+        public static ShortcutTable RegisteredShortcuts { get; } = new ShortcutTable();
+
+        /// <summary>The tool each key starts; a key registered again starts the tool registered last.</summary>
+        public class ShortcutTable : Dictionary<Keys, Brivelin.CyCore.PlugIn.ToolsData>
+        {
+            public new void Add(Keys key, Brivelin.CyCore.PlugIn.ToolsData tool)
+            {
+                this[key] = tool;
+            }
+        }
 
         /// <summary>Shows the model a quarter larger.</summary>
         public void ZoomIn()

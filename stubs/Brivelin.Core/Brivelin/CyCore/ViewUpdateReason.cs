@@ -7,5 +7,14 @@ namespace Brivelin.CyCore
         ViewChange,
         Property,
         RefreshView,
+        Normal,
+        ToolActivation,
+        ToolToggled,
+        RubberBanding,
+        Option,
+        SettingChanged,
+        PointTransfered,
+        LeftMouse,
+        DrawBackground,
     }
 }

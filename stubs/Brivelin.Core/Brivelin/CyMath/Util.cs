@@ -13,7 +13,7 @@ namespace Brivelin.CyMath
 		public const double HalfPI = Math.PI * 0.5;
 		public const double TwoPI = Math.PI * 2.0;
 
-		public enum AxisType { X, Y, Z, XY, PlaneXY, View }
+		public enum AxisType { X, Y, Z, XY, PlaneXY, View, Noz }
 
 		public enum PlaneType { XY, XZ, YZ, HC }
 
@@ -38,9 +38,9 @@ namespace Brivelin.CyMath
 		public static double ACos(double value) { return Math.Acos(Math.Max(-1.0, Math.Min(1.0, value))); }
 		public static double Atan2(double y, double x) { return Math.Atan2(y, x); }
 
-		public static bool NearZero(double value) { return Math.Abs(value) < Epsilon; }
+		public static bool NearZero(this double value) { return Math.Abs(value) < Epsilon; }
 		public static bool NearZero(double value, double epsilon) { return Math.Abs(value) < epsilon; }
-		public static bool NearEqual(double a, double b) { return Math.Abs(a - b) < Epsilon; }
+		public static bool NearEqual(this double a, double b) { return Math.Abs(a - b) < Epsilon; }
 		public static bool NearEqual(double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
 
 		public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180.0; }

@@ -80,6 +80,23 @@ namespace Brivelin.CyMath
 
 		public double GetDistanceTo(Vector2 v) { return (this - v).Length; }
 
+		/// <summary>The opposite vector.</summary>
+		public Vector2 Inverted() { return new Vector2(-x, -y); }
+
+		/// <summary>Whether the point lies left of the line from a to b.</summary>
+		public bool OnLeftSide(Vector2 a, Vector2 b) { return (b - a).CrossProduct(this - a) > 0.0; }
+
+		/// <summary>The unit vector from v to this point.</summary>
+		public Vector2 SubtractNormalized(Vector2 v) { return (this - v).Normalize(); }
+
+		/// <summary>This vector turned a right angle clockwise.</summary>
+		public Vector2 PerpendicularedRight() { return new Vector2(y, -x); }
+
+		public Vector2 MidPoint(Vector2 v) { return new Vector2((x + v.x) * 0.5, (y + v.y) * 0.5); }
+
+		/// <summary>The point at a distance along a direction from this point.</summary>
+		public Vector2 AddedToPoint(double distance, Vector2 direction) { return new Vector2(x + direction.x * distance, y + direction.y * distance); }
+
 		public double DotProduct(Vector2 v) { return x * v.x + y * v.y; }
 
 		/// <summary>The z component of the cross product.</summary>

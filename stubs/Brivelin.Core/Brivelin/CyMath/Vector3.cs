@@ -144,6 +144,9 @@ namespace Brivelin.CyMath
 
 		public double GetDistanceTo(Vector3 v) { return Subtracted(v).Length; }
 
+		/// <summary>The angle of the vector in the xy plane (radians from the x axis).</summary>
+		public double Angle { get { return Math.Atan2(y, x); } }
+
 		public Vector3 MidPoint(Vector3 v) { return new Vector3((x + v.x) * 0.5, (y + v.y) * 0.5, (z + v.z) * 0.5); }
 
 		public double DotProduct(Vector3 v) { return x * v.x + y * v.y + z * v.z; }

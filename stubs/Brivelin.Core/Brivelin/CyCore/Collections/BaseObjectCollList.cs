@@ -13,6 +13,10 @@ namespace Brivelin.CyCore.Collections
         {
         }
 
+        public BaseObjectCollList(int capacity) : base(capacity)
+        {
+        }
+
         public BaseObjectCollList(IEnumerable<IBaseObject> items) : base(items)
         {
         }

@@ -14,20 +14,12 @@ namespace Brivelin.CyCore.Graphics2D
             Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
         }
 
-        public bool IsViewSpecific { get; set; }
-
         /// <summary>The object's own properties.</summary>
         public Base2DProperties Props2D { get; set; }
 
         public LineProperties LineProps
         {
             get { return Props2D != null ? Props2D.LineProps : null; }
-        }
-
-        /// <summary>The foil the object lies on.</summary>
-        public BFoil Foil
-        {
-            get { return Parent as BFoil; }
         }
     }
 }

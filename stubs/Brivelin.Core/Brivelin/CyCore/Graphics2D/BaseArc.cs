@@ -26,5 +26,11 @@ namespace Brivelin.CyCore.Graphics2D
         {
             get { return Arc.EndPoint; }
         }
+
+        /// <summary>The object's own properties.</summary>
+        public new Filled2DProperties Props2D
+        {
+            get { return (Filled2DProperties)base.Props2D; }
+        }
     }
 }

@@ -15,5 +15,11 @@ namespace Brivelin.CyCore.Graphics2D
         }
 
         public Ellipse3 Ellipse { get; set; }
+
+        /// <summary>The object's own properties.</summary>
+        public new Filled2DProperties Props2D
+        {
+            get { return (Filled2DProperties)base.Props2D; }
+        }
     }
 }

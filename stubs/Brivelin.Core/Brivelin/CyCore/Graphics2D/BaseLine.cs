@@ -23,5 +23,11 @@ namespace Brivelin.CyCore.Graphics2D
         {
             get { return StartPoint.GetDistanceTo(EndPoint); }
         }
+
+        /// <summary>The line's own properties.</summary>
+        public new Line2DProperties LineProps
+        {
+            get { return (Line2DProperties)Props2D; }
+        }
     }
 }

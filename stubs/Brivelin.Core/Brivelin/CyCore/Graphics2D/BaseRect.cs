@@ -27,5 +27,11 @@ namespace Brivelin.CyCore.Graphics2D
         {
             get { return Corners[0].GetDistanceTo(Corners[3]); }
         }
+
+        /// <summary>The object's own properties.</summary>
+        public new Filled2DProperties Props2D
+        {
+            get { return (Filled2DProperties)base.Props2D; }
+        }
     }
 }

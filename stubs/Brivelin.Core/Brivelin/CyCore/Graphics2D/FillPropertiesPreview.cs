@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Hatchures;
 using Brivelin.CyGUI.Drawing;
 
 namespace Brivelin.CyCore.Graphics2D
@@ -6,6 +7,6 @@ namespace Brivelin.CyCore.Graphics2D
     /// <summary>Shows a preview of fill properties.</summary>
     public class FillPropertiesPreview : PropertiesPreview
     {
-        public FillProperties FillProps { get; set; }
+        public HatchFillProperties FillProperties { get; set; }
     }
 }

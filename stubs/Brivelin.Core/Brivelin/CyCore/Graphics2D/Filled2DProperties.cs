@@ -1,6 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore.Hatchures;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -15,7 +15,7 @@ namespace Brivelin.CyCore.Graphics2D
 
         public Filled2DType Filled2DType { get; set; }
 
-        public FillProperties FillProps { get; set; } = new FillProperties();
+        public HatchFillProperties FillProps { get; set; } = new HatchFillProperties();
 
         public double Width { get; set; }
 

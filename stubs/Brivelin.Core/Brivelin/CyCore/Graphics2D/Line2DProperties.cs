@@ -22,7 +22,7 @@ namespace Brivelin.CyCore.Graphics2D
         public string SymbolPath { get; set; }
 
         /// <summary>The symbol read from SymbolPath, or null.</summary>
-        public object Symbol { get; set; }
+        public Brivelin.CyCore.V2D.V2DObjectList Symbol { get; set; }
 
         /// <summary>Width (x) and height (y) of the symbol on the line.</summary>
         public Vector2 SymbolDimensions { get; set; } = new Vector2();

@@ -59,6 +59,16 @@ namespace Brivelin.CyCore.PlugIn
         }
 
         public Guid ToolID { get; set; }
+
+        /// <summary>The object types (and sub types) whose objects this tool creates.</summary>
+        public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Type, int>> AttachedBaseObjectTypes { get; }
+            = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Type, int>>();
+
+        /// <summary>Attaches the tool to the objects of a type and sub type it creates.</summary>
+        public void AttachToBaseObjectType(Type objectType, int subType)
+        {
+            AttachedBaseObjectTypes.Add(new System.Collections.Generic.KeyValuePair<Type, int>(objectType, subType));
+        }
         public string ToolName { get; set; }
         public string ToolTipText { get; set; }
         public int ToolImageIndex { get; set; }

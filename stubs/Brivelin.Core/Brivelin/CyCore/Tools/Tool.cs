@@ -61,6 +61,7 @@ namespace Brivelin.CyCore.Tools
             CompleteNew,
             Abort,
             ABORT = Abort,
+            Cancelled = Abort,
             Cancel = Abort,
             AbortDeleted = Abort,
             FORCED_ABORT = Abort,
@@ -120,7 +121,7 @@ namespace Brivelin.CyCore.Tools
             this.cursor = cursor;
             Exclusive = exclusiveMode;
             // A tool starts in the active view, as the view that started it.
-            startViewMap = Application.ActiveViewMap as IViewMapGeo;
+            startViewMap = Application.ActiveViewMap;
             currentViewMap = startViewMap;
         }
 
@@ -128,8 +129,8 @@ namespace Brivelin.CyCore.Tools
         protected BFoil foil;
         protected string undoText;
         protected Cursor cursor;
-        protected IViewMapGeo startViewMap;
-        protected IViewMapGeo currentViewMap;
+        protected IViewMap startViewMap;
+        protected IViewMap currentViewMap;
         protected Vector3 currentPoint;
         protected Vector3 lastCurrentPoint;
         protected int count;
@@ -140,6 +141,35 @@ namespace Brivelin.CyCore.Tools
         /// <summary>The object a tool stacked above this one handed down (see OnDataReceived).</summary>
         protected object resultingObject;
         protected ToolOptionsControl optionsControl;
+        protected ToolFlags flags;
+
+        /// <summary>What a tool accepts besides points.</summary>
+        [Flags]
+        public enum ToolFlags
+        {
+            None = 0,
+            AcceptsLocalSelections = 1,
+        }
+
+        /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
+        public ToolConstraintStack ToolConstraintStack
+        {
+            get { return null; }
+        }
+
+        /// <summary>Takes the current point from a position of a view.</summary>
+        protected void UpdateCurrentFields(IViewMap viewMap, int x, int y)
+        {
+            currentViewMap = viewMap;
+            lastCurrentPoint = currentPoint;
+            currentPoint = viewMap.DCtoWC(new System.Drawing.Point(x, y));
+        }
+
+        /// <summary>Looks for what the cursor snaps to at the current point; the search needs the views' object geometry, so nothing is found.</summary>
+        protected void UpdateSnapInfo()
+        {
+            snapInfo.Clear();
+        }
 
         public Document Document { get { return document; } }
         public BFoil Foil { get { return foil; } set { foil = value; } }
@@ -197,9 +227,9 @@ namespace Brivelin.CyCore.Tools
         {
             if (m_points.Count == 0 || startViewMap == null)
             {
-                startViewMap = viewMap as IViewMapGeo;
+                startViewMap = viewMap;
             }
-            currentViewMap = viewMap as IViewMapGeo;
+            currentViewMap = viewMap;
             lastCurrentPoint = currentPoint;
             currentPoint = point;
             m_points.Add(point);

@@ -71,6 +71,17 @@ namespace Brivelin.CyCore.UndoRedo
             get { return m_redoEntries.Count; }
         }
 
+        public void OpenEntry(UndoType type, string text)
+        {
+            OpenEntry(type, text, null);
+        }
+
+        /// <summary>Opens an entry; the last argument (whether the views are redrawn on closing) needs no work here.</summary>
+        public void OpenEntry(UndoType type, string text, object tag, bool redraw)
+        {
+            OpenEntry(type, text, tag);
+        }
+
         /// <summary>Opens an entry; nested opens add to the outer one.</summary>
         public void OpenEntry(UndoType type, string text, object tag)
         {

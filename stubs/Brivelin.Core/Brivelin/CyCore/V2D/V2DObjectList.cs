@@ -8,6 +8,14 @@ namespace Brivelin.CyCore.V2D
 	/// </summary>
 	public class V2DObjectList : List<V2DObject>
 	{
+		/// <summary>A new list of the same objects.</summary>
+		public V2DObjectCollList Copy()
+		{
+			V2DObjectCollList copy = new V2DObjectCollList();
+			copy.AddRange(this);
+			return copy;
+		}
+
 		/// <summary>
 		/// The box around all objects of the list, or null when none has an extent.
 		/// </summary>

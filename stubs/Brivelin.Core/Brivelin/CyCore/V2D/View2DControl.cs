@@ -30,6 +30,36 @@ namespace Brivelin.CyCore.V2D
 			this.Invalidate();
 		}
 
+		private int updateLocks;
+
+		/// <summary>Raised once the control is shown the first time.</summary>
+		public event System.EventHandler Loaded;
+
+		protected override void OnLoad(System.EventArgs e)
+		{
+			base.OnLoad(e);
+			Loaded?.Invoke(this, e);
+		}
+
+		/// <summary>Shows all objects (the view's extent is the renderer's; the control is drawn anew).</summary>
+		public void ZoomAll()
+		{
+			if (updateLocks == 0)
+				this.Invalidate();
+		}
+
+		public void DisableUpdate()
+		{
+			updateLocks++;
+		}
+
+		/// <summary>Ends a DisableUpdate; the last one redraws the control when redraw is set.</summary>
+		public void EnableUpdate(bool redraw)
+		{
+			if (updateLocks > 0 && --updateLocks == 0 && redraw)
+				this.Invalidate();
+		}
+
 		public void BeginInit() { }
 
 		public void EndInit() { }

@@ -8,7 +8,11 @@ namespace Brivelin.CyGUI.Base
     /// <summary>A page of a properties dialog that shows and edits one data object.</summary>
     public class CyUserDialogPage : UserControl
     {
-        public CyDialogData Data { get; private set; }
+        /// <summary>The data the page shows and edits (dialog data, or an object's properties).</summary>
+        public object Data { get; private set; }
+
+        /// <summary>Set while the page moves data, so that the controls' events do not write back.</summary>
+        protected bool updatingDialogData;
 
         public Image TreeImage { get; set; }
 
@@ -21,7 +25,7 @@ namespace Brivelin.CyGUI.Base
         public event EventHandler NonVisualParamChanged;
 
         /// <summary>The data the page shows and edits.</summary>
-        public void SetDataReference(CyDialogData data)
+        public void SetDataReference(object data)
         {
             Data = data;
         }

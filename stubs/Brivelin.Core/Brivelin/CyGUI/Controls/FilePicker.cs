@@ -22,6 +22,9 @@ namespace Brivelin.CyGUI.Controls
 
         public string Filter { get; set; }
 
+        /// <summary>The registered file type the picker offers.</summary>
+        public Brivelin.CyUtil.IO.CyFileType FileType { get; set; }
+
         public string Path
         {
             get { return txtPath.Text; }

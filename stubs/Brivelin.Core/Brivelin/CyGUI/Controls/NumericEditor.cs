@@ -38,6 +38,9 @@ namespace Brivelin.CyGUI.Controls
 
 		public event EventHandler ValueChanged;
 
+		/// <summary>Raised while the value is being typed (before it is taken).</summary>
+		public event EventHandler ValueChanging;
+
 		public double Value
 		{
 			get { return value; }

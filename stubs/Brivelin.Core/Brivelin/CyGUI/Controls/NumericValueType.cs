@@ -8,6 +8,8 @@ namespace Brivelin.CyGUI.Controls
 	{
 		Default,
 		Length,
-		Millimeter
+		Millimeter,
+		DistanceOrLength = Length,
+		Positive
 	}
 }

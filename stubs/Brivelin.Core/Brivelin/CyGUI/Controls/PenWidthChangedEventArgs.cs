@@ -5,11 +5,11 @@ namespace Brivelin.CyGUI.Controls
 {
     public class PenWidthChangedEventArgs : EventArgs
     {
-        public PenWidthChangedEventArgs(int penWidth)
+        public PenWidthChangedEventArgs(float penWidth)
         {
             PenWidth = penWidth;
         }
 
-        public int PenWidth { get; }
+        public float PenWidth { get; }
     }
 }

@@ -17,10 +17,10 @@ namespace Brivelin.CyGUI.Controls
             SelectedIndex = 0;
         }
 
-        public int PenWidth
+        public float PenWidth
         {
             get { return SelectedItem is int ? (int)SelectedItem : 1; }
-            set { SelectedItem = Math.Max(1, Math.Min(10, value)); }
+            set { SelectedItem = (int)Math.Max(1, Math.Min(10, Math.Round(value))); }
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

@@ -68,6 +68,20 @@ namespace Brivelin.CyGUI.Drawing
 			set { hatchStyle = value; }
 		}
 
+		/// <summary>The file of the image the area is filled with, or null.</summary>
+		public string ImagePath { get; set; }
+
+		/// <summary>Height to width of the fill's image (of ImagePath, else Image); 1 without an image.</summary>
+		public double GetImageAspectRatio()
+		{
+			if (!string.IsNullOrEmpty(ImagePath) && System.IO.File.Exists(ImagePath))
+			{
+				using (Image file = Image.FromFile(ImagePath))
+					return file.Width > 0 ? (double)file.Height / file.Width : 1.0;
+			}
+			return image != null && image.Width > 0 ? (double)image.Height / image.Width : 1.0;
+		}
+
 		/// <summary>An image drawn instead of the fill (not serialized).</summary>
 		public Image Image
 		{

@@ -7,6 +7,7 @@ namespace Brivelin.CyGUI.Drawing
 	public enum FillStyle
 	{
 		Empty,
+		None = Empty,
 		Solid,
 		Hatch
 	}

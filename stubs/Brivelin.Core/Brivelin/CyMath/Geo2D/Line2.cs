@@ -57,6 +57,17 @@ namespace Brivelin.CyMath.Geo2D
 		/// The line the distance beside this one: positive to the right of the direction p1 to p2,
 		/// negative to the left.
 		/// </summary>
+		/// <summary>Whether the point lies left of the line's direction.</summary>
+		public bool OnLeftSide(Vector2 point) { return point.OnLeftSide(p1, p2); }
+
+		/// <summary>Lengthens the line by the given lengths at its start and its end.</summary>
+		public void Extend(double atStart, double atEnd)
+		{
+			Vector2 direction = Direction;
+			p1 = p1 - direction * atStart;
+			p2 = p2 + direction * atEnd;
+		}
+
 		public Line2 CreateParallel(double distance)
 		{
 			Vector2 d = Direction;

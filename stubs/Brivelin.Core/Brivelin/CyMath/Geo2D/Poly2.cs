@@ -173,6 +173,57 @@ namespace Brivelin.CyMath.Geo2D
 
 		public BBox2 GetBBox() { return new BBox2(points); }
 
+		public Vector2 FirstPoint { get { return points[0]; } }
+
+		public Vector2 LastPoint { get { return points[points.Count - 1]; } }
+
+		/// <summary>The edges in order (the closing edge too for a closed polygon).</summary>
+		public Line2List GetEdges()
+		{
+			Line2List edges = new Line2List();
+			int count = closed ? points.Count : points.Count - 1;
+			for (int i = 0; i < count; i++)
+				edges.Add(GetEdge(i));
+			return edges;
+		}
+
+		/// <summary>
+		/// Moves every edge parallel by the distance (to the side CreateParallel moves a line to);
+		/// each point becomes the intersection of its two moved edges. False when it cannot be done.
+		/// </summary>
+		public bool MoveEdgesParallel(double distance)
+		{
+			if (points.Count < 2)
+				return false;
+			Line2List edges = GetEdges();
+			Line2List moved = new Line2List();
+			foreach (Line2 edge in edges)
+			{
+				if (edge.Length < Util.Epsilon)
+					return false;
+				moved.Add(edge.CreateParallel(distance));
+			}
+			int n = points.Count;
+			Vector2[] result = new Vector2[n];
+			for (int i = 0; i < n; i++)
+			{
+				Line2 before = i > 0 ? moved[i - 1] : (closed ? moved[moved.Count - 1] : null);
+				Line2 after = i < moved.Count ? moved[i] : null;
+				if (before == null)
+					result[i] = after.p1;
+				else if (after == null)
+					result[i] = before.p2;
+				else
+				{
+					IntersectionResult hit = before.Intersection(after);
+					result[i] = hit.Intersection2 != null ? hit.Intersection2 : after.p1;
+				}
+			}
+			points.Clear();
+			points.AddRange(result);
+			return true;
+		}
+
 		public Line2 GetEdge(int index) { return new Line2(points[index], points[(index + 1) % points.Count]); }
 
 		public void Translate(double dx, double dy)

@@ -17,6 +17,29 @@ namespace Brivelin.CyMath.Geo3D
             Normal = normal;
         }
 
+        /// <summary>
+        /// Points along the arc from start to end (segments of them), in the plane normal to z
+        /// (the plane the 2D views draw in); reversed runs from the end to the start.
+        /// </summary>
+        public Poly3 Discretize(bool reversed, int segments)
+        {
+            if (segments < 1)
+                segments = 1;
+            double start = Math.Atan2((StartPoint.y - Center.y) / RadiusY, (StartPoint.x - Center.x) / RadiusX);
+            double end = Math.Atan2((EndPoint.y - Center.y) / RadiusY, (EndPoint.x - Center.x) / RadiusX);
+            if (end <= start)
+                end += 2.0 * Math.PI;
+            Poly3 poly = new Poly3();
+            for (int i = 0; i <= segments; i++)
+            {
+                double angle = start + (end - start) * i / segments;
+                poly.Points.Add(new Vector3(Center.x + RadiusX * Math.Cos(angle), Center.y + RadiusY * Math.Sin(angle), Center.z));
+            }
+            if (reversed)
+                poly.Points.Reverse();
+            return poly;
+        }
+
         public Vector3 Center { get; set; }
         public double RadiusX { get; set; }
         public double RadiusY { get; set; }

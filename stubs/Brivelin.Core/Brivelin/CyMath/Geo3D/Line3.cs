@@ -76,6 +76,18 @@ namespace Brivelin.CyMath.Geo3D
 		/// <summary>The point p1 + lambda (p2 - p1).</summary>
 		public Vector3 CreateCollinearPointEx(double lambda) { return p1 + (p2 - p1) * lambda; }
 
+		public void SwapPoints() { Revert(); }
+
+		/// <summary>The foot of the perpendicular from the point onto the (infinite) line.</summary>
+		public Vector3 PerpendicularPoint(Vector3 point)
+		{
+			Vector3 d = p2 - p1;
+			double lengthSquared = d.LengthSquared;
+			if (lengthSquared < Util.Epsilon)
+				return new Vector3(p1);
+			return p1 + d * (Vector3.DotProduct(point - p1, d) / lengthSquared);
+		}
+
 		public void Revert()
 		{
 			Vector3 p = p1;

@@ -19,6 +19,21 @@ namespace Brivelin.CyMath.Geo3D
 
 		public Poly3() { }
 
+		public Poly3(int capacity) { }
+
+		public Vector3 FirstPoint { get { return points[0]; } }
+
+		public Vector3 LastPoint { get { return points[points.Count - 1]; } }
+
+		/// <summary>Takes the points and closedness of another polygon.</summary>
+		public void CopyValuesFrom(Poly3 source)
+		{
+			points.Clear();
+			foreach (Vector3 p in source.points)
+				points.Add(new Vector3(p));
+			closed = source.closed;
+		}
+
 		public Poly3(IEnumerable<Vector3> points)
 		{
 			foreach (Vector3 p in points)

@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>Constraints (guides, angles) that move a tool's point.</summary>
+    public class ToolConstraintStack
+    {
+        /// <summary>Moves the point onto the constraints; constraints need the drawing aids of the views, so the point stays.</summary>
+        public void ConstrainPoint(Tool tool, ref Vector3 point)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyMath.Geo2D
+{
+    /// <summary>Intersections in the plane.</summary>
+    public static class Intersection2
+    {
+        /// <summary>The result of intersecting two lines.</summary>
+        public class LineIntersection
+        {
+            public bool Hit { get; set; }
+            public Vector2 IntersectionPoint { get; set; }
+        }
+
+        /// <summary>The intersection of the infinite lines through a1-a2 and b1-b2 (no hit for parallel lines).</summary>
+        public static LineIntersection IntersectionTwoLines(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2)
+        {
+            IntersectionResult result = new Line2(a1, a2).Intersection(new Line2(b1, b2));
+            return new LineIntersection { Hit = result.IsIntersecting, IntersectionPoint = result.Intersection2 };
+        }
+    }
+}
