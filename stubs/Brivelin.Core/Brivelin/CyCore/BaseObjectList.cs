@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Collections;
 using System;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyUtil.Collections;
 
 namespace Brivelin.CyCore
