@@ -50,5 +50,40 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.IsType<LineTool>(document.ToolStack.Peek());
             Application.DocManager.CloseDocument(document);
         }
+
+        [Fact]
+        public void ShapeToolsFollowTheirRules()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            var viewMap = (ViewMap)view.ViewMap;
+
+            // A polygon is complete when a point meets its first one; it is stored closed.
+            m_program.Click(ResourceHelper.GetGuid("PolygonHow1").ToString());
+            foreach (var point in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 3, 0), new Vector3(0, 0, 0) })
+            {
+                viewMap.HandPoint(point);
+            }
+            BasePoly poly = view.ActiveFoil.BaseObjectList.OfType<BasePoly>().Single();
+            Assert.True(poly.Polygon.Closed);
+            Assert.Equal(3, poly.Polygon.PointCount);
+
+            // A rectangle from two opposite corners has the corners between them; a rectangle
+            // without extent is refused with a message and nothing is inserted.
+            m_program.Click(ResourceHelper.GetGuid("RectHow1").ToString());
+            viewMap.HandPoint(new Vector3(1, 1, 0));
+            viewMap.HandPoint(new Vector3(3, 2, 0));
+            BaseRect rect = view.ActiveFoil.BaseObjectList.OfType<BaseRect>().Single();
+            Assert.Equal(2.0, rect.Corners[0].GetDistanceTo(rect.Corners[3]), 6);
+            Assert.Equal(1.0, rect.Corners[0].GetDistanceTo(rect.Corners[1]), 6);
+            var shown = Dialogs.Answer(() =>
+            {
+                viewMap.HandPoint(new Vector3(5, 5, 0));
+                viewMap.HandPoint(new Vector3(5, 7, 0));
+            }, f => System.Windows.Forms.DialogResult.OK);
+            Assert.Single(shown);
+            Assert.Single(view.ActiveFoil.BaseObjectList.OfType<BaseRect>());
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }
