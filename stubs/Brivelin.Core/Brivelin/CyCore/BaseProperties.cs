@@ -7,6 +7,30 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BaseProperties
     {
+        public BaseProperties()
+        {
+        }
+
+        /// <summary>Default properties of an object type and sub type (registered with the application).</summary>
+        public BaseProperties(Type objectType, int objectSubType)
+        {
+            ObjectType = objectType;
+            ObjectSubType = objectSubType;
+        }
+
+        public Type ObjectType { get; }
+
+        /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
+        public static event AddDialogPagesEventHandler AddingDialogPages;
+
+        /// <summary>Asks the plug-ins for the pages of these properties.</summary>
+        public void AddDialogPages(AddDialogPagesEventArgs args)
+        {
+            AddingDialogPages?.Invoke(this, args);
+        }
+
+        public int ObjectSubType { get; }
+
         public string ObjectName { get; set; }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
 
 namespace Brivelin.CyCore.Tools
 {

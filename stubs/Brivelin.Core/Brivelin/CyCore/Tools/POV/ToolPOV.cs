@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
 using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyMath;
 
