@@ -27,7 +27,7 @@ namespace Brivelin.ZenlaFen
             new[] { "EditMenu", "P", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties" },
             new[] { "ViewMenu", "P", "ZoomMenu", "RefreshView", "New2DView", "New3DView", "FullscreenWalkthrough", "Adjust3DView", "StatusBar", "ToolTips", "ViewToolbars", "UserInterface", "Language" },
             new[] { "ZoomMenu", "P", "ZoomRect", "ZoomIn", "ZoomOut", "ZoomAll" },
-            new[] { "UserInterface", "P", "UIRibbon", "UIToolbars" },
+            new[] { "UserInterface", "P", "UIRibbon", "UIToolBars" },
             new[] { "Settings", "P", "CommonSettings", "AppSettings", "VisuSettings" },
             new[] { "OutputMenu", "P", "2DFormats", "3DOutput", "BatchOutput", "CNC", "Reports" },
             new[] { "2DFormats", "P" }, new[] { "BatchOutput", "P" }, new[] { "CNC", "P" },
@@ -47,7 +47,7 @@ namespace Brivelin.ZenlaFen
             new[] { "BackgroundMode", "P", "BackColor", "BackPic", "BackPicTile", "BackPicCenter", "BackPicEnvironment", "BackGradient" },
             new[] { "MRUFiles", "L" },
             new[] { "ViewPointCombo", "C" },
-            new[] { "StatusBar", "S" }, new[] { "ToolTips", "S" }, new[] { "UIRibbon", "S" }, new[] { "UIToolbars", "S" },
+            new[] { "StatusBar", "S" }, new[] { "ToolTips", "S" }, new[] { "UIRibbon", "S" }, new[] { "UIToolBars", "S" },
             new[] { "TabbedMDI", "S" }, new[] { "Grid", "S" }, new[] { "Snap", "S" }, new[] { "SnapOnObjects", "S" },
             new[] { "ShowLineWidth", "S" }, new[] { "ShowGuides", "S" }, new[] { "Select", "S" }, new[] { "SelectHow1", "S" }, new[] { "NewSectionView", "S" },
             new[] { "ViewOrtho", "S" }, new[] { "InternalLights", "S" },
@@ -274,9 +274,19 @@ namespace Brivelin.ZenlaFen
         /// <summary>Document events update the menus, toolbars and title.</summary>
         private void AttachDocViewerEvents()
         {
-            Brivelin.CyCore.Application.DocManager.DocumentCreated += e => UpdateUI();
-            Brivelin.CyCore.Application.DocManager.DocumentClosed += e => UpdateUI();
-            Brivelin.CyCore.Application.DocManager.ActiveDocumentChanged += e => UpdateTitleBar();
+            DocManager docManager = Brivelin.CyCore.Application.DocManager;
+            DocumentEventHandler updateUI = e => UpdateUI();
+            DocumentEventHandler updateTitle = e => UpdateTitleBar();
+            docManager.DocumentCreated += updateUI;
+            docManager.DocumentClosed += updateUI;
+            docManager.ActiveDocumentChanged += updateTitle;
+            // A closed main window no longer follows the documents.
+            Disposed += (s, e) =>
+            {
+                docManager.DocumentCreated -= updateUI;
+                docManager.DocumentClosed -= updateUI;
+                docManager.ActiveDocumentChanged -= updateTitle;
+            };
         }
 
         /// <summary>The library: the catalogue pane and its list view.</summary>

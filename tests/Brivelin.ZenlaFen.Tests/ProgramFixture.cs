@@ -40,6 +40,8 @@ namespace Brivelin.ZenlaFen.Tests
             Application.CollectPlugIns();
             Application.RegisterCoreBaseObjectTypes();
             Application.RegisterCoreBaseProperties();
+            typeof(MDIParent).GetField("m_ribbonDescriptorID", BindingFlags.Static | BindingFlags.NonPublic)
+                              .SetValue(null, Brivelin.CyUtil.Win32.User32Api.RegisterWindowMessage("BriveLinCyViewerInterop"));
             SceneManager.StartupInitialize();
             Application.OnAppInitialized();
 

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.IO;
+using Brivelin.CyUtil.Win32;
+using Brivelin.CyVisu.Public;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.ZenlaFen.Tests
+{
+    [Collection("Program")]
+    public class MiscTests
+    {
+        private readonly ProgramFixture m_program;
+
+        public MiscTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+        }
+
+        [Fact]
+        public void APlugInToolReachesItsHandlerAndAHandlerThatThrowsIsReported()
+        {
+            Document document = m_program.NewDocument();
+            bool clicked = false;
+            var images = new ImageList();
+            images.Images.Add(new System.Drawing.Bitmap(16, 16));
+            var category = new CategoryToolsData(Guid.NewGuid()) { CategoryName = "Test", CategoryAndToolsImageList = images, DocumentRelated = false };
+            var tool = new ToolsData(Guid.NewGuid()) { ToolName = "Works", ToolType = ToolsData.TypeOfTool.Button, SubOrHowTools = new ToolsDataList(), ToolClickHandler = (v, g) => clicked = v != null };
+            var failing = new ToolsData(Guid.NewGuid()) { ToolName = "Fails", ToolType = ToolsData.TypeOfTool.Button, SubOrHowTools = new ToolsDataList(), ToolClickHandler = (v, g) => { throw new InvalidOperationException("broken"); } };
+            category.CategoryTools.Add(tool);
+            category.CategoryTools.Add(failing);
+            Application.PlugInHost.CategoryAddTools(category, ApplicationRibbonTabs.None, null);
+
+            m_program.Click(tool.ToolID.ToString());
+            var shown = Dialogs.Answer(() => m_program.Click(failing.ToolID.ToString()), f => DialogResult.OK);
+
+            Assert.True(clicked);
+            Assert.Single(shown);
+            Assert.True(m_program.Window.Visible);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TheToolbarLayoutIsRestoredAtTheNextStartAndRibbonAndToolbarsSwitch()
+        {
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            manager.Toolbars["Window"].Visible = false;
+            manager.Toolbars["Standard"].DockedRow = 2;
+
+            m_program.ReopenWindow();
+            manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Assert.False(manager.Toolbars["Window"].Visible);
+            Assert.Equal(2, manager.Toolbars["Standard"].DockedRow);
+
+            // Checking a state button clicks it.
+            ((StateButtonTool)m_program.Tool("UIRibbon")).Checked = true;
+            Assert.True(manager.Ribbon.Visible);
+            ((StateButtonTool)m_program.Tool("UIToolBars")).Checked = true;
+            Assert.False(manager.Ribbon.Visible);
+            manager.Toolbars["Window"].Visible = true;
+        }
+
+        [Fact]
+        public void TheLanguageMenuWritesTheSettingAndAsksForARestart()
+        {
+            // The languages offered are the culture folders beside the running executable.
+            string folder = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "en-US");
+            string current = Path.Combine(Path.GetDirectoryName(folder), "fr-FR");
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(current);
+            try
+            {
+                RegistryAccess.SetStringRegistryValue("Language", "fr-FR");
+                m_program.ReopenWindow();
+                var shown = Dialogs.Answer(() => m_program.Click("en-US"), f => DialogResult.OK);
+
+                Assert.Equal("en-US", RegistryAccess.GetStringRegistryValue("Language", null));
+                Assert.Single(shown);
+            }
+            finally
+            {
+                RegistryAccess.RemoveRegistryKey("Language");
+                Directory.Delete(folder);
+                Directory.Delete(current);
+            }
+        }
+
+        [Fact]
+        public void ALibraryObjectHandedOverThroughTheViewerPipeIsPlacedInTheActiveView()
+        {
+            Document document = m_program.NewDocument();
+            BFoil foil = Application.ActiveView.ActiveFoil;
+            string fileName = Path.Combine(m_program.TempFolder, "Lamp.cyg");
+            ISceneNode node = SceneManager.CreateGroupNode();
+            node.NonVisualChunks.Add(new FileChunk(BrivelinChunkIDs.CYG_CHUNK_ID_INFO, new[] { (byte)CygObjectType.MESH_OBJECT }));
+            SceneManager.WriteSceneNode(node, fileName);
+
+            typeof(MDIParent).GetField("m_backgroundData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m_program.Window, fileName);
+            int message = (int)typeof(MDIParent).GetField("m_ribbonDescriptorID", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            User32Api.PostMessage(m_program.Window.Handle, message, 1, 0);
+            System.Windows.Forms.Application.DoEvents();
+            m_program.HandPoint(4, 3);
+
+            var lamp = (BMeshObject)foil.BaseObjectList.Single();
+            Assert.Equal("Lamp", lamp.Name);
+            Assert.Equal(4, lamp.Position.x, 6);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void AFatalErrorSavesTheOpenDocumentsAndShowsTheErrorDialog()
+        {
+            Document document = m_program.NewDocument();
+            m_program.PlaceObject("Desk", 1, 2);
+            Type handlers = typeof(MDIParent).GetNestedType("ActionHandlers", BindingFlags.NonPublic);
+            object handler = Activator.CreateInstance(handlers, true);
+
+            var shown = Dialogs.Answer(() => handlers.GetMethod("OnThreadException").Invoke(handler, new object[] { this, new ThreadExceptionEventArgs(new InvalidOperationException("boom")) }),
+                                       f => DialogResult.OK);
+
+            Assert.Single(shown);
+            Assert.StartsWith("ExceptionDialog", shown[0]);
+            string saved = Directory.GetFiles(Path.GetTempPath(), "Document*.cyc").OrderByDescending(File.GetLastWriteTime).First();
+            Assert.Contains(saved, shown[0]);
+            Application.DocManager.CloseDocument(document);
+        }
+    }
+}
