@@ -15,9 +15,65 @@ using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using Brivelin.CyUtil.Update;
 using Xunit;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.Update.Tests
 {
+    using Brivelin.ZenlaFen.Tests;
+
+    /// <summary>The update menu as the program loaded it, behind the licence check.</summary>
+    [Collection("Program")]
+    public class UpdateMenuTests : IDisposable
+    {
+        private readonly ProgramFixture _program;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "UpdateMenuTests" + Guid.NewGuid().ToString("N"));
+
+        public UpdateMenuTests(ProgramFixture program)
+        {
+            _program = program;
+            _program.EnsureWindow();
+            Directory.CreateDirectory(_folder);
+            UpdateManager.Options.UpdateListLocation = UpdateTests.WriteList(_folder, typeof(Update).Assembly.GetName().Version.ToString());
+        }
+
+        public void Dispose()
+        {
+            UpdateManager.Options.UpdateListLocation = string.Empty;
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void MenuSearchesUpdatesAddOnsPlugInsAndShowsStatusAndNews()
+        {
+            string installed = typeof(Update).Assembly.GetName().Version.ToString();
+            Assert.Contains(Application.PlugIns, p => p is Update);
+            Assert.NotNull(_program.Tool(ResourceHelper.GetGuid("PlugInMenuSearchUpdates").ToString()));
+
+            Assert.Equal(new[] { "Program", typeof(UpdateManager).Assembly.GetName().Version.ToString(), "99.0.0.0", "Newer version available" }, Click("PlugInMenuSearchUpdates").Single());
+            Assert.Equal(new[] { "Add-on", "-", "1.0", "Available" }, Click("PlugInMenuSearchAddOns").Single());
+            Assert.Equal(new[] { "Update plug-in", installed, installed, "Up to date" }, Click("PlugInMenuSearchPlugIns").Single());
+            Assert.Equal(3, Click("PlugInMenuStatus").Count);
+            Assert.Equal(new[] { "New release", "Old news" }, Click("PlugInMenuNews").Select(r => r[1]));
+            Assert.False(UpdateManager.NewsAvailable);
+            Assert.Contains("2026-12-01", File.ReadAllText(Path.Combine(GlobalConfig.UserDataPath, "UserConfig.xml")));
+        }
+
+        /// <summary>
+        /// Runs the entry of the plug-in's menu in the main window as the window does on a click (its
+        /// handler with the entry's id); returns the rows of the dialog it opens.
+        /// </summary>
+        private List<string[]> Click(string entry)
+        {
+            Guid menuID = ResourceHelper.GetGuid("PlugInMenu");
+            object menu = ((System.Collections.IEnumerable)ProgramFixture.Field(_program.Window, "m_MenuAllData")).Cast<object>()
+                .Single(m => (Guid)m.GetType().GetField("menuID").GetValue(m) == menuID);
+            MenuEntry menuEntry = ((System.Collections.IEnumerable)menu.GetType().GetField("toolMenuEntryMap").GetValue(menu)).Cast<object>()
+                .Select(pair => (MenuEntry)pair.GetType().GetProperty("Value").GetValue(pair))
+                .Single(e => e.EntryID == ResourceHelper.GetGuid(entry));
+            return UpdateTests.Rows(() => menuEntry.ClickHandler(Application.ActiveView, menuEntry.EntryID, false));
+        }
+    }
+
     public class UpdateTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "UpdateTests" + Guid.NewGuid().ToString("N"));
@@ -28,36 +84,20 @@ namespace Brivelin.PlugIns.Update.Tests
             Directory.CreateDirectory(_folder);
             // Takes the quit that a main window closed before (Application.Exit) left for the next message loop.
             System.Windows.Forms.Application.DoEvents();
+            _userDataPath = GlobalConfig.UserDataPath;
             GlobalConfig.UserDataPath = _folder;
             VersionResources.FileName = Path.Combine(_folder, "VersionResources.resx");
             UpdateManager.Initialize();
-            UpdateManager.Options.UpdateListLocation = WriteFile("UpdateList.xml",
-                "<UpdateList>" +
-                "<Update name='Brivelin.Core' version='99.0.0.0' text='Program'/>" +
-                "<PlugIn name='Brivelin.PlugIns.Update' version='" + _installed + "' text='Update plug-in'/>" +
-                "<AddOn name='NotInstalledAddOn' version='1.0' text='Add-on'/>" +
-                "<News date='2026-11-30' title='Old news'>a</News><News date='2026-12-01' title='New release'>b</News>" +
-                "</UpdateList>");
+            UpdateManager.Options.UpdateListLocation = WriteList(_folder, _installed);
         }
+
+        private readonly string _userDataPath;
 
         public void Dispose()
         {
+            GlobalConfig.UserDataPath = _userDataPath;
             VersionResources.FileName = null;
             Directory.Delete(_folder, true);
-        }
-
-        [Fact]
-        public void MenuSearchesUpdatesAddOnsPlugInsAndShowsStatusAndNews()
-        {
-            Dictionary<string, MenuEntry> entries = InitializePlugIn();
-
-            Assert.Equal(new[] { "Program", typeof(UpdateManager).Assembly.GetName().Version.ToString(), "99.0.0.0", "Newer version available" }, Click(entries["strPlugInMenuSearchUpdates"]).Single());
-            Assert.Equal(new[] { "Add-on", "-", "1.0", "Available" }, Click(entries["strPlugInMenuSearchAddOns"]).Single());
-            Assert.Equal(new[] { "Update plug-in", _installed, _installed, "Up to date" }, Click(entries["strPlugInMenuSearchPlugIns"]).Single());
-            Assert.Equal(3, Click(entries["strPlugInMenuStatus"]).Count);
-            Assert.Equal(new[] { "New release", "Old news" }, Click(entries["strPlugInMenuNews"]).Select(r => r[1]));
-            Assert.False(UpdateManager.NewsAvailable);
-            Assert.Contains("2026-12-01", File.ReadAllText(Path.Combine(_folder, "UserConfig.xml")));
         }
 
         [Fact]
@@ -106,6 +146,20 @@ namespace Brivelin.PlugIns.Update.Tests
             Assert.False(UpdateManager.CheckForUpdates(true));
         }
 
+        /// <summary>An update list with a newer program, the installed plug-in's own version, an add-on not installed and two news.</summary>
+        internal static string WriteList(string folder, string installed)
+        {
+            string path = Path.Combine(folder, "UpdateList.xml");
+            File.WriteAllText(path,
+                "<UpdateList>" +
+                "<Update name='Brivelin.Core' version='99.0.0.0' text='Program'/>" +
+                "<PlugIn name='Brivelin.PlugIns.Update' version='" + installed + "' text='Update plug-in'/>" +
+                "<AddOn name='NotInstalledAddOn' version='1.0' text='Add-on'/>" +
+                "<News date='2026-11-30' title='Old news'>a</News><News date='2026-12-01' title='New release'>b</News>" +
+                "</UpdateList>");
+            return path;
+        }
+
         private string WriteFile(string name, string text)
         {
             string path = Path.Combine(_folder, name);
@@ -121,8 +175,8 @@ namespace Brivelin.PlugIns.Update.Tests
             return host.Entries.ToDictionary(e => e.Text);
         }
 
-        /// <summary>Clicks the entry and answers the dialog it opens; returns the dialog's rows.</summary>
-        private static List<string[]> Click(MenuEntry entry)
+        /// <summary>Runs the action and answers the dialog it opens; returns the dialog's rows.</summary>
+        internal static List<string[]> Rows(Action action)
         {
             var rows = new List<string[]>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -137,8 +191,14 @@ namespace Brivelin.PlugIns.Update.Tests
                 dialog.DialogResult = DialogResult.OK;
             };
             timer.Start();
-            entry.ClickHandler(null, entry.EntryID, false);
-            timer.Dispose();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
             return rows;
         }
 
