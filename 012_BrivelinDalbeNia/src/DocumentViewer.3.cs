@@ -279,7 +279,7 @@ namespace Brivelin.DalbeNia
                     else if (node.Tag is BFoilShell)
                     {
 
-                        // The fore colour equal to ab marks the shell as current; only then does
+                        // The fore colour equal to _selectionForeColor marks the shell as current; only then does
                         // the first checked building take over as current, and the highlight moves
                         // from the shell to that building.
                         if (node.Override.NodeAppearance.ForeColor == _selectionForeColor)

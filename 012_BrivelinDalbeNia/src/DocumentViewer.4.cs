@@ -80,7 +80,7 @@ namespace Brivelin.DalbeNia
 					}
 				}
 				// A view node sits under a category node or straight under the document node; the
-				// document node is passed to cf either way.
+				// document node is passed to ClearHighlights either way.
 				if ((node.Parent as UltraTreeNode).Tag is ViewCategory)
 				{
 					ClearHighlights(node.Parent.Parent as UltraTreeNode);
@@ -130,7 +130,7 @@ namespace Brivelin.DalbeNia
 		}
 		/// <summary>
 		/// Activates the object on a node: a document, view, building, story, foil or apartment.
-		/// Each branch ends by passing the document node to cg.
+		/// Each branch ends by passing the document node to HighlightActiveItems.
 		/// </summary>
 		void SetActive(UltraTreeNode node)
 		{
@@ -391,7 +391,7 @@ namespace Brivelin.DalbeNia
 		void BuildingSort(UltraTreeNode node, bool ascending)
 		{
 			UltraTreeNode parent = node.Parent;
-			// The key is saved before the sort because co rebuilds the nodes, so the old node
+			// The key is saved before the sort because UpdateDocumentNode rebuilds the nodes, so the old node
 			// object no longer lives in the tree. The node found by key is used without a null
 			// check.
 			string key = node.Key;

@@ -21,9 +21,9 @@ namespace Brivelin.DalbeNia
             {
                 return;
             }
-            // A call made while w is already true only resets w to false and returns, so two calls
-            // in a row do the work once. The first call raises w and runs on. Any later exit that
-            // does not clear w leaves the next call as the one that gets skipped.
+            // A call made while isPopulatingDocument is already true only resets isPopulatingDocument to false and returns, so two calls
+            // in a row do the work once. The first call raises isPopulatingDocument and runs on. Any later exit that
+            // does not clear isPopulatingDocument leaves the next call as the one that gets skipped.
             if (!this.isPopulatingDocument)
             {
                 this.isPopulatingDocument = true;
@@ -73,7 +73,7 @@ namespace Brivelin.DalbeNia
                 {
                     BBuilding building2 = ultraTreeNode.Tag as BBuilding;
                     // Anything not Unchecked counts, so an Indeterminate building node also
-                    // matches. Only the first such building is passed to cz before the highlights
+                    // matches. Only the first such building is passed to ActivateBuilding before the highlights
                     // are rebuilt.
                     if (building2 != null && building2 != building && ultraTreeNode.CheckedState != CheckState.Unchecked)
                     {
@@ -138,7 +138,7 @@ namespace Brivelin.DalbeNia
         
         private void UpdateCheckStates(ViewMan requestedViewMan, UltraTreeNode documentNode)
         {
-            // w is raised for the whole update and cleared only at the normal end. The early
+            // isPopulatingDocument is raised for the whole update and cleared only at the normal end. The early
             // returns below leave it true, which makes the next EnsureCurrentItemsShown call
             // return at once.
             this.isPopulatingDocument = true;
@@ -218,9 +218,9 @@ namespace Brivelin.DalbeNia
                     {
                         ultraTreeNode.CheckedState = CheckState.Checked;
                     }
-                    // A checked foil shell whose fore color equals ab sets flag. The loop stops at
+                    // A checked foil shell whose fore color equals _selectionForeColor sets flag. The loop stops at
                     // the first such shell. While flag is true, no building, story or layer below
-                    // gets dc(..., true) in the main loop.
+                    // gets EnableNode(..., true) in the main loop.
                     if (ultraTreeNode.CheckedState == CheckState.Checked && ultraTreeNode.Override.NodeAppearance.ForeColor == DocumentViewer._selectionForeColor)
                     {
                         flag = true;
@@ -273,7 +273,7 @@ namespace Brivelin.DalbeNia
                             {
                                 // A story is highlighted only when no flagged foil shell was
                                 // found, its building is the current one, and the story is the
-                                // chosen one. The chosen story is cx when that is non-null,
+                                // chosen one. The chosen story is GetCurrentStory when that is non-null,
                                 // otherwise the building's CurrentStory.
                                 EnableNode(ultraTreeNode3, !flag && flag3 && flag6);
                                 ultraTreeNode3.CheckedState = CheckState.Unchecked;
@@ -290,7 +290,7 @@ namespace Brivelin.DalbeNia
                                 BFoil foil = ultraTreeNode4.Tag as BFoil;
                                 if (foil != null)
                                 {
-                                    // Outside the y state, a layer that ct reports as not shown is
+                                    // Outside the isUpdatingVisiblity state, a layer that IsFoilVisible reports as not shown is
                                     // unchecked. If that layer is its story's current layer, flag9
                                     // is set so the replacement search below runs.
                                     bool flag10 = foil == story2.CurrentFoil;
@@ -325,7 +325,7 @@ namespace Brivelin.DalbeNia
                                 }
                             }
                             // The current layer was turned off above, so the first other layer in
-                            // this story that is still checked is passed to cy and highlighted.
+                            // this story that is still checked is passed to ActivateFoil and highlighted.
                             // The continue then skips the fallback below, which would otherwise
                             // highlight the hidden current layer again.
                             if (flag9)
@@ -359,8 +359,8 @@ namespace Brivelin.DalbeNia
                             }
                         }
                     }
-                    // When no story of this building is checked, the story equal to cx is
-                    // highlighted and then passed to db. This happens only for the current
+                    // When no story of this building is checked, the story equal to GetCurrentStory is
+                    // highlighted and then passed to DisableNode. This happens only for the current
                     // building.
                     if (!flag5)
                     {
@@ -397,7 +397,7 @@ namespace Brivelin.DalbeNia
         
         private void ClearHighlights(UltraTreeNode node)
         {
-            // A null node means every root in l. Otherwise children are cleared before the node
+            // A null node means every root in _documentTree. Otherwise children are cleared before the node
             // itself, over the whole subtree.
             if (node == null)
             {
@@ -521,7 +521,7 @@ namespace Brivelin.DalbeNia
                             if (story != null)
                             {
                                 // When the current building is checked, its CurrentStory is
-                                // overwritten with cx when cx is non-null, before cz runs.
+                                // overwritten with GetCurrentStory when GetCurrentStory is non-null, before ActivateBuilding runs.
                                 building2.CurrentStory = story;
                             }
                             this.ActivateBuilding(building2);
@@ -535,7 +535,7 @@ namespace Brivelin.DalbeNia
                         EnableNode(ultraTreeNode2, false);
                     }
                     // The chosen story falls back to the building's CurrentStory only for the
-                    // current building. Other buildings keep cx, which may be null.
+                    // current building. Other buildings keep GetCurrentStory, which may be null.
                     if (flag3 && story == null)
                     {
                         story = building2.CurrentStory;
@@ -549,7 +549,7 @@ namespace Brivelin.DalbeNia
                             bool flag5 = ultraTreeNode3.CheckedState == CheckState.Checked;
                             bool flag6 = story2 == story;
                             // flag7 always equals flag2. A story's children are highlighted only
-                            // when their building node is checked; otherwise they go to db.
+                            // when their building node is checked; otherwise they go to DisableNode.
                             bool flag7 = flag2;
                             if (flag2)
                             {
@@ -604,9 +604,9 @@ namespace Brivelin.DalbeNia
                             {
                                 DisableNode(ultraTreeNode3);
                             }
-                            // In the y state, a story whose layers are all unchecked gets the
+                            // In the isUpdatingVisiblity state, a story whose layers are all unchecked gets the
                             // current layer of the building's current story checked and passed to
-                            // bb. This runs for each such story node and always targets the
+                            // ChangedCheckFoil. This runs for each such story node and always targets the
                             // current story, not the story being visited.
                             if (this.isUpdatingVisiblity && !flag8)
                             {
@@ -619,8 +619,8 @@ namespace Brivelin.DalbeNia
                             }
                         }
                     }
-                    // In the y state, a building with no checked story gets its current story node
-                    // checked. dc is called with false before the check and with true after it.
+                    // In the isUpdatingVisiblity state, a building with no checked story gets its current story node
+                    // checked. EnableNode is called with false before the check and with true after it.
                     if (this.isUpdatingVisiblity && !flag4)
                     {
                         UltraTreeNode ultraTreeNode5 = FindNode(ultraTreeNode2, building2.CurrentStory);

@@ -293,7 +293,7 @@ namespace Brivelin.DalbeNia
 
 		/// <summary>
 		/// Rebuilds a document's subtree in this order: buildings, terrain or shell layers, then
-		/// views. Categories come first, then views that belong to no category. The flag w is held
+		/// views. Categories come first, then views that belong to no category. The flag isPopulatingDocument is held
 		/// true for the whole rebuild and cleared before EndUpdate.
 		/// </summary>
 		private void UpdateDocumentNode( Document doc, UltraTreeNode t )
