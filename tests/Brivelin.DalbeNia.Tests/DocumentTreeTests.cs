@@ -103,10 +103,18 @@ namespace Brivelin.DalbeNia.Tests
             Command(Node(building), "NewApartment", Ok);
             Assert.Single(building.Apartments);
 
+            Command(Node(building), "NewStoryBelow", Ok);
+            Assert.Equal(-building.Stories[1].Height, building.Stories[0].Level);
+            Command(Node(building), "Properties", dialog => { dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject = building.Props; building.Props.ObjectName = "House"; Ok(dialog); });
+            Assert.Equal("House", Node(building).Text);
+            Command(Node(building), "BuildingMoveDown");
+            Assert.Same(building, environment.Buildings[1]);
+            upper = building.Stories[2];
             Command(Node(upper), "SetCurrent");
             Assert.Same(upper, building.CurrentStory);
             Command(Node(upper), "Delete");
-            Assert.Single(building.Stories);
+            Assert.DoesNotContain(upper, building.Stories);
+            Assert.Equal(2, building.Stories.Count);
 
             UltraTreeNode viewsNode = Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList);
             Command(viewsNode, "NewCategory", dialog => { dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans"; Ok(dialog); });
@@ -118,6 +126,9 @@ namespace Brivelin.DalbeNia.Tests
             Command(Node(view), "RemoveFromCategory");
             Assert.Empty(plans.ViewGuidList);
 
+            Application.DocManager.New2DView();
+            Command(Node(document.Views[1]), "CloseView");
+            Assert.Single(document.Views);
             Command(_tree.Nodes[0], "CloseDocument", dialog => dialog.DialogResult = DialogResult.No);
             Assert.Empty(Application.DocList);
             Assert.Empty(_tree.Nodes);
