@@ -38,7 +38,7 @@ namespace Brivelin.PlugIns.Update.Tests
 
         public void Dispose()
         {
-            UpdateManager.Options.UpdateListLocation = string.Empty;
+            UpdateTests.ForgetList(_folder);
             Directory.Delete(_folder, true);
         }
 
@@ -93,8 +93,19 @@ namespace Brivelin.PlugIns.Update.Tests
 
         private readonly string _userDataPath;
 
+        /// <summary>Reads an empty list, so that no news or updates of a test stay for the next program start.</summary>
+        internal static void ForgetList(string folder)
+        {
+            string path = Path.Combine(folder, "Empty.xml");
+            File.WriteAllText(path, "<UpdateList/>");
+            UpdateManager.Options.UpdateListLocation = path;
+            UpdateManager.CheckForUpdates(true);
+            UpdateManager.Options.UpdateListLocation = string.Empty;
+        }
+
         public void Dispose()
         {
+            ForgetList(_folder);
             GlobalConfig.UserDataPath = _userDataPath;
             VersionResources.FileName = null;
             Directory.Delete(_folder, true);
