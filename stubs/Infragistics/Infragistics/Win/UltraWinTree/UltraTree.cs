@@ -79,6 +79,14 @@ namespace Infragistics.Win.UltraWinTree
       return found.Length > 0 ? found[0] as UltraTreeNode : null;
     }
 
+    /// <summary>Ends an update; the tree is drawn anew, at once when immediate is set.</summary>
+    public void EndUpdate(bool immediate)
+    {
+      EndUpdate();
+      if (immediate)
+        Refresh();
+    }
+
     public void BeginInit()
     {
     }
