@@ -17,6 +17,9 @@ namespace Brivelin.CyUtil.Configuration
 		private const string CategoryElement = "Category";
 		private const string OptionElement = "Option";
 
+		/// <summary>The separator of the folders of a path.</summary>
+		public static readonly string DefaultPathSeparator = System.IO.Path.DirectorySeparatorChar.ToString();
+
 		private CyConfigBase configuration;
 		private string path;
 

@@ -10,7 +10,9 @@ namespace Brivelin.CyVisu.Public
 	{
 		string Name { get; set; }
 		object Tag { get; set; }
-		ISceneNode Parent { get; }
+		/// <summary>Setting it moves the node from its parent's children to the new parent's.</summary>
+		ISceneNode Parent { get; set; }
+		ISceneNode Root { get; }
 		int ChildCount { get; }
 		ISceneNode GetChild(int index);
 		void AddChild(ISceneNode child);
@@ -18,6 +20,10 @@ namespace Brivelin.CyVisu.Public
 		bool IsInternal { get; set; }
 		bool Visible { get; set; }
 		bool IsSelected { get; set; }
+		/// <summary>The same flag as IsSelected.</summary>
+		bool Selected { get; set; }
+		bool Selectable { get; set; }
+		IMaterial Material { get; set; }
 		bool IsTransparent { get; set; }
 		bool IsHighlighted { get; set; }
 		bool IsCustomized { get; set; }
@@ -36,6 +42,10 @@ namespace Brivelin.CyVisu.Public
 		bool HasSnapPoints { get; }
 		IList<Vector3> SnapPoints { get; }
 		IDisplayList DisplayList { get; }
+		/// <summary>A copy of the node and its children, without a parent.</summary>
+		ISceneNode Clone(bool withMaterials, bool withInternals);
+		/// <summary>Adds the node and its descendants that are lights to the list.</summary>
+		void ExtractLights(ISceneNodeList lights);
 		bool GetRayIntersection(Ray r, ref ISceneNode node, Vector3 pos, Vector3 nrm, Vector2 tex, out int face);
 	}
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyVisu.Public
 {
 	/// <summary>A list of <see cref="ISceneNode"/>.</summary>
-	public interface ISceneNodeList : IList<ISceneNode>
+	public interface ISceneNodeList : IList<ISceneNode>, ISceneNodeCollection
 	{
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Drawing;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -115,6 +116,15 @@ namespace Brivelin.CyVisu.Public
 				Logging.Log(typeof(SceneManager), "WriteSceneNode", ex, LoggingType.Exception);
 				return false;
 			}
+		}
+
+		/// <summary>The image file as a texture; null when there is no such file.</summary>
+		public static ITexture LoadTexture(string filename)
+		{
+			if (string.IsNullOrEmpty(filename) || !File.Exists(filename))
+				return null;
+			using (Image image = Image.FromFile(filename))
+				return new Texture(new Bitmap(image));
 		}
 
 		/// <summary>Reads a node written by <see cref="WriteSceneNode(ISceneNode, string)"/>; null when it cannot.</summary>

@@ -41,7 +41,28 @@ namespace Brivelin.CyVisu.SceneGraph
 
 		public string Name { get; set; }
 		public object Tag { get; set; }
-		public ISceneNode Parent { get { return parent; } }
+		public ISceneNode Parent
+		{
+			get { return parent; }
+			set
+			{
+				if (parent == value)
+					return;
+				if (parent != null)
+					parent.RemoveChild(this);
+				if (value != null)
+					value.AddChild(this);
+			}
+		}
+
+		public ISceneNode Root
+		{
+			get { return parent == null ? this : parent.Root; }
+		}
+
+		public virtual IMaterial Material { get; set; }
+		public bool Selectable { get; set; }
+		public bool Selected { get { return IsSelected; } set { IsSelected = value; } }
 		public bool IsInternal { get; set; }
 		public bool Visible { get; set; }
 		public bool IsSelected { get; set; }
@@ -75,6 +96,35 @@ namespace Brivelin.CyVisu.SceneGraph
 					node.parent = null;
 				RaiseBoundsChanged();
 			}
+		}
+
+		/// <summary>A serialised copy of the node and its children; the stand-in copies everything whatever the flags.</summary>
+		public ISceneNode Clone(bool withMaterials, bool withInternals)
+		{
+			ISceneNode oldParent = parent;
+			parent = null;
+			try
+			{
+				using (var stream = new System.IO.MemoryStream())
+				{
+					var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+					formatter.Serialize(stream, this);
+					stream.Position = 0;
+					return (ISceneNode)formatter.Deserialize(stream);
+				}
+			}
+			finally
+			{
+				parent = oldParent;
+			}
+		}
+
+		public void ExtractLights(ISceneNodeList lights)
+		{
+			if (this is ILightNode)
+				lights.Add(this);
+			foreach (ISceneNode child in children)
+				child.ExtractLights(lights);
 		}
 
 		public Transform3D LocalTransform { get { return localTransform; } }
