@@ -71,6 +71,7 @@ namespace Brivelin.DalbeNia.Tests
 
         public Document Document { get; private set; }
         public IViewMap ViewMap { get; set; }
+        public bool IsGraphicView { get { return true; } }
         public Guid ViewGuid { get; } = Guid.NewGuid();
         public string ViewName { get; set; }
         public FoilMap FoilMap { get { return new FoilMap(this); } }

@@ -9,6 +9,14 @@ namespace Brivelin.CyAEC
     {
         public static bool IsInitialized { get; private set; }
 
+        private static readonly BaseObjectCategoryList subtractionElements = new BaseObjectCategoryList();
+
+        /// <summary>The categories of the object types that cut openings into others.</summary>
+        public static BaseObjectCategoryList SubtractionElements
+        {
+            get { return subtractionElements; }
+        }
+
         public static void Initialize()
         {
             IsInitialized = true;

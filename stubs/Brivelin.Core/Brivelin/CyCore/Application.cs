@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyPlugIn;
 using Brivelin.CyUtil;
@@ -126,6 +127,12 @@ namespace Brivelin.CyCore
         public static ICollection<ObjectTypeRegistration> BaseObjectTypes
         {
             get { return s_objectTypes.Values; }
+        }
+
+        /// <summary>The registered default properties that are BaseProperties.</summary>
+        public static BasePropertiesCollList BaseProps
+        {
+            get { return new BasePropertiesCollList(s_baseProperties.OfType<BaseProperties>()); }
         }
 
         /// <summary>The default properties objects registered by the core and the plug-ins.</summary>

@@ -10,6 +10,9 @@ namespace Brivelin.CyCore
 
         IViewMap ViewMap { get; }
 
+        /// <summary>Whether the view draws the model (2D or 3D), not a list or a report.</summary>
+        bool IsGraphicView { get; }
+
         Guid ViewGuid { get; }
 
         string ViewName { get; set; }

@@ -15,6 +15,48 @@ namespace Brivelin.CyCore
             grid.BringToFront();
         }
 
+        /// <summary>
+        /// The dialog of the pages that the plug-ins add for the properties: each page is filled
+        /// from them, and on OK writes its values back.
+        /// </summary>
+        public static DialogResult ShowPages(IWin32Window owner, BaseProperties properties, string title)
+        {
+            using (var dialog = new CyDialog())
+            {
+                dialog.Text = title;
+                var container = new CyDialogPageContainer();
+                BaseProperties.OnAddingDialogPages(properties, new AddDialogPagesEventArgs(dialog, container, null));
+                var pages = new System.Collections.Generic.List<CyUserDialogPage>();
+                var tabs = new TabControl { Dock = DockStyle.Fill };
+                AddPages(tabs, container.PageNodes, pages);
+                dialog.Controls.Add(tabs);
+                tabs.BringToFront();
+                foreach (CyUserDialogPage page in pages)
+                    page.UpdateData(false);
+                dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
+                {
+                    if (e.Result == DialogResult.OK)
+                        foreach (CyUserDialogPage page in pages)
+                            page.UpdateData(true);
+                };
+                return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+            }
+        }
+
+        private static void AddPages(TabControl tabs, CyPageNodeCollection nodes, System.Collections.Generic.List<CyUserDialogPage> pages)
+        {
+            foreach (CyPageNode node in nodes)
+            {
+                var tab = new TabPage(node.Text);
+                node.Dock = DockStyle.Fill;
+                tab.Controls.Add(node);
+                tabs.TabPages.Add(tab);
+                if (node is CyUserDialogPage)
+                    pages.Add((CyUserDialogPage)node);
+                AddPages(tabs, node.PageNodes, pages);
+            }
+        }
+
         public static DialogResult Show(object properties, string title)
         {
             using (var dialog = new PropertiesDialog(properties, title))

@@ -10,5 +10,10 @@ namespace Brivelin.CyCore
 
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
+
+        protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
+        {
+            return new ViewMap2D(view, this);
+        }
     }
 }

@@ -8,6 +8,8 @@ namespace Brivelin.CyCore
     public enum ViewManEnableToggleFlags
     {
         All = 0,
-        ConstructibleOnly = 1
+        ConstructibleOnly = 1,
+        OthersInViewPorts = 2,
+        NoElementDrawing = 4
     }
 }

@@ -12,5 +12,19 @@ namespace Brivelin.CyCore
 
         public bool IsOrtho { get; set; }
         public bool InternalLightsOn { get; set; }
+
+        private readonly System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode> visuObjects = new System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode>();
+
+        /// <summary>The extra 3D objects shown in the view (a tool's cursor ...).</summary>
+        public System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode> VisuObjects
+        {
+            get { return visuObjects; }
+        }
+
+        public void AddVisuObject(Brivelin.CyVisu.Public.ISceneNode node)
+        {
+            if (!visuObjects.Contains(node))
+                visuObjects.Add(node);
+        }
     }
 }

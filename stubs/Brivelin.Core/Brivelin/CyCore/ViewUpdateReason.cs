@@ -7,5 +7,9 @@ namespace Brivelin.CyCore
         ViewChange,
         Property,
         RefreshView,
+        ViewEraseAll,
+        ViewOpaqueAll,
+        Geometry,
+        Operation,
     }
 }

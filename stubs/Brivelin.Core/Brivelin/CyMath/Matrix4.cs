@@ -141,6 +141,9 @@ namespace Brivelin.CyMath
 
 		public Matrix34 GetMatrix34() { return new Matrix34(m); }
 
+		/// <summary>The translation of the matrix: where it moves the origin.</summary>
+		public Vector3 Origin { get { return m.Origin; } }
+
 		public Vector3 MultPoint(Vector3 p) { return m.MultPoint(p); }
 
 		public Vector3 MultNormal(Vector3 n) { return m.MultNormal(n); }

@@ -89,6 +89,9 @@ namespace Brivelin.CyMath
 
 		public Vector2 AddedToPoint(Vector2 v) { return new Vector2(x + v.x, y + v.y); }
 
+		/// <summary>The angle of the vector from the x axis, in radians (-pi to pi).</summary>
+		public double Angle { get { return Math.Atan2(y, x); } }
+
 		public Vector2 Subtracted(Vector2 v) { return new Vector2(x - v.x, y - v.y); }
 
 		public void Translate(double dx, double dy) { x += dx; y += dy; }

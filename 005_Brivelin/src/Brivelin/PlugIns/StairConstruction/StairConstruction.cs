@@ -16,6 +16,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Stair;
+using Stair = Brivelin.CyAEC.Elements.Stair;
 using Brivelin.CyCore.Commands;
 using Brivelin.CyMath;
 

@@ -17,6 +17,8 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Drawing;
 using Brivelin.CyUtil.Windows.Forms;
+using Point3 = Brivelin.CyMath.Vector3;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.StairConstruction
 {
@@ -53,7 +55,7 @@ namespace Brivelin.PlugIns.StairConstruction
         /// <param name="cursor">The cursor</param>
         /// <param name="exclusiveMode"> All ViewMans are disabled while tool is in use </param>
         /// <param name="cursorType">CursorType</param>
-        public StairTool(Document doc, BFoil foil, string undoText, Cursors.Cursor cursor, ExclusiveMode exclusiveMode, CursorType cursorType)
+        public StairTool(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, ExclusiveMode exclusiveMode, CursorType cursorType)
             : base(doc, foil, undoText, cursor, exclusiveMode, PolyType.Open)
         {
             // The registered stair defaults are used when present; otherwise a new set is created

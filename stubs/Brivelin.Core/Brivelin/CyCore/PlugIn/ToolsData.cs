@@ -69,6 +69,14 @@ namespace Brivelin.CyCore.PlugIn
         public Action DefaultRightClickHandler { get; set; } = delegate { };
 
         /// <summary>Makes the objects the tool works on visible in the view; nothing is hidden in the stand-in's views.</summary>
+        /// <summary>The object type the tool builds; the host shows the tool with that type.</summary>
+        public Type BaseObjectType { get; private set; }
+
+        public void AttachToBaseObjectType(Type objectType)
+        {
+            BaseObjectType = objectType;
+        }
+
         public void EnsureObjectVisibility(IView view)
         {
         }

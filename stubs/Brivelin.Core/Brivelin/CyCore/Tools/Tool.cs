@@ -108,16 +108,26 @@ namespace Brivelin.CyCore.Tools
 
         protected Tool(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
         {
-            Document = doc;
-            Foil = foil;
-            UndoText = undoText;
+            document = doc;
+            this.foil = foil;
+            this.undoText = undoText;
             Cursor = cursor;
             Exclusive = exclusiveMode;
         }
 
-        public Document Document { get; }
-        public BFoil Foil { get; set; }
-        public string UndoText { get; set; }
+        protected Document document;
+        protected BFoil foil;
+        protected string undoText;
+        /// <summary>The tool's own cursor in the views (a preview of what it builds).</summary>
+        protected Brivelin.CyCore.Cursors.Cursor cursor;
+        /// <summary>The view that handed the last point, and that point.</summary>
+        protected IViewMapGeo currentViewMap;
+        protected Vector3 currentPoint;
+
+        public Document Document { get { return document; } }
+        public BFoil Foil { get { return foil; } set { foil = value; } }
+        public string UndoText { get { return undoText; } set { undoText = value; } }
+        public Vector3 CurrentPoint { get { return currentPoint; } }
         public Cursor Cursor { get; set; }
         public ExclusiveMode Exclusive { get; }
 
@@ -143,8 +153,60 @@ namespace Brivelin.CyCore.Tools
                 StartViewMap = viewMap;
             }
             CurrentViewMap = viewMap;
+            currentViewMap = viewMap as IViewMapGeo;
+            currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);
+        }
+
+        /// <summary>The properties the tool builds its object with.</summary>
+        public virtual Collections.BasePropertiesCollList Properties
+        {
+            get { return new Collections.BasePropertiesCollList(); }
+        }
+
+        /// <summary>Enter finishes the tool, Escape aborts it; other keys are left to the view.</summary>
+        public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            if (e.KeyCode == Keys.Return)
+                return Result.Finished;
+            if (e.KeyCode == Keys.Escape)
+                return Result.Abort;
+            return Result.Continue;
+        }
+
+        public virtual Result OnMouseUp(object sender, MouseEventArgs e, IViewMapGeo viewMap, ContextMenu contextMenu)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>Called when another view becomes the one that hands the points.</summary>
+        public virtual void ModifyCursorOnReplace(IViewMapGeo viewMap)
+        {
+        }
+
+        /// <summary>Shows what the tool does in the status bar.</summary>
+        public virtual void SetStatusbarText()
+        {
+            Application.StatusbarText = undoText;
+        }
+
+        /// <summary>Switches to the tool's next input mode (the TAB key).</summary>
+        public virtual void ToggleInputMode()
+        {
+        }
+
+        /// <summary>Shows the properties the tool builds with, for the user to change.</summary>
+        public virtual void Menu_PropertiesClick(object sender, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
+        {
+            foreach (BaseProperties properties in Properties)
+                e.Result = PropertiesDialog.Show(properties, undoText);
+        }
+
+        protected void UpdateAllViews(ViewUpdateReason reason)
+        {
+            if (document != null)
+                document.UpdateAllViews(reason, currentViewMap);
         }
 
         /// <summary>Takes the next point; returns Continue until the tool has what it needs.</summary>

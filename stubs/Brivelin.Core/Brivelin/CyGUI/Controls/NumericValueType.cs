@@ -8,6 +8,7 @@ namespace Brivelin.CyGUI.Controls
 	{
 		Default,
 		Length,
-		Millimeter
+		Millimeter,
+		Integer
 	}
 }

@@ -17,5 +17,27 @@ namespace Brivelin.CyMath.Collections
 		public Poly2List(int capacity) : base(capacity) { }
 
 		public Poly2List(IEnumerable<Poly2> collection) : base(collection) { }
+
+		/// <summary>The plan views of the polygons (z left out).</summary>
+		public Poly2List(Poly3List polygons)
+		{
+			foreach (Geo3D.Poly3 poly in polygons)
+			{
+				Poly2 plan = new Poly2();
+				foreach (Vector3 point in poly.Points)
+					plan.Points.Add(new Vector2(point));
+				Add(plan);
+			}
+		}
+
+		/// <summary>The box around all points of the polygons.</summary>
+		public BBox2 GetBBox()
+		{
+			BBox2 box = new BBox2();
+			foreach (Poly2 poly in this)
+				foreach (Vector2 point in poly.Points)
+					box.Add(point);
+			return box;
+		}
 	}
 }

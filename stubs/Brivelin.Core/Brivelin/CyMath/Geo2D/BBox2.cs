@@ -50,6 +50,17 @@ namespace Brivelin.CyMath.Geo2D
 			return box;
 		}
 
+		/// <summary>The box as a closed polygon, counter-clockwise from min.</summary>
+		public Poly2 CreatePolygon()
+		{
+			Poly2 poly = new Poly2();
+			poly.Points.Add(new Vector2(min.x, min.y));
+			poly.Points.Add(new Vector2(max.x, min.y));
+			poly.Points.Add(new Vector2(max.x, max.y));
+			poly.Points.Add(new Vector2(min.x, max.y));
+			return poly;
+		}
+
 		public Vector2 GetCenter() { return new Vector2((min.x + max.x) * 0.5, (min.y + max.y) * 0.5); }
 
 		public void Add(Vector2 p)

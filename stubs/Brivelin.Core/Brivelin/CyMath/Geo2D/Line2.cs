@@ -80,5 +80,30 @@ namespace Brivelin.CyMath.Geo2D
 			double lambdaB = (c.x * a.y - c.y * a.x) / denominator;
 			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
 		}
+	
+		/// <summary>The foot of the perpendicular from the point onto the (infinite) line; null when the line has no length.</summary>
+		public Vector2 PerpendicularPoint(Vector2 point)
+		{
+			Vector2 d = p2 - p1;
+			double lengthSquared = d.x * d.x + d.y * d.y;
+			if (lengthSquared < 1e-24)
+				return null;
+			double lambda = ((point.x - p1.x) * d.x + (point.y - p1.y) * d.y) / lengthSquared;
+			return CreateCollinearPointEx(lambda);
+		}
+
+		/// <summary>Intersects the infinite lines; the point is written into <paramref name="point"/>.</summary>
+		public IntersectLineResult IntersectLine(Line2 other, Vector2 point)
+		{
+			Vector2 a = p2 - p1;
+			Vector2 b = other.p2 - other.p1;
+			if (Math.Abs(a.x * b.y - a.y * b.x) < 1e-12)
+				return IntersectLineResult.eParalel;
+			IntersectionResult result = Intersection(other);
+			Vector2 hit = CreateCollinearPointEx(result.LambdaA);
+			point.x = hit.x;
+			point.y = hit.y;
+			return IntersectLineResult.Intersection;
+		}
 	}
 }

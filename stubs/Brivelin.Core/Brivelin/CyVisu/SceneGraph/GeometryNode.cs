@@ -27,6 +27,8 @@ namespace Brivelin.CyVisu.SceneGraph
 
 		public int SolidMaterialIndex { get; set; }
 
+		public Guid GUID { get; set; }
+
 		public override IDisplayList DisplayList { get { return this; } }
 
 		public ISceneNode SceneNode { get { return this; } }

@@ -1,0 +1,10 @@
+namespace Brivelin.PlugIns.StairConstruction
+{
+	public partial class StairAperturePage
+	{
+		private void InitializePage()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,59 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements.Stair;
+using Brivelin.CyAEC.Elements.Stair.StairMath;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>
+    /// A stair on a story, built from its properties. The stair is placed at the first point of its
+    /// input polygon; its steps, handrails and opening need the stair engine.
+    /// </summary>
+    [Serializable]
+    public class BaseStair : BaseObject, IDisposable
+    {
+        private readonly Transform3D transformation = new Transform3D();
+
+        public BaseStair(Document document, BStory story, BaseStairProperties properties) : base(document)
+        {
+            Story = story;
+            Properties = properties;
+            if (properties.InputPolygon != null && properties.InputPolygon.Points.Count > 0)
+                transformation.Matrix = Matrix4.Translation(properties.InputPolygon.Points[0]);
+        }
+
+        public BStory Story { get; private set; }
+
+        public BaseStairProperties Properties { get; private set; }
+
+        public Transform3D Transformation
+        {
+            get { return transformation; }
+        }
+
+        /// <summary>The stair model of the properties (the walking line and the steps).</summary>
+        public static StaircaseBase NewStairModel(BaseStairProperties properties)
+        {
+            return new StaircaseBase(properties);
+        }
+
+        /// <summary>The properties dialog of the stair, with the pages the plug-ins add.</summary>
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            return PropertiesDialog.ShowPages(owner, Properties, Name);
+        }
+
+        /// <summary>Cuts the stair's opening into the ceiling above; that needs the ceiling's solid, which the stand-in has not.</summary>
+        public void CreateAndInsertAperture()
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Text;
+
+namespace Brivelin.CyAEC.Elements.Stair
+{
+    /// <summary>The label of a stair in a view; it belongs to the stair.</summary>
+    [Serializable]
+    public class BStairText : BaseObject
+    {
+        public BStairText(Document document, BaseStair stair, IView view, TextProperties properties) : base(document)
+        {
+            Stair = stair;
+            Properties = properties;
+            ViewGuid = view != null ? view.ViewGuid : Guid.Empty;
+            stair.BaseObjectList.Add(this);
+        }
+
+        public BaseStair Stair { get; private set; }
+
+        public TextProperties Properties { get; private set; }
+
+        /// <summary>The view the label is shown in.</summary>
+        public Guid ViewGuid { get; private set; }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyAEC.Elements.Stair
+{
+    /// <summary>The properties of a stair: its input polygon, type, size and steps.</summary>
+    [Serializable]
+    public class BaseStairProperties : BaseProperties
+    {
+        public BaseStairProperties(Type objectType) : base(objectType)
+        {
+            StairWidth = 1.0;
+            StairHeight = 2.75;
+            Headway = 2;
+        }
+
+        public BaseStairProperties(Type objectType, int index) : this(objectType)
+        {
+        }
+
+        /// <summary>The points the user gave, as the line that InputMode names.</summary>
+        public Poly3 InputPolygon { get; set; }
+        public eStairSide InputMode { get; set; }
+        public eStairType StairType { get; set; }
+        /// <summary>Whether the stair may run from one story's level to another's.</summary>
+        public bool LevelChangeable { get; set; }
+        public double LevelStart { get; set; }
+        public double StairWidth { get; set; }
+        public double StairHeight { get; set; }
+        public double StairLength { get; set; }
+        public int StairSteps { get; set; }
+        public double StepHeight { get; set; }
+        public double Going { get; set; }
+        /// <summary>Whether the stair cuts an opening into the ceiling above it.</summary>
+        public bool StairAperture { get; set; }
+        /// <summary>The headway above the steps, in the number of steps the opening reaches back.</summary>
+        public double Headway { get; set; }
+
+        /// <summary>A copy; the input polygon is copied too.</summary>
+        public override object Clone()
+        {
+            BaseStairProperties copy = (BaseStairProperties)base.Clone();
+            if (InputPolygon != null)
+                copy.InputPolygon = new Poly3(InputPolygon);
+            return copy;
+        }
+    }
+}

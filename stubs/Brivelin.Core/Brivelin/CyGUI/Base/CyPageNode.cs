@@ -1,0 +1,30 @@
+// Stand-in for the program's missing core framework.
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Brivelin.CyGUI.Base
+{
+    /// <summary>A page of a properties dialog; pages may hold sub pages.</summary>
+    public class CyPageNode : UserControl, ISupportInitialize
+    {
+        private readonly CyPageNodeCollection pageNodes = new CyPageNodeCollection();
+
+        public CyPageNodeCollection PageNodes
+        {
+            get { return pageNodes; }
+        }
+
+        public Bitmap TreeImage { get; set; }
+
+        public Bitmap ListImage { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Stair;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyUtil;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.StairConstruction.Tests
+{
+    public class StairConstructionTests : IDisposable
+    {
+        private static TestHost s_host;
+        private readonly Document _document;
+
+        public StairConstructionTests()
+        {
+            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
+            if (s_host == null)
+            {
+                GlobalConfig.UserDataPath = Path.Combine(Path.GetTempPath(), "StairTests" + Guid.NewGuid().ToString("N"));
+                Application.Initialize();
+                s_host = new TestHost();
+                Application.MDIParent = s_host;
+                Application.CollectPlugIns();
+                Application.InitializePlugIns();
+            }
+            Application.MDIParent = s_host;
+            _document = Application.DocManager.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(_document);
+        }
+
+        [Fact]
+        public void PlugInLoadsAndRegistersTheStairToolsTypeAndProperties()
+        {
+            Assert.Contains(Application.PlugIns, p => p is StairConstruction);
+            CategoryToolsData category = s_host.Categories.Single(c => c.CategoryName == "CategoryName");
+            ToolsData tool = category.CategoryTools.Single();
+            Assert.Equal("StairConObject", tool.ToolName);
+            Assert.Equal(new[] { "StairConObjectHow1", "StairConObjectHow2", "StairConObjectHow3" }, tool.SubOrHowTools.Select(t => t.ToolName));
+            Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BaseStair));
+            Assert.IsType<BaseStairProperties>(Application.BaseProps.FindBaseProperties(typeof(BaseStair)));
+        }
+
+        [Fact]
+        public void TwoPointStairIsInsertedWithItsWalkingLineAndLabelAfterTheDialog()
+        {
+            List<string> pages = null;
+            string title = null;
+            Start(0);
+            Answer(DialogResult.OK, dialog => { title = dialog.Text; pages = Tabs(dialog); });
+
+            Click(new Vector3(1, 2, 0));
+            Click(new Vector3(4, 6, 0));
+
+            BaseStair stair = Stairs().Single();
+            Assert.Equal("StairConObjectHow1", title);
+            Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "$this.Text" }, pages);
+            Assert.Equal(5.0, stair.Properties.StairLength, 9);
+            Assert.Equal(1.0, stair.Transformation.Matrix.Origin.x, 9);
+            Assert.IsType<BStairText>(stair.BaseObjectList.Single());
+            Assert.Equal("strUndoTextStair2Points", stair.Name);
+            Assert.Equal(0, ((StairTool)_document.ToolStack.Peek()).Poly.PointCount);
+        }
+
+        [Fact]
+        public void PolygonalStairWaitsForEnterShowsLandingsForOtherTypesAndCancelInsertsNothing()
+        {
+            var defaults = (BaseStairProperties)Application.BaseProps.FindBaseProperties(typeof(BaseStair));
+            defaults.StairType = eStairType.Other;
+            List<string> pages = null;
+            try
+            {
+                Start(1);
+                Click(new Vector3(0, 0, 0));
+                Click(new Vector3(3, 0, 0));
+                Assert.Empty(Stairs());
+                Answer(DialogResult.Cancel, dialog => pages = Tabs(dialog));
+
+                var tool = (StairTool)_document.ToolStack.Peek();
+                Assert.Equal(Tool.Result.End, tool.OnKeyDown(this, new KeyEventArgs(Keys.Return), (IViewMapGeo)Application.ActiveViewMap));
+            }
+            finally
+            {
+                defaults.StairType = eStairType.WithHandrail;
+            }
+            Assert.Contains("strLandings", pages);
+            Assert.Empty(Stairs());
+        }
+
+        private static void Start(int howTool)
+        {
+            ToolsData tool = s_host.Categories.Single(c => c.CategoryName == "CategoryName").CategoryTools.Single().SubOrHowTools[howTool];
+            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+        }
+
+        /// <summary>A click in the active view at that point of the model.</summary>
+        private static void Click(Vector3 point)
+        {
+            ((ViewMap)Application.ActiveViewMap).HandPoint(point);
+        }
+
+        private IEnumerable<BaseStair> Stairs()
+        {
+            return _document.GetAllObjects(_document.DocumentGroup).OfType<BaseStair>();
+        }
+
+        private static List<string> Tabs(Form dialog)
+        {
+            return dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(t => t.Text).ToList();
+        }
+
+        /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>
+        private static void Answer(DialogResult result, Action<Form> look)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                look(dialog);
+                dialog.DialogResult = result;
+            };
+            timer.Start();
+        }
+    }
+}
