@@ -10,15 +10,15 @@ namespace Brivelin.CyCore
 
         IViewMap ViewMap { get; }
 
-        /// <summary>Whether the view draws the model (2D or 3D), not a list or a report.</summary>
-        bool IsGraphicView { get; }
-
         Guid ViewGuid { get; }
 
         string ViewName { get; set; }
 
         /// <summary>The foils the view shows.</summary>
         FoilMap FoilMap { get; }
+
+        /// <summary>True for a view that draws the model (2D and 3D views).</summary>
+        bool IsGraphicView { get; }
 
         /// <summary>The foil that new elements drawn in this view go into.</summary>
         BFoil ActiveFoil { get; }

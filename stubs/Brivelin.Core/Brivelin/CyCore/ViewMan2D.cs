@@ -15,5 +15,8 @@ namespace Brivelin.CyCore
         {
             return new ViewMap2D(view, this);
         }
+
+        /// <summary>How the view represents 3D objects.</summary>
+        public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
     }
 }

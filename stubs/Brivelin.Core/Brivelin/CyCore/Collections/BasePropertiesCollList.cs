@@ -26,5 +26,13 @@ namespace Brivelin.CyCore.Collections
             List<BaseProperties> found = FindAll(p => p.BaseObjectType == objectType);
             return index >= 0 && index < found.Count ? found[index] : null;
         }
+
+        /// <summary>A list for the properties of an owner (or none), with room for the given number.</summary>
+        public BasePropertiesCollList(object owner, int capacity) : base(capacity)
+        {
+            Owner = owner;
+        }
+
+        public object Owner { get; }
     }
 }
