@@ -113,7 +113,8 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
 
         private IEnumerable<BaseStair> Stairs()
         {
-            return _document.GetAllObjects(_document.DocumentGroup).OfType<BaseStair>();
+            // The tool inserts into the view's active foil (in the main window the document's foil shell).
+            return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<BaseStair>();
         }
 
         private static List<string> Tabs(Form dialog)
@@ -127,7 +128,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                 if (dialog == null)
                     return;
                 timer.Dispose();
