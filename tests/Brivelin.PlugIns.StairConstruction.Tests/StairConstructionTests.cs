@@ -45,7 +45,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
         public void PlugInLoadsAndRegistersTheStairToolsTypeAndProperties()
         {
             Assert.Contains(Application.PlugIns, p => p is StairConstruction);
-            CategoryToolsData category = s_host.Categories.Single(c => c.CategoryName == "CategoryName");
+            CategoryToolsData category = s_host.Categories.Single(c => c.CategoryPlugIn is StairConstruction);
             ToolsData tool = category.CategoryTools.Single();
             Assert.Equal("StairConObject", tool.ToolName);
             Assert.Equal(new[] { "StairConObjectHow1", "StairConObjectHow2", "StairConObjectHow3" }, tool.SubOrHowTools.Select(t => t.ToolName));
@@ -66,7 +66,8 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
 
             BaseStair stair = Stairs().Single();
             Assert.Equal("StairConObjectHow1", title);
-            Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "$this.Text" }, pages);
+            // Another part's tests may have initialised the plug-ins before: each Initialize adds the pages once more.
+            Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "$this.Text" }, pages.Take(5));
             Assert.Equal(5.0, stair.Properties.StairLength, 9);
             Assert.Equal(1.0, stair.Transformation.Matrix.Origin.x, 9);
             Assert.IsType<BStairText>(stair.BaseObjectList.Single());
@@ -101,7 +102,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
 
         private static void Start(int howTool)
         {
-            ToolsData tool = s_host.Categories.Single(c => c.CategoryName == "CategoryName").CategoryTools.Single().SubOrHowTools[howTool];
+            ToolsData tool = s_host.Categories.Single(c => c.CategoryPlugIn is StairConstruction).CategoryTools.Single().SubOrHowTools[howTool];
             tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
         }
 

@@ -9,6 +9,7 @@ using Brivelin.CyVisu.Public;
 using Brivelin.CyMath;
 using Brivelin.CyGUI;
 using Brivelin.PlugIns.Converter;
+using ResourceHelper = Brivelin.PlugIns.Converter.ResourceHelper;
 
 namespace ImageExport
 {

@@ -6,32 +6,51 @@ namespace Brivelin.CyCore
 {
     /// <summary>Base of an object's properties, as the property dialogs show them.</summary>
     [Serializable]
-    public class BaseProperties : CyDialogData
+    public class BaseProperties
     {
-        /// <summary>Raised when a properties dialog collects its pages; the plug-ins add theirs.</summary>
-        public static event AddDialogPagesEventHandler AddingDialogPages;
-
-        private readonly PropertiesMaterials materials = new PropertiesMaterials();
-
         public BaseProperties()
         {
         }
 
-        public BaseProperties(Type objectType)
+        /// <summary>Default properties of an object type and sub type (registered with the application).</summary>
+        public BaseProperties(Type objectType, int objectSubType)
         {
-            BaseObjectType = objectType;
+            ObjectType = objectType;
+            ObjectSubType = objectSubType;
         }
 
-        public string ObjectName { get; set; }
+        public BaseProperties(Type objectType) : this(objectType, 0)
+        {
+        }
 
-        /// <summary>The type of object these properties are for.</summary>
-        public Type BaseObjectType { get; set; }
+        public Type ObjectType { get; }
+
+        private readonly PropertiesMaterials materials = new PropertiesMaterials();
 
         /// <summary>The materials the object is drawn with.</summary>
         public PropertiesMaterials Materials
         {
             get { return materials; }
         }
+
+        /// <summary>A copy of the properties (the same values).</summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
+        public static event AddDialogPagesEventHandler AddingDialogPages;
+
+        /// <summary>Asks the plug-ins for the pages of these properties.</summary>
+        public void AddDialogPages(AddDialogPagesEventArgs args)
+        {
+            AddingDialogPages?.Invoke(this, args);
+        }
+
+        public int ObjectSubType { get; }
+
+        public string ObjectName { get; set; }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>
         [NonSerialized] private object parent;
@@ -40,34 +59,6 @@ namespace Brivelin.CyCore
         {
             get { return parent; }
             set { parent = value; }
-        }
-
-        /// <summary>A copy of the properties (the same values).</summary>
-        public override object Clone()
-        {
-            return MemberwiseClone();
-        }
-
-        /// <summary>Copies the values of every field into properties of the same type.</summary>
-        public override void CopyValuesTo(CyDialogData destination)
-        {
-            if (destination == null || !GetType().IsInstanceOfType(destination))
-                return;
-            for (Type type = GetType(); type != typeof(CyDialogData); type = type.BaseType)
-            {
-                foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    if (!field.IsInitOnly)
-                        field.SetValue(destination, field.GetValue(this));
-                }
-            }
-        }
-
-        /// <summary>Asks the plug-ins for the pages of a dialog that edits <paramref name="properties"/>.</summary>
-        public static void OnAddingDialogPages(object properties, AddDialogPagesEventArgs e)
-        {
-            if (AddingDialogPages != null)
-                AddingDialogPages(properties, e);
         }
     }
 }

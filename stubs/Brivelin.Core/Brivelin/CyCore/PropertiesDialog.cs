@@ -21,23 +21,24 @@ namespace Brivelin.CyCore
         /// </summary>
         public static DialogResult ShowPages(IWin32Window owner, BaseProperties properties, string title)
         {
+            using (var pageDialog = new CyPageDialog { Text = title })
             using (var dialog = new CyDialog())
             {
-                dialog.Text = title;
-                var container = new CyDialogPageContainer();
-                BaseProperties.OnAddingDialogPages(properties, new AddDialogPagesEventArgs(dialog, container, null));
+                properties.AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
+                dialog.Text = pageDialog.Text;
+                CyDialogPageContainer container = pageDialog.PageContainer;
                 var pages = new System.Collections.Generic.List<CyUserDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 AddPages(tabs, container.PageNodes, pages);
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
                 foreach (CyUserDialogPage page in pages)
-                    page.UpdateData(false);
+                    page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
                     if (e.Result == DialogResult.OK)
                         foreach (CyUserDialogPage page in pages)
-                            page.UpdateData(true);
+                            page.ApplyDialogData();
                 };
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
             }

@@ -70,6 +70,17 @@ namespace Brivelin.CyCore
             return tool;
         }
 
+        /// <summary>Ends the top tool with a result and takes it off.</summary>
+        public Tool Pop(Tool.Result result)
+        {
+            Tool tool = Peek();
+            if (tool != null)
+            {
+                tool.OnDeactivate(result);
+            }
+            return Pop();
+        }
+
         /// <summary>Aborts and removes every tool, top first.</summary>
         public void AbortAllTools()
         {
@@ -109,6 +120,30 @@ namespace Brivelin.CyCore
                     break;
                 case Tool.Result.CompleteNew:
                     tool.Restart();
+                    break;
+            }
+            return result;
+        }
+
+        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
+        public Tool.Result MouseUp(IViewMap viewMap)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            Tool.Result result = tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null);
+            switch (result)
+            {
+                case Tool.Result.Finished:
+                    tool.Finish(false);
+                    Pop();
+                    break;
+                case Tool.Result.Abort:
+                case Tool.Result.Error:
+                    tool.Finish(true);
+                    Pop();
                     break;
             }
             return result;

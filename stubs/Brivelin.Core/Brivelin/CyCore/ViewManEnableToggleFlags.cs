@@ -9,7 +9,14 @@ namespace Brivelin.CyCore
     {
         All = 0,
         ConstructibleOnly = 1,
-        OthersInViewPorts = 2,
-        NoElementDrawing = 4
+        DisableViewManNotes = 2,
+        DisableViewManCaptions = 4,
+        UpdateViews = 8,
+        SelectionMans = 16,
+        PreviewModeOnly = 32,
+        HiddenViewMan = 64,
+        AllowInvalidateViews = 128,
+        OthersInViewPorts = 256,
+        NoElementDrawing = 512,
     }
 }

@@ -19,9 +19,9 @@ namespace Brivelin.CyCore.Text
         /// <summary>Takes the values of the registered properties of the same object type, where there are.</summary>
         public void ReadDefaults(CyDialogDefaultsEventArgs e)
         {
-            TextProperties defaults = Application.BaseProps.FindBaseProperties(BaseObjectType) as TextProperties;
+            TextProperties defaults = Application.BaseProps.FindBaseProperties(ObjectType) as TextProperties;
             if (defaults != null && defaults != this)
-                defaults.CopyValuesTo(this);
+                ObjectName = defaults.ObjectName;
         }
     }
 }

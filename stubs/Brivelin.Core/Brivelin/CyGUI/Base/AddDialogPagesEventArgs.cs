@@ -1,23 +1,31 @@
 // Stand-in for the program's missing core framework.
 using System;
-using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
 {
     /// <summary>Raised while a properties dialog collects its pages: handlers add theirs.</summary>
     public class AddDialogPagesEventArgs : EventArgs
     {
-        public AddDialogPagesEventArgs(Form pageDialog, CyDialogPageContainer pageContainer, CyPageNode parentPageNode)
+        public AddDialogPagesEventArgs(CyPageDialog pageDialog)
+            : this(pageDialog, null)
+        {
+        }
+
+        public AddDialogPagesEventArgs(CyPageDialog pageDialog, CyPageNode parentPageNode)
         {
             PageDialog = pageDialog;
-            PageContainer = pageContainer;
             ParentPageNode = parentPageNode;
         }
 
-        public Form PageDialog { get; private set; }
+        public CyPageDialog PageDialog { get; private set; }
 
-        public CyDialogPageContainer PageContainer { get; private set; }
+        /// <summary>The dialog's top level pages.</summary>
+        public CyDialogPageContainer PageContainer
+        {
+            get { return PageDialog.PageContainer; }
+        }
 
+        /// <summary>The page that new pages go under, or null for the top level.</summary>
         public CyPageNode ParentPageNode { get; private set; }
     }
 }

@@ -15,10 +15,6 @@ namespace Brivelin.CyGUI.Base
             get { return pageNodes; }
         }
 
-        public Bitmap TreeImage { get; set; }
-
-        public Bitmap ListImage { get; set; }
-
         public void BeginInit()
         {
         }

@@ -4,16 +4,28 @@ namespace Brivelin.CyGUI.Base
 	/// <summary>
 	/// The outcome of moving data between a dialog and its model.
 	/// </summary>
-	[System.Flags]
 	public enum UpdateDialogDataResult
 	{
-		None = 0,
-		Continue = 1,
-		ValidationSuccess = 2,
-		Success = ValidationSuccess,
-		ValidationFailed = 4,
-		Failure = ValidationFailed,
-		AllowNext = 8,
-		AllowBack = 16
+		None,
+		NoChange = None,
+		NotUpdated = None,
+		Ignored = None,
+		Null = None,
+		Continue,
+		DataToDialog,
+		Updated = DataToDialog,
+		DialogUpdated = DataToDialog,
+		Success,
+		DialogToData,
+		UpdatedFromDialog = DialogToData,
+		Success_Redraw,
+		Failure,
+		Failed = Failure,
+		GetDataErrorOccurred,
+		ValidationSuccess,
+		ValidationFailed,
+		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
+		AllowNext = 1024,
+		AllowBack = 2048
 	}
 }

@@ -9,6 +9,8 @@ namespace Brivelin.CyGUI.Controls
 		Default,
 		Length,
 		Millimeter,
+		DistanceOrLength = Length,
+		Positive,
 		Integer
 	}
 }
