@@ -244,7 +244,7 @@ namespace Brivelin.PlugIns.DxfExport
 			get
 			{
 				if(mExportData != null)
-					return mExportData.CurrentView;
+					return mExportData.ViewMan;
 				if(mBatchExportData != null)
 					return mBatchExportData.CurrentViewMan;
 				return null;

@@ -38,6 +38,12 @@ namespace Brivelin.CyCore
 
         public static string ProductName { get; set; } = "Program";
 
+        /// <summary>The categories of the registered object types.</summary>
+        public static Categories Categories { get; } = new Categories();
+
+        /// <summary>Internal object types and the registered type each one is shown as (null: always shown).</summary>
+        public static Dictionary<Type, Type> InternalDict { get; } = new Dictionary<Type, Type>();
+
         /// <summary>The folder of the program; the plug-in assemblies are looked for here.</summary>
         public static string ProgramFolder { get; set; } = Path.GetDirectoryName(typeof(Application).Assembly.Location);
 

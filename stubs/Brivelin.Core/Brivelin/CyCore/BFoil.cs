@@ -53,6 +53,11 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The foil's name, under the name the document tree sorts by.</summary>
+        public string NameExtended
+        {
+            get { return FoilName; }
+        }
+
         public string FoilName
         {
             get { return Name; }

@@ -69,6 +69,24 @@ namespace Brivelin.CyCore
             set { m_objectGuid = value; }
         }
 
+        /// <summary>The foil the object lies in: the nearest foil among its parents.</summary>
+        public BFoil Foil
+        {
+            get
+            {
+                IBaseObject parent = m_parent;
+                while (parent != null && !(parent is BFoil))
+                    parent = (parent as BaseObject)?.Parent;
+                return parent as BFoil;
+            }
+        }
+
+        /// <summary>The text that names the object in tool tips: its name, else its type.</summary>
+        public virtual string GetToolTipInfoObjectText()
+        {
+            return string.IsNullOrEmpty(Name) ? GetType().Name : Name;
+        }
+
         public virtual string Name
         {
             get { return m_name; }

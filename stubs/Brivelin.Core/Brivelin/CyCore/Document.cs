@@ -157,6 +157,19 @@ namespace Brivelin.CyCore
             return m_documentGroup.BaseObjectList.FindByGuid(guid) ?? m_foilShell.BaseObjectList.FindByGuid(guid);
         }
 
+        /// <summary>The foils of the document, all selected (or all but the views when withViews is false).</summary>
+        public Brivelin.CyCore.Collections.FoilSelectionList GetFoilSelectionList(bool withViews)
+        {
+            var list = new Brivelin.CyCore.Collections.FoilSelectionList();
+            foreach (IBaseObject baseObject in GetAllObjects(m_foilShell))
+            {
+                var foil = baseObject as BFoil;
+                if (foil != null && (withViews || !(foil is BView)))
+                    list.Add(foil);
+            }
+            return list;
+        }
+
         /// <summary>All model objects below the given one (depth first).</summary>
         public IEnumerable<IBaseObject> GetAllObjects(IBaseObject root)
         {

@@ -8,6 +8,8 @@ namespace Brivelin.CyCore
     /// <summary>The mapping between a view's window and the model: device points to world points and back.</summary>
     public interface IViewMap
     {
+        IView View { get; }
+
         ViewMan ViewMan { get; }
         BView ViewFoil { get; set; }
         BFoil ActiveFoil { get; set; }

@@ -51,6 +51,11 @@ namespace Brivelin.CyMath
 		}
 
 		/// <summary>Turns this point about <paramref name="center"/> by <paramref name="angle"/> (radians, counter-clockwise).</summary>
+		public void Rotate(double angle)
+		{
+			Rotate(new Vector2(), angle);
+		}
+
 		public void Rotate(Vector2 center, double angle)
 		{
 			double c = Math.Cos(angle), s = Math.Sin(angle);

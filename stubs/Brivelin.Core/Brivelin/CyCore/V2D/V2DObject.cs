@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+
 namespace Brivelin.CyCore.V2D
 {
 	/// <summary>
@@ -12,6 +14,23 @@ namespace Brivelin.CyCore.V2D
 		public virtual V2DBoundingBox GetBoundingBox()
 		{
 			return null;
+		}
+
+		/// <summary>Whether the object is drawn.</summary>
+		public bool Visible { get; set; } = true;
+
+		/// <summary>Whether the object is drawn only while its owner is selected.</summary>
+		public bool DrawSelectedOnly { get; set; }
+
+		/// <summary>The base object this 2D object shows.</summary>
+		public BaseObject Owner { get; set; }
+
+		/// <summary>Free slot of the creator (a view, where one made it).</summary>
+		public object Tag { get; set; }
+
+		/// <summary>Moves the object's points by the matrix; kinds without points keep this.</summary>
+		public virtual void Transform(Matrix4 matrix)
+		{
 		}
 	}
 }

@@ -31,6 +31,21 @@ namespace Brivelin.CyGUI.Base
 			get { return GetType().Name; }
 		}
 
+		/// <summary>The type of the dialog that edits this data.</summary>
+		public virtual Type DialogType
+		{
+			get { return null; }
+		}
+
+		/// <summary>Shows the dialog of <see cref="DialogType"/>, created with the flags, for this data.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner, DialogCreateFlags flags)
+		{
+			using (CyDialog dialog = (CyDialog)Activator.CreateInstance(DialogType, flags))
+			{
+				return dialog.ShowDialog(owner, this);
+			}
+		}
+
 		public abstract void CopyValuesTo(CyDialogData destination);
 
 		public void CopyValuesFrom(CyDialogData source)

@@ -7,7 +7,11 @@ namespace Brivelin.CyGUI.Drawing
 	public enum FillStyle
 	{
 		Empty,
+		/// <summary>No fill, under the name the DXF export uses.</summary>
+		None = Empty,
 		Solid,
-		Hatch
+		Hatch,
+		/// <summary>The hatch under the name the DXF import uses.</summary>
+		Hatched = Hatch
 	}
 }

@@ -7,6 +7,8 @@ namespace Brivelin.CyGUI.Drawing
 	public enum LineStyle
 	{
 		Empty,
+		/// <summary>No line, under the name the DXF export uses.</summary>
+		None = Empty,
 		Solid,
 		/// <summary>The solid line under the name the roof library uses.</summary>
 		Straight = Solid,

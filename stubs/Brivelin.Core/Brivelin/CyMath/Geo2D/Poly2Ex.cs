@@ -31,5 +31,6 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		public Poly2List Contours { get { return contours; } }
+		public int ContourCount { get { return contours.Count; } }
 	}
 }

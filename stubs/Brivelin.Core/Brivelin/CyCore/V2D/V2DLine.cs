@@ -1,0 +1,27 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+
+namespace Brivelin.CyCore.V2D
+{
+    /// <summary>A line of a 2D view.</summary>
+    public class V2DLine : V2DObject
+    {
+        public V2DLine(Line2 line, LineProperties lineProps)
+        {
+            Line = line;
+            LineProps = lineProps;
+        }
+
+        public Line2 Line { get; private set; }
+
+        public LineProperties LineProps { get; private set; }
+
+        public override void Transform(Matrix4 matrix)
+        {
+            Line.p1 = new Vector2(matrix.MultPoint(new Vector3(Line.p1)));
+            Line.p2 = new Vector2(matrix.MultPoint(new Vector3(Line.p2)));
+        }
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.V2D
+{
+    /// <summary>The 2D objects of a base object.</summary>
+    public class V2DObjectCollList : List<V2DObject>
+    {
+        public V2DObjectCollList()
+        {
+        }
+
+        public V2DObjectCollList(IEnumerable<V2DObject> source) : base(source)
+        {
+        }
+
+        /// <summary>A new list of the same objects.</summary>
+        public V2DObjectCollList Copy()
+        {
+            return new V2DObjectCollList(this);
+        }
+
+        public void Transform(Matrix4 matrix)
+        {
+            foreach (V2DObject v2dObject in this)
+                v2dObject.Transform(matrix);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for the program's missing core framework.
+using System.Drawing;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyCore.V2D
+{
+    /// <summary>A text of a 2D view: its position, alignment, angle (radians), font and size in the world.</summary>
+    public class V2DText : V2DObject
+    {
+        public V2DText(string text, Vector2 position, Font font)
+        {
+            Text = text;
+            Position = position;
+            TheFont = font;
+        }
+
+        public string Text { get; set; }
+
+        public Vector2 Position { get; set; }
+
+        public HAlignment HAlign { get; set; } = HAlignment.Left;
+
+        public VAlignment VAlign { get; set; } = VAlignment.Bottom;
+
+        public double Angle { get; set; }
+
+        public Color FontColor { get; set; } = Color.Black;
+
+        public Font TheFont { get; set; }
+
+        public V2DTextModifier TextModifier { get; set; }
+
+        public double WorldHeight { get; set; }
+
+        public double WorldWidth { get; set; }
+
+        /// <summary>Whether the size is in world units (else in view units, times the view's scale).</summary>
+        public bool Scaled { get; set; } = true;
+
+        public int LineCount
+        {
+            get { return string.IsNullOrEmpty(Text) ? 0 : Text.Split('\n').Length; }
+        }
+
+        /// <summary>The text as shown in the view; this stand-in has no fields to fill in, so the text itself.</summary>
+        public static string GetOutputText(string text, Document document, IView view)
+        {
+            return text;
+        }
+    }
+}
