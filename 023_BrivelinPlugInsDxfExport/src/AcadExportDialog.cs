@@ -78,7 +78,7 @@ namespace Brivelin.PlugIns.DxfExport
             }
             _foils.Items.Clear();
             foreach (BFoil foil in data.FoilSelection)
-               _foils.Items.Add(foil.NameExtended, data.FoilSelection.IsSelected(foil));
+               _foils.Items.Add(foil, data.FoilSelection.IsSelected(foil));
             _exportColors.Checked = data.ExportOptions.ExportColors;
             _count.Text = string.Format("{0} / {1}", data.SelectedEntityCount, data.EntityCount);
          }

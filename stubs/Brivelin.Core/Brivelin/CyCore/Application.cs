@@ -243,6 +243,7 @@ namespace Brivelin.CyCore
         public static void RegisterInternalBaseObjectType(Type objectType, string typeName)
         {
             RegisterBaseObjectType(null, objectType, typeName ?? objectType.Name, false);
+            InternalDict[objectType] = null;
         }
 
         public static void RegisterBasePropertiesObject(object properties)

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
@@ -158,10 +159,10 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The foils of the document, all selected (or all but the views when withViews is false).</summary>
-        public Brivelin.CyCore.Collections.FoilSelectionList GetFoilSelectionList(bool withViews)
+        public FoilSelectionList GetFoilSelectionList(bool withViews)
         {
-            var list = new Brivelin.CyCore.Collections.FoilSelectionList();
-            foreach (IBaseObject baseObject in GetAllObjects(m_foilShell))
+            var list = new FoilSelectionList();
+            foreach (IBaseObject baseObject in GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)))
             {
                 var foil = baseObject as BFoil;
                 if (foil != null && (withViews || !(foil is BView)))
