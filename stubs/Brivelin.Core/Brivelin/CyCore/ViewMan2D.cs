@@ -33,7 +33,7 @@ namespace Brivelin.CyCore
         /// <summary>A view manager of the same document, scale and visibilities, without view maps.</summary>
         public override object Clone()
         {
-            ViewMan2D clone = new ViewMan2D(Document) { Scale = Scale };
+            ViewMan2D clone = new ViewMan2D(Document) { Scale = Scale, RepresentationFlags = RepresentationFlags };
             clone.ViewVisibilities.ExcludedFoils.AddRange(ViewVisibilities.ExcludedFoils);
             clone.ViewVisibilities.ExcludedBaseObjectTypes.AddRange(ViewVisibilities.ExcludedBaseObjectTypes);
             clone.ObjectV2DDictionary.AddRange(ObjectV2DDictionary);
@@ -49,5 +49,8 @@ namespace Brivelin.CyCore
         {
             return GetEnumerator();
         }
+
+        /// <summary>How the view represents 3D objects.</summary>
+        public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
     }
 }
