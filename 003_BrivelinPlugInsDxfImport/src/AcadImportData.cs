@@ -500,7 +500,7 @@ namespace Brivelin.PlugIns.DxfImport
             AcadDocument doc = null;
             try
             {
-                doc = ((IAcadApplication)DxfImport.TeighaApplication).Documents.Open(mFileName, true, string.Empty);
+                doc = ((IAcadApplication)DxfImport.AcadApp).Documents.Open(mFileName, true, string.Empty);
                 if (doc == null)
                 {
                     return;
