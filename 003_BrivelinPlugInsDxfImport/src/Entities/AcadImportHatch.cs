@@ -8,7 +8,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using static Brivelin.CyMath.Util;
+using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Attributes;
 using Brivelin.CyUtil.Serialization;
@@ -71,7 +71,7 @@ namespace Brivelin.PlugIns.DxfImport.Entities
       this.lineProps = (LineProperties)info.GetValue("LineProps", typeof(LineProperties));
       // When the registered class version is below 10, "FillProps" is read as a plain
       // FillProperties and wrapped in a HatchFillProperties; otherwise it is read directly.
-      if (Brivelin.CyUtil.Serialization.Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
+      if (Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
         this.fillProps = new HatchFillProperties((FillProperties)info.GetValue("FillProps", typeof(FillProperties)));
       else
         this.fillProps = (HatchFillProperties)info.GetValue("FillProps", typeof(HatchFillProperties));
