@@ -4,7 +4,6 @@ using Brivelin.CyCore.V2D;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using TeighaX;
 using Brivelin.CyGUI.Drawing;

@@ -2,7 +2,6 @@ using System;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using TeighaX;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyCore.V2D;

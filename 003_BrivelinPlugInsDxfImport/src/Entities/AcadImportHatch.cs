@@ -8,7 +8,6 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Attributes;
 using Brivelin.CyUtil.Serialization;
@@ -71,7 +70,7 @@ namespace Brivelin.PlugIns.DxfImport.Entities
       this.lineProps = (LineProperties)info.GetValue("LineProps", typeof(LineProperties));
       // When the registered class version is below 10, "FillProps" is read as a plain
       // FillProperties and wrapped in a HatchFillProperties; otherwise it is read directly.
-      if (Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
+      if (Brivelin.CyUtil.Serialization.Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
         this.fillProps = new HatchFillProperties((FillProperties)info.GetValue("FillProps", typeof(FillProperties)));
       else
         this.fillProps = (HatchFillProperties)info.GetValue("FillProps", typeof(HatchFillProperties));

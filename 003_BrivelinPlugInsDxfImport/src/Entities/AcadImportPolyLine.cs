@@ -6,7 +6,6 @@ using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using TeighaX;
 

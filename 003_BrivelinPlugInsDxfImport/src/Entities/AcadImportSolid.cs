@@ -6,7 +6,6 @@ using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Attributes;
 using Brivelin.CyUtil.Serialization;
@@ -64,7 +63,7 @@ namespace Brivelin.PlugIns.DxfImport.Entities
       // When the registered class version is below 10, "FillProps" is read as a plain
       // FillProperties and wrapped; otherwise it is read as a HatchFillProperties. The key must
       // match GetObjectData.
-      if (Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
+      if (Brivelin.CyUtil.Serialization.Util.GetCurrentClassVersion(this.GetType().FullName) < 10)
         this.fillProps = new HatchFillProperties((FillProperties)info.GetValue("FillProps", typeof(FillProperties)));
       else
         this.fillProps = (HatchFillProperties)info.GetValue("FillProps", typeof(HatchFillProperties));

@@ -17,6 +17,8 @@ namespace Brivelin.CyCore
             Common = new CommonSettings();
         }
 
+        public UnitSettings Unit { get; } = new UnitSettings();
+
         public DrawingAidSettings Grid { get; }
         public DrawingAidSettings Snap { get; }
         public DrawingAidSettings SnapOnObjects { get; }

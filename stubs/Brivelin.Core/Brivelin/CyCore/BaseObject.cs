@@ -87,6 +87,34 @@ namespace Brivelin.CyCore
             return string.IsNullOrEmpty(Name) ? GetType().Name : Name;
         }
 
+        /// <summary>The display name of the object's type (its registered name, else the class name).</summary>
+        public virtual string GetTypeName(TypeNameCase nameCase)
+        {
+            foreach (ObjectTypeRegistration registration in Application.BaseObjectTypes)
+                if (registration.ObjectType == GetType())
+                    return registration.TypeName;
+            return GetType().Name;
+        }
+
+        /// <summary>Starts changing the object; returns whether this call opened the update (else one is running).</summary>
+        public bool InitializeUpdate()
+        {
+            if (m_updating)
+                return false;
+            m_updating = true;
+            return true;
+        }
+
+        /// <summary>Ends the update that InitializeUpdate opened (when it returned true).</summary>
+        public void FinalizeUpdate(bool initialized)
+        {
+            if (initialized)
+                m_updating = false;
+        }
+
+        [NonSerialized]
+        private bool m_updating;
+
         public virtual string Name
         {
             get { return m_name; }

@@ -29,8 +29,8 @@ namespace Brivelin.CyCore
             return m_tools.Count == 0 ? null : m_tools[m_tools.Count - 1];
         }
 
-        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first.</summary>
-        public void Push(Tool tool, bool abortOthers)
+        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first. Returns true (the tool runs).</summary>
+        public bool Push(Tool tool, bool abortOthers)
         {
             if (abortOthers)
             {
@@ -44,6 +44,7 @@ namespace Brivelin.CyCore
             m_tools.Add(tool);
             tool.OnActivate();
             OnActiveToolChanged();
+            return true;
         }
 
         public void Push(Tool tool)

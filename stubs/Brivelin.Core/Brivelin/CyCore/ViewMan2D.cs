@@ -20,6 +20,12 @@ namespace Brivelin.CyCore
         /// <summary>The 2D objects of each base object, as the view inserted them (drawing them is the engine's work).</summary>
         public List<BaseObjectV2DObjectListPair> ObjectV2DDictionary { get; } = new List<BaseObjectV2DObjectListPair>();
 
+        /// <summary>A plan view manager's views are 2D view maps.</summary>
+        protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
+        {
+            return new ViewMap2D(view, this);
+        }
+
         public IViewMap this[int index]
         {
             get { return m_viewMaps[index]; }

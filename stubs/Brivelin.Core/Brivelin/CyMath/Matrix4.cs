@@ -149,6 +149,13 @@ namespace Brivelin.CyMath
 
 		public static Matrix4 Translation(double x, double y, double z) { return new Matrix4(Matrix34.Translation(x, y, z)); }
 		public static Matrix4 Translation(Vector3 v) { return new Matrix4(Matrix34.Translation(v)); }
+		/// <summary>Moves the result of this transformation by v (a translation applied after it).</summary>
+		public void PostTranslate(Vector3 v)
+		{
+			Matrix4 result = this * Translation(v);
+			m = result.m;
+		}
+
 		public static Matrix4 Scaling(double x, double y, double z) { return new Matrix4(Matrix34.Scaling(x, y, z)); }
 		public static Matrix4 RotationX(double angle) { return new Matrix4(Matrix34.RotationX(angle)); }
 		public static Matrix4 RotationY(double angle) { return new Matrix4(Matrix34.RotationY(angle)); }

@@ -51,6 +51,13 @@ namespace Brivelin.CyMath
 		}
 
 		/// <summary>Turns this point about <paramref name="center"/> by <paramref name="angle"/> (radians, counter-clockwise).</summary>
+		/// <summary>Limits both coordinates to [min, max].</summary>
+		public void Clamp(double min, double max)
+		{
+			x = Math.Max(min, Math.Min(max, x));
+			y = Math.Max(min, Math.Min(max, y));
+		}
+
 		public void Rotate(double angle)
 		{
 			Rotate(new Vector2(), angle);

@@ -113,6 +113,14 @@ namespace Brivelin.CyMath
 		public Vector3 Inverted() { return new Vector3(-x, -y, -z); }
 
 		public void Scale(double factor) { x *= factor; y *= factor; z *= factor; }
+		public void Scale(double sx, double sy, double sz) { x *= sx; y *= sy; z *= sz; }
+		/// <summary>Exchanges the coordinates of this vector and v.</summary>
+		public void Swap(Vector3 v)
+		{
+			double tx = x, ty = y, tz = z;
+			x = v.x; y = v.y; z = v.z;
+			v.x = tx; v.y = ty; v.z = tz;
+		}
 
 		public Vector3 Scaled(double factor) { return new Vector3(x * factor, y * factor, z * factor); }
 

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore.V2D;
 using Brivelin.CyUtil.IO;
 
 namespace Brivelin.CyCore.Graphics2D
@@ -8,5 +9,7 @@ namespace Brivelin.CyCore.Graphics2D
 	/// </summary>
 	public interface IGraphics2DLoader : IFileLoader
 	{
+		/// <summary>The 2D objects of the file, or null.</summary>
+		new V2DObjectList Load(string fileName);
 	}
 }

@@ -6,5 +6,7 @@ namespace Brivelin.CyCore.PlugIn
     {
         DocumentRelated,
         AlwaysActive,
+        /// <summary>Active while the program is in create mode (a document is open).</summary>
+        Create = DocumentRelated,
     }
 }

@@ -26,6 +26,12 @@ namespace Brivelin.CyCore.Serialization
 			return this.LoadSymbol(fileName);
 		}
 
+		V2DObjectList IGraphics2DLoader.Load(string fileName)
+		{
+			PersistentSymbol symbol = this.LoadSymbol(fileName);
+			return symbol == null ? null : symbol.V2DObjects;
+		}
+
 		/// <summary>
 		/// The symbol of the file, or null when the file is not a chunk file.
 		/// </summary>

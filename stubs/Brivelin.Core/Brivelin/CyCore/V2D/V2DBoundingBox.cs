@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
 namespace Brivelin.CyCore.V2D
 {
 	/// <summary>
@@ -12,6 +13,12 @@ namespace Brivelin.CyCore.V2D
 			this.MinY = minY;
 			this.MaxX = maxX;
 			this.MaxY = maxY;
+		}
+
+		/// <summary>The lower left corner.</summary>
+		public Vector2 min
+		{
+			get { return new Vector2(MinX, MinY); }
 		}
 
 		public double MinX { get; private set; }

@@ -5,14 +5,15 @@ using Brivelin.CyMath;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>The 2D objects of a base object.</summary>
-    public class V2DObjectCollList : List<V2DObject>
+    public class V2DObjectCollList : V2DObjectList
     {
         public V2DObjectCollList()
         {
         }
 
-        public V2DObjectCollList(IEnumerable<V2DObject> source) : base(source)
+        public V2DObjectCollList(IEnumerable<V2DObject> source)
         {
+            AddRange(source);
         }
 
         /// <summary>A new list of the same objects.</summary>
@@ -21,10 +22,5 @@ namespace Brivelin.CyCore.V2D
             return new V2DObjectCollList(this);
         }
 
-        public void Transform(Matrix4 matrix)
-        {
-            foreach (V2DObject v2dObject in this)
-                v2dObject.Transform(matrix);
-        }
     }
 }

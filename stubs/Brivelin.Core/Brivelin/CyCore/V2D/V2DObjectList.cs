@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.V2D
 {
@@ -11,6 +12,33 @@ namespace Brivelin.CyCore.V2D
 		/// <summary>
 		/// The box around all objects of the list, or null when none has an extent.
 		/// </summary>
+		public void Transform(Matrix4 matrix)
+		{
+			foreach (V2DObject v2dObject in this)
+				v2dObject.Transform(matrix);
+		}
+
+		public void Translate(Vector2 delta)
+		{
+			Transform(Matrix4.Translation(new Vector3(delta)));
+		}
+
+		/// <summary>Drops the objects that lie wholly outside the square [min, max].</summary>
+		public void ClipBounds(double min, double max)
+		{
+			RemoveAll(o =>
+			{
+				V2DBoundingBox box = o.GetBoundingBox();
+				return box != null && (box.MaxX < min || box.MinX > max || box.MaxY < min || box.MinY > max);
+			});
+		}
+
+		/// <summary>The box of the objects (the outline is what this stand-in computes); null when they have none.</summary>
+		public V2DBoundingBox GetDrawingRect(IView view, object graphics, GetDrawingRectFlags flags)
+		{
+			return GetBoundingBox();
+		}
+
 		public V2DBoundingBox GetBoundingBox()
 		{
 			V2DBoundingBox result = null;

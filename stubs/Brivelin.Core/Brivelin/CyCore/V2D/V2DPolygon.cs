@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyCore.V2D
@@ -12,6 +13,31 @@ namespace Brivelin.CyCore.V2D
             Poly = poly;
             FillProps = fillProps;
             LineProps = lineProps;
+        }
+
+        /// <summary>A polygon of one contour.</summary>
+        public V2DPolygon(Poly2 poly, FillProperties fillProps, LineProperties lineProps, V2DObjectBehaviorFlags flags)
+            : this(new Poly2Ex(), fillProps, lineProps)
+        {
+            Poly.Contours.Add(poly);
+            Flags = flags;
+        }
+
+        public V2DObjectBehaviorFlags Flags { get; private set; }
+
+        public override V2DBoundingBox GetBoundingBox()
+        {
+            BBox2 box = new BBox2();
+            foreach (Poly2 contour in Poly.Contours)
+                box.Add(contour.GetBBox());
+            return box.IsEmpty ? null : new V2DBoundingBox(box.min.x, box.min.y, box.max.x, box.max.y);
+        }
+
+        public override void Transform(Matrix4 matrix)
+        {
+            foreach (Poly2 contour in Poly.Contours)
+                foreach (Vector2 p in contour.Points)
+                    p.CopyValuesFrom(new Vector2(matrix.MultPoint(new Vector3(p))));
         }
 
         public Poly2Ex Poly { get; private set; }

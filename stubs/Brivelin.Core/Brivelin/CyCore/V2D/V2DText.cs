@@ -14,6 +14,36 @@ namespace Brivelin.CyCore.V2D
             TheFont = font;
         }
 
+        public V2DText(Vector2 position, string text, Font font, double worldHeight, double worldWidth, bool scaled, double angle, Color color,
+                       int lineCount, HAlignment hAlign, VAlignment vAlign, V2DObjectBehaviorFlags flags, int priority)
+            : this(text, position, font)
+        {
+            WorldHeight = worldHeight;
+            WorldWidth = worldWidth;
+            Scaled = scaled;
+            Angle = angle;
+            FontColor = color;
+            HAlign = hAlign;
+            VAlign = vAlign;
+            Flags = flags;
+        }
+
+        public V2DObjectBehaviorFlags Flags { get; private set; }
+
+        /// <summary>The size of the text's box relative to the font's size, and the ratio of cell to text height (1 here).</summary>
+        public static void GetTextBoxDIN(Graphics g, Font font, string text, ref double worldHeight, ref double worldWidth, ref double aspectRatio, bool multiLine)
+        {
+            SizeF size = g.MeasureString(text ?? string.Empty, font);
+            worldHeight = size.Height / font.Size;
+            worldWidth = size.Width / font.Size;
+            aspectRatio = 1.0;
+        }
+
+        public override void Transform(Matrix4 matrix)
+        {
+            Position = new Vector2(matrix.MultPoint(new Vector3(Position)));
+        }
+
         public string Text { get; set; }
 
         public Vector2 Position { get; set; }

@@ -14,6 +14,11 @@ namespace Brivelin.CyGUI.Base
 		{
 		}
 
+		protected CyDialogData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			DataVersion = info.GetInt32("DataVersion");
+		}
+
 		protected CyDialogData(CyDialogData source)
 		{
 			if (source != null)
@@ -44,6 +49,20 @@ namespace Brivelin.CyGUI.Base
 			{
 				return dialog.ShowDialog(owner, this);
 			}
+		}
+
+		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>
+		public event EventHandler UpdateDialog;
+
+		protected void FireUpdateDialog(object sender)
+		{
+			if (UpdateDialog != null)
+				UpdateDialog(sender ?? this, EventArgs.Empty);
+		}
+
+		/// <summary>Called once the whole object graph is deserialized.</summary>
+		public virtual void OnDeserialization(object sender)
+		{
 		}
 
 		public abstract void CopyValuesTo(CyDialogData destination);

@@ -67,6 +67,19 @@ namespace Brivelin.CyMath.Geo2D
 			}
 		}
 
+		/// <summary>Adds the x and y extent of a 3D box.</summary>
+		public void AddBounds(Geo3D.BBox3 box)
+		{
+			Add(new Vector2(box.min.x, box.min.y));
+			Add(new Vector2(box.max.x, box.max.y));
+		}
+
+		public void Translate(Vector2 v)
+		{
+			min = new Vector2(min.x + v.x, min.y + v.y);
+			max = new Vector2(max.x + v.x, max.y + v.y);
+		}
+
 		public bool IsPointInside(Vector2 p)
 		{
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;

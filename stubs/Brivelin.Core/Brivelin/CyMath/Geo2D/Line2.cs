@@ -26,6 +26,23 @@ namespace Brivelin.CyMath.Geo2D
 			this.p2 = p2;
 		}
 
+		public Line2(Vector3 p1, Vector3 p2) : this(new Vector2(p1), new Vector2(p2)) { }
+
+		/// <summary>The foot of the perpendicular from p onto the line (extended).</summary>
+		public Vector2 PerpendicularPoint(Vector2 p)
+		{
+			double dx = p2.x - p1.x, dy = p2.y - p1.y;
+			double lengthSquared = dx * dx + dy * dy;
+			double t = lengthSquared == 0 ? 0 : ((p.x - p1.x) * dx + (p.y - p1.y) * dy) / lengthSquared;
+			return new Vector2(p1.x + t * dx, p1.y + t * dy);
+		}
+
+		public void Translate(Vector2 v)
+		{
+			p1 = new Vector2(p1.x + v.x, p1.y + v.y);
+			p2 = new Vector2(p2.x + v.x, p2.y + v.y);
+		}
+
 		public Line2(double x1, double y1, double x2, double y2)
 		{
 			p1 = new Vector2(x1, y1);

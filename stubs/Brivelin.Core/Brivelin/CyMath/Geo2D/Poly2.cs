@@ -63,6 +63,29 @@ namespace Brivelin.CyMath.Geo2D
 			closed = poly.Closed;
 		}
 
+		public void CopyValuesFrom(Poly2 source)
+		{
+			points = new Vector2List();
+			foreach (Vector2 p in source.points)
+				points.Add(new Vector2(p));
+			closed = source.closed;
+		}
+
+		public void Scale(double sx, double sy)
+		{
+			foreach (Vector2 p in points)
+			{
+				p.x *= sx;
+				p.y *= sy;
+			}
+		}
+
+		/// <summary>The projection onto the plane named by the axis type of the model's coordinate system.</summary>
+		public Poly2(Poly3 poly, AxisType axis)
+			: this(poly, axis == AxisType.X ? Util.AxisType.X : axis == AxisType.Y ? Util.AxisType.Y : Util.AxisType.XY)
+		{
+		}
+
 		public Vector2List Points
 		{
 			get { return points; }

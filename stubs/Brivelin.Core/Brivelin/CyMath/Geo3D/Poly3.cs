@@ -296,6 +296,62 @@ namespace Brivelin.CyMath.Geo3D
 		}
 
 		/// <summary>A rectangle width x height in the XY plane with its first corner at the origin (counter-clockwise).</summary>
+		public void CopyValuesFrom(Poly3 source)
+		{
+			points = new Vector3List();
+			foreach (Vector3 p in source.points)
+				points.Add(new Vector3(p));
+			closed = source.closed;
+		}
+
+		public void Scale(double sx, double sy, double sz)
+		{
+			foreach (Vector3 p in points)
+				p.Scale(sx, sy, sz);
+		}
+
+		/// <summary>Whether two edges that do not share a point cross each other (in the x-y plane).</summary>
+		public bool IsSelfIntersecting
+		{
+			get
+			{
+				int n = points.Count;
+				int edges = closed ? n : n - 1;
+				for (int i = 0; i < edges; i++)
+					for (int j = i + 2; j < edges; j++)
+					{
+						if (closed && i == 0 && j == n - 1)
+							continue;
+						if (Cross(points[i], points[(i + 1) % n], points[j], points[(j + 1) % n]))
+							return true;
+					}
+				return false;
+			}
+		}
+
+		private static bool Cross(Vector3 a, Vector3 b, Vector3 c, Vector3 d)
+		{
+			double d1 = Side(c, d, a), d2 = Side(c, d, b), d3 = Side(a, b, c), d4 = Side(a, b, d);
+			return d1 * d2 < 0 && d3 * d4 < 0;
+		}
+
+		private static double Side(Vector3 p, Vector3 q, Vector3 r)
+		{
+			return (q.x - p.x) * (r.y - p.y) - (q.y - p.y) * (r.x - p.x);
+		}
+
+		/// <summary>The rectangle (in the x-y plane, at the first point's z) spanned by two corners.</summary>
+		public static Poly3 CreateShapeRectangular(Vector3 min, Vector3 max)
+		{
+			Poly3 poly = new Poly3();
+			poly.AddPoint(min.x, min.y, min.z);
+			poly.AddPoint(max.x, min.y, min.z);
+			poly.AddPoint(max.x, max.y, min.z);
+			poly.AddPoint(min.x, max.y, min.z);
+			poly.Closed = true;
+			return poly;
+		}
+
 		public static Poly3 CreateShapeRectangular(double width, double height)
 		{
 			Poly3 poly = new Poly3();

@@ -2,7 +2,7 @@
 namespace Brivelin.CyUtil.IO
 {
     /// <summary>Reads one kind of file; registered with the IORegister of its file type.</summary>
-    public interface IFileLoader
+    public interface IFileLoader : ILoader
     {
         /// <summary>The extensions it reads, with the dot (".cyc").</summary>
         string[] Extensions { get; }

@@ -1,0 +1,27 @@
+using System;
+using Brivelin.CyCore;
+using Brivelin.CyCore.V2D;
+
+namespace Brivelin.PlugIns.DxfImport
+{
+    /// <summary>
+    /// An imported CAD drawing: a symbol of the drawing's 2D objects that also carries its import
+    /// properties.
+    /// </summary>
+    [Serializable]
+    public class BAcadDrawing : BSymbol
+    {
+        public BAcadDrawing(Document document, V2DObjectList objectList, string fileName)
+            : base(document, new V2DObjectCollList(objectList), fileName)
+        {
+        }
+
+        /// <summary>
+        /// Gets the drawing's import properties, once they are added to its properties.
+        /// </summary>
+        public AcadDrawingProperties DrawingProps
+        {
+            get { return Properties.Find(p => p is AcadDrawingProperties) as AcadDrawingProperties; }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the program's missing core framework.
+using System.Globalization;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>A unit of length: its factor to model units (metres) and its symbol.</summary>
+    public class Unit
+    {
+        public Unit(string symbol, double factor, int decimals)
+        {
+            Symbol = symbol;
+            Factor = factor;
+            Decimals = decimals;
+        }
+
+        public string Symbol { get; private set; }
+
+        public double Factor { get; private set; }
+
+        public int Decimals { get; private set; }
+
+        /// <summary>The value (in model units) in this unit, with the symbol when asked.</summary>
+        public string FormatValue(double value, bool withSymbol)
+        {
+            string text = (value / Factor).ToString("F" + Decimals, CultureInfo.CurrentCulture);
+            return withSymbol ? text + " " + Symbol : text;
+        }
+    }
+}

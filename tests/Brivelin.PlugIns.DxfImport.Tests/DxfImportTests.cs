@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.IO;
+using Brivelin.PlugIns.DxfExport;
+using TeighaX;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.DxfImport.Tests
+{
+    public class DxfImportTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "DxfImportTests" + Guid.NewGuid().ToString("N"));
+        private readonly TestHost _host = new TestHost();
+
+        /// <summary>What Main does after the licence check: the core, the plug-ins, the main window.</summary>
+        public DxfImportTests()
+        {
+            Directory.CreateDirectory(_folder);
+            GlobalConfig.UserDataPath = _folder;
+            IOManager.Initialize();
+            Application.Initialize();
+            Application.CollectPlugIns();
+            Application.RegisterCoreBaseObjectTypes();
+            Application.MDIParent = _host;
+            Application.InitializePlugIns();
+            _host.Show();
+        }
+
+        public void Dispose()
+        {
+            foreach (Document document in Application.DocList.ToArray())
+                Application.DocManager.CloseDocument(document);
+            _host.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void ImportEntryReadsAnExportedDxfAndPlacesItAtTheHandedPoint()
+        {
+            PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfImport);
+            Assert.Equal(SubMenuCategories.Import, entry.SubCategory);
+            Assert.IsType<AcadDrawingLoader>(IOManager.IORegistry[CyFileType.Format2D].FindLoaderByExtension(".dxf"));
+            Application.DocManager.NewDocument();
+            IView view = Application.ActiveView;
+            string file = Export(view, new V2DLine(new Line2(0, 0, 100, 50), new LineProperties()),
+                new V2DPolygon(Square(10), new FillProperties(FillStyle.Solid, Color.Red), new LineProperties()));
+
+            Answer(file);
+            entry.EventHandler(view, entry.Key);
+            Tool tool = view.Document.ToolStack.Peek();
+            Assert.IsType<ToolPlaceSymbol>(tool);
+            tool.HandlePoint(view.ViewMap, new Vector3(5, 5, 0));
+
+            BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
+            Assert.True(drawing.Position.NearEqual(new Vector3(5, 5, 0)));
+            Assert.Equal(file, drawing.DrawingProps.FileName);
+            // The line, the outline and the hatch of the square, centred on the origin.
+            List<Poly2> contours = drawing.V2DObjects.OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).ToList();
+            Assert.Equal(3, contours.Count);
+            Poly2 line = contours.Single(c => c.PointCount == 2);
+            Assert.True(line.Points[0].NearEqual(new Vector2(-50, -25)) && line.Points[1].NearEqual(new Vector2(50, 25)));
+            Assert.Equal(2, contours.Count(c => c.PointCount == 4 && c.Closed));
+        }
+
+        [Fact]
+        public void ImportTakesSelectedLayersAndExpandsBlockReferences()
+        {
+            Application.DocManager.NewDocument();
+            IView view = Application.ActiveView;
+            AcadDocument dxf = new AcadApplication().Documents.Add(null);
+            dxf.Layers.Add("Walls");
+            dxf.Layers.Add("Notes");
+            dxf.ModelSpace.AddLine(new[] { 0.0, 0.0, 0.0 }, new[] { 0.0, 5.0, 0.0 }).Layer = "Walls";
+            dxf.ModelSpace.AddPoint(new[] { 1.0, 1.0, 0.0 }).Layer = "Notes";
+            dxf.Blocks.Add(new[] { 0.0, 0.0, 0.0 }, "Door").AddLine(new[] { 0.0, 0.0, 0.0 }, new[] { 1.0, 0.0, 0.0 });
+            dxf.ModelSpace.InsertBlock(new[] { 10.0, 0.0, 0.0 }, "Door", 2, 2, 1, 0, null);
+            string file = Path.Combine(_folder, "plan.dxf");
+            dxf.SaveAs(file, AcSaveAsType.acR14_dxf, null);
+
+            var data = new AcadImportData(file, view);
+            data.Initialize();
+            Assert.Equal(3, data.EntityCount);
+            data.LayerList["Notes"].Selected = false;
+            Assert.Equal(2, data.SelectedEntityCount);
+            List<V2DObject> objects = data.CreateV2DObjectList(false);
+            Assert.DoesNotContain(objects, o => o is V2DPoint);
+            Poly2 door = objects.OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).Single(c => c.Points[0].x > 5);
+            Assert.True(door.Points[0].NearEqual(new Vector2(10, 0)) && door.Points[1].NearEqual(new Vector2(12, 0)));
+
+            Assert.True(new AcadImportData(Path.Combine(_folder, "missing.dxf"), view).IsEmpty);
+        }
+
+        /// <summary>Writes the 2D objects of an object in the story's foil with the DXF export.</summary>
+        private string Export(IView view, params V2DObject[] v2dObjects)
+        {
+            var owner = new BGroup(view.Document);
+            view.Document.Insert(owner, view.Document.GetFoilSelectionList(false).First(f => f.GetType() == typeof(BFoil)));
+            foreach (V2DObject v2dObject in v2dObjects)
+                v2dObject.Owner = owner;
+            var viewMan = (ViewMan2D)view.ViewMap.ViewMan;
+            viewMan.ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(owner, new V2DObjectCollList(v2dObjects)));
+            var data = new AcadExportData(viewMan);
+            data.Initialize();
+            string file = Path.Combine(_folder, "export.dxf");
+            Assert.True(new AcadDrawingWriter { ExportData = data }.Write(data.SelectedV2DObjects, file));
+            return file;
+        }
+
+        private static Poly2Ex Square(double size)
+        {
+            var poly = new Poly2Ex();
+            poly.Contours.Add(new Poly2(new[] { new Vector2(0, 0), new Vector2(size, 0), new Vector2(size, size), new Vector2(0, size) }) { Closed = true });
+            return poly;
+        }
+
+        /// <summary>Answers the file dialog with the file name and the import dialog with OK.</summary>
+        private static void Answer(string fileName)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (dialog is AcadImportDialog)
+                {
+                    timer.Stop();
+                    dialog.DialogResult = DialogResult.OK;
+                }
+                else if (dialog != null && Descendants(dialog).OfType<Button>().Any(b => b.Text == "Open"))
+                {
+                    Descendants(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = fileName;
+                    Descendants(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control below in Descendants(child))
+                    yield return below;
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+
+namespace Brivelin.PlugIns.DxfImport.Tests
+{
+    /// <summary>
+    /// Until the program's fixture exists: a main window that shows views as plain windows and keeps the
+    /// menu entries the plug-ins add.
+    /// </summary>
+    internal class TestHost : Form, IMDIParent
+    {
+        public readonly List<ToolsData> ToolbarTools = new List<ToolsData>();
+        public readonly List<PlugInMenuEntry> MenuEntries = new List<PlugInMenuEntry>();
+
+        public IView CreateView(Document document, ViewMan viewMan, BFoil activeFoil, bool fullscreen)
+        {
+            var view = new TestView(document);
+            var form = new Form { Text = "View" };
+            view.ViewMap = viewMan.CreateViewMap(view, form);
+            view.ViewMap.ViewFoil = new BView2D(view, document, "Plan " + (document.Views.Count + 1), new WorkingPlane("Plan"));
+            view.ViewMap.ActiveFoil = activeFoil;
+            document.Views.Add(view);
+            form.Show();
+            return view;
+        }
+
+        public void CloseView(IView view) { view.ViewMap.ViewForm.Close(); }
+        public object FindToolByID(string toolID) { return ToolbarTools.FirstOrDefault(t => t.ToolID.ToString() == toolID); }
+        public void ToolbarAddTool(ApplicationToolbars toolBar, List<Image> toolImages, ToolsData toolDescriptor, int position) { ToolbarTools.Add(toolDescriptor); }
+        public bool IsApplicationClosing { get { return false; } }
+        public string StatusText { get; set; }
+        public string StatusCoord { get; set; }
+        public void UpdateUI() { }
+        public void UpdateTitleBar() { }
+        public void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey) { }
+        public void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey) { }
+        public void CategoryUpdateTool(ToolsData toolsData) { }
+        public void CategoryEnableTool(Guid guid, bool enable) { }
+        public void ModificationToolbarAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup) { }
+        public void ToolbarAddTools(ToolbarToolsData toolbarToolsData) { }
+        public void QuickAccessToolBarAddExistingTools(Guid key) { }
+        public void RibbonTabAddExistingTool(string toolKey, string ribbonTabKey, string ribbonGroupKey) { }
+        public void RibbonTabAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup, bool createSubMenu) { }
+        public void RibbonToolAddPopupMenu(ImageList imageList, ToolsData tool, string parentToolId, bool cretaSubPopupMenus = false) { }
+        public void RibbonTabAddGroup(string ribbonTabKey, RibbonGroupData newGroup, ImageList imageList) { }
+        public void PlugInMenubarAddMenu(Guid menuID, string menuText, Image menuImage, string ribbonTabKey, string ribbonGroupKey) { }
+        public void PlugInMenubarAddMenuEntries(Guid menuID, ImageList entryImages, MenuEntryList menuEntryList) { }
+        public void AddRibbonTabWithExistingTools(RibbonTabData ribbonTabData) { }
+        public void AddPlugInMenuEntry(PlugInMenuEntry menuEntry) { MenuEntries.Add(menuEntry); }
+        public void AddToolboxItem(ToolboxItemData itemData) { }
+        public bool GetToolCheckedState(string toolKey) { return false; }
+        public void SetToolCheckedState(string toolKey, bool checkedState) { }
+        public void InvokeToolClickEvent(string toolKey) { }
+        public void AddToUndoListBox(string undoText) { }
+        public void AddToRedoListBox(string redoText) { }
+        public void RemoveFromUndoListBox(int index) { }
+        public void RemoveFromRedoListBox(int index) { }
+        public void ClearUndoListBox() { }
+        public void ClearRedoListBox() { }
+        public void EnableUndoButton(bool enabled) { }
+        public void EnableRedoButton(bool enabled) { }
+    }
+
+    internal class TestView : IView
+    {
+        public TestView(Document document) { Document = document; }
+
+        public Document Document { get; private set; }
+        public IViewMap ViewMap { get; set; }
+        public Guid ViewGuid { get; } = Guid.NewGuid();
+        public string ViewName { get; set; }
+        public FoilMap FoilMap { get { return new FoilMap(this); } }
+        public BFoil ActiveFoil { get { return ViewMap.ActiveFoil; } }
+        public bool IsGraphicView { get { return true; } }
+    }
+}
