@@ -1,5 +1,6 @@
 using System;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 
 namespace Brivelin.PlugIns.DxfImport

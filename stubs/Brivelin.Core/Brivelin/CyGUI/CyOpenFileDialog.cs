@@ -6,18 +6,24 @@ using Brivelin.CyUtil.IO;
 
 namespace Brivelin.CyGUI
 {
-    /// <summary>Opens a file of a file type: the filter lists the registered loaders, the given one first; tells the file and its loader.</summary>
+    /// <summary>Opens a file of a registered file type; with a loader, its kind is offered first and the chosen file's loader is told.</summary>
     public class CyOpenFileDialog
     {
-        private readonly CyFileType m_fileType;
-        private readonly ILoader m_loader;
+        private readonly CyFileType fileType;
+        private readonly ILoader loader;
 
-        public CyOpenFileDialog(CyFileType fileType, ILoader loader)
+        public CyOpenFileDialog(CyFileType fileType)
         {
-            m_fileType = fileType;
-            m_loader = loader;
+            this.fileType = fileType;
         }
 
+        public CyOpenFileDialog(CyFileType fileType, ILoader loader)
+            : this(fileType)
+        {
+            this.loader = loader;
+        }
+
+        /// <summary>The file chosen, or null.</summary>
         public string ChosenFile { get; private set; }
 
         /// <summary>The registered loader of the chosen file's extension, or null.</summary>
@@ -25,14 +31,19 @@ namespace Brivelin.CyGUI
 
         public DialogResult ShowDialog()
         {
-            IORegister register = IOManager.IORegistry[m_fileType];
+            return ShowDialog(Brivelin.CyCore.Application.MDIWindow);
+        }
+
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            IORegister register = IOManager.IORegistry[fileType];
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                IFileLoader first = m_loader as IFileLoader;
-                dialog.Filter = first != null
-                    ? first.Description + "|" + string.Join(";", Array.ConvertAll(first.Extensions, e => "*." + e.TrimStart('.'))) + "|" + register.LoadableFileTypes
-                    : register.LoadableFileTypes;
-                DialogResult result = dialog.ShowDialog(Brivelin.CyCore.Application.MDIWindow);
+                dialog.Title = fileType.ToString();
+                IFileLoader first = loader as IFileLoader;
+                if (first != null)
+                    dialog.Filter = first.Description + "|" + string.Join(";", Array.ConvertAll(first.Extensions, e => "*." + e.TrimStart('.'))) + "|" + register.LoadableFileTypes;
+                DialogResult result = dialog.ShowDialog(owner);
                 if (result == DialogResult.OK)
                 {
                     ChosenFile = dialog.FileName;

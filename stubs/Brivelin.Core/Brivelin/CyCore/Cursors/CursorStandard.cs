@@ -3,23 +3,21 @@ using Brivelin.CyCore.Tools;
 
 namespace Brivelin.CyCore.Cursors
 {
-    /// <summary>A tool's cursor of a standard shape.</summary>
-    public class CursorStandard
+    /// <summary>The standard cursor of a tool (cross hair, point ...).</summary>
+    public class CursorStandard : Cursor
     {
         public enum CursorType
         {
-            Cross,
-            Move
+            Standard,
+            Point,
+            Move,
         }
 
-        public CursorStandard(Tool tool, CursorType type)
+        public CursorStandard(Tool tool, CursorType type) : base(tool)
         {
-            Tool = tool;
             Type = type;
         }
 
-        public Tool Tool { get; private set; }
-
-        public CursorType Type { get; private set; }
+        public CursorType Type { get; }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools

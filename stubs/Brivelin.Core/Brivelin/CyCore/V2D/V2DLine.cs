@@ -14,7 +14,12 @@ namespace Brivelin.CyCore.V2D
             LineProps = lineProps;
         }
 
-        public Line2 Line { get; private set; }
+        public V2DLine(Line2 line)
+            : this(line, new LineProperties())
+        {
+        }
+
+        public Line2 Line { get; set; }
 
         public LineProperties LineProps { get; private set; }
 

@@ -40,7 +40,12 @@ namespace Brivelin.CyCore.V2D
                     p.CopyValuesFrom(new Vector2(matrix.MultPoint(new Vector3(p))));
         }
 
-        public Poly2Ex Poly { get; private set; }
+        public V2DPolygon(Poly2Ex poly)
+            : this(poly, new FillProperties(), new LineProperties())
+        {
+        }
+
+        public Poly2Ex Poly { get; set; }
 
         public LineProperties LineProps { get; private set; }
 

@@ -7,7 +7,6 @@ namespace Brivelin.CyGUI.Drawing
 	public enum FillStyle
 	{
 		Empty,
-		/// <summary>No fill, under the name the DXF export uses.</summary>
 		None = Empty,
 		Solid,
 		Hatch,

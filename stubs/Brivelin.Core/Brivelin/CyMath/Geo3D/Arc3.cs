@@ -1,40 +1,15 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyMath;
 
 namespace Brivelin.CyMath.Geo3D
 {
-    /// <summary>An elliptic arc from a start to an end point, counter-clockwise about the normal.</summary>
+    /// <summary>An elliptic arc in space: centre, radii, start and end point (counter-clockwise about the normal).</summary>
     [Serializable]
     public class Arc3 : ICloneable
     {
-        private const int Segments = 36;
-
-        public Arc3(Vector3 center, double radiusX, double radiusY, Vector3 startPoint, Vector3 endPoint, Vector3 normal)
-        {
-            Center = new Vector3(center);
-            RadiusX = radiusX;
-            RadiusY = radiusY;
-            StartPoint = new Vector3(startPoint);
-            EndPoint = new Vector3(endPoint);
-            Normal = normal == null || normal.IsZero ? new Vector3(0, 0, 1) : new Vector3(normal);
-        }
-
-        public Vector3 Center { get; private set; }
-
-        public double RadiusX { get; private set; }
-
-        public double RadiusY { get; private set; }
-
-        public Vector3 StartPoint { get; private set; }
-
-        public Vector3 EndPoint { get; private set; }
-
-        public Vector3 Normal { get; private set; }
-
         public object Clone()
         {
-            return new Arc3(Center, RadiusX, RadiusY, StartPoint, EndPoint, Normal);
+            return new Arc3(new Vector3(Center), RadiusX, RadiusY, new Vector3(StartPoint), new Vector3(EndPoint), Normal == null ? null : new Vector3(Normal));
         }
 
         public void CopyValuesFrom(Arc3 source)
@@ -44,7 +19,7 @@ namespace Brivelin.CyMath.Geo3D
             RadiusY = source.RadiusY;
             StartPoint = new Vector3(source.StartPoint);
             EndPoint = new Vector3(source.EndPoint);
-            Normal = new Vector3(source.Normal);
+            Normal = source.Normal == null ? null : new Vector3(source.Normal);
         }
 
         public void Translate(Vector3 v)
@@ -54,22 +29,50 @@ namespace Brivelin.CyMath.Geo3D
             EndPoint = new Vector3(EndPoint.x + v.x, EndPoint.y + v.y, EndPoint.z + v.z);
         }
 
-        /// <summary>The arc as a polygon from the start to the end point (closed when asked).</summary>
-        public Poly3 Discretize(bool closed)
+        /// <summary>Points along the arc in 36 segments.</summary>
+        public Poly3 Discretize(bool reversed)
         {
-            double sign = Normal.z < 0 ? -1.0 : 1.0;
-            double start = Math.Atan2(StartPoint.y - Center.y, sign * (StartPoint.x - Center.x));
-            double end = Math.Atan2(EndPoint.y - Center.y, sign * (EndPoint.x - Center.x));
+            return Discretize(reversed, 36);
+        }
+
+        public Arc3(Vector3 center, double radiusX, double radiusY, Vector3 startPoint, Vector3 endPoint, Vector3 normal)
+        {
+            Center = center;
+            RadiusX = radiusX;
+            RadiusY = radiusY;
+            StartPoint = startPoint;
+            EndPoint = endPoint;
+            Normal = normal;
+        }
+
+        /// <summary>
+        /// Points along the arc from start to end (segments of them), in the plane normal to z
+        /// (the plane the 2D views draw in); reversed runs from the end to the start.
+        /// </summary>
+        public Poly3 Discretize(bool reversed, int segments)
+        {
+            if (segments < 1)
+                segments = 1;
+            double start = Math.Atan2((StartPoint.y - Center.y) / RadiusY, (StartPoint.x - Center.x) / RadiusX);
+            double end = Math.Atan2((EndPoint.y - Center.y) / RadiusY, (EndPoint.x - Center.x) / RadiusX);
             if (end <= start)
-                end += 2 * Math.PI;
+                end += 2.0 * Math.PI;
             Poly3 poly = new Poly3();
-            for (int i = 0; i <= Segments; i++)
+            for (int i = 0; i <= segments; i++)
             {
-                double angle = start + (end - start) * i / Segments;
-                poly.Points.Add(new Vector3(Center.x + sign * RadiusX * Math.Cos(angle), Center.y + RadiusY * Math.Sin(angle), Center.z));
+                double angle = start + (end - start) * i / segments;
+                poly.Points.Add(new Vector3(Center.x + RadiusX * Math.Cos(angle), Center.y + RadiusY * Math.Sin(angle), Center.z));
             }
-            poly.Closed = closed;
+            if (reversed)
+                poly.Points.Reverse();
             return poly;
         }
+
+        public Vector3 Center { get; set; }
+        public double RadiusX { get; set; }
+        public double RadiusY { get; set; }
+        public Vector3 StartPoint { get; set; }
+        public Vector3 EndPoint { get; set; }
+        public Vector3 Normal { get; set; }
     }
 }

@@ -1,25 +1,35 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.IO;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
 
-namespace Brivelin.CyCore
+namespace Brivelin.CyCore.Graphics2D
 {
-    /// <summary>A 2D symbol: a drawing (2D objects) loaded from a file, placed in a foil.</summary>
+    /// <summary>A symbol: a foil of 2D objects placed as one (a drawing loaded from a file, placed in a foil).</summary>
     [Serializable]
-    public class BSymbol : BaseObject
+    public class BSymbol : BFoil
     {
-        public BSymbol(Document document, V2DObjectCollList v2dObjects, string fileName) : base(document)
+        public BSymbol()
         {
-            V2DObjects = v2dObjects;
+            Props = new SymbolProperties();
+            Properties = new BasePropertiesCollList { Props };
+        }
+
+        /// <summary>A symbol of the 2D objects loaded from the file.</summary>
+        public BSymbol(Document document, V2DObjectCollList v2dObjects, string fileName)
+            : base(document, Path.GetFileNameWithoutExtension(fileName))
+        {
+            V2DObjects.AddRange(v2dObjects);
             FileName = fileName;
             Props = new SymbolProperties();
             Properties = new BasePropertiesCollList { Props };
         }
 
-        public V2DObjectCollList V2DObjects { get; private set; }
+        public V2DObjectList V2DObjects { get; } = new V2DObjectList();
 
+        /// <summary>The file the symbol was loaded from.</summary>
         public string FileName { get; private set; }
 
         /// <summary>Where the symbol was placed.</summary>
