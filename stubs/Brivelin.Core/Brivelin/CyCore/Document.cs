@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
@@ -155,6 +156,19 @@ namespace Brivelin.CyCore
                 return null;
             }
             return m_documentGroup.BaseObjectList.FindByGuid(guid) ?? m_foilShell.BaseObjectList.FindByGuid(guid);
+        }
+
+        /// <summary>The foils of the document, all selected (or all but the views when withViews is false).</summary>
+        public FoilSelectionList GetFoilSelectionList(bool withViews)
+        {
+            var list = new FoilSelectionList();
+            foreach (IBaseObject baseObject in GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)))
+            {
+                var foil = baseObject as BFoil;
+                if (foil != null && (withViews || !(foil is BView)))
+                    list.Add(foil);
+            }
+            return list;
         }
 
         /// <summary>All model objects below the given one (depth first).</summary>

@@ -20,6 +20,20 @@ namespace Brivelin.CyCore.Hatchures
         {
         }
 
+        public HatchFillProperties(FillStyle fillStyle, Color fillColor) : base(fillStyle, fillColor)
+        {
+        }
+
+        public HatchFillProperties(FillProperties source) : base(source)
+        {
+        }
+
+        /// <summary>No fill.</summary>
+        public static HatchFillProperties Empty
+        {
+            get { return new HatchFillProperties(FillStyle.None, Color.Black); }
+        }
+
         protected HatchFillProperties(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }

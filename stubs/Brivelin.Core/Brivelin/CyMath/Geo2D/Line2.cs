@@ -26,6 +26,23 @@ namespace Brivelin.CyMath.Geo2D
 			this.p2 = p2;
 		}
 
+		public Line2(Vector3 p1, Vector3 p2) : this(new Vector2(p1), new Vector2(p2)) { }
+
+		/// <summary>The foot of the perpendicular from p onto the line (extended).</summary>
+		public Vector2 PerpendicularPoint(Vector2 p)
+		{
+			double dx = p2.x - p1.x, dy = p2.y - p1.y;
+			double lengthSquared = dx * dx + dy * dy;
+			double t = lengthSquared == 0 ? 0 : ((p.x - p1.x) * dx + (p.y - p1.y) * dy) / lengthSquared;
+			return new Vector2(p1.x + t * dx, p1.y + t * dy);
+		}
+
+		public void Translate(Vector2 v)
+		{
+			p1 = new Vector2(p1.x + v.x, p1.y + v.y);
+			p2 = new Vector2(p2.x + v.x, p2.y + v.y);
+		}
+
 		public Line2(double x1, double y1, double x2, double y2)
 		{
 			p1 = new Vector2(x1, y1);
@@ -92,17 +109,6 @@ namespace Brivelin.CyMath.Geo2D
 			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
 		}
 	
-		/// <summary>The foot of the perpendicular from the point onto the (infinite) line; null when the line has no length.</summary>
-		public Vector2 PerpendicularPoint(Vector2 point)
-		{
-			Vector2 d = p2 - p1;
-			double lengthSquared = d.x * d.x + d.y * d.y;
-			if (lengthSquared < 1e-24)
-				return null;
-			double lambda = ((point.x - p1.x) * d.x + (point.y - p1.y) * d.y) / lengthSquared;
-			return CreateCollinearPointEx(lambda);
-		}
-
 		/// <summary>Intersects the infinite lines; the point is written into <paramref name="point"/>.</summary>
 		public IntersectLineResult IntersectLine(Line2 other, Vector2 point)
 		{

@@ -5,8 +5,36 @@ namespace Brivelin.CyMath.Geo3D
 {
     /// <summary>An elliptic arc in space: centre, radii, start and end point (counter-clockwise about the normal).</summary>
     [Serializable]
-    public class Arc3
+    public class Arc3 : ICloneable
     {
+        public object Clone()
+        {
+            return new Arc3(new Vector3(Center), RadiusX, RadiusY, new Vector3(StartPoint), new Vector3(EndPoint), Normal == null ? null : new Vector3(Normal));
+        }
+
+        public void CopyValuesFrom(Arc3 source)
+        {
+            Center = new Vector3(source.Center);
+            RadiusX = source.RadiusX;
+            RadiusY = source.RadiusY;
+            StartPoint = new Vector3(source.StartPoint);
+            EndPoint = new Vector3(source.EndPoint);
+            Normal = source.Normal == null ? null : new Vector3(source.Normal);
+        }
+
+        public void Translate(Vector3 v)
+        {
+            Center = new Vector3(Center.x + v.x, Center.y + v.y, Center.z + v.z);
+            StartPoint = new Vector3(StartPoint.x + v.x, StartPoint.y + v.y, StartPoint.z + v.z);
+            EndPoint = new Vector3(EndPoint.x + v.x, EndPoint.y + v.y, EndPoint.z + v.z);
+        }
+
+        /// <summary>Points along the arc in 36 segments.</summary>
+        public Poly3 Discretize(bool reversed)
+        {
+            return Discretize(reversed, 36);
+        }
+
         public Arc3(Vector3 center, double radiusX, double radiusY, Vector3 startPoint, Vector3 endPoint, Vector3 normal)
         {
             Center = center;
