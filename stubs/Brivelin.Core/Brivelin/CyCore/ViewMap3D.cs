@@ -2,17 +2,41 @@
 using System.Windows.Forms;
 using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyMath;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore
 {
     /// <summary>
-    /// The view map of a 3D view: its panel, camera (eye and target) and display settings. Rendering,
-    /// ray tracing and walkthroughs need the CAD engine's renderer and are not done.
+    /// The view map of a 3D view: its panel, camera (eye and target) and display settings. The panel
+    /// shows the scene manager's scene through the core's renderer once it has a window; ray tracing
+    /// and walkthroughs need the CAD engine's renderer and are not done.
     /// </summary>
     public class ViewMap3D : ViewMapGeo
     {
         public ViewMap3D(IView view, ViewMan viewMan, Form viewForm) : base(view, viewMan, viewForm)
         {
+            ViewControl.HandleCreated += (sender, e) => AttachWorldViewToWindow();
+            ViewControl.HandleDestroyed += (sender, e) => DetachWorldViewFromHandle();
+            ViewControl.Paint += OnViewControlPaint;
+        }
+
+        /// <summary>The scene the view shows: the scene manager's scene.</summary>
+        public ISceneGraph SceneGraph { get; } = SceneManager.SceneGraph ?? SceneManager.CreateSceneGraph();
+
+        /// <summary>The renderer that draws into the panel while it has a window.</summary>
+        public SceneRendererBase SceneRenderer { get; private set; }
+
+        /// <summary>The camera at the view's eye and target.</summary>
+        public ICameraNode Camera
+        {
+            get
+            {
+                ICameraNode camera = SceneManager.CreateCameraNode();
+                camera.Position = Eye;
+                camera.Target = Target;
+                camera.Ortho = IsOrtho;
+                return camera;
+            }
         }
 
         public bool IsOrtho { get; set; }
@@ -57,13 +81,31 @@ namespace Brivelin.CyCore
         {
         }
 
-        /// <summary>The renderer draws into the panel's window; the stand-in has no renderer to attach.</summary>
+        /// <summary>The renderer draws into the panel's window (without a GL context it draws nothing and logs it).</summary>
         public void AttachWorldViewToWindow()
         {
+            if (SceneRenderer == null)
+            {
+                SceneRenderer = SceneManager.CreateRenderer();
+                // A new renderer is told of the objects the scene already holds.
+                SceneRenderer.ObjectAddedToSceneGraph(SceneGraph.DrawableObjects);
+            }
+            SceneRenderer.AttachTo(ViewControl);
         }
 
         public void DetachWorldViewFromHandle()
         {
+            if (SceneRenderer != null)
+                SceneRenderer.Dispose();
+            SceneRenderer = null;
+        }
+
+        private void OnViewControlPaint(object sender, PaintEventArgs e)
+        {
+            if (SceneRenderer == null)
+                return;
+            SceneRenderer.BackgroundColor = Renderer.BackgroundColor;
+            SceneRenderer.Render(SceneGraph, Camera);
         }
     }
 }
