@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyPlugIn;
 using Brivelin.CyUtil;
@@ -38,6 +39,12 @@ namespace Brivelin.CyCore
 
         public static string ProductName { get; set; } = "Program";
 
+        /// <summary>The categories of the registered object types.</summary>
+        public static Categories Categories { get; } = new Categories();
+
+        /// <summary>Internal object types and the registered type each one is shown as (null: always shown).</summary>
+        public static Dictionary<Type, Type> InternalDict { get; } = new Dictionary<Type, Type>();
+
         /// <summary>The folder of the program; the plug-in assemblies are looked for here.</summary>
         public static string ProgramFolder { get; set; } = Path.GetDirectoryName(typeof(Application).Assembly.Location);
 
@@ -54,6 +61,12 @@ namespace Brivelin.CyCore
         public static IMDIParent MDIParent { get; set; }
 
         /// <summary>The main window as owner of dialogs.</summary>
+        /// <summary>The main window as a form.</summary>
+        public static Form MDIForm
+        {
+            get { return MDIParent as Form; }
+        }
+
         public static IWin32Window MDIWindow
         {
             get { return MDIParent as IWin32Window; }
@@ -277,6 +290,7 @@ namespace Brivelin.CyCore
         public static void RegisterInternalBaseObjectType(Type objectType, string typeName)
         {
             RegisterBaseObjectType(null, objectType, typeName ?? objectType.Name, false);
+            InternalDict[objectType] = null;
         }
 
         public static void RegisterBasePropertiesObject(object properties)

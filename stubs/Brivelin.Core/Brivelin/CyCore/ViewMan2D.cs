@@ -1,12 +1,17 @@
 // Stand-in for the program's missing core framework.
+using System.Collections;
+using System.Collections.Generic;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
-    public class ViewMan2D : ViewMan
+    public class ViewMan2D : ViewMan, IEnumerable<IViewMap>
     {
+        private readonly List<IViewMap> m_viewMaps = new List<IViewMap>();
+
         public ViewMan2D(Document document) : base(document)
         {
         }
@@ -23,8 +28,38 @@ namespace Brivelin.CyCore
         public bool PrefersViewSpecific { get; set; }
 
         /// <summary>The drawing objects that represent each object of the model in this view.</summary>
-        public System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList> ObjectV2DDictionary { get; }
-            = new System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList>();
+        /// <summary>The 2D objects of each base object, as the view inserted them (drawing them is the engine's work).</summary>
+        public BaseObjectV2DObjectListDictionary ObjectV2DDictionary { get; } = new BaseObjectV2DObjectListDictionary();
+
+        public IViewMap this[int index]
+        {
+            get { return m_viewMaps[index]; }
+        }
+
+        public void Add(IViewMap viewMap)
+        {
+            m_viewMaps.Add(viewMap);
+        }
+
+        /// <summary>A view manager of the same document, scale and visibilities, without view maps.</summary>
+        public override object Clone()
+        {
+            ViewMan2D clone = new ViewMan2D(Document) { Scale = Scale, RepresentationFlags = RepresentationFlags };
+            clone.ViewVisibilities.ExcludedFoils.AddRange(ViewVisibilities.ExcludedFoils);
+            clone.ViewVisibilities.ExcludedBaseObjectTypes.AddRange(ViewVisibilities.ExcludedBaseObjectTypes);
+            clone.ObjectV2DDictionary.AddRange(ObjectV2DDictionary);
+            return clone;
+        }
+
+        public IEnumerator<IViewMap> GetEnumerator()
+        {
+            return m_viewMaps.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
 
         /// <summary>The view's plane in the world: a plan view looks down the z axis, so the identity.</summary>
         public Matrix34 Transform { get; } = new Matrix34();

@@ -16,5 +16,7 @@ namespace Brivelin.CyCore
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,
+        OthersInViewPorts = 256,
+        NoElementDrawing = 512,
     }
 }

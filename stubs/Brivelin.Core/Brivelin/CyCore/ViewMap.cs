@@ -66,7 +66,11 @@ namespace Brivelin.CyCore
             {
                 Application.DocManager.ActiveView = View;
             }
-            return document.ToolStack.TransferPoint(this, worldPoint);
+            Tools.Tool.Result result = document.ToolStack.TransferPoint(this, worldPoint);
+            // A click is a press that hands the point and a release.
+            if (result == Tools.Tool.Result.Continue)
+                result = document.ToolStack.MouseUp(this);
+            return result;
         }
 
         private void OnPanelMouseClick(object sender, MouseEventArgs e)

@@ -41,6 +41,21 @@ namespace Brivelin.CyCore
 
         public bool IsOrtho { get; set; }
         public bool InternalLightsOn { get; set; }
+
+        private readonly System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode> visuObjects = new System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode>();
+
+        /// <summary>The extra 3D objects shown in the view (a tool's cursor ...).</summary>
+        public System.Collections.Generic.List<Brivelin.CyVisu.Public.ISceneNode> VisuObjects
+        {
+            get { return visuObjects; }
+        }
+
+        public void AddVisuObject(Brivelin.CyVisu.Public.ISceneNode node)
+        {
+            if (!visuObjects.Contains(node))
+                visuObjects.Add(node);
+        }
+
         public Renderer3D Renderer { get; } = new Renderer3D();
         public Vector3 Eye { get; set; } = new Vector3(-10, -10, 8);
         public Vector3 Target { get; set; } = new Vector3(0, 0, 0);

@@ -16,5 +16,9 @@ namespace Brivelin.CyCore
         PointTransfered,
         LeftMouse,
         DrawBackground,
+        ViewEraseAll,
+        ViewOpaqueAll,
+        Geometry,
+        Operation,
     }
 }

@@ -1,10 +1,13 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore.Cursors
 {
@@ -32,6 +35,41 @@ namespace Brivelin.CyCore.Cursors
 
         /// <summary>Draws the cursor into a 3D view; that needs the renderer, so nothing is drawn.</summary>
         public virtual void Draw3D(IViewMapGeo viewMap, Vector3 point)
+        {
+        }
+
+        private readonly List<Line3> lines3D = new List<Line3>();
+        /// <summary>The cursor's 3D object; drawing it needs the renderer, so it is only kept.</summary>
+        protected ISceneNode visuObject;
+
+        /// <summary>The cursor's 3D lines.</summary>
+        public List<Line3> Lines3D
+        {
+            get { return lines3D; }
+        }
+
+        public ISceneNode Cursor3D
+        {
+            get { return visuObject; }
+            set { visuObject = value; }
+        }
+
+        public void Lines3DAddLine(Line3 line)
+        {
+            lines3D.Add(line);
+        }
+
+        /// <summary>Adds the edges of the polygon, closed when the polygon is.</summary>
+        public void Lines3DAddPoly(Poly3 poly)
+        {
+            int count = poly.Points.Count;
+            int edges = poly.Closed ? count : count - 1;
+            for (int i = 0; i < edges; i++)
+                lines3D.Add(new Line3(poly.Points[i], poly.Points[(i + 1) % count]));
+        }
+
+        /// <summary>Takes the cursor's 3D object out of the view.</summary>
+        public virtual void Clear3D(IViewMapGeo viewMap)
         {
         }
 

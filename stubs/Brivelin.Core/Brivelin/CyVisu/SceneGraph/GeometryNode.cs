@@ -23,9 +23,11 @@ namespace Brivelin.CyVisu.SceneGraph
 		/// </summary>
 		private readonly List<double[]> holeVertices = new List<double[]>();
 
-		public IMaterial Material { get; set; }
+		public override IMaterial Material { get; set; }
 
 		public int SolidMaterialIndex { get; set; }
+
+		public Guid GUID { get; set; }
 
 		public override IDisplayList DisplayList { get { return this; } }
 
