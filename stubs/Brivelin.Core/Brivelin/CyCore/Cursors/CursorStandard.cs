@@ -10,6 +10,7 @@ namespace Brivelin.CyCore.Cursors
         {
             Standard,
             Point,
+            Move,
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)

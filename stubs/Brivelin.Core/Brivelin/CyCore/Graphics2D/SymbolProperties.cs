@@ -21,6 +21,17 @@ namespace Brivelin.CyCore.Graphics2D
         public List<int> EmptyFillPropsIndizies { get; } = new List<int>();
 
         /// <summary>Height to width of the symbol; 1 without a size.</summary>
+        /// <summary>The scale in x and y the symbol is drawn with.</summary>
+        public double ScaleX { get; private set; } = 1.0;
+
+        public double ScaleY { get; private set; } = 1.0;
+
+        public void ApplyScaling(double scaleX, double scaleY)
+        {
+            ScaleX = scaleX;
+            ScaleY = scaleY;
+        }
+
         public double GetSymbolAspectRatio()
         {
             return Width > 0 && Height > 0 ? Height / Width : 1.0;

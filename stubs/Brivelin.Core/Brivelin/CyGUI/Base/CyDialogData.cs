@@ -14,6 +14,11 @@ namespace Brivelin.CyGUI.Base
 		{
 		}
 
+		protected CyDialogData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			DataVersion = info.GetInt32("DataVersion");
+		}
+
 		protected CyDialogData(CyDialogData source)
 		{
 			if (source != null)
@@ -29,6 +34,35 @@ namespace Brivelin.CyGUI.Base
 		public virtual string DialogTitle
 		{
 			get { return GetType().Name; }
+		}
+
+		/// <summary>The type of the dialog that edits this data.</summary>
+		public virtual Type DialogType
+		{
+			get { return null; }
+		}
+
+		/// <summary>Shows the dialog of <see cref="DialogType"/>, created with the flags, for this data.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner, DialogCreateFlags flags)
+		{
+			using (CyDialog dialog = (CyDialog)Activator.CreateInstance(DialogType, flags))
+			{
+				return dialog.ShowDialog(owner, this);
+			}
+		}
+
+		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>
+		public event EventHandler UpdateDialog;
+
+		protected void FireUpdateDialog(object sender)
+		{
+			if (UpdateDialog != null)
+				UpdateDialog(sender ?? this, EventArgs.Empty);
+		}
+
+		/// <summary>Called once the whole object graph is deserialized.</summary>
+		public virtual void OnDeserialization(object sender)
+		{
 		}
 
 		public abstract void CopyValuesTo(CyDialogData destination);

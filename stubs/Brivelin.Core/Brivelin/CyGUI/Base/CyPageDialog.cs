@@ -1,5 +1,4 @@
 // Stand-in for the program's missing core framework.
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
@@ -8,11 +7,6 @@ namespace Brivelin.CyGUI.Base
     public class CyPageDialog : Form
     {
         /// <summary>The pages the dialog shows.</summary>
-        public class CyPageContainer
-        {
-            public List<CyUserDialogPage> PageNodes { get; } = new List<CyUserDialogPage>();
-        }
-
-        public CyPageContainer PageContainer { get; } = new CyPageContainer();
+        public CyDialogPageContainer PageContainer { get; } = new CyDialogPageContainer();
     }
 }

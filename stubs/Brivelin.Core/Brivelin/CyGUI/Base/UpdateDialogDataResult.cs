@@ -23,6 +23,9 @@ namespace Brivelin.CyGUI.Base
 		Failed = Failure,
 		GetDataErrorOccurred,
 		ValidationSuccess,
-		ValidationFailed
+		ValidationFailed,
+		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
+		AllowNext = 1024,
+		AllowBack = 2048
 	}
 }
