@@ -138,6 +138,9 @@ namespace Brivelin.ZenlaFen.Tests
                 Application.DocManager.CloseDocument(document);
             }
             Dialogs.Answer(() => Window.Close(), f => DialogResult.No);
+            // Closing the window ends the program (Application.Exit); the quit it leaves is taken here, so that
+            // it does not close the first dialog of the tests that run next in this process.
+            System.Windows.Forms.Application.DoEvents();
         }
     }
 
