@@ -12,7 +12,6 @@ using Brivelin.CyCore.Undo;
 using Brivelin.CyAEC;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyAEC.Model;
-using Brivelin.CyCore.Plugins;
 using Brivelin.CyAEC.Util;
 
 namespace Brivelin.Plugins.Terrain

@@ -7,7 +7,7 @@ using Brivelin.CyGUI.Resources;
 using Brivelin.CyGUI.Base;
 
 using Brivelin.CyCore;
-using Brivelin.CyCore.Application;
+using static Brivelin.CyCore.Application;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Data;
 using Brivelin.CyCore.Transactions;

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Application;
+using static Brivelin.CyCore.Application;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.MDI;
-using Brivelin.CyCore.Menu;
 using Brivelin.CyCore.Publisher.Entity;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyGUI.Base;
@@ -15,7 +14,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyAEC.Dialogs;
 using Brivelin.CyAEC.Events;
 
-using Brivelin.CyCore.Tools.Tool;
+using static Brivelin.CyCore.Tools.Tool;
 using Brivelin.CyAEC.Elements.Terrain;
 using Brivelin.CyUtil.Windows.Forms;
 using Brivelin.CyAEC.Model;

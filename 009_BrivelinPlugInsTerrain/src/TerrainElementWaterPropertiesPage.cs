@@ -18,7 +18,6 @@ using Brivelin.CyCore.CDF;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Database;
 using Brivelin.CyCore.Events;
-using Brivelin.CyCore.Graphics;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyCore.Graphics3D.ColorBased;

@@ -11,7 +11,6 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements.Terrain;
 using Brivelin.CyGUI;
 using Brivelin.CyGUI.Base;
-using Brivelin.CyCore.Plugins;
 using System.Windows.Forms;
 using Brivelin.CyMath.Geo2D;
 
