@@ -1,10 +1,49 @@
 // Stand-in for the program's missing core framework.
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace Brivelin.CyCore.Collections
 {
     /// <summary>The properties a list dialog shows, one page each.</summary>
+    [Serializable]
     public class BasePropertiesCollList : List<BaseProperties>
     {
+        public BasePropertiesCollList()
+        {
+        }
+
+        /// <summary>A list for the properties of the owner, with room for capacity entries.</summary>
+        public BasePropertiesCollList(object owner, int capacity) : base(capacity)
+        {
+            Owner = owner;
+        }
+
+        [NonSerialized] private object owner;
+
+        public object Owner
+        {
+            get { return owner; }
+            set { owner = value; }
+        }
+
+        /// <summary>The first entry of the type (or of a type derived from it), or null.</summary>
+        public BaseProperties GetTypedObject(Type type)
+        {
+            foreach (BaseProperties properties in this)
+            {
+                if (properties != null && type.IsInstanceOfType(properties))
+                {
+                    return properties;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Shows the properties in a list dialog.</summary>
+        public DialogResult ShowDialog(IWin32Window owner)
+        {
+            return new Brivelin.CyGUI.Base.CyListDialog(Brivelin.CyGUI.Base.DialogCreateFlags.OkButton | Brivelin.CyGUI.Base.DialogCreateFlags.CancelButton).ShowDialog(owner, this);
+        }
     }
 }

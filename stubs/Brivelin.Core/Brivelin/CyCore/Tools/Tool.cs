@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -63,6 +65,8 @@ namespace Brivelin.CyCore.Tools
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
+            /// <summary>The last point a tool asks for has come in.</summary>
+            LastPoint,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -108,18 +112,73 @@ namespace Brivelin.CyCore.Tools
 
         protected Tool(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
         {
-            Document = doc;
+            document = doc;
             Foil = foil;
-            UndoText = undoText;
-            Cursor = cursor;
+            this.undoText = undoText;
+            this.cursor = cursor;
             Exclusive = exclusiveMode;
+            // A tool starts in the view that is active when it is created.
+            if (Application.DocManager != null && Application.DocManager.ActiveView != null)
+            {
+                startViewMap = Application.DocManager.ActiveView.ViewMap;
+            }
         }
 
-        public Document Document { get; }
+        protected Document document;
+        protected string undoText;
+        protected Cursor cursor;
+        protected IViewMap startViewMap;
+        /// <summary>Where the cursor is drawn at objects under it.</summary>
+        protected SnapOnObjectFlags adjustAtObjectFlags = SnapOnObjectFlags.All;
+
+        public Document Document
+        {
+            get { return document; }
+        }
+
         public BFoil Foil { get; set; }
-        public string UndoText { get; set; }
-        public Cursor Cursor { get; set; }
+
+        public string UndoText
+        {
+            get { return undoText; }
+            set { undoText = value; }
+        }
+
+        public Cursor Cursor
+        {
+            get { return cursor; }
+            set { cursor = value; }
+        }
+
         public ExclusiveMode Exclusive { get; }
+
+        /// <summary>The properties that the tool's dialog shows; none unless a tool has its own.</summary>
+        public virtual BasePropertiesCollList Properties
+        {
+            get { return null; }
+        }
+
+        /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
+        public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
+        {
+            return true;
+        }
+
+        public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>Called when the tool's properties dialog was closed.</summary>
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>The standard cross-hair cursor.</summary>
+        protected void CreateDefaultCursor(bool drawCrossWireAlways)
+        {
+            cursor = new Cursors.CursorStandard { DrawCrossWireAlways = drawCrossWireAlways };
+        }
 
         /// <summary>The points taken so far.</summary>
         public List<Vector3> Points
@@ -132,7 +191,11 @@ namespace Brivelin.CyCore.Tools
             get { return m_points.Count > 0 ? m_points[0] : null; }
         }
 
-        public IViewMap StartViewMap { get; private set; }
+        public IViewMap StartViewMap
+        {
+            get { return startViewMap; }
+            private set { startViewMap = value; }
+        }
         public IViewMap CurrentViewMap { get; private set; }
 
         /// <summary>A point handed by a view: recorded, then passed to TransferPoint.</summary>

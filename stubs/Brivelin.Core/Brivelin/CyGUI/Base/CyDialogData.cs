@@ -19,11 +19,15 @@ namespace Brivelin.CyGUI.Base
 			if (source != null)
 			{
 				DataVersion = source.DataVersion;
+				DataIndex = source.DataIndex;
 			}
 		}
 
 		/// <summary>The version written with the data.</summary>
 		public int DataVersion { get; set; }
+
+		/// <summary>The data's place in the list a properties dialog shows.</summary>
+		public int DataIndex { get; set; }
 
 		/// <summary>The title of the dialog that edits this data.</summary>
 		public virtual string DialogTitle

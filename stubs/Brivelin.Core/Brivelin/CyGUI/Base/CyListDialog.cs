@@ -28,13 +28,51 @@ namespace Brivelin.CyGUI.Base
         {
             Text = CustomizedDialogTitle;
             pages.TabPages.Clear();
+            var container = new PageNode();
             foreach (BaseProperties properties in propertiesList)
             {
+                var provider = properties as ICyDialogPageProvider;
+                if (provider != null && provider.AddDialogPages(new CyDialogPageArgs(this, container, null)))
+                {
+                    continue;
+                }
                 var page = new TabPage(properties.ObjectName ?? properties.GetType().Name);
                 page.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = properties });
                 pages.TabPages.Add(page);
             }
-            return owner == null ? ShowDialog() : ShowDialog(owner);
+            // Pages that the properties bring along show their data and write it back on OK.
+            foreach (CyUserDialogPage userPage in container.AllPages())
+            {
+                var page = new TabPage(userPage.Text);
+                userPage.Dock = DockStyle.Fill;
+                page.Controls.Add(userPage);
+                pages.TabPages.Add(page);
+            }
+            DialogResult result = owner == null ? ShowDialog() : ShowDialog(owner);
+            if (result == DialogResult.OK)
+            {
+                foreach (CyUserDialogPage userPage in container.AllPages())
+                {
+                    userPage.UpdateData(true);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>The top of the pages that the properties add.</summary>
+        private class PageNode : ICyDialogPageNode
+        {
+            public CyDialogPageNodeList PageNodes { get; } = new CyDialogPageNodeList();
+
+            public System.Collections.Generic.IEnumerable<CyUserDialogPage> AllPages()
+            {
+                var pending = new System.Collections.Generic.List<CyUserDialogPage>(PageNodes);
+                for (int i = 0; i < pending.Count; i++)
+                {
+                    yield return pending[i];
+                    pending.AddRange(pending[i].PageNodes);
+                }
+            }
         }
     }
 }

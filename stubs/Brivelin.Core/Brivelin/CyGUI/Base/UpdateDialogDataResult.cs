@@ -9,6 +9,10 @@ namespace Brivelin.CyGUI.Base
 		None,
 		Continue,
 		ValidationSuccess,
-		ValidationFailed
+		ValidationFailed,
+		NoChanges,
+		DataChanged,
+		DialogRefreshed,
+		Error
 	}
 }

@@ -1,0 +1,44 @@
+// Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using Brivelin.CyMath;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
+
+namespace Brivelin.CyCore.Tools
+{
+    /// <summary>
+    /// A tool that needs one point. The user may switch the point the cursor is held at between
+    /// the tool's offsets (ToggleOffsets); the current one is added to the point taken.
+    /// </summary>
+    public abstract class ToolOnePoint : Tool
+    {
+        private readonly List<Vector3> m_toggleOffsets = new List<Vector3>();
+        private int m_toggleIndex = -1;
+
+        protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor)
+            : base(doc, foil, undoText, cursor)
+        {
+        }
+
+        public List<Vector3> ToggleOffsets
+        {
+            get { return m_toggleOffsets; }
+        }
+
+        /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>
+        public Vector3 ToggleOffset
+        {
+            get { return m_toggleIndex >= 0 && m_toggleIndex < m_toggleOffsets.Count ? m_toggleOffsets[m_toggleIndex] : new Vector3(); }
+        }
+
+        /// <summary>Switches to the next offset (after the last one, back to none).</summary>
+        public void NextToggleOffset()
+        {
+            m_toggleIndex = m_toggleIndex + 1 < m_toggleOffsets.Count ? m_toggleIndex + 1 : -1;
+        }
+
+        protected override Result TransferPoint(Vector3 point)
+        {
+            return Result.Finished;
+        }
+    }
+}

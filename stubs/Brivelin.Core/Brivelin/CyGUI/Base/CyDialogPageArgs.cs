@@ -1,0 +1,23 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Windows.Forms;
+
+namespace Brivelin.CyGUI.Base
+{
+	/// <summary>Where a page provider adds its pages: under ParentPageNode if set, else at the top of PageContainer.</summary>
+	public class CyDialogPageArgs : EventArgs
+	{
+		public CyDialogPageArgs(Form pageDialog, ICyDialogPageNode pageContainer, ICyDialogPageNode parentPageNode)
+		{
+			PageDialog = pageDialog;
+			PageContainer = pageContainer;
+			ParentPageNode = parentPageNode;
+		}
+
+		public Form PageDialog { get; private set; }
+
+		public ICyDialogPageNode PageContainer { get; private set; }
+
+		public ICyDialogPageNode ParentPageNode { get; private set; }
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyGUI.Base
+{
+	/// <summary>Data that adds its own pages to a properties dialog.</summary>
+	public interface ICyDialogPageProvider
+	{
+		bool AddDialogPages(CyDialogPageArgs args);
+	}
+}
