@@ -9,14 +9,15 @@ namespace Brivelin.CyCore
         public AppSettings()
         {
             Grid = new DrawingAidSettings();
-            Snap = new DrawingAidSettings();
-            SnapOnObjects = new DrawingAidSettings();
+            Snap = new Settings.SnapSettings();
+            SnapOnObjects = new SnapOnObjects.SnapOnObjectsSettings();
             Common = new CommonSettings();
         }
 
         public DrawingAidSettings Grid { get; }
-        public DrawingAidSettings Snap { get; }
-        public DrawingAidSettings SnapOnObjects { get; }
+        public Settings.SnapSettings Snap { get; }
+        public SnapOnObjects.SnapOnObjectsSettings SnapOnObjects { get; }
+        public Settings.SelectionSettings Selection { get; } = new Settings.SelectionSettings();
         public CommonSettings Common { get; }
 
         /// <summary>True once the update settings were added (the update manager is available).</summary>

@@ -10,7 +10,7 @@ namespace Brivelin.CyCore
     public class BView : BFoil
     {
         [NonSerialized] protected IView view;
-        private System.Collections.ArrayList m_properties = new System.Collections.ArrayList();
+        protected Guid viewGuid;
 
         public BView()
         {
@@ -20,32 +20,61 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>The foil of the view, drawing in the working plane.</summary>
+        public BView(IView view, Document document, string name, WorkingPlane workingPlane) : base(document, name)
+        {
+            SetView(view);
+            WorkingPlane = workingPlane;
+        }
+
+        public BView(BView source) : base(source)
+        {
+            view = source.view;
+            viewGuid = source.viewGuid;
+        }
+
         protected BView(SerializationInfo info, StreamingContext context) : base(info, context)
         {
-            m_properties = (System.Collections.ArrayList)info.GetValue("Properties", typeof(System.Collections.ArrayList));
+            viewGuid = (Guid)info.GetValue("ViewGuid", typeof(Guid));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            info.AddValue("Properties", m_properties);
-        }
-
-        /// <summary>The view's properties (View2DProperties and the kinds derived from it).</summary>
-        public System.Collections.IList Properties
-        {
-            get { return m_properties; }
+            info.AddValue("ViewGuid", viewGuid);
         }
 
         /// <summary>The view this foil belongs to; set when the view shows it.</summary>
         public IView View
         {
             get { return view; }
-            set { view = value; }
+            set { SetView(value); }
+        }
+
+        public void SetView(IView view)
+        {
+            this.view = view;
+            if (view != null)
+            {
+                viewGuid = view.ViewGuid;
+            }
+        }
+
+        /// <summary>Whether the foil's objects are shown by the view manager.</summary>
+        public virtual bool IsVisibleIn(ViewMan viewMan)
+        {
+            return view != null && view.ViewMap != null && view.ViewMap.ViewMan == viewMan;
+        }
+
+        /// <summary>Adds an object to the foil.</summary>
+        public void AddBaseObject(BaseObject baseObject)
+        {
+            baseObject.Document = Document;
+            baseObjectList.Add(baseObject);
         }
 
         /// <summary>The view's own name (without the document's name).</summary>
-        public string ViewName
+        public virtual string ViewName
         {
             get { return Name; }
             set { Name = value; }

@@ -20,7 +20,7 @@ namespace Brivelin.CyCore
             this.view = view;
             WorkingPlane = workingPlane;
             if (propsList != null)
-                foreach (object properties in propsList)
+                foreach (BaseProperties properties in propsList)
                     Properties.Add(properties);
         }
 
@@ -29,7 +29,7 @@ namespace Brivelin.CyCore
         {
             view = source.view;
             WorkingPlane = source.WorkingPlane;
-            foreach (object properties in source.Properties)
+            foreach (BaseProperties properties in source.Properties)
                 Properties.Add(properties);
         }
 

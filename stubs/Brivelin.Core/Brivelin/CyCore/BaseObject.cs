@@ -16,13 +16,15 @@ namespace Brivelin.CyCore
     {
         [NonSerialized] private Document m_document;
         [NonSerialized] private IBaseObject m_parent;
-        private Guid m_objectGuid = Guid.NewGuid();
+        protected Guid objectGuid = Guid.NewGuid();
         private string m_name;
-        private BaseObjectList m_baseObjectList;
+        protected BaseObjectList baseObjectList;
+        /// <summary>The object's properties (those its dialog shows).</summary>
+        protected Collections.BasePropertiesCollList objectProps = new Collections.BasePropertiesCollList();
 
         public BaseObject()
         {
-            m_baseObjectList = new BaseObjectList(this);
+            baseObjectList = new BaseObjectList(this);
         }
 
         public BaseObject(Document document) : this()
@@ -34,39 +36,45 @@ namespace Brivelin.CyCore
         public BaseObject(BaseObject source) : this(source.Document)
         {
             m_name = source.m_name;
+            foreach (BaseProperties properties in source.objectProps)
+            {
+                objectProps.Add((BaseProperties)properties.Clone());
+            }
             foreach (IBaseObject child in source.BaseObjectList)
             {
                 var clone = child is ICloneable ? ((ICloneable)child).Clone() as IBaseObject : null;
                 if (clone != null)
                 {
-                    m_baseObjectList.Add(clone);
+                    baseObjectList.Add(clone);
                 }
             }
         }
 
         protected BaseObject(SerializationInfo info, StreamingContext context)
         {
-            m_objectGuid = (Guid)info.GetValue("ObjectGuid", typeof(Guid));
+            objectGuid = (Guid)info.GetValue("ObjectGuid", typeof(Guid));
             m_name = info.GetString("Name");
-            m_baseObjectList = new BaseObjectList(this);
+            baseObjectList = new BaseObjectList(this);
+            objectProps = (Collections.BasePropertiesCollList)info.GetValue("Properties", typeof(Collections.BasePropertiesCollList));
             var children = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
             foreach (IBaseObject child in children)
             {
-                m_baseObjectList.Add(child);
+                baseObjectList.Add(child);
             }
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("ObjectGuid", m_objectGuid);
+            info.AddValue("ObjectGuid", objectGuid);
             info.AddValue("Name", m_name);
-            info.AddValue("Children", m_baseObjectList.ToArray());
+            info.AddValue("Properties", objectProps);
+            info.AddValue("Children", baseObjectList.ToArray());
         }
 
         public Guid ObjectGuid
         {
-            get { return m_objectGuid; }
-            set { m_objectGuid = value; }
+            get { return objectGuid; }
+            set { objectGuid = value; }
         }
 
         public virtual string Name
@@ -82,7 +90,7 @@ namespace Brivelin.CyCore
             set
             {
                 m_document = value;
-                foreach (IBaseObject child in m_baseObjectList)
+                foreach (IBaseObject child in baseObjectList)
                 {
                     child.Document = value;
                     child.Parent = this;
@@ -98,10 +106,117 @@ namespace Brivelin.CyCore
 
         public BaseObjectList BaseObjectList
         {
-            get { return m_baseObjectList; }
+            get { return baseObjectList; }
         }
 
         /// <summary>A copy under new ids (used by copy and paste).</summary>
+        public Collections.BasePropertiesCollList Properties
+        {
+            get { return objectProps; }
+        }
+
+        /// <summary>The foil the object lies on (the first foil above it), or null.</summary>
+        public BFoil Foil
+        {
+            get
+            {
+                IBaseObject parent = m_parent;
+                while (parent != null && !(parent is BFoil))
+                {
+                    parent = parent.Parent;
+                }
+                return parent as BFoil;
+            }
+        }
+
+        /// <summary>Whether the object belongs to one view only (dimensions, texts of a view).</summary>
+        public virtual bool IsViewSpecific
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsMutableBy(Modifications modifications)
+        {
+            return true;
+        }
+
+        /// <summary>The name of the object's type in the form asked for.</summary>
+        public virtual string GetTypeName(TypeNameCase nameCase)
+        {
+            return GetType().Name;
+        }
+
+        public virtual void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
+        {
+            Transform(Matrix4.Rotation(center, axis, angle), createUndoEntry);
+        }
+
+        public virtual void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
+        {
+        }
+
+        public virtual void Mirror(Plane plane, bool createUndoEntry)
+        {
+        }
+
+        /// <summary>Inserts the object's plan representation into the view manager (none unless a type draws one).</summary>
+        public virtual void Insert2DRep(ViewMan2D viewMan)
+        {
+        }
+
+        public virtual void Insert3DRep(ViewMan3D viewMan)
+        {
+        }
+
+        /// <summary>Takes the object's representations out of the view manager.</summary>
+        public virtual void RemoveRepresentation(ViewMan viewMan, bool redraw)
+        {
+            ViewMan2D viewMan2D = viewMan as ViewMan2D;
+            if (viewMan2D != null)
+            {
+                viewMan2D.RemoveV2DObjects(this);
+            }
+        }
+
+        /// <summary>Copies of the object's properties, for a properties dialog.</summary>
+        public virtual System.Collections.IList GetDataFromObject(bool deepCopyDataObjects)
+        {
+            var data = new Collections.BasePropertiesCollList(this, objectProps.Count);
+            foreach (BaseProperties properties in objectProps)
+            {
+                data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
+            }
+            return data;
+        }
+
+        /// <summary>Takes the edited properties back into the object.</summary>
+        public void ApplyData(System.Collections.IList data)
+        {
+            foreach (BaseProperties edited in data)
+            {
+                BaseProperties own = objectProps.GetTypedObject(edited.GetType());
+                if (own != null && own != edited && own.GetType() == edited.GetType())
+                {
+                    edited.CopyValuesTo(own);
+                }
+            }
+            OnAppliedData(new AppliedDataEventArgs(data));
+        }
+
+        protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
+        {
+        }
+
+        /// <summary>Called when an update of the object (insert, undo) is done.</summary>
+        public virtual void FinalizeUpdate(bool initializeResult)
+        {
+        }
+
+        /// <summary>Called when the document the object was read with is complete.</summary>
+        public virtual void OnDeserializationFinished()
+        {
+        }
+
         public virtual object Clone()
         {
             var clone = (BaseObject)CloneUndo();
@@ -125,8 +240,8 @@ namespace Brivelin.CyCore
 
         private void RenewGuids()
         {
-            m_objectGuid = Guid.NewGuid();
-            foreach (IBaseObject child in m_baseObjectList)
+            objectGuid = Guid.NewGuid();
+            foreach (IBaseObject child in baseObjectList)
             {
                 var baseObject = child as BaseObject;
                 if (baseObject != null)
@@ -143,7 +258,7 @@ namespace Brivelin.CyCore
             {
                 m_document.DocUndoManager.AddElement(this);
             }
-            foreach (IBaseObject child in m_baseObjectList)
+            foreach (IBaseObject child in baseObjectList)
             {
                 var baseObject = child as BaseObject;
                 if (baseObject != null)

@@ -17,21 +17,48 @@ namespace Brivelin.CyCore
     {
         private readonly Panel m_panel;
 
+        protected IView view;
+        protected ViewMan viewMan;
+        protected BView viewFoil;
+        protected BFoil activeFoil;
+        protected Form viewForm;
+
         public ViewMap(IView view, ViewMan viewMan, Form viewForm)
         {
-            View = view;
-            ViewMan = viewMan;
-            ViewForm = viewForm;
+            this.view = view;
+            this.viewMan = viewMan;
+            this.viewForm = viewForm;
             m_panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
-            m_panel.MouseClick += OnPanelMouseClick;
-            m_panel.MouseMove += OnPanelMouseMove;
+            m_panel.MouseClick += OnViewClick;
+            m_panel.MouseMove += OnMouseMove;
         }
 
-        public IView View { get; }
-        public ViewMan ViewMan { get; }
-        public BView ViewFoil { get; set; }
-        public BFoil ActiveFoil { get; set; }
-        public Form ViewForm { get; }
+        public IView View
+        {
+            get { return view; }
+        }
+
+        public ViewMan ViewMan
+        {
+            get { return viewMan; }
+        }
+
+        public BView ViewFoil
+        {
+            get { return viewFoil; }
+            set { viewFoil = value; }
+        }
+
+        public BFoil ActiveFoil
+        {
+            get { return activeFoil; }
+            set { activeFoil = value; }
+        }
+
+        public Form ViewForm
+        {
+            get { return viewForm; }
+        }
 
         public Control ViewControl
         {
@@ -69,7 +96,8 @@ namespace Brivelin.CyCore
             return document.ToolStack.TransferPoint(this, worldPoint);
         }
 
-        private void OnPanelMouseClick(object sender, MouseEventArgs e)
+        /// <summary>A click in the view: a left click hands its point to the active tool, a right click aborts the tools.</summary>
+        public virtual void OnViewClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -81,7 +109,8 @@ namespace Brivelin.CyCore
             }
         }
 
-        private void OnPanelMouseMove(object sender, MouseEventArgs e)
+        /// <summary>The pointer moved: the status bar shows its point.</summary>
+        public virtual void OnMouseMove(object sender, MouseEventArgs e)
         {
             Vector3 point = DCtoWC(e.Location);
             if (Application.MDIParent != null)

@@ -7,5 +7,10 @@ namespace Brivelin.CyCore
         ViewChange,
         Property,
         RefreshView,
+        Update,
+        UpdateOnly,
+        CursorReplace,
+        CursorDraw,
+        CursorDrawOld,
     }
 }

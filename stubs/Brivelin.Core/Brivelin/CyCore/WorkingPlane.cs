@@ -12,6 +12,13 @@ namespace Brivelin.CyCore
             Name = name;
         }
 
+        /// <summary>A plane through the point with the normal.</summary>
+        public WorkingPlane(string name, Brivelin.CyMath.Vector3 planePoint, Brivelin.CyMath.Vector3 normal) : this(name)
+        {
+            Height = planePoint.z;
+            Normal = normal;
+        }
+
         public WorkingPlane(WorkingPlane source)
         {
             Name = source.Name;
@@ -21,5 +28,13 @@ namespace Brivelin.CyCore
         public string Name { get; set; }
 
         public double Height { get; set; }
+
+        public Brivelin.CyMath.Vector3 Normal { get; set; } = new Brivelin.CyMath.Vector3(0, 0, 1);
+
+        /// <summary>A point of the plane (above the origin, at its height).</summary>
+        public Brivelin.CyMath.Vector3 PlanePoint
+        {
+            get { return new Brivelin.CyMath.Vector3(0, 0, Height); }
+        }
     }
 }

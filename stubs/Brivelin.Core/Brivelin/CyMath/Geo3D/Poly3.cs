@@ -10,7 +10,7 @@ namespace Brivelin.CyMath.Geo3D
 	/// A polygon (or polyline when not closed) in 3D.
 	/// </summary>
 	[Serializable]
-	public class Poly3 : ICloneable
+	public class Poly3 : ICloneable, IGeo3D
 	{
 		private Vector3List points = new Vector3List();
 		private bool closed = true;

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>The data that a properties dialog applied to an object.</summary>
+    public class AppliedDataEventArgs : EventArgs
+    {
+        public AppliedDataEventArgs(IList data)
+        {
+            Data = data;
+        }
+
+        public IList Data { get; private set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>Which object types a search for objects under a point takes into account.</summary>
+    public class ObjectDetectionArgs
+    {
+        public ObjectDetectionArgs(List<Type> objectTypes)
+        {
+            ObjectTypes = objectTypes;
+        }
+
+        public List<Type> ObjectTypes { get; private set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>What a view's tool tip tells of the object under the pointer.</summary>
+    public class ObjectToolTipInfo
+    {
+        public ObjectToolTipInfo(IBaseObject baseObject, string text)
+        {
+            BaseObject = baseObject;
+            Text = text;
+        }
+
+        public IBaseObject BaseObject { get; private set; }
+
+        public string Text { get; private set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore
+{
+    /// <summary>Which form of an object type's name is asked for.</summary>
+    public enum TypeNameCase
+    {
+        Singular,
+        Plural,
+        Genitive,
+    }
+}
