@@ -249,7 +249,7 @@ namespace Brivelin.PlugIns.PlanComposition
 				result = bview.View;
 				// The exclusions are added before InitializeVisibilities so that terrain and
 				// estate objects never appear on the sheet.
-				Visibility viewVisibilities = viewManPlan.ViewVisibilities;
+				Brivelin.CyCore.ViewVisibilities.ViewVisibility viewVisibilities = viewManPlan.ViewVisibilities;
 				if (viewVisibilities != null)
 				{
 					viewVisibilities.ExcludedBaseObjectTypes.Add(typeof(Brivelin.CyAEC.Elements.Terrain.BaseTerrain));
@@ -378,7 +378,7 @@ namespace Brivelin.PlugIns.PlanComposition
 			}
 			try
 			{
-				PlanComposition.CreatePlanView(activeView.Document, null);
+				PlanComposition.CreatePlanView(activeView.Document, (string)null);
 			}
 			catch (Exception ex)
 			{
@@ -394,7 +394,7 @@ namespace Brivelin.PlugIns.PlanComposition
 			}
 			if (activeView.ViewMap is ViewMapPlan && activeView.Document != null)
 			{
-				Tool tool = new PlanChildCreator(activeView.Document, activeView.ActiveFoil, ResourceHelper.GetString("strPlanChild2DSingular"), true);
+				Tool tool = new PlanInteraction.PlanRectangleTool(activeView.Document, activeView.ActiveFoil, ResourceHelper.GetString("strPlanChild2DSingular"), true);
 				activeView.Document.ToolStack.Push(tool, true);
 			}
 		}
@@ -427,7 +427,7 @@ namespace Brivelin.PlugIns.PlanComposition
 					}
 					if (selectedViewMap is ViewMap3D)
 					{
-						Tool tool = new PlanChildCreator(activeView.Document, activeView.ActiveFoil, ResourceHelper.GetString("strPlanChild3DSingular"), false, selectedViewMap);
+						Tool tool = new PlanInteraction.PlanRectangleTool(activeView.Document, activeView.ActiveFoil, ResourceHelper.GetString("strPlanChild3DSingular"), false, selectedViewMap);
 						activeView.Document.ToolStack.Push(tool, true);
 						return;
 					}

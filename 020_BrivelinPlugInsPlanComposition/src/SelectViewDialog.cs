@@ -149,6 +149,7 @@ namespace Brivelin.PlugIns.PlanComposition
 					{
 						ViewMap2D viewMap = new ViewMap2D(viewPreview.View, vm as ViewMan2D);
 						viewMaps[view] = viewMap;
+						viewMaps[view] = viewMap;
 						viewMap.ViewFoil = vw.ViewMap.ViewFoil;
 						viewMap.ActiveFoil = vw.ViewMap.ActiveFoil;
 					}

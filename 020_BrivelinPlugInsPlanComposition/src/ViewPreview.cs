@@ -355,6 +355,11 @@ namespace Brivelin.PlugIns.PlanComposition
 			/// Sets the <see cref="ViewMapHookDelegate">hook</see> of the <see cref="ViewMap"/> for this view.
 			/// </summary>
 			public ViewMapHookDelegate ViewMapHook { set { } }
+
+			/// <summary>
+			/// Gets the foils this view shows.
+			/// </summary>
+			public FoilMap FoilMap { get { return new FoilMap(this); } }
 		}
 		#endregion
 	}

@@ -40,6 +40,7 @@ namespace Brivelin.DalbeNia.Tests
         public void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey) { }
         public void CategoryUpdateTool(ToolsData toolsData) { }
         public void CategoryEnableTool(Guid guid, bool enable) { }
+        public void SetSelectionMode(bool updateToolbarsManager) { }
         public void ModificationToolbarAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup) { }
         public void ToolbarAddTools(ToolbarToolsData toolbarToolsData) { }
         public void QuickAccessToolBarAddExistingTools(Guid key) { }
@@ -75,5 +76,7 @@ namespace Brivelin.DalbeNia.Tests
         public string ViewName { get; set; }
         public FoilMap FoilMap { get { return new FoilMap(this); } }
         public BFoil ActiveFoil { get { return ViewMap.ActiveFoil; } }
+        public Timer FormTimer { get; } = new Timer();
+        public ViewMapHookDelegate ViewMapHook { set { } }
     }
 }

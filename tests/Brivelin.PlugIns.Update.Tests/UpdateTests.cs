@@ -145,7 +145,7 @@ namespace Brivelin.PlugIns.Update.Tests
         {
             public readonly List<MenuEntry> Entries = new List<MenuEntry>();
 
-            public event CancelEventHandler ApplicationClosing;
+            public event ApplicationClosingEventHandler ApplicationClosing;
 
             public void PlugInMenubarAddMenuEntries(Guid menuID, ImageList entryImages, MenuEntryList menuEntryList) { Entries.AddRange(menuEntryList); }
             public void PlugInMenubarAddMenu(Guid menuID, string menuText, Image menuImage, string ribbonTabKey, string ribbonGroupKey) { }

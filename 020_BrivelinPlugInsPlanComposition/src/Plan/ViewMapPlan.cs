@@ -23,6 +23,7 @@ using Brivelin.CyCore.CommandLineTool;
 
 using Brivelin.PlugIns.PlanComposition.PlanChild;
 using Brivelin.PlugIns.PlanComposition.Tools;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.PlanComposition.Plan
 {
@@ -684,7 +685,7 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
                 }
 
                 // Execute plan child size tool
-                Tool toolPlanChildSize = new PlanChildSizeTool(activePlanChild.Document,
+                Tool toolPlanChildSize = new PlanInteraction.PlanChildResizeTool(activePlanChild.Document,
                     activePlanChild.Foil, ResourceHelper.GetString("strUndoPlanChildSize"), activePlanChild, size);
                 ToolStack.Push(toolPlanChildSize, true);
 

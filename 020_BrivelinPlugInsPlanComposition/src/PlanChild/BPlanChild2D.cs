@@ -480,7 +480,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
                                                    newName,
                                                    new WorkingPlane(newName),
                                                    refViewFoil);
-            viewFoil.PlanChild2D = this;
+            viewFoil.PlanChild = this;
             object oo = Properties.GetTypedObject(typeof(ViewAECProperties));
             ViewAECProperties viewAec = oo as ViewAECProperties;
             if (viewAec != null)
@@ -557,7 +557,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
                                                    newName,
                                                    workingPlane,
                                                    null);
-            viewFoil.PlanChild2D = this;
+            viewFoil.PlanChild = this;
             object oo = Properties.GetTypedObject(typeof(ViewAECProperties));
             ViewAECProperties viewAec = oo as ViewAECProperties;
             if (viewAec != null)
@@ -610,7 +610,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
                 throw new BaseNullReferenceException("ViewFoil-Object for PlanChild not found during deserialization");
             }
 
-            bView.PlanChild2D = this;
+            bView.PlanChild = this;
             // The foil is reattached to the current plan view, because that view is not stored
             // with the foil.
             bView.SetView(viewMapPlan.View);

@@ -10,6 +10,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.PlugIns.PlanComposition;
 using Brivelin.PlugIns.PlanComposition.Plan;
 using Brivelin.PlugIns.PlanComposition.PlanChild;
+using ResourceHelper = Brivelin.PlugIns.PlanComposition.ResourceHelper;
 
 namespace PlanInteraction
 {
@@ -160,7 +161,7 @@ namespace PlanInteraction
 			// reinserting the representation form one undo step.
 			document.DocUndoManager.OpenEntry(UndoManager.UndoType.SizeObj, ResourceHelper.GetString("strUndoPlanChildSize"));
 
-			ViewMan vm = planChild.RotatedDocument.ViewMan;
+			ViewMan vm = planChild.PlanView.ViewMan;
 
 			// Disable the ViewMan so no reactualization is done
 			vm.Disable(true);
@@ -177,7 +178,7 @@ namespace PlanInteraction
 			// Reenable the ViewMan so the changes are aktive by the next repaint
 			vm.Enable(true);
 			// As in the move tool, the changed plan-child becomes the active one.
-			planChild.RotatedDocument.ActivePlanChild = planChild;
+			planChild.PlanView.ActivePlanChild = planChild;
 			document.DocUndoManager.CloseEntry();
 			return Tool.Result.Finish;
 		}

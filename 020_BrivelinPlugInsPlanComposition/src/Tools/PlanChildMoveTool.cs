@@ -126,7 +126,7 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 			document.MoveObject(planChild, offset - center, true);
 
 			// make child the active child
-			planChild.RotatedDocument.ActivePlanChild = planChild;
+			planChild.PlanView.ActivePlanChild = planChild;
 
 			// One point completes the move, so the tool finishes right away.
 			return Tool.Result.Finish;

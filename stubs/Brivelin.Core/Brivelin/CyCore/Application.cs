@@ -51,6 +51,12 @@ namespace Brivelin.CyCore
         public static IMDIParent MDIParent { get; set; }
 
         /// <summary>The main window as owner of dialogs.</summary>
+        /// <summary>The main window as a form.</summary>
+        public static Form MDIForm
+        {
+            get { return MDIParent as Form; }
+        }
+
         public static IWin32Window MDIWindow
         {
             get { return MDIParent as IWin32Window; }

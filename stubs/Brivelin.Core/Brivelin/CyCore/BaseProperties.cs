@@ -30,7 +30,13 @@ namespace Brivelin.CyCore
             ObjectName = info.GetString("ObjectName");
         }
 
-        public string ObjectName { get; set; }
+        protected string objectName;
+
+        public string ObjectName
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
 
         /// <summary>The type of the objects these properties belong to.</summary>
         [NonSerialized] private Type objectType;

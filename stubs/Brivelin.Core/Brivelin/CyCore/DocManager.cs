@@ -24,13 +24,13 @@ namespace Brivelin.CyCore
         public event DocumentEventHandler DocumentCreated;
         public event DocumentCancelEventHandler DocumentLoading;
         public event DocumentEventHandler DocumentLoaded;
-        public event DocumentEventHandler DocumentWriting;
+        public event DocumentCancelEventHandler DocumentWriting;
         public event DocumentEventHandler DocumentWritten;
         public event DocumentEventHandler DocumentClosed;
         public event DocumentEventHandler ActiveDocumentChanged;
         public event ViewEventHandler ActiveViewChanged;
         public event ViewEventHandler ViewCreated;
-        public event ViewEventHandler ViewClosing;
+        public event ViewCancelEventHandler ViewClosing;
         public event ViewEventHandler ViewClosed;
         public event ViewEventHandler ActiveViewFoilChanged;
         public event ViewEventHandler ViewVisibilityChanged;
@@ -41,7 +41,13 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>True while a document is being closed.</summary>
-        public bool IsClosingDocument { get; private set; }
+        private Document m_closingDocument;
+
+        /// <summary>Whether the document is being closed (its views close with it).</summary>
+        public bool IsClosingDocument(Document document)
+        {
+            return m_closingDocument != null && m_closingDocument == document;
+        }
 
         public Document ActiveDocument
         {
@@ -257,7 +263,11 @@ namespace Brivelin.CyCore
             {
                 throw new BaseArgumentException(string.Format("No writer writes {0}.", fileName), "fileName");
             }
-            Raise(DocumentWriting, document);
+            var writing = DocumentWriting;
+            if (writing != null)
+            {
+                writing(new DocumentCancelEventArgs(document));
+            }
             writer.Write(fileName, document);
             document.DocumentFileName = Path.GetFullPath(fileName);
             document.Name = Path.GetFileName(fileName);
@@ -350,6 +360,7 @@ namespace Brivelin.CyCore
             if (view != null)
             {
                 viewFoil.View = view;
+                document.AddFoil(viewFoil, false);
                 view.ViewMap.ViewFoil = viewFoil;
                 var form = view.ViewMap.ViewForm;
                 if (form != null && icon != null)
@@ -385,7 +396,7 @@ namespace Brivelin.CyCore
         /// <summary>Closes the document and its views without asking.</summary>
         public void CloseDocument(Document document)
         {
-            IsClosingDocument = true;
+            m_closingDocument = document;
             try
             {
                 document.ToolStack.AbortAllTools();
@@ -406,7 +417,7 @@ namespace Brivelin.CyCore
             }
             finally
             {
-                IsClosingDocument = false;
+                m_closingDocument = null;
             }
         }
 
@@ -416,7 +427,7 @@ namespace Brivelin.CyCore
             var closing = ViewClosing;
             if (closing != null)
             {
-                closing(new ViewEventArgs(view));
+                closing(new ViewCancelEventArgs(view));
             }
             if (Application.MDIParent != null)
             {

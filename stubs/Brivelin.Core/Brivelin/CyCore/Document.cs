@@ -128,6 +128,12 @@ namespace Brivelin.CyCore
             get { return m_properties; }
         }
 
+        /// <summary>The document's view managers, found by id.</summary>
+        public ViewManContainer ViewManContainer
+        {
+            get { return new ViewManContainer(m_viewMans); }
+        }
+
         public void AddViewMan(ViewMan viewMan)
         {
             if (!m_viewMans.Contains(viewMan))
@@ -224,6 +230,29 @@ namespace Brivelin.CyCore
             finally
             {
                 DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Inserts an object into the foil of the view map (that of its view only).</summary>
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, string undoText)
+        {
+            Insert(baseObject, viewMap.ViewFoil, undoText);
+        }
+
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, UndoMode undoMode)
+        {
+            Insert(baseObject, viewMap.ViewFoil, undoMode);
+        }
+
+        /// <summary>Moves an object by the offset.</summary>
+        public void MoveObject(IBaseObject baseObject, Vector3 offset, bool withUndo)
+        {
+            var moved = baseObject as BaseObject;
+            if (moved != null)
+            {
+                moved.Transform(Matrix4.Translation(offset), withUndo);
+                Modified = true;
+                OnBaseObjectModified(moved, BaseObjectEventDescription.Set, null);
             }
         }
 

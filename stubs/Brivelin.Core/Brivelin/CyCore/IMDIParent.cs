@@ -26,6 +26,7 @@ namespace Brivelin.CyCore
         void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey);
         void CategoryUpdateTool(ToolsData toolsData);
         void CategoryEnableTool(Guid guid, bool enable);
+        void SetSelectionMode(bool updateToolbarsManager);
         void ModificationToolbarAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup);
         void ToolbarAddTools(ToolbarToolsData toolbarToolsData);
         void ToolbarAddTool(ApplicationToolbars toolBar, List<Image> toolImages, ToolsData toolDescriptor, int position);

@@ -19,5 +19,11 @@ namespace Brivelin.CyCore
 
         /// <summary>The foil that new elements drawn in this view go into.</summary>
         BFoil ActiveFoil { get; }
+
+        /// <summary>The view's timer (moves and sizes by dragging run on it).</summary>
+        System.Windows.Forms.Timer FormTimer { get; }
+
+        /// <summary>Gives the view map the view hands its input to, in place of its own.</summary>
+        ViewMapHookDelegate ViewMapHook { set; }
     }
 }

@@ -16,7 +16,7 @@ namespace Brivelin.CyCore
     public class PlugInHost : IPlugInHost
     {
         /// <summary>Raised when the application is about to close; a handler may cancel.</summary>
-        public event CancelEventHandler ApplicationClosing;
+        public event ApplicationClosingEventHandler ApplicationClosing;
 
         private static IMDIParent MDIParent
         {
@@ -35,7 +35,7 @@ namespace Brivelin.CyCore
             var handler = ApplicationClosing;
             if (handler != null)
             {
-                handler(this, e);
+                handler(e);
             }
         }
 

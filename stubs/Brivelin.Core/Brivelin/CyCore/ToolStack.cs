@@ -24,6 +24,24 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The top tool, or null.</summary>
+        /// <summary>Takes the active tool's cursor off the view (the stand-in's views draw no tool cursor).</summary>
+        public void ClearCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        /// <summary>Draws the active tool's cursor at its new place (the stand-in's views draw none).</summary>
+        public void ReplaceCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        public void DrawCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        public void DrawOldCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
         public Tool Peek()
         {
             return m_tools.Count == 0 ? null : m_tools[m_tools.Count - 1];

@@ -23,6 +23,47 @@ namespace Brivelin.CyCore
 
         protected Guid viewManGuid = Guid.NewGuid();
 
+        public Guid ViewManGuid
+        {
+            get { return viewManGuid; }
+        }
+
+        /// <summary>A frozen view manager keeps what it shows until it is unfrozen.</summary>
+        public bool IsFrozen { get; private set; }
+
+        public virtual void Freeze()
+        {
+            IsFrozen = true;
+        }
+
+        public virtual void UnFreeze()
+        {
+            IsFrozen = false;
+        }
+
+        /// <summary>A disabled view manager does not follow changes of the model until it is enabled.</summary>
+        public bool IsEnabled { get; private set; } = true;
+
+        public void Disable(bool redraw)
+        {
+            IsEnabled = false;
+        }
+
+        public void Enable(bool redraw)
+        {
+            IsEnabled = true;
+            if (redraw)
+            {
+                AdjustVisibility();
+            }
+        }
+
+        /// <summary>Whether the view map shows this view manager.</summary>
+        public bool Contains(IViewMap viewMap)
+        {
+            return viewMap != null && viewMap.ViewMan == this;
+        }
+
         /// <summary>The foils this view hides.</summary>
         public ViewVisibility ViewVisibilities { get; } = new ViewVisibility();
 
@@ -45,6 +86,15 @@ namespace Brivelin.CyCore
         public virtual IViewMap CreateViewMap(IView view)
         {
             return NewViewMap(view, PendingViewForm);
+        }
+
+        /// <summary>The view map no longer shows this view manager.</summary>
+        public void Remove(IViewMap viewMap)
+        {
+            if (ViewMap == viewMap)
+            {
+                ViewMap = null;
+            }
         }
 
         public virtual object Clone()

@@ -6,7 +6,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
-    public class ViewMan2D : ViewMan
+    public class ViewMan2D : ViewManGeo
     {
         /// <summary>How a plan shows 3D objects.</summary>
         [Flags]

@@ -2,7 +2,7 @@
 namespace Brivelin.CyCore
 {
     /// <summary>A 3D view manager.</summary>
-    public class ViewMan3D : ViewMan
+    public class ViewMan3D : ViewManGeo
     {
         public ViewMan3D(Document document) : base(document)
         {

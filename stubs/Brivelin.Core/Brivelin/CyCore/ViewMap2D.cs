@@ -159,6 +159,12 @@ namespace Brivelin.CyCore
             return ViewManCtoDC(new Vector2(point));
         }
 
+        /// <summary>Draws the view into the clip rectangle: the stand-in clears it (the plan itself needs the renderer).</summary>
+        public void DrawAll(Graphics graphics, Rectangle clipRectangle)
+        {
+            graphics.FillRectangle(Brushes.White, clipRectangle);
+        }
+
         /// <summary>Whether the tool may work in this view map.</summary>
         public virtual bool IsValid(IViewMapGeo startViewMap, Tool tool)
         {

@@ -12,6 +12,12 @@ namespace Brivelin.CyCore
 
         public bool StaticFoil { get; set; }
 
+        /// <summary>The window was resized.</summary>
+        public virtual void OnSizeChanged(object sender, System.EventArgs e)
+        {
+            UpdateView();
+        }
+
         /// <summary>Fits the model into the view: the origin goes back to its start.</summary>
         public void ZoomAll()
         {

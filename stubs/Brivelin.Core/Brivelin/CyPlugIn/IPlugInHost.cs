@@ -11,7 +11,7 @@ namespace Brivelin.CyPlugIn
     /// <summary>What a plug-in registers with: the main window's tools, menus and ribbon, and the application's registries.</summary>
     public interface IPlugInHost
     {
-        event CancelEventHandler ApplicationClosing;
+        event ApplicationClosingEventHandler ApplicationClosing;
 
         void PlugInMenubarAddMenu(Guid menuID, string menuText, Image menuImage, string ribbonTabKey, string ribbonGroupKey);
 

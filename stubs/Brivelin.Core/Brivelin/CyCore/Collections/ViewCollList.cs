@@ -8,6 +8,12 @@ namespace Brivelin.CyCore.Collections
     public class ViewCollList : List<IView>
     {
         /// <summary>The view with that id, or null.</summary>
+        /// <summary>The view of the id, or null.</summary>
+        public IView this[Guid viewGuid]
+        {
+            get { return GetByKey(viewGuid); }
+        }
+
         public IView GetByKey(Guid viewGuid)
         {
             return Find(v => v.ViewGuid == viewGuid);

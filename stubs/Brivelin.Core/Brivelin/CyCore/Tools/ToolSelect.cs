@@ -6,6 +6,14 @@ namespace Brivelin.CyCore.Tools
     /// <summary>The selection tool.</summary>
     public class ToolSelect : Brivelin.CyCore.Tools.Tool
     {
+        private static readonly Brivelin.CyCore.Collections.SelectionCollList s_currentSelection = new Brivelin.CyCore.Collections.SelectionCollList();
+
+        /// <summary>What the selection tool has selected.</summary>
+        public static System.Collections.IList CurrentSelection
+        {
+            get { return s_currentSelection; }
+        }
+
         public ToolSelect(Brivelin.CyCore.Document doc, Brivelin.CyCore.BFoil foil, string undoText)
             : base(doc, foil, undoText)
         {

@@ -72,6 +72,11 @@ namespace Brivelin.CyCore.UndoRedo
         }
 
         /// <summary>Opens an entry; nested opens add to the outer one.</summary>
+        public void OpenEntry(UndoType type, string text)
+        {
+            OpenEntry(type, text, null);
+        }
+
         public void OpenEntry(UndoType type, string text, object tag)
         {
             if (m_openCount++ == 0)

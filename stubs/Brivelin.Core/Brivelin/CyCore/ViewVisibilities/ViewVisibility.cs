@@ -10,6 +10,9 @@ namespace Brivelin.CyCore.ViewVisibilities
     {
         public List<BFoil> ExcludedFoils { get; } = new List<BFoil>();
 
+        /// <summary>Object types the view does not show.</summary>
+        public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
+
         /// <summary>Hides every foil of the document.</summary>
         public void SetNoFoilsVisible(Document document)
         {

@@ -87,6 +87,12 @@ namespace Brivelin.CyGUI.Base
 
 		public event CyFinishDialogEventHandler FinishingDialog;
 
+		/// <summary>Raised when the dialog initialises itself (on load).</summary>
+		public event CyInitDialogEventHandler InitDialog;
+
+		/// <summary>Raised after the dialog was closed.</summary>
+		public event CyFinishDialogEventHandler FinishedDialog;
+
 		/// <summary>Shows the dialog for <paramref name="data"/>, which it edits.</summary>
 		public DialogResult ShowDialog(IWin32Window owner, CyDialogData data)
 		{
@@ -108,6 +114,19 @@ namespace Brivelin.CyGUI.Base
 
 		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
 		{
+			if (InitDialog != null)
+			{
+				InitDialog(sender, e);
+			}
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			if (FinishedDialog != null)
+			{
+				FinishedDialog(this, new CyFinishDialogEventArgs(DialogResult));
+			}
 		}
 
 		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)

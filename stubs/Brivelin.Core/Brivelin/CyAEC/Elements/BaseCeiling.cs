@@ -1,0 +1,24 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>A ceiling.</summary>
+    [Serializable]
+    public class BaseCeiling : BaseObject
+    {
+        public BaseCeiling()
+        {
+        }
+
+        public BaseCeiling(Document document) : base(document)
+        {
+        }
+
+        protected BaseCeiling(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+    }
+}
