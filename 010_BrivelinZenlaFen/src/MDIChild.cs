@@ -49,6 +49,13 @@ namespace Brivelin.ZenlaFen
         public string ViewName
         {
             get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The foils the view shows, as the document holds them now.</summary>
+        public FoilMap FoilMap
+        {
+            get { return new FoilMap(this); }
         }
 
         public BFoil ActiveFoil
@@ -56,10 +63,22 @@ namespace Brivelin.ZenlaFen
             get { return m_viewMap.ActiveFoil; }
         }
 
+        /// <summary>Document views draw the model.</summary>
+        public bool IsGraphicView
+        {
+            get { return true; }
+        }
+
         public ICyPersistFormProps FormProps
         {
             get { return m_formProps; }
         }
+
+        /// <summary>The view's timer (moves and sizes by dragging run on it).</summary>
+        public Timer FormTimer { get; } = new Timer();
+
+        /// <summary>Gives the view map the view's input goes to, in place of its own (a plan sheet's active child).</summary>
+        public ViewMapHookDelegate ViewMapHook { get; set; }
 
         /// <summary>The kind of view shown in the title ("2D", "3D").</summary>
         protected virtual string ViewKind

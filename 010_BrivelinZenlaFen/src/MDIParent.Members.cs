@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
@@ -111,10 +112,24 @@ namespace Brivelin.ZenlaFen
             get { return m_printDocument; }
         }
 
-        /// <summary>A click on any tool: the built-in commands first, then the plug-in tools (keyed by id).</summary>
+        /// <summary>The tool of the given key, for the core and the plug-ins (which know no toolbar types).</summary>
+        object IMDIParent.FindToolByID(string toolID)
+        {
+            return FindToolByID(toolID);
+        }
+
+        /// <summary>A click on any tool: handed to the handler that claims it.</summary>
         private void ButtonClick(ToolBase tool, MouseButtons mouseButtons)
         {
             if (tool == null)
+            {
+                return;
+            }
+            // The menus of the plug-ins, the toolbar and language lists and the menu bar tools claim their
+            // clicks first; the built-in commands and the plug-ins' category tools take the rest.
+            if (OnMenuItem_MessageEditWizards(tool, mouseButtons) || OnMenuItem_Message(tool) || OnToolbarMenu_Message(tool)
+                || OnPlugInMenuItem_Message(tool) || (tool is StateButtonTool && OnLanguageTool_Message((StateButtonTool)tool))
+                || OnToolbarVisibilityChange(tool) || OnMenuBar_MessageClickTool(tool, mouseButtons))
             {
                 return;
             }

@@ -203,10 +203,10 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
                             // shows current values and not stale stored ones.
                             planChild2DProps.Scale = viewMan2D.Scale;
                             planChild2DProps.SectionView = viewMan2D is ViewManSection;
-                            ViewMan2D.Representation2D repFlags = viewMan2D.RepresentationFlags;
-                            planChild2DProps.Exact3DObjects = (ViewMan2D.Representation2D.Exact3DObjects == (repFlags & ViewMan2D.Representation2D.Exact3DObjects)) ? true : false;
-                            planChild2DProps.Contour3DObjects = (ViewMan2D.Representation2D.Contour3DObjects == (repFlags & ViewMan2D.Representation2D.Contour3DObjects)) ? true : false;
-                            planChild2DProps.SectionHiddenLine = (ViewMan2D.Representation2D.SectionHiddenLine == (repFlags & ViewMan2D.Representation2D.SectionHiddenLine)) ? true : false;
+                            RepresentationFlags repFlags = viewMan2D.RepresentationFlags;
+                            planChild2DProps.Exact3DObjects = (RepresentationFlags.Exact3DObjects == (repFlags & RepresentationFlags.Exact3DObjects)) ? true : false;
+                            planChild2DProps.Contour3DObjects = (RepresentationFlags.Contour3DObjects == (repFlags & RepresentationFlags.Contour3DObjects)) ? true : false;
+                            planChild2DProps.SectionHiddenLine = (RepresentationFlags.SectionHiddenLine == (repFlags & RepresentationFlags.SectionHiddenLine)) ? true : false;
                         }
                     }
                     // Keeps a copy of the properties as they were before editing, so OnAppliedData
@@ -238,30 +238,30 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
                         }
                         // Each display option sets or clears only its own bit; other
                         // representation bits are kept as they are.
-                        ViewMan2D.Representation2D repFlags = viewMap2D.RepresentationFlags;
+                        RepresentationFlags repFlags = viewMap2D.RepresentationFlags;
                         if (planChild2DProps.Exact3DObjects)
                         {
-                            repFlags |= ViewMan2D.Representation2D.Exact3DObjects;
+                            repFlags |= RepresentationFlags.Exact3DObjects;
                         }
                         else
                         {
-                            repFlags &= ~ViewMan2D.Representation2D.Exact3DObjects;
+                            repFlags &= ~RepresentationFlags.Exact3DObjects;
                         }
                         if (planChild2DProps.Contour3DObjects)
                         {
-                            repFlags |= ViewMan2D.Representation2D.Contour3DObjects;
+                            repFlags |= RepresentationFlags.Contour3DObjects;
                         }
                         else
                         {
-                            repFlags &= ~ViewMan2D.Representation2D.Contour3DObjects;
+                            repFlags &= ~RepresentationFlags.Contour3DObjects;
                         }
                         if (planChild2DProps.SectionHiddenLine)
                         {
-                            repFlags |= ViewMan2D.Representation2D.SectionHiddenLine;
+                            repFlags |= RepresentationFlags.SectionHiddenLine;
                         }
                         else
                         {
-                            repFlags &= ~ViewMan2D.Representation2D.SectionHiddenLine;
+                            repFlags &= ~RepresentationFlags.SectionHiddenLine;
                         }
                         viewMap2D.RepresentationFlags = repFlags; //is done in optimized manner
                     }

@@ -12,10 +12,11 @@ namespace Brivelin.CyCore
     /// through their serialisation (GetObjectData and the serialisation constructor).
     /// </summary>
     [Serializable]
-    public class BaseObject : IBaseObject, ISerializable, ICloneable
+    public class BaseObject : IBaseObject, ISerializable, ICloneable, IDeserializationCallback
     {
         [NonSerialized] private Document m_document;
         [NonSerialized] private IBaseObject m_parent;
+        [NonSerialized] private IBaseObject[] m_deserializedChildren;
         protected Guid objectGuid = Guid.NewGuid();
         private string m_name;
         protected BaseObjectList baseObjectList;
@@ -56,11 +57,22 @@ namespace Brivelin.CyCore
             m_name = info.GetString("Name");
             baseObjectList = new BaseObjectList(this);
             objectProps = (Collections.BasePropertiesCollList)info.GetValue("Properties", typeof(Collections.BasePropertiesCollList));
-            var children = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
-            foreach (IBaseObject child in children)
+            // The children are complete only when the whole graph is read: they join the list then.
+            m_deserializedChildren = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
+        }
+
+        void IDeserializationCallback.OnDeserialization(object sender)
+        {
+            if (m_deserializedChildren == null)
+            {
+                return;
+            }
+            foreach (IBaseObject child in m_deserializedChildren)
             {
                 baseObjectList.Add(child);
             }
+            m_deserializedChildren = null;
+            OnDeserializationFinished();
         }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -107,6 +119,18 @@ namespace Brivelin.CyCore
         public BaseObjectList BaseObjectList
         {
             get { return baseObjectList; }
+        }
+
+        /// <summary>The order in which views draw the object (higher on top).</summary>
+        public int DrawingPriority { get; set; }
+
+        /// <summary>Shows the object's properties.</summary>
+        public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
+        {
+            using (var dialog = new PropertiesDialog(this, ToString()))
+            {
+                return dialog.ShowDialog(owner);
+            }
         }
 
         /// <summary>A copy under new ids (used by copy and paste).</summary>

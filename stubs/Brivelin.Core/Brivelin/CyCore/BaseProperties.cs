@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Reflection;
 using System.Runtime.Serialization;
 using Brivelin.CyGUI.Base;
 
@@ -60,6 +61,40 @@ namespace Brivelin.CyCore
         {
             base.GetObjectData(info, context);
             info.AddValue("ObjectName", ObjectName);
+            if (GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                                         new[] { typeof(SerializationInfo), typeof(StreamingContext) }, null) == null)
+            {
+                // Properties without a constructor of their own to read them are written field by field.
+                MemberInfo[] members = FormatterServices.GetSerializableMembers(GetType());
+                info.SetType(typeof(FieldSerializedProperties));
+                info.AddValue("Type", GetType());
+                info.AddValue("Values", FormatterServices.GetObjectData(this, members));
+            }
+        }
+
+        /// <summary>Reads properties written field by field back into an object of their type.</summary>
+        [Serializable]
+        private sealed class FieldSerializedProperties : ISerializable, IObjectReference
+        {
+            private readonly Type type;
+            private readonly object[] values;
+
+            private FieldSerializedProperties(SerializationInfo info, StreamingContext context)
+            {
+                type = (Type)info.GetValue("Type", typeof(Type));
+                values = (object[])info.GetValue("Values", typeof(object[]));
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object GetRealObject(StreamingContext context)
+            {
+                object result = FormatterServices.GetUninitializedObject(type);
+                return FormatterServices.PopulateObjectMembers(result, FormatterServices.GetSerializableMembers(type), values);
+            }
         }
 
         public override void CopyValuesTo(CyDialogData destination)

@@ -477,28 +477,29 @@ namespace Brivelin.CyCore
 
         #region Changing the selected objects
 
-        /// <summary>Starts the tool that moves (or, with copy, copies) the selection by two points.</summary>
-        public void MoveSelection(IView view, bool copy)
+        /// <summary>Starts the tool that moves the selection by two points (base and target; byPoint is the variant that picks them on objects).</summary>
+        public void MoveSelection(IView view, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, copy, copy ? "Copy" : "Move");
+            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, false, "Move");
         }
 
-        /// <summary>Starts the tool that mirrors (or, with copy, mirrors a copy of) the selection about a line of two points.</summary>
-        public void MirrorSelection(IView view, bool copy, bool withUndo)
+        /// <summary>Starts the tool that mirrors the selection (or a copy of it) about a line of two points, or about a point.</summary>
+        public void MirrorSelection(IView view, bool alongAxis, bool copy)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Mirror, AxisType.Z, copy, "Mirror");
+            StartTransformTool(alongAxis ? ToolTransformSelection.TransformKind.Mirror : ToolTransformSelection.TransformKind.MirrorAtPoint,
+                               AxisType.Z, copy, "Mirror");
         }
 
         /// <summary>Starts the tool that rotates the selection about the given axis by three points.</summary>
-        public void RotateSelection(IView view, AxisType axis, bool copy)
+        public void RotateSelection(IView view, AxisType axis, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, copy, "Rotate");
+            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, false, "Rotate");
         }
 
         /// <summary>Rotation in the view's plane: about the z axis in the plan.</summary>
-        public void RotateSelectionInViewPlane(IView view, bool copy)
+        public void RotateSelectionInViewPlane(IView view, bool byPoint)
         {
-            RotateSelection(view, AxisType.Z, copy);
+            RotateSelection(view, AxisType.Z, byPoint);
         }
 
         private void StartTransformTool(ToolTransformSelection.TransformKind kind, AxisType axis, bool copy, string undoText)
@@ -510,7 +511,7 @@ namespace Brivelin.CyCore
             ToolStack.Push(new ToolTransformSelection(this, kind, axis, copy, undoText), true);
         }
 
-        /// <summary>Transforms the selected objects, or copies of them, as one undo entry.</summary>
+        /// <summary>Transforms the selected objects, or copies of them (the originals stay selected), as one undo entry.</summary>
         public void TransformSelection(Matrix4 matrix, bool copy, string undoText)
         {
             var selection = new List<IBaseObject>(m_selectedObjects);
@@ -537,11 +538,6 @@ namespace Brivelin.CyCore
                         element.Transform(matrix, true);
                         OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
                     }
-                }
-                if (copy)
-                {
-                    m_selectedObjects.Clear();
-                    m_selectedObjects.AddRange(copies);
                 }
             }
             finally
@@ -623,6 +619,53 @@ namespace Brivelin.CyCore
         }
 
         #endregion
+
+        /// <summary>The changes that all the selected objects allow (none without a selection).</summary>
+        public Modifications GetSelectedObjectsModifications()
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return Modifications.Unknown;
+            }
+            return Modifications.Move | Modifications.CopyMove | Modifications.CopyMultiple | Modifications.Mirror
+                 | Modifications.Rotate | Modifications.RotateViewPlane | Modifications.RotateXAxis
+                 | Modifications.RotateYAxis | Modifications.RotateZAxis | Modifications.Priority;
+        }
+
+        /// <summary>Shows the properties of the selected object (of the document without a selection).</summary>
+        public void PropertiesDialog(IViewMap viewMap)
+        {
+            var selected = m_selectedObjects.Count == 1 ? m_selectedObjects[0] as BaseObject : null;
+            if (selected != null)
+            {
+                selected.ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+            else
+            {
+                ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+        }
+
+        /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>
+        public void ViewManRemove(BaseObject baseObject, bool redraw)
+        {
+        }
+
+        /// <summary>Puts an object into the views' representation again and redraws them.</summary>
+        public void ViewManInsert(BaseObject baseObject, bool redraw)
+        {
+            Modified = true;
+            if (redraw)
+            {
+                foreach (IView view in m_views)
+                {
+                    if (view.ViewMap != null)
+                    {
+                        view.ViewMap.UpdateView();
+                    }
+                }
+            }
+        }
 
         #region Reading and writing
 

@@ -8,24 +8,20 @@ namespace Brivelin.CyCore
     /// <summary>A plan (2D) view manager.</summary>
     public class ViewMan2D : ViewManGeo
     {
-        /// <summary>How a plan shows 3D objects.</summary>
-        [Flags]
-        public enum Representation2D
-        {
-            None = 0,
-            Exact3DObjects = 1,
-            Contour3DObjects = 2,
-            SectionHiddenLine = 4,
-        }
-
         public ViewMan2D(Document document) : base(document)
         {
+        }
+
+        protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
+        {
+            return new ViewMap2D(view, this);
         }
 
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
 
-        public Representation2D RepresentationFlags { get; set; } = Representation2D.Contour3DObjects;
+        /// <summary>How the view represents 3D objects.</summary>
+        public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
 
         /// <summary>The plane the view looks at (the XY plane for a plan).</summary>
         public Plane ViewPlane { get; set; } = Plane.planeXY;

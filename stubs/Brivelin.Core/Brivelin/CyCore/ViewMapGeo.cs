@@ -12,6 +12,20 @@ namespace Brivelin.CyCore
 
         public bool StaticFoil { get; set; }
 
+        /// <summary>Shows the model a quarter larger.</summary>
+        public void ZoomIn()
+        {
+            PixelsPerUnit *= 1.25;
+            UpdateView();
+        }
+
+        /// <summary>Shows the model a quarter smaller.</summary>
+        public void ZoomOut()
+        {
+            PixelsPerUnit /= 1.25;
+            UpdateView();
+        }
+
         /// <summary>The window was resized.</summary>
         public virtual void OnSizeChanged(object sender, System.EventArgs e)
         {

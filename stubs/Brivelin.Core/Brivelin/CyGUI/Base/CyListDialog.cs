@@ -45,6 +45,7 @@ namespace Brivelin.CyGUI.Base
             {
                 var page = new TabPage(userPage.Text);
                 userPage.Dock = DockStyle.Fill;
+                userPage.UpdateData(false);
                 page.Controls.Add(userPage);
                 pages.TabPages.Add(page);
             }
