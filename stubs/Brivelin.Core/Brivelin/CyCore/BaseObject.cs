@@ -116,6 +116,21 @@ namespace Brivelin.CyCore
             set { m_parent = value; }
         }
 
+        /// <summary>The foil the object lies in, or null.</summary>
+        public BFoil Foil
+        {
+            get { return m_parent as BFoil; }
+        }
+
+        /// <summary>Whether the object belongs to one view only, not to the model.</summary>
+        public virtual bool IsViewSpecific { get; set; }
+
+        /// <summary>Whether the object allows the change.</summary>
+        public virtual bool IsMutableBy(Modifications modification)
+        {
+            return true;
+        }
+
         public BaseObjectList BaseObjectList
         {
             get { return baseObjectList; }
@@ -137,31 +152,6 @@ namespace Brivelin.CyCore
         public Collections.BasePropertiesCollList Properties
         {
             get { return objectProps; }
-        }
-
-        /// <summary>The foil the object lies on (the first foil above it), or null.</summary>
-        public BFoil Foil
-        {
-            get
-            {
-                IBaseObject parent = m_parent;
-                while (parent != null && !(parent is BFoil))
-                {
-                    parent = parent.Parent;
-                }
-                return parent as BFoil;
-            }
-        }
-
-        /// <summary>Whether the object belongs to one view only (dimensions, texts of a view).</summary>
-        public virtual bool IsViewSpecific
-        {
-            get { return false; }
-        }
-
-        public virtual bool IsMutableBy(Modifications modifications)
-        {
-            return true;
         }
 
         /// <summary>The name of the object's type in the form asked for.</summary>

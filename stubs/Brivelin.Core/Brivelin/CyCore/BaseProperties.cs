@@ -15,21 +15,46 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Properties of objects of the given type.</summary>
-        public BaseProperties(Type objectType)
+        public BaseProperties(Type objectType) : this(objectType, 0)
         {
-            ObjectType = objectType;
+        }
+
+        public BaseProperties(Type objectType, int objectSubType)
+        {
+            this.objectType = objectType;
+            ObjectSubType = objectSubType;
         }
 
         public BaseProperties(BaseProperties source) : base(source)
         {
-            ObjectName = source.ObjectName;
-            ObjectType = source.ObjectType;
+            objectName = source.objectName;
+            objectType = source.objectType;
+            ObjectSubType = source.ObjectSubType;
         }
 
         protected BaseProperties(SerializationInfo info, StreamingContext context)
         {
-            ObjectName = info.GetString("ObjectName");
+            objectName = info.GetString("ObjectName");
         }
+
+        [NonSerialized] private Type objectType;
+
+        /// <summary>The type of the objects these properties belong to.</summary>
+        public Type ObjectType
+        {
+            get { return objectType; }
+        }
+
+        /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
+        public static event AddDialogPagesEventHandler AddingDialogPages;
+
+        /// <summary>Asks the plug-ins for the pages of these properties.</summary>
+        public void AddDialogPages(AddDialogPagesEventArgs args)
+        {
+            AddingDialogPages?.Invoke(this, args);
+        }
+
+        public int ObjectSubType { get; private set; }
 
         protected string objectName;
 
@@ -37,15 +62,6 @@ namespace Brivelin.CyCore
         {
             get { return objectName; }
             set { objectName = value; }
-        }
-
-        /// <summary>The type of the objects these properties belong to.</summary>
-        [NonSerialized] private Type objectType;
-
-        public Type ObjectType
-        {
-            get { return objectType; }
-            set { objectType = value; }
         }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>

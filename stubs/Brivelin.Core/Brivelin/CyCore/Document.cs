@@ -233,17 +233,6 @@ namespace Brivelin.CyCore
             }
         }
 
-        /// <summary>Inserts an object into the foil of the view map (that of its view only).</summary>
-        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, string undoText)
-        {
-            Insert(baseObject, viewMap.ViewFoil, undoText);
-        }
-
-        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, UndoMode undoMode)
-        {
-            Insert(baseObject, viewMap.ViewFoil, undoMode);
-        }
-
         /// <summary>Moves an object by the offset.</summary>
         public void MoveObject(IBaseObject baseObject, Vector3 offset, bool withUndo)
         {
@@ -644,6 +633,40 @@ namespace Brivelin.CyCore
             {
                 ShowDialog(viewMap != null ? viewMap.ViewForm : null);
             }
+        }
+
+        /// <summary>Inserts an object that belongs to one view only: into the view's foil (or the active foil).</summary>
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, string name)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), name);
+        }
+
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, UndoMode undoMode)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), undoMode);
+        }
+
+        private IBaseObject ExclusiveFoil(IViewMap viewMap)
+        {
+            if (viewMap == null)
+                return null;
+            return (IBaseObject)viewMap.ViewFoil ?? viewMap.ActiveFoil;
+        }
+
+        public void ViewManRemove(BaseObject baseObject)
+        {
+            ViewManRemove(baseObject, true);
+        }
+
+        public void ViewManInsert(BaseObject baseObject)
+        {
+            ViewManInsert(baseObject, true);
+        }
+
+        /// <summary>Selects an object (added to the selection or alone).</summary>
+        public void SelectObject(IBaseObject baseObject, bool addToSelection)
+        {
+            Select(baseObject, addToSelection);
         }
 
         /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>

@@ -2,7 +2,8 @@
 using System;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
-
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
@@ -20,17 +21,70 @@ namespace Brivelin.CyCore
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
 
+        /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
+        public bool PrefersViewSpecific { get; set; }
+
+        /// <summary>The drawing objects that represent each object of the model in this view.</summary>
+        public System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList> ObjectV2DDictionary { get; }
+            = new System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList>();
+
+        /// <summary>The view's plane in the world: a plan view looks down the z axis, so the identity.</summary>
+        public Matrix34 Transform { get; } = new Matrix34();
+
+        /// <summary>A world point in the view plane's coordinates (z: the height above the plane).</summary>
+        public Vector3 WCtoViewManC(Vector3 point)
+        {
+            return Matrix34.Invert(Transform).MultPoint(point);
+        }
+
+        public Poly3 WCtoViewManC(Poly3 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector3 point in poly.Points)
+                result.Points.Add(WCtoViewManC(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
+
+        public Line3 WCtoViewManC(Line3 line)
+        {
+            return new Line3(WCtoViewManC(line.p1), WCtoViewManC(line.p2));
+        }
+
+        public Poly3 ViewManCtoWC(Poly3 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector3 point in poly.Points)
+                result.Points.Add(Transform.MultPoint(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
+
+        /// <summary>A point of the view plane in world coordinates.</summary>
+        public Vector3 ViewManCtoWC(Vector2 point)
+        {
+            return Transform.MultPoint(new Vector3(point.x, point.y, 0.0));
+        }
+
+        public Line3 ViewManCtoWC(Line2 line)
+        {
+            return new Line3(ViewManCtoWC(line.p1), ViewManCtoWC(line.p2));
+        }
+
+        public Poly3 ViewManCtoWC(Poly2 poly)
+        {
+            Poly3 result = new Poly3();
+            foreach (Vector2 point in poly.Points)
+                result.Points.Add(ViewManCtoWC(point));
+            result.Closed = poly.Closed;
+            return result;
+        }
+
         /// <summary>How the view represents 3D objects.</summary>
         public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
 
         /// <summary>The plane the view looks at (the XY plane for a plan).</summary>
         public Plane ViewPlane { get; set; } = Plane.planeXY;
-
-        /// <summary>A model point in the view's own coordinates (those of the plan: the same for a top view).</summary>
-        public virtual Vector3 WCtoViewManC(Vector3 point)
-        {
-            return new Vector3(point);
-        }
 
         /// <summary>A point in the view's own coordinates in model coordinates.</summary>
         public virtual Vector3 ViewManCtoWC(Vector3 point)

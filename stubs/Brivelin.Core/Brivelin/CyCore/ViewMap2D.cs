@@ -84,6 +84,12 @@ namespace Brivelin.CyCore
             get { return viewMan as ViewMan2D; }
         }
 
+        /// <summary>A device point in the view manager's plane coordinates.</summary>
+        public Vector2 DCtoViewManC(Point devicePoint)
+        {
+            return new Vector2(((ViewMan2D)ViewMan).WCtoViewManC(DCtoWC(devicePoint)));
+        }
+
         public ToolStack ToolStack
         {
             get { return viewMan.Document.ToolStack; }

@@ -45,7 +45,7 @@ namespace Brivelin.CyGUI.Base
             {
                 var page = new TabPage(userPage.Text);
                 userPage.Dock = DockStyle.Fill;
-                userPage.UpdateData(false);
+                userPage.InitDialogPage();
                 page.Controls.Add(userPage);
                 pages.TabPages.Add(page);
             }
@@ -54,7 +54,7 @@ namespace Brivelin.CyGUI.Base
             {
                 foreach (CyUserDialogPage userPage in container.AllPages())
                 {
-                    userPage.UpdateData(true);
+                    userPage.ApplyDialogData();
                 }
             }
             return result;

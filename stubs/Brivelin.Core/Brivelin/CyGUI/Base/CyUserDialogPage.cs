@@ -5,68 +5,76 @@ using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
 {
-	/// <summary>
-	/// A page of a properties dialog: shows the data it is bound to (SetDataReference) and writes
-	/// edits back into it (UpdateDialogData(true)). Pages nest through PageNodes.
-	/// </summary>
-	public class CyUserDialogPage : UserControl, ICyDialogPageNode
-	{
-		protected bool updatingDialogData;
-		private readonly CyDialogPageNodeList pageNodes = new CyDialogPageNodeList();
+    /// <summary>A page of a properties dialog that shows and edits one data object.</summary>
+    public class CyUserDialogPage : UserControl, ICyDialogPageNode
+    {
+        /// <summary>The data the page shows and edits (dialog data, or an object's properties).</summary>
+        public object Data { get; private set; }
 
-		public CyUserDialogPage()
-		{
-		}
+        /// <summary>Set while the page moves data, so that the controls' events do not write back.</summary>
+        protected bool updatingDialogData;
 
-		/// <summary>The data the page shows and edits.</summary>
-		public CyDialogData Data { get; private set; }
+        public Image TreeImage { get; set; }
 
-		public Image ListImage { get; set; }
+        public Image ListImage { get; set; }
 
-		public Image TreeImage { get; set; }
+        /// <summary>Raised when the page's data changed.</summary>
+        public event EventHandler<CyDialogChangeEventArgs> DialogPageChanged;
 
-		public CyDialogPageNodeList PageNodes
-		{
-			get { return pageNodes; }
-		}
+        /// <summary>Raised when a value changed that the preview does not show.</summary>
+        public event EventHandler NonVisualParamChanged;
 
-		/// <summary>Raised when the user changed a value on the page.</summary>
-		public event EventHandler DialogPageChanged;
+        private readonly CyDialogPageNodeList pageNodes = new CyDialogPageNodeList();
 
-		public void SetDataReference(CyDialogData data)
-		{
-			Data = data;
-		}
+        /// <summary>The pages below this one.</summary>
+        public CyDialogPageNodeList PageNodes
+        {
+            get { return pageNodes; }
+        }
 
-		/// <summary>Fills the controls from the data (false) or writes them into it (true).</summary>
-		public UpdateDialogDataResult UpdateData(bool updateDialogData)
-		{
-			return UpdateDialogData(updateDialogData);
-		}
+        /// <summary>The data the page shows and edits.</summary>
+        public void SetDataReference(object data)
+        {
+            Data = data;
+        }
 
-		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
-		{
-			return UpdateDialogDataResult.NoChanges;
-		}
+        /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
+        public void InitDialogPage()
+        {
+            OnInitDialogPage(this, new CyInitDialogEventArgs());
+        }
 
-		protected virtual void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
-		{
-			UpdateDialogData(false);
-		}
+        protected virtual void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
+        {
+            UpdateDialogData(false);
+        }
 
-		protected virtual void OnDialogPageChanged(object sender, EventArgs e)
-		{
-			EventHandler handler = DialogPageChanged;
-			if (handler != null)
-			{
-				handler(sender, e);
-			}
-		}
+        /// <summary>With updateDialogData the page's values go into the data, else the data's into the page.</summary>
+        protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
+        {
+            return UpdateDialogDataResult.None;
+        }
 
-		protected override void OnLoad(EventArgs e)
-		{
-			base.OnLoad(e);
-			OnInitDialogPage(this, new CyInitDialogEventArgs());
-		}
-	}
+        /// <summary>Takes the page's values into its data.</summary>
+        public UpdateDialogDataResult ApplyDialogData()
+        {
+            return UpdateDialogData(true);
+        }
+
+        protected void OnDialogPageChanged(object sender, CyDialogChangeEventArgs e)
+        {
+            DialogPageChanged?.Invoke(sender, e);
+        }
+
+        /// <summary>A control of the page changed the data.</summary>
+        protected void OnDialogPageChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
+        }
+
+        protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)
+        {
+            NonVisualParamChanged?.Invoke(sender, e);
+        }
+    }
 }

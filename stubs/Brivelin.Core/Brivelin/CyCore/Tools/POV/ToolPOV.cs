@@ -1,9 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
+using Cursor = Brivelin.CyCore.Cursors.Cursor;
 using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyMath;
-
-using Cursor = Brivelin.CyCore.Cursors.Cursor;
 
 namespace Brivelin.CyCore.Tools.POV
 {
