@@ -17,6 +17,8 @@ namespace Brivelin.CyCore
             Common = new CommonSettings();
         }
 
+        public UnitSettings Unit { get; } = new UnitSettings();
+
         public DrawingAidSettings Grid { get; }
         public Settings.SnapSettings Snap { get; }
         public SnapOnObjects.SnapOnObjectsSettings SnapOnObjects { get; }

@@ -89,6 +89,52 @@ namespace Brivelin.CyCore
             set { objectGuid = value; }
         }
 
+        /// <summary>The foil the object lies in: the nearest foil among its parents.</summary>
+        public BFoil Foil
+        {
+            get
+            {
+                IBaseObject parent = m_parent;
+                while (parent != null && !(parent is BFoil))
+                    parent = (parent as BaseObject)?.Parent;
+                return parent as BFoil;
+            }
+        }
+
+        /// <summary>The text that names the object in tool tips: its name, else its type.</summary>
+        public virtual string GetToolTipInfoObjectText()
+        {
+            return string.IsNullOrEmpty(Name) ? GetType().Name : Name;
+        }
+
+        /// <summary>The display name of the object's type (its registered name, else the class name).</summary>
+        public virtual string GetTypeName(TypeNameCase nameCase)
+        {
+            foreach (ObjectTypeRegistration registration in Application.BaseObjectTypes)
+                if (registration.ObjectType == GetType())
+                    return registration.TypeName;
+            return GetType().Name;
+        }
+
+        /// <summary>Starts changing the object; returns whether this call opened the update (else one is running).</summary>
+        public bool InitializeUpdate()
+        {
+            if (m_updating)
+                return false;
+            m_updating = true;
+            return true;
+        }
+
+        /// <summary>Ends the update that InitializeUpdate opened (when it returned true).</summary>
+        public virtual void FinalizeUpdate(bool initialized)
+        {
+            if (initialized)
+                m_updating = false;
+        }
+
+        [NonSerialized]
+        private bool m_updating;
+
         public virtual string Name
         {
             get { return m_name; }
@@ -114,12 +160,6 @@ namespace Brivelin.CyCore
         {
             get { return m_parent; }
             set { m_parent = value; }
-        }
-
-        /// <summary>The foil the object lies in, or null.</summary>
-        public BFoil Foil
-        {
-            get { return m_parent as BFoil; }
         }
 
         /// <summary>Whether the object belongs to one view only, not to the model.</summary>
@@ -152,12 +192,6 @@ namespace Brivelin.CyCore
         public Collections.BasePropertiesCollList Properties
         {
             get { return objectProps; }
-        }
-
-        /// <summary>The name of the object's type in the form asked for.</summary>
-        public virtual string GetTypeName(TypeNameCase nameCase)
-        {
-            return GetType().Name;
         }
 
         public virtual void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
@@ -218,11 +252,6 @@ namespace Brivelin.CyCore
         }
 
         protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
-        {
-        }
-
-        /// <summary>Called when an update of the object (insert, undo) is done.</summary>
-        public virtual void FinalizeUpdate(bool initializeResult)
         {
         }
 

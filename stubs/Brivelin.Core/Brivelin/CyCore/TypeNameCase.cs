@@ -1,9 +1,12 @@
 // Stand-in for the program's missing core framework.
+
 namespace Brivelin.CyCore
 {
     /// <summary>Which form of an object type's name is asked for.</summary>
     public enum TypeNameCase
     {
+        Sentence,
+        Title,
         Singular,
         Plural,
         Genitive,

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Measurement
 {
@@ -14,6 +15,17 @@ namespace Brivelin.CyCore.Measurement
 
         protected BMeasureLine(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+        }
+
+        /// <summary>The angle of a dimension's figure along the direction, turned so that it reads upright.</summary>
+        public static double GetMeasureTextAngle(Vector2 direction)
+        {
+            double angle = Math.Atan2(direction.y, direction.x);
+            if (angle > Math.PI / 2)
+                angle -= Math.PI;
+            else if (angle <= -Math.PI / 2)
+                angle += Math.PI;
+            return angle;
         }
 
         /// <summary>Makes the dimension the line's parent.</summary>

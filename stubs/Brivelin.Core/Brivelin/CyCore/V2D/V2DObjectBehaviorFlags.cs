@@ -3,13 +3,20 @@ using System;
 
 namespace Brivelin.CyCore.V2D
 {
-    /// <summary>What a 2D representation lets the user do with it.</summary>
+    /// <summary>How a 2D object behaves in its view.</summary>
     [Flags]
     public enum V2DObjectBehaviorFlags
     {
         None = 0,
-        ReferencePoints = 1,
-        Movable = 2,
-        Rotatable = 4,
+        Drawable = 1,
+        Selectable = 2,
+        AutoSnappable = 4,
+        PropertiesAccessible = 8,
+        ShowInPrintOutput = 16,
+        ShowInPrintPreview = 32,
+        ShowInExport = 64,
+        ReferencePoints = 128,
+        Movable = 256,
+        Rotatable = 512
     }
 }

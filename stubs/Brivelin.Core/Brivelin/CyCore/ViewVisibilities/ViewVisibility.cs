@@ -10,7 +10,7 @@ namespace Brivelin.CyCore.ViewVisibilities
     {
         public List<BFoil> ExcludedFoils { get; } = new List<BFoil>();
 
-        /// <summary>Object types the view does not show.</summary>
+        /// <summary>The object types hidden in the view.</summary>
         public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
 
         /// <summary>Hides every foil of the document.</summary>

@@ -5,8 +5,38 @@ namespace Brivelin.CyMath.Geo3D
 {
     /// <summary>A circle in space: centre, radius and the normal of its plane.</summary>
     [Serializable]
-    public class Circle3
+    public class Circle3 : ICloneable
     {
+        public object Clone()
+        {
+            return new Circle3(new Vector3(Center), Radius, Normal == null ? null : new Vector3(Normal));
+        }
+
+        public void CopyValuesFrom(Circle3 source)
+        {
+            Center = new Vector3(source.Center);
+            Radius = source.Radius;
+            Normal = source.Normal == null ? null : new Vector3(source.Normal);
+        }
+
+        public void Translate(Vector3 v)
+        {
+            Center = new Vector3(Center.x + v.x, Center.y + v.y, Center.z + v.z);
+        }
+
+        /// <summary>The circle as a closed polygon of 36 points in the plane normal to z.</summary>
+        public Poly3 Discretize()
+        {
+            Poly3 poly = new Poly3();
+            for (int i = 0; i < 36; i++)
+            {
+                double angle = 2 * Math.PI * i / 36;
+                poly.Points.Add(new Vector3(Center.x + Radius * Math.Cos(angle), Center.y + Radius * Math.Sin(angle), Center.z));
+            }
+            poly.Closed = true;
+            return poly;
+        }
+
         public Circle3(Vector3 center, double radius, Vector3 normal)
         {
             Center = center;
