@@ -689,7 +689,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
             get { return null; }
         }
 
-        public IGeo3D GetSnapGeo(ViewMan viewMan = null)
+        public CyMath.Geo3D.IGeo3D GetSnapGeo(ViewMan viewMan = null)
         {
             // Only a 2D view manager gives snap geometry; for any other view manager, or none,
             // this returns null.

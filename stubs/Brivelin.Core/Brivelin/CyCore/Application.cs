@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyPlugIn;
 using Brivelin.CyUtil;

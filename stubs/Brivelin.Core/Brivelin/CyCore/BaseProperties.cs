@@ -45,6 +45,20 @@ namespace Brivelin.CyCore
             get { return objectType; }
         }
 
+        private readonly PropertiesMaterials materials = new PropertiesMaterials();
+
+        /// <summary>The materials the object is drawn with.</summary>
+        public PropertiesMaterials Materials
+        {
+            get { return materials; }
+        }
+
+        /// <summary>A copy of the properties (the same values).</summary>
+        public override object Clone()
+        {
+            return MemberwiseClone();
+        }
+
         /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
         public static event AddDialogPagesEventHandler AddingDialogPages;
 
@@ -122,9 +136,5 @@ namespace Brivelin.CyCore
             }
         }
 
-        public override object Clone()
-        {
-            return new BaseProperties(this);
-        }
     }
 }

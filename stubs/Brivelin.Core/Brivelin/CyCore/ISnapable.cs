@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyCore
 {

@@ -144,6 +144,30 @@ namespace Brivelin.CyCore
             return result;
         }
 
+        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
+        public Tool.Result MouseUp(IViewMap viewMap)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            Tool.Result result = tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null);
+            switch (result)
+            {
+                case Tool.Result.Finished:
+                    tool.Finish(false);
+                    Pop();
+                    break;
+                case Tool.Result.Abort:
+                case Tool.Result.Error:
+                    tool.Finish(true);
+                    Pop();
+                    break;
+            }
+            return result;
+        }
+
         private void OnActiveToolChanged()
         {
             var handler = ActiveToolChanged;

@@ -93,7 +93,11 @@ namespace Brivelin.CyCore
             {
                 Application.DocManager.ActiveView = View;
             }
-            return document.ToolStack.TransferPoint(this, worldPoint);
+            Tools.Tool.Result result = document.ToolStack.TransferPoint(this, worldPoint);
+            // A click is a press that hands the point and a release.
+            if (result == Tools.Tool.Result.Continue)
+                result = document.ToolStack.MouseUp(this);
+            return result;
         }
 
         /// <summary>A click in the view: a left click hands its point to the active tool, a right click aborts the tools.</summary>

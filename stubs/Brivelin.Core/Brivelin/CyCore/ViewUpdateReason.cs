@@ -21,5 +21,9 @@ namespace Brivelin.CyCore
         CursorReplace,
         CursorDraw,
         CursorDrawOld,
+        ViewEraseAll,
+        ViewOpaqueAll,
+        Geometry,
+        Operation,
     }
 }

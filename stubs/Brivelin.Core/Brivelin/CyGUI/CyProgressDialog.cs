@@ -5,41 +5,71 @@ using System.Windows.Forms;
 
 namespace Brivelin.CyGUI
 {
-    /// <summary>A small window that shows the progress of a long job: a text and a bar.</summary>
-    public class CyProgressDialog : Form
-    {
-        private readonly Label m_text = new Label { Dock = DockStyle.Top, Height = 30 };
-        private readonly ProgressBar m_bar = new ProgressBar { Dock = DockStyle.Top };
+	/// <summary>
+	/// A modeless progress window: an overall bar with its text, a sub text and an optional cancel
+	/// button that raises CancelClicked.
+	/// </summary>
+	public class CyProgressDialog : Form
+	{
+		private readonly Label overallLabel = new Label { Dock = DockStyle.Top, Height = 20 };
+		private readonly ProgressBar overallBar = new ProgressBar { Dock = DockStyle.Top, Height = 20 };
+		private readonly Label subLabel = new Label { Dock = DockStyle.Top, Height = 20 };
+		private readonly ProgressBar subBar = new ProgressBar { Dock = DockStyle.Top, Height = 20 };
+		private readonly Button cancelButton = new Button { Dock = DockStyle.Bottom, Text = "Cancel", Visible = false };
 
-        public CyProgressDialog()
-        {
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(360, 60);
-            Controls.Add(m_bar);
-            Controls.Add(m_text);
-        }
+		public event EventHandler CancelClicked;
 
-        public string OverallText
-        {
-            get { return m_text.Text; }
-            set { m_text.Text = value; }
-        }
+		public CyProgressDialog()
+		{
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterScreen;
+			ShowInTaskbar = false;
+			ClientSize = new Size(360, 110);
+			Controls.Add(cancelButton);
+			Controls.Add(subBar);
+			Controls.Add(subLabel);
+			Controls.Add(overallBar);
+			Controls.Add(overallLabel);
+			cancelButton.Click += delegate
+			{
+				if (CancelClicked != null)
+					CancelClicked(this, EventArgs.Empty);
+			};
+		}
 
-        public int OverallMaximum
-        {
-            get { return m_bar.Maximum; }
-            set { m_bar.Maximum = value; }
-        }
+		public bool ShowBothBars
+		{
+			get { return subBar.Visible; }
+			set { subBar.Visible = value; }
+		}
 
-        public int OverallValue
-        {
-            get { return m_bar.Value; }
-            set { m_bar.Value = Math.Min(value, m_bar.Maximum); }
-        }
+		public int OverallMaximum
+		{
+			get { return overallBar.Maximum; }
+			set { overallBar.Maximum = value; }
+		}
 
-        /// <summary>Whether a second bar (for the single steps) is shown; this dialog has the overall bar only.</summary>
-        public bool ShowBothBars { get; set; }
-    }
+		public int OverallValue
+		{
+			get { return overallBar.Value; }
+			set { overallBar.Value = Math.Min(value, overallBar.Maximum); }
+		}
+
+		public string OverallText
+		{
+			get { return overallLabel.Text; }
+			set { overallLabel.Text = value; }
+		}
+
+		public string SubText
+		{
+			get { return subLabel.Text; }
+			set { subLabel.Text = value; }
+		}
+
+		public void SetCancelButtonVisible()
+		{
+			cancelButton.Visible = true;
+		}
+	}
 }

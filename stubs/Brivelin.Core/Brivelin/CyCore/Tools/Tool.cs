@@ -285,6 +285,24 @@ namespace Brivelin.CyCore.Tools
             return Result.Continue;
         }
 
+        /// <summary>A mouse button released in a view (the end of a click).</summary>
+        public virtual Result OnMouseUp(object sender, MouseEventArgs e, IViewMapGeo viewMap, ContextMenu contextMenu)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>Switches to the tool's next input mode (the TAB key).</summary>
+        public virtual void ToggleInputMode()
+        {
+        }
+
+        /// <summary>Shows the properties the tool builds with, for the user to change.</summary>
+        public virtual void Menu_PropertiesClick(object sender, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
+        {
+            foreach (BaseProperties properties in Properties)
+                e.Result = PropertiesDialog.Show(properties, undoText);
+        }
+
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
         {
             return Result.Continue;

@@ -63,14 +63,18 @@ namespace Brivelin.CyGUI.Base
         /// <summary>The top of the pages that the properties add.</summary>
         private class PageNode : ICyDialogPageNode
         {
-            public CyDialogPageNodeList PageNodes { get; } = new CyDialogPageNodeList();
+            public CyPageNodeCollection PageNodes { get; } = new CyPageNodeCollection();
 
             public System.Collections.Generic.IEnumerable<CyUserDialogPage> AllPages()
             {
-                var pending = new System.Collections.Generic.List<CyUserDialogPage>(PageNodes);
+                var pending = new System.Collections.Generic.List<CyPageNode>(PageNodes);
                 for (int i = 0; i < pending.Count; i++)
                 {
-                    yield return pending[i];
+                    var page = pending[i] as CyUserDialogPage;
+                    if (page != null)
+                    {
+                        yield return page;
+                    }
                     pending.AddRange(pending[i].PageNodes);
                 }
             }

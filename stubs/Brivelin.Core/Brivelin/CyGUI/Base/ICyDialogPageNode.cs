@@ -4,6 +4,6 @@ namespace Brivelin.CyGUI.Base
 	/// <summary>A place in a properties dialog that holds pages.</summary>
 	public interface ICyDialogPageNode
 	{
-		CyDialogPageNodeList PageNodes { get; }
+		CyPageNodeCollection PageNodes { get; }
 	}
 }

@@ -27,6 +27,9 @@ namespace Brivelin.CyGUI.Base
 		NoChanges,
 		DataChanged,
 		DialogRefreshed,
-		Error
+		Error,
+		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
+		AllowNext = 1024,
+		AllowBack = 2048
 	}
 }

@@ -108,5 +108,19 @@ namespace Brivelin.CyMath.Geo2D
 			double lambdaB = (c.x * a.y - c.y * a.x) / denominator;
 			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
 		}
+	
+		/// <summary>Intersects the infinite lines; the point is written into <paramref name="point"/>.</summary>
+		public IntersectLineResult IntersectLine(Line2 other, Vector2 point)
+		{
+			Vector2 a = p2 - p1;
+			Vector2 b = other.p2 - other.p1;
+			if (Math.Abs(a.x * b.y - a.y * b.x) < 1e-12)
+				return IntersectLineResult.eParalel;
+			IntersectionResult result = Intersection(other);
+			Vector2 hit = CreateCollinearPointEx(result.LambdaA);
+			point.x = hit.x;
+			point.y = hit.y;
+			return IntersectLineResult.Intersection;
+		}
 	}
 }
