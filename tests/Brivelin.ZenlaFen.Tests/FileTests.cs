@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -34,10 +35,11 @@ namespace Brivelin.ZenlaFen.Tests
             m_program.PlaceObject("Chair", 2.5, 1.5);
 
             string fileName = Path.Combine(m_program.TempFolder, "House.cyc");
-            document.DocumentFileName = fileName;
-            m_program.Click("Save");
+            Dialogs.Answer(() => m_program.Click("SaveAs"), Dialogs.FileName(fileName));
             Assert.True(File.Exists(fileName));
             Assert.False(document.Modified);
+            // A document with its file is saved without asking.
+            Assert.Empty(Dialogs.Answer(() => m_program.Click("Save"), null));
             // The saved file is at the top of the recent files.
             var recentFiles = (ListTool)m_program.Tool("MRUFiles");
             Assert.Equal(fileName, recentFiles.ListToolItems[0].Key);
@@ -45,7 +47,8 @@ namespace Brivelin.ZenlaFen.Tests
             m_program.Click("Close");
             Assert.DoesNotContain(document, Application.DocList);
 
-            Document opened = Application.DocManager.OpenDocument(fileName);
+            Dialogs.Answer(() => m_program.Click("Open"), Dialogs.FileName(fileName));
+            Document opened = Application.DocList.Single(d => d.DocumentFileName == fileName);
             BBuilding openedBuilding = AECManager.GetEnvironment(opened).CurrentBuilding;
             Assert.Equal(new[] { "Story 1", "Upper floor" }, openedBuilding.Stories.Select(s => s.Name));
             Assert.Equal(2.5, openedBuilding.Stories[1].Level, 6);
@@ -89,6 +92,29 @@ namespace Brivelin.ZenlaFen.Tests
 
             Assert.ThrowsAny<System.Exception>(() => Application.DocManager.OpenDocument(fileName));
             Assert.DoesNotContain(Application.DocList, d => d.DocumentFileName == fileName);
+        }
+
+        [Fact]
+        public void ADocumentNamedOnTheCommandLineOpens()
+        {
+            Document document = m_program.NewDocument();
+            string fileName = Path.Combine(m_program.TempFolder, "Named.cyc");
+            Application.DocManager.SaveDocument(document, fileName);
+            Application.DocManager.CloseDocument(document);
+
+            // Named relative to the working folder: the window takes arguments that begin with '/' or '-' for switches.
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = m_program.TempFolder;
+            try
+            {
+                m_program.ReopenWindowWithArguments("-nosplash", "Named.cyc");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+
+            Application.DocManager.CloseDocument(Application.DocList.Single(d => d.DocumentFileName == fileName));
         }
 
         [Fact]

@@ -32,20 +32,19 @@ namespace Brivelin.ZenlaFen.Tests
         public void APlugInToolReachesItsHandlerAndAHandlerThatThrowsIsReported()
         {
             Document document = m_program.NewDocument();
-            bool clicked = false;
+            // The Graphics2D plug-in's line tool: its handler starts the line tool in the active view.
+            m_program.Click(Brivelin.PlugIns.Graphics2D.ResourceHelper.GetGuid("LineHow1").ToString());
+            Assert.IsType<Brivelin.PlugIns.Graphics2D.LineTool>(document.ToolStack.Peek());
+
+            // No plug-in of the build has a handler that throws: a category of the test's own has one.
             var images = new ImageList();
             images.Images.Add(new System.Drawing.Bitmap(16, 16));
             var category = new CategoryToolsData(Guid.NewGuid()) { CategoryName = "Test", CategoryAndToolsImageList = images, DocumentRelated = false };
-            var tool = new ToolsData(Guid.NewGuid()) { ToolName = "Works", ToolType = ToolsData.TypeOfTool.Button, SubOrHowTools = new ToolsDataList(), ToolClickHandler = (v, g) => clicked = v != null };
             var failing = new ToolsData(Guid.NewGuid()) { ToolName = "Fails", ToolType = ToolsData.TypeOfTool.Button, SubOrHowTools = new ToolsDataList(), ToolClickHandler = (v, g) => { throw new InvalidOperationException("broken"); } };
-            category.CategoryTools.Add(tool);
             category.CategoryTools.Add(failing);
             Application.PlugInHost.CategoryAddTools(category, ApplicationRibbonTabs.None, null);
-
-            m_program.Click(tool.ToolID.ToString());
             var shown = Dialogs.Answer(() => m_program.Click(failing.ToolID.ToString()), f => DialogResult.OK);
 
-            Assert.True(clicked);
             Assert.Single(shown);
             Assert.True(m_program.Window.Visible);
             Application.DocManager.CloseDocument(document);

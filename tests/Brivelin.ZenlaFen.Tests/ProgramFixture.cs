@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics3D;
@@ -52,13 +53,19 @@ namespace Brivelin.ZenlaFen.Tests
 
         public MDIParent Window { get; private set; }
 
+        /// <summary>The modal dialogs that the last opening of the window showed (answered with Cancel).</summary>
+        public List<string> StartDialogs { get; private set; }
+
         /// <summary>Creates the main window as Main does, shows it and lets it load.</summary>
         public MDIParent OpenWindow()
         {
             var frame = new MDIParent();
             Invoke(frame, "filltheMenuBarsFromSavedLayout");
-            Dialogs.Answer(() => frame.Show(), null);
-            System.Windows.Forms.Application.DoEvents();
+            StartDialogs = Dialogs.Answer(() =>
+            {
+                frame.Show();
+                System.Windows.Forms.Application.DoEvents();
+            }, null);
             return frame;
         }
 
@@ -75,10 +82,31 @@ namespace Brivelin.ZenlaFen.Tests
         /// <summary>Closes the window (saving its layout as closing does) and opens a new one.</summary>
         public MDIParent ReopenWindow()
         {
+            // Closing exits the application: its pending quit is taken before the next window opens.
             Dialogs.Answer(() => Window.Close(), f => DialogResult.No);
+            System.Windows.Forms.Application.DoEvents();
             Window = OpenWindow();
             return Window;
         }
+
+        /// <summary>Reopens the window with the command line that Main was started with (the arguments the runtime hands to Main).</summary>
+        public MDIParent ReopenWindowWithArguments(params string[] args)
+        {
+            string[] runnerArgs = Environment.GetCommandLineArgs();
+            string[] commandLine = new[] { runnerArgs[0] }.Concat(args).ToArray();
+            mono_runtime_set_main_args(commandLine.Length, commandLine);
+            try
+            {
+                return ReopenWindow();
+            }
+            finally
+            {
+                mono_runtime_set_main_args(runnerArgs.Length, runnerArgs);
+            }
+        }
+
+        [DllImport("__Internal")]
+        private static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
         /// <summary>A new document through the File menu's "New"; it is shown in a 2D view drawing on its story's foil.</summary>
         public Document NewDocument()
@@ -180,6 +208,17 @@ namespace Brivelin.ZenlaFen.Tests
                 timer.Dispose();
             }
             return shown;
+        }
+
+        /// <summary>Answers a file dialog as a user does: types the file name and accepts.</summary>
+        public static Func<Form, DialogResult> FileName(string fileName)
+        {
+            return form =>
+            {
+                form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = fileName;
+                ((Button)form.AcceptButton).PerformClick();
+                return DialogResult.OK;
+            };
         }
     }
 }

@@ -33,6 +33,24 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void APlugInWithAnExpiredTrialIsReportedAtStartAndTheWindowOpens()
+        {
+            var plugIn = new ExpiredPlugIn();
+            Application.PlugIns.Add(plugIn);
+            try
+            {
+                m_program.ReopenWindow();
+            }
+            finally
+            {
+                Application.PlugIns.Remove(plugIn);
+            }
+
+            Assert.Contains(m_program.StartDialogs, d => d.Contains(Application.ProductName));
+            Assert.True(m_program.Window.Visible);
+        }
+
+        [Fact]
         public void TheMainWindowOpensWithMenusToolbarsStatusBarPanesAndThePlugInsEntries()
         {
             var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
@@ -47,5 +65,21 @@ namespace Brivelin.ZenlaFen.Tests
             var dock = (Infragistics.Win.UltraWinDock.UltraDockManager)ProgramFixture.Field(m_program.Window, "_dockManager");
             Assert.True(dock.DockAreas[0].Panes.Count >= 2);
         }
+    }
+
+    /// <summary>A licensed plug-in whose trial has expired and that has no licence.</summary>
+    public sealed class ExpiredPlugIn : Brivelin.CyPlugIn.IPlugIn, ILicenseComponent
+    {
+        public string Name => "Expired";
+        public string Description => Name;
+        public string Author => Name;
+        public string Version => "1.0";
+        public string ApplicationID => Name;
+        public bool IsLicensed => false;
+        public int TrialDaysLeft => 0;
+        public bool TrialExpired => true;
+        public int ReadLicenseFile(string path) => 0;
+        public void Initialize(Brivelin.CyPlugIn.IPlugInHost plugInHost) { }
+        public void Dispose() { }
     }
 }
