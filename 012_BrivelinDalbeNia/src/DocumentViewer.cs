@@ -822,7 +822,8 @@ namespace Brivelin.DalbeNia
 
         private void DocTree_BeforeCheck(object sender, NodeEventArgs e)
         {
-            if (bFoilChange || bVisFoilChange) return;
+            // Check states that UpdateCheckStates sets while it rebuilds the tree (isPopulatingDocument) are not the user's.
+            if (bFoilChange || bVisFoilChange || isPopulatingDocument) return;
             // When no view map is active, one is looked up from the checked node. Without either,
             // the check change is not applied to the views.
             var viewMap = Application.ActiveViewMap ?? GetViewMapForNode(e.TreeNode);

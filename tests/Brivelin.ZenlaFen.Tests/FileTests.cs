@@ -29,6 +29,8 @@ namespace Brivelin.ZenlaFen.Tests
             Document document = m_program.NewDocument();
             Assert.IsType<View2D>(Application.ActiveView);
             BBuilding building = AECManager.GetEnvironment(document).CurrentBuilding;
+            // The document tree leaves the new view drawing on the story's foil, not on the document's free foils.
+            Assert.Same(building.CurrentStory.CurrentFoil, Application.ActiveView.ActiveFoil);
             building.AddStory(new StoryProperties { ObjectName = "Upper floor", Height = 2.8 });
             building.CurrentStory = building.Stories[1];
             Application.ActiveView.ViewMap.ActiveFoil = building.CurrentStory.CurrentFoil;

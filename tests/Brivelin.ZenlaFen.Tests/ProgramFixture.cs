@@ -112,9 +112,7 @@ namespace Brivelin.ZenlaFen.Tests
         public Document NewDocument()
         {
             Click("New");
-            Document document = Application.ActiveDocument;
-            Application.ActiveView.ViewMap.ActiveFoil = Brivelin.CyAEC.AECManager.GetEnvironment(document).CurrentBuilding.CurrentStory.CurrentFoil;
-            return document;
+            return Application.ActiveDocument;
         }
 
         /// <summary>Clicks the active view at the pixel of a plan point: the view hands the model point to the tool.</summary>
