@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyGUI.Base;
 
 namespace Brivelin.CyCore
 {
@@ -18,7 +19,25 @@ namespace Brivelin.CyCore
             ObjectSubType = objectSubType;
         }
 
+        public BaseProperties(Type objectType) : this(objectType, 0)
+        {
+        }
+
         public Type ObjectType { get; }
+
+        private readonly PropertiesMaterials materials = new PropertiesMaterials();
+
+        /// <summary>The materials the object is drawn with.</summary>
+        public PropertiesMaterials Materials
+        {
+            get { return materials; }
+        }
+
+        /// <summary>A copy of the properties (the same values).</summary>
+        public virtual object Clone()
+        {
+            return MemberwiseClone();
+        }
 
         /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
         public static event AddDialogPagesEventHandler AddingDialogPages;

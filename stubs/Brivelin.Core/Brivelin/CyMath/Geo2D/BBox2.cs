@@ -50,6 +50,17 @@ namespace Brivelin.CyMath.Geo2D
 			return box;
 		}
 
+		/// <summary>The box as a closed polygon, counter-clockwise from min.</summary>
+		public Poly2 CreatePolygon()
+		{
+			Poly2 poly = new Poly2();
+			poly.Points.Add(new Vector2(min.x, min.y));
+			poly.Points.Add(new Vector2(max.x, min.y));
+			poly.Points.Add(new Vector2(max.x, max.y));
+			poly.Points.Add(new Vector2(min.x, max.y));
+			return poly;
+		}
+
 		public Vector2 GetCenter() { return new Vector2((min.x + max.x) * 0.5, (min.y + max.y) * 0.5); }
 
 		public void Add(Vector2 p)
@@ -65,6 +76,19 @@ namespace Brivelin.CyMath.Geo2D
 				Add(box.min);
 				Add(box.max);
 			}
+		}
+
+		/// <summary>Adds the x and y extent of a 3D box.</summary>
+		public void AddBounds(Geo3D.BBox3 box)
+		{
+			Add(new Vector2(box.min.x, box.min.y));
+			Add(new Vector2(box.max.x, box.max.y));
+		}
+
+		public void Translate(Vector2 v)
+		{
+			min = new Vector2(min.x + v.x, min.y + v.y);
+			max = new Vector2(max.x + v.x, max.y + v.y);
 		}
 
 		public bool IsPointInside(Vector2 p)

@@ -26,6 +26,23 @@ namespace Brivelin.CyMath.Geo2D
 			this.p2 = p2;
 		}
 
+		public Line2(Vector3 p1, Vector3 p2) : this(new Vector2(p1), new Vector2(p2)) { }
+
+		/// <summary>The foot of the perpendicular from p onto the line (extended).</summary>
+		public Vector2 PerpendicularPoint(Vector2 p)
+		{
+			double dx = p2.x - p1.x, dy = p2.y - p1.y;
+			double lengthSquared = dx * dx + dy * dy;
+			double t = lengthSquared == 0 ? 0 : ((p.x - p1.x) * dx + (p.y - p1.y) * dy) / lengthSquared;
+			return new Vector2(p1.x + t * dx, p1.y + t * dy);
+		}
+
+		public void Translate(Vector2 v)
+		{
+			p1 = new Vector2(p1.x + v.x, p1.y + v.y);
+			p2 = new Vector2(p2.x + v.x, p2.y + v.y);
+		}
+
 		public Line2(double x1, double y1, double x2, double y2)
 		{
 			p1 = new Vector2(x1, y1);
@@ -90,6 +107,20 @@ namespace Brivelin.CyMath.Geo2D
 			double lambdaA = (c.x * b.y - c.y * b.x) / denominator;
 			double lambdaB = (c.x * a.y - c.y * a.x) / denominator;
 			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
+		}
+	
+		/// <summary>Intersects the infinite lines; the point is written into <paramref name="point"/>.</summary>
+		public IntersectLineResult IntersectLine(Line2 other, Vector2 point)
+		{
+			Vector2 a = p2 - p1;
+			Vector2 b = other.p2 - other.p1;
+			if (Math.Abs(a.x * b.y - a.y * b.x) < 1e-12)
+				return IntersectLineResult.eParalel;
+			IntersectionResult result = Intersection(other);
+			Vector2 hit = CreateCollinearPointEx(result.LambdaA);
+			point.x = hit.x;
+			point.y = hit.y;
+			return IntersectLineResult.Intersection;
 		}
 	}
 }
