@@ -74,6 +74,12 @@ namespace Brivelin.ZenlaFen
             get { return m_formProps; }
         }
 
+        /// <summary>The view's timer (moves and sizes by dragging run on it).</summary>
+        public Timer FormTimer { get; } = new Timer();
+
+        /// <summary>Gives the view map the view's input goes to, in place of its own (a plan sheet's active child).</summary>
+        public ViewMapHookDelegate ViewMapHook { get; set; }
+
         /// <summary>The kind of view shown in the title ("2D", "3D").</summary>
         protected virtual string ViewKind
         {

@@ -1,29 +1,49 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Brivelin.CyGUI.Base;
 
 namespace Brivelin.CyCore
 {
     /// <summary>Base of an object's properties, as the property dialogs show them.</summary>
     [Serializable]
-    public class BaseProperties
+    public class BaseProperties : CyDialogData
     {
         public BaseProperties()
         {
         }
 
-        /// <summary>Default properties of an object type and sub type (registered with the application).</summary>
-        public BaseProperties(Type objectType, int objectSubType)
-        {
-            ObjectType = objectType;
-            ObjectSubType = objectSubType;
-        }
-
+        /// <summary>Properties of objects of the given type.</summary>
         public BaseProperties(Type objectType) : this(objectType, 0)
         {
         }
 
-        public Type ObjectType { get; }
+        public BaseProperties(Type objectType, int objectSubType)
+        {
+            this.objectType = objectType;
+            ObjectSubType = objectSubType;
+        }
+
+        public BaseProperties(BaseProperties source) : base(source)
+        {
+            objectName = source.objectName;
+            objectType = source.objectType;
+            ObjectSubType = source.ObjectSubType;
+        }
+
+        protected BaseProperties(SerializationInfo info, StreamingContext context)
+        {
+            objectName = info.GetString("ObjectName");
+        }
+
+        [NonSerialized] private Type objectType;
+
+        /// <summary>The type of the objects these properties belong to.</summary>
+        public Type ObjectType
+        {
+            get { return objectType; }
+        }
 
         private readonly PropertiesMaterials materials = new PropertiesMaterials();
 
@@ -34,7 +54,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>A copy of the properties (the same values).</summary>
-        public virtual object Clone()
+        public override object Clone()
         {
             return MemberwiseClone();
         }
@@ -48,9 +68,15 @@ namespace Brivelin.CyCore
             AddingDialogPages?.Invoke(this, args);
         }
 
-        public int ObjectSubType { get; }
+        public int ObjectSubType { get; private set; }
 
-        public string ObjectName { get; set; }
+        protected string objectName;
+
+        public string ObjectName
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>
         [NonSerialized] private object parent;
@@ -60,5 +86,55 @@ namespace Brivelin.CyCore
             get { return parent; }
             set { parent = value; }
         }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ObjectName", ObjectName);
+            if (GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                                         new[] { typeof(SerializationInfo), typeof(StreamingContext) }, null) == null)
+            {
+                // Properties without a constructor of their own to read them are written field by field.
+                MemberInfo[] members = FormatterServices.GetSerializableMembers(GetType());
+                info.SetType(typeof(FieldSerializedProperties));
+                info.AddValue("Type", GetType());
+                info.AddValue("Values", FormatterServices.GetObjectData(this, members));
+            }
+        }
+
+        /// <summary>Reads properties written field by field back into an object of their type.</summary>
+        [Serializable]
+        private sealed class FieldSerializedProperties : ISerializable, IObjectReference
+        {
+            private readonly Type type;
+            private readonly object[] values;
+
+            private FieldSerializedProperties(SerializationInfo info, StreamingContext context)
+            {
+                type = (Type)info.GetValue("Type", typeof(Type));
+                values = (object[])info.GetValue("Values", typeof(object[]));
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object GetRealObject(StreamingContext context)
+            {
+                object result = FormatterServices.GetUninitializedObject(type);
+                return FormatterServices.PopulateObjectMembers(result, FormatterServices.GetSerializableMembers(type), values);
+            }
+        }
+
+        public override void CopyValuesTo(CyDialogData destination)
+        {
+            BaseProperties target = destination as BaseProperties;
+            if (target != null && target != this)
+            {
+                target.ObjectName = ObjectName;
+            }
+        }
+
     }
 }

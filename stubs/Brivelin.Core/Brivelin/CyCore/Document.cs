@@ -129,6 +129,12 @@ namespace Brivelin.CyCore
             get { return m_properties; }
         }
 
+        /// <summary>The document's view managers, found by id.</summary>
+        public ViewManContainer ViewManContainer
+        {
+            get { return new ViewManContainer(m_viewMans); }
+        }
+
         public void AddViewMan(ViewMan viewMan)
         {
             if (!m_viewMans.Contains(viewMan))
@@ -238,6 +244,18 @@ namespace Brivelin.CyCore
             finally
             {
                 DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Moves an object by the offset.</summary>
+        public void MoveObject(IBaseObject baseObject, Vector3 offset, bool withUndo)
+        {
+            var moved = baseObject as BaseObject;
+            if (moved != null)
+            {
+                moved.Transform(Matrix4.Translation(offset), withUndo);
+                Modified = true;
+                OnBaseObjectModified(moved, BaseObjectEventDescription.Set, null);
             }
         }
 

@@ -2,10 +2,13 @@
 
 namespace Brivelin.CyCore
 {
-    /// <summary>How a type name is written.</summary>
+    /// <summary>Which form of an object type's name is asked for.</summary>
     public enum TypeNameCase
     {
         Sentence,
-        Title
+        Title,
+        Singular,
+        Plural,
+        Genitive,
     }
 }

@@ -1,14 +1,16 @@
 // Stand-in for the program's missing core framework.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
-    public class ViewMan2D : ViewMan, IEnumerable<IViewMap>
+    public class ViewMan2D : ViewManGeo, IEnumerable<IViewMap>
     {
         private readonly List<IViewMap> m_viewMaps = new List<IViewMap>();
 
@@ -115,5 +117,28 @@ namespace Brivelin.CyCore
 
         /// <summary>How the view represents 3D objects.</summary>
         public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
+
+        /// <summary>The plane the view looks at (the XY plane for a plan).</summary>
+        public Plane ViewPlane { get; set; } = Plane.planeXY;
+
+        /// <summary>A point in the view's own coordinates in model coordinates.</summary>
+        public virtual Vector3 ViewManCtoWC(Vector3 point)
+        {
+            return new Vector3(point);
+        }
+
+        /// <summary>The 2D representations inserted into the view, with the objects they show.</summary>
+        public System.Collections.Generic.List<Tuple<BaseObject, V2DObject>> V2DObjects { get; } = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
+
+        public void InsertV2DObject(BaseObject baseObject, V2DObject v2dObject)
+        {
+            V2DObjects.Add(Tuple.Create(baseObject, v2dObject));
+        }
+
+        /// <summary>Takes out the 2D representations of the object.</summary>
+        public void RemoveV2DObjects(BaseObject baseObject)
+        {
+            V2DObjects.RemoveAll(entry => entry.Item1 == baseObject);
+        }
     }
 }

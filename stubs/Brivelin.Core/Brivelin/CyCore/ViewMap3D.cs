@@ -39,6 +39,20 @@ namespace Brivelin.CyCore
             }
         }
 
+        public ViewMap3D(IView view, ViewMan3D viewMan) : base(view, viewMan, viewMan.PendingViewForm)
+        {
+        }
+
+        /// <summary>Fits the model area into the view; the stand-in's 3D views keep their camera.</summary>
+        public void InitViewMap(Brivelin.CyMath.Vector3 wcMin, Brivelin.CyMath.Vector3 wcMax)
+        {
+        }
+
+        /// <summary>Draws the view into the window; the stand-in's 3D views are drawn by the renderer, not here.</summary>
+        public void OnPaint(Form viewForm, PaintEventArgs e)
+        {
+        }
+
         public bool IsOrtho { get; set; }
         public bool InternalLightsOn { get; set; }
 

@@ -42,7 +42,7 @@ namespace Brivelin.CyAEC.Model
             m_currentFoilGuid = (Guid)info.GetValue("CurrentFoil", typeof(Guid));
         }
 
-        protected override void OnDeserializationFinished()
+        public override void OnDeserializationFinished()
         {
             foreach (IBaseObject child in BaseObjectList)
             {

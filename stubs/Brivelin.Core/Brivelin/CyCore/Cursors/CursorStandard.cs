@@ -19,5 +19,8 @@ namespace Brivelin.CyCore.Cursors
         }
 
         public CursorType Type { get; }
+
+        /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
+        public bool DrawCrossWireAlways { get; set; } = true;
     }
 }

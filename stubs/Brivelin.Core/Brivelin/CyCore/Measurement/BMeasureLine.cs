@@ -1,13 +1,23 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Measurement
 {
-    /// <summary>A measure line; here its rule for the angle of its text.</summary>
-    public static class BMeasureLine
+    /// <summary>A line of a dimension.</summary>
+    [Serializable]
+    public class BMeasureLine : BaseObject
     {
-        /// <summary>The angle of the line's direction, turned so that the text reads from left to right (in (-pi/2, pi/2]).</summary>
+        public BMeasureLine(Document document) : base(document)
+        {
+        }
+
+        protected BMeasureLine(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
+
+        /// <summary>The angle of a dimension's figure along the direction, turned so that it reads upright.</summary>
         public static double GetMeasureTextAngle(Vector2 direction)
         {
             double angle = Math.Atan2(direction.y, direction.x);
@@ -16,6 +26,17 @@ namespace Brivelin.CyCore.Measurement
             else if (angle <= -Math.PI / 2)
                 angle += Math.PI;
             return angle;
+        }
+
+        /// <summary>Makes the dimension the line's parent.</summary>
+        public void SetParent(BMeasure measure)
+        {
+            Parent = measure;
+        }
+
+        public override bool IsViewSpecific
+        {
+            get { return true; }
         }
     }
 }

@@ -6,6 +6,7 @@ using Cursor = Brivelin.CyCore.Cursors.Cursor;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -70,6 +71,8 @@ namespace Brivelin.CyCore.Tools
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
+            /// <summary>The last point a tool asks for has come in.</summary>
+            LastPoint,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -176,6 +179,23 @@ namespace Brivelin.CyCore.Tools
         public string UndoText { get { return undoText; } set { undoText = value; } }
         public Cursor Cursor { get { return cursor; } set { cursor = value; } }
         public ExclusiveMode Exclusive { get; }
+
+        /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
+        public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
+        {
+            return true;
+        }
+
+        /// <summary>Called when the tool's properties dialog was closed.</summary>
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>The standard cross-hair cursor.</summary>
+        protected void CreateDefaultCursor(bool drawCrossWireAlways)
+        {
+            cursor = new Cursors.CursorStandard(this, Cursors.CursorStandard.CursorType.Standard) { DrawCrossWireAlways = drawCrossWireAlways };
+        }
 
         /// <summary>The points taken so far.</summary>
         public List<Vector3> Points

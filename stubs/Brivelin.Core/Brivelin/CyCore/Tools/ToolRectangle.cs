@@ -11,6 +11,7 @@ namespace Brivelin.CyCore.Tools
             Standard,
             Normal = Standard,
             DiagonalRect = Standard,
+            Rectangle = Standard,
             Directed,
             Rounded = Directed,
             ThreePoints = Directed,

@@ -14,6 +14,9 @@ namespace Brivelin.CyCore.V2D
         PropertiesAccessible = 8,
         ShowInPrintOutput = 16,
         ShowInPrintPreview = 32,
-        ShowInExport = 64
+        ShowInExport = 64,
+        ReferencePoints = 128,
+        Movable = 256,
+        Rotatable = 512
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
     /// <summary>A page of a properties dialog; pages may hold sub pages.</summary>
-    public class CyPageNode : UserControl, ISupportInitialize
+    public class CyPageNode : UserControl, ISupportInitialize, ICyDialogPageNode
     {
         private readonly CyPageNodeCollection pageNodes = new CyPageNodeCollection();
 

@@ -62,6 +62,12 @@ namespace Brivelin.CyGUI.Base
             DialogPageChanged?.Invoke(sender, e);
         }
 
+        /// <summary>A control of the page changed the data.</summary>
+        protected void OnDialogPageChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
+        }
+
         protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)
         {
             NonVisualParamChanged?.Invoke(sender, e);

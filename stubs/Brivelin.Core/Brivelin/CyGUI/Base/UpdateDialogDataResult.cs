@@ -24,6 +24,10 @@ namespace Brivelin.CyGUI.Base
 		GetDataErrorOccurred,
 		ValidationSuccess,
 		ValidationFailed,
+		NoChanges,
+		DataChanged,
+		DialogRefreshed,
+		Error,
 		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
 		AllowNext = 1024,
 		AllowBack = 2048
