@@ -103,6 +103,7 @@ namespace Brivelin.DalbeNia.Tests
             Command(Node(building), "NewApartment", Ok);
             Assert.Single(building.Apartments);
 
+            Command(Node(building.Stories[0]), "SetCurrent");
             Command(Node(building), "NewStoryBelow", Ok);
             Assert.Equal(-building.Stories[1].Height, building.Stories[0].Level);
             Command(Node(building), "Properties", dialog => { dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject = building.Props; building.Props.ObjectName = "House"; Ok(dialog); });
