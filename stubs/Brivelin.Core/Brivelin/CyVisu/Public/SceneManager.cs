@@ -39,6 +39,14 @@ namespace Brivelin.CyVisu.Public
 			return renderer;
 		}
 
+		public static bool IsInitialized { get; private set; }
+
+		/// <summary>Prepares the scene at start-up.</summary>
+		public static void StartupInitialize()
+		{
+			IsInitialized = true;
+		}
+
 		public static IGeometryNode CreateGeometryNode() { return new GeometryNode(); }
 
 		public static IGroupNode CreateGroupNode() { return new GroupNode(); }
