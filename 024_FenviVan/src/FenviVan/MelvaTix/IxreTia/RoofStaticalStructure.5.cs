@@ -16,7 +16,6 @@ using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.CAM;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyNcStruct.Tools;
-using Brivelin.CyNcStruct.Util;
 using Brivelin.CyRoof;
 using Brivelin.CyRoof.Structure;
 using Brivelin.CySolid.Shapes;

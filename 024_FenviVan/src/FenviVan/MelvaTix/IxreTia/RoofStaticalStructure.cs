@@ -10,7 +10,6 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.CAM;
 using Brivelin.CyNcStruct.Lib3D;
-using Brivelin.CyNcStruct.Math;
 using Brivelin.CyRoof;
 using Brivelin.CyUtil;
 using Brivelin.CyVisu;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Brivelin.CyGUI.Graphics;
 using Brivelin.CyGUI.LayoutGUI;
 using Brivelin.CyGUI.LayoutGUI.Nodes;
 using Brivelin.CyGUI.Resources;
@@ -25,7 +24,7 @@ using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.IO;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 
 using Brivelin.CyNcStruct.Lib3D;
 

@@ -26,7 +26,6 @@ using Brivelin.CyAEC.Design_Template;
 using Brivelin.CyGUI.LayoutManager;
 using Brivelin.CyGUI.Base;
 using System.Linq;
-using Brivelin.CyGUI.Util;
 using FenviVan.MelvaTix;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Common;
