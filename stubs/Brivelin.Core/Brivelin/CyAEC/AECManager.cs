@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 
@@ -55,5 +56,29 @@ namespace Brivelin.CyAEC
             }
             return parent as BStory;
         }
-    }
+
+		public static BStory GetStoryFromFoil(Document doc, BFoil foil)
+		{
+			return default(BStory);
+		}
+
+		public static int wallDrawingPriority { get; set; }
+
+		public static bool DisableClipping()
+		{
+			return default(bool);
+		}
+
+		public static void EnableClipping()
+		{
+		}
+
+		public static void UpdateOneWall(BaseWall wall, bool boolean)
+		{
+		}
+
+		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
+		{
+		}
+	}
 }

@@ -361,5 +361,12 @@ namespace Brivelin.CyCore
                 MDIParent.EnableRedoButton(enabled);
             }
         }
-    }
+
+		public static dynamic BaseProps { get; set; }
+
+		public static dynamic GetRegisteredBaseObjectName(Type type)
+		{
+			return null;
+		}
+	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Runtime.Serialization;
 
@@ -50,5 +51,15 @@ namespace Brivelin.CyCore
             get { return m_isVisible; }
             set { m_isVisible = value; }
         }
-    }
+
+		public virtual dynamic WorkingPlane { get; set; }
+
+		public virtual void RemoveBaseObject(AECElement child)
+		{
+		}
+
+		public virtual void AddBaseObject(AECElement child)
+		{
+		}
+	}
 }

@@ -19,5 +19,7 @@ namespace Brivelin.CyCore
         protected BView(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
-    }
+
+		public virtual dynamic Properties { get; set; }
+	}
 }

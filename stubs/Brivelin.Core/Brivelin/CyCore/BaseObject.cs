@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Runtime.Serialization;
@@ -96,6 +97,13 @@ namespace Brivelin.CyCore
             set { m_parent = value; }
         }
 
+        /// <summary>Takes <paramref name="child"/> out of this object's children.</summary>
+        public virtual void RemoveChildElement(IBaseObject child, bool createUndo)
+        {
+            if (child != null && child.Parent == this)
+                child.Parent = null;
+        }
+
         public BaseObjectList BaseObjectList
         {
             get { return m_baseObjectList; }
@@ -157,5 +165,7 @@ namespace Brivelin.CyCore
         {
             return m_name ?? GetType().Name;
         }
-    }
+
+		public virtual List<BaseProperties> Properties { get; set; }
+	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -198,6 +199,11 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Removes an object from its container, recorded for undo unless the mode says otherwise.</summary>
+        public void Remove(IBaseObject baseObject)
+        {
+            Remove(baseObject, UndoMode.Standard);
+        }
+
         public void Remove(IBaseObject baseObject, UndoMode undoMode)
         {
             IBaseObject parent = baseObject.Parent;
@@ -559,5 +565,30 @@ namespace Brivelin.CyCore
         {
             return Name ?? string.Empty;
         }
-    }
+
+		public virtual void Insert(object baseRoofShape, BFoil foil, string undoText)
+		{
+		}
+
+		public virtual void Insert(BaseRoof newReplacement, BFoil foil)
+		{
+		}
+
+		public virtual void EnableAllViewMans(bool boolean)
+		{
+		}
+
+		public virtual bool DisableAllViewMans(object uPDATE_UNDO)
+		{
+			return default(bool);
+		}
+
+		public virtual void ViewManRemove(AECElement child, bool boolean)
+		{
+		}
+
+		public virtual void ViewManInsert(AECElement child, bool boolean)
+		{
+		}
+	}
 }

@@ -10,6 +10,7 @@ namespace Brivelin.CyCore
         string Name { get; set; }
         Document Document { get; set; }
         IBaseObject Parent { get; set; }
+        void RemoveChildElement(IBaseObject child, bool createUndo);
         BaseObjectList BaseObjectList { get; }
     }
 }

@@ -122,5 +122,14 @@ namespace Brivelin.CyCore
                 handler(this, EventArgs.Empty);
             }
         }
-    }
+
+		public virtual void Push(object tool, bool boolean)
+		{
+		}
+
+		public virtual Tool Pop(Tool.Result cancel)
+		{
+			return default(Tool);
+		}
+	}
 }

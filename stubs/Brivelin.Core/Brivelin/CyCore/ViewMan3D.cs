@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyVisu.Public;
+using Brivelin.CyAEC.Elements.Roof;
 namespace Brivelin.CyCore
 {
     /// <summary>A 3D view manager.</summary>
@@ -12,5 +14,9 @@ namespace Brivelin.CyCore
         {
             return new ViewMap3D(view, this, viewForm);
         }
-    }
+
+		public virtual void InsertVisualizationObject(AECRoofSurface baseRoofSurface, ISceneNode node)
+		{
+		}
+	}
 }

@@ -16,6 +16,33 @@ namespace Brivelin.CyMath
 		public double m31, m32, m33;
 		public double m41, m42, m43;
 
+		/// <summary>The element in row <paramref name="row"/> (0 to 3) and column <paramref name="column"/> (0 to 2).</summary>
+		public double this[int row, int column]
+		{
+			get
+			{
+				switch (row * 3 + column)
+				{
+					case 0: return m11; case 1: return m12; case 2: return m13;
+					case 3: return m21; case 4: return m22; case 5: return m23;
+					case 6: return m31; case 7: return m32; case 8: return m33;
+					case 9: return m41; case 10: return m42; case 11: return m43;
+					default: throw new IndexOutOfRangeException();
+				}
+			}
+			set
+			{
+				switch (row * 3 + column)
+				{
+					case 0: m11 = value; break; case 1: m12 = value; break; case 2: m13 = value; break;
+					case 3: m21 = value; break; case 4: m22 = value; break; case 5: m23 = value; break;
+					case 6: m31 = value; break; case 7: m32 = value; break; case 8: m33 = value; break;
+					case 9: m41 = value; break; case 10: m42 = value; break; case 11: m43 = value; break;
+					default: throw new IndexOutOfRangeException();
+				}
+			}
+		}
+
 		/// <summary>The identity.</summary>
 		public Matrix34()
 		{
@@ -75,6 +102,11 @@ namespace Brivelin.CyMath
 		}
 
 		/// <summary>The x and y of the transformed point (texture coordinates).</summary>
+		public Vector2 MultPointUV(Vector3 p)
+		{
+			return MultPointUV(p.x, p.y, p.z);
+		}
+
 		public Vector2 MultPointUV(double x, double y, double z)
 		{
 			Vector3 p = MultPoint(x, y, z);
@@ -196,6 +228,16 @@ namespace Brivelin.CyMath
 				&& Util.NearEqual(m21, m.m21) && Util.NearEqual(m22, m.m22) && Util.NearEqual(m23, m.m23)
 				&& Util.NearEqual(m31, m.m31) && Util.NearEqual(m32, m.m32) && Util.NearEqual(m33, m.m33)
 				&& Util.NearEqual(m41, m.m41) && Util.NearEqual(m42, m.m42) && Util.NearEqual(m43, m.m43);
+		}
+
+		public virtual Vector3 MultPointX(int int32)
+		{
+			return default(Vector3);
+		}
+
+		public virtual Vector3 MultPointX(double axisLen)
+		{
+			return default(Vector3);
 		}
 	}
 }

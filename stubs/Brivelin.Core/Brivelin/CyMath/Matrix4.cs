@@ -181,5 +181,9 @@ namespace Brivelin.CyMath
 		}
 
 		public static explicit operator Matrix34(Matrix4 matrix) { return new Matrix34(matrix.m); }
+
+		public virtual void InitMirrored(Vector3 center, Vector3 axis)
+		{
+		}
 	}
 }

@@ -57,6 +57,7 @@ namespace Brivelin.CyMath
 		public virtual Vector3 Point
 		{
 			get { return normal * d; }
+			set { d = Vector3.DotProduct(normal, value); }
 		}
 
 		public object Clone() { return new Plane(new Vector3(normal), d); }
@@ -98,5 +99,15 @@ namespace Brivelin.CyMath
 		}
 
 		public Matrix4 CreateInverseMatrix() { return Matrix4.Invert(CreateMatrix()); }
+
+		public virtual dynamic Intersection(Ray viewRay)
+		{
+			return null;
+		}
+
+		public virtual double GetZHeightAt(double x, double y)
+		{
+			return default(double);
+		}
 	}
 }

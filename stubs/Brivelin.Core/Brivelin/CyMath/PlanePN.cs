@@ -19,6 +19,7 @@ namespace Brivelin.CyMath
 		public override Vector3 Point
 		{
 			get { return point; }
+			set { point = new Vector3(value); }
 		}
 
 		/// <summary>Moves the plane by <paramref name="distance"/> along its normal.</summary>
@@ -43,5 +44,37 @@ namespace Brivelin.CyMath
 			return a + direction * ((D - Vector3.DotProduct(Normal, a)) / denominator);
 		}
 
+
+		public PlanePN()
+		{
+		}
+
+		public PlanePN(Vector3 vector3, Vector3 normal, object value)
+		{
+		}
+
+		public PlanePN(object value)
+		{
+		}
+
+		public PlanePN(int int32, object value, int int322, int int323, int int324, int int325)
+		{
+		}
+
+		public virtual double DistanceToPointAbs(Vector3 org)
+		{
+			return default(double);
+		}
+
+		/// <summary>The plane moved by <paramref name="m"/>: its point transformed, its normal turned.</summary>
+		public static PlanePN operator *(Matrix34 m, PlanePN p)
+		{
+			return new PlanePN(m.MultPoint(p.Point), m.MultNormal(p.Normal));
+		}
+
+		public static PlanePN operator *(PlanePN p, Matrix34 m)
+		{
+			return m * p;
+		}
 	}
 }

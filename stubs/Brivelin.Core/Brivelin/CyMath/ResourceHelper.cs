@@ -6,7 +6,7 @@ namespace Brivelin.CyMath
 	/// <summary>
 	/// The core's string resources.
 	/// </summary>
-	public static class ResourceHelper
+	internal static class ResourceHelper
 	{
 		private static readonly ResourceManager resources = new ResourceManager("Brivelin.CyMath.ResourceHelper", typeof(ResourceHelper).Assembly);
 

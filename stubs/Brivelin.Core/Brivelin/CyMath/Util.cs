@@ -19,7 +19,9 @@ namespace Brivelin.CyMath
 
 		public enum PlaneSide { Front, Back, On, Out }
 
-		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion }
+		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion,
+			Negative
+		}
 
 		public static double Round(double value) { return Math.Round(value); }
 		public static double Round(double value, int digits) { return Math.Round(value, digits); }

@@ -111,5 +111,23 @@ namespace Brivelin.CyMath
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0}; {1})", x, y);
 		}
+
+		public virtual bool OnLineSegment(Vector2 vector2, Vector2 vector22)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Tag { get; set; }
+
+		public Vector2(double x, double y, object tag)
+			: this(x, y)
+		{
+			Tag = tag;
+		}
+
+		public virtual bool OnLineSegment(Vector2 p1, Vector2 p2, bool boolean)
+		{
+			return default(bool);
+		}
 	}
 }

@@ -222,11 +222,19 @@ namespace Brivelin.CyMath
 		public static Vector3 operator *(double f, Vector3 a) { return new Vector3(a.x * f, a.y * f, a.z * f); }
 		public static Vector3 operator /(Vector3 a, double f) { return new Vector3(a.x / f, a.y / f, a.z / f); }
 		public static Vector3 operator *(Vector3 a, Matrix34 m) { return m.MultPoint(a); }
+
+		/// <summary>The cross product.</summary>
+		public static Vector3 operator *(Vector3 a, Vector3 b) { return CrossProduct(a, b); }
 		public static Vector3 operator *(Matrix34 m, Vector3 a) { return m.MultPoint(a); }
 
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0}; {1}; {2})", x, y, z);
+		}
+
+		public static Vector3 PiercingVertialWidthPlane(Vector3 p, Vector3 plPoint, Vector3 plNormal)
+		{
+			return default(Vector3);
 		}
 	}
 }

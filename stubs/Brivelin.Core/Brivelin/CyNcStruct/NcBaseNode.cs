@@ -49,5 +49,7 @@ namespace Brivelin.CyNcStruct
 			}
 			return clone;
 		}
+
+		public virtual dynamic Attributes { get; set; }
 	}
 }

@@ -88,5 +88,13 @@ namespace Brivelin.CyNcStruct
 			}
 			return true;
 		}
+
+		public virtual int MaterialID { get; set; }
+
+		public virtual dynamic Movements { get; set; }
+
+		public virtual void ComputeMovementsAndParameter()
+		{
+		}
 	}
 }

@@ -31,5 +31,9 @@ namespace Brivelin.CyNcStruct
 			}
 			return clone;
 		}
+
+		public virtual void Set(NcPara ncPara)
+		{
+		}
 	}
 }

@@ -30,5 +30,11 @@ namespace Brivelin.CyNcStruct
 		public Solid Solid { get { return solid; } }
 
 		public object Tag { get; set; }
+
+		public virtual Solid mCySolid { get; set; }
+
+		public virtual Matrix34 mMatrix { get; set; }
+
+		public virtual dynamic mNcRef { get; set; }
 	}
 }

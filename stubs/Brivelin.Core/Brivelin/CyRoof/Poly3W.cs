@@ -12,7 +12,7 @@ namespace Brivelin.CyRoof
 	/// stand-in takes every operand as a convex polygon, which is what the roof library hands it
 	/// (triangles and pieces of them), and gives its results as disjoint convex pieces.
 	/// </summary>
-	public static class Poly3W
+	public class Poly3W : Poly3
 	{
 		private const double minArea = 1e-14;
 
@@ -158,5 +158,7 @@ namespace Brivelin.CyRoof
 			poly.Closed = true;
 			result.Add(poly);
 		}
+
+		public virtual dynamic Tag { get; set; }
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements.Roof;
 using System;
 
 namespace Brivelin.CyUtil
@@ -19,5 +20,10 @@ namespace Brivelin.CyUtil
 		public static void SetFlag(ref int value, int flag) { value |= flag; }
 
 		public static void RemoveFlag(ref int value, int flag) { value &= ~flag; }
+
+		public static bool AnyFlagsSet(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags, dynamic eExcludeDormers)
+		{
+			return default(bool);
+		}
 	}
 }

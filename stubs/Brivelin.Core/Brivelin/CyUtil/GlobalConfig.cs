@@ -129,5 +129,7 @@ namespace Brivelin.CyUtil
 			string name = obj.GetType().Name + (prefixIndex >= 0 ? prefixIndex.ToString(CultureInfo.InvariantCulture) : string.Empty);
 			return category.Categories[name, true];
 		}
+
+		public static dynamic Units { get; set; }
 	}
 }

@@ -50,5 +50,9 @@ namespace Brivelin.CyUtil
 			Trace.WriteLine(string.Format("{0} [{1}] {2}{3}: {4}", DateTime.Now.ToString("s"), type, source,
 				string.IsNullOrEmpty(method) ? string.Empty : "." + method, message));
 		}
+
+		public static void Log(object roofStaticalStructure, Exception e, LoggingType debug)
+		{
+		}
 	}
 }

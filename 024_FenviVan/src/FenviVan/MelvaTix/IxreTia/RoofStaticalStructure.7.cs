@@ -9,7 +9,6 @@ using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Shapes.Geo2D;
-using static Brivelin.CyMath.Util;
 
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Elements;

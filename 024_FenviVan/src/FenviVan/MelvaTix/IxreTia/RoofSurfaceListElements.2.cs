@@ -6,7 +6,6 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using System;
 using System.Collections;

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
@@ -111,5 +112,11 @@ namespace Brivelin.CyAEC.Model
             }
             set { m_currentFoilGuid = value != null ? value.ObjectGuid : Guid.Empty; }
         }
-    }
+
+		public virtual dynamic Foil { get; set; }
+
+		public virtual void AddRoof(BaseRoof newRoof)
+		{
+		}
+	}
 }

@@ -16,5 +16,15 @@ namespace Brivelin.CyCore.Collections
         public BaseObjectCollList(IEnumerable<IBaseObject> items) : base(items)
         {
         }
-    }
+
+		public virtual dynamic GetByKey(object baseObjectReference)
+		{
+			return null;
+		}
+
+		public virtual int IndexOfKey(object wallGuid)
+		{
+			return default(int);
+		}
+	}
 }

@@ -172,5 +172,9 @@ namespace Brivelin.CyCore.Tools
         public virtual void OnDeactivate()
         {
         }
-    }
+
+		public Tool()
+		{
+		}
+	}
 }

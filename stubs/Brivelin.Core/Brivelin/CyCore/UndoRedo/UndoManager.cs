@@ -207,5 +207,13 @@ namespace Brivelin.CyCore.UndoRedo
             m_currentEntry = null;
             m_openCount = 0;
         }
-    }
+
+		public virtual void AddElement(object baseRoofShape)
+		{
+		}
+
+		public virtual void AddOneEntry(UndoManager.UndoType eModify, object baseRoofShape, string undoText)
+		{
+		}
+	}
 }

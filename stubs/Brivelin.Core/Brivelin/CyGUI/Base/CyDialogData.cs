@@ -33,7 +33,7 @@ namespace Brivelin.CyGUI.Base
 
 		public abstract void CopyValuesTo(CyDialogData destination);
 
-		public void CopyValuesFrom(CyDialogData source)
+		public virtual void CopyValuesFrom(CyDialogData source)
 		{
 			source.CopyValuesTo(this);
 		}

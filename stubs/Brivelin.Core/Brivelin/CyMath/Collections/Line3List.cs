@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyNcStruct.Lib3D;
 using System;
 using System.Collections.Generic;
 using Brivelin.CyUtil.Collections;
@@ -17,5 +18,7 @@ namespace Brivelin.CyMath.Collections
 		public Line3List(int capacity) : base(capacity) { }
 
 		public Line3List(IEnumerable<Line3> collection) : base(collection) { }
+
+		public virtual RayXYZArray Rays { get; set; }
 	}
 }

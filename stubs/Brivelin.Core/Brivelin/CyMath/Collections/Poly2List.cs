@@ -17,5 +17,16 @@ namespace Brivelin.CyMath.Collections
 		public Poly2List(int capacity) : base(capacity) { }
 
 		public Poly2List(IEnumerable<Poly2> collection) : base(collection) { }
+
+		public virtual BBox2 GetBBox()
+		{
+			return default(BBox2);
+		}
+
+		public virtual dynamic Contours { get; set; }
+
+		public virtual void RemoveUnnecessaryPoints()
+		{
+		}
 	}
 }

@@ -50,5 +50,10 @@ namespace Brivelin.CyMath.Collections
 			}
 			return largest;
 		}
+
+		public virtual dynamic Clone()
+		{
+			return null;
+		}
 	}
 }

@@ -17,5 +17,18 @@ namespace Brivelin.CyMath.Collections
 		public Poly3List(int capacity) : base(capacity) { }
 
 		public Poly3List(IEnumerable<Poly3> collection) : base(collection) { }
+
+		public virtual dynamic Clone()
+		{
+			return null;
+		}
+
+		public virtual void Translate(Vector3 translation)
+		{
+		}
+
+		public virtual void Transform(Matrix4 matrix)
+		{
+		}
 	}
 }

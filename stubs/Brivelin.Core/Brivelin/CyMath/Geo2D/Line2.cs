@@ -80,5 +80,20 @@ namespace Brivelin.CyMath.Geo2D
 			double lambdaB = (c.x * a.y - c.y * a.x) / denominator;
 			return new IntersectionResult(lambdaA, lambdaB, CreateCollinearPointEx(lambdaA));
 		}
+
+		public virtual Vector2 GetDirection(bool boolean)
+		{
+			return default(Vector2);
+		}
+
+		public virtual double GetDistanceTo(Vector2 prevPoint)
+		{
+			return default(double);
+		}
+
+		public virtual bool IsParallelTo(Line2 axLine)
+		{
+			return default(bool);
+		}
 	}
 }

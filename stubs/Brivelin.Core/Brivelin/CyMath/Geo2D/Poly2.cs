@@ -43,6 +43,12 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		/// <summary>The projection of a 3D polygon onto a plane (XY: drops z, XZ: drops y, YZ/X: drops x).</summary>
+		/// <summary>The projection onto the plane that <paramref name="axis"/> names (X: along x, Y: along y, else XY).</summary>
+		public Poly2(Poly3 poly, AxisType axis)
+			: this(poly, axis == AxisType.X ? Util.AxisType.X : axis == AxisType.Y ? Util.AxisType.Y : Util.AxisType.XY)
+		{
+		}
+
 		public Poly2(Poly3 poly, Util.AxisType axis)
 		{
 			foreach (Vector3 p in poly.Points)
@@ -208,6 +214,45 @@ namespace Brivelin.CyMath.Geo2D
 			poly.AddPoint(width, height);
 			poly.AddPoint(0, height);
 			return poly;
+		}
+
+		public virtual bool IsPointInside(Vector2 vector2, bool boolean, bool boolean2)
+		{
+			return default(bool);
+		}
+
+		public virtual void Transform(object matrix)
+		{
+		}
+
+		public virtual void Scale(double scaleFactor, double scaleFactor2)
+		{
+		}
+
+		public virtual void RemoveDuplicates()
+		{
+		}
+
+		public virtual void RemoveUnnecessaryPoints()
+		{
+		}
+
+		public virtual void CopyValuesFrom(Poly2 poly2)
+		{
+		}
+
+		public virtual bool IsAnyPointInside(Poly2 poly)
+		{
+			return default(bool);
+		}
+
+		public virtual void MoveEdgesParallelEx(double[] overhangList)
+		{
+		}
+
+		public virtual Line2List CreateClippedLines(Line2 line2, bool boolean)
+		{
+			return new Line2List();
 		}
 	}
 }

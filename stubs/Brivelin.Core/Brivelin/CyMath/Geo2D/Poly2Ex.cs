@@ -31,5 +31,27 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		public Poly2List Contours { get { return contours; } }
+
+		public Poly2Ex(Poly2 roofPolygon)
+		{
+		}
+
+		public virtual void AddHole(Poly2 r)
+		{
+		}
+
+		public virtual int Area { get; set; }
+
+		public virtual void AddContour(Poly2 poly2)
+		{
+		}
+
+		public virtual void RemoveUnnecessaryPoints()
+		{
+		}
+
+		public Poly2Ex(Poly2List poly2d)
+		{
+		}
 	}
 }

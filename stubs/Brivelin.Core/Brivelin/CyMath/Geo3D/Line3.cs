@@ -88,5 +88,39 @@ namespace Brivelin.CyMath.Geo3D
 			p1.Transform(m);
 			p2.Transform(m);
 		}
+
+		public virtual bool OnLineSegment(Vector3 viewPoint)
+		{
+			return default(bool);
+		}
+
+		public virtual void Translate(int int32, int int322, double zAbsolute)
+		{
+		}
+
+		public Line3(double value, double value2, double value3, object width, double value4, double value5)
+		{
+		}
+
+		public virtual dynamic Tag { get; set; }
+
+		public virtual Vector3 PerpendicularPoint(Vector3 org)
+		{
+			return default(Vector3);
+		}
+
+		public virtual double GetLambdaPerpendicular(Vector3 giebOrg)
+		{
+			return default(double);
+		}
+
+		public virtual double GetDistanceTo(Vector3 p1)
+		{
+			return default(double);
+		}
+
+		public virtual void Translate(double value, double value2, double roofHeight)
+		{
+		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Brivelin.CyMath.Geo3D
 	/// A polygon (or polyline when not closed) in 3D.
 	/// </summary>
 	[Serializable]
-	public class Poly3 : ICloneable
+	public class Poly3 : ICloneable, IGeo3D
 	{
 		private Vector3List points = new Vector3List();
 		private bool closed = true;
@@ -305,5 +305,34 @@ namespace Brivelin.CyMath.Geo3D
 			poly.AddPoint(0, height, 0);
 			return poly;
 		}
+
+		public virtual void Transform(Matrix4 matrix)
+		{
+		}
+
+		public virtual void RemoveDuplicates()
+		{
+		}
+
+		public virtual Poly2 Flatten(Util.AxisType z)
+		{
+			return default(Poly2);
+		}
+
+		public virtual bool IsPointInside(Vector3 point)
+		{
+			return default(bool);
+		}
+
+		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)
+		{
+			return default(bool);
+		}
+
+		public virtual void CopyValuesFrom(Poly3 value)
+		{
+		}
+
+		public virtual Util.WindingRule Winding { get; set; }
 	}
 }

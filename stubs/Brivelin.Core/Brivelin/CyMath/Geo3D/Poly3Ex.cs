@@ -41,6 +41,9 @@ namespace Brivelin.CyMath.Geo3D
 
 		public Poly3List Contours { get { return contours; } }
 
+		/// <summary>The contour at <paramref name="index"/> (0 is the outline, the others are holes).</summary>
+		public Poly3 this[int index] { get { return contours[index]; } }
+
 		public int ContourCount { get { return contours.Count; } }
 
 		public object Tag
@@ -109,6 +112,19 @@ namespace Brivelin.CyMath.Geo3D
 			{
 				contour.Transform(m);
 			}
+		}
+
+		public virtual void Transform(Matrix4 t)
+		{
+		}
+
+		public virtual bool ContourIsHole(int i)
+		{
+			return default(bool);
+		}
+
+		public virtual void Revert()
+		{
 		}
 	}
 }

@@ -36,5 +36,11 @@ namespace Brivelin.CyMath.Geo3D
 			poly.Closed = true;
 			return poly;
 		}
+
+		public Triangle3()
+		{
+		}
+
+		public virtual Vector3 Normal { get; set; }
 	}
 }

@@ -1,4 +1,7 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyNcStruct.CAM;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyRoof;
 using System;
 using Brivelin.CyMath;
 
@@ -23,9 +26,28 @@ namespace Brivelin.CyNcStruct.Lib3D
 			dir = twoPoints ? b - a : new Vector3(b);
 		}
 
-		public Vector3 Org { get { return org; } }
+		/// <summary>A ray as <see cref="RayXYZ(bool, Vector3, Vector3)"/> that carries <paramref name="tag"/>.</summary>
+		public RayXYZ(bool twoPoints, Vector3 a, Vector3 b, object tag)
+			: this(twoPoints, a, b)
+		{
+			Tag = tag;
+		}
 
-		public Vector3 Dir { get { return dir; } }
+		/// <summary>The ray from (<paramref name="ox"/>, <paramref name="oy"/>, <paramref name="oz"/>) along (<paramref name="dx"/>, <paramref name="dy"/>, <paramref name="dz"/>).</summary>
+		public RayXYZ(double ox, double oy, double oz, double dx, double dy, double dz)
+			: this(false, new Vector3(ox, oy, oz), new Vector3(dx, dy, dz))
+		{
+		}
+
+		/// <summary>A ray in the xy plane from (<paramref name="ox"/>, <paramref name="oy"/>) along (<paramref name="dx"/>, <paramref name="dy"/>).</summary>
+		public RayXYZ(double ox, double oy, double dx, double dy)
+			: this(false, new Vector3(ox, oy, 0.0), new Vector3(dx, dy, 0.0))
+		{
+		}
+
+		public Vector3 Org { get { return org; } set { org = value; } }
+
+		public Vector3 Dir { get { return dir; } set { dir = value; } }
 
 		public Vector3 End { get { return org + dir; } }
 
@@ -33,6 +55,12 @@ namespace Brivelin.CyNcStruct.Lib3D
 		/// The point where two rays meet (the middle of their shortest connection), null for parallel rays;
 		/// <paramref name="lambda"/> is the parameter on the first ray.
 		/// </summary>
+		public static Vector3 InterSectionTwoRays(RayXYZ ray1, RayXYZ ray2)
+		{
+			double lambda = 0.0;
+			return InterSectionTwoRays(ray1, ray2, ref lambda);
+		}
+
 		public static Vector3 InterSectionTwoRays(RayXYZ ray1, RayXYZ ray2, ref double lambda)
 		{
 			Vector3 w = ray1.org - ray2.org;
@@ -50,5 +78,85 @@ namespace Brivelin.CyNcStruct.Lib3D
 			double mu = (a * e - b * d) / denom;
 			return (ray1.org + ray1.dir * lambda).MidPoint(ray2.org + ray2.dir * mu);
 		}
+
+		public virtual dynamic Tag { get; set; }
+
+		public static RayXYZ GetInterRay(PlanePN planePN, PlanePN cutPlane_helper)
+		{
+			return default(RayXYZ);
+		}
+
+		public static double GetLambdaPlumb(RayXYZ lineIsec, Vector3 p)
+		{
+			return default(double);
+		}
+
+		public static RayXYZ GetXAxis(Matrix34 toWorld, double x)
+		{
+			return default(RayXYZ);
+		}
+
+		public virtual double GetLambdaInterSection(PlanePN plSelName)
+		{
+			return default(double);
+		}
+
+		public static bool LineAboutLine(RayXYZ rayTraufe, RayXYZ ray, double zuAchse, ref double zuTiefe)
+		{
+			return default(bool);
+		}
+
+		public static RayXYZ TransCoordinates(RayXYZ ray3D, Matrix34 entInvTrans)
+		{
+			return default(RayXYZ);
+		}
+
+		public RayXYZ(object centerLine, object value)
+		{
+		}
+
+		public RayXYZ(object mBaseAxis)
+		{
+		}
+
+		public virtual Vector3 InterSection(PlanePN pn1)
+		{
+			return default(Vector3);
+		}
+
+		public static dynamic InterSectionTwoLines(RayXYZ aa, RayXYZ r, double value)
+		{
+			return null;
+		}
+
+		public static RayXYZ GetPlumbLine(RayXYZ tieRay, RayXYZ rafterRay)
+		{
+			return default(RayXYZ);
+		}
+
+		public static Vector3 InterSectionTwoLines(RayXYZ tieRay, RayXYZ purlinRay, double maxDistance, double value)
+		{
+			return default(Vector3);
+		}
+
+		public virtual void Trans(Matrix34 mEdge)
+		{
+		}
+
+		public virtual Vector3 GetPlumbPoint(Vector3 vector3)
+		{
+			return default(Vector3);
+		}
+
+		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double roundTol)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Clone()
+		{
+			return null;
+		}
+
 	}
 }

@@ -21,5 +21,13 @@ namespace Brivelin.CyVisu.Public
 		public Vector3 End { get; set; }
 		public Color4 Color { get; set; }
 		public ISceneNode ParentNode { get; set; }
+
+		public virtual dynamic Line { get; set; }
+
+		public virtual bool Endless { get; set; }
+
+		public virtual bool StayOnTop { get; set; }
+
+		public virtual int Width { get; set; }
 	}
 }

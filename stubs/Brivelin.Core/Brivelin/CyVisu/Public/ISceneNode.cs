@@ -19,6 +19,12 @@ namespace Brivelin.CyVisu.Public
 		bool Visible { get; set; }
 		bool IsSelected { get; set; }
 		bool IsTransparent { get; set; }
+		bool Selected { get; set; }
+		bool Transparent { get; set; }
+		bool Selectable { get; set; }
+		bool LockDispose { get; set; }
+		Guid GUID { get; set; }
+		IMaterial Material { get; set; }
 		bool IsHighlighted { get; set; }
 		bool IsCustomized { get; set; }
 		bool HasGhost { get; }

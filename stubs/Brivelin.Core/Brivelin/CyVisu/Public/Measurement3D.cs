@@ -16,5 +16,13 @@ namespace Brivelin.CyVisu.Public
 		public Vector3 Position2 { get; set; }
 		public Vector3 LabelPosition { get; set; }
 		public bool ShowSimpleAngleMeasurement { get; set; }
+
+		public virtual int TextHeight { get; set; }
+
+		public virtual Color4 Color { get; set; }
+
+		public virtual string Label { get; set; }
+
+		public virtual dynamic Factor { get; set; }
 	}
 }

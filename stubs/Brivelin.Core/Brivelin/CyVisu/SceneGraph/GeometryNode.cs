@@ -23,7 +23,7 @@ namespace Brivelin.CyVisu.SceneGraph
 		/// </summary>
 		private readonly List<double[]> holeVertices = new List<double[]>();
 
-		public IMaterial Material { get; set; }
+		public override IMaterial Material { get; set; }
 
 		public int SolidMaterialIndex { get; set; }
 

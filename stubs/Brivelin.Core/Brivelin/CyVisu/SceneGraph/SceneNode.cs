@@ -46,6 +46,20 @@ namespace Brivelin.CyVisu.SceneGraph
 		public bool Visible { get; set; }
 		public bool IsSelected { get; set; }
 		public bool IsTransparent { get; set; }
+
+		public bool Selected { get { return IsSelected; } set { IsSelected = value; } }
+
+		public bool Transparent { get { return IsTransparent; } set { IsTransparent = value; } }
+
+		/// <summary>Whether a click may select the node; kept for the callers, the stand-in selects nothing by itself.</summary>
+		public bool Selectable { get; set; } = true;
+
+		/// <summary>Keeps the node's resources when its owner is disposed.</summary>
+		public bool LockDispose { get; set; }
+
+		public Guid GUID { get; set; }
+
+		public virtual IMaterial Material { get; set; }
 		public bool IsHighlighted { get; set; }
 		public bool IsCustomized { get; set; }
 		public Vector3 GhostOffset { get; set; }

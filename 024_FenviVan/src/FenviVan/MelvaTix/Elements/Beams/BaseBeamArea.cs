@@ -29,6 +29,8 @@ using FenviVan.MelvaTix.GeoTools;
 using FenviVan.MelvaTix.Tools;
 using FenviVan.MelvaTix.Elements.Common;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.BeamTools;
+using Application = Brivelin.CyCore.Application;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {

@@ -3,6 +3,7 @@ using FenviVan.MelvaTix.IxreTia;
 using FenviVan.MelvaTix.Elements.BeamTools;
 using FenviVan.MelvaTix.Elements.Common;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.BeamTools;
 using FenviVan.MelvaTix.Elements.Wall;
 using FenviVan.MelvaTix.GeoTools;
 using Brivelin.CyAEC.Collections;

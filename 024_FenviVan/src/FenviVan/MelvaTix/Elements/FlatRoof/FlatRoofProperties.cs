@@ -5,7 +5,6 @@ using Brivelin.CyUtil;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Geo2D;
-using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil.Configuration;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;

@@ -16,7 +16,6 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyAEC.Elements.Image;
 using Brivelin.CyMath.Collections;
-using static Brivelin.CyMath.Util;
 using Brivelin.CyNcStruct.Lib3D;
 using System.Drawing;
 using System.Collections.Generic;

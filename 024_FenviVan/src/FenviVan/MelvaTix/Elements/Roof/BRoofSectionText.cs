@@ -24,7 +24,6 @@ using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.IO;
-using static Brivelin.CyMath.Util;
 
 using Brivelin.CyNcStruct.Lib3D;
 

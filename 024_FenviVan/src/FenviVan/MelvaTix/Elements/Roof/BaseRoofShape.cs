@@ -2698,7 +2698,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
 
         public virtual void ConstructSolidGeometryEx(bool calcStaticalStructure,
                                                      bool calcTimberDetails,
-                                                     bool showProgress) {
+                                                     bool showProgress = true) {
             try {
                 int count;
                 BaseObjectCollList sectionList;

@@ -480,7 +480,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				LineProperties lineProperties = new LineProperties();
 				new FillProperties();
 				lineProperties.LineColor = Color.DarkSeaGreen;
-				lineProperties.PenStyle = PenStyle.dashed;
+				lineProperties.PenStyle = PenStyle.Dash;
 				foreach (RoofSection roofSection in shapeProps.RoofSections)
 				{
 					viewMan.InsertLineSegment(this, roofSection.ReferenceEdge.p1, roofSection.ReferenceEdge.p2, lineProperties, V2DObjectBehaviorFlags.Visible | V2DObjectBehaviorFlags.Selectable | V2DObjectBehaviorFlags.Snappable);
@@ -633,7 +633,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public override void OnReconstructSolidGeometry()
 		{
-			RebuildSurfaces(rebuild: true);
+			RebuildSurfaces(allLayers: true);
 		}
 
 		public override void OnDeserializationFinished()
@@ -818,7 +818,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				// The children are captured before the group is removed and disposed.
 				item.ShapeProps.IsMergeGroupElement = 0;
 				bool initializeResult = item.InitializeUpdate();
-				if (item.RebuildSurfaces(rebuild: true))
+				if (item.RebuildSurfaces(allLayers: true))
 				{
 					item.ConstructSolidGeometryEx(calcStaticalStructure: true, calcTimberDetails: true);
 				}
@@ -877,7 +877,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				baseRoofShape.UpdateVisuMaterials();
 				baseRoofShape.ShapeProps.TheRoofBuffer = null;
 				((BaseObject)baseRoofShape).Document = doc;
-				((AECRoofElement)baseRoofShape).RebuildSurfaces(rebuild: true);
+				((AECRoofElement)baseRoofShape).RebuildSurfaces(allLayers: true);
 				AECEvents.FireOnInsertBaseObject(baseRoofShape, new AECEventArgs(null, eAECEventArgsDescription.eBeforeConstructGeometrie));
 				baseRoofShape.ConstructSolidGeometryEx(calcStaticalStructure: true, calcTimberDetails: true);
 				storyFromFoil?.AddRoof(baseRoofShape);

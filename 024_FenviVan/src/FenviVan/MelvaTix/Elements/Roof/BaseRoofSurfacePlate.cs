@@ -23,7 +23,7 @@ using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.IO;
-using static Brivelin.CyMath.Util;
+using WindingRule = Brivelin.CyMath.Util.WindingRule;
 
 using Brivelin.CyNcStruct.Lib3D;
 

@@ -13,7 +13,6 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using static Brivelin.CyMath.Util;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Tools.VisualSurfaceDectetion;

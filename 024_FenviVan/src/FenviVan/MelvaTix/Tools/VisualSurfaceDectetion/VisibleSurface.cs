@@ -25,6 +25,12 @@ namespace FenviVan.MelvaTix.Tools.VisualSurfaceDectetion
 
         public Poly3Ex Surface { get; private set; }
 
+        /// <summary>The face's tag under the name the wind-zone elements read it by.</summary>
+        public object ParentObject { get { return Tag; } }
+
+        /// <summary>The visible polygon under the name the wind-zone elements read it by.</summary>
+        public Poly3Ex Conturs { get { return Surface; } }
+
         /// <summary>
         /// The area that the outlines of the polygons cover together, as pieces that do not overlap.
         /// </summary>

@@ -1,0 +1,113 @@
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
+using Brivelin.CyCore;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyGUI.Base;
+using FenviVan.MelvaTix.Elements.Beams;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements
+{
+	public class BaseNcBeam : AECNcNodeElement
+	{
+		public virtual string GetTypeName(TypeNameCase nameCase)
+		{
+			return default(string);
+		}
+
+		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
+		{
+			return default(object);
+		}
+
+		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+		}
+
+		public virtual bool IsMutableBy(Modifications modification)
+		{
+			return default(bool);
+		}
+
+		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual eBeamDrawingType BeamDrawingType { get; set; }
+
+		public virtual double CrossSectionHeight { get; set; }
+
+		public virtual double CrossSectionWidth { get; set; }
+
+		public virtual Transform3D TextureTransform { get; set; }
+
+		public BaseNcBeam()
+		{
+		}
+
+		public BaseNcBeam(Document doc, BaseNcBeamProperties properties)
+		{
+		}
+
+		public BaseNcBeam(BeamTrimmerJoint src)
+		{
+		}
+
+		public virtual Guid objectGuid { get; set; }
+
+		public virtual bool IsManuel(object geometrical)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Bough { get; set; }
+
+		public virtual BaseNcBeamProperties BeamProperties { get; set; }
+
+		public virtual bool HasReferenceTo(AECElement repEle)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual void RemoveReferenceTo(AECElement repEle)
+		{
+		}
+
+		public virtual void AddReferenceTo(AECElement repEle)
+		{
+		}
+
+		public virtual List<Guid> ReferencedGuids { get; set; }
+
+		public BaseNcBeam(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+		{
+		}
+
+		public virtual void SetReferenceToReplacement(object parentAECElement)
+		{
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public static BaseNcBeamProperties getBeamTrimmerJointWood(AECElement ele, object location)
+		{
+			return default(BaseNcBeamProperties);
+		}
+
+		public BaseNcBeam(SerializationInfo info, StreamingContext context)
+		{
+		}
+	}
+}

@@ -1,0 +1,127 @@
+using System.Collections;
+using Brivelin.CyAEC.Materials;
+using System.Runtime.Serialization;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class AECNcNodeElement : AECElement
+	{
+		public virtual eBeamDrawingType BeamDrawingType { get; set; }
+
+		public virtual double CrossSectionHeight { get; set; }
+
+		public virtual double CrossSectionWidth { get; set; }
+
+		public virtual Transform3D TextureTransform { get; set; }
+
+		public virtual bool IsMutableBy(Modifications modification)
+		{
+			return default(bool);
+		}
+
+		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void OnReconstructSolidGeometry()
+		{
+		}
+
+		public virtual bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs)
+		{
+			return default(bool);
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public virtual string GetTypeName(TypeNameCase nameCase)
+		{
+			return default(string);
+		}
+
+		public virtual dynamic Bough { get; set; }
+
+		public virtual bool GetBoxParameter(out Matrix34 toWorld, out Vector3 dim)
+		{
+			toWorld = default;
+			dim = default;
+			return default(bool);
+		}
+
+		public virtual bool IsPiercing(Line3 bl, ref Vector3 cvpoint)
+		{
+			return default(bool);
+		}
+
+		public AECNcNodeElement()
+		{
+		}
+
+		public AECNcNodeElement(Document doc, BaseSteelGirderProperties properties, bool boolean)
+		{
+		}
+
+		public virtual dynamic SectionalGirder { get; set; }
+
+		public AECNcNodeElement(BaseSteelGirder src)
+		{
+		}
+
+		protected dynamic objectProps;
+
+		public AECNcNodeElement(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual void AddReferenceTo(BaseNcJoint iJoint)
+		{
+		}
+
+		public virtual void TransformCoordinates(Matrix4 matrix)
+		{
+		}
+
+		protected dynamic visualizationObject;
+
+		public virtual void DisposeVisualizationObject(bool boolean)
+		{
+		}
+
+		public virtual void ClearSolidGeometry()
+		{
+		}
+
+		public virtual AECProperties GetAECProperties { get; set; }
+
+		protected dynamic mExternResultObjs;
+
+		protected dynamic solids;
+
+		public virtual Guid objectGuid { get; set; }
+
+		public virtual bool IsManuel(object material)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Material { get; set; }
+
+		public virtual void CopyMaterialFrom(AECMaterial mat)
+		{
+		}
+
+		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
+		{
+			return default(bool);
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyNcStruct;
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class AECNcNodeElementProperties : AECProperties
+	{
+		public virtual double Width { get; set; }
+
+		public virtual double Height { get; set; }
+
+		public virtual dynamic Materials { get; set; }
+
+		public virtual int ManuelStatus { get; set; }
+
+		public virtual dynamic Material { get; set; }
+
+		public virtual dynamic AxisPosture { get; set; }
+
+		public AECNcNodeElementProperties()
+		{
+		}
+
+		public AECNcNodeElementProperties(Type baseObjectType, int int32, bool createDefaultMaterials)
+		{
+		}
+
+		public AECNcNodeElementProperties(BaseNcBeamProperties source)
+		{
+		}
+
+		public AECNcNodeElementProperties(BaseNcBeamProperties source, NcNode ncNode)
+		{
+		}
+
+		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)
+		{
+		}
+
+		public virtual void FireAddedDialogPages(AddDialogPagesEventArgs eventArgs)
+		{
+		}
+
+		public virtual dynamic Bough { get; set; }
+
+		public virtual Transform3D TextureTransform { get; set; }
+
+		public AECNcNodeElementProperties(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			return false;
+		}
+
+		public virtual bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			return false;
+		}
+	}
+}

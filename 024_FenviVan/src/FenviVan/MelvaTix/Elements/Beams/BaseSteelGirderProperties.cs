@@ -1,0 +1,23 @@
+using Brivelin.CyMath;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BaseSteelGirderProperties : AECNcNodeElementProperties
+	{
+		public virtual dynamic Series { get; set; }
+
+		public virtual dynamic Size { get; set; }
+
+		public virtual dynamic Name { get; set; }
+
+		public virtual double Height { get; set; }
+
+		public virtual double Width { get; set; }
+
+		public virtual Transform3D TextureTransform { get; set; }
+
+		public virtual dynamic Bough { get; set; }
+	}
+}

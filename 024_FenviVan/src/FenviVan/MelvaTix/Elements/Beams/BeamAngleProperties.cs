@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BeamAngleProperties : BeamAngleValleyProperties
+	{
+		public BeamAngleProperties()
+		{
+		}
+
+		public BeamAngleProperties(Type type, bool boolean)
+		{
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using Brivelin.CyCore;
+using Brivelin.CyNcStruct;
+using Brivelin.CyRoof;
+using Brivelin.CyMath.Geo3D;
+using FenviVan.MelvaTix.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BeamAngleValley : BaseNcBeam
+	{
+		public virtual Line3 EdgeCoords { get; set; }
+
+		public virtual CyRoofEdge roofEdgeReference { get; set; }
+
+		public virtual CyRoofEdge Tag { get; set; }
+
+		public virtual dynamic Bough { get; set; }
+
+		public virtual void SetManuel(object geometrical)
+		{
+		}
+
+		public virtual bool IsManuel(object geometrical)
+		{
+			return default(bool);
+		}
+
+		public virtual NcNode GetNcNode(CyRoofEdge rfe)
+		{
+			return default(NcNode);
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public BeamAngleValley()
+		{
+		}
+
+		public BeamAngleValley(Document document, BeamAngleValleyProperties dProps)
+		{
+		}
+
+		public virtual void CopyMaterialFrom(object value)
+		{
+		}
+	}
+}

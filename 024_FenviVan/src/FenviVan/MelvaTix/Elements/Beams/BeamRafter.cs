@@ -1,0 +1,39 @@
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyMath;
+using Brivelin.CyCore;
+using FenviVan.MelvaTix.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BeamRafter : BaseNcBeam
+	{
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public virtual dynamic Bough { get; set; }
+
+		public BeamRafter()
+		{
+		}
+
+		public BeamRafter(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+		{
+		}
+
+		public BeamRafter(Document document, BaseNcBeamProperties np)
+		{
+		}
+
+		public virtual RayXYZ Tag { get; set; }
+
+		public virtual bool IsManuel(object removed_CNC)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic NcBeamProperties { get; set; }
+	}
+}

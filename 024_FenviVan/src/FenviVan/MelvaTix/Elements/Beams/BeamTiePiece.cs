@@ -1,0 +1,38 @@
+using Brivelin.CyAEC.Materials;
+using Brivelin.CyCore;
+using FenviVan.MelvaTix.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BeamTiePiece : BaseNcBeam
+	{
+		public virtual bool IsManuel(object geometrical)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Bough { get; set; }
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public BeamTiePiece()
+		{
+		}
+
+		public BeamTiePiece(Document doc, BaseNcBeamProperties cloned_txp)
+		{
+		}
+
+		public virtual void CopyMaterialFrom(AECMaterial tieMaterial)
+		{
+		}
+
+		public virtual double CrossSectionHeight { get; set; }
+
+		public virtual dynamic NcBeamProperties { get; set; }
+	}
+}

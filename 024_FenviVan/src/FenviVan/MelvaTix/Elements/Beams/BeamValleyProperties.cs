@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Beams
+{
+	public class BeamValleyProperties : BeamAngleValleyProperties
+	{
+		public BeamValleyProperties()
+		{
+		}
+
+		public BeamValleyProperties(Type type, bool boolean)
+		{
+		}
+	}
+}

@@ -1,0 +1,184 @@
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyRoof;
+using Brivelin.CyMath.Collections;
+using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyCore;
+using FenviVan.MelvaTix.Elements.Beams;
+using Brivelin.CyMath;
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class BaseRoofCrease : AECRoofElement
+	{
+		public virtual dynamic CreaseProperties { get; set; }
+
+		public virtual RayXYZArray axisSurfaceRayList { get; set; }
+
+		public virtual Matrix34 CreaseBaseMatrix { get; set; }
+
+		public virtual BeamRafter CreateRafter(Document document, BaseNcBeamProperties bShP)
+		{
+			return default(BeamRafter);
+		}
+
+		public virtual void RemoveAutomaticCreatedChildElements()
+		{
+		}
+
+		public virtual void RemoveChildElement(BeamTrimmerJoint joint, bool boolean)
+		{
+		}
+
+		public virtual List<Poly3> axisSurfaceRays { get; set; }
+
+		public virtual Matrix34 SpaceMatrix { get; set; }
+
+		public virtual Matrix34 InverseSpaceMatrix { get; set; }
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual Matrix34 GetGlobalMatrix()
+		{
+			return default(Matrix34);
+		}
+
+		public virtual dynamic claddingSurfaces { get; set; }
+
+		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
+		{
+			return new BaseObjectCollList();
+		}
+
+		public virtual dynamic CreaseCladdingMatrix { get; set; }
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }
+
+		public virtual dynamic yw { get; set; }
+
+		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; }
+
+		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
+		{
+			return default(BaseRoofSurface);
+		}
+
+		public virtual void AddChildElement(RoofWindZoneElement roofWindZoneElement2, bool onlyParent)
+		{
+		}
+
+		public virtual BaseObjectCollList AS(bool boolean)
+		{
+			return new BaseObjectCollList();
+		}
+
+		public virtual dynamic yy { get; set; }
+
+		public virtual void bv()
+		{
+		}
+
+		public virtual BaseNcBeam bO(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+		{
+			return default(BaseNcBeam);
+		}
+
+		public virtual Poly3List roofSurfaces { get; set; }
+
+		public virtual BaseRoofCreaseObj DoubleRoofObj { get; set; }
+
+		public virtual void InitMatRefsFromSectData()
+		{
+		}
+
+		public virtual void UpdateInternals()
+		{
+		}
+
+		public virtual void ComputeCorners()
+		{
+		}
+
+		public virtual dynamic ParentSectionElement { get; set; }
+
+		public virtual dynamic ys { get; set; }
+
+		public virtual BaseTiePiece DoubleRoofTiePiece { get; set; }
+
+		public virtual dynamic CachedSheetProfile { get; set; }
+
+		public virtual void InvalidateSheetProfileData()
+		{
+		}
+
+		public virtual void UnloadGeoData()
+		{
+		}
+
+		public virtual void DeleteAllPurlins()
+		{
+		}
+
+		public virtual void DeleteHallConstructions()
+		{
+		}
+
+		public virtual void InsertAllPurlins()
+		{
+		}
+
+		public virtual dynamic yz { get; set; }
+
+		public virtual void bU()
+		{
+		}
+
+		public virtual dynamic bV(bool boolean)
+		{
+			return null;
+		}
+
+		public virtual RayXYZArray bq(RayXYZArray rays, CyRoofSurface surface)
+		{
+			return new RayXYZArray();
+		}
+
+		public virtual List<Poly3> yv { get; set; }
+
+		public virtual Poly3List yu { get; set; }
+
+		public virtual Matrix34 BeamAreaBase { get; set; }
+
+		public virtual List<Poly3> RoofSurfaces { get; set; }
+
+		public virtual dynamic ParentRoofShape { get; set; }
+
+		public virtual Matrix34 CreaseMatrix { get; set; }
+
+		public virtual RayXYZArray yt { get; set; }
+
+		public virtual void UpdateCreaseRefs()
+		{
+		}
+
+		public virtual void InitCreasePlane()
+		{
+		}
+
+		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
+		{
+		}
+	}
+}

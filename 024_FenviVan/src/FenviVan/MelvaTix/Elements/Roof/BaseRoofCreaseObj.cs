@@ -1,0 +1,11 @@
+using Brivelin.CyMath.Collections;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class BaseRoofCreaseObj
+	{
+		public virtual Poly3List roofSurfaces { get; set; }
+	}
+}

@@ -1,0 +1,31 @@
+using System.Runtime.Serialization;
+using Brivelin.CyRoof;
+using Brivelin.CyCore;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class BaseRoofLivingSurface : BaseRoofSurfacePlate
+	{
+		public BaseRoofLivingSurface(Document doc, RoofSurfacePlateProperties props, CyRoofSurface surPoly)
+			: base(doc, props, surPoly)
+		{
+		}
+
+		public BaseRoofLivingSurface(BaseRoofSurfacePlate src)
+			: base(src)
+		{
+		}
+
+		protected BaseRoofLivingSurface(SerializationInfo a, StreamingContext b)
+			: base(a, b)
+		{
+		}
+
+		public BaseRoofLivingSurface(Document document, RoofLivingSurfaceProperties roofLivingSurfaceProperties, CyRoofSurface surface)
+			: base(document, roofLivingSurfaceProperties, surface)
+		{
+		}
+	}
+}

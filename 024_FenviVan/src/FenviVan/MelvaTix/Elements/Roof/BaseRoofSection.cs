@@ -1,0 +1,70 @@
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class BaseRoofSection : AECRoofElement
+	{
+		public virtual dynamic SectionProperties { get; set; }
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public BaseRoofSection()
+		{
+		}
+
+		public BaseRoofSection(Document document, RoofSection section1)
+		{
+		}
+
+		public virtual bool ChangeSectionShapeStructure(object data)
+		{
+		return false;
+		}
+
+		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
+		{
+			return null;
+		}
+
+		public virtual void CreateAndFillSectionData(ref Section section2)
+		{
+		}
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual void AddChildElement(BaseDormerShape baseDormerShape, bool boolean)
+		{
+		}
+
+		public virtual void AddNewCrease(Crease cr)
+		{
+		}
+
+		public virtual void CopyValuesTo(CyRoofSection cySec)
+		{
+		}
+
+		public virtual dynamic HoleSurfaces { get; set; }
+
+		public BaseRoofSection(Document document, RoofSection rSection, RoofShapeProperties shapeProps)
+		{
+		}
+
+		public virtual BaseRoofSection OpposideSection { get; set; }
+
+		public BaseRoofSection(Document document, RoofSectionProperties prop)
+		{
+		}
+	}
+}

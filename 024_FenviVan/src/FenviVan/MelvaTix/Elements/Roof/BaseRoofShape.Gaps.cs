@@ -1,0 +1,241 @@
+using Brivelin.CyNcStruct;
+using Brivelin.CyMath.Collections;
+using System.Windows.Forms;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	// The members that the files of BaseRoofShape use and none of them holds.
+	public partial class BaseRoofShape
+	{
+		protected BaseObjectCollList zj;
+
+		public static void RestoreSectionReferences(BaseRoofShape baseRoofShape, BaseRoofShape src)
+		{
+		}
+
+		public static void RestoreSectionReferences(BaseDormerShape dormerShape1, BaseDormerShape dormerShape2)
+		{
+		}
+
+		public virtual void RebuildTree(BaseRoofShape baseRoofShape, object value)
+		{
+		}
+
+		public static void AssignSurfacesFromCreases(BaseRoofShape baseRoofShape)
+		{
+		}
+
+		public static void SetSectionParents(BaseRoofShape baseRoofShape)
+		{
+		}
+
+		public virtual bool SetTransparent(RoofSection section)
+		{
+			return default(bool);
+		}
+
+		public virtual void InsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
+		{
+		}
+
+		public virtual void FinalizeUpdate(bool initializeResult)
+		{
+		}
+
+		public virtual void SetReferenceToChimney(BaseChimney ch, bool remove)
+		{
+		}
+
+		public virtual double GetLevelZ()
+		{
+			return default(double);
+		}
+
+		public virtual void CreateObstacles(RoofStructureAutomatic roofStructureAutomatic)
+		{
+		}
+
+		public virtual dynamic ParentStory { get; set; }
+
+		public virtual Guid objectGuid { get; set; }
+
+		public virtual void CloneAndUpdateVisuMaterials()
+		{
+		}
+
+		public virtual void InitMaterials()
+		{
+		}
+
+		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
+
+		public virtual CyRoofStyle RoofCladdingTop { get; set; }
+
+		public virtual void FindChimneys(ref BaseObjectCollList chimneys)
+		{
+		}
+
+		public virtual dynamic mDoc { get; set; }
+
+		public virtual BaseObjectCollList Children { get; set; }
+
+		public static void OnInsert(IAECElement childElement, BaseDormerShape baseDormerShape)
+		{
+		}
+
+		public static void SetNewGuids(BaseDormerShape shape1, BaseDormerShape baseDormerShape)
+		{
+		}
+
+		public virtual dynamic RoofUtils { get; set; }
+
+		public virtual BFoil Foil { get; set; }
+
+		public virtual dynamic Strings { get; set; }
+
+		public virtual dynamic Tree { get; set; }
+
+		public virtual dynamic FindParent(AECElement e)
+		{
+			return null;
+		}
+
+		public static void SetRoofPropertyHandles(BaseDormerShape baseDormerShape)
+		{
+		}
+
+		public virtual dynamic ShowDialog(IWin32Window mDIWindow)
+		{
+			return null;
+		}
+
+		public virtual Poly2List RoofList2DFromRoofSideFace { get; set; }
+
+		public virtual bool IsInvisibleByMutator()
+		{
+			return default(bool);
+		}
+
+		public virtual void BConstructionalElementInsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
+		{
+		}
+
+		public virtual CyRoofStyle Roof { get; set; }
+
+		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
+
+		public virtual Guid FoilGuid { get; set; }
+
+		public virtual dynamic BatiUtils { get; set; }
+
+		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
+		{
+		}
+
+		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foi, bool boolean)
+		{
+		}
+
+		public virtual bool HasReferenceTo(BaseChimney ch)
+		{
+			return default(bool);
+		}
+
+		public virtual void RemoveReferenceTo(BaseChimney ch)
+		{
+		}
+
+		public virtual void AddReferenceTo(BaseChimney ch)
+		{
+		}
+
+		public virtual void BQ(ref BaseObjectCollList zj)
+		{
+		}
+
+		public virtual dynamic TempChimneyClippSolidList { get; set; }
+
+		public virtual void ReAttachReferenceTo(BaseChimney item3)
+		{
+		}
+
+		public virtual void Bu(bool calcTimberDetails, bool showProgress, out int maximum, out BaseObjectCollList baseObjectCollList2)
+		{
+			maximum = default;
+			baseObjectCollList2 = default;
+		}
+
+		public virtual bool WithRoofStructure { get; set; }
+
+		public virtual void AECRoofElementCreateSolids()
+		{
+		}
+
+		public virtual void BT()
+		{
+		}
+
+		public virtual void DisposeVisualizationObject(bool boolean)
+		{
+		}
+
+		protected dynamic visualizationObject;
+
+		public virtual void GetVisualizationObject()
+		{
+		}
+
+		public virtual bool InitializeUpdate()
+		{
+		return true;
+		}
+
+		public virtual void Dispose()
+		{
+		}
+
+		public virtual void MoveChildrenToFoil(AECElement child, BFoil sourceFoil, BFoil destinationFoil)
+		{
+		}
+
+		public virtual void UpdateTree(Document.UndoMode eNone, object updateData, bool boolean, bool boolean2, bool boolean3)
+		{
+		}
+
+		public virtual void FireBaseObjectModifiedEvent(object eDialog, object value, bool boolean)
+		{
+		}
+
+		public virtual NcTree CreateTree()
+		{
+			return default(NcTree);
+		}
+
+		public virtual void InitRoofSolids()
+		{
+		}
+
+		public virtual bool ComputeRoof()
+		{
+			return default(bool);
+		}
+
+		public virtual void ClearSolidGeometry()
+		{
+		}
+
+		public virtual void UpdateBough(BaseRoofShape baseRoofShape, Document.UndoMode eNone)
+		{
+		}
+	}
+}

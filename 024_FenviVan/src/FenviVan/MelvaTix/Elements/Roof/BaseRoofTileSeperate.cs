@@ -1,0 +1,16 @@
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class BaseRoofTileSeperate : AECRoofElement
+	{
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual dynamic TileProperties { get; set; }
+	}
+}

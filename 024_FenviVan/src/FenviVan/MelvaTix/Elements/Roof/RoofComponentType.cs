@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public enum RoofComponentType
+	{
+		Rafter,
+		CollarBeam,
+		Purlin
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public enum RoofEdgeTypeID
+	{
+		Hip,
+		LowerVergePoint,
+		FullEdge,
+		UnteresSeitenoffset,
+		SlopedHip,
+		VergePoint,
+		ObererDachfirst
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofLivingSurfaceProperties : RoofSurfacePlateProperties
+	{
+		public RoofLivingSurfaceProperties()
+		{
+		}
+
+		public RoofLivingSurfaceProperties(Type type, int int32)
+		{
+		}
+	}
+}

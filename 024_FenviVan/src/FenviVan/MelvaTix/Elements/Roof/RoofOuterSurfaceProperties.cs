@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofOuterSurfaceProperties : RoofSurfacePlateProperties
+	{
+		public RoofOuterSurfaceProperties()
+		{
+		}
+
+		public RoofOuterSurfaceProperties(Type type, int int32)
+		{
+		}
+	}
+}

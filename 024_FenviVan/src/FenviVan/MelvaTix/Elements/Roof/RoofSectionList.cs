@@ -1,0 +1,10 @@
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofSectionList : List<RoofSection>
+	{
+	}
+}

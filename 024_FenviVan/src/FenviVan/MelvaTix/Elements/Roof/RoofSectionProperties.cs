@@ -1,0 +1,21 @@
+using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofSectionProperties : AECProperties
+	{
+		public RoofSectionProperties()
+		{
+		}
+
+		public RoofSectionProperties(Type type, Line3 edge, int int32, Section secData)
+		{
+		}
+
+		public virtual dynamic Data { get; set; }
+	}
+}

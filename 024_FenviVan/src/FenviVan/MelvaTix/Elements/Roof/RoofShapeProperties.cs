@@ -1,0 +1,48 @@
+using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofShapeProperties : RoofStyleBaseProperties
+	{
+		public virtual bool IsHallConstruction { get; set; }
+
+		public virtual dynamic Materials { get; set; }
+
+		public virtual bool IsFreeTimberWork { get; set; }
+
+		public virtual BaseRoofShape TheRoofBuffer { get; set; }
+
+		public virtual void CreateDefaultMaterials()
+		{
+		}
+
+		public virtual dynamic DefaultCrease { get; set; }
+
+		public virtual List<RoofSection> RoofSections { get; set; }
+
+		public virtual Section DefaultSection { get; set; }
+
+		public virtual void InitSectionData()
+		{
+		}
+
+		public virtual int IsMergeGroupElement { get; set; }
+
+		public virtual bool IsDialogActive { get; set; }
+
+		public virtual void ClearBuffer()
+		{
+		}
+
+		public virtual dynamic Parent { get; set; }
+
+		public virtual dynamic SizeHipValleyRafter { get; set; }
+
+		public virtual dynamic SizeValleyBoard { get; set; }
+
+		public virtual dynamic TextureTransformList { get; set; }
+	}
+}

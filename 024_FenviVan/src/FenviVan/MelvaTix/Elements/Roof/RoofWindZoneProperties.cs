@@ -1,0 +1,42 @@
+using Brivelin.CyMath.Geo2D;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public class RoofWindZoneProperties : RoofSurfaceProperties
+	{
+		public virtual bool Automatic { get; set; }
+
+		public virtual Poly2 LocalCoordSys { get; set; }
+
+		public virtual double Width_0 { get; set; }
+
+		public virtual double Width_90 { get; set; }
+
+		public virtual double EffectWidth_0 { get; set; }
+
+		public virtual double MaxH { get; set; }
+
+		public virtual double EffectWidth_90 { get; set; }
+
+		public RoofWindZoneProperties()
+		{
+		}
+
+		public RoofWindZoneProperties(Type type, int int32)
+		{
+		}
+
+		public virtual double GetHoneyCombCorrect(object typeID)
+		{
+			return default(double);
+		}
+
+		public virtual dynamic Materials { get; set; }
+
+		public virtual void CreateDefaultMaterials()
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public enum eTiePieceAlignment
+	{
+		eDoubleSided,
+		eLeft,
+		eRight,
+		eMiddle
+	}
+}

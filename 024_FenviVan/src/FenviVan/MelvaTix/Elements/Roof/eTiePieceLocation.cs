@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.Elements.Roof
+{
+	public enum eTiePieceLocation
+	{
+		eFree,
+		eBetween
+	}
+}

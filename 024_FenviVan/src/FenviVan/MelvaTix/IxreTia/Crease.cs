@@ -1,0 +1,157 @@
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyRoof;
+using Brivelin.CyMath.Collections;
+using FenviVan.MelvaTix.Elements.Roof;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyMath;
+using FenviVan.MelvaTix.Elements.Beams;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.IxreTia
+{
+	public class Crease : RoofCrease
+	{
+		public virtual dynamic CurrentSheetProfileData { get; set; }
+
+		public virtual HallPurlins HallPurlins { get; set; }
+
+		public virtual double Pitch { get; set; }
+
+		public virtual double Overhang { get; set; }
+
+		public virtual Matrix34 GetMatrix()
+		{
+			return default(Matrix34);
+		}
+
+		public virtual dynamic Rafter { get; set; }
+
+		public virtual dynamic TiePieces { get; set; }
+
+		public virtual Guid BaseObjectReference { get; set; }
+
+		public virtual Battens Battens { get; set; }
+
+		public virtual bool IsVerge { get; set; }
+
+		public virtual bool WithDoubleRoof { get; set; }
+
+		public virtual dynamic DoubleRoofHeight { get; set; }
+
+		public virtual dynamic DoubleRoofDistance { get; set; }
+
+		public virtual double GetVertWood(object value)
+		{
+			return default(double);
+		}
+
+		public virtual EavesBoard EavesBoard { get; set; }
+
+		public virtual bool IsComponentUsed(object collarBeam)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic ParentSection { get; set; }
+
+		public virtual dynamic Purlins { get; set; }
+
+		public virtual dynamic CollarBeamOpt { get; set; }
+
+		public virtual dynamic CollarBeamHeightBE { get; set; }
+
+		public virtual dynamic GetWoodDimension(object collarBeam)
+		{
+			return null;
+		}
+
+		public virtual dynamic GetWoodDimension(object collarBeam, bool heightDim)
+		{
+			return null;
+		}
+
+		public virtual dynamic TrapezCladding { get; set; }
+
+		public virtual dynamic CorrugatedSheetCladding { get; set; }
+
+		public virtual dynamic StandingSeamCladding { get; set; }
+
+		public Crease()
+		{
+		}
+
+		public Crease(object data)
+		{
+		}
+
+		public virtual void CopyValuesFrom(Crease crData)
+		{
+		}
+
+		public virtual void OnReconstructReferences()
+		{
+		}
+
+		public virtual void PlaceRoofWindow(BaseRoofWindow window)
+		{
+		}
+
+		public virtual void PlaceRoofPanel(BaseRoofPanel panel1)
+		{
+		}
+
+		public virtual dynamic Height { get; set; }
+
+		public virtual dynamic GetCutPointHeight { get; set; }
+
+		public virtual dynamic RoofWindowList { get; set; }
+
+		public virtual Poly3List GetSurfaces()
+		{
+			return new Poly3List();
+		}
+
+		public virtual CyRoofCreaseBase DoubleRoofCreaseReference { get; set; }
+
+		public virtual CyRoofCreaseBase DoubleRoofCreaseReferenceBottom { get; set; }
+
+		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 planeNormal, ref Vector3 norm2Plane, ref Vector3 norm1Plane)
+		{
+			return default(bool);
+		}
+
+		public virtual Vector3 GetRafterDoubleRoofCut()
+		{
+			return default(Vector3);
+		}
+
+		public virtual double DoubleRoofCutProjection { get; set; }
+
+		public virtual dynamic CreaseReference { get; set; }
+
+		public virtual dynamic RafterRidgeType { get; set; }
+
+		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
+		{
+		}
+
+		public virtual dynamic GetReplacementPoly(object value, Matrix34 mParent, BaseRoofWindow bRW)
+		{
+			return null;
+		}
+
+		public virtual bool dm(CyRoofSurface csurPh, RayXYZArray ps)
+		{
+			return default(bool);
+		}
+
+		public static Matrix34 GetPurAxisMatrix(TemplatePurlin purlin, object data)
+		{
+			return default(Matrix34);
+		}
+
+		public virtual dynamic RafterRidgeCutProjection { get; set; }
+	}
+}

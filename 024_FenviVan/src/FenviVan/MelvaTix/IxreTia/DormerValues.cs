@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.IxreTia
+{
+	public class DormerValues : CommonValues
+	{
+		public virtual string name { get; set; }
+
+		public virtual double vergeLeft { get; set; }
+
+		public virtual double vergeRight { get; set; }
+
+		public virtual double eaves { get; set; }
+
+		public virtual double ridge { get; set; }
+
+		public virtual double halfRidge { get; set; }
+
+		public virtual double angle { get; set; }
+
+		public virtual double valley { get; set; }
+
+		public virtual double hole { get; set; }
+
+		public DormerValues()
+		{
+		}
+
+		public DormerValues(string value, string storyName)
+		{
+		}
+	}
+}

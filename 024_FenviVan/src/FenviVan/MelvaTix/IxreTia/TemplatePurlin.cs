@@ -1,0 +1,25 @@
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace FenviVan.MelvaTix.IxreTia
+{
+	public class TemplatePurlin
+	{
+		public virtual dynamic ToCreate { get; set; }
+
+		public virtual double SuppHeight { get; set; }
+
+		public virtual dynamic GroundDist { get; set; }
+
+		public virtual dynamic Size { get; set; }
+
+		public virtual double PlumbDis { get; set; }
+
+		public virtual dynamic Alignment { get; set; }
+
+		public virtual dynamic AngleX { get; set; }
+
+		public virtual RoofCrease ParentCrease { get; set; }
+	}
+}

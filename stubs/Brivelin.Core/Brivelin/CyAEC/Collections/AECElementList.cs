@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Collections;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Collections
+{
+	public class AECElementList : BaseObjectCollList
+	{
+	}
+}

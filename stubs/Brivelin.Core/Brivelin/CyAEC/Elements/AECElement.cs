@@ -1,0 +1,215 @@
+// Stand-in for the program's missing core framework.
+using System.Runtime.Serialization;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyMath;
+using Brivelin.CyVisu.Public;
+using Brivelin.CyCore;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements
+{
+	public class AECElement : BaseObject, IAECElement
+	{
+		protected virtual void Dispose(bool disposing)
+		{
+		}
+
+		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual object GetUpdateData(TreeMutationReason reason)
+		{
+			return default(object);
+		}
+
+		public virtual void InitDelegates(TreeMutationReason reason)
+		{
+		}
+
+		public virtual bool IsMutableBy(Modifications modification)
+		{
+			return default(bool);
+		}
+
+		public virtual void OnReconstructSolidGeometry()
+		{
+		}
+
+		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
+		{
+			return default(int);
+		}
+
+		public virtual void Insert2DRep(ViewMan2D viewMan)
+		{
+		}
+
+		public virtual void Insert3DRep(ViewMan3D viewMan)
+		{
+		}
+
+		public virtual ISceneNode GetVisualizationObject()
+		{
+			return default(ISceneNode);
+		}
+
+		public virtual void Move(Vector3 translation, bool createUndoEntry)
+		{
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void RemoveBough(AECElement treeElement, Document.UndoMode undoMode)
+		{
+		}
+
+		public virtual void OnReconstructReferences()
+		{
+		}
+
+		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
+		{
+			return default(AECElement);
+		}
+
+		public virtual string GetTypeName(TypeNameCase nameCase)
+		{
+			return default(string);
+		}
+
+		public virtual bool IsHandledByAECManagerIntersection()
+		{
+			return default(bool);
+		}
+
+		public virtual void UpdateTree(Document.UndoMode undoMode, object updateData, bool reactive, bool replace, bool sendEvents)
+		{
+		}
+
+		public virtual void FinalizeUpdate(bool initializeResult)
+		{
+		}
+
+		public virtual void RemoveChildElement(AECElement area, bool boolean)
+		{
+		}
+
+		public AECElement()
+		{
+		}
+
+		public AECElement(Document doc)
+		{
+		}
+
+		protected dynamic objectProps;
+
+		public virtual dynamic Transformation { get; set; }
+
+		public AECElement(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual Guid objectGuid { get; set; }
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual dynamic Children { get; set; }
+
+		public virtual void RemoveChildren()
+		{
+		}
+
+		protected dynamic solids;
+
+		public virtual dynamic Tree { get; set; }
+
+		public virtual dynamic Foil { get; set; }
+
+		public virtual dynamic Properties { get; set; }
+
+		public virtual bool InitializeUpdate()
+		{
+			return default(bool);
+		}
+
+		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
+		{
+		}
+
+		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
+
+		public virtual dynamic BatiUtils { get; set; }
+
+		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
+		{
+		}
+
+		public virtual dynamic visualizationObject { get; set; }
+
+		public virtual void DisposeVisualizationObject(bool boolean)
+		{
+		}
+
+		public virtual void ClearSolidGeometry()
+		{
+		}
+
+		public virtual dynamic visualizationMaterials { get; set; }
+
+		public virtual void Dispose()
+		{
+		}
+
+		public virtual dynamic PolyTools { get; set; }
+
+		public virtual dynamic Solids { get; set; }
+
+		public AECElement(AECElement source)
+		{
+		}
+
+		public virtual void RemoveChildElement(IAECElement roofRef, bool boolean)
+		{
+		}
+
+		/// <summary>The children (with <paramref name="searchRec"/> also their children, and so on) that are of <paramref name="type"/>.</summary>
+		public virtual BaseObjectCollList FindChildren(Type type, bool searchRec)
+		{
+			return FindChildren(type, searchRec, null);
+		}
+
+		/// <summary>As <see cref="FindChildren(Type, bool)"/>, but the search does not go down into children of <paramref name="stopType"/>.</summary>
+		public virtual BaseObjectCollList FindChildren(Type type, bool searchRec, Type stopType)
+		{
+			BaseObjectCollList result = new BaseObjectCollList();
+			CollectChildren(this, type, searchRec, stopType, result);
+			return result;
+		}
+
+		private static void CollectChildren(IBaseObject parent, Type type, bool searchRec, Type stopType, BaseObjectCollList result)
+		{
+			if (parent.BaseObjectList == null)
+				return;
+			foreach (IBaseObject child in parent.BaseObjectList)
+			{
+				if (type == null || type.IsInstanceOfType(child))
+					result.Add(child);
+				if (searchRec && (stopType == null || !stopType.IsInstanceOfType(child)))
+					CollectChildren(child, type, searchRec, stopType, result);
+			}
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// Stand-in for the program's missing core framework.
+using System.Runtime.Serialization;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements
+{
+	public class AECProperties : BaseProperties
+	{
+		public virtual void OnReconstructReferences()
+		{
+		}
+
+		public AECProperties()
+		{
+		}
+
+		public AECProperties(Type type, int int32)
+		{
+		}
+
+		public AECProperties(AECProperties properties)
+		{
+		}
+
+		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)
+		{
+		}
+
+		public virtual void FireAddedDialogPages(AddDialogPagesEventArgs eventArgs)
+		{
+		}
+
+		public virtual dynamic Materials { get; set; }
+
+		public AECProperties(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual dynamic Typ { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements
+{
+	public class BaseOpening : AECElement
+	{
+		public static dynamic OpeningContourType { get; set; }
+	}
+}

@@ -1,0 +1,286 @@
+// Stand-in for the program's missing core framework.
+using System.Runtime.Serialization;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyNcStruct;
+using Brivelin.CySolid;
+using Brivelin.CyNcStruct.Lib3D;
+using System.Collections;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyRoof;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements
+{
+	public class BaseRoof : AECRoofElement
+	{
+		public virtual bool RebuildSurfaces()
+		{
+			return default(bool);
+		}
+
+		public virtual bool RebuildSurfaces(bool allLayers)
+		{
+			return default(bool);
+		}
+
+		public virtual Poly3List GetSurfaces(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags)
+		{
+			return new Poly3List();
+		}
+
+		public virtual RoofCrease GetRoofCreaseAtPos(Vector3 pos)
+		{
+			return default(RoofCrease);
+		}
+
+		public virtual void InitDelegates(TreeMutationReason reason)
+		{
+		}
+
+		public virtual object GetUpdateData(TreeMutationReason reason)
+		{
+			return default(object);
+		}
+
+		public virtual void TransformedTree()
+		{
+		}
+
+		public virtual bool ChangeRoofSection(RoofSection section, RoofSection newData)
+		{
+			return default(bool);
+		}
+
+		public virtual CyRoofStyle CreateLayer(RoofSolidHelpElement helpEle)
+		{
+			return default(CyRoofStyle);
+		}
+
+		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
+		{
+			return default(AECElement);
+		}
+
+		public virtual void OnFoilChangedObject(BFoil sourceFoil, BFoil destinationFoil)
+		{
+		}
+
+		public virtual IList PreparePageDialog(CyDialogPageArgs args)
+		{
+			return default(IList);
+		}
+
+		public virtual bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs)
+		{
+			return default(bool);
+		}
+
+		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+		}
+
+		public virtual void ClearOutsideCollars(ref RayXYZArray collars)
+		{
+		}
+
+		public virtual void ClippPurlins(RayXYZArray purlins)
+		{
+		}
+
+		public virtual Solid CreateInverseRoofSolid(bool withDormers, bool toTop, CyRoofStyle roofLayer, int matID)
+		{
+			return default(Solid);
+		}
+
+		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
+		{
+			return default(int);
+		}
+
+		public virtual void Insert2DRep(ViewMan2D viewMan)
+		{
+		}
+
+		public virtual void Insert3DRep(ViewMan3D viewMan)
+		{
+		}
+
+		public virtual bool IsMutableBy(Modifications modification)
+		{
+			return default(bool);
+		}
+
+		public virtual void Move(Vector3 translation, bool createUndoEntry)
+		{
+		}
+
+		public virtual void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
+		{
+		}
+
+		public virtual void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
+		{
+		}
+
+		public virtual void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
+		{
+		}
+
+		public virtual string GetTypeName(TypeNameCase nameCase)
+		{
+			return default(string);
+		}
+
+		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void OnReconstructReferences()
+		{
+		}
+
+		public virtual void OnReconstructDormerReferences()
+		{
+		}
+
+		public virtual void OnReconstructSolidGeometry()
+		{
+		}
+
+		public virtual void OnDeserializationFinished()
+		{
+		}
+
+		public virtual NcTree CreateRoofStructureTree()
+		{
+			return default(NcTree);
+		}
+
+		public virtual void ShowTimberPartsList()
+		{
+		}
+
+		public virtual void CopyValuesTo(CyRoofStyle destination)
+		{
+		}
+
+		protected virtual void InitRoofLayers()
+		{
+		}
+
+		protected virtual bool ComputeLayers()
+		{
+			return default(bool);
+		}
+
+		protected virtual void ComputeRoofCladdingBottom()
+		{
+		}
+
+		public virtual void RemoveChildElement(IAECElement childElement, bool undoRedo)
+		{
+		}
+
+		protected virtual void SetOppositeSections()
+		{
+		}
+
+		protected virtual bool CreateSolids()
+		{
+			return default(bool);
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public virtual bool Rebuild()
+		{
+			return default(bool);
+		}
+
+		public virtual void RoofsectionsSetParent()
+		{
+		}
+
+		public virtual AECRoofElement NewRoof(RoofStyleBaseProperties props, bool createVisuMats)
+		{
+			return default(AECRoofElement);
+		}
+
+		public virtual bool GetAssignedChimneys(bool newAssign, out List<BaseChimney> chimList, out List<Solid> solidsToClipp)
+		{
+			chimList = default;
+			solidsToClipp = default;
+			return default(bool);
+		}
+
+		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual RoofStyleBaseProperties RoofProps { get; set; }
+
+		public BaseRoof()
+		{
+		}
+
+		public BaseRoof(Document doc, BStory story, object value, object value2)
+		{
+		}
+
+		protected dynamic drawingPriority;
+
+		protected dynamic objectProps;
+
+		public BaseRoof(BaseRoof source)
+		{
+		}
+
+		public BaseRoof(RoofStyleBaseProperties properties, bool boolean)
+		{
+		}
+
+		protected dynamic visualizationMaterials;
+
+		protected Guid objectGuid;
+
+		public virtual void ClippPurlins(Line2List edges, RayXYZArray purlins)
+		{
+		}
+
+		public virtual Solid CreateInverseRoofSolid(bool toTop, CyRoofStyle roofLayer, object eNoDormers, int matID, int matID2, int int32)
+		{
+			return default(Solid);
+		}
+
+		protected dynamic roofDoubleLayer;
+
+		public virtual BStory ParentStory { get; set; }
+
+		public virtual IEnumerable<Solid> Solids { get; set; }
+
+		public virtual BFoil Foil { get; set; }
+
+		public BaseRoof(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
+		{
+			return default(bool);
+		}
+
+		/// <summary>The openings (roof windows, chimneys …) among the roof's children.</summary>
+		public virtual BaseObjectCollList Openings
+		{
+			get { return FindChildren(typeof(BaseOpening), true); }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements.Layer
+{
+	public class BaseLayoutProperties : AECProperties
+	{
+		public virtual dynamic BaseObjectSubType { get; set; }
+	}
+}

@@ -1,0 +1,210 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Collections;
+using System.Runtime.Serialization;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyMath;
+using Brivelin.CyRoof;
+using System.Collections;
+using Brivelin.CyVisu.Public;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	public class AECRoofSurface : AECRoofElement
+	{
+		public virtual ObjectToolTipInfo GetToolTipInfo()
+		{
+			return default(ObjectToolTipInfo);
+		}
+
+		public virtual string GetToolTipInfoObjectText()
+		{
+			return default(string);
+		}
+
+		public virtual void FinalizeUpdate(bool initializeResult)
+		{
+		}
+
+		public virtual void OnReconstructReferences()
+		{
+		}
+
+		public virtual void InitDelegates(TreeMutationReason reason)
+		{
+		}
+
+		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+		{
+		}
+
+		public virtual void UpdateBough(AECElement treeElement, Document.UndoMode undoMode)
+		{
+		}
+
+		public virtual void DoMutation()
+		{
+		}
+
+		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+		}
+
+		public virtual void Insert2DRep(ViewMan2D viewMan)
+		{
+		}
+
+		public virtual void Insert3DRep(ViewMan3D viewMan)
+		{
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public virtual ISceneNode GetVisualizationObject()
+		{
+			return default(ISceneNode);
+		}
+
+		public virtual IList PreparePageDialog(CyDialogPageArgs args)
+		{
+			return default(IList);
+		}
+
+		public virtual bool IsMutableBy(Modifications modification)
+		{
+			return default(bool);
+		}
+
+		public virtual CyRoofSurface RoofSurface { get; set; }
+
+		public virtual RoofSection ParentRoofSectionData { get; set; }
+
+		public virtual Guid objectGuid { get; set; }
+
+		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
+		{
+			return null;
+		}
+
+		public virtual void AddChildElement(AECElement area, bool boolean)
+		{
+		}
+
+		public static CyRoofSurface SurfacePolyCloneFrom(CyRoofSurface srcPoly, Matrix34 m)
+		{
+			return default(CyRoofSurface);
+		}
+
+		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
+		{
+		}
+
+		public AECRoofSurface()
+		{
+		}
+
+		public AECRoofSurface(Document doc)
+		{
+		}
+
+		public virtual dynamic Properties { get; set; }
+
+		public AECRoofSurface(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual dynamic RennotraUtils { get; set; }
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
+		{
+		}
+
+		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
+
+		protected dynamic objectSelected;
+
+		protected dynamic visualizationObject;
+
+		public virtual void DisposeVisualizationObject(bool boolean)
+		{
+		}
+
+		public virtual void ClearSolidGeometry()
+		{
+		}
+
+		public virtual IMaterialList VisualizationMaterials { get; set; }
+
+		public virtual IList AddDialogPages(CyDialogPageArgs args)
+		{
+			return default(IList);
+		}
+
+		public virtual dynamic PageEventHandlingType { get; set; }
+
+		protected dynamic objectProps;
+
+		protected dynamic solids;
+
+		public virtual dynamic Solids { get; set; }
+
+		public virtual dynamic CloneWithChildren()
+		{
+			return null;
+		}
+
+		public virtual void Ax(Poly3List roofPolygons)
+		{
+		}
+
+		public virtual void Az(Poly3List roofPolygons)
+		{
+		}
+
+		public virtual void bB(object value)
+		{
+		}
+
+		public static Poly2 c6(BaseChimney baseChimney)
+		{
+			return default(Poly2);
+		}
+
+		public virtual dynamic visualizationMaterials { get; set; }
+
+		public virtual dynamic Tree { get; set; }
+
+		public static Poly2 GetChimneyOutline(BaseChimney b)
+		{
+			return default(Poly2);
+		}
+
+		public virtual CyRoofSurface CreateHoleSurface(Poly2 poly, BaseChimney b)
+		{
+			return default(CyRoofSurface);
+		}
+
+		public virtual void ResetRoofSurface()
+		{
+		}
+
+		public AECRoofSurface(AECRoofSurface src)
+		{
+		}
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+using Brivelin.CyRoof;
+using Brivelin.CyMath.Geo3D;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	public class RoofCrease
+	{
+		public static void ReplacementHoleAddEdges(Poly3 transform, CyRoofSurface srf)
+		{
+		}
+
+		public virtual dynamic ParentSection { get; set; }
+
+		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic Rafter { get; set; }
+	}
+}

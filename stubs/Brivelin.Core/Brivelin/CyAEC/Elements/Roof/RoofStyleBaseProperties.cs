@@ -1,0 +1,37 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	public class RoofStyleBaseProperties : AECProperties
+	{
+		public class RoofSurfaceFlags
+		{
+			public static dynamic eExcludeDormers { get; set; }
+
+			public static dynamic eCalcOffset { get; set; }
+
+			public static dynamic eExcludeDormerElements { get; set; }
+
+			public static dynamic eAbsoluteZ { get; set; }
+		}
+
+		public virtual dynamic DefaultCrease { get; set; }
+
+		public virtual dynamic Materials { get; set; }
+
+		public virtual dynamic DefaultRafterDivideType { get; set; }
+
+		public virtual dynamic CladdingProps { get; set; }
+
+		public virtual dynamic RoofSections { get; set; }
+
+		public virtual dynamic SizeHipValleyRafter { get; set; }
+
+		public virtual dynamic SizeValleyBoard { get; set; }
+
+		public virtual dynamic TextureTransformList { get; set; }
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore
+{
+	public class BConstructionalElement : AECElement
+	{
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+	}
+}

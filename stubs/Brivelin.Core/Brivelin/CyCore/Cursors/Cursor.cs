@@ -1,0 +1,10 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore.Cursors
+{
+	public class Cursor
+	{
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore.Export
+{
+	public enum ExportMode
+	{
+		Data
+	}
+}

@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+using System.Drawing;
+
+namespace Brivelin.CyCore.Export
+{
+	/// <summary>The page that shows a report's settings in the export dialog.</summary>
+	public class ReportDataPage
+	{
+		public Image TreeImage { get; set; }
+
+		public Image ListImage { get; set; }
+
+		/// <summary>The report data that the page shows and edits.</summary>
+		public ReportData DataReference { get; private set; }
+
+		public void SetDataReference(ReportData data)
+		{
+			DataReference = data;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyCore
+{
+	public class ViewManSection : ViewMan
+	{
+		public ViewManSection(Document document)
+			: base(document)
+		{
+		}
+	}
+}

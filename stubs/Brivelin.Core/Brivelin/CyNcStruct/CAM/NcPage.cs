@@ -1,0 +1,57 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+using System;
+using Brivelin.CyNcStruct.Lib3D;
+using System.Collections.Generic;
+
+namespace Brivelin.CyNcStruct.CAM
+{
+	public class NcPage
+	{
+		public NcPage()
+		{
+		}
+
+		public NcPage(object bough, object global, bool boolean)
+		{
+		}
+
+		public static int GetBottomPage(NcNode info)
+		{
+			return default(int);
+		}
+
+		public static dynamic Page(int bottomPage)
+		{
+			return null;
+		}
+
+		public virtual dynamic sizeZ { get; set; }
+
+		public virtual PlanePN GetPlaneXY(object sizeZ = null)
+		{
+			return default(PlanePN);
+		}
+
+		public virtual dynamic matrixInvers { get; set; }
+
+		public virtual double sizeY { get; set; }
+
+		public virtual PlanePN GetPlaneXZ(double offsetY)
+		{
+			return default(PlanePN);
+		}
+
+		public NcPage(NcNode ncPage, object xyPlane)
+		{
+		}
+
+		public virtual Matrix34 matrix { get; set; }
+
+		/// <summary>The ray through the page at (<paramref name="u"/>, <paramref name="v"/>); the stand-in has no page geometry.</summary>
+		public virtual RayXYZ GetRay(double u, double v)
+		{
+			return null;
+		}
+	}
+}

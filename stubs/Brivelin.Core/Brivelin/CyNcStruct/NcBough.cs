@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyNcStruct
+{
+	public class NcBough : NcNode
+	{
+		public NcBough(NcBaseNode parent)
+			: base(parent)
+		{
+		}
+	}
+}

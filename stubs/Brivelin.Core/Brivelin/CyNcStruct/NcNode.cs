@@ -1,0 +1,52 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+using Brivelin.CyNcStruct.Lib3D;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyNcStruct
+{
+	public class NcNode : NcBaseNode
+	{
+		public NcNode(NcBaseNode parent)
+			: base(parent)
+		{
+		}
+
+		public virtual dynamic Typ { get; set; }
+
+		public virtual dynamic Matrix { get; set; }
+
+		public virtual void TransformCoordinates(bool boolean, object value)
+		{
+		}
+
+		public virtual dynamic Attributes { get; set; }
+
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, RayXYZ xr, object hor, double x, double y, object matRafter)
+		{
+			return default(NcNode);
+		}
+
+		public virtual void SetParaDouble(string value, object width)
+		{
+		}
+
+		public virtual bool CNC_IsCutNode(int cutTypeOpposite)
+		{
+			return default(bool);
+		}
+
+		public virtual dynamic BeamTrimOnPlane(Vector3 pt, PlanePN plane, object value, int int32, object none)
+		{
+			return null;
+		}
+
+		public virtual dynamic CNC_PlaceMachineOperation(object value, object locPt)
+		{
+			return null;
+		}
+
+		public virtual dynamic Movements { get; set; }
+	}
+}

@@ -1,0 +1,63 @@
+// Stand-in for the program's missing core framework.
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyAEC.Elements.Roof;
+using System;
+using System.Collections.Generic;
+
+namespace Brivelin.CyRoof
+{
+	public class AECRoofPartialElement : AECRoofElement
+	{
+		public virtual string GetTypeName(TypeNameCase nameCase)
+		{
+			return default(string);
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		public AECRoofPartialElement()
+		{
+		}
+
+		public AECRoofPartialElement(Document doc)
+		{
+		}
+
+		protected dynamic objectProps;
+
+		public virtual dynamic visualizationMaterials { get; set; }
+
+		public AECRoofPartialElement(SerializationInfo info, StreamingContext context)
+		{
+		}
+
+		public virtual Guid objectGuid { get; set; }
+
+		protected dynamic visualizationObject;
+
+		public virtual void DisposeVisualizationObject(bool boolean)
+		{
+		}
+
+		public virtual void ClearSolidGeometry()
+		{
+		}
+
+		public virtual dynamic FindParent(Type type)
+		{
+			return null;
+		}
+
+		public virtual dynamic Transformation { get; set; }
+
+		protected dynamic solids;
+
+		public AECRoofPartialElement(AECRoofPartialElement src)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAM library (FenviVan.RennotraCAM) that the roof library calls.
+namespace FenviVan.RennotraCAM.NcStruct.CAM.Drilling
+{
+	/// <summary>
+	/// Marks a namespace that files import without naming one of its types.
+	/// </summary>
+	internal static class NamespaceDoc
+	{
+	}
+}
