@@ -27,8 +27,6 @@ namespace Brivelin.CyRoof
 		{
 		}
 
-		protected dynamic objectProps;
-
 		public virtual dynamic visualizationMaterials { get; set; }
 
 		public AECRoofPartialElement(SerializationInfo info, StreamingContext context)

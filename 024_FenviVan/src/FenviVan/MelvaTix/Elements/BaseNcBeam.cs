@@ -51,10 +51,13 @@ namespace FenviVan.MelvaTix.Elements
 		}
 
 		public BaseNcBeam(Document doc, BaseNcBeamProperties properties)
+			: base(doc)
 		{
+			objectProps.Add(properties);
 		}
 
 		public BaseNcBeam(BeamTrimmerJoint src)
+			: base(src)
 		{
 		}
 
@@ -90,7 +93,9 @@ namespace FenviVan.MelvaTix.Elements
 		public virtual List<Guid> ReferencedGuids { get; set; }
 
 		public BaseNcBeam(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+			: base(document)
 		{
+			objectProps.Add(beamProp);
 		}
 
 		public virtual void SetReferenceToReplacement(object parentAECElement)
@@ -107,6 +112,7 @@ namespace FenviVan.MelvaTix.Elements
 		}
 
 		public BaseNcBeam(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

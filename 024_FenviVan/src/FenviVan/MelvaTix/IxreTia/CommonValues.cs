@@ -1,24 +1,25 @@
 using System;
-using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	/// <summary>The edge lengths of a roof or dormer, summed per edge type, and the name it is listed under.</summary>
 	public class CommonValues
 	{
-		public virtual double vergeLeft { get; set; }
+		public string name = "";
+		public string storyName = "";
+		public double vergeLeft;
+		public double vergeRight;
+		public double eaves;
+		public double ridge;
+		public double halfRidge;
+		public double angle;
+		public double valley;
+		public double hole;
 
-		public virtual double vergeRight { get; set; }
-
-		public virtual double eaves { get; set; }
-
-		public virtual double ridge { get; set; }
-
-		public virtual double halfRidge { get; set; }
-
-		public virtual double angle { get; set; }
-
-		public virtual double valley { get; set; }
-
-		public virtual double hole { get; set; }
+		public CommonValues(string name, string storyName)
+		{
+			this.name = name;
+			this.storyName = storyName;
+		}
 	}
 }

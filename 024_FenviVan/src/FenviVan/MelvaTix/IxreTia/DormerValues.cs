@@ -1,33 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	/// <summary>A dormer's edge lengths.</summary>
 	public class DormerValues : CommonValues
 	{
-		public virtual string name { get; set; }
-
-		public virtual double vergeLeft { get; set; }
-
-		public virtual double vergeRight { get; set; }
-
-		public virtual double eaves { get; set; }
-
-		public virtual double ridge { get; set; }
-
-		public virtual double halfRidge { get; set; }
-
-		public virtual double angle { get; set; }
-
-		public virtual double valley { get; set; }
-
-		public virtual double hole { get; set; }
-
-		public DormerValues()
-		{
-		}
-
-		public DormerValues(string value, string storyName)
+		public DormerValues(string name, string storyName)
+			: base(name, storyName)
 		{
 		}
 	}

@@ -108,14 +108,17 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public AECElement(Document doc)
+			: base(doc)
 		{
 		}
 
-		protected dynamic objectProps;
+		/// <summary>The element's properties objects.</summary>
+		protected BasePropertiesCollList objectProps = new BasePropertiesCollList();
 
 		public virtual dynamic Transformation { get; set; }
 
 		public AECElement(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
@@ -178,7 +181,9 @@ namespace Brivelin.CyAEC.Elements
 		public virtual dynamic Solids { get; set; }
 
 		public AECElement(AECElement source)
+			: base(source)
 		{
+			objectProps.AddRange(source.objectProps);
 		}
 
 		public virtual void RemoveChildElement(IAECElement roofRef, bool boolean)

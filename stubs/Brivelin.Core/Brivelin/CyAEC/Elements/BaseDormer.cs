@@ -199,8 +199,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(double);
 		}
 
-		public virtual dynamic objectProps { get; set; }
-
 		public static dynamic WallSubType(object fRONT)
 		{
 			return null;

@@ -232,15 +232,17 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public BaseRoof(Document doc, BStory story, object value, object value2)
+			: base(doc)
 		{
+			ParentStory = story;
 		}
 
 		protected dynamic drawingPriority;
 
-		protected dynamic objectProps;
-
 		public BaseRoof(BaseRoof source)
+			: base(source)
 		{
+			ParentStory = source.ParentStory;
 		}
 
 		public BaseRoof(RoofStyleBaseProperties properties, bool boolean)
@@ -269,6 +271,7 @@ namespace Brivelin.CyAEC.Elements
 		public virtual BFoil Foil { get; set; }
 
 		public BaseRoof(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 

@@ -62,6 +62,18 @@ namespace Brivelin.CyAEC.Model
             get { return m_props; }
         }
 
+        /// <summary>The outline of the story's walls seen from the top; tracing it needs the CAD engine, so the stand-in has none.</summary>
+        public Brivelin.CyMath.Collections.Poly2List GetOutlineContours()
+        {
+            return new Brivelin.CyMath.Collections.Poly2List();
+        }
+
+        /// <summary>The name that dialogs and lists show for the story.</summary>
+        public string DialogTitle
+        {
+            get { return Name; }
+        }
+
         public override string Name
         {
             get { return m_props.ObjectName; }

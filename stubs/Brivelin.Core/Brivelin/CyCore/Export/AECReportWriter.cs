@@ -1,31 +1,92 @@
 // Stand-in for the program's missing core framework.
 using System;
-using System.Collections.Generic;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
 
 namespace Brivelin.CyCore.Export
 {
+	/// <summary>
+	/// Writes a report's list to its export file: one line an item with the item's plain values
+	/// (text and numbers) separated by semicolons, the lists that an item holds below it, indented.
+	/// </summary>
 	public class AECReportWriter
 	{
-		public virtual ExportError Write(ExportMode exportMode)
-		{
-			return default(ExportError);
-		}
-
 		public AECReportWriter()
 		{
 		}
 
 		public AECReportWriter(ReportData reportProps, bool oldVersion)
 		{
+			Props = reportProps;
+			OldVersion = oldVersion;
 		}
 
+		/// <summary>The report's data.</summary>
 		public virtual dynamic Props { get; set; }
 
+		public bool OldVersion { get; private set; }
+
+		/// <summary>The items that <see cref="Write"/> writes.</summary>
 		public virtual object genericExportList { get; set; }
 
+		/// <summary>Makes sure the report has a file to go to, asking for one when it has none.</summary>
 		public virtual bool GetExportFile()
 		{
-			return default(bool);
+			ReportData data = Props as ReportData;
+			if (data == null)
+				return false;
+			if (string.IsNullOrEmpty(data.FileName))
+			{
+				using (SaveFileDialog dialog = new SaveFileDialog())
+				{
+					dialog.Filter = "CSV (*.csv)|*.csv";
+					if (dialog.ShowDialog() != DialogResult.OK)
+						return false;
+					data.FileName = dialog.FileName;
+				}
+			}
+			return true;
+		}
+
+		public virtual ExportError Write(ExportMode exportMode)
+		{
+			ReportData data = Props as ReportData;
+			if (data == null || string.IsNullOrEmpty(data.FileName))
+				return ExportError.CannotGetExportFile;
+			using (StreamWriter writer = new StreamWriter(data.FileName, false, Encoding.UTF8))
+				WriteItems(writer, genericExportList as IEnumerable, 0);
+			return ExportError.NoError;
+		}
+
+		private static void WriteItems(TextWriter writer, IEnumerable items, int depth)
+		{
+			if (items == null)
+				return;
+			foreach (object item in items)
+			{
+				StringBuilder line = new StringBuilder(new string(' ', depth * 2));
+				ArrayList lists = new ArrayList();
+				foreach (MemberInfo member in item.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance))
+				{
+					object value;
+					if (member is FieldInfo field)
+						value = field.GetValue(item);
+					else if (member is PropertyInfo property && property.GetIndexParameters().Length == 0 && property.CanRead)
+						value = property.GetValue(item, null);
+					else
+						continue;
+					if (value is string || (value != null && value.GetType().IsPrimitive))
+						line.Append(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)).Append(';');
+					else if (value is IEnumerable)
+						lists.Add(value);
+				}
+				writer.WriteLine(line.ToString());
+				foreach (IEnumerable list in lists)
+					WriteItems(writer, list, depth + 1);
+			}
 		}
 	}
 }

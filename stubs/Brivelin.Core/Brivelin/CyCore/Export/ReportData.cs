@@ -24,6 +24,9 @@ namespace Brivelin.CyCore.Export
 			return default(bool);
 		}
 
+		/// <summary>The file that the report is exported to.</summary>
+		public string FileName { get; set; }
+
 		public ReportData()
 		{
 		}

@@ -67,18 +67,20 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public AECNcNodeElement(Document doc, BaseSteelGirderProperties properties, bool boolean)
+			: base(doc)
 		{
+			objectProps.Add(properties);
 		}
 
 		public virtual dynamic SectionalGirder { get; set; }
 
-		public AECNcNodeElement(BaseSteelGirder src)
+		public AECNcNodeElement(AECNcNodeElement src)
+			: base(src)
 		{
 		}
 
-		protected dynamic objectProps;
-
 		public AECNcNodeElement(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
@@ -122,6 +124,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
 		{
 			return default(bool);
+		}
+
+		public AECNcNodeElement(Document doc)
+			: base(doc)
+		{
 		}
 	}
 }

@@ -1,9 +1,10 @@
 using System;
+using Brivelin.CyAEC.Elements;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
-	public class BeamDivideProperties
+	public class BeamDivideProperties : AECProperties
 	{
 		public BeamDivideProperties()
 		{

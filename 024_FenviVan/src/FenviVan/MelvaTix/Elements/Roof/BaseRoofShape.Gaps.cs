@@ -65,8 +65,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic ParentStory { get; set; }
-
 		public virtual Guid objectGuid { get; set; }
 
 		public virtual void CloneAndUpdateVisuMaterials()

@@ -7,6 +7,8 @@ using Brivelin.CyMath.Collections;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyAEC.Elements;
 using System;
+using Brivelin.CyCore;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
@@ -69,6 +71,25 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public static void AddFacePoly(Poly3List polyList, Poly3 inv)
+		{
+		}
+
+		public AECRoofElement()
+		{
+		}
+
+		public AECRoofElement(Document doc)
+			: base(doc)
+		{
+		}
+
+		public AECRoofElement(AECRoofElement source)
+			: base(source)
+		{
+		}
+
+		protected AECRoofElement(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

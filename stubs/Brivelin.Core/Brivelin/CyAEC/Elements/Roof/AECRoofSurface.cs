@@ -114,12 +114,14 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public AECRoofSurface(Document doc)
+			: base(doc)
 		{
 		}
 
 		public virtual dynamic Properties { get; set; }
 
 		public AECRoofSurface(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
@@ -156,8 +158,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic PageEventHandlingType { get; set; }
-
-		protected dynamic objectProps;
 
 		protected dynamic solids;
 
@@ -204,6 +204,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public AECRoofSurface(AECRoofSurface src)
+			: base(src)
 		{
 		}
 	}
