@@ -46,7 +46,23 @@ namespace Brivelin.CyAEC
             return environment;
         }
 
+        /// <summary>Mirrors the selection (buildings keep their stories' order).</summary>
+        public static void MirrorSelection(Document document, IView view, bool alongAxis, bool copy)
+        {
+            document.MirrorSelection(view, alongAxis, copy);
+        }
+
+        /// <summary>Turns a view onto the building (top or side); turning the camera needs the CAD engine's renderer.</summary>
+        public static void AdjustBuildingView(bool topView, IViewMap viewMap)
+        {
+        }
+
         /// <summary>The story a foil belongs to, or null.</summary>
+        public static BStory GetStoryFromFoil(Document document, BFoil foil)
+        {
+            return GetStoryFromFoil(foil);
+        }
+
         public static BStory GetStoryFromFoil(BFoil foil)
         {
             IBaseObject parent = foil != null ? foil.Parent : null;
@@ -56,11 +72,6 @@ namespace Brivelin.CyAEC
             }
             return parent as BStory;
         }
-
-		public static BStory GetStoryFromFoil(Document doc, BFoil foil)
-		{
-			return default(BStory);
-		}
 
 		public static int wallDrawingPriority { get; set; }
 

@@ -45,6 +45,9 @@ namespace Brivelin.CyCore
 
         public static AppSettings Settings { get; private set; }
 
+        /// <summary>The settings of the 3D views.</summary>
+        public static Settings.VisuSettings VisuSettings { get; private set; }
+
         public static DocManager DocManager { get; private set; }
 
         /// <summary>The main window; set by the program when it registers its loaders and writers.</summary>
@@ -86,6 +89,20 @@ namespace Brivelin.CyCore
             get { return DocManager != null ? DocManager.ActiveView : null; }
         }
 
+        /// <summary>Makes the view the active one and brings its window to the front.</summary>
+        public static void ActivateView(IView view)
+        {
+            if (DocManager == null || view == null)
+            {
+                return;
+            }
+            DocManager.ActiveView = view;
+            if (view.ViewMap != null && view.ViewMap.ViewForm != null)
+            {
+                view.ViewMap.ViewForm.Activate();
+            }
+        }
+
         public static IViewMap ActiveViewMap
         {
             get { return ActiveView != null ? ActiveView.ViewMap : null; }
@@ -120,10 +137,47 @@ namespace Brivelin.CyCore
             get { return s_baseProperties; }
         }
 
+        private static readonly List<Brivelin.CyCore.PlugIn.EditToolsData> s_editTools = new List<Brivelin.CyCore.PlugIn.EditToolsData>();
+        private static readonly Dictionary<Type, string> s_optionsControlTools = new Dictionary<Type, string>();
+
+        /// <summary>The edit tools registered by the plug-ins.</summary>
+        public static IList<Brivelin.CyCore.PlugIn.EditToolsData> EditTools
+        {
+            get { return s_editTools; }
+        }
+
+        public static void RegisterEditToolsData(Brivelin.CyCore.PlugIn.EditToolsData editToolsData)
+        {
+            if (editToolsData != null && !s_editTools.Contains(editToolsData))
+                s_editTools.Add(editToolsData);
+        }
+
+        /// <summary>The tools that show an options control, with their descriptions.</summary>
+        public static IDictionary<Type, string> OptionsControlTools
+        {
+            get { return s_optionsControlTools; }
+        }
+
+        public static void RegisterOptionsControlTool(Type toolType, string description)
+        {
+            s_optionsControlTools[toolType] = description;
+        }
+
+        /// <summary>Shows the coordinates of the current point in the status bar.</summary>
+        public static void SetCurrentCoordinates(Brivelin.CyMath.Vector3 point)
+        {
+            if (MDIParent != null && point != null)
+                MDIParent.StatusCoord = string.Format("{0:0.00}\t{1:0.00}\t{2:0.00}", point.x, point.y, point.z);
+        }
+
+        /// <summary>Finds the registered default properties of an object type.</summary>
+        public static BasePropertiesRegistry BaseProps { get; } = new BasePropertiesRegistry();
+
         /// <summary>Creates the settings and the document manager.</summary>
         public static void Initialize()
         {
             Settings = new AppSettings();
+            VisuSettings = new Settings.VisuSettings();
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
             IsInitialized = true;
@@ -361,8 +415,6 @@ namespace Brivelin.CyCore
                 MDIParent.EnableRedoButton(enabled);
             }
         }
-
-		public static dynamic BaseProps { get; set; }
 
 		public static dynamic GetRegisteredBaseObjectName(Type type)
 		{

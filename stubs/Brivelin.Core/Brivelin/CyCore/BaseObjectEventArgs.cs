@@ -1,26 +1,27 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
-using System;
 using System.Collections.Generic;
+using System;
 
 namespace Brivelin.CyCore
 {
-	public class BaseObjectEventArgs : EventArgs
-	{
-		public virtual BaseObjectEventDescription Description { get; set; }
+    /// <summary>An object of the model was added, changed or deleted; Data carries a replacement where there is one.</summary>
+    public class BaseObjectEventArgs : EventArgs
+    {
+        public BaseObjectEventArgs(IBaseObject sender, BaseObjectEventDescription description, object data)
+        {
+            Sender = sender;
+            Description = description;
+            Data = data;
+        }
 
-		public virtual bool Reactive { get; set; }
+        public IBaseObject Sender { get; private set; }
 
-		public virtual dynamic Sender { get; set; }
+        public BaseObjectEventDescription Description { get; private set; }
 
-		public BaseObjectEventArgs()
-		{
-		}
+        public object Data { get; private set; }
 
-		public BaseObjectEventArgs(BaseRoof baseRoofShape, object eDialog, BaseRoof roofBuffer)
-		{
-		}
-
-		public virtual dynamic Data { get; set; }
-	}
+        /// <summary>Whether the change comes from another object that this one follows.</summary>
+        public bool Reactive { get; set; }
+    }
 }

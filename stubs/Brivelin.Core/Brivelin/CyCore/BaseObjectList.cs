@@ -1,12 +1,14 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Collections;
 using System;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyUtil.Collections;
 
 namespace Brivelin.CyCore
 {
     /// <summary>The child objects of a model object; adding a child makes the owner its parent.</summary>
     [Serializable]
-    public class BaseObjectList : BaseList<IBaseObject>
+    public class BaseObjectList : BaseObjectCollList
     {
         private IBaseObject m_owner;
 
@@ -38,6 +40,11 @@ namespace Brivelin.CyCore
             {
                 item.Document = m_owner.Document;
             }
+        }
+
+        public void Sort(System.Collections.IComparer comparer)
+        {
+            Sort((a, b) => comparer.Compare(a, b));
         }
 
         /// <summary>The object of the given id in this list or below, or null.</summary>

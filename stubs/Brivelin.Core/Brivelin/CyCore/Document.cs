@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyCore.ViewCategories;
 using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;
 
@@ -47,12 +48,12 @@ namespace Brivelin.CyCore
             UndoNothing = WithoutUndo,
         }
 
-        public delegate void DocumentBaseObjectEventHandler(Document document, IBaseObject baseObject);
+        public delegate void DocumentBaseObjectEventHandler(Document document, BaseObjectEventArgs args);
 
         private readonly BaseObject m_documentGroup;
         private readonly BFoilShell m_foilShell;
         private readonly BaseObjectCollList m_selectedObjects = new BaseObjectCollList();
-        private readonly List<IView> m_views = new List<IView>();
+        private readonly ViewCollList m_views = new ViewCollList();
         private readonly List<ViewMan> m_viewMans = new List<ViewMan>();
         private readonly Dictionary<string, string> m_properties = new Dictionary<string, string>();
 
@@ -75,6 +76,19 @@ namespace Brivelin.CyCore
 
         /// <summary>The document's title: its file name, or the name a new document was given.</summary>
         public string Name { get; set; }
+
+        /// <summary>The document's title, under the name the document tree uses.</summary>
+        public string DocumentName
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        /// <summary>What separates the document's name from a view's name in the view's title.</summary>
+        public const string docNameViewNameSeperator = ": ";
+
+        /// <summary>The folders the document's views are sorted into.</summary>
+        public List<ViewCategory> ViewCategories { get; } = new List<ViewCategory>();
 
         public bool Modified { get; set; }
 
@@ -99,7 +113,7 @@ namespace Brivelin.CyCore
 
         public UndoManager DocUndoManager { get; }
 
-        public List<IView> Views
+        public ViewCollList Views
         {
             get { return m_views; }
         }
@@ -159,6 +173,22 @@ namespace Brivelin.CyCore
 
         #region Inserting and removing
 
+        public void Insert(IBaseObject baseObject, IBaseObject foil)
+        {
+            Insert(baseObject, foil, UndoMode.Standard, true);
+        }
+
+        /// <summary>Inserts an object under a name (the name of an object that has none yet).</summary>
+        public void Insert(IBaseObject baseObject, IBaseObject foil, string name)
+        {
+            var named = baseObject as BaseObject;
+            if (named != null && string.IsNullOrEmpty(named.Name))
+            {
+                named.Name = name;
+            }
+            Insert(baseObject, foil, UndoMode.Standard, true);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil, UndoMode undoMode)
         {
             Insert(baseObject, foil, undoMode, true);
@@ -179,7 +209,7 @@ namespace Brivelin.CyCore
                 DocUndoManager.Record(UndoStep.Inserted(baseObject, container.BaseObjectList), "Insert");
             }
             Modified = true;
-            OnBaseObjectModified(baseObject);
+            OnBaseObjectModified(baseObject, BaseObjectEventDescription.Add, null);
         }
 
         public void Insert(IEnumerable<IBaseObject> baseObjects, IBaseObject foil, UndoMode undoMode)
@@ -198,10 +228,67 @@ namespace Brivelin.CyCore
             }
         }
 
-        /// <summary>Removes an object from its container, recorded for undo unless the mode says otherwise.</summary>
         public void Remove(IBaseObject baseObject)
         {
             Remove(baseObject, UndoMode.Standard);
+        }
+
+        /// <summary>Moves objects to another foil, as one undo step when withUndo is set.</summary>
+        public void ChangeObjectFoil(BaseObjectCollList baseObjects, BFoil destinationFoil, bool withUndo)
+        {
+            if (destinationFoil == null)
+            {
+                return;
+            }
+            UndoMode undoMode = withUndo ? UndoMode.Standard : UndoMode.WithoutUndo;
+            DocUndoManager.OpenEntry(UndoManager.UndoType.Insert, "Move to foil", null);
+            try
+            {
+                foreach (IBaseObject baseObject in baseObjects.ToArray())
+                {
+                    if (baseObject.Parent == destinationFoil)
+                    {
+                        continue;
+                    }
+                    Remove(baseObject, undoMode);
+                    Insert(baseObject, destinationFoil, undoMode, false);
+                }
+            }
+            finally
+            {
+                DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Switches the view managers off while the model changes; true when they were on.</summary>
+        public bool DisableAllViewMans(ViewManEnableToggleFlags flags)
+        {
+            bool wasEnabled = m_viewMansEnabled;
+            m_viewMansEnabled = false;
+            return wasEnabled;
+        }
+
+        public void EnableAllViewMans(bool enable)
+        {
+            m_viewMansEnabled = enable;
+            if (enable)
+            {
+                UpdateAllViews(ViewUpdateReason.Property, null);
+            }
+        }
+
+        private bool m_viewMansEnabled = true;
+
+        /// <summary>Shows every view of the document anew.</summary>
+        public void UpdateAllViews(ViewUpdateReason reason, IViewMap sender)
+        {
+            foreach (IView view in m_views)
+            {
+                if (view.ViewMap != null)
+                {
+                    view.ViewMap.UpdateView();
+                }
+            }
         }
 
         public void Remove(IBaseObject baseObject, UndoMode undoMode)
@@ -223,15 +310,16 @@ namespace Brivelin.CyCore
                 DocUndoManager.Record(UndoStep.Removed(baseObject, parent.BaseObjectList, index), "Delete");
             }
             Modified = true;
-            OnBaseObjectModified(baseObject);
+            OnBaseObjectModified(baseObject, BaseObjectEventDescription.Delete, null);
         }
 
-        private void OnBaseObjectModified(IBaseObject baseObject)
+        /// <summary>Tells the listeners that an object was added, changed or deleted (data: its replacement, if any).</summary>
+        public void OnBaseObjectModified(IBaseObject baseObject, BaseObjectEventDescription description, object data)
         {
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {
-                handler(this, baseObject);
+                handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
         }
 
@@ -360,28 +448,29 @@ namespace Brivelin.CyCore
 
         #region Changing the selected objects
 
-        /// <summary>Starts the tool that moves (or, with copy, copies) the selection by two points.</summary>
-        public void MoveSelection(IView view, bool copy)
+        /// <summary>Starts the tool that moves the selection by two points (base and target; byPoint is the variant that picks them on objects).</summary>
+        public void MoveSelection(IView view, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, copy, copy ? "Copy" : "Move");
+            StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, false, "Move");
         }
 
-        /// <summary>Starts the tool that mirrors (or, with copy, mirrors a copy of) the selection about a line of two points.</summary>
-        public void MirrorSelection(IView view, bool copy, bool withUndo)
+        /// <summary>Starts the tool that mirrors the selection (or a copy of it) about a line of two points, or about a point.</summary>
+        public void MirrorSelection(IView view, bool alongAxis, bool copy)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Mirror, AxisType.Z, copy, "Mirror");
+            StartTransformTool(alongAxis ? ToolTransformSelection.TransformKind.Mirror : ToolTransformSelection.TransformKind.MirrorAtPoint,
+                               AxisType.Z, copy, "Mirror");
         }
 
         /// <summary>Starts the tool that rotates the selection about the given axis by three points.</summary>
-        public void RotateSelection(IView view, AxisType axis, bool copy)
+        public void RotateSelection(IView view, AxisType axis, bool byPoint)
         {
-            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, copy, "Rotate");
+            StartTransformTool(ToolTransformSelection.TransformKind.Rotate, axis, false, "Rotate");
         }
 
         /// <summary>Rotation in the view's plane: about the z axis in the plan.</summary>
-        public void RotateSelectionInViewPlane(IView view, bool copy)
+        public void RotateSelectionInViewPlane(IView view, bool byPoint)
         {
-            RotateSelection(view, AxisType.Z, copy);
+            RotateSelection(view, AxisType.Z, byPoint);
         }
 
         private void StartTransformTool(ToolTransformSelection.TransformKind kind, AxisType axis, bool copy, string undoText)
@@ -393,7 +482,7 @@ namespace Brivelin.CyCore
             ToolStack.Push(new ToolTransformSelection(this, kind, axis, copy, undoText), true);
         }
 
-        /// <summary>Transforms the selected objects, or copies of them, as one undo entry.</summary>
+        /// <summary>Transforms the selected objects, or copies of them (the originals stay selected), as one undo entry.</summary>
         public void TransformSelection(Matrix4 matrix, bool copy, string undoText)
         {
             var selection = new List<IBaseObject>(m_selectedObjects);
@@ -418,13 +507,8 @@ namespace Brivelin.CyCore
                     else
                     {
                         element.Transform(matrix, true);
-                        OnBaseObjectModified(element);
+                        OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
                     }
-                }
-                if (copy)
-                {
-                    m_selectedObjects.Clear();
-                    m_selectedObjects.AddRange(copies);
                 }
             }
             finally
@@ -507,6 +591,87 @@ namespace Brivelin.CyCore
 
         #endregion
 
+        /// <summary>The changes that all the selected objects allow (none without a selection).</summary>
+        public Modifications GetSelectedObjectsModifications()
+        {
+            if (m_selectedObjects.Count == 0)
+            {
+                return Modifications.Unknown;
+            }
+            return Modifications.Move | Modifications.CopyMove | Modifications.CopyMultiple | Modifications.Mirror
+                 | Modifications.Rotate | Modifications.RotateViewPlane | Modifications.RotateXAxis
+                 | Modifications.RotateYAxis | Modifications.RotateZAxis | Modifications.Priority;
+        }
+
+        /// <summary>Shows the properties of the selected object (of the document without a selection).</summary>
+        public void PropertiesDialog(IViewMap viewMap)
+        {
+            var selected = m_selectedObjects.Count == 1 ? m_selectedObjects[0] as BaseObject : null;
+            if (selected != null)
+            {
+                selected.ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+            else
+            {
+                ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+            }
+        }
+
+        /// <summary>Inserts an object that belongs to one view only: into the view's foil (or the active foil).</summary>
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, string name)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), name);
+        }
+
+        public void InsertExclusively(IBaseObject baseObject, IViewMap viewMap, UndoMode undoMode)
+        {
+            Insert(baseObject, ExclusiveFoil(viewMap), undoMode);
+        }
+
+        private IBaseObject ExclusiveFoil(IViewMap viewMap)
+        {
+            if (viewMap == null)
+                return null;
+            return (IBaseObject)viewMap.ViewFoil ?? viewMap.ActiveFoil;
+        }
+
+        public void ViewManRemove(BaseObject baseObject)
+        {
+            ViewManRemove(baseObject, true);
+        }
+
+        public void ViewManInsert(BaseObject baseObject)
+        {
+            ViewManInsert(baseObject, true);
+        }
+
+        /// <summary>Selects an object (added to the selection or alone).</summary>
+        public void SelectObject(IBaseObject baseObject, bool addToSelection)
+        {
+            Select(baseObject, addToSelection);
+        }
+
+        /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>
+        public void ViewManRemove(BaseObject baseObject, bool redraw)
+        {
+        }
+
+        /// <summary>Puts an object into the views' representation again and redraws them.</summary>
+        public void ViewManInsert(BaseObject baseObject, bool redraw)
+        {
+            Modified = true;
+            if (redraw)
+            {
+                foreach (IView view in m_views)
+                {
+                    if (view.ViewMap != null)
+                    {
+                        view.ViewMap.UpdateView();
+                    }
+                }
+            }
+        }
+
         #region Reading and writing
 
         /// <summary>What is written to a document file.</summary>
@@ -566,17 +731,7 @@ namespace Brivelin.CyCore
             return Name ?? string.Empty;
         }
 
-		public virtual void Insert(object baseRoofShape, BFoil foil, string undoText)
-		{
-		}
 
-		public virtual void Insert(BaseRoof newReplacement, BFoil foil)
-		{
-		}
-
-		public virtual void EnableAllViewMans(bool boolean)
-		{
-		}
 
 		public virtual bool DisableAllViewMans(object uPDATE_UNDO)
 		{

@@ -12,5 +12,8 @@ namespace Brivelin.CyCore
         IBaseObject Parent { get; set; }
         void RemoveChildElement(IBaseObject child, bool createUndo);
         BaseObjectList BaseObjectList { get; }
+
+        /// <summary>The order in which views draw the object (higher on top).</summary>
+        int DrawingPriority { get; set; }
     }
 }

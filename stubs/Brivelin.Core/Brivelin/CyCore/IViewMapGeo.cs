@@ -1,10 +1,15 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Collections.Generic;
-
 namespace Brivelin.CyCore
 {
-	public interface IViewMapGeo
-	{
-	}
+    /// <summary>A view map of the model's geometry (plan or 3D).</summary>
+    public interface IViewMapGeo : IViewMap
+    {
+        void ZoomIn();
+
+        void ZoomOut();
+
+        void ZoomAll();
+    }
 }

@@ -1,26 +1,39 @@
 // Stand-in for the program's missing core framework.
 using System;
-using System.Collections.Generic;
 
 namespace Brivelin.CyCore
 {
-	public enum Modifications
-	{
-		onObjectAdd,
-		TRANSLATION,
-		PIVOT,
-		VERTEX,
-		INTERNAL,
-		INTERNAL_GUID,
-		FIXED,
-		ModDelete,
-		Select,
-		EnabledVisibility,
-		Reference,
-		Protect,
-		eMove,
-		eRotate,
-		eMirror,
-		eReshape
-	}
+    /// <summary>The changes that the selected objects allow.</summary>
+    [Flags]
+    public enum Modifications
+    {
+        Unknown = 0,
+        Move = 1,
+        CopyMove = 2,
+        CopyMultiple = 4,
+        Mirror = 8,
+        Rotate = 16,
+        RotateViewPlane = 32,
+        RotateXAxis = 64,
+        RotateYAxis = 128,
+        RotateZAxis = 256,
+        Priority = 512,
+        Copy = 1024,
+        onObjectAdd = 2048,
+        TRANSLATION = 4096,
+        PIVOT = 8192,
+        VERTEX = 16384,
+        INTERNAL = 32768,
+        INTERNAL_GUID = 65536,
+        FIXED = 131072,
+        ModDelete = 262144,
+        Select = 524288,
+        EnabledVisibility = 1048576,
+        Reference = 2097152,
+        Protect = 4194304,
+        eMove = 8388608,
+        eRotate = 16777216,
+        eMirror = 33554432,
+        eReshape = 67108864
+    }
 }

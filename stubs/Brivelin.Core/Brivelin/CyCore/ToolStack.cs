@@ -70,6 +70,17 @@ namespace Brivelin.CyCore
             return tool;
         }
 
+        /// <summary>Ends the top tool with a result and takes it off.</summary>
+        public Tool Pop(Tool.Result result)
+        {
+            Tool tool = Peek();
+            if (tool != null)
+            {
+                tool.OnDeactivate(result);
+            }
+            return Pop();
+        }
+
         /// <summary>Aborts and removes every tool, top first.</summary>
         public void AbortAllTools()
         {
@@ -127,9 +138,5 @@ namespace Brivelin.CyCore
 		{
 		}
 
-		public virtual Tool Pop(Tool.Result cancel)
-		{
-			return default(Tool);
-		}
 	}
 }

@@ -3,14 +3,23 @@ using System;
 
 namespace Brivelin.CyCore
 {
-	/// <summary>Which views and updates are left out when the view managers are switched off or on.</summary>
-	[Flags]
-	public enum ViewManEnableToggleFlags
-	{
-		Update = 1,
-		UPDATE_UNDO = 2,
-		OnlyCAD2DSwitching = 4,
-		eExcludeBarScaled = 8,
-		eExcludeView3D = 16
-	}
+    /// <summary>Which view managers DisableAllViewMans switches off while the model changes.</summary>
+    [Flags]
+    public enum ViewManEnableToggleFlags
+    {
+        All = 0,
+        ConstructibleOnly = 1,
+        DisableViewManNotes = 2,
+        DisableViewManCaptions = 4,
+        UpdateViews = 8,
+        SelectionMans = 16,
+        PreviewModeOnly = 32,
+        HiddenViewMan = 64,
+        AllowInvalidateViews = 128,
+        Update = 256,
+        UPDATE_UNDO = 512,
+        OnlyCAD2DSwitching = 1024,
+        eExcludeBarScaled = 2048,
+        eExcludeView3D = 4096
+    }
 }

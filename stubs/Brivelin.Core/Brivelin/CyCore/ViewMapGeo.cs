@@ -3,24 +3,66 @@ using System.Drawing;
 using Brivelin.CyMath;
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace Brivelin.CyCore
 {
-	public class ViewMapGeo : ViewMap, IViewMapGeo
-	{
-		public ViewMapGeo(IView view, ViewMan viewMan, System.Windows.Forms.Form viewForm)
-			: base(view, viewMan, viewForm)
-		{
-		}
+    /// <summary>A view map of the model's geometry. A static foil keeps the view on its own foil.</summary>
+    public class ViewMapGeo : ViewMap, IViewMapGeo
+    {
+        public ViewMapGeo(IView view, ViewMan viewMan, Form viewForm) : base(view, viewMan, viewForm)
+        {
+        }
 
-		public virtual Ray GetViewRay(Vector3 p1)
-		{
-			return default(Ray);
-		}
+        public bool StaticFoil { get; set; }
 
-		public virtual Ray GetViewRay(Point dp1)
-		{
-			return default(Ray);
-		}
-	}
+        /// <summary>The tool id an edit tool's click handler gets when it is started from the edit context menu.</summary>
+        public static readonly Guid EditToolContextMenuID = new Guid("{5B0B7D52-3B7E-4C5E-9F40-6C1E2A0E1F01}");
+
+        /// <summary>The tool id an edit tool's click handler gets when it is started by its registered shortcut key.</summary>
+        public static readonly Guid RegisteredShortcutMenuID = new Guid("{5B0B7D52-3B7E-4C5E-9F40-6C1E2A0E1F02}");
+
+        /// <summary>Keys that start a tool in a view.</summary>
+        public static ShortcutTable RegisteredShortcuts { get; } = new ShortcutTable();
+
+        /// <summary>The tool each key starts; a key registered again starts the tool registered last.</summary>
+        public class ShortcutTable : Dictionary<Keys, Brivelin.CyCore.PlugIn.ToolsData>
+        {
+            public new void Add(Keys key, Brivelin.CyCore.PlugIn.ToolsData tool)
+            {
+                this[key] = tool;
+            }
+        }
+
+        /// <summary>Shows the model a quarter larger.</summary>
+        public void ZoomIn()
+        {
+            PixelsPerUnit *= 1.25;
+            UpdateView();
+        }
+
+        /// <summary>Shows the model a quarter smaller.</summary>
+        public void ZoomOut()
+        {
+            PixelsPerUnit /= 1.25;
+            UpdateView();
+        }
+
+        /// <summary>Fits the model into the view: the origin goes back to its start.</summary>
+        public void ZoomAll()
+        {
+            Origin = new System.Drawing.Point(20, 300);
+            UpdateView();
+        }
+
+        public virtual Ray GetViewRay(Vector3 p1)
+        {
+            return default(Ray);
+        }
+
+        public virtual Ray GetViewRay(Point dp1)
+        {
+            return default(Ray);
+        }
+    }
 }

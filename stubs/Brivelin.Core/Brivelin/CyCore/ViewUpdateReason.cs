@@ -1,9 +1,21 @@
 // Stand-in for the program's missing core framework.
 namespace Brivelin.CyCore
 {
-	/// <summary>Why the views are updated.</summary>
-	public enum ViewUpdateReason
-	{
-		MouseMove
-	}
+    /// <summary>Why a view is updated.</summary>
+    public enum ViewUpdateReason
+    {
+        ViewChange,
+        Property,
+        RefreshView,
+        Normal,
+        ToolActivation,
+        ToolToggled,
+        RubberBanding,
+        Option,
+        SettingChanged,
+        PointTransfered,
+        LeftMouse,
+        DrawBackground,
+        MouseMove
+    }
 }

@@ -21,8 +21,6 @@ namespace Brivelin.CyNcStruct
 		{
 		}
 
-		public virtual dynamic Attributes { get; set; }
-
 		public virtual NcNode CreateBeamNode(bool boolean, string strName, RayXYZ xr, object hor, double x, double y, object matRafter)
 		{
 			return default(NcNode);
@@ -47,6 +45,5 @@ namespace Brivelin.CyNcStruct
 			return null;
 		}
 
-		public virtual dynamic Movements { get; set; }
 	}
 }

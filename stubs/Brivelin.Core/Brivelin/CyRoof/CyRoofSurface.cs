@@ -41,10 +41,6 @@ namespace Brivelin.CyRoof
 			return default(CyRoofEdge);
 		}
 
-		public virtual void RemoveDuplicates()
-		{
-		}
-
 		public virtual void SetCoordinates(object value)
 		{
 		}
@@ -60,11 +56,6 @@ namespace Brivelin.CyRoof
 		public virtual CyRoofEdge FindEdge(CyRoofEdge qEdge, int int32, Vector3 qP2Line, double value)
 		{
 			return default(CyRoofEdge);
-		}
-
-		public virtual Poly2 Flatten(Util.AxisType z)
-		{
-			return default(Poly2);
 		}
 
 		public virtual CyRoofEdgeInfo GetEdgeInfo(int i)

@@ -159,6 +159,5 @@ namespace Brivelin.CyRoof
 			result.Add(poly);
 		}
 
-		public virtual dynamic Tag { get; set; }
 	}
 }

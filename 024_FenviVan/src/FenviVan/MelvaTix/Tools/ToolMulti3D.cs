@@ -8,7 +8,7 @@ namespace FenviVan.MelvaTix.Tools
 {
 	public class ToolMulti3D : ToolNestable
 	{
-		protected ToolMulti3D(Document doc, BFoil foil, string undoText, Cursor cursor, object nestedData)
+		protected ToolMulti3D(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, object nestedData)
 			: base(doc, foil, undoText, cursor, nestedData)
 		{
 		}

@@ -29,11 +29,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
 		public virtual void OnReconstructSolidGeometry()
 		{
 		}
@@ -115,6 +110,12 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's properties objects.</summary>
 		protected BasePropertiesCollList objectProps = new BasePropertiesCollList();
 
+		public override BasePropertiesCollList Properties
+		{
+			get { return objectProps; }
+			set { objectProps = value; }
+		}
+
 		public virtual dynamic Transformation { get; set; }
 
 		public AECElement(SerializationInfo info, StreamingContext context)
@@ -138,10 +139,6 @@ namespace Brivelin.CyAEC.Elements
 		protected dynamic solids;
 
 		public virtual dynamic Tree { get; set; }
-
-		public virtual dynamic Foil { get; set; }
-
-		public virtual dynamic Properties { get; set; }
 
 		public virtual bool InitializeUpdate()
 		{

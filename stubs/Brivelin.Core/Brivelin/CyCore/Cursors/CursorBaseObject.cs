@@ -9,24 +9,17 @@ namespace Brivelin.CyCore.Cursors
 {
 	public class CursorBaseObject : Cursor
 	{
-		public virtual void Draw(Graphics graphics, IViewMapGeo viewMap, Vector3 point)
-		{
-		}
-
-		public virtual void Draw3D(IViewMapGeo viewMap, Vector3 point)
-		{
-		}
-
 		public CursorBaseObject()
+			: base(null)
 		{
 		}
 
 		public CursorBaseObject(Tool tool, BaseObject baseObject, Vector3 refPoint)
+			: base(tool)
 		{
 		}
 
 		protected dynamic visuObject;
 
-		public virtual dynamic tool { get; set; }
 	}
 }

@@ -8,36 +8,41 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Export
 {
-	public class ReportData : CyDialogData
-	{
-		public override void CopyValuesTo(CyDialogData destination)
-		{
-		}
+    /// <summary>The data of a report: a title, column headers and rows of values.</summary>
+    public class ReportData : CyDialogData
+    {
+        public string Title { get; set; }
 
-		public override object Clone()
-		{
-			return default(object);
-		}
+        /// <summary>The file that the report is exported to.</summary>
+        public string FileName { get; set; }
+        public List<string> Columns { get; } = new List<string>();
+        public List<string[]> Rows { get; } = new List<string[]>();
 
-		public virtual bool AddDialogPages(CyDialogPageArgs args)
-		{
-			return default(bool);
-		}
+        public override void CopyValuesTo(CyDialogData destination)
+        {
+        }
 
-		/// <summary>The file that the report is exported to.</summary>
-		public string FileName { get; set; }
+        public override object Clone()
+        {
+            return default(object);
+        }
 
-		public ReportData()
-		{
-		}
+        public virtual bool AddDialogPages(CyDialogPageArgs args)
+        {
+            return default(bool);
+        }
 
-		public ReportData(SerializationInfo info, StreamingContext context)
-		{
-		}
+        public ReportData()
+        {
+        }
 
-		public static Poly2 GetRoofSurface2DWithoutDormer(CyRoofSurface roofSurface)
-		{
-			return default(Poly2);
-		}
-	}
+        public ReportData(SerializationInfo info, StreamingContext context)
+        {
+        }
+
+        public static Poly2 GetRoofSurface2DWithoutDormer(CyRoofSurface roofSurface)
+        {
+            return default(Poly2);
+        }
+    }
 }

@@ -41,6 +41,14 @@ namespace Brivelin.CyCore.PlugIn
             Repeat,
         }
 
+        /// <summary>How a tool button shows itself.</summary>
+        public enum ToolStyle
+        {
+            ImageAndText,
+            STYLE_IMAGE_ONLY,
+            TextOnly,
+        }
+
         public ToolsData()
         {
         }
@@ -51,6 +59,16 @@ namespace Brivelin.CyCore.PlugIn
         }
 
         public Guid ToolID { get; set; }
+
+        /// <summary>The object types (and sub types) whose objects this tool creates.</summary>
+        public System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Type, int>> AttachedBaseObjectTypes { get; }
+            = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Type, int>>();
+
+        /// <summary>Attaches the tool to the objects of a type and sub type it creates.</summary>
+        public void AttachToBaseObjectType(Type objectType, int subType)
+        {
+            AttachedBaseObjectTypes.Add(new System.Collections.Generic.KeyValuePair<Type, int>(objectType, subType));
+        }
         public string ToolName { get; set; }
         public string ToolTipText { get; set; }
         public int ToolImageIndex { get; set; }
@@ -64,6 +82,24 @@ namespace Brivelin.CyCore.PlugIn
         public bool IgnoreRibbonOnAddingTool { get; set; }
         public string RibbonGroup { get; set; }
         public object Tag { get; set; }
+        public ToolStyle DisplayStyle { get; set; } = ToolStyle.STYLE_IMAGE_ONLY;
+
+        /// <summary>For a container tool: the control it shows.</summary>
+        public System.Windows.Forms.Control ContainerControl { get; set; }
+
+        /// <summary>Takes over the caption, tip, image and handlers of a changed description of the same tool.</summary>
+        public void UpdateToolsData(ToolsData source)
+        {
+            if (source == null || source.ToolID != ToolID)
+            {
+                return;
+            }
+            ToolName = source.ToolName;
+            ToolTipText = source.ToolTipText;
+            ToolImageIndex = source.ToolImageIndex;
+            ToolClickHandler = source.ToolClickHandler;
+            ToolRightClickHandler = source.ToolRightClickHandler;
+        }
 
         /// <summary>Handler run by a right click on a tool that has no right-click handler of its own.</summary>
         public Action DefaultRightClickHandler { get; set; } = delegate { };

@@ -1,12 +1,17 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyMath;
-using System;
-using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Tools
 {
-	public class ToolMove
+	/// <summary>The tool that moves the selected objects by a translation.</summary>
+	public class ToolMove : Tool
 	{
+		public ToolMove(Document doc, BFoil foil, string undoText)
+			: base(doc, foil, undoText)
+		{
+		}
+
+		/// <summary>How far the objects are moved.</summary>
 		public virtual Vector3 Translation { get; set; }
 	}
 }

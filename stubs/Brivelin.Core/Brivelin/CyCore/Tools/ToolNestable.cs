@@ -11,22 +11,12 @@ namespace Brivelin.CyCore.Tools
 {
 	public class ToolNestable : Tool
 	{
-		protected ToolNestable(Document doc, BFoil foil, string undoText, System.Windows.Forms.Cursor cursor, object nestedData)
+		protected ToolNestable(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, object nestedData)
 			: base(doc, foil, undoText, cursor)
 		{
 		}
 
-		public virtual Tool.Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
-		{
-			return default(Tool.Result);
-		}
-
 		public virtual Tool.Result OnMouseUp(object sender, MouseEventArgs e, IViewMapGeo viewMap, ContextMenu contextMenu)
-		{
-			return default(Tool.Result);
-		}
-
-		public virtual Tool.Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
 		{
 			return default(Tool.Result);
 		}
@@ -35,28 +25,10 @@ namespace Brivelin.CyCore.Tools
 		{
 		}
 
-		public virtual void SetStatusbarText()
-		{
-		}
-
 		public virtual Tool.Result OnKeyUp(object sender, KeyEventArgs e, IViewMapGeo viewMap)
 		{
 			return default(Tool.Result);
 		}
-
-		public virtual void OnDataReceived(Tool.Result result)
-		{
-		}
-
-		public virtual void ModifyCursorOnReplace(IViewMapGeo viewMap)
-		{
-		}
-
-		protected dynamic flags;
-
-		public virtual dynamic ToolFlags { get; set; }
-
-		public virtual CursorBaseObject cursor { get; set; }
 
 		public virtual int Step { get; set; }
 
@@ -72,9 +44,6 @@ namespace Brivelin.CyCore.Tools
 		{
 			Cursor = cursor;
 		}
-
-		/// <summary>The core's own cursor object that the nested tool was started with.</summary>
-		public new Brivelin.CyCore.Cursors.Cursor Cursor { get; private set; }
 
 		public virtual dynamic SnapBeamComponents(Vector3 point)
 		{
@@ -98,17 +67,9 @@ namespace Brivelin.CyCore.Tools
 		{
 		}
 
-		protected dynamic foil;
-
 		public virtual void FireOnSelectedObject(ToolNestable toolBeamSelect, ToolEventSenderArgs toolEventSenderArgs)
 		{
 		}
-
-		public virtual dynamic document { get; set; }
-
-		public virtual dynamic resultingObject { get; set; }
-
-		protected string undoText;
 
 		public virtual Vector3 GetPoint(double delta)
 		{

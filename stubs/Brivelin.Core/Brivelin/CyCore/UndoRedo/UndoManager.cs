@@ -71,6 +71,17 @@ namespace Brivelin.CyCore.UndoRedo
             get { return m_redoEntries.Count; }
         }
 
+        public void OpenEntry(UndoType type, string text)
+        {
+            OpenEntry(type, text, null);
+        }
+
+        /// <summary>Opens an entry; the last argument (whether the views are redrawn on closing) needs no work here.</summary>
+        public void OpenEntry(UndoType type, string text, object tag, bool redraw)
+        {
+            OpenEntry(type, text, tag);
+        }
+
         /// <summary>Opens an entry; nested opens add to the outer one.</summary>
         public void OpenEntry(UndoType type, string text, object tag)
         {
@@ -109,6 +120,14 @@ namespace Brivelin.CyCore.UndoRedo
                 mdiParent.EnableUndoButton(true);
                 mdiParent.EnableRedoButton(false);
             }
+        }
+
+        /// <summary>Records the object's state before a change of the given kind, as an entry of its own.</summary>
+        public void AddOneEntry(UndoType type, IBaseObject element)
+        {
+            var entry = new UndoEntry(type, type.ToString());
+            entry.AddChanged(element);
+            AddOneEntry(entry);
         }
 
         /// <summary>Removes the entry at the given position (0 is the newest) from the undo stack.</summary>

@@ -21,6 +21,9 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>Set while the dialog moves data between its controls and its model.</summary>
 		protected bool updatingDialogData;
 
+		/// <summary>The control that has the focus when the dialog opens.</summary>
+		protected Control initiallyFocusedControl;
+
 		public CyDialog()
 		{
 			btnOK = new Button();
@@ -110,6 +113,15 @@ namespace Brivelin.CyGUI.Base
 		protected virtual UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
 		{
 			return UpdateDialogDataResult.None;
+		}
+
+		protected override void OnShown(System.EventArgs e)
+		{
+			base.OnShown(e);
+			if (initiallyFocusedControl != null)
+			{
+				initiallyFocusedControl.Focus();
+			}
 		}
 
 		protected override void OnLoad(System.EventArgs e)

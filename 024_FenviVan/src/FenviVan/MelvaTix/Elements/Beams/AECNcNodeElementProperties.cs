@@ -4,6 +4,7 @@ using Brivelin.CyGUI.Base;
 using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
 using System;
+using Brivelin.CyCore;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams

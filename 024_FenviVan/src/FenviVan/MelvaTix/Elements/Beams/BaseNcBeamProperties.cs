@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
 
 using Brivelin.CyNcStruct;
 

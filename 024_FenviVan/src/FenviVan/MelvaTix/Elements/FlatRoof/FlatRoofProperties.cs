@@ -12,6 +12,7 @@ using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Renovation;
 using Brivelin.CyRoof;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
 namespace FenviVan.MelvaTix.Elements.FlatRoof {
 	/// <summary>
 	/// Defines the properties of a flat roof object.
