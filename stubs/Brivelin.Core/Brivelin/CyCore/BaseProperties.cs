@@ -1,9 +1,9 @@
 // Stand-in for the program's missing core framework.
-using Brivelin.CyGUI.Base;
 using System.Collections.Generic;
 using System;
-using System.Runtime.Serialization;
 using System.Reflection;
+using System.Runtime.Serialization;
+using Brivelin.CyGUI.Base;
 
 namespace Brivelin.CyCore
 {
@@ -15,14 +15,50 @@ namespace Brivelin.CyCore
         {
         }
 
-        /// <summary>Default properties of an object type and sub type (registered with the application).</summary>
+        /// <summary>Properties of objects of the given type.</summary>
+        public BaseProperties(Type objectType) : this(objectType, 0)
+        {
+        }
+
         public BaseProperties(Type objectType, int objectSubType)
         {
-            ObjectType = objectType;
+            this.objectType = objectType;
             ObjectSubType = objectSubType;
         }
 
-        public Type ObjectType { get; }
+        public BaseProperties(BaseProperties source) : base(source)
+        {
+            objectName = source.objectName;
+            objectType = source.objectType;
+            ObjectSubType = source.ObjectSubType;
+        }
+
+        protected BaseProperties(SerializationInfo info, StreamingContext context)
+        {
+            objectName = info.GetString("ObjectName");
+        }
+
+        [NonSerialized] private Type objectType;
+
+        /// <summary>The type of the objects these properties belong to.</summary>
+        public Type ObjectType
+        {
+            get { return objectType; }
+        }
+
+        private readonly PropertiesMaterials materials = new PropertiesMaterials();
+
+        /// <summary>The materials the object is drawn with.</summary>
+        public PropertiesMaterials Materials
+        {
+            get { return materials; }
+        }
+
+        /// <summary>A copy of the properties (the same values).</summary>
+        public override object Clone()
+        {
+            return MemberwiseClone();
+        }
 
         /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
         public static event AddDialogPagesEventHandler AddingDialogPages;
@@ -33,9 +69,15 @@ namespace Brivelin.CyCore
             AddingDialogPages?.Invoke(this, args);
         }
 
-        public int ObjectSubType { get; }
+        public int ObjectSubType { get; private set; }
 
-        public string ObjectName { get; set; }
+        protected string objectName;
+
+        public string ObjectName
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
 
         /// <summary>What the properties belong to (a document, a building ...).</summary>
         [NonSerialized] private object parent;
@@ -46,37 +88,31 @@ namespace Brivelin.CyCore
             set { parent = value; }
         }
 
-        public override void CopyValuesTo(CyDialogData destination)
-        {
-        }
-
-        public override object Clone()
-        {
-            return MemberwiseClone();
-        }
-
-        /// <summary>
-        /// Properties are stored field by field, as plain serializable objects are: the data of
-        /// every derived class goes along without a constructor of its own (see <see cref="FieldData"/>).
-        /// </summary>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            MemberInfo[] members = FormatterServices.GetSerializableMembers(GetType(), context);
-            info.SetType(typeof(FieldData));
-            info.AddValue("Type", GetType().AssemblyQualifiedName);
-            info.AddValue("Values", FormatterServices.GetObjectData(this, members));
+            base.GetObjectData(info, context);
+            info.AddValue("ObjectName", ObjectName);
+            if (GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                                         new[] { typeof(SerializationInfo), typeof(StreamingContext) }, null) == null)
+            {
+                // Properties without a constructor of their own to read them are written field by field.
+                MemberInfo[] members = FormatterServices.GetSerializableMembers(GetType());
+                info.SetType(typeof(FieldSerializedProperties));
+                info.AddValue("Type", GetType());
+                info.AddValue("Values", FormatterServices.GetObjectData(this, members));
+            }
         }
 
-        /// <summary>What properties are stored as; read back, it turns into the properties object it was written from.</summary>
+        /// <summary>Reads properties written field by field back into an object of their type.</summary>
         [Serializable]
-        private sealed class FieldData : ISerializable, IObjectReference
+        private sealed class FieldSerializedProperties : ISerializable, IObjectReference
         {
             private readonly Type type;
             private readonly object[] values;
 
-            private FieldData(SerializationInfo info, StreamingContext context)
+            private FieldSerializedProperties(SerializationInfo info, StreamingContext context)
             {
-                type = Type.GetType(info.GetString("Type"), true);
+                type = (Type)info.GetValue("Type", typeof(Type));
                 values = (object[])info.GetValue("Values", typeof(object[]));
             }
 
@@ -87,10 +123,20 @@ namespace Brivelin.CyCore
 
             public object GetRealObject(StreamingContext context)
             {
-                object properties = FormatterServices.GetUninitializedObject(type);
-                FormatterServices.PopulateObjectMembers(properties, FormatterServices.GetSerializableMembers(type, context), values);
-                return properties;
+                object result = FormatterServices.GetUninitializedObject(type);
+                return FormatterServices.PopulateObjectMembers(result, FormatterServices.GetSerializableMembers(type), values);
             }
         }
+
+        public override void CopyValuesTo(CyDialogData destination)
+        {
+            BaseProperties target = destination as BaseProperties;
+            if (target != null && target != this)
+            {
+                target.ObjectName = ObjectName;
+            }
+        }
+
+
     }
 }

@@ -2,6 +2,7 @@
 using Brivelin.CyAEC.Elements;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
@@ -129,6 +130,12 @@ namespace Brivelin.CyCore
             get { return m_properties; }
         }
 
+        /// <summary>The document's view managers, found by id.</summary>
+        public ViewManContainer ViewManContainer
+        {
+            get { return new ViewManContainer(m_viewMans); }
+        }
+
         public void AddViewMan(ViewMan viewMan)
         {
             if (!m_viewMans.Contains(viewMan))
@@ -156,6 +163,19 @@ namespace Brivelin.CyCore
                 return null;
             }
             return m_documentGroup.BaseObjectList.FindByGuid(guid) ?? m_foilShell.BaseObjectList.FindByGuid(guid);
+        }
+
+        /// <summary>The foils of the document, all selected (or all but the views when withViews is false).</summary>
+        public FoilSelectionList GetFoilSelectionList(bool withViews)
+        {
+            var list = new FoilSelectionList();
+            foreach (IBaseObject baseObject in GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)))
+            {
+                var foil = baseObject as BFoil;
+                if (foil != null && (withViews || !(foil is BView)))
+                    list.Add(foil);
+            }
+            return list;
         }
 
         /// <summary>All model objects below the given one (depth first).</summary>
@@ -225,6 +245,18 @@ namespace Brivelin.CyCore
             finally
             {
                 DocUndoManager.CloseEntry();
+            }
+        }
+
+        /// <summary>Moves an object by the offset.</summary>
+        public void MoveObject(IBaseObject baseObject, Vector3 offset, bool withUndo)
+        {
+            var moved = baseObject as BaseObject;
+            if (moved != null)
+            {
+                moved.Transform(Matrix4.Translation(offset), withUndo);
+                Modified = true;
+                OnBaseObjectModified(moved, BaseObjectEventDescription.Set, null);
             }
         }
 

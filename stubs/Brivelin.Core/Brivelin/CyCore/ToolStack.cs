@@ -24,13 +24,31 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The top tool, or null.</summary>
+        /// <summary>Takes the active tool's cursor off the view (the stand-in's views draw no tool cursor).</summary>
+        public void ClearCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        /// <summary>Draws the active tool's cursor at its new place (the stand-in's views draw none).</summary>
+        public void ReplaceCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        public void DrawCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
+        public void DrawOldCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
+        {
+        }
+
         public Tool Peek()
         {
             return m_tools.Count == 0 ? null : m_tools[m_tools.Count - 1];
         }
 
-        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first.</summary>
-        public void Push(Tool tool, bool abortOthers)
+        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first. Returns true (the tool runs).</summary>
+        public bool Push(Tool tool, bool abortOthers)
         {
             if (abortOthers)
             {
@@ -44,6 +62,7 @@ namespace Brivelin.CyCore
             m_tools.Add(tool);
             tool.OnActivate();
             OnActiveToolChanged();
+            return true;
         }
 
         public void Push(Tool tool)
@@ -120,6 +139,30 @@ namespace Brivelin.CyCore
                     break;
                 case Tool.Result.CompleteNew:
                     tool.Restart();
+                    break;
+            }
+            return result;
+        }
+
+        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
+        public Tool.Result MouseUp(IViewMap viewMap)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            Tool.Result result = tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null);
+            switch (result)
+            {
+                case Tool.Result.Finished:
+                    tool.Finish(false);
+                    Pop();
+                    break;
+                case Tool.Result.Abort:
+                case Tool.Result.Error:
+                    tool.Finish(true);
+                    Pop();
                     break;
             }
             return result;

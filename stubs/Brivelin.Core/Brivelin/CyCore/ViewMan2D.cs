@@ -1,4 +1,9 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore.Hatchures;
@@ -9,17 +14,17 @@ using Brivelin.CyMath.Geo2D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
-    public class ViewMan2D : ViewMan
+    public class ViewMan2D : ViewManGeo, IEnumerable<IViewMap>
     {
+        private readonly List<IViewMap> m_viewMaps = new List<IViewMap>();
+
         public ViewMan2D(Document document) : base(document)
         {
         }
 
-        /// <summary>The view maps that show this view manager (the stand-in has at most one).</summary>
-        public System.Collections.IEnumerator GetEnumerator()
+        public IEnumerator<IViewMap> GetEnumerator()
         {
-            if (ViewMap != null)
-                yield return ViewMap;
+            return m_viewMaps.GetEnumerator();
         }
 
         protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
@@ -53,8 +58,33 @@ namespace Brivelin.CyCore
         public bool PrefersViewSpecific { get; set; }
 
         /// <summary>The drawing objects that represent each object of the model in this view.</summary>
-        public System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList> ObjectV2DDictionary { get; }
-            = new System.Collections.Generic.Dictionary<BaseObject, Brivelin.CyCore.V2D.V2DObjectList>();
+        /// <summary>The 2D objects of each base object, as the view inserted them (drawing them is the engine's work).</summary>
+        public BaseObjectV2DObjectListDictionary ObjectV2DDictionary { get; } = new BaseObjectV2DObjectListDictionary();
+
+        public IViewMap this[int index]
+        {
+            get { return m_viewMaps[index]; }
+        }
+
+        public void Add(IViewMap viewMap)
+        {
+            m_viewMaps.Add(viewMap);
+        }
+
+        /// <summary>A view manager of the same document, scale and visibilities, without view maps.</summary>
+        public override object Clone()
+        {
+            ViewMan2D clone = new ViewMan2D(Document) { Scale = Scale, RepresentationFlags = RepresentationFlags };
+            clone.ViewVisibilities.ExcludedFoils.AddRange(ViewVisibilities.ExcludedFoils);
+            clone.ViewVisibilities.ExcludedBaseObjectTypes.AddRange(ViewVisibilities.ExcludedBaseObjectTypes);
+            clone.ObjectV2DDictionary.AddRange(ObjectV2DDictionary);
+            return clone;
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
 
         /// <summary>The view's plane in the world: a plan view looks down the z axis, so the identity.</summary>
         public Matrix34 Transform { get; } = new Matrix34();
@@ -110,5 +140,28 @@ namespace Brivelin.CyCore
 
         /// <summary>How the view represents 3D objects.</summary>
         public RepresentationFlags RepresentationFlags { get; set; } = RepresentationFlags.Contour3DObjects;
+
+        /// <summary>The plane the view looks at (the XY plane for a plan).</summary>
+        public Plane ViewPlane { get; set; } = Plane.planeXY;
+
+        /// <summary>A point in the view's own coordinates in model coordinates.</summary>
+        public virtual Vector3 ViewManCtoWC(Vector3 point)
+        {
+            return new Vector3(point);
+        }
+
+        /// <summary>The 2D representations inserted into the view, with the objects they show.</summary>
+        public System.Collections.Generic.List<Tuple<BaseObject, V2DObject>> V2DObjects { get; } = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
+
+        public void InsertV2DObject(BaseObject baseObject, V2DObject v2dObject)
+        {
+            V2DObjects.Add(Tuple.Create(baseObject, v2dObject));
+        }
+
+        /// <summary>Takes out the 2D representations of the object.</summary>
+        public void RemoveV2DObjects(BaseObject baseObject)
+        {
+            V2DObjects.RemoveAll(entry => entry.Item1 == baseObject);
+        }
     }
 }

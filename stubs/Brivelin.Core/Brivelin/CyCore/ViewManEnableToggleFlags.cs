@@ -16,6 +16,8 @@ namespace Brivelin.CyCore
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,
+        OthersInViewPorts = 256,
+        NoElementDrawing = 512,
         Update = 256,
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,

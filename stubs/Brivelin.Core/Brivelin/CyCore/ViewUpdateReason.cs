@@ -16,6 +16,15 @@ namespace Brivelin.CyCore
         PointTransfered,
         LeftMouse,
         DrawBackground,
+        Update,
+        UpdateOnly,
+        CursorReplace,
+        CursorDraw,
+        CursorDrawOld,
+        ViewEraseAll,
+        ViewOpaqueAll,
+        Geometry,
+        Operation,
         MouseMove
     }
 }

@@ -17,6 +17,8 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Drawing;
 using Brivelin.CyUtil.Windows.Forms;
+using Point3 = Brivelin.CyMath.Vector3;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.StairConstruction
 {
@@ -53,7 +55,7 @@ namespace Brivelin.PlugIns.StairConstruction
         /// <param name="cursor">The cursor</param>
         /// <param name="exclusiveMode"> All ViewMans are disabled while tool is in use </param>
         /// <param name="cursorType">CursorType</param>
-        public StairTool(Document doc, BFoil foil, string undoText, Cursors.Cursor cursor, ExclusiveMode exclusiveMode, CursorType cursorType)
+        public StairTool(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, ExclusiveMode exclusiveMode, CursorType cursorType)
             : base(doc, foil, undoText, cursor, exclusiveMode, PolyType.Open)
         {
             // The registered stair defaults are used when present; otherwise a new set is created
@@ -282,7 +284,7 @@ namespace Brivelin.PlugIns.StairConstruction
                 // The shared defaults are cloned so that the polygon, input mode and computed step
                 // values written below stay with this stair and never leak into the tool's
                 // properties for the next stair.
-                BaseStairProperties baseStairProperties = (BaseStairProperties)((CyDialogData)this.properties).Clone();
+                BaseStairProperties baseStairProperties = (BaseStairProperties)this.properties.Clone();
 
                 // The polygon is copied because Poly.Points is cleared by every caller right after
                 // Execute returns.

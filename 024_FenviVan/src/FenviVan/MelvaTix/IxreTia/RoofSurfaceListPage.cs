@@ -1,10 +1,11 @@
 using System.Drawing;
 using System;
+using Brivelin.CyGUI.Base;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
-	public class RoofSurfaceListPage : System.Windows.Forms.UserControl
+	public class RoofSurfaceListPage : CyPageNode
 	{
 		public virtual Bitmap TreeImage { get; set; }
 

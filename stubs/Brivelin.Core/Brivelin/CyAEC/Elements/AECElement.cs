@@ -110,11 +110,7 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's properties objects.</summary>
 		protected BasePropertiesCollList objectProps = new BasePropertiesCollList();
 
-		public override BasePropertiesCollList Properties
-		{
-			get { return objectProps; }
-			set { objectProps = value; }
-		}
+
 
 		public virtual dynamic Transformation { get; set; }
 

@@ -4,7 +4,16 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Collections
 {
-	public class TypeList : List<Type>
-	{
-	}
+    /// <summary>A list of object types.</summary>
+    [Serializable]
+    public class TypeList : List<Type>
+    {
+        public TypeList()
+        {
+        }
+
+        public TypeList(IEnumerable<Type> source) : base(source)
+        {
+        }
+    }
 }

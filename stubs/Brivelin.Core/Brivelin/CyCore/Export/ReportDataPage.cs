@@ -4,7 +4,7 @@ using System.Drawing;
 namespace Brivelin.CyCore.Export
 {
 	/// <summary>The page that shows a report's settings in the export dialog.</summary>
-	public class ReportDataPage
+	public class ReportDataPage : Brivelin.CyGUI.Base.CyPageNode
 	{
 		public Image TreeImage { get; set; }
 

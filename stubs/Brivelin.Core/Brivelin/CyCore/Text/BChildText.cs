@@ -1,35 +1,54 @@
 // Stand-in for the program's missing core framework.
-using System.Runtime.Serialization;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyCore;
-using System;
 using System.Collections.Generic;
+using System;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Text
 {
-	public class BChildText : BaseObject
-	{
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
+    /// <summary>A text that belongs to another object (a label, a dimension's figure ...).</summary>
+    [Serializable]
+    public class BChildText : BaseObject
+    {
+        [NonSerialized] private BaseObject m_parentObject;
 
-		public BChildText()
-		{
-		}
+        public BChildText(Document document, BaseObject parent) : base(document)
+        {
+            m_parentObject = parent;
+        }
 
-		public BChildText(Document doc, BaseObject parentObject, IView view, TextProperties properties, bool boolean, Type type, int int32)
-		{
-		}
+        public BChildText(Document document, BaseObject parent, IView view, TextProperties properties, bool viewSpecific, Type objectType, int objectSubType)
+            : this(document, parent)
+        {
+        }
 
-		public BChildText(BChildText source)
-		{
-		}
+        public BChildText(BChildText source) : base(source)
+        {
+            m_parentObject = source.m_parentObject;
+        }
 
-		public BChildText(SerializationInfo a, StreamingContext b)
-		{
-		}
+        protected BChildText(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+        }
 
-		public virtual Guid objectGuid { get; set; }
-	}
+        /// <summary>The object the text belongs to.</summary>
+        public new BaseObject Parent
+        {
+            get { return m_parentObject; }
+            set { m_parentObject = value; }
+        }
+
+        public override bool IsViewSpecific
+        {
+            get { return true; }
+        }
+
+        public virtual string GetTypeName(TypeNameCase nameCase)
+        {
+        	return default(string);
+        }
+
+        public virtual Guid objectGuid { get; set; }
+    }
 }

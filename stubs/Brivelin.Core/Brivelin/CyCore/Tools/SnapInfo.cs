@@ -10,5 +10,11 @@ namespace Brivelin.CyCore.Tools
         {
             get { return Count > 0; }
         }
+
+        /// <summary>The view map the point was snapped in.</summary>
+        public IViewMap ViewMap { get; set; }
+
+        /// <summary>The point in the view manager's plane coordinates.</summary>
+        public Brivelin.CyMath.Vector2 Point2D { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using Cursor = Brivelin.CyCore.Cursors.Cursor;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -70,6 +71,8 @@ namespace Brivelin.CyCore.Tools
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
+            /// <summary>The last point a tool asks for has come in.</summary>
+            LastPoint,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -178,6 +181,23 @@ namespace Brivelin.CyCore.Tools
         public Cursor Cursor { get { return cursor; } set { cursor = value; } }
         public ExclusiveMode Exclusive { get; }
 
+        /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
+        public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
+        {
+            return true;
+        }
+
+        /// <summary>Called when the tool's properties dialog was closed.</summary>
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>The standard cross-hair cursor.</summary>
+        protected void CreateDefaultCursor(bool drawCrossWireAlways)
+        {
+            cursor = new Cursors.CursorStandard(this, Cursors.CursorStandard.CursorType.Standard) { DrawCrossWireAlways = drawCrossWireAlways };
+        }
+
         /// <summary>The points taken so far.</summary>
         public List<Vector3> Points
         {
@@ -264,6 +284,24 @@ namespace Brivelin.CyCore.Tools
                 return Result.Abort;
             }
             return Result.Continue;
+        }
+
+        /// <summary>A mouse button released in a view (the end of a click).</summary>
+        public virtual Result OnMouseUp(object sender, MouseEventArgs e, IViewMapGeo viewMap, ContextMenu contextMenu)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>Switches to the tool's next input mode (the TAB key).</summary>
+        public virtual void ToggleInputMode()
+        {
+        }
+
+        /// <summary>Shows the properties the tool builds with, for the user to change.</summary>
+        public virtual void Menu_PropertiesClick(object sender, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
+        {
+            foreach (BaseProperties properties in Properties)
+                e.Result = PropertiesDialog.Show(properties, undoText);
         }
 
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)

@@ -71,11 +71,6 @@ namespace Brivelin.CyCore.UndoRedo
             get { return m_redoEntries.Count; }
         }
 
-        public void OpenEntry(UndoType type, string text)
-        {
-            OpenEntry(type, text, null);
-        }
-
         /// <summary>Opens an entry; the last argument (whether the views are redrawn on closing) needs no work here.</summary>
         public void OpenEntry(UndoType type, string text, object tag, bool redraw)
         {
@@ -83,6 +78,11 @@ namespace Brivelin.CyCore.UndoRedo
         }
 
         /// <summary>Opens an entry; nested opens add to the outer one.</summary>
+        public void OpenEntry(UndoType type, string text)
+        {
+            OpenEntry(type, text, null);
+        }
+
         public void OpenEntry(UndoType type, string text, object tag)
         {
             if (m_openCount++ == 0)

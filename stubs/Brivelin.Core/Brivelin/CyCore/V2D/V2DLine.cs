@@ -1,16 +1,32 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyCore.V2D
 {
-	/// <summary>A line drawn in a 2D view.</summary>
-	public class V2DLine : V2DObject
-	{
-		public V2DLine(Line2 line)
-		{
-			Line = line;
-		}
+    /// <summary>A line of a 2D view.</summary>
+    public class V2DLine : V2DObject
+    {
+        public V2DLine(Line2 line, LineProperties lineProps)
+        {
+            Line = line;
+            LineProps = lineProps;
+        }
 
-		public Line2 Line { get; set; }
-	}
+        public V2DLine(Line2 line)
+            : this(line, new LineProperties())
+        {
+        }
+
+        public Line2 Line { get; set; }
+
+        public LineProperties LineProps { get; private set; }
+
+        public override void Transform(Matrix4 matrix)
+        {
+            Line.p1 = new Vector2(matrix.MultPoint(new Vector3(Line.p1)));
+            Line.p2 = new Vector2(matrix.MultPoint(new Vector3(Line.p2)));
+        }
+    }
 }

@@ -1,8 +1,26 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using Brivelin.CyMath;
+
 namespace Brivelin.CyCore.V2D
 {
-	/// <summary>A collection of 2D drawing objects (a copy of a list).</summary>
-	public class V2DObjectCollList : V2DObjectList
-	{
-	}
+    /// <summary>The 2D objects of a base object.</summary>
+    public class V2DObjectCollList : V2DObjectList
+    {
+        public V2DObjectCollList()
+        {
+        }
+
+        public V2DObjectCollList(IEnumerable<V2DObject> source)
+        {
+            AddRange(source);
+        }
+
+        /// <summary>A new list of the same objects.</summary>
+        public V2DObjectCollList Copy()
+        {
+            return new V2DObjectCollList(this);
+        }
+
+    }
 }

@@ -10,6 +10,9 @@ namespace Brivelin.CyCore.ViewVisibilities
     {
         public List<BFoil> ExcludedFoils { get; } = new List<BFoil>();
 
+        /// <summary>The object types hidden in the view.</summary>
+        public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
+
         /// <summary>Hides every foil of the document.</summary>
         /// <summary>Whether the sub type of the object is shown; the stand-in hides no sub types.</summary>
         public bool IsObjectSubTypeVisible(object baseObject, int subType)

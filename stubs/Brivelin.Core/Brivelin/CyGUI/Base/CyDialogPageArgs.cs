@@ -1,15 +1,24 @@
 // Stand-in for the program's missing core framework.
-using System;
 using System.Collections.Generic;
+using System;
+using System.Windows.Forms;
 
 namespace Brivelin.CyGUI.Base
 {
+	/// <summary>Where a page provider adds its pages: under ParentPageNode if set, else at the top of PageContainer.</summary>
 	public class CyDialogPageArgs : EventArgs
 	{
-		public virtual dynamic PageDialog { get; set; }
+		public CyDialogPageArgs(Form pageDialog, ICyDialogPageNode pageContainer, ICyDialogPageNode parentPageNode)
+		{
+			PageDialog = pageDialog;
+			PageContainer = pageContainer;
+			ParentPageNode = parentPageNode;
+		}
 
-		public virtual dynamic ParentPageNode { get; set; }
+		public dynamic PageDialog { get; private set; }
 
-		public virtual dynamic PageContainer { get; set; }
+		public ICyDialogPageNode PageContainer { get; private set; }
+
+		public ICyDialogPageNode ParentPageNode { get; private set; }
 	}
 }

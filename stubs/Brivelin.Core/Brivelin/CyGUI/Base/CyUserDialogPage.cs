@@ -6,13 +6,17 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
     /// <summary>A page of a properties dialog that shows and edits one data object.</summary>
-    public class CyUserDialogPage : UserControl
+    public class CyUserDialogPage : CyPageNode
     {
         /// <summary>The data the page shows and edits (dialog data, or an object's properties).</summary>
         public object Data { get; private set; }
 
         /// <summary>Set while the page moves data, so that the controls' events do not write back.</summary>
         protected bool updatingDialogData;
+        /// <summary>A page built with preInitialize set has only its size and title until it is shown.</summary>
+        protected bool preInitialized;
+        protected Size preInitSize;
+        protected string preInitText;
 
         public Image TreeImage { get; set; }
 
@@ -56,6 +60,12 @@ namespace Brivelin.CyGUI.Base
         protected void OnDialogPageChanged(object sender, CyDialogChangeEventArgs e)
         {
             DialogPageChanged?.Invoke(sender, e);
+        }
+
+        /// <summary>A control of the page changed the data.</summary>
+        protected void OnDialogPageChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
         }
 
         protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)

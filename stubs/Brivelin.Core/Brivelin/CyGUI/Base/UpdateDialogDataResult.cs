@@ -23,6 +23,13 @@ namespace Brivelin.CyGUI.Base
 		Failed = Failure,
 		GetDataErrorOccurred,
 		ValidationSuccess,
-		ValidationFailed
+		ValidationFailed,
+		NoChanges,
+		DataChanged,
+		DialogRefreshed,
+		Error,
+		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
+		AllowNext = 1024,
+		AllowBack = 2048
 	}
 }

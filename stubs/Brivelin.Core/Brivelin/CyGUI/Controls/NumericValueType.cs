@@ -10,6 +10,7 @@ namespace Brivelin.CyGUI.Controls
 		Length,
 		Millimeter,
 		DistanceOrLength = Length,
-		Positive
+		Positive,
+		Integer
 	}
 }

@@ -9,6 +9,8 @@ namespace Brivelin.CyGUI.Drawing
 		Empty,
 		None = Empty,
 		Solid,
-		Hatch
+		Hatch,
+		/// <summary>The hatch under the name the DXF import uses.</summary>
+		Hatched = Hatch
 	}
 }

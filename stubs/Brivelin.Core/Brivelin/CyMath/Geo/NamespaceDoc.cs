@@ -2,7 +2,7 @@
 namespace Brivelin.CyMath.Geo
 {
 	/// <summary>
-	/// Marks a namespace that files import without naming one of its types.
+	/// Marks a namespace of the core that files import without naming one of its types.
 	/// </summary>
 	internal static class NamespaceDoc
 	{

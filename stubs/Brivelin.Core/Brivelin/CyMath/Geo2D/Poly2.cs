@@ -69,6 +69,23 @@ namespace Brivelin.CyMath.Geo2D
 			closed = poly.Closed;
 		}
 
+		public void CopyValuesFrom(Poly2 source)
+		{
+			points = new Vector2List();
+			foreach (Vector2 p in source.points)
+				points.Add(new Vector2(p));
+			closed = source.closed;
+		}
+
+		public void Scale(double sx, double sy)
+		{
+			foreach (Vector2 p in points)
+			{
+				p.x *= sx;
+				p.y *= sy;
+			}
+		}
+
 		public Vector2List Points
 		{
 			get { return points; }
@@ -276,19 +293,11 @@ namespace Brivelin.CyMath.Geo2D
 		{
 		}
 
-		public virtual void Scale(double scaleFactor, double scaleFactor2)
-		{
-		}
-
 		public virtual void RemoveDuplicates()
 		{
 		}
 
 		public virtual void RemoveUnnecessaryPoints()
-		{
-		}
-
-		public virtual void CopyValuesFrom(Poly2 poly2)
 		{
 		}
 

@@ -31,6 +31,7 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		public Poly2List Contours { get { return contours; } }
+		public int ContourCount { get { return contours.Count; } }
 
 		public Poly2Ex(Poly2 roofPolygon)
 		{

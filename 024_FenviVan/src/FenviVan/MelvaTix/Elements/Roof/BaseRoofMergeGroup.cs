@@ -25,6 +25,7 @@ using Brivelin.CyAEC.User_Controls;
 using Brivelin.CyAEC.Design_Template;
 using Brivelin.CyGUI.LayoutManager;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
 using System.Linq;
 using FenviVan.MelvaTix;
 using FenviVan.MelvaTix.Elements.Beams;
