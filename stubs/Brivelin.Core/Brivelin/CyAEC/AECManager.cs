@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 
@@ -79,5 +80,24 @@ namespace Brivelin.CyAEC
             }
             return parent as BStory;
         }
-    }
+
+		public static int wallDrawingPriority { get; set; }
+
+		public static bool DisableClipping()
+		{
+			return default(bool);
+		}
+
+		public static void EnableClipping()
+		{
+		}
+
+		public static void UpdateOneWall(BaseWall wall, bool boolean)
+		{
+		}
+
+		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
+		{
+		}
+	}
 }

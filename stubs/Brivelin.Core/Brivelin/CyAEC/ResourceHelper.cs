@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
 using System.Resources;
 
 namespace Brivelin.CyAEC

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
@@ -58,5 +59,12 @@ namespace Brivelin.CyAEC
         {
             return eventArgs.ConfigCategory != null && eventArgs.ConfigCategory.Configuration.PersistChanges();
         }
+
+        /// <summary>Whether roofs are drawn with their replacement drawing in plan.</summary>
+        public bool RoofUseReplacementDraw { get; set; }
+
+        public Brivelin.CyGUI.Drawing.LineProperties RoofSurfaceLineProps { get; set; }
+
+        public Brivelin.CyCore.Hatchures.HatchFillProperties RoofSurfaceFillProps { get; set; }
     }
 }

@@ -429,5 +429,10 @@ namespace Brivelin.CyCore
                 MDIParent.EnableRedoButton(enabled);
             }
         }
-    }
+
+		public static dynamic GetRegisteredBaseObjectName(Type type)
+		{
+			return null;
+		}
+	}
 }

@@ -13,5 +13,11 @@ namespace Brivelin.CyCore
         }
 
         public IList Data { get; private set; }
+
+        /// <summary>The applied data under the name the roof library reads it by.</summary>
+        public IList DataObjects
+        {
+            get { return Data; }
+        }
     }
 }

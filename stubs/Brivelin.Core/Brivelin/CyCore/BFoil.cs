@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -52,6 +53,14 @@ namespace Brivelin.CyCore
             set { m_isVisible = value; }
         }
 
+
+		public virtual void RemoveBaseObject(AECElement child)
+		{
+		}
+
+		public virtual void AddBaseObject(AECElement child)
+		{
+		}
         /// <summary>The foil's name, under the name the document tree sorts by.</summary>
         public string NameExtended
         {

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Runtime.Serialization;
@@ -162,6 +163,13 @@ namespace Brivelin.CyCore
             set { m_parent = value; }
         }
 
+        /// <summary>Takes <paramref name="child"/> out of this object's children.</summary>
+        public virtual void RemoveChildElement(IBaseObject child, bool createUndo)
+        {
+            if (child != null && child.Parent == this)
+                child.Parent = null;
+        }
+
         /// <summary>Whether the object belongs to one view only, not to the model.</summary>
         public virtual bool IsViewSpecific { get; set; }
 
@@ -315,5 +323,6 @@ namespace Brivelin.CyCore
         {
             return m_name ?? GetType().Name;
         }
-    }
+
+	}
 }

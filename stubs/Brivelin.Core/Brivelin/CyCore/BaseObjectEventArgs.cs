@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
+using System.Collections.Generic;
 using System;
 
 namespace Brivelin.CyCore
@@ -18,5 +20,8 @@ namespace Brivelin.CyCore
         public BaseObjectEventDescription Description { get; private set; }
 
         public object Data { get; private set; }
+
+        /// <summary>Whether the change comes from another object that this one follows.</summary>
+        public bool Reactive { get; set; }
     }
 }

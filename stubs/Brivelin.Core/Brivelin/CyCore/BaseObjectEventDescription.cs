@@ -8,6 +8,25 @@ namespace Brivelin.CyCore
         Set,
         Delete,
         RemoveFromBatch,
-        UndoRemoveFromBatch
+        UndoRemoveFromBatch,
+        NULL,
+        CHANGE,
+        Applied,
+        Modified,
+        Removed,
+        GeometricModified,
+        GeometricHoleModified,
+        ContentModified,
+        AttributeModified,
+        ReferenceInserted,
+        ReferenceRemoved,
+        ClipZoneChanged,
+        SubJointChanged,
+        DetailsChanged,
+        Moved,
+        MovedHandleOnly,
+        eDialog,
+        eUpdate,
+        eChangedObject
     }
 }

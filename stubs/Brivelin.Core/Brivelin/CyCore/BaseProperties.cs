@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -135,6 +136,7 @@ namespace Brivelin.CyCore
                 target.ObjectName = ObjectName;
             }
         }
+
 
     }
 }

@@ -18,6 +18,18 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>The registered properties of the type and sub type that are of <paramref name="propertiesType"/>, or null.</summary>
+        public BaseProperties FindBaseProperties(Type objectType, int subType, Type propertiesType)
+        {
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType && propertiesType.IsInstanceOfType(properties))
+                    return properties;
+            }
+            return null;
+        }
+
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -322,7 +323,6 @@ namespace Brivelin.CyCore
             }
         }
 
-        /// <summary>Removes an object from its container, recorded for undo unless the mode says otherwise.</summary>
         public void Remove(IBaseObject baseObject, UndoMode undoMode)
         {
             IBaseObject parent = baseObject.Parent;
@@ -762,5 +762,20 @@ namespace Brivelin.CyCore
         {
             return Name ?? string.Empty;
         }
-    }
+
+
+
+		public virtual bool DisableAllViewMans(object uPDATE_UNDO)
+		{
+			return default(bool);
+		}
+
+		public virtual void ViewManRemove(AECElement child, bool boolean)
+		{
+		}
+
+		public virtual void ViewManInsert(AECElement child, bool boolean)
+		{
+		}
+	}
 }

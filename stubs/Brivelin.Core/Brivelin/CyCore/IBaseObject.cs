@@ -10,6 +10,7 @@ namespace Brivelin.CyCore
         string Name { get; set; }
         Document Document { get; set; }
         IBaseObject Parent { get; set; }
+        void RemoveChildElement(IBaseObject child, bool createUndo);
         BaseObjectList BaseObjectList { get; }
 
         /// <summary>The order in which views draw the object (higher on top).</summary>

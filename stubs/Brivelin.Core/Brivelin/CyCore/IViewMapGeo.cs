@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
 namespace Brivelin.CyCore
 {
     /// <summary>A view map of the model's geometry (plan or 3D).</summary>

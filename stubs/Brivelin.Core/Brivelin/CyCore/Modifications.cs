@@ -19,5 +19,21 @@ namespace Brivelin.CyCore
         RotateZAxis = 256,
         Priority = 512,
         Copy = 1024,
+        onObjectAdd = 2048,
+        TRANSLATION = 4096,
+        PIVOT = 8192,
+        VERTEX = 16384,
+        INTERNAL = 32768,
+        INTERNAL_GUID = 65536,
+        FIXED = 131072,
+        ModDelete = 262144,
+        Select = 524288,
+        EnabledVisibility = 1048576,
+        Reference = 2097152,
+        Protect = 4194304,
+        eMove = 8388608,
+        eRotate = 16777216,
+        eMirror = 33554432,
+        eReshape = 67108864
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Collections.Generic;
 namespace Brivelin.CyCore
 {
     /// <summary>What a view's tool tip tells of the object under the pointer.</summary>

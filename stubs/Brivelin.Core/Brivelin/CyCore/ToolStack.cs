@@ -176,5 +176,10 @@ namespace Brivelin.CyCore
                 handler(this, EventArgs.Empty);
             }
         }
-    }
+
+		public virtual void Push(object tool, bool boolean)
+		{
+		}
+
+	}
 }

@@ -10,5 +10,14 @@ namespace Brivelin.CyCore
         Singular,
         Plural,
         Genitive,
+        none,
+        firstUpper,
+        lowerAll,
+        upperAll,
+        Multi,
+        LOWER_FORMAT,
+        SingularWithoutAddition,
+        SingularWithAddition,
+        PluralWithAddition,
     }
 }

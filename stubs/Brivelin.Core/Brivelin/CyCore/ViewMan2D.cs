@@ -5,8 +5,12 @@ using System.Collections.Generic;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyMath.Geo2D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
@@ -18,6 +22,11 @@ namespace Brivelin.CyCore
         {
         }
 
+        public IEnumerator<IViewMap> GetEnumerator()
+        {
+            return m_viewMaps.GetEnumerator();
+        }
+
         protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
         {
             return new ViewMap2D(view, this);
@@ -26,6 +35,25 @@ namespace Brivelin.CyCore
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
 
+		public virtual void InsertPoly3Ex(AECRoofSurface baseRoofSurface, Poly3Ex poly3Ex, LineProperties lineProps, HatchFillProperties fillProps, object value)
+		{
+		}
+
+		public virtual void InsertLineSegment(AECElement baseBeamArea, Vector3 vector3, Vector3 vector32, LineProperties prop, object value)
+		{
+		}
+
+		public virtual void InsertPoly3Ex(BaseDormer baseDormerShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic tRANSPARENT)
+		{
+		}
+
+		public virtual void InsertPoly3Ex(AECElement baseBeamArea, Poly3Ex outlinePoly, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic dynamic)
+		{
+		}
+
+		public virtual void InsertPoly3Ex(BaseRoof baseRoofShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic eAll)
+		{
+		}
         /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
         public bool PrefersViewSpecific { get; set; }
 
@@ -51,11 +79,6 @@ namespace Brivelin.CyCore
             clone.ViewVisibilities.ExcludedBaseObjectTypes.AddRange(ViewVisibilities.ExcludedBaseObjectTypes);
             clone.ObjectV2DDictionary.AddRange(ObjectV2DDictionary);
             return clone;
-        }
-
-        public IEnumerator<IViewMap> GetEnumerator()
-        {
-            return m_viewMaps.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

@@ -18,5 +18,10 @@ namespace Brivelin.CyCore
         AllowInvalidateViews = 128,
         OthersInViewPorts = 256,
         NoElementDrawing = 512,
+        Update = 256,
+        UPDATE_UNDO = 512,
+        OnlyCAD2DSwitching = 1024,
+        eExcludeBarScaled = 2048,
+        eExcludeView3D = 4096
     }
 }

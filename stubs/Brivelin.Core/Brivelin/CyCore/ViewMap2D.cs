@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Brivelin.CyCore.Tools;

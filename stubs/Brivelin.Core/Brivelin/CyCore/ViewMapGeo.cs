@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System.Drawing;
+using Brivelin.CyMath;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -57,6 +59,16 @@ namespace Brivelin.CyCore
         {
             Origin = new System.Drawing.Point(20, 300);
             UpdateView();
+        }
+
+        public virtual Ray GetViewRay(Vector3 p1)
+        {
+            return default(Ray);
+        }
+
+        public virtual Ray GetViewRay(Point dp1)
+        {
+            return default(Ray);
         }
     }
 }

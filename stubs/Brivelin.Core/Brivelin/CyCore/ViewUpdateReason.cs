@@ -25,5 +25,6 @@ namespace Brivelin.CyCore
         ViewOpaqueAll,
         Geometry,
         Operation,
+        MouseMove
     }
 }

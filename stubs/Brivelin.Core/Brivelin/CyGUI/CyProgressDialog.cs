@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -71,5 +72,6 @@ namespace Brivelin.CyGUI
 		{
 			cancelButton.Visible = true;
 		}
+
 	}
 }

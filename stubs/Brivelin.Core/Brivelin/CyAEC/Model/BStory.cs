@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Elements;
 using System;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
@@ -63,6 +64,18 @@ namespace Brivelin.CyAEC.Model
         public StoryProperties Props
         {
             get { return m_props; }
+        }
+
+        /// <summary>The outline of the story's walls seen from the top; tracing it needs the CAD engine, so the stand-in has none.</summary>
+        public Brivelin.CyMath.Collections.Poly2List GetOutlineContours()
+        {
+            return new Brivelin.CyMath.Collections.Poly2List();
+        }
+
+        /// <summary>The name that dialogs and lists show for the story.</summary>
+        public string DialogTitle
+        {
+            get { return Name; }
         }
 
         public override string Name
@@ -160,5 +173,9 @@ namespace Brivelin.CyAEC.Model
             }
             set { m_currentFoilGuid = value != null ? value.ObjectGuid : Guid.Empty; }
         }
-    }
+
+		public virtual void AddRoof(BaseRoof newRoof)
+		{
+		}
+	}
 }

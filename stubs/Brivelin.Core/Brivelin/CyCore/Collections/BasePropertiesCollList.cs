@@ -45,5 +45,6 @@ namespace Brivelin.CyCore.Collections
         {
             return new Brivelin.CyGUI.Base.CyListDialog(Brivelin.CyGUI.Base.DialogCreateFlags.OkButton | Brivelin.CyGUI.Base.DialogCreateFlags.CancelButton).ShowDialog(owner, this);
         }
+
     }
 }

@@ -1,13 +1,48 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyRoof;
+using Brivelin.CyMath.Geo2D;
+using System.Runtime.Serialization;
+using Brivelin.CyGUI.Base;
+using System;
 using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Export
 {
     /// <summary>The data of a report: a title, column headers and rows of values.</summary>
-    public class ReportData
+    public class ReportData : CyDialogData
     {
         public string Title { get; set; }
+
+        /// <summary>The file that the report is exported to.</summary>
+        public string FileName { get; set; }
         public List<string> Columns { get; } = new List<string>();
         public List<string[]> Rows { get; } = new List<string[]>();
+
+        public override void CopyValuesTo(CyDialogData destination)
+        {
+        }
+
+        public override object Clone()
+        {
+            return default(object);
+        }
+
+        public virtual bool AddDialogPages(CyDialogPageArgs args)
+        {
+            return default(bool);
+        }
+
+        public ReportData()
+        {
+        }
+
+        public ReportData(SerializationInfo info, StreamingContext context)
+        {
+        }
+
+        public static Poly2 GetRoofSurface2DWithoutDormer(CyRoofSurface roofSurface)
+        {
+            return default(Poly2);
+        }
     }
 }

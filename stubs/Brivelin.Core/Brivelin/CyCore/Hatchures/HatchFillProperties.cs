@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -59,5 +60,11 @@ namespace Brivelin.CyCore.Hatchures
         {
             return new HatchFillProperties(this);
         }
+
+        public virtual FillStyle FillStyle { get; set; }
+
+        public virtual Color FillColor { get; set; }
+
+        public static dynamic Default { get; set; }
     }
 }

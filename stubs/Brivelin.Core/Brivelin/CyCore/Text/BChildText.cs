@@ -1,4 +1,7 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -13,6 +16,11 @@ namespace Brivelin.CyCore.Text
         public BChildText(Document document, BaseObject parent) : base(document)
         {
             m_parentObject = parent;
+        }
+
+        public BChildText(Document document, BaseObject parent, IView view, TextProperties properties, bool viewSpecific, Type objectType, int objectSubType)
+            : this(document, parent)
+        {
         }
 
         public BChildText(BChildText source) : base(source)
@@ -35,5 +43,12 @@ namespace Brivelin.CyCore.Text
         {
             get { return true; }
         }
+
+        public virtual string GetTypeName(TypeNameCase nameCase)
+        {
+        	return default(string);
+        }
+
+        public virtual Guid objectGuid { get; set; }
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyCore;
+using System.Collections.Generic;
 using System;
 using Brivelin.CyGUI.Base;
 

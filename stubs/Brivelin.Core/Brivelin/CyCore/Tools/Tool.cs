@@ -152,6 +152,7 @@ namespace Brivelin.CyCore.Tools
         {
             None = 0,
             AcceptsLocalSelections = 1,
+            ContinousUsage = 2,
         }
 
         /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
@@ -360,6 +361,9 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
+		public Tool()
+		{
+		}
         /// <summary>The tool is taken off the stack with the given result.</summary>
         public virtual void OnDeactivate(Result result)
         {

@@ -10,5 +10,8 @@ namespace Brivelin.CyCore.Tools
             : base(doc, foil, undoText)
         {
         }
+
+        /// <summary>How far the objects are moved.</summary>
+        public virtual Vector3 Translation { get; set; }
     }
 }

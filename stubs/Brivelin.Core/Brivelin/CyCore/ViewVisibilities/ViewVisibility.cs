@@ -14,6 +14,12 @@ namespace Brivelin.CyCore.ViewVisibilities
         public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
 
         /// <summary>Hides every foil of the document.</summary>
+        /// <summary>Whether the sub type of the object is shown; the stand-in hides no sub types.</summary>
+        public bool IsObjectSubTypeVisible(object baseObject, int subType)
+        {
+            return true;
+        }
+
         public void SetNoFoilsVisible(Document document)
         {
             ExcludedFoils.Clear();

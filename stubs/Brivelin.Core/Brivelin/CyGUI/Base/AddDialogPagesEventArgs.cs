@@ -6,6 +6,14 @@ namespace Brivelin.CyGUI.Base
     /// <summary>Raised while a properties dialog collects its pages: handlers add theirs.</summary>
     public class AddDialogPagesEventArgs : EventArgs
     {
+        /// <summary>The pages are asked for through a page provider's arguments.</summary>
+        public AddDialogPagesEventArgs(CyDialogPageArgs pageArgs)
+        {
+            PageArgs = pageArgs;
+        }
+
+        public CyDialogPageArgs PageArgs { get; private set; }
+
         public AddDialogPagesEventArgs(CyPageDialog pageDialog)
             : this(pageDialog, null)
         {

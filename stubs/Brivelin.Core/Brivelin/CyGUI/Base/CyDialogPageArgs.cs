@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
 
@@ -14,7 +15,7 @@ namespace Brivelin.CyGUI.Base
 			ParentPageNode = parentPageNode;
 		}
 
-		public Form PageDialog { get; private set; }
+		public dynamic PageDialog { get; private set; }
 
 		public ICyDialogPageNode PageContainer { get; private set; }
 

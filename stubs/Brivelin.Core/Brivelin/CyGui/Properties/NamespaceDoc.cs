@@ -8,3 +8,14 @@ namespace Brivelin.CyGui.Properties
 	{
 	}
 }
+
+namespace Brivelin.CyGUI.Properties
+{
+	/// <summary>
+	/// The same namespace as the roof library spells it (a path of its own would clash with the one above
+	/// where file names are compared without case).
+	/// </summary>
+	internal static class NamespaceDoc
+	{
+	}
+}

@@ -39,5 +39,11 @@ namespace Brivelin.CyMath.Collections
 					box.Add(point);
 			return box;
 		}
+
+		public virtual dynamic Contours { get; set; }
+
+		public virtual void RemoveUnnecessaryPoints()
+		{
+		}
 	}
 }

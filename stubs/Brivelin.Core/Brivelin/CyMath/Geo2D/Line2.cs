@@ -57,6 +57,16 @@ namespace Brivelin.CyMath.Geo2D
 
 		public double Length { get { return p1.GetDistanceTo(p2); } }
 
+		/// <summary>The distance of <paramref name="p"/> from the segment.</summary>
+		public double GetDistanceTo(Vector2 p)
+		{
+			double dx = p2.x - p1.x, dy = p2.y - p1.y;
+			double lengthSquared = dx * dx + dy * dy;
+			double t = lengthSquared > 0.0 ? ((p.x - p1.x) * dx + (p.y - p1.y) * dy) / lengthSquared : 0.0;
+			t = Math.Max(0.0, Math.Min(1.0, t));
+			return p.GetDistanceTo(new Vector2(p1.x + t * dx, p1.y + t * dy));
+		}
+
 		public Vector2 Direction { get { return (p2 - p1).Normalize(); } }
 
 		public object Clone() { return new Line2(this); }
@@ -121,6 +131,16 @@ namespace Brivelin.CyMath.Geo2D
 			point.x = hit.x;
 			point.y = hit.y;
 			return IntersectLineResult.Intersection;
+		}
+
+		public virtual Vector2 GetDirection(bool boolean)
+		{
+			return default(Vector2);
+		}
+
+		public virtual bool IsParallelTo(Line2 axLine)
+		{
+			return default(bool);
 		}
 	}
 }

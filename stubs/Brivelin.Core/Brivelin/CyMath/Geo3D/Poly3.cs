@@ -368,5 +368,30 @@ namespace Brivelin.CyMath.Geo3D
 			poly.AddPoint(0, height, 0);
 			return poly;
 		}
+
+		public virtual void Transform(Matrix4 matrix)
+		{
+		}
+
+		public virtual void RemoveDuplicates()
+		{
+		}
+
+		public virtual Poly2 Flatten(Util.AxisType z)
+		{
+			return default(Poly2);
+		}
+
+		public virtual bool IsPointInside(Vector3 point)
+		{
+			return default(bool);
+		}
+
+		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)
+		{
+			return default(bool);
+		}
+
+		public virtual Util.WindingRule Winding { get; set; }
 	}
 }

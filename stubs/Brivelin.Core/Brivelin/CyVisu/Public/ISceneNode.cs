@@ -25,6 +25,9 @@ namespace Brivelin.CyVisu.Public
 		bool Selectable { get; set; }
 		IMaterial Material { get; set; }
 		bool IsTransparent { get; set; }
+		bool Transparent { get; set; }
+		bool LockDispose { get; set; }
+		Guid GUID { get; set; }
 		bool IsHighlighted { get; set; }
 		bool IsCustomized { get; set; }
 		bool HasGhost { get; }

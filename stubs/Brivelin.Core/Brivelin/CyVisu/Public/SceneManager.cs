@@ -50,6 +50,8 @@ namespace Brivelin.CyVisu.Public
 			return renderer;
 		}
 
+		public static bool IsInitialized { get; private set; }
+
 		public static IGeometryNode CreateGeometryNode() { return new GeometryNode(); }
 
 		public static IGroupNode CreateGroupNode() { return new GroupNode(); }

@@ -71,6 +71,14 @@ namespace Brivelin.CyVisu.SceneGraph
 		public bool Visible { get; set; }
 		public bool IsSelected { get; set; }
 		public bool IsTransparent { get; set; }
+
+		public bool Transparent { get { return IsTransparent; } set { IsTransparent = value; } }
+
+		/// <summary>Keeps the node's resources when its owner is disposed.</summary>
+		public bool LockDispose { get; set; }
+
+		public Guid GUID { get; set; }
+
 		public bool IsHighlighted { get; set; }
 		public bool IsCustomized { get; set; }
 		public Vector3 GhostOffset { get; set; }

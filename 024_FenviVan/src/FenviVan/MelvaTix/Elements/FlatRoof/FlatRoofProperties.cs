@@ -5,7 +5,6 @@ using Brivelin.CyUtil;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Geo2D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil.Configuration;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
@@ -13,6 +12,7 @@ using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Renovation;
 using Brivelin.CyRoof;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyCore;
 namespace FenviVan.MelvaTix.Elements.FlatRoof {
 	/// <summary>
 	/// Defines the properties of a flat roof object.

@@ -690,7 +690,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
                     return false;
                 }
                 // An undo entry for the whole roof shape is recorded before the roof is changed.
-                TreeUndoEntry entry1 = new TreeUndoEntry(this.Document, UndoManager.UndoType.TRANSFORMATION, ResourceHelper.GetString("strInsertDormer"));
+                TreeUndoEntry entry1 = new TreeUndoEntry(this.Document, UndoManager.UndoType.TRANSFORMATION, FenviVan.MelvaTix.ResourceHelper.GetString("strInsertDormer"));
                 entry1.AddUndoElement(shape1);
                 entry1.CloseEntry();
                 this.ParentSection = section1;
