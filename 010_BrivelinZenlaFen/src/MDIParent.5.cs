@@ -741,9 +741,9 @@ namespace Brivelin.ZenlaFen
                 popupMenuTool.SharedProps.DisplayStyle = ToolDisplayStyle.TextOnlyAlways;
 
             utmMDIParentManagerBasis.Tools.Add(popupMenuTool);
-            // The menu is always placed on the plug-in toolbar first; ribbon placement is optional
-            // and additional.
-            _plugInBar.Tools.AddTool(popupMenuTool.Key); // Tool wird immer (und erstmal auch nur) auf der PlugIn-Toolbar angelegt
+            // The menu is always placed on the plug-in menu bar first (where PlugInMenubarRemoveMenu
+            // and the click dispatch look for it); ribbon placement is optional and additional.
+            _plugInMenuBar.Tools.AddTool(popupMenuTool.Key);
 
             var newMenuData = new MenuData(menuID, menuText, popupMenuTool);
             m_MenuAllData.Add(newMenuData);
