@@ -15,6 +15,14 @@ namespace Brivelin.CyNcStruct
 
 		public virtual dynamic Typ { get; set; }
 
+		/// <summary>Hangs the bough under this node; returns it.</summary>
+		public virtual NcBough InsertBough(NcBough bough)
+		{
+			if (bough != null)
+				Clients.Add(bough);
+			return bough;
+		}
+
 		public virtual dynamic Matrix { get; set; }
 
 		public virtual void TransformCoordinates(bool boolean, object value)

@@ -10,7 +10,8 @@ namespace Brivelin.CyNcStruct
 		{
 		}
 
-		public virtual dynamic Root { get; set; }
+		/// <summary>The node the tree's boughs (its timber parts) hang from.</summary>
+		public virtual dynamic Root { get; set; } = new NcNode(null);
 
 		public virtual SolidObjCollection CreateSolids(object value)
 		{

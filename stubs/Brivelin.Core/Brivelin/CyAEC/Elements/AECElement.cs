@@ -33,9 +33,12 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Adds the element to this element's children; returns its index.</summary>
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
-			return default(int);
+			BaseObjectList.Add(childElement);
+			childElement.Parent = this;
+			return BaseObjectList.Count - 1;
 		}
 
 		public virtual void Insert2DRep(ViewMan2D viewMan)

@@ -100,7 +100,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
-			return default(int);
+			return base.AddChildElement(childElement, undoRedo);
 		}
 
 		public virtual void Insert2DRep(ViewMan2D viewMan)

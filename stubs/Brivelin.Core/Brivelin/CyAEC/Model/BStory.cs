@@ -97,11 +97,14 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The story's place in its building while it is taken out; -1 for none.</summary>
         public int ReInsertIndex { get; set; } = -1;
 
-        /// <summary>The foil the story is batched into; the stand-in batches none.</summary>
+        /// <summary>The foil the story is batched into; null while it is not batched.</summary>
         public BFoil Foil
         {
-            get { return null; }
+            get { return m_batchFoil; }
+            set { m_batchFoil = value; }
         }
+
+        private BFoil m_batchFoil;
 
         public System.Windows.Forms.DialogResult ShowDialog()
         {

@@ -95,6 +95,12 @@ namespace Brivelin.CyMath.Geo3D
 			p2 = p;
 		}
 
+		public void Transform(Matrix4 m)
+		{
+			p1.Transform(m);
+			p2.Transform(m);
+		}
+
 		public void Transform(Matrix34 m)
 		{
 			p1.Transform(m);

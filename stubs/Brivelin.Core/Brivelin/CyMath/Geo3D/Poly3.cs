@@ -371,15 +371,21 @@ namespace Brivelin.CyMath.Geo3D
 
 		public virtual void Transform(Matrix4 matrix)
 		{
+			foreach (Vector3 p in points)
+				p.Transform(matrix);
 		}
 
 		public virtual void RemoveDuplicates()
 		{
 		}
 
+		/// <summary>The polygon projected along the axis (for Z: its x and y).</summary>
 		public virtual Poly2 Flatten(Util.AxisType z)
 		{
-			return default(Poly2);
+			Poly2 poly = new Poly2();
+			foreach (Vector3 p in points)
+				poly.Points.Add(z == Util.AxisType.X ? new Vector2(p.y, p.z) : z == Util.AxisType.Y ? new Vector2(p.x, p.z) : new Vector2(p.x, p.y));
+			return poly;
 		}
 
 		public virtual bool IsPointInside(Vector3 point)
@@ -392,6 +398,16 @@ namespace Brivelin.CyMath.Geo3D
 			return default(bool);
 		}
 
-		public virtual Util.WindingRule Winding { get; set; }
+		/// <summary>The turning sense in plan; setting it reverses the points where they turn the other way.</summary>
+		public virtual Util.WindingRule Winding
+		{
+			get { return Flatten(Util.AxisType.Z).Winding; }
+			set
+			{
+				bool ccw = value == Util.WindingRule.Positive || value == Util.WindingRule.CCW || value == Util.WindingRule.CounterClockwise;
+				if (ccw != (Winding == Util.WindingRule.Positive))
+					points.Reverse();
+			}
+		}
 	}
 }

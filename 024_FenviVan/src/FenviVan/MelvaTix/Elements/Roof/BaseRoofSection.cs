@@ -65,6 +65,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public BaseRoofSection(Document document, RoofSectionProperties prop)
 		{
+			SectionProperties = prop;
 		}
 	}
 }

@@ -112,11 +112,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic ShowDialog(IWin32Window mDIWindow)
-		{
-			return null;
-		}
-
 		public virtual Poly2List RoofList2DFromRoofSideFace { get; set; }
 
 		public virtual bool IsInvisibleByMutator()
@@ -214,9 +209,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		// The roof engine generates the timber of the roof style; its stand-in generates none: an empty tree.
 		public virtual NcTree CreateTree()
 		{
-			return default(NcTree);
+			return new NcTree();
 		}
 
 		public virtual void InitRoofSolids()

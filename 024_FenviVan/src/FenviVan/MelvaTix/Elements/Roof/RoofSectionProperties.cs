@@ -14,6 +14,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public RoofSectionProperties(Type type, Line3 edge, int int32, Section secData)
 		{
+			Data = new Section { ReferenceEdge = new Line3(edge) };
 		}
 
 		public virtual dynamic Data { get; set; }

@@ -23,7 +23,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<RoofSection> RoofSections { get; set; }
 
-		public virtual Section DefaultSection { get; set; }
+		public virtual Section DefaultSection { get; set; } = new Section();
 
 		public virtual void InitSectionData()
 		{
