@@ -16,22 +16,19 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.DalbeNia.Tests
 {
+    using Brivelin.ZenlaFen.Tests;
+
+    [Collection("Program")]
     public class DocumentTreeTests : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "DocumentTreeTests" + Guid.NewGuid().ToString("N"));
-        private readonly TestHost _host = new TestHost();
+        private readonly ProgramFixture _program;
         private readonly DocumentViewer _viewer;
         private readonly UltraTree _tree;
 
-        public DocumentTreeTests()
+        public DocumentTreeTests(ProgramFixture program)
         {
-            Directory.CreateDirectory(_folder);
-            GlobalConfig.UserDataPath = _folder;
-            Application.Initialize();
-            Application.MDIParent = _host;
-            _viewer = new DocumentViewer { Dock = DockStyle.Fill };
-            _host.Controls.Add(_viewer);
-            _host.Show();
+            _program = program;
+            _viewer = (DocumentViewer)ProgramFixture.Field(program.EnsureWindow(), "_documentViewer");
             _tree = _viewer.Controls.OfType<UltraTree>().Single();
         }
 
@@ -39,8 +36,6 @@ namespace Brivelin.DalbeNia.Tests
         {
             foreach (Document document in Application.DocList.ToArray())
                 Application.DocManager.CloseDocument(document);
-            _host.Dispose();
-            Directory.Delete(_folder, true);
         }
 
         [Fact]
@@ -108,10 +103,19 @@ namespace Brivelin.DalbeNia.Tests
             Command(Node(building), "NewApartment", Ok);
             Assert.Single(building.Apartments);
 
+            Command(Node(building.Stories[0]), "SetCurrent");
+            Command(Node(building), "NewStoryBelow", Ok);
+            Assert.Equal(-building.Stories[1].Height, building.Stories[0].Level);
+            Command(Node(building), "Properties", dialog => { dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject = building.Props; building.Props.ObjectName = "House"; Ok(dialog); });
+            Assert.Equal("House", Node(building).Text);
+            Command(Node(building), "BuildingMoveDown");
+            Assert.Same(building, environment.Buildings[1]);
+            upper = building.Stories[2];
             Command(Node(upper), "SetCurrent");
             Assert.Same(upper, building.CurrentStory);
             Command(Node(upper), "Delete");
-            Assert.Single(building.Stories);
+            Assert.DoesNotContain(upper, building.Stories);
+            Assert.Equal(2, building.Stories.Count);
 
             UltraTreeNode viewsNode = Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList);
             Command(viewsNode, "NewCategory", dialog => { dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans"; Ok(dialog); });
@@ -123,6 +127,9 @@ namespace Brivelin.DalbeNia.Tests
             Command(Node(view), "RemoveFromCategory");
             Assert.Empty(plans.ViewGuidList);
 
+            Application.DocManager.New2DView();
+            Command(Node(document.Views[1]), "CloseView");
+            Assert.Single(document.Views);
             Command(_tree.Nodes[0], "CloseDocument", dialog => dialog.DialogResult = DialogResult.No);
             Assert.Empty(Application.DocList);
             Assert.Empty(_tree.Nodes);
@@ -158,9 +165,7 @@ namespace Brivelin.DalbeNia.Tests
             var element = new BGroup(document);
             document.Insert(element, source);
             document.Select(element, false);
-            ToolsData tool = _host.ToolbarTools.Single(t => t.ToolName == "strMoveObjectToFoil");
-
-            Answer(() => tool.ToolClickHandler(Application.ActiveView, tool.ToolID), dialog =>
+            Answer(() => _program.Click("10b2936b-b8b9-45b0-b339-241f221f117f"), dialog =>
             {
                 UltraTree foils = dialog.Controls.OfType<UltraTree>().Single();
                 All(foils.Nodes.Cast<UltraTreeNode>()).Single(n => n.Tag == destination).CheckedState = CheckState.Checked;
@@ -169,6 +174,62 @@ namespace Brivelin.DalbeNia.Tests
 
             Assert.Same(destination, element.Parent);
             Assert.DoesNotContain(element, source.BaseObjectList);
+        }
+
+        [Fact]
+        public void SortsRefusesDuplicateCategoriesAndRunsCustomTasks()
+        {
+            Document document = Application.DocManager.NewDocument();
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            environment.Buildings[0].Props.ObjectName = "B";
+            var second = new BBuilding(document, environment);
+            second.Props.ObjectName = "A";
+            document.Insert(second, environment);
+            Command(Node(second), "BuildingSortAscending");
+            Assert.Equal(new[] { "A", "B" }, environment.Buildings.Select(b => b.Props.ObjectName));
+            Command(Node(second), "BuildingSortDescending");
+            Assert.Equal(new[] { "B", "A" }, environment.Buildings.Select(b => b.Props.ObjectName));
+
+            document.ViewCategories.Add(new ViewCategory("Plans"));
+            string caption = null;
+            Command(Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList), "NewCategory", dialog =>
+            {
+                dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans";
+                Ok(dialog);
+            }, message => { caption = message.Text; Ok(message); }, dialog =>
+            {
+                dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = string.Empty;
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal("strViewCategories", caption);
+            Assert.Single(document.ViewCategories);
+
+            BStory story = environment.Buildings.Single(b => b.Props.ObjectName == "B").Stories[0];
+            var foil = new TaskFoil(document, story);
+            document.Insert(foil, null);
+            story.AddFoil(foil);
+            Command(_tree.Nodes[0], "Refresh");
+            Command(Node(foil), foil.Task.ButtonDescription.ButtonGuid.ToString());
+            Assert.Equal(1, foil.Runs);
+        }
+
+        /// <summary>A foil that offers one custom task.</summary>
+        private class TaskFoil : BFoilAEC, ICustomTaskProvider
+        {
+            public TaskFoil(Document document, BStory story) : base(document, story, "Tasks", new WorkingPlane("Tasks"))
+            {
+                Task = new CustomTask("Count", (sender, e) => Runs++, Shortcut.None);
+            }
+
+            public CustomTask Task { get; private set; }
+
+            public int Runs { get; private set; }
+
+            public bool AddCustomTasks(CustomTaskList customTasks)
+            {
+                customTasks.Add(Task);
+                return true;
+            }
         }
 
         private static BRoom Room(BStory story, BApartment apartment)
@@ -207,7 +268,9 @@ namespace Brivelin.DalbeNia.Tests
         {
             node.Selected = true;
             _tree.ActiveNode = node;
-            ToolStripItem item = Items(_tree.ContextMenuStrip.Items).First(i => i.Name == key);
+            // The entry of the node's context menu, else the button of the tree's toolbars.
+            ToolStripItem item = Items(_tree.ContextMenuStrip.Items).FirstOrDefault(i => i.Name == key)
+                ?? Descendants(_viewer).OfType<ToolStrip>().SelectMany(strip => Items(strip.Items)).First(i => i.Name == key);
             Answer(item.PerformClick, answers);
         }
 
@@ -216,19 +279,23 @@ namespace Brivelin.DalbeNia.Tests
         {
             var pending = new Queue<Action<Form>>(answers);
             var unexpected = new List<string>();
+            Form answering = null;
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
                 Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                 if (dialog == null)
                     return;
-                if (pending.Count > 0)
-                    pending.Dequeue()(dialog);
-                else
+                if (dialog == answering)
+                    return;
+                answering = dialog;
+                // The answer runs after this tick, so that a dialog it opens gets ticks of its own.
+                Action<Form> answer = pending.Count > 0 ? pending.Dequeue() : f => { unexpected.Add(f.Text); f.DialogResult = DialogResult.Cancel; };
+                dialog.BeginInvoke((Action)(() =>
                 {
-                    unexpected.Add(dialog.Text);
-                    dialog.DialogResult = DialogResult.Cancel;
-                }
+                    answer(dialog);
+                    answering = null;
+                }));
             };
             timer.Start();
             try
@@ -252,6 +319,16 @@ namespace Brivelin.DalbeNia.Tests
                 if (menu != null)
                     foreach (ToolStripItem child in Items(menu.DropDownItems))
                         yield return child;
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control descendant in Descendants(child))
+                    yield return descendant;
             }
         }
 
