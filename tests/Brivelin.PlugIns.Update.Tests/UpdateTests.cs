@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using Infragistics.Win.UltraWinToolbars;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -67,10 +69,16 @@ namespace Brivelin.PlugIns.Update.Tests
             Guid menuID = ResourceHelper.GetGuid("PlugInMenu");
             object menu = ((System.Collections.IEnumerable)ProgramFixture.Field(_program.Window, "m_MenuAllData")).Cast<object>()
                 .Single(m => (Guid)m.GetType().GetField("menuID").GetValue(m) == menuID);
-            MenuEntry menuEntry = ((System.Collections.IEnumerable)menu.GetType().GetField("toolMenuEntryMap").GetValue(menu)).Cast<object>()
-                .Select(pair => (MenuEntry)pair.GetType().GetProperty("Value").GetValue(pair))
-                .Single(e => e.EntryID == ResourceHelper.GetGuid(entry));
-            return UpdateTests.Rows(() => menuEntry.ClickHandler(Application.ActiveView, menuEntry.EntryID, false));
+            var tool = (ToolBase)((System.Collections.IEnumerable)menu.GetType().GetField("toolMenuEntryMap").GetValue(menu)).Cast<object>()
+                .Where(pair => ((MenuEntry)pair.GetType().GetProperty("Value").GetValue(pair)).EntryID == ResourceHelper.GetGuid(entry))
+                .Select(pair => pair.GetType().GetProperty("Key").GetValue(pair)).Single();
+            // The entry as the user clicks it: in the drop-down of the menu on the plug-in menu bar.
+            var menuBar = (UltraToolbar)ProgramFixture.Field(_program.Window, "_plugInMenuBar");
+            var menuItem = new System.Windows.Forms.ToolStripMenuItem { Tag = menuBar.Tools[menuID.ToString()] };
+            var entryItem = new System.Windows.Forms.ToolStripMenuItem();
+            menuItem.DropDownItems.Add(entryItem);
+            MethodInfo clicked = typeof(ToolBase).GetMethod("ItemClicked", BindingFlags.Instance | BindingFlags.NonPublic);
+            return UpdateTests.Rows(() => clicked.Invoke(((PopupMenuTool)menuItem.Tag).Tools[tool.Key], new object[] { entryItem, null }));
         }
     }
 

@@ -51,9 +51,10 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return owner != null ? owner.Manager : null; }
     }
 
+    /// <summary>What holds this tool; during a click in a menu, the menu (instance) it was clicked in.</summary>
     public object Owner
     {
-      get { return owner; }
+      get { return (object)menuOfClick ?? owner; }
     }
 
     public UltraToolbar OwningToolbar
