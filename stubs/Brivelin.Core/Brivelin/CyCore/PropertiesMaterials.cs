@@ -11,5 +11,26 @@ namespace Brivelin.CyCore
         public void InstantiateVisuMaterials(bool withTextures)
         {
         }
+
+        /// <summary>The number of materials; the stand-in holds none of the renderer's.</summary>
+        public int Count
+        {
+            get { return 0; }
+        }
+
+        /// <summary>Clones or creates the renderer's materials; without the renderer there is nothing to create.</summary>
+        public void CloneOrInstantiateVisuMaterials()
+        {
+        }
+
+        /// <summary>Renumbers the renderer's materials; the stand-in holds none.</summary>
+        public void ResetVisuMaterialIndices()
+        {
+        }
+
+        /// <summary>Hands the renderer's materials to an element's list; the stand-in holds none to hand.</summary>
+        public void UpdateVisuMaterials(object visuMaterials)
+        {
+        }
     }
 }

@@ -12,7 +12,9 @@ namespace Brivelin.CyRoof
 		}
 
 		public CyRoofEdge(double x, double y, double z, CyRoofEdgeInfo cyRoofEdgeInfo)
+			: base(x, y, z)
 		{
+			Info = cyRoofEdgeInfo;
 		}
 
 		public virtual dynamic Info { get; set; }

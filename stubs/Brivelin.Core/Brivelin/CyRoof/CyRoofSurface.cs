@@ -45,8 +45,24 @@ namespace Brivelin.CyRoof
 		{
 		}
 
+		/// <summary>Appends the edge starting at <paramref name="roofEdge"/>; it runs to the first point, closing the surface.</summary>
 		public virtual void Add(CyRoofEdge roofEdge)
 		{
+			CyRoofEdge first = Points.Count > 0 ? Points[0] as CyRoofEdge : null;
+			CyRoofEdge last = Points.Count > 0 ? Points[Points.Count - 1] as CyRoofEdge : null;
+			Points.Add(roofEdge);
+			if (last != null)
+			{
+				last.P2 = roofEdge;
+				last.NextEdge = roofEdge;
+				roofEdge.PrevEdge = last;
+			}
+			if (first != null)
+			{
+				roofEdge.P2 = first;
+				roofEdge.NextEdge = first;
+				first.PrevEdge = roofEdge;
+			}
 		}
 
 		public virtual void CopyValuesFrom(CyRoofSurface value)
@@ -73,10 +89,14 @@ namespace Brivelin.CyRoof
 			return default(dynamic);
 		}
 
-		/// <summary>The surface's edges as rays; building them needs the roof engine, so the stand-in has none.</summary>
+		/// <summary>The surface's edges as rays from each point to the next (and back to the first when <paramref name="closed"/>), each tagged with its start point.</summary>
 		public virtual RayXYZArray GetEdges(bool closed)
 		{
-			return new RayXYZArray();
+			RayXYZArray rays = new RayXYZArray();
+			int count = closed ? Points.Count : Points.Count - 1;
+			for (int i = 0; i < count; i++)
+				rays.Add(new RayXYZ(true, Points[i], Points[(i + 1) % Points.Count], Points[i]));
+			return rays;
 		}
 
 		/// <summary>The roof edge at <paramref name="index"/>; the stand-in keeps no roof edges.</summary>

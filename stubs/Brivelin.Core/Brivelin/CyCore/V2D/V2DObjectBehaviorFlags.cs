@@ -17,6 +17,7 @@ namespace Brivelin.CyCore.V2D
         ShowInExport = 64,
         ReferencePoints = 128,
         Movable = 256,
-        Rotatable = 512
+        Rotatable = 512,
+        Visible = 1024
     }
 }

@@ -1,3 +1,4 @@
+using Brivelin.CyCore;
 using FenviVan.MelvaTix.Elements.Roof;
 using System;
 using System.Collections.Generic;
@@ -6,15 +7,21 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 {
 	public class FlatRoofWindZoneProperties : RoofSurfaceProperties
 	{
-		private readonly List<object> zoneItems = new List<object>();
-
-		/// <summary>The wind-zone area at <paramref name="index"/>.</summary>
-		public dynamic this[int index]
+		/// <summary>The wind-zone widths of the edge at <paramref name="index"/>; null past the last edge.</summary>
+		public WindZoneItem this[int index]
 		{
-			get { return zoneItems[index]; }
+			get { return Items != null && index >= 0 && index < Items.Count ? Items[index] : null; }
 		}
+
+		/// <summary>Sizes the list to one wind-zone item per edge of the surface.</summary>
 		public virtual void AV(int count)
 		{
+			if (Items == null)
+				Items = new List<WindZoneItem>();
+			while (Items.Count < count)
+				Items.Add(new WindZoneItem());
+			if (Items.Count > count)
+				Items.RemoveRange(count, Items.Count - count);
 		}
 
 		public virtual bool Automatic { get; set; }
@@ -23,7 +30,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 
 		public virtual List<WindZoneItem> Items { get; set; }
 
-		public virtual dynamic CalcMethod { get; set; }
+		public virtual eWindZoneCalcMethod CalcMethod { get; set; }
 
 		public virtual double SolarPlantHight { get; set; }
 
@@ -32,7 +39,8 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 			return default(double);
 		}
 
-		public virtual dynamic Materials { get; set; }
+		/// <summary>The materials the wind zones are drawn with.</summary>
+		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();
 
 		public virtual void CreateDefaultMaterials()
 		{

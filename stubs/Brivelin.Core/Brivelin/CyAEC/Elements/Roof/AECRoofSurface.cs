@@ -118,7 +118,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual dynamic Properties { get; set; }
+		/// <summary>The properties of the surface (its own list, as every base object keeps).</summary>
+		public virtual dynamic Properties { get { return objectProps; } }
 
 		public AECRoofSurface(SerializationInfo info, StreamingContext context)
 			: base(info, context)
@@ -185,7 +186,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(Poly2);
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
+		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual dynamic Tree { get; set; }
 

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements.FlatRoof;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class WindZoneTests
+    {
+        /// <summary>A view that keeps the outlines the elements insert.</summary>
+        private class RecordingView : ViewMan2D
+        {
+            public readonly List<Poly3Ex> Outlines = new List<Poly3Ex>();
+
+            public RecordingView(Document doc) : base(doc) { }
+
+            public override void InsertPoly3Ex(AECRoofSurface baseRoofSurface, Poly3Ex poly3Ex, LineProperties lineProps, HatchFillProperties fillProps, object value)
+            {
+                Outlines.Add(poly3Ex);
+            }
+        }
+
+        private static CyRoofSurface Rectangle(double b, double d, int edgeType)
+        {
+            CyRoofSurface surface = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(b, 0, 0), new Vector3(b, d, 0), new Vector3(0, d, 0) })
+                surface.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = edgeType }));
+            return surface;
+        }
+
+        [Fact]
+        public void FlatRoofZonesUseEffectiveWidthAndAreDrawnWithZoneH()
+        {
+            Document doc = new Document();
+            CyRoofSurface surface = Rectangle(10, 4, RoofEdgeInfoType.rfeEave);
+            FlatRoofWindZoneProperties props = new FlatRoofWindZoneProperties { Automatic = true, MaxH = 3, CalcMethod = eWindZoneCalcMethod.eDIN1055 };
+            FlatRoofWindZoneElement zone = new FlatRoofWindZoneElement(doc, props, surface);
+            Poly3List floor = new Poly3List();
+            floor.Add(new Poly3(surface));
+
+            zone.CalcAreaWidth(floor);
+
+            // e = min(2h, b): the first edge runs along b = 10 with a depth of 4.
+            Assert.Equal(10, props[0].Width_0, 6);
+            Assert.Equal(6, props[0].EffectWidth_0, 6);
+            Assert.Equal(4, props[0].EffectWidth_90, 6);
+
+            Poly3Ex areaH = new Poly3Ex();
+            areaH.AddContour(new Poly3(surface));
+            zone.AreaH.Add(areaH);
+            RecordingView view = new RecordingView(doc);
+            zone.Insert2DRep(view);
+            Assert.Contains(areaH, view.Outlines);
+        }
+    }
+}
