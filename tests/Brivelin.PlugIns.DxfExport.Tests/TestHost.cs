@@ -10,12 +10,13 @@ namespace Brivelin.PlugIns.DxfExport.Tests
 {
     /// <summary>
     /// Until the program's fixture exists: a main window that shows views as plain windows and keeps the
-    /// menu entries the plug-ins add.
+    /// menu entries and categories of tools the plug-ins add (shared by the plug-in test projects that link it).
     /// </summary>
     internal class TestHost : Form, IMDIParent
     {
         public readonly List<ToolsData> ToolbarTools = new List<ToolsData>();
         public readonly List<PlugInMenuEntry> MenuEntries = new List<PlugInMenuEntry>();
+        public readonly List<CategoryToolsData> Categories = new List<CategoryToolsData>();
 
         public IView CreateView(Document document, ViewMan viewMan, BFoil activeFoil, bool fullscreen)
         {
@@ -37,7 +38,7 @@ namespace Brivelin.PlugIns.DxfExport.Tests
         public string StatusCoord { get; set; }
         public void UpdateUI() { }
         public void UpdateTitleBar() { }
-        public void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey) { }
+        public void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey) { Categories.Add(categoryToolData); }
         public void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey) { }
         public void CategoryUpdateTool(ToolsData toolsData) { }
         public void CategoryEnableTool(Guid guid, bool enable) { }

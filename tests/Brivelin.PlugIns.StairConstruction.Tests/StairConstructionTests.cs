@@ -1,3 +1,4 @@
+using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.Collections.Generic;
 using System.IO;
