@@ -266,9 +266,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual BStory ParentStory { get; set; }
 
-		public virtual IEnumerable<Solid> Solids { get; set; }
-
-		public virtual BFoil Foil { get; set; }
+		public virtual IEnumerable<Solid> Solids { get; set; } = new List<Solid>();
 
 		public BaseRoof(SerializationInfo info, StreamingContext context)
 			: base(info, context)

@@ -58,6 +58,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual dynamic HoleSurfaces { get; set; }
 
 		public BaseRoofSection(Document document, RoofSection rSection, RoofShapeProperties shapeProps)
+			: this(document, new RoofSectionProperties(typeof(BaseRoofSection), rSection.ReferenceEdge, 0, shapeProps.DefaultSection))
 		{
 		}
 

@@ -123,7 +123,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual CyRoofStyle Roof { get; set; }
+		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
 
 		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
 
@@ -219,9 +219,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>
+		/// The roof engine's computation of the style is not part of the stand-in: a roof that has its
+		/// style goes on with no surfaces computed.
+		/// </summary>
 		public virtual bool ComputeRoof()
 		{
-			return default(bool);
+			return Roof != null;
 		}
 
 		public virtual void ClearSolidGeometry()

@@ -1,5 +1,7 @@
 using FenviVan.MelvaTix.IxreTia;
 using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Materials;
+using Brivelin.CyVisu.Collections;
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +11,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		public virtual bool IsHallConstruction { get; set; }
 
-		public virtual dynamic Materials { get; set; }
+		public virtual dynamic Materials { get; set; } = new AECMaterialList();
 
 		public virtual bool IsFreeTimberWork { get; set; }
 
@@ -19,7 +21,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic DefaultCrease { get; set; }
+		public virtual dynamic DefaultCrease { get; set; } = new Crease();
 
 		public virtual List<RoofSection> RoofSections { get; set; }
 
@@ -39,10 +41,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic Parent { get; set; }
 
-		public virtual dynamic SizeHipValleyRafter { get; set; }
+		public virtual dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
 
-		public virtual dynamic SizeValleyBoard { get; set; }
+		public virtual dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
-		public virtual dynamic TextureTransformList { get; set; }
+		public virtual dynamic TextureTransformList { get; set; } = new TextureTransformList();
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Materials;
+using Brivelin.CyVisu.Collections;
 using System;
 using System.Collections.Generic;
 
@@ -20,18 +22,18 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic DefaultCrease { get; set; }
 
-		public virtual dynamic Materials { get; set; }
+		public virtual dynamic Materials { get; set; } = new AECMaterialList();
 
 		public virtual dynamic DefaultRafterDivideType { get; set; }
 
-		public virtual dynamic CladdingProps { get; set; }
+		public virtual dynamic CladdingProps { get; set; } = new RoofCladdingProperties();
 
 		public virtual dynamic RoofSections { get; set; }
 
-		public virtual dynamic SizeHipValleyRafter { get; set; }
+		public virtual dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
 
-		public virtual dynamic SizeValleyBoard { get; set; }
+		public virtual dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
-		public virtual dynamic TextureTransformList { get; set; }
+		public virtual dynamic TextureTransformList { get; set; } = new TextureTransformList();
 	}
 }
