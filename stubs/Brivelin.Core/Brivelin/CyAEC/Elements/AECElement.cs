@@ -6,6 +6,7 @@ using Brivelin.CyMath;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyCore;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
@@ -129,7 +130,11 @@ namespace Brivelin.CyAEC.Elements
 			return null;
 		}
 
-		public virtual dynamic Children { get; set; }
+		/// <summary>The element's own children.</summary>
+		public virtual List<IAECElement> Children
+		{
+			get { return FindChildren(typeof(IAECElement), false).Cast<IAECElement>().ToList(); }
+		}
 
 		public virtual void RemoveChildren()
 		{
@@ -150,7 +155,6 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
 
-		public virtual dynamic BatiUtils { get; set; }
 
 		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
 		{
@@ -182,8 +186,11 @@ namespace Brivelin.CyAEC.Elements
 			objectProps.AddRange(source.objectProps);
 		}
 
+		/// <summary>Takes the element out of this element's children.</summary>
 		public virtual void RemoveChildElement(IAECElement roofRef, bool boolean)
 		{
+			if (BaseObjectList.Remove(roofRef))
+				roofRef.Parent = null;
 		}
 
 		/// <summary>The children (with <paramref name="searchRec"/> also their children, and so on) that are of <paramref name="type"/>.</summary>

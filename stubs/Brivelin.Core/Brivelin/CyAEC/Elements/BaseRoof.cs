@@ -185,6 +185,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual void RemoveChildElement(IAECElement childElement, bool undoRedo)
 		{
+			base.RemoveChildElement(childElement, undoRedo);
 		}
 
 		protected virtual void SetOppositeSections()

@@ -29,9 +29,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		return false;
 		}
 
+		/// <summary>A copy of the section on the same reference edge, with its own section data.</summary>
 		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
 		{
-			return null;
+			return new BaseRoofSection(Document, new RoofSectionProperties(typeof(BaseRoofSection), SectionProperties.Data.ReferenceEdge, 0, SectionProperties.Data));
 		}
 
 		public virtual void CreateAndFillSectionData(ref Section section2)

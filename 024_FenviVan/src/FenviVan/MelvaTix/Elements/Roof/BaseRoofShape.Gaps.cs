@@ -85,8 +85,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic mDoc { get; set; }
 
-		public virtual BaseObjectCollList Children { get; set; }
-
 		public static void OnInsert(IAECElement childElement, BaseDormerShape baseDormerShape)
 		{
 		}

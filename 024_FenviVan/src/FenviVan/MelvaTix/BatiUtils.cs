@@ -1,0 +1,19 @@
+using Brivelin.CyCore;
+
+namespace FenviVan.MelvaTix
+{
+	/// <summary>
+	/// Helpers of the roof elements for the document's views.
+	/// </summary>
+	public static class BatiUtils
+	{
+		/// <summary>
+		/// Disables the document's viewers, except the scaled bars, while elements are replaced; returns
+		/// whether they were enabled, so the caller enables them again only then.
+		/// </summary>
+		public static bool GetDisableAllViewMans(Document doc)
+		{
+			return doc.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
+		}
+	}
+}

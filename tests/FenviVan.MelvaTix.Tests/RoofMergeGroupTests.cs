@@ -1,0 +1,44 @@
+using System.Linq;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofMergeGroupTests
+    {
+        [Fact]
+        public void RoofOfAMergeGroupIsReplacedAndTheGroupGoesBackIntoItsFoil()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
+            story.Foil = story.CurrentFoil;
+            BaseRoofShape left = Roof(doc, story, 0, 6);
+            BaseRoofShape right = Roof(doc, story, 6, 10);
+            BaseRoofMergeGroup group = new BaseRoofMergeGroup(doc, story);
+            group.AddChildElement(left, false);
+            group.AddChildElement(right, false);
+            doc.Insert(group, story.CurrentFoil);
+
+            Assert.True(group.ReplaceRoofInDocument(new BaseRoofMergeGroup.DocumentReplaceParameter(right, Roof(doc, story, 6, 12), false)));
+
+            Assert.Contains(group, story.CurrentFoil.BaseObjectList.Cast<object>());
+            Assert.Equal(new[] { left, right }, group.FindChildren(typeof(BaseRoofShape), false).Cast<BaseRoofShape>());
+            Assert.Equal(new[] { "6,0", "12,0", "12,5", "6,5" }, right.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
+                .Select(s => (Vector3)s.SectionProperties.Data.ReferenceEdge.p1).Select(p => p.x + "," + p.y));
+        }
+
+        private static BaseRoofShape Roof(Document doc, BStory story, double x1, double x2)
+        {
+            Poly3 outline = new Poly3();
+            outline.Points.Add(new Vector3(x1, 0, 0));
+            outline.Points.Add(new Vector3(x2, 0, 0));
+            outline.Points.Add(new Vector3(x2, 5, 0));
+            outline.Points.Add(new Vector3(x1, 5, 0));
+            return new BaseRoofShape(doc, story, outline, new RoofShapeProperties());
+        }
+    }
+}
