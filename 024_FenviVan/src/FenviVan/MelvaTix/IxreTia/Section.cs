@@ -10,8 +10,6 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic ParentObject { get; set; }
 
-		public virtual dynamic ReferenceEdge { get; set; }
-
 		public virtual void CalcCreases()
 		{
 		}

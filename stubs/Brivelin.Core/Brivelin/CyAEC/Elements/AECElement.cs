@@ -124,9 +124,13 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual Guid objectGuid { get; set; }
 
+		/// <summary>The nearest element up the tree that is of <paramref name="type"/>, null when there is none.</summary>
 		public virtual dynamic FindParent(Type type)
 		{
-			return null;
+			IBaseObject parent = Parent;
+			while (parent != null && !type.IsInstanceOfType(parent))
+				parent = parent.Parent;
+			return parent;
 		}
 
 		public virtual dynamic Children { get; set; }

@@ -44,11 +44,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(Tool);
 		}
 
-		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
-		{
-			return default(int);
-		}
-
 		public virtual bool IsMutableBy(Modifications modification)
 		{
 			return default(bool);
@@ -155,7 +150,13 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public BaseDormer(Document doc, RoofSection parent, bool cursoring, IList propsList)
+			: base(doc)
 		{
+			if (propsList != null)
+			{
+				foreach (object props in propsList)
+					objectProps.Add((BaseProperties)props);
+			}
 		}
 
 		public virtual dynamic drawingPriority { get; set; }
@@ -163,6 +164,7 @@ namespace Brivelin.CyAEC.Elements
 		public virtual RoofSection ParentSection { get; set; }
 
 		public BaseDormer(BaseDormer source)
+			: base(source)
 		{
 		}
 
@@ -177,11 +179,6 @@ namespace Brivelin.CyAEC.Elements
 		public virtual string GetTypeName(object lOWER_FORMAT)
 		{
 			return default(string);
-		}
-
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
 		}
 
 		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
@@ -272,6 +269,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public BaseDormer(AECProperties dormerProps)
 		{
+			objectProps.Add(dormerProps);
 		}
 
 		public virtual void PlaceWalls(BFoil foil, bool boolean)

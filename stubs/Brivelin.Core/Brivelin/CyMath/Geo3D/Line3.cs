@@ -116,8 +116,10 @@ namespace Brivelin.CyMath.Geo3D
 		{
 		}
 
-		public Line3(double value, double value2, double value3, object width, double value4, double value5)
+		public Line3(double x1, double y1, double z1, double x2, double y2, double z2)
 		{
+			p1 = new Vector3(x1, y1, z1);
+			p2 = new Vector3(x2, y2, z2);
 		}
 
 		public virtual dynamic Tag { get; set; }

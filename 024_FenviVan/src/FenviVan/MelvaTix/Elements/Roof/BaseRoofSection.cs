@@ -21,7 +21,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public BaseRoofSection(Document document, RoofSection section1)
+			: base(document)
 		{
+			SectionProperties = new RoofSectionProperties { Data = section1 };
 		}
 
 		public virtual bool ChangeSectionShapeStructure(object data)
@@ -35,15 +37,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public virtual void CreateAndFillSectionData(ref Section section2)
-		{
-		}
-
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
-		public virtual void AddChildElement(BaseDormerShape baseDormerShape, bool boolean)
 		{
 		}
 

@@ -10,9 +10,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic LocalPosition { get; set; }
+		public virtual Brivelin.CyMath.Vector3 LocalPosition { get; set; }
 
-		public virtual dynamic Width { get; set; }
+		public virtual double Width { get; set; }
 
 		public DormerShapeProperties()
 		{

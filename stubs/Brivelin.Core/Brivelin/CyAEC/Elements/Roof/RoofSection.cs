@@ -1,12 +1,13 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath.Geo3D;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class RoofSection
 	{
-		public virtual dynamic ReferenceEdge { get; set; }
+		public virtual Line3 ReferenceEdge { get; set; }
 
 		public virtual void SetParents()
 		{
