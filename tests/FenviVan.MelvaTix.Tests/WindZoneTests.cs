@@ -5,6 +5,7 @@ using Brivelin.CyCore.Hatchures;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements.FlatRoof;
@@ -59,6 +60,30 @@ namespace FenviVan.MelvaTix.Tests
             RecordingView view = new RecordingView(doc);
             zone.Insert2DRep(view);
             Assert.Contains(areaH, view.Outlines);
+        }
+
+        [Fact]
+        public void FlatRoofZonesFAndGAreClippedFromTheRoofOutline()
+        {
+            Document doc = new Document();
+            CyRoofSurface surface = Rectangle(10, 4, RoofEdgeInfoType.rfeEave);
+            FlatRoofElement roof = new FlatRoofElement(doc, new RoofSurfaceProperties(), surface);
+            FlatRoofWindZoneProperties props = new FlatRoofWindZoneProperties { Automatic = true, MaxH = 3, CalcMethod = eWindZoneCalcMethod.eDIN1055 };
+            FlatRoofWindZoneElement zone = new FlatRoofWindZoneElement(doc, props, surface);
+            roof.AddChildElement(zone, false);
+            Poly3List floor = new Poly3List();
+            floor.Add(new Poly3(surface));
+
+            zone.CalcAreaWidth(floor);
+            zone.CalcWindZone(floor);
+            zone.CutSurfaces();
+
+            // Eave along b = 10, e = 4: a strip e/10 deep inside the roof; F the corners e/4 long, G between them.
+            Poly2Ex g = new Poly2Ex(zone.AreaG[0]), f = new Poly2Ex(zone.AreaF[0]);
+            Assert.Equal((10 - 2 * 1.0) * 0.4, g.Area, 6);
+            Assert.Equal(2 * 1.0 * 0.4, f.Area, 6);
+            Assert.Equal(2, f.ContourCount);
+            Assert.All(zone.AreaG[0].Contours[0].Points, p => Assert.InRange(p.y, 0, 0.4 + 1e-9));
         }
     }
 }

@@ -243,9 +243,13 @@ namespace Brivelin.CyMath
 			return string.Format(CultureInfo.InvariantCulture, "({0}; {1}; {2})", x, y, z);
 		}
 
+		/// <summary>The point moved vertically onto the plane through <paramref name="plPoint"/>; null where the plane is vertical.</summary>
 		public static Vector3 PiercingVertialWidthPlane(Vector3 p, Vector3 plPoint, Vector3 plNormal)
 		{
-			return default(Vector3);
+			if (Math.Abs(plNormal.z) < 1e-12)
+				return null;
+			double z = plPoint.z - ((p.x - plPoint.x) * plNormal.x + (p.y - plPoint.y) * plNormal.y) / plNormal.z;
+			return new Vector3(p.x, p.y, z);
 		}
 	}
 }

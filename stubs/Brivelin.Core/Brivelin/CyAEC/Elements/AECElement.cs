@@ -124,9 +124,13 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual Guid objectGuid { get; set; }
 
+		/// <summary>The nearest parent of the given type, or null.</summary>
 		public virtual dynamic FindParent(Type type)
 		{
-			return null;
+			IBaseObject parent = Parent;
+			while (parent != null && !type.IsInstanceOfType(parent))
+				parent = (parent as BaseObject)?.Parent;
+			return parent;
 		}
 
 		public virtual dynamic Children { get; set; }

@@ -35,16 +35,31 @@ namespace Brivelin.CyMath.Geo2D
 
 		public Poly2Ex(Poly2 roofPolygon)
 		{
+			contours.Add(roofPolygon);
 		}
+
+		public Poly2Ex(Poly2Ex source) : this(source.Contours) { }
 
 		public virtual void AddHole(Poly2 r)
 		{
+			contours.Add(r);
 		}
 
-		public virtual int Area { get; set; }
+		/// <summary>The area inside the outlines less the holes (contours as the clipper gives them: holes run the other way).</summary>
+		public virtual double Area
+		{
+			get
+			{
+				double area = 0;
+				foreach (Poly2 contour in contours)
+					area += contour.SignedArea;
+				return Math.Abs(area);
+			}
+		}
 
 		public virtual void AddContour(Poly2 poly2)
 		{
+			contours.Add(poly2);
 		}
 
 		public virtual void RemoveUnnecessaryPoints()
@@ -53,6 +68,7 @@ namespace Brivelin.CyMath.Geo2D
 
 		public Poly2Ex(Poly2List poly2d)
 		{
+			contours.AddRange(poly2d);
 		}
 	}
 }

@@ -98,6 +98,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual void AddChildElement(AECElement area, bool boolean)
 		{
+			base.AddChildElement(area, boolean);
 		}
 
 		public static CyRoofSurface SurfacePolyCloneFrom(CyRoofSurface srcPoly, Matrix34 m)
@@ -127,11 +128,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic RennotraUtils { get; set; }
-
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
 
 		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
 		{
