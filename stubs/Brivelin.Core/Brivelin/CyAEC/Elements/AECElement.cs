@@ -124,12 +124,12 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual Guid objectGuid { get; set; }
 
-		/// <summary>The nearest element up the tree that is of <paramref name="type"/>, null when there is none.</summary>
+		/// <summary>The nearest parent of the given type, or null.</summary>
 		public virtual dynamic FindParent(Type type)
 		{
 			IBaseObject parent = Parent;
 			while (parent != null && !type.IsInstanceOfType(parent))
-				parent = parent.Parent;
+				parent = (parent as BaseObject)?.Parent;
 			return parent;
 		}
 
