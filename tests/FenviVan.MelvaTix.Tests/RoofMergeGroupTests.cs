@@ -23,7 +23,17 @@ namespace FenviVan.MelvaTix.Tests
             group.AddChildElement(right, false);
             doc.Insert(group, story.CurrentFoil);
 
-            Assert.True(group.ReplaceRoofInDocument(new BaseRoofMergeGroup.DocumentReplaceParameter(right, Roof(doc, story, 6, 12), false)));
+            // Replaced without a main window: another test's window may still be registered with the core.
+            var window = Application.MDIParent;
+            Application.MDIParent = null;
+            try
+            {
+                Assert.True(group.ReplaceRoofInDocument(new BaseRoofMergeGroup.DocumentReplaceParameter(right, Roof(doc, story, 6, 12), false)));
+            }
+            finally
+            {
+                Application.MDIParent = window;
+            }
 
             Assert.Contains(group, story.CurrentFoil.BaseObjectList.Cast<object>());
             Assert.Equal(new[] { left, right }, group.FindChildren(typeof(BaseRoofShape), false).Cast<BaseRoofShape>());
