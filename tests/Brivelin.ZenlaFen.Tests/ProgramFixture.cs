@@ -167,6 +167,11 @@ namespace Brivelin.ZenlaFen.Tests
             // Closing the window ends the program (Application.Exit); the quit it leaves is taken here, so that
             // it does not close the first dialog of the tests that run next in this process.
             System.Windows.Forms.Application.DoEvents();
+            // The closed window is no longer the core's main window for the tests that run next.
+            if (Application.MDIParent == Window)
+            {
+                Application.MDIParent = null;
+            }
         }
     }
 
