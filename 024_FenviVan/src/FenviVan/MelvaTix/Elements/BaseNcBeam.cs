@@ -96,6 +96,7 @@ namespace FenviVan.MelvaTix.Elements
 			: base(document)
 		{
 			objectProps.Add(beamProp);
+			Transformation.Matrix = new Matrix4(beamTrans);
 		}
 
 		public virtual void SetReferenceToReplacement(object parentAECElement)

@@ -116,7 +116,7 @@ namespace Brivelin.CyAEC.Elements
 
 
 
-		public virtual dynamic Transformation { get; set; }
+		public virtual dynamic Transformation { get; set; } = new Transform3D();
 
 		public AECElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)

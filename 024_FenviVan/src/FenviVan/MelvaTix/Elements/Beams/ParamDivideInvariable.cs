@@ -5,6 +5,5 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class ParamDivideInvariable : ParamFieldDivider
 	{
-		public virtual double AxisMeasure { get; set; }
 	}
 }

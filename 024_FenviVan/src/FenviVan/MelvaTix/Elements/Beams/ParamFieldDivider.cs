@@ -1,5 +1,6 @@
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
 using System;
 using System.Collections.Generic;
 
@@ -27,16 +28,26 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double mBeamRotX { get; set; }
 
+		/// <summary>
+		/// One axis a field: starting half a beam width inside mStartPos, every AxisMeasure up to half a
+		/// beam width before mEndPos, each running across the area from -mOverhang1 to mAreaLen +
+		/// mOverhang2. Clipping the axes at the roof surfaces is the roof engine's work and is left out.
+		/// </summary>
 		public virtual Line3List GetBeamAxisList(Matrix34 invTrans, Poly3List surfaces)
 		{
-			return new Line3List();
+			Line3List axes = new Line3List();
+			if (AxisMeasure <= 0.0)
+				return axes;
+			for (double x = mStartPos + mBeamWidth * 0.5; x <= mEndPos - mBeamWidth * 0.5 + 1.0E-9; x += AxisMeasure)
+				axes.Add(new Line3(new Vector3(x, -mOverhang1, 0.0), new Vector3(x, mAreaLen + mOverhang2, 0.0)));
+			return axes;
 		}
 
 		public virtual double mOverhang1 { get; set; }
 
-		public virtual dynamic mAreaLen { get; set; }
+		public virtual double mAreaLen { get; set; }
 
-		public virtual dynamic mOverhang2 { get; set; }
+		public virtual double mOverhang2 { get; set; }
 
 		public virtual double mSuppHeight { get; set; }
 
