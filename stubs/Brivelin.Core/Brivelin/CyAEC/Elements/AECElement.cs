@@ -140,8 +140,20 @@ namespace Brivelin.CyAEC.Elements
 			get { return FindChildren(typeof(IAECElement), false).Cast<IAECElement>().ToList(); }
 		}
 
+		/// <summary>
+		/// Takes all children out of this element. The document keeps each tree element in its foil,
+		/// so a child let go of stays there, on its own, in the foil this element sits in.
+		/// </summary>
 		public virtual void RemoveChildren()
 		{
+			BFoil foil = Foil;
+			foreach (IAECElement child in Children)
+			{
+				BaseObjectList.Remove(child);
+				child.Parent = null;
+				if (foil != null && Document != null)
+					Document.Insert(child, foil, Document.UndoMode.WithoutUndo);
+			}
 		}
 
 		protected dynamic solids;
@@ -153,15 +165,21 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>Takes the element, with its children, out of the document (its callers keep the undo entry).</summary>
 		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
 		{
+			if (Document != null)
+				Document.Remove(this, Document.UndoMode.WithoutUndo);
 		}
 
 		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
 
 
+		/// <summary>Puts the element, with its children, into the foil (its callers keep the undo entry).</summary>
 		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
 		{
+			if (Document != null && foil != null)
+				Document.Insert(this, foil, Document.UndoMode.WithoutUndo);
 		}
 
 		public virtual dynamic visualizationObject { get; set; }
