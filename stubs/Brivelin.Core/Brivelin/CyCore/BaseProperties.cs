@@ -9,7 +9,7 @@ namespace Brivelin.CyCore
 {
     /// <summary>Base of an object's properties, as the property dialogs show them.</summary>
     [Serializable]
-    public class BaseProperties : CyDialogData
+    public class BaseProperties : CyDialogData, IBaseObjectProperties
     {
         public BaseProperties()
         {

@@ -1,3 +1,4 @@
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyRoof;
@@ -14,9 +15,80 @@ namespace FenviVan.MelvaTix.GeoTools
 			return new RayXYZArray();
 		}
 
+		/// <summary>
+		/// The pieces of each ray that lie over the roof surface and outside every clip polygon, seen from
+		/// the top (x and y), each tagged with its ray's tag, in the order of the rays.
+		/// </summary>
 		public static RayXYZArray ClippAxisList(RayXYZArray lattenRays, CyRoofSurface roofSurface, Poly3List axisClippPolies)
 		{
-			return new RayXYZArray();
+			RayXYZArray pieces = new RayXYZArray();
+			foreach (RayXYZ ray in lattenRays)
+			{
+				// Every crossing with an outline splits the ray; each part is kept or dropped as a whole.
+				List<double> cuts = new List<double> { 0.0, 1.0 };
+				AddCrossings(ray, roofSurface, cuts);
+				if (axisClippPolies != null)
+				{
+					foreach (Poly3 clip in axisClippPolies)
+						AddCrossings(ray, clip, cuts);
+				}
+				cuts.Sort();
+				double start = -1.0;
+				for (int i = 1; i < cuts.Count; i++)
+				{
+					Vector3 mid = ray.Org + ray.Dir * ((cuts[i - 1] + cuts[i]) * 0.5);
+					bool keep = cuts[i] - cuts[i - 1] > 1e-9 && IsInside(roofSurface, mid);
+					if (keep && axisClippPolies != null)
+					{
+						foreach (Poly3 clip in axisClippPolies)
+							keep = keep && !IsInside(clip, mid);
+					}
+					if (keep && start < 0.0)
+						start = cuts[i - 1];
+					if (!keep && start >= 0.0 && cuts[i] - cuts[i - 1] > 1e-9)
+					{
+						pieces.Add(new RayXYZ(true, ray.Org + ray.Dir * start, ray.Org + ray.Dir * cuts[i - 1], ray.Tag));
+						start = -1.0;
+					}
+				}
+				if (start >= 0.0)
+					pieces.Add(new RayXYZ(true, ray.Org + ray.Dir * start, ray.End, ray.Tag));
+			}
+			return pieces;
+		}
+
+		/// <summary>The ray parameters (0 to 1) at which the ray crosses the polygon's edges.</summary>
+		private static void AddCrossings(RayXYZ ray, Poly3 polygon, List<double> cuts)
+		{
+			int count = polygon.Points.Count;
+			for (int i = 0; i < count; i++)
+			{
+				Vector3 a = polygon.Points[i];
+				Vector3 b = polygon.Points[(i + 1) % count];
+				double ex = b.x - a.x, ey = b.y - a.y;
+				double denom = ray.Dir.x * ey - ray.Dir.y * ex;
+				if (Math.Abs(denom) < 1e-12)
+					continue;
+				double t = ((a.x - ray.Org.x) * ey - (a.y - ray.Org.y) * ex) / denom;
+				double u = ((a.x - ray.Org.x) * ray.Dir.y - (a.y - ray.Org.y) * ray.Dir.x) / denom;
+				if (t > 0.0 && t < 1.0 && u >= 0.0 && u <= 1.0)
+					cuts.Add(t);
+			}
+		}
+
+		/// <summary>Whether the point lies inside the polygon, seen from the top (even-odd rule).</summary>
+		private static bool IsInside(Poly3 polygon, Vector3 p)
+		{
+			bool inside = false;
+			int count = polygon.Points.Count;
+			for (int i = 0, j = count - 1; i < count; j = i++)
+			{
+				Vector3 a = polygon.Points[i];
+				Vector3 b = polygon.Points[j];
+				if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x)
+					inside = !inside;
+			}
+			return inside;
 		}
 
 		public static void AK(ref Vector3List xcrossList)

@@ -21,9 +21,13 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double Overhang { get; set; }
 
+		/// <summary>
+		/// The crease's frame in the model. Working it out from the roof is the roof engine's work: this
+		/// stand-in leaves the crease frame at the model frame (the identity).
+		/// </summary>
 		public virtual Matrix34 GetMatrix()
 		{
-			return default(Matrix34);
+			return new Matrix34();
 		}
 
 		public virtual dynamic Rafter { get; set; }

@@ -8,9 +8,10 @@ namespace Brivelin.CyNcStruct.Lib3D
 	{
 		public virtual RayXYZArray Rays { get { return this; } }
 
+		/// <summary>The ray at the index.</summary>
 		public virtual dynamic Item(int int32)
 		{
-			return null;
+			return this[int32];
 		}
 
 		/// <summary>The index of <paramref name="item"/> when it is a ray of this array, else -1.</summary>

@@ -13,6 +13,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamCouplingPurlin(Document document, Matrix34 beamMat, double length, BaseNcBeamProperties newBeamProps)
+			: base(document, beamMat, length, newBeamProps)
 		{
 		}
 	}

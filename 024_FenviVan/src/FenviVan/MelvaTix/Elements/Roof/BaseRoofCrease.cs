@@ -41,11 +41,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Matrix34 InverseSpaceMatrix { get; set; }
 
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
 		public virtual Matrix34 GetGlobalMatrix()
 		{
 			return default(Matrix34);
@@ -79,9 +74,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
 		public virtual BaseObjectCollList AS(bool boolean)
 		{
-			return new BaseObjectCollList();
+			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
 
 		public virtual dynamic yy { get; set; }
@@ -111,9 +107,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic ParentSectionElement { get; set; }
+		public BaseRoofSection ParentSectionElement
+		{
+			get { return FindParent(typeof(BaseRoofSection)) as BaseRoofSection; }
+		}
 
-		public virtual dynamic ys { get; set; }
+		public virtual dynamic ys { get; set; } = new RayXYZArray();
 
 		public virtual BaseTiePiece DoubleRoofTiePiece { get; set; }
 

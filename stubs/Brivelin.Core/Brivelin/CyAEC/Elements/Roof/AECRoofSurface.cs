@@ -101,9 +101,16 @@ namespace Brivelin.CyAEC.Elements.Roof
 			base.AddChildElement(area, boolean);
 		}
 
+		/// <summary>A copy of the surface's outline with each point moved by the matrix; null for null.</summary>
 		public static CyRoofSurface SurfacePolyCloneFrom(CyRoofSurface srcPoly, Matrix34 m)
 		{
-			return default(CyRoofSurface);
+			if (srcPoly == null)
+				return null;
+			CyRoofSurface copy = new CyRoofSurface();
+			foreach (Vector3 p in srcPoly.Points)
+				copy.Points.Add(m != null ? m.MultPoint(p) : new Vector3(p));
+			copy.Closed = srcPoly.Closed;
+			return copy;
 		}
 
 		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
