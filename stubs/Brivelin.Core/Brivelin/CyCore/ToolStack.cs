@@ -125,7 +125,24 @@ namespace Brivelin.CyCore
             {
                 return Tool.Result.Ignored;
             }
-            Tool.Result result = tool.HandlePoint(viewMap, point);
+            return Settle(tool, tool.HandlePoint(viewMap, point));
+        }
+
+        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
+        public Tool.Result MouseUp(IViewMap viewMap)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            return Settle(tool, tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null));
+        }
+
+        /// <summary>What a tool's answer means for the stack: a finished, aborted or failed tool is removed,
+        /// one that completed an object and goes on starts anew.</summary>
+        private Tool.Result Settle(Tool tool, Tool.Result result)
+        {
             switch (result)
             {
                 case Tool.Result.Finished:
@@ -139,30 +156,6 @@ namespace Brivelin.CyCore
                     break;
                 case Tool.Result.CompleteNew:
                     tool.Restart();
-                    break;
-            }
-            return result;
-        }
-
-        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
-        public Tool.Result MouseUp(IViewMap viewMap)
-        {
-            Tool tool = Peek();
-            if (tool == null)
-            {
-                return Tool.Result.Ignored;
-            }
-            Tool.Result result = tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null);
-            switch (result)
-            {
-                case Tool.Result.Finished:
-                    tool.Finish(false);
-                    Pop();
-                    break;
-                case Tool.Result.Abort:
-                case Tool.Result.Error:
-                    tool.Finish(true);
-                    Pop();
                     break;
             }
             return result;
