@@ -22,27 +22,17 @@ namespace Brivelin.PlugIns.DxfExport.Tests
     public class DxfExportTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "DxfExportTests" + Guid.NewGuid().ToString("N"));
-        private readonly TestHost _host = new TestHost();
+        private readonly TestHost _host;
 
         /// <summary>What Main does after the licence check: the core, the plug-ins, the main window.</summary>
         public DxfExportTests()
         {
-            Directory.CreateDirectory(_folder);
-            GlobalConfig.UserDataPath = _folder;
-            IOManager.Initialize();
-            Application.Initialize();
-            Application.CollectPlugIns();
-            Application.RegisterCoreBaseObjectTypes();
-            Application.MDIParent = _host;
-            Application.InitializePlugIns();
-            _host.Show();
+            _host = TestHost.Start(_folder);
         }
 
         public void Dispose()
         {
-            foreach (Document document in Application.DocList.ToArray())
-                Application.DocManager.CloseDocument(document);
-            _host.Dispose();
+            _host.Stop();
             Directory.Delete(_folder, true);
         }
 

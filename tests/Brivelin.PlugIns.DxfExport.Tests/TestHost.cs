@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.IO;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.DxfExport.Tests
 {
@@ -17,6 +21,31 @@ namespace Brivelin.PlugIns.DxfExport.Tests
         public readonly List<ToolsData> ToolbarTools = new List<ToolsData>();
         public readonly List<PlugInMenuEntry> MenuEntries = new List<PlugInMenuEntry>();
         public readonly List<CategoryToolsData> Categories = new List<CategoryToolsData>();
+
+        /// <summary>What Main does after the licence check, with the user data in the folder: the core, the
+        /// plug-ins, a shown test host as the main window.</summary>
+        public static TestHost Start(string userFolder)
+        {
+            var host = new TestHost();
+            Directory.CreateDirectory(userFolder);
+            GlobalConfig.UserDataPath = userFolder;
+            IOManager.Initialize();
+            Application.Initialize();
+            Application.CollectPlugIns();
+            Application.RegisterCoreBaseObjectTypes();
+            Application.MDIParent = host;
+            Application.InitializePlugIns();
+            host.Show();
+            return host;
+        }
+
+        /// <summary>Closes the open documents and this window.</summary>
+        public void Stop()
+        {
+            foreach (Document document in Application.DocList.ToArray())
+                Application.DocManager.CloseDocument(document);
+            Dispose();
+        }
 
         public IView CreateView(Document document, ViewMan viewMan, BFoil activeFoil, bool fullscreen)
         {
