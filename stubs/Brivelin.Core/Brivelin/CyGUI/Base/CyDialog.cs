@@ -104,6 +104,35 @@ namespace Brivelin.CyGUI.Base
 			return owner == null ? ShowDialog() : ShowDialog(owner);
 		}
 
+		/// <summary>The core's own small dialogs: one labelled field a row.</summary>
+		internal void LayOutFields(Control[] controls, string[] labels)
+		{
+			for (int i = 0; i < controls.Length; i++)
+			{
+				Label label = new Label();
+				label.Text = labels[i];
+				label.SetBounds(10, 14 + 30 * i, 90, 20);
+				controls[i].SetBounds(110, 10 + 30 * i, 160, 24);
+				Controls.Add(label);
+				Controls.Add(controls[i]);
+			}
+			ClientSize = new Size(290, 130);
+		}
+
+		/// <summary>A colour button of the core's own dialogs: the colour dialog sets its back colour.</summary>
+		internal void OnColorButtonClick(object sender, System.EventArgs e)
+		{
+			Button button = (Button)sender;
+			using (ColorDialog dialog = new ColorDialog())
+			{
+				dialog.Color = button.BackColor;
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					button.BackColor = dialog.Color;
+				}
+			}
+		}
+
 		protected virtual void OnFinishingDialog(object sender, CyFinishDialogEventArgs e)
 		{
 			if (FinishingDialog != null)

@@ -26,10 +26,10 @@ namespace Brivelin.CyGUI.Drawing
 			cmbFillStyle.Items.AddRange(new object[] { FillStyle.Empty, FillStyle.Solid, FillStyle.Hatch });
 			btnFillColor = new Button();
 			btnFillColor.Name = "btnFillColor";
-			btnFillColor.Click += OnColorClick;
+			btnFillColor.Click += OnColorButtonClick;
 			btnBackColor = new Button();
 			btnBackColor.Name = "btnBackColor";
-			btnBackColor.Click += OnColorClick;
+			btnBackColor.Click += OnColorButtonClick;
 			cmbHatchStyle = new ComboBox();
 			cmbHatchStyle.Name = "cmbHatchStyle";
 			cmbHatchStyle.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -42,16 +42,7 @@ namespace Brivelin.CyGUI.Drawing
 			}
 			Control[] controls = { cmbFillStyle, btnFillColor, btnBackColor, cmbHatchStyle };
 			string[] labels = { "Fill style", "Fill colour", "Back colour", "Hatch" };
-			for (int i = 0; i < controls.Length; i++)
-			{
-				Label label = new Label();
-				label.Text = labels[i];
-				label.SetBounds(10, 14 + 30 * i, 90, 20);
-				controls[i].SetBounds(110, 10 + 30 * i, 160, 24);
-				Controls.Add(label);
-				Controls.Add(controls[i]);
-			}
-			ClientSize = new Size(290, 130);
+			LayOutFields(controls, labels);
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -84,19 +75,6 @@ namespace Brivelin.CyGUI.Drawing
 				}
 			}
 			base.OnFinishingDialog(sender, e);
-		}
-
-		private void OnColorClick(object sender, EventArgs e)
-		{
-			Button button = (Button)sender;
-			using (ColorDialog dialog = new ColorDialog())
-			{
-				dialog.Color = button.BackColor;
-				if (dialog.ShowDialog(this) == DialogResult.OK)
-				{
-					button.BackColor = dialog.Color;
-				}
-			}
 		}
 	}
 }

@@ -27,7 +27,7 @@ namespace Brivelin.CyGUI.Drawing
 			cmbPenStyle.Name = "cmbPenStyle";
 			btnColor = new Button();
 			btnColor.Name = "btnColor";
-			btnColor.Click += OnColorClick;
+			btnColor.Click += OnColorButtonClick;
 			numWidth = new NumericUpDown();
 			numWidth.Name = "numWidth";
 			numWidth.DecimalPlaces = 2;
@@ -36,16 +36,7 @@ namespace Brivelin.CyGUI.Drawing
 			numWidth.Maximum = 100M;
 			Control[] controls = { cmbLineStyle, cmbPenStyle, btnColor, numWidth };
 			string[] labels = { "Line style", "Pen style", "Colour", "Width (mm)" };
-			for (int i = 0; i < controls.Length; i++)
-			{
-				Label label = new Label();
-				label.Text = labels[i];
-				label.SetBounds(10, 14 + 30 * i, 90, 20);
-				controls[i].SetBounds(110, 10 + 30 * i, 160, 24);
-				Controls.Add(label);
-				Controls.Add(controls[i]);
-			}
-			ClientSize = new Size(290, 130);
+			LayOutFields(controls, labels);
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -86,18 +77,6 @@ namespace Brivelin.CyGUI.Drawing
 				data.Width = (float)numWidth.Value;
 			}
 			base.OnFinishingDialog(sender, e);
-		}
-
-		private void OnColorClick(object sender, EventArgs e)
-		{
-			using (ColorDialog dialog = new ColorDialog())
-			{
-				dialog.Color = btnColor.BackColor;
-				if (dialog.ShowDialog(this) == DialogResult.OK)
-				{
-					btnColor.BackColor = dialog.Color;
-				}
-			}
 		}
 	}
 }
