@@ -27,7 +27,7 @@ namespace FenviVan.MelvaTix.Tests
             // The eaves section that runs from (0,0) to (10,0).
             BaseRoofSection eaves = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Last();
 
-            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector3(2, 0, 0), Width = 3.0 };
+            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector2(2, 0), Width = 3.0 };
             BaseDormerShape dormer = new BaseDormerShape(doc, eaves.SectionProperties.Data, false, new[] { props });
             RoofSectionList templates = new RoofSectionList();
             templates.Add(new IxreTia.Section { ReferenceEdge = new Line3(0, 0, 0, 1, 0, 0) });

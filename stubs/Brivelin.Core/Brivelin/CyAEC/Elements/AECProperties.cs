@@ -17,11 +17,11 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public AECProperties(Type type, int int32)
+		public AECProperties(Type type, int int32) : base(type, int32)
 		{
 		}
 
-		public AECProperties(AECProperties properties)
+		public AECProperties(AECProperties properties) : base(properties)
 		{
 		}
 

@@ -196,9 +196,10 @@ namespace Brivelin.CyAEC.Elements
 			return default(double);
 		}
 
-		public static dynamic WallSubType(object fRONT)
+		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
+		public static int WallSubType(WallLocation location)
 		{
-			return null;
+			return (int)location + 1;
 		}
 
 		public virtual void PlaceWalls(BFoil foil)

@@ -8,6 +8,18 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class DormerBaseProperties : AECProperties
 	{
+		public DormerBaseProperties()
+		{
+		}
+
+		public DormerBaseProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+
+		public DormerBaseProperties(DormerBaseProperties source) : base(source)
+		{
+		}
+
 		public virtual dynamic TemplateRoofSections { get; set; }
 
 		public virtual RoofSection ParentSection { get; set; }
@@ -23,5 +35,14 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual List<RoofSection> RoofSections { get; set; }
+
+		/// <summary>The dormer's shape.</summary>
+		public virtual eDormerTypes Typ { get; set; }
+
+		/// <summary>Where the dormer sits, in the reference frame of its parent section (x along the reference edge).</summary>
+		public virtual Brivelin.CyMath.Vector2 LocalPosition { get; set; } = new Brivelin.CyMath.Vector2();
+
+		/// <summary>The dormer's width along the reference edge.</summary>
+		public virtual double Width { get; set; } = 2.0;
 	}
 }

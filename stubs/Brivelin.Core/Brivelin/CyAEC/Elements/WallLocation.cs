@@ -6,6 +6,9 @@ namespace Brivelin.CyAEC.Elements
 	{
 		FRONT,
 		LEFT,
-		RIGHT
+		RIGHT,
+		Front = FRONT,
+		Left = LEFT,
+		Right = RIGHT,
 	}
 }

@@ -69,6 +69,25 @@ namespace Brivelin.CyCore.Cursors
                 lines3D.Add(new Line3(poly.Points[i], poly.Points[(i + 1) % count]));
         }
 
+        public void Lines3DClear()
+        {
+            lines3D.Clear();
+        }
+
+        /// <summary>Adds the edges of each polygon.</summary>
+        public void Lines3DAddPolys(Poly3List polys)
+        {
+            foreach (Poly3 poly in polys)
+                Lines3DAddPoly(poly);
+        }
+
+        /// <summary>Adds the edges of each contour of each polygon.</summary>
+        public void Lines3DAddPolys(Poly3ExList polys)
+        {
+            foreach (Poly3Ex poly in polys)
+                Lines3DAddPolys(poly.Contours);
+        }
+
         /// <summary>Takes the cursor's 3D object out of the view.</summary>
         public virtual void Clear3D(IViewMapGeo viewMap)
         {

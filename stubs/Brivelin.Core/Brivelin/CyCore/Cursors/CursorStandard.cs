@@ -11,6 +11,10 @@ namespace Brivelin.CyCore.Cursors
             Standard,
             Point,
             Move,
+            /// <summary>The cursor's own 3D lines.</summary>
+            LINES,
+            /// <summary>The edges of the object the cursor carries.</summary>
+            EDGES,
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)

@@ -12,5 +12,7 @@ namespace Brivelin.CyCore.Tools
         EdgeCenter = 2,
         IncludeTanApp = 4,
         SearchCyclesAlways = 8,
+        /// <summary>Snaps on roof coverings (roof windows, panels).</summary>
+        ROOF_COVERING = 16,
     }
 }

@@ -13,12 +13,17 @@ namespace Brivelin.CyCore.ViewVisibilities
         /// <summary>The object types hidden in the view.</summary>
         public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
 
-        /// <summary>Hides every foil of the document.</summary>
-        /// <summary>Whether the sub type of the object is shown; the stand-in hides no sub types.</summary>
+        /// <summary>The sub types hidden in the view, one entry per object type (a flag per sub type).</summary>
+        public List<VisibilitySubType> ExcludedSubTypes { get; } = new List<VisibilitySubType>();
+
+        /// <summary>Whether the sub type of the object is shown: not when its type's entry flags it.</summary>
         public bool IsObjectSubTypeVisible(object baseObject, int subType)
         {
-            return true;
+            VisibilitySubType entry = baseObject == null ? null : ExcludedSubTypes.Find(v => v.BaseObjectType == baseObject.GetType());
+            return entry == null || subType < 0 || subType >= entry.Flags.Length || !entry.Flags[subType];
         }
+
+        /// <summary>Hides every foil of the document.</summary>
 
         public void SetNoFoilsVisible(Document document)
         {

@@ -34,6 +34,17 @@ namespace Brivelin.CyGUI.Base
             Data = data;
         }
 
+        /// <summary>Builds the controls of a page that was created with preInitialize set (before it is first shown).</summary>
+        public virtual void PostInitialize()
+        {
+            if (preInitialized)
+            {
+                preInitialized = false;
+                if (preInitText != null)
+                    Text = preInitText;
+            }
+        }
+
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
         public void InitDialogPage()
         {

@@ -7,6 +7,18 @@ namespace Brivelin.CyAEC.Elements.Layer
 {
 	public class BaseLayoutProperties : AECProperties
 	{
+		public BaseLayoutProperties()
+		{
+		}
+
+		/// <summary>The properties of the walls (of the given sub type) that an object of the given type holds.</summary>
+		public BaseLayoutProperties(Type objectType, int objectSubType, bool standAlone) : base(objectType, objectSubType)
+		{
+		}
+
+		public BaseLayoutProperties(BaseLayoutProperties source) : base(source)
+		{
+		}
 		public virtual dynamic BaseObjectSubType { get; set; }
 	}
 }

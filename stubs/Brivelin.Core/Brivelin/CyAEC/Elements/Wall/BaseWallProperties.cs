@@ -7,5 +7,17 @@ namespace Brivelin.CyAEC.Elements.Wall
 {
 	public class BaseWallProperties : AECProperties
 	{
+		public BaseWallProperties()
+		{
+		}
+
+		/// <summary>The properties of the walls (of the given sub type) that an object of the given type holds.</summary>
+		public BaseWallProperties(Type objectType, int objectSubType, bool standAlone) : base(objectType, objectSubType)
+		{
+		}
+
+		public BaseWallProperties(BaseWallProperties source) : base(source)
+		{
+		}
 	}
 }

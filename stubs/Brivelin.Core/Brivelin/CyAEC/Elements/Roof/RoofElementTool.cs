@@ -1,0 +1,58 @@
+// Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Cursors;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	/// <summary>
+	/// Places an element (roof window, panel) on a roof crease: a point taken finds the crease under
+	/// it. Which crease lies under a point is the roof engine's work; here none is found, so the
+	/// tool takes points and places nothing.
+	/// </summary>
+	public abstract class RoofElementTool : ToolOnePoint
+	{
+		/// <summary>The object the cursor shows, cloned into the roof when placed.</summary>
+		protected BaseObject cursoringObject;
+
+		/// <summary>The offsets the TAB key switches between.</summary>
+		protected List<Vector3> toggleOffsets;
+
+		protected RoofElementTool(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int numberOfPoints)
+			: base(doc, foil, undoText, cursor)
+		{
+			toggleOffsets = ToggleOffsets;
+		}
+
+		/// <summary>The crease under the current point, or null.</summary>
+		public RoofCrease InsertionRoofCrease { get; protected set; }
+
+		/// <summary>The surface polygon of the crease under the current point, or null.</summary>
+		public Poly3 InsertionRoofCreaseSurface { get; protected set; }
+
+		/// <summary>Whether the element fits where the cursor is.</summary>
+		public bool ValidPosition { get; protected set; }
+
+		/// <summary>The mouse cursor shown over the views.</summary>
+		public System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;
+
+		protected virtual void UpdateCursor(IViewMapGeo viewMap)
+		{
+		}
+
+		protected virtual void UpdateCursor3D()
+		{
+		}
+
+		protected override Result TransferPoint(Vector3 point)
+		{
+			InsertionRoofCrease = null;
+			InsertionRoofCreaseSurface = null;
+			ValidPosition = false;
+			return Result.Continue;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	/// <summary>The shapes of dormers (the object sub type of a dormer).</summary>
+	public enum eDormerTypes
+	{
+		DormerShedTypeA,
+		Shed,
+		Gable,
+		Triangular,
+		Hip,
+		Trapezoidal,
+		Arc,
+		Eyebrow,
+		RoofAttic,
+		Split,
+	}
+}

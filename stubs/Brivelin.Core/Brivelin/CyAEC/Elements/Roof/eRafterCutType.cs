@@ -1,0 +1,16 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyAEC.Elements.Roof
+{
+	/// <summary>How a rafter's end is cut.</summary>
+	public enum eRafterCutType
+	{
+		None,
+		Plumb,
+		/// <summary>The vertical (plumb) cut, as the roof library names it.</summary>
+		eCT_VertCuted = Plumb,
+		Birdsmouth,
+		Vee,
+		RightAngled,
+		Angled,
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyAEC.Elements.RoofPanels
+{
+	/// <summary>A solar panel laid on a roof crease.</summary>
+	[Serializable]
+	public class BaseSolarPanel : AECElement
+	{
+	}
+}

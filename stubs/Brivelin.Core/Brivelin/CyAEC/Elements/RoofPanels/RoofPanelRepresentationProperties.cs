@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyAEC.Elements.RoofPanels
+{
+	/// <summary>How a roof panel is drawn in the top view.</summary>
+	[Serializable]
+	public class RoofPanelRepresentationProperties : AECProperties
+	{
+		public RoofPanelRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+	}
+}
