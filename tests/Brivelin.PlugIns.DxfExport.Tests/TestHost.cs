@@ -73,7 +73,7 @@ namespace Brivelin.PlugIns.DxfExport.Tests
         public void CategoryEnableTool(Guid guid, bool enable) { }
         public void SetSelectionMode(bool updateToolbarsManager) { }
         public void ModificationToolbarAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup) { }
-        public void ToolbarAddTools(ToolbarToolsData toolbarToolsData) { }
+        public void ToolbarAddTools(ToolbarToolsData toolbarToolsData) { ToolbarTools.AddRange(toolbarToolsData.ToolbarTools); }
         public void QuickAccessToolBarAddExistingTools(Guid key) { }
         public void RibbonTabAddExistingTool(string toolKey, string ribbonTabKey, string ribbonGroupKey) { }
         public void RibbonTabAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup, bool createSubMenu) { }

@@ -244,6 +244,7 @@ namespace Brivelin.PlugIns.Update.Tests
             public void MenuAddEntry(PlugInMenuEntry menuEntry) { }
             public void AddToolboxItem(ToolboxItemData itemData) { }
             public void RegisterBaseObjectType(string category, Type objectType, string typeName, bool visible) { }
+            public void RegisterBaseObjectType(Brivelin.CyAEC.BaseObjectCategory category, Type objectType, string typeName, bool visible) { }
             public void RegisterBasePropertiesObject(object properties) { }
             public string GetHelpFilePath(string helpFileName) { return null; }
         }

@@ -47,6 +47,10 @@ namespace FenviVan.MelvaTix.Tests
 
             object moved = null;
             DormerObjectEventHandler handler = (object sender, out DormerObjectEventArgs e) => { moved = sender; e = new DormerObjectEventArgs(); };
+            // Only this handler: a loaded roof plug-in (another test's program start) answers with its tool in the active view.
+            System.Reflection.FieldInfo subscribers = typeof(BaseDormerShape).GetField("DormerMove", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            object others = subscribers.GetValue(null);
+            subscribers.SetValue(null, null);
             BaseDormerShape.DormerMove += handler;
             try
             {
@@ -59,6 +63,7 @@ namespace FenviVan.MelvaTix.Tests
             finally
             {
                 BaseDormerShape.DormerMove -= handler;
+                subscribers.SetValue(null, others);
             }
         }
 

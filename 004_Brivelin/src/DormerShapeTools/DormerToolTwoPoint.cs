@@ -20,6 +20,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using System.Diagnostics;
 using Brivelin.PlugIns.RoofConstruction;
+using ResourceHelper = Brivelin.PlugIns.RoofConstruction.ResourceHelper;
 using CyCore = Brivelin.CyCore;
 using CyMath = Brivelin.CyMath;
 using CyGUI = Brivelin.CyGUI;

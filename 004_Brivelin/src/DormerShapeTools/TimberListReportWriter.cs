@@ -12,6 +12,7 @@ using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.PartsList;
 
 using Brivelin.PlugIns.RoofConstruction;
+using ResourceHelper = Brivelin.PlugIns.RoofConstruction.ResourceHelper;
 using Strings = Brivelin.PlugIns.RoofConstruction.Resources.Strings;
 
 using FenviVan.MelvaTix.Elements.Beams;

@@ -8,5 +8,7 @@ namespace Brivelin.CyAEC
         AEC_CYM,
         AEC_LIB3D,
         AEC_DYNAWIND,
+        RoofWindow,
+        RoofPanel,
     }
 }

@@ -92,6 +92,11 @@ namespace Brivelin.CyAEC
 		{
 		}
 
+		/// <summary>Clips the document's elements against each other anew; clipping is the CAD engine's work, so nothing changes.</summary>
+		public static void UpdateClipping(Document document)
+		{
+		}
+
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
 		{
 		}

@@ -193,6 +193,8 @@ namespace Brivelin.CyCore
             VisuSettings = new Settings.VisuSettings();
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
+            // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
+            Categories.Clear();
             IsInitialized = true;
         }
 

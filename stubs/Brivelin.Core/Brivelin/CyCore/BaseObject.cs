@@ -27,6 +27,21 @@ namespace Brivelin.CyCore
         /// <summary>Asks the plug-ins for the cursor a tool shows for an object of theirs.</summary>
         public static event CursorRequestEventHandler CursorRequest;
 
+        /// <summary>The object's 3D representation; a plain object has none.</summary>
+        public virtual CyVisu.Public.ISceneNode GetVisualizationObject()
+        {
+            return null;
+        }
+
+        /// <summary>The name dialogs and lists show for the object: its name, else its type's.</summary>
+        public virtual string DialogTitle
+        {
+            get { return string.IsNullOrEmpty(Name) ? GetType().Name : Name; }
+        }
+
+        /// <summary>Any object a tool or handler attaches to this one (not saved).</summary>
+        public object Tag { get; set; }
+
         public BaseObject()
         {
             baseObjectList = new BaseObjectList(this);

@@ -30,6 +30,24 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>All properties registered for the type and sub type (a new list of the registered objects).</summary>
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
+        {
+            var list = new Collections.BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
+                    list.Add(properties);
+            }
+            return list;
+        }
+
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        {
+            return FindBasePropertiesList(objectType, 0);
+        }
+
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);

@@ -70,6 +70,15 @@ namespace Brivelin.CyCore
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
 
+        /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
+        public static event PasteObjectEventHandler PasteCopiedObject;
+
+        /// <summary>Lets the plug-ins show another object's properties dialog in place of an object's.</summary>
+        public event EventHandler<Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs> ReroutePropertiesDialog;
+
+        /// <summary>The data objects the document keeps besides its model.</summary>
+        public Collections.DataObjectList DataObjects { get; } = new Collections.DataObjectList();
+
         public Guid DocumentGuid { get; private set; }
 
         /// <summary>The file the document was read from or written to; null for a new document.</summary>
@@ -468,7 +477,17 @@ namespace Brivelin.CyCore
             {
                 // Every paste gets new ids, so that the same clipboard can be pasted again.
                 var cloneable = baseObject as ICloneable;
-                baseObjects.Add(cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject);
+                IBaseObject copy = cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject;
+                if (copy is IDifferentPasteable && PasteCopiedObject != null)
+                {
+                    // Pasted its own way: the copy (its Tag the clipboard's object) goes to the handlers.
+                    var pasted = copy as BaseObject;
+                    if (pasted != null)
+                        pasted.Tag = baseObject;
+                    PasteCopiedObject(this, new PasteObjectEventArgs(new Collections.BaseObjectCollList { copy }) { ActiveView = view });
+                    continue;
+                }
+                baseObjects.Add(copy);
             }
             Insert(baseObjects, foil, UndoMode.Standard);
             m_selectedObjects.Clear();

@@ -34,6 +34,7 @@ namespace Brivelin.CyCore
         eMove = 8388608,
         eRotate = 16777216,
         eMirror = 33554432,
-        eReshape = 67108864
+        eReshape = 67108864,
+        UPDATE_ALL = 134217728
     }
 }

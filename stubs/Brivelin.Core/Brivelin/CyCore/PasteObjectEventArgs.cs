@@ -13,6 +13,13 @@ namespace Brivelin.CyCore
 
 		public PasteObjectEventArgs(BaseObjectCollList objects)
 		{
+			Sender = objects;
 		}
+
+		/// <summary>The pasted objects.</summary>
+		public BaseObjectCollList Sender { get; }
+
+		/// <summary>The view the objects are pasted into.</summary>
+		public IView ActiveView { get; set; }
 	}
 }

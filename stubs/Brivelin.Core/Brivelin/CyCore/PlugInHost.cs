@@ -120,6 +120,13 @@ namespace Brivelin.CyCore
             Application.RegisterBaseObjectType(category, objectType, typeName, visible);
         }
 
+        /// <summary>Registers an object type under a category (kept in the category too) with its display name.</summary>
+        public void RegisterBaseObjectType(CyAEC.BaseObjectCategory category, Type objectType, string typeName, bool visible)
+        {
+            category.BaseObjectTypes[objectType] = typeName;
+            Application.RegisterBaseObjectType(category.Name, objectType, typeName, visible);
+        }
+
         /// <summary>Registers the default properties object of an object type.</summary>
         public void RegisterBasePropertiesObject(object properties)
         {

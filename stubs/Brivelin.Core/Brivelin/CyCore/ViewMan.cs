@@ -8,6 +8,12 @@ namespace Brivelin.CyCore
     /// <summary>What a view shows of its document; the 2D and 3D kinds create their view maps.</summary>
     public abstract class ViewMan
     {
+        /// <summary>What a tool switches off in the view managers while it changes the document.</summary>
+        public static ViewManEnableToggleFlags DefaultViewManUpdateFlags
+        {
+            get { return ViewManEnableToggleFlags.All; }
+        }
+
         protected ViewMan(Document document)
         {
             Document = document;

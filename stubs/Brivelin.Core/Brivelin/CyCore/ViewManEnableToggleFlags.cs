@@ -22,6 +22,8 @@ namespace Brivelin.CyCore
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
-        eExcludeView3D = 4096
+        eExcludeView3D = 4096,
+        Redraw = 8192,
+        TOOL_EXECUTION_ACTIVE = 16384,
     }
 }

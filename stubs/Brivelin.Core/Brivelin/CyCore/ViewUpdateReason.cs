@@ -25,6 +25,10 @@ namespace Brivelin.CyCore
         ViewOpaqueAll,
         Geometry,
         Operation,
-        MouseMove
+        MouseMove,
+        Unknown,
+        Erase,
+        Repaint,
+        RePaint = Repaint,
     }
 }

@@ -8,7 +8,7 @@ namespace Brivelin.CyMath
 	/// A point or direction in 3D space.
 	/// </summary>
 	[Serializable]
-	public class Vector3 : ICloneable
+	public class Vector3 : ICloneable, Geo3D.IGeo3D
 	{
 		public double x;
 		public double y;
@@ -76,6 +76,14 @@ namespace Brivelin.CyMath
 		}
 
 		public object Clone() { return new Vector3(this); }
+
+		/// <summary>Takes the coordinates of a point given as geometry (nothing for other geometry).</summary>
+		public void CopyValuesFrom(Geo3D.IGeo3D source)
+		{
+			Vector3 point = source as Vector3;
+			if (point != null)
+				CopyValuesFrom(point);
+		}
 
 		public void CopyValuesFrom(Vector3 source)
 		{

@@ -45,6 +45,8 @@ namespace Brivelin.CyPlugIn
 
         void RegisterBaseObjectType(string category, Type objectType, string typeName, bool visible);
 
+        void RegisterBaseObjectType(Brivelin.CyAEC.BaseObjectCategory category, Type objectType, string typeName, bool visible);
+
         void RegisterBasePropertiesObject(object properties);
 
         string GetHelpFilePath(string helpFileName);

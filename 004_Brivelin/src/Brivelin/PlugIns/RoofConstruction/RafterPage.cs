@@ -4,6 +4,8 @@ using Brivelin.CyGUI.Controls;
 using Brivelin.CyGUI.Sketches;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
 using Infragistics.Win.Misc;
 using System;
 using System.ComponentModel;
@@ -94,7 +96,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 				this.preInitText = ress.GetString("$this.Text");
 				return;
 			}
-			this.InitializePage();
+			this.InitializeComponent();
 		}
 
 		protected override void Dispose(bool disposing)
@@ -629,7 +631,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 		public override void PostInitialize()
 		{
 			base.PostInitialize();
-			this.InitializePage();
+			this.InitializeComponent();
 		}
 	}
 }

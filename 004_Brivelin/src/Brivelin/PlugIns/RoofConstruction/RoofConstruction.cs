@@ -864,9 +864,9 @@ namespace Brivelin.PlugIns.RoofConstruction
 			{
 				#region roof
 
-				if (in_oProps is RoofStyleProperties)
+				if (in_oProps is RoofStyleBaseProperties)
 				{
-					var oProps = in_oProps as RoofStyleProperties;
+					var oProps = in_oProps as RoofStyleBaseProperties;
 
 					// add specific page
 					var oCommonPage = new CommonPage();
@@ -1146,22 +1146,22 @@ namespace Brivelin.PlugIns.RoofConstruction
                 // and are skipped here.
                 var listRoofs = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamPurlin))
                                     .OfType<BeamPurlin>()
-                                    .Where(a => a.Parent == null)
+                                    .Where(a => !(a.Parent is AECElement))
                                     .ToList();
 
                 var listPieces = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamTiePiece))
                                     .OfType<BeamTiePiece>()
-                                    .Where(a => a.Parent == null)
+                                    .Where(a => !(a.Parent is AECElement))
                                     .ToList();
 
                 var listRafters = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamRafter))
                                       .OfType<BeamRafter>()
-                                      .Where(a => a.Parent == null)
+                                      .Where(a => !(a.Parent is AECElement))
                                       .ToList();
 
                 var listValleys = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamAngleValley))
                                       .OfType<BeamAngleValley>()
-                                      .Where(a => a.Parent == null)
+                                      .Where(a => !(a.Parent is AECElement))
                                       .ToList();
 
                 // With no roofs and no standalone beams, no dialog is shown.

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Roof;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;

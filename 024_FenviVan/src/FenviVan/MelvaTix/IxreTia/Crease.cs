@@ -17,9 +17,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual HallPurlins HallPurlins { get; set; }
 
-		public virtual double Pitch { get; set; }
+		public override double Pitch { get; set; }
 
-		public virtual double Overhang { get; set; }
+		public override double Overhang { get; set; }
 
 		/// <summary>
 		/// The crease's frame in the model. Working it out from the roof is the roof engine's work: this
@@ -38,7 +38,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Battens Battens { get; set; }
 
-		public virtual bool IsVerge { get; set; }
+		public override bool IsVerge { get; set; }
 
 		public virtual bool WithDoubleRoof { get; set; }
 
@@ -110,7 +110,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 
-		public virtual dynamic RoofWindowList { get; set; }
+		public override dynamic RoofWindowList { get; set; }
 
 		public virtual Poly3List GetSurfaces()
 		{
@@ -135,7 +135,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic CreaseReference { get; set; }
 
-		public virtual dynamic RafterRidgeType { get; set; }
+		public override dynamic RafterRidgeType { get; set; }
 
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
 		{
@@ -156,6 +156,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(Matrix34);
 		}
 
-		public virtual dynamic RafterRidgeCutProjection { get; set; }
+		public override dynamic RafterRidgeCutProjection { get; set; }
 	}
 }

@@ -16,6 +16,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double PlumbDis { get; set; }
 
+		/// <summary>How the purlin's place is given.</summary>
+		public virtual ePurlinLocationType LocationType { get; set; }
+
 		public virtual dynamic Alignment { get; set; }
 
 		public virtual dynamic AngleX { get; set; }

@@ -35,6 +35,12 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Adds the element to this element's children; returns its index.</summary>
+		/// <summary>Adds the child without recording it for undo.</summary>
+		public int AddChildElement(IAECElement childElement)
+		{
+			return AddChildElement(childElement, false);
+		}
+
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
 			BaseObjectList.Add(childElement);
@@ -50,7 +56,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual ISceneNode GetVisualizationObject()
+		public override ISceneNode GetVisualizationObject()
 		{
 			return default(ISceneNode);
 		}

@@ -85,6 +85,9 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual DormerBaseProperties DormerProperties { get; set; }
 
+		/// <summary>The roof a dormer shown as a tool's cursor is laid in for the moment (not inserted), or null.</summary>
+		public virtual AECRoofElement ParentRoofTemporary { get; set; }
+
 		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
 		public virtual BaseWallProperties FrontWallProps { get; set; }

@@ -19,6 +19,9 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class BaseRoof : AECRoofElement
 	{
+		/// <summary>Raised when a document with roofs of an older kind has been loaded, for the plug-ins to convert them.</summary>
+		public static event ConvertRoofEventHandler OnConvertRoof;
+
 		public virtual bool RebuildSurfaces()
 		{
 			return default(bool);

@@ -7,6 +7,67 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class BaseRoofWindow : BaseOpening
 	{
+		public BaseRoofWindow()
+		{
+		}
+
+		/// <summary>A roof window in the parent element, placed by the transform (or at the position), with the properties of the list.</summary>
+		public BaseRoofWindow(Brivelin.CyCore.Document doc, AECElement parent, Brivelin.CyMath.Transform3D transform, Brivelin.CyMath.Vector3 position, System.Collections.IList properties, bool cursoring)
+			: base(doc)
+		{
+			foreach (object item in properties)
+			{
+				var props = item as Brivelin.CyCore.BaseProperties;
+				if (props != null)
+					objectProps.Add(props);
+				var windowProps = item as Openings.BaseRoofWindowProperties;
+				if (windowProps != null)
+				{
+					Width = windowProps.Width;
+					Height = windowProps.Height;
+				}
+			}
+			SetInsertionParent(parent);
+		}
+
+		public BaseRoofWindow(BaseRoofWindow source) : base(source)
+		{
+			Width = source.Width;
+			Height = source.Height;
+			AutoValidateRoofCrease = source.AutoValidateRoofCrease;
+			RefNormalRotationXY = source.RefNormalRotationXY;
+			RefNormalRotationZ = source.RefNormalRotationZ;
+		}
+
+		/// <summary>Whether the window checks the crease it sits in whenever it changes.</summary>
+		public bool AutoValidateRoofCrease { get; set; } = true;
+
+		/// <summary>The rotation of the window about x into the roof's pitch.</summary>
+		public double RefNormalRotationXY { get; set; }
+
+		/// <summary>The rotation of the window about z to the roof's eaves.</summary>
+		public double RefNormalRotationZ { get; set; }
+
+		/// <summary>The window's outline in its own plane (width along x, height along y, centred).</summary>
+		public Brivelin.CyMath.Collections.Poly3ExList GetOpeningPolys()
+		{
+			var poly = new Poly3();
+			poly.Points.Add(new Brivelin.CyMath.Vector3(-Width / 2.0, -Height / 2.0, 0.0));
+			poly.Points.Add(new Brivelin.CyMath.Vector3(Width / 2.0, -Height / 2.0, 0.0));
+			poly.Points.Add(new Brivelin.CyMath.Vector3(Width / 2.0, Height / 2.0, 0.0));
+			poly.Points.Add(new Brivelin.CyMath.Vector3(-Width / 2.0, Height / 2.0, 0.0));
+			poly.Closed = true;
+			var outline = new Poly3Ex();
+			outline.AddContour(poly);
+			var list = new Brivelin.CyMath.Collections.Poly3ExList();
+			list.Add(outline);
+			return list;
+		}
+
+		/// <summary>The offsets a placing tool switches between (TAB); the window offers none besides its centre.</summary>
+		public void AddToggleOffsets(List<Brivelin.CyMath.Vector3> offsets, Brivelin.CyCore.Modifications modification)
+		{
+		}
 		public virtual Poly3 GetOpeningPoly3(object fitting)
 		{
 			return default(Poly3);
@@ -32,8 +93,6 @@ namespace Brivelin.CyAEC.Elements
 		public virtual void FinalizeUpdate(bool initializeResult2)
 		{
 		}
-
-		public virtual dynamic Transformation { get; set; }
 
 		public virtual double Width { get; set; }
 

@@ -16,5 +16,21 @@ namespace Brivelin.CyAEC.Elements
 		public virtual dynamic Height { get; set; }
 
 		public virtual double Thickness { get; set; }
+
+		/// <summary>The wall's two faces, from its centre line and thickness (none without a centre line).</summary>
+		public System.Collections.Generic.Dictionary<Wall.WallSideType, Wall.WallSide> WallSides
+		{
+			get
+			{
+				var sides = new System.Collections.Generic.Dictionary<Wall.WallSideType, Wall.WallSide>();
+				Brivelin.CyMath.Geo3D.Line3 center = CenterLine as Brivelin.CyMath.Geo3D.Line3;
+				if (center != null)
+				{
+					sides[Wall.WallSideType.Inside] = new Wall.WallSide(center, Thickness, Wall.WallSideType.Inside);
+					sides[Wall.WallSideType.Outside] = new Wall.WallSide(center, Thickness, Wall.WallSideType.Outside);
+				}
+				return sides;
+			}
+		}
 	}
 }

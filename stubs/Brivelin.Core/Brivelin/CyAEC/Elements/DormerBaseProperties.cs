@@ -10,14 +10,17 @@ namespace Brivelin.CyAEC.Elements
 	{
 		public DormerBaseProperties()
 		{
+			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
 		}
 
 		public DormerBaseProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
 		{
+			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
 		}
 
 		public DormerBaseProperties(DormerBaseProperties source) : base(source)
 		{
+			Materials = source.Materials;
 		}
 
 		public virtual dynamic TemplateRoofSections { get; set; }
@@ -35,6 +38,18 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual List<RoofSection> RoofSections { get; set; }
+
+		/// <summary>Takes the defaults of the configuration category handed in; the stand-in's configuration holds no dormer defaults, so the values stay.</summary>
+		public virtual void ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs args)
+		{
+		}
+
+		/// <summary>Gives the dormer its default materials when it has none.</summary>
+		public virtual void CreateDefaultMaterials()
+		{
+			if (Materials == null)
+				Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+		}
 
 		/// <summary>The dormer's shape.</summary>
 		public virtual eDormerTypes Typ { get; set; }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -44,6 +45,20 @@ namespace Brivelin.CyAEC.Model
         public BFoil Foil
         {
             get { return Terrain.Foil; }
+        }
+
+        /// <summary>The objects of the type (or derived from it): in the whole document, or below <paramref name="root"/>.</summary>
+        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType)
+        {
+            var list = new BaseObjectCollList();
+            IBaseObject[] roots = scope == ObjectSearchScope.Everthing || root == null
+                ? new IBaseObject[] { Document.DocumentGroup, Document.FoilShell }
+                : new[] { root };
+            foreach (IBaseObject start in roots)
+                foreach (IBaseObject baseObject in Document.GetAllObjects(start))
+                    if (objectType.IsInstanceOfType(baseObject) && !list.Contains(baseObject))
+                        list.Add(baseObject);
+            return list;
         }
 
         /// <summary>Makes the building one of the environment's buildings.</summary>

@@ -51,6 +51,11 @@ namespace Brivelin.CyCore.Export
 			return true;
 		}
 
+		public ExportError Write()
+		{
+			return Write(ExportMode.Mode_Default);
+		}
+
 		public virtual ExportError Write(ExportMode exportMode)
 		{
 			ReportData data = Props as ReportData;

@@ -8,6 +8,8 @@ namespace Brivelin.CyCore.Export
 	{
 		NoError,
 		UnknownError,
-		CannotGetExportFile
+		CannotGetExportFile,
+		Error_Invalid_Data,
+		Error_User_Aborted
 	}
 }

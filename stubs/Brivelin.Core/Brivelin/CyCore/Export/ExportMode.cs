@@ -6,6 +6,8 @@ namespace Brivelin.CyCore.Export
 {
 	public enum ExportMode
 	{
-		Data
+		Data,
+		/// <summary>The ordinary export: the file is asked for when the report has none.</summary>
+		Mode_Default = Data
 	}
 }

@@ -18,8 +18,28 @@ namespace Brivelin.CyCore.Export
         public List<string> Columns { get; } = new List<string>();
         public List<string[]> Rows { get; } = new List<string[]>();
 
+        /// <summary>The template file the report is laid out with.</summary>
+        public string TemplateFile { get; private set; }
+
+        protected void InitializeTemplateFile(string templateFile)
+        {
+            TemplateFile = templateFile;
+        }
+
+        /// <summary>The report's settings dialog.</summary>
+        public override Type DialogType
+        {
+            get { return typeof(CyDialog); }
+        }
+
         public override void CopyValuesTo(CyDialogData destination)
         {
+            ReportData dest = destination as ReportData;
+            if (dest == null)
+                return;
+            dest.Title = Title;
+            dest.FileName = FileName;
+            dest.TemplateFile = TemplateFile;
         }
 
         public override object Clone()
@@ -34,6 +54,11 @@ namespace Brivelin.CyCore.Export
 
         public ReportData()
         {
+        }
+
+        public ReportData(ReportData source)
+        {
+            source.CopyValuesTo(this);
         }
 
         public ReportData(SerializationInfo info, StreamingContext context)

@@ -8,5 +8,6 @@ namespace Brivelin.CyCore.PlugIn
         AlwaysActive,
         /// <summary>Active while the program is in create mode (a document is open).</summary>
         Create = DocumentRelated,
+        DocumentOpen = DocumentRelated,
     }
 }

@@ -14,5 +14,7 @@ namespace Brivelin.CyCore.PlugIn
         public ApplicationToolbars ApplicationToolbar { get; }
         public ToolsDataList ToolbarTools { get; set; } = new ToolsDataList();
         public ImageList ToolbarToolsImageList { get; set; }
+        /// <summary>The plug-in the toolbar's tools belong to.</summary>
+        public Brivelin.CyPlugIn.IPlugIn ParentPlugIn { get; set; }
     }
 }

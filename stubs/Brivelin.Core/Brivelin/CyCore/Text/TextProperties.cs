@@ -18,6 +18,10 @@ namespace Brivelin.CyCore.Text
         {
         }
 
+        public TextProperties(TextProperties source) : base(source)
+        {
+        }
+
         /// <summary>Takes the values of the registered properties of the same object type, where there are.</summary>
         public void ReadDefaults(CyDialogDefaultsEventArgs e)
         {

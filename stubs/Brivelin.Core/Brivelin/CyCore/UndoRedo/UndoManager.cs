@@ -77,10 +77,11 @@ namespace Brivelin.CyCore.UndoRedo
             OpenEntry(type, text, tag);
         }
 
-        /// <summary>Opens an entry; nested opens add to the outer one.</summary>
-        public void OpenEntry(UndoType type, string text)
+        /// <summary>Opens an entry; nested opens add to the outer one. True: the entry is open (to be closed).</summary>
+        public bool OpenEntry(UndoType type, string text)
         {
             OpenEntry(type, text, null);
+            return true;
         }
 
         public void OpenEntry(UndoType type, string text, object tag)

@@ -55,6 +55,12 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		/// <summary>Shows the dialog of <see cref="DialogType"/> with OK and Cancel, without an owner.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog()
+		{
+			return ShowDialog(null, DialogCreateFlags.Ok | DialogCreateFlags.Cancel);
+		}
+
 		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>
 		public event EventHandler UpdateDialog;
 

@@ -8,5 +8,15 @@ namespace Brivelin.CyGUI.Base
     {
         /// <summary>The pages the dialog shows.</summary>
         public CyDialogPageContainer PageContainer { get; } = new CyDialogPageContainer();
+
+        /// <summary>Shows the object's properties (a page each) and writes them back on OK.</summary>
+        public DialogResult ShowDialog(IWin32Window owner, Brivelin.CyCore.BaseObject baseObject)
+        {
+            using (var dialog = new CyListDialog(DialogCreateFlags.Ok | DialogCreateFlags.Cancel))
+            {
+                dialog.CustomizedDialogTitle = Text;
+                return dialog.ShowDialog(owner, baseObject.Properties);
+            }
+        }
     }
 }

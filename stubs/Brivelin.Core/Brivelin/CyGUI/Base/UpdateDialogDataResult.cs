@@ -28,6 +28,14 @@ namespace Brivelin.CyGUI.Base
 		DataChanged,
 		DialogRefreshed,
 		Error,
+		ERROR = Error,
+		Unchanged = None,
+		Invalid = Failure,
+		INVALID_DATA = Failure,
+		ModifiedByDialog = DataToDialog,
+		DISPLAYED = DataToDialog,
+		ModifiedByCyGraph = DialogToData,
+		UPDATED = DialogToData,
 		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
 		AllowNext = 1024,
 		AllowBack = 2048

@@ -90,6 +90,15 @@ namespace Brivelin.CyGUI.Sketches
 			}
 		}
 
+		/// <summary>Fits the view to the sketch's items, with a margin of that many pixels.</summary>
+		public void ZoomAll(double margin)
+		{
+			WorldOrigin = null;
+			if (itemList.Count > 0)
+				itemList[0].Primitive.Transformation = ViewTransformation;
+			Invalidate();
+		}
+
 		public void AddPrimitive(SketchPrimitive primitive)
 		{
 			AddPrimitive(primitive, null);

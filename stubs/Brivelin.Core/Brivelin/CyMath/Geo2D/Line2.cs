@@ -102,6 +102,21 @@ namespace Brivelin.CyMath.Geo2D
 			return new Line2(p1 + offset, p2 + offset);
 		}
 
+		/// <summary>Puts the parallel at that distance into <paramref name="result"/> (which may be this line).</summary>
+		public void CreateParallel(double distance, Line2 result)
+		{
+			Line2 parallel = CreateParallel(distance);
+			result.p1 = parallel.p1;
+			result.p2 = parallel.p2;
+		}
+
+		/// <summary>Whether the point lies on the segment between p1 and p2 (within 1e-6).</summary>
+		public bool OnLineSegment(Vector2 point)
+		{
+			double length = p1.GetDistanceTo(p2);
+			return Math.Abs(p1.GetDistanceTo(point) + point.GetDistanceTo(p2) - length) < 1e-6;
+		}
+
 		/// <summary>
 		/// Intersection of the infinite lines through this line and other: LambdaA and LambdaB
 		/// locate the point on each (0 at p1, 1 at p2). Parallel lines give no intersection.

@@ -34,6 +34,9 @@ namespace FenviVan.MelvaTix.Elements.Beams {
         }
 		#endregion
 
+		/// <summary>The beam's length along its axis.</summary>
+		public virtual double Length { get; set; }
+
 		#region private methods
 		private static void CpAR(BaseNcBeamProperties destination, BaseNcBeamProperties source, bool b) {
 		}

@@ -7,6 +7,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 	{
 		public virtual bool BotGroove { get; set; }
 
+		/// <summary>The beam's length along its axis.</summary>
+		public virtual double Length { get; set; }
+
 		public virtual bool GroundMove { get; set; }
 
 		public virtual bool DeepMove { get; set; }

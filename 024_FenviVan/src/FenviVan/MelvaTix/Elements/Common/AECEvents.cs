@@ -11,7 +11,7 @@ namespace FenviVan.MelvaTix.Elements.Common
 		{
 		}
 
-		public static void FireOnInsertBaseObject(BaseRoofSurface baseRoofSurface, AECEventArgs aECEventArgs)
+		public static void FireOnInsertBaseObject(Brivelin.CyCore.BaseObject baseObject, AECEventArgs aECEventArgs)
 		{
 		}
 

@@ -8,6 +8,7 @@ namespace FenviVan.MelvaTix.Elements.Common
 		eInsertedRep2D,
 		eRoofStyleCncJointsAutomatic,
 		eRoofExCreateRoofStructureTimbers,
-		eBeforeConstructGeometrie
+		eBeforeConstructGeometrie,
+		Insert
 	}
 }

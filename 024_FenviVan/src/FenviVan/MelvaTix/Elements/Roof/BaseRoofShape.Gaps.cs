@@ -233,5 +233,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual void UpdateBough(BaseRoofShape baseRoofShape, Document.UndoMode eNone)
 		{
 		}
+
+		/// <summary>Builds the roof's solids (timber details included), with a progress dialog.</summary>
+		public void ConstructSolidGeometryEx(bool calcStaticalStructure)
+		{
+			ConstructSolidGeometryEx(calcStaticalStructure, true, true);
+		}
 	}
 }

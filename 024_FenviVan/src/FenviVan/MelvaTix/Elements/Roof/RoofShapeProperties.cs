@@ -9,6 +9,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class RoofShapeProperties : RoofStyleBaseProperties
 	{
+		/// <summary>The properties of roof shapes (BaseRoofShape).</summary>
+		public RoofShapeProperties() : base(typeof(BaseRoofShape), 0)
+		{
+		}
+
 		public virtual bool IsHallConstruction { get; set; }
 
 		public virtual dynamic Materials { get; set; } = new AECMaterialList();

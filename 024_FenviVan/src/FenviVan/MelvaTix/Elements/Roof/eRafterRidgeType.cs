@@ -5,6 +5,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public enum eRafterRidgeType
 	{
+		None,
 		BIRDSMOUTH,
 		EXACT,
 		Sharp

@@ -16,7 +16,8 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 		}
 
-		public BaseLayoutProperties(BaseLayoutProperties source) : base(source)
+		/// <summary>A copy of the source; without a source (a dormer not built yet) the defaults.</summary>
+		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
 		{
 		}
 		public virtual dynamic BaseObjectSubType { get; set; }

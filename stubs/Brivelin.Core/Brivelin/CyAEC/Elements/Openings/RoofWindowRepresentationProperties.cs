@@ -10,5 +10,11 @@ namespace Brivelin.CyAEC.Elements.Openings
 		public RoofWindowRepresentationProperties() : base(typeof(BaseRoofWindow), 0)
 		{
 		}
+
+		/// <summary>The lines of the window in the top view.</summary>
+		public Brivelin.CyGUI.Drawing.LineProperties TopViewLineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
+
+		/// <summary>The fill of the window in the top view.</summary>
+		public Brivelin.CyGUI.Drawing.FillProperties TopViewFillProps { get; set; } = new Brivelin.CyGUI.Drawing.FillProperties();
 	}
 }

@@ -15,6 +15,17 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofElement : AECElement
 	{
+		/// <summary>Hands the roof's data to the roof engine's style; the engine is the CAD system's, so nothing is handed.</summary>
+		public virtual void CopyValuesTo(CyRoofStyle destination)
+		{
+		}
+
+		/// <summary>The NC tree of the roof's timber structure; building it is the CAD engine's work, so the tree is empty.</summary>
+		public virtual Brivelin.CyNcStruct.NcTree CreateRoofStructureTree()
+		{
+			return new Brivelin.CyNcStruct.NcTree();
+		}
+
 		public virtual dynamic RoofProps { get; set; }
 
 		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)

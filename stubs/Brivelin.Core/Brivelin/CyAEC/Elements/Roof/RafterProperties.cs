@@ -17,6 +17,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public double HeadDistance { get; set; }
 
+		/// <summary>The rafter's height (depth of its section).</summary>
+		public double Height { get; set; } = 0.2;
+
 		public object Tag { get; set; }
 
 		public object Clone()

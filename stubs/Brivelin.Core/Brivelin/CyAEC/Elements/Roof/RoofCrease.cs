@@ -21,5 +21,26 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic Rafter { get; set; }
+
+		/// <summary>The crease's pitch (radians).</summary>
+		public virtual double Pitch { get; set; }
+
+		public virtual double Overhang { get; set; }
+
+		/// <summary>The horizontal projection of the crease's overhang at a verge.</summary>
+		public virtual double Projection { get; set; }
+
+		/// <summary>Whether the crease is a verge (a gable end, no eaves).</summary>
+		public virtual bool IsVerge { get; set; }
+
+		/// <summary>The roof windows in the crease.</summary>
+		public virtual dynamic RoofWindowList { get; set; }
+
+		public virtual dynamic RafterRidgeType { get; set; }
+
+		public virtual dynamic RafterRidgeCutProjection { get; set; }
+
+		/// <summary>The roof element (section) the crease's elements are children of.</summary>
+		public virtual AECElement ParentRoofElement { get; set; }
 	}
 }

@@ -14,5 +14,23 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic WallInfo { get; set; }
+
+		/// <summary>The creases of the section, from the eaves up.</summary>
+		public virtual dynamic RoofCreases { get; set; }
+
+		/// <summary>The dialog page that shows the section.</summary>
+		public object DialogPage { get; set; }
+
+		/// <summary>The properties of the purlin under the section's jamb.</summary>
+		public object JampPurlProps { get; set; }
+
+		/// <summary>Moves the section up (down for a negative height): its reference edge.</summary>
+		public virtual void MoveZ(double height)
+		{
+			if (ReferenceEdge == null)
+				return;
+			ReferenceEdge.p1.z += height;
+			ReferenceEdge.p2.z += height;
+		}
 	}
 }

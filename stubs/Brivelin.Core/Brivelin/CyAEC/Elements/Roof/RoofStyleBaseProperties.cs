@@ -9,6 +9,14 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class RoofStyleBaseProperties : AECProperties
 	{
+		public RoofStyleBaseProperties()
+		{
+		}
+
+		public RoofStyleBaseProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+
 		public class RoofSurfaceFlags
 		{
 			public static dynamic eExcludeDormers { get; set; }

@@ -16,7 +16,8 @@ namespace Brivelin.CyAEC.Elements.Wall
 		{
 		}
 
-		public BaseWallProperties(BaseWallProperties source) : base(source)
+		/// <summary>A copy of the source; without a source (a dormer not built yet) the defaults.</summary>
+		public BaseWallProperties(BaseWallProperties source) : base(source ?? new BaseWallProperties())
 		{
 		}
 	}

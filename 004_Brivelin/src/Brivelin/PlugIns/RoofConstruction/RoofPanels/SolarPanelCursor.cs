@@ -1,0 +1,17 @@
+using Brivelin.CyCore.Cursors;
+using Brivelin.CyCore.Tools;
+
+namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
+{
+	/// <summary>The cursor of the solar panel tools: the panel's outline on the roof (or plain lines off it).</summary>
+	public class SolarPanelCursor : CursorStandard
+	{
+		public SolarPanelCursor(Tool tool) : base(tool, CursorType.LINES)
+		{
+			TypeOfCursor = CursorType.LINES;
+		}
+
+		/// <summary>Whether the cursor shows its own lines or the panel's edges.</summary>
+		public CursorType TypeOfCursor { get; set; }
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore;
+
+namespace FenviVan.MelvaTix.Elements.Roof.Cladding
+{
+	/// <summary>The cladding on the inside of a roof (under the rafters).</summary>
+	[Serializable]
+	public class BaseInternalCladding : AECElement
+	{
+		public BaseInternalCladding()
+		{
+		}
+
+		public BaseInternalCladding(Document doc) : base(doc)
+		{
+		}
+	}
+}

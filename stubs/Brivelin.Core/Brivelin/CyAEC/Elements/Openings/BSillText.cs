@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Text;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+	/// <summary>The text of an opening's sill height; it belongs to the opening.</summary>
+	[Serializable]
+	public class BSillText : BaseObject
+	{
+		/// <summary>A sill text of the opening (added to its children), in the text properties given.</summary>
+		public BSillText(Document doc, BaseOpening opening, IView view, TextProperties textProps) : base(doc)
+		{
+			TextProps = textProps;
+			if (opening != null)
+				opening.BaseObjectList.Add(this);
+		}
+
+		public TextProperties TextProps { get; }
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+	/// <summary>How a window is drawn in plan.</summary>
+	[Serializable]
+	public class WindowRepresentationProperties : AECProperties
+	{
+		/// <summary>Whether the window's sill height is written beside it.</summary>
+		public bool ShowSillText { get; set; } = true;
+	}
+}

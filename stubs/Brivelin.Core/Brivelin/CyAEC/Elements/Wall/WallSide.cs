@@ -1,0 +1,46 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+
+namespace Brivelin.CyAEC.Elements.Wall
+{
+	/// <summary>One face of a wall: the wall's centre line moved by half its thickness to that side (the outside to the right of the line's direction).</summary>
+	public class WallSide
+	{
+		private readonly Line3 line;
+		private readonly WallSideType type;
+
+		public WallSide(Line3 centerLine, double thickness, WallSideType type)
+		{
+			this.type = type;
+			Vector3 offset = OutsideNormal(centerLine) * (type == WallSideType.Outside ? thickness / 2.0 : -thickness / 2.0);
+			line = new Line3(centerLine.p1 + offset, centerLine.p2 + offset);
+		}
+
+		/// <summary>The face's line in plan.</summary>
+		public Line3 Line
+		{
+			get { return line; }
+		}
+
+		/// <summary>The direction of the face (that of the wall's centre line).</summary>
+		public Vector3 Direction
+		{
+			get { return line.p2 - line.p1; }
+		}
+
+		/// <summary>The face's horizontal normal, pointing away from the wall.</summary>
+		public Vector3 GetNormal()
+		{
+			Vector3 outside = OutsideNormal(line);
+			return type == WallSideType.Outside ? outside : outside * -1.0;
+		}
+
+		private static Vector3 OutsideNormal(Line3 l)
+		{
+			Vector3 d = l.p2 - l.p1;
+			double length = System.Math.Sqrt(d.x * d.x + d.y * d.y);
+			return length > 0.0 ? new Vector3(d.y / length, -d.x / length, 0.0) : new Vector3();
+		}
+	}
+}

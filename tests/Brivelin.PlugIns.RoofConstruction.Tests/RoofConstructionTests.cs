@@ -1,0 +1,240 @@
+using Brivelin.PlugIns.DxfExport.Tests;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Openings;
+using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyUtil;
+using Brivelin.PlugIns.RoofConstruction.Openings;
+using FenviVan.MelvaTix.Elements;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.RoofConstruction.Tests
+{
+    public class RoofConstructionTests : IDisposable
+    {
+        private static TestHost s_host;
+        private static readonly List<Timer> s_answers = new List<Timer>();
+        private readonly Document _document;
+
+        public RoofConstructionTests()
+        {
+            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
+            if (s_host == null)
+                s_host = TestHost.Start(Path.Combine(Path.GetTempPath(), "RoofTests" + Guid.NewGuid().ToString("N")));
+            Application.MDIParent = s_host;
+            _document = Application.DocManager.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            // A dialog a test waited for and did not get is not answered in the next test.
+            foreach (Timer timer in s_answers)
+                timer.Dispose();
+            s_answers.Clear();
+            Application.DocManager.CloseDocument(_document);
+        }
+
+        [Fact]
+        public void PlugInLoadsAndRegistersItsToolsTypesPropertiesAndTimberListEntry()
+        {
+            Assert.Contains(Application.PlugIns, p => p is RoofConstruction);
+            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            Assert.Equal(4, category.CategoryTools.Count);
+            Assert.Equal(3, category.CategoryTools[0].SubOrHowTools[0].SubOrHowTools.Count);
+            Assert.Equal(7, category.CategoryTools[1].SubOrHowTools.Count);
+            Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BaseRoofShape));
+            Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BaseDormerShape));
+            Assert.IsType<RoofShapeProperties>(Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape)));
+            Assert.Equal(eDormerTypes.Hip, ((DormerShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)eDormerTypes.Hip, typeof(DormerShapeProperties))).Typ);
+            Assert.Contains(s_host.MenuEntries, e => e.PlugIn is RoofConstruction && e.Name == "Holzliste");
+            Assert.Contains(s_host.ToolbarTools, t => t.ToolName == ResourceHelper.GetString("strCladdingOnOff"));
+        }
+
+        [Fact]
+        public void RectangleRoofIsInsertedOverTheTwoCornersAfterItsDialog()
+        {
+            string title = null;
+            StoryOfActiveView();
+            StartHowTool(0, 0, 0);
+            Assert.IsType<RoofToolRect>(_document.ToolStack.Peek());
+            Answer(DialogResult.OK, dialog => title = dialog.Text);
+
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 6, 0));
+
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            Assert.NotNull(title);
+            Assert.Equal(4, roof.FindChildren(typeof(BaseRoofSection), false).Count);
+        }
+
+        [Fact]
+        public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
+        {
+            StoryOfActiveView();
+            StartHowTool(0, 0, 1);
+            Assert.IsType<RoofToolPoly>(_document.ToolStack.Peek());
+            Answer(DialogResult.Cancel, dialog => { });
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(8, 0, 0), new Vector3(8, 5, 0), new Vector3(0, 0, 0) })
+                Click(p);
+            Assert.Empty(Objects<BaseRoofShape>());
+
+            StartHowTool(0, 0, 1);
+            Answer(DialogResult.OK, dialog => { });
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(8, 0, 0), new Vector3(8, 5, 0), new Vector3(3, 7, 0), new Vector3(0, 0, 0) })
+                Click(p);
+            Assert.Equal(4, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSection), false).Count);
+        }
+
+        [Fact]
+        public void DormerHowToolsStartTheDormerToolOfTheClickedShape()
+        {
+            StartHowTool(1, 1, 0);
+            var onePoint = Assert.IsType<ToolDormerShapeOnePoint>(_document.ToolStack.Peek());
+            Assert.Equal(eDormerTypes.Shed, onePoint.DormerProps.Typ);
+
+            StartHowTool(1, 2, 1);
+            var twoPoints = Assert.IsAssignableFrom<DormerToolBase>(_document.ToolStack.Peek());
+            Assert.Equal("DormerToolTwoPoint", twoPoints.GetType().Name);
+            Assert.Equal(eDormerTypes.Hip, twoPoints.DormerProps.Typ);
+            // The tool works on copies of the registered properties: the dormer's, its walls' and their layouts'.
+            Assert.All(twoPoints.Properties.OfType<DormerShapeProperties>(), p => Assert.Equal(eDormerTypes.Hip, p.Typ));
+            Assert.Contains(twoPoints.Properties, p => p is Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties);
+            Assert.NotSame(Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)eDormerTypes.Hip, typeof(DormerShapeProperties)), twoPoints.DormerProps);
+        }
+
+        [Fact]
+        public void RoofWindowToolStartsOnlyFromTheRoofWindowToolWithTheRegisteredWindowAsItsCursor()
+        {
+            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            ToolsData free = category.CategoryTools[2].SubOrHowTools[0];
+            int before = _document.ToolStack.Count;
+            free.ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
+            Assert.Equal(before, _document.ToolStack.Count);
+
+            free.ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+            var tool = Assert.IsType<RoofWindowTool>(_document.ToolStack.Peek());
+            Assert.IsType<RoofWindowCursor>(tool.Cursor);
+            var props = (BaseRoofWindowProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofWindow), 0, typeof(BaseRoofWindowProperties));
+            // The cursor shows the window's outline: width by height round its centre.
+            Assert.Equal(props.Width * props.Height, Poly3Area(new BaseRoofWindow(_document, null, null, new Vector3(), new[] { props }, true).GetOpeningPolys()[0].Contours[0]), 9);
+        }
+
+        [Fact]
+        public void TimberListOfLooseBeamsIsWrittenAfterItsDialog()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");
+            _document.DataObjects.Add(new TimberListData { FileName = file });
+            BStory story = StoryOfActiveView();
+            Insert(new BeamPurlin(), 4.2, 0.1, 0.2, story);
+            Insert(new BeamPurlin(), 4.2, 0.1, 0.2, story);
+            Insert(new BeamPurlin(), 6.0, 0.1, 0.2, story);
+            bool shown = false;
+            Answer(DialogResult.OK, dialog => shown = true);
+
+            PlugInMenuEntry entry = s_host.MenuEntries.Last(e => e.PlugIn is RoofConstruction);
+            entry.EventHandler(Application.ActiveView, entry.Name);
+
+            Assert.True(shown);
+            string[] lines = File.ReadAllLines(file);
+            File.Delete(file);
+            Assert.Equal("Allgemein;", lines[0]);
+            Assert.Equal("C24;", lines[2].Trim().Substring(0, 4));
+            // The two purlins of the same size are one row of two; the 5 mm allowance is added to each length.
+            Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;1;2;10;20;4.205;8.41;"));
+            Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;2;1;10;20;6.005;6.005;"));
+        }
+
+        [Fact]
+        public void CladdingToggleHidesStructureAndDetailsOfRoofsAndShowsThemAgain()
+        {
+            ToolsData toggle = s_host.ToolbarTools.Last(t => t.ToolName == ResourceHelper.GetString("strCladdingOnOff"));
+            var visibilities = Application.ActiveViewMap.ViewMan.ViewVisibilities;
+            var roof = new BaseRoofShape(_document, null, new RoofShapeProperties());
+
+            toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
+            Assert.Equal(new[] { true, false, true }, visibilities.ExcludedSubTypes.Single(v => v.BaseObjectType == typeof(BaseRoofShape)).Flags);
+            Assert.False(visibilities.IsObjectSubTypeVisible(roof, 0));
+            Assert.True(visibilities.IsObjectSubTypeVisible(roof, 1));
+            Assert.Contains(typeof(BaseRoofSurface), visibilities.ExcludedBaseObjectTypes);
+
+            toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
+            Assert.DoesNotContain(visibilities.ExcludedSubTypes, v => v.BaseObjectType == typeof(BaseRoofShape));
+            Assert.True(visibilities.IsObjectSubTypeVisible(roof, 0));
+        }
+
+        private static double Poly3Area(Poly3 poly)
+        {
+            double area = 0.0;
+            for (int i = 0; i < poly.Points.Count; i++)
+            {
+                Vector3 a = poly.Points[i], b = poly.Points[(i + 1) % poly.Points.Count];
+                area += a.x * b.y - b.x * a.y;
+            }
+            return area / 2.0;
+        }
+
+        private void Insert(BaseNcBeam beam, double length, double width, double height, BStory story)
+        {
+            var props = new BaseNcBeamProperties(beam.GetType(), eNcBeamTypes.FreeTimber, false) { Length = length, Width = width, Height = height };
+            props.Material = new Brivelin.CyAEC.Materials.AECMaterial { Name = "C24" };
+            beam.Properties.Add(props);
+            _document.Insert(beam, story.CurrentFoil);
+        }
+
+        /// <summary>The story of the active view's foil; the roof library reads its batch foil (as 024's own tests set it).</summary>
+        private static BStory StoryOfActiveView()
+        {
+            BStory story = Brivelin.CyAEC.AECManager.GetStoryFromFoil(Application.ActiveView.ActiveFoil);
+            story.Foil = story.CurrentFoil;
+            return story;
+        }
+
+        private void StartHowTool(int tool, int subTool, int howTool)
+        {
+            ToolsData parent = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction).CategoryTools[tool].SubOrHowTools[subTool];
+            ToolsData how = parent.SubOrHowTools[howTool];
+            how.ToolClickHandler(Application.ActiveView, parent.ToolID);
+        }
+
+        /// <summary>A click in the active view at that point of the model.</summary>
+        private static void Click(Vector3 point)
+        {
+            ((ViewMap)Application.ActiveViewMap).HandPoint(point);
+        }
+
+        private IEnumerable<T> Objects<T>()
+        {
+            return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>
+        private static void Answer(DialogResult result, Action<Form> look)
+        {
+            var timer = new Timer { Interval = 50 };
+            s_answers.Add(timer);
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                look(dialog);
+                dialog.DialogResult = result;
+            };
+            timer.Start();
+        }
+    }
+}
