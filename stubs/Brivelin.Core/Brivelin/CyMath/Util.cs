@@ -20,7 +20,7 @@ namespace Brivelin.CyMath
 		public enum PlaneSide { Front, Back, On, Out }
 
 		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion,
-			Negative
+			Negative = Clockwise
 		}
 
 		public static double Round(double value) { return Math.Round(value); }

@@ -2,6 +2,7 @@
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyMath.Geo2D;
 using System;
+using Brivelin.CyMath;
 using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
@@ -33,8 +34,34 @@ namespace Brivelin.CyRoof
 
 		public virtual List<CyRoofSurface> Surfaces { get; set; }
 
+		/// <summary>Adds a surface to the crease; the surface then belongs to it.</summary>
 		public virtual void AddSurface(CyRoofSurface surface)
 		{
+			if (Surfaces == null)
+				Surfaces = new List<CyRoofSurface>();
+			Surfaces.Add(surface);
+			surface.Crease = this;
+		}
+
+		/// <summary>
+		/// The crease's frame: origin at the first point of its first surface, z axis the surface's
+		/// upward normal, x axis level along the surface; the identity while it has no surface.
+		/// </summary>
+		public virtual Matrix34 ComputeMatrix()
+		{
+			Plane plane = Surfaces != null && Surfaces.Count > 0 ? Surfaces[0].GetPolygonPlane() : null;
+			if (plane == null)
+				return new Matrix34();
+			Vector3 z = new Vector3(plane.Normal);
+			if (z.z < 0)
+				z = z * -1.0;
+			Vector3 x = Vector3.CrossProduct(Vector3.unitZ, z);
+			if (x.Length < Util.Epsilon)
+				x = new Vector3(Vector3.unitX);
+			x.Normalize();
+			Vector3 y = Vector3.CrossProduct(z, x).Normalize();
+			Vector3 o = Surfaces[0].Points[0];
+			return new Matrix34(x.x, x.y, x.z, y.x, y.y, y.z, z.x, z.y, z.z, o.x, o.y, o.z);
 		}
 
 		public virtual void RemoveSurface(object value)

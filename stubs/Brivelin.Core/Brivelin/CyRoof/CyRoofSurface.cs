@@ -6,6 +6,8 @@ using System;
 using Brivelin.CyNcStruct.Lib3D;
 using System.Collections.Generic;
 
+using Brivelin.CyMath.Collections;
+
 namespace Brivelin.CyRoof
 {
 	public class CyRoofSurface : Poly3W
@@ -18,8 +20,12 @@ namespace Brivelin.CyRoof
 
 		public virtual dynamic Rungs { get; set; }
 
+		/// <summary>Adds an opening (a hole polygon) to the surface.</summary>
 		public virtual void AddHole(CyRoofSurface hdp)
 		{
+			if (Holes == null)
+				Holes = new Poly3List();
+			Holes.Add(hdp);
 		}
 
 		public virtual bool IsCurved { get; set; }

@@ -22,12 +22,22 @@ namespace FenviVan.MelvaTix.IxreTia
 		public virtual double Overhang { get; set; }
 
 		/// <summary>
-		/// The crease's frame in the model. Working it out from the roof is the roof engine's work: this
-		/// stand-in leaves the crease frame at the model frame (the identity).
+		/// The crease's frame in the model: origin at the start of its section's reference edge, x along
+		/// the edge, z the normal of the roof plane that rises from the edge at the pitch (radians);
+		/// the model frame (the identity) while the crease has no section.
 		/// </summary>
 		public virtual Matrix34 GetMatrix()
 		{
-			return new Matrix34();
+			RoofSection section = ParentSection as RoofSection;
+			if (section == null || section.ReferenceEdge == null)
+				return new Matrix34();
+			return Matrix34.RotationX(Pitch) * Matrix34.FromTwoPoints(section.ReferenceEdge.p1, section.ReferenceEdge.p2);
+		}
+
+		/// <summary>The height of the crease's eaves line (the origin of its frame).</summary>
+		public virtual double GetLevelZ()
+		{
+			return GetMatrix().Origin.z;
 		}
 
 		public virtual dynamic Rafter { get; set; }

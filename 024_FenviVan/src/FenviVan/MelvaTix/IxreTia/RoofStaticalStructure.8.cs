@@ -35,9 +35,9 @@ namespace FenviVan.MelvaTix.IxreTia
 				}
 				if (cre.RoofWindowList == null || cre.RoofWindowList.Count < 1)
 				{
-					// Without roof windows and with no entries in zi on the parent section there
+					// Without roof windows and with no hole surfaces on the parent section there
 					// is no opening to prepare.
-					if (bR.ParentSectionElement.zi.Count < 1)
+					if (bR.ParentSectionElement.HoleSurfaces.Count < 1)
 					{
 						return true;
 					}

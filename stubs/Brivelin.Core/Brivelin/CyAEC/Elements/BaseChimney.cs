@@ -7,12 +7,11 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class BaseChimney : AECElement
 	{
-		public virtual int Width { get; set; }
+		public virtual double Width { get; set; }
 
-		public virtual int Depth { get; set; }
+		public virtual double Depth { get; set; }
 
-		public virtual dynamic Transformation { get; set; }
-
-		public virtual List<BaseProperties> Properties { get; set; }
+		/// <summary>The chimney's properties objects.</summary>
+		public virtual List<BaseProperties> Properties { get; set; } = new List<BaseProperties>();
 	}
 }

@@ -191,11 +191,6 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic Tree { get; set; }
 
-		public virtual double GetLevelZ()
-		{
-			return default(double);
-		}
-
 		public static dynamic WallSubType(object fRONT)
 		{
 			return null;

@@ -4,6 +4,7 @@ using Brivelin.CyMath.Geo2D;
 using System.Runtime.Serialization;
 using Brivelin.CyGUI.Base;
 using System;
+using Brivelin.CyMath;
 using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Export
@@ -40,9 +41,15 @@ namespace Brivelin.CyCore.Export
         {
         }
 
+        /// <summary>The surface's outline seen from the top (its openings left out); null for none.</summary>
         public static Poly2 GetRoofSurface2DWithoutDormer(CyRoofSurface roofSurface)
         {
-            return default(Poly2);
+            if (roofSurface == null)
+                return null;
+            Poly2 outline = new Poly2();
+            foreach (Vector3 p in roofSurface.Points)
+                outline.Points.Add(new Vector2(p.x, p.y));
+            return outline;
         }
     }
 }

@@ -289,8 +289,18 @@ namespace Brivelin.CyMath.Geo2D
 			return default(bool);
 		}
 
+		/// <summary>Moves each point (taken at z 0) by the matrix (a Matrix4 or Matrix34); keeps x and y.</summary>
 		public virtual void Transform(object matrix)
 		{
+			Matrix34 m = matrix is Matrix4 ? ((Matrix4)matrix).GetMatrix34() : matrix as Matrix34;
+			if (m == null)
+				return;
+			foreach (Vector2 p in Points)
+			{
+				Vector3 q = m.MultPoint(p.x, p.y, 0.0);
+				p.x = q.x;
+				p.y = q.y;
+			}
 		}
 
 		public virtual void RemoveDuplicates()

@@ -469,7 +469,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 
                 if (crease.RoofWindowList==null || crease.RoofWindowList.Count<1)
                 {
-                    if(baseRoofCrease.ParentSectionElement.zi.Count<1)
+                    if(baseRoofCrease.ParentSectionElement.HoleSurfaces.Count<1)
                     {
                         return true;
                     }
@@ -510,7 +510,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 // The zi polygons are moved along x by (axis_z + level)·sin(pitch) into the beam
                 // system. Their box is then widened by 0.05 in y and lengthened in +x by
                 // axis_z·sin(pitch). This assumes each polygon has at least four points.
-                if (baseRoofCrease.ParentSectionElement.zi.Count>0)
+                if (baseRoofCrease.ParentSectionElement.HoleSurfaces.Count>0)
                 {
                     double
                     level = baseRoofCrease.CreaseProperties.Data.GetLevelZ();
@@ -518,7 +518,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         x2 = (axis_z + level) * Math.Sin(crease.Pitch);
                     Matrix34
                         zyMat = roofToBeam * Matrix34.Translation(x2, 0.0, 0.0);
-                    foreach(Poly3 p in baseRoofCrease.ParentSectionElement.zi)
+                    foreach(Poly3 p in baseRoofCrease.ParentSectionElement.HoleSurfaces)
                     {
                         Poly3
                                 new_rect = new Poly3();

@@ -50,10 +50,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic HoleSurfaces { get; set; }
-
 		/// <summary>The outlines of the openings (chimneys) through the section, in the roof's frame.</summary>
-		public virtual Poly3List zi { get; set; } = new Poly3List();
+		public virtual Poly3List HoleSurfaces { get; set; } = new Poly3List();
 
 		public BaseRoofSection(Document document, RoofSection rSection, RoofShapeProperties shapeProps)
 			: this(document, new RoofSectionProperties(typeof(BaseRoofSection), rSection.ReferenceEdge, 0, shapeProps.DefaultSection))

@@ -56,11 +56,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual double GetLevelZ()
-		{
-			return default(double);
-		}
-
 		public virtual void CreateObstacles(RoofStructureAutomatic roofStructureAutomatic)
 		{
 		}

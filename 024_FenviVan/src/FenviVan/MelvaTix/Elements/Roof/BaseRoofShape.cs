@@ -2465,7 +2465,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// </summary>
         private void CutChimneyHole(BaseObjectCollList a, BaseChimney b) {
             try {
-                Poly2 poly = BaseRoofSurface.GetChimneyOutline(b);
+                Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(b);
                 foreach (BaseRoofSurface s in a) {
                     if (s.ParentCreaseElement.CreaseProperties.Data.IsVerge) {
                         continue;
@@ -2475,7 +2475,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                         continue;
                     }
 
-                    CyRoofSurface holeSurface = s.CreateHoleSurface(poly, b);
+                    CyRoofSurface holeSurface = s.ChimneyAddBase(poly, b);
                     if (holeSurface != null) {
                         s.RoofSurface.AddHole(holeSurface);
                         s.ParentSectionElement.HoleSurfaces.Add(holeSurface as Poly3);
@@ -3027,7 +3027,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 // Returns true on the first chimney that overlaps any non-verge surface. chimList
                 // still contains every collected chimney, not only the overlapping ones.
                 foreach (BaseChimney chimney in chimneyList) {
-                    Poly2 poly = BaseRoofSurface.GetChimneyOutline(chimney);
+                    Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(chimney);
 
                     foreach (BaseRoofSurface s in surfaces) {
                         if (s.ParentCreaseElement.CreaseProperties.Data.IsVerge) {

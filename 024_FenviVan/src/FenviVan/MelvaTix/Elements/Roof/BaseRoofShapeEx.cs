@@ -560,7 +560,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				foreach (IBaseObject item in zj)
 				{
 					BaseChimney baseChimney = (BaseChimney)item;
-					Poly2 poly = BaseRoofSurface.c6(baseChimney);
+					Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(baseChimney);
 					foreach (IBaseObject item2 in baseObjectCollList)
 					{
 						BaseRoofSurface baseRoofSurface = (BaseRoofSurface)item2;

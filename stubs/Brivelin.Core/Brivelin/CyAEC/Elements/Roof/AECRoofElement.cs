@@ -21,9 +21,14 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>The height of the story the element stands on: a roof's own story, else that of the roof or story above it.</summary>
 		public virtual double GetLevelZ()
 		{
-			return default(double);
+			AECRoofElement roof = FindParent(typeof(AECRoofElement)) as AECRoofElement;
+			if (roof != null)
+				return roof.GetLevelZ();
+			Brivelin.CyAEC.Model.BStory story = FindParent(typeof(Brivelin.CyAEC.Model.BStory)) as Brivelin.CyAEC.Model.BStory;
+			return story != null ? story.Level : 0.0;
 		}
 
 		public static void AddFacePoly(Poly3List polyList, CyRoofSurface rs)
@@ -32,9 +37,28 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic Roof { get; set; }
 
+		/// <summary>
+		/// The polygons of the roof's surfaces in the model (those of a dormer below it stay with the
+		/// dormer); computing them from the roof's outline is the roof engine's work, done before.
+		/// </summary>
 		public virtual Poly3List GetRoofPolygons(object roof)
 		{
-			return new Poly3List();
+			Poly3List polygons = new Poly3List();
+			CollectRoofPolygons(this, polygons);
+			return polygons;
+		}
+
+		// Surfaces are not searched for the finish plates below them, nor dormers for theirs.
+		private static void CollectRoofPolygons(IBaseObject parent, Poly3List polygons)
+		{
+			foreach (IBaseObject child in parent.BaseObjectList)
+			{
+				AECRoofSurface surface = child as AECRoofSurface;
+				if (surface != null && surface.RoofSurface != null)
+					polygons.Add(surface.RoofSurface);
+				else if (surface == null && !(child is BaseDormer) && child.BaseObjectList != null)
+					CollectRoofPolygons(child, polygons);
+			}
 		}
 
 		public virtual CyRoofStyle RoofCladdingBottom { get; set; }

@@ -115,6 +115,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
 		{
+			base.RemoveChildElement((IAECElement)childArea, boolean);
 		}
 
 		public AECRoofSurface()
@@ -150,8 +151,10 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>Drops the surface's solids; its geometry builds them again.</summary>
 		public virtual void ClearSolidGeometry()
 		{
+			solids = new List<Brivelin.CySolid.Solid>();
 		}
 
 		public virtual IMaterialList VisualizationMaterials { get; set; }
@@ -165,7 +168,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		protected dynamic solids;
 
-		public virtual dynamic Solids { get; set; }
+		public virtual dynamic Solids { get { return solids; } set { solids = value; } }
 
 		public virtual dynamic CloneWithChildren()
 		{
@@ -184,24 +187,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public static Poly2 c6(BaseChimney baseChimney)
-		{
-			return default(Poly2);
-		}
-
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual dynamic Tree { get; set; }
-
-		public static Poly2 GetChimneyOutline(BaseChimney b)
-		{
-			return default(Poly2);
-		}
-
-		public virtual CyRoofSurface CreateHoleSurface(Poly2 poly, BaseChimney b)
-		{
-			return default(CyRoofSurface);
-		}
 
 		public virtual void ResetRoofSurface()
 		{

@@ -9,8 +9,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class RoofCrease
 	{
+		/// <summary>Adds the outline's points to the hole surface as its edges, each bordering an element.</summary>
 		public static void ReplacementHoleAddEdges(Poly3 transform, CyRoofSurface srf)
 		{
+			foreach (Vector3 p in transform.Points)
+				srf.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = RoofEdgeInfoType.rfeElement }));
 		}
 
 		public virtual dynamic ParentSection { get; set; }
