@@ -136,8 +136,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual dynamic ParentStory { get; set; }
-
 		public virtual dynamic Roof { get; set; }
 
 		public virtual Poly3List GetBasePolygon(object roof, int int32)

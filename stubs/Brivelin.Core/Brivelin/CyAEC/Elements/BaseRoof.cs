@@ -265,14 +265,6 @@ namespace Brivelin.CyAEC.Elements
 
 		protected dynamic roofDoubleLayer;
 
-		public virtual BStory ParentStory { get; set; }
-
-		/// <summary>The level of the roof's story.</summary>
-		public override double GetLevelZ()
-		{
-			return ParentStory != null ? ParentStory.Level : base.GetLevelZ();
-		}
-
 		public virtual IEnumerable<Solid> Solids { get; set; } = new List<Solid>();
 
 		public BaseRoof(SerializationInfo info, StreamingContext context)

@@ -311,9 +311,15 @@ namespace Brivelin.CyMath.Geo2D
 		{
 		}
 
+		/// <summary>Whether any point of <paramref name="poly"/> lies inside this polygon.</summary>
 		public virtual bool IsAnyPointInside(Poly2 poly)
 		{
-			return default(bool);
+			foreach (Vector2 p in poly.Points)
+			{
+				if (IsPointInside(p))
+					return true;
+			}
+			return false;
 		}
 
 		public virtual void MoveEdgesParallelEx(double[] overhangList)

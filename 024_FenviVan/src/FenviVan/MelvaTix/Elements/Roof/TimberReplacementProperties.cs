@@ -14,6 +14,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public TimberReplacementProperties(Type type, object rafter, int int32)
 		{
+			Type = rafter;
 		}
 
 		public virtual double PackedPieceDistanceSides { get; set; }

@@ -21,13 +21,10 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		/// <summary>The height of the story the element stands on: a roof's own story, else that of the roof or story above it.</summary>
+		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()
 		{
-			AECRoofElement roof = FindParent(typeof(AECRoofElement)) as AECRoofElement;
-			if (roof != null)
-				return roof.GetLevelZ();
-			Brivelin.CyAEC.Model.BStory story = FindParent(typeof(Brivelin.CyAEC.Model.BStory)) as Brivelin.CyAEC.Model.BStory;
+			Brivelin.CyAEC.Model.BStory story = ParentStory ?? FindParent(typeof(Brivelin.CyAEC.Model.BStory)) as Brivelin.CyAEC.Model.BStory;
 			return story != null ? story.Level : 0.0;
 		}
 
@@ -84,7 +81,20 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(Solid);
 		}
 
-		public virtual dynamic ParentStory { get; set; }
+		private Brivelin.CyAEC.Model.BStory parentStory;
+
+		/// <summary>The story the roof stands on; an element of a roof (a dormer, a surface) has its roof's.</summary>
+		public virtual Brivelin.CyAEC.Model.BStory ParentStory
+		{
+			get
+			{
+				if (parentStory != null)
+					return parentStory;
+				AECRoofElement roof = FindParent(typeof(AECRoofElement)) as AECRoofElement;
+				return roof != null ? roof.ParentStory : null;
+			}
+			set { parentStory = value; }
+		}
 
 		public virtual dynamic MatRafter { get; set; }
 

@@ -1,0 +1,145 @@
+using System;
+using System.Dynamic;
+using System.IO;
+using System.Linq;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.Export;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofSurfaceTests
+    {
+        // A roof in the story with one section on the eaves line (0,0,0)-(10,0,0), one crease at a pitch
+        // of atan(3/4), and its surface rising to a ridge at y 4, z 3 (slope 5 m long, 50 m²).
+        private static BaseRoofSurface RoofWithOneSurface(Document doc, BStory story, out BaseRoofShape roof)
+        {
+            roof = new BaseRoofShape(doc, story, new RoofShapeProperties());
+            Section sectionData = new Section { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(10, 0, 0)) };
+            BaseRoofSection section = new BaseRoofSection(doc, sectionData);
+            dynamic rafter = new ExpandoObject();
+            rafter.Width = 0.08;
+            rafter.Height = 0.2;
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { Pitch = Math.Atan2(3, 4), ParentSection = sectionData, Rafter = rafter };
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
+            CyRoofSurface polygon = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 4, 3), new Vector3(0, 4, 3) })
+                polygon.Points.Add(p);
+            new CyRoofCrease().AddSurface(polygon);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, new RoofSurfaceProperties(), polygon);
+            roof.AddChildElement(section, false);
+            section.AddChildElement(crease, false);
+            crease.AddChildElement(surface, false);
+            return surface;
+        }
+
+        private static string Box(Poly3 p)
+        {
+            BBox3 b = p.GetBBox();
+            return string.Join(" ", new[] { b.min.x, b.min.y, b.min.z, b.max.x, b.max.y, b.max.z }.Select(v => Math.Round(v, 3).ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public void ChimneyInTheBuildingCutsItsBaseFrameIntoTheRoofSurface()
+        {
+            Document doc = new Document();
+            BStory story = AECManager.CreateEnvironment(doc, "House", "Ground floor").CurrentBuilding.Stories[0];
+            BaseChimney chimney = new BaseChimney { Width = 0.5, Depth = 0.5 };
+            chimney.Transformation.Matrix = new Matrix4(Matrix34.Translation(5, 2, 0));
+            chimney.Properties.Add(new TimberReplacementProperties(typeof(BaseChimney), eReplacementTypes.Rafter, 0)
+            {
+                PackedPieceDistanceSides = 0.05, TrimmerJoistDistance = 0.05, TrimmerJoistWidth = 0.08, TrimmerJoistHeight = 0.2
+            });
+            story.CurrentFoil.BaseObjectList.Add(chimney);
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(doc, story, out roof);
+
+            roof.ConstructSolidGeometryEx(false, false, false);
+
+            // The chimney's 0.5 x 0.5 plan, widened by 0.05 at the sides, by 0.05 + 0.08·cos below and by
+            // 0.05 + 0.2·sin + 0.08·cos above, pierced onto the roof plane z = 0.75·y.
+            Poly3 hole = Assert.Single((Poly3List)surface.RoofSurface.Holes);
+            Assert.Equal("4.7 1.516 1.137 5.3 2.364 1.773", Box(hole));
+            Assert.IsType<ReplacementOpening>(hole.Tag);
+            Assert.Same(hole, Assert.Single(surface.ParentSectionElement.HoleSurfaces));
+        }
+
+        [Fact]
+        public void FinishPlatesSplitTheSurfaceAtTheStoryOutline()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(doc, null, out roof);
+            Poly2 outline = new Poly2();
+            foreach (Vector2 p in new[] { new Vector2(-1, -1), new Vector2(11, -1), new Vector2(11, 2), new Vector2(-1, 2) })
+                outline.Points.Add(p);
+            roof.RoofList2DFromRoofSideFace = new Poly2List { outline };
+
+            BaseRoofSurfacePlate.FinishRoofSurfaceUpdateFinishRoofSurface(surface);
+
+            // Inside the outline (y up to 2) 10 x 2.5 m of slope, outside it the other 25 m².
+            BaseRoofSurfacePlate living = Assert.IsType<BaseRoofLivingSurface>(Assert.Single(surface.FindChildren(typeof(BaseRoofLivingSurface), false)));
+            BaseRoofSurfacePlate outer = Assert.IsType<BaseRoofOuterSurface>(Assert.Single(surface.FindChildren(typeof(BaseRoofOuterSurface), false)));
+            Assert.Equal(25.0, living.RoofSurface.Area, 6);
+            Assert.Equal("0 0 0 10 2 1.5", Box(living.RoofSurface));
+            Assert.Equal("0 2 1.5 10 4 3", Box(outer.RoofSurface));
+
+            // Built again from a wider outline, the plates are kept and reshaped; the outer one, now
+            // empty, goes.
+            outline.Points[2].y = 5;
+            outline.Points[3].y = 5;
+            BaseRoofSurfacePlate.FinishRoofSurfaceUpdateFinishRoofSurface(surface);
+            Assert.Same(living, Assert.Single(surface.FindChildren(typeof(BaseRoofLivingSurface), false)));
+            Assert.Equal(50.0, living.RoofSurface.Area, 6);
+            Assert.Empty(surface.FindChildren(typeof(BaseRoofOuterSurface), false));
+        }
+
+        [Fact]
+        public void SurfaceListIsWrittenWithTheSlopeAreasOfSurfacesAndOpenings()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Document doc = new Document();
+                BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
+                BaseRoofShape roof;
+                BaseRoofSurface surface = RoofWithOneSurface(doc, story, out roof);
+                CyRoofSurface opening = new CyRoofSurface();
+                foreach (Vector3 p in new[] { new Vector3(4, 1, 0.75), new Vector3(5, 1, 0.75), new Vector3(5, 2, 1.5), new Vector3(4, 2, 1.5) })
+                    opening.Points.Add(p);
+                surface.RoofSurface.AddHole(opening);
+                BaseObjectCollList roofs = new BaseObjectCollList();
+                roofs.Add(roof);
+                RoofSurfaceListData data = new RoofSurfaceListData { RoofCollection = roofs, FileName = Path.Combine(dir, "surfaces.csv") };
+
+                Assert.Equal(ExportError.NoError, new RoofSurfaceListExport(data, false).Write(ExportMode.Data));
+
+                string[] lines = File.ReadAllLines(data.FileName).Select(l => l.Trim()).ToArray();
+                Assert.Equal("Ground floor;", lines[0]);
+                Assert.StartsWith(ResourceHelper.GetString("strRoof") + " 1;Ground floor;", lines[1]);
+                // name; parent; comment; whole area; inside and outside the story outline (which the
+                // stand-in's story does not trace)
+                Assert.Equal(ResourceHelper.GetString("strRoofSurface") + " 1;" + ResourceHelper.GetString("strRoof") + " 1;;50;0;0;", lines[2]);
+                Assert.Equal(ResourceHelper.GetString("strRoofOpening") + " 1;" + ResourceHelper.GetString("strRoofSurface") + " 1;;1.25;0;0;", lines[3]);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
