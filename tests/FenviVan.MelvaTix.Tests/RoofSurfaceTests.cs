@@ -2,6 +2,8 @@ using System;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyGUI.Base;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
@@ -140,6 +142,46 @@ namespace FenviVan.MelvaTix.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void PreviewPageOfTheReportDialogShowsTheAreasOfEachRoofUnderItsStorey()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
+            BaseRoofShape roof;
+            RoofWithOneSurface(doc, story, out roof);
+            BaseObjectCollList roofs = new BaseObjectCollList();
+            roofs.Add(roof);
+            RoofSurfaceListData data = new RoofSurfaceListData { RoofCollection = roofs };
+            CyPageNode container = new CyPageNode();
+            Assert.True(data.AddDialogPages(new CyDialogPageArgs(null, container, null)));
+            RoofSurfaceListPage page = Assert.Single(container.PageNodes.OfType<RoofSurfaceListPage>());
+
+            string[][] rows = null;
+            string group = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    RoofSurfaceListPreviewDlg dlg = System.Windows.Forms.Application.OpenForms.OfType<RoofSurfaceListPreviewDlg>().FirstOrDefault();
+                    if (dlg == null)
+                        return;
+                    timer.Stop();
+                    ListView view = dlg.Controls.OfType<ListView>().Single();
+                    group = view.Groups.Cast<ListViewGroup>().Single().Header;
+                    rows = view.Items.Cast<ListViewItem>()
+                        .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(t => t.Text).ToArray()).ToArray();
+                    dlg.Close();
+                };
+                timer.Start();
+                ((Button)page.Controls["btnPreview"]).PerformClick();
+            }
+
+            Assert.Equal("Ground floor", group);
+            Assert.Equal(ResourceHelper.GetString("strRoofSurfaceListTitle"), rows[0][0]);
+            // name, cladding, living and outside areas (the stand-in's story traces no outline)
+            Assert.Equal(new[] { ResourceHelper.GetString("strRoof") + " 1", "50", "0", "0" }, rows[1]);
         }
     }
 }
