@@ -16,6 +16,7 @@ using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
 using Xunit;
@@ -182,6 +183,106 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(ResourceHelper.GetString("strRoofSurfaceListTitle"), rows[0][0]);
             // name, cladding, living and outside areas (the stand-in's story traces no outline)
             Assert.Equal(new[] { ResourceHelper.GetString("strRoof") + " 1", "50", "0", "0" }, rows[1]);
+        }
+
+        [Fact]
+        public void CouplingPurlinsAreCutAtTheChimneyHoleOfTheirSection()
+        {
+            Document doc = new Document();
+            CyRoofSurface outline = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 5, 0), new Vector3(0, 5, 0) })
+                outline.Points.Add(p);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } };
+            BaseRoofSection section = new BaseRoofSection();
+            Poly3 chimneyHole = new Poly3();
+            foreach (Vector3 p in new[] { new Vector3(0.82, 1.87, 0), new Vector3(1.68, 1.87, 0), new Vector3(1.68, 3.13, 0), new Vector3(0.82, 3.13, 0) })
+                chimneyHole.Points.Add(p);
+            section.HoleSurfaces.Add(chimneyHole);
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
+            section.AddChildElement(crease, false);
+            crease.AddChildElement(new BaseRoofSurface(doc, null, outline), false);
+            BeamDivideProperties divide = new BeamDivideProperties();
+            divide.Divider = new ParamFieldDivider { mStartPos = 0.0, mEndPos = 3.0, mBeamWidth = 0.1, AxisMeasure = 0.8, mAreaLen = 5.0, mOverhang1 = 0.5, mOverhang2 = 0.2 };
+            BeamCouplingPurlinArea area = new BeamCouplingPurlinArea(doc, divide, new Matrix34());
+            crease.AddChildElement(area, false);
+
+            area.RebuildTree(null, null);
+
+            string[] origins = area.Children.OfType<BeamCouplingPurlin>().Select(b => (Vector3)b.Transformation.Matrix.GetMatrix34().Origin)
+                .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
+            // The hole (0.82 to 1.68 by 1.87 to 3.13) is kept 0.05 clear and widened by half a purlin to 1.77
+            // and 3.23: the purlins at x 0.85 and 1.65 are cut there, the trimmers lie along the clearance.
+            Assert.Equal(new[] { "0.05,-0.5", "0.85,0", "0.85,3.23", "1.65,0", "1.65,3.23", "2.45,-0.5",
+                "0.1,3.18", "0.1,1.82" }, origins);
+        }
+
+        private static Poly2 Rectangle(double x1, double y1, double x2, double y2)
+        {
+            Poly2 p = new Poly2();
+            foreach (Vector2 v in new[] { new Vector2(x1, y1), new Vector2(x2, y1), new Vector2(x2, y2), new Vector2(x1, y2) })
+                p.Points.Add(v);
+            return p;
+        }
+
+        [Fact]
+        public void FinishPlateOutlinesKeepCutsAndOpeningsAsHoles()
+        {
+            BaseRoofShape roof;
+            CyRoofSurface surface = RoofWithOneSurface(new Document(), null, out roof).RoofSurface;
+
+            // Outside a story outline that lies within the surface: one plate with the outline as its hole, once.
+            CyRoofSurface outer = Assert.IsType<CyRoofSurface>(Assert.Single(BaseRoofSurfacePlate.FinishRoofSurfacePlateList(
+                eFinishRoofSurfaceTyp.outsideArea, new Poly2List { Rectangle(2, 1, 8, 3) }, surface)));
+            Assert.Equal("2 1 0.75 8 3 2.25", Box(Assert.Single((Poly3List)outer.Holes)));
+
+            // Inside: one plate per outline, on the slope.
+            Assert.Equal(new[] { 15.0, 20.0 }, BaseRoofSurfacePlate.FinishRoofSurfacePlateList(eFinishRoofSurfaceTyp.livingArea,
+                new Poly2List { Rectangle(0, 0, 3, 4), Rectangle(6, 0, 10, 4) }, surface).Cast<Poly3>().Select(p => Math.Round(p.Area, 6)));
+
+            // An opening of the surface is cut into the plate that covers it.
+            CyRoofSurface opening = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(4, 1, 0.75), new Vector3(5, 1, 0.75), new Vector3(5, 2, 1.5), new Vector3(4, 2, 1.5) })
+                opening.Points.Add(p);
+            surface.AddHole(opening);
+            CyRoofSurface living = Assert.IsType<CyRoofSurface>(Assert.Single(BaseRoofSurfacePlate.FinishRoofSurfacePlateList(
+                eFinishRoofSurfaceTyp.livingArea, new Poly2List { Rectangle(-1, -1, 11, 5) }, surface)));
+            Assert.Equal("4 1 0.75 5 2 1.5", Box(Assert.Single((Poly3List)living.Holes)));
+        }
+
+        [Fact]
+        public void ChimneyOutlineTurnsWithTheChimney()
+        {
+            BaseChimney chimney = new BaseChimney { Width = 1.0, Depth = 0.5 };
+            chimney.Transformation.Matrix = new Matrix4(Matrix34.RotationZ(Math.PI / 2) * Matrix34.Translation(5, 2, 0));
+
+            Poly2 outline = BaseRoofSurface.ChimneyBaseRectangle(chimney);
+
+            BBox2 box = outline.GetBBox();
+            Assert.Equal(new[] { 4.75, 1.5, 5.25, 2.5 }, new[] { box.min.x, box.min.y, box.max.x, box.max.y }.Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void SurfaceListCountsEachRoofSurfaceOnceAndLeavesVergesOut()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(doc, story, out roof);
+            roof.RoofList2DFromRoofSideFace = new Poly2List { Rectangle(-1, -1, 11, 2) };
+            BaseRoofSurfacePlate.FinishRoofSurfaceUpdateFinishRoofSurface(surface);
+            CyRoofSurface vergePolygon = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(0, 4, 3), new Vector3(-0.3, 4, 3) })
+                vergePolygon.Points.Add(p);
+            new CyRoofCrease { IsVerge = true }.AddSurface(vergePolygon);
+            surface.ParentCreaseElement.AddChildElement(new BaseRoofSurface(doc, new RoofSurfaceProperties(), vergePolygon), false);
+            BaseObjectCollList roofs = new BaseObjectCollList();
+            roofs.Add(roof);
+
+            ValueSurRoof listed = Assert.Single(Assert.Single(new RoofSurfaceListElements(roofs).GetRoofSurfaceList()).roofs);
+
+            // The finish plates below the surface are not counted again.
+            Assert.Equal(50.0, Assert.Single(listed.surfaces).valCompArea, 6);
         }
     }
 }

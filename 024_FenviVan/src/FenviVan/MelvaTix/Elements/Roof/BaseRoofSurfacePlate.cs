@@ -327,12 +327,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
                                 // its 3D height.
                                 Vector3 p3 = Vector3.PiercingVertialWidthPlane(new Vector3(v2), roofSurfaceWithoutDormer2Pn.Point, roofSurfaceWithoutDormer2Pn.Normal);
 								roofSfcList.Points.Add(new CyRoofEdge(p3.x, p3.y, p3.z, (new CyRoofEdgeInfo(roofSurface))));
-                                
+							}
 
-
-								// This inner loop runs once per outer point. Each negative contour
-								// is therefore added as a hole again for every point of the
-								// outline.
+								// Each negative contour is added once as a hole of the plate.
 								foreach (Poly2 poly2 in poly.Contours)
 								{
                                     if (poly2.Winding == WindingRule.Negative)
@@ -359,7 +356,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 									}
 								}
 
-							}
 
 
 							if (roofSurface.Holes != null)
