@@ -78,6 +78,11 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal("4.7 1.516 1.137 5.3 2.364 1.773", Box(hole));
             Assert.IsType<ReplacementOpening>(hole.Tag);
             Assert.Same(hole, Assert.Single(surface.ParentSectionElement.HoleSurfaces));
+            // In the model the surface and its opening stand on the story's level.
+            story.Props.Level = 2.5;
+            CyRoofSurface placed = surface.GetRoofSurface();
+            Assert.Equal("0 0 2.5 10 4 5.5", Box(placed));
+            Assert.Equal("4.7 1.516 3.637 5.3 2.364 4.273", Box(Assert.Single((Poly3List)placed.Holes)));
         }
 
         [Fact]

@@ -101,15 +101,30 @@ namespace Brivelin.CyAEC.Elements.Roof
 			base.AddChildElement(area, boolean);
 		}
 
-		/// <summary>A copy of the surface's outline with each point moved by the matrix; null for null.</summary>
+		/// <summary>A copy of the surface (its edges, openings and crease) with each point moved by the matrix; null for null.</summary>
 		public static CyRoofSurface SurfacePolyCloneFrom(CyRoofSurface srcPoly, Matrix34 m)
 		{
 			if (srcPoly == null)
 				return null;
 			CyRoofSurface copy = new CyRoofSurface();
 			foreach (Vector3 p in srcPoly.Points)
-				copy.Points.Add(m != null ? m.MultPoint(p) : new Vector3(p));
+			{
+				Vector3 q = m != null ? m.MultPoint(p) : new Vector3(p);
+				CyRoofEdge edge = p as CyRoofEdge;
+				copy.Points.Add(edge != null ? new CyRoofEdge(q.x, q.y, q.z, edge.Info) : q);
+			}
 			copy.Closed = srcPoly.Closed;
+			copy.Crease = srcPoly.Crease;
+			copy.IsFromDormer = srcPoly.IsFromDormer;
+			copy.Tag = srcPoly.Tag;
+			if (srcPoly.Holes != null)
+			{
+				foreach (Brivelin.CyMath.Geo3D.Poly3 hole in srcPoly.Holes)
+				{
+					if (hole is CyRoofSurface)
+						copy.AddHole(SurfacePolyCloneFrom((CyRoofSurface)hole, m));
+				}
+			}
 			return copy;
 		}
 
