@@ -28,10 +28,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return story != null ? story.Level : 0.0;
 		}
 
-		public static void AddFacePoly(Poly3List polyList, CyRoofSurface rs)
-		{
-		}
-
 		public virtual dynamic Roof { get; set; }
 
 		/// <summary>
@@ -104,8 +100,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>Adds the polygon's outline to the list as a face of a solid (its openings are not cut).</summary>
 		public static void AddFacePoly(Poly3List polyList, Poly3 inv)
 		{
+			if (inv != null && inv.Points.Count >= 3)
+				polyList.Add(new Poly3(inv));
 		}
 
 		public AECRoofElement()
