@@ -72,8 +72,9 @@ namespace FenviVan.MelvaTix.Tests
 
             roof.ConstructSolidGeometryEx(false, false, false);
 
-            // The chimney's 0.5 x 0.5 plan, widened by 0.05 at the sides, by 0.05 + 0.08·cos below and by
-            // 0.05 + 0.2·sin + 0.08·cos above, pierced onto the roof plane z = 0.75·y.
+            // The chimney's 0.5 x 0.5 plan, widened by 0.05 at the sides, by 0.05 + 0.2·sin + 0.08·cos towards
+            // the eaves (y-min of the edge's frame) and 0.05 + 0.08·cos towards the ridge, pierced onto the
+            // roof plane z = 0.75·y.
             Poly3 hole = Assert.Single((Poly3List)surface.RoofSurface.Holes);
             Assert.Equal("4.7 1.516 1.137 5.3 2.364 1.773", Box(hole));
             Assert.IsType<ReplacementOpening>(hole.Tag);
