@@ -269,7 +269,7 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
-        public void SurfaceListCountsEachRoofSurfaceOnceAndLeavesVergesOut()
+        public void SurfaceListCountsEachSurfaceOnceUnderItsRoofOrDormerAndLeavesVergesOut()
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
@@ -282,13 +282,23 @@ namespace FenviVan.MelvaTix.Tests
                 vergePolygon.Points.Add(p);
             new CyRoofCrease { IsVerge = true }.AddSurface(vergePolygon);
             surface.ParentCreaseElement.AddChildElement(new BaseRoofSurface(doc, new RoofSurfaceProperties(), vergePolygon), false);
+            BaseDormerShape dormer = new BaseDormerShape(doc, surface.ParentRoofSectionData, false, new[] { new DormerShapeProperties() });
+            CyRoofSurface dormerPolygon = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(2, 1, 1), new Vector3(4, 1, 1), new Vector3(4, 2, 1), new Vector3(2, 2, 1) })
+                dormerPolygon.Points.Add(p);
+            new CyRoofCrease().AddSurface(dormerPolygon);
+            dormer.AddChildElement(new BaseRoofSurface(doc, new RoofSurfaceProperties(), dormerPolygon), false);
+            surface.ParentSectionElement.AddChildElement(dormer, false);
             BaseObjectCollList roofs = new BaseObjectCollList();
             roofs.Add(roof);
 
-            ValueSurRoof listed = Assert.Single(Assert.Single(new RoofSurfaceListElements(roofs).GetRoofSurfaceList()).roofs);
+            ValueSurRoof[] listed = Assert.Single(new RoofSurfaceListElements(roofs).GetRoofSurfaceList()).roofs.ToArray();
 
-            // The finish plates below the surface are not counted again.
-            Assert.Equal(50.0, Assert.Single(listed.surfaces).valCompArea, 6);
+            // The finish plates below the surface are not counted again, the dormer's surface is listed
+            // under the dormer.
+            Assert.Equal(new[] { ResourceHelper.GetString("strRoof") + " 1", ResourceHelper.GetString("strDormer") + " 1" }, listed.Select(r => r.name));
+            Assert.Equal(50.0, Assert.Single(listed[0].surfaces).valCompArea, 6);
+            Assert.Equal(2.0, Assert.Single(listed[1].surfaces).valCompArea, 6);
         }
     }
 }
