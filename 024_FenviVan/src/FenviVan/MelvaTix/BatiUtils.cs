@@ -15,5 +15,15 @@ namespace FenviVan.MelvaTix
 		{
 			return doc.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
 		}
+
+		/// <summary>
+		/// Whether an element may be edited when that changes the position numbers already given to
+		/// its timber parts. The documents of this program store no position numbers, so there are none
+		/// to change and nothing to ask: the edit goes on.
+		/// </summary>
+		public static bool AskForChangeExistPosNumbers(Document doc)
+		{
+			return true;
+		}
 	}
 }

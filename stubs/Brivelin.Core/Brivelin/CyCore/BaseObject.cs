@@ -187,13 +187,44 @@ namespace Brivelin.CyCore
         /// <summary>The order in which views draw the object (higher on top).</summary>
         public int DrawingPriority { get; set; }
 
-        /// <summary>Shows the object's properties.</summary>
+        /// <summary>
+        /// Shows the object's properties dialog over the data that <see cref="PreparePageDialog"/> hands
+        /// out (no data: no dialog, Cancel); on OK the edited data is applied to the object.
+        /// </summary>
         public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
         {
-            using (var dialog = new PropertiesDialog(this, ToString()))
+            System.Collections.IList data = PreparePageDialog(new CyGUI.Base.CyDialogPageArgs(null, null, null));
+            if (data == null)
             {
-                return dialog.ShowDialog(owner);
+                return System.Windows.Forms.DialogResult.Cancel;
             }
+            using (var dialog = new PropertiesDialog(data, ToString()))
+            {
+                System.Windows.Forms.DialogResult result = dialog.ShowDialog(owner);
+                if (result == System.Windows.Forms.DialogResult.OK)
+                {
+                    ApplyDataToObject(data, new CyGUI.Base.CyDialogChangeEventArgs(CyGUI.Base.DialogChangeReason.DataChanged, null));
+                }
+                return result;
+            }
+        }
+
+        /// <summary>The data the object's properties dialog edits: copies of its properties.</summary>
+        public virtual System.Collections.IList PreparePageDialog(CyGUI.Base.CyDialogPageArgs args)
+        {
+            return GetDataFromObject(true);
+        }
+
+        /// <summary>Takes the data edited in the object's dialog into the object.</summary>
+        public virtual bool ApplyDataToObject(System.Collections.IList dataObjects, CyGUI.Base.CyDialogChangeEventArgs eventArgs)
+        {
+            ApplyData(dataObjects);
+            return true;
+        }
+
+        public virtual bool ApplyDataToObject(CyGUI.Base.CyDialogData data, CyGUI.Base.CyDialogChangeEventArgs eventArgs)
+        {
+            return ApplyDataToObject(new System.Collections.ArrayList { data }, eventArgs);
         }
 
         /// <summary>A copy under new ids (used by copy and paste).</summary>

@@ -10,7 +10,11 @@ namespace Brivelin.CyCore
         public PropertiesDialog(object properties, string title)
         {
             Text = title;
-            var grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = properties };
+            var grid = new PropertyGrid { Dock = DockStyle.Fill };
+            if (properties is System.Collections.IList)
+                grid.SelectedObjects = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Cast<object>((System.Collections.IList)properties));
+            else
+                grid.SelectedObject = properties;
             Controls.Add(grid);
             grid.BringToFront();
         }

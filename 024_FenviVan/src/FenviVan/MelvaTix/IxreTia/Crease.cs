@@ -94,6 +94,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		public virtual void CopyValuesTo(Crease destination)
+		{
+			destination.CopyValuesFrom(this);
+		}
+
 		public virtual void OnReconstructReferences()
 		{
 		}

@@ -75,9 +75,36 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>
+		/// A copy of the element with copies of its children (of <paramref name="types"/> when given;
+		/// their children too when <paramref name="recursive"/>, except below a <paramref name="recursiveStop"/>);
+		/// with <paramref name="guidsBeOver"/> the copies keep the ids of their originals.
+		/// </summary>
 		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
 		{
-			return default(AECElement);
+			AECElement clone = (AECElement)Clone();
+			clone.Document = Document;
+			KeepClonedChildren(this, clone, types, recursive, recursiveStop, guidsBeOver, true);
+			return clone;
+		}
+
+		private static void KeepClonedChildren(IBaseObject source, IBaseObject clone, TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver, bool top)
+		{
+			if (guidsBeOver)
+				((BaseObject)clone).ObjectGuid = ((BaseObject)source).ObjectGuid;
+			IBaseObject[] sourceChildren = source.BaseObjectList.ToArray();
+			IBaseObject[] clonedChildren = clone.BaseObjectList.ToArray();
+			bool descend = top || (recursive && (recursiveStop == null || !recursiveStop.IsInstanceOfType(source)));
+			for (int i = 0; i < clonedChildren.Length; i++)
+			{
+				bool typed = types == null || types.Any(type => type.IsInstanceOfType(clonedChildren[i]));
+				if (!descend || !typed || i >= sourceChildren.Length)
+				{
+					clone.BaseObjectList.Remove(clonedChildren[i]);
+					continue;
+				}
+				KeepClonedChildren(sourceChildren[i], clonedChildren[i], types, recursive, recursiveStop, guidsBeOver, false);
+			}
 		}
 
 		public virtual string GetTypeName(TypeNameCase nameCase)
@@ -110,9 +137,6 @@ namespace Brivelin.CyAEC.Elements
 			: base(doc)
 		{
 		}
-
-		/// <summary>The element's properties objects.</summary>
-		protected BasePropertiesCollList objectProps = new BasePropertiesCollList();
 
 
 
@@ -205,7 +229,6 @@ namespace Brivelin.CyAEC.Elements
 		public AECElement(AECElement source)
 			: base(source)
 		{
-			objectProps.AddRange(source.objectProps);
 		}
 
 		/// <summary>Takes the element out of this element's children.</summary>

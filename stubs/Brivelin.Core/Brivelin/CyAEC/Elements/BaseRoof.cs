@@ -62,23 +62,8 @@ namespace Brivelin.CyAEC.Elements
 			return default(CyRoofStyle);
 		}
 
-		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
-		{
-			return default(AECElement);
-		}
-
 		public virtual void OnFoilChangedObject(BFoil sourceFoil, BFoil destinationFoil)
 		{
-		}
-
-		public virtual IList PreparePageDialog(CyDialogPageArgs args)
-		{
-			return default(IList);
-		}
-
-		public virtual bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
 		}
 
 		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
@@ -250,7 +235,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		protected dynamic visualizationMaterials;
+		protected dynamic visualizationMaterials = new Brivelin.CyVisu.Collections.MaterialList();
 
 		protected Guid objectGuid;
 
@@ -272,11 +257,6 @@ namespace Brivelin.CyAEC.Elements
 		public BaseRoof(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-		}
-
-		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
 		}
 
 		/// <summary>The openings (roof windows, chimneys …) among the roof's children.</summary>

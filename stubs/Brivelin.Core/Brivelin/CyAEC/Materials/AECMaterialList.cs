@@ -13,5 +13,23 @@ namespace Brivelin.CyAEC.Materials
 			if (source != null)
 				AddRange(source);
 		}
+
+		/// <summary>
+		/// Makes the renderer's materials of the list's materials. Drawing is the CAD engine's work: the
+		/// stand-in's renderer keeps no materials of its own, so there are none to make.
+		/// </summary>
+		public virtual void InstantiateVisuMaterials(bool replace)
+		{
+		}
+
+		/// <summary>Clones or makes the renderer's materials: as above, there are none to make.</summary>
+		public virtual void CloneOrInstantiateVisuMaterials()
+		{
+		}
+
+		/// <summary>Hands the renderer's materials to an element's list: the stand-in holds none to hand.</summary>
+		public virtual void UpdateVisuMaterials(object visuMaterials)
+		{
+		}
 	}
 }

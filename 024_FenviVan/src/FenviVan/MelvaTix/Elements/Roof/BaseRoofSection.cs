@@ -66,5 +66,18 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 			SectionProperties = prop;
 		}
+
+		/// <summary>A copy of the section, with copies of its children, on a copy of its reference edge.</summary>
+		public BaseRoofSection(BaseRoofSection source)
+			: base(source)
+		{
+			SectionProperties = new RoofSectionProperties(typeof(BaseRoofSection), source.SectionProperties.Data.ReferenceEdge, 0, source.SectionProperties.Data);
+			OpposideSection = source.OpposideSection;
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofSection(this);
+		}
 	}
 }

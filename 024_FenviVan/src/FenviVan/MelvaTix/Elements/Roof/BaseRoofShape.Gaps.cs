@@ -95,10 +95,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic RoofUtils { get; set; }
 
-		public virtual BFoil Foil { get; set; }
-
-		public virtual dynamic Strings { get; set; }
-
 		public virtual dynamic Tree { get; set; }
 
 		public virtual dynamic FindParent(AECElement e)
@@ -126,8 +122,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
 
 		public virtual Guid FoilGuid { get; set; }
-
-		public virtual dynamic BatiUtils { get; set; }
 
 		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
 		{

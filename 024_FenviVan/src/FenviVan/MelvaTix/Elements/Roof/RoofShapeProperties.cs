@@ -11,7 +11,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		public virtual bool IsHallConstruction { get; set; }
 
-		public virtual dynamic Materials { get; set; } = new AECMaterialList();
+		public override dynamic Materials { get; set; } = new AECMaterialList();
 
 		public virtual bool IsFreeTimberWork { get; set; }
 
@@ -21,9 +21,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic DefaultCrease { get; set; } = new Crease();
+		public override dynamic DefaultCrease { get; set; } = new Crease();
 
-		public virtual List<RoofSection> RoofSections { get; set; }
+		public override dynamic RoofSections { get; set; } = new List<RoofSection>();
 
 		public virtual Section DefaultSection { get; set; } = new Section();
 
@@ -41,10 +41,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic Parent { get; set; }
 
-		public virtual dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
+		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
 
-		public virtual dynamic SizeValleyBoard { get; set; } = new BeamSize();
+		public override dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
-		public virtual dynamic TextureTransformList { get; set; } = new TextureTransformList();
+		public override dynamic TextureTransformList { get; set; } = new TextureTransformList();
 	}
 }

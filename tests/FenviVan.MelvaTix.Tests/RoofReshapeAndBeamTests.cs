@@ -1,0 +1,78 @@
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofReshapeAndBeamTests
+    {
+        [Fact]
+        public void ReshapedToAnotherPointCountTheRoofIsReplacedThroughItsDialog()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
+            story.Foil = story.CurrentFoil;
+            Poly3 outline = Outline(new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(0, 6, 0));
+            BaseRoofShape roof = new BaseRoofShape(doc, story, outline, new RoofShapeProperties());
+            doc.Insert(roof, story.CurrentFoil);
+
+            Poly3 reshaped = Outline(new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(5, 9, 0), new Vector3(0, 6, 0));
+            Answer(DialogResult.OK);
+            roof.Reshape(new BaseObjectEventDataReshaped { oldGeo = roof.GeometricData, newGeo = reshaped }, false);
+
+            BaseRoofShape[] roofs = story.CurrentFoil.BaseObjectList.OfType<BaseRoofShape>().ToArray();
+            Assert.DoesNotContain(roof, roofs);
+            Assert.Equal(new[] { "0,0", "10,0", "10,6", "5,9", "0,6" }, Starts(Assert.Single(roofs)));
+        }
+
+        [Fact]
+        public void ReshapeCancelledInTheDialogKeepsTheRoof()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
+            story.Foil = story.CurrentFoil;
+            BaseRoofShape roof = new BaseRoofShape(doc, story, Outline(new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 3, 0)), new RoofShapeProperties());
+            doc.Insert(roof, story.CurrentFoil);
+
+            Answer(DialogResult.Cancel);
+            roof.Reshape(new BaseObjectEventDataReshaped { oldGeo = roof.GeometricData, newGeo = Outline(new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 3, 0), new Vector3(0, 3, 0)) }, false);
+
+            Assert.Same(roof, Assert.Single(story.CurrentFoil.BaseObjectList.OfType<BaseRoofShape>()));
+            Assert.Equal(new[] { "0,0", "4,0", "0,3" }, Starts(roof));
+        }
+
+        private static Poly3 Outline(params Vector3[] points)
+        {
+            Poly3 outline = new Poly3();
+            foreach (Vector3 p in points)
+                outline.Points.Add(p);
+            return outline;
+        }
+
+        private static string[] Starts(BaseRoofShape roof)
+        {
+            return roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
+                .Select(s => (Vector3)s.SectionProperties.Data.ReferenceEdge.p1)
+                .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
+        }
+
+        private static void Answer(DialogResult result)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                dialog.DialogResult = result;
+            };
+            timer.Start();
+        }
+    }
+}
