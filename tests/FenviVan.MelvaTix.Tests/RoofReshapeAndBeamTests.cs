@@ -4,6 +4,8 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyUtil;
+using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
 using Xunit;
 
@@ -44,6 +46,18 @@ namespace FenviVan.MelvaTix.Tests
 
             Assert.Same(roof, Assert.Single(story.CurrentFoil.BaseObjectList.OfType<BaseRoofShape>()));
             Assert.Equal(new[] { "0,0", "4,0", "0,3" }, Starts(roof));
+        }
+
+        [Fact]
+        public void SteelGirderIsRefusedWhereTheSectionTableGivesNoSection()
+        {
+            Document doc = new Document();
+            BaseSteelGirderProperties properties = new BaseSteelGirderProperties { Series = "kHR", Size = "", Name = "Girder" };
+
+            // The kHR rows are blank: size "" matches all of them, so the table gives no section.
+            BaseArgumentNullException refused = Assert.Throws<BaseArgumentNullException>(
+                () => new BaseSteelGirder(doc, Matrix34.Translation(new Vector3(1, 2, 3)), 4.0, properties));
+            Assert.Contains("Steelseries was not found!", refused.Message);
         }
 
         private static Poly3 Outline(params Vector3[] points)

@@ -72,8 +72,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			objectProps.Add(properties);
 		}
 
-		public virtual dynamic SectionalGirder { get; set; }
-
 		public AECNcNodeElement(AECNcNodeElement src)
 			: base(src)
 		{
