@@ -24,12 +24,14 @@ namespace Brivelin.CyRoof
 		}
 
 		public AECRoofPartialElement(Document doc)
+			: base(doc)
 		{
 		}
 
 		public virtual dynamic visualizationMaterials { get; set; }
 
 		public AECRoofPartialElement(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
@@ -45,16 +47,10 @@ namespace Brivelin.CyRoof
 		{
 		}
 
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
-		public virtual dynamic Transformation { get; set; }
-
 		protected dynamic solids;
 
 		public AECRoofPartialElement(AECRoofPartialElement src)
+			: base(src)
 		{
 		}
 	}

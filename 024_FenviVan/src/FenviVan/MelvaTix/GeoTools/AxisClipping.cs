@@ -10,9 +10,10 @@ namespace FenviVan.MelvaTix.GeoTools
 {
 	public static class AxisClipping
 	{
+		/// <summary>The pieces of each ray that lie over the roof surface, seen from the top.</summary>
 		public static RayXYZArray ClippAxisList(RayXYZArray axisProdRays, CyRoofSurface roofPoly)
 		{
-			return new RayXYZArray();
+			return ClippAxisList(axisProdRays, roofPoly, (Poly3List)null);
 		}
 
 		/// <summary>
