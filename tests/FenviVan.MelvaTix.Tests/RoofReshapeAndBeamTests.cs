@@ -49,6 +49,30 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
+        public void TheRoofDialogEditsACloneThatKeepsTheIdsOfTheRoofAndItsSections()
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
+            story.Foil = story.CurrentFoil;
+            BaseRoofShape roof = new BaseRoofShape(doc, story, Outline(new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 3, 0)), new RoofShapeProperties());
+
+            System.Collections.IList data = roof.PreparePageDialog(new Brivelin.CyGUI.Base.CyDialogPageArgs(null, null, null));
+
+            BaseRoofShape buffer = roof.ShapeProps.TheRoofBuffer;
+            Assert.NotSame(roof, buffer);
+            Assert.Equal(roof.ObjectGuid, buffer.ObjectGuid);
+            BaseRoofSection[] sections = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToArray();
+            BaseRoofSection[] copies = buffer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToArray();
+            Assert.Equal(sections.Select(s => s.ObjectGuid), copies.Select(s => s.ObjectGuid));
+            Assert.DoesNotContain(copies, c => sections.Contains(c));
+            Assert.Equal(Starts(roof), Starts(buffer));
+            // The dialog's data is a copy of the roof's properties that leads to the same buffer.
+            RoofShapeProperties edited = Assert.Single(data.OfType<RoofShapeProperties>());
+            Assert.NotSame(roof.ShapeProps, edited);
+            Assert.Same(buffer, edited.TheRoofBuffer);
+        }
+
+        [Fact]
         public void SteelGirderIsRefusedWhereTheSectionTableGivesNoSection()
         {
             Document doc = new Document();
