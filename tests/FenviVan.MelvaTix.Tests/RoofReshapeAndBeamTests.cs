@@ -4,9 +4,12 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyRoof;
 using Brivelin.CyUtil;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.GeoTools;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
@@ -82,6 +85,23 @@ namespace FenviVan.MelvaTix.Tests
             BaseArgumentNullException refused = Assert.Throws<BaseArgumentNullException>(
                 () => new BaseSteelGirder(doc, Matrix34.Translation(new Vector3(1, 2, 3)), 4.0, properties));
             Assert.Contains("Steelseries was not found!", refused.Message);
+        }
+
+        [Fact]
+        public void BattenAxesAreCutToTheRoofSurfaceTheyCross()
+        {
+            CyRoofSurface surface = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(6, 0, 0), new Vector3(3, 3, 0) })
+                surface.Points.Add(p);
+            RayXYZArray axes = new RayXYZArray();
+            axes.Add(new RayXYZ(true, new Vector3(-1, 1, 0), new Vector3(7, 1, 0)));
+            axes.Add(new RayXYZ(true, new Vector3(-1, 4, 0), new Vector3(7, 4, 0)));
+
+            RayXYZArray pieces = AxisClipping.ClippAxisList(axes, surface);
+
+            // The lower axis runs over the surface from x 1 to 5; the upper one passes above its top.
+            RayXYZ piece = Assert.Single(pieces.Rays);
+            Assert.Equal(new[] { 1.0, 1.0, 5.0, 1.0 }, new[] { piece.Org.x, piece.Org.y, piece.End.x, piece.End.y }.Select(v => System.Math.Round(v, 6)));
         }
 
         private static Poly3 Outline(params Vector3[] points)
