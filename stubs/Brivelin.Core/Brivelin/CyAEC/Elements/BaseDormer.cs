@@ -139,8 +139,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual dynamic ParentStory { get; set; }
-
 		public virtual dynamic Roof { get; set; }
 
 		public virtual Poly3List GetBasePolygon(object roof, int int32)
@@ -193,11 +191,6 @@ namespace Brivelin.CyAEC.Elements
 		public virtual dynamic solids { get; set; }
 
 		public virtual dynamic Tree { get; set; }
-
-		public virtual double GetLevelZ()
-		{
-			return default(double);
-		}
 
 		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
 		public static int WallSubType(WallLocation location)
