@@ -40,11 +40,16 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
 
         public void Dispose()
         {
-            // A dialog a test waited for and did not get is not answered in the next test.
+            ForgetAnswers();
+            Application.DocManager.CloseDocument(_document);
+        }
+
+        /// <summary>A dialog a test waited for and did not get is not answered later.</summary>
+        private static void ForgetAnswers()
+        {
             foreach (Timer timer in s_answers)
                 timer.Dispose();
             s_answers.Clear();
-            Application.DocManager.CloseDocument(_document);
         }
 
         [Fact]
@@ -155,6 +160,38 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             // The two purlins of the same size are one row of two; the 5 mm allowance is added to each length.
             Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;1;2;10;20;4.205;8.41;"));
             Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;2;1;10;20;6.005;6.005;"));
+        }
+
+        [Fact]
+        public void TimberListIsNotShownForAnEmptyDocumentListsRoofsByTheirPlaceUnderTheirStoryAndLeavesOutBeamsOfARoof()
+        {
+            PlugInMenuEntry entry = s_host.MenuEntries.Last(e => e.PlugIn is RoofConstruction);
+            bool shown = false;
+            Answer(DialogResult.OK, dialog => shown = true);
+            entry.EventHandler(Application.ActiveView, entry.Name);
+            System.Windows.Forms.Application.DoEvents();
+            Assert.False(shown);
+            ForgetAnswers();
+
+            string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");
+            _document.DataObjects.Add(new TimberListData { FileName = file });
+            BStory story = StoryOfActiveView();
+            StartHowTool(0, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 6, 0));
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            Answer(DialogResult.OK, dialog => shown = true);
+            var rafter = new BeamRafter();
+            rafter.Properties.Add(new BaseNcBeamProperties(typeof(BeamRafter), eNcBeamTypes.FreeTimber, false) { Length = 5.0 });
+            roof.AddChildElement(rafter, false);
+
+            entry.EventHandler(Application.ActiveView, entry.Name);
+
+            Assert.True(shown);
+            string[] lines = File.ReadAllLines(file);
+            File.Delete(file);
+            Assert.Equal(new[] { story.DialogTitle + ";", "  Dachholzliste 1;" + story.DialogTitle + ";" }, lines);
         }
 
         [Fact]
