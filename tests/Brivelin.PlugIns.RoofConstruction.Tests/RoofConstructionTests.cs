@@ -121,6 +121,29 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void PastedDormerIsPlacedAgainByTheWallAwareDormerToolWithItsProperties()
+        {
+            StoryOfActiveView();
+            StartHowTool(0, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 6, 0));
+            BaseRoofSection eaves = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Last();
+            var props = new DormerShapeProperties(eDormerTypes.Gable) { LocalPosition = new Vector2(2, 0), Width = 3.0 };
+            var dormer = new BaseDormerShape(_document, eaves.SectionProperties.Data, false, new[] { props });
+            dormer.InsertIntoRoof(eaves);
+            _document.Select(dormer, false);
+            _document.CopySelection();
+
+            _document.Paste(Application.ActiveView, false);
+
+            Tool tool = _document.ToolStack.Peek();
+            Assert.Equal("ToolDormerShapeWallAware", tool.GetType().Name);
+            Assert.Equal(eDormerTypes.Gable, ((DormerToolBase)tool).DormerProps.Typ);
+            Assert.Equal(1, Objects<BaseDormerShape>().Count());
+        }
+
+        [Fact]
         public void RoofWindowToolStartsOnlyFromTheRoofWindowToolWithTheRegisteredWindowAsItsCursor()
         {
             CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class AECProperties : BaseProperties
 	{
 		public virtual void OnReconstructReferences()

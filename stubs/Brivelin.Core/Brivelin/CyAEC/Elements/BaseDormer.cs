@@ -170,6 +170,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public BaseDormer(SerializationInfo a, StreamingContext b)
+			: base(a, b)
 		{
 		}
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class DormerBaseProperties : AECProperties
 	{
 		public DormerBaseProperties()

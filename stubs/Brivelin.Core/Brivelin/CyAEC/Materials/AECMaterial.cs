@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Materials
 {
+	[System.Serializable]
 	public class AECMaterial
 	{
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)

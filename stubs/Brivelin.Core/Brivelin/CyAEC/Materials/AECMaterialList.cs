@@ -4,6 +4,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyAEC.Materials
 {
 	/// <summary>The materials of an element's properties.</summary>
+	[System.Serializable]
 	public class AECMaterialList : List<AECMaterial>
 	{
 		/// <summary>Takes the materials of the source in its place.</summary>

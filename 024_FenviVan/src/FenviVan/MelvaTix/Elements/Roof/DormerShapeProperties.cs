@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class DormerShapeProperties : DormerBaseProperties
 	{
 		public virtual void ClearBuffer()
