@@ -12,7 +12,7 @@ namespace FenviVan.MelvaTix.GeoTools
 	{
 		public static RayXYZArray ClippAxisList(RayXYZArray axisProdRays, CyRoofSurface roofPoly)
 		{
-			return new RayXYZArray();
+			return ClippAxisList(axisProdRays, roofPoly, null);
 		}
 
 		/// <summary>

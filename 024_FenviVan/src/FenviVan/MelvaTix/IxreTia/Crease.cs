@@ -53,10 +53,23 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual EavesBoard EavesBoard { get; set; }
 
-		public virtual bool IsComponentUsed(object collarBeam)
+		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType>();
+
+		/// <summary>Whether the crease's structure carries this kind of component.</summary>
+		public virtual bool IsComponentUsed(RoofComponentType component)
 		{
-			return default(bool);
+			return usedComponents.Contains(component);
 		}
+
+		public virtual void SetComponentUsed(RoofComponentType component, bool used)
+		{
+			usedComponents.Remove(component);
+			if (used)
+				usedComponents.Add(component);
+		}
+
+		/// <summary>The rafter axes of the crease's field, in the crease frame.</summary>
+		public virtual RayXYZArray RafterAxisField { get; set; }
 
 		public virtual dynamic ParentSection { get; set; }
 

@@ -356,9 +356,18 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>
+		/// The production rays of the crease's rafter axes: one copy of each axis (the axis field itself
+		/// stays as it is when the copies are clipped at the surfaces); no axes give no rays.
+		/// </summary>
 		public virtual RayXYZArray CreateRafterProduceAsRaysList(BaseRoofCrease roofCrease, RayXYZArray roofAxisList)
 		{
-			return new RayXYZArray();
+			RayXYZArray rays = new RayXYZArray();
+			if (roofAxisList == null)
+				return rays;
+			foreach (RayXYZ axis in roofAxisList.Rays)
+				rays.Add(new RayXYZ(false, new Vector3(axis.Org), new Vector3(axis.Dir), axis.Tag));
+			return rays;
 		}
 
 		public virtual void ConvertIdenticBorderRays2Area(RayXYZArray axisExistRays, RayXYZArray axisNewRays, BaseObjectCollList newCreatedAreaList)

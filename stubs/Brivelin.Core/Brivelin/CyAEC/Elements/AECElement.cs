@@ -192,7 +192,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
+		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{

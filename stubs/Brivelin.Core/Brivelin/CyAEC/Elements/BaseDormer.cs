@@ -85,8 +85,6 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual DormerBaseProperties DormerProperties { get; set; }
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
-
 		public virtual BaseWallProperties FrontWallProps { get; set; }
 
 		public virtual BaseWallProperties LeftWallProps { get; set; }

@@ -226,8 +226,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
-
 		public BaseRoof()
 		{
 		}

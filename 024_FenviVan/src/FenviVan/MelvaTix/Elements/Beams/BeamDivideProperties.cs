@@ -1,4 +1,5 @@
 using System;
+using FenviVan.MelvaTix.Elements.Roof;
 using Brivelin.CyAEC.Elements;
 using System.Collections.Generic;
 
@@ -10,8 +11,13 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public BeamDivideProperties(object between_variable, Type type, int int32)
+		/// <summary>A divide of the given kind: a variable divider between variable fields, else an invariable one.</summary>
+		public BeamDivideProperties(eDivideType divideType, Type type, int int32)
 		{
+			if (divideType == eDivideType.between_variable)
+				Divider = new ParamDivideVariable();
+			else
+				Divider = new ParamDivideInvariable();
 		}
 
 		public virtual dynamic Divider { get; set; }

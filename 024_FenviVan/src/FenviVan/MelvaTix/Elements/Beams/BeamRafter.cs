@@ -20,10 +20,12 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamRafter(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+			: base(document, beamTrans, length, beamProp)
 		{
 		}
 
 		public BeamRafter(Document document, BaseNcBeamProperties np)
+			: base(document, np)
 		{
 		}
 

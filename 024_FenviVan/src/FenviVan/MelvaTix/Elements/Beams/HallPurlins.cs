@@ -5,26 +5,36 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class HallPurlins
 	{
-		public virtual dynamic FirstPurlinDistance { get; set; }
+		public virtual double FirstPurlinDistance { get; set; }
 
-		public virtual dynamic PurlinDistance { get; set; }
+		public virtual double PurlinDistance { get; set; }
 
-		public virtual dynamic CntDivders { get; set; }
+		public virtual int CntDivders { get; set; }
 
-		public virtual dynamic RidgePurlinDistance { get; set; }
+		public virtual double RidgePurlinDistance { get; set; }
 
 		public virtual int TypVarValue { get; set; }
 
-		public virtual dynamic RoofDistance { get; set; }
+		public virtual double RoofDistance { get; set; }
 
 		public virtual double PurlinWidth { get; set; }
 
-		public virtual dynamic PurlinHeight { get; set; }
+		public virtual double PurlinHeight { get; set; }
 
 		public virtual bool CreateHallPurlin { get; set; }
 
+		/// <summary>
+		/// Divides the roof length between the first purlin (FirstPurlinDistance from the eaves) and the
+		/// ridge purlin (RidgePurlinDistance below the top) into the fewest equal fields no wider than
+		/// PurlinDistance: CntDivders fields of the new PurlinDistance each.
+		/// </summary>
 		public virtual void Compute(double roofLength)
 		{
+			double span = roofLength - FirstPurlinDistance - RidgePurlinDistance;
+			if (span <= 0.0 || PurlinDistance <= 0.0)
+				return;
+			CntDivders = Math.Max(1, (int)Math.Ceiling(span / PurlinDistance - 1.0E-9));
+			PurlinDistance = span / CntDivders;
 		}
 
 		public virtual double CouplingOverlapping { get; set; }
@@ -32,7 +42,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public enum TypVar
 		{
 			StandardTimber,
-			PurlinToPurlin
+			PurlinToPurlin,
+			Standard
 		}
 	}
 }

@@ -31,15 +31,33 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		/// <summary>
 		/// One axis a field: starting half a beam width inside mStartPos, every AxisMeasure up to half a
 		/// beam width before mEndPos, each running across the area from -mOverhang1 to mAreaLen +
-		/// mOverhang2. Clipping the axes at the roof surfaces is the roof engine's work and is left out.
+		/// mOverhang2 (or over the surfaces' extent where the area has no length). Clipping the axes at the
+		/// roof surfaces' outlines is the roof engine's work and is left out.
 		/// </summary>
 		public virtual Line3List GetBeamAxisList(Matrix34 invTrans, Poly3List surfaces)
 		{
 			Line3List axes = new Line3List();
 			if (AxisMeasure <= 0.0)
 				return axes;
+			double begin = -mOverhang1;
+			double end = mAreaLen + mOverhang2;
+			// An area without a length of its own (as the automatic placement makes it) spans the
+			// surfaces it lies on, up the slope.
+			if (mAreaLen <= 0.0 && surfaces != null && surfaces.Count > 0)
+			{
+				begin = 1e99;
+				end = -1e99;
+				foreach (Poly3 surface in surfaces)
+				{
+					foreach (Vector3 point in surface.Points)
+					{
+						begin = Math.Min(begin, point.y);
+						end = Math.Max(end, point.y);
+					}
+				}
+			}
 			for (double x = mStartPos + mBeamWidth * 0.5; x <= mEndPos - mBeamWidth * 0.5 + 1.0E-9; x += AxisMeasure)
-				axes.Add(new Line3(new Vector3(x, -mOverhang1, 0.0), new Vector3(x, mAreaLen + mOverhang2, 0.0)));
+				axes.Add(new Line3(new Vector3(x, begin, 0.0), new Vector3(x, end, 0.0)));
 			return axes;
 		}
 

@@ -82,13 +82,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic yy { get; set; }
 
+		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
 		public virtual void bv()
 		{
+			yy = CreaseBaseMatrix ?? new Matrix34();
 		}
 
+		/// <summary>A rafter of this crease on the given axis frame and length.</summary>
 		public virtual BaseNcBeam bO(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
 		{
-			return default(BaseNcBeam);
+			return new BeamRafter(document, beamTrans, length, beamProp);
 		}
 
 		public virtual Poly3List roofSurfaces { get; set; }

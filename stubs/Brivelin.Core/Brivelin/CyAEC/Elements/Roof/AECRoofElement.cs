@@ -15,7 +15,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofElement : AECElement
 	{
-		public virtual dynamic RoofProps { get; set; }
+		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
 		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)
 		{

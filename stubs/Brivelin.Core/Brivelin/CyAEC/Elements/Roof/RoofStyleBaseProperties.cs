@@ -26,6 +26,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic DefaultRafterDivideType { get; set; }
 
+		public virtual dynamic DefaultVergeProps { get; set; }
+
 		public virtual dynamic CladdingProps { get; set; } = new RoofCladdingProperties();
 
 		public virtual dynamic RoofSections { get; set; }

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofStructureTests
+    {
+        [Fact]
+        public void AutomaticStructurePlacesRaftersAndHallPurlinsOnACrease()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            // Rafters: one area over the whole surface (0 to 4, widened by half a rafter), spaced
+            // like the two middle axes of the crease's axis field.
+            BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
+            ParamFieldDivider rafters = surface.Children.OfType<BaseBeamArea>().Single().DivideProperties.Divider;
+            Assert.Equal(new[] { -0.05, 4.05, 0.8 }, new[] { rafters.mStartPos, rafters.mEndPos, rafters.AxisMeasure }.Select(v => System.Math.Round(v, 6)));
+            // Hall purlins: the 5 m roof less the first (0.3) and ridge (0.2) distances makes 4.5 m,
+            // split into the fewest fields of at most 2 m: three of 1.5 m, four purlins along the eaves
+            // (their side of the eaves follows the core stand-in's sense of RotationZ).
+            BeamCouplingPurlinArea purlins = surface.Children.OfType<BeamCouplingPurlinArea>().Single();
+            Matrix34[] frames = purlins.Children.OfType<BaseNcBeam>().Select(b => (Matrix34)b.Transformation.Matrix.GetMatrix34()).ToArray();
+            Assert.Equal(new[] { 0.3, 1.8, 3.3, 4.8 }, frames.Select(f => System.Math.Round(System.Math.Abs(f.Origin.y), 6)));
+            Assert.All(frames, f => Assert.Equal(1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, 6));
+        }
+
+        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        {
+            CyRoofSurface outline = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
+                outline.Points.Add(p);
+            dynamic rafter = new ExpandoObject();
+            rafter.Width = 0.1;
+            rafter.Height = 0.2;
+            RayXYZArray axes = new RayXYZArray();
+            foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
+                axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
+            Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0,
+                HallPurlins = new HallPurlins { CreateHallPurlin = true, FirstPurlinDistance = 0.3, RidgePurlinDistance = 0.2,
+                    PurlinDistance = 2.0, PurlinWidth = 0.1, PurlinHeight = 0.12, TypVarValue = (int)HallPurlins.TypVar.Standard } };
+            data.SetComponentUsed(RoofComponentType.Rafter, true);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = data;
+            BaseRoofSection section = new BaseRoofSection();
+            roof.AddChildElement(section, false);
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, null, outline);
+            outline.Tag = surface;
+            crease.AddChildElement(surface, false);
+            crease.axisSurfaceRays = new List<Poly3> { outline };
+            crease.claddingSurfaces = new List<Poly3> { outline };
+            return crease;
+        }
+    }
+}
