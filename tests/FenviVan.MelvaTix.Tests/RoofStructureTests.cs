@@ -40,6 +40,20 @@ namespace FenviVan.MelvaTix.Tests
             Assert.All(frames, f => Assert.Equal(1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, 6));
         }
 
+        [Fact]
+        public void ExtendedRoofBuildsItsAutomaticStructureWhenConstructed()
+        {
+            Document doc = new Document();
+            BaseRoofShapeEx roof = new BaseRoofShapeEx(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+
+            roof.ConstructSolidGeometryEx(true, false, false);
+
+            BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
+            Assert.Single(surface.Children.OfType<BaseBeamArea>());
+            Assert.Equal(4, surface.Children.OfType<BeamCouplingPurlinArea>().Single().Children.Count);
+        }
+
         private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
         {
             CyRoofSurface outline = new CyRoofSurface();
@@ -57,7 +71,7 @@ namespace FenviVan.MelvaTix.Tests
             data.SetComponentUsed(RoofComponentType.Rafter, true);
             dynamic creaseProps = new ExpandoObject();
             creaseProps.Data = data;
-            BaseRoofSection section = new BaseRoofSection();
+            BaseRoofSection section = new BaseRoofSection(doc, new Section());
             roof.AddChildElement(section, false);
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };
             section.AddChildElement(crease, false);

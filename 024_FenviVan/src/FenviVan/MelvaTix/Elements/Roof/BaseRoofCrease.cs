@@ -41,9 +41,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Matrix34 InverseSpaceMatrix { get; set; }
 
+		/// <summary>The crease frame in the model (yy, made by bv where it is missing).</summary>
 		public virtual Matrix34 GetGlobalMatrix()
 		{
-			return default(Matrix34);
+			if (yy == null)
+				bv();
+			return yy;
 		}
 
 		public virtual dynamic claddingSurfaces { get; set; }
@@ -61,9 +64,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }
 
-		public virtual dynamic yw { get; set; }
+		public virtual Poly3List yw { get; set; } = new Poly3List();
 
-		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; }
+		public virtual Poly3List TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
 
 		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
 		{

@@ -50,7 +50,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic HoleSurfaces { get; set; }
+		public virtual Poly3List HoleSurfaces { get; set; } = new Poly3List();
 
 		/// <summary>The outlines of the openings (chimneys) through the section, in the roof's frame.</summary>
 		public virtual Poly3List zi { get; set; } = new Poly3List();

@@ -160,12 +160,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void Bu(bool calcTimberDetails, bool showProgress, out int maximum, out BaseObjectCollList baseObjectCollList2)
-		{
-			maximum = default;
-			baseObjectCollList2 = default;
-		}
-
 		public virtual bool WithRoofStructure { get; set; }
 
 		public virtual void AECRoofElementCreateSolids()

@@ -655,7 +655,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BaseObjectCollList baseObjectCollList = FindChildren(typeof(BaseRoofCrease), searchRec: true);
 				Am(baseObjectCollList);
-				Bu(calcTimberDetails, showProgress, out var maximum, out var baseObjectCollList2);
+				PrepareConstruction(calcTimberDetails, showProgress, out var maximum, out var baseObjectCollList2);
 				base.WithRoofStructure = false;
 				RoofStructureAutomatic roofStructureAutomatic = new RoofStructureAutomatic(this);
 				if (calcStaticalStructure)
