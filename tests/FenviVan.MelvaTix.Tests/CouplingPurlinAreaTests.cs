@@ -43,11 +43,12 @@ namespace FenviVan.MelvaTix.Tests
             // The window frame (0.82 to 1.68 by 1.87 to 3.13, widened by half a purlin to 1.82 and 3.18)
             // cuts the purlins at x 0.85 and 1.65 in two pieces over the roof; the others run whole.
             // Two trimmers cross above and below the opening, from the face of one purlin beside it
-            // (0.1) to the next (2.4).
+            // (0.1) to the next (2.4); two side trimmers run up the frame's sides (x 0.82 and 1.68), a
+            // purlin width in from its widened ends (1.92).
             string[] origins = area.Children.OfType<BeamCouplingPurlin>().Select(b => (Vector3)b.Transformation.Matrix.GetMatrix34().Origin)
                 .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
             Assert.Equal(new[] { "0.05,-0.5", "0.85,0", "0.85,3.18", "1.65,0", "1.65,3.18", "2.45,-0.5",
-                "0.1,3.13", "0.1,1.87" }, origins);
+                "0.1,3.13", "0.1,1.87", "0.82,1.92", "1.68,1.92" }, origins);
         }
     }
 }
