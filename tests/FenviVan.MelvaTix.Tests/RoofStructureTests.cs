@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements;
@@ -52,6 +53,32 @@ namespace FenviVan.MelvaTix.Tests
             BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
             Assert.Single(surface.Children.OfType<BaseBeamArea>());
             Assert.Equal(4, surface.Children.OfType<BeamCouplingPurlinArea>().Single().Children.Count);
+        }
+
+        [Fact]
+        public void HipBeamIsJoinedToTheRoofEdgeItRunsAlong()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            // A hipped end: eaves from (4,0) to (8,0), hips up to the ridge point (6,2,1) from each corner.
+            CyRoofSurface end = new CyRoofSurface();
+            CyRoofEdge eaves = new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = 1 });
+            CyRoofEdge rightHip = new CyRoofEdge(8, 0, 0, new CyRoofEdgeInfo { TypeID = 6 });
+            CyRoofEdge leftHip = new CyRoofEdge(6, 2, 1, new CyRoofEdgeInfo { TypeID = 6, NcComponent = new NcBough(null) });
+            foreach (CyRoofEdge edge in new[] { eaves, rightHip, leftHip })
+                end.Add(edge);
+            crease.AddChildElement(new BaseRoofSurface(doc, null, end), false);
+            // The hip beam lies a little off the right hip, as a user drew it.
+            BeamAngleValley hip = new BeamAngleValley { EdgeCoords = new Line3(new Vector3(8.05, 0, 0), new Vector3(6.05, 2, 1)), Bough = new NcBough(null) };
+            roof.AddChildElement(hip, false);
+
+            roof.SetAngelAndValleyReferences();
+
+            Assert.Same(rightHip, hip.roofEdgeReference);
+            Assert.Same(hip.Bough, rightHip.Info.NcComponent);
+            // The other hip's stale link is cleared; the eaves are no hip or valley.
+            Assert.Null(leftHip.Info.NcComponent);
         }
 
         private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)

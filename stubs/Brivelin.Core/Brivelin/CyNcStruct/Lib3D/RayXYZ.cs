@@ -101,9 +101,26 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(double);
 		}
 
+		/// <summary>
+		/// Whether <paramref name="ray"/> lies on the line of <paramref name="rayTraufe"/>: both its ends
+		/// within <paramref name="zuAchse"/> of that line; <paramref name="zuTiefe"/> gets the larger of the
+		/// two distances.
+		/// </summary>
 		public static bool LineAboutLine(RayXYZ rayTraufe, RayXYZ ray, double zuAchse, ref double zuTiefe)
 		{
-			return default(bool);
+			double lengthSquared = rayTraufe.Dir.LengthSquared;
+			if (lengthSquared <= 0.0)
+				return false;
+			double distance = 0.0;
+			foreach (Vector3 p in new[] { ray.Org, ray.End })
+			{
+				Vector3 foot = rayTraufe.Org + rayTraufe.Dir * (Vector3.DotProduct(rayTraufe.Dir, p - rayTraufe.Org) / lengthSquared);
+				distance = Math.Max(distance, p.GetDistanceTo(foot));
+			}
+			if (distance > zuAchse)
+				return false;
+			zuTiefe = distance;
+			return true;
 		}
 
 		public static RayXYZ TransCoordinates(RayXYZ ray3D, Matrix34 entInvTrans)
@@ -150,7 +167,8 @@ namespace Brivelin.CyNcStruct.Lib3D
 
 		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double roundTol)
 		{
-			return default(bool);
+			double distance = 0.0;
+			return LineAboutLine(axis, ray, roundTol, ref distance);
 		}
 
 		public virtual dynamic Clone()
