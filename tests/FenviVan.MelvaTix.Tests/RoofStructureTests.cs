@@ -81,7 +81,40 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Null(leftHip.Info.NcComponent);
         }
 
-        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        [Fact]
+        public void AutomaticStructureFollowsTheCreaseAndRoofSettings()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            roof.RoofProps.DefaultRafterDivideType = ePlacementType.Standard;
+            // Standard placement spans the axes themselves; uneven end fields (0.9 and 1.1 against
+            // 0.8 inside) are kept as border measures.
+            BaseRoofCrease uneven = AddCrease(doc, roof, 0.3, 1.2, 2.0, 2.8, 3.9);
+            // Without rafters among its components a crease gets its purlins only.
+            BaseRoofCrease purlinsOnly = AddCrease(doc, roof);
+            purlinsOnly.CreaseProperties.Data.SetComponentUsed(RoofComponentType.Rafter, false);
+            // A verge gets no structure, and loses the purlins it had.
+            BaseRoofCrease verge = AddCrease(doc, roof);
+            verge.CreaseProperties.Data.IsVerge = true;
+            Surface(verge).AddChildElement(new BeamCouplingPurlinArea(doc, new BeamDivideProperties(), new Matrix34()), false);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            ParamDivideVariable rafters = (ParamDivideVariable)Surface(uneven).Children.OfType<BaseBeamArea>().Single().DivideProperties.Divider;
+            Assert.True(rafters.useBorderMeasures);
+            Assert.Equal(new[] { 0.25, 3.95, 0.9, 0.8, 1.1 }, new[] { rafters.mStartPos, rafters.mEndPos, rafters.borderAxisMeasureBegin,
+                rafters.AxisMeasure, rafters.borderAxisMeasureEnd }.Select(v => System.Math.Round(v, 6)));
+            Assert.Empty(Surface(purlinsOnly).Children.OfType<BaseBeamArea>());
+            Assert.Equal(4, Surface(purlinsOnly).Children.OfType<BeamCouplingPurlinArea>().Single().Children.Count);
+            Assert.Empty(Surface(verge).Children);
+        }
+
+        private static BaseRoofSurface Surface(BaseRoofCrease crease)
+        {
+            return crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
+        }
+
+        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof, params double[] axisX)
         {
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
@@ -90,7 +123,7 @@ namespace FenviVan.MelvaTix.Tests
             rafter.Width = 0.1;
             rafter.Height = 0.2;
             RayXYZArray axes = new RayXYZArray();
-            foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
+            foreach (double x in axisX.Length > 0 ? axisX : new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
                 axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
             Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0,
                 HallPurlins = new HallPurlins { CreateHallPurlin = true, FirstPurlinDistance = 0.3, RidgePurlinDistance = 0.2,

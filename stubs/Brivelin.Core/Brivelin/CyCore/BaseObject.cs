@@ -166,7 +166,10 @@ namespace Brivelin.CyCore
         /// <summary>Takes <paramref name="child"/> out of this object's children.</summary>
         public virtual void RemoveChildElement(IBaseObject child, bool createUndo)
         {
-            if (child != null && child.Parent == this)
+            if (child == null)
+                return;
+            baseObjectList.Remove(child);
+            if (child.Parent == this)
                 child.Parent = null;
         }
 

@@ -31,10 +31,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void RemoveChildElement(BeamTrimmerJoint joint, bool boolean)
-		{
-		}
-
 		public virtual List<Poly3> axisSurfaceRays { get; set; }
 
 		public virtual Matrix34 SpaceMatrix { get; set; }
@@ -184,6 +180,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
 		{
+			base.RemoveChildElement(aECElement, onlyParent);
 		}
 	}
 }

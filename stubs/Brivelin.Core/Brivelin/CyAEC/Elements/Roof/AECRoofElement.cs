@@ -17,10 +17,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 	{
 		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
-		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)
-		{
-		}
-
 		public virtual double GetLevelZ()
 		{
 			return default(double);

@@ -113,10 +113,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return copy;
 		}
 
-		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
-		{
-		}
-
 		public AECRoofSurface()
 		{
 		}
