@@ -134,8 +134,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual dynamic ParentStory { get; set; }
-
 		public virtual dynamic Roof { get; set; }
 
 		public virtual Poly3List GetBasePolygon(object roof, int int32)
@@ -188,11 +186,6 @@ namespace Brivelin.CyAEC.Elements
 		public virtual dynamic solids { get; set; }
 
 		public virtual dynamic Tree { get; set; }
-
-		public virtual double GetLevelZ()
-		{
-			return default(double);
-		}
 
 		public static dynamic WallSubType(object fRONT)
 		{

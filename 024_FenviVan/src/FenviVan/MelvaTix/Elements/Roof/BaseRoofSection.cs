@@ -50,10 +50,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual Poly3List HoleSurfaces { get; set; } = new Poly3List();
-
 		/// <summary>The outlines of the openings (chimneys) through the section, in the roof's frame.</summary>
-		public virtual Poly3List zi { get; set; } = new Poly3List();
+		public virtual Poly3List HoleSurfaces { get; set; } = new Poly3List();
 
 		public BaseRoofSection(Document document, RoofSection rSection, RoofShapeProperties shapeProps)
 			: this(document, new RoofSectionProperties(typeof(BaseRoofSection), rSection.ReferenceEdge, 0, shapeProps.DefaultSection))
@@ -65,6 +63,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public BaseRoofSection(Document document, RoofSectionProperties prop)
 		{
 			SectionProperties = prop;
+		}
+
+		/// <summary>A copy of the section, with copies of its children, on a copy of its reference edge.</summary>
+		public BaseRoofSection(BaseRoofSection source)
+			: base(source)
+		{
+			SectionProperties = new RoofSectionProperties(typeof(BaseRoofSection), source.SectionProperties.Data.ReferenceEdge, 0, source.SectionProperties.Data);
+			OpposideSection = source.OpposideSection;
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofSection(this);
 		}
 	}
 }
