@@ -19,7 +19,7 @@ namespace FenviVan.MelvaTix.Tests
     public class RoofStructureTests
     {
         [Fact]
-        public void AutomaticStructurePlacesRaftersAndHallPurlinsOnACrease()
+        public void AutomaticStructureSetsOutTheRafterAreaAndPlacesHallPurlinsOnACrease()
         {
             Document doc = new Document();
             BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
