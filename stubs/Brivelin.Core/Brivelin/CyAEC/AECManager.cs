@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 
@@ -91,6 +92,14 @@ namespace Brivelin.CyAEC
 		public static void EnableClipping()
 		{
 		}
+
+		/// <summary>Updates the document's clipped representations: the CAD engine's work.</summary>
+		public static void UpdateClipping(Document document)
+		{
+		}
+
+		/// <summary>The materials of the AEC elements.</summary>
+		public static AECMaterialDatabase MaterialDatabase { get; } = new AECMaterialDatabase();
 
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
 		{

@@ -25,6 +25,9 @@ namespace Brivelin.CyCore
         public Settings.SelectionSettings Selection { get; } = new Settings.SelectionSettings();
         public CommonSettings Common { get; }
 
+        /// <summary>The messages that the user may switch off, and whether each shows.</summary>
+        public MessageSettings Message { get; } = new MessageSettings();
+
         /// <summary>True once the update settings were added (the update manager is available).</summary>
         public bool HasUpdateSettings { get; private set; }
 
@@ -51,6 +54,13 @@ namespace Brivelin.CyCore
         {
             public bool Enabled { get; set; }
             public double Distance { get; set; } = 0.1;
+
+            /// <summary>The grid's size: its distance under the name the settings pages use.</summary>
+            public double GridSize
+            {
+                get { return Distance; }
+                set { Distance = value; }
+            }
 
             public event EventHandler Changed;
 

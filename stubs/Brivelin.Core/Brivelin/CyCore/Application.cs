@@ -293,6 +293,12 @@ namespace Brivelin.CyCore
             InternalDict[objectType] = null;
         }
 
+        /// <summary>Registers a message that the user may switch off (Settings.Message).</summary>
+        public static void RegisterAppMessage(string key, string text)
+        {
+            Settings.Message.Register(key, text);
+        }
+
         public static void RegisterBasePropertiesObject(object properties)
         {
             if (properties != null && !s_baseProperties.Contains(properties))

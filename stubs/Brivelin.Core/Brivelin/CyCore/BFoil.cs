@@ -58,9 +58,6 @@ namespace Brivelin.CyCore
 		{
 		}
 
-		public virtual void AddBaseObject(AECElement child)
-		{
-		}
         /// <summary>The foil's name, under the name the document tree sorts by.</summary>
         public string NameExtended
         {

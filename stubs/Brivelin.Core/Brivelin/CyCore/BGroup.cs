@@ -20,6 +20,13 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Adds an object to the group.</summary>
+        public virtual void AddBaseObject(BaseObject child)
+        {
+            child.Document = Document;
+            BaseObjectList.Add(child);
+        }
+
         protected BGroup(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }

@@ -67,7 +67,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Adds an object to the foil.</summary>
-        public void AddBaseObject(BaseObject baseObject)
+        public override void AddBaseObject(BaseObject baseObject)
         {
             baseObject.Document = Document;
             baseObjectList.Add(baseObject);

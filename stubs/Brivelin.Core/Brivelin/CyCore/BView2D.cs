@@ -38,6 +38,12 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>The properties of the view (its scale ...).</summary>
+        public Views.View2DProperties ViewProps
+        {
+            get { return Properties.GetTypedObject(typeof(Views.View2DProperties)) as Views.View2DProperties; }
+        }
+
         /// <summary>Called once the view has been read from a file and shown.</summary>
         public virtual void OnDeserializationFinished()
         {

@@ -30,6 +30,19 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>All registered properties of the type (of every sub type and kind).</summary>
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        {
+            var list = new Collections.BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType)
+                    list.Add(properties);
+            }
+            return list;
+        }
+
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);

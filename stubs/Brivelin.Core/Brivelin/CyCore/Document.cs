@@ -65,7 +65,14 @@ namespace Brivelin.CyCore
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
             DocUndoManager = new UndoManager(this);
+            DataObjects = new Collections.BasePropertiesCollList(this, 3);
+            DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectSiteAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectPlannerAdressData());
         }
+
+        /// <summary>The project's data that belongs to no model object (its addresses ...).</summary>
+        public Collections.BasePropertiesCollList DataObjects { get; private set; }
 
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;

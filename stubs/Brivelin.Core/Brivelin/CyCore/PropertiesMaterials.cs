@@ -18,6 +18,12 @@ namespace Brivelin.CyCore
             get { return 0; }
         }
 
+        /// <summary>The material at the index: the stand-in holds none.</summary>
+        public dynamic this[int index]
+        {
+            get { throw new ArgumentOutOfRangeException("index"); }
+        }
+
         /// <summary>Clones or creates the renderer's materials; without the renderer there is nothing to create.</summary>
         public void CloneOrInstantiateVisuMaterials()
         {

@@ -13,6 +13,14 @@ namespace Brivelin.CyCore
             Decimals = decimals;
         }
 
+        /// <summary>A copy of the unit.</summary>
+        public Unit(Unit source) : this(source.Symbol, source.Factor, source.Decimals)
+        {
+        }
+
+        /// <summary>How lengths are shown across the program.</summary>
+        public static UnitFlags Flags { get; set; }
+
         public string Symbol { get; private set; }
 
         public double Factor { get; private set; }

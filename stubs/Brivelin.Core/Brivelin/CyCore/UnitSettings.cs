@@ -6,5 +6,8 @@ namespace Brivelin.CyCore
     public class UnitSettings
     {
         public Unit[] Units { get; } = { new Unit("m", 1.0, 3), new Unit("cm", 0.01, 1) };
+
+        /// <summary>How the settings show lengths.</summary>
+        public UnitFlags Flags { get; set; }
     }
 }

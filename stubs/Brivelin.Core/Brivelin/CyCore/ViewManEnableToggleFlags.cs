@@ -22,6 +22,7 @@ namespace Brivelin.CyCore
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
-        eExcludeView3D = 4096
+        eExcludeView3D = 4096,
+        Pick = 8192
     }
 }

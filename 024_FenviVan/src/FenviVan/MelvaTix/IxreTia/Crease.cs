@@ -17,9 +17,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual HallPurlins HallPurlins { get; set; }
 
-		public virtual double Pitch { get; set; }
+		public override double Pitch { get; set; }
 
-		public virtual double Overhang { get; set; }
+		public override double Overhang { get; set; }
 
 		/// <summary>
 		/// The crease's frame in the model. Working it out from the roof is the roof engine's work: this
@@ -53,9 +53,20 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual EavesBoard EavesBoard { get; set; }
 
+		private readonly HashSet<RoofComponentType> usedComponents = new HashSet<RoofComponentType>();
+
 		public virtual bool IsComponentUsed(object collarBeam)
 		{
-			return default(bool);
+			return collarBeam is RoofComponentType && usedComponents.Contains((RoofComponentType)collarBeam);
+		}
+
+		/// <summary>Whether the crease has the component (rafters, purlins ...).</summary>
+		public virtual void SetComponentUsed(RoofComponentType component, bool used)
+		{
+			if (used)
+				usedComponents.Add(component);
+			else
+				usedComponents.Remove(component);
 		}
 
 		public virtual dynamic ParentSection { get; set; }
@@ -106,7 +117,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic Height { get; set; }
+		public override dynamic Height { get; set; }
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 

@@ -6,15 +6,29 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public class Section : RoofSection
 	{
+		public Section()
+		{
+		}
+
+		/// <summary>A copy of the section's data.</summary>
+		public Section(Section source)
+		{
+			ReferenceEdge = source.ReferenceEdge;
+			Type = source.Type;
+			RoofCreases = source.RoofCreases;
+			InferiorPurlin = source.InferiorPurlin;
+			RidgePurlin = source.RidgePurlin;
+		}
+
 		public virtual Guid BaseObjectReference { get; set; }
 
 		public virtual dynamic ParentObject { get; set; }
 
-		public virtual void CalcCreases()
+		public override void CalcCreases()
 		{
 		}
 
-		public virtual dynamic RoofCreases { get; set; }
+		public override dynamic RoofCreases { get; set; }
 
 		public virtual dynamic OppositeSection { get; set; }
 
@@ -24,7 +38,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual void InitCreasesOfSection()
+		public override void InitCreasesOfSection()
 		{
 		}
 
@@ -32,7 +46,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual TemplatePurlin InferiorPurlin { get; set; }
+		public new virtual TemplatePurlin InferiorPurlin
+		{
+			get { return base.InferiorPurlin; }
+			set { base.InferiorPurlin = value; }
+		}
 
 		public virtual dynamic RidgePurlin { get; set; }
 	}

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class AECProperties : BaseProperties
 	{
 		public virtual void OnReconstructReferences()
@@ -18,6 +19,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public AECProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 

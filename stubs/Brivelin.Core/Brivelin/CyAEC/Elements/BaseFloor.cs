@@ -16,6 +16,9 @@ namespace Brivelin.CyAEC.Elements
 
         public BRoom Room { get; private set; }
 
+        /// <summary>The floor's properties (its materials ...).</summary>
+        public BaseProperties FloorProps { get; } = new BaseProperties(typeof(BaseFloor));
+
         public BFoil Foil { get; set; }
     }
 }

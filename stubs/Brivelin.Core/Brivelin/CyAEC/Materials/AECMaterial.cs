@@ -11,5 +11,15 @@ namespace Brivelin.CyAEC.Materials
 		}
 
 		public virtual dynamic Name { get; set; }
+
+		public virtual object Clone()
+		{
+			return MemberwiseClone();
+		}
+
+		/// <summary>Loads the material's visualisation (textures ...): the renderer's work.</summary>
+		public virtual void LoadVisuMaterial()
+		{
+		}
 	}
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -68,6 +69,42 @@ namespace Brivelin.CyAEC.Model
         public void RemoveBuilding(BBuilding building, Document.UndoMode undoMode)
         {
             Document.Remove(building, undoMode);
+        }
+
+        /// <summary>
+        /// The objects of the type in the scope: for ActiveStory, in the foils of the given story (or of the
+        /// given building's current story, or of the current building's); for Everthing, in the whole document.
+        /// </summary>
+        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject start, Type type)
+        {
+            var found = new BaseObjectCollList();
+            if (scope == ObjectSearchScope.ActiveStory)
+            {
+                BStory story = start as BStory;
+                BBuilding building = start as BBuilding ?? CurrentBuilding;
+                if (story == null && building != null)
+                    story = building.CurrentStory;
+                if (story != null)
+                    CollectObjects(story.Foils, type, found);
+            }
+            else
+            {
+                CollectObjects(Document.DocumentGroup, type, found);
+                CollectObjects(Document.FoilShell, type, found);
+            }
+            return found;
+        }
+
+        private static void CollectObjects(IBaseObject container, Type type, BaseObjectCollList found)
+        {
+            if (container == null || container.BaseObjectList == null)
+                return;
+            foreach (IBaseObject child in container.BaseObjectList)
+            {
+                if (type.IsInstanceOfType(child) && !found.Contains(child))
+                    found.Add(child);
+                CollectObjects(child, type, found);
+            }
         }
 
         public BBuilding CurrentBuilding

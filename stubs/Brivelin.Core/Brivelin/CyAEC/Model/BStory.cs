@@ -92,6 +92,17 @@ namespace Brivelin.CyAEC.Model
         public double Height
         {
             get { return m_props.Height; }
+            set { m_props.Height = value; }
+        }
+
+        /// <summary>Takes a wall of the story's foil into the story's rooms and ceilings; finding them is the CAD engine's work.</summary>
+        public void AddNewWall(Brivelin.CyAEC.Elements.BaseWall wall, Brivelin.CyCore.Collections.BaseObjectCollList newWalls)
+        {
+        }
+
+        /// <summary>Fits the story's ceiling to its walls; the CAD engine's work.</summary>
+        public void UpdateCeiling()
+        {
         }
 
         /// <summary>The story's place in its building while it is taken out; -1 for none.</summary>

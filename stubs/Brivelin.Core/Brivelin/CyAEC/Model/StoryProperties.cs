@@ -11,6 +11,9 @@ namespace Brivelin.CyAEC.Model
         public double Level { get; set; }
         public double Height { get; set; } = 2.5;
 
+        /// <summary>The floor's height that the story's elements start from.</summary>
+        public double FloorHeightPreset { get; set; }
+
         /// <summary>The name of a new story above (below) another.</summary>
         public void SetDefaultName(bool above)
         {

@@ -19,7 +19,8 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The story the new one goes above or below.</summary>
         public BStory SourceStory { get; private set; }
 
-        public bool Above { get; set; }
+        /// <summary>Whether the new story goes above the source story (else below it).</summary>
+        public bool Above { get; set; } = true;
 
         public StoryProperties StoryProps { get; private set; }
 

@@ -247,6 +247,12 @@ namespace Brivelin.CyMath.Geo2D
 			return true;
 		}
 
+		/// <summary>Moves every edge outwards (inwards for a negative distance) by the distance.</summary>
+		public bool Inflate(double distance)
+		{
+			return MoveEdgesParallel(SignedArea > 0 ? distance : -distance);
+		}
+
 		public Line2 GetEdge(int index) { return new Line2(points[index], points[(index + 1) % points.Count]); }
 
 		public void Translate(double dx, double dy)

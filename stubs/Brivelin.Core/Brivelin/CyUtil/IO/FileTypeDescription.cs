@@ -3,7 +3,7 @@
 namespace Brivelin.CyUtil.IO
 {
     /// <summary>A kind of file: its description and its extensions.</summary>
-    public class FileTypeDescription
+    public class FileTypeDescription : IFileTypeDescription
     {
         public FileTypeDescription(string description, int extensionCount)
         {

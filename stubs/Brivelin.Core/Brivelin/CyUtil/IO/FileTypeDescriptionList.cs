@@ -9,5 +9,18 @@ namespace Brivelin.CyUtil.IO
         public FileTypeDescriptionList(int capacity) : base(capacity)
         {
         }
+
+        /// <summary>The filter of a file dialog for the kinds of file.</summary>
+        public string Filter { get; set; }
+
+        public static implicit operator string(FileTypeDescriptionList list)
+        {
+            return list == null ? null : list.Filter;
+        }
+
+        public override string ToString()
+        {
+            return Filter;
+        }
     }
 }

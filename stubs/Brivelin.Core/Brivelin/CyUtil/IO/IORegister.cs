@@ -46,10 +46,27 @@ namespace Brivelin.CyUtil.IO
             return Writers.Find(w => Array.Exists(w.Extensions, e => Normalize(e) == ext));
         }
 
-        /// <summary>The filter of a file dialog for the loaders ("Description|*.ext|...").</summary>
-        public string LoadableFileTypes
+        /// <summary>
+        /// The kinds of file the loaders read (extensions with their dot); as text, the filter of a file
+        /// dialog for them ("Description|*.ext|...").
+        /// </summary>
+        public FileTypeDescriptionList LoadableFileTypes
         {
-            get { return BuildFilter(Loaders.ConvertAll(l => Tuple.Create(l.Description, l.Extensions))); }
+            get
+            {
+                var list = new FileTypeDescriptionList(Loaders.Count);
+                foreach (IFileLoader loader in Loaders)
+                {
+                    var description = new FileTypeDescription(loader.Description, loader.Extensions.Length);
+                    for (int i = 0; i < loader.Extensions.Length; i++)
+                    {
+                        description.Extensions[i] = "." + Normalize(loader.Extensions[i]);
+                    }
+                    list.Add(description);
+                }
+                list.Filter = BuildFilter(Loaders.ConvertAll(l => Tuple.Create(l.Description, l.Extensions)));
+                return list;
+            }
         }
 
         /// <summary>The filter of a save dialog for the writers.</summary>

@@ -152,6 +152,12 @@ namespace Brivelin.CyVisu.SceneGraph
 			}
 		}
 
+		/// <summary>Where the node's origin lies in the world.</summary>
+		public Vector3 GetWorldPosition()
+		{
+			return new Vector3().Transformed(WorldTransform.Matrix);
+		}
+
 		public Transform3D TextureTransform { get { return textureTransform; } }
 
 		/// <summary>The core's transform control (App.Scene.NodeTransformControl) aimed at this node.</summary>

@@ -7,6 +7,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		Rafter,
 		CollarBeam,
-		Purlin
+		Purlin,
+		HallPurlin,
+		InferiorPurlin,
+		ExtraPurlin
 	}
 }

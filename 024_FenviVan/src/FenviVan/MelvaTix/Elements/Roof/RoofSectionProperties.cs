@@ -17,6 +17,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			Data = new Section { ReferenceEdge = new Line3(edge) };
 		}
 
+		/// <summary>Properties of a section of the given data.</summary>
+		public RoofSectionProperties(Type type, Section secData, int index)
+			: base(type, index)
+		{
+			Data = secData;
+		}
+
 		public virtual dynamic Data { get; set; }
 	}
 }

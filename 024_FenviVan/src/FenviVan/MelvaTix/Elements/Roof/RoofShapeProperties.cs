@@ -27,6 +27,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Section DefaultSection { get; set; } = new Section();
 
+		public virtual double TrussWith { get; set; }
+
+		public virtual double TrussHeight { get; set; }
+
+		public virtual double TrussPitchTopEdge { get; set; }
+
+		public virtual double TrussE { get; set; }
+
+		public virtual double TrussE1 { get; set; }
+
 		public virtual void InitSectionData()
 		{
 		}

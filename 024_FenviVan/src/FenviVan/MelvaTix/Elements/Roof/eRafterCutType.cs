@@ -6,6 +6,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	public enum eRafterCutType
 	{
 		eCT_VertCuted,
-		Birdsmouth
+		Birdsmouth,
+		Automatic,
+		Angle
 	}
 }

@@ -7,6 +7,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		BIRDSMOUTH,
 		EXACT,
-		Sharp
+		Sharp,
+		Direct
 	}
 }

@@ -5,8 +5,36 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
+	[Serializable]
 	public class BaseLayoutProperties : AECProperties
 	{
+		public BaseLayoutProperties()
+		{
+		}
+
+		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
+		public BaseLayoutProperties(Type type, int subType, bool createLayers)
+			: base(type, subType)
+		{
+			if (createLayers)
+				Layers.Add(new BaseLayer(0.24));
+		}
+
 		public virtual dynamic BaseObjectSubType { get; set; }
+
+		/// <summary>The layers, from one side of the wall to the other.</summary>
+		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+
+		/// <summary>The layers' widths together.</summary>
+		public double Width
+		{
+			get
+			{
+				double width = 0;
+				foreach (BaseLayer layer in Layers)
+					width += layer.Width;
+				return width;
+			}
+		}
 	}
 }

@@ -21,5 +21,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic Rafter { get; set; }
+
+		public virtual dynamic Height { get; set; }
+
+		public virtual double Pitch { get; set; }
+
+		public virtual double Overhang { get; set; }
 	}
 }

@@ -9,6 +9,24 @@ namespace Brivelin.CyAEC.Elements.Roof
 	{
 		public virtual Line3 ReferenceEdge { get; set; }
 
+		/// <summary>What the section is on its edge.</summary>
+		public virtual RoofSectionType Type { get; set; }
+
+		/// <summary>The creases of the section, the lowest first.</summary>
+		public virtual dynamic RoofCreases { get; set; }
+
+		public virtual dynamic InferiorPurlin { get; set; }
+
+		/// <summary>Sets up the creases of the section: the roof engine's work.</summary>
+		public virtual void InitCreasesOfSection()
+		{
+		}
+
+		/// <summary>Computes the creases' geometry: the roof engine's work.</summary>
+		public virtual void CalcCreases()
+		{
+		}
+
 		public virtual void SetParents()
 		{
 		}

@@ -1,10 +1,22 @@
 using System;
 using System.Collections.Generic;
 
-namespace FenviVan.MelvaTix.Elements.Beams
+namespace FenviVan.MelvaTix.IxreTia
 {
 	public class HallPurlins
 	{
+		public HallPurlins()
+		{
+		}
+
+		/// <summary>The hall purlins of the crease.</summary>
+		public HallPurlins(Crease crease)
+		{
+		}
+
+		/// <summary>The distance the purlins are spread at about, before it is fitted to the roof's length.</summary>
+		public virtual double CircaPurlinDistance { get; set; }
+
 		public virtual dynamic FirstPurlinDistance { get; set; }
 
 		public virtual dynamic PurlinDistance { get; set; }

@@ -1,0 +1,46 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyAEC.Model
+{
+    /// <summary>The north arrow of a project: its rotation (radians) gives the building's alignment.</summary>
+    [Serializable]
+    public class BNorthArrow : BVisuObject
+    {
+        public BNorthArrow(Document document) : base(document)
+        {
+        }
+
+        public NorthArrowProperties Props { get; } = new NorthArrowProperties();
+
+        /// <summary>The document's north arrow, or null when it has none.</summary>
+        public static BNorthArrow FindNorthArrow(Document document)
+        {
+            foreach (IBaseObject baseObject in AECManager.GetEnvironment(document).GetObjects(ObjectSearchScope.Everthing, null, typeof(BNorthArrow)))
+            {
+                return (BNorthArrow)baseObject;
+            }
+            return null;
+        }
+
+        /// <summary>Turns the arrow's node about the axis through the centre.</summary>
+        public override void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
+        {
+            GetVisualizationObject().LocalTransform.Rotate(center, axis, angle);
+        }
+
+        /// <summary>The properties of a north arrow.</summary>
+        [Serializable]
+        public class NorthArrowProperties : BaseProperties
+        {
+            public NorthArrowProperties() : base(typeof(BNorthArrow))
+            {
+            }
+
+            /// <summary>The rotation in radians.</summary>
+            public double Rotation { get; set; }
+        }
+    }
+}

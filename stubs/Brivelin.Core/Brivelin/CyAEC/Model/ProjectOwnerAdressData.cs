@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyAEC.Model
+{
+	/// <summary>The project's owner address.</summary>
+	[Serializable]
+	public class ProjectOwnerAdressData : ProjectAdressData
+	{
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyVisu.SceneGraph;
+
+namespace Brivelin.CyCore
+{
+    /// <summary>A model object shown by a scene node of its own.</summary>
+    [Serializable]
+    public class BVisuObject : BaseObject
+    {
+        [NonSerialized] private SceneNode m_node = new SceneNode();
+
+        public BVisuObject(Document document) : base(document)
+        {
+        }
+
+        /// <summary>The scene node that shows the object.</summary>
+        public virtual SceneNode GetVisualizationObject()
+        {
+            return m_node ?? (m_node = new SceneNode());
+        }
+    }
+}
