@@ -265,8 +265,6 @@ namespace Brivelin.CyAEC.Elements
 
 		protected dynamic roofDoubleLayer;
 
-		public virtual BStory ParentStory { get; set; }
-
 		public virtual IEnumerable<Solid> Solids { get; set; } = new List<Solid>();
 
 		public BaseRoof(SerializationInfo info, StreamingContext context)

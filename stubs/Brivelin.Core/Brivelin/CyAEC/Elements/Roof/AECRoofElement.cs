@@ -21,9 +21,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()
 		{
-			return default(double);
+			Brivelin.CyAEC.Model.BStory story = ParentStory ?? FindParent(typeof(Brivelin.CyAEC.Model.BStory)) as Brivelin.CyAEC.Model.BStory;
+			return story != null ? story.Level : 0.0;
 		}
 
 		public static void AddFacePoly(Poly3List polyList, CyRoofSurface rs)
@@ -32,9 +34,28 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic Roof { get; set; }
 
+		/// <summary>
+		/// The polygons of the roof's surfaces in the model (those of a dormer below it stay with the
+		/// dormer); computing them from the roof's outline is the roof engine's work, done before.
+		/// </summary>
 		public virtual Poly3List GetRoofPolygons(object roof)
 		{
-			return new Poly3List();
+			Poly3List polygons = new Poly3List();
+			CollectRoofPolygons(this, polygons);
+			return polygons;
+		}
+
+		// Surfaces are not searched for the finish plates below them, nor dormers for theirs.
+		private static void CollectRoofPolygons(IBaseObject parent, Poly3List polygons)
+		{
+			foreach (IBaseObject child in parent.BaseObjectList)
+			{
+				AECRoofSurface surface = child as AECRoofSurface;
+				if (surface != null && surface.RoofSurface != null)
+					polygons.Add(surface.RoofSurface);
+				else if (surface == null && !(child is BaseDormer) && child.BaseObjectList != null)
+					CollectRoofPolygons(child, polygons);
+			}
 		}
 
 		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
@@ -60,7 +81,20 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(Solid);
 		}
 
-		public virtual dynamic ParentStory { get; set; }
+		private Brivelin.CyAEC.Model.BStory parentStory;
+
+		/// <summary>The story the roof stands on; an element of a roof (a dormer, a surface) has its roof's.</summary>
+		public virtual Brivelin.CyAEC.Model.BStory ParentStory
+		{
+			get
+			{
+				if (parentStory != null)
+					return parentStory;
+				AECRoofElement roof = FindParent(typeof(AECRoofElement)) as AECRoofElement;
+				return roof != null ? roof.ParentStory : null;
+			}
+			set { parentStory = value; }
+		}
 
 		public virtual dynamic MatRafter { get; set; }
 
