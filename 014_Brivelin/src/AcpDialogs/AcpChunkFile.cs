@@ -129,7 +129,7 @@ namespace AcpDialogs {
 			if (!disposed) {
 				if (disposing) {
 					for (int index = 0; index < chunks.Count; index++) {
-						Chunk chunk = chunks[index];
+						AcpChunk chunk = chunks[index];
 						chunks[index] = null;
 						chunk.Dispose();
 					}
@@ -142,8 +142,8 @@ namespace AcpDialogs {
 		public void Dispose() {
 			Dispose(true);
 		}
-		private List<Chunk> chunks = new List<Chunk>();
-		public List<Chunk> Chunks {
+		private List<AcpChunk> chunks = new List<AcpChunk>();
+		public List<AcpChunk> Chunks {
 			get { return chunks; }
 		}
 		public virtual bool Read(BinaryReader br) {
@@ -159,7 +159,7 @@ namespace AcpDialogs {
 				}
 				for (int i = 0; i < header.cntChunks; i++) {
 					if (br.BaseStream.Position >= br.BaseStream.Length) throw new EndOfStreamException();
-					Chunk chunk = new Chunk();
+					AcpChunk chunk = new AcpChunk();
 					if (!chunk.Read(br)) {
 						br.BaseStream.Position = pos;
 						return false;
@@ -213,17 +213,17 @@ namespace AcpDialogs {
 				return false;
 			}
 		}
-		public Chunk LocateChunk(uint chunkID) {
-			foreach (Chunk aChunk in chunks) {
+		public AcpChunk LocateChunk(uint chunkID) {
+			foreach (AcpChunk aChunk in chunks) {
 				if (aChunk.ChunkID == chunkID) {
 					return aChunk;
 				}
 			}
 			return null;
 		}
-		public List<Chunk> LocateChunks(uint chunkID) {
-			List<Chunk> list = new List<Chunk>();
-			foreach (Chunk aChunk in chunks) {
+		public List<AcpChunk> LocateChunks(uint chunkID) {
+			List<AcpChunk> list = new List<AcpChunk>();
+			foreach (AcpChunk aChunk in chunks) {
 				if (aChunk.ChunkID == chunkID) {
 					list.Add(aChunk);
 				}

@@ -23,9 +23,9 @@ namespace AcpImport
 
   /// <summary>
   /// Points into the shared ImportData.MeshObjects list by index, so several references to the same
-  /// object file share one MeshObject entry.
+  /// object file share one ObjectFileItem entry.
   /// </summary>
-  internal class MeshObjectRef : MeshItemBase
+  internal class MeshObjectRef : IProjectObject
   {
     #region Variables
 
@@ -68,7 +68,7 @@ namespace AcpImport
       if (_objectIndex < 0)
       {
         _objectIndex = data.MeshObjects.Count;
-        data.MeshObjects.Add(new MeshObject(name));
+        data.MeshObjects.Add(new ObjectFileItem(name));
       }
     }
 
@@ -100,7 +100,7 @@ namespace AcpImport
     /// <summary>
     /// Returns null rather than throwing when the data or index no longer matches the list.
     /// </summary>
-    public MeshObject MeshObjectInfo
+    public ObjectFileItem MeshObjectInfo
     {
       get
       {
@@ -132,7 +132,7 @@ namespace AcpImport
   /// Sets the facing, hinge side and door data of an opening from the import flags once the opening
   /// sits in a wall.
   /// </summary>
-  internal class DoorOpeningSetup : ImportElement
+  internal class DoorOpeningSetup : ITagItem
   {
     #region Variables
 
@@ -763,7 +763,7 @@ namespace AcpImport
   /// <summary>
   /// Class representing the whole ACP file.
   /// </summary>
-  internal class ProjectInfo : ImportNode
+  internal class ProjectInfo : InfoNode
   {
     #region Variables
 
@@ -846,9 +846,9 @@ namespace AcpImport
       get
       {
         int res = 0;
-        foreach (ImportNode item in Children)
+        foreach (InfoNode item in Children)
         {
-          BuildingLevel level = item as BuildingLevel;
+          BuildingInfo level = item as BuildingInfo;
           if (level != null && level.Chosen)
             res += level.StoryCount;
         }
@@ -861,9 +861,9 @@ namespace AcpImport
       get
       {
         int res = 0;
-        foreach (ImportNode item in Children)
+        foreach (InfoNode item in Children)
         {
-          BuildingLevel level = item as BuildingLevel;
+          BuildingInfo level = item as BuildingInfo;
           if (level != null && level.Chosen)
             res += level.WallCount;
         }
@@ -924,7 +924,7 @@ namespace AcpImport
           string name = AcpChunkFile.ReadTrimmedString(levelStream, lenName);
           levelStream.BaseStream.Position += lenRest;
           levelStream.BaseStream.Position = start + lenBuffer + lenName + lenRest;
-          BuildingLevel level = new BuildingLevel(this, name);
+          BuildingInfo level = new BuildingInfo(this, name);
 
           // Enumerate stories
           Children.Add(level);
@@ -1021,7 +1021,7 @@ namespace AcpImport
   /// <summary>
   /// Class representing a story of a building level.
   /// </summary>
-  internal class StoryEntry : ImportNode
+  internal class StoryEntry : InfoNode
   {
     #region Variables
 
@@ -1049,7 +1049,7 @@ namespace AcpImport
     /// </summary>
     /// <param name="parent">The parent building level.</param>
     /// <param name="name">The name of the story.</param>
-    public StoryEntry(BuildingLevel parent, string name)
+    public StoryEntry(BuildingInfo parent, string name)
       : base(parent, name, true)
     {
       _wallCount = 0;

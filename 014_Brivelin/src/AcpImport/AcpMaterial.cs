@@ -20,7 +20,7 @@ namespace AcpImport
   /// Links one imported wall-side segment to its line style and to the textures of the segment and
   /// of the adjoining room floor.
   /// </summary>
-  internal class WallSegmentBinding : ImportElement
+  internal class WallSegmentBinding : ITagItem
   {
     #region Variables
 
@@ -181,7 +181,7 @@ namespace AcpImport
     #endregion //General methods
   }
 
-  internal class TextureMapping : ImportElement
+  internal class TextureMapping : ITagItem
   {
     #region Variables
 
