@@ -119,6 +119,12 @@ namespace Brivelin.PlugIns.StartWizard.Tests
                     plan.Alignment = 30;
                     plan.SaveSettings = true;
                 }
+                var owner = page as ProjectOwnerDataDialog;
+                if (owner != null)
+                {
+                    owner.OwnerData.Name = "Owner";
+                    owner.SideData.City = "Site";
+                }
                 var settings = page as SettingsPropertyDialog;
                 if (settings != null)
                 {
@@ -139,6 +145,8 @@ namespace Brivelin.PlugIns.StartWizard.Tests
             }, DialogResult.OK));
             Document document = Application.ActiveDocument;
             Assert.IsType<ToolPlaceContour>(document.ToolStack.Peek());
+            Assert.Equal("Owner", ((ProjectOwnerAdressData)document.DataObjects.GetTypedObject(typeof(ProjectOwnerAdressData))).Name);
+            Assert.Equal("Site", ((ProjectSiteAdressData)document.DataObjects.GetTypedObject(typeof(ProjectSiteAdressData))).City);
             Assert.Equal(0.5, Application.Settings.Grid.GridSize);
             Assert.Equal(50, ((BView2D)Application.ActiveView.ViewMap.ViewFoil).ViewProps.Scale);
 
