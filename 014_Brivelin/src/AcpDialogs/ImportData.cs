@@ -17,6 +17,7 @@ using Brivelin.CyVisu.Public;
 using Brivelin.PlugIns.AcpLoader;
 using AcpImport;
 using Application = Brivelin.CyCore.Application;
+using ResourceHelper = Brivelin.PlugIns.AcpLoader.ResourceHelper;
 
 namespace AcpDialogs
 {

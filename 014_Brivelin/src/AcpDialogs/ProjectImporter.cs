@@ -141,7 +141,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var story = Context.mk(reader.ReadInt32());
+                    var story = Context.FindStoryById(reader.ReadInt32());
                     if (story == null || story.CurrentFoil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -259,7 +259,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var story = Context.mk(reader.ReadInt32());
+                    var story = Context.FindStoryById(reader.ReadInt32());
                     if (story == null || story.CurrentFoil == null)
                     {
                         reader.BaseStream.Position = startPos + extensionSize;
@@ -520,7 +520,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var story = Context.mk(reader.ReadInt32());
+                    var story = Context.FindStoryById(reader.ReadInt32());
                     if (story == null || story.CurrentFoil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -707,7 +707,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
                     reader.ReadInt32();
 
                     var polySize = reader.ReadInt32();
@@ -817,7 +817,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
 
                     var extraSize = reader.ReadInt32();
                     if (foil == null)
@@ -932,7 +932,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
                     if (foil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -1074,7 +1074,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
                     if (foil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -1186,7 +1186,7 @@ namespace AcpDialogs
                         break;
                     }
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
                     if (foil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -1335,7 +1335,7 @@ namespace AcpDialogs
                     int foilIndex = reader.ReadByte();
                     reader.BaseStream.Position += 4;
 
-                    var foil = Context.ml(foilIndex);
+                    var foil = Context.FindFoilByStoryId(foilIndex);
                     if (foil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize;
@@ -1412,7 +1412,7 @@ namespace AcpDialogs
                     int foilIndex = reader.ReadByte();
                     reader.BaseStream.Position += 4;
                     var textLength = reader.ReadInt32();
-                    var foil = Context.ml(foilIndex);
+                    var foil = Context.FindFoilByStoryId(foilIndex);
                     if (foil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize + textLength + 1;
@@ -1548,7 +1548,7 @@ namespace AcpDialogs
                     var position = new Vector3(ReadVector2(reader));
                     position.Translate(Origin);
 
-                    var story = Context.mk(reader.ReadInt32());
+                    var story = Context.FindStoryById(reader.ReadInt32());
                     if (story == null || story.CurrentFoil == null)
                     {
                         reader.BaseStream.Position = startPos + recordSize + textureSize + openingSize;
@@ -1817,7 +1817,7 @@ namespace AcpDialogs
 
                     reader.BaseStream.Position += 4;
 
-                    var foil = Context.ml(reader.ReadInt32());
+                    var foil = Context.FindFoilByStoryId(reader.ReadInt32());
 
                     var nameSize = reader.ReadInt32();
                     var polySize = reader.ReadInt32(); // size of cut-out polygon data
@@ -2144,7 +2144,7 @@ namespace AcpDialogs
             reader.BaseStream.Position += 4;
 
             var env = Brivelin.CyAEC.AECManager.GetEnvironment(document);
-            var refFoil = Context.ml(reader.ReadInt32()); // target foil
+            var refFoil = Context.FindFoilByStoryId(reader.ReadInt32()); // target foil
             var position = new Vector3(ReadVector2(reader), refFoil?.WorkingPlane.PlanePoint.z ?? 0);
             position.Translate(Origin);
 
@@ -2249,7 +2249,7 @@ namespace AcpDialogs
             var textureOffset = reader.ReadInt32();
             var extraSize = reader.ReadInt32(); // Size of additional data entry
 
-            var story = Context.mk(reader.ReadInt32());
+            var story = Context.FindStoryById(reader.ReadInt32());
             var refFoil = story?.CurrentFoil;
 
             if (story == null || refFoil == null)

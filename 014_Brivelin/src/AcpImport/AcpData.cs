@@ -64,7 +64,7 @@ namespace AcpImport
       }
       // Reuses an existing entry when the name is already registered; otherwise appends one, so
       // the stored index is always valid at construction time.
-      _objectIndex = data.SearchForObjectRef(name);
+      _objectIndex = data.FindMeshObjectIndex(name);
       if (_objectIndex < 0)
       {
         _objectIndex = data.MeshObjects.Count;

@@ -330,7 +330,7 @@ namespace AcpImport
         {
           if (material != null && material.HasTexture)
           {
-            TextureFile tex = importData.SearchForPreview(_texIndex);
+            TextureFile tex = importData.FindTextureById(_texIndex);
             if (tex != null && tex.Texture != null)
               material.BaseTexture = tex.Texture;
           }
@@ -345,7 +345,7 @@ namespace AcpImport
         IAECMaterial mat = aecProps.Materials[_matIndex];
         if (_textured)
         {
-          TextureFile tex = importData.SearchForPreview(_texIndex);
+          TextureFile tex = importData.FindTextureById(_texIndex);
           if (tex != null && tex.Texture != null && mat.VisuMaterial != null)
             mat.VisuMaterial.BaseTexture = tex.Texture;
         }
