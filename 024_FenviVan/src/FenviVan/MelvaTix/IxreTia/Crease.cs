@@ -115,6 +115,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		public virtual void CopyValuesTo(Crease destination)
+		{
+			destination.CopyValuesFrom(this);
+		}
+
 		public virtual void OnReconstructReferences()
 		{
 		}
