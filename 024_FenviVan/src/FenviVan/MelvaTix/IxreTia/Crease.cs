@@ -63,21 +63,23 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual EavesBoard EavesBoard { get; set; }
 
-		private readonly HashSet<RoofComponentType> usedComponents = new HashSet<RoofComponentType>();
+		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType>();
 
-		public virtual bool IsComponentUsed(object collarBeam)
+		/// <summary>Whether the crease's structure carries this kind of component.</summary>
+		public virtual bool IsComponentUsed(RoofComponentType component)
 		{
-			return collarBeam is RoofComponentType && usedComponents.Contains((RoofComponentType)collarBeam);
+			return usedComponents.Contains(component);
 		}
 
-		/// <summary>Whether the crease has the component (rafters, purlins ...).</summary>
 		public virtual void SetComponentUsed(RoofComponentType component, bool used)
 		{
+			usedComponents.Remove(component);
 			if (used)
 				usedComponents.Add(component);
-			else
-				usedComponents.Remove(component);
 		}
+
+		/// <summary>The rafter axes of the crease's field, in the crease frame.</summary>
+		public virtual RayXYZArray RafterAxisField { get; set; }
 
 		public virtual dynamic ParentSection { get; set; }
 

@@ -5,17 +5,6 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public class HallPurlins
 	{
-		public HallPurlins()
-		{
-		}
-
-		/// <summary>The hall purlins of the crease.</summary>
-		public HallPurlins(Crease crease)
-		{
-		}
-
-		/// <summary>The distance the purlins are spread at about, before it is fitted to the roof's length.</summary>
-		public virtual double CircaPurlinDistance { get; set; }
 
 		public virtual dynamic FirstPurlinDistance { get; set; }
 
@@ -40,6 +29,18 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		public virtual double CouplingOverlapping { get; set; }
+
+		public HallPurlins()
+		{
+		}
+
+		/// <summary>The hall purlins of the crease.</summary>
+		public HallPurlins(Crease crease)
+		{
+		}
+
+		/// <summary>The distance the purlins are spread at about, before it is fitted to the roof's length.</summary>
+		public virtual double CircaPurlinDistance { get; set; }
 
 		public enum TypVar
 		{
