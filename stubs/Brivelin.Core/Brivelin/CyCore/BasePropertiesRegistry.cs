@@ -30,17 +30,22 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        /// <summary>All registered properties of the type (of every sub type and kind).</summary>
-        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        /// <summary>All properties registered for the type and sub type (a new list of the registered objects).</summary>
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
         {
             var list = new Collections.BasePropertiesCollList();
             foreach (object registered in Application.BasePropertiesObjects)
             {
                 BaseProperties properties = registered as BaseProperties;
-                if (properties != null && properties.ObjectType == objectType)
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
                     list.Add(properties);
             }
             return list;
+        }
+
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        {
+            return FindBasePropertiesList(objectType, 0);
         }
 
         public BaseProperties FindBaseProperties(Type objectType)

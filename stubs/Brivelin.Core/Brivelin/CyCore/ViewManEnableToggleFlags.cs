@@ -13,6 +13,7 @@ namespace Brivelin.CyCore
         DisableViewManCaptions = 4,
         UpdateViews = 8,
         SelectionMans = 16,
+        Pick = 1048576,
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,
@@ -22,7 +23,6 @@ namespace Brivelin.CyCore
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
-        eExcludeView3D = 4096,
-        Pick = 8192
+        eExcludeView3D = 4096
     }
 }

@@ -47,6 +47,31 @@ namespace Brivelin.CyAEC.Model
             get { return Terrain.Foil; }
         }
 
+        /// <summary>The objects of the type (or derived from it): in the whole document, or below <paramref name="root"/>.</summary>
+        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType)
+        {
+            var list = new BaseObjectCollList();
+            if (scope == ObjectSearchScope.ActiveStory)
+            {
+                // The foils of the story handed in, or of the current story of the building handed in (or of the current building).
+                BStory story = root as BStory;
+                BBuilding building = root as BBuilding ?? CurrentBuilding;
+                if (story == null && building != null)
+                    story = building.CurrentStory;
+                root = story != null ? story.Foils : null;
+                if (root == null)
+                    return list;
+            }
+            IBaseObject[] roots = scope == ObjectSearchScope.Everthing || root == null
+                ? new IBaseObject[] { Document.DocumentGroup, Document.FoilShell }
+                : new[] { root };
+            foreach (IBaseObject start in roots)
+                foreach (IBaseObject baseObject in Document.GetAllObjects(start))
+                    if (objectType.IsInstanceOfType(baseObject) && !list.Contains(baseObject))
+                        list.Add(baseObject);
+            return list;
+        }
+
         /// <summary>Makes the building one of the environment's buildings.</summary>
         public void AddBuilding(BBuilding building)
         {
@@ -69,42 +94,6 @@ namespace Brivelin.CyAEC.Model
         public void RemoveBuilding(BBuilding building, Document.UndoMode undoMode)
         {
             Document.Remove(building, undoMode);
-        }
-
-        /// <summary>
-        /// The objects of the type in the scope: for ActiveStory, in the foils of the given story (or of the
-        /// given building's current story, or of the current building's); for Everthing, in the whole document.
-        /// </summary>
-        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject start, Type type)
-        {
-            var found = new BaseObjectCollList();
-            if (scope == ObjectSearchScope.ActiveStory)
-            {
-                BStory story = start as BStory;
-                BBuilding building = start as BBuilding ?? CurrentBuilding;
-                if (story == null && building != null)
-                    story = building.CurrentStory;
-                if (story != null)
-                    CollectObjects(story.Foils, type, found);
-            }
-            else
-            {
-                CollectObjects(Document.DocumentGroup, type, found);
-                CollectObjects(Document.FoilShell, type, found);
-            }
-            return found;
-        }
-
-        private static void CollectObjects(IBaseObject container, Type type, BaseObjectCollList found)
-        {
-            if (container == null || container.BaseObjectList == null)
-                return;
-            foreach (IBaseObject child in container.BaseObjectList)
-            {
-                if (type.IsInstanceOfType(child) && !found.Contains(child))
-                    found.Add(child);
-                CollectObjects(child, type, found);
-            }
         }
 
         public BBuilding CurrentBuilding

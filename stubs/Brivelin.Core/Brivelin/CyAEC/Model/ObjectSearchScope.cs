@@ -1,12 +1,14 @@
 // Stand-in for the program's missing core framework.
 namespace Brivelin.CyAEC.Model
 {
-    /// <summary>Where the environment looks for objects.</summary>
+    /// <summary>Where BEnvironment.GetObjects looks.</summary>
     public enum ObjectSearchScope
     {
-        /// <summary>In the foils of one story</summary>
+        /// <summary>The whole document: its model and all its foils.</summary>
+        Everthing,
+        /// <summary>Below the object handed in only.</summary>
+        Object,
+        /// <summary>In the foils of one story (the one handed in, or the current story of the building handed in).</summary>
         ActiveStory,
-        /// <summary>In the whole document</summary>
-        Everthing
     }
 }
