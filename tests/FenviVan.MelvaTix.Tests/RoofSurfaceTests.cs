@@ -72,12 +72,18 @@ namespace FenviVan.MelvaTix.Tests
 
             roof.ConstructSolidGeometryEx(false, false, false);
 
-            // The chimney's 0.5 x 0.5 plan, widened by 0.05 at the sides, by 0.05 + 0.08·cos below and by
-            // 0.05 + 0.2·sin + 0.08·cos above, pierced onto the roof plane z = 0.75·y.
+            // The chimney's 0.5 x 0.5 plan, widened by 0.05 at the sides, by 0.05 + 0.2·sin + 0.08·cos towards
+            // the eaves (y-min of the edge's frame) and 0.05 + 0.08·cos towards the ridge, pierced onto the
+            // roof plane z = 0.75·y.
             Poly3 hole = Assert.Single((Poly3List)surface.RoofSurface.Holes);
             Assert.Equal("4.7 1.516 1.137 5.3 2.364 1.773", Box(hole));
             Assert.IsType<ReplacementOpening>(hole.Tag);
             Assert.Same(hole, Assert.Single(surface.ParentSectionElement.HoleSurfaces));
+            // In the model the surface and its opening stand on the story's level.
+            story.Props.Level = 2.5;
+            CyRoofSurface placed = surface.GetRoofSurface();
+            Assert.Equal("0 0 2.5 10 4 5.5", Box(placed));
+            Assert.Equal("4.7 1.516 3.637 5.3 2.364 4.273", Box(Assert.Single((Poly3List)placed.Holes)));
         }
 
         [Fact]
@@ -263,7 +269,7 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
-        public void SurfaceListCountsEachRoofSurfaceOnceAndLeavesVergesOut()
+        public void SurfaceListCountsEachSurfaceOnceUnderItsRoofOrDormerAndLeavesVergesOut()
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
@@ -276,13 +282,23 @@ namespace FenviVan.MelvaTix.Tests
                 vergePolygon.Points.Add(p);
             new CyRoofCrease { IsVerge = true }.AddSurface(vergePolygon);
             surface.ParentCreaseElement.AddChildElement(new BaseRoofSurface(doc, new RoofSurfaceProperties(), vergePolygon), false);
+            BaseDormerShape dormer = new BaseDormerShape(doc, surface.ParentRoofSectionData, false, new[] { new DormerShapeProperties() });
+            CyRoofSurface dormerPolygon = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(2, 1, 1), new Vector3(4, 1, 1), new Vector3(4, 2, 1), new Vector3(2, 2, 1) })
+                dormerPolygon.Points.Add(p);
+            new CyRoofCrease().AddSurface(dormerPolygon);
+            dormer.AddChildElement(new BaseRoofSurface(doc, new RoofSurfaceProperties(), dormerPolygon), false);
+            surface.ParentSectionElement.AddChildElement(dormer, false);
             BaseObjectCollList roofs = new BaseObjectCollList();
             roofs.Add(roof);
 
-            ValueSurRoof listed = Assert.Single(Assert.Single(new RoofSurfaceListElements(roofs).GetRoofSurfaceList()).roofs);
+            ValueSurRoof[] listed = Assert.Single(new RoofSurfaceListElements(roofs).GetRoofSurfaceList()).roofs.ToArray();
 
-            // The finish plates below the surface are not counted again.
-            Assert.Equal(50.0, Assert.Single(listed.surfaces).valCompArea, 6);
+            // The finish plates below the surface are not counted again, the dormer's surface is listed
+            // under the dormer.
+            Assert.Equal(new[] { ResourceHelper.GetString("strRoof") + " 1", ResourceHelper.GetString("strDormer") + " 1" }, listed.Select(r => r.name));
+            Assert.Equal(50.0, Assert.Single(listed[0].surfaces).valCompArea, 6);
+            Assert.Equal(2.0, Assert.Single(listed[1].surfaces).valCompArea, 6);
         }
     }
 }
