@@ -17,9 +17,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual HallPurlins HallPurlins { get; set; }
 
-		public virtual double Pitch { get; set; }
+		public override double Pitch { get; set; }
 
-		public virtual double Overhang { get; set; }
+		public override double Overhang { get; set; }
 
 		/// <summary>
 		/// The crease's frame in the model: origin at the start of its section's reference edge, x along
@@ -134,7 +134,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic Height { get; set; }
+		public override dynamic Height { get; set; }
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 
