@@ -143,7 +143,7 @@ namespace Brivelin.PlugIns.Quantities
       if (p != null)
       {
         p.CopyValuesTo(Quantities.DefaultVisualizerProperties);
-        p.Q();
+        p.ApplyDissectionSettings();
       }
 
       // update font from properties
@@ -162,7 +162,7 @@ namespace Brivelin.PlugIns.Quantities
       }
 
       // get list of BaseObjects to evaluate
-      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.p();
+      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.GetCheckedStoryObjects();
 
       // step thru visibilities and select (flattened) distinct BaseObjects
       foreach (QuantitiesVisibility visibility in props.Visibilities)
@@ -352,7 +352,7 @@ namespace Brivelin.PlugIns.Quantities
       }
 
       // get list of BaseObjects to evaluate
-      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.p();
+      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.GetCheckedStoryObjects();
 
       // build new scene node
       IGroupNode geometryNode = SceneManager.CreateGroupNode();

@@ -21,7 +21,7 @@ namespace Brivelin.PlugIns.Quantities
     }
 
     #region GUI Forms
-    internal System.Windows.Forms.TextBox ft {
+    internal System.Windows.Forms.TextBox detailsTextBox {
       get { return txtDetails; }
     }
     #endregion

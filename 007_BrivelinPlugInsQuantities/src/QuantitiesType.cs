@@ -9,7 +9,8 @@ namespace Brivelin.PlugIns.Quantities
     {
         Length,
         Area,
-        Volume
+        Volume,
+        Section
     }
     #endregion
 }

@@ -121,7 +121,7 @@ namespace Brivelin.PlugIns.Quantities
                     StringBuilder sb = new StringBuilder();
                     // The view list is read once and then walked again for every visible quantity
                     // type, so each type becomes its own titled section.
-                    BaseObjectCollList baseObjectList = props.GetViewList();
+                    BaseObjectCollList baseObjectList = props.GetCheckedStoryObjects();
 
                     foreach (QuantitiesVisibility visibility in props.Visibilities)
                     {
@@ -441,12 +441,12 @@ namespace Brivelin.PlugIns.Quantities
 
         private void AdjustElements(QuantitiesVisualizerProperties props, bool remove = false)
         {
-            BaseObjectCollList baseObjectList = props.GetViewList();
+            BaseObjectCollList baseObjectList = props.GetCheckedStoryObjects();
 
             // With remove set, both type lists are empty, so no element is hidden and every
             // construction element loses its transparency.
-            TypeList applyTypeList = remove ? new TypeList() : props.GetApplyTypeList();
-            TypeList ignoreTypeList = remove ? new TypeList() : props.GetIgnoreTypeList();
+            TypeList applyTypeList = remove ? new TypeList() : props.GetTransparentObjectTypes();
+            TypeList ignoreTypeList = remove ? new TypeList() : props.GetInvisibleObjectTypes();
 
             foreach (IBaseObject baseObj in baseObjectList)
             {

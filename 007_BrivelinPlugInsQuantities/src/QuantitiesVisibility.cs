@@ -24,6 +24,20 @@ namespace Brivelin.PlugIns.Quantities
       DrawIn3DViews = 4
     }
 
+    // level of an element that a visibility measures (sub type index)
+    public enum LevelType
+    {
+      Element,
+      Plane
+    }
+
+    // group of a visibility's node (group ID)
+    public enum LevelSubType
+    {
+      None,
+      Rooms
+    }
+
     #region data members
 
     // serialization versiona
@@ -75,6 +89,16 @@ namespace Brivelin.PlugIns.Quantities
       this.quantitiesType = quantitiesType;
       dataVersion = serializationVersion;
       drawingFlags = DrawingFlags.DrawInTopViews | DrawingFlags.DrawInSections | DrawingFlags.DrawIn3DViews;
+    }
+
+    /// <summary>
+    /// Con for visibilities whose sub type is a quantities type.
+    /// </summary>
+    public QuantitiesVisibility(System.Type baseObjectType,
+                              QuantitiesType subType,
+                              int groupID, QuantitiesType quantitiesType)
+      : this(baseObjectType, (int)subType, groupID, quantitiesType)
+    {
     }
 
     /// <summary>

@@ -32,6 +32,11 @@ namespace Brivelin.PlugIns.Quantities
 
         #region constructor / destructor
 
+        public QuantitiesVisualizerPropertiesPage()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

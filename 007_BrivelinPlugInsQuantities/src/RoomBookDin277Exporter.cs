@@ -10,7 +10,7 @@ using Brivelin.PlugIns.Quantities.Export;
 namespace Brivelin.PlugIns.Quantities
 {
 	/// <summary>
-	/// Collects the rooms selected in RoomGUIDs and hands them to the report writer, either as
+	/// Collects the rooms selected in RoomGuids and hands them to the report writer, either as
 	/// apartments for living area or as buildings and storeys for floor area.
 	/// </summary>
 	class RoomBookDin277Exporter : AECReportWriter
@@ -65,7 +65,7 @@ namespace Brivelin.PlugIns.Quantities
 
 								foreach (BRoom room in apartment.Props.Rooms)
 								{
-									if ( readData.RoomGUIDs.Contains( room.ObjectGuid ) )
+									if ( readData.RoomGuids.Contains( room.ObjectGuid ) )
 									{
 										RoomInfo roomInfo = new RoomInfo(room);
 										apartmentInfo.RoomList.Add(roomInfo);
@@ -80,7 +80,7 @@ namespace Brivelin.PlugIns.Quantities
 							{
 								foreach(BRoom room in story.Rooms)
 								{
-									if (room.Props.Apartment == null && readData.RoomGUIDs.Contains (room.ObjectGuid))
+									if (room.Props.Apartment == null && readData.RoomGuids.Contains (room.ObjectGuid))
 									{
 										RoomInfo roomInfo = new RoomInfo(room);
 										extraBuildingInfo.RoomList.Add(roomInfo);
@@ -118,7 +118,7 @@ namespace Brivelin.PlugIns.Quantities
 
 								foreach(BRoom room in story.Rooms)
 								{
-									if ( readData.RoomGUIDs.Contains( room.ObjectGuid ))
+									if ( readData.RoomGuids.Contains( room.ObjectGuid ))
 									{
 										RoomInfo roomInfo = new RoomInfo(room);
 

@@ -153,11 +153,11 @@ namespace Brivelin.PlugIns.Quantities.Export
 			{
 				// Drops stored room ids whose rooms are gone from the active document. i-- keeps
 				// the index on the item that moved into the removed slot.
-				for ( int i = 0; i < data.RoomGUIDs.Count; i++ )
+				for ( int i = 0; i < data.RoomGuids.Count; i++ )
 				{
-					if ( CyCore.Application.ActiveDocument.FindBaseObjectByGuid( data.RoomGUIDs[i] ) == null )
+					if ( CyCore.Application.ActiveDocument.FindBaseObjectByGuid( data.RoomGuids[i] ) == null )
 					{
-						data.RoomGUIDs.Remove( data.RoomGUIDs[i--] );
+						data.RoomGuids.Remove( data.RoomGuids[i--] );
 					}
 				}
 				
@@ -223,7 +223,7 @@ namespace Brivelin.PlugIns.Quantities.Export
 			
 			BEnvironment env = AECManager.GetEnvironment(CyCore.Application.ActiveDocument);
 			// The tree mirrors buildings, storeys and rooms of the active document, and only rooms
-			// stored in RoomGUIDs start checked.
+			// stored in RoomGuids start checked.
 			this.projectTree.Nodes.Clear();
 			
 			foreach(BBuilding building in env.Buildings)
@@ -241,10 +241,10 @@ namespace Brivelin.PlugIns.Quantities.Export
 					{
 						UltraTreeNode roomNode = new UltraTreeNode(room.ObjectGuid.ToString(), room.Props.ObjectName);
 						roomNode.Override.NodeStyle = Infragistics.Win.UltraWinTree.NodeStyle.CheckBox;
-						// The tag marks room nodes; CheckChilds uses it to keep RoomGUIDs in step.
+						// The tag marks room nodes; CheckChilds uses it to keep RoomGuids in step.
 						roomNode.Tag = room;
 					
-						if ( exportData.RoomGUIDs.Contains( room.ObjectGuid) )
+						if ( exportData.RoomGuids.Contains( room.ObjectGuid) )
 						{
 							roomNode.CheckedState = System.Windows.Forms.CheckState.Checked;
 						}
@@ -333,7 +333,7 @@ namespace Brivelin.PlugIns.Quantities.Export
 		}
 		
 		/// <summary>
-		/// Sets the node and all nodes below it, and adds or removes each room id so RoomGUIDs
+		/// Sets the node and all nodes below it, and adds or removes each room id so RoomGuids
 		/// holds no duplicates.
 		/// </summary>
 		private void CheckChilds(UltraTreeNode node, Boolean val)
@@ -348,13 +348,13 @@ namespace Brivelin.PlugIns.Quantities.Export
 			{
 				if(node.CheckedState != System.Windows.Forms.CheckState.Checked)
 				{
-					exportData.RoomGUIDs.Remove(room.ObjectGuid);
+					exportData.RoomGuids.Remove(room.ObjectGuid);
 				}
 				else
 				{
-					if(exportData.RoomGUIDs.Contains(room.ObjectGuid) == false)
+					if(exportData.RoomGuids.Contains(room.ObjectGuid) == false)
 					{
-						exportData.RoomGUIDs.Add(room.ObjectGuid);
+						exportData.RoomGuids.Add(room.ObjectGuid);
 					}
 				}
 			}
