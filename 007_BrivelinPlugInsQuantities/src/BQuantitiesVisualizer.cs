@@ -552,11 +552,11 @@ namespace Brivelin.PlugIns.Quantities
     #endregion
 
     #region Alteration
-    public override string GetTypeName(CyGUI.Base.TypeNameCase nameCase)
+    public override string GetTypeName(TypeNameCase nameCase)
     {
       switch (nameCase)
       {
-        case CyGUI.Base.TypeNameCase.Undo:
+        case TypeNameCase.Undo:
           return ResourceHelper.GetString("strVisualizerUndoText");
         default:
           return base.GetTypeName(nameCase);
@@ -611,7 +611,7 @@ namespace Brivelin.PlugIns.Quantities
         Graphics g = f.CreateGraphics();
         double oaspect = 1.0;
         V2DText.GetTextBoxDIN(g, this.font, V2DText.GetOutputText(text, view.Document, view),
-            out textWidth, out textHeight, out oaspect, OldTextMeasure);
+            ref textWidth, ref textHeight, ref oaspect, OldTextMeasure);
         g.Dispose();
 
         // text should be scaled

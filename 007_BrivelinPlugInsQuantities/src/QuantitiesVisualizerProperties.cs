@@ -8,6 +8,7 @@ using Brivelin.CyUtil.Attributes;
 using Brivelin.CyGUI;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore.V2D;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Quantities;
 using Brivelin.CyCore.Collections;

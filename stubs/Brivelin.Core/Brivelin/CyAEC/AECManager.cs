@@ -8,6 +8,25 @@ namespace Brivelin.CyAEC
     /// <summary>Access to the buildings of a document.</summary>
     public static class AECManager
     {
+        /// <summary>The room type that new rooms get.</summary>
+        public const string DefaultRoomType = "Room";
+
+        private static CyUtil.Configuration.CyConfigCategory aecTables;
+
+        /// <summary>The tables of the building model: a category per room type, with its localized name.</summary>
+        public static CyUtil.Configuration.CyConfigCategory AecTables
+        {
+            get
+            {
+                if (aecTables == null)
+                {
+                    aecTables = new CyUtil.Configuration.CyConfigCategory("AecTables");
+                    aecTables.Categories[DefaultRoomType, true].SetValue("LocalizedName", DefaultRoomType);
+                }
+                return aecTables;
+            }
+        }
+
         public static bool IsInitialized { get; private set; }
 
         private static readonly BaseObjectCategoryList subtractionElements = new BaseObjectCategoryList();

@@ -10,5 +10,8 @@ namespace Brivelin.CyCore
 		public virtual void ConstructSolidGeometry()
 		{
 		}
+
+		/// <summary>Whether the views draw the element see-through.</summary>
+		public bool TransparentVisualization { get; set; }
 	}
 }

@@ -22,6 +22,12 @@ namespace Brivelin.CyCore
             Name = name;
         }
 
+        /// <summary>A foil of that name, whose parent is the given object.</summary>
+        public BFoil(Document document, string name, IBaseObject parent) : this(document, name)
+        {
+            Parent = parent;
+        }
+
         public BFoil(BFoil source) : base(source)
         {
             m_isSelectable = source.m_isSelectable;

@@ -74,7 +74,38 @@ namespace Brivelin.CyCore
             }
             m_deserializedChildren = null;
             OnDeserializationFinished();
+            OnDeserialization(sender);
         }
+
+        /// <summary>Called once the object and its children are read.</summary>
+        public virtual void OnDeserialization(object sender)
+        {
+        }
+
+        /// <summary>Releases what the object holds besides its model data.</summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        /// <summary>The title of the object's properties dialog: its type's name, with its name if it has one.</summary>
+        public virtual string DialogTitle
+        {
+            get { return string.IsNullOrEmpty(Name) ? GetTypeName(TypeNameCase.Title) : GetTypeName(TypeNameCase.Title) + " " + Name; }
+        }
+
+        /// <summary>Whether views draw the object pale (as not on the active foil).</summary>
+        public virtual bool IsPale(IViewMap viewMap)
+        {
+            return false;
+        }
+
+        /// <summary>Takes over what the object keeps when it is changed.</summary>
+        public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+        {
+        }
+
+        /// <summary>Whether texts are measured the old way (without the font's padding).</summary>
+        protected bool OldTextMeasure { get; set; }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -185,7 +216,13 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The order in which views draw the object (higher on top).</summary>
-        public int DrawingPriority { get; set; }
+        public int DrawingPriority
+        {
+            get { return drawingPriority; }
+            set { drawingPriority = value; }
+        }
+
+        protected int drawingPriority;
 
         /// <summary>Shows the object's properties.</summary>
         public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)

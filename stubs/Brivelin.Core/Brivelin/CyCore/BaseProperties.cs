@@ -26,6 +26,16 @@ namespace Brivelin.CyCore
             ObjectSubType = objectSubType;
         }
 
+        /// <summary>Properties of objects of the given type, whose pages dock at the location.</summary>
+        public BaseProperties(Type objectType, DockLocation dockLocation) : this(objectType)
+        {
+        }
+
+        /// <summary>Called once the document the properties were read with is complete: they find the objects they name.</summary>
+        public virtual void OnReconstructReferences()
+        {
+        }
+
         public BaseProperties(BaseProperties source) : base(source)
         {
             objectName = source.objectName;

@@ -193,6 +193,23 @@ namespace Brivelin.CyCore
 
         #region Inserting and removing
 
+        [NonSerialized] private BFoilInternal m_foilInternal;
+
+        /// <summary>The foil of the document's helper objects, which no tree or list shows.</summary>
+        public BFoil FoilInternal
+        {
+            get { return m_foilInternal ?? (m_foilInternal = new BFoilInternal(this, "Internal")); }
+        }
+
+        /// <summary>Whether the document is embedded in another (then it keeps no helper objects).</summary>
+        public bool IsEmbedded { get; set; }
+
+        /// <summary>Inserts a helper object into the internal foil, as an undo entry of that text.</summary>
+        public void InsertInternally(IBaseObject baseObject, string undoText)
+        {
+            Insert(baseObject, FoilInternal, undoText);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil)
         {
             Insert(baseObject, foil, UndoMode.Standard, true);

@@ -19,14 +19,17 @@ namespace Brivelin.CyCore
         /// The dialog of the pages that the plug-ins add for the properties: each page is filled
         /// from them, and on OK writes its values back.
         /// </summary>
-        public static DialogResult ShowPages(IWin32Window owner, BaseProperties properties, string title)
+        public static DialogResult ShowPages(IWin32Window owner, CyDialogData properties, string title)
         {
             using (var pageDialog = new CyPageDialog { Text = title })
             using (var dialog = new CyDialog())
             {
-                properties.AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
-                dialog.Text = pageDialog.Text;
                 CyDialogPageContainer container = pageDialog.PageContainer;
+                if (properties is ICyDialogPageProvider)
+                    ((ICyDialogPageProvider)properties).AddDialogPages(new CyDialogPageArgs(pageDialog, container, null));
+                if (properties is BaseProperties)
+                    ((BaseProperties)properties).AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
+                dialog.Text = pageDialog.Text;
                 var pages = new System.Collections.Generic.List<CyUserDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 AddPages(tabs, container.PageNodes, pages);

@@ -19,5 +19,6 @@ namespace Brivelin.CyCore
         SingularWithoutAddition,
         SingularWithAddition,
         PluralWithAddition,
+        Undo,
     }
 }

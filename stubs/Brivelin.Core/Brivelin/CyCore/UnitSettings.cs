@@ -2,9 +2,11 @@
 
 namespace Brivelin.CyCore
 {
-    /// <summary>The display units: the first for lengths, the second for dimensions.</summary>
+    /// <summary>The display units, indexed by <see cref="UnitType"/>: the first for lengths, the second for dimensions,
+    /// 10 for areas and 11 for volumes (the others are not set).</summary>
     public class UnitSettings
     {
-        public Unit[] Units { get; } = { new Unit("m", 1.0, 3), new Unit("cm", 0.01, 1) };
+        public Unit[] Units { get; } = { new Unit("m", 1.0, 3), new Unit("cm", 0.01, 1), null, null, null, null, null, null, null, null,
+                                         new Unit("m²", 1.0, 2), new Unit("m³", 1.0, 3) };
     }
 }

@@ -57,6 +57,48 @@ namespace Brivelin.CyCore
         /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
         public bool PrefersViewSpecific { get; set; }
 
+        /// <summary>The view of the first view map, or null.</summary>
+        public IView View
+        {
+            get { return m_viewMaps.Count > 0 ? m_viewMaps[0].View : null; }
+        }
+
+        /// <summary>The view maps of the manager as a list.</summary>
+        public static explicit operator ViewMapCollList(ViewMan2D viewMan)
+        {
+            var list = new ViewMapCollList();
+            list.AddRange(viewMan.m_viewMaps);
+            return list;
+        }
+
+        /// <summary>Inserts a line of the object, seen from the top.</summary>
+        public void InsertLineSegment(BaseObject baseObject, Vector3 p1, Vector3 p2, LineProperties lineProps, V2DObjectBehaviorFlags flags, int priority)
+        {
+            InsertV2DObject(baseObject, new V2DLine(new Line2(p1, p2), lineProps));
+        }
+
+        /// <summary>Inserts a polygon of the object, seen from the top.</summary>
+        public void InsertPoly3(BaseObject baseObject, Poly3 poly, LineProperties lineProps, HatchFillProperties fillProps, V2DObjectBehaviorFlags flags, int priority)
+        {
+            InsertV2DObject(baseObject, new V2DPolygon(new Poly2(poly, Util.AxisType.Z), fillProps, lineProps, flags));
+        }
+
+        /// <summary>Inserts each contour of a polygon with holes of the object, seen from the top.</summary>
+        public void InsertPoly3Ex(BaseObject baseObject, Poly3Ex poly, LineProperties lineProps, HatchFillProperties fillProps, V2DObjectBehaviorFlags flags, int priority)
+        {
+            foreach (Poly3 contour in poly.Contours)
+            {
+                InsertPoly3(baseObject, contour, lineProps, fillProps, flags, priority);
+            }
+        }
+
+        /// <summary>Inserts a text of the object at the point.</summary>
+        public void InsertText(BaseObject baseObject, Vector3 position, string text, System.Drawing.Font font, double width, double height,
+                               TextData textData, V2DObjectBehaviorFlags flags, int priority)
+        {
+            InsertV2DObject(baseObject, new V2DText(text, new Vector2(position.x, position.y), font));
+        }
+
         /// <summary>The drawing objects that represent each object of the model in this view.</summary>
         /// <summary>The 2D objects of each base object, as the view inserted them (drawing them is the engine's work).</summary>
         public BaseObjectV2DObjectListDictionary ObjectV2DDictionary { get; } = new BaseObjectV2DObjectListDictionary();

@@ -18,5 +18,10 @@ namespace Brivelin.CyCore
 		public virtual void InsertVisualizationObject(AECRoofSurface baseRoofSurface, ISceneNode node)
 		{
 		}
+
+		/// <summary>Shows the scene node for the object in the views (drawing it needs the CAD engine).</summary>
+		public virtual void InsertVisualizationObject(BaseObject baseObject, ISceneNode node)
+		{
+		}
 	}
 }

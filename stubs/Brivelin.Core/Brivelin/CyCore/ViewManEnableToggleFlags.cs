@@ -8,6 +8,7 @@ namespace Brivelin.CyCore
     public enum ViewManEnableToggleFlags
     {
         All = 0,
+        ALL = All,
         ConstructibleOnly = 1,
         DisableViewManNotes = 2,
         DisableViewManCaptions = 4,

@@ -7,6 +7,13 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class BaseChimney : AECElement
 	{
+		/// <summary>Which area of a chimney is measured.</summary>
+		public enum AreaType
+		{
+			Outside,
+			Inside
+		}
+
 		public virtual int Width { get; set; }
 
 		public virtual int Depth { get; set; }

@@ -23,6 +23,9 @@ namespace Brivelin.CyAEC.Model
             get { return rooms ?? (rooms = new RoomList()); }
         }
 
+        /// <summary>Whether the apartment is closed off from the rest of its building.</summary>
+        public bool IsEnclosed { get; set; } = true;
+
         public HatchFillProperties RoomRepresentationFillProperties { get; set; } = new HatchFillProperties();
 
         /// <summary>Shows the properties in a dialog.</summary>

@@ -10,7 +10,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>A building of a document's environment; its stories are its children, lowest first.</summary>
     [Serializable]
-    public class BBuilding : BaseObject
+    public class BBuilding : BaseObject, IAECModelNode
     {
         private BuildingProperties m_props = new BuildingProperties();
         private Guid m_currentStoryGuid;
@@ -151,6 +151,17 @@ namespace Brivelin.CyAEC.Model
             var apartment = new BApartment(Document, this, props);
             Apartments.Add(apartment);
             return apartment;
+        }
+
+        /// <summary>The building's area: the areas of its stories.</summary>
+        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(object[] parameters)
+        {
+            var polygons = new Brivelin.CyMath.Collections.Poly3ExList();
+            foreach (BStory story in Stories)
+            {
+                polygons.AddRange(story.GetAreaResult(parameters).Polygons);
+            }
+            return new Brivelin.CyCore.Quantities.AreaResult(polygons);
         }
 
         public DialogResult ShowDialog()

@@ -2,13 +2,43 @@
 using System;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Quantities;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyAEC.Model
 {
-    /// <summary>A room of a story; its floor is its area in plan.</summary>
+    /// <summary>
+    /// A room of a story; its floor is its area in plan. It measures every area type on its contour and
+    /// its volumes as that area times the story's height (the deductions that depend on the walls need the
+    /// CAD engine).
+    /// </summary>
     [Serializable]
-    public class BRoom : BaseObject
+    public class BRoom : BaseObject, IAreaProvider, IVolumeProvider
     {
+        /// <summary>Which area of a room is measured.</summary>
+        public enum AreaType
+        {
+            Net,
+            Projected,
+            Net_Structural,
+            Gross_A,
+            Gross_B,
+            Cut,
+            ContourFloorNet,
+            Din277,
+            ContourContactSurfaceWoFlv
+        }
+
+        /// <summary>Which volume of a room is measured.</summary>
+        public enum VolumeType
+        {
+            Net,
+            Gross,
+            Contour,
+            Din277
+        }
+
         private RoomProperties props = new RoomProperties();
 
         public BRoom(Document document, BStory story) : base(document)
@@ -25,6 +55,57 @@ namespace Brivelin.CyAEC.Model
         public BaseFloor Floor { get; private set; }
 
         public BStory Story { get; private set; }
+
+        /// <summary>The room's outline in plan.</summary>
+        public Poly3 Contour { get; set; } = new Poly3();
+
+        /// <summary>How the room's area counts (boundary type, room type, contribution factor).</summary>
+        public RoomAreaProperties AreaProps
+        {
+            get
+            {
+                RoomAreaProperties areaProps = objectProps.GetTypedObject(typeof(RoomAreaProperties)) as RoomAreaProperties;
+                if (areaProps == null)
+                {
+                    areaProps = new RoomAreaProperties();
+                    objectProps.Add(areaProps);
+                }
+                return areaProps;
+            }
+        }
+
+        public override string DialogTitle
+        {
+            get { return props.ObjectName; }
+        }
+
+        public AreaResult GetAreaResult(object[] parameters)
+        {
+            Poly3ExList polygons = new Poly3ExList();
+            if (Contour.PointCount >= 3)
+            {
+                polygons.Add(new Poly3Ex(Contour));
+            }
+            return new AreaResult(polygons);
+        }
+
+        /// <summary>The room's height: its story's.</summary>
+        private double Height
+        {
+            get { return Story != null ? Story.Height : 0.0; }
+        }
+
+        public double GetVolume(object[] parameters)
+        {
+            return GetAreaResult(parameters).Area * Height;
+        }
+
+        /// <summary>The volume's formula; the room's solid needs the CAD engine, so the result has none.</summary>
+        public VolumeResult GetVolumeResult(object[] parameters)
+        {
+            AreaResult area = GetAreaResult(parameters);
+            return new VolumeResult("(" + area.Formula + ") * " + FormulaCreator.Format(Height), null, null);
+        }
 
         public BBuilding Building
         {

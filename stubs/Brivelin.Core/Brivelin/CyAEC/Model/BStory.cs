@@ -8,7 +8,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>A story of a building: its level and height, and its foils that hold its elements.</summary>
     [Serializable]
-    public class BStory : BaseObject
+    public class BStory : BaseObject, IAECModelNode, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
     {
         private StoryProperties m_props = new StoryProperties();
         private BFoilShell m_foils;
@@ -73,7 +73,7 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The name that dialogs and lists show for the story.</summary>
-        public string DialogTitle
+        public override string DialogTitle
         {
             get { return Name; }
         }
@@ -175,6 +175,44 @@ namespace Brivelin.CyAEC.Model
                 return first;
             }
             set { m_currentFoilGuid = value != null ? value.ObjectGuid : Guid.Empty; }
+        }
+
+        /// <summary>The rooms in the story's foils.</summary>
+        public Brivelin.CyAEC.Collections.RoomList Rooms
+        {
+            get
+            {
+                var rooms = new Brivelin.CyAEC.Collections.RoomList();
+                foreach (IBaseObject foil in m_foils.BaseObjectList)
+                {
+                    foreach (IBaseObject child in foil.BaseObjectList)
+                    {
+                        if (child is BRoom)
+                        {
+                            rooms.Add((BRoom)child);
+                        }
+                    }
+                }
+                return rooms;
+            }
+        }
+
+        /// <summary>The story's area: the contours of its rooms (its outline needs the CAD engine).</summary>
+        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(object[] parameters)
+        {
+            var polygons = new Brivelin.CyMath.Collections.Poly3ExList();
+            foreach (BRoom room in Rooms)
+            {
+                polygons.AddRange(room.GetAreaResult(parameters).Polygons);
+            }
+            return new Brivelin.CyCore.Quantities.AreaResult(polygons);
+        }
+
+        /// <summary>The story's volume formula: its area times its height (its solid needs the CAD engine).</summary>
+        public Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(object[] parameters)
+        {
+            return new Brivelin.CyCore.Quantities.VolumeResult("(" + GetAreaResult(parameters).Formula + ") * " +
+                Brivelin.CyCore.Quantities.FormulaCreator.Format(Height), null, null);
         }
 
 		public virtual void AddRoof(BaseRoof newRoof)

@@ -29,6 +29,9 @@ namespace Brivelin.CyCore.Export
 
 		public bool OldVersion { get; private set; }
 
+		/// <summary>Named values written at the head of the report.</summary>
+		public System.Collections.Generic.Dictionary<string, object> ExportVariables { get; } = new System.Collections.Generic.Dictionary<string, object>();
+
 		/// <summary>The items that <see cref="Write"/> writes.</summary>
 		public virtual object genericExportList { get; set; }
 
@@ -57,7 +60,11 @@ namespace Brivelin.CyCore.Export
 			if (data == null || string.IsNullOrEmpty(data.FileName))
 				return ExportError.CannotGetExportFile;
 			using (StreamWriter writer = new StreamWriter(data.FileName, false, Encoding.UTF8))
+			{
+				foreach (System.Collections.Generic.KeyValuePair<string, object> variable in ExportVariables)
+					writer.WriteLine(variable.Key + ";" + Convert.ToString(variable.Value, System.Globalization.CultureInfo.InvariantCulture) + ";");
 				WriteItems(writer, genericExportList as IEnumerable, 0);
+			}
 			return ExportError.NoError;
 		}
 

@@ -8,6 +8,8 @@ namespace Brivelin.CyCore.Export
 	{
 		NoError,
 		UnknownError,
-		CannotGetExportFile
+		CannotGetExportFile,
+		FileNotCreated,
+		NoOrWrongFileSupplied
 	}
 }

@@ -6,6 +6,7 @@ namespace Brivelin.CyCore.Export
 {
 	public enum ExportMode
 	{
-		Data
+		Data,
+		Write
 	}
 }

@@ -20,6 +20,13 @@ namespace Brivelin.CyCore.Export
 
         public override void CopyValuesTo(CyDialogData destination)
         {
+            ReportData target = destination as ReportData;
+            if (target != null)
+            {
+                target.Title = Title;
+                target.FileName = FileName;
+                target.TemplateFile = TemplateFile;
+            }
         }
 
         public override object Clone()
@@ -36,7 +43,36 @@ namespace Brivelin.CyCore.Export
         {
         }
 
-        public ReportData(SerializationInfo info, StreamingContext context)
+        public ReportData(ReportData source) : base(source)
+        {
+            Title = source.Title;
+            FileName = source.FileName;
+            TemplateFile = source.TemplateFile;
+        }
+
+        /// <summary>The template the report is laid out with.</summary>
+        public string TemplateFile { get; set; }
+
+        /// <summary>Sets the template the report is laid out with.</summary>
+        protected void InitializeTemplateFile(string templateFile)
+        {
+            TemplateFile = templateFile;
+        }
+
+        /// <summary>Reads the report's defaults (its template) from the configuration.</summary>
+        public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+        {
+            TemplateFile = eventArgs.ConfigCategory.GetValue<string>("TemplateFile", TemplateFile);
+            return true;
+        }
+
+        public virtual bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
+        {
+            eventArgs.ConfigCategory.SetValue("TemplateFile", TemplateFile);
+            return true;
+        }
+
+        public ReportData(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
 

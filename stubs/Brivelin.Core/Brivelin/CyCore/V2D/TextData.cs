@@ -44,5 +44,29 @@ namespace Brivelin.CyCore.V2D
             Scaled = source.Scaled;
             WorldHeight = source.WorldHeight;
         }
+
+        public void CopyValuesTo(TextData destination)
+        {
+            destination.CopyValuesFrom(this);
+        }
+
+        /// <summary>Reads the text's defaults from the configuration category of the event.</summary>
+        public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
+        {
+            var category = eventArgs.ConfigCategory;
+            FontName = category.GetValue<string>("TextFontName", FontName);
+            Scaled = category.GetValue<bool>("TextScaled", Scaled);
+            WorldHeight = category.GetValue<double>("TextWorldHeight", WorldHeight);
+            return true;
+        }
+
+        public bool WriteDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
+        {
+            var category = eventArgs.ConfigCategory;
+            category.SetValue("TextFontName", FontName);
+            category.SetValue("TextScaled", Scaled);
+            category.SetValue("TextWorldHeight", WorldHeight);
+            return true;
+        }
     }
 }

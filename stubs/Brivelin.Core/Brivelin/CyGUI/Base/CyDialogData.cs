@@ -55,6 +55,12 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		/// <summary>Shows the pages that the data adds (as an <see cref="ICyDialogPageProvider"/>) and the plug-ins add for it.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
+		{
+			return Brivelin.CyCore.PropertiesDialog.ShowPages(owner, this, DialogTitle);
+		}
+
 		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>
 		public event EventHandler UpdateDialog;
 

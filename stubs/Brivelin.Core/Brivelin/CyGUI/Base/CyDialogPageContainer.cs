@@ -2,7 +2,7 @@
 namespace Brivelin.CyGUI.Base
 {
     /// <summary>What holds the top level pages of a properties dialog.</summary>
-    public class CyDialogPageContainer
+    public class CyDialogPageContainer : ICyDialogPageNode
     {
         private readonly CyPageNodeCollection pageNodes = new CyPageNodeCollection();
 

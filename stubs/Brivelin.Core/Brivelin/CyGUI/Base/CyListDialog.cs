@@ -37,7 +37,7 @@ namespace Brivelin.CyGUI.Base
                     continue;
                 }
                 var page = new TabPage(properties.ObjectName ?? properties.GetType().Name);
-                page.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = properties });
+                page.Controls.Add(new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, SelectedObject = properties });
                 pages.TabPages.Add(page);
             }
             // Pages that the properties bring along show their data and write it back on OK.

@@ -34,6 +34,12 @@ namespace Brivelin.CyGUI.Base
             Data = data;
         }
 
+        /// <summary>Builds the controls of a page that was made with preInitialize (only its size and title).</summary>
+        public virtual void PostInitialize()
+        {
+            preInitialized = false;
+        }
+
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
         public void InitDialogPage()
         {

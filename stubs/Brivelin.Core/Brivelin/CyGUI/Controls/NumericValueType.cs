@@ -11,6 +11,7 @@ namespace Brivelin.CyGUI.Controls
 		Millimeter,
 		DistanceOrLength = Length,
 		Positive,
-		Integer
+		Integer,
+		Volume
 	}
 }

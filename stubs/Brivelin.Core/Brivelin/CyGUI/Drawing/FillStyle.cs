@@ -9,6 +9,7 @@ namespace Brivelin.CyGUI.Drawing
 		Empty,
 		None = Empty,
 		Solid,
+		ColorFill = Solid,
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
 		Hatched = Hatch

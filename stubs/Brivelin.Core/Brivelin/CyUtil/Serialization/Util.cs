@@ -22,5 +22,11 @@ namespace Brivelin.CyUtil.Serialization
             }
             return 0;
         }
+
+        /// <summary>The type's full name with its assembly's short name, which Type.GetType finds again whatever the assembly's version.</summary>
+        public static string GetSmartTypeDescription(Type type)
+        {
+            return type.FullName + ", " + type.Assembly.GetName().Name;
+        }
     }
 }

@@ -28,6 +28,8 @@ namespace Brivelin.CyVisu.Public
 
 		public virtual bool StayOnTop { get; set; }
 
+		public bool Selected { get; set; }
+
 		public virtual int Width { get; set; }
 	}
 }

@@ -11,5 +11,9 @@ namespace Brivelin.CyVisu.Public
 		void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddFace();
+		/// <summary>Adds the polygon as a face.</summary>
+		void AddPolygon(Brivelin.CyMath.Geo3D.Poly3 polygon);
+		/// <summary>Adds each contour of the polygons as a face.</summary>
+		void AddPolygons(Brivelin.CyMath.Collections.Poly3ExList polygons);
 	}
 }

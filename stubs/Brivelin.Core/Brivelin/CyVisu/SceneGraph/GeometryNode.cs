@@ -52,6 +52,26 @@ namespace Brivelin.CyVisu.SceneGraph
 		/// Closes the polygon of the vertices added since the last face; vertices without a normal
 		/// get the polygon's normal. Fewer than three vertices make no face.
 		/// </summary>
+		public void AddPolygon(Brivelin.CyMath.Geo3D.Poly3 polygon)
+		{
+			foreach (Vector3 point in polygon.Points)
+			{
+				AddVertex(point.x, point.y, point.z, 0, 0);
+			}
+			AddFace();
+		}
+
+		public void AddPolygons(Brivelin.CyMath.Collections.Poly3ExList polygons)
+		{
+			foreach (Brivelin.CyMath.Geo3D.Poly3Ex polygon in polygons)
+			{
+				foreach (Brivelin.CyMath.Geo3D.Poly3 contour in polygon.Contours)
+				{
+					AddPolygon(contour);
+				}
+			}
+		}
+
 		public void AddFace()
 		{
 			int count = vertices.Count - faceStart;

@@ -1,5 +1,5 @@
 // Stand-in for the program's missing core framework.
-namespace Brivelin.CyCore.Quantities
+namespace Brivelin.CyGUI.PropertyGrid.Editors.Drawing
 {
 	/// <summary>
 	/// Marks a namespace of the core that files import without naming one of its types.

@@ -1,0 +1,9 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyCore.Quantities
+{
+    /// <summary>An object that measures its lengths; the parameters choose which length.</summary>
+    public interface ILengthProvider
+    {
+        LengthResult GetLengthResult(object[] parameters);
+    }
+}
