@@ -101,20 +101,36 @@ namespace Brivelin.CyAEC.Elements.Roof
 			base.AddChildElement(area, boolean);
 		}
 
-		/// <summary>A copy of the surface's outline with each point moved by the matrix; null for null.</summary>
+		/// <summary>A copy of the surface (its edges, openings and crease) with each point moved by the matrix; null for null.</summary>
 		public static CyRoofSurface SurfacePolyCloneFrom(CyRoofSurface srcPoly, Matrix34 m)
 		{
 			if (srcPoly == null)
 				return null;
 			CyRoofSurface copy = new CyRoofSurface();
 			foreach (Vector3 p in srcPoly.Points)
-				copy.Points.Add(m != null ? m.MultPoint(p) : new Vector3(p));
+			{
+				Vector3 q = m != null ? m.MultPoint(p) : new Vector3(p);
+				CyRoofEdge edge = p as CyRoofEdge;
+				copy.Points.Add(edge != null ? new CyRoofEdge(q.x, q.y, q.z, edge.Info) : q);
+			}
 			copy.Closed = srcPoly.Closed;
+			copy.Crease = srcPoly.Crease;
+			copy.IsFromDormer = srcPoly.IsFromDormer;
+			copy.Tag = srcPoly.Tag;
+			if (srcPoly.Holes != null)
+			{
+				foreach (Brivelin.CyMath.Geo3D.Poly3 hole in srcPoly.Holes)
+				{
+					if (hole is CyRoofSurface)
+						copy.AddHole(SurfacePolyCloneFrom((CyRoofSurface)hole, m));
+				}
+			}
 			return copy;
 		}
 
 		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
 		{
+			base.RemoveChildElement((IAECElement)childArea, boolean);
 		}
 
 		public AECRoofSurface()
@@ -150,8 +166,10 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>Drops the surface's solids; its geometry builds them again.</summary>
 		public virtual void ClearSolidGeometry()
 		{
+			solids = new List<Brivelin.CySolid.Solid>();
 		}
 
 		public virtual IMaterialList VisualizationMaterials { get; set; }
@@ -165,7 +183,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		protected dynamic solids;
 
-		public virtual dynamic Solids { get; set; }
+		public virtual dynamic Solids { get { return solids; } set { solids = value; } }
 
 		public virtual dynamic CloneWithChildren()
 		{
@@ -184,24 +202,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public static Poly2 c6(BaseChimney baseChimney)
-		{
-			return default(Poly2);
-		}
-
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual dynamic Tree { get; set; }
-
-		public static Poly2 GetChimneyOutline(BaseChimney b)
-		{
-			return default(Poly2);
-		}
-
-		public virtual CyRoofSurface CreateHoleSurface(Poly2 poly, BaseChimney b)
-		{
-			return default(CyRoofSurface);
-		}
 
 		public virtual void ResetRoofSurface()
 		{
