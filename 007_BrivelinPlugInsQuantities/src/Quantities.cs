@@ -129,7 +129,7 @@ namespace Brivelin.PlugIns.Quantities
                 viewerForm.ShowInTaskbar = false;
                 viewerForm.ClientSize = viewer.Size;
                 viewerForm.Controls.Add(viewer);
-                viewerForm.FormClosed += delegate { viewer = null; };
+                viewerForm.Disposed += delegate { viewer = null; };
             }
             viewer.Document = view != null ? view.Document : Application.ActiveDocument;
             viewerForm.Show(Application.MDIWindow);
@@ -137,7 +137,7 @@ namespace Brivelin.PlugIns.Quantities
 
         private void OnActiveDocumentChanged(DocumentEventArgs e)
         {
-            if (viewer != null)
+            if (viewer != null && !viewer.IsDisposed)
             {
                 viewer.Document = Application.ActiveDocument;
             }
