@@ -96,6 +96,30 @@ namespace Brivelin.PlugIns.Quantities.Tests
         }
 
         [Fact]
+        public void ViewerSettingsWithoutVisualizerEditTheDefaultsAndTheFormulaFollowsTheDissection()
+        {
+            _program.Click(Key("strMenuEntryViewer"));
+            bool formulaEnabled = true;
+            try
+            {
+                Dialogs.Answer(() => ((Button)PlugIn.Viewer.Controls["btnSettings"]).PerformClick(), form =>
+                {
+                    CheckBox dissected = All(form).OfType<CheckBox>().Single(c => c.Name == "chkShowDissectedAreas");
+                    dissected.Checked = false;
+                    All(form).OfType<QuantitiesVisualizerPropertiesPage>().Single().ApplyDialogData();
+                    formulaEnabled = All(form).OfType<CheckBox>().Single(c => c.Name == "chkShowAreaFormula").Enabled;
+                    return DialogResult.OK;
+                });
+                Assert.False(Quantities.DefaultVisualizerProperties.ShowDissectedAreas);
+                Assert.False(formulaEnabled);
+            }
+            finally
+            {
+                Quantities.DefaultVisualizerProperties.ShowDissectedAreas = true;
+            }
+        }
+
+        [Fact]
         public void RoomBookDin277WritesTheBuildingsStoriesAndCheckedRooms()
         {
             string text = Export("strRoomBookDIN277", Path.Combine(_folder, "din277.csv"), _room);
