@@ -218,9 +218,10 @@ namespace FenviVan.MelvaTix.Tests
             string[] origins = area.Children.OfType<BeamCouplingPurlin>().Select(b => (Vector3)b.Transformation.Matrix.GetMatrix34().Origin)
                 .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
             // The hole (0.82 to 1.68 by 1.87 to 3.13) is kept 0.05 clear and widened by half a purlin to 1.77
-            // and 3.23: the purlins at x 0.85 and 1.65 are cut there, the trimmers lie along the clearance.
+            // and 3.23: the purlins at x 0.85 and 1.65 are cut there, the trimmers lie along the clearance and
+            // up the hole's sides (x 0.82 and 1.68, a purlin width in from 1.77).
             Assert.Equal(new[] { "0.05,-0.5", "0.85,0", "0.85,3.23", "1.65,0", "1.65,3.23", "2.45,-0.5",
-                "0.1,3.18", "0.1,1.82" }, origins);
+                "0.1,3.18", "0.1,1.82", "0.82,1.87", "1.68,1.87" }, origins);
         }
 
         private static Poly2 Rectangle(double x1, double y1, double x2, double y2)
