@@ -143,7 +143,7 @@ namespace Brivelin.PlugIns.Quantities
       if (p != null)
       {
         p.CopyValuesTo(Quantities.DefaultVisualizerProperties);
-        p.Q();
+        p.ApplyDissectionSettings();
       }
 
       // update font from properties
@@ -162,7 +162,7 @@ namespace Brivelin.PlugIns.Quantities
       }
 
       // get list of BaseObjects to evaluate
-      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.p();
+      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.GetCheckedStoryObjects();
 
       // step thru visibilities and select (flattened) distinct BaseObjects
       foreach (QuantitiesVisibility visibility in props.Visibilities)
@@ -352,7 +352,7 @@ namespace Brivelin.PlugIns.Quantities
       }
 
       // get list of BaseObjects to evaluate
-      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.p();
+      Brivelin.CyCore.Collections.BaseObjectCollList bol = props.GetCheckedStoryObjects();
 
       // build new scene node
       IGroupNode geometryNode = SceneManager.CreateGroupNode();
@@ -552,11 +552,11 @@ namespace Brivelin.PlugIns.Quantities
     #endregion
 
     #region Alteration
-    public override string GetTypeName(CyGUI.Base.TypeNameCase nameCase)
+    public override string GetTypeName(TypeNameCase nameCase)
     {
       switch (nameCase)
       {
-        case CyGUI.Base.TypeNameCase.Undo:
+        case TypeNameCase.Undo:
           return ResourceHelper.GetString("strVisualizerUndoText");
         default:
           return base.GetTypeName(nameCase);
@@ -611,7 +611,7 @@ namespace Brivelin.PlugIns.Quantities
         Graphics g = f.CreateGraphics();
         double oaspect = 1.0;
         V2DText.GetTextBoxDIN(g, this.font, V2DText.GetOutputText(text, view.Document, view),
-            out textWidth, out textHeight, out oaspect, OldTextMeasure);
+            ref textWidth, ref textHeight, ref oaspect, OldTextMeasure);
         g.Dispose();
 
         // text should be scaled

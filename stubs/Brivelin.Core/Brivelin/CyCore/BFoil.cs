@@ -22,6 +22,12 @@ namespace Brivelin.CyCore
             Name = name;
         }
 
+        /// <summary>A foil of that name, whose parent is the given object.</summary>
+        public BFoil(Document document, string name, IBaseObject parent) : this(document, name)
+        {
+            Parent = parent;
+        }
+
         public BFoil(BFoil source) : base(source)
         {
             m_isSelectable = source.m_isSelectable;
@@ -58,9 +64,6 @@ namespace Brivelin.CyCore
 		{
 		}
 
-		public virtual void AddBaseObject(AECElement child)
-		{
-		}
         /// <summary>The foil's name, under the name the document tree sorts by.</summary>
         public string NameExtended
         {

@@ -33,12 +33,6 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        /// <summary>The name dialogs and lists show for the object: its name, else its type's.</summary>
-        public virtual string DialogTitle
-        {
-            get { return string.IsNullOrEmpty(Name) ? GetType().Name : Name; }
-        }
-
         /// <summary>Any object a tool or handler attaches to this one (not saved).</summary>
         public object Tag { get; set; }
 
@@ -92,7 +86,38 @@ namespace Brivelin.CyCore
             }
             m_deserializedChildren = null;
             OnDeserializationFinished();
+            OnDeserialization(sender);
         }
+
+        /// <summary>Called once the object and its children are read.</summary>
+        public virtual void OnDeserialization(object sender)
+        {
+        }
+
+        /// <summary>Releases what the object holds besides its model data.</summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        /// <summary>The title of the object's properties dialog: its type's name, with its name if it has one.</summary>
+        public virtual string DialogTitle
+        {
+            get { return string.IsNullOrEmpty(Name) ? GetTypeName(TypeNameCase.Title) : GetTypeName(TypeNameCase.Title) + " " + Name; }
+        }
+
+        /// <summary>Whether views draw the object pale (as not on the active foil).</summary>
+        public virtual bool IsPale(IViewMap viewMap)
+        {
+            return false;
+        }
+
+        /// <summary>Takes over what the object keeps when it is changed.</summary>
+        public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
+        {
+        }
+
+        /// <summary>Whether texts are measured the old way (without the font's padding).</summary>
+        protected bool OldTextMeasure { get; set; }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -184,7 +209,10 @@ namespace Brivelin.CyCore
         /// <summary>Takes <paramref name="child"/> out of this object's children.</summary>
         public virtual void RemoveChildElement(IBaseObject child, bool createUndo)
         {
-            if (child != null && child.Parent == this)
+            if (child == null)
+                return;
+            baseObjectList.Remove(child);
+            if (child.Parent == this)
                 child.Parent = null;
         }
 
@@ -203,7 +231,13 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The order in which views draw the object (higher on top).</summary>
-        public int DrawingPriority { get; set; }
+        public int DrawingPriority
+        {
+            get { return drawingPriority; }
+            set { drawingPriority = value; }
+        }
+
+        protected int drawingPriority;
 
         /// <summary>
         /// Shows the object's properties dialog over the data that <see cref="PreparePageDialog"/> hands

@@ -6,5 +6,6 @@ namespace Brivelin.CyCore
     {
         RibbonGroupGewendelsConstructionen,
         BuildingRoof,
+        Home
     }
 }

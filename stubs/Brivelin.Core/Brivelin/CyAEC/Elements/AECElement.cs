@@ -133,6 +133,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual void RemoveChildElement(AECElement area, bool boolean)
 		{
+			RemoveChildElement((IAECElement)area, boolean);
 		}
 
 		public AECElement()
@@ -222,7 +223,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
+		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{

@@ -18,7 +18,8 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public AECProperties(Type type, int int32) : base(type, int32)
+		public AECProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 

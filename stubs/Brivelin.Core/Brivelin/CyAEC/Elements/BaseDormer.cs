@@ -88,8 +88,6 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The roof a dormer shown as a tool's cursor is laid in for the moment (not inserted), or null.</summary>
 		public virtual AECRoofElement ParentRoofTemporary { get; set; }
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
-
 		public virtual BaseWallProperties FrontWallProps { get; set; }
 
 		public virtual BaseWallProperties LeftWallProps { get; set; }

@@ -214,8 +214,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
-
 		public BaseRoof()
 		{
 		}

@@ -51,6 +51,17 @@ namespace Brivelin.CyAEC.Model
         public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType)
         {
             var list = new BaseObjectCollList();
+            if (scope == ObjectSearchScope.ActiveStory)
+            {
+                // The foils of the story handed in, or of the current story of the building handed in (or of the current building).
+                BStory story = root as BStory;
+                BBuilding building = root as BBuilding ?? CurrentBuilding;
+                if (story == null && building != null)
+                    story = building.CurrentStory;
+                root = story != null ? story.Foils : null;
+                if (root == null)
+                    return list;
+            }
             IBaseObject[] roots = scope == ObjectSearchScope.Everthing || root == null
                 ? new IBaseObject[] { Document.DocumentGroup, Document.FoilShell }
                 : new[] { root };

@@ -8,5 +8,7 @@ namespace Brivelin.CyAEC.Model
         Everthing,
         /// <summary>Below the object handed in only.</summary>
         Object,
+        /// <summary>In the foils of one story (the one handed in, or the current story of the building handed in).</summary>
+        ActiveStory,
     }
 }

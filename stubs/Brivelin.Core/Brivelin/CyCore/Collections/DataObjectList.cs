@@ -5,7 +5,7 @@ using Brivelin.CyGUI.Base;
 
 namespace Brivelin.CyCore.Collections
 {
-    /// <summary>The data objects a document keeps besides its model (report settings and the like).</summary>
+    /// <summary>The data objects a document keeps besides its model (its addresses, report settings and the like).</summary>
     [Serializable]
     public class DataObjectList : List<CyDialogData>
     {

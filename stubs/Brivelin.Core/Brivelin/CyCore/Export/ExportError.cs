@@ -10,6 +10,8 @@ namespace Brivelin.CyCore.Export
 		UnknownError,
 		CannotGetExportFile,
 		Error_Invalid_Data,
-		Error_User_Aborted
+		Error_User_Aborted,
+		FileNotCreated,
+		NoOrWrongFileSupplied
 	}
 }

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyCore.Export
 {
     /// <summary>The data of a report: a title, column headers and rows of values.</summary>
-    public class ReportData : CyDialogData
+    public class ReportData : CyDialogData, ICyDialogPageProvider
     {
         public string Title { get; set; }
 
@@ -19,28 +19,15 @@ namespace Brivelin.CyCore.Export
         public List<string> Columns { get; } = new List<string>();
         public List<string[]> Rows { get; } = new List<string[]>();
 
-        /// <summary>The template file the report is laid out with.</summary>
-        public string TemplateFile { get; private set; }
-
-        protected void InitializeTemplateFile(string templateFile)
-        {
-            TemplateFile = templateFile;
-        }
-
-        /// <summary>The report's settings dialog.</summary>
-        public override Type DialogType
-        {
-            get { return typeof(CyDialog); }
-        }
-
         public override void CopyValuesTo(CyDialogData destination)
         {
-            ReportData dest = destination as ReportData;
-            if (dest == null)
-                return;
-            dest.Title = Title;
-            dest.FileName = FileName;
-            dest.TemplateFile = TemplateFile;
+            ReportData target = destination as ReportData;
+            if (target != null)
+            {
+                target.Title = Title;
+                target.FileName = FileName;
+                target.TemplateFile = TemplateFile;
+            }
         }
 
         public override object Clone()
@@ -57,12 +44,36 @@ namespace Brivelin.CyCore.Export
         {
         }
 
-        public ReportData(ReportData source)
+        public ReportData(ReportData source) : base(source)
         {
-            source.CopyValuesTo(this);
+            Title = source.Title;
+            FileName = source.FileName;
+            TemplateFile = source.TemplateFile;
         }
 
-        public ReportData(SerializationInfo info, StreamingContext context)
+        /// <summary>The template the report is laid out with.</summary>
+        public string TemplateFile { get; set; }
+
+        /// <summary>Sets the template the report is laid out with.</summary>
+        protected void InitializeTemplateFile(string templateFile)
+        {
+            TemplateFile = templateFile;
+        }
+
+        /// <summary>Reads the report's defaults (its template) from the configuration.</summary>
+        public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+        {
+            TemplateFile = eventArgs.ConfigCategory.GetValue<string>("TemplateFile", TemplateFile);
+            return true;
+        }
+
+        public virtual bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
+        {
+            eventArgs.ConfigCategory.SetValue("TemplateFile", TemplateFile);
+            return true;
+        }
+
+        public ReportData(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
 

@@ -55,10 +55,16 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
-		/// <summary>Shows the dialog of <see cref="DialogType"/> with OK and Cancel, without an owner.</summary>
+		/// <summary>Shows the data's pages without an owner.</summary>
 		public System.Windows.Forms.DialogResult ShowDialog()
 		{
-			return ShowDialog(null, DialogCreateFlags.Ok | DialogCreateFlags.Cancel);
+			return ShowDialog((System.Windows.Forms.IWin32Window)null);
+		}
+
+		/// <summary>Shows the pages that the data adds (as an <see cref="ICyDialogPageProvider"/>) and the plug-ins add for it.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
+		{
+			return Brivelin.CyCore.PropertiesDialog.ShowPages(owner, this, DialogTitle);
 		}
 
 		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>

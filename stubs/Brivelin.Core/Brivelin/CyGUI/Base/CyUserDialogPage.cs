@@ -34,15 +34,10 @@ namespace Brivelin.CyGUI.Base
             Data = data;
         }
 
-        /// <summary>Builds the controls of a page that was created with preInitialize set (before it is first shown).</summary>
+        /// <summary>Builds the controls of a page that was made with preInitialize (only its size and title).</summary>
         public virtual void PostInitialize()
         {
-            if (preInitialized)
-            {
-                preInitialized = false;
-                if (preInitText != null)
-                    Text = preInitText;
-            }
+            preInitialized = false;
         }
 
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>

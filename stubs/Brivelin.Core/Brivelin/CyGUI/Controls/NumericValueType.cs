@@ -14,5 +14,6 @@ namespace Brivelin.CyGUI.Controls
 		Integer,
 		Angle,
 		Distance = Length,
+		Volume
 	}
 }

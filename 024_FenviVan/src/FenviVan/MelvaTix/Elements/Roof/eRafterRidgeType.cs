@@ -8,6 +8,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		None,
 		BIRDSMOUTH,
 		EXACT,
-		Sharp
+		Sharp,
+		Direct
 	}
 }

@@ -5,21 +5,43 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
+	[Serializable]
 	public class BaseLayoutProperties : AECProperties
 	{
 		public BaseLayoutProperties()
 		{
 		}
 
-		/// <summary>The properties of the walls (of the given sub type) that an object of the given type holds.</summary>
-		public BaseLayoutProperties(Type objectType, int objectSubType, bool standAlone) : base(objectType, objectSubType)
+		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
+		public BaseLayoutProperties(Type type, int subType, bool createLayers)
+			: base(type, subType)
 		{
+			if (createLayers)
+				Layers.Add(new BaseLayer(0.24));
 		}
 
-		/// <summary>A copy of the source; without a source (a dormer not built yet) the defaults.</summary>
+		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
 		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
 		{
+			if (source != null)
+				Layers.AddRange(source.Layers);
 		}
+
 		public virtual dynamic BaseObjectSubType { get; set; }
+
+		/// <summary>The layers, from one side of the wall to the other.</summary>
+		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+
+		/// <summary>The layers' widths together.</summary>
+		public double Width
+		{
+			get
+			{
+				double width = 0;
+				foreach (BaseLayer layer in Layers)
+					width += layer.Width;
+				return width;
+			}
+		}
 	}
 }

@@ -25,7 +25,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic Rafter { get; set; }
 
-		/// <summary>The crease's pitch (radians).</summary>
+		public virtual dynamic Height { get; set; }
+
 		public virtual double Pitch { get; set; }
 
 		public virtual double Overhang { get; set; }

@@ -12,5 +12,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 		Vee,
 		RightAngled,
 		Angled,
+		/// <summary>The angled cut, as the start wizard names it.</summary>
+		Angle = Angled,
+		/// <summary>The cut the roof chooses itself.</summary>
+		Automatic,
 	}
 }
