@@ -13,8 +13,6 @@ namespace Brivelin.CyCore.Tools.Relative
 	/// </summary>
 	public class NestToolPointRelativeTo : Tool
 	{
-		private readonly Tool parentTool;
-
 		public NestToolPointRelativeTo(Tool parentTool, Document doc, BFoil foil, string undoText)
 			: this(parentTool, doc, foil, undoText, null, null)
 		{
@@ -23,7 +21,6 @@ namespace Brivelin.CyCore.Tools.Relative
 		public NestToolPointRelativeTo(Tool parentTool, Document doc, BFoil foil, string undoText, Cursor cursor, Poly3Ex polys)
 			: base(doc, foil, undoText, cursor)
 		{
-			this.parentTool = parentTool;
 		}
 
 		/// <summary>Raised when the mouse moves over a view (sender: the view map, the mouse event args).</summary>
