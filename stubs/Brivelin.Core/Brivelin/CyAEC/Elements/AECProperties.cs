@@ -18,6 +18,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public AECProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 

@@ -101,9 +101,20 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(double);
 		}
 
-		public static bool LineAboutLine(RayXYZ rayTraufe, RayXYZ ray, double zuAchse, ref double zuTiefe)
+		/// <summary>
+		/// Whether <paramref name="ray"/> lies on the line of <paramref name="axis"/>: both its ends within
+		/// <paramref name="tolerance"/> of that line; <paramref name="distance"/> gets the larger of the two distances.
+		/// </summary>
+		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double tolerance, ref double distance)
 		{
-			return default(bool);
+			double length = axis.dir.Length;
+			if (length < 1e-12)
+			{
+				return false;
+			}
+			Vector3 unit = axis.dir * (1.0 / length);
+			distance = Math.Max(((ray.org - axis.org) * unit).Length, ((ray.End - axis.org) * unit).Length);
+			return distance <= tolerance;
 		}
 
 		public static RayXYZ TransCoordinates(RayXYZ ray3D, Matrix34 entInvTrans)
@@ -111,7 +122,15 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(RayXYZ);
 		}
 
-		public RayXYZ(object centerLine, object value)
+		/// <summary>The ray through the ends of <paramref name="line"/>, carrying <paramref name="tag"/>.</summary>
+		public RayXYZ(Line3 line, object tag)
+			: this(true, line.p1, line.p2, tag)
+		{
+		}
+
+		/// <summary>The ray from <paramref name="org"/> to <paramref name="end"/>.</summary>
+		public RayXYZ(Vector3 org, Vector3 end)
+			: this(true, org, end)
 		{
 		}
 
@@ -150,7 +169,8 @@ namespace Brivelin.CyNcStruct.Lib3D
 
 		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double roundTol)
 		{
-			return default(bool);
+			double distance = 0.0;
+			return LineAboutLine(axis, ray, roundTol, ref distance);
 		}
 
 		public virtual dynamic Clone()

@@ -7,6 +7,19 @@ namespace Brivelin.CyAEC.Elements.Layer
 {
 	public class BaseLayoutProperties : AECProperties
 	{
-		public virtual dynamic BaseObjectSubType { get; set; }
+		public BaseLayoutProperties()
+		{
+		}
+
+		public BaseLayoutProperties(Type objectType, int objectSubType)
+			: base(objectType, objectSubType)
+		{
+		}
+
+		/// <summary>The sub type the layout was made for (its properties' <see cref="Brivelin.CyCore.BaseProperties.ObjectSubType"/>).</summary>
+		public virtual int BaseObjectSubType
+		{
+			get { return ObjectSubType; }
+		}
 	}
 }

@@ -13,6 +13,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual dynamic WallInfo { get; set; }
+		public virtual WallInfo WallInfo { get; set; } = new WallInfo();
 	}
 }
