@@ -6,14 +6,160 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Common;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
 {
     public class CreaseWindZoneAndDormerWallTests
     {
+        /// <summary>The roof engine's bottom cladding, handed the surfaces it would compute.</summary>
+        private class HandedCladding : CyRoofStyle
+        {
+            public readonly Poly3List Surfaces = new Poly3List();
+
+            public override Poly3List GetRoofPolygons()
+            {
+                return Surfaces;
+            }
+        }
+
+        [Fact]
+        public void ExtendedRoofGetsWindZonesPerCreaseWithFAndGAtTheEavesAndLAlongTheHips()
+        {
+            BaseRoofShapeEx roof = HipRoof(1, 7, 0);
+
+            roof.CreateWindZoneElements();
+
+            BaseRoofCrease[] creases = Creases(roof);
+            Assert.All(creases, c => Assert.Same(c.yw[0], Zones(c).Single().RoofSurface));
+            RoofWindZoneElement front = Zones(creases[3]).Single();
+            // e = min(2h, b) = min(6, 10) = 6 along the eaves (0,0)-(10,0) of this crease's section.
+            Assert.Equal(6, front.WindProperties.EffectWidth_0, 6);
+            // G: e/10 deep between the F corners, e/4 long; L: the neighbour's e/10 across each hip (0.6 in plan at 45 degrees).
+            Assert.Equal(7 * 0.6, PlanArea(front.AreaG), 6);
+            Assert.Equal(2 * 1.8, PlanArea(front.AreaL), 6);
+            // F: the corners (1.5 + 0.9) / 2 * 0.6 each, less what the L strips cover: x > y + 0.6 at the left corner.
+            Assert.Equal(2 * 0.36, PlanArea(front.AreaF), 6);
+            Assert.All(front.AreaG.Cast<Poly3Ex>().Concat(front.AreaF.Cast<Poly3Ex>()).SelectMany(p => p.Contours.Cast<Poly3>()).SelectMany(c => c.Points),
+                p => Assert.Equal(p.y, p.z, 6));
+            Assert.Empty(front.AreaH);
+            Assert.Empty(front.AreaK);
+        }
+
+        [Fact]
+        public void KZoneFollowsTheNeighboursWidthAlongAnEdgeOfType2AndNoZoneBuildsH()
+        {
+            // Ridge edges of type 2 on both sides, hips of type 4 meeting them at both ends.
+            BaseRoofShapeEx roof = HipRoof(1, 4, 2);
+
+            roof.CreateWindZoneElements();
+
+            RoofWindZoneElement front = Zones(Creases(roof)[3]).Single();
+            // The back crease's e/10 = 0.6 below the ridge (3,3)-(7,3), between the hips: (4 + 5.2) / 2 * 0.6.
+            Assert.Equal(2.76, PlanArea(front.AreaK), 6);
+            Assert.All(front.AreaK.Cast<Poly3Ex>().SelectMany(p => p.Contours.Cast<Poly3>()).SelectMany(c => c.Points), p => Assert.InRange(p.y, 2.4 - 1e-9, 3 + 1e-9));
+            Assert.Empty(front.AreaL);
+            Assert.All(Creases(roof).SelectMany(Zones), z => Assert.Empty(z.AreaH));
+        }
+
+        [Fact]
+        public void VergeCreasesGetNoWindZoneAndACreaseWithoutSurfaceLosesItsZone()
+        {
+            BaseRoofShapeEx roof = HipRoof(1, 7, 0);
+            BaseRoofCrease[] creases = Creases(roof);
+            creases[2].CreaseProperties.Data.IsVerge = true;
+
+            roof.CreateWindZoneElements();
+            Assert.Empty(Zones(creases[2]));
+            RoofWindZoneElement front = Zones(creases[3]).Single();
+
+            // The engine hands no surface for the right crease any more.
+            ((HandedCladding)roof.RoofCladdingBottom).Surfaces.Remove(creases[0].yw[0]);
+            roof.Am(roof.FindChildren(typeof(BaseRoofCrease), true));
+            roof.CreateWindZoneElements();
+
+            Assert.Empty(Zones(creases[0]));
+            Assert.Same(front, Zones(creases[3]).Single());
+        }
+
+        private static BaseRoofCrease[] Creases(BaseRoofShapeEx roof)
+        {
+            return roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>().ToArray();
+        }
+
+        private static RoofWindZoneElement[] Zones(BaseRoofCrease crease)
+        {
+            return crease.FindChildren(typeof(RoofWindZoneElement), false).Cast<RoofWindZoneElement>().ToArray();
+        }
+
+        private static double PlanArea(Poly3ExList areas)
+        {
+            return areas.Cast<Poly3Ex>().Sum(p => new Poly2Ex(p).Area);
+        }
+
+        /// <summary>
+        /// A hip roof over 10 x 6 at 45 degrees, ridge (3,3)-(7,3) at height 3, one surface per crease as the engine hands them:
+        /// the eaves edges of <paramref name="eave"/>, hips of <paramref name="hip"/>, the ridge of <paramref name="ridge"/>.
+        /// </summary>
+        private static BaseRoofShapeEx HipRoof(int eave, int hip, int ridge)
+        {
+            Document doc = new Document();
+            BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
+            story.Foil = story.CurrentFoil;
+            Application.RegisterBaseObjectType("Roof", typeof(RoofWindZoneElement), "Wind zone", false);
+            if (Application.BaseProps.FindBaseProperties(typeof(RoofWindZoneElement), 0, typeof(RoofWindZoneProperties)) == null)
+                Application.RegisterBasePropertiesObject(new RoofWindZoneProperties(typeof(RoofWindZoneElement), 0) { Automatic = true });
+            Poly3 outline = new Poly3();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(0, 6, 0), new Vector3(10, 6, 0), new Vector3(10, 0, 0) })
+                outline.Points.Add(p);
+            BaseRoofShapeEx roof = new BaseRoofShapeEx(doc, story, outline, new RoofShapeProperties());
+            doc.Insert(roof, story.CurrentFoil);
+
+            // Sections (and their creases) run right (10,0)-(10,6), back, left, front (0,0)-(10,0).
+            BaseRoofCrease[] creases = roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>().ToArray();
+            CyRoofSurface right = Surface(creases[0], new[] { V(10, 0, 0), V(10, 6, 0), V(7, 3, 3) }, new[] { eave, hip, hip });
+            CyRoofSurface back = Surface(creases[1], new[] { V(10, 6, 0), V(0, 6, 0), V(3, 3, 3), V(7, 3, 3) }, new[] { eave, hip, ridge, hip });
+            CyRoofSurface left = Surface(creases[2], new[] { V(0, 6, 0), V(0, 0, 0), V(3, 3, 3) }, new[] { eave, hip, hip });
+            CyRoofSurface front = Surface(creases[3], new[] { V(0, 0, 0), V(10, 0, 0), V(7, 3, 3), V(3, 3, 3) }, new[] { eave, hip, ridge, hip });
+            Neighbours(right, null, back, front);
+            Neighbours(back, null, left, front, right);
+            Neighbours(left, null, front, back);
+            Neighbours(front, null, right, back, left);
+
+            HandedCladding cladding = new HandedCladding { Max = new Vector3(10, 6, 3) };
+            foreach (CyRoofSurface s in new[] { right, back, left, front })
+                cladding.Surfaces.Add(s);
+            roof.RoofCladdingBottom = cladding;
+            roof.Am(roof.FindChildren(typeof(BaseRoofCrease), true));
+            return roof;
+        }
+
+        private static Vector3 V(double x, double y, double z)
+        {
+            return new Vector3(x, y, z);
+        }
+
+        private static CyRoofSurface Surface(BaseRoofCrease crease, Vector3[] points, int[] edgeTypes)
+        {
+            CyRoofSurface surface = new CyRoofSurface();
+            for (int i = 0; i < points.Length; i++)
+                surface.Add(new CyRoofEdge(points[i].x, points[i].y, points[i].z, new CyRoofEdgeInfo { TypeID = edgeTypes[i] }));
+            new CyRoofCrease { CreaseDataReference = crease.CreaseProperties.Data }.AddSurface(surface);
+            return surface;
+        }
+
+        private static void Neighbours(CyRoofSurface surface, params CyRoofSurface[] acrossEdges)
+        {
+            for (int i = 0; i < acrossEdges.Length; i++)
+                ((CyRoofEdge)surface.Points[i]).Info.NeighbourSurface = acrossEdges[i];
+        }
+
         [Fact]
         public void DormerWallsOnItsSectionsGiveTheFrontLeftAndRightWallLayouts()
         {

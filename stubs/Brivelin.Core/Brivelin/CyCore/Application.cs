@@ -430,9 +430,11 @@ namespace Brivelin.CyCore
             }
         }
 
-		public static dynamic GetRegisteredBaseObjectName(Type type)
+		/// <summary>The name the object type was registered under, or null when it is not registered.</summary>
+		public static string GetRegisteredBaseObjectName(Type type)
 		{
-			return null;
+			ObjectTypeRegistration registration;
+			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 	}
 }

@@ -5,6 +5,7 @@ using Brivelin.CyMath.Geo3D;
 using System;
 using Brivelin.CyNcStruct.Lib3D;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Brivelin.CyRoof
 {
@@ -26,9 +27,22 @@ namespace Brivelin.CyRoof
 
 		public virtual bool IsRung { get; set; }
 
-		public virtual dynamic FindEdge(int int32, Vector3 org, double value)
+		/// <summary>The edge of type <paramref name="typeId"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
+		public virtual dynamic FindEdge(int typeId, Vector3 point, double tolerance)
 		{
+			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
+			{
+				if (edge.Info != null && edge.Info.TypeID == typeId && Touches(edge, point, tolerance))
+				{
+					return edge;
+				}
+			}
 			return null;
+		}
+
+		private static bool Touches(CyRoofEdge edge, Vector3 point, double tolerance)
+		{
+			return edge.GetDistanceTo(point) <= tolerance || edge.NextEdge != null && edge.NextEdge.GetDistanceTo(point) <= tolerance;
 		}
 
 		public virtual List<CyRoofEdge> GetEdgeList(bool boolean)
@@ -79,9 +93,17 @@ namespace Brivelin.CyRoof
 			return default(CyRoofEdgeInfo);
 		}
 
-		public virtual dynamic FindEdge(CyRoofEdge cyRoofEdge, Vector3 org, double value)
+		/// <summary>The edge other than <paramref name="cyRoofEdge"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
+		public virtual dynamic FindEdge(CyRoofEdge cyRoofEdge, Vector3 point, double tolerance)
 		{
-			return default(dynamic);
+			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
+			{
+				if (!ReferenceEquals(edge, cyRoofEdge) && Touches(edge, point, tolerance))
+				{
+					return edge;
+				}
+			}
+			return null;
 		}
 
 		public virtual dynamic FindEdge(Vector3 org, Vector3 dir, double value)

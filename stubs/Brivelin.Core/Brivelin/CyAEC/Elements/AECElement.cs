@@ -100,6 +100,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual void RemoveChildElement(AECElement area, bool boolean)
 		{
+			RemoveChildElement((IAECElement)area, boolean);
 		}
 
 		public AECElement()

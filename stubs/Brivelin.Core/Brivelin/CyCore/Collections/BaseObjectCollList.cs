@@ -21,14 +21,24 @@ namespace Brivelin.CyCore.Collections
         {
         }
 
+		/// <summary>The object whose guid is <paramref name="baseObjectReference"/>, or null.</summary>
 		public virtual dynamic GetByKey(object baseObjectReference)
 		{
-			return null;
+			int index = IndexOfKey(baseObjectReference);
+			return index < 0 ? null : this[index];
 		}
 
+		/// <summary>The index of the object whose guid is <paramref name="wallGuid"/>, or -1.</summary>
 		public virtual int IndexOfKey(object wallGuid)
 		{
-			return default(int);
+			for (int i = 0; i < Count; i++)
+			{
+				if (this[i] != null && this[i].ObjectGuid.Equals(wallGuid))
+				{
+					return i;
+				}
+			}
+			return -1;
 		}
 	}
 }

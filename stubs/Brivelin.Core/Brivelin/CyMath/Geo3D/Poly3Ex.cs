@@ -58,15 +58,30 @@ namespace Brivelin.CyMath.Geo3D
 
 		public void AddHole(Poly3 hole) { contours.Add(hole); }
 
-		/// <summary>The outer area less the holes.</summary>
+		/// <summary>The outer area less the holes: a contour that lies inside another is a hole, separate outlines add up.</summary>
 		public double Area
 		{
 			get
 			{
-				double area = 0.0;
-				for (int i = 0; i < contours.Count; i++)
+				if (contours.Count == 0)
 				{
-					area += i == 0 ? contours[i].Area : -contours[i].Area;
+					return 0.0;
+				}
+				Vector3 normal = contours[0].GetNormal();
+				Util.AxisType axis = Math.Abs(normal.x) > Math.Abs(normal.y) && Math.Abs(normal.x) > Math.Abs(normal.z) ? Util.AxisType.X
+					: Math.Abs(normal.y) > Math.Abs(normal.z) ? Util.AxisType.Y : Util.AxisType.Z;
+				double area = 0.0;
+				foreach (Poly3 contour in contours)
+				{
+					bool hole = false;
+					foreach (Poly3 other in contours)
+					{
+						if (!ReferenceEquals(other, contour) && other.Count >= 3 && contour.Count > 0 && other.Flatten(axis).IsPointInside(contour.Flatten(axis).Points[0]))
+						{
+							hole = true;
+						}
+					}
+					area += hole ? -contour.Area : contour.Area;
 				}
 				return area;
 			}

@@ -12,14 +12,32 @@ namespace Brivelin.CyMath.Geo3D
 	public static class Tesselator
 	{
 		/// <summary>
-		/// The triangles of the polygon's outline, in the outline's orientation. Polygons with
-		/// holes are not handled by this stand-in: it throws for them.
+		/// The triangles of the polygon's outline, in the outline's orientation; a polygon of several
+		/// separate outlines gives the triangles of each. Polygons with holes are not handled by this
+		/// stand-in: it throws for them.
 		/// </summary>
 		public static Triangle3List Tesselate(Poly3Ex polygon)
 		{
 			if (polygon.Contours.Count > 1)
 			{
-				throw new BaseNotSupportedException("Polygons with holes are not tesselated.");
+				Triangle3List all = new Triangle3List();
+				foreach (Poly3 contour in polygon.Contours)
+				{
+					foreach (Poly3 other in polygon.Contours)
+					{
+						if (other != contour && other.Count >= 3 && contour.Count >= 3 && IsInside(contour[0], other))
+						{
+							throw new BaseNotSupportedException("Polygons with holes are not tesselated.");
+						}
+					}
+					Poly3Ex single = new Poly3Ex();
+					single.AddContour(contour);
+					foreach (Triangle3 triangle in Tesselate(single))
+					{
+						all.Add(triangle);
+					}
+				}
+				return all;
 			}
 			Triangle3List triangles = new Triangle3List();
 			if (polygon.Contours.Count == 0 || polygon.Contours[0].Count < 3)
@@ -65,6 +83,27 @@ namespace Brivelin.CyMath.Geo3D
 				triangles.Add(new Triangle3(outline[indices[0]], outline[indices[1]], outline[indices[2]]));
 			}
 			return triangles;
+		}
+
+		/// <summary>Whether <paramref name="point"/> lies inside <paramref name="outline"/>, seen along the outline's largest normal component.</summary>
+		private static bool IsInside(Vector3 point, Poly3 outline)
+		{
+			Vector3 normal = outline.GetNormal();
+			int drop = Math.Abs(normal.x) > Math.Abs(normal.y)
+				? (Math.Abs(normal.x) > Math.Abs(normal.z) ? 0 : 2)
+				: (Math.Abs(normal.y) > Math.Abs(normal.z) ? 1 : 2);
+			Vector2 p = Project(point, drop);
+			bool inside = false;
+			for (int i = 0, j = outline.Count - 1; i < outline.Count; j = i++)
+			{
+				Vector2 a = Project(outline[i], drop);
+				Vector2 b = Project(outline[j], drop);
+				if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x)
+				{
+					inside = !inside;
+				}
+			}
+			return inside;
 		}
 
 		private static Vector2 Project(Vector3 p, int drop)

@@ -16,6 +16,17 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofCrease : AECRoofElement
 	{
+		public BaseRoofCrease()
+		{
+		}
+
+		/// <summary>The element of a crease of a roof section, holding the crease data.</summary>
+		public BaseRoofCrease(Document document, Crease data)
+			: base(document)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), data);
+		}
+
 		public virtual dynamic CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
@@ -61,17 +72,21 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }
 
-		public virtual dynamic yw { get; set; }
+		/// <summary>The bottom cladding's surfaces of this crease.</summary>
+		public virtual dynamic yw { get; set; } = new Poly3List();
 
-		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; }
+		/// <summary>The top cladding's surfaces of this crease.</summary>
+		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
 
 		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
 		{
 			return default(BaseRoofSurface);
 		}
 
+		/// <summary>Adds a wind zone to the crease's children.</summary>
 		public virtual void AddChildElement(RoofWindZoneElement roofWindZoneElement2, bool onlyParent)
 		{
+			base.AddChildElement(roofWindZoneElement2, onlyParent);
 		}
 
 		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
@@ -176,8 +191,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>Takes the element out of the crease's children.</summary>
 		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
 		{
+			base.RemoveChildElement(aECElement, onlyParent);
 		}
 	}
 }

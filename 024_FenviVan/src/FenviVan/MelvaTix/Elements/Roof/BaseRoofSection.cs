@@ -42,8 +42,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>Adds a crease element for the crease data to the section; the data refers to it by its guid.</summary>
 		public virtual void AddNewCrease(Crease cr)
 		{
+			BaseRoofCrease crease = new BaseRoofCrease(Document, cr);
+			cr.BaseObjectReference = crease.ObjectGuid;
+			AddChildElement(crease, false);
 		}
 
 		public virtual void CopyValuesTo(CyRoofSection cySec)

@@ -249,22 +249,22 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					BaseRoofCrease creaseEle = (BaseRoofCrease)item;
 					baseObjectCollList2.AddRange(CreateWindZoneElements(creaseEle, roofWindZoneProperties));
 				}
-				// The three passes run over all zones and must stay separate. Each zone's Ax runs
-				// before any zone's Az, and every Az runs before any geometry is built.
+				// The three passes run over all zones and must stay separate. Each zone's UpdateLocalCoordSys runs
+				// before any zone's ComputeSurfaces, and every ComputeSurfaces runs before any geometry is built.
 				foreach (IBaseObject item2 in baseObjectCollList2)
 				{
 					RoofWindZoneElement roofWindZoneElement = (RoofWindZoneElement)item2;
-					roofWindZoneElement.Ax(roofPolygons);
+					roofWindZoneElement.UpdateLocalCoordSys(roofPolygons);
 				}
 				foreach (IBaseObject item3 in baseObjectCollList2)
 				{
 					RoofWindZoneElement roofWindZoneElement2 = (RoofWindZoneElement)item3;
-					roofWindZoneElement2.Az(roofPolygons);
+					roofWindZoneElement2.ComputeSurfaces(roofPolygons);
 				}
 				foreach (IBaseObject item4 in baseObjectCollList2)
 				{
 					RoofWindZoneElement roofWindZoneElement3 = (RoofWindZoneElement)item4;
-					roofWindZoneElement3.bB(GetLevelZ());
+					roofWindZoneElement3.ComputeAreas(GetLevelZ());
 					roofWindZoneElement3.ConstructSolidGeometry();
 				}
 			}

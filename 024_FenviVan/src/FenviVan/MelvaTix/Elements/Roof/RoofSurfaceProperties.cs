@@ -14,6 +14,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public RoofSurfaceProperties(Type baseObjectType, int subType)
+			: base(baseObjectType, subType)
 		{
 		}
 

@@ -1,4 +1,5 @@
 using Brivelin.CyMath.Geo2D;
+using Brivelin.CyCore;
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +26,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public RoofWindZoneProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 
@@ -33,7 +35,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return default(double);
 		}
 
-		public virtual dynamic Materials { get; set; }
+		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();
 
 		public virtual void CreateDefaultMaterials()
 		{

@@ -19,6 +19,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)
 		{
+			base.RemoveChildElement(oldBoardAndAnglesChildren, boolean);
 		}
 
 		public virtual double GetLevelZ()

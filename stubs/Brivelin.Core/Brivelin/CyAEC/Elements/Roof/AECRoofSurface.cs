@@ -172,18 +172,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return null;
 		}
 
-		public virtual void Ax(Poly3List roofPolygons)
-		{
-		}
-
-		public virtual void Az(Poly3List roofPolygons)
-		{
-		}
-
-		public virtual void bB(object value)
-		{
-		}
-
 		public static Poly2 c6(BaseChimney baseChimney)
 		{
 			return default(Poly2);
