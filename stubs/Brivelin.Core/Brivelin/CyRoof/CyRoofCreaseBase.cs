@@ -2,9 +2,8 @@
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyMath.Geo2D;
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Brivelin.CyMath;
+using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
 {
@@ -35,30 +34,34 @@ namespace Brivelin.CyRoof
 
 		public virtual List<CyRoofSurface> Surfaces { get; set; }
 
-		/// <summary>Adds a surface to the crease; the surface refers to its crease.</summary>
+		/// <summary>Adds a surface to the crease; the surface then belongs to it.</summary>
 		public virtual void AddSurface(CyRoofSurface surface)
 		{
-			(Surfaces = Surfaces ?? new List<CyRoofSurface>()).Add(surface);
+			if (Surfaces == null)
+				Surfaces = new List<CyRoofSurface>();
+			Surfaces.Add(surface);
 			surface.Crease = this;
 		}
 
 		/// <summary>
-		/// The frame of the crease's roof plane: origin at the first point of its first surface, x axis along
-		/// that surface's first edge, z axis its normal turned upwards. Without a surface, the identity.
+		/// The crease's frame: origin at the first point of its first surface, z axis the surface's
+		/// upward normal, x axis level along the surface; the identity while it has no surface.
 		/// </summary>
 		public virtual Matrix34 ComputeMatrix()
 		{
-			CyRoofSurface surface = Surfaces == null ? null : Surfaces.FirstOrDefault(s => s.Points.Count >= 3);
-			Plane plane = surface == null ? null : surface.GetPolygonPlane();
+			Plane plane = Surfaces != null && Surfaces.Count > 0 ? Surfaces[0].GetPolygonPlane() : null;
 			if (plane == null)
-			{
 				return new Matrix34();
-			}
-			Vector3 origin = surface.Points[0];
-			Vector3 zAxis = plane.Normal.z < 0.0 ? plane.Normal * -1.0 : plane.Normal;
-			Vector3 xAxis = (surface.Points[1] - origin).Normalize();
-			Vector3 yAxis = Vector3.CrossProduct(zAxis, xAxis).Normalize();
-			return new Matrix34(xAxis.x, xAxis.y, xAxis.z, yAxis.x, yAxis.y, yAxis.z, zAxis.x, zAxis.y, zAxis.z, origin.x, origin.y, origin.z);
+			Vector3 z = new Vector3(plane.Normal);
+			if (z.z < 0)
+				z = z * -1.0;
+			Vector3 x = Vector3.CrossProduct(Vector3.unitZ, z);
+			if (x.Length < Util.Epsilon)
+				x = new Vector3(Vector3.unitX);
+			x.Normalize();
+			Vector3 y = Vector3.CrossProduct(z, x).Normalize();
+			Vector3 o = Surfaces[0].Points[0];
+			return new Matrix34(x.x, x.y, x.z, y.x, y.y, y.z, z.x, z.y, z.z, o.x, o.y, o.z);
 		}
 
 		public virtual void RemoveSurface(object value)

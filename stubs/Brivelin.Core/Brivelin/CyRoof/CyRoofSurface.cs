@@ -7,6 +7,8 @@ using Brivelin.CyNcStruct.Lib3D;
 using System.Collections.Generic;
 using System.Linq;
 
+using Brivelin.CyMath.Collections;
+
 namespace Brivelin.CyRoof
 {
 	public class CyRoofSurface : Poly3W
@@ -19,8 +21,12 @@ namespace Brivelin.CyRoof
 
 		public virtual dynamic Rungs { get; set; }
 
+		/// <summary>Adds an opening (a hole polygon) to the surface.</summary>
 		public virtual void AddHole(CyRoofSurface hdp)
 		{
+			if (Holes == null)
+				Holes = new Poly3List();
+			Holes.Add(hdp);
 		}
 
 		public virtual bool IsCurved { get; set; }

@@ -27,6 +27,18 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), data);
 		}
 
+		/// <summary>A copy of the crease element, with copies of its children, on the same crease data.</summary>
+		public BaseRoofCrease(BaseRoofCrease source)
+			: base(source)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), source.CreaseProperties.Data);
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofCrease(this);
+		}
+
 		public virtual dynamic CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
