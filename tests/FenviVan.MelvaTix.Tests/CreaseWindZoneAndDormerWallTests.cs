@@ -11,7 +11,6 @@ using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements.Roof;
-using FenviVan.MelvaTix.Elements.Common;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
