@@ -102,19 +102,25 @@ namespace Brivelin.CyNcStruct.Lib3D
 		}
 
 		/// <summary>
-		/// Whether <paramref name="ray"/> lies on the line of <paramref name="axis"/>: both its ends within
-		/// <paramref name="tolerance"/> of that line; <paramref name="distance"/> gets the larger of the two distances.
+		/// Whether <paramref name="ray"/> lies on the line of <paramref name="rayTraufe"/>: both its ends
+		/// within <paramref name="zuAchse"/> of that line; <paramref name="zuTiefe"/> gets the larger of the
+		/// two distances.
 		/// </summary>
-		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double tolerance, ref double distance)
+		public static bool LineAboutLine(RayXYZ rayTraufe, RayXYZ ray, double zuAchse, ref double zuTiefe)
 		{
-			double length = axis.dir.Length;
-			if (length < 1e-12)
-			{
+			double lengthSquared = rayTraufe.Dir.LengthSquared;
+			if (lengthSquared <= 0.0)
 				return false;
+			double distance = 0.0;
+			foreach (Vector3 p in new[] { ray.Org, ray.End })
+			{
+				Vector3 foot = rayTraufe.Org + rayTraufe.Dir * (Vector3.DotProduct(rayTraufe.Dir, p - rayTraufe.Org) / lengthSquared);
+				distance = Math.Max(distance, p.GetDistanceTo(foot));
 			}
-			Vector3 unit = axis.dir * (1.0 / length);
-			distance = Math.Max(((ray.org - axis.org) * unit).Length, ((ray.End - axis.org) * unit).Length);
-			return distance <= tolerance;
+			if (distance > zuAchse)
+				return false;
+			zuTiefe = distance;
+			return true;
 		}
 
 		public static RayXYZ TransCoordinates(RayXYZ ray3D, Matrix34 entInvTrans)

@@ -54,19 +54,18 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void RemoveChildElement(BeamTrimmerJoint joint, bool boolean)
-		{
-		}
-
 		public virtual List<Poly3> axisSurfaceRays { get; set; }
 
 		public virtual Matrix34 SpaceMatrix { get; set; }
 
 		public virtual Matrix34 InverseSpaceMatrix { get; set; }
 
+		/// <summary>The crease frame in the model (yy, made by bv where it is missing).</summary>
 		public virtual Matrix34 GetGlobalMatrix()
 		{
-			return default(Matrix34);
+			if (yy == null)
+				bv();
+			return yy;
 		}
 
 		public virtual dynamic claddingSurfaces { get; set; }
@@ -84,11 +83,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }
 
-		/// <summary>The bottom cladding's surfaces of this crease.</summary>
-		public virtual dynamic yw { get; set; } = new Poly3List();
+		public virtual Poly3List yw { get; set; } = new Poly3List();
 
-		/// <summary>The top cladding's surfaces of this crease.</summary>
-		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
+		public virtual Poly3List TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
 
 		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
 		{
@@ -109,13 +106,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic yy { get; set; }
 
+		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
 		public virtual void bv()
 		{
+			yy = CreaseBaseMatrix ?? new Matrix34();
 		}
 
+		/// <summary>A rafter of this crease on the given axis frame and length.</summary>
 		public virtual BaseNcBeam bO(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
 		{
-			return default(BaseNcBeam);
+			return new BeamRafter(document, beamTrans, length, beamProp);
 		}
 
 		public virtual Poly3List roofSurfaces { get; set; }
