@@ -33,7 +33,7 @@ namespace FenviVan.MelvaTix.Tests
         {
             BaseRoofShapeEx roof = HipRoof(1, 7, 0);
 
-            roof.CreateWindZoneElements();
+            roof.ConstructSolidGeometryEx(false, false, false);
 
             BaseRoofCrease[] creases = Creases(roof);
             Assert.All(creases, c => Assert.Same(c.yw[0], Zones(c).Single().RoofSurface));
