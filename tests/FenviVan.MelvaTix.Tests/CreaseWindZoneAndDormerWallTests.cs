@@ -178,7 +178,7 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
-        public void DormerWallLayoutsComeOnlyFromWallsWhoseFaceLiesOnASection()
+        public void DormerWallLayoutsComeFromWallsWhoseFaceLiesOnASectionOrThatASectionNames()
         {
             BaseDormerShape dormer = InsertedDormer();
             BaseLayoutProperties stored = new BaseLayoutProperties(typeof(BaseWall), 0);
@@ -191,6 +191,13 @@ namespace FenviVan.MelvaTix.Tests
 
             Assert.Same(stored, dormer.FrontWallLayoutProps);
             Assert.Null(dormer.LeftWallLayoutProps);
+
+            // Without a stored layout, the right side takes the layout of the dormer's wall that its section names.
+            BaseWall wall = Wall(4.9, 0, 4.9, 1, 2);
+            dormer.AddChildElement(wall, false);
+            dormer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Last().SectionProperties.Data.WallInfo.WallGuid = wall.ObjectGuid;
+            dormer.RoofsectionsSetParent();
+            Assert.Same(wall.LayoutProps, dormer.RightWallLayoutProps);
             Assert.Equal(frontWall, dormer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().First().SectionProperties.Data.WallInfo.WallGuid);
         }
 

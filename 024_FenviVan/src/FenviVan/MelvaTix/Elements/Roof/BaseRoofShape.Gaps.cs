@@ -97,8 +97,18 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return null;
 		}
 
+		/// <summary>Points the dormer's properties at its front, left and right sections (its sections in that order).</summary>
 		public static void SetRoofPropertyHandles(BaseDormerShape baseDormerShape)
 		{
+			DormerBaseProperties props = baseDormerShape.DormerProperties;
+			BaseObjectCollList sections = baseDormerShape.FindChildren(typeof(BaseRoofSection), false);
+			if (props == null || sections.Count < 3)
+			{
+				return;
+			}
+			props.SecFront = ((BaseRoofSection)sections[0]).SectionProperties.Data;
+			props.SecLeft = ((BaseRoofSection)sections[1]).SectionProperties.Data;
+			props.SecRight = ((BaseRoofSection)sections[2]).SectionProperties.Data;
 		}
 
 		public virtual Poly2List RoofList2DFromRoofSideFace { get; set; }
