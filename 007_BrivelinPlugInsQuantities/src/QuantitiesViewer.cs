@@ -121,7 +121,7 @@ namespace Brivelin.PlugIns.Quantities
                     StringBuilder sb = new StringBuilder();
                     // The view list is read once and then walked again for every visible quantity
                     // type, so each type becomes its own titled section.
-                    BaseObjectCollList baseObjectList = props.GetViewList();
+                    BaseObjectCollList baseObjectList = props.GetCheckedStoryObjects();
 
                     foreach (QuantitiesVisibility visibility in props.Visibilities)
                     {
@@ -441,12 +441,12 @@ namespace Brivelin.PlugIns.Quantities
 
         private void AdjustElements(QuantitiesVisualizerProperties props, bool remove = false)
         {
-            BaseObjectCollList baseObjectList = props.GetViewList();
+            BaseObjectCollList baseObjectList = props.GetCheckedStoryObjects();
 
             // With remove set, both type lists are empty, so no element is hidden and every
             // construction element loses its transparency.
-            TypeList applyTypeList = remove ? new TypeList() : props.GetApplyTypeList();
-            TypeList ignoreTypeList = remove ? new TypeList() : props.GetIgnoreTypeList();
+            TypeList applyTypeList = remove ? new TypeList() : props.GetTransparentObjectTypes();
+            TypeList ignoreTypeList = remove ? new TypeList() : props.GetInvisibleObjectTypes();
 
             foreach (IBaseObject baseObj in baseObjectList)
             {
@@ -506,7 +506,7 @@ namespace Brivelin.PlugIns.Quantities
         {
             // The unit settings are indexed by the enum's integer value, so the order of UnitType
             // has to match the order of the Units list.
-            Brivelin.CyUtil.Unit unit = Application.Settings.Unit.Units[(int)unitType];
+            Unit unit = Application.Settings.Unit.Units[(int)unitType];
             if (unit != null)
             {
                 return unit.FormatValue(val, true);

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 
@@ -8,6 +9,25 @@ namespace Brivelin.CyAEC
     /// <summary>Access to the buildings of a document.</summary>
     public static class AECManager
     {
+        /// <summary>The room type that new rooms get.</summary>
+        public const string DefaultRoomType = "Room";
+
+        private static CyUtil.Configuration.CyConfigCategory aecTables;
+
+        /// <summary>The tables of the building model: a category per room type, with its localized name.</summary>
+        public static CyUtil.Configuration.CyConfigCategory AecTables
+        {
+            get
+            {
+                if (aecTables == null)
+                {
+                    aecTables = new CyUtil.Configuration.CyConfigCategory("AecTables");
+                    aecTables.Categories[DefaultRoomType, true].SetValue("LocalizedName", DefaultRoomType);
+                }
+                return aecTables;
+            }
+        }
+
         public static bool IsInitialized { get; private set; }
 
         private static readonly BaseObjectCategoryList subtractionElements = new BaseObjectCategoryList();
@@ -91,6 +111,14 @@ namespace Brivelin.CyAEC
 		public static void EnableClipping()
 		{
 		}
+
+		/// <summary>Updates the document's clipped representations: the CAD engine's work.</summary>
+		public static void UpdateClipping(Document document)
+		{
+		}
+
+		/// <summary>The materials of the AEC elements.</summary>
+		public static AECMaterialDatabase MaterialDatabase { get; } = new AECMaterialDatabase();
 
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
 		{

@@ -65,7 +65,14 @@ namespace Brivelin.CyCore
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
             DocUndoManager = new UndoManager(this);
+            DataObjects = new Collections.BasePropertiesCollList(this, 3);
+            DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectSiteAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectPlannerAdressData());
         }
+
+        /// <summary>The project's data that belongs to no model object (its addresses ...).</summary>
+        public Collections.BasePropertiesCollList DataObjects { get; private set; }
 
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
@@ -192,6 +199,23 @@ namespace Brivelin.CyCore
         }
 
         #region Inserting and removing
+
+        [NonSerialized] private BFoilInternal m_foilInternal;
+
+        /// <summary>The foil of the document's helper objects, which no tree or list shows.</summary>
+        public BFoil FoilInternal
+        {
+            get { return m_foilInternal ?? (m_foilInternal = new BFoilInternal(this, "Internal")); }
+        }
+
+        /// <summary>Whether the document is embedded in another (then it keeps no helper objects).</summary>
+        public bool IsEmbedded { get; set; }
+
+        /// <summary>Inserts a helper object into the internal foil, as an undo entry of that text.</summary>
+        public void InsertInternally(IBaseObject baseObject, string undoText)
+        {
+            Insert(baseObject, FoilInternal, undoText);
+        }
 
         public void Insert(IBaseObject baseObject, IBaseObject foil)
         {

@@ -8,11 +8,13 @@ namespace Brivelin.CyCore
     public enum ViewManEnableToggleFlags
     {
         All = 0,
+        ALL = All,
         ConstructibleOnly = 1,
         DisableViewManNotes = 2,
         DisableViewManCaptions = 4,
         UpdateViews = 8,
         SelectionMans = 16,
+        Pick = 1048576,
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace FenviVan.MelvaTix.Elements.Beams
+namespace FenviVan.MelvaTix.IxreTia
 {
 	public class HallPurlins
 	{
@@ -38,6 +38,18 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public virtual double CouplingOverlapping { get; set; }
+
+		public HallPurlins()
+		{
+		}
+
+		/// <summary>The hall purlins of the crease.</summary>
+		public HallPurlins(Crease crease)
+		{
+		}
+
+		/// <summary>The distance the purlins are spread at about, before it is fitted to the roof's length.</summary>
+		public virtual double CircaPurlinDistance { get; set; }
 
 		public enum TypVar
 		{
