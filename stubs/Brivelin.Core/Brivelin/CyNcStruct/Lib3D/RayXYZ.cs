@@ -128,7 +128,15 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(RayXYZ);
 		}
 
-		public RayXYZ(object centerLine, object value)
+		/// <summary>The ray through the ends of <paramref name="line"/>, carrying <paramref name="tag"/>.</summary>
+		public RayXYZ(Line3 line, object tag)
+			: this(true, line.p1, line.p2, tag)
+		{
+		}
+
+		/// <summary>The ray from <paramref name="org"/> to <paramref name="end"/>.</summary>
+		public RayXYZ(Vector3 org, Vector3 end)
+			: this(true, org, end)
 		{
 		}
 

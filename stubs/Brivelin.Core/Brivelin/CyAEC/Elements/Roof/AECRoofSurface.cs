@@ -190,18 +190,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return null;
 		}
 
-		public virtual void Ax(Poly3List roofPolygons)
-		{
-		}
-
-		public virtual void Az(Poly3List roofPolygons)
-		{
-		}
-
-		public virtual void bB(object value)
-		{
-		}
-
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual dynamic Tree { get; set; }

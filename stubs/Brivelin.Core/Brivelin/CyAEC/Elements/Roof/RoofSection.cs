@@ -31,7 +31,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual dynamic WallInfo { get; set; }
+		public virtual WallInfo WallInfo { get; set; } = new WallInfo();
 
 		/// <summary>The dialog page that shows the section.</summary>
 		public object DialogPage { get; set; }
