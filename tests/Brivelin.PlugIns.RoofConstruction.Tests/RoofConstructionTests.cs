@@ -254,12 +254,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             _document.Insert(beam, story.CurrentFoil);
         }
 
-        /// <summary>The story of the active view's foil; the roof library reads its batch foil (as 024's own tests set it).</summary>
+        /// <summary>The story of the active view's foil.</summary>
         private static BStory StoryOfActiveView()
         {
-            BStory story = Brivelin.CyAEC.AECManager.GetStoryFromFoil(Application.ActiveView.ActiveFoil);
-            story.Foil = story.CurrentFoil;
-            return story;
+            return Brivelin.CyAEC.AECManager.GetStoryFromFoil(Application.ActiveView.ActiveFoil);
         }
 
         private void StartHowTool(int tool, int subTool, int howTool)

@@ -19,7 +19,7 @@ namespace Brivelin.CyAEC.Model
         {
         }
 
-        /// <summary>A story at the given level; with createFoil it gets a first foil.</summary>
+        /// <summary>A story at the given level; with createFoil it gets a first foil, which it is batched into.</summary>
         public BStory(Document document, BBuilding building, StoryProperties props, double level, bool createFoil)
             : base(document)
         {
@@ -33,7 +33,8 @@ namespace Brivelin.CyAEC.Model
             BaseObjectList.Add(m_foils);
             if (createFoil)
             {
-                m_foils.BaseObjectList.Add(new BFoil(document, m_props.ObjectName));
+                m_batchFoil = new BFoil(document, m_props.ObjectName);
+                m_foils.BaseObjectList.Add(m_batchFoil);
             }
         }
 
