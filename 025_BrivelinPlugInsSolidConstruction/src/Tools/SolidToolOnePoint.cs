@@ -31,7 +31,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         /// <param name="foil">The foil.</param>
         /// <param name="primitiveType">Type of the primitive.</param>
         public SolidToolOnePoint(Document doc, BFoil foil, PrimitiveType primitiveType, bool createSubtraction)
-            : base(doc, foil, SolidConstruction.PrimitveTypeToGeo3Type(primitiveType))
+            : base(doc, foil, SolidConstruction.GetGeneralPrimitiveName(primitiveType))
         {
             this.RestrictToWorkingPlane = false;
             this.AdjustAtObjectFlags = SnapOnObjectFlags.BoundaryBoxPoint;

@@ -9,6 +9,7 @@ using Brivelin.CyMath.Geo3D;
 using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyAEC.Elements;
+using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.SolidConstruction.Tools
 {
@@ -45,7 +46,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         /// <param name="doc">The document the tool belongs to.</param>
         /// <param name="foil">The foil the tool belongs to.</param>
         public SolidToolPolygon(Document doc, BFoil foil)
-            : base(doc, foil, SolidConstruction.PrimitveTypeToGeo3Type(PrimitiveType.Extrusion), null, ExclusiveMode.NoExclusive, ToolPolygon.PolyType.Create2D)
+            : base(doc, foil, SolidConstruction.GetGeneralPrimitiveName(PrimitiveType.Extrusion), null, ExclusiveMode.NoExclusive, ToolPolygon.PolyType.Create2D)
         {
             this.RestrictToWorkingPlane = false;
             properties = Application.BaseProps.FindBasePropertiesList(typeof(BaseSolidConstruction), (int)PrimitiveType.Extrusion);

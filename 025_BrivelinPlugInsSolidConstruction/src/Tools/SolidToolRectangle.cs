@@ -41,7 +41,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
 		/// <param name="foil">The foil the tool belongs to.</param>
 		/// <param name="primitiveType">Type of the primitive.</param>
         public SolidToolRectangle(Document doc, BFoil foil, PrimitiveType primitiveType, bool createSubtraction)
-            : base(doc, foil, SolidConstruction.PrimitveTypeToGeo3Type(primitiveType))
+            : base(doc, foil, SolidConstruction.GetGeneralPrimitiveName(primitiveType))
         {
             this.RestrictToWorkingPlane = false;
             this.createSubtraction = createSubtraction;
@@ -117,8 +117,8 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
                 }
                 // Rotation about X and then about Z turns the local Z axis towards the plane
                 // normal; the translation is applied last so it is not rotated.
-                Matrix4 mat1 = Matrix4.RotationX(SolidConstruction.GetRotX(plane.Normal));
-                Matrix4 mat2 = Matrix4.RotationZ(SolidConstruction.GetRotZ(plane.Normal));
+                Matrix4 mat1 = Matrix4.RotationX(SolidConstruction.GetAngleBetweenVectorsAroundYAxis(plane.Normal));
+                Matrix4 mat2 = Matrix4.RotationZ(SolidConstruction.GetAngleBetweenVectorsAroundZAxis(plane.Normal));
                 mat1.PostConcat(mat2);
                 mat1.PostTranslate(pos);
 

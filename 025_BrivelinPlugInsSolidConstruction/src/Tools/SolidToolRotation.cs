@@ -39,7 +39,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
       : base(
         doc,
         foil,
-        SolidConstruction.GetPrimitiveName(PrimitiveType.Rotation),
+        SolidConstruction.GetGeneralPrimitiveName(PrimitiveType.Rotation),
         null,
         ExclusiveMode.None)
     {

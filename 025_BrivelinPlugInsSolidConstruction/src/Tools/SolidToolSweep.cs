@@ -41,7 +41,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
       : base(
         doc,
         foil,
-        SolidConstruction.GetPrimitiveName(PrimitiveType.Sweep),
+        SolidConstruction.GetGeneralPrimitiveName(PrimitiveType.Sweep),
         null,
         ExclusiveMode.None,
         closedPoly ? PolyType.PolygonOpen : PolyType.Line)

@@ -10,5 +10,7 @@ namespace Brivelin.CyAEC
         AEC_DYNAWIND,
         RoofWindow,
         RoofPanel,
+        /// <summary>Solids placed from files.</summary>
+        Solids,
     }
 }

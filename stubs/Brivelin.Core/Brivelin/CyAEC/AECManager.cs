@@ -12,6 +12,9 @@ namespace Brivelin.CyAEC
         /// <summary>The room type that new rooms get.</summary>
         public const string DefaultRoomType = "Room";
 
+        /// <summary>The file type of solids saved by the solid construction.</summary>
+        public const CyUtil.IO.CyFileType CustomSolidConstructionFileTypeID = CyUtil.IO.CyFileType.CustomSolidConstruction;
+
         private static CyUtil.Configuration.CyConfigCategory aecTables;
 
         /// <summary>The tables of the building model: a category per room type, with its localized name.</summary>

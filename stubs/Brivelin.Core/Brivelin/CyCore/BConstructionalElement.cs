@@ -5,8 +5,51 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyCore
 {
+	[Serializable]
 	public class BConstructionalElement : AECElement
 	{
+		public BConstructionalElement()
+		{
+		}
+
+		public BConstructionalElement(Document doc)
+			: base(doc)
+		{
+		}
+
+		protected BConstructionalElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
+		/// <summary>The element's outline in the plan of the view; the stand-in draws no plans, so none.</summary>
+		public virtual Brivelin.CyMath.Collections.Poly2List GetPoly2D(ViewMan2D viewMan)
+		{
+			return new Brivelin.CyMath.Collections.Poly2List();
+		}
+
+		/// <summary>
+		/// Adds the points a placing tool may hold the element at, relative to its origin: the corners of
+		/// its solids' bounds.
+		/// </summary>
+		public virtual void AddToggleOffsets(List<Brivelin.CyMath.Vector3> offsets, Modifications modifications)
+		{
+			Brivelin.CySolid.Collections.SolidCollList solids = Solids as Brivelin.CySolid.Collections.SolidCollList;
+			if (solids == null || solids.Count == 0)
+				return;
+			Brivelin.CyMath.IBounds bounds = solids.GetBounds();
+			for (int i = 0; i < 8; i++)
+			{
+				offsets.Add(new Brivelin.CyMath.Vector3((i & 1) == 0 ? bounds.BoxMin.x : bounds.BoxMax.x, (i & 2) == 0 ? bounds.BoxMin.y : bounds.BoxMax.y, (i & 4) == 0 ? bounds.BoxMin.z : bounds.BoxMax.z));
+			}
+		}
+
+		/// <summary>Transforms the element without an undo entry.</summary>
+		public void Transform(Brivelin.CyMath.Matrix4 matrix)
+		{
+			Transform(matrix, false);
+		}
+
 		public virtual void ConstructSolidGeometry()
 		{
 		}

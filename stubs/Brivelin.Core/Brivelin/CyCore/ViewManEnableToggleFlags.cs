@@ -27,5 +27,7 @@ namespace Brivelin.CyCore
         eExcludeView3D = 4096,
         Redraw = 8192,
         TOOL_EXECUTION_ACTIVE = 16384,
+        /// <summary>Only the dispatching of changes to the views is switched off.</summary>
+        PureDispatcherDisable = 32768,
     }
 }

@@ -30,5 +30,6 @@ namespace Brivelin.CyCore
         Erase,
         Repaint,
         RePaint = Repaint,
+        UpdateCursors,
     }
 }

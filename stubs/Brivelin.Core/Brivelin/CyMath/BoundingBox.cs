@@ -14,6 +14,14 @@ namespace Brivelin.CyMath
 
 		public BoundingBox(Vector3 min, Vector3 max) : base(min, max) { }
 
+		/// <summary>The extents along x, y and z.</summary>
+		public double BoxWidth { get { return IsEmpty ? 0.0 : max.x - min.x; } }
+		public double BoxDepth { get { return IsEmpty ? 0.0 : max.y - min.y; } }
+		public double BoxHeight { get { return IsEmpty ? 0.0 : max.z - min.z; } }
+
+		/// <summary>The centre of the box (of its enclosing sphere).</summary>
+		public Vector3 SphereCenter { get { return min.MidPoint(max); } }
+
 		/// <summary>Empties the box.</summary>
 		public void Reset()
 		{

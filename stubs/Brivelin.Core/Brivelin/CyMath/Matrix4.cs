@@ -190,6 +190,36 @@ namespace Brivelin.CyMath
 			return new Matrix4(p);
 		}
 
+		/// <summary>Applies <paramref name="matrix"/> after this transformation.</summary>
+		public void PostConcat(Matrix4 matrix)
+		{
+			CopyValuesFrom(this * matrix);
+		}
+
+		public void CopyValuesFrom(Matrix4 source)
+		{
+			m = new Matrix34(source.m);
+			m14 = source.m14; m24 = source.m24; m34 = source.m34; m44 = source.m44;
+		}
+
+		/// <summary>
+		/// Splits an affine matrix into scale, translation and rotation angles about x, y, z (applied in that order);
+		/// <paramref name="fullRotation"/> gets the same angles.
+		/// </summary>
+		public static void Decompose(Matrix4 matrix, Vector3 scale, Vector3 translation, Vector3 rotation, Vector3 fullRotation)
+		{
+			Matrix34 a = matrix.m;
+			scale.x = Math.Sqrt(a.m11 * a.m11 + a.m12 * a.m12 + a.m13 * a.m13);
+			scale.y = Math.Sqrt(a.m21 * a.m21 + a.m22 * a.m22 + a.m23 * a.m23);
+			scale.z = Math.Sqrt(a.m31 * a.m31 + a.m32 * a.m32 + a.m33 * a.m33);
+			translation.x = a.m41; translation.y = a.m42; translation.z = a.m43;
+			double r13 = scale.x == 0.0 ? 0.0 : a.m13 / scale.x;
+			rotation.y = Math.Asin(Math.Max(-1.0, Math.Min(1.0, -r13)));
+			rotation.x = Math.Atan2(scale.y == 0.0 ? 0.0 : a.m23 / scale.y, scale.z == 0.0 ? 1.0 : a.m33 / scale.z);
+			rotation.z = Math.Atan2(scale.x == 0.0 ? 0.0 : a.m12 / scale.x, scale.x == 0.0 ? 1.0 : a.m11 / scale.x);
+			fullRotation.x = rotation.x; fullRotation.y = rotation.y; fullRotation.z = rotation.z;
+		}
+
 		public static explicit operator Matrix34(Matrix4 matrix) { return new Matrix34(matrix.m); }
 
 		/// <summary>Sets this matrix to the mirror at the vertical plane through <paramref name="center"/> that contains <paramref name="axis"/> (the mirror line in plan).</summary>

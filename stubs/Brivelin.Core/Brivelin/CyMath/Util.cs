@@ -51,6 +51,18 @@ namespace Brivelin.CyMath
 		/// <summary>
 		/// Brings an angle into [0, 2 PI).
 		/// </summary>
+		/// <summary>Brings an angle into [min, max) (a range one turn wide).</summary>
+		public static double NormalizeAngle(double angle, double min, double max)
+		{
+			double range = max - min;
+			angle = (angle - min) % range;
+			if (angle < 0.0)
+			{
+				angle += range;
+			}
+			return angle + min;
+		}
+
 		public static double NormalizeAngle(double angle)
 		{
 			angle %= TwoPI;

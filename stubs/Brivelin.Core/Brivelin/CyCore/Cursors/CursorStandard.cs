@@ -15,14 +15,18 @@ namespace Brivelin.CyCore.Cursors
             LINES,
             /// <summary>The edges of the object the cursor carries.</summary>
             EDGES,
+            Line = LINES,
+            Object = EDGES,
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)
         {
-            Type = type;
+            TypeOfCursor = type;
         }
 
-        public CursorType Type { get; }
+        public CursorType Type { get { return TypeOfCursor; } }
+
+        public CursorType TypeOfCursor { get; set; }
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;

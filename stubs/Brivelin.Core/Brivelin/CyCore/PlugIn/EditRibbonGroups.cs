@@ -5,5 +5,6 @@ namespace Brivelin.CyCore.PlugIn
     public enum EditRibbonGroups
     {
         Arrange,
+        Segments,
     }
 }

@@ -14,5 +14,9 @@ namespace Brivelin.CyCore.Tools
         SearchCyclesAlways = 8,
         /// <summary>Snaps on roof coverings (roof windows, panels).</summary>
         ROOF_COVERING = 16,
+        /// <summary>Snaps on the corners of an object's bounding box.</summary>
+        BoundaryBoxPoint = 32,
+        /// <summary>Snaps on points of two objects (their intersection).</summary>
+        SnapOn2Obj = 64,
     }
 }

@@ -122,7 +122,7 @@ namespace Brivelin.CyCore.Tools
             this.foil = foil;
             this.undoText = undoText;
             this.cursor = cursor;
-            Exclusive = exclusiveMode;
+            exclusivityMode = exclusiveMode;
             // A tool starts in the active view, as the view that started it.
             startViewMap = Application.ActiveViewMap;
             currentViewMap = startViewMap;
@@ -140,6 +140,8 @@ namespace Brivelin.CyCore.Tools
         protected bool restrictToWorkingPlane = true;
         protected bool restrictToStartViewMap;
         protected SnapOnObjectFlags adjustAtObjectFlags;
+        protected ExclusiveMode exclusivityMode;
+        private readonly ToolConstraintStack toolConstraintStack = new ToolConstraintStack();
         protected SnapInfo snapInfo = new SnapInfo();
         /// <summary>The object a tool stacked above this one handed down (see OnDataReceived).</summary>
         protected object resultingObject;
@@ -155,10 +157,10 @@ namespace Brivelin.CyCore.Tools
             ContinousUsage = 2,
         }
 
-        /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
+        /// <summary>The constraints that move the tool's points.</summary>
         public ToolConstraintStack ToolConstraintStack
         {
-            get { return null; }
+            get { return toolConstraintStack; }
         }
 
         /// <summary>Takes the current point from a position of a view.</summary>
@@ -179,7 +181,41 @@ namespace Brivelin.CyCore.Tools
         public BFoil Foil { get { return foil; } set { foil = value; } }
         public string UndoText { get { return undoText; } set { undoText = value; } }
         public Cursor Cursor { get { return cursor; } set { cursor = value; } }
-        public ExclusiveMode Exclusive { get; }
+        public ExclusiveMode Exclusive { get { return exclusivityMode; } }
+
+        private readonly List<Vector3> m_toggleOffsets = new List<Vector3>();
+        private int m_toggleIndex = -1;
+
+        public List<Vector3> ToggleOffsets
+        {
+            get { return m_toggleOffsets; }
+        }
+
+        /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>
+        public Vector3 ToggleOffset
+        {
+            get { return m_toggleIndex >= 0 && m_toggleIndex < m_toggleOffsets.Count ? m_toggleOffsets[m_toggleIndex] : new Vector3(); }
+        }
+
+        /// <summary>Switches to the next offset (after the last one, back to none).</summary>
+        public void NextToggleOffset()
+        {
+            m_toggleIndex = m_toggleIndex + 1 < m_toggleOffsets.Count ? m_toggleIndex + 1 : -1;
+        }
+
+        /// <summary>Whether the tool's points are held in the working plane.</summary>
+        public bool RestrictToWorkingPlane
+        {
+            get { return restrictToWorkingPlane; }
+            set { restrictToWorkingPlane = value; }
+        }
+
+        /// <summary>What of objects the tool's cursor snaps to.</summary>
+        public SnapOnObjectFlags AdjustAtObjectFlags
+        {
+            get { return adjustAtObjectFlags; }
+            set { adjustAtObjectFlags = value; }
+        }
 
         /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
         public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
@@ -189,6 +225,11 @@ namespace Brivelin.CyCore.Tools
 
         /// <summary>Called when the tool's properties dialog was closed.</summary>
         public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>Called when the tool's properties dialog, started from its menu, was closed.</summary>
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
         {
         }
 
@@ -252,13 +293,14 @@ namespace Brivelin.CyCore.Tools
             }
             currentViewMap = viewMap;
             lastCurrentPoint = currentPoint;
+            toolConstraintStack.ConstrainPoint(this, ref point);
             currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);
         }
 
         /// <summary>Redraws the views of the tool's document.</summary>
-        protected void UpdateAllViews(ViewUpdateReason reason)
+        public virtual void UpdateAllViews(ViewUpdateReason reason)
         {
             if (document != null)
             {
@@ -302,6 +344,7 @@ namespace Brivelin.CyCore.Tools
         {
             foreach (BaseProperties properties in Properties)
                 e.Result = PropertiesDialog.Show(properties, undoText);
+            OnPropertiesChanged(0, e);
         }
 
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)

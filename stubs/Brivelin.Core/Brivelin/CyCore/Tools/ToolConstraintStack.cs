@@ -1,14 +1,30 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools
 {
-    /// <summary>Constraints (guides, angles) that move a tool's point.</summary>
+    /// <summary>The constraints that move a tool's points, applied bottom to top.</summary>
     public class ToolConstraintStack
     {
-        /// <summary>Moves the point onto the constraints; constraints need the drawing aids of the views, so the point stays.</summary>
+        private readonly List<ToolConstraint> constraints = new List<ToolConstraint>();
+
+        public void Push(ToolConstraint constraint)
+        {
+            constraints.Add(constraint);
+        }
+
+        public void Clear()
+        {
+            constraints.Clear();
+        }
+
         public void ConstrainPoint(Tool tool, ref Vector3 point)
         {
+            foreach (ToolConstraint constraint in constraints)
+            {
+                point = constraint.Constrain(point);
+            }
         }
     }
 }

@@ -7,33 +7,23 @@ namespace Brivelin.CyCore.Tools
 {
     /// <summary>
     /// A tool that needs one point. The user may switch the point the cursor is held at between
-    /// the tool's offsets (ToggleOffsets); the current one is added to the point taken.
+    /// the tool's offsets (Tool.ToggleOffsets); the current one is added to the point taken.
     /// </summary>
     public abstract class ToolOnePoint : Tool
     {
-        private readonly List<Vector3> m_toggleOffsets = new List<Vector3>();
-        private int m_toggleIndex = -1;
-
         protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor)
             : base(doc, foil, undoText, cursor)
         {
         }
 
-        public List<Vector3> ToggleOffsets
+        protected ToolOnePoint(Document doc, BFoil foil, string undoText)
+            : base(doc, foil, undoText)
         {
-            get { return m_toggleOffsets; }
         }
 
-        /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>
-        public Vector3 ToggleOffset
+        protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
+            : base(doc, foil, undoText, cursor, exclusiveMode)
         {
-            get { return m_toggleIndex >= 0 && m_toggleIndex < m_toggleOffsets.Count ? m_toggleOffsets[m_toggleIndex] : new Vector3(); }
-        }
-
-        /// <summary>Switches to the next offset (after the last one, back to none).</summary>
-        public void NextToggleOffset()
-        {
-            m_toggleIndex = m_toggleIndex + 1 < m_toggleOffsets.Count ? m_toggleIndex + 1 : -1;
         }
 
         protected override Result TransferPoint(Vector3 point)

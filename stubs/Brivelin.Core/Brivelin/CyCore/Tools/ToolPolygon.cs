@@ -18,6 +18,12 @@ namespace Brivelin.CyCore.Tools
             Open,
             Closed,
             Polygon = Closed,
+            /// <summary>A polygon drawn point by point.</summary>
+            PolygonOpen = Closed,
+            /// <summary>An open line drawn point by point.</summary>
+            Line = Open,
+            /// <summary>A polygon drawn in its plane.</summary>
+            Create2D = Closed,
         }
 
         protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)

@@ -23,6 +23,12 @@ namespace Brivelin.CyCore.Tools
             Type = rectType;
         }
 
+        /// <summary>A rectangle by two opposite corners.</summary>
+        protected ToolRectangle(Document doc, BFoil foil, string undoText)
+            : this(doc, foil, undoText, null, ExclusiveMode.None, 2, RectType.Standard)
+        {
+        }
+
         public RectType Type { get; }
     }
 }

@@ -14,6 +14,9 @@ namespace Brivelin.CyGUI.Base
         }
 
         public DialogChangeReason Reason { get; }
+
+        /// <summary>What changed (for a tree of pages, the node chosen).</summary>
+        public object Data { get; set; }
         public EventArgs OriginalArgs { get; }
     }
 }

@@ -43,6 +43,8 @@ namespace Brivelin.CyGUI.Base
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
         public void InitDialogPage()
         {
+            if (preInitialized)
+                PostInitialize();
             OnInitDialogPage(this, new CyInitDialogEventArgs());
         }
 
@@ -69,9 +71,32 @@ namespace Brivelin.CyGUI.Base
         }
 
         /// <summary>A control of the page changed the data.</summary>
-        protected void OnDialogPageChanged(object sender, EventArgs e)
+        protected virtual void OnDialogPageChanged(object sender, EventArgs e)
         {
             OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
+        }
+
+        /// <summary>The page as a node of its dialog's tree (its caption is the node's text).</summary>
+        public CyPageNode PageNode
+        {
+            get { return this; }
+        }
+
+        /// <summary>A material of the data changed.</summary>
+        protected virtual void OnMaterialChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, e);
+        }
+
+        /// <summary>A value changed that the preview shows.</summary>
+        protected virtual void OnVisualParamChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, e);
+        }
+
+        /// <summary>Called when the page is shown in its container.</summary>
+        public virtual void OnPageActivated(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
+        {
         }
 
         protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)

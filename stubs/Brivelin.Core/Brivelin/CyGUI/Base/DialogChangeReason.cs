@@ -5,5 +5,7 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        /// <summary>Another node of a tree of pages was chosen.</summary>
+        TreeStructure,
     }
 }

@@ -49,6 +49,7 @@ namespace Brivelin.CyGUI.Base
 		UPDATED = DialogToData,
 		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
 		AllowNext = 1024,
-		AllowBack = 2048
+		AllowBack = 2048,
+		DataGiven = DataToDialog,
 	}
 }

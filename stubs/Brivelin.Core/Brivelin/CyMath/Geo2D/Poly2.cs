@@ -255,6 +255,26 @@ namespace Brivelin.CyMath.Geo2D
 
 		public Line2 GetEdge(int index) { return new Line2(points[index], points[(index + 1) % points.Count]); }
 
+		public void Translate(Vector2 delta)
+		{
+			Translate(delta.x, delta.y);
+		}
+
+		/// <summary>The mean of the points.</summary>
+		public Vector2 GetCenter()
+		{
+			Vector2 c = new Vector2();
+			if (points.Count == 0)
+			{
+				return c;
+			}
+			foreach (Vector2 p in points)
+			{
+				c = new Vector2(c.x + p.x, c.y + p.y);
+			}
+			return new Vector2(c.x / points.Count, c.y / points.Count);
+		}
+
 		public void Translate(double dx, double dy)
 		{
 			foreach (Vector2 p in points)

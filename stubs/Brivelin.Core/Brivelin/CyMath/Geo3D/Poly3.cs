@@ -359,6 +359,29 @@ namespace Brivelin.CyMath.Geo3D
 			return poly;
 		}
 
+		/// <summary>
+		/// The rectangle spanned by two corners in the plane through the first corner with the given normal;
+		/// its Tag is the rectangle's box in the plane's own coordinates (width along its x, depth along its y).
+		/// </summary>
+		public static Poly3 CreateShapeRectangular(Vector3 corner1, Vector3 corner2, Vector3 normal)
+		{
+			Plane plane = new Plane(normal, corner1);
+			Matrix4 toPlane = plane.CreateInverseMatrix();
+			Vector3 a = toPlane.MultPoint(corner1);
+			Vector3 b = toPlane.MultPoint(corner2);
+			BBox3 box = new BBox3(new Vector3(System.Math.Min(a.x, b.x), System.Math.Min(a.y, b.y), 0), new Vector3(System.Math.Max(a.x, b.x), System.Math.Max(a.y, b.y), 0));
+			Poly3 poly = CreateShapeRectangular(box.min, box.max);
+			poly.Transform((Matrix34)toPlane.Inverse());
+			poly.Tag = box;
+			return poly;
+		}
+
+		/// <summary>Turns the polygon by the angle about the axis through the centre.</summary>
+		public void Rotate(Vector3 center, Vector3 axis, double angle)
+		{
+			Transform((Matrix34)Matrix4.Rotation(center, axis, angle));
+		}
+
 		public static Poly3 CreateShapeRectangular(double width, double height)
 		{
 			Poly3 poly = new Poly3();

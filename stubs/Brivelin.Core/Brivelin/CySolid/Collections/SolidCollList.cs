@@ -25,6 +25,14 @@ namespace Brivelin.CySolid.Collections
 			Clear();
 		}
 
+		/// <summary>The bounds of all solids of the list.</summary>
+		public IBounds GetBounds()
+		{
+			BoundingBox bounds = new BoundingBox();
+			ForEach(s => bounds.AddBounds(s.GetBounds()));
+			return bounds;
+		}
+
 		public void Translate(Vector3 v)
 		{
 			ForEach(s => s.Translate(v.x, v.y, v.z));

@@ -22,5 +22,7 @@ namespace Brivelin.CyUtil.IO
         Graphics2D,
         Format2D,
         Image,
+        /// <summary>Solids built by the solid construction, saved to a file.</summary>
+        CustomSolidConstruction,
     }
 }

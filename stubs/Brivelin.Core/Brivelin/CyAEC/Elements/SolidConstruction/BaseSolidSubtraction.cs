@@ -1,0 +1,83 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Collections;
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CySolid;
+using Brivelin.CySolid.Collections;
+using Brivelin.CySolid.Csg;
+
+namespace Brivelin.CyAEC.Elements.SolidConstruction
+{
+	/// <summary>A solid element built from the construction tree of its properties under its transformation.</summary>
+	[Serializable]
+	public class BaseSolidSubtraction : BConstructionalElement
+	{
+		public BaseSolidSubtraction()
+		{
+			Solids = new SolidCollList();
+		}
+
+		protected BaseSolidSubtraction(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+			Solids = new SolidCollList();
+		}
+
+		/// <summary>An element with copies of the properties of the list.</summary>
+		public BaseSolidSubtraction(Document doc, IList props)
+			: this(doc, props, false)
+		{
+		}
+
+		/// <summary>An element with copies of the properties of the list (<paramref name="preview"/> for a tool's cursor).</summary>
+		public BaseSolidSubtraction(Document doc, IList props, bool preview)
+			: base(doc)
+		{
+			Solids = new SolidCollList();
+			foreach (BaseProperties properties in props)
+			{
+				objectProps.Add((BaseProperties)properties.Clone());
+			}
+		}
+
+		public SolidSubtractionProperties SolidProps
+		{
+			get { return Properties.GetTypedObject(typeof(SolidSubtractionProperties)) as SolidSubtractionProperties; }
+		}
+
+		/// <summary>Builds the element's solid from its tree under its transformation.</summary>
+		public override void ConstructSolidGeometry()
+		{
+			SolidCollList solids = new SolidCollList();
+			SolidProperties props = SolidProps;
+			if (props != null)
+			{
+				Solid solid = props.SolidTree.CreateSolid(Transformation.Matrix);
+				if (solid != null)
+				{
+					solids.Add(solid);
+				}
+			}
+			Solids = solids;
+		}
+
+		public override void Transform(Matrix4 matrix, bool createUndoEntry)
+		{
+			base.Transform(matrix, createUndoEntry);
+			Matrix4 result = Transformation.Matrix * matrix;
+			Transformation.Matrix.CopyValuesFrom(result);
+		}
+
+		public override void Move(Vector3 translation, bool createUndoEntry)
+		{
+			Transform(Matrix4.Translation(translation), createUndoEntry);
+		}
+
+		/// <summary>The materials of the views; the stand-in has no views to draw in.</summary>
+		public void CreateVisuMaterials()
+		{
+		}
+	}
+}
