@@ -230,14 +230,16 @@ namespace Brivelin.CyMath
 				&& Util.NearEqual(m41, m.m41) && Util.NearEqual(m42, m.m42) && Util.NearEqual(m43, m.m43);
 		}
 
+		/// <summary>The point <paramref name="int32"/> along the local x axis, in the outer frame.</summary>
 		public virtual Vector3 MultPointX(int int32)
 		{
-			return default(Vector3);
+			return MultPointX((double)int32);
 		}
 
+		/// <summary>The point <paramref name="axisLen"/> along the local x axis, in the outer frame.</summary>
 		public virtual Vector3 MultPointX(double axisLen)
 		{
-			return default(Vector3);
+			return MultPoint(new Vector3(axisLen, 0, 0));
 		}
 	}
 }

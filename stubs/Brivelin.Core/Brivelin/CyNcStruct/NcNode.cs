@@ -25,6 +25,14 @@ namespace Brivelin.CyNcStruct
 
 		public virtual dynamic Matrix { get; set; }
 
+		/// <summary>The node's frame in the model: its own matrix placed by its parents' (none is the identity).</summary>
+		public virtual Matrix34 ComputeGlobalMatrix()
+		{
+			Matrix34 local = Matrix as Matrix34 ?? new Matrix34();
+			NcNode parent = Parent as NcNode;
+			return parent == null ? local : local * parent.ComputeGlobalMatrix();
+		}
+
 		public virtual void TransformCoordinates(bool boolean, object value)
 		{
 		}

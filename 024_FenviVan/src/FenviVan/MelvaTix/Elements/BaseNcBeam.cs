@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
 using Brivelin.CyCore;
+using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyGUI.Base;
 using FenviVan.MelvaTix.Elements.Beams;
@@ -50,10 +51,16 @@ namespace FenviVan.MelvaTix.Elements
 		{
 		}
 
+		/// <summary>A beam on the node its properties carry: the node's frame places it.</summary>
 		public BaseNcBeam(Document doc, BaseNcBeamProperties properties)
 			: base(doc)
 		{
 			objectProps.Add(properties);
+			BeamProperties = properties;
+			NcNode node = properties.Bough as NcNode;
+			Bough = node;
+			if (node != null && node.Matrix != null)
+				Transformation.Matrix = new Matrix4(node.ComputeGlobalMatrix());
 		}
 
 		public BaseNcBeam(BeamTrimmerJoint src)
@@ -67,8 +74,6 @@ namespace FenviVan.MelvaTix.Elements
 		{
 			return default(bool);
 		}
-
-		public virtual dynamic Bough { get; set; }
 
 		public virtual BaseNcBeamProperties BeamProperties { get; set; }
 
@@ -97,6 +102,11 @@ namespace FenviVan.MelvaTix.Elements
 		{
 			objectProps.Add(beamProp);
 			Transformation.Matrix = new Matrix4(beamTrans);
+			// The beam's node holds its axis frame, its properties the length along it.
+			BeamProperties = beamProp;
+			beamProp.Length = length;
+			Bough = new NcBough(null) { Matrix = beamTrans };
+			beamProp.Bough = Bough;
 		}
 
 		public virtual void SetReferenceToReplacement(object parentAECElement)

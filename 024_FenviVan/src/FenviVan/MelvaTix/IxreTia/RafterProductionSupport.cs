@@ -1,4 +1,5 @@
 using Brivelin.CyNcStruct;
+using FenviVan.MelvaTix.Elements;
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +7,7 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public class RafterProductionSupport
 	{
-		public virtual dynamic parentBeam { get; set; }
+		public virtual BaseNcBeam parentBeam { get; set; }
 
 		public virtual NcNode ncNode { get; set; }
 	}

@@ -4,6 +4,7 @@ using Brivelin.CyMath;
 using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Beams;
 using Brivelin.CyMath.Collections;
 using FenviVan.MelvaTix.Elements.Roof;
@@ -347,13 +348,88 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>
+		/// The production rays of the beams an area laid out: one ray along each beam's axis (its node's
+		/// frame, its length), tagged with the beam and its node; these become the area's rafters. A beam
+		/// whose axis already carries a rafter standing in the crease (one kept there, e.g. a manual
+		/// rafter) rests on that one as a double support: its ray goes to doubleSuppRays instead, for
+		/// InsertIntoRoof. Beams without a node or length give no ray.
+		/// </summary>
 		public virtual RayXYZArray SplitSuppRays(BaseRoofCrease roofCrease, BaseObjectCollList container, object value, object value2, RayXYZArray doubleSuppRays)
 		{
-			return new RayXYZArray();
+			RayXYZArray standing = new RayXYZArray();
+			foreach (BeamRafter rafter in roofCrease.FindChildren(typeof(BeamRafter), true))
+			{
+				RayXYZ axis = RafterAxis(rafter);
+				if (axis != null)
+					standing.Add(axis);
+			}
+
+			RayXYZArray rays = new RayXYZArray();
+			double lambda = 0.0;
+			foreach (BaseObject obj in container)
+			{
+				RayXYZ ray = RafterAxis(obj as BaseNcBeam);
+				if (ray == null)
+					continue;
+				bool doubleSupp = false;
+				foreach (RayXYZ s in standing.Rays)
+				{
+					if (RayXYZ.LineAboutLine(ray, s, 0.001, ref lambda))
+					{
+						doubleSupp = true;
+						break;
+					}
+				}
+				if (doubleSupp && doubleSuppRays != null)
+					doubleSuppRays.Add(ray);
+				else
+					rays.Add(ray);
+			}
+			return rays;
 		}
 
+		/// <summary>The axis of a beam from its node and length, tagged with its production support; null without them.</summary>
+		private static RayXYZ RafterAxis(BaseNcBeam beam)
+		{
+			NcNode node = beam == null ? null : beam.Bough as NcNode;
+			if (node == null || beam.BeamProperties == null || beam.BeamProperties.Length < 1e-6)
+				return null;
+			Matrix34 m = node.ComputeGlobalMatrix();
+			RafterProductionSupport support = new RafterProductionSupport { parentBeam = beam, ncNode = node };
+			return new RayXYZ(true, m.Origin, m.MultPointX(beam.BeamProperties.Length), support);
+		}
+
+		/// <summary>
+		/// Hangs the rafters of the double-supported rays into the roof: each ray's beam goes to the
+		/// area of the crease's surface that the standing rafter on its axis belongs to (the crease itself
+		/// where that rafter hangs there), on its own node; the new rafters are collected in
+		/// restAreaChildren and the rays keep pointing at them.
+		/// </summary>
 		public virtual void InsertIntoRoof(BaseRoofCrease roofCrease, RayXYZArray doubleSuppRays, BaseObjectCollList restAreaChildren)
 		{
+			double lambda = 0.0;
+			foreach (RayXYZ ray in doubleSuppRays.Rays)
+			{
+				RafterProductionSupport supp = ray.Tag as RafterProductionSupport;
+				if (supp == null)
+					continue;
+				AECElement parent = roofCrease;
+				foreach (BeamRafter rafter in roofCrease.FindChildren(typeof(BeamRafter), true))
+				{
+					RayXYZ axis = RafterAxis(rafter);
+					if (axis != null && RayXYZ.LineAboutLine(ray, axis, 0.001, ref lambda))
+					{
+						parent = rafter.Parent as AECElement ?? roofCrease;
+						break;
+					}
+				}
+				BeamRafter newBeam = roofCrease.CreateRafter(roof.Document, new BaseNcBeamProperties(supp.parentBeam.BeamProperties, supp.ncNode));
+				parent.AddChildElement(newBeam, false);
+				restAreaChildren.Add(newBeam);
+				supp.ncNode = newBeam.Bough;
+				supp.parentBeam = newBeam;
+			}
 		}
 
 		/// <summary>

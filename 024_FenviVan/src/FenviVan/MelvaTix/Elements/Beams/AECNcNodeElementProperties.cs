@@ -31,12 +31,22 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
+		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on its node.</summary>
 		public AECNcNodeElementProperties(BaseNcBeamProperties source)
+			: this(source, source.Bough as NcNode)
 		{
 		}
 
+		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on the node <paramref name="ncNode"/>.</summary>
 		public AECNcNodeElementProperties(BaseNcBeamProperties source, NcNode ncNode)
 		{
+			Width = source.Width;
+			Height = source.Height;
+			Material = source.Material;
+			AxisPosture = source.AxisPosture;
+			ManuelStatus = source.ManuelStatus;
+			TextureTransform = source.TextureTransform;
+			Bough = ncNode;
 		}
 
 		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)

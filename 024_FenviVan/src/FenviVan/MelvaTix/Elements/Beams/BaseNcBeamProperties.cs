@@ -27,11 +27,16 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 		/// <summary>The copy constructor</summary>
         public BaseNcBeamProperties(BaseNcBeamProperties source)
             : base(source) {
+            Length = source.Length;
         }
 
         public BaseNcBeamProperties(BaseNcBeamProperties source, NcNode ncNode)
             : base(source, ncNode) {
+            Length = source.Length;
         }
+
+		/// <summary>The length of the beam along its axis (the x axis of its node).</summary>
+		public virtual double Length { get; set; }
 		#endregion
 
 		#region private methods

@@ -13,8 +13,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual dynamic Bough { get; set; }
-
 		public BeamRafter()
 		{
 		}

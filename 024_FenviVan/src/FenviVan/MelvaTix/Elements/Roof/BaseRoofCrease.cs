@@ -22,9 +22,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Matrix34 CreaseBaseMatrix { get; set; }
 
+		/// <summary>A rafter of this crease on the node (axis frame) its properties carry.</summary>
 		public virtual BeamRafter CreateRafter(Document document, BaseNcBeamProperties bShP)
 		{
-			return default(BeamRafter);
+			return new BeamRafter(document, bShP);
 		}
 
 		public virtual void RemoveAutomaticCreatedChildElements()

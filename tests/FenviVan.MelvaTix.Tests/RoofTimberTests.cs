@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofTimberTests
+    {
+        [Fact]
+        public void AutomaticStructureHangsTheRaftersIntoTheirArea()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            BaseBeamArea area = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single().Children.OfType<BaseBeamArea>().Single();
+            // Six rafters (0 to 4, 0.8 apart) running up the 5 m surface, each on its own node.
+            BeamRafter[] rafters = area.Children.OfType<BeamRafter>().ToArray();
+            Matrix34[] frames = rafters.Select(b => (Matrix34)b.Transformation.Matrix.GetMatrix34()).ToArray();
+            Assert.Equal(new[] { 0.0, 0.8, 1.6, 2.4, 3.2, 4.0 }, frames.Select(f => System.Math.Round(f.Origin.x, 6)));
+            Assert.All(frames, f => Assert.Equal(1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).y, 6));
+            Assert.All(rafters, r => Assert.Equal(5.0, r.BeamProperties.Length, 6));
+            Assert.All(rafters, r => Assert.Same(r.Bough, r.BeamProperties.Bough));
+            Assert.Equal(6, crease.axisSurfaceRayList.Count);
+        }
+
+        [Fact]
+        public void RafterOnTheAxisOfAStandingRafterIsDoubledBesideIt()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            // A rafter the user kept under the crease on the axis at x = 0.8.
+            BeamRafter kept = new BeamRafter(doc, Matrix34.FromTwoPoints(new Vector3(0.8, 0, 0), new Vector3(0.8, 5, 0)), 5.0,
+                new BaseNcBeamProperties(typeof(BaseNcBeam), eNcBeamTypes.FreeTimber, true));
+            crease.AddChildElement(kept, false);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            BaseBeamArea area = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single().Children.OfType<BaseBeamArea>().Single();
+            Assert.Equal(new[] { 0.0, 1.6, 2.4, 3.2, 4.0 }, area.Children.OfType<BeamRafter>().Select(r => System.Math.Round(((Matrix34)r.Transformation.Matrix.GetMatrix34()).Origin.x, 6)));
+            BeamRafter doubled = crease.Children.OfType<BeamRafter>().Single(r => r != kept);
+            Assert.Equal(0.8, ((Matrix34)doubled.Transformation.Matrix.GetMatrix34()).Origin.x, 6);
+            Assert.Equal(5, crease.axisSurfaceRayList.Count);
+        }
+
+        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        {
+            CyRoofSurface outline = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
+                outline.Points.Add(p);
+            dynamic rafter = new ExpandoObject();
+            rafter.Width = 0.1;
+            rafter.Height = 0.2;
+            RayXYZArray axes = new RayXYZArray();
+            foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
+                axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
+            Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0, HallPurlins = new HallPurlins() };
+            data.SetComponentUsed(RoofComponentType.Rafter, true);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = data;
+            BaseRoofSection section = new BaseRoofSection(doc, new Section());
+            roof.AddChildElement(section, false);
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, null, outline);
+            outline.Tag = surface;
+            crease.AddChildElement(surface, false);
+            crease.axisSurfaceRays = new List<Poly3> { outline };
+            crease.claddingSurfaces = new List<Poly3> { outline };
+            return crease;
+        }
+    }
+}
