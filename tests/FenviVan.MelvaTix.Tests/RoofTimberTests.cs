@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
@@ -57,11 +58,38 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(5, crease.axisSurfaceRayList.Count);
         }
 
+        [Fact]
+        public void AutomaticStructureLaysAValleyBoardOnTheValleyBoardEdge()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            // The roof's materials, one a component kind (valley boards take the eighth).
+            for (int i = 0; i < 8; i++)
+                roof.RoofProps.Materials.Add(new AECMaterial());
+            // A surface whose edge from (8,0,0) up to (6,2,1) meets the next roof in a valley board (type 9).
+            CyRoofSurface end = new CyRoofSurface();
+            CyRoofEdge board = new CyRoofEdge(8, 0, 0, new CyRoofEdgeInfo { TypeID = 9 });
+            foreach (CyRoofEdge edge in new[] { new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), board, new CyRoofEdge(6, 2, 1, new CyRoofEdgeInfo { TypeID = 1 }) })
+                end.Add(edge);
+            crease.AddChildElement(new BaseRoofSurface(doc, null, end), false);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            BeamValleyBoard valleyBoard = crease.ParentSectionElement.Children.OfType<BeamValleyBoard>().Single();
+            Assert.Same(valleyBoard.Bough, board.Info.NcComponent);
+            Matrix34 frame = valleyBoard.Bough.ComputeGlobalMatrix();
+            Assert.Equal(new[] { 8.0, 0.0, 0.0, -0.666667, 0.666667, 0.333333 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
+            Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
+        }
+
         private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
         {
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
-                outline.Points.Add(p);
+                outline.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = 1 }));
             dynamic rafter = new ExpandoObject();
             rafter.Width = 0.1;
             rafter.Height = 0.2;

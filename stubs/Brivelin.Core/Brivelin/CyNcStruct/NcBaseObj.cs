@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
 
@@ -91,7 +92,7 @@ namespace Brivelin.CyNcStruct
 
 		public virtual int MaterialID { get; set; }
 
-		public virtual dynamic Movements { get; set; }
+		public virtual dynamic Movements { get; set; } = new List<object>();
 
 		public virtual void ComputeMovementsAndParameter()
 		{

@@ -13,6 +13,10 @@ namespace Brivelin.CyNcStruct
 
 		public NcMovementTranslation(Vector3 vector3)
 		{
+			Vector = vector3;
 		}
+
+		/// <summary>The shift the movement applies to its node.</summary>
+		public Vector3 Vector { get; private set; } = new Vector3();
 	}
 }

@@ -16,6 +16,17 @@ namespace Brivelin.CyNcStruct
 		public virtual dynamic Typ { get; set; }
 
 		/// <summary>Hangs the bough under this node; returns it.</summary>
+		/// <summary>Hangs <paramref name="node"/> under this node; returns it.</summary>
+		public virtual NcNode AddClient(NcNode node)
+		{
+			if (node != null)
+			{
+				node.ax = this;
+				Clients.Add(node);
+			}
+			return node;
+		}
+
 		public virtual NcBough InsertBough(NcBough bough)
 		{
 			if (bough != null)
@@ -29,12 +40,22 @@ namespace Brivelin.CyNcStruct
 		public virtual Matrix34 ComputeGlobalMatrix()
 		{
 			Matrix34 local = Matrix as Matrix34 ?? new Matrix34();
+			foreach (object movement in Movements)
+			{
+				NcMovementTranslation translation = movement as NcMovementTranslation;
+				if (translation != null)
+					local = local * Matrix34.Translation(translation.Vector.x, translation.Vector.y, translation.Vector.z);
+			}
 			NcNode parent = Parent as NcNode;
 			return parent == null ? local : local * parent.ComputeGlobalMatrix();
 		}
 
+		/// <summary>Puts the node's coordinates into the frame <paramref name="value"/>.</summary>
 		public virtual void TransformCoordinates(bool boolean, object value)
 		{
+			Matrix34 frame = value as Matrix34;
+			if (frame != null)
+				Matrix = frame;
 		}
 
 		public virtual NcNode CreateBeamNode(bool boolean, string strName, RayXYZ xr, object hor, double x, double y, object matRafter)
@@ -42,8 +63,14 @@ namespace Brivelin.CyNcStruct
 			return default(NcNode);
 		}
 
+		/// <summary>Sets the named parameter (adds it where the node has none).</summary>
 		public virtual void SetParaDouble(string value, object width)
 		{
+			NcPara para = Parameter.Find(value);
+			if (para == null)
+				Parameter.Add(new NcPara(value, Convert.ToDouble(width)));
+			else
+				para.mVal.dVal = Convert.ToDouble(width);
 		}
 
 		public virtual bool CNC_IsCutNode(int cutTypeOpposite)

@@ -63,6 +63,11 @@ namespace FenviVan.MelvaTix.Elements
 				Transformation.Matrix = new Matrix4(node.ComputeGlobalMatrix());
 		}
 
+		protected BaseNcBeam(Document doc)
+			: base(doc)
+		{
+		}
+
 		public BaseNcBeam(BeamTrimmerJoint src)
 			: base(src)
 		{

@@ -327,12 +327,21 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
+		/// <summary>
+		/// Links the hips, valleys and valley boards already in the roof to the roof edges they run
+		/// along (those it keeps go to chimneysChanged) and leaves in axisExistRays the hip and valley
+		/// edges (types 6, 7, 8) and in axisNewRays the valley board edges (types 8, 9) that still
+		/// lack a beam.
+		/// </summary>
 		public virtual void CreateParalRidges(CyProgressDialog progressDialog, BaseObjectCollList chimneysChanged, RayXYZArray axisExistRays, RayXYZArray axisNewRays)
 		{
+			RefreshBeamReferences(progressDialog, chimneysChanged, axisExistRays, axisNewRays);
 		}
 
+		/// <summary>Links the beams just created to their roof edges and sets their nodes there.</summary>
 		public virtual void CreateParalRidges(CyProgressDialog progressDialog, BaseObjectCollList newCreatedAreaList)
 		{
+			RefreshBeamReferences(progressDialog, newCreatedAreaList);
 		}
 
 		public virtual void CutRafters(DynamicJointRoofStructure scnd)
@@ -446,8 +455,13 @@ namespace FenviVan.MelvaTix.IxreTia
 			return rays;
 		}
 
+		/// <summary>
+		/// Builds a hip or valley on each edge of axisExistRays and a valley board on each edge of
+		/// axisNewRays (the edges that lack one); the new beams are collected in newCreatedAreaList.
+		/// </summary>
 		public virtual void ConvertIdenticBorderRays2Area(RayXYZArray axisExistRays, RayXYZArray axisNewRays, BaseObjectCollList newCreatedAreaList)
 		{
+			RebuildBeams(axisExistRays, axisNewRays, newCreatedAreaList);
 		}
 
 		public virtual void Constrct_All_NotConstructed()
@@ -466,8 +480,10 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>A valley board set on a new node keeps the line of the roof edge it runs along.</summary>
 		public virtual void RefreshedBeamValleyBoard(CyRoofEdge rfe, BeamValleyBoard b)
 		{
+			b.EdgeCoords = new Line3(new Vector3(rfe), new Vector3(rfe.P2));
 		}
 
 		public virtual void RefreshedBeamAngleValley(CyRoofEdge rfe, BeamAngleValley b)

@@ -27,8 +27,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
+		/// <summary>Properties for elements of the type, with the node their elements are named and built from.</summary>
 		public AECNcNodeElementProperties(Type baseObjectType, int int32, bool createDefaultMaterials)
 		{
+			Bough = new NcBough(null);
 		}
 
 		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on its node.</summary>

@@ -2,6 +2,7 @@ using Brivelin.CyCore;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyRoof;
 using Brivelin.CyNcStruct;
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using FenviVan.MelvaTix.Elements;
 using System;
@@ -13,11 +14,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 	{
 		public virtual Line3 EdgeCoords { get; set; }
 
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
 		public virtual void SetManuel(object geometrical)
 		{
 		}
@@ -27,12 +23,32 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return default(bool);
 		}
 
+		/// <summary>
+		/// The board's node on the roof edge: its axis runs from the edge's start to its end (at level
+		/// zero), with the board's section and the edge's length; the board keeps the edge's line.
+		/// </summary>
 		public virtual NcNode GetNcNode(CyRoofEdge rfe)
 		{
-			return default(NcNode);
+			if (rfe == null || rfe.P2 == null)
+				return null;
+			Vector3 p1 = new Vector3(rfe);
+			Vector3 p2 = new Vector3(rfe.P2);
+			double length = (p2 - p1).Length;
+			if (length < 1e-6)
+				return null;
+			BeamValleyBoardProperties props = Properties.GetTypedObject(typeof(BeamValleyBoardProperties)) as BeamValleyBoardProperties;
+			NcNode node = new NcNode(null);
+			node.Name = props != null && props.Bough != null ? props.Bough.Name : null;
+			node.Matrix = Matrix34.FromTwoPoints(p1, p2);
+			node.SetParaDouble("LX", length);
+			if (props != null)
+			{
+				node.SetParaDouble("WY", props.Width);
+				node.SetParaDouble("HZ", props.Height);
+			}
+			EdgeCoords = new Line3(p1, p2);
+			return node;
 		}
-
-		public virtual NcNode Bough { get; set; }
 
 		public static Vector3List GetNeighbourEdges(CyRoofEdge rfe, object parentSurface)
 		{
@@ -50,7 +66,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamValleyBoard(Document document, BeamValleyBoardProperties dProps)
+			: base(document)
 		{
+			objectProps.Add(dProps);
 		}
 
 		public virtual void CopyMaterialFrom(object value)

@@ -10,9 +10,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamValleyBoardProperties(Type type, bool boolean)
+			: base(type, 0, boolean)
 		{
 		}
-
-		public virtual dynamic Bough { get; set; }
 	}
 }
