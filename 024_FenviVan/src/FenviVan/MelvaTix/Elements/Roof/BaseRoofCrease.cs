@@ -16,6 +16,29 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofCrease : AECRoofElement
 	{
+		public BaseRoofCrease()
+		{
+		}
+
+		/// <summary>The element of a crease of a roof section, holding the crease data.</summary>
+		public BaseRoofCrease(Document document, Crease data)
+			: base(document)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), data);
+		}
+
+		/// <summary>A copy of the crease element, with copies of its children, on the same crease data.</summary>
+		public BaseRoofCrease(BaseRoofCrease source)
+			: base(source)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), source.CreaseProperties.Data);
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofCrease(this);
+		}
+
 		public virtual dynamic CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
@@ -70,8 +93,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return default(BaseRoofSurface);
 		}
 
+		/// <summary>Adds a wind zone to the crease's children.</summary>
 		public virtual void AddChildElement(RoofWindZoneElement roofWindZoneElement2, bool onlyParent)
 		{
+			base.AddChildElement(roofWindZoneElement2, onlyParent);
 		}
 
 		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
@@ -179,6 +204,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>Takes the element out of the crease's children.</summary>
 		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
 		{
 			base.RemoveChildElement(aECElement, onlyParent);

@@ -12,6 +12,11 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 		}
 
+		public BaseLayoutProperties(Type objectType, int objectSubType)
+			: base(objectType, objectSubType)
+		{
+		}
+
 		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
 		public BaseLayoutProperties(Type type, int subType, bool createLayers)
 			: base(type, subType)
@@ -20,7 +25,11 @@ namespace Brivelin.CyAEC.Elements.Layer
 				Layers.Add(new BaseLayer(0.24));
 		}
 
-		public virtual dynamic BaseObjectSubType { get; set; }
+		/// <summary>The sub type the layout was made for (its properties' <see cref="Brivelin.CyCore.BaseProperties.ObjectSubType"/>).</summary>
+		public virtual int BaseObjectSubType
+		{
+			get { return ObjectSubType; }
+		}
 
 		/// <summary>The layers, from one side of the wall to the other.</summary>
 		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
