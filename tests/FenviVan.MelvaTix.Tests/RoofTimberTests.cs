@@ -85,6 +85,47 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
         }
 
+        [Fact]
+        public void RidgePurlinRunsUnderTheRidgeOfItsCrease()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            // A gable 4 m long: eaves along x, the ridge 2 m in and 1 m up; the ridge purlin 0.12 x 0.16, 0.05 under the planes.
+            Section sectionData = new Section { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(4, 0, 0)),
+                RidgePurlin = new TemplatePurlin { ToCreate = true, Size = new Vector2(0.12, 0.16), PlumbDis = 0.05, Alignment = ePurlinAlignment.Center, AngleX = 0.0 } };
+            BaseRoofSection section = new BaseRoofSection(doc, sectionData);
+            roof.AddChildElement(section, false);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { CreaseReference = new CyRoofCrease() };
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            CyRoofEdge ridge = new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo { TypeID = 2, IsActive = true });
+            CyRoofSurface south = Surface(new CyRoofEdge(0, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = 4 }),
+                ridge, new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo { TypeID = 4 }));
+            ridge.Info.NeighbourSurface = Surface(new CyRoofEdge(4, 4, 0, new CyRoofEdgeInfo()), new CyRoofEdge(0, 4, 0, new CyRoofEdgeInfo()),
+                new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo()), new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo()));
+            crease.AddChildElement(new BaseRoofSurface(doc, null, south), false);
+
+            roof.ShapeProps.IsFreeTimberWork = true;
+            roof.ConstructSolidGeometryEx(true, false, false);
+
+            BeamPurlin purlin = crease.Children.OfType<BeamPurlin>().Single();
+            Matrix34 frame = (Matrix34)purlin.Transformation.Matrix.GetMatrix34();
+            // Centred under the ridge (y 1.94 to 2.06), its top where both roof planes lowered by 0.05 meet it; along the ridge.
+            Assert.Equal(new[] { 4.0, 2.06, 0.914098, -1.0, 0.0, 0.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
+            Assert.Equal(new[] { 4.0, 0.12, 0.16 }, new[] { purlin.BeamProperties.Length, purlin.BeamProperties.Width, purlin.BeamProperties.Height });
+        }
+
+        private static CyRoofSurface Surface(params CyRoofEdge[] edges)
+        {
+            CyRoofSurface surface = new CyRoofSurface();
+            foreach (CyRoofEdge edge in edges)
+                surface.Add(edge);
+            return surface;
+        }
+
         private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
         {
             CyRoofSurface outline = new CyRoofSurface();

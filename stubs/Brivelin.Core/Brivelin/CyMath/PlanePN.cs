@@ -49,15 +49,18 @@ namespace Brivelin.CyMath
 		{
 		}
 
-		public PlanePN(Vector3 vector3, Vector3 normal, object value)
+		/// <summary>The plane through <paramref name="vector3"/> with <paramref name="normal"/>, tagged with <paramref name="value"/>.</summary>
+		public PlanePN(Vector3 vector3, Vector3 normal, object value) : this(vector3, normal)
 		{
+			Tag = value;
 		}
 
 		public PlanePN(object value)
 		{
 		}
 
-		public PlanePN(int int32, object value, int int322, int int323, int int324, int int325)
+		/// <summary>The plane through (x, y, z) with the normal (nx, ny, nz).</summary>
+		public PlanePN(double x, double y, double z, double nx, double ny, double nz) : this(new Vector3(x, y, z), new Vector3(nx, ny, nz))
 		{
 		}
 

@@ -71,6 +71,8 @@ namespace Brivelin.CyRoof
 			CyRoofEdge first = Points.Count > 0 ? Points[0] as CyRoofEdge : null;
 			CyRoofEdge last = Points.Count > 0 ? Points[Points.Count - 1] as CyRoofEdge : null;
 			Points.Add(roofEdge);
+			if (roofEdge.Info != null && roofEdge.Info.ParentSurface == null)
+				roofEdge.Info.ParentSurface = this;
 			if (last != null)
 			{
 				last.P2 = roofEdge;
@@ -94,9 +96,11 @@ namespace Brivelin.CyRoof
 			return default(CyRoofEdge);
 		}
 
+		/// <summary>The information of the roof edge at <paramref name="i"/>; null where the point is no roof edge.</summary>
 		public virtual CyRoofEdgeInfo GetEdgeInfo(int i)
 		{
-			return default(CyRoofEdgeInfo);
+			CyRoofEdge edge = GetEdge(i);
+			return edge == null ? null : edge.Info as CyRoofEdgeInfo;
 		}
 
 		/// <summary>The edge other than <paramref name="cyRoofEdge"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
@@ -127,10 +131,10 @@ namespace Brivelin.CyRoof
 			return rays;
 		}
 
-		/// <summary>The roof edge at <paramref name="index"/>; the stand-in keeps no roof edges.</summary>
+		/// <summary>The roof edge that starts at point <paramref name="index"/>; null where the point is no roof edge.</summary>
 		public new virtual CyRoofEdge GetEdge(int index)
 		{
-			return null;
+			return index >= 0 && index < Points.Count ? Points[index] as CyRoofEdge : null;
 		}
 	}
 }

@@ -13,6 +13,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyGUI;
 using System;
 using System.Collections.Generic;
+using ConstructionAxis = FenviVan.MelvaTix.Elements.Roof.AECRoofCreasePropertiesData.ConstructionAxis;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
@@ -495,8 +496,45 @@ namespace FenviVan.MelvaTix.IxreTia
 			return new BaseObjectCollList();
 		}
 
+		/// <summary>
+		/// Lays the purlins of every section (not those in dormers): the inferior, crease and ridge
+		/// purlins its creases ask for, cut to the roof surfaces and joined to one another where they
+		/// meet; each becomes a purlin of its crease on the axis found.
+		/// </summary>
 		public virtual void ComputeRafters(CyProgressDialog progressDialog)
 		{
+			foreach (BaseRoofSection section in roof.FindChildren(typeof(BaseRoofSection), true, typeof(BaseDormerShape)))
+			{
+				RayXYZArray purlinRays = new RayXYZArray();
+				if (!BuildJackRafters(section, ref purlinRays))
+					continue;
+				// BuildJackRafters hands back the cut purlins; the ridge purlins stay on their creases' lists.
+				foreach (BaseRoofCrease crease in section.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
+				{
+					if (crease.yt == null)
+						continue;
+					foreach (RayXYZ ray in crease.yt.Rays)
+					{
+						ConstructionAxis axis = ray.Tag as ConstructionAxis;
+						if (axis != null && axis.typ == 3)
+							purlinRays.Add(ray);
+					}
+				}
+				JoinPurlins(purlinRays);
+				foreach (RayXYZ ray in purlinRays.Rays)
+				{
+					ConstructionAxis axis = ray.Tag as ConstructionAxis;
+					BaseRoofCrease crease = axis == null ? null : axis.crease;
+					if (crease == null || ray.Dir.Length < 1e-6)
+						continue;
+					// The purlin keeps the turn of its frame; its start follows the cut axis.
+					Matrix34 frame = axis.AxisMatrix * Matrix34.Translation(ray.Org - axis.AxisMatrix.Origin);
+					BaseNcBeamProperties props = new BaseNcBeamProperties(typeof(BeamPurlin), eNcBeamTypes.FreeTimber, true);
+					props.Width = axis.purlin.Size.x;
+					props.Height = axis.purlin.Size.y;
+					crease.AddChildElement(new BeamPurlin(roof.Document, frame, ray.Dir.Length, props), false);
+				}
+			}
 		}
 
 		public virtual void CreateTimberJoints()

@@ -10,8 +10,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>The ridge purlin of the crease, lying <paramref name="plumbDis"/> below the roof planes.</summary>
 		public TemplatePurlinRidge(RoofCrease roofCrease, object value, object plumbDis, object matRidgePurlin)
 		{
+			ParentCrease = roofCrease;
+			PlumbDis = Convert.ToDouble(plumbDis);
 		}
 	}
 }

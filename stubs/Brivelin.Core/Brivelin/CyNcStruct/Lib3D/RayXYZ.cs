@@ -81,9 +81,19 @@ namespace Brivelin.CyNcStruct.Lib3D
 
 		public virtual dynamic Tag { get; set; }
 
+		/// <summary>The line where the two planes meet (its direction the cross product of their normals); null for parallel planes.</summary>
 		public static RayXYZ GetInterRay(PlanePN planePN, PlanePN cutPlane_helper)
 		{
-			return default(RayXYZ);
+			Vector3 n1 = planePN.Normal;
+			Vector3 n2 = cutPlane_helper.Normal;
+			Vector3 dir = Vector3.CrossProduct(n1, n2);
+			double lengthSquared = dir.LengthSquared;
+			if (lengthSquared < 1e-12)
+				return null;
+			double d1 = Vector3.DotProduct(n1, planePN.Point);
+			double d2 = Vector3.DotProduct(n2, cutPlane_helper.Point);
+			Vector3 org = (Vector3.CrossProduct(n2, dir) * d1 + Vector3.CrossProduct(dir, n1) * d2) * (1.0 / lengthSquared);
+			return new RayXYZ(false, org, dir);
 		}
 
 		public static double GetLambdaPlumb(RayXYZ lineIsec, Vector3 p)
@@ -164,13 +174,20 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(Vector3);
 		}
 
+		/// <summary>Moves the ray into the outer frame of <paramref name="mEdge"/>.</summary>
 		public virtual void Trans(Matrix34 mEdge)
 		{
+			org = mEdge.MultPoint(org);
+			dir = mEdge.MultNormalNotNormalize(dir);
 		}
 
+		/// <summary>The foot of the perpendicular from <paramref name="vector3"/> on the ray's line; null for a ray without length.</summary>
 		public virtual Vector3 GetPlumbPoint(Vector3 vector3)
 		{
-			return default(Vector3);
+			double lengthSquared = dir.LengthSquared;
+			if (lengthSquared <= 0.0)
+				return null;
+			return org + dir * (Vector3.DotProduct(vector3 - org, dir) / lengthSquared);
 		}
 
 		public static bool LineAboutLine(RayXYZ axis, RayXYZ ray, double roundTol)

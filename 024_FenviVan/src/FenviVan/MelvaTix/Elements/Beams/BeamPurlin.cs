@@ -1,3 +1,5 @@
+using Brivelin.CyCore;
+using Brivelin.CyMath;
 using FenviVan.MelvaTix.Elements;
 using System;
 using System.Collections.Generic;
@@ -13,8 +15,20 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double CrossSectionHeight { get; set; }
 
-		public virtual dynamic Bough { get; set; }
+		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
+		public virtual dynamic NcBeamProperties
+		{
+			get { return BeamProperties; }
+			set { BeamProperties = value; }
+		}
 
-		public virtual dynamic NcBeamProperties { get; set; }
+		public BeamPurlin()
+		{
+		}
+
+		public BeamPurlin(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+			: base(document, beamTrans, length, beamProp)
+		{
+		}
 	}
 }

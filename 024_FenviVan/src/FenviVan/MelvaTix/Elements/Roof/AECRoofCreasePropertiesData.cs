@@ -14,30 +14,48 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 			}
 
+			/// <summary>The axis of a purlin of the kind <paramref name="typ"/> (1 inferior, 2 crease, 3 ridge purlin) on its frame.</summary>
 			public ConstructionAxis(int typ, Matrix34 mPurlin, TemplatePurlin purlin, BaseRoofCrease crease, int purlinIndex)
 			{
+				this.typ = typ;
+				this.AxisMatrix = mPurlin;
+				this.purlin = purlin;
+				this.crease = crease;
+				this.purlinIndex = purlinIndex;
 			}
 
 			public ConstructionAxis(int int32, Matrix34 mPurlinOld, TemplatePurlin ridgePurlin, BaseRoofCrease crease)
+				: this(int32, mPurlinOld, ridgePurlin, crease, 0)
 			{
 			}
 
+			/// <summary>The purlin's frame: its axis along x, placed as the purlin lies.</summary>
+			public virtual Matrix34 AxisMatrix { get; set; }
+
+			public virtual int purlinIndex { get; set; }
+
 			public virtual bool IsInsideSurface { get; set; }
 
-			public virtual dynamic crease { get; set; }
+			public virtual BaseRoofCrease crease { get; set; }
 
 			public virtual dynamic jointedAxisBegin { get; set; }
 
 			public virtual dynamic jointedAxisEnd { get; set; }
 
-			public virtual dynamic purlin { get; set; }
+			public virtual TemplatePurlin purlin { get; set; }
 
 			public virtual dynamic tag { get; set; }
 
 			public virtual int typ { get; set; }
 
+			/// <summary>A copy of the axis (its joints and tag too).</summary>
 			public ConstructionAxis(AECRoofCreasePropertiesData.ConstructionAxis crossAxis)
+				: this(crossAxis.typ, crossAxis.AxisMatrix, crossAxis.purlin, crossAxis.crease, crossAxis.purlinIndex)
 			{
+				IsInsideSurface = crossAxis.IsInsideSurface;
+				jointedAxisBegin = crossAxis.jointedAxisBegin;
+				jointedAxisEnd = crossAxis.jointedAxisEnd;
+				tag = crossAxis.tag;
 			}
 		}
 
@@ -53,6 +71,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 			public JackRafterEdges(CyRoofEdge buildEdge1, CyRoofEdge buildEdge2)
 			{
+				mEdgeOnBegin = buildEdge1;
+				mEdgeOnEnd = buildEdge2;
 			}
 		}
 	}
