@@ -75,8 +75,11 @@ namespace FenviVan.MelvaTix.Tests
             crease.AddChildElement(new BaseRoofSurface(doc, null, end), false);
 
             new RoofStructureAutomatic(roof).CreateRoofStructure();
-
             BeamValleyBoard valleyBoard = crease.ParentSectionElement.Children.OfType<BeamValleyBoard>().Single();
+            // Built again, the roof keeps the board it has on the edge.
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            Assert.Same(valleyBoard, crease.ParentSectionElement.Children.OfType<BeamValleyBoard>().Single());
             Assert.Same(valleyBoard.Bough, board.Info.NcComponent);
             Matrix34 frame = valleyBoard.Bough.ComputeGlobalMatrix();
             Assert.Equal(new[] { 8.0, 0.0, 0.0, -0.666667, 0.666667, 0.333333 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
@@ -85,8 +88,10 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
         }
 
-        [Fact]
-        public void RidgePurlinRunsUnderTheRidgeOfItsCrease()
+        [Theory]
+        [InlineData(4, 4.0)]
+        [InlineData(6, 4.15)]
+        public void RidgePurlinRunsUnderTheRidgeOfItsCreaseLengthenedTowardsAHip(int typeBeforeRidge, double length)
         {
             Document doc = new Document();
             BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
@@ -100,7 +105,7 @@ namespace FenviVan.MelvaTix.Tests
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
             section.AddChildElement(crease, false);
             CyRoofEdge ridge = new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo { TypeID = 2, IsActive = true });
-            CyRoofSurface south = Surface(new CyRoofEdge(0, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = 4 }),
+            CyRoofSurface south = Surface(new CyRoofEdge(0, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = typeBeforeRidge }),
                 ridge, new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo { TypeID = 4 }));
             ridge.Info.NeighbourSurface = Surface(new CyRoofEdge(4, 4, 0, new CyRoofEdgeInfo()), new CyRoofEdge(0, 4, 0, new CyRoofEdgeInfo()),
                 new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo()), new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo()));
@@ -111,11 +116,12 @@ namespace FenviVan.MelvaTix.Tests
 
             BeamPurlin purlin = crease.Children.OfType<BeamPurlin>().Single();
             Matrix34 frame = (Matrix34)purlin.Transformation.Matrix.GetMatrix34();
-            // Centred under the ridge (y 1.94 to 2.06), its top where both roof planes lowered by 0.05 meet it; along the ridge.
-            Assert.Equal(new[] { 4.0, 2.06, 0.914098, -1.0, 0.0, 0.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+            // Centred under the ridge (y 1.94 to 2.06), its top where both roof planes lowered by 0.05 meet it; along the
+            // ridge, 0.15 longer at a hip's end.
+            Assert.Equal(new[] { length, 2.06, 0.914098, -1.0, 0.0, 0.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
-            Assert.Equal(new[] { 4.0, 0.12, 0.16 }, new[] { purlin.BeamProperties.Length, purlin.BeamProperties.Width, purlin.BeamProperties.Height });
+            Assert.Equal(new[] { length, 0.12, 0.16 }, new[] { purlin.BeamProperties.Length, purlin.BeamProperties.Width, purlin.BeamProperties.Height });
         }
 
         private static CyRoofSurface Surface(params CyRoofEdge[] edges)
