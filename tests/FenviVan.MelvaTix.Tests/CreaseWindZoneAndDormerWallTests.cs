@@ -215,7 +215,7 @@ namespace FenviVan.MelvaTix.Tests
             doc.Insert(roof, story.CurrentFoil);
             BaseRoofSection eaves = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Last();
 
-            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector3(2, 0, 0), Width = 3.0 };
+            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector2(2, 0), Width = 3.0 };
             BaseDormerShape dormer = new BaseDormerShape(doc, eaves.SectionProperties.Data, false, new[] { props });
             RoofSectionList templates = new RoofSectionList();
             templates.Add(new IxreTia.Section { ReferenceEdge = new Line3(0, 0, 0, 1, 0, 0) });

@@ -5,6 +5,7 @@ namespace Brivelin.CyCore
     public enum BuildingRibbonGroups
     {
         RibbonGroupGewendelsConstructionen,
+        BuildingRoof,
         Home
     }
 }

@@ -65,17 +65,23 @@ namespace Brivelin.CyCore
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
             DocUndoManager = new UndoManager(this);
-            DataObjects = new Collections.BasePropertiesCollList(this, 3);
+            DataObjects = new Collections.DataObjectList();
             DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
             DataObjects.Add(new CyAEC.Model.ProjectSiteAdressData());
             DataObjects.Add(new CyAEC.Model.ProjectPlannerAdressData());
         }
 
         /// <summary>The project's data that belongs to no model object (its addresses ...).</summary>
-        public Collections.BasePropertiesCollList DataObjects { get; private set; }
+        public Collections.DataObjectList DataObjects { get; private set; }
 
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
+
+        /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
+        public static event PasteObjectEventHandler PasteCopiedObject;
+
+        /// <summary>Lets the plug-ins show another object's properties dialog in place of an object's.</summary>
+        public event EventHandler<Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs> ReroutePropertiesDialog;
 
         public Guid DocumentGuid { get; private set; }
 
@@ -492,7 +498,17 @@ namespace Brivelin.CyCore
             {
                 // Every paste gets new ids, so that the same clipboard can be pasted again.
                 var cloneable = baseObject as ICloneable;
-                baseObjects.Add(cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject);
+                IBaseObject copy = cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject;
+                if (copy is IDifferentPasteable && PasteCopiedObject != null)
+                {
+                    // Pasted its own way: the copy (its Tag the clipboard's object) goes to the handlers.
+                    var pasted = copy as BaseObject;
+                    if (pasted != null)
+                        pasted.Tag = baseObject;
+                    PasteCopiedObject(this, new PasteObjectEventArgs(new Collections.BaseObjectCollList { copy }) { ActiveView = view });
+                    continue;
+                }
+                baseObjects.Add(copy);
             }
             Insert(baseObjects, foil, UndoMode.Standard);
             m_selectedObjects.Clear();

@@ -48,7 +48,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Battens Battens { get; set; }
 
-		public virtual bool IsVerge { get; set; }
+		public override bool IsVerge { get; set; }
 
 		public virtual bool WithDoubleRoof { get; set; }
 
@@ -138,7 +138,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 
-		public virtual dynamic RoofWindowList { get; set; }
+		public override dynamic RoofWindowList { get; set; }
 
 		public virtual Poly3List GetSurfaces()
 		{
@@ -163,7 +163,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic CreaseReference { get; set; }
 
-		public virtual dynamic RafterRidgeType { get; set; }
+		public override dynamic RafterRidgeType { get; set; }
 
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
 		{
@@ -184,6 +184,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(Matrix34);
 		}
 
-		public virtual dynamic RafterRidgeCutProjection { get; set; }
+		public override dynamic RafterRidgeCutProjection { get; set; }
 	}
 }

@@ -23,7 +23,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public AECProperties(AECProperties properties)
+		public AECProperties(AECProperties properties) : base(properties)
 		{
 		}
 

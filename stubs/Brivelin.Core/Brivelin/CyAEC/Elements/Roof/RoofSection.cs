@@ -32,5 +32,20 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual WallInfo WallInfo { get; set; } = new WallInfo();
+
+		/// <summary>The dialog page that shows the section.</summary>
+		public object DialogPage { get; set; }
+
+		/// <summary>The properties of the purlin under the section's jamb.</summary>
+		public object JampPurlProps { get; set; }
+
+		/// <summary>Moves the section up (down for a negative height): its reference edge.</summary>
+		public virtual void MoveZ(double height)
+		{
+			if (ReferenceEdge == null)
+				return;
+			ReferenceEdge.p1.z += height;
+			ReferenceEdge.p2.z += height;
+		}
 	}
 }
