@@ -34,9 +34,6 @@ namespace FenviVan.MelvaTix.Elements.Beams {
             : base(source, ncNode) {
             Length = source.Length;
         }
-
-		/// <summary>The length of the beam along its axis (the x axis of its node).</summary>
-		public virtual double Length { get; set; }
 		#endregion
 
 		/// <summary>The beam's length along its axis.</summary>
