@@ -4,6 +4,7 @@ using Brivelin.CyMath;
 using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Beams;
 using Brivelin.CyMath.Collections;
 using FenviVan.MelvaTix.Elements.Roof;
@@ -12,6 +13,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyGUI;
 using System;
 using System.Collections.Generic;
+using ConstructionAxis = FenviVan.MelvaTix.Elements.Roof.AECRoofCreasePropertiesData.ConstructionAxis;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
@@ -326,12 +328,21 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
+		/// <summary>
+		/// Links the hips, valleys and valley boards already in the roof to the roof edges they run
+		/// along (those it keeps go to chimneysChanged) and leaves in axisExistRays the hip and valley
+		/// edges (types 6, 7, 8) and in axisNewRays the valley board edges (types 8, 9) that still
+		/// lack a beam.
+		/// </summary>
 		public virtual void CreateParalRidges(CyProgressDialog progressDialog, BaseObjectCollList chimneysChanged, RayXYZArray axisExistRays, RayXYZArray axisNewRays)
 		{
+			RefreshBeamReferences(progressDialog, chimneysChanged, axisExistRays, axisNewRays);
 		}
 
+		/// <summary>Links the beams just created to their roof edges and sets their nodes there.</summary>
 		public virtual void CreateParalRidges(CyProgressDialog progressDialog, BaseObjectCollList newCreatedAreaList)
 		{
+			RefreshBeamReferences(progressDialog, newCreatedAreaList);
 		}
 
 		public virtual void CutRafters(DynamicJointRoofStructure scnd)
@@ -347,13 +358,88 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>
+		/// The production rays of the beams an area laid out: one ray along each beam's axis (its node's
+		/// frame, its length), tagged with the beam and its node; these become the area's rafters. A beam
+		/// whose axis already carries a rafter standing in the crease (one kept there, e.g. a manual
+		/// rafter) rests on that one as a double support: its ray goes to doubleSuppRays instead, for
+		/// InsertIntoRoof. Beams without a node or length give no ray.
+		/// </summary>
 		public virtual RayXYZArray SplitSuppRays(BaseRoofCrease roofCrease, BaseObjectCollList container, object value, object value2, RayXYZArray doubleSuppRays)
 		{
-			return new RayXYZArray();
+			RayXYZArray standing = new RayXYZArray();
+			foreach (BeamRafter rafter in roofCrease.FindChildren(typeof(BeamRafter), true))
+			{
+				RayXYZ axis = RafterAxis(rafter);
+				if (axis != null)
+					standing.Add(axis);
+			}
+
+			RayXYZArray rays = new RayXYZArray();
+			double lambda = 0.0;
+			foreach (BaseObject obj in container)
+			{
+				RayXYZ ray = RafterAxis(obj as BaseNcBeam);
+				if (ray == null)
+					continue;
+				bool doubleSupp = false;
+				foreach (RayXYZ s in standing.Rays)
+				{
+					if (RayXYZ.LineAboutLine(ray, s, 0.001, ref lambda))
+					{
+						doubleSupp = true;
+						break;
+					}
+				}
+				if (doubleSupp && doubleSuppRays != null)
+					doubleSuppRays.Add(ray);
+				else
+					rays.Add(ray);
+			}
+			return rays;
 		}
 
+		/// <summary>The axis of a beam from its node and length, tagged with its production support; null without them.</summary>
+		private static RayXYZ RafterAxis(BaseNcBeam beam)
+		{
+			NcNode node = beam == null ? null : beam.Bough as NcNode;
+			if (node == null || beam.BeamProperties == null || beam.BeamProperties.Length < 1e-6)
+				return null;
+			Matrix34 m = node.ComputeGlobalMatrix();
+			RafterProductionSupport support = new RafterProductionSupport { parentBeam = beam, ncNode = node };
+			return new RayXYZ(true, m.Origin, m.MultPointX(beam.BeamProperties.Length), support);
+		}
+
+		/// <summary>
+		/// Hangs the rafters of the double-supported rays into the roof: each ray's beam goes to the
+		/// area of the crease's surface that the standing rafter on its axis belongs to (the crease itself
+		/// where that rafter hangs there), on its own node; the new rafters are collected in
+		/// restAreaChildren and the rays keep pointing at them.
+		/// </summary>
 		public virtual void InsertIntoRoof(BaseRoofCrease roofCrease, RayXYZArray doubleSuppRays, BaseObjectCollList restAreaChildren)
 		{
+			double lambda = 0.0;
+			foreach (RayXYZ ray in doubleSuppRays.Rays)
+			{
+				RafterProductionSupport supp = ray.Tag as RafterProductionSupport;
+				if (supp == null)
+					continue;
+				AECElement parent = roofCrease;
+				foreach (BeamRafter rafter in roofCrease.FindChildren(typeof(BeamRafter), true))
+				{
+					RayXYZ axis = RafterAxis(rafter);
+					if (axis != null && RayXYZ.LineAboutLine(ray, axis, 0.001, ref lambda))
+					{
+						parent = rafter.Parent as AECElement ?? roofCrease;
+						break;
+					}
+				}
+				BeamRafter newBeam = roofCrease.CreateRafter(roof.Document, new BaseNcBeamProperties(supp.parentBeam.BeamProperties, supp.ncNode));
+				parent.AddChildElement(newBeam, false);
+				restAreaChildren.Add(newBeam);
+				supp.ncNode = newBeam.Bough;
+				supp.parentBeam = newBeam;
+			}
 		}
 
 		/// <summary>
@@ -370,8 +456,13 @@ namespace FenviVan.MelvaTix.IxreTia
 			return rays;
 		}
 
+		/// <summary>
+		/// Builds a hip or valley on each edge of axisExistRays and a valley board on each edge of
+		/// axisNewRays (the edges that lack one); the new beams are collected in newCreatedAreaList.
+		/// </summary>
 		public virtual void ConvertIdenticBorderRays2Area(RayXYZArray axisExistRays, RayXYZArray axisNewRays, BaseObjectCollList newCreatedAreaList)
 		{
+			RebuildBeams(axisExistRays, axisNewRays, newCreatedAreaList);
 		}
 
 		public virtual void Constrct_All_NotConstructed()
@@ -390,8 +481,10 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>A valley board set on a new node keeps the line of the roof edge it runs along.</summary>
 		public virtual void RefreshedBeamValleyBoard(CyRoofEdge rfe, BeamValleyBoard b)
 		{
+			b.EdgeCoords = new Line3(new Vector3(rfe), new Vector3(rfe.P2));
 		}
 
 		public virtual void RefreshedBeamAngleValley(CyRoofEdge rfe, BeamAngleValley b)
@@ -403,8 +496,45 @@ namespace FenviVan.MelvaTix.IxreTia
 			return new BaseObjectCollList();
 		}
 
+		/// <summary>
+		/// Lays the purlins of every section (not those in dormers): the inferior, crease and ridge
+		/// purlins its creases ask for, cut to the roof surfaces and joined to one another where they
+		/// meet; each becomes a purlin of its crease on the axis found.
+		/// </summary>
 		public virtual void ComputeRafters(CyProgressDialog progressDialog)
 		{
+			foreach (BaseRoofSection section in roof.FindChildren(typeof(BaseRoofSection), true, typeof(BaseDormerShape)))
+			{
+				RayXYZArray purlinRays = new RayXYZArray();
+				if (!BuildJackRafters(section, ref purlinRays))
+					continue;
+				// BuildJackRafters hands back the cut purlins; the ridge purlins stay on their creases' lists.
+				foreach (BaseRoofCrease crease in section.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
+				{
+					if (crease.yt == null)
+						continue;
+					foreach (RayXYZ ray in crease.yt.Rays)
+					{
+						ConstructionAxis axis = ray.Tag as ConstructionAxis;
+						if (axis != null && axis.typ == 3)
+							purlinRays.Add(ray);
+					}
+				}
+				JoinPurlins(purlinRays);
+				foreach (RayXYZ ray in purlinRays.Rays)
+				{
+					ConstructionAxis axis = ray.Tag as ConstructionAxis;
+					BaseRoofCrease crease = axis == null ? null : axis.crease;
+					if (crease == null || ray.Dir.Length < 1e-6)
+						continue;
+					// The purlin keeps the turn of its frame; its start follows the cut axis.
+					Matrix34 frame = axis.AxisMatrix * Matrix34.Translation(ray.Org - axis.AxisMatrix.Origin);
+					BaseNcBeamProperties props = new BaseNcBeamProperties(typeof(BeamPurlin), eNcBeamTypes.FreeTimber, true);
+					props.Width = axis.purlin.Size.x;
+					props.Height = axis.purlin.Size.y;
+					crease.AddChildElement(new BeamPurlin(roof.Document, frame, ray.Dir.Length, props), false);
+				}
+			}
 		}
 
 		public virtual void CreateTimberJoints()
