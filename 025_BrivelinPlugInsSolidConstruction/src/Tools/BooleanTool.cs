@@ -15,7 +15,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
 {
   /// <summary>
   /// Picks two construction solids (the first may be given) and replaces them with one element whose
-  /// tree joins both trees under an operation node.
+  /// tree joins both trees (their roots carry the elements' placements) under an operation node.
   /// </summary>
   public class BooleanTool :
     ToolChooseObject
@@ -67,8 +67,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
     }
 
     /// <summary>
-    /// Replaces both operands with one element whose root is an operation node over copies of their trees,
-    /// each placed by its element's transformation.
+    /// Replaces both operands with one element whose root is an operation node over copies of their trees.
     /// </summary>
     public static bool DoOperation(
       BooleanOperation operation,
@@ -86,9 +85,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
       CsgNodeOperation root = new CsgNodeOperation(operation);
       foreach (BaseSolidConstruction operand in new[] { first, second })
       {
-        CsgTreeNode child = (CsgTreeNode) operand.SolidProps.SolidTree.Root.Clone();
-        child.Transformation.PostConcat(operand.Transformation.Matrix);
-        root.Add(child);
+        root.Add((CsgTreeNode) operand.SolidProps.SolidTree.Root.Clone());
       }
       BaseSolidConstruction combined = new BaseSolidConstruction(doc, first, root);
       combined.ConstructSolidGeometry();

@@ -69,8 +69,8 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
     }
 
     /// <summary>
-    /// Replaces the solid with two elements whose trees cut a copy of its tree at the plane (given in world
-    /// coordinates), once from each side.
+    /// Replaces the solid with two elements whose trees cut a copy of its tree (placed by its root) at the
+    /// plane, once from each side.
     /// </summary>
     public static bool DoSplit(BaseSolidConstruction subject, Plane plane)
     {
@@ -82,19 +82,13 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
       }
       Document doc = subject.Document;
       BFoil foil = subject.Foil;
-      Matrix4 elementMatrix = subject.Transformation.Matrix;
-      Matrix4 toElement = elementMatrix.Inverse();
-      Vector3 localPoint = toElement.MultPoint(plane.Point);
-      Vector3 localNormal = toElement.MultNormal(plane.Normal);
-
       List<IBaseObject> parts = new List<IBaseObject>(2);
-      foreach (Vector3 normal in new[] { localNormal, -localNormal })
+      foreach (Vector3 normal in new[] { plane.Normal, -plane.Normal })
       {
         CsgNodePlane cut = new CsgNodePlane();
-        cut.CutPlane = new Plane(normal, localPoint);
+        cut.CutPlane = new Plane(normal, plane.Point);
         cut.Add((CsgTreeNode) subject.SolidProps.SolidTree.Root.Clone());
         BaseSolidConstruction part = new BaseSolidConstruction(doc, subject, cut);
-        part.Transformation.Matrix.CopyValuesFrom(elementMatrix);
         part.ConstructSolidGeometry();
         parts.Add(part);
       }

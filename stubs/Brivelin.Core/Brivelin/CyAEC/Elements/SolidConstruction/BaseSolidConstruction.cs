@@ -10,7 +10,10 @@ using Brivelin.CySolid.Csg;
 
 namespace Brivelin.CyAEC.Elements.SolidConstruction
 {
-	/// <summary>A solid element built from the construction tree of its properties under its transformation.</summary>
+	/// <summary>
+	/// A solid element built from the construction tree of its properties; the tree's root carries the
+	/// element's placement, so the element's transformation and the root's are kept equal.
+	/// </summary>
 	[Serializable]
 	public class BaseSolidConstruction : BConstructionalElement
 	{
@@ -64,14 +67,14 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 			get { return Properties.GetTypedObject(typeof(SolidConstructionProperties)) as SolidConstructionProperties; }
 		}
 
-		/// <summary>Builds the element's solid from its tree under its transformation.</summary>
+		/// <summary>Builds the element's solid from its tree (placed by the root's transformation).</summary>
 		public override void ConstructSolidGeometry()
 		{
 			SolidCollList solids = new SolidCollList();
 			SolidProperties props = SolidProps;
 			if (props != null)
 			{
-				Solid solid = props.SolidTree.CreateSolid(Transformation.Matrix);
+				Solid solid = props.SolidTree.CreateSolid(new Matrix4());
 				if (solid != null)
 				{
 					solids.Add(solid);
@@ -85,6 +88,11 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 			base.Transform(matrix, createUndoEntry);
 			Matrix4 result = Transformation.Matrix * matrix;
 			Transformation.Matrix.CopyValuesFrom(result);
+			SolidProperties props = SolidProps;
+			if (props != null && props.SolidTree.Root != null)
+			{
+				props.SolidTree.Root.Transformation.PostConcat(matrix);
+			}
 		}
 
 		public override void Move(Vector3 translation, bool createUndoEntry)

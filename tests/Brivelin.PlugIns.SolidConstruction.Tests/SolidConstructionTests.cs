@@ -1,0 +1,227 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements.SolidConstruction;
+using Brivelin.CyCore;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyMath;
+using Brivelin.CySolid.Csg;
+using Brivelin.PlugIns.SolidConstruction.Solids;
+using Brivelin.PlugIns.SolidConstruction.Tools;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.SolidConstruction.Tests
+{
+    /// <summary>The program's fixture; when it is done the core no longer points at its closed main window.</summary>
+    public sealed class SolidProgramFixture : IDisposable
+    {
+        public ProgramFixture Program { get; } = new ProgramFixture();
+
+        public void Dispose()
+        {
+            Program.Dispose();
+            Application.MDIParent = null;
+            System.Windows.Forms.Application.DoEvents();
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<SolidProgramFixture>
+    {
+    }
+
+    /// <summary>The solids plug-in, from the program's fixture (behind the licence check).</summary>
+    [Collection("Program")]
+    public class SolidConstructionTests
+    {
+        private static readonly Guid SolidHostGuid = new Guid("{E0F331B8-49D4-40a5-9260-C1D813E82CE9}");
+
+        private readonly ProgramFixture program;
+
+        public SolidConstructionTests(SolidProgramFixture fixture)
+        {
+            program = fixture.Program;
+            program.EnsureWindow();
+        }
+
+        [Fact]
+        public void RefusesTheProgramsHostAndRegistersItsToolsUnderItsOwn()
+        {
+            Assert.DoesNotContain(Application.PlugIns, p => p is SolidConstruction);
+            Assert.Contains(Application.PlugInLoadErrors, e => e.Source == typeof(SolidConstruction).FullName);
+
+            CategoryToolsData category = InitializeBehindHostCheck();
+
+            Assert.Equal(new[] { "ToolSolid", "ToolSolidExtrusion", "ToolSolidRotation", "ToolSolidSweep", "ToolSubtract" }.Select(ResourceHelper.GetGuid), category.CategoryTools.Select(t => t.ToolID));
+            Assert.Equal(7, category.CategoryTools[0].SubOrHowTools.Count);
+            foreach (string tool in new[] { "EditObjectsMerge", "EditObjectsSeparate", "EditObjectsDissolve", "EditObjectsUnion", "EditObjectsIntersection", "EditObjectsDifference", "EditObjectsSplit" })
+            {
+                Assert.NotNull(program.Window.FindToolByID(ResourceHelper.GetGuid(tool).ToString()));
+            }
+            Assert.IsType<SolidConstructionProperties>(Application.BaseProps.FindBasePropertiesList(typeof(BaseSolidConstruction), (int)PrimitiveType.Box).Single());
+        }
+
+        [Fact]
+        public void PlaceToolInsertsABoxStandingOnThePoint()
+        {
+            Document document = NewDocumentBehindHostCheck();
+
+            BaseSolidConstruction box = PlaceSolid(document, "ToolSolidBox", 2, 3);
+
+            IBounds bounds = Bounds(box);
+            Assert.Equal(new[] { 1.5, 2.5, 0.0, 2.5, 3.5, 1.0 }, new[] { bounds.BoxMin.x, bounds.BoxMin.y, bounds.BoxMin.z, bounds.BoxMax.x, bounds.BoxMax.y, bounds.BoxMax.z }.Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void SubtractionPlaceToolInsertsASubtractionBox()
+        {
+            Document document = NewDocumentBehindHostCheck();
+
+            Assert.IsType<BaseSolidSubtraction>(Assert.Single(PlaceElements(document, "ToolSubtractBox", 4, 4)));
+        }
+
+        [Fact]
+        public void UnionJoinsTwoPickedSolidsAndSeparateSplitsThemAgain()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            PlaceSolid(document, "ToolSolidBox", 0, 0);
+            PlaceSolid(document, "ToolSolidCylinder", 0.5, 0);
+
+            ClickEditTool("EditObjectsUnion");
+            program.HandPoint(-0.4, 0);
+            program.HandPoint(0.9, 0);
+
+            BaseSolidConstruction union = Assert.IsType<BaseSolidConstruction>(Assert.Single(Solids(document)));
+            CsgNodeOperation root = Assert.IsType<CsgNodeOperation>(union.SolidProps.SolidTree.Root);
+            Assert.Equal(BooleanOperation.Union, root.Operation);
+            Assert.Equal(new[] { typeof(CsgNodeBox), typeof(CsgNodeCylinder) }, root.Leaves.Select(l => l.GetType()));
+            IBounds bounds = Bounds(union);
+            Assert.Equal(new[] { -0.5, 1.0 }, new[] { bounds.BoxMin.x, bounds.BoxMax.x }.Select(v => Math.Round(v, 6)));
+
+            ClickEditTool("EditObjectsSeparate");
+            program.HandPoint(0, 0);
+
+            Assert.Equal(new[] { -0.5, 0.0 }, Solids(document).Select(s => Math.Round(Bounds(s).BoxMin.x, 6)).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void SplitFromTheContextMenuCutsTheSelectedSolidAtTheDrawnLine()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            BaseSolidConstruction box = PlaceSolid(document, "ToolSolidBox", 0, 0);
+            document.SelectedObjects.Add(box);
+
+            EditTool("EditObjectsSplit").ToolClickHandler(Application.ActiveView, ViewMapGeo.EditToolContextMenuID);
+            program.HandPoint(0.2, -1);
+            program.HandPoint(0.2, 1);
+
+            Assert.Equal(new[] { 0.3, 0.7 }, Solids(document).Select(s => Math.Round(Bounds(s).BoxMax.x - Bounds(s).BoxMin.x, 6)).OrderBy(w => w));
+        }
+
+        [Fact]
+        public void PropertiesOfAUnionGetAPagePerNodeOfItsTree()
+        {
+            var props = new SolidConstructionProperties(PrimitiveType.Box);
+            var root = new CsgNodeOperation(BooleanOperation.Union);
+            root.Add(new CsgNodeBox(1, 1, 1));
+            root.Add(new CsgNodeSphere(1));
+            props.SolidTree.Root = root;
+            InitializeBehindHostCheck();
+
+            using (var dialog = new CyPageDialog())
+            {
+                props.AddDialogPages(new AddDialogPagesEventArgs(dialog));
+                var pages = dialog.PageContainer.PageNodes.Cast<CyPageNode>().ToList();
+                Assert.Equal(new[] { typeof(SolidConstructionPropertiesPage), typeof(BooleanOperationPropertiesPage) }, pages.Select(p => p.GetType()));
+                Assert.Equal(new[] { typeof(SolidBoxPropertiesPage), typeof(SolidSpherePropertiesPage) }, pages[1].PageNodes.Cast<CyPageNode>().Select(p => p.GetType()));
+            }
+        }
+
+        [Fact]
+        public void SeparationRefusesASolidThatIsNotComposite()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            BaseSolidConstruction box = PlaceSolid(document, "ToolSolidBox", 0, 0);
+
+            Assert.False(SeparateTool.DoSeparation(box));
+            Assert.False(SeparateTool.DoDissolving(box));
+            Assert.Same(box, Assert.Single(Solids(document)));
+        }
+
+        /// <summary>Places a solid by the "place" entry of the primitive's tool, as the host starts a how-tool (with its tool's id).</summary>
+        private BaseSolidConstruction PlaceSolid(Document document, string primitiveTool, double x, double y)
+        {
+            return Assert.IsType<BaseSolidConstruction>(PlaceElements(document, primitiveTool, x, y).Last());
+        }
+
+        private System.Collections.Generic.List<BConstructionalElement> PlaceElements(Document document, string primitiveTool, double x, double y)
+        {
+            Guid toolId = ResourceHelper.GetGuid(primitiveTool);
+            ToolsData tool = Category.CategoryTools.SelectMany(t => new[] { t }.Concat(t.SubOrHowTools)).First(t => t.ToolID == toolId);
+            tool.SubOrHowTools.Last().ToolClickHandler(Application.ActiveView, toolId);
+            program.HandPoint(x, y);
+            return Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BConstructionalElement>().ToList();
+        }
+
+        private static System.Collections.Generic.List<BaseSolidConstruction> Solids(Document document)
+        {
+            return Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseSolidConstruction>().ToList();
+        }
+
+        private static IBounds Bounds(BConstructionalElement element)
+        {
+            return (IBounds)element.Solids.GetBounds();
+        }
+
+        /// <summary>Starts a registered edit tool as the modify toolbar does (with the tool's own id).</summary>
+        private void ClickEditTool(string key)
+        {
+            EditTool(key).ToolClickHandler(Application.ActiveView, ResourceHelper.GetGuid(key));
+        }
+
+        private ToolsData EditTool(string key)
+        {
+            Guid id = ResourceHelper.GetGuid(key);
+            return Application.EditTools.First(t => t.ToolID == id);
+        }
+
+        private Document NewDocumentBehindHostCheck()
+        {
+            InitializeBehindHostCheck();
+            return program.NewDocument();
+        }
+
+        private CategoryToolsData Category
+        {
+            get
+            {
+                var categories = (System.Collections.IDictionary)ProgramFixture.Field(program.Window, "cx");
+                return categories.Values.OfType<CategoryToolsData>().SingleOrDefault(c => c.CategoryPlugIn is SolidConstruction);
+            }
+        }
+
+        /// <summary>Initialises the plug-in once with the host it asks for, as loading would.</summary>
+        private CategoryToolsData InitializeBehindHostCheck()
+        {
+            if (Category != null)
+            {
+                return Category;
+            }
+            Guid programGuid = Application.AppGuid;
+            Application.AppGuid = SolidHostGuid;
+            try
+            {
+                new SolidConstruction().Initialize(Application.PlugInHost);
+            }
+            finally
+            {
+                Application.AppGuid = programGuid;
+            }
+            return Category;
+        }
+    }
+}
