@@ -13,7 +13,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyVisu.SceneGraph;
 using System.Windows.Forms;

@@ -9,7 +9,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyMath;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Building

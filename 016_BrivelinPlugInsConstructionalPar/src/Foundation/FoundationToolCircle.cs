@@ -8,7 +8,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 
@@ -17,7 +17,7 @@ using Brivelin.PlugIns.ConstructionalParts.Slab;
 using Brivelin.PlugIns.VisuMan;
 
 using Application = Brivelin.CyCore.Application;
-using Math = Brivelin.CyMath.Math;
+using Math = System.Math;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 {

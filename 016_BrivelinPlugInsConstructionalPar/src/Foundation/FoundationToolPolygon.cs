@@ -9,7 +9,7 @@ using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.ConstructionalParts.Slab;

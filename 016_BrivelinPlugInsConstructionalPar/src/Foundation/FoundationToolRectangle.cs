@@ -14,7 +14,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Geo3D.Matchers;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.VisuMan;
 using Application = Brivelin.CyCore.Application;

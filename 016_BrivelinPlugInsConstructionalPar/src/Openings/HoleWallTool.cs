@@ -18,7 +18,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 	using CyCore;
 	using CyCore.Collections;
 	using CyCore.Cursors;
-	using CyCore.Cursors.CursorStandard;
+	using static CyCore.Cursors.CursorStandard;
 	using CyCore.Tools;
 	using CyMath;
 	using CyMath.Collections;
