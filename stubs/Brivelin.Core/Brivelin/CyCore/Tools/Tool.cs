@@ -188,7 +188,18 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>Called when the tool's properties dialog was closed.</summary>
-        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>Builds the tool's options control (the base builds an empty one).</summary>
+        protected virtual void CreateOptionsControl()
+        {
+            optionsControl = new ToolOptionsControl(this);
+        }
+
+        /// <summary>Called on the active tool after an undo or redo step.</summary>
+        public virtual void OnUndoRedo(Brivelin.CyCore.UndoRedo.UndoRedoData undoRedoData)
         {
         }
 

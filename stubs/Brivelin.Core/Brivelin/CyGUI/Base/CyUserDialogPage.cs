@@ -63,9 +63,19 @@ namespace Brivelin.CyGUI.Base
         }
 
         /// <summary>A control of the page changed the data.</summary>
-        protected void OnDialogPageChanged(object sender, EventArgs e)
+        protected virtual void OnDialogPageChanged(object sender, EventArgs e)
         {
             OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
+        }
+
+        /// <summary>Called once the page and its controls are built.</summary>
+        public virtual void PostInitialize()
+        {
+        }
+
+        /// <summary>Called when the dialog that shows the page is closed.</summary>
+        protected virtual void OnFinishedDialogPage(object sender, CyFinishDialogEventArgs e)
+        {
         }
 
         protected virtual void OnNonVisualParamChanged(object sender, EventArgs e)

@@ -7,5 +7,12 @@ namespace Brivelin.CyUtil.Windows.Forms
     public class DialogEventArgs : EventArgs
     {
         public System.Windows.Forms.DialogResult Result { get; set; }
+
+        /// <summary>The same result under the name the tools read.</summary>
+        public System.Windows.Forms.DialogResult DialogResult
+        {
+            get { return Result; }
+            set { Result = value; }
+        }
     }
 }

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+    /// <summary>How a hole of one type is drawn in the plan.</summary>
+    public class HoleRepresentationProperties : AECProperties
+    {
+        public HoleRepresentationProperties(HoleType holeType) : base(typeof(BaseHole), (int)holeType)
+        {
+            HoleType = holeType;
+        }
+
+        public HoleType HoleType { get; }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the program's missing core framework.
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+    /// <summary>The kinds of holes. A hole in a wall and one in a ceiling each go by two names.</summary>
+    public enum HoleType
+    {
+        HoleWall,
+        HoleCeiling,
+        OPENING,
+        SKYLIGHT,
+        Wall = HoleWall,
+        Ceiling = HoleCeiling
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+    /// <summary>The sill of a window.</summary>
+    public class SillProperties : AECProperties
+    {
+        public SillProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Support
+{
+    /// <summary>The properties of a support of one cross section.</summary>
+    public class BaseSupportProperties : AECProperties
+    {
+        public BaseSupportProperties(SupportType supportType) : base(typeof(BaseSupport), (int)supportType)
+        {
+            SupportType = supportType;
+        }
+
+        public SupportType SupportType { get; }
+    }
+}

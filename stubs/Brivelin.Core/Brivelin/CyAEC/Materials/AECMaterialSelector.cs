@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Windows.Forms;
+
+namespace Brivelin.CyAEC.Materials
+{
+    /// <summary>A combo box that picks a material.</summary>
+    public class AECMaterialSelector : ComboBox
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the namespace of the VisuMan plug-in (not a part of the first commit), which files import without naming one of its types.
+namespace Brivelin.PlugIns.VisuMan
+{
+	/// <summary>
+	/// Marks a namespace that files import without naming one of its types.
+	/// </summary>
+	internal static class NamespaceDoc
+	{
+	}
+}
