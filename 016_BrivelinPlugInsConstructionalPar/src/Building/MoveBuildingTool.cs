@@ -10,7 +10,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using static Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.AxisType;
 using Brivelin.CyMath;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Building

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Ceiling;
 using Brivelin.CyAEC.Elements.Layer;
 using Brivelin.CyAEC.Materials;

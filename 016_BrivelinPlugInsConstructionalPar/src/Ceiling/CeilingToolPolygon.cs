@@ -11,7 +11,7 @@ using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
-using static Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.AxisType;
 using Brivelin.CyUtil;
 using Application = Brivelin.CyCore.Application;
 using Cursor = Brivelin.CyCore.Cursors.Cursor;

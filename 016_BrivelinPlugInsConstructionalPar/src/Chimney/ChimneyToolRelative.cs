@@ -1,4 +1,5 @@
 using System;
+using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.Elements.Roof.Cladding;
 using Brivelin.CyAEC.Elements;

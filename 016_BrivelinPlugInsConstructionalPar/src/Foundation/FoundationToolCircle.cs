@@ -8,7 +8,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
-using static Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.AxisType;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 

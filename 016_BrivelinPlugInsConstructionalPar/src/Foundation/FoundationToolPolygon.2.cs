@@ -4,13 +4,14 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Foundation;
 using Brivelin.CyAEC.Elements.Layer;
+using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
-using static Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.AxisType;
 using Brivelin.CyUtil;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Foundation

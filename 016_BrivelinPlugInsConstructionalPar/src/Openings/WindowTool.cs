@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Drag;
 using Brivelin.CyCore.Tools;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Brivelin.CyAEC;
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyAEC.Elements.Segments;
 using Brivelin.CyAEC.Elements.Structure.Columns;

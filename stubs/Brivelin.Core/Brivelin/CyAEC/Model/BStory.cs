@@ -8,7 +8,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>A story of a building: its level and height, and its foils that hold its elements.</summary>
     [Serializable]
-    public class BStory : BaseObject
+    public class BStory : AECModelNode
     {
         private StoryProperties m_props = new StoryProperties();
         private BFoilShell m_foils;
@@ -84,7 +84,7 @@ namespace Brivelin.CyAEC.Model
             set { m_props.ObjectName = value; }
         }
 
-        public double Level
+        public override double Level
         {
             get { return m_props.Level; }
         }

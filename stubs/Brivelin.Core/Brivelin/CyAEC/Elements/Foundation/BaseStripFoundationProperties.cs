@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Foundation
+{
+    /// <summary>The properties of a strip foundation.</summary>
+    public class BaseStripFoundationProperties : Brivelin.CyAEC.Elements.Wall.BaseWallProperties
+    {
+    }
+}

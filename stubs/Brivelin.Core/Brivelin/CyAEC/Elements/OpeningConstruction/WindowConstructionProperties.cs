@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.OpeningConstruction
+{
+    /// <summary>The properties of a window built from a construction.</summary>
+    public class WindowConstructionProperties : AECProperties
+    {
+        public WindowConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+    }
+}

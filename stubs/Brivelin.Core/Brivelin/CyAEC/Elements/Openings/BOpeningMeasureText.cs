@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+    /// <summary>The measure text of an opening shown in the plan.</summary>
+    public class BOpeningMeasureText : AECElement
+    {
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Openings
+{
+    /// <summary>The properties of a door.</summary>
+    public class BaseDoorProperties : AECProperties
+    {
+        public BaseDoorProperties() : base(typeof(BaseDoor), 0)
+        {
+        }
+
+        public BaseDoorProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
+{
+    /// <summary>The grid (posts and transoms) of a facade wall.</summary>
+    public class FacadeWallGridProperties : AECProperties
+    {
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the program's missing core framework.
+using System;
+
+namespace Brivelin.CyAEC.Elements.Wall
+{
+    /// <summary>A wall that another wall meets, and where.</summary>
+    public class IntersectionWall
+    {
+        public IntersectionWall(BaseWall wall, IntersectionLocation location)
+        {
+            Wall = wall;
+            Location = location;
+        }
+
+        public BaseWall Wall { get; }
+
+        public IntersectionLocation Location { get; }
+    }
+}
