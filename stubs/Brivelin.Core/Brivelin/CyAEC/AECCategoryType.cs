@@ -8,5 +8,9 @@ namespace Brivelin.CyAEC
         AEC_CYM,
         AEC_LIB3D,
         AEC_DYNAWIND,
+        WindowGeometry,
+        DoorGeometry,
+        WindowConstructionGeometry,
+        Openings
     }
 }

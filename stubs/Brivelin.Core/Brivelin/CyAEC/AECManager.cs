@@ -2,6 +2,7 @@
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+using System;
 
 namespace Brivelin.CyAEC
 {
@@ -99,5 +100,15 @@ namespace Brivelin.CyAEC
 		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
 		{
 		}
+
+        public static dynamic GetHeightFromFoil(params object[] args)
+        {
+            return null;
+        }
+
+        public static dynamic UpdateClipping(params object[] args)
+        {
+            return null;
+        }
 	}
 }

@@ -434,5 +434,12 @@ namespace Brivelin.CyCore
 		{
 			return null;
 		}
+
+        public static dynamic DefaultLengthUnit { get; set; }
+
+        public static dynamic CloseToolOptionsWindow(params object[] args)
+        {
+            return null;
+        }
 	}
 }

@@ -355,5 +355,14 @@ namespace Brivelin.CyCore
             return m_name ?? GetType().Name;
         }
 
+        public virtual dynamic GetMutationParent(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic GetPoly2D(params object[] args)
+        {
+            return null;
+        }
 	}
 }

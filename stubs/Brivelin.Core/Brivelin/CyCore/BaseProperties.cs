@@ -137,6 +137,6 @@ namespace Brivelin.CyCore
             }
         }
 
-
+        public virtual dynamic BaseObjectType { get; set; }
     }
 }

@@ -34,5 +34,10 @@ namespace Brivelin.CyCore
         {
             return FindBaseProperties(objectType, 0);
         }
+
+        public virtual dynamic FindBasePropertiesList(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -777,5 +777,36 @@ namespace Brivelin.CyCore
 		public virtual void ViewManInsert(AECElement child, bool boolean)
 		{
 		}
+
+        public virtual dynamic MoveObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic MirrorObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public static event EventHandler PasteCopiedObject;
+
+        public virtual dynamic MirrorObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic IsDisposed { get; set; }
+
+        public virtual dynamic VisibleViewCount { get; set; }
 	}
 }

@@ -11,5 +11,8 @@ namespace Brivelin.CyCore
         void ZoomOut();
 
         void ZoomAll();
+
+        /// <summary>The object of the document under a pixel of the view, of the types the arguments ask for.</summary>
+        object ObjectUnderCursor(System.Drawing.Point pixel, ObjectDetectionArgs args);
     }
 }

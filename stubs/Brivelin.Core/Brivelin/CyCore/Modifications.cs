@@ -34,6 +34,12 @@ namespace Brivelin.CyCore
         eMove = 8388608,
         eRotate = 16777216,
         eMirror = 33554432,
-        eReshape = 67108864
+        eReshape = 67108864,
+        Deleted = 0x8000000,
+        Copied = 0x10000000,
+        Multi = 0x20000000,
+        Mirrored = eMirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = eMove | eRotate | eMirror | eReshape
     }
 }

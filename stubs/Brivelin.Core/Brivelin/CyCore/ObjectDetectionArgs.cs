@@ -13,5 +13,11 @@ namespace Brivelin.CyCore
         }
 
         public List<Type> ObjectTypes { get; private set; }
+
+        public virtual dynamic ActiveFoil { get; set; }
+
+        public virtual dynamic IgnoreNode { get; set; }
+
+        public virtual dynamic IncludeTypes { get; set; }
     }
 }

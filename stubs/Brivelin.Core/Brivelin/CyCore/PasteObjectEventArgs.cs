@@ -14,5 +14,9 @@ namespace Brivelin.CyCore
 		public PasteObjectEventArgs(BaseObjectCollList objects)
 		{
 		}
+
+		public virtual dynamic ActiveView { get; set; }
+
+		public virtual dynamic Sender { get; set; }
 	}
 }

@@ -6,5 +6,6 @@ namespace Brivelin.CyCore
 {
 	public enum ReshapeModifications
 	{
+		Translate
 	}
 }

@@ -9,5 +9,8 @@ namespace Brivelin.CyCore
     {
         None = 0,
         IncludeAttached = 1,
+        none = 0x2,
+        SnapClearAll = 0x4,
+        SnapToPointOfObject = 0x8
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyVisu.Public;
-using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Elements.Roof;using System;
+
 namespace Brivelin.CyCore
 {
     /// <summary>A 3D view manager.</summary>
@@ -18,5 +19,10 @@ namespace Brivelin.CyCore
 		public virtual void InsertVisualizationObject(AECRoofSurface baseRoofSurface, ISceneNode node)
 		{
 		}
+
+        public virtual dynamic GetCursoringObject(params object[] args)
+        {
+            return null;
+        }
 	}
 }

@@ -70,5 +70,11 @@ namespace Brivelin.CyCore
         {
             return default(Ray);
         }
-    }
+
+        /// <summary>The object under a pixel: the stand-in view does no picking, so none.</summary>
+        public virtual object ObjectUnderCursor(Point pixel, ObjectDetectionArgs args)
+        {
+            return null;
+        }
+	}
 }

@@ -25,6 +25,19 @@ namespace Brivelin.CyCore
         ViewOpaqueAll,
         Geometry,
         Operation,
-        MouseMove
+        MouseMove,
+        EntireView,
+        Entire2DView,
+        Entire3DView,
+        TransferPointVisual,
+        OnMouseMove,
+        Cursor,
+        LowLevel,
+        active,
+        ClearOverlay,
+        CursorRefresh,
+        SelectionChanged,
+        Other,
+        None
     }
 }

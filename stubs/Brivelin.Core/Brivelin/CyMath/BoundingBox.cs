@@ -38,5 +38,9 @@ namespace Brivelin.CyMath
 				Add(bounds.BoxMax);
 			}
 		}
+
+		public virtual dynamic Empty { get; set; }
+
+		public virtual dynamic SphereCenter { get; set; }
 	}
 }

@@ -13,5 +13,8 @@ namespace Brivelin.CyMath
 		Vector3 BoxMax { get; }
 
 		bool IntersectsRay(Ray ray);
-	}
+
+        /// <summary>Widens the bounds to hold the point.</summary>
+        void AddPoint(double x, double y, double z);
+    }
 }

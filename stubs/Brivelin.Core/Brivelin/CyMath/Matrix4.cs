@@ -203,5 +203,15 @@ namespace Brivelin.CyMath
 				0, 0, 0);
 			m = Matrix34.Translation(-center.x, -center.y, -center.z) * r * Matrix34.Translation(center);
 		}
+
+		public virtual dynamic InitAxisRotated(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic PreTranslate(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -109,5 +109,10 @@ namespace Brivelin.CyMath
 		{
 			return default(double);
 		}
+
+		public virtual dynamic GetPointInPlane(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -15,7 +15,9 @@ namespace Brivelin.CyMath
 
 		public enum AxisType { X, Y, Z, XY, PlaneXY, View, Noz }
 
-		public enum PlaneType { XY, XZ, YZ, HC }
+		public enum PlaneType { XY, XZ, YZ, HC,
+		zPlane0
+}
 
 		public enum PlaneSide { Front, Back, On, Out }
 

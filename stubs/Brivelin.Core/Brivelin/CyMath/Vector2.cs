@@ -161,5 +161,20 @@ namespace Brivelin.CyMath
 		{
 			return default(bool);
 		}
+
+		public virtual dynamic Normalized(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic AddToPoint(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic Perpendicular(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

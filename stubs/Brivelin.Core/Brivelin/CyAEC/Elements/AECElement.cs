@@ -264,5 +264,7 @@ namespace Brivelin.CyAEC.Elements
 					CollectChildren(child, type, searchRec, stopType, result);
 			}
 		}
+
+		public virtual dynamic IsPartOfTree { get; set; }
 	}
 }

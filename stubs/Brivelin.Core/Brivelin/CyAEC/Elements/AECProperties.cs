@@ -17,7 +17,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public AECProperties(Type type, int int32)
+		public AECProperties(Type type, int int32) : base(type, int32)
 		{
 		}
 
@@ -33,7 +33,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic Materials { get; set; }
+		public virtual dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public AECProperties(SerializationInfo info, StreamingContext context)
 		{

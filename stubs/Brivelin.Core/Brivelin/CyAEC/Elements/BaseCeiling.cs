@@ -7,7 +7,7 @@ namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A ceiling.</summary>
     [Serializable]
-    public class BaseCeiling : BaseObject
+    public class BaseCeiling : BConstructionalElement
     {
         public BaseCeiling()
         {
@@ -20,5 +20,13 @@ namespace Brivelin.CyAEC.Elements
         protected BaseCeiling(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
+
+        public virtual dynamic Automatic { get; set; }
+
+        public virtual dynamic Thickness { get; set; }
+
+        public virtual dynamic CeilingProps { get; set; }
+
+        public virtual dynamic Contour { get; set; }
     }
 }

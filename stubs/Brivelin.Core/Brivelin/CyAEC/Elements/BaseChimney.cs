@@ -13,5 +13,17 @@ namespace Brivelin.CyAEC.Elements
 
 		/// <summary>The chimney's properties objects.</summary>
 		public virtual List<BaseProperties> Properties { get; set; } = new List<BaseProperties>();
+
+		public virtual dynamic FacesPolys { get; set; }
+
+		public virtual dynamic AddToggleOffsets(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic AssignWithRoof(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

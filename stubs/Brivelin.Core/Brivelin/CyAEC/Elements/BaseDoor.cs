@@ -6,5 +6,33 @@ namespace Brivelin.CyAEC.Elements
     /// <summary>A door in a wall.</summary>
     public class BaseDoor : BaseOpening
     {
+
+    public virtual dynamic Level { get; set; }
+
+    public virtual dynamic Height { get; set; }
+
+    public virtual dynamic GetOpeningPolys(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic RefNormalRotationZ { get; set; }
+
+    public virtual dynamic SetInsertionParent(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic ValidateMeasureText(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic FindOpeningMeasureText(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic Width { get; set; }
     }
 }

@@ -7,5 +7,12 @@ namespace Brivelin.CyAEC.Elements
 	public class BaseOpening : AECElement
 	{
 		public static dynamic OpeningContourType { get; set; }
+
+		public virtual dynamic OpeningSolid { get; set; }
+
+		public static dynamic GetNormalRotationZ(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -42,5 +42,10 @@ namespace Brivelin.CyAEC.Elements
 		public virtual void SetParentRoofCrease(object data)
 		{
 		}
+
+		public virtual dynamic GetTopViewPoly(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -7,5 +7,8 @@ namespace Brivelin.CyAEC.Elements
 {
 	public interface IAECElement : IBaseObject
 	{
-	}
+
+        /// <summary>A copy of the element.</summary>
+        object Clone();
+    }
 }

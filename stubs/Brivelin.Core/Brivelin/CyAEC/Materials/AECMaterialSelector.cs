@@ -7,5 +7,16 @@ namespace Brivelin.CyAEC.Materials
     /// <summary>A combo box that picks a material.</summary>
     public class AECMaterialSelector : ComboBox
     {
+
+    public virtual dynamic InitializeSelection(params object[] args)
+    {
+        return null;
+    }
+
+    public event EventHandler MaterialChanged;
+
+    public virtual dynamic DynamicList { get; set; }
+
+    public virtual dynamic Material { get; set; }
     }
 }

@@ -157,5 +157,15 @@ namespace Brivelin.CyAEC.Model
         {
             return PropertiesDialog.Show(m_props, m_props.ObjectName);
         }
+
+        public virtual dynamic CollectOneWayReferences(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic CopyObjectToNewFoil(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -79,5 +79,10 @@ namespace Brivelin.CyAEC.Model
             }
             set { m_currentBuildingGuid = value != null ? value.ObjectGuid : Guid.Empty; }
         }
+
+        public virtual dynamic GetObjects(params object[] args)
+        {
+            return null;
+        }
     }
 }

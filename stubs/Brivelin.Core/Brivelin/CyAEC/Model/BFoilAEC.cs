@@ -27,5 +27,7 @@ namespace Brivelin.CyAEC.Model
         }
 
         [NonSerialized] private BStory m_story;
+
+        public virtual dynamic Props { get; set; }
     }
 }

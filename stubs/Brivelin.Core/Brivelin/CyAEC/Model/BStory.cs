@@ -180,5 +180,10 @@ namespace Brivelin.CyAEC.Model
 		public virtual void AddRoof(BaseRoof newRoof)
 		{
 		}
+
+        public virtual dynamic LevelAtPos(params object[] args)
+        {
+            return null;
+        }
 	}
 }

@@ -46,5 +46,9 @@ namespace Brivelin.CyCore.Collections
             return new Brivelin.CyGUI.Base.CyListDialog(Brivelin.CyGUI.Base.DialogCreateFlags.OkButton | Brivelin.CyGUI.Base.DialogCreateFlags.CancelButton).ShowDialog(owner, this);
         }
 
+        public virtual dynamic FindBasePropertiesList(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -10,5 +10,9 @@ namespace Brivelin.CyCore.Controls
         public ToolNumericInputControl(Tool parentTool) : base(parentTool)
         {
         }
+
+        public virtual dynamic CurrentLength { get; set; }
+
+        public virtual dynamic CurrentAngle { get; set; }
     }
 }

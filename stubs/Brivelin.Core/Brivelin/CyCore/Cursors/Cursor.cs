@@ -133,6 +133,16 @@ namespace Brivelin.CyCore.Cursors
             {
                 pen.Dispose();
             }
+
+            public virtual dynamic DrawArc(params object[] args)
+            {
+                return null;
+            }
+        }
+
+        public virtual dynamic Lines3DClear(params object[] args)
+        {
+            return null;
         }
     }
 }

@@ -10,5 +10,10 @@ namespace Brivelin.CyCore.Cursors
         public CursorChooseObject(Tool tool) : base(tool, CursorType.Standard)
         {
         }
+
+        public virtual dynamic Lines3DClear(params object[] args)
+        {
+            return null;
+        }
     }
 }

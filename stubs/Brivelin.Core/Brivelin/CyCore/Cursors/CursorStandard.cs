@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Tools;
+using System;
 
 namespace Brivelin.CyCore.Cursors
 {
@@ -11,6 +12,18 @@ namespace Brivelin.CyCore.Cursors
             Standard,
             Point,
             Move,
+            Cross,
+            Mirror,
+            Solid,
+            SpecialObject,
+            TwoDim,
+            disable,
+            standard,
+            NotAvailable,
+            ConstructionalCursor,
+            ArchitecturalCursor,
+            SINGLE_LINES,
+            GLYPH_POINT_WITH_PLUS
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)
@@ -22,5 +35,17 @@ namespace Brivelin.CyCore.Cursors
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;
+
+        public virtual dynamic TypeOfCursor { get; set; }
+
+        public virtual dynamic Lines3DClear(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic Lines3DAddPolys(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -7,5 +7,9 @@ namespace Brivelin.CyCore.Graphics3D
     /// <summary>Sets how a texture lies on a surface.</summary>
     public class TextureTransformSelector : UserControl
     {
+
+    public virtual dynamic TextureTransform { get; set; }
+
+    public event EventHandler TextureTransformed;
     }
 }

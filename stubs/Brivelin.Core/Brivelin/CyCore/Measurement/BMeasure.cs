@@ -29,5 +29,20 @@ namespace Brivelin.CyCore.Measurement
         {
             get { return true; }
         }
+
+        public virtual dynamic InsertLines(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic RemoveLines(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic CreateLines(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
+using System;
 
 namespace Brivelin.CyCore.PlugIn
 {
@@ -14,5 +15,7 @@ namespace Brivelin.CyCore.PlugIn
         public ApplicationToolbars ApplicationToolbar { get; }
         public ToolsDataList ToolbarTools { get; set; } = new ToolsDataList();
         public ImageList ToolbarToolsImageList { get; set; }
+
+        public virtual dynamic ParentPlugIn { get; set; }
     }
 }

@@ -73,6 +73,16 @@ namespace Brivelin.CyCore.Tools
             WrongTool = Error,
             /// <summary>The last point a tool asks for has come in.</summary>
             LastPoint,
+            Consumed,
+            Repeat,
+            Standard,
+            Aborted,
+            InProcess,
+            FINISH,
+            CONTINUE,
+            FINISHED_CONTINUE,
+            FINISHEDWITHOUTFLUSH,
+            Wait
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -153,6 +163,7 @@ namespace Brivelin.CyCore.Tools
             None = 0,
             AcceptsLocalSelections = 1,
             ContinousUsage = 2,
+            NoToolStack = 0x4
         }
 
         /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
@@ -379,5 +390,16 @@ namespace Brivelin.CyCore.Tools
         public virtual void OnDeactivate(Result result)
         {
         }
+
+        public static dynamic exclusivityMode { get; set; }
+
+        public virtual dynamic ToggleOffset { get; set; }
+
+        public static dynamic EnsureVisibiliy(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic CurrentPixPoint { get; set; }
     }
 }

@@ -14,6 +14,10 @@ namespace Brivelin.CyCore.Tools
             Diameter,
             ThreePoints,
             ThreeRadius = ThreePoints,
+            TwoPointsRadius,
+            TwoPoints,
+            Center,
+            CENTER_POINT_RADIUS_POINT
         }
 
         protected ToolCircle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int nPoints, CircleType circleType, bool diameter)

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using Brivelin.CyMath;
 using Cursor = Brivelin.CyCore.Cursors.Cursor;
+using System;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -39,6 +40,11 @@ namespace Brivelin.CyCore.Tools
         protected override Result TransferPoint(Vector3 point)
         {
             return Result.Finished;
+        }
+
+        public static dynamic ResetToggleOffsets(params object[] args)
+        {
+            return null;
         }
     }
 }

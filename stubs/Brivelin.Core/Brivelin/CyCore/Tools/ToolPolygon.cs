@@ -18,6 +18,7 @@ namespace Brivelin.CyCore.Tools
             Open,
             Closed,
             Polygon = Closed,
+            ClosedPolygon
         }
 
         protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)

@@ -15,6 +15,10 @@ namespace Brivelin.CyCore.Tools
             Directed,
             Rounded = Directed,
             ThreePoints = Directed,
+            BoundingBox,
+            PolylineToRectangle,
+            Square,
+            XZVertical
         }
 
         protected ToolRectangle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int nPoints, RectType rectType)

@@ -1,13 +1,14 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyMath;
+using System;
 
 namespace Brivelin.CyCore.Tools
 {
     /// <summary>A tool that takes a start and an end point.</summary>
     public abstract class ToolTwoPoints : Tool
     {
-        private Vector3 startPoint;
+        protected Vector3 startPoint;
 
         protected ToolTwoPoints(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
             : base(doc, foil, undoText, cursor, exclusiveMode)
@@ -35,5 +36,7 @@ namespace Brivelin.CyCore.Tools
             count++;
             return count >= 2 ? Result.Finished : Result.Continue;
         }
+
+        public static dynamic exclusivityMode { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Brivelin.CyCore.UndoRedo
     /// <summary>The data of an undo or redo step handed to the active tool.</summary>
     public class UndoRedoData : EventArgs
     {
+
+    public virtual dynamic UndoRedoEntry { get; set; }
     }
 }

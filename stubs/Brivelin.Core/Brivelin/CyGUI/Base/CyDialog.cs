@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System.Drawing;
 using System.Windows.Forms;
+using System;
 
 namespace Brivelin.CyGUI.Base
 {
@@ -199,5 +200,9 @@ namespace Brivelin.CyGUI.Base
 				UpdateDialogData(true);
 			}
 		}
+
+		public static dynamic OnDialogChanging { get; set; }
+
+		public static dynamic Data { get; set; }
 	}
 }

@@ -92,5 +92,12 @@ namespace Brivelin.CyGUI.Base
 		protected virtual void Dispose(bool disposing)
 		{
 		}
+
+		public virtual dynamic Parent { get; set; }
+
+		public virtual dynamic InvokeEvent(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -2,6 +2,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System;
 
 namespace Brivelin.CyGUI.Base
 {
@@ -22,5 +23,9 @@ namespace Brivelin.CyGUI.Base
         public void EndInit()
         {
         }
+
+        public virtual dynamic DialogPage { get; set; }
+
+        public virtual dynamic DataObject { get; set; }
     }
 }

@@ -82,5 +82,14 @@ namespace Brivelin.CyGUI.Base
         {
             NonVisualParamChanged?.Invoke(sender, e);
         }
+
+        public static dynamic OnMaterialChanged { get; set; }
+
+        public static dynamic OnTextureTransformed { get; set; }
+
+        public static dynamic OnVisualMediumSubParamChanged(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -5,5 +5,6 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        ValueChange
     }
 }

@@ -30,6 +30,28 @@ namespace Brivelin.CyGUI.Base
 		Error,
 		/// <summary>Flags added to a result: the wizard may go on, or back.</summary>
 		AllowNext = 1024,
-		AllowBack = 2048
-	}
+		AllowBack = 2048,
+		Changed,
+		Canceled,
+		Invalid,
+		UpToDate,
+		NONE,
+		NOK,
+		DATA_2_CONTROLS,
+		CONTROLS_2_DATA,
+		Nothing,
+		Close,
+		Closed,
+		DataWritten,
+		DataRead,
+		INVALID_DIALOG_DATA,
+		DIALOG_DATA_UPDATED,
+		DATA_OBJECT_UPDATED,
+		SuccessfulData,
+		SuccessfulDialog,
+		DialogAll,
+		DialogNotInitialized,
+		Successful,
+		InvalidDialogData
+}
 }

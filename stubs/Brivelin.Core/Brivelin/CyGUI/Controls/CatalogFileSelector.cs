@@ -7,5 +7,15 @@ namespace Brivelin.CyGUI.Controls
     /// <summary>Picks a file of a catalogue folder.</summary>
     public class CatalogFileSelector : UserControl
     {
+
+    public virtual dynamic File { get; set; }
+
+    public virtual dynamic FileTypeCategory { get; set; }
+
+    public virtual dynamic Category { get; set; }
+
+    public virtual dynamic SplitButton { get; set; }
+
+    public event EventHandler FileChanged;
     }
 }

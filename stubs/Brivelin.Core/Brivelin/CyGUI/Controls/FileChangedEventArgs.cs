@@ -12,5 +12,7 @@ namespace Brivelin.CyGUI.Controls
         }
 
         public string FileName { get; }
+
+        public virtual dynamic UseObjectSize { get; set; }
     }
 }

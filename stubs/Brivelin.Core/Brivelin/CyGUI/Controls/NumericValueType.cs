@@ -11,6 +11,8 @@ namespace Brivelin.CyGUI.Controls
 		Millimeter,
 		DistanceOrLength = Length,
 		Positive,
-		Integer
-	}
+		Integer,
+		Distance,
+		LENGTH
+}
 }

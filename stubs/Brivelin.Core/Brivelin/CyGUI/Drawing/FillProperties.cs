@@ -202,5 +202,7 @@ namespace Brivelin.CyGUI.Drawing
 		{
 			return !(a == b);
 		}
+
+		public virtual dynamic LinearGradientMode { get; set; }
 	}
 }

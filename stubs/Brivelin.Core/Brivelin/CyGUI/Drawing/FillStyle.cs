@@ -11,6 +11,8 @@ namespace Brivelin.CyGUI.Drawing
 		Solid,
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
-		Hatched = Hatch
-	}
+		Hatched = Hatch,
+		SolidFilling,
+		HorizontalGradient
+}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the program's missing core framework.
+// Stand-in for the program's missing core framework.using System;
+
 namespace Brivelin.CyGUI.Sketches
 {
 	/// <summary>
@@ -15,5 +16,9 @@ namespace Brivelin.CyGUI.Sketches
 		public SketchPrimitive Primitive { get; private set; }
 
 		public object Tag { get; set; }
+
+		public virtual dynamic Control { get; set; }
+
+		public virtual dynamic ControlSelectedIndex { get; set; }
 	}
 }

@@ -45,5 +45,10 @@ namespace Brivelin.CyMath.Collections
 		public virtual void RemoveUnnecessaryPoints()
 		{
 		}
+
+		public virtual dynamic ConvexHull(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -55,5 +55,7 @@ namespace Brivelin.CyMath.Collections
 		{
 			return null;
 		}
+
+		public virtual dynamic Area { get; set; }
 	}
 }

@@ -95,5 +95,12 @@ namespace Brivelin.CyMath.Geo2D
 		{
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
 		}
+
+		public virtual dynamic UserValidation(params object[] args)
+		{
+		    return null;
+		}
+
+		public static dynamic UserValidationFlags { get; set; }
 	}
 }

@@ -29,5 +29,10 @@ namespace Brivelin.CyMath.Geo2D
 			}
 			return poly;
 		}
+
+		public virtual dynamic GetCorners(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the program's missing core framework.
+// Stand-in for the program's missing core framework.using System;
+
 namespace Brivelin.CyMath.Geo2D
 {
     /// <summary>Intersections in the plane.</summary>
@@ -17,5 +18,7 @@ namespace Brivelin.CyMath.Geo2D
             IntersectionResult result = new Line2(a1, a2).Intersection(new Line2(b1, b2));
             return new LineIntersection { Hit = result.IsIntersecting, IntersectionPoint = result.Intersection2 };
         }
+
+        public static dynamic LineIntersectionType { get; set; }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the program's missing core framework.
+// Stand-in for the program's missing core framework.using System;
+
 namespace Brivelin.CyMath.Geo2D
 {
 	/// <summary>
@@ -21,5 +22,7 @@ namespace Brivelin.CyMath.Geo2D
 		public double LambdaA { get; private set; }
 		public double LambdaB { get; private set; }
 		public Vector2 Intersection2 { get; private set; }
+
+		public virtual dynamic Intersection3 { get; set; }
 	}
 }

@@ -8,5 +8,10 @@ namespace Brivelin.CyMath.Geo2D
     [Serializable]
     public class Poly2ExList : List<Poly2Ex>
     {
+
+    public virtual dynamic ConvexHull(params object[] args)
+    {
+        return null;
+    }
     }
 }

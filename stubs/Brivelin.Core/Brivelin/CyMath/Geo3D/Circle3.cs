@@ -47,5 +47,12 @@ namespace Brivelin.CyMath.Geo3D
         public Vector3 Center { get; set; }
         public double Radius { get; set; }
         public Vector3 Normal { get; set; }
+
+        public virtual dynamic UserValidation(params object[] args)
+        {
+            return null;
+        }
+
+        public static dynamic UserValidationFlags { get; set; }
     }
 }

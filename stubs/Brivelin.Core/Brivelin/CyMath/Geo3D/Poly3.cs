@@ -409,5 +409,12 @@ namespace Brivelin.CyMath.Geo3D
 					points.Reverse();
 			}
 		}
+
+		public virtual dynamic UserValidation(params object[] args)
+		{
+		    return null;
+		}
+
+		public static dynamic UserValidationFlags { get; set; }
 	}
 }

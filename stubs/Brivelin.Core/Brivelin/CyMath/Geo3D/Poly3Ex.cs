@@ -126,5 +126,10 @@ namespace Brivelin.CyMath.Geo3D
 		public virtual void Revert()
 		{
 		}
+
+		public virtual dynamic AddPoly(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

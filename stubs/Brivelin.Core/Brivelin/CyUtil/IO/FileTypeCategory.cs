@@ -18,5 +18,8 @@ namespace Brivelin.CyUtil.IO
         {
             return Name;
         }
-    }
+
+        /// <summary>The loaders and writers registered for the category.</summary>
+        public IORegister IORegister { get; } = new IORegister(default(CyFileType));
+	}
 }

@@ -5,5 +5,8 @@ namespace Brivelin.CyUtil.IO
     public interface IFileTypeCategory
     {
         string Name { get; }
+
+        /// <summary>The loaders and writers registered for the category.</summary>
+        IORegister IORegister { get; }
     }
 }

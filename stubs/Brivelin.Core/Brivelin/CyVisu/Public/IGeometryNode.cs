@@ -11,5 +11,11 @@ namespace Brivelin.CyVisu.Public
 		void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddFace();
-	}
+
+        /// <summary>Removes the node's vertices and faces.</summary>
+        void ClearGeometry();
+
+        /// <summary>Removes the node's children.</summary>
+        void RemoveChildren();
+    }
 }

@@ -52,5 +52,11 @@ namespace Brivelin.CyVisu.Public
 		/// <summary>Adds the node and its descendants that are lights to the list.</summary>
 		void ExtractLights(ISceneNodeList lights);
 		bool GetRayIntersection(Ray r, ref ISceneNode node, Vector3 pos, Vector3 nrm, Vector2 tex, out int face);
-	}
+
+        /// <summary>The node's origin in world coordinates.</summary>
+        Vector3 GetWorldPosition();
+
+        /// <summary>The size of the node's geometry in world coordinates (x, y and z extent).</summary>
+        Vector3 GetWorldExtends();
+    }
 }

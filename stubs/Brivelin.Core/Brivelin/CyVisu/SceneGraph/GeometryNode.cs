@@ -179,5 +179,15 @@ namespace Brivelin.CyVisu.SceneGraph
 			}
 			return found;
 		}
+
+		/// <summary>Removes the node's vertices and faces.</summary>
+		public void ClearGeometry()
+		{
+			vertices.Clear();
+			triangles.Clear();
+			holeVertices.Clear();
+			faceStart = 0;
+			RaiseBoundsChanged();
+		}
 	}
 }

@@ -220,5 +220,27 @@ namespace Brivelin.CyVisu.SceneGraph
 			if (node != null)
 				node.RaiseBoundsChanged();
 		}
+
+		/// <summary>The node's origin in world coordinates.</summary>
+		public Vector3 GetWorldPosition()
+		{
+			return new Vector3(0, 0, 0).Transformed(WorldTransform.Matrix);
+		}
+
+		/// <summary>The size of the node's world bounds (x, y and z extent); zero without geometry.</summary>
+		public Vector3 GetWorldExtends()
+		{
+			IBounds bounds = WorldBounds;
+			if (bounds == null || bounds.BoxMin == null || bounds.BoxMax == null)
+				return new Vector3(0, 0, 0);
+			return bounds.BoxMax.Subtracted(bounds.BoxMin);
+		}
+
+		/// <summary>Removes the node's children.</summary>
+		public void RemoveChildren()
+		{
+			children.Clear();
+			RaiseBoundsChanged();
+		}
 	}
 }

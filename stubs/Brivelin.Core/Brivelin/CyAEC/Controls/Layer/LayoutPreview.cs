@@ -7,5 +7,7 @@ namespace Brivelin.CyAEC.Controls.Layer
     /// <summary>Shows the layers of a layout.</summary>
     public class LayoutPreview : Panel
     {
+
+    public virtual dynamic LayoutProperties { get; set; }
     }
 }

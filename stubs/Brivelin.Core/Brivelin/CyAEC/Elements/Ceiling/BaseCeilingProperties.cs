@@ -14,5 +14,17 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         public BaseCeilingProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual dynamic LineProps { get; set; }
+
+        public virtual dynamic TextureTransform { get; set; }
+
+        public virtual dynamic Level { get; set; }
+
+        public virtual dynamic Thickness { get; set; }
+
+        public virtual dynamic OnThicknessChanged { get; set; }
+
+        public virtual dynamic UseMaterialFillProps { get; set; }
     }
 }

@@ -23,5 +23,9 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         protected virtual void UpdateCursor3D()
         {
         }
+
+        public virtual dynamic CursoringObject { get; set; }
+
+        public virtual dynamic InsertionCeiling { get; set; }
     }
 }

@@ -23,5 +23,20 @@ namespace Brivelin.CyAEC.Elements.Foundation
             FoundationType = type;
             IsConus = isConus;
         }
+
+        public virtual dynamic GetTypeName(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic OnThicknessChanged { get; set; }
+
+        public virtual dynamic LineProps { get; set; }
+
+        public virtual dynamic TextureTransform { get; set; }
+
+        public virtual dynamic Level { get; set; }
+
+        public virtual dynamic Thickness { get; set; }
     }
 }

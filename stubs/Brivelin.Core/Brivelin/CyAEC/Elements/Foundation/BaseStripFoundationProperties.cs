@@ -7,5 +7,13 @@ namespace Brivelin.CyAEC.Elements.Foundation
     /// <summary>The properties of a strip foundation.</summary>
     public class BaseStripFoundationProperties : Brivelin.CyAEC.Elements.Wall.BaseWallProperties
     {
+
+    public virtual dynamic Level { get; set; }
+
+    public virtual dynamic WallFaceLineProps { get; set; }
+
+    public virtual dynamic OnThicknessChanged { get; set; }
+
+    public virtual dynamic TextureTransformList { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace Brivelin.CyAEC.Elements.Grids
     /// <summary>The properties of an element of a grid array (row or column).</summary>
     public class BaseGridArrayElementProperties : AECProperties
     {
+
+    public virtual dynamic MaterialId { get; set; }
     }
 }

@@ -3,8 +3,16 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
-    /// <summary>One layer of a layout (material and thickness).</summary>
+    /// <summary>One layer of a layout (name, width, whether it bears load).</summary>
     public class BaseLayer
     {
+        public virtual string Name { get; set; }
+
+        public virtual double Width { get; set; }
+
+        public virtual bool LoadBearing { get; set; }
+
+        /// <summary>A separator layer closes a group of layers.</summary>
+        public virtual bool Separator { get; set; }
     }
 }

@@ -6,5 +6,21 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
     /// <summary>A casement of a window construction.</summary>
     public class Casement : ElementBase
     {
+
+    public virtual dynamic CreateFrame { get; set; }
+
+    public virtual dynamic CreateSolidOutlines(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic Elements { get; set; }
+
+    public virtual dynamic Filling { get; set; }
+
+    public virtual dynamic CreateTypeSymbol(params object[] args)
+    {
+        return null;
+    }
     }
 }

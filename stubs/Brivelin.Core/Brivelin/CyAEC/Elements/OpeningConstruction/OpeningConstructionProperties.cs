@@ -7,5 +7,11 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
     /// <summary>The properties of a window built from a construction.</summary>
     public class OpeningConstructionProperties : AECProperties
     {
+
+    public virtual dynamic Construction { get; set; }
+
+    public virtual dynamic Width { get; set; }
+
+    public virtual dynamic Height { get; set; }
     }
 }

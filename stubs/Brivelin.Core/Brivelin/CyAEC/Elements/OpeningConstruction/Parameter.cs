@@ -6,5 +6,17 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
     /// <summary>A named parameter of a window construction.</summary>
     public class Parameter
     {
+
+    public virtual dynamic CreateBaseLine(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic Distance { get; set; }
+
+    public virtual dynamic GetBBox(params object[] args)
+    {
+        return null;
+    }
     }
 }

@@ -10,5 +10,20 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         public WindowConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual dynamic Width { get; set; }
+
+        public virtual dynamic Height { get; set; }
+
+        public virtual dynamic ParapetHeight { get; set; }
+
+        public virtual dynamic ConstructionFile { get; set; }
+
+        public virtual dynamic Construction { get; set; }
+
+        public virtual dynamic LoadConstructionFile(params object[] args)
+        {
+            return null;
+        }
     }
 }

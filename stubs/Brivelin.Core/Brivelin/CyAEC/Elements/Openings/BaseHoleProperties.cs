@@ -13,5 +13,13 @@ namespace Brivelin.CyAEC.Elements.Openings
         }
 
         public HoleType HoleType { get; }
+
+        public virtual dynamic Width { get; set; }
+
+        public virtual dynamic Height { get; set; }
+
+        public virtual dynamic ParapetHeight { get; set; }
+
+        public virtual dynamic ContourShape { get; set; }
     }
 }

@@ -10,5 +10,15 @@ namespace Brivelin.CyAEC.Elements.Openings
         public BaseOpeningProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual dynamic RabbetType { get; set; }
+
+        public virtual dynamic RabbetLeft { get; set; }
+
+        public virtual dynamic RabbetRight { get; set; }
+
+        public virtual dynamic RabbetTop { get; set; }
+
+        public virtual dynamic RabbetBottom { get; set; }
     }
 }

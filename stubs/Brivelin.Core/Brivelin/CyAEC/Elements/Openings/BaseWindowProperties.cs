@@ -14,5 +14,11 @@ namespace Brivelin.CyAEC.Elements.Openings
         public BaseWindowProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual dynamic ObjectFile { get; set; }
+
+        public virtual dynamic Width { get; set; }
+
+        public virtual dynamic Height { get; set; }
     }
 }

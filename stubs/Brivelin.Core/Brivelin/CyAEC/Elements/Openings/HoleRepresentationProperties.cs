@@ -13,5 +13,13 @@ namespace Brivelin.CyAEC.Elements.Openings
         }
 
         public HoleType HoleType { get; }
+
+        public virtual dynamic TopViewLineProps { get; set; }
+
+        public virtual dynamic TopViewFillProps { get; set; }
+
+        public virtual dynamic InnerEdgeLineProps { get; set; }
+
+        public virtual dynamic OuterEdgeLineProps { get; set; }
     }
 }

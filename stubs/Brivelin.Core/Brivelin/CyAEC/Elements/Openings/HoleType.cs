@@ -10,6 +10,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         OPENING,
         SKYLIGHT,
         Wall = HoleWall,
-        Ceiling = HoleCeiling
+        Ceiling = HoleCeiling,
+        floor
     }
 }

@@ -10,5 +10,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         public WindowRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual dynamic ShowSillText { get; set; }
     }
 }

@@ -24,5 +24,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic Rafter { get; set; }
+
+		public virtual dynamic RoofWindowList { get; set; }
 	}
 }

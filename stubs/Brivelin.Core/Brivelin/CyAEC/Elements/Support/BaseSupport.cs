@@ -6,5 +6,10 @@ namespace Brivelin.CyAEC.Elements.Support
     /// <summary>A support (column) standing in a story.</summary>
     public class BaseSupport : AECElement
     {
+
+    public virtual dynamic AddToggleOffsets(params object[] args)
+    {
+        return null;
+    }
     }
 }

@@ -13,5 +13,17 @@ namespace Brivelin.CyAEC.Elements.Support
         }
 
         public SupportType SupportType { get; }
+
+        public virtual dynamic Width { get; set; }
+
+        public virtual dynamic Depth { get; set; }
+
+        public virtual dynamic Height { get; set; }
+
+        public virtual dynamic AutoHeight { get; set; }
+
+        public virtual dynamic LineProps { get; set; }
+
+        public virtual dynamic TextureTransform { get; set; }
     }
 }

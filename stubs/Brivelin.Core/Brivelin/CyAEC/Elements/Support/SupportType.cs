@@ -6,6 +6,8 @@ namespace Brivelin.CyAEC.Elements.Support
     public enum SupportType
     {
         Circular,
-        Rectangular
+        Rectangular,
+        CIRCULAR_SUPPORT,
+        RECTANGULAR_SUPPORT
     }
 }

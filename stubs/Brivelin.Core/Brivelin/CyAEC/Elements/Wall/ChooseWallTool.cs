@@ -25,5 +25,7 @@ namespace Brivelin.CyAEC.Elements.Wall
         protected virtual void OnCurrentObjectChanged()
         {
         }
+
+        public static dynamic CurrentWall { get; set; }
     }
 }

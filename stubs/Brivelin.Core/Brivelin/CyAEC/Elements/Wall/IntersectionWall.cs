@@ -15,5 +15,7 @@ namespace Brivelin.CyAEC.Elements.Wall
         public BaseWall Wall { get; }
 
         public IntersectionLocation Location { get; }
+
+        public virtual dynamic WallGuid { get; set; }
     }
 }

@@ -38,5 +38,20 @@ namespace Brivelin.CyAEC.Elements.Wall
         protected virtual void UpdateCursor3D()
         {
         }
+
+        public virtual dynamic CursoringObject { get; set; }
+
+        public virtual dynamic InsertionWall { get; set; }
+
+        public static dynamic ValidPosition { get; set; }
+
+        public static dynamic FormCursor { get; set; }
+
+        public static dynamic ToggleOffset { get; set; }
+
+        public static dynamic UpdateToggleOffsets(params object[] args)
+        {
+            return null;
+        }
     }
 }

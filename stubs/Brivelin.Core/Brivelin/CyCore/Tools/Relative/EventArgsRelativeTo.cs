@@ -6,5 +6,7 @@ namespace Brivelin.CyCore.Tools.Relative
     /// <summary>The data of a tool that places an object relative to another.</summary>
     public class EventArgsRelativeTo : EventArgs
     {
+
+    public virtual dynamic data { get; set; }
     }
 }

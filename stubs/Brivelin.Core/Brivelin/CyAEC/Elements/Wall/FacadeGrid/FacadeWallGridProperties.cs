@@ -7,5 +7,9 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
     /// <summary>The grid (posts and transoms) of a facade wall.</summary>
     public class FacadeWallGridProperties : AECProperties
     {
+
+    public virtual dynamic TextureTransformList { get; set; }
+
+    public virtual dynamic CellColor { get; set; }
     }
 }

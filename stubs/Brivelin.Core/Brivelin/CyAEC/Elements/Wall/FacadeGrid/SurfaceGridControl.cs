@@ -7,5 +7,12 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
     /// <summary>Edits the grid of a facade surface.</summary>
     public class SurfaceGridControl : UserControl
     {
+
+    public virtual dynamic UpdateDialog(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic Props { get; set; }
     }
 }
