@@ -27,6 +27,7 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyAEC.Elements.Layer;
+using Brivelin.CyAEC.Elements.Ceiling;
 
 namespace Brivelin.PlugIns.ConstructionalParts {
   /// <summary>
@@ -1352,7 +1353,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
 
       // Trim
       CyCore.PlugIn.ToolsData EditWallHow2 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow2"));
@@ -1375,7 +1376,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow2,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
 
       // Reverse direction
       CyCore.PlugIn.ToolsData EditWallHow3 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow3"));
@@ -1394,7 +1395,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow3,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
 
       // Split
       CyCore.PlugIn.ToolsData EditWallHow4 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow4"));
@@ -1413,7 +1414,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow4,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
 
       // Intersect
       CyCore.PlugIn.ToolsData EditWallHow5 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow5"));
@@ -1432,7 +1433,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow5,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
 
       // ************
       // MODIFYING BUILDINGs
@@ -1452,7 +1453,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..expand current building..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow2"));
@@ -1470,7 +1471,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..expand all buildings..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow3"));
@@ -1487,7 +1488,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..rotate all..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow4"));
@@ -1504,7 +1505,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..rotate current building..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow5"));
@@ -1521,7 +1522,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..mirror all..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow6"));
@@ -1538,7 +1539,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..Move current..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow7"));
@@ -1555,7 +1556,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
       // ..copy..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow8"));
@@ -1572,7 +1573,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
 
 
       // ************************************************
@@ -1669,7 +1670,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
 
         // A second pasted object is passed as the sill text only if it is a BSillText. The as cast
         // gives null otherwise, and also when only one object was pasted.
-        tool.Init((CyAEC.Elements.BaseWindowConstruction)e.Sender[0],
+        tool.SetFromElement((CyAEC.Elements.BaseWindowConstruction)e.Sender[0],
           (e.Sender.Count > 1 ? e.Sender[1] : null) as CyAEC.Elements.Openings.BSillText);
         // Pushing the tool lets the user place the pasted element interactively. The return keeps
         // a second tool from being pushed for the same paste.

@@ -1,7 +1,9 @@
 using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
 using Cursor = Brivelin.CyCore.Cursors.Cursor;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Building
@@ -17,13 +19,13 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 		/// <summary>
 		/// Constructor for RotateBuildingTool
 		/// </summary>
-		public RotateBuildingTool(IViewMapGeo viewMap, Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, bool currentOnly)
+		public RotateBuildingTool(IViewMap viewMap, Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, bool currentOnly)
 			: base(doc, foil, undoText, cursor, exclusiveMode)
 		{
 			this.currentOnly = currentOnly;
 			this.Axis = new Vector3(0, 0, 1);
 			this.BaseAxis = new Vector3(1, 0, 0);
-			this.cursor = new RotateBuildingCursor(this);
+			this.cursor = new RotateBuildingCursor(this, new BaseObjectCollList(), new Poly3List(), new Vector3(0, 0, 0));
 		}
 
 		/// <summary>

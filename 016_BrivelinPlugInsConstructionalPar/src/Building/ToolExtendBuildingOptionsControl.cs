@@ -14,5 +14,20 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 		public ToolExtendBuildingOptionsControl(Tool parentTool, bool showCopy, bool showMultiple, bool showStories) : base(parentTool)
 		{
 		}
+
+		/// <summary>
+		/// The value shown: DX.
+		/// </summary>
+		public double CurrentDX { get; set; }
+
+		/// <summary>
+		/// The value shown: DY.
+		/// </summary>
+		public double CurrentDY { get; set; }
+
+		/// <summary>
+		/// The value shown: DZ.
+		/// </summary>
+		public double CurrentDZ { get; set; }
 	}
 }

@@ -14,5 +14,15 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 		public ToolMoveBuildingOptionsControl(Tool parentTool, bool showCopy, bool showMultiple, bool showStories) : base(parentTool)
 		{
 		}
+
+		/// <summary>
+		/// The value shown: DX.
+		/// </summary>
+		public double CurrentDX { get; set; }
+
+		/// <summary>
+		/// The value shown: DY.
+		/// </summary>
+		public double CurrentDY { get; set; }
 	}
 }

@@ -10,6 +10,7 @@ using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.Tools.Relative;
 using Brivelin.CyCore.Undo;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Windows.Forms;
 

@@ -212,5 +212,13 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 			get { return mode; }
 		}
 		#endregion
+
+		/// <summary>
+		/// The line of the strip the points are taken on (axis, left or right).
+		/// </summary>
+		public InputMode InputType
+		{
+			get { return this.mode; }
+		}
 	}
 }

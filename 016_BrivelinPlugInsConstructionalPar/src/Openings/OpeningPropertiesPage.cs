@@ -6,7 +6,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 	/// <summary>
 	/// Properties page: the size and position of an opening.
 	/// </summary>
-	public class OpeningPropertiesPage : CyUserDialogPage
+	public class OpeningPropertiesPage : CyDialogPage
 	{
 		/// <summary>
 		/// Constructor for OpeningPropertiesPage
@@ -24,5 +24,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 			this.preInitialized = preInitialize;
 			this.Text = ResourceHelper.GetString("strOpeningPropertiesPage");
 		}
+
+		/// <summary>
+		/// Raised when the width or height of the opening changed on the page.
+		/// </summary>
+		public event EventHandler OpeningPropertiesChanged;
 	}
 }

@@ -14,5 +14,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
 		public ToolExtendWallControl(Tool parentTool) : base(parentTool)
 		{
 		}
+
+		/// <summary>
+		/// The value shown: Length.
+		/// </summary>
+		public double CurrentLength { get; set; }
 	}
 }

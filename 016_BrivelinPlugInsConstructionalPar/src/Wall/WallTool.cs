@@ -9,6 +9,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
     using Brivelin.CyCore;
     using Brivelin.CyCore.Cursors;
     using Brivelin.CyCore.RubberObjects;
+    using ResourceHelper = Brivelin.PlugIns.ConstructionalParts.ResourceHelper;
     using Brivelin.CyCore.Tools;
     using Brivelin.CyAEC;
     using Brivelin.CyAEC.Elements;

@@ -101,6 +101,11 @@ namespace Brivelin.CyAEC
 		{
 		}
 
+		/// <summary>Rebuilds the element after a change (the stand-in has no geometry to rebuild).</summary>
+		public static void ChangeElement(AECElement element, bool boolean)
+		{
+		}
+
         public static dynamic GetHeightFromFoil(params object[] args)
         {
             return null;

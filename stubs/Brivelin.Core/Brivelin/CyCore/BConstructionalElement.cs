@@ -1,11 +1,10 @@
 // Stand-in for the program's missing core framework.
-using Brivelin.CyAEC.Elements;
 using System;
 using System.Collections.Generic;
 
 namespace Brivelin.CyCore
 {
-	public class BConstructionalElement : AECElement
+	public class BConstructionalElement : BaseObject
 	{
 		public BConstructionalElement()
 		{
@@ -15,8 +14,18 @@ namespace Brivelin.CyCore
 		{
 		}
 
+		public BConstructionalElement(BaseObject source) : base(source)
+		{
+		}
+
 		public BConstructionalElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
+		}
+
+		/// <summary>The element's scene node (none until the element is shown).</summary>
+		public virtual Brivelin.CyVisu.Public.ISceneNode GetVisualizationObject()
+		{
+			return null;
 		}
 
 		public virtual void ConstructSolidGeometry()

@@ -6,6 +6,17 @@ namespace Brivelin.CyCore
 {
 	public class BaseObjectEventDataReshaped
 	{
+		public BaseObjectEventDataReshaped()
+		{
+		}
+
+		/// <summary>The geometry of an object before and after a reshape.</summary>
+		public BaseObjectEventDataReshaped(object oldGeometry, object newGeometry)
+		{
+			oldGeo = oldGeometry;
+			newGeo = newGeometry;
+		}
+
 		public virtual dynamic newGeo { get; set; }
 
 		public virtual dynamic oldGeo { get; set; }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyCore
 {
@@ -35,9 +36,23 @@ namespace Brivelin.CyCore
             return FindBaseProperties(objectType, 0);
         }
 
-        public virtual dynamic FindBasePropertiesList(params object[] args)
+        /// <summary>All properties registered for the type and sub type (a new list; empty when none are).</summary>
+        public BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
         {
-            return null;
+            return ((BasePropertiesCollList)this).FindBasePropertiesList(objectType, subType);
+        }
+
+        /// <summary>All registered properties, as a list.</summary>
+        public static implicit operator BasePropertiesCollList(BasePropertiesRegistry registry)
+        {
+            BasePropertiesCollList list = new BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null)
+                    list.Add(properties);
+            }
+            return list;
         }
     }
 }

@@ -199,6 +199,19 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Inserts an object under a name (the name of an object that has none yet).</summary>
+        /// <summary>Inserts the objects into the foil as one undo step named so.</summary>
+        public void Insert(Collections.BaseObjectCollList baseObjects, IBaseObject foil, string name)
+        {
+            Insert((IEnumerable<IBaseObject>)baseObjects, foil, UndoMode.Standard);
+        }
+
+        /// <summary>Removes the objects.</summary>
+        public void Remove(Collections.BaseObjectCollList baseObjects, UndoMode undoMode)
+        {
+            foreach (IBaseObject baseObject in baseObjects.ToArray())
+                Remove(baseObject, undoMode);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil, string name)
         {
             var named = baseObject as BaseObject;
@@ -298,6 +311,11 @@ namespace Brivelin.CyCore
             bool wasEnabled = m_viewMansEnabled;
             m_viewMansEnabled = false;
             return wasEnabled;
+        }
+
+        public void EnableAllViewMans()
+        {
+            EnableAllViewMans(true);
         }
 
         public void EnableAllViewMans(bool enable)
@@ -793,7 +811,10 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        public static event EventHandler PasteCopiedObject;
+        /// <summary>Handles the paste of objects copied from another document.</summary>
+        public delegate void DocumentDifferentPasteEventHandler(Document sender, PasteObjectEventArgs e);
+
+        public static event DocumentDifferentPasteEventHandler PasteCopiedObject;
 
         public virtual dynamic MirrorObject(params object[] args)
         {

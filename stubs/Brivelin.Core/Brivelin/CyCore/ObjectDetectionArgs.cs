@@ -7,6 +7,10 @@ namespace Brivelin.CyCore
     /// <summary>Which object types a search for objects under a point takes into account.</summary>
     public class ObjectDetectionArgs
     {
+        public ObjectDetectionArgs() : this(new List<Type>())
+        {
+        }
+
         public ObjectDetectionArgs(List<Type> objectTypes)
         {
             ObjectTypes = objectTypes;

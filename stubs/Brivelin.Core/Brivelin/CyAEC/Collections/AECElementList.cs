@@ -7,5 +7,12 @@ namespace Brivelin.CyAEC.Collections
 {
 	public class AECElementList : BaseObjectCollList
 	{
+		public AECElementList()
+		{
+		}
+
+		public AECElementList(int capacity) : base(capacity)
+		{
+		}
 	}
 }

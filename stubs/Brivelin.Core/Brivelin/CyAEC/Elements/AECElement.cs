@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
-	public class AECElement : BaseObject, IAECElement
+	public class AECElement : BConstructionalElement, IAECElement
 	{
 		protected virtual void Dispose(bool disposing)
 		{
@@ -50,7 +50,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual ISceneNode GetVisualizationObject()
+		public override Brivelin.CyVisu.Public.ISceneNode GetVisualizationObject()
 		{
 			return default(ISceneNode);
 		}
@@ -59,7 +59,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 		}
 

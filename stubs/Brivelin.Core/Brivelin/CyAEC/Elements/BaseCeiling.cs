@@ -1,5 +1,9 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyCore.Collections;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
 
@@ -7,8 +11,22 @@ namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A ceiling.</summary>
     [Serializable]
-    public class BaseCeiling : BConstructionalElement
+    public class BaseCeiling : AECElement
     {
+        /// <summary>A ceiling with the outline (and its holes) on the foil, with its properties.</summary>
+        public BaseCeiling(Document document, BFoil foil, Poly2 contour, Poly3List holes, BasePropertiesCollList properties) : base(document)
+        {
+            Contour = contour;
+            Holes = holes;
+            Properties = properties ?? new BasePropertiesCollList();
+        }
+
+        public virtual Poly2 Contour { get; set; }
+
+        public Poly3List Holes { get; set; }
+
+        public BasePropertiesCollList Properties { get; set; }
+
         public BaseCeiling()
         {
         }
@@ -26,7 +44,5 @@ namespace Brivelin.CyAEC.Elements
         public virtual dynamic Thickness { get; set; }
 
         public virtual dynamic CeilingProps { get; set; }
-
-        public virtual dynamic Contour { get; set; }
     }
 }

@@ -1,18 +1,43 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using System;
+using Brivelin.CyMath;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
 	public class BaseChimney : AECElement
 	{
+		public BaseChimney()
+		{
+		}
+
+		/// <summary>A chimney at the position with its properties (and the roof it stands under).</summary>
+		public BaseChimney(Document doc, Vector3 position, IEnumerable<BaseProperties> properties)
+			: this(doc, position, properties, null)
+		{
+		}
+
+		public BaseChimney(Document doc, Vector3 position, IEnumerable<BaseProperties> properties, AECElement roof)
+			: base(doc)
+		{
+			Position = position == null ? null : new Vector3(position);
+			if (properties != null)
+				Properties.AddRange(properties);
+			Roof = roof;
+		}
+
+		public Vector3 Position { get; set; }
+
+		public AECElement Roof { get; set; }
+
 		public virtual double Width { get; set; }
 
 		public virtual double Depth { get; set; }
 
 		/// <summary>The chimney's properties objects.</summary>
-		public virtual List<BaseProperties> Properties { get; set; } = new List<BaseProperties>();
+		public virtual BasePropertiesCollList Properties { get; set; } = new BasePropertiesCollList();
 
 		public virtual dynamic FacesPolys { get; set; }
 

@@ -1,11 +1,23 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
 
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A door in a wall.</summary>
     public class BaseDoor : BaseOpening
     {
+        public BaseDoor()
+        {
+        }
+
+        public BaseDoor(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+            : base(doc, insertionParent, transform, refNormal, properties, cursoring)
+        {
+        }
+
 
     public virtual dynamic Level { get; set; }
 

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo3D;
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ namespace Brivelin.CyAEC.Elements
 	/// A wall: a straight piece between two points of its axis, standing on a story, with its
 	/// wall and layout properties.
 	/// </summary>
-	public class BaseWall : BConstructionalElement
+	public class BaseWall : AECElement, ISnapable
 	{
 		public BaseWall()
 		{
@@ -88,6 +89,7 @@ namespace Brivelin.CyAEC.Elements
 		public virtual double Length
 		{
 			get { return StartPoint == null || EndPoint == null ? 0.0 : EndPoint.Subtracted(StartPoint).Length; }
+			set { EndPoint = StartPoint.AddedToPoint(Direction.Scaled(value)); }
 		}
 
 		/// <summary>The unit direction of the wall's axis, from start to end.</summary>
@@ -178,5 +180,26 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual dynamic WallSides { get; set; }
+
+		/// <summary>Any object may snap on a wall.</summary>
+		public virtual bool CheckValid(ISnapable otherSnabObject)
+		{
+			return true;
+		}
+
+		public virtual SnapOptions SnapOptions
+		{
+			get { return default(SnapOptions); }
+		}
+
+		public virtual Vector3List RestrictedDirs { get; } = new Vector3List();
+
+		/// <summary>The wall's axis is what a point snaps on.</summary>
+		public virtual IGeo3D GetSnapGeo(ViewMan viewMan = null)
+		{
+			return CenterLine as IGeo3D;
+		}
+
+		public virtual List<Type> IncludeSnapTypes { get; } = new List<Type>();
 	}
 }

@@ -1,11 +1,23 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
 
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A window built from a window construction.</summary>
     public class BaseWindowConstruction : BaseOpening
     {
+        public BaseWindowConstruction()
+        {
+        }
+
+        public BaseWindowConstruction(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+            : base(doc, insertionParent, transform, refNormal, properties, cursoring)
+        {
+        }
+
 
     public virtual dynamic RefNormalRotationZ { get; set; }
 

@@ -1,10 +1,23 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
+using Brivelin.CyAEC.Model;
 
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A wall that only divides a room (no construction).</summary>
     public class DivideRoomWall : BaseWall
     {
+        public DivideRoomWall()
+        {
+        }
+
+        public DivideRoomWall(Document doc, BStory story, Vector3 p1, Vector3 p2, double bottomOffset, double topOffset, BasePropertiesCollList properties)
+            : base(doc, story, p1, p2, bottomOffset, topOffset, properties)
+        {
+        }
+
     }
 }

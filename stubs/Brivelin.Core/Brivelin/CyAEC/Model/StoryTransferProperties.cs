@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Model
     [Serializable]
     public class StoryTransferProperties : BaseProperties
     {
+        public StoryTransferProperties()
+        {
+            StoryProps = new StoryProperties();
+        }
+
         public StoryTransferProperties(BStory sourceStory)
         {
             SourceStory = sourceStory;

@@ -46,9 +46,16 @@ namespace Brivelin.CyCore.Collections
             return new Brivelin.CyGUI.Base.CyListDialog(Brivelin.CyGUI.Base.DialogCreateFlags.OkButton | Brivelin.CyGUI.Base.DialogCreateFlags.CancelButton).ShowDialog(owner, this);
         }
 
-        public virtual dynamic FindBasePropertiesList(params object[] args)
+        /// <summary>The properties of the list that belong to the type and sub type (a new list).</summary>
+        public BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
         {
-            return null;
+            BasePropertiesCollList list = new BasePropertiesCollList();
+            foreach (BaseProperties properties in this)
+            {
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
+                    list.Add(properties);
+            }
+            return list;
         }
     }
 }

@@ -144,5 +144,23 @@ namespace Brivelin.CyCore.Cursors
         {
             return null;
         }
+
+        /// <summary>The point the cursor was last drawn at.</summary>
+        public Vector3 Pos3D { get; } = new Vector3();
+
+        /// <summary>Adds the polygons of the list to the cursor's 3D lines.</summary>
+        public void Lines3DAddPolys(System.Collections.IEnumerable polys)
+        {
+            if (polys == null)
+                return;
+            foreach (object poly in polys)
+                if (poly is Poly3)
+                    Lines3DAddPoly((Poly3)poly);
+        }
+
+        /// <summary>Draws the snap line through the point (the stand-in view draws none).</summary>
+        protected virtual void DrawSnapLine(Graphics graphics, object point)
+        {
+        }
     }
 }

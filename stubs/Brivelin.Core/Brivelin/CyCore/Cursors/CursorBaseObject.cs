@@ -14,6 +14,14 @@ namespace Brivelin.CyCore.Cursors
 		{
 		}
 
+		/// <summary>A cursor that shows the objects, held at the reference point.</summary>
+		public CursorBaseObject(Tool tool, Brivelin.CyCore.Collections.BaseObjectCollList baseObjects, Vector3 refPoint)
+			: base(tool)
+		{
+			if (baseObjects != null)
+				this.baseObjects = baseObjects;
+		}
+
 		public CursorBaseObject(Tool tool, BaseObject baseObject, Vector3 refPoint)
 			: base(tool)
 		{
@@ -21,5 +29,7 @@ namespace Brivelin.CyCore.Cursors
 
 		protected dynamic visuObject;
 
+		/// <summary>The objects the cursor shows.</summary>
+		protected Brivelin.CyCore.Collections.BaseObjectCollList baseObjects = new Brivelin.CyCore.Collections.BaseObjectCollList();
 	}
 }

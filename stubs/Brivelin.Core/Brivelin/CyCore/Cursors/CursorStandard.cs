@@ -18,7 +18,7 @@ namespace Brivelin.CyCore.Cursors
             SpecialObject,
             TwoDim,
             disable,
-            standard,
+            standard = Standard,
             NotAvailable,
             ConstructionalCursor,
             ArchitecturalCursor,

@@ -5,5 +5,7 @@ namespace Brivelin.CyCore.PlugIn
     public enum EditRibbonGroups
     {
         Arrange,
+        Modify,
+        Off,
     }
 }

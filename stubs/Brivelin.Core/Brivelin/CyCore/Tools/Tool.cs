@@ -73,16 +73,16 @@ namespace Brivelin.CyCore.Tools
             WrongTool = Error,
             /// <summary>The last point a tool asks for has come in.</summary>
             LastPoint,
-            Consumed,
+            Consumed = Handled,
             Repeat,
-            Standard,
-            Aborted,
-            InProcess,
-            FINISH,
-            CONTINUE,
+            Standard = Continue,
+            Aborted = Abort,
+            InProcess = Continue,
+            FINISH = Finished,
+            CONTINUE = Continue,
             FINISHED_CONTINUE,
-            FINISHEDWITHOUTFLUSH,
-            Wait
+            FINISHEDWITHOUTFLUSH = Finished,
+            Wait = Continue
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -253,6 +253,12 @@ namespace Brivelin.CyCore.Tools
             get { return snapInfo; }
         }
 
+        /// <summary>Where the cursor snapped at the last point taken.</summary>
+        public SnapInfo LastSnapInfo
+        {
+            get { return snapInfo; }
+        }
+
         /// <summary>The objects whose properties the tool's new objects take.</summary>
         public virtual BasePropertiesCollList Properties
         {
@@ -280,6 +286,11 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>Redraws the views of the tool's document.</summary>
+        protected void UpdateAllViews()
+        {
+            UpdateAllViews(ViewUpdateReason.EntireView);
+        }
+
         protected void UpdateAllViews(ViewUpdateReason reason)
         {
             if (document != null)
@@ -391,7 +402,7 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        public static dynamic exclusivityMode { get; set; }
+        public virtual dynamic exclusivityMode { get; set; }
 
         public virtual dynamic ToggleOffset { get; set; }
 
@@ -401,5 +412,23 @@ namespace Brivelin.CyCore.Tools
         }
 
         public virtual dynamic CurrentPixPoint { get; set; }
+
+        /// <summary>The mouse cursor the views show while the tool is active.</summary>
+        public virtual System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;
+
+        /// <summary>The last point handed to TransferPoint.</summary>
+        protected Vector3 lastTransferPoint;
+
+        /// <summary>The offsets the cursor may be held at (the user switches between them).</summary>
+        protected List<Vector3> toggleOffsets = new List<Vector3>();
+
+        /// <summary>The height above the foil at which the tool takes its points.</summary>
+        protected double workingPlaneOffset;
+
+        public double WorkingPlaneOffset
+        {
+            get { return workingPlaneOffset; }
+            set { workingPlaneOffset = value; }
+        }
     }
 }

@@ -26,5 +26,8 @@ namespace Brivelin.CyCore.Tools
         {
             get { return resultingObject; }
         }
+
+        /// <summary>The object under the cursor.</summary>
+        protected IBaseObject currentObject;
     }
 }

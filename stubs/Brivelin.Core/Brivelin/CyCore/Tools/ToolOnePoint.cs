@@ -12,8 +12,12 @@ namespace Brivelin.CyCore.Tools
     /// </summary>
     public abstract class ToolOnePoint : Tool
     {
-        private readonly List<Vector3> m_toggleOffsets = new List<Vector3>();
         private int m_toggleIndex = -1;
+
+        protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
+            : base(doc, foil, undoText, cursor, exclusiveMode)
+        {
+        }
 
         protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor)
             : base(doc, foil, undoText, cursor)
@@ -22,19 +26,19 @@ namespace Brivelin.CyCore.Tools
 
         public List<Vector3> ToggleOffsets
         {
-            get { return m_toggleOffsets; }
+            get { return toggleOffsets; }
         }
 
         /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>
         public Vector3 ToggleOffset
         {
-            get { return m_toggleIndex >= 0 && m_toggleIndex < m_toggleOffsets.Count ? m_toggleOffsets[m_toggleIndex] : new Vector3(); }
+            get { return m_toggleIndex >= 0 && m_toggleIndex < toggleOffsets.Count ? toggleOffsets[m_toggleIndex] : new Vector3(); }
         }
 
         /// <summary>Switches to the next offset (after the last one, back to none).</summary>
         public void NextToggleOffset()
         {
-            m_toggleIndex = m_toggleIndex + 1 < m_toggleOffsets.Count ? m_toggleIndex + 1 : -1;
+            m_toggleIndex = m_toggleIndex + 1 < toggleOffsets.Count ? m_toggleIndex + 1 : -1;
         }
 
         protected override Result TransferPoint(Vector3 point)
@@ -42,9 +46,12 @@ namespace Brivelin.CyCore.Tools
             return Result.Finished;
         }
 
-        public static dynamic ResetToggleOffsets(params object[] args)
+        public virtual dynamic ResetToggleOffsets(params object[] args)
         {
             return null;
         }
+
+        /// <summary>The modifications the offsets are taken for.</summary>
+        protected Modifications MODIFICATIONS_ALL = Modifications.ALL_GEOMETRY_MODIFICATIONS;
     }
 }

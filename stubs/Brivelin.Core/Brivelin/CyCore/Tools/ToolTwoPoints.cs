@@ -19,6 +19,7 @@ namespace Brivelin.CyCore.Tools
         public new Vector3 StartPoint
         {
             get { return startPoint; }
+            set { startPoint = value; }
         }
 
         /// <summary>The last point taken.</summary>
@@ -36,7 +37,5 @@ namespace Brivelin.CyCore.Tools
             count++;
             return count >= 2 ? Result.Finished : Result.Continue;
         }
-
-        public static dynamic exclusivityMode { get; set; }
     }
 }

@@ -130,6 +130,13 @@ namespace Brivelin.CyCore.UndoRedo
             AddOneEntry(entry);
         }
 
+        /// <summary>Removes the newest entry from the undo stack.</summary>
+        public void RemoveOneEntry()
+        {
+            if (UndoCount > 0)
+                RemoveOneEntry(0);
+        }
+
         /// <summary>Removes the entry at the given position (0 is the newest) from the undo stack.</summary>
         public void RemoveOneEntry(int index)
         {

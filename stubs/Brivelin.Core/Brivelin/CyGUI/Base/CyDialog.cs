@@ -201,8 +201,13 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
-		public static dynamic OnDialogChanging { get; set; }
+		public virtual dynamic OnDialogChanging { get; set; }
 
-		public static dynamic Data { get; set; }
+		public virtual dynamic Data { get; set; }
+
+        /// <summary>A control of the dialog changed a value.</summary>
+        protected virtual void OnDialogChanged(object sender, EventArgs e)
+        {
+        }
 	}
 }

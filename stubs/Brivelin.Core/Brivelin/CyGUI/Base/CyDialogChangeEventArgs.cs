@@ -7,6 +7,10 @@ namespace Brivelin.CyGUI.Base
     /// <summary>A change on a dialog page.</summary>
     public class CyDialogChangeEventArgs : EventArgs
     {
+        public CyDialogChangeEventArgs(DialogChangeReason reason) : this(reason, EventArgs.Empty)
+        {
+        }
+
         public CyDialogChangeEventArgs(DialogChangeReason reason, EventArgs originalArgs)
         {
             Reason = reason;

@@ -47,6 +47,11 @@ namespace Brivelin.CyGUI.Base
 		}
 
 		/// <summary>Shows the dialog of <see cref="DialogType"/>, created with the flags, for this data.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog()
+		{
+			return ShowDialog(null, default(DialogCreateFlags));
+		}
+
 		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner, DialogCreateFlags flags)
 		{
 			using (CyDialog dialog = (CyDialog)Activator.CreateInstance(DialogType, flags))

@@ -26,6 +26,9 @@ namespace Brivelin.CyGUI.Base
 
         public virtual dynamic DialogPage { get; set; }
 
+        /// <summary>The dialog's pages, set by the dialog that shows the page.</summary>
+        public CyDialogPageContainer DialogPageContainer { get; set; }
+
         public virtual dynamic DataObject { get; set; }
     }
 }

@@ -9,12 +9,14 @@ namespace Brivelin.CyGUI.Base
     public class CyUserDialogPage : CyPageNode
     {
         /// <summary>The data the page shows and edits (dialog data, or an object's properties).</summary>
-        public object Data { get; private set; }
+        public dynamic Data { get; private set; }
 
         /// <summary>Set while the page moves data, so that the controls' events do not write back.</summary>
         protected bool updatingDialogData;
         /// <summary>A page built with preInitialize set has only its size and title until it is shown.</summary>
         protected bool preInitialized;
+        /// <summary>The control that has the focus when the page is shown.</summary>
+        protected System.Windows.Forms.Control initiallyFocusedControl;
         protected Size preInitSize;
         protected string preInitText;
 
@@ -83,13 +85,30 @@ namespace Brivelin.CyGUI.Base
             NonVisualParamChanged?.Invoke(sender, e);
         }
 
-        public static dynamic OnMaterialChanged { get; set; }
+        public virtual dynamic OnMaterialChanged { get; set; }
 
-        public static dynamic OnTextureTransformed { get; set; }
+        public virtual dynamic OnTextureTransformed { get; set; }
 
-        public static dynamic OnVisualMediumSubParamChanged(params object[] args)
+        public virtual dynamic OnVisualMediumSubParamChanged(params object[] args)
         {
             return null;
+        }
+
+        /// <summary>The page's node in its dialog (the page itself; its container holds the dialog's pages).</summary>
+        public CyPageNode PageNode
+        {
+            get { return this; }
+        }
+
+        /// <summary>A control of the page is changing a value.</summary>
+        protected virtual void OnDialogPageChanging(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>A value changed that the preview shows.</summary>
+        protected virtual void OnVisualParamChanged(object sender, EventArgs e)
+        {
+            OnDialogPageChanged(sender, e);
         }
     }
 }

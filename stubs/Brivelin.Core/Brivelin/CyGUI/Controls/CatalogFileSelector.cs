@@ -16,6 +16,6 @@ namespace Brivelin.CyGUI.Controls
 
     public virtual dynamic SplitButton { get; set; }
 
-    public event EventHandler FileChanged;
+    public event FileChangedEventHandler FileChanged;
     }
 }

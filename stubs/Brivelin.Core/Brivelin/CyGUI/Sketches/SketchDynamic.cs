@@ -95,6 +95,13 @@ namespace Brivelin.CyGUI.Sketches
 			AddPrimitive(primitive, null);
 		}
 
+		/// <summary>Adds the primitive with a tag and the index of the object it shows.</summary>
+		public void AddPrimitive(SketchPrimitive primitive, object tag, int index)
+		{
+			AddPrimitive(primitive, tag);
+			itemList[itemList.Count - 1].Index = index;
+		}
+
 		public void AddPrimitive(SketchPrimitive primitive, object tag)
 		{
 			itemList.Add(new SketchItem(primitive, tag));

@@ -1,4 +1,5 @@
-// Stand-in for the program's missing core framework.using System;
+// Stand-in for the program's missing core framework.
+using System;
 
 namespace Brivelin.CyGUI.Sketches
 {
@@ -16,6 +17,9 @@ namespace Brivelin.CyGUI.Sketches
 		public SketchPrimitive Primitive { get; private set; }
 
 		public object Tag { get; set; }
+
+		/// <summary>The index of the object the item shows among those of its tag.</summary>
+		public int Index { get; set; } = -1;
 
 		public virtual dynamic Control { get; set; }
 

@@ -30,9 +30,11 @@ namespace Brivelin.CyMath.Geo2D
 			return poly;
 		}
 
-		public virtual dynamic GetCorners(params object[] args)
+		/// <summary>The lower left and upper right corners of the square around the circle.</summary>
+		public virtual void GetCorners(ref Vector2 lowerLeft, ref Vector2 upperRight)
 		{
-		    return null;
+			lowerLeft = new Vector2(center.x - radius, center.y - radius);
+			upperRight = new Vector2(center.x + radius, center.y + radius);
 		}
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for the program's missing core framework.using System;
+// Stand-in for the program's missing core framework.
+using System;
 
 namespace Brivelin.CyMath.Geo2D
 {

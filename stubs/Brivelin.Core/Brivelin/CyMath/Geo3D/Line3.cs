@@ -24,6 +24,11 @@ namespace Brivelin.CyMath.Geo3D
 			this.p2 = p2;
 		}
 
+		/// <summary>The line in the plane z = 0.</summary>
+		public Line3(Brivelin.CyMath.Geo2D.Line2 line) : this(new Vector3(line.p1.x, line.p1.y, 0), new Vector3(line.p2.x, line.p2.y, 0))
+		{
+		}
+
 		public Line3(Line3 source)
 		{
 			p1 = new Vector3(source.p1);
@@ -136,6 +141,13 @@ namespace Brivelin.CyMath.Geo3D
 
 		public virtual void Translate(double value, double value2, double roofHeight)
 		{
+		}
+
+		/// <summary>Moves both ends by the vector.</summary>
+		public virtual void Translate(Vector3 translation)
+		{
+			p1 = p1.AddedToPoint(translation);
+			p2 = p2.AddedToPoint(translation);
 		}
 	}
 }

@@ -388,6 +388,12 @@ namespace Brivelin.CyMath.Geo3D
 			return poly;
 		}
 
+		/// <summary>The polygon projected onto the plane (XY: its x and y, XZ: x and z, YZ: y and z).</summary>
+		public virtual Poly2 Flatten(Util.PlaneType plane)
+		{
+			return Flatten(plane == Util.PlaneType.XZ ? Util.AxisType.Y : plane == Util.PlaneType.YZ ? Util.AxisType.X : Util.AxisType.Z);
+		}
+
 		public virtual bool IsPointInside(Vector3 point)
 		{
 			return default(bool);

@@ -48,7 +48,7 @@ namespace Brivelin.CyVisu.Public
 		IList<Vector3> SnapPoints { get; }
 		IDisplayList DisplayList { get; }
 		/// <summary>A copy of the node and its children, without a parent.</summary>
-		ISceneNode Clone(bool withMaterials, bool withInternals);
+		ISceneNode Clone(bool withMaterials = true, bool withInternals = true);
 		/// <summary>Adds the node and its descendants that are lights to the list.</summary>
 		void ExtractLights(ISceneNodeList lights);
 		bool GetRayIntersection(Ray r, ref ISceneNode node, Vector3 pos, Vector3 nrm, Vector2 tex, out int face);

@@ -7,6 +7,14 @@ namespace Brivelin.CyAEC.Elements.Ceiling
     /// <summary>The properties of a ceiling.</summary>
     public class BaseCeilingProperties : AECProperties
     {
+        public BaseCeilingProperties(bool readDefaults) : this(typeof(BaseCeiling), readDefaults)
+        {
+        }
+
+        public BaseCeilingProperties(Type objectType, bool readDefaults) : base(objectType, 0)
+        {
+        }
+
         public BaseCeilingProperties() : base(typeof(BaseCeiling), 0)
         {
         }

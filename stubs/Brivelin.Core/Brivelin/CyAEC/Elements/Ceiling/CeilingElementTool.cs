@@ -27,5 +27,16 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         public virtual dynamic CursoringObject { get; set; }
 
         public virtual dynamic InsertionCeiling { get; set; }
+
+        /// <summary>The element shown at the cursor before it is placed.</summary>
+        protected dynamic cursoringObject;
+
+        /// <summary>The ceiling the element is placed into.</summary>
+        protected dynamic insertionCeiling;
+
+        /// <summary>Called when the element's position starts or stops changing.</summary>
+        protected virtual void OnChangingPosition(bool changing)
+        {
+        }
     }
 }

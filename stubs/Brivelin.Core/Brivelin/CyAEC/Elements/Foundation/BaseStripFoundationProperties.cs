@@ -7,6 +7,14 @@ namespace Brivelin.CyAEC.Elements.Foundation
     /// <summary>The properties of a strip foundation.</summary>
     public class BaseStripFoundationProperties : Brivelin.CyAEC.Elements.Wall.BaseWallProperties
     {
+    public BaseStripFoundationProperties()
+        {
+        }
+
+        public BaseStripFoundationProperties(Type objectType, int objectSubType, bool readDefaults) : base(objectType, objectSubType, readDefaults)
+        {
+        }
+
 
     public virtual dynamic Level { get; set; }
 

@@ -12,7 +12,7 @@ namespace Brivelin.CyAEC.Elements.Layer
 
         public virtual bool LoadBearing { get; set; }
 
-        /// <summary>A separator layer closes a group of layers.</summary>
-        public virtual bool Separator { get; set; }
+        /// <summary>The line drawn between this layer and the next.</summary>
+        public virtual Brivelin.CyGUI.Drawing.LineProperties Separator { get; set; }
     }
 }

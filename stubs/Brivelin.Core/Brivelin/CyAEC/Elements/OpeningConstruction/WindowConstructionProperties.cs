@@ -7,6 +7,10 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
     /// <summary>The properties of a window built from a construction.</summary>
     public class WindowConstructionProperties : AECProperties
     {
+    public WindowConstructionProperties() : base(typeof(BaseWindowConstruction), 0)
+        {
+        }
+
         public WindowConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }

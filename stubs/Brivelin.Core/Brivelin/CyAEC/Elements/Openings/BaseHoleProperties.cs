@@ -7,6 +7,14 @@ namespace Brivelin.CyAEC.Elements.Openings
     /// <summary>The properties of a hole of one type.</summary>
     public class BaseHoleProperties : AECProperties
     {
+    /// <summary>The shapes of a hole's contour.</summary>
+        public enum ContourType
+        {
+            Rectangle,
+            Circle,
+            Polygon
+        }
+
         public BaseHoleProperties(HoleType holeType) : base(typeof(BaseHole), (int)holeType)
         {
             HoleType = holeType;

@@ -11,6 +11,6 @@ namespace Brivelin.CyAEC.Elements.Openings
         SKYLIGHT,
         Wall = HoleWall,
         Ceiling = HoleCeiling,
-        floor
+        floor = HoleCeiling
     }
 }

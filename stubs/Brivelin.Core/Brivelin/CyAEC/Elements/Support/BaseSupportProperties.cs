@@ -7,6 +7,10 @@ namespace Brivelin.CyAEC.Elements.Support
     /// <summary>The properties of a support of one cross section.</summary>
     public class BaseSupportProperties : AECProperties
     {
+    public BaseSupportProperties(SupportType supportType, bool readDefaults) : this(supportType)
+        {
+        }
+
         public BaseSupportProperties(SupportType supportType) : base(typeof(BaseSupport), (int)supportType)
         {
             SupportType = supportType;

@@ -7,7 +7,7 @@ namespace Brivelin.CyAEC.Elements.Support
     {
         Circular,
         Rectangular,
-        CIRCULAR_SUPPORT,
-        RECTANGULAR_SUPPORT
+        CIRCULAR_SUPPORT = Circular,
+        RECTANGULAR_SUPPORT = Rectangular
     }
 }

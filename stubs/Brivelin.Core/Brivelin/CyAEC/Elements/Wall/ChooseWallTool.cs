@@ -26,6 +26,6 @@ namespace Brivelin.CyAEC.Elements.Wall
         {
         }
 
-        public static dynamic CurrentWall { get; set; }
+        public virtual dynamic CurrentWall { get; set; }
     }
 }

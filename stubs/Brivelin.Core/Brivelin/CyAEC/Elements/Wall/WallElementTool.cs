@@ -43,15 +43,21 @@ namespace Brivelin.CyAEC.Elements.Wall
 
         public virtual dynamic InsertionWall { get; set; }
 
-        public static dynamic ValidPosition { get; set; }
+        public virtual dynamic ValidPosition { get; set; }
 
-        public static dynamic FormCursor { get; set; }
+        public virtual dynamic ToggleOffset { get; set; }
 
-        public static dynamic ToggleOffset { get; set; }
-
-        public static dynamic UpdateToggleOffsets(params object[] args)
+        public virtual dynamic UpdateToggleOffsets(params object[] args)
         {
             return null;
         }
+
+        /// <summary>The element shown at the cursor before it is placed.</summary>
+        protected dynamic cursoringObject;
+
+        /// <summary>The arrows that show the element's opening direction: as lines, and as a scene node.</summary>
+        protected dynamic arrowEdges;
+
+        protected dynamic arrowObject;
     }
 }

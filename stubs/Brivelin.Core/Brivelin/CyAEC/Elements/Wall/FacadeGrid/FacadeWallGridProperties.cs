@@ -7,6 +7,14 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
     /// <summary>The grid (posts and transoms) of a facade wall.</summary>
     public class FacadeWallGridProperties : AECProperties
     {
+    public FacadeWallGridProperties()
+        {
+        }
+
+        public FacadeWallGridProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+
 
     public virtual dynamic TextureTransformList { get; set; }
 

@@ -1,0 +1,10 @@
+// Stand-in for the program's missing core framework.
+
+namespace Brivelin.CyGUI.Controls
+{
+    /// <summary>The catalogue categories a file selector shows.</summary>
+    public enum CatalogCategoryType
+    {
+        Opening
+    }
+}
