@@ -1641,7 +1641,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
       CyCore.Application.RegisterOptionsControlTool(typeof(Openings.HoleToolPolygon), ResourceHelper.GetString("strHoleToolPolygonDescription"));
 
       // Pasted windows, doors and window constructions are placed by their tools
-      Document.PasteCopiedObject += new Document.DocumentDifferentPasteEventHandler(Application_PasteCopiedObject);
+      Document.PasteCopiedObject += new PasteObjectEventHandler(Application_PasteCopiedObject);
     }
 
     /// <summary>

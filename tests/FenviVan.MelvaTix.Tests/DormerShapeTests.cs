@@ -27,7 +27,7 @@ namespace FenviVan.MelvaTix.Tests
             // The eaves section that runs from (0,0) to (10,0).
             BaseRoofSection eaves = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Last();
 
-            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector3(2, 0, 0), Width = 3.0 };
+            DormerShapeProperties props = new DormerShapeProperties { LocalPosition = new Vector2(2, 0), Width = 3.0 };
             BaseDormerShape dormer = new BaseDormerShape(doc, eaves.SectionProperties.Data, false, new[] { props });
             RoofSectionList templates = new RoofSectionList();
             templates.Add(new IxreTia.Section { ReferenceEdge = new Line3(0, 0, 0, 1, 0, 0) });
@@ -47,6 +47,10 @@ namespace FenviVan.MelvaTix.Tests
 
             object moved = null;
             DormerObjectEventHandler handler = (object sender, out DormerObjectEventArgs e) => { moved = sender; e = new DormerObjectEventArgs(); };
+            // Only this handler: a loaded roof plug-in (another test's program start) answers with its tool in the active view.
+            System.Reflection.FieldInfo subscribers = typeof(BaseDormerShape).GetField("DormerMove", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            object others = subscribers.GetValue(null);
+            subscribers.SetValue(null, null);
             BaseDormerShape.DormerMove += handler;
             try
             {
@@ -59,6 +63,7 @@ namespace FenviVan.MelvaTix.Tests
             finally
             {
                 BaseDormerShape.DormerMove -= handler;
+                subscribers.SetValue(null, others);
             }
         }
 

@@ -193,6 +193,8 @@ namespace Brivelin.CyCore
             VisuSettings = new Settings.VisuSettings();
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
+            // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
+            Categories.Clear();
             IsInitialized = true;
         }
 
@@ -291,6 +293,12 @@ namespace Brivelin.CyCore
         {
             RegisterBaseObjectType(null, objectType, typeName ?? objectType.Name, false);
             InternalDict[objectType] = null;
+        }
+
+        /// <summary>Registers a message that the user may switch off (Settings.Message).</summary>
+        public static void RegisterAppMessage(string key, string text)
+        {
+            Settings.Message.Register(key, text);
         }
 
         public static void RegisterBasePropertiesObject(object properties)
@@ -430,9 +438,11 @@ namespace Brivelin.CyCore
             }
         }
 
-		public static dynamic GetRegisteredBaseObjectName(Type type)
+		/// <summary>The name the object type was registered under, or null when it is not registered.</summary>
+		public static string GetRegisteredBaseObjectName(Type type)
 		{
-			return null;
+			ObjectTypeRegistration registration;
+			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 
         public static dynamic DefaultLengthUnit { get; set; }

@@ -22,21 +22,11 @@ namespace Brivelin.CyCore
 		{
 		}
 
-		/// <summary>The element's scene node (none until the element is shown).</summary>
-		public virtual Brivelin.CyVisu.Public.ISceneNode GetVisualizationObject()
-		{
-			return null;
-		}
-
 		public virtual void ConstructSolidGeometry()
 		{
 		}
 
-		public virtual dynamic TransparentVisualization { get; set; }
-
-		public virtual dynamic GetPoly2D(params object[] args)
-		{
-		    return null;
-		}
+		/// <summary>Whether the views draw the element see-through.</summary>
+		public bool TransparentVisualization { get; set; }
 	}
 }

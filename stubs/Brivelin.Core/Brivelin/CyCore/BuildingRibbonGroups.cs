@@ -5,6 +5,8 @@ namespace Brivelin.CyCore
     public enum BuildingRibbonGroups
     {
         RibbonGroupGewendelsConstructionen,
+        BuildingRoof,
+        Home,
         BaseBuildingElements
     }
 }

@@ -65,10 +65,23 @@ namespace Brivelin.CyCore
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
             DocUndoManager = new UndoManager(this);
+            DataObjects = new Collections.DataObjectList();
+            DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectSiteAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectPlannerAdressData());
         }
+
+        /// <summary>The project's data that belongs to no model object (its addresses ...).</summary>
+        public Collections.DataObjectList DataObjects { get; private set; }
 
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
+
+        /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
+        public static event PasteObjectEventHandler PasteCopiedObject;
+
+        /// <summary>Lets the plug-ins show another object's properties dialog in place of an object's.</summary>
+        public event EventHandler<Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs> ReroutePropertiesDialog;
 
         public Guid DocumentGuid { get; private set; }
 
@@ -192,6 +205,23 @@ namespace Brivelin.CyCore
         }
 
         #region Inserting and removing
+
+        [NonSerialized] private BFoilInternal m_foilInternal;
+
+        /// <summary>The foil of the document's helper objects, which no tree or list shows.</summary>
+        public BFoil FoilInternal
+        {
+            get { return m_foilInternal ?? (m_foilInternal = new BFoilInternal(this, "Internal")); }
+        }
+
+        /// <summary>Whether the document is embedded in another (then it keeps no helper objects).</summary>
+        public bool IsEmbedded { get; set; }
+
+        /// <summary>Inserts a helper object into the internal foil, as an undo entry of that text.</summary>
+        public void InsertInternally(IBaseObject baseObject, string undoText)
+        {
+            Insert(baseObject, FoilInternal, undoText);
+        }
 
         public void Insert(IBaseObject baseObject, IBaseObject foil)
         {
@@ -486,7 +516,17 @@ namespace Brivelin.CyCore
             {
                 // Every paste gets new ids, so that the same clipboard can be pasted again.
                 var cloneable = baseObject as ICloneable;
-                baseObjects.Add(cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject);
+                IBaseObject copy = cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject;
+                if (copy is IDifferentPasteable && PasteCopiedObject != null)
+                {
+                    // Pasted its own way: the copy (its Tag the clipboard's object) goes to the handlers.
+                    var pasted = copy as BaseObject;
+                    if (pasted != null)
+                        pasted.Tag = baseObject;
+                    PasteCopiedObject(this, new PasteObjectEventArgs(new Collections.BaseObjectCollList { copy }) { ActiveView = view });
+                    continue;
+                }
+                baseObjects.Add(copy);
             }
             Insert(baseObjects, foil, UndoMode.Standard);
             m_selectedObjects.Clear();
@@ -811,10 +851,7 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        /// <summary>Handles the paste of objects copied from another document.</summary>
-        public delegate void DocumentDifferentPasteEventHandler(Document sender, PasteObjectEventArgs e);
 
-        public static event DocumentDifferentPasteEventHandler PasteCopiedObject;
 
         public virtual dynamic MirrorObject(params object[] args)
         {

@@ -35,11 +35,12 @@ namespace Brivelin.CyCore
         eRotate = 16777216,
         eMirror = 33554432,
         eReshape = 67108864,
-        Deleted = 0x8000000,
-        Copied = 0x10000000,
-        Multi = 0x20000000,
-        Mirrored = eMirror,
+        UPDATE_ALL = 134217728,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
         Size = eReshape,
-        ALL_GEOMETRY_MODIFICATIONS = eMove | eRotate | eMirror | eReshape
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
     }
 }

@@ -13,10 +13,13 @@ namespace Brivelin.CyCore
 
 		public PasteObjectEventArgs(BaseObjectCollList objects)
 		{
+			Sender = objects;
 		}
 
-		public virtual dynamic ActiveView { get; set; }
+		/// <summary>The pasted objects.</summary>
+		public BaseObjectCollList Sender { get; }
 
-		public virtual dynamic Sender { get; set; }
+		/// <summary>The view the objects are pasted into.</summary>
+		public IView ActiveView { get; set; }
 	}
 }

@@ -20,6 +20,11 @@ namespace Brivelin.CyCore
 		{
 		}
 
+		/// <summary>Shows the scene node for the object in the views (drawing it needs the CAD engine).</summary>
+		public virtual void InsertVisualizationObject(BaseObject baseObject, ISceneNode node)
+		{
+		}
+
         public virtual dynamic GetCursoringObject(params object[] args)
         {
             return null;

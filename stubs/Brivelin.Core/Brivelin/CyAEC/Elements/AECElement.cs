@@ -35,6 +35,12 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Adds the element to this element's children; returns its index.</summary>
+		/// <summary>Adds the child without recording it for undo.</summary>
+		public int AddChildElement(IAECElement childElement)
+		{
+			return AddChildElement(childElement, false);
+		}
+
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
 			BaseObjectList.Add(childElement);
@@ -50,7 +56,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public override Brivelin.CyVisu.Public.ISceneNode GetVisualizationObject()
+		public override ISceneNode GetVisualizationObject()
 		{
 			return default(ISceneNode);
 		}
@@ -127,6 +133,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual void RemoveChildElement(AECElement area, bool boolean)
 		{
+			RemoveChildElement((IAECElement)area, boolean);
 		}
 
 		public AECElement()
@@ -216,7 +223,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
+		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{

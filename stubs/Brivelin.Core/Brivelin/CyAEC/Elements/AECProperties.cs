@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class AECProperties : BaseProperties
 	{
 		public virtual void OnReconstructReferences()
@@ -17,11 +18,12 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public AECProperties(Type type, int int32) : base(type, int32)
+		public AECProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 
-		public AECProperties(AECProperties properties)
+		public AECProperties(AECProperties properties) : base(properties)
 		{
 		}
 

@@ -1,14 +1,28 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore;
-using Brivelin.CyCore.Collections;
 using System;
 using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
 	public class BaseChimney : AECElement
 	{
+		/// <summary>Which area of a chimney is measured.</summary>
+		public enum AreaType
+		{
+			Outside,
+			Inside
+		}
+
+		public virtual double Width { get; set; }
+
+		public virtual double Depth { get; set; }
+
+		/// <summary>The chimney's properties objects.</summary>
+		public virtual BasePropertiesCollList Properties { get; set; } = new BasePropertiesCollList();
+
 		public BaseChimney()
 		{
 		}
@@ -31,13 +45,6 @@ namespace Brivelin.CyAEC.Elements
 		public Vector3 Position { get; set; }
 
 		public AECElement Roof { get; set; }
-
-		public virtual double Width { get; set; }
-
-		public virtual double Depth { get; set; }
-
-		/// <summary>The chimney's properties objects.</summary>
-		public virtual BasePropertiesCollList Properties { get; set; } = new BasePropertiesCollList();
 
 		public virtual dynamic FacesPolys { get; set; }
 

@@ -9,7 +9,13 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class BaseOpening : AECElement
 	{
+		public static dynamic OpeningContourType { get; set; }
+
 		public BaseOpening()
+		{
+		}
+
+		public BaseOpening(Brivelin.CyCore.Document doc) : base(doc)
 		{
 		}
 
@@ -17,16 +23,13 @@ namespace Brivelin.CyAEC.Elements
 		public BaseOpening(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
 			: base(doc)
 		{
-			InsertionParent = insertionParent;
+			InsertionParent = insertionParent as AECElement;
 			if (transform != null)
 				Transformation = transform;
 			RefNormal = refNormal == null ? null : new Vector3(refNormal);
 			Properties = properties ?? new BasePropertiesCollList();
 			IsCursoring = cursoring;
 		}
-
-		/// <summary>The element the opening is placed into.</summary>
-		public BConstructionalElement InsertionParent { get; set; }
 
 		public Vector3 RefNormal { get; set; }
 
@@ -36,7 +39,17 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Whether the opening only follows the cursor (not yet placed).</summary>
 		public bool IsCursoring { get; set; }
 
-		public static dynamic OpeningContourType { get; set; }
+		public BaseOpening(BaseOpening source) : base(source)
+		{
+		}
+
+		/// <summary>The element the opening is inserted into (null: none yet).</summary>
+		public AECElement InsertionParent { get; private set; }
+
+		public void SetInsertionParent(AECElement parent)
+		{
+			InsertionParent = parent;
+		}
 
 		public virtual dynamic OpeningSolid { get; set; }
 

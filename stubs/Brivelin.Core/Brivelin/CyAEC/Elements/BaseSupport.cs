@@ -1,19 +1,21 @@
 // Stand-in for the program's missing core framework.
-using System;
-using Brivelin.CyAEC.Elements.Openings;
-using Brivelin.CyAEC.Elements.Support;
-using Brivelin.CyAEC.Elements.Foundation;
-using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+
 using Brivelin.CyCore.Collections;
-using Brivelin.CyMath;
-using Brivelin.CyMath.Geo3D;
+using Brivelin.CyMath;using System;
 
 namespace Brivelin.CyAEC.Elements
 {
-    /// <summary>A support (column) standing in a story.</summary>
+    /// <summary>A support (column) of a story.</summary>
     public class BaseSupport : AECElement
     {
+        /// <summary>Which area of a support is measured.</summary>
+        public enum SupportAreaType
+        {
+            Outside,
+            Side
+        }
+
         public BaseSupport()
         {
         }
@@ -32,13 +34,12 @@ namespace Brivelin.CyAEC.Elements
 
         public BasePropertiesCollList Properties { get; set; }
 
-
-    public virtual dynamic AddToggleOffsets(params object[] args)
-    {
-        return null;
-    }
-
         /// <summary>The faces of the support's solid.</summary>
         public virtual dynamic FacesPolys { get; set; } = new Brivelin.CyMath.Collections.Poly3ExList();
+
+        public virtual dynamic AddToggleOffsets(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyAEC.Elements.Openings;
+using System.Linq;
 using Brivelin.CyMath;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
@@ -7,6 +9,7 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A window built from a window construction.</summary>
+    [Serializable]
     public class BaseWindowConstruction : BaseOpening
     {
         public BaseWindowConstruction()
@@ -16,6 +19,27 @@ namespace Brivelin.CyAEC.Elements
         public BaseWindowConstruction(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
             : base(doc, insertionParent, transform, refNormal, properties, cursoring)
         {
+        }
+
+        public BaseWindowConstruction(Document doc) : base(doc)
+        {
+        }
+
+        public BaseWindowConstruction(BaseWindowConstruction source) : base(source)
+        {
+            RefNormal = source.RefNormal == null ? null : new Vector3(source.RefNormal);
+        }
+
+        /// <summary>The window's plan representation, or null.</summary>
+        public WindowRepresentationProperties WindowRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(WindowRepresentationProperties)) as WindowRepresentationProperties; }
+        }
+
+        /// <summary>The text of the window's sill height, or null.</summary>
+        public BSillText FindSillText()
+        {
+            return BaseObjectList.OfType<BSillText>().FirstOrDefault();
         }
 
 
@@ -44,7 +68,6 @@ namespace Brivelin.CyAEC.Elements
         return null;
     }
 
-    public virtual dynamic WindowRepresentationProps { get; set; }
 
     public virtual dynamic FindOpeningMeasureText(params object[] args)
     {

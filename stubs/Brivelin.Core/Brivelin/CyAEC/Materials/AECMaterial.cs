@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Materials
 {
+	[System.Serializable]
 	public class AECMaterial
 	{
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)
@@ -11,5 +12,15 @@ namespace Brivelin.CyAEC.Materials
 		}
 
 		public virtual dynamic Name { get; set; }
+
+		public virtual object Clone()
+		{
+			return MemberwiseClone();
+		}
+
+		/// <summary>Loads the material's visualisation (textures ...): the renderer's work.</summary>
+		public virtual void LoadVisuMaterial()
+		{
+		}
 	}
 }

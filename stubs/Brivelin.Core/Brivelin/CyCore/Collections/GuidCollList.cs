@@ -4,8 +4,16 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Collections
 {
-    /// <summary>A list of object GUIDs.</summary>
+    /// <summary>A list of object ids.</summary>
+    [Serializable]
     public class GuidCollList : List<Guid>
     {
+        public GuidCollList()
+        {
+        }
+
+        public GuidCollList(IEnumerable<Guid> source) : base(source)
+        {
+        }
     }
 }

@@ -12,13 +12,17 @@ namespace Brivelin.CyCore.Cursors
             Standard,
             Point,
             Move,
+            /// <summary>The cursor's own 3D lines.</summary>
+            LINES,
+            /// <summary>The edges of the object the cursor carries.</summary>
+            EDGES,
             Cross,
             Mirror,
             Solid,
             SpecialObject,
             TwoDim,
             disable,
-            standard = Standard,
+            standard,
             NotAvailable,
             ConstructionalCursor,
             ArchitecturalCursor,
@@ -37,15 +41,5 @@ namespace Brivelin.CyCore.Cursors
         public bool DrawCrossWireAlways { get; set; } = true;
 
         public virtual dynamic TypeOfCursor { get; set; }
-
-        public virtual dynamic Lines3DClear(params object[] args)
-        {
-            return null;
-        }
-
-        public virtual dynamic Lines3DAddPolys(params object[] args)
-        {
-            return null;
-        }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
-using System;
 
 namespace Brivelin.CyCore.PlugIn
 {
@@ -15,7 +14,7 @@ namespace Brivelin.CyCore.PlugIn
         public ApplicationToolbars ApplicationToolbar { get; }
         public ToolsDataList ToolbarTools { get; set; } = new ToolsDataList();
         public ImageList ToolbarToolsImageList { get; set; }
-
-        public virtual dynamic ParentPlugIn { get; set; }
+        /// <summary>The plug-in the toolbar's tools belong to.</summary>
+        public Brivelin.CyPlugIn.IPlugIn ParentPlugIn { get; set; }
     }
 }

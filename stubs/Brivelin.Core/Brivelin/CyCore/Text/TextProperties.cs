@@ -18,6 +18,10 @@ namespace Brivelin.CyCore.Text
         {
         }
 
+        public TextProperties(TextProperties source) : base(source)
+        {
+        }
+
         /// <summary>Takes the values of the registered properties of the same object type, where there are.</summary>
         public void ReadDefaults(CyDialogDefaultsEventArgs e)
         {
@@ -25,5 +29,7 @@ namespace Brivelin.CyCore.Text
             if (defaults != null && defaults != this)
                 ObjectName = defaults.ObjectName;
         }
+
+        public virtual dynamic Text { get; set; }
     }
 }

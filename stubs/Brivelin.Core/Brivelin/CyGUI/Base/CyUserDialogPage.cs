@@ -36,6 +36,12 @@ namespace Brivelin.CyGUI.Base
             Data = data;
         }
 
+        /// <summary>Builds the controls of a page that was made with preInitialize (only its size and title).</summary>
+        public virtual void PostInitialize()
+        {
+            preInitialized = false;
+        }
+
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
         public void InitDialogPage()
         {
@@ -68,11 +74,6 @@ namespace Brivelin.CyGUI.Base
         protected virtual void OnDialogPageChanged(object sender, EventArgs e)
         {
             OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
-        }
-
-        /// <summary>Called once the page and its controls are built.</summary>
-        public virtual void PostInitialize()
-        {
         }
 
         /// <summary>Called when the dialog that shows the page is closed.</summary>

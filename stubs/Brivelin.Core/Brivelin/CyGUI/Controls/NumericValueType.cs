@@ -12,7 +12,9 @@ namespace Brivelin.CyGUI.Controls
 		DistanceOrLength = Length,
 		Positive,
 		Integer,
-		Distance,
+		Angle,
+		Distance = Length,
+		Volume,
 		LENGTH
 }
 }

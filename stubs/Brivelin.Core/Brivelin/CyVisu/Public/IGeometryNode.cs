@@ -11,11 +11,15 @@ namespace Brivelin.CyVisu.Public
 		void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddFace();
+		/// <summary>Adds the polygon as a face.</summary>
+		void AddPolygon(Brivelin.CyMath.Geo3D.Poly3 polygon);
+		/// <summary>Adds each contour of the polygons as a face.</summary>
+		void AddPolygons(Brivelin.CyMath.Collections.Poly3ExList polygons);
 
-        /// <summary>Removes the node's vertices and faces.</summary>
-        void ClearGeometry();
+		/// <summary>Removes the node's vertices and faces.</summary>
+		void ClearGeometry();
 
-        /// <summary>Removes the node's children.</summary>
-        void RemoveChildren();
-    }
+		/// <summary>Removes the node's children.</summary>
+		void RemoveChildren();
+	}
 }

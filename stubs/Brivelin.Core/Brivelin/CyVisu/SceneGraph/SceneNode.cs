@@ -152,6 +152,12 @@ namespace Brivelin.CyVisu.SceneGraph
 			}
 		}
 
+		/// <summary>Where the node's origin lies in the world.</summary>
+		public Vector3 GetWorldPosition()
+		{
+			return new Vector3().Transformed(WorldTransform.Matrix);
+		}
+
 		public Transform3D TextureTransform { get { return textureTransform; } }
 
 		/// <summary>The core's transform control (App.Scene.NodeTransformControl) aimed at this node.</summary>
@@ -219,12 +225,6 @@ namespace Brivelin.CyVisu.SceneGraph
 			SceneNode node = parent as SceneNode;
 			if (node != null)
 				node.RaiseBoundsChanged();
-		}
-
-		/// <summary>The node's origin in world coordinates.</summary>
-		public Vector3 GetWorldPosition()
-		{
-			return new Vector3(0, 0, 0).Transformed(WorldTransform.Matrix);
 		}
 
 		/// <summary>The size of the node's world bounds (x, y and z extent); zero without geometry.</summary>

@@ -16,6 +16,29 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofCrease : AECRoofElement
 	{
+		public BaseRoofCrease()
+		{
+		}
+
+		/// <summary>The element of a crease of a roof section, holding the crease data.</summary>
+		public BaseRoofCrease(Document document, Crease data)
+			: base(document)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), data);
+		}
+
+		/// <summary>A copy of the crease element, with copies of its children, on the same crease data.</summary>
+		public BaseRoofCrease(BaseRoofCrease source)
+			: base(source)
+		{
+			CreaseProperties = new RoofCreaseProperties(typeof(BaseRoofCrease), source.CreaseProperties.Data);
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofCrease(this);
+		}
+
 		public virtual dynamic CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
@@ -31,19 +54,18 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void RemoveChildElement(BeamTrimmerJoint joint, bool boolean)
-		{
-		}
-
 		public virtual List<Poly3> axisSurfaceRays { get; set; }
 
 		public virtual Matrix34 SpaceMatrix { get; set; }
 
 		public virtual Matrix34 InverseSpaceMatrix { get; set; }
 
+		/// <summary>The crease frame in the model (yy, made by bv where it is missing).</summary>
 		public virtual Matrix34 GetGlobalMatrix()
 		{
-			return default(Matrix34);
+			if (yy == null)
+				bv();
+			return yy;
 		}
 
 		public virtual dynamic claddingSurfaces { get; set; }
@@ -61,17 +83,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }
 
-		public virtual dynamic yw { get; set; }
+		public virtual Poly3List yw { get; set; } = new Poly3List();
 
-		public virtual dynamic TempGlobalTopCladdingSurfaceList { get; set; }
+		public virtual Poly3List TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
 
 		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
 		{
 			return default(BaseRoofSurface);
 		}
 
+		/// <summary>Adds a wind zone to the crease's children.</summary>
 		public virtual void AddChildElement(RoofWindZoneElement roofWindZoneElement2, bool onlyParent)
 		{
+			base.AddChildElement(roofWindZoneElement2, onlyParent);
 		}
 
 		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
@@ -82,13 +106,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic yy { get; set; }
 
+		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
 		public virtual void bv()
 		{
+			yy = CreaseBaseMatrix ?? new Matrix34();
 		}
 
+		/// <summary>A rafter of this crease on the given axis frame and length.</summary>
 		public virtual BaseNcBeam bO(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
 		{
-			return default(BaseNcBeam);
+			return new BeamRafter(document, beamTrans, length, beamProp);
 		}
 
 		public virtual Poly3List roofSurfaces { get; set; }
@@ -176,8 +203,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>Takes the element out of the crease's children.</summary>
 		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
 		{
+			base.RemoveChildElement(aECElement, onlyParent);
 		}
 	}
 }

@@ -3,16 +3,22 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
-    /// <summary>One layer of a layout (name, width, whether it bears load).</summary>
-    public class BaseLayer
-    {
-        public virtual string Name { get; set; }
+	/// <summary>One layer of a wall's layout.</summary>
+	[Serializable]
+	public class BaseLayer
+	{
+		public BaseLayer(double width)
+		{
+			Width = width;
+		}
 
-        public virtual double Width { get; set; }
+		public double Width { get; set; }
 
-        public virtual bool LoadBearing { get; set; }
+		public virtual string Name { get; set; }
 
-        /// <summary>The line drawn between this layer and the next.</summary>
-        public virtual Brivelin.CyGUI.Drawing.LineProperties Separator { get; set; }
-    }
+		public virtual bool LoadBearing { get; set; }
+
+		/// <summary>The line drawn between this layer and the next.</summary>
+		public virtual Brivelin.CyGUI.Drawing.LineProperties Separator { get; set; }
+	}
 }

@@ -1,42 +1,65 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
-using Brivelin.CyGUI.Base;
 using System;
+using Brivelin.CyGUI.Base;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
-	/// <summary>The layout of an element: its layers, their sum is the layout's thickness.</summary>
+	[Serializable]
 	public class BaseLayoutProperties : AECProperties
 	{
 		public BaseLayoutProperties()
 		{
 		}
 
-		public BaseLayoutProperties(Type objectType, int objectSubType, bool readDefaults) : base(objectType, objectSubType)
+		public BaseLayoutProperties(Type objectType, int objectSubType)
+			: base(objectType, objectSubType)
 		{
-			BaseObjectSubType = objectSubType;
 		}
 
-		public virtual dynamic BaseObjectSubType { get; set; }
+		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
+		public BaseLayoutProperties(Type type, int subType, bool createLayers)
+			: base(type, subType)
+		{
+			if (createLayers)
+				Layers.Add(new BaseLayer(0.24));
+		}
 
-		/// <summary>The layers, outside first.</summary>
-		public virtual List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
+		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
+		{
+			if (source != null)
+				Layers.AddRange(source.Layers);
+		}
 
-		private double thickness = 0.24;
+		/// <summary>The sub type the layout was made for (its properties' <see cref="Brivelin.CyCore.BaseProperties.ObjectSubType"/>).</summary>
+		public virtual int BaseObjectSubType
+		{
+			get { return ObjectSubType; }
+		}
 
-		/// <summary>The sum of the layers' widths; without layers, the thickness set.</summary>
-		public virtual double Thickness
+		/// <summary>The layers, from one side of the wall to the other.</summary>
+		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+
+		/// <summary>The layers' widths together.</summary>
+		public double Width
 		{
 			get
 			{
-				if (Layers.Count == 0)
-					return thickness;
-				double sum = 0.0;
+				double width = 0;
 				foreach (BaseLayer layer in Layers)
-					sum += layer.Width;
-				return sum;
+					width += layer.Width;
+				return width;
 			}
+		}
+
+		private double thickness = 0.24;
+
+		/// <summary>The layers' widths together; without layers, the thickness set.</summary>
+		public virtual double Thickness
+		{
+			get { return Layers.Count == 0 ? thickness : Width; }
 			set { thickness = value; }
 		}
 
@@ -52,8 +75,6 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 		    return null;
 		}
-
-		public virtual dynamic BaseObjectType { get; set; }
 
 		public virtual dynamic UpdateLayoutChanges(params object[] args)
 		{

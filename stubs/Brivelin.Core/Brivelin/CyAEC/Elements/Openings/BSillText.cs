@@ -1,37 +1,29 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyCore;
-using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore.Text;
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
-    /// <summary>The text of a window sill shown in the plan.</summary>
-    public class BSillText : AECElement
-    {
-        public BSillText()
-        {
-        }
+	/// <summary>The text of an opening's sill height; it belongs to the opening.</summary>
+	[Serializable]
+	public class BSillText : BaseObject
+	{
+		/// <summary>A sill text of the opening (added to its children), in the text properties given.</summary>
+		public BSillText(Document doc, BaseOpening opening, IView view, TextProperties textProps) : base(doc)
+		{
+			TextProps = textProps;
+			if (opening != null)
+				opening.BaseObjectList.Add(this);
+		}
 
-        /// <summary>The sill text of the window, shown in the view with the text properties.</summary>
-        public BSillText(Document doc, BaseOpening window, IView view, object textProperties) : base(doc)
-        {
-            Window = window;
-            View = view;
-            TextProps = textProperties;
-        }
+		public TextProperties TextProps { get; }
 
-        public BaseOpening Window { get; set; }
+		public virtual dynamic ChildTextProps { get; set; }
 
-        public IView View { get; set; }
-
-
-    public virtual dynamic TextProps { get; set; }
-
-    public virtual dynamic ChildTextProps { get; set; }
-
-    public virtual dynamic RebuildText(params object[] args)
-    {
-        return null;
-    }
-    }
+		public virtual dynamic RebuildText(params object[] args)
+		{
+		    return null;
+		}
+	}
 }

@@ -15,11 +15,18 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofElement : AECElement
 	{
-		public virtual dynamic RoofProps { get; set; }
-
-		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)
+		/// <summary>Hands the roof's data to the roof engine's style; the engine is the CAD system's, so nothing is handed.</summary>
+		public virtual void CopyValuesTo(CyRoofStyle destination)
 		{
 		}
+
+		/// <summary>The NC tree of the roof's timber structure; building it is the CAD engine's work, so the tree is empty.</summary>
+		public virtual Brivelin.CyNcStruct.NcTree CreateRoofStructureTree()
+		{
+			return new Brivelin.CyNcStruct.NcTree();
+		}
+
+		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
 		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()

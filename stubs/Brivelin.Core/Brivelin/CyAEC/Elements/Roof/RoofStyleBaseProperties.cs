@@ -9,6 +9,14 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class RoofStyleBaseProperties : AECProperties
 	{
+		public RoofStyleBaseProperties()
+		{
+		}
+
+		public RoofStyleBaseProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+
 		public class RoofSurfaceFlags
 		{
 			public static dynamic eExcludeDormers { get; set; }
@@ -25,6 +33,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual dynamic Materials { get; set; } = new AECMaterialList();
 
 		public virtual dynamic DefaultRafterDivideType { get; set; }
+
+		public virtual dynamic DefaultVergeProps { get; set; }
 
 		public virtual dynamic CladdingProps { get; set; } = new RoofCladdingProperties();
 

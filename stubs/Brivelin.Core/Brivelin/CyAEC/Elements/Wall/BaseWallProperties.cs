@@ -1,30 +1,30 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
-using Brivelin.CyAEC.Materials;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Configuration;
 using System;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Wall
 {
-	/// <summary>The properties of a wall of one type: thickness, height and the type.</summary>
-	public class BaseWallProperties : AECProperties
+	[Serializable]
+	public class BaseWallProperties : AECProperties, ICyDialogDefaultsProvider
 	{
 		public BaseWallProperties()
 		{
 		}
 
-		/// <summary>The properties of a wall of a type (the sub type is the WallType).</summary>
-		public BaseWallProperties(Type objectType, int wallType, bool readDefaults) : base(objectType, wallType)
+		/// <summary>The properties of walls of the type; the flag says whether they are default properties.</summary>
+		public BaseWallProperties(Type type, int subType, bool isDefault)
+			: base(type, subType)
 		{
-			WallType = (WallType)wallType;
+			WallType = (WallType)subType;
 		}
 
 		public virtual WallType WallType { get; set; }
 
 		public virtual double Thickness { get; set; } = 0.24;
-
-		public virtual double Height { get; set; } = 2.5;
 
 		/// <summary>With AutoHeight set, a wall takes the height of its story.</summary>
 		public virtual bool AutoHeight { get; set; } = true;
@@ -33,13 +33,42 @@ namespace Brivelin.CyAEC.Elements.Wall
 		public virtual void CreateDefaultMaterials()
 		{
 			if (Materials.Count == 0)
-				Materials.Add(new AECMaterial());
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
 		}
 
-		/// <summary>Reads the stored defaults (the stand-in keeps the values it has).</summary>
-		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		public double Height { get; set; } = 2.5;
+
+		/// <summary>How deep the ceiling above bears on the wall.</summary>
+		public double BearingDepth { get; set; }
+
+		public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
 		{
-			return false;
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			Height = category.GetValue("Height", Height);
+			BearingDepth = category.GetValue("BearingDepth", BearingDepth);
+			return true;
+		}
+
+		public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			category.SetValue("Height", Height);
+			category.SetValue("BearingDepth", BearingDepth);
+			return true;
+		}
+
+		/// <summary>A copy of the source; without a source (a dormer not built yet) the defaults.</summary>
+		public BaseWallProperties(BaseWallProperties source) : base(source ?? new BaseWallProperties())
+		{
+			if (source != null)
+			{
+				Height = source.Height;
+				BearingDepth = source.BearingDepth;
+			}
 		}
 
 		public virtual dynamic WallFaceLineProps { get; set; }

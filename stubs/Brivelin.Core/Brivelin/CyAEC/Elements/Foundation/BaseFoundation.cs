@@ -1,0 +1,32 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>A foundation of a story.</summary>
+    public class BaseFoundation : AECElement
+    {
+
+        public BaseFoundation()
+        {
+        }
+
+        public BaseFoundation(Document doc) : base(doc)
+        {
+        }
+
+        /// <summary>A foundation with the outline on the foil.</summary>
+        public BaseFoundation(Document doc, BFoil foil, Poly2 contour, BasePropertiesCollList properties)
+            : base(doc)
+        {
+            Contour = contour;
+            Properties = properties ?? new BasePropertiesCollList();
+        }
+
+        public Poly2 Contour { get; set; }
+
+        public BasePropertiesCollList Properties { get; set; }
+    }
+}
