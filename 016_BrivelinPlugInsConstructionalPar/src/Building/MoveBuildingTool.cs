@@ -10,7 +10,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
+using AxisType = Brivelin.CyMath.AxisType;
 using Brivelin.CyMath;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Building
@@ -195,7 +195,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
     
             // Normalize returns the length before scaling; a zero length has no direction and
             // would break Acos.
-            if (dir.Normalize() < double.Epsilon)
+            if (dir.Normalize().Length < double.Epsilon)
             {
                 return 0;
             }

@@ -1,6 +1,7 @@
 using System;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;

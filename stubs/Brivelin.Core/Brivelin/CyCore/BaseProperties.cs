@@ -147,6 +147,6 @@ namespace Brivelin.CyCore
             }
         }
 
-
+        public virtual dynamic BaseObjectType { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyCore
 {
@@ -51,6 +52,19 @@ namespace Brivelin.CyCore
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);
+        }
+
+        /// <summary>All registered properties, as a list.</summary>
+        public static implicit operator BasePropertiesCollList(BasePropertiesRegistry registry)
+        {
+            BasePropertiesCollList list = new BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null)
+                    list.Add(properties);
+            }
+            return list;
         }
     }
 }

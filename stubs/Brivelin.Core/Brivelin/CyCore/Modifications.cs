@@ -35,6 +35,12 @@ namespace Brivelin.CyCore
         eRotate = 16777216,
         eMirror = 33554432,
         eReshape = 67108864,
-        UPDATE_ALL = 134217728
+        UPDATE_ALL = 134217728,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
     }
 }

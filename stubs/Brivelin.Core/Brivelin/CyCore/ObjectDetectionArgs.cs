@@ -7,11 +7,21 @@ namespace Brivelin.CyCore
     /// <summary>Which object types a search for objects under a point takes into account.</summary>
     public class ObjectDetectionArgs
     {
+        public ObjectDetectionArgs() : this(new List<Type>())
+        {
+        }
+
         public ObjectDetectionArgs(List<Type> objectTypes)
         {
             ObjectTypes = objectTypes;
         }
 
         public List<Type> ObjectTypes { get; private set; }
+
+        public virtual dynamic ActiveFoil { get; set; }
+
+        public virtual dynamic IgnoreNode { get; set; }
+
+        public virtual dynamic IncludeTypes { get; set; }
     }
 }

@@ -30,5 +30,18 @@ namespace Brivelin.CyCore
         Erase,
         Repaint,
         RePaint = Repaint,
+        EntireView,
+        Entire2DView,
+        Entire3DView,
+        ClearOverlay,
+        Cursor = CursorDraw,
+        CursorRefresh,
+        LowLevel,
+        None,
+        OnMouseMove = MouseMove,
+        Other,
+        SelectionChanged,
+        TransferPointVisual,
+        active,
     }
 }

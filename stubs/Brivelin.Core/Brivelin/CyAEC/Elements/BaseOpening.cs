@@ -1,5 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
@@ -16,6 +19,26 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>An opening placed into its insertion parent (wall or ceiling) with its transformation.</summary>
+		public BaseOpening(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+			: base(doc)
+		{
+			InsertionParent = insertionParent as AECElement;
+			if (transform != null)
+				Transformation = transform;
+			RefNormal = refNormal == null ? null : new Vector3(refNormal);
+			Properties = properties ?? new BasePropertiesCollList();
+			IsCursoring = cursoring;
+		}
+
+		public Vector3 RefNormal { get; set; }
+
+		/// <summary>The opening's properties.</summary>
+		public BasePropertiesCollList Properties { get; set; }
+
+		/// <summary>Whether the opening only follows the cursor (not yet placed).</summary>
+		public bool IsCursoring { get; set; }
+
 		public BaseOpening(BaseOpening source) : base(source)
 		{
 		}
@@ -26,6 +49,13 @@ namespace Brivelin.CyAEC.Elements
 		public void SetInsertionParent(AECElement parent)
 		{
 			InsertionParent = parent;
+		}
+
+		public virtual dynamic OpeningSolid { get; set; }
+
+		public static dynamic GetNormalRotationZ(params object[] args)
+		{
+		    return null;
 		}
 	}
 }

@@ -14,5 +14,15 @@ namespace Brivelin.CyCore.Tools
         SearchCyclesAlways = 8,
         /// <summary>Snaps on roof coverings (roof windows, panels).</summary>
         ROOF_COVERING = 16,
+        Enabled = 0x20,
+        IgnoreBefore = 0x40,
+        Edges = 0x80,
+        PlanningObjects = 0x100,
+        Sketch = 0x200,
+        Element = 0x400,
+        wall = 0x800,
+        SHOWOBJECTSNAPGLYPH = 0x1000,
+        NoObjectSnap = 0x2000,
+        NoAutosnap = 0x4000
     }
 }

@@ -12,6 +12,8 @@ namespace Brivelin.CyGUI.Drawing
 		ColorFill = Solid,
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
-		Hatched = Hatch
-	}
+		Hatched = Hatch,
+		SolidFilling,
+		HorizontalGradient
+}
 }

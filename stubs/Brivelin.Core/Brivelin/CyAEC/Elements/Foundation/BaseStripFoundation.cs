@@ -1,8 +1,37 @@
 // Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
+using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A strip foundation under walls.</summary>
     public class BaseStripFoundation : BaseFoundation
     {
+
+        public BaseStripFoundation()
+        {
+        }
+
+        /// <summary>A strip foundation along the axis from p1 to p2 in the story.</summary>
+        public BaseStripFoundation(Document doc, BStory story, Vector3 p1, Vector3 p2, double topLevel, double bottomLevel, BasePropertiesCollList properties)
+            : base(doc)
+        {
+            Story = story;
+            CenterLine = new Line3(p1, p2);
+            TopLevel = topLevel;
+            BottomLevel = bottomLevel;
+            Properties = properties ?? new BasePropertiesCollList();
+        }
+
+        public BStory Story { get; set; }
+
+        public Line3 CenterLine { get; set; }
+
+        public double TopLevel { get; set; }
+
+        public double BottomLevel { get; set; }
     }
 }

@@ -18,5 +18,12 @@ namespace Brivelin.CyAEC.Elements.Openings
 		}
 
 		public TextProperties TextProps { get; }
+
+		public virtual dynamic ChildTextProps { get; set; }
+
+		public virtual dynamic RebuildText(params object[] args)
+		{
+		    return null;
+		}
 	}
 }

@@ -19,6 +19,21 @@ namespace Brivelin.CyAEC.Elements.Wall
 		public BaseWallProperties(Type type, int subType, bool isDefault)
 			: base(type, subType)
 		{
+			WallType = (WallType)subType;
+		}
+
+		public virtual WallType WallType { get; set; }
+
+		public virtual double Thickness { get; set; } = 0.24;
+
+		/// <summary>With AutoHeight set, a wall takes the height of its story.</summary>
+		public virtual bool AutoHeight { get; set; } = true;
+
+		/// <summary>Gives the wall one material when it has none.</summary>
+		public virtual void CreateDefaultMaterials()
+		{
+			if (Materials.Count == 0)
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
 		}
 
 		public double Height { get; set; } = 2.5;
@@ -55,5 +70,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 				BearingDepth = source.BearingDepth;
 			}
 		}
+
+		public virtual dynamic WallFaceLineProps { get; set; }
 	}
 }

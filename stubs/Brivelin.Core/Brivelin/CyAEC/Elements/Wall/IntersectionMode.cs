@@ -5,6 +5,8 @@ namespace Brivelin.CyAEC.Elements.Wall
 	public enum IntersectionMode
 	{
 		None,
-		Extend
+		Extend,
+		DirectConnection,
+		CleanGeoProps
 	}
 }

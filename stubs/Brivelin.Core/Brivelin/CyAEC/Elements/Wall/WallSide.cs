@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using System;
 
 namespace Brivelin.CyAEC.Elements.Wall
 {
@@ -42,5 +43,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 			double length = System.Math.Sqrt(d.x * d.x + d.y * d.y);
 			return length > 0.0 ? new Vector3(d.y / length, -d.x / length, 0.0) : new Vector3();
 		}
+
+		public virtual dynamic Segments { get; set; }
 	}
 }

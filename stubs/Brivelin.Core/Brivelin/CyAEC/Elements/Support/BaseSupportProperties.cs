@@ -1,0 +1,33 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Support
+{
+    /// <summary>The properties of a support of one cross section.</summary>
+    public class BaseSupportProperties : AECProperties
+    {
+    public BaseSupportProperties(SupportType supportType, bool readDefaults) : this(supportType)
+        {
+        }
+
+        public BaseSupportProperties(SupportType supportType) : base(typeof(BaseSupport), (int)supportType)
+        {
+            SupportType = supportType;
+        }
+
+        public SupportType SupportType { get; }
+
+        public virtual dynamic Width { get; set; }
+
+        public virtual dynamic Depth { get; set; }
+
+        public virtual dynamic Height { get; set; }
+
+        public virtual dynamic AutoHeight { get; set; }
+
+        public virtual dynamic LineProps { get; set; }
+
+        public virtual dynamic TextureTransform { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements;
+
+namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
+{
+    /// <summary>The grid (posts and transoms) of a facade wall.</summary>
+    public class FacadeWallGridProperties : AECProperties
+    {
+    public FacadeWallGridProperties()
+        {
+        }
+
+        public FacadeWallGridProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
+
+
+    public virtual dynamic TextureTransformList { get; set; }
+
+    public virtual dynamic CellColor { get; set; }
+    }
+}
