@@ -4,8 +4,10 @@ using System.Linq;
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements;
@@ -86,6 +88,39 @@ namespace FenviVan.MelvaTix.Tests
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
             Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
+        }
+
+        [Fact]
+        public void TiePieceIsInsertedOnTheAxisHandedInBesideTheRafterItMeets()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            TiePiece collarBeam = new TiePiece { Create = true, SupportHeight = 2.2, Width = 0.08, Height = 0.18 };
+            crease.CreaseProperties.Data.TiePieces = new List<TiePiece> { new TiePiece(), collarBeam };
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
+            BeamRafter rafter = surface.Children.OfType<BaseBeamArea>().Single().Children.OfType<BeamRafter>().ElementAt(1);
+            // The axis as the rafter pairs hand it: 3 m across at the collar height, its ends cut at the rafter.
+            RoofStaticalStructure.CutPlaneData atRafter = new RoofStaticalStructure.CutPlaneData { parentBeam = rafter, parentCrease = crease };
+            RayXYZArray axes = new RayXYZArray();
+            axes.Add(new RayXYZ(true, new Vector3(0.8, 1, 2.4), new Vector3(0.8, 4, 2.4), new RoofStaticalStructure.TiePieceAxData { tiePieceTemplate = collarBeam,
+                cutInfo = new RoofStaticalStructure.TiePieceCutInfo { mPlane1 = new PlanePN(new Vector3(0.8, 1, 2.4), new Vector3(0, -1, 0), atRafter),
+                    mPlane2 = new PlanePN(new Vector3(0.8, 4, 2.4), new Vector3(0, 1, 0), atRafter) } }));
+
+            BaseObjectCollList inserted = roof.TiePiecesInsertIntoRoof(axes);
+
+            BeamTiePiece tiePiece = surface.Children.OfType<BeamTiePiece>().Single();
+            Assert.Same(tiePiece, inserted.Cast<object>().Single());
+            Matrix34 frame = (Matrix34)tiePiece.Transformation.Matrix.GetMatrix34();
+            Assert.Equal(new[] { 0.8, 1.0, 2.4, 0.0, 1.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y }.Select(v => System.Math.Round(v, 6)));
+            NcNode node = tiePiece.Bough;
+            Assert.Equal(new[] { 3.0, 0.08, 0.18 }, new[] { "LX", "WY", "HZ" }.Select(n => System.Math.Round(node.Parameter.Find(n).mVal.dVal, 6)));
+            // The node records which of the crease's templates it was built from.
+            int templateIndex = -1;
+            Assert.True(node.Attributes.GetValue("TempIndex", ref templateIndex));
+            Assert.Equal(1, templateIndex);
         }
 
         [Theory]

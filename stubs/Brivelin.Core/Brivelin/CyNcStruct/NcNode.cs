@@ -64,6 +64,22 @@ namespace Brivelin.CyNcStruct
 		}
 
 		/// <summary>Sets the named parameter (adds it where the node has none).</summary>
+		/// <summary>
+		/// A beam node hung under this one: its axis frame <paramref name="matrix"/>, its length along x and its
+		/// section (width, height) as parameters LX, WY, HZ. Its solid is the timber engine's work.
+		/// </summary>
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, object posture, double length, object width, object height, int int32)
+		{
+			NcNode node = new NcNode(this);
+			node.Name = strName;
+			node.Matrix = matrix;
+			node.SetParaDouble("LX", length);
+			node.SetParaDouble("WY", width);
+			node.SetParaDouble("HZ", height);
+			Clients.Add(node);
+			return node;
+		}
+
 		public virtual void SetParaDouble(string value, object width)
 		{
 			NcPara para = Parameter.Find(value);

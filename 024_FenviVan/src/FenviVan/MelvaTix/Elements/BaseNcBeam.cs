@@ -87,11 +87,6 @@ namespace FenviVan.MelvaTix.Elements
 			return default(bool);
 		}
 
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
 		public virtual void RemoveReferenceTo(AECElement repEle)
 		{
 		}

@@ -126,30 +126,25 @@ namespace FenviVan.MelvaTix.IxreTia
 			public virtual RoofStaticalStructure.TiePieceAttachInf neighBour { get; set; }
 		}
 
-		public class TiePieceAxData
+		/// <summary>The data a tie piece's axis carries: what it is built from and where it ends (RoofTiePiecesData with the tie it rebuilds).</summary>
+		public class TiePieceAxData : RoofTiePiecesData
 		{
 			public virtual BeamTiePiece parentTiePice { get; set; }
 
 			public virtual bool IsClipped { get; set; }
 
-			public virtual dynamic cutInfo { get; set; }
-
-			public virtual dynamic tiePieceTemplate { get; set; }
-
-			public virtual dynamic SupportHeight { get; set; }
-
-			public virtual dynamic Height { get; set; }
-
-			public virtual dynamic Type { get; set; }
-
-			public virtual dynamic Width { get; set; }
+			/// <summary>A copy with its own cut planes (the clipping sets them anew), for the same tie.</summary>
+			public override RoofStaticalStructure.RoofTiePiecesData CloneSpecial()
+			{
+				return new TiePieceAxData { tiePieceTemplate = tiePieceTemplate, cutInfo = cutInfo == null ? null : cutInfo.Clone(), parentTiePice = parentTiePice, IsClipped = IsClipped };
+			}
 		}
 
 		public class CutPlaneData
 		{
-			public virtual dynamic parentBeam { get; set; }
+			public virtual BaseNcBeam parentBeam { get; set; }
 
-			public virtual dynamic parentCrease { get; set; }
+			public virtual BaseRoofCrease parentCrease { get; set; }
 		}
 
 		public interface ITrimmerJointAxData
@@ -290,20 +285,44 @@ namespace FenviVan.MelvaTix.IxreTia
 			public virtual NcNode ncNode { get; set; }
 		}
 
-		public class TiePieceCollection : List<TiePieceAxData>
+		public class TiePieceCollection : List<TiePiece>
 		{
 		}
 
+		/// <summary>A tie piece's axis data: its template and the planes its ends are cut at.</summary>
 		public class RoofTiePiecesData
 		{
-			public virtual RoofStaticalStructure.TiePieceAxData tiePieceTemplate { get; set; }
+			public virtual TiePiece tiePieceTemplate { get; set; }
 
-			public virtual dynamic CloneSpecial()
+			/// <summary>A copy with its own cut planes (the clipping sets them anew).</summary>
+			public virtual RoofStaticalStructure.RoofTiePiecesData CloneSpecial()
 			{
-				return null;
+				return new RoofTiePiecesData { tiePieceTemplate = tiePieceTemplate, cutInfo = cutInfo == null ? null : cutInfo.Clone() };
 			}
 
-			public virtual dynamic cutInfo { get; set; }
+			public virtual TiePieceCutInfo cutInfo { get; set; }
+		}
+
+		/// <summary>The planes a tie piece's ends are cut at (tagged with the rafter they meet) and the outline edges that clipped them.</summary>
+		public class TiePieceCutInfo
+		{
+			public virtual PlanePN mPlane1 { get; set; }
+
+			public virtual PlanePN mPlane2 { get; set; }
+
+			public virtual object mClippObj1 { get; set; }
+
+			public virtual object mClippObj2 { get; set; }
+
+			public virtual TiePieceCutInfo Clone()
+			{
+				return new TiePieceCutInfo { mPlane1 = ClonePlane(mPlane1), mPlane2 = ClonePlane(mPlane2), mClippObj1 = mClippObj1, mClippObj2 = mClippObj2 };
+			}
+
+			private static PlanePN ClonePlane(PlanePN plane)
+			{
+				return plane == null ? null : new PlanePN(plane.Point, plane.Normal, plane.Tag);
+			}
 		}
 
 		public class RafterPairList : List<RafterOrthoPair>

@@ -1,4 +1,5 @@
 using System;
+using FenviVan.MelvaTix.Elements.Roof;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
@@ -28,5 +29,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		public virtual dynamic Width { get; set; }
 
 		public virtual dynamic Height { get; set; }
+
+		public virtual eTiePieceType Type { get; set; }
 	}
 }

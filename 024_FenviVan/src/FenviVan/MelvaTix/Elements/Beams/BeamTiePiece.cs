@@ -13,8 +13,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return default(bool);
 		}
 
-		public virtual dynamic Bough { get; set; }
-
 		public virtual void ConstructSolidGeometry()
 		{
 		}
@@ -24,6 +22,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamTiePiece(Document doc, BaseNcBeamProperties cloned_txp)
+			: base(doc, cloned_txp)
 		{
 		}
 
@@ -33,6 +32,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double CrossSectionHeight { get; set; }
 
-		public virtual dynamic NcBeamProperties { get; set; }
+		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
+		public virtual dynamic NcBeamProperties
+		{
+			get { return BeamProperties; }
+			set { BeamProperties = value; }
+		}
 	}
 }
