@@ -91,36 +91,46 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
-        public void TiePieceIsInsertedOnTheAxisHandedInBesideTheRafterItMeets()
+        public void TiePiecesSpanTheFacingRaftersOfAGable()
         {
             Document doc = new Document();
             BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
-            BaseRoofCrease crease = AddCrease(doc, roof);
-            TiePiece collarBeam = new TiePiece { Create = true, SupportHeight = 2.2, Width = 0.08, Height = 0.18 };
-            crease.CreaseProperties.Data.TiePieces = new List<TiePiece> { new TiePiece(), collarBeam };
-            new RoofStructureAutomatic(roof).CreateRoofStructure();
-            BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
-            BeamRafter rafter = surface.Children.OfType<BaseBeamArea>().Single().Children.OfType<BeamRafter>().ElementAt(1);
-            // The axis as the rafter pairs hand it: 3 m across at the collar height, its ends cut at the rafter.
-            RoofStaticalStructure.CutPlaneData atRafter = new RoofStaticalStructure.CutPlaneData { parentBeam = rafter, parentCrease = crease };
-            RayXYZArray axes = new RayXYZArray();
-            axes.Add(new RayXYZ(true, new Vector3(0.8, 1, 2.4), new Vector3(0.8, 4, 2.4), new RoofStaticalStructure.TiePieceAxData { tiePieceTemplate = collarBeam,
-                cutInfo = new RoofStaticalStructure.TiePieceCutInfo { mPlane1 = new PlanePN(new Vector3(0.8, 1, 2.4), new Vector3(0, -1, 0), atRafter),
-                    mPlane2 = new PlanePN(new Vector3(0.8, 4, 2.4), new Vector3(0, 1, 0), atRafter) } }));
+            // A gable 4 m long and 4 m deep, ridge 1 m up; rafters at x = 1 and 3 on both sides, a collar beam of
+            // 0.1 on a support of 0.5 on the south side.
+            TiePiece collarBeam = new TiePiece { Create = true, SupportHeight = 0.5, Width = 0.08, Height = 0.1 };
+            BaseRoofSurface south = GableSide(doc, roof, new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.0, new List<TiePiece> { new TiePiece(), collarBeam });
+            BaseRoofSurface north = GableSide(doc, roof, new Vector3(4, 4, 0), new Vector3(0, 4, 0), 4.0, null);
 
-            BaseObjectCollList inserted = roof.TiePiecesInsertIntoRoof(axes);
+            roof.TiePiecesInsertIntoRoof(roof.TiePiecesCreateAxisArray(null));
 
-            BeamTiePiece tiePiece = surface.Children.OfType<BeamTiePiece>().Single();
-            Assert.Same(tiePiece, inserted.Cast<object>().Single());
-            Matrix34 frame = (Matrix34)tiePiece.Transformation.Matrix.GetMatrix34();
-            Assert.Equal(new[] { 0.8, 1.0, 2.4, 0.0, 1.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
-                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y }.Select(v => System.Math.Round(v, 6)));
-            NcNode node = tiePiece.Bough;
-            Assert.Equal(new[] { 3.0, 0.08, 0.18 }, new[] { "LX", "WY", "HZ" }.Select(n => System.Math.Round(node.Parameter.Find(n).mVal.dVal, 6)));
-            // The node records which of the crease's templates it was built from.
+            // Each pair of facing rafters gets one, at 0.6 from y 1.2 to 2.8, hung beside the south rafter.
+            BeamTiePiece[] tiePieces = south.Children.OfType<BeamTiePiece>().ToArray();
+            Assert.Equal(new[] { 1.0, 3.0 }, tiePieces.Select(t => System.Math.Round(((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.x, 6)));
+            Assert.All(tiePieces, t => Assert.Equal(new[] { 1.2, 0.6, 1.6 }, new[] { ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.y,
+                ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.z, ((NcNode)t.Bough).Parameter.Find("LX").mVal.dVal }.Select(v => System.Math.Round(v, 6))));
+            Assert.Empty(north.Children.OfType<BeamTiePiece>());
+            // Only the template asked for is laid (not the first, unused one); the nodes record its place in the crease.
             int templateIndex = -1;
-            Assert.True(node.Attributes.GetValue("TempIndex", ref templateIndex));
+            Assert.True(((NcNode)tiePieces[0].Bough).Attributes.GetValue("TempIndex", ref templateIndex));
             Assert.Equal(1, templateIndex);
+        }
+
+        private static BaseRoofSurface GableSide(Document doc, BaseRoofShape roof, Vector3 eavesStart, Vector3 eavesEnd, double eavesY, List<TiePiece> tiePieces)
+        {
+            BaseRoofSection section = new BaseRoofSection(doc, new Section { ReferenceEdge = new Line3(eavesStart, eavesEnd) });
+            roof.AddChildElement(section, false);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { TiePieces = tiePieces };
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, null, new CyRoofSurface());
+            crease.AddChildElement(surface, false);
+            foreach (double x in new[] { 1.0, 3.0 })
+            {
+                BaseNcBeamProperties props = new BaseNcBeamProperties(typeof(BeamRafter), eNcBeamTypes.FreeTimber, true) { Width = 0.1, Height = 0.2 };
+                surface.AddChildElement(new BeamRafter(doc, Matrix34.FromTwoPoints(new Vector3(x, eavesY, 0), new Vector3(x, 2, 1)), System.Math.Sqrt(5), props), false);
+            }
+            return surface;
         }
 
         [Theory]

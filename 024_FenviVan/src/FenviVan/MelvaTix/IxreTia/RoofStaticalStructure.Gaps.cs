@@ -81,11 +81,22 @@ namespace FenviVan.MelvaTix.IxreTia
 				return new Poly3List();
 			}
 
-			public virtual dynamic mSec1 { get; set; }
-
+			/// <summary>
+			/// The crease pairs tie pieces span: each crease of the first section that has tie piece
+			/// templates with each crease of the facing section.
+			/// </summary>
 			public virtual RoofStaticalStructure.RafterPairList CreateRafterPairs()
 			{
-				return new RoofStaticalStructure.RafterPairList();
+				RoofStaticalStructure.RafterPairList pairs = new RoofStaticalStructure.RafterPairList();
+				foreach (BaseRoofCrease crease1 in mSec1.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
+				{
+					RafterOrthoPair pair = new RafterOrthoPair { mSec1 = mSec1, mSec2 = mSec2, mCrease1 = crease1 };
+					if (pair.GetTiePieceTemplates().Count < 1)
+						continue;
+					foreach (BaseRoofCrease crease2 in mSec2.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
+						pairs.Add(new RafterOrthoPair { mSec1 = mSec1, mSec2 = mSec2, mCrease1 = crease1, mCrease2 = crease2 });
+				}
+				return pairs;
 			}
 		}
 
@@ -333,17 +344,31 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 			public BaseObjectCollList mExtSections = new BaseObjectCollList();
 
-			public dynamic mSec1;
+			public BaseRoofSection mSec1;
 
-			public dynamic mSec2;
+			public BaseRoofSection mSec2;
 
 		}
 
+		/// <summary>Two creases facing each other across the roof (the first holds the tie piece templates).</summary>
 		public class CreaseData
 		{
+			public BaseRoofCrease mCrease1;
+
+			public BaseRoofCrease mCrease2;
+
+			/// <summary>The tie pieces the first crease asks for.</summary>
 			public virtual List<TiePiece> GetTiePieceTemplates()
 			{
-				return new List<TiePiece>();
+				List<TiePiece> templates = new List<TiePiece>();
+				if (mCrease1 == null || mCrease1.CreaseProperties.Data.TiePieces == null)
+					return templates;
+				foreach (TiePiece tp in mCrease1.CreaseProperties.Data.TiePieces)
+				{
+					if (tp.Create)
+						templates.Add(tp);
+				}
+				return templates;
 			}
 		}
 
@@ -697,13 +722,75 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>
+		/// The sections that face each other across the roof (not those in dormers): two sections whose
+		/// reference edges (eaves) run opposite ways, each pair once.
+		/// </summary>
 		public virtual List<RoofStaticalStructure.DataPair> ImportDataPairs()
 		{
-			return new List<RoofStaticalStructure.DataPair>();
+			List<RoofStaticalStructure.DataPair> pairs = new List<RoofStaticalStructure.DataPair>();
+			BaseObjectCollList sections = roof.FindChildren(typeof(BaseRoofSection), true, typeof(BaseDormerShape));
+			for (int i = 0; i < sections.Count; i++)
+			{
+				for (int j = i + 1; j < sections.Count; j++)
+				{
+					BaseRoofSection sec1 = (BaseRoofSection)sections[i];
+					BaseRoofSection sec2 = (BaseRoofSection)sections[j];
+					Line3 edge1 = sec1.SectionProperties.Data.ReferenceEdge;
+					Line3 edge2 = sec2.SectionProperties.Data.ReferenceEdge;
+					if (edge1 == null || edge2 == null || edge1.Length < 1e-8 || edge2.Length < 1e-8)
+						continue;
+					if (Vector3.DotProduct(Vector3.Normalize(edge1.p2 - edge1.p1), Vector3.Normalize(edge2.p2 - edge2.p1)) < -0.999)
+						pairs.Add(new RoofStaticalStructure.DataPair { mSec1 = sec1, mSec2 = sec2 });
+				}
+			}
+			return pairs;
 		}
 
+		/// <summary>
+		/// The tie piece axes of the template between the facing rafters of the crease pair: a rafter of
+		/// the first crease and the one of the second crease across from it (along the eaves within half
+		/// a rafter width) are joined where their axes reach the template's top (support height and
+		/// height above the level); the ends are cut square at the rafters they meet.
+		/// </summary>
 		public virtual void TiePieceRafterPairRefNodesSplitting(RoofStaticalStructure.CreaseData data, TiePiece tp, ref RayXYZArray axArrayl)
 		{
+			RafterOrthoPair pair = data as RafterOrthoPair;
+			if (pair == null || pair.mCrease1 == null || pair.mCrease2 == null)
+				return;
+			double z = tp.SupportHeight + roof.GetLevelZ() + tp.Height;
+			Line3 eaves = pair.mSec1.SectionProperties.Data.ReferenceEdge;
+			Vector3 along = Vector3.Normalize(eaves.p2 - eaves.p1);
+			foreach (BeamRafter rafter1 in pair.mCrease1.FindChildren(typeof(BeamRafter), true))
+			{
+				Vector3 p1 = RafterPointAtHeight(rafter1, z);
+				if (p1 == null)
+					continue;
+				foreach (BeamRafter rafter2 in pair.mCrease2.FindChildren(typeof(BeamRafter), true))
+				{
+					Vector3 p2 = RafterPointAtHeight(rafter2, z);
+					if (p2 == null || Math.Abs(Vector3.DotProduct(p2 - p1, along)) > 0.5 * rafter1.BeamProperties.Width)
+						continue;
+					Vector3 dir = Vector3.Normalize(p2 - p1);
+					TiePieceCutInfo cut = new TiePieceCutInfo {
+						mPlane1 = new PlanePN(p1, dir * -1.0, new CutPlaneData { parentBeam = rafter1, parentCrease = pair.mCrease1 }),
+						mPlane2 = new PlanePN(p2, dir, new CutPlaneData { parentBeam = rafter2, parentCrease = pair.mCrease2 }) };
+					axArrayl.Add(new RayXYZ(true, p1, p2, new TiePieceAxData { tiePieceTemplate = tp, cutInfo = cut }));
+					break;
+				}
+			}
+		}
+
+		/// <summary>The point where the rafter's axis reaches the height z; null where it does not.</summary>
+		private static Vector3 RafterPointAtHeight(BaseNcBeam rafter, double z)
+		{
+			RayXYZ axis = RafterAxis(rafter);
+			if (axis == null || Math.Abs(axis.Dir.z) < 1e-9)
+				return null;
+			double lambda = (z - axis.Org.z) / axis.Dir.z;
+			if (lambda < 0.0 || lambda > 1.0)
+				return null;
+			return axis.Org + axis.Dir * lambda;
 		}
 
 		public virtual RayXYZ GetRidgePurlinFromCrease(Matrix34 mSection, Line3 line3, dynamic ridgePurlin, BaseRoofCrease c2)
