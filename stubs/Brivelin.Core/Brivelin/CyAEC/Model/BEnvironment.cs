@@ -105,5 +105,10 @@ namespace Brivelin.CyAEC.Model
             }
             set { m_currentBuildingGuid = value != null ? value.ObjectGuid : Guid.Empty; }
         }
+
+        public virtual dynamic GetObjects(params object[] args)
+        {
+            return null;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>A story of a building: its level and height, and its foils that hold its elements.</summary>
     [Serializable]
-    public class BStory : BaseObject, IAECModelNode, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
+    public class BStory : AECModelNode, IAECModelNode, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
     {
         private StoryProperties m_props = new StoryProperties();
         private BFoilShell m_foils;
@@ -85,7 +85,7 @@ namespace Brivelin.CyAEC.Model
             set { m_props.ObjectName = value; }
         }
 
-        public double Level
+        public override double Level
         {
             get { return m_props.Level; }
         }
@@ -230,5 +230,10 @@ namespace Brivelin.CyAEC.Model
 		public virtual void AddRoof(BaseRoof newRoof)
 		{
 		}
+
+        public virtual dynamic LevelAtPos(params object[] args)
+        {
+            return null;
+        }
 	}
 }

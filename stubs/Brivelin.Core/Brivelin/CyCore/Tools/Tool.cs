@@ -73,6 +73,16 @@ namespace Brivelin.CyCore.Tools
             WrongTool = Error,
             /// <summary>The last point a tool asks for has come in.</summary>
             LastPoint,
+            Consumed = Handled,
+            Repeat,
+            Standard = Continue,
+            Aborted = Abort,
+            InProcess = Continue,
+            FINISH = Finished,
+            CONTINUE = Continue,
+            FINISHED_CONTINUE,
+            FINISHEDWITHOUTFLUSH = Finished,
+            Wait = Continue
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -153,6 +163,7 @@ namespace Brivelin.CyCore.Tools
             None = 0,
             AcceptsLocalSelections = 1,
             ContinousUsage = 2,
+            NoToolStack = 0x4
         }
 
         /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
@@ -188,7 +199,18 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>Called when the tool's properties dialog was closed.</summary>
-        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyGUI.DialogEventArgs e)
+        public virtual void OnPropertiesChanged(int caseID, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
+        {
+        }
+
+        /// <summary>Builds the tool's options control (the base builds an empty one).</summary>
+        protected virtual void CreateOptionsControl()
+        {
+            optionsControl = new ToolOptionsControl(this);
+        }
+
+        /// <summary>Called on the active tool after an undo or redo step.</summary>
+        public virtual void OnUndoRedo(Brivelin.CyCore.UndoRedo.UndoRedoData undoRedoData)
         {
         }
 
@@ -231,6 +253,12 @@ namespace Brivelin.CyCore.Tools
             get { return snapInfo; }
         }
 
+        /// <summary>Where the cursor snapped at the last point taken.</summary>
+        public SnapInfo LastSnapInfo
+        {
+            get { return snapInfo; }
+        }
+
         /// <summary>The objects whose properties the tool's new objects take.</summary>
         public virtual BasePropertiesCollList Properties
         {
@@ -258,6 +286,11 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>Redraws the views of the tool's document.</summary>
+        protected void UpdateAllViews()
+        {
+            UpdateAllViews(ViewUpdateReason.EntireView);
+        }
+
         protected void UpdateAllViews(ViewUpdateReason reason)
         {
             if (document != null)
@@ -367,6 +400,35 @@ namespace Brivelin.CyCore.Tools
         /// <summary>The tool is taken off the stack with the given result.</summary>
         public virtual void OnDeactivate(Result result)
         {
+        }
+
+        public virtual dynamic exclusivityMode { get; set; }
+
+        public virtual dynamic ToggleOffset { get; set; }
+
+        public static dynamic EnsureVisibiliy(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic CurrentPixPoint { get; set; }
+
+        /// <summary>The mouse cursor the views show while the tool is active.</summary>
+        public virtual System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;
+
+        /// <summary>The last point handed to TransferPoint.</summary>
+        protected Vector3 lastTransferPoint;
+
+        /// <summary>The offsets the cursor may be held at (the user switches between them).</summary>
+        protected List<Vector3> toggleOffsets = new List<Vector3>();
+
+        /// <summary>The height above the foil at which the tool takes its points.</summary>
+        protected double workingPlaneOffset;
+
+        public double WorkingPlaneOffset
+        {
+            get { return workingPlaneOffset; }
+            set { workingPlaneOffset = value; }
         }
     }
 }

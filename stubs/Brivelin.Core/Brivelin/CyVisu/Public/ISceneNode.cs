@@ -48,9 +48,15 @@ namespace Brivelin.CyVisu.Public
 		IList<Vector3> SnapPoints { get; }
 		IDisplayList DisplayList { get; }
 		/// <summary>A copy of the node and its children, without a parent.</summary>
-		ISceneNode Clone(bool withMaterials, bool withInternals);
+		ISceneNode Clone(bool withMaterials = true, bool withInternals = true);
 		/// <summary>Adds the node and its descendants that are lights to the list.</summary>
 		void ExtractLights(ISceneNodeList lights);
 		bool GetRayIntersection(Ray r, ref ISceneNode node, Vector3 pos, Vector3 nrm, Vector2 tex, out int face);
-	}
+
+        /// <summary>The node's origin in world coordinates.</summary>
+        Vector3 GetWorldPosition();
+
+        /// <summary>The size of the node's geometry in world coordinates (x, y and z extent).</summary>
+        Vector3 GetWorldExtends();
+    }
 }

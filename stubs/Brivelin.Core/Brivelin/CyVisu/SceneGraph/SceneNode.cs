@@ -226,5 +226,21 @@ namespace Brivelin.CyVisu.SceneGraph
 			if (node != null)
 				node.RaiseBoundsChanged();
 		}
+
+		/// <summary>The size of the node's world bounds (x, y and z extent); zero without geometry.</summary>
+		public Vector3 GetWorldExtends()
+		{
+			IBounds bounds = WorldBounds;
+			if (bounds == null || bounds.BoxMin == null || bounds.BoxMax == null)
+				return new Vector3(0, 0, 0);
+			return bounds.BoxMax.Subtracted(bounds.BoxMin);
+		}
+
+		/// <summary>Removes the node's children.</summary>
+		public void RemoveChildren()
+		{
+			children.Clear();
+			RaiseBoundsChanged();
+		}
 	}
 }

@@ -13,5 +13,12 @@ namespace Brivelin.CyAEC.Elements.Layer
 		}
 
 		public double Width { get; set; }
+
+		public virtual string Name { get; set; }
+
+		public virtual bool LoadBearing { get; set; }
+
+		/// <summary>The line drawn between this layer and the next.</summary>
+		public virtual Brivelin.CyGUI.Drawing.LineProperties Separator { get; set; }
 	}
 }

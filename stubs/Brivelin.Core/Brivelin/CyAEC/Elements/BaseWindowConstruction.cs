@@ -1,0 +1,77 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Elements.Openings;
+using System.Linq;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>A window built from a window construction.</summary>
+    [Serializable]
+    public class BaseWindowConstruction : BaseOpening
+    {
+        public BaseWindowConstruction()
+        {
+        }
+
+        public BaseWindowConstruction(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+            : base(doc, insertionParent, transform, refNormal, properties, cursoring)
+        {
+        }
+
+        public BaseWindowConstruction(Document doc) : base(doc)
+        {
+        }
+
+        public BaseWindowConstruction(BaseWindowConstruction source) : base(source)
+        {
+            RefNormal = source.RefNormal == null ? null : new Vector3(source.RefNormal);
+        }
+
+        /// <summary>The window's plan representation, or null.</summary>
+        public WindowRepresentationProperties WindowRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(WindowRepresentationProperties)) as WindowRepresentationProperties; }
+        }
+
+        /// <summary>The text of the window's sill height, or null.</summary>
+        public BSillText FindSillText()
+        {
+            return BaseObjectList.OfType<BSillText>().FirstOrDefault();
+        }
+
+
+    public virtual dynamic RefNormalRotationZ { get; set; }
+
+    public virtual dynamic Width { get; set; }
+
+    public virtual dynamic Level { get; set; }
+
+    public virtual dynamic Height { get; set; }
+
+    public virtual dynamic GetOpeningPolys(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic RefNormalRotationXY { get; set; }
+
+    public virtual dynamic SetInsertionParent(params object[] args)
+    {
+        return null;
+    }
+
+    public virtual dynamic ValidateMeasureText(params object[] args)
+    {
+        return null;
+    }
+
+
+    public virtual dynamic FindOpeningMeasureText(params object[] args)
+    {
+        return null;
+    }
+    }
+}
