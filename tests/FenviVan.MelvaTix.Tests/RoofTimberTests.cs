@@ -4,8 +4,10 @@ using System.Linq;
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.Elements;
@@ -86,6 +88,49 @@ namespace FenviVan.MelvaTix.Tests
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
                 frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
             Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
+        }
+
+        [Fact]
+        public void TiePiecesSpanTheFacingRaftersOfAGable()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            // A gable 4 m long and 4 m deep, ridge 1 m up; rafters at x = 1 and 3 on both sides, a collar beam of
+            // 0.1 on a support of 0.5 on the south side.
+            TiePiece collarBeam = new TiePiece { Create = true, SupportHeight = 0.5, Width = 0.08, Height = 0.1 };
+            BaseRoofSurface south = GableSide(doc, roof, new Vector3(0, 0, 0), new Vector3(4, 0, 0), 0.0, new List<TiePiece> { new TiePiece(), collarBeam });
+            BaseRoofSurface north = GableSide(doc, roof, new Vector3(4, 4, 0), new Vector3(0, 4, 0), 4.0, null);
+
+            roof.TiePiecesInsertIntoRoof(roof.TiePiecesCreateAxisArray(null));
+
+            // Each pair of facing rafters gets one, at 0.6 from y 1.2 to 2.8, hung beside the south rafter.
+            BeamTiePiece[] tiePieces = south.Children.OfType<BeamTiePiece>().ToArray();
+            Assert.Equal(new[] { 1.0, 3.0 }, tiePieces.Select(t => System.Math.Round(((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.x, 6)));
+            Assert.All(tiePieces, t => Assert.Equal(new[] { 1.2, 0.6, 1.6 }, new[] { ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.y,
+                ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.z, ((NcNode)t.Bough).Parameter.Find("LX").mVal.dVal }.Select(v => System.Math.Round(v, 6))));
+            Assert.Empty(north.Children.OfType<BeamTiePiece>());
+            // Only the template asked for is laid (not the first, unused one); the nodes record its place in the crease.
+            int templateIndex = -1;
+            Assert.True(((NcNode)tiePieces[0].Bough).Attributes.GetValue("TempIndex", ref templateIndex));
+            Assert.Equal(1, templateIndex);
+        }
+
+        private static BaseRoofSurface GableSide(Document doc, BaseRoofShape roof, Vector3 eavesStart, Vector3 eavesEnd, double eavesY, List<TiePiece> tiePieces)
+        {
+            BaseRoofSection section = new BaseRoofSection(doc, new Section { ReferenceEdge = new Line3(eavesStart, eavesEnd) });
+            roof.AddChildElement(section, false);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { TiePieces = tiePieces };
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, null, new CyRoofSurface());
+            crease.AddChildElement(surface, false);
+            foreach (double x in new[] { 1.0, 3.0 })
+            {
+                BaseNcBeamProperties props = new BaseNcBeamProperties(typeof(BeamRafter), eNcBeamTypes.FreeTimber, true) { Width = 0.1, Height = 0.2 };
+                surface.AddChildElement(new BeamRafter(doc, Matrix34.FromTwoPoints(new Vector3(x, eavesY, 0), new Vector3(x, 2, 1)), System.Math.Sqrt(5), props), false);
+            }
+            return surface;
         }
 
         [Theory]
