@@ -10,6 +10,10 @@ namespace Brivelin.CyAEC
         AEC_DYNAWIND,
         RoofWindow,
         RoofPanel,
+        WindowGeometry,
+        DoorGeometry,
+        WindowConstructionGeometry,
+        Openings,
         /// <summary>Solids placed from files.</summary>
         Solids,
     }

@@ -444,5 +444,12 @@ namespace Brivelin.CyCore
 			ObjectTypeRegistration registration;
 			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
+
+        public static dynamic DefaultLengthUnit { get; set; }
+
+        public static dynamic CloseToolOptionsWindow(params object[] args)
+        {
+            return null;
+        }
 	}
 }

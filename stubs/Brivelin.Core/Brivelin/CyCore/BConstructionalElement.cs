@@ -1,31 +1,39 @@
 // Stand-in for the program's missing core framework.
-using Brivelin.CyAEC.Elements;
 using System;
 using System.Collections.Generic;
 
 namespace Brivelin.CyCore
 {
-	[Serializable]
-	public class BConstructionalElement : AECElement
+	public class BConstructionalElement : BaseObject
 	{
 		public BConstructionalElement()
 		{
 		}
 
-		public BConstructionalElement(Document doc)
-			: base(doc)
+		public BConstructionalElement(Document doc) : base(doc)
 		{
 		}
 
-		protected BConstructionalElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
-			: base(info, context)
+		public BConstructionalElement(BaseObject source) : base(source)
 		{
 		}
 
-		/// <summary>The element's outline in the plan of the view; the stand-in draws no plans, so none.</summary>
-		public virtual Brivelin.CyMath.Collections.Poly2List GetPoly2D(ViewMan2D viewMan)
+		public BConstructionalElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
-			return new Brivelin.CyMath.Collections.Poly2List();
+		}
+
+		public virtual void ConstructSolidGeometry()
+		{
+		}
+
+		/// <summary>Whether the views draw the element see-through.</summary>
+		public bool TransparentVisualization { get; set; }
+
+		/// <summary>The element's solids.</summary>
+		public virtual dynamic Solids { get; set; }
+
+		public virtual void Move(Brivelin.CyMath.Vector3 translation, bool createUndoEntry)
+		{
 		}
 
 		/// <summary>
@@ -49,12 +57,5 @@ namespace Brivelin.CyCore
 		{
 			Transform(matrix, false);
 		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
-		/// <summary>Whether the views draw the element see-through.</summary>
-		public bool TransparentVisualization { get; set; }
 	}
 }

@@ -36,6 +36,12 @@ namespace Brivelin.CyCore
         eMirror = 33554432,
         eReshape = 67108864,
         UPDATE_ALL = 134217728,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape,
         /// <summary>Every modification.</summary>
         All = -1,
     }

@@ -46,5 +46,8 @@ namespace Brivelin.CyMath
 				Add(bounds.BoxMax);
 			}
 		}
+
+		public virtual dynamic Empty { get; set; }
+
 	}
 }

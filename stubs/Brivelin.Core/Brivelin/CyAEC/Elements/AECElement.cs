@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
-	public class AECElement : BaseObject, IAECElement
+	public class AECElement : BConstructionalElement, IAECElement
 	{
 		protected virtual void Dispose(bool disposing)
 		{
@@ -61,11 +61,11 @@ namespace Brivelin.CyAEC.Elements
 			return default(ISceneNode);
 		}
 
-		public virtual void Move(Vector3 translation, bool createUndoEntry)
+		public override void Move(Vector3 translation, bool createUndoEntry)
 		{
 		}
 
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 		}
 
@@ -231,7 +231,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic PolyTools { get; set; }
 
-		public virtual dynamic Solids { get; set; }
+		public override dynamic Solids { get; set; }
 
 		public AECElement(AECElement source)
 			: base(source)
@@ -271,5 +271,7 @@ namespace Brivelin.CyAEC.Elements
 					CollectChildren(child, type, searchRec, stopType, result);
 			}
 		}
+
+		public virtual dynamic IsPartOfTree { get; set; }
 	}
 }

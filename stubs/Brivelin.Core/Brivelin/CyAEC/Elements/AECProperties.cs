@@ -35,7 +35,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic Materials { get; set; }
+		public virtual dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public AECProperties(SerializationInfo info, StreamingContext context)
 		{

@@ -10,5 +10,6 @@ namespace Brivelin.CyAEC.Model
         Object,
         /// <summary>In the foils of one story (the one handed in, or the current story of the building handed in).</summary>
         ActiveStory,
+        FloorAndTopFloor
     }
 }

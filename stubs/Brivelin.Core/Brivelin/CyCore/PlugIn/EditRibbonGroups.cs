@@ -5,6 +5,8 @@ namespace Brivelin.CyCore.PlugIn
     public enum EditRibbonGroups
     {
         Arrange,
+        Modify,
+        Off,
         Segments,
     }
 }

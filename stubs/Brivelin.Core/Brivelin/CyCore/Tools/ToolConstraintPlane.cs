@@ -13,12 +13,13 @@ namespace Brivelin.CyCore.Tools
             this.plane = plane;
         }
 
-        public override Vector3 Constrain(Vector3 point)
+        public override bool ConstrainPoint(Tool tool, ref Vector3 point)
         {
             Matrix4 toPlane = plane.CreateInverseMatrix();
             Vector3 local = toPlane.MultPoint(point);
             local.z = 0.0;
-            return toPlane.Inverse().MultPoint(local);
+            point = toPlane.Inverse().MultPoint(local);
+            return true;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
 using Brivelin.CyMath;
+using System;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -23,8 +24,23 @@ namespace Brivelin.CyCore.Tools
         {
             foreach (ToolConstraint constraint in constraints)
             {
-                point = constraint.Constrain(point);
+                constraint.ConstrainPoint(tool, ref point);
             }
+        }
+
+        public virtual dynamic Push(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic Peek(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic Pop(params object[] args)
+        {
+            return null;
         }
     }
 }

@@ -18,6 +18,7 @@ namespace Brivelin.CyCore.Tools
             Open,
             Closed,
             Polygon = Closed,
+            ClosedPolygon,
             /// <summary>A polygon drawn point by point.</summary>
             PolygonOpen = Closed,
             /// <summary>An open line drawn point by point.</summary>

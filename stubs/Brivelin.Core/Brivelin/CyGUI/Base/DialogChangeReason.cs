@@ -5,6 +5,7 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        ValueChange,
         /// <summary>Another node of a tree of pages was chosen.</summary>
         TreeStructure,
     }

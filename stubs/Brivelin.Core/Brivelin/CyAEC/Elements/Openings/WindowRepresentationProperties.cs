@@ -9,5 +9,13 @@ namespace Brivelin.CyAEC.Elements.Openings
 	{
 		/// <summary>Whether the window's sill height is written beside it.</summary>
 		public bool ShowSillText { get; set; } = true;
+
+		public WindowRepresentationProperties()
+		{
+		}
+
+		public WindowRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
 	}
 }

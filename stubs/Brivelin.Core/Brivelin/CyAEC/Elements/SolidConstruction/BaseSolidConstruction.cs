@@ -15,7 +15,7 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 	/// element's placement, so the element's transformation and the root's are kept equal.
 	/// </summary>
 	[Serializable]
-	public class BaseSolidConstruction : BConstructionalElement
+	public class BaseSolidConstruction : AECElement
 	{
 		public BaseSolidConstruction()
 		{

@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Windows.Forms;
+
+namespace Brivelin.CyAEC.Materials
+{
+    /// <summary>A combo box that picks a material.</summary>
+    public class AECMaterialSelector : ComboBox
+    {
+
+    public virtual dynamic InitializeSelection(params object[] args)
+    {
+        return null;
+    }
+
+    public event EventHandler MaterialChanged;
+
+    public virtual dynamic DynamicList { get; set; }
+
+    public virtual dynamic Material { get; set; }
+    }
+}
