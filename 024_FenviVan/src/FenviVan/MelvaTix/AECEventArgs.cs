@@ -2,7 +2,7 @@ using System;
 
 namespace FenviVan.MelvaTix
 {
-	/// <summary>What the library's element events (<see cref="Elements.Common.AECEvents"/>) hand their listeners.</summary>
+	/// <summary>What the library's element events (<see cref="AECEvents"/>) hand their listeners.</summary>
 	public class AECEventArgs : EventArgs
 	{
 		public AECEventArgs()

@@ -16,5 +16,23 @@ namespace Brivelin.CyAEC
             }
             return category;
         }
+
+        /// <summary>The category of that name here or in a sub category; null where there is none.</summary>
+        public BaseObjectCategory FindCategoryByName(string name)
+        {
+            foreach (BaseObjectCategory category in this)
+            {
+                BaseObjectCategory found = category.Name == name ? category : category.SubCategories.FindCategoryByName(name);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public void AddCategory(BaseObjectCategory category)
+        {
+            if (!Contains(category))
+                Add(category);
+        }
     }
 }

@@ -14,6 +14,9 @@ namespace Brivelin.CyCore
 
         public IList Data { get; private set; }
 
+        /// <summary>The dialog's change that applied the data (null where the data came from elsewhere).</summary>
+        public Brivelin.CyGUI.Base.CyDialogChangeEventArgs EventArgs { get; set; }
+
         /// <summary>The applied data under the name the roof library reads it by.</summary>
         public IList DataObjects
         {

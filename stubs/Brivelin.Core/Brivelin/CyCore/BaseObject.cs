@@ -248,6 +248,10 @@ namespace Brivelin.CyCore
         /// <summary>Takes the edited properties back into the object.</summary>
         public void ApplyData(System.Collections.IList data)
         {
+            ApplyingDataCancelEventArgs applying = new ApplyingDataCancelEventArgs(data);
+            OnApplyingData(applying);
+            if (applying.Cancel)
+                return;
             foreach (BaseProperties edited in data)
             {
                 BaseProperties own = objectProps.GetTypedObject(edited.GetType());
@@ -261,6 +265,61 @@ namespace Brivelin.CyCore
 
         protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
         {
+        }
+
+        /// <summary>The version the object is written with.</summary>
+        public int ObjectVersion { get; set; }
+
+        /// <summary>Whether the object is hidden.</summary>
+        public bool IsHide { get; set; }
+
+        /// <summary>Whether the object is selected.</summary>
+        public bool IsSelected { get; set; }
+
+        /// <summary>Shows the object as selected in the view manager.</summary>
+        public void Select(ViewMan viewMan)
+        {
+            IsSelected = true;
+        }
+
+        /// <summary>Records the object in the document's undo manager: as an entry of its own, appended to the open entry, or not at all.</summary>
+        public void AddUndoEntry(Document.UndoMode undoMode, Brivelin.CyCore.UndoRedo.UndoManager.UndoType undoType)
+        {
+            Document doc = Document;
+            if (doc == null || doc.DocUndoManager == null || undoMode == Document.UndoMode.WithoutUndo)
+                return;
+            if (undoMode == Document.UndoMode.AppendToEntry && doc.DocUndoManager.CurrentEntry != null)
+                doc.DocUndoManager.AddElement(this);
+            else
+                doc.DocUndoManager.AddOneEntry(undoType, this);
+        }
+
+        /// <summary>Before dialog data is applied; setting Cancel keeps the object as it is.</summary>
+        protected virtual void OnApplyingData(ApplyingDataCancelEventArgs cancelEventArgs)
+        {
+        }
+
+        /// <summary>The point a change (move, rotation ...) of the object starts from; null where the object gives none.</summary>
+        public virtual Vector3 GetMutationOrigin(Modifications modification)
+        {
+            return null;
+        }
+
+        /// <summary>Adds the offsets the object can be toggled through for the change; false where it has none.</summary>
+        public virtual bool AddToggleOffsets(Brivelin.CyMath.Collections.Vector3List toggleOffsets, Modifications modification)
+        {
+            return false;
+        }
+
+        /// <summary>Called on the copy after the object was pasted.</summary>
+        public virtual void OnPastedObject(CopyObjectsEventArgs eventArgs)
+        {
+        }
+
+        /// <summary>The text that describes the object in lists (its type's name).</summary>
+        public virtual string ItemDescription
+        {
+            get { return GetType().Name; }
         }
 
         /// <summary>Called when the document the object was read with is complete.</summary>
@@ -278,6 +337,12 @@ namespace Brivelin.CyCore
         /// <summary>A copy with the same ids, kept by the undo manager to restore this object's state.</summary>
         public virtual object CloneUndo()
         {
+            return SerializedCopy();
+        }
+
+        /// <summary>A deep copy (with its children) through serialization, with the same ids.</summary>
+        protected BaseObject SerializedCopy()
+        {
             using (var stream = new MemoryStream())
             {
                 var formatter = new BinaryFormatter();
@@ -289,7 +354,7 @@ namespace Brivelin.CyCore
             }
         }
 
-        private void RenewGuids()
+        protected void RenewGuids()
         {
             objectGuid = Guid.NewGuid();
             foreach (IBaseObject child in baseObjectList)

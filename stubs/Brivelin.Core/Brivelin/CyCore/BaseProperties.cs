@@ -71,6 +71,12 @@ namespace Brivelin.CyCore
 
         public int ObjectSubType { get; private set; }
 
+        /// <summary>The object type, under the name the roof parts read it by.</summary>
+        public Type BaseObjectType
+        {
+            get { return ObjectType; }
+        }
+
         protected string objectName;
 
         public string ObjectName

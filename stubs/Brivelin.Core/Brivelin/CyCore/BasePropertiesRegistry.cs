@@ -30,6 +30,19 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>All registered properties of the type and sub type.</summary>
+        public Brivelin.CyCore.Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
+        {
+            var list = new Brivelin.CyCore.Collections.BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
+                    list.Add(properties);
+            }
+            return list;
+        }
+
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);

@@ -4,6 +4,7 @@ namespace Brivelin.CyCore
     /// <summary>The groups of the building ribbon tabs; the key of a group is the value's name.</summary>
     public enum BuildingRibbonGroups
     {
-        RibbonGroupGewendelsConstructionen
+        RibbonGroupGewendelsConstructionen,
+        Polygon,
     }
 }

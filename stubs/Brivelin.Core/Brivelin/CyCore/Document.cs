@@ -179,6 +179,19 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>All model objects below the given one (depth first).</summary>
+        /// <summary>The object of the document (its tree or its foils) with that GUID, or null.</summary>
+        public BaseObject FindObject(Guid objectGuid)
+        {
+            foreach (IBaseObject root in new IBaseObject[] { DocumentGroup, FoilShell })
+                foreach (IBaseObject obj in GetAllObjects(root))
+                {
+                    BaseObject baseObject = obj as BaseObject;
+                    if (baseObject != null && baseObject.ObjectGuid == objectGuid)
+                        return baseObject;
+                }
+            return null;
+        }
+
         public IEnumerable<IBaseObject> GetAllObjects(IBaseObject root)
         {
             foreach (IBaseObject child in root.BaseObjectList)

@@ -34,6 +34,10 @@ namespace Brivelin.CyCore
         eMove = 8388608,
         eRotate = 16777216,
         eMirror = 33554432,
-        eReshape = 67108864
+        eReshape = 67108864,
+        Shear = 134217728,
+        Scale = 268435456,
+        ChangeXYZ = 536870912,
+        ChangeOrigin = 1073741824,
     }
 }

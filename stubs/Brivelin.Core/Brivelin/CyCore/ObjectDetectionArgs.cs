@@ -12,6 +12,17 @@ namespace Brivelin.CyCore
             ObjectTypes = objectTypes;
         }
 
+        /// <summary>Takes every type until types are added to IncludeTypes.</summary>
+        public ObjectDetectionArgs() : this(new List<Type>())
+        {
+        }
+
         public List<Type> ObjectTypes { get; private set; }
+
+        /// <summary>The object types searched for (the same list as ObjectTypes).</summary>
+        public List<Type> IncludeTypes
+        {
+            get { return ObjectTypes; }
+        }
     }
 }

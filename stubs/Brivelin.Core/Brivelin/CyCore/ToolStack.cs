@@ -47,10 +47,11 @@ namespace Brivelin.CyCore
             return m_tools.Count == 0 ? null : m_tools[m_tools.Count - 1];
         }
 
-        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first. Returns true (the tool runs).</summary>
+        /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first, except under a tool that
+        /// works nested on the working plane (a selection that hands its result to the tool below). Returns true (the tool runs).</summary>
         public bool Push(Tool tool, bool abortOthers)
         {
-            if (abortOthers)
+            if (abortOthers && tool.Exclusive != Tool.ExclusiveMode.WORKING_PLANE)
             {
                 AbortAllTools();
             }
@@ -156,6 +157,16 @@ namespace Brivelin.CyCore
                     break;
                 case Tool.Result.CompleteNew:
                     tool.Restart();
+                    break;
+                case Tool.Result.FinishedContinue:
+                    tool.Finish(false);
+                    Pop();
+                    Tool below = Peek();
+                    if (below != null)
+                    {
+                        below.ResultingObject = tool.ResultingObject;
+                        below.OnDataReceived(result);
+                    }
                     break;
             }
             return result;

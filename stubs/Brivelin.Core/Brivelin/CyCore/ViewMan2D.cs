@@ -109,6 +109,11 @@ namespace Brivelin.CyCore
             return new Line3(WCtoViewManC(line.p1), WCtoViewManC(line.p2));
         }
 
+        public Line3 ViewManCtoWC(Line3 line)
+        {
+            return new Line3(ViewManCtoWC(line.p1), ViewManCtoWC(line.p2));
+        }
+
         public Poly3 ViewManCtoWC(Poly3 poly)
         {
             Poly3 result = new Poly3();

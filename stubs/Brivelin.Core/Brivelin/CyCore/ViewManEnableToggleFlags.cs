@@ -22,6 +22,10 @@ namespace Brivelin.CyCore
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
-        eExcludeView3D = 4096
+        eExcludeView3D = 4096,
+        UpdateViewsOnEnable = UpdateViews,
+        Solid = 8192,
+        MAIN_VIEWMANS = 16384,
+        SUB_VIEWMANS = 32768,
     }
 }

@@ -12,6 +12,12 @@ namespace Brivelin.CyCore
     /// <summary>The view map of a plan view: maps the view manager's coordinates into a rectangle of the window.</summary>
     public class ViewMap2D : ViewMapGeo
     {
+        /// <summary>The objects of the searched types under the point; finding them needs the view's drawing, so the stand-in finds none.</summary>
+        public Brivelin.CyCore.Collections.BaseObjectCollList ObjectsUnderCursor(Vector3 point, ObjectDetectionArgs detectionArgs)
+        {
+            return new Brivelin.CyCore.Collections.BaseObjectCollList();
+        }
+
         /// <summary>Maps view-manager coordinates (min to max) onto a device rectangle, y upwards.</summary>
         public class CoordTrans
         {

@@ -25,6 +25,8 @@ namespace Brivelin.CyCore
         ViewOpaqueAll,
         Geometry,
         Operation,
-        MouseMove
+        MouseMove,
+        FOIL_CONTENT,
+        Adjust,
     }
 }

@@ -161,6 +161,7 @@ namespace Brivelin.CyMath
 
 		public static Matrix4 Scaling(double x, double y, double z) { return new Matrix4(Matrix34.Scaling(x, y, z)); }
 		public static Matrix4 RotationX(double angle) { return new Matrix4(Matrix34.RotationX(angle)); }
+		public static Matrix4 RotationX(double cos, double sin) { return new Matrix4(Matrix34.RotationX(cos, sin)); }
 		public static Matrix4 RotationY(double angle) { return new Matrix4(Matrix34.RotationY(angle)); }
 		public static Matrix4 RotationZ(double angle) { return new Matrix4(Matrix34.RotationZ(angle)); }
 

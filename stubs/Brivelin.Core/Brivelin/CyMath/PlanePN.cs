@@ -63,7 +63,18 @@ namespace Brivelin.CyMath
 
 		public virtual double DistanceToPointAbs(Vector3 org)
 		{
-			return default(double);
+			return System.Math.Abs(DistanceToPoint(org));
+		}
+
+		/// <summary>The signed distance of the point from the plane (positive on the normal's side).</summary>
+		public double DistanceToPoint(Vector3 org)
+		{
+			Vector3 n = Normal;
+			double len = System.Math.Sqrt(n.x * n.x + n.y * n.y + n.z * n.z);
+			if (len < 1e-12)
+				return 0.0;
+			Vector3 p = Point;
+			return ((org.x - p.x) * n.x + (org.y - p.y) * n.y + (org.z - p.z) * n.z) / len;
 		}
 
 		/// <summary>The plane moved by <paramref name="m"/>: its point transformed, its normal turned.</summary>

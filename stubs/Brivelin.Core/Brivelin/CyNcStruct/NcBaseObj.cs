@@ -55,6 +55,13 @@ namespace Brivelin.CyNcStruct
 			Tag = source.Tag;
 		}
 
+		/// <summary>The value of the parameter of that name; 0 where there is none.</summary>
+		public double GetParaDouble(string name)
+		{
+			NcPara para = mParameter.Find(name);
+			return para != null ? para.mVal.dVal : 0.0;
+		}
+
 		public double GetParaDouble(int index)
 		{
 			return mParameter[index].mVal.dVal;

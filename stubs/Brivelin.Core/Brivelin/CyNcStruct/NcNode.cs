@@ -8,6 +8,27 @@ namespace Brivelin.CyNcStruct
 {
 	public class NcNode : NcBaseNode
 	{
+		/// <summary>The node's solid as one object (null where the node works with its solid list).</summary>
+		public virtual object SolidObject { get; set; }
+
+		/// <summary>The tree the node hangs in: its topmost parent.</summary>
+		public object GetParentTree()
+		{
+			NcBaseNode node = this;
+			while (node.Parent != null)
+				node = node.Parent;
+			return node;
+		}
+
+		/// <summary>The box of the beam in its own coordinates; computing it needs the CNC solids, so the stand-in gives none (false).</summary>
+		public bool BeamGetLocalBox(bool workWithSolids, out Brivelin.CyMath.Vector3 min, out Brivelin.CyMath.Vector3 max, out Brivelin.CyMath.Matrix34 matrix)
+		{
+			min = null;
+			max = null;
+			matrix = null;
+			return false;
+		}
+
 		public NcNode(NcBaseNode parent)
 			: base(parent)
 		{

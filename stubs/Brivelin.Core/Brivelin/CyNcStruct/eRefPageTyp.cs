@@ -13,6 +13,8 @@ namespace Brivelin.CyNcStruct
 		topPage,
 		Right,
 		Left,
-		Bottom
+		Bottom,
+		RP_Minimum,
+		BODY,
 	}
 }

@@ -20,7 +20,7 @@ namespace Brivelin.CyRoof
 
 		public virtual AECRoofElement BaseObjectReference { get; set; }
 
-		public virtual dynamic Min { get; set; }
+		public virtual dynamic Min { get; set; } = new Brivelin.CyMath.Vector3();
 
 		public virtual int GetSectionCount()
 		{
@@ -32,7 +32,7 @@ namespace Brivelin.CyRoof
 			return default(CyRoofSection);
 		}
 
-		public virtual dynamic Max { get; set; }
+		public virtual dynamic Max { get; set; } = new Brivelin.CyMath.Vector3();
 
 		public virtual void Clear()
 		{

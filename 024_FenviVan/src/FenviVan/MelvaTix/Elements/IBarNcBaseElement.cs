@@ -6,5 +6,8 @@ namespace FenviVan.MelvaTix.Elements
 	public interface IBarNcBaseElement
 	{
 		dynamic Bough { get; set; }
+
+		/// <summary>The 3D tool that placed the element; null once placed.</summary>
+		Brivelin.CyCore.Tools.Tool Tool3D { get; }
 	}
 }

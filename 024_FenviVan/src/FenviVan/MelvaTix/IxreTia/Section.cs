@@ -14,7 +14,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic RoofCreases { get; set; }
+		public override dynamic RoofCreases { get; set; }
 
 		public virtual dynamic OppositeSection { get; set; }
 

@@ -26,6 +26,29 @@ namespace Brivelin.CyAEC.Elements
 			return default(object);
 		}
 
+		/// <summary>The element that is rebuilt for a change of the tree; null where this one rebuilds nothing.</summary>
+		/// <summary>The element's AEC properties (the first of its properties that is one), or null.</summary>
+		public AECProperties GetAECProperties
+		{
+			get { return objectProps.GetTypedObject(typeof(AECProperties)) as AECProperties; }
+		}
+
+		/// <summary>Builds the element's 3D scene node; drawing needs the renderer, so the stand-in builds none.</summary>
+		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+		{
+			return null;
+		}
+
+		/// <summary>Inserts the 2D outline of the element's solid into the view manager; cutting the solid needs the solid kernel, so the stand-in inserts nothing.</summary>
+		public virtual void InsertSolid2DRep(ViewMan2D viewMan, Brivelin.CyGUI.Drawing.LineProperties lineProperties, Brivelin.CyCore.Hatchures.HatchFillProperties hatchFillProperties)
+		{
+		}
+
+		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
+		{
+			return null;
+		}
+
 		public virtual void InitDelegates(TreeMutationReason reason)
 		{
 		}
@@ -35,6 +58,16 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Adds the element to this element's children; returns its index.</summary>
+		public int AddChildElement(IAECElement childElement)
+		{
+			return AddChildElement(childElement, true);
+		}
+
+		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
+		{
+			return CloneWithChildren(types, recursive, recursiveStop, false);
+		}
+
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
 			BaseObjectList.Add(childElement);
@@ -75,9 +108,20 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>A copy of the element with copies of its children (Clone): without recursive none of them, with types only
+		/// children of those types; the copy keeps the element's id where guidsBeOver is set.</summary>
 		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
 		{
-			return default(AECElement);
+			AECElement clone = Clone() as AECElement;
+			if (clone == null)
+				return null;
+			if (!recursive)
+				clone.BaseObjectList.Clear();
+			else if (types != null)
+				clone.BaseObjectList.RemoveAll(child => !types.Contains(child.GetType()));
+			if (guidsBeOver)
+				clone.objectGuid = objectGuid;
+			return clone;
 		}
 
 		public virtual string GetTypeName(TypeNameCase nameCase)

@@ -62,10 +62,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(CyRoofStyle);
 		}
 
-		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
-		{
-			return default(AECElement);
-		}
 
 		public virtual void OnFoilChangedObject(BFoil sourceFoil, BFoil destinationFoil)
 		{

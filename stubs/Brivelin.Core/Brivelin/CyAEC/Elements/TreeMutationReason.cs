@@ -17,6 +17,7 @@ namespace Brivelin.CyAEC.Elements
 		Copy,
 		Add,
 		AddRedo,
-		eMirror
+		eMirror,
+		Branch,
 	}
 }

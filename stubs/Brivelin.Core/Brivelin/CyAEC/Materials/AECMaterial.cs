@@ -4,8 +4,13 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Materials
 {
-	public class AECMaterial
+	public class AECMaterial : IAECMaterial
 	{
+		/// <summary>Drops the material's link to its visualisation material, so it gets a new one.</summary>
+		public virtual void ResetVisuMaterialIndex()
+		{
+		}
+
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)
 		{
 		}

@@ -60,6 +60,11 @@ namespace Brivelin.CyCore.Cursors
             lines3D.Add(line);
         }
 
+        public void Lines3DClear()
+        {
+            lines3D.Clear();
+        }
+
         /// <summary>Adds the edges of the polygon, closed when the polygon is.</summary>
         public void Lines3DAddPoly(Poly3 poly)
         {

@@ -13,6 +13,9 @@ namespace Brivelin.CyCore.PlugIn
 
         public ApplicationToolbars ApplicationToolbar { get; }
         public ToolsDataList ToolbarTools { get; set; } = new ToolsDataList();
+
+        /// <summary>The plug-in the toolbar tools belong to.</summary>
+        public object ParentPlugIn { get; set; }
         public ImageList ToolbarToolsImageList { get; set; }
     }
 }

@@ -47,6 +47,7 @@ namespace Brivelin.CyCore.PlugIn
             ImageAndText,
             STYLE_IMAGE_ONLY,
             TextOnly,
+            Default = ImageAndText,
         }
 
         public ToolsData()

@@ -73,6 +73,9 @@ namespace Brivelin.CyCore.Tools
             WrongTool = Error,
             /// <summary>The last point a tool asks for has come in.</summary>
             LastPoint,
+            /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
+            FinishedContinue,
+            FINISHED_CONTINUE = FinishedContinue,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -145,6 +148,8 @@ namespace Brivelin.CyCore.Tools
         protected object resultingObject;
         protected ToolOptionsControl optionsControl;
         protected ToolFlags flags;
+        /// <summary>The context menu the tool fills on a right click.</summary>
+        protected ContextMenu menu;
 
         /// <summary>What a tool accepts besides points.</summary>
         [Flags]
@@ -153,6 +158,8 @@ namespace Brivelin.CyCore.Tools
             None = 0,
             AcceptsLocalSelections = 1,
             ContinousUsage = 2,
+            OPERATES_ON_VIEWMAP = 4,
+            RightMouseClickTransfersPoint = 8,
         }
 
         /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
@@ -275,6 +282,23 @@ namespace Brivelin.CyCore.Tools
         public virtual Result TransferObject()
         {
             return Result.Continue;
+        }
+
+        /// <summary>What the tool hands to the tool below it on the stack when it ends.</summary>
+        public object ResultingObject
+        {
+            get { return resultingObject; }
+            set { resultingObject = value; }
+        }
+
+        public virtual Result OnKeyUp(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>The context menu's exit entry.</summary>
+        public virtual void Menu_ExitClick(object sender, EventArgs e)
+        {
         }
 
         public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)

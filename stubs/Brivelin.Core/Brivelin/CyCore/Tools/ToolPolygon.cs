@@ -18,6 +18,9 @@ namespace Brivelin.CyCore.Tools
             Open,
             Closed,
             Polygon = Closed,
+            Straight = Open,
+            Rectangular,
+            FreeStyle,
         }
 
         protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)

@@ -13,10 +13,18 @@ namespace Brivelin.CyCore.ViewVisibilities
         /// <summary>The object types hidden in the view.</summary>
         public List<Type> ExcludedBaseObjectTypes { get; } = new List<Type>();
 
+        /// <summary>The sub types hidden per object type.</summary>
+        public List<VisibilitySubType> ExcludedSubTypes { get; } = new List<VisibilitySubType>();
+
         /// <summary>Hides every foil of the document.</summary>
-        /// <summary>Whether the sub type of the object is shown; the stand-in hides no sub types.</summary>
+        /// <summary>Whether the sub type of the object is shown: hidden where an entry for its type (or a base type) sets that flag.</summary>
         public bool IsObjectSubTypeVisible(object baseObject, int subType)
         {
+            foreach (VisibilitySubType excluded in ExcludedSubTypes)
+            {
+                if (excluded.BaseObjectType.IsInstanceOfType(baseObject) && subType >= 0 && subType < excluded.Flags.Length && excluded.Flags[subType])
+                    return false;
+            }
             return true;
         }
 

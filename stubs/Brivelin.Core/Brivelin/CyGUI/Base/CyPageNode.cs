@@ -15,6 +15,15 @@ namespace Brivelin.CyGUI.Base
             get { return pageNodes; }
         }
 
+        /// <summary>The node's number among its siblings (set by the dialog that builds the nodes).</summary>
+        public int Index { get; set; }
+
+        /// <summary>The dialog page the node shows (the node itself where it is a page).</summary>
+        public CyUserDialogPage DialogPage
+        {
+            get { return this as CyUserDialogPage; }
+        }
+
         public void BeginInit()
         {
         }

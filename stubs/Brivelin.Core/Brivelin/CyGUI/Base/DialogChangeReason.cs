@@ -5,5 +5,7 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        ModifiedValues,
+        Creation,
     }
 }

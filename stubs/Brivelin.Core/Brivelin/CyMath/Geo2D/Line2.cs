@@ -49,6 +49,9 @@ namespace Brivelin.CyMath.Geo2D
 			p2 = new Vector2(x2, y2);
 		}
 
+		/// <summary>The 3D line in plan.</summary>
+		public Line2(Brivelin.CyMath.Geo3D.Line3 source) : this(source.p1, source.p2) { }
+
 		public Line2(Line2 source)
 		{
 			p1 = new Vector2(source.p1);

@@ -24,6 +24,17 @@ namespace Brivelin.CyMath.Geo3D
 			this.p2 = p2;
 		}
 
+		/// <summary>The 2D line at height 0.</summary>
+		public Line3(Brivelin.CyMath.Geo2D.Line2 source) : this(new Vector3(source.p1), new Vector3(source.p2))
+		{
+		}
+
+		/// <summary>The normalized direction from p1 to p2.</summary>
+		public Vector3 GetDirection()
+		{
+			return GetDirection(true);
+		}
+
 		public Line3(Line3 source)
 		{
 			p1 = new Vector3(source.p1);

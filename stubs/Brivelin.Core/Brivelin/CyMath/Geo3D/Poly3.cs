@@ -388,9 +388,60 @@ namespace Brivelin.CyMath.Geo3D
 			return poly;
 		}
 
+		/// <summary>Whether the point lies inside the polygon in plan (x, y).</summary>
 		public virtual bool IsPointInside(Vector3 point)
 		{
-			return default(bool);
+			bool inside = false;
+			int n = points.Count;
+			for (int i = 0, j = n - 1; i < n; j = i++)
+			{
+				Vector3 a = points[i], b = points[j];
+				if ((a.y > point.y) != (b.y > point.y) && point.x < (b.x - a.x) * (point.y - a.y) / (b.y - a.y) + a.x)
+					inside = !inside;
+			}
+			return inside;
+		}
+
+		/// <summary>Moves every edge in plan parallel by the distance (to the left of its direction for a positive one) and joins the moved edges at their intersections.</summary>
+		public void MoveEdgesParallel(double distance)
+		{
+			int n = points.Count;
+			if (n < 2)
+				return;
+			bool closed = Closed || (n > 2 && points[0].GetDistanceTo(points[n - 1]) < 1e-9);
+			int count = closed && points[0].GetDistanceTo(points[n - 1]) < 1e-9 ? n - 1 : n;
+			var moved = new System.Collections.Generic.List<Vector3>();
+			System.Func<int, Vector3[]> edge = k =>
+			{
+				Vector3 a = points[k % count], b = points[(k + 1) % count];
+				double dx = b.x - a.x, dy = b.y - a.y, len = System.Math.Sqrt(dx * dx + dy * dy);
+				double ox = len > 0 ? -dy / len * distance : 0, oy = len > 0 ? dx / len * distance : 0;
+				return new[] { new Vector3(a.x + ox, a.y + oy, a.z), new Vector3(b.x + ox, b.y + oy, b.z) };
+			};
+			int edges = closed ? count : count - 1;
+			for (int i = 0; i < count; i++)
+			{
+				if (!closed && (i == 0 || i == count - 1))
+				{
+					Vector3[] e = edge(i == 0 ? 0 : count - 2);
+					moved.Add(i == 0 ? e[0] : e[1]);
+					continue;
+				}
+				Vector3[] e1 = edge((i - 1 + count) % count), e2 = edge(i);
+				double d1x = e1[1].x - e1[0].x, d1y = e1[1].y - e1[0].y, d2x = e2[1].x - e2[0].x, d2y = e2[1].y - e2[0].y;
+				double den = d1x * d2y - d1y * d2x;
+				if (System.Math.Abs(den) < 1e-12)
+					moved.Add(e2[0]);
+				else
+				{
+					double t = ((e2[0].x - e1[0].x) * d2y - (e2[0].y - e1[0].y) * d2x) / den;
+					moved.Add(new Vector3(e1[0].x + d1x * t, e1[0].y + d1y * t, points[i].z));
+				}
+			}
+			if (count < n)
+				moved.Add(new Vector3(moved[0]));
+			points.Clear();
+			points.AddRange(moved);
 		}
 
 		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)

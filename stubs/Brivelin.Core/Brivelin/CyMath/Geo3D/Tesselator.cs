@@ -15,6 +15,11 @@ namespace Brivelin.CyMath.Geo3D
 		/// The triangles of the polygon's outline, in the outline's orientation. Polygons with
 		/// holes are not handled by this stand-in: it throws for them.
 		/// </summary>
+		public static Triangle3List Tesselate(Poly3 polygon)
+		{
+			return Tesselate(new Poly3Ex(polygon));
+		}
+
 		public static Triangle3List Tesselate(Poly3Ex polygon)
 		{
 			if (polygon.Contours.Count > 1)

@@ -22,6 +22,20 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Tag { get; set; }
 
+		public void Transform(Matrix34 m)
+		{
+			p1.Transform(m);
+			p2.Transform(m);
+			p3.Transform(m);
+		}
+
+		public void Transform(Matrix4 m)
+		{
+			p1.Transform(m);
+			p2.Transform(m);
+			p3.Transform(m);
+		}
+
 		public double Area
 		{
 			get { return 0.5 * Vector3.CrossProduct(p2 - p1, p3 - p1).Length; }

@@ -12,6 +12,9 @@ namespace Brivelin.CyNcStruct.CAM
 		{
 		}
 
+		/// <summary>The page's extent along its axes.</summary>
+		public virtual double sizeX { get; set; }
+
 		public NcPage(object bough, object global, bool boolean)
 		{
 		}

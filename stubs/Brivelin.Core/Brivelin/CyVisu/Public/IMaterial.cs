@@ -5,6 +5,9 @@ namespace Brivelin.CyVisu.Public
 	public interface IMaterial
 	{
 		string Name { get; set; }
+
+		/// <summary>Takes the colours and intensities of the source material (with its name where withName is set).</summary>
+		void CopyFrom(IMaterial source, bool withName);
 		Color4 BaseColor { get; set; }
 		double DiffuseIntensity { get; set; }
 		Color4 SpecularColor { get; set; }

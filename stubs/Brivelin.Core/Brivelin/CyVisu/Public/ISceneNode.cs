@@ -24,6 +24,9 @@ namespace Brivelin.CyVisu.Public
 		bool Selected { get; set; }
 		bool Selectable { get; set; }
 		IMaterial Material { get; set; }
+
+		/// <summary>The index of the element's material the node is drawn with; -1 for none.</summary>
+		int SolidMaterialIndex { get; set; }
 		bool IsTransparent { get; set; }
 		bool Transparent { get; set; }
 		bool LockDispose { get; set; }

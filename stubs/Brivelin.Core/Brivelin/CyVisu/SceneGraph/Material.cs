@@ -36,5 +36,24 @@ namespace Brivelin.CyVisu.SceneGraph
 		public bool TextureModulation { get; set; }
 		public ITexture NormalMap { get; set; }
 		public double NormalMapGain { get; set; }
-	}
+	
+		/// <summary>Takes the colours and intensities of the source material (with its name where withName is set).</summary>
+        public void CopyFrom(IMaterial source, bool withName)
+        {
+            if (source == null)
+                return;
+            if (withName)
+                Name = source.Name;
+            BaseColor = source.BaseColor;
+            DiffuseIntensity = source.DiffuseIntensity;
+            SpecularColor = source.SpecularColor;
+            SpecularIntensity = source.SpecularIntensity;
+            Shininess = source.Shininess;
+            EmissiveColor = source.EmissiveColor;
+            EmissiveIntensity = source.EmissiveIntensity;
+            Transparency = source.Transparency;
+            TwoSided = source.TwoSided;
+        }
+
+}
 }

@@ -31,6 +31,8 @@ namespace Brivelin.CyVisu.SceneGraph
 		/// <summary>The node's data chunks that are not drawn (object information of library files).</summary>
 		public Brivelin.CyUtil.IO.FileChunkList NonVisualChunks { get { return nonVisualChunks; } }
 
+		public int SolidMaterialIndex { get; set; } = -1;
+
 		public SceneNode()
 		{
 			Visible = true;

@@ -1,4 +1,4 @@
-using Brivelin.PlugIns.RoofConsEx.DortaRo.Elements.RoofEdit;
+using DortaRo.Elements.RoofEdit;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
@@ -189,7 +189,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                 return Result.OK;
             }
 
-            return Result.Ok;
+            return Result.NONE;
         }
 
         private BaseObjectCollList CreateWalls(Poly3 roofPoly)

@@ -3,17 +3,23 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Common
 {
+	[Flags]
 	public enum ComponentManuelFlags
 	{
-		geometrical,
-		roofAutoPlaced,
-		NoCalcChildren,
-		CalcChildsOfArea,
-		IsManual,
-		material,
-		copied,
-		transformed,
-		rotated,
-		removed_CNC
+		geometrical = 1,
+		roofAutoPlaced = 2,
+		NoCalcChildren = 4,
+		CalcChildsOfArea = 8,
+		IsManual = 16,
+		material = 32,
+		copied = 64,
+		transformed = 128,
+		rotated = 256,
+		removed_CNC = 512,
+		NODE_CALCULATION = 1024,
+		POINTS = 2048,
+		Line = 4096,
+		AxisView = 8192,
+		Position = 16384,
 	}
 }

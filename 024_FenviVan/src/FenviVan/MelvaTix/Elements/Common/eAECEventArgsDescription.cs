@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
 
-namespace FenviVan.MelvaTix.Elements.Common
+namespace FenviVan.MelvaTix
 {
 	public enum eAECEventArgsDescription
 	{
 		eInsertedRep2D,
 		eRoofStyleCncJointsAutomatic,
 		eRoofExCreateRoofStructureTimbers,
-		eBeforeConstructGeometrie
+		eBeforeConstructGeometrie,
+		OBJ_REMOVED_FROM_DOCUMENT,
+		AECRequestOverrideObject,
+		eAECEventView2DGetLineType,
+		Insert,
+		ePLACE_ROOF
 	}
 }

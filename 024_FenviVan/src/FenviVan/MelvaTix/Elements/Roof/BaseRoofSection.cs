@@ -32,6 +32,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		return false;
 		}
 
+		/// <summary>A copy of the section (as CloneWithChildren makes it).</summary>
+		public override object Clone()
+		{
+			return CloneWithChildren(null, true, null, true);
+		}
+
 		/// <summary>A copy of the section on the same reference edge, with its own section data.</summary>
 		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
 		{

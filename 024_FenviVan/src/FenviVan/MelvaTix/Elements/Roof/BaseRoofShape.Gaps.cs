@@ -129,14 +129,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic BatiUtils { get; set; }
 
-		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
-		{
-		}
-
-		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foi, bool boolean)
-		{
-		}
-
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
 			return default(bool);

@@ -37,9 +37,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return new Poly3List();
 		}
 
-		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
+		public virtual CyRoofStyle RoofCladdingBottom { get; set; } = new CyRoofStyle();
 
-		public virtual CyRoofStyle RoofCladdingTop { get; set; }
+		public virtual CyRoofStyle RoofCladdingTop { get; set; } = new CyRoofStyle();
 
 		public virtual bool RebuildSurfaces(bool allLayers)
 		{

@@ -14,5 +14,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic WallInfo { get; set; }
+
+		/// <summary>The creases (roof faces) of the section, eaves side first.</summary>
+		public virtual dynamic RoofCreases { get; set; }
 	}
 }

@@ -20,6 +20,7 @@ using Brivelin.CyUtil;
 using FenviVan.MelvaTix.DortaRo.V2D;
 using FenviVan.MelvaTix.IxreTia;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Beams;
 
 
 namespace Brivelin.PlugIns.RoofConsEx.RoofProfile.Preview

@@ -1,0 +1,26 @@
+using Brivelin.CyCore;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using DortaRo.Elements.BarElements;
+
+namespace DortaRo.Tools.BarElements
+{
+    /// <summary>
+    /// Inserts a plumb (vertical) bar: it stands at the first point and reaches the height of the
+    /// second.
+    /// </summary>
+    public class ToolInsertBar2PPlumb : ToolInsertBar2P
+    {
+        public ToolInsertBar2PPlumb(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor,
+            Tool.ExclusiveMode exclusiveMode, BarBaseProperties barProperties)
+            : base(doc, foil, undoText, cursor, exclusiveMode, barProperties)
+        {
+        }
+
+        protected override Line3 GetAxis(Vector3 first, Vector3 second)
+        {
+            return new Line3(first, new Vector3(first.x, first.y, second.z));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace h
+{
+    /// <summary>
+    /// A target bar that the bar selection cursor draws with the bars it is handed.
+    /// </summary>
+    internal class H
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FenviVan.MelvaTix.Addin
+{
+	/// <summary>
+	/// Marks a namespace that files import without naming one of its types.
+	/// </summary>
+	internal static class NamespaceDoc
+	{
+	}
+}
