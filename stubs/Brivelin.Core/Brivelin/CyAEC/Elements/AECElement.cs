@@ -108,20 +108,36 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		/// <summary>A copy of the element with copies of its children (Clone): without recursive none of them, with types only
-		/// children of those types; the copy keeps the element's id where guidsBeOver is set.</summary>
+		/// <summary>
+		/// A copy of the element with copies of its children (of <paramref name="types"/> when given;
+		/// their children too when <paramref name="recursive"/>, except below a <paramref name="recursiveStop"/>);
+		/// with <paramref name="guidsBeOver"/> the copies keep the ids of their originals.
+		/// </summary>
 		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
 		{
-			AECElement clone = Clone() as AECElement;
-			if (clone == null)
-				return null;
-			if (!recursive)
-				clone.BaseObjectList.Clear();
-			else if (types != null)
-				clone.BaseObjectList.RemoveAll(child => !types.Contains(child.GetType()));
-			if (guidsBeOver)
-				clone.objectGuid = objectGuid;
+			AECElement clone = (AECElement)Clone();
+			clone.Document = Document;
+			KeepClonedChildren(this, clone, types, recursive, recursiveStop, guidsBeOver, true);
 			return clone;
+		}
+
+		private static void KeepClonedChildren(IBaseObject source, IBaseObject clone, TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver, bool top)
+		{
+			if (guidsBeOver)
+				((BaseObject)clone).ObjectGuid = ((BaseObject)source).ObjectGuid;
+			IBaseObject[] sourceChildren = source.BaseObjectList.ToArray();
+			IBaseObject[] clonedChildren = clone.BaseObjectList.ToArray();
+			bool descend = top || (recursive && (recursiveStop == null || !recursiveStop.IsInstanceOfType(source)));
+			for (int i = 0; i < clonedChildren.Length; i++)
+			{
+				bool typed = types == null || types.Any(type => type.IsInstanceOfType(clonedChildren[i]));
+				if (!descend || !typed || i >= sourceChildren.Length)
+				{
+					clone.BaseObjectList.Remove(clonedChildren[i]);
+					continue;
+				}
+				KeepClonedChildren(sourceChildren[i], clonedChildren[i], types, recursive, recursiveStop, guidsBeOver, false);
+			}
 		}
 
 		public virtual string GetTypeName(TypeNameCase nameCase)
@@ -154,9 +170,6 @@ namespace Brivelin.CyAEC.Elements
 			: base(doc)
 		{
 		}
-
-		/// <summary>The element's properties objects.</summary>
-		protected BasePropertiesCollList objectProps = new BasePropertiesCollList();
 
 
 
@@ -249,7 +262,6 @@ namespace Brivelin.CyAEC.Elements
 		public AECElement(AECElement source)
 			: base(source)
 		{
-			objectProps.AddRange(source.objectProps);
 		}
 
 		/// <summary>Takes the element out of this element's children.</summary>

@@ -7,16 +7,29 @@ namespace Brivelin.CyAEC.Materials
 	public class AECMaterialList : List<AECMaterial>
 	{
 		/// <summary>Takes the materials of the source in its place.</summary>
-		/// <summary>Creates the materials' visualisation materials for the renderer; the stand-in draws nothing, so there are none to create.</summary>
-		public virtual void InstantiateVisuMaterials(bool createNew)
-		{
-		}
-
 		public virtual void CopyValuesFrom(AECMaterialList source)
 		{
 			Clear();
 			if (source != null)
 				AddRange(source);
+		}
+
+		/// <summary>
+		/// Makes the renderer's materials of the list's materials. Drawing is the CAD engine's work: the
+		/// stand-in's renderer keeps no materials of its own, so there are none to make.
+		/// </summary>
+		public virtual void InstantiateVisuMaterials(bool replace)
+		{
+		}
+
+		/// <summary>Clones or makes the renderer's materials: as above, there are none to make.</summary>
+		public virtual void CloneOrInstantiateVisuMaterials()
+		{
+		}
+
+		/// <summary>Hands the renderer's materials to an element's list: the stand-in holds none to hand.</summary>
+		public virtual void UpdateVisuMaterials(object visuMaterials)
+		{
 		}
 	}
 }

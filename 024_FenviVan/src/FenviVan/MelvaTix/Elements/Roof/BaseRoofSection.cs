@@ -32,12 +32,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		return false;
 		}
 
-		/// <summary>A copy of the section (as CloneWithChildren makes it).</summary>
-		public override object Clone()
-		{
-			return CloneWithChildren(null, true, null, true);
-		}
-
 		/// <summary>A copy of the section on the same reference edge, with its own section data.</summary>
 		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
 		{
@@ -56,10 +50,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic HoleSurfaces { get; set; }
-
 		/// <summary>The outlines of the openings (chimneys) through the section, in the roof's frame.</summary>
-		public virtual Poly3List zi { get; set; } = new Poly3List();
+		public virtual Poly3List HoleSurfaces { get; set; } = new Poly3List();
 
 		public BaseRoofSection(Document document, RoofSection rSection, RoofShapeProperties shapeProps)
 			: this(document, new RoofSectionProperties(typeof(BaseRoofSection), rSection.ReferenceEdge, 0, shapeProps.DefaultSection))
@@ -71,6 +63,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public BaseRoofSection(Document document, RoofSectionProperties prop)
 		{
 			SectionProperties = prop;
+		}
+
+		/// <summary>A copy of the section, with copies of its children, on a copy of its reference edge.</summary>
+		public BaseRoofSection(BaseRoofSection source)
+			: base(source)
+		{
+			SectionProperties = new RoofSectionProperties(typeof(BaseRoofSection), source.SectionProperties.Data.ReferenceEdge, 0, source.SectionProperties.Data);
+			OpposideSection = source.OpposideSection;
+		}
+
+		public override object Clone()
+		{
+			return new BaseRoofSection(this);
 		}
 	}
 }
