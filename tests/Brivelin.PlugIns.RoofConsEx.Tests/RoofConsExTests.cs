@@ -136,6 +136,41 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void RectangularHoleIsCutIntoThePickedRoofSurfacesRoof()
+        {
+            BaseRoofShape roof = InsertRoofWithSurface();
+            Start("strHowRoofHoleRect");
+
+            Click(new Vector3(2, 2, 0));
+            Click(new Vector3(1, 1, 0));
+            Click(new Vector3(2.5, 3, 0));
+
+            RoofOpening opening = roof.FindChildren(typeof(RoofOpening), false).Cast<RoofOpening>().Single();
+            Assert.Equal(new[] { "1,1", "2.5,1", "2.5,3", "1,3" }, opening.Outline.Points.Select(p => p.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + p.y.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
+        {
+            InsertRoofWithSurface();
+            Start("howBarEle2P");
+            Click(new Vector3(2, 2, 0));
+            Click(new Vector3(1, 1, 0));
+            Click(new Vector3(4, 1, 0.5));
+            Start("howRafterPlumb");
+            Click(new Vector3(2, 2, 0));
+            Click(new Vector3(1, 4, 0));
+            Click(new Vector3(3, 2, 2.5));
+
+            List<BarBaseElement> bars = Objects<BarBaseElement>().ToList();
+            Assert.Equal(2, bars.Count);
+            Assert.Equal(3.0, bars[0].Axis.p2.x - bars[0].Axis.p1.x, 9);
+            Assert.Equal(0.5, bars[0].Axis.p2.z, 9);
+            Assert.Equal(new[] { 1.0, 4.0, 2.5 }, new[] { bars[1].Axis.p2.x, bars[1].Axis.p2.y, bars[1].Axis.p2.z });
+            Assert.True(bars[0].CrossSectionWidth > 0 && bars[0].CrossSectionHeight > 0);
+        }
+
+        [Fact]
         public void RoofSelectionSkipsEmptyClicksAndTheSameRoofTwiceAndDifferentFoilsNeedAnotherFoil()
         {
             BaseRoofShape left = InsertRoof(0, 6);
@@ -180,6 +215,20 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             outline.Points.Add(new Vector3(x1, 5, 0));
             var roof = new BaseRoofShape(_document, story, outline, new RoofShapeProperties());
             _document.Insert(roof, foil);
+            return roof;
+        }
+
+        /// <summary>A roof whose first section carries a crease with a flat roof surface over the outline (the roof engine computes none).</summary>
+        private BaseRoofShape InsertRoofWithSurface()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            var surface = new Brivelin.CyRoof.CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(6, 0, 0), new Vector3(6, 5, 0), new Vector3(0, 5, 0) })
+                surface.Points.Add(p);
+            var section = (BaseRoofSection)roof.FindChildren(typeof(BaseRoofSection), false)[0];
+            var crease = new BaseRoofCrease();
+            section.AddChildElement(crease, false);
+            crease.AddChildElement(new BaseRoofSurface(_document, null, surface), false);
             return roof;
         }
 

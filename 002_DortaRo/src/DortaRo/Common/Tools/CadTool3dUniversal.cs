@@ -310,6 +310,7 @@ namespace DortaRo.Common.Tools
         {
             targetPoint = new Vector3(point);
             poly.Points.Add(new Vector3(point));
+            count++;
             FindRoofSurfaceAt(point);
             return Tool.Result.NONE;
         }

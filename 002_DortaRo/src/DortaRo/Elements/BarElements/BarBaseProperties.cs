@@ -22,6 +22,8 @@ namespace DortaRo.Elements.BarElements
             : base(source.ObjectType, source.ObjectSubType, false)
         {
             source.CopyValuesTo(this);
+            Width = source.Width;
+            Height = source.Height;
         }
 
         public BarBaseProperties(SerializationInfo info, StreamingContext context) : base(info, context)

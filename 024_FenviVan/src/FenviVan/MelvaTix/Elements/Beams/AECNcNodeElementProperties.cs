@@ -15,7 +15,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double Height { get; set; }
 
-		public virtual dynamic Materials { get; set; }
+		public override dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public virtual int ManuelStatus { get; set; }
 
