@@ -20,7 +20,7 @@ namespace AcpImport
   /// Links one imported wall-side segment to its line style and to the textures of the segment and
   /// of the adjoining room floor.
   /// </summary>
-  internal class WallSegmentBinding : ImportElement
+  internal class WallSegmentBinding : ITagItem
   {
     #region Variables
 
@@ -181,7 +181,7 @@ namespace AcpImport
     #endregion //General methods
   }
 
-  internal class TextureMapping : ImportElement
+  internal class TextureMapping : ITagItem
   {
     #region Variables
 
@@ -330,7 +330,7 @@ namespace AcpImport
         {
           if (material != null && material.HasTexture)
           {
-            TextureFile tex = importData.SearchForPreview(_texIndex);
+            TextureFile tex = importData.FindTextureById(_texIndex);
             if (tex != null && tex.Texture != null)
               material.BaseTexture = tex.Texture;
           }
@@ -345,7 +345,7 @@ namespace AcpImport
         IAECMaterial mat = aecProps.Materials[_matIndex];
         if (_textured)
         {
-          TextureFile tex = importData.SearchForPreview(_texIndex);
+          TextureFile tex = importData.FindTextureById(_texIndex);
           if (tex != null && tex.Texture != null && mat.VisuMaterial != null)
             mat.VisuMaterial.BaseTexture = tex.Texture;
         }

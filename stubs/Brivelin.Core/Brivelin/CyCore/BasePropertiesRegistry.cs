@@ -30,10 +30,10 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        /// <summary>All registered properties of the type and sub type.</summary>
-        public Brivelin.CyCore.Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
+        /// <summary>All properties registered for the type and sub type (a new list of the registered objects).</summary>
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
         {
-            var list = new Brivelin.CyCore.Collections.BasePropertiesCollList();
+            var list = new Collections.BasePropertiesCollList();
             foreach (object registered in Application.BasePropertiesObjects)
             {
                 BaseProperties properties = registered as BaseProperties;
@@ -41,6 +41,11 @@ namespace Brivelin.CyCore
                     list.Add(properties);
             }
             return list;
+        }
+
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        {
+            return FindBasePropertiesList(objectType, 0);
         }
 
         public BaseProperties FindBaseProperties(Type objectType)

@@ -13,6 +13,7 @@ namespace Brivelin.CyCore
         DisableViewManCaptions = 4,
         UpdateViews = 8,
         SelectionMans = 16,
+        Pick = 1048576,
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,

@@ -17,9 +17,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual HallPurlins HallPurlins { get; set; }
 
-		public virtual double Pitch { get; set; }
+		public override double Pitch { get; set; }
 
-		public virtual double Overhang { get; set; }
+		public override double Overhang { get; set; }
 
 		/// <summary>
 		/// The crease's frame in the model: origin at the start of its section's reference edge, x along
@@ -63,10 +63,23 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual EavesBoard EavesBoard { get; set; }
 
-		public virtual bool IsComponentUsed(object collarBeam)
+		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType>();
+
+		/// <summary>Whether the crease's structure carries this kind of component.</summary>
+		public virtual bool IsComponentUsed(RoofComponentType component)
 		{
-			return default(bool);
+			return usedComponents.Contains(component);
 		}
+
+		public virtual void SetComponentUsed(RoofComponentType component, bool used)
+		{
+			usedComponents.Remove(component);
+			if (used)
+				usedComponents.Add(component);
+		}
+
+		/// <summary>The rafter axes of the crease's field, in the crease frame.</summary>
+		public virtual RayXYZArray RafterAxisField { get; set; }
 
 		public virtual dynamic ParentSection { get; set; }
 
@@ -121,7 +134,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic Height { get; set; }
+		public override dynamic Height { get; set; }
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 

@@ -5,22 +5,42 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
 {
+	[Serializable]
 	public class BaseLayoutProperties : AECProperties
 	{
-		public virtual dynamic BaseObjectSubType { get; set; }
-
 		public BaseLayoutProperties()
 		{
 		}
 
-		public BaseLayoutProperties(System.Type baseObjectType, int subType, bool createDefaultMaterials) : base(baseObjectType, subType)
+		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
+		public BaseLayoutProperties(Type type, int subType, bool createLayers)
+			: base(type, subType)
 		{
+			if (createLayers)
+				Layers.Add(new BaseLayer(0.24));
 		}
 
-		/// <summary>Reads the user's defaults from the configuration; the stand-in keeps the built-in values.</summary>
-		public virtual bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
+		public virtual dynamic BaseObjectSubType { get; set; }
+
+		/// <summary>Reads the user's default layout from the configuration; the stand-in keeps its one layer.</summary>
+		public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
 		{
 			return false;
+		}
+
+		/// <summary>The layers, from one side of the wall to the other.</summary>
+		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+
+		/// <summary>The layers' widths together.</summary>
+		public double Width
+		{
+			get
+			{
+				double width = 0;
+				foreach (BaseLayer layer in Layers)
+					width += layer.Width;
+				return width;
+			}
 		}
 	}
 }

@@ -15,11 +15,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofElement : AECElement
 	{
-		public virtual dynamic RoofProps { get; set; }
-
-		public virtual void RemoveChildElement(AECElement oldBoardAndAnglesChildren, bool boolean)
-		{
-		}
+		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
 		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()

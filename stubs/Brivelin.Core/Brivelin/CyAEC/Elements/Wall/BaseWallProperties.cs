@@ -1,33 +1,57 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyUtil;
+using Brivelin.CyUtil.Configuration;
 using System;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Wall
 {
-	public class BaseWallProperties : AECProperties
+	[Serializable]
+	public class BaseWallProperties : AECProperties, ICyDialogDefaultsProvider
 	{
 		public BaseWallProperties()
 		{
 		}
 
-		public BaseWallProperties(Type baseObjectType, int subType, bool createDefaultMaterials) : base(baseObjectType, subType)
+		/// <summary>The properties of walls of the type; the flag says whether they are default properties.</summary>
+		public BaseWallProperties(Type type, int subType, bool isDefault)
+			: base(type, subType)
 		{
 		}
 
-		/// <summary>The wall's thickness.</summary>
-		public virtual double Thickness { get; set; } = 0.24;
+		public double Height { get; set; } = 2.5;
 
-		/// <summary>Reads the user's defaults from the configuration; the stand-in keeps the built-in values.</summary>
-		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		/// <summary>The thickness new walls are drawn with (their layers' width, one layer of 0.24 by default).</summary>
+		public double Thickness { get; set; } = 0.24;
+
+		/// <summary>The materials new walls start with: the stand-in's walls carry none.</summary>
+		public void CreateDefaultMaterials()
 		{
-			return false;
 		}
 
-		/// <summary>The materials a new wall starts with (none in the stand-in).</summary>
-		public virtual void CreateDefaultMaterials()
+		/// <summary>How deep the ceiling above bears on the wall.</summary>
+		public double BearingDepth { get; set; }
+
+		public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
 		{
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			Height = category.GetValue("Height", Height);
+			BearingDepth = category.GetValue("BearingDepth", BearingDepth);
+			return true;
+		}
+
+		public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			category.SetValue("Height", Height);
+			category.SetValue("BearingDepth", BearingDepth);
+			return true;
 		}
 	}
 }
