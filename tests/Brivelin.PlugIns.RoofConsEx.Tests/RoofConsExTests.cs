@@ -71,6 +71,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         public void PlugInLoadsAndRegistersItsToolsTypesAndTimberButton()
         {
             Assert.Contains(Application.PlugIns, p => p is RoofConsEx);
+            Assert.DoesNotContain(Application.PlugInLoadErrors, e => e.Source.Contains("RoofConsEx"));
             Assert.Equal(new[] { "strInsertConflateRoofs", "strInsertRoofVerges", "strInsertRoofHole", "strHowRoofCircFloor", "strInsertBattens", "strInsertHallPur", "strInsertBarElements", "strEditElements" },
                 s_host.CategoryTools.Select(t => t.ToolName).Distinct());
             Assert.Equal(new[] { "howBarEle2P", "howBarElePlane2P", "howRafterPlumb" }, Tool("strInsertBarElements").SubOrHowTools.Select(t => t.ToolName));
