@@ -30,7 +30,8 @@ namespace Brivelin.CyCore.PlugIn
             SubMenu = PopupMenu,
             SubOrHow = PopupMenu,
             SUB = PopupMenu,
-            PopUpCheckButton,
+            // A check button on a toolbar is a state button.
+            PopUpCheckButton = StateButton,
             PopupSelection,
             CategoryTool,
             HowToFunction,

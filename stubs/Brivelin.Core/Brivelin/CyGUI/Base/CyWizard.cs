@@ -10,7 +10,7 @@ namespace Brivelin.CyGUI.Base
     /// </summary>
     public class CyWizard : Form
     {
-        private readonly PropertyGrid m_grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
+        private readonly System.Windows.Forms.PropertyGrid m_grid = new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
         private readonly Button m_back = new Button { Text = "< Back" };
         private readonly Button m_next = new Button { Text = "Next >" };
         private readonly Button m_finish = new Button { Text = "Finish", DialogResult = DialogResult.OK };
