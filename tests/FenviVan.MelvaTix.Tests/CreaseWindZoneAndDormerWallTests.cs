@@ -112,8 +112,12 @@ namespace FenviVan.MelvaTix.Tests
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
             story.Foil = story.CurrentFoil;
             Application.RegisterBaseObjectType("Roof", typeof(RoofWindZoneElement), "Wind zone", false);
-            if (Application.BaseProps.FindBaseProperties(typeof(RoofWindZoneElement), 0, typeof(RoofWindZoneProperties)) == null)
+            // A plug-in loaded by another test (002's RoofConsEx) may have registered the defaults already.
+            var windProps = Application.BaseProps.FindBaseProperties(typeof(RoofWindZoneElement), 0, typeof(RoofWindZoneProperties)) as RoofWindZoneProperties;
+            if (windProps == null)
                 Application.RegisterBasePropertiesObject(new RoofWindZoneProperties(typeof(RoofWindZoneElement), 0) { Automatic = true });
+            else
+                windProps.Automatic = true;
             Poly3 outline = new Poly3();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(0, 6, 0), new Vector3(10, 6, 0), new Vector3(10, 0, 0) })
                 outline.Points.Add(p);

@@ -32,7 +32,7 @@ namespace Brivelin.CyRoof
 			return default(CyRoofSection);
 		}
 
-		public virtual dynamic Max { get; set; } = new Brivelin.CyMath.Vector3();
+		public virtual dynamic Max { get; set; }
 
 		public virtual void Clear()
 		{
