@@ -24,6 +24,18 @@ namespace Brivelin.CyCore
         /// <summary>The object's properties (those its dialog shows).</summary>
         protected Collections.BasePropertiesCollList objectProps = new Collections.BasePropertiesCollList();
 
+        /// <summary>Asks the plug-ins for the cursor a tool shows for an object of theirs.</summary>
+        public static event CursorRequestEventHandler CursorRequest;
+
+        /// <summary>The object's 3D representation; a plain object has none.</summary>
+        public virtual CyVisu.Public.ISceneNode GetVisualizationObject()
+        {
+            return null;
+        }
+
+        /// <summary>Any object a tool or handler attaches to this one (not saved).</summary>
+        public object Tag { get; set; }
+
         public BaseObject()
         {
             baseObjectList = new BaseObjectList(this);

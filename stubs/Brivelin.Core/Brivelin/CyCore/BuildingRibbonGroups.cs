@@ -7,5 +7,6 @@ namespace Brivelin.CyCore
         RibbonGroupGewendelsConstructionen,
         Home,
         Polygon,
+        BuildingRoof,
     }
 }

@@ -7,24 +7,31 @@ namespace Brivelin.CyCore
     /// <summary>The categories of the object types registered with the application.</summary>
     public class Categories
     {
-        private readonly Brivelin.CyAEC.BaseObjectCategoryList categories = new Brivelin.CyAEC.BaseObjectCategoryList();
+        private readonly List<CyAEC.BaseObjectCategory> categories = new List<CyAEC.BaseObjectCategory>();
 
-        /// <summary>The top categories the plug-ins registered their object types under.</summary>
-        public Brivelin.CyAEC.BaseObjectCategoryList CategoryList
+        public void Add(CyAEC.BaseObjectCategory category)
         {
-            get { return categories; }
+            categories.Add(category);
         }
 
-        /// <summary>The category of that name at any depth; with create a new top category where there is none, else null.</summary>
-        public Brivelin.CyAEC.BaseObjectCategory FindCategoryByName(string name, bool create)
+        public void Clear()
         {
-            Brivelin.CyAEC.BaseObjectCategory category = categories.FindCategoryByName(name);
-            if (category == null && create)
-            {
-                category = new Brivelin.CyAEC.BaseObjectCategory(name);
-                categories.Add(category);
-            }
-            return category;
+            categories.Clear();
+        }
+
+        /// <summary>The category of that name; with subCategories also those below a parent, else only the top ones.</summary>
+        public CyAEC.BaseObjectCategory FindCategoryByName(string name, bool subCategories)
+        {
+            return categories.Find(c => c.Name == name && (subCategories || c.Parent == null));
+        }
+
+        /// <summary>The display name an object type is registered with, or null when it is not registered.</summary>
+        public string FindBaseObjectTypeName(System.Type objectType)
+        {
+            foreach (ObjectTypeRegistration registration in Application.BaseObjectTypes)
+                if (registration.ObjectType == objectType)
+                    return registration.TypeName;
+            return null;
         }
 
         /// <summary>A list of all registered object types.</summary>

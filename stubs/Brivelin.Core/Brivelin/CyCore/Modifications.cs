@@ -35,9 +35,10 @@ namespace Brivelin.CyCore
         eRotate = 16777216,
         eMirror = 33554432,
         eReshape = 67108864,
-        Shear = 134217728,
-        Scale = 268435456,
-        ChangeXYZ = 536870912,
-        ChangeOrigin = 1073741824,
+        UPDATE_ALL = 134217728,
+        Shear = 268435456,
+        Scale = 536870912,
+        ChangeXYZ = 1073741824,
+        ChangeOrigin = int.MinValue
     }
 }

@@ -26,8 +26,10 @@ namespace Brivelin.CyCore
         eExcludeBarScaled = 2048,
         eExcludeView3D = 4096,
         UpdateViewsOnEnable = UpdateViews,
-        Solid = 8192,
-        MAIN_VIEWMANS = 16384,
-        SUB_VIEWMANS = 32768,
+        Solid = 65536,
+        MAIN_VIEWMANS = 131072,
+        SUB_VIEWMANS = 262144,
+        Redraw = 8192,
+        TOOL_EXECUTION_ACTIVE = 16384,
     }
 }

@@ -1,9 +1,10 @@
 // Stand-in for the program's missing core framework.
 namespace Brivelin.CyCore
 {
-    /// <summary>The groups of the ribbon's view tab.</summary>
+    /// <summary>The groups of the View ribbon tab.</summary>
     public enum ViewRibbonGroups
     {
+        ViewType,
         Visibility,
     }
 }

@@ -28,5 +28,9 @@ namespace Brivelin.CyCore
         MouseMove,
         FOIL_CONTENT,
         Adjust,
+        Unknown,
+        Erase,
+        Repaint,
+        RePaint = Repaint,
     }
 }

@@ -3,25 +3,24 @@ using System;
 
 namespace Brivelin.CyCore
 {
-    /// <summary>Which sub types of an object type a view hides: Flags[i] set hides sub type i.</summary>
-    [Serializable]
-    public class VisibilitySubType
-    {
-        public Type BaseObjectType { get; private set; }
+	/// <summary>Which sub types of one object type a view hides: one flag per sub type, set is hidden.</summary>
+	[Serializable]
+	public class VisibilitySubType
+	{
+		public VisibilitySubType(Type baseObjectType, int subTypeCount)
+		{
+			BaseObjectType = baseObjectType;
+			Flags = new bool[subTypeCount];
+		}
 
-        public bool[] Flags { get; private set; }
+		public VisibilitySubType(VisibilitySubType source)
+		{
+			BaseObjectType = source.BaseObjectType;
+			Flags = (bool[])source.Flags.Clone();
+		}
 
-        public VisibilitySubType(Type baseObjectType, int subTypeCount)
-        {
-            BaseObjectType = baseObjectType;
-            Flags = new bool[subTypeCount];
-        }
+		public Type BaseObjectType { get; }
 
-        /// <summary>A copy with its own flags.</summary>
-        public VisibilitySubType(VisibilitySubType source)
-        {
-            BaseObjectType = source.BaseObjectType;
-            Flags = (bool[])source.Flags.Clone();
-        }
-    }
+		public bool[] Flags { get; }
+	}
 }

@@ -21,12 +21,11 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual object GetUpdateData(TreeMutationReason reason)
+		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
 		{
-			return default(object);
+			return CloneWithChildren(types, recursive, recursiveStop, false);
 		}
 
-		/// <summary>The element that is rebuilt for a change of the tree; null where this one rebuilds nothing.</summary>
 		/// <summary>The element's AEC properties (the first of its properties that is one), or null.</summary>
 		public AECProperties GetAECProperties
 		{
@@ -44,9 +43,15 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>The element that is rebuilt for a change of the tree; null where this one rebuilds nothing.</summary>
 		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
 		{
 			return null;
+		}
+
+		public virtual object GetUpdateData(TreeMutationReason reason)
+		{
+			return default(object);
 		}
 
 		public virtual void InitDelegates(TreeMutationReason reason)
@@ -58,14 +63,10 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Adds the element to this element's children; returns its index.</summary>
+		/// <summary>Adds the child without recording it for undo.</summary>
 		public int AddChildElement(IAECElement childElement)
 		{
-			return AddChildElement(childElement, true);
-		}
-
-		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
-		{
-			return CloneWithChildren(types, recursive, recursiveStop, false);
+			return AddChildElement(childElement, false);
 		}
 
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
@@ -83,7 +84,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual ISceneNode GetVisualizationObject()
+		public override ISceneNode GetVisualizationObject()
 		{
 			return default(ISceneNode);
 		}

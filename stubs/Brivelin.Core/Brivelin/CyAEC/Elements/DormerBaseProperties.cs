@@ -6,8 +6,24 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class DormerBaseProperties : AECProperties
 	{
+		public DormerBaseProperties()
+		{
+			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+		}
+
+		public DormerBaseProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+		}
+
+		public DormerBaseProperties(DormerBaseProperties source) : base(source)
+		{
+			Materials = source.Materials;
+		}
+
 		public virtual dynamic TemplateRoofSections { get; set; }
 
 		public virtual RoofSection ParentSection { get; set; }
@@ -23,5 +39,26 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual List<RoofSection> RoofSections { get; set; }
+
+		/// <summary>Takes the defaults of the configuration category handed in; the stand-in's configuration holds no dormer defaults, so the values stay.</summary>
+		public virtual void ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs args)
+		{
+		}
+
+		/// <summary>Gives the dormer its default materials when it has none.</summary>
+		public virtual void CreateDefaultMaterials()
+		{
+			if (Materials == null)
+				Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+		}
+
+		/// <summary>The dormer's shape.</summary>
+		public virtual eDormerTypes Typ { get; set; }
+
+		/// <summary>Where the dormer sits, in the reference frame of its parent section (x along the reference edge).</summary>
+		public virtual Brivelin.CyMath.Vector2 LocalPosition { get; set; } = new Brivelin.CyMath.Vector2();
+
+		/// <summary>The dormer's width along the reference edge.</summary>
+		public virtual double Width { get; set; } = 2.0;
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Materials
 {
+	[System.Serializable]
 	public class AECMaterial : IAECMaterial
 	{
 		/// <summary>Drops the material's link to its visualisation material, so it gets a new one.</summary>

@@ -60,11 +60,6 @@ namespace Brivelin.CyCore.Cursors
             lines3D.Add(line);
         }
 
-        public void Lines3DClear()
-        {
-            lines3D.Clear();
-        }
-
         /// <summary>Adds the edges of the polygon, closed when the polygon is.</summary>
         public void Lines3DAddPoly(Poly3 poly)
         {
@@ -72,6 +67,25 @@ namespace Brivelin.CyCore.Cursors
             int edges = poly.Closed ? count : count - 1;
             for (int i = 0; i < edges; i++)
                 lines3D.Add(new Line3(poly.Points[i], poly.Points[(i + 1) % count]));
+        }
+
+        public void Lines3DClear()
+        {
+            lines3D.Clear();
+        }
+
+        /// <summary>Adds the edges of each polygon.</summary>
+        public void Lines3DAddPolys(Poly3List polys)
+        {
+            foreach (Poly3 poly in polys)
+                Lines3DAddPoly(poly);
+        }
+
+        /// <summary>Adds the edges of each contour of each polygon.</summary>
+        public void Lines3DAddPolys(Poly3ExList polys)
+        {
+            foreach (Poly3Ex poly in polys)
+                Lines3DAddPolys(poly.Contours);
         }
 
         /// <summary>Takes the cursor's 3D object out of the view.</summary>

@@ -14,8 +14,8 @@ namespace Brivelin.CyCore.PlugIn
         public ApplicationToolbars ApplicationToolbar { get; }
         public ToolsDataList ToolbarTools { get; set; } = new ToolsDataList();
 
-        /// <summary>The plug-in the toolbar tools belong to.</summary>
-        public object ParentPlugIn { get; set; }
         public ImageList ToolbarToolsImageList { get; set; }
+        /// <summary>The plug-in the toolbar's tools belong to.</summary>
+        public Brivelin.CyPlugIn.IPlugIn ParentPlugIn { get; set; }
     }
 }

@@ -12,6 +12,8 @@ namespace Brivelin.CyGUI.Controls
 		DistanceOrLength = Length,
 		Positive,
 		Integer,
+		Angle,
+		Distance = Length,
 		Volume
 	}
 }

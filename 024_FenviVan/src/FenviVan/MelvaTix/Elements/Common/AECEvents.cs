@@ -37,9 +37,9 @@ namespace FenviVan.MelvaTix
 			OnSelectChangeObject?.Invoke(baseRoofSurface, aECEventArgs);
 		}
 
-		public static void FireOnInsertBaseObject(BaseRoofSurface baseRoofSurface, AECEventArgs aECEventArgs)
+		public static void FireOnInsertBaseObject(Brivelin.CyCore.BaseObject baseObject, AECEventArgs aECEventArgs)
 		{
-			OnInsertObject?.Invoke(baseRoofSurface, aECEventArgs);
+			OnInsertObject?.Invoke(baseObject, aECEventArgs);
 		}
 
 		public static void FireOnPlaceCnc(RoofStaticalStructure roofStaticalStructure, AECEventArgs eventArgs)

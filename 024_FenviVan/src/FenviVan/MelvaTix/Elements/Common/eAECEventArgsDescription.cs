@@ -9,10 +9,10 @@ namespace FenviVan.MelvaTix
 		eRoofStyleCncJointsAutomatic,
 		eRoofExCreateRoofStructureTimbers,
 		eBeforeConstructGeometrie,
+		Insert,
 		OBJ_REMOVED_FROM_DOCUMENT,
 		AECRequestOverrideObject,
 		eAECEventView2DGetLineType,
-		Insert,
 		ePLACE_ROOF
 	}
 }

@@ -6,13 +6,19 @@ using Brivelin.CyMath.Geo3D;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
-	/// <summary>
-	/// An opening cut into a roof: its outline in plan, a child of the roof it cuts.
-	/// </summary>
+	/// <summary>An opening cut through a roof (a hole in its surfaces): its outline in plan, a child of the roof it cuts.</summary>
 	[Serializable]
 	public class RoofOpening : AECElement
 	{
 		private Poly3 outline = new Poly3();
+
+		public RoofOpening()
+		{
+		}
+
+		public RoofOpening(Document doc) : base(doc)
+		{
+		}
 
 		public RoofOpening(Document doc, Poly3 outline) : base(doc)
 		{

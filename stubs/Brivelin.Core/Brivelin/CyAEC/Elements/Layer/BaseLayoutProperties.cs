@@ -25,6 +25,13 @@ namespace Brivelin.CyAEC.Elements.Layer
 				Layers.Add(new BaseLayer(0.24));
 		}
 
+		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
+		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
+		{
+			if (source != null)
+				Layers.AddRange(source.Layers);
+		}
+
 		/// <summary>The sub type the layout was made for (its properties' <see cref="Brivelin.CyCore.BaseProperties.ObjectSubType"/>).</summary>
 		public virtual int BaseObjectSubType
 		{

@@ -53,5 +53,15 @@ namespace Brivelin.CyAEC.Elements.Wall
 			category.SetValue("BearingDepth", BearingDepth);
 			return true;
 		}
+
+		/// <summary>A copy of the source; without a source (a dormer not built yet) the defaults.</summary>
+		public BaseWallProperties(BaseWallProperties source) : base(source ?? new BaseWallProperties())
+		{
+			if (source != null)
+			{
+				Height = source.Height;
+				BearingDepth = source.BearingDepth;
+			}
+		}
 	}
 }
