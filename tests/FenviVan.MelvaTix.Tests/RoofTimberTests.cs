@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using Brivelin.CyAEC.Materials;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct.Lib3D;
+using Brivelin.CyRoof;
+using FenviVan.MelvaTix.Elements;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+
+namespace FenviVan.MelvaTix.Tests
+{
+    public class RoofTimberTests
+    {
+        [Fact]
+        public void AutomaticStructureHangsTheRaftersIntoTheirArea()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            BaseBeamArea area = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single().Children.OfType<BaseBeamArea>().Single();
+            // Six rafters (0 to 4, 0.8 apart) running up the 5 m surface, each on its own node.
+            BeamRafter[] rafters = area.Children.OfType<BeamRafter>().ToArray();
+            Matrix34[] frames = rafters.Select(b => (Matrix34)b.Transformation.Matrix.GetMatrix34()).ToArray();
+            Assert.Equal(new[] { 0.0, 0.8, 1.6, 2.4, 3.2, 4.0 }, frames.Select(f => System.Math.Round(f.Origin.x, 6)));
+            Assert.All(frames, f => Assert.Equal(1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).y, 6));
+            Assert.All(rafters, r => Assert.Equal(5.0, r.BeamProperties.Length, 6));
+            Assert.All(rafters, r => Assert.Same(r.Bough, r.BeamProperties.Bough));
+            Assert.Equal(6, crease.axisSurfaceRayList.Count);
+        }
+
+        [Fact]
+        public void RafterOnTheAxisOfAStandingRafterIsDoubledBesideIt()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            // A rafter the user kept under the crease on the axis at x = 0.8.
+            BeamRafter kept = new BeamRafter(doc, Matrix34.FromTwoPoints(new Vector3(0.8, 0, 0), new Vector3(0.8, 5, 0)), 5.0,
+                new BaseNcBeamProperties(typeof(BaseNcBeam), eNcBeamTypes.FreeTimber, true));
+            crease.AddChildElement(kept, false);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            BaseBeamArea area = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single().Children.OfType<BaseBeamArea>().Single();
+            Assert.Equal(new[] { 0.0, 1.6, 2.4, 3.2, 4.0 }, area.Children.OfType<BeamRafter>().Select(r => System.Math.Round(((Matrix34)r.Transformation.Matrix.GetMatrix34()).Origin.x, 6)));
+            BeamRafter doubled = crease.Children.OfType<BeamRafter>().Single(r => r != kept);
+            Assert.Equal(0.8, ((Matrix34)doubled.Transformation.Matrix.GetMatrix34()).Origin.x, 6);
+            Assert.Equal(5, crease.axisSurfaceRayList.Count);
+        }
+
+        [Fact]
+        public void AutomaticStructureLaysAValleyBoardOnTheValleyBoardEdge()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = AddCrease(doc, roof);
+            // The roof's materials, one a component kind (valley boards take the eighth).
+            for (int i = 0; i < 8; i++)
+                roof.RoofProps.Materials.Add(new AECMaterial());
+            // A surface whose edge from (8,0,0) up to (6,2,1) meets the next roof in a valley board (type 9).
+            CyRoofSurface end = new CyRoofSurface();
+            CyRoofEdge board = new CyRoofEdge(8, 0, 0, new CyRoofEdgeInfo { TypeID = 9 });
+            foreach (CyRoofEdge edge in new[] { new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), board, new CyRoofEdge(6, 2, 1, new CyRoofEdgeInfo { TypeID = 1 }) })
+                end.Add(edge);
+            crease.AddChildElement(new BaseRoofSurface(doc, null, end), false);
+
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            BeamValleyBoard valleyBoard = crease.ParentSectionElement.Children.OfType<BeamValleyBoard>().Single();
+            // Built again, the roof keeps the board it has on the edge.
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+
+            Assert.Same(valleyBoard, crease.ParentSectionElement.Children.OfType<BeamValleyBoard>().Single());
+            Assert.Same(valleyBoard.Bough, board.Info.NcComponent);
+            Matrix34 frame = valleyBoard.Bough.ComputeGlobalMatrix();
+            Assert.Equal(new[] { 8.0, 0.0, 0.0, -0.666667, 0.666667, 0.333333 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
+            Assert.Equal(3.0, valleyBoard.EdgeCoords.Length, 6);
+        }
+
+        [Theory]
+        [InlineData(4, 4.0)]
+        [InlineData(6, 4.15)]
+        public void RidgePurlinRunsUnderTheRidgeOfItsCreaseLengthenedTowardsAHip(int typeBeforeRidge, double length)
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            // A gable 4 m long: eaves along x, the ridge 2 m in and 1 m up; the ridge purlin 0.12 x 0.16, 0.05 under the planes.
+            Section sectionData = new Section { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(4, 0, 0)),
+                RidgePurlin = new TemplatePurlin { ToCreate = true, Size = new Vector2(0.12, 0.16), PlumbDis = 0.05, Alignment = ePurlinAlignment.Center, AngleX = 0.0 } };
+            BaseRoofSection section = new BaseRoofSection(doc, sectionData);
+            roof.AddChildElement(section, false);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = new Crease { CreaseReference = new CyRoofCrease() };
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            CyRoofEdge ridge = new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo { TypeID = 2, IsActive = true });
+            CyRoofSurface south = Surface(new CyRoofEdge(0, 0, 0, new CyRoofEdgeInfo { TypeID = 1 }), new CyRoofEdge(4, 0, 0, new CyRoofEdgeInfo { TypeID = typeBeforeRidge }),
+                ridge, new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo { TypeID = 4 }));
+            ridge.Info.NeighbourSurface = Surface(new CyRoofEdge(4, 4, 0, new CyRoofEdgeInfo()), new CyRoofEdge(0, 4, 0, new CyRoofEdgeInfo()),
+                new CyRoofEdge(0, 2, 1, new CyRoofEdgeInfo()), new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo()));
+            crease.AddChildElement(new BaseRoofSurface(doc, null, south), false);
+
+            roof.ShapeProps.IsFreeTimberWork = true;
+            roof.ConstructSolidGeometryEx(true, false, false);
+
+            BeamPurlin purlin = crease.Children.OfType<BeamPurlin>().Single();
+            Matrix34 frame = (Matrix34)purlin.Transformation.Matrix.GetMatrix34();
+            // Centred under the ridge (y 1.94 to 2.06), its top where both roof planes lowered by 0.05 meet it; along the
+            // ridge, 0.15 longer at a hip's end.
+            Assert.Equal(new[] { length, 2.06, 0.914098, -1.0, 0.0, 0.0 }, new[] { frame.Origin.x, frame.Origin.y, frame.Origin.z,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).y,
+                frame.MultNormalNotNormalize(new Vector3(1, 0, 0)).z }.Select(v => System.Math.Round(v, 6)));
+            Assert.Equal(new[] { length, 0.12, 0.16 }, new[] { purlin.BeamProperties.Length, purlin.BeamProperties.Width, purlin.BeamProperties.Height });
+        }
+
+        private static CyRoofSurface Surface(params CyRoofEdge[] edges)
+        {
+            CyRoofSurface surface = new CyRoofSurface();
+            foreach (CyRoofEdge edge in edges)
+                surface.Add(edge);
+            return surface;
+        }
+
+        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        {
+            CyRoofSurface outline = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
+                outline.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = 1 }));
+            dynamic rafter = new ExpandoObject();
+            rafter.Width = 0.1;
+            rafter.Height = 0.2;
+            RayXYZArray axes = new RayXYZArray();
+            foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
+                axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
+            Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0, HallPurlins = new HallPurlins() };
+            data.SetComponentUsed(RoofComponentType.Rafter, true);
+            dynamic creaseProps = new ExpandoObject();
+            creaseProps.Data = data;
+            BaseRoofSection section = new BaseRoofSection(doc, new Section());
+            roof.AddChildElement(section, false);
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };
+            section.AddChildElement(crease, false);
+            BaseRoofSurface surface = new BaseRoofSurface(doc, null, outline);
+            outline.Tag = surface;
+            crease.AddChildElement(surface, false);
+            crease.axisSurfaceRays = new List<Poly3> { outline };
+            crease.claddingSurfaces = new List<Poly3> { outline };
+            return crease;
+        }
+    }
+}
