@@ -10,5 +10,9 @@ namespace Brivelin.CyAEC
         AEC_DYNAWIND,
         RoofWindow,
         RoofPanel,
+        WindowGeometry,
+        DoorGeometry,
+        WindowConstructionGeometry,
+        Openings
     }
 }

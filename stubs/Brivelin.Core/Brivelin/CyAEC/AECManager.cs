@@ -3,6 +3,7 @@ using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+using System;
 
 namespace Brivelin.CyAEC
 {
@@ -127,5 +128,20 @@ namespace Brivelin.CyAEC
 		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
 		{
 		}
+
+		/// <summary>Rebuilds the element after a change (the stand-in has no geometry to rebuild).</summary>
+		public static void ChangeElement(AECElement element, bool boolean)
+		{
+		}
+
+        public static dynamic GetHeightFromFoil(params object[] args)
+        {
+            return null;
+        }
+
+        public static dynamic UpdateClipping(params object[] args)
+        {
+            return null;
+        }
 	}
 }

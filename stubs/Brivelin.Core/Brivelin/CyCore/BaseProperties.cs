@@ -81,12 +81,6 @@ namespace Brivelin.CyCore
 
         public int ObjectSubType { get; private set; }
 
-        /// <summary>The object type, under the name the roof parts read it by.</summary>
-        public Type BaseObjectType
-        {
-            get { return ObjectType; }
-        }
-
         protected string objectName;
 
         public string ObjectName
@@ -153,6 +147,13 @@ namespace Brivelin.CyCore
             }
         }
 
+        private object baseObjectType;
 
+        /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
+        public virtual dynamic BaseObjectType
+        {
+            get { return baseObjectType ?? ObjectType; }
+            set { baseObjectType = value; }
+        }
     }
 }

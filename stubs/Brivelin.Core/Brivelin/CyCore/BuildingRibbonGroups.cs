@@ -8,5 +8,6 @@ namespace Brivelin.CyCore
         Home,
         Polygon,
         BuildingRoof,
+        BaseBuildingElements
     }
 }

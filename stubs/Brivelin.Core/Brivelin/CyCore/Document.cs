@@ -242,6 +242,19 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Inserts an object under a name (the name of an object that has none yet).</summary>
+        /// <summary>Inserts the objects into the foil as one undo step named so.</summary>
+        public void Insert(Collections.BaseObjectCollList baseObjects, IBaseObject foil, string name)
+        {
+            Insert((IEnumerable<IBaseObject>)baseObjects, foil, UndoMode.Standard);
+        }
+
+        /// <summary>Removes the objects.</summary>
+        public void Remove(Collections.BaseObjectCollList baseObjects, UndoMode undoMode)
+        {
+            foreach (IBaseObject baseObject in baseObjects.ToArray())
+                Remove(baseObject, undoMode);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil, string name)
         {
             var named = baseObject as BaseObject;
@@ -341,6 +354,11 @@ namespace Brivelin.CyCore
             bool wasEnabled = m_viewMansEnabled;
             m_viewMansEnabled = false;
             return wasEnabled;
+        }
+
+        public void EnableAllViewMans()
+        {
+            EnableAllViewMans(true);
         }
 
         public void EnableAllViewMans(bool enable)
@@ -830,5 +848,36 @@ namespace Brivelin.CyCore
 		public virtual void ViewManInsert(AECElement child, bool boolean)
 		{
 		}
+
+        public virtual dynamic MoveObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic MirrorObjects(params object[] args)
+        {
+            return null;
+        }
+
+
+
+        public virtual dynamic MirrorObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic IsDisposed { get; set; }
+
+        public virtual dynamic VisibleViewCount { get; set; }
 	}
 }

@@ -39,6 +39,12 @@ namespace Brivelin.CyCore
         Shear = 268435456,
         Scale = 536870912,
         ChangeXYZ = 1073741824,
-        ChangeOrigin = int.MinValue
+        ChangeOrigin = int.MinValue,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
     }
 }

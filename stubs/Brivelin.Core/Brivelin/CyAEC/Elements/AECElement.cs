@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
-	public class AECElement : BaseObject, IAECElement
+	public class AECElement : BConstructionalElement, IAECElement
 	{
 		protected virtual void Dispose(bool disposing)
 		{
@@ -93,7 +93,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 		}
 
@@ -299,5 +299,7 @@ namespace Brivelin.CyAEC.Elements
 					CollectChildren(child, type, searchRec, stopType, result);
 			}
 		}
+
+		public virtual dynamic IsPartOfTree { get; set; }
 	}
 }

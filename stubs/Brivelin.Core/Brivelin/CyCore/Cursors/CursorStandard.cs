@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Tools;
+using System;
 
 namespace Brivelin.CyCore.Cursors
 {
@@ -15,6 +16,18 @@ namespace Brivelin.CyCore.Cursors
             LINES,
             /// <summary>The edges of the object the cursor carries.</summary>
             EDGES,
+            Cross,
+            Mirror,
+            Solid,
+            SpecialObject,
+            TwoDim,
+            disable,
+            standard,
+            NotAvailable,
+            ConstructionalCursor,
+            ArchitecturalCursor,
+            SINGLE_LINES,
+            GLYPH_POINT_WITH_PLUS
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)
@@ -26,5 +39,7 @@ namespace Brivelin.CyCore.Cursors
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;
+
+        public virtual dynamic TypeOfCursor { get; set; }
     }
 }

@@ -29,5 +29,7 @@ namespace Brivelin.CyCore.Text
             if (defaults != null && defaults != this)
                 ObjectName = defaults.ObjectName;
         }
+
+        public virtual dynamic Text { get; set; }
     }
 }

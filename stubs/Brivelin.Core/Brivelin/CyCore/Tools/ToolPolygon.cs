@@ -21,6 +21,7 @@ namespace Brivelin.CyCore.Tools
             Straight = Open,
             Rectangular,
             FreeStyle,
+            ClosedPolygon
         }
 
         protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)

@@ -2,6 +2,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System;
 
 namespace Brivelin.CyGUI.Base
 {
@@ -18,12 +19,6 @@ namespace Brivelin.CyGUI.Base
         /// <summary>The node's number among its siblings (set by the dialog that builds the nodes).</summary>
         public int Index { get; set; }
 
-        /// <summary>The dialog page the node shows (the node itself where it is a page).</summary>
-        public CyUserDialogPage DialogPage
-        {
-            get { return this as CyUserDialogPage; }
-        }
-
         public void BeginInit()
         {
         }
@@ -31,5 +26,19 @@ namespace Brivelin.CyGUI.Base
         public void EndInit()
         {
         }
+
+        private object dialogPage;
+
+        /// <summary>The dialog page the node shows: the one set, else the node itself where it is a page.</summary>
+        public virtual dynamic DialogPage
+        {
+            get { return dialogPage ?? (this as CyUserDialogPage); }
+            set { dialogPage = value; }
+        }
+
+        /// <summary>The dialog's pages, set by the dialog that shows the page.</summary>
+        public CyDialogPageContainer DialogPageContainer { get; set; }
+
+        public virtual dynamic DataObject { get; set; }
     }
 }

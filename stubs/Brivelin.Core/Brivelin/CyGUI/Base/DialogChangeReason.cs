@@ -7,5 +7,6 @@ namespace Brivelin.CyGUI.Base
         DataChanged,
         ModifiedValues,
         Creation,
+        ValueChange
     }
 }

@@ -389,6 +389,12 @@ namespace Brivelin.CyMath.Geo3D
 		}
 
 		/// <summary>Whether the point lies inside the polygon in plan (x, y).</summary>
+		/// <summary>The polygon projected onto the plane (XY: its x and y, XZ: x and z, YZ: y and z).</summary>
+		public virtual Poly2 Flatten(Util.PlaneType plane)
+		{
+			return Flatten(plane == Util.PlaneType.XZ ? Util.AxisType.Y : plane == Util.PlaneType.YZ ? Util.AxisType.X : Util.AxisType.Z);
+		}
+
 		public virtual bool IsPointInside(Vector3 point)
 		{
 			bool inside = false;
@@ -460,5 +466,12 @@ namespace Brivelin.CyMath.Geo3D
 					points.Reverse();
 			}
 		}
+
+		public virtual dynamic UserValidation(params object[] args)
+		{
+		    return null;
+		}
+
+		public static dynamic UserValidationFlags { get; set; }
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
 using System;
+using Brivelin.CyGUI.Base;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
@@ -38,12 +39,6 @@ namespace Brivelin.CyAEC.Elements.Layer
 			get { return ObjectSubType; }
 		}
 
-		/// <summary>Reads the user's default layout from the configuration; the stand-in keeps its one layer.</summary>
-		public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
-		{
-			return false;
-		}
-
 		/// <summary>The layers, from one side of the wall to the other.</summary>
 		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
 
@@ -58,5 +53,49 @@ namespace Brivelin.CyAEC.Elements.Layer
 				return width;
 			}
 		}
+
+		private double thickness = 0.24;
+
+		/// <summary>The layers' widths together; without layers, the thickness set.</summary>
+		public virtual double Thickness
+		{
+			get { return Layers.Count == 0 ? thickness : Width; }
+			set { thickness = value; }
+		}
+
+		/// <summary>Reads the stored defaults (the stand-in keeps the values it has).</summary>
+		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			return false;
+		}
+
+		public event EventHandler ThicknessChanged;
+
+		public virtual dynamic AdjustLayout(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic UpdateLayoutChanges(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic InsertLayerFromIndex(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic SwapLayer(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic RemoveLayer(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic Changed { get; set; }
 	}
 }

@@ -19,17 +19,25 @@ namespace Brivelin.CyAEC.Elements.Wall
 		public BaseWallProperties(Type type, int subType, bool isDefault)
 			: base(type, subType)
 		{
+			WallType = (WallType)subType;
+		}
+
+		public virtual WallType WallType { get; set; }
+
+		public virtual double Thickness { get; set; } = 0.24;
+
+		/// <summary>With AutoHeight set, a wall takes the height of its story.</summary>
+		public virtual bool AutoHeight { get; set; } = true;
+
+		/// <summary>Gives the wall one material when it has none.</summary>
+		public virtual void CreateDefaultMaterials()
+		{
+			if (Materials.Count == 0)
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
 		}
 
 		public double Height { get; set; } = 2.5;
 
-		/// <summary>The thickness new walls are drawn with (their layers' width, one layer of 0.24 by default).</summary>
-		public double Thickness { get; set; } = 0.24;
-
-		/// <summary>The materials new walls start with: the stand-in's walls carry none.</summary>
-		public void CreateDefaultMaterials()
-		{
-		}
 
 		/// <summary>How deep the ceiling above bears on the wall.</summary>
 		public double BearingDepth { get; set; }
@@ -63,5 +71,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 				BearingDepth = source.BearingDepth;
 			}
 		}
+
+		public virtual dynamic WallFaceLineProps { get; set; }
 	}
 }
