@@ -181,8 +181,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Equal("Allgemein;", lines[0]);
             Assert.Equal("C24;", lines[2].Trim().Substring(0, 4));
             // The two purlins of the same size are one row of two; the 5 mm allowance is added to each length.
-            Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;1;2;10;20;4.205;8.41;"));
-            Assert.Contains(lines, l => l.Trim().StartsWith("BeamPurlin;2;1;10;20;6.005;6.005;"));
+            // The row names the purlins' type as registered (002's RoofConsEx registers a name for it when loaded).
+            string purlin = Application.GetRegisteredBaseObjectName(typeof(FenviVan.MelvaTix.Elements.Beams.BeamPurlin)) ?? "BeamPurlin";
+            Assert.Contains(lines, l => l.Trim().StartsWith(purlin + ";1;2;10;20;4.205;8.41;"));
+            Assert.Contains(lines, l => l.Trim().StartsWith(purlin + ";2;1;10;20;6.005;6.005;"));
         }
 
         [Fact]

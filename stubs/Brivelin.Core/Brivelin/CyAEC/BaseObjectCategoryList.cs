@@ -16,5 +16,11 @@ namespace Brivelin.CyAEC
             }
             return category;
         }
+
+        public void AddCategory(BaseObjectCategory category)
+        {
+            if (!Contains(category))
+                Add(category);
+        }
     }
 }

@@ -5,6 +5,8 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        ModifiedValues,
+        Creation,
         ValueChange,
         /// <summary>Another node of a tree of pages was chosen.</summary>
         TreeStructure,

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace FenviVan.MelvaTix.Elements.Common
+namespace FenviVan.MelvaTix
 {
 	public enum eAECEventArgsDescription
 	{
@@ -9,6 +9,10 @@ namespace FenviVan.MelvaTix.Elements.Common
 		eRoofStyleCncJointsAutomatic,
 		eRoofExCreateRoofStructureTimbers,
 		eBeforeConstructGeometrie,
-		Insert
+		Insert,
+		OBJ_REMOVED_FROM_DOCUMENT,
+		AECRequestOverrideObject,
+		eAECEventView2DGetLineType,
+		ePLACE_ROOF
 	}
 }

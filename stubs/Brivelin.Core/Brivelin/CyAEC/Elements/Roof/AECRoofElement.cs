@@ -61,9 +61,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 			}
 		}
 
-		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
+		public virtual CyRoofStyle RoofCladdingBottom { get; set; } = new CyRoofStyle();
 
-		public virtual CyRoofStyle RoofCladdingTop { get; set; }
+		public virtual CyRoofStyle RoofCladdingTop { get; set; } = new CyRoofStyle();
 
 		public virtual bool RebuildSurfaces(bool allLayers)
 		{

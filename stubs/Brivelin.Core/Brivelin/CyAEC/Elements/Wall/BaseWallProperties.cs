@@ -38,6 +38,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 
 		public double Height { get; set; } = 2.5;
 
+
 		/// <summary>How deep the ceiling above bears on the wall.</summary>
 		public double BearingDepth { get; set; }
 
