@@ -27,10 +27,12 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 		/// <summary>The copy constructor</summary>
         public BaseNcBeamProperties(BaseNcBeamProperties source)
             : base(source) {
+            Length = source.Length;
         }
 
         public BaseNcBeamProperties(BaseNcBeamProperties source, NcNode ncNode)
             : base(source, ncNode) {
+            Length = source.Length;
         }
 		#endregion
 
