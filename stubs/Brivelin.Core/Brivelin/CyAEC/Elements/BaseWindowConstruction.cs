@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyAEC.Elements.OpeningConstruction;
 using Brivelin.CyAEC.Elements.Openings;
 using System.Linq;
 using Brivelin.CyMath;
@@ -29,6 +30,15 @@ namespace Brivelin.CyAEC.Elements
         {
             RefNormal = source.RefNormal == null ? null : new Vector3(source.RefNormal);
         }
+
+        /// <summary>The window's construction properties, or null.</summary>
+        public WindowConstructionProperties WindowProps
+        {
+            get { return objectProps.GetTypedObject(typeof(WindowConstructionProperties)) as WindowConstructionProperties; }
+        }
+
+        /// <summary>The text that describes the window in lists.</summary>
+        public string ItemDescription { get; set; }
 
         /// <summary>The window's plan representation, or null.</summary>
         public WindowRepresentationProperties WindowRepresentationProps

@@ -13,6 +13,9 @@ namespace Brivelin.CyAEC.Materials
 
 		public virtual dynamic Name { get; set; }
 
+		/// <summary>The material the views draw with.</summary>
+		public virtual Brivelin.CyVisu.SceneGraph.Material VisuMaterial { get; set; }
+
 		public virtual object Clone()
 		{
 			return MemberwiseClone();

@@ -12,6 +12,10 @@ namespace Brivelin.CyCore.Collections
         {
         }
 
+        public TypeList(int capacity) : base(capacity)
+        {
+        }
+
         public TypeList(IEnumerable<Type> source) : base(source)
         {
         }

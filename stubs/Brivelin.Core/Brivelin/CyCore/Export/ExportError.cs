@@ -11,6 +11,7 @@ namespace Brivelin.CyCore.Export
 		CannotGetExportFile,
 		Error_Invalid_Data,
 		Error_User_Aborted,
+		ExportCancelled = Error_User_Aborted,
 		FileNotCreated,
 		NoOrWrongFileSupplied
 	}

@@ -9,6 +9,7 @@ namespace Brivelin.CyCore.Export
 		Data,
 		/// <summary>The ordinary export: the file is asked for when the report has none.</summary>
 		Mode_Default = Data,
-		Write
+		Write,
+		Report
 	}
 }

@@ -16,7 +16,7 @@ namespace Infragistics.Win.UltraWinEditors
   {
     private readonly ValueListItemsCollection items = new ValueListItemsCollection();
     private readonly List<RadioButton> buttons = new List<RadioButton>();
-    private readonly Appearance itemAppearance = new Appearance();
+    private Appearance itemAppearance = new Appearance();
     private int checkedIndex = -1;
     private int itemSpacingVertical;
     private int itemSpacingHorizontal;
@@ -82,6 +82,7 @@ namespace Infragistics.Win.UltraWinEditors
     public Appearance ItemAppearance
     {
       get { return itemAppearance; }
+      set { itemAppearance = value; }
     }
 
     public Color BackColorInternal

@@ -4,14 +4,21 @@ using Brivelin.CyAEC.Elements;
 
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
-    /// <summary>The properties of a window built from a construction.</summary>
+    /// <summary>The properties of an opening built from a construction: the construction and the opening's size.</summary>
     public class OpeningConstructionProperties : AECProperties
     {
+        public OpeningConstructionProperties()
+        {
+        }
 
-    public virtual dynamic Construction { get; set; }
+        public OpeningConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+        {
+        }
 
-    public virtual dynamic Width { get; set; }
+        public virtual Construction Construction { get; set; } = new Construction();
 
-    public virtual dynamic Height { get; set; }
+        public virtual double Width { get; set; }
+
+        public virtual double Height { get; set; }
     }
 }
