@@ -77,5 +77,27 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Equal(4.0, wall.Length, 9);
             Assert.Equal(WallType.WallOuter, ((BaseWallProperties)wall.Props).WallType);
         }
+
+        [Theory]
+        [InlineData(1, -0.12)]
+        [InlineData(2, 0.12)]
+        public void LeftAndRightInputPutThePickedLineOnAFaceOfTheWall(int toggles, double axisOffset)
+        {
+            ToolsData outer = WallTool("strWallOuter");
+            outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, outer.ToolID);
+            var tool = (Wall.WallTool)_document.ToolStack.Peek();
+            for (int i = 0; i < toggles; i++)
+                tool.ToggleInputMode();
+
+            ((ViewMap)Application.ActiveViewMap).HandPoint(new Vector3(0, 0, 0));
+            ((ViewMap)Application.ActiveViewMap).HandPoint(new Vector3(4, 0, 0));
+
+            BaseWall wall = new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<BaseWall>().Single();
+            Line3 axis = (Line3)wall.CenterLine;
+            // Half the default thickness of 0.24 to the side of the picked line.
+            Assert.Equal(axisOffset, axis.p1.y, 9);
+            Assert.Equal(axisOffset, axis.p2.y, 9);
+            Assert.Equal(4.0, wall.Length, 9);
+        }
     }
 }

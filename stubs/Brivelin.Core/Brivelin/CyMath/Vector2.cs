@@ -162,19 +162,13 @@ namespace Brivelin.CyMath
 			return default(bool);
 		}
 
-		public virtual dynamic Normalized(params object[] args)
-		{
-		    return null;
-		}
+		/// <summary>The vector of length 1 in this vector's direction.</summary>
+		public Vector2 Normalized() { return new Vector2(x, y).Normalize(); }
 
-		public virtual dynamic AddToPoint(params object[] args)
-		{
-		    return null;
-		}
+		/// <summary>Moves the point the distance along the direction.</summary>
+		public void AddToPoint(double distance, Vector2 direction) { x += direction.x * distance; y += direction.y * distance; }
 
-		public virtual dynamic Perpendicular(params object[] args)
-		{
-		    return null;
-		}
+		/// <summary>Turns this vector a right angle counter-clockwise.</summary>
+		public void Perpendicular() { double t = x; x = -y; y = t; }
 	}
 }
