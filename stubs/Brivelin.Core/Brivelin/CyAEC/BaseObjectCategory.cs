@@ -7,7 +7,7 @@ namespace Brivelin.CyAEC
     /// <summary>A named category of object types (with their display names).</summary>
     public class BaseObjectCategory
     {
-        private readonly Dictionary<Type, string> baseObjectTypes = new Dictionary<Type, string>();
+        private readonly BaseObjectTypeNames baseObjectTypes = new BaseObjectTypeNames();
 
         public BaseObjectCategory(string name)
         {
@@ -29,9 +29,18 @@ namespace Brivelin.CyAEC
 
         public string Name { get; private set; }
 
-        public Dictionary<Type, string> BaseObjectTypes
+        public BaseObjectTypeNames BaseObjectTypes
         {
             get { return baseObjectTypes; }
+        }
+
+        /// <summary>The object types and their display names; adding a type again renames it (plug-ins register once per start).</summary>
+        public class BaseObjectTypeNames : Dictionary<Type, string>
+        {
+            public new void Add(Type type, string name)
+            {
+                this[type] = name;
+            }
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Brivelin.CyCore
         ToolbarWindow,
         ToolbarView3D,
         View3D = ToolbarView3D,
-        Views,
+        Views = ToolbarView3D,
         ToolbarTaskbar,
         ToolbarSimplePlugIn,
     }

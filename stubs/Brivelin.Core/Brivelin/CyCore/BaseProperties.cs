@@ -147,6 +147,13 @@ namespace Brivelin.CyCore
             }
         }
 
-        public virtual dynamic BaseObjectType { get; set; }
+        private object baseObjectType;
+
+        /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
+        public virtual dynamic BaseObjectType
+        {
+            get { return baseObjectType ?? ObjectType; }
+            set { baseObjectType = value; }
+        }
     }
 }

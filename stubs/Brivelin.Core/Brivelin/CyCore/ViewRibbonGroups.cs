@@ -5,5 +5,6 @@ namespace Brivelin.CyCore
     public enum ViewRibbonGroups
     {
         ViewType,
+        Visibility,
     }
 }

@@ -26,6 +26,8 @@ namespace Brivelin.CyCore
         Geometry,
         Operation,
         MouseMove,
+        FOIL_CONTENT,
+        Adjust,
         Unknown,
         Erase,
         Repaint,

@@ -82,7 +82,9 @@ namespace Brivelin.CyCore.Tools
             CONTINUE = Continue,
             FINISHED_CONTINUE,
             FINISHEDWITHOUTFLUSH = Finished,
-            Wait = Continue
+            Wait = Continue,
+            /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
+            FinishedContinue = FINISHED_CONTINUE,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -155,6 +157,8 @@ namespace Brivelin.CyCore.Tools
         protected object resultingObject;
         protected ToolOptionsControl optionsControl;
         protected ToolFlags flags;
+        /// <summary>The context menu the tool fills on a right click.</summary>
+        protected ContextMenu menu;
 
         /// <summary>What a tool accepts besides points.</summary>
         [Flags]
@@ -163,6 +167,8 @@ namespace Brivelin.CyCore.Tools
             None = 0,
             AcceptsLocalSelections = 1,
             ContinousUsage = 2,
+            OPERATES_ON_VIEWMAP = 8,
+            RightMouseClickTransfersPoint = 16,
             NoToolStack = 0x4
         }
 
@@ -308,6 +314,23 @@ namespace Brivelin.CyCore.Tools
         public virtual Result TransferObject()
         {
             return Result.Continue;
+        }
+
+        /// <summary>What the tool hands to the tool below it on the stack when it ends.</summary>
+        public object ResultingObject
+        {
+            get { return resultingObject; }
+            set { resultingObject = value; }
+        }
+
+        public virtual Result OnKeyUp(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>The context menu's exit entry.</summary>
+        public virtual void Menu_ExitClick(object sender, EventArgs e)
+        {
         }
 
         public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)

@@ -16,6 +16,9 @@ namespace Brivelin.CyGUI.Base
             get { return pageNodes; }
         }
 
+        /// <summary>The node's number among its siblings (set by the dialog that builds the nodes).</summary>
+        public int Index { get; set; }
+
         public void BeginInit()
         {
         }
@@ -24,7 +27,14 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
-        public virtual dynamic DialogPage { get; set; }
+        private object dialogPage;
+
+        /// <summary>The dialog page the node shows: the one set, else the node itself where it is a page.</summary>
+        public virtual dynamic DialogPage
+        {
+            get { return dialogPage ?? (this as CyUserDialogPage); }
+            set { dialogPage = value; }
+        }
 
         /// <summary>The dialog's pages, set by the dialog that shows the page.</summary>
         public CyDialogPageContainer DialogPageContainer { get; set; }
