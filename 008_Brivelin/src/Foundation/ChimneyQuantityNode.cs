@@ -5,6 +5,7 @@ using Brivelin.PlugIns.QuantitySurvey;
 using Brivelin.PlugIns.QuantitySurvey.QuantityElements;
 using CyAEC = Brivelin.CyAEC;
 using CyCore = Brivelin.CyCore;
+using BaseInformation = Brivelin.PlugIns.QuantitySurvey.BaseInformation;
 using ResourceHelper = Brivelin.PlugIns.QuantitySurvey.ResourceHelper;
 
 namespace Foundation

@@ -20,13 +20,14 @@ using Brivelin.CyCore.Quantities;
 using Brivelin.CyCore.Schedules;
 using Brivelin.CyCore.Tags;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Enums;
 using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyAEC.Tags;
 using Brivelin.CyPlugIn;
 using Brivelin.CyPlugIn.Default.Tags;
+using ResourceHelper = Brivelin.PlugIns.QuantitySurvey.ResourceHelper;
 
 namespace Foundation
 {

@@ -6,7 +6,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.QuantitySurvey.BaseInformation;
 using Brivelin.PlugIns.QuantitySurvey.QuantityElements;

@@ -8,6 +8,7 @@ using Brivelin.PlugIns.QuantitySurvey.QuantityElements;
 using Brivelin.PlugIns.QuantitySurvey.Resources;
 using System;
 using System.Collections.Generic;
+using ResourceHelper = Brivelin.PlugIns.QuantitySurvey.ResourceHelper;
 
 namespace Foundation
 {

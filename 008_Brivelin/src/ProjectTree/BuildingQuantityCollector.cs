@@ -12,7 +12,6 @@ using Brivelin.PlugIns;
 using Brivelin.PlugIns.QuantitySurvey;
 using Brivelin.PlugIns.QuantitySurvey.BaseInformation;
 using Brivelin.PlugIns.QuantitySurvey.QuantityElements;
-using Brivelin.PlugIns.QuantitySurvey.QuantityElements.ElementTypes;
 using QuantityHelpers;
 
 namespace ProjectTree

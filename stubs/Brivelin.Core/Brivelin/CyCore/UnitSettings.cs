@@ -2,7 +2,7 @@
 
 namespace Brivelin.CyCore
 {
-    /// <summary>The display units, indexed by <see cref="UnitType"/>: the first for lengths, the second for dimensions,
+    /// <summary>The display units, indexed by <see cref="Brivelin.CyUtil.UnitType"/>: the first for lengths, the second for dimensions,
     /// 10 for areas and 11 for volumes (the others are not set).</summary>
     public class UnitSettings
     {

@@ -20,7 +20,7 @@ using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.Licensing;
 using Brivelin.CyCore.PlugIn;
 
-using Brivelin.CyCore.Quantities.FormulaCreator;
+using static Brivelin.CyCore.Quantities.FormulaCreator;
 using Brivelin.CyCore.Text;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Examples;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Materials
 {
-	public class AECMaterial
+	public class AECMaterial : IAECMaterial
 	{
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)
 		{

@@ -20,7 +20,6 @@ using Brivelin.CyGUI.Forms;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyPlugIn;
 using Brivelin.CyRoof;
 using Brivelin.CySolid.Presentation;

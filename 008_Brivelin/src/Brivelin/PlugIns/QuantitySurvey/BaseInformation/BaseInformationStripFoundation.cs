@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace Brivelin.PlugIns.QuantitySurvey.BaseInformation
+{
+    /// <summary>
+    /// The quantities of a strip foundation and its layers.
+    /// </summary>
+    public class BaseInformationStripFoundation
+    {
+        /// <summary>
+        /// Takes the values from the row that the quantity node wrote (see its CreateElementInfo).
+        /// </summary>
+        public BaseInformationStripFoundation(AnyBaseInformation information)
+        {
+            Identifier = information.FeatureList[1];
+            WallType = information.FeatureList[2];
+            Length = information.FeatureList[3];
+            Height = information.FeatureList[4];
+            Thickness = information.FeatureList[5];
+            Area = information.FeatureList[6];
+            Volume = information.FeatureList[7];
+        }
+
+        public string Identifier { get; set; }
+
+        public string WallType { get; set; }
+
+        public string Length { get; set; }
+
+        public string Height { get; set; }
+
+        public string Thickness { get; set; }
+
+        public string Area { get; set; }
+
+        public string Volume { get; set; }
+
+        public List<BaseInformationStripFoundationLayer> LayerInfoList { get; set; } = new List<BaseInformationStripFoundationLayer>();
+    }
+}
