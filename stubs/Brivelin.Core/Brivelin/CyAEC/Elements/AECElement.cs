@@ -127,6 +127,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual void RemoveChildElement(AECElement area, bool boolean)
 		{
+			RemoveChildElement((IAECElement)area, boolean);
 		}
 
 		public AECElement()
@@ -216,7 +217,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
+		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{

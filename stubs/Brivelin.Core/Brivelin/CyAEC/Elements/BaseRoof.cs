@@ -211,8 +211,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
-
 		public BaseRoof()
 		{
 		}
