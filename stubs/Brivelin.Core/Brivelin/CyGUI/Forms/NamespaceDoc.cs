@@ -2,7 +2,7 @@
 namespace Brivelin.CyGUI.Forms
 {
 	/// <summary>
-	/// Marks a namespace of the core that files import without naming one of its types.
+	/// Marks a namespace Brivelin.CyGUI.Forms
 	/// </summary>
 	internal static class NamespaceDoc
 	{
