@@ -74,11 +74,6 @@ namespace Brivelin.CyGUI.Base
             OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
         }
 
-        /// <summary>Called once the page and its controls are built.</summary>
-        public virtual void PostInitialize()
-        {
-        }
-
         /// <summary>Called when the dialog that shows the page is closed.</summary>
         protected virtual void OnFinishedDialogPage(object sender, CyFinishDialogEventArgs e)
         {
