@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
+using Wall = Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;

@@ -430,9 +430,11 @@ namespace Brivelin.CyCore
             }
         }
 
-		public static dynamic GetRegisteredBaseObjectName(Type type)
+		/// <summary>The name an object type was registered under, or null when it was not.</summary>
+		public static string GetRegisteredBaseObjectName(Type type)
 		{
-			return null;
+			ObjectTypeRegistration registration;
+			return type != null && s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 	}
 }

@@ -70,6 +70,9 @@ namespace Brivelin.CyCore
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
 
+        /// <summary>Raised (for every document) before objects are selected, with the selections to be made; a handler may add to them.</summary>
+        public static event SelectedObjectsChangingEventHandler SelectedObjectsChanging;
+
         public Guid DocumentGuid { get; private set; }
 
         /// <summary>The file the document was read from or written to; null for a new document.</summary>
@@ -156,6 +159,12 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The object of the given id in the model or among the foils, or null.</summary>
+        /// <summary>The objects of the model of type <typeparamref name="T"/> (at any depth).</summary>
+        public List<T> FindBaseObjectsByType<T>()
+        {
+            return GetAllObjects(m_documentGroup).OfType<T>().ToList();
+        }
+
         public IBaseObject FindBaseObjectByGuid(Guid guid)
         {
             if (guid == Guid.Empty)
@@ -382,9 +391,22 @@ namespace Brivelin.CyCore
             {
                 m_selectedObjects.Clear();
             }
-            if (baseObject != null && !m_selectedObjects.Contains(baseObject))
+            var selections = new SelectionList();
+            if (baseObject != null)
             {
-                m_selectedObjects.Add(baseObject);
+                selections.Add(new Selection(baseObject as BaseObject, 0));
+            }
+            if (SelectedObjectsChanging != null && selections.Count > 0)
+            {
+                SelectedObjectsChanging(this, selections);
+            }
+            foreach (Selection selection in selections)
+            {
+                IBaseObject selected = selection.BaseObject ?? baseObject;
+                if (selected != null && !m_selectedObjects.Contains(selected))
+                {
+                    m_selectedObjects.Add(selected);
+                }
             }
             OnSelectedObjectsChanged();
         }

@@ -15,5 +15,8 @@ namespace Brivelin.CyCore
 
         /// <summary>The order in which views draw the object (higher on top).</summary>
         int DrawingPriority { get; set; }
+
+        /// <summary>The height above zero that the object stands on.</summary>
+        double Level { get; }
     }
 }

@@ -106,7 +106,33 @@ namespace Brivelin.CyCore
 
         public void MenuAddEntry(PlugInMenuEntry menuEntry)
         {
+            // The window's menus take the file, view, settings, output and help entries; an add-in
+            // entry with sub-entries becomes a menu of the plug-in menu bar holding its sub-entries.
+            if (menuEntry != null && menuEntry.Category == MenuCategories.AddIns && menuEntry.SubEntries != null)
+            {
+                Guid menuID = EntryID(menuEntry);
+                MDIParent.PlugInMenubarAddMenu(menuID, menuEntry.Name, null, null, null);
+                var entries = new MenuEntryList();
+                foreach (PlugInMenuEntry subEntry in menuEntry.SubEntries)
+                {
+                    PlugInMenuEntry clicked = subEntry;
+                    entries.Add(new MenuEntry(EntryID(subEntry))
+                    {
+                        Text = subEntry.Name,
+                        ClickHandler = (view, entryID, isChecked) => clicked.EventHandler(view, clicked.Key)
+                    });
+                }
+                MDIParent.PlugInMenubarAddMenuEntries(menuID, new ImageList(), entries);
+                return;
+            }
             MDIParent.AddPlugInMenuEntry(menuEntry);
+        }
+
+        /// <summary>The id of a plug-in menu entry on the plug-in menu bar, made from its key.</summary>
+        public static Guid EntryID(PlugInMenuEntry menuEntry)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(menuEntry.Key)));
         }
 
         public void AddToolboxItem(ToolboxItemData itemData)

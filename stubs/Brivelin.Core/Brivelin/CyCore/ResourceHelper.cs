@@ -8,5 +8,12 @@ namespace Brivelin.CyCore
         {
             return name;
         }
+
+        /// <summary>The core's images are not shipped: a blank placeholder, 16 or 32 pixels square as the name says.</summary>
+        public static System.Drawing.Bitmap LoadBitmap(string name)
+        {
+            int size = name != null && name.EndsWith("16") ? 16 : 32;
+            return new System.Drawing.Bitmap(size, size);
+        }
     }
 }

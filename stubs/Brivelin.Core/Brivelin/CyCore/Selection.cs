@@ -10,7 +10,22 @@ namespace Brivelin.CyCore
             PartIndex = partIndex;
         }
 
+        /// <summary>A selection made at a distance from the pick point.</summary>
+        public Selection(BaseObject baseObject, double distance)
+        {
+            BaseObject = baseObject;
+            Distance = distance;
+        }
+
         public BaseObject BaseObject { get; private set; }
+
+        /// <summary>The selected object (the same as <see cref="BaseObject"/>).</summary>
+        public BaseObject SelectedObject
+        {
+            get { return BaseObject; }
+        }
+
+        public double Distance { get; private set; }
 
         public int PartIndex { get; private set; }
     }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyUtil;
 
 namespace Brivelin.CyCore
 {

@@ -16,6 +16,16 @@ namespace Brivelin.CyCore
 
         public bool StaticFoil { get; set; }
 
+        /// <summary>Raised when the context menu for an object is built: handlers add their entries.</summary>
+        public event AddingAdditionalTasksEventHandler AddingAdditionalTasks;
+
+        /// <summary>Lets the handlers add their entries to the context menu of <paramref name="value"/>.</summary>
+        public void OnAddingAdditionalTasks(BaseObject value, System.Windows.Forms.ContextMenu contextMenu)
+        {
+            if (AddingAdditionalTasks != null)
+                AddingAdditionalTasks(value, contextMenu);
+        }
+
         /// <summary>The tool id an edit tool's click handler gets when it is started from the edit context menu.</summary>
         public static readonly Guid EditToolContextMenuID = new Guid("{5B0B7D52-3B7E-4C5E-9F40-6C1E2A0E1F01}");
 

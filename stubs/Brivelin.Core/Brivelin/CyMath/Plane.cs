@@ -35,6 +35,33 @@ namespace Brivelin.CyMath
 			this.d = poly.Points.Count > 0 ? Vector3.DotProduct(this.normal, poly.Points[0]) : 0.0;
 		}
 
+		/// <summary>The plane through a line that holds the axis (0 x, 1 y, 2 z) as its second direction.</summary>
+		public Plane(Line3 line, int axis)
+		{
+			Vector3 axisDirection = axis == 0 ? Vector3.unitX : axis == 1 ? Vector3.unitY : Vector3.unitZ;
+			this.normal = Vector3.Normalize(Vector3.CrossProduct(line.p2 - line.p1, axisDirection));
+			this.d = Vector3.DotProduct(this.normal, line.p1);
+		}
+
+		public Plane(Plane source)
+		{
+			this.normal = new Vector3(source.normal);
+			this.d = source.d;
+		}
+
+		/// <summary>Turns the plane round: the opposite normal, the same points.</summary>
+		public void Invert()
+		{
+			normal = normal * -1.0;
+			d = -d;
+		}
+
+		/// <summary>A point of the plane (the foot of the perpendicular from the origin).</summary>
+		public Vector3 GetPointInPlane()
+		{
+			return normal * d;
+		}
+
 		public static Plane planeXY { get { return new Plane(Vector3.unitZ, 0.0); } }
 
 		public Vector3 Normal

@@ -20,7 +20,8 @@ namespace Brivelin.CyMath
 		public enum PlaneSide { Front, Back, On, Out }
 
 		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion,
-			Negative = Clockwise
+			Negative = Clockwise,
+			NonZero = Nonzero
 		}
 
 		public static double Round(double value) { return Math.Round(value); }

@@ -265,7 +265,7 @@ namespace Brivelin.PlugIns.QuantitySurvey
          e.Sender is BaseWoodenBeam)
         return;
         
-      mQuantitySelectionControl.UpdateTreeControl();
+      mQuantitySelectionControl.ResetTree();
       }
 
     //***********************************************************************************************************************************

@@ -20,5 +20,16 @@ namespace Brivelin.CyAEC.Elements
         protected BaseCeiling(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
+
+        public Brivelin.CyMath.Geo3D.Poly3 Contour { get; set; } = new Brivelin.CyMath.Geo3D.Poly3();
+
+        public System.Collections.Generic.List<BaseOpening> Openings { get; } = new System.Collections.Generic.List<BaseOpening>();
+
+        public double Thickness { get; set; }
+
+        /// <summary>The ceiling's solids: built by the solid kernel, none in the stand-in.</summary>
+        public System.Collections.Generic.List<Brivelin.CySolid.Solid> Solids { get; } = new System.Collections.Generic.List<Brivelin.CySolid.Solid>();
+
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }
 }

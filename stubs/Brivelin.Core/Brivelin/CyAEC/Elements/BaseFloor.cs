@@ -17,5 +17,7 @@ namespace Brivelin.CyAEC.Elements
         public BRoom Room { get; private set; }
 
         public BFoil Foil { get; set; }
+
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }
 }

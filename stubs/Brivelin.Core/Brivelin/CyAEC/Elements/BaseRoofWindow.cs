@@ -35,9 +35,15 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic Transformation { get; set; }
 
-		public virtual double Width { get; set; }
+		/// <summary>The window's outline from above in its own coordinates: width by height.</summary>
+		public virtual Brivelin.CyMath.Geo3D.Poly3 GetTopViewPoly()
+		{
+			return new Brivelin.CyMath.Geo3D.Poly3(new[] { new Brivelin.CyMath.Vector3(0, 0, 0), new Brivelin.CyMath.Vector3(Width, 0, 0), new Brivelin.CyMath.Vector3(Width, Height, 0), new Brivelin.CyMath.Vector3(0, Height, 0) });
+		}
 
-		public virtual double Height { get; set; }
+		public override double Width { get; set; }
+
+		public override double Height { get; set; }
 
 		public virtual void SetParentRoofCrease(object data)
 		{

@@ -1,16 +1,44 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore;
+using Brivelin.CyCore.Quantities;
 
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A support (column) of a story.</summary>
-    public class BaseSupport : AECElement
+    public class BaseSupport : AECElement, IAreaProvider
     {
         /// <summary>Which area of a support is measured.</summary>
         public enum SupportAreaType
         {
             Outside,
-            Side
+            Side,
+            LateralArea
+        }
+
+        public virtual double Width { get; set; }
+
+        public virtual double Depth { get; set; }
+
+        public virtual double Height { get; set; }
+
+        public virtual SupportProperties SupportProps { get; set; } = new SupportProperties();
+
+        /// <summary>The length of a support: its height.</summary>
+        public virtual double GetLength()
+        {
+            return Height;
+        }
+
+        public virtual double GetArea(params object[] parameters)
+        {
+            return GetAreaResult(parameters).Area;
+        }
+
+        /// <summary>The cross section (Outside) or the upright sides.</summary>
+        public virtual AreaResult GetAreaResult(params object[] parameters)
+        {
+            bool crossSection = parameters.Length > 0 && parameters[0] is SupportAreaType && (SupportAreaType)parameters[0] == SupportAreaType.Outside;
+            return new AreaResult(crossSection ? BoxFaces.CrossSection(Width, Depth) : BoxFaces.Sides(Width, Depth, Height));
         }
     }
 }

@@ -154,7 +154,25 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The building's area: the areas of its stories.</summary>
-        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(object[] parameters)
+        /// <summary>The height of the building: its stories' heights together.</summary>
+        public double GetHeight()
+        {
+            double height = 0.0;
+            foreach (BStory story in Stories)
+                height += story.Height;
+            return height;
+        }
+
+        /// <summary>The volume of the building's stories.</summary>
+        public double GetVolume()
+        {
+            double volume = 0.0;
+            foreach (BStory story in Stories)
+                volume += story.GetVolume();
+            return volume;
+        }
+
+        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
         {
             var polygons = new Brivelin.CyMath.Collections.Poly3ExList();
             foreach (BStory story in Stories)

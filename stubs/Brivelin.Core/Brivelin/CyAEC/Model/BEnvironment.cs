@@ -60,6 +60,27 @@ namespace Brivelin.CyAEC.Model
             BaseObjectList.Add(building);
         }
 
+        /// <summary>The objects of the type (and its subtypes) in the story (CurrentStory), its building or all buildings.</summary>
+        public Brivelin.CyCore.Collections.BaseObjectCollList GetObjects(ObjectSearchScope scope, BStory story, Type type)
+        {
+            IBaseObject root = scope == ObjectSearchScope.CurrentStory ? story
+                : scope == ObjectSearchScope.CurrentBuilding && story != null ? (IBaseObject)story.Building : this;
+            var objects = new Brivelin.CyCore.Collections.BaseObjectCollList();
+            if (root != null)
+                Collect(root, type, objects);
+            return objects;
+        }
+
+        private static void Collect(IBaseObject parent, Type type, Brivelin.CyCore.Collections.BaseObjectCollList objects)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                if (type.IsInstanceOfType(child))
+                    objects.Add(child);
+                Collect(child, type, objects);
+            }
+        }
+
         public void RemoveBuilding(BBuilding building)
         {
             BaseObjectList.Remove(building);

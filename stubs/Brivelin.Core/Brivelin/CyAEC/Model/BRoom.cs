@@ -79,7 +79,63 @@ namespace Brivelin.CyAEC.Model
             get { return props.ObjectName; }
         }
 
-        public AreaResult GetAreaResult(object[] parameters)
+        public double GetArea(params object[] parameters)
+        {
+            return GetAreaResult(parameters).Area;
+        }
+
+        /// <summary>The length of the room's outline.</summary>
+        public double GetLength()
+        {
+            return Contour.Length;
+        }
+
+        /// <summary>The walls of the room's story whose faces border the room's outline.</summary>
+        public Brivelin.CyCore.Collections.BaseObjectCollList GetWalls()
+        {
+            var walls = new Brivelin.CyCore.Collections.BaseObjectCollList();
+            if (Story == null)
+                return walls;
+            Brivelin.CyMath.Geo2D.Poly2 outline = new Brivelin.CyMath.Geo2D.Poly2(Contour, Brivelin.CyMath.Util.AxisType.Z);
+            foreach (IBaseObject child in FindAll(Story))
+            {
+                var wall = child as BaseWall;
+                if (wall == null)
+                    continue;
+                foreach (Brivelin.CyAEC.Elements.Wall.WallSegment segment in wall.GetRoomSegments())
+                {
+                    Brivelin.CyMath.Vector2 middle = (segment.p1 + segment.p2) * 0.5;
+                    if (outline.IsPointInside(middle) || outline.GetEdges().Exists(e => e.GetDistanceTo(middle) < 1e-6))
+                    {
+                        segment.Reference = this;
+                        if (!walls.Contains(wall))
+                            walls.Add(wall);
+                    }
+                }
+            }
+            return walls;
+        }
+
+        private static System.Collections.Generic.IEnumerable<IBaseObject> FindAll(IBaseObject parent)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                yield return child;
+                foreach (IBaseObject grandChild in FindAll(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>The room's label: its first child text, or null.</summary>
+        public BRoomText FindChildText()
+        {
+            foreach (IBaseObject child in BaseObjectList)
+                if (child is BRoomText)
+                    return (BRoomText)child;
+            return null;
+        }
+
+        public AreaResult GetAreaResult(params object[] parameters)
         {
             Poly3ExList polygons = new Poly3ExList();
             if (Contour.PointCount >= 3)
@@ -95,13 +151,13 @@ namespace Brivelin.CyAEC.Model
             get { return Story != null ? Story.Height : 0.0; }
         }
 
-        public double GetVolume(object[] parameters)
+        public double GetVolume(params object[] parameters)
         {
             return GetAreaResult(parameters).Area * Height;
         }
 
         /// <summary>The volume's formula; the room's solid needs the CAD engine, so the result has none.</summary>
-        public VolumeResult GetVolumeResult(object[] parameters)
+        public VolumeResult GetVolumeResult(params object[] parameters)
         {
             AreaResult area = GetAreaResult(parameters);
             return new VolumeResult("(" + area.Formula + ") * " + FormulaCreator.Format(Height), null, null);

@@ -84,7 +84,7 @@ namespace Brivelin.CyAEC.Model
             set { m_props.ObjectName = value; }
         }
 
-        public double Level
+        public override double Level
         {
             get { return m_props.Level; }
         }
@@ -198,7 +198,7 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The story's area: the contours of its rooms (its outline needs the CAD engine).</summary>
-        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(object[] parameters)
+        public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
         {
             var polygons = new Brivelin.CyMath.Collections.Poly3ExList();
             foreach (BRoom room in Rooms)
@@ -209,7 +209,40 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The story's volume formula: its area times its height (its solid needs the CAD engine).</summary>
-        public Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(object[] parameters)
+        public double GetArea(params object[] parameters)
+        {
+            return GetAreaResult(parameters).Area;
+        }
+
+        /// <summary>The volume of the story's rooms.</summary>
+        public double GetVolume(params object[] parameters)
+        {
+            double volume = 0.0;
+            foreach (BRoom room in Rooms)
+                volume += room.GetVolume(parameters);
+            return volume;
+        }
+
+        /// <summary>The story's ceiling: the first ceiling inserted into it, or null.</summary>
+        public Brivelin.CyAEC.Elements.BaseCeiling GetCeiling()
+        {
+            foreach (IBaseObject child in GetAllChildren(this))
+                if (child is Brivelin.CyAEC.Elements.BaseCeiling)
+                    return (Brivelin.CyAEC.Elements.BaseCeiling)child;
+            return null;
+        }
+
+        private static System.Collections.Generic.IEnumerable<IBaseObject> GetAllChildren(IBaseObject parent)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                yield return child;
+                foreach (IBaseObject grandChild in GetAllChildren(child))
+                    yield return grandChild;
+            }
+        }
+
+        public Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(params object[] parameters)
         {
             return new Brivelin.CyCore.Quantities.VolumeResult("(" + GetAreaResult(parameters).Formula + ") * " +
                 Brivelin.CyCore.Quantities.FormulaCreator.Format(Height), null, null);

@@ -57,14 +57,17 @@ namespace Brivelin.CyCore.Export
 		public virtual ExportError Write(ExportMode exportMode)
 		{
 			ReportData data = Props as ReportData;
-			if (data == null || string.IsNullOrEmpty(data.FileName))
+			bool toClipboard = exportMode == ExportMode.ExportToClipboard;
+			if (data == null || (string.IsNullOrEmpty(data.FileName) && !toClipboard))
 				return ExportError.CannotGetExportFile;
-			using (StreamWriter writer = new StreamWriter(data.FileName, false, Encoding.UTF8))
-			{
-				foreach (System.Collections.Generic.KeyValuePair<string, object> variable in ExportVariables)
-					writer.WriteLine(variable.Key + ";" + Convert.ToString(variable.Value, System.Globalization.CultureInfo.InvariantCulture) + ";");
-				WriteItems(writer, genericExportList as IEnumerable, 0);
-			}
+			StringWriter text = new StringWriter();
+			foreach (System.Collections.Generic.KeyValuePair<string, object> variable in ExportVariables)
+				text.WriteLine(variable.Key + ";" + Convert.ToString(variable.Value, System.Globalization.CultureInfo.InvariantCulture) + ";");
+			WriteItems(text, genericExportList as IEnumerable, 0);
+			if (!string.IsNullOrEmpty(data.FileName))
+				File.WriteAllText(data.FileName, text.ToString(), Encoding.UTF8);
+			if (toClipboard && text.ToString().Length > 0)
+				Clipboard.SetText(text.ToString());
 			return ExportError.NoError;
 		}
 

@@ -10,6 +10,8 @@ namespace Brivelin.CyCore.Export
 		UnknownError,
 		CannotGetExportFile,
 		FileNotCreated,
-		NoOrWrongFileSupplied
+		NoOrWrongFileSupplied,
+		Argument,
+		UserCanelled
 	}
 }

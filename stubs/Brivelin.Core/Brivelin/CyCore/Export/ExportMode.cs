@@ -7,6 +7,12 @@ namespace Brivelin.CyCore.Export
 	public enum ExportMode
 	{
 		Data,
-		Write
+		Write,
+		/// <summary>The ordinary export: the file is asked for when the report has none.</summary>
+		Default = Data,
+		/// <summary>The file is asked for again and written anew.</summary>
+		Overwrite,
+		/// <summary>The report goes to the clipboard (and to its file when it has one).</summary>
+		ExportToClipboard
 	}
 }

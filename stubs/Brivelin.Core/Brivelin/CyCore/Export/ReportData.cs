@@ -10,7 +10,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyCore.Export
 {
     /// <summary>The data of a report: a title, column headers and rows of values.</summary>
-    public class ReportData : CyDialogData
+    public class ReportData : CyDialogData, ICyDialogPageProvider
     {
         public string Title { get; set; }
 

@@ -6,6 +6,7 @@ namespace Brivelin.CyCore.PlugIn
     {
         DocumentRelated,
         AlwaysActive,
+        Always = AlwaysActive,
         /// <summary>Active while the program is in create mode (a document is open).</summary>
         Create = DocumentRelated,
     }

@@ -4,6 +4,8 @@ namespace Brivelin.CyCore.Quantities
     /// <summary>An object that measures its volumes; the parameters choose which volume.</summary>
     public interface IVolumeProvider
     {
-        VolumeResult GetVolumeResult(object[] parameters);
+        VolumeResult GetVolumeResult(params object[] parameters);
+
+        double GetVolume(params object[] parameters);
     }
 }

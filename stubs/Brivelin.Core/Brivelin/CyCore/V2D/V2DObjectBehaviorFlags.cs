@@ -18,6 +18,8 @@ namespace Brivelin.CyCore.V2D
         ReferencePoints = 128,
         Movable = 256,
         Rotatable = 512,
-        Visible = 1024
+        Visible = 1024,
+        HighlightOnSelect = 2048,
+        TreeViewCanDelete = 4096
     }
 }

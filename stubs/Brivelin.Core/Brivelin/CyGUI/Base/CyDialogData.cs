@@ -55,6 +55,12 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		/// <summary>Shows the pages of the data without an owner window.</summary>
+		public System.Windows.Forms.DialogResult ShowDialog()
+		{
+			return ShowDialog((System.Windows.Forms.IWin32Window)null);
+		}
+
 		/// <summary>Shows the pages that the data adds (as an <see cref="ICyDialogPageProvider"/>) and the plug-ins add for it.</summary>
 		public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
 		{

@@ -8,6 +8,7 @@ namespace Brivelin.CyGUI.Base
 	{
 		None,
 		NoChange = None,
+		UpdateNotNecessary = None,
 		NotUpdated = None,
 		Ignored = None,
 		Nothing = None,
@@ -21,6 +22,7 @@ namespace Brivelin.CyGUI.Base
 		UpdateFromData = DataToDialog,
 		DialogUpdated = DataToDialog,
 		Success,
+		Successful = Success,
 		DialogToData,
 		UpdatedFromDialog = DialogToData,
 		DataUpdated = DialogToData,
@@ -29,6 +31,7 @@ namespace Brivelin.CyGUI.Base
 		Success_Redraw,
 		Failure,
 		Failed = Failure,
+		DataNotCompatible = Failure,
 		DataInvalid = Failure,
 		ParameterError = Failure,
 		NoSource = Failure,

@@ -24,6 +24,18 @@ namespace Brivelin.CyMath.Collections
 		}
 
 		/// <summary>Rotates about the axis through <paramref name="center"/> by <paramref name="angle"/> (radians).</summary>
+		/// <summary>The polygons' areas together.</summary>
+		public double Area
+		{
+			get
+			{
+				double area = 0.0;
+				foreach (Poly3Ex polygon in this)
+					area += polygon.Area;
+				return area;
+			}
+		}
+
 		public void Rotate(Vector3 center, Vector3 axis, double angle)
 		{
 			Matrix34 m = Matrix4.Rotation(center, axis, angle).GetMatrix34();

@@ -91,6 +91,18 @@ namespace Brivelin.CyMath.Geo2D
 			max = new Vector2(max.x + v.x, max.y + v.y);
 		}
 
+		/// <summary>Whether this box lies within <paramref name="box"/>.</summary>
+		public bool IsInside(BBox2 box)
+		{
+			return !IsEmpty && !box.IsEmpty && min.x >= box.min.x && max.x <= box.max.x && min.y >= box.min.y && max.y <= box.max.y;
+		}
+
+		/// <summary>Whether the two boxes overlap.</summary>
+		public bool Intersect(BBox2 box)
+		{
+			return !IsEmpty && !box.IsEmpty && min.x <= box.max.x && box.min.x <= max.x && min.y <= box.max.y && box.min.y <= max.y;
+		}
+
 		public bool IsPointInside(Vector2 p)
 		{
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;

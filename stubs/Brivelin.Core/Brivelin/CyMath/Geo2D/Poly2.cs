@@ -258,6 +258,30 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		/// <summary>Point in polygon by the crossing rule.</summary>
+		/// <summary>Whether every point of this polygon lies inside <paramref name="poly"/> seen from above.</summary>
+		public bool IsInside(Poly3 poly)
+		{
+			Poly2 outline = new Poly2(poly, Util.AxisType.Z);
+			foreach (Vector2 p in points)
+				if (!outline.IsPointInside(p))
+					return false;
+			return points.Count > 0;
+		}
+
+		/// <summary>Whether the edges of this polygon cross those of <paramref name="poly"/> seen from above.</summary>
+		public bool IsIntersecting(Poly3 poly)
+		{
+			Line2List others = new Poly2(poly, Util.AxisType.Z).GetEdges();
+			foreach (Line2 edge in GetEdges())
+				foreach (Line2 other in others)
+				{
+					IntersectionResult hit = edge.Intersection(other);
+					if (hit.IsIntersecting && hit.LambdaA >= 0.0 && hit.LambdaA <= 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						return true;
+				}
+			return false;
+		}
+
 		public bool IsPointInside(Vector2 p)
 		{
 			bool inside = false;

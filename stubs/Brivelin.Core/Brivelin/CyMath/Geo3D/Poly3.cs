@@ -380,6 +380,58 @@ namespace Brivelin.CyMath.Geo3D
 		}
 
 		/// <summary>The polygon projected along the axis (for Z: its x and y).</summary>
+		/// <summary>The point with the largest coordinate along the axis (the first of equals).</summary>
+		public Vector3 GetPointMax(Util.AxisType axis)
+		{
+			Vector3 best = null;
+			foreach (Vector3 p in points)
+				if (best == null || Coordinate(p, axis) > Coordinate(best, axis))
+					best = p;
+			return best;
+		}
+
+		/// <summary>The point with the smallest coordinate along the axis (the first of equals).</summary>
+		public Vector3 GetPointMin(Util.AxisType axis)
+		{
+			Vector3 best = null;
+			foreach (Vector3 p in points)
+				if (best == null || Coordinate(p, axis) < Coordinate(best, axis))
+					best = p;
+			return best;
+		}
+
+		private static double Coordinate(Vector3 p, Util.AxisType axis)
+		{
+			return axis == Util.AxisType.X ? p.x : axis == Util.AxisType.Y ? p.y : p.z;
+		}
+
+		/// <summary>The pieces of the lines inside (or outside) the polygon seen from above.</summary>
+		public Line2List CreateClippedLines(Line2List lines, bool inside)
+		{
+			Poly2 outline = new Poly2(this, Util.AxisType.Z);
+			Line2List edges = outline.GetEdges();
+			Line2List pieces = new Line2List();
+			foreach (Line2 line in lines)
+			{
+				List<double> cuts = new List<double> { 0.0, 1.0 };
+				foreach (Line2 edge in edges)
+				{
+					IntersectionResult hit = line.Intersection(edge);
+					if (hit.IsIntersecting && hit.LambdaA > 0.0 && hit.LambdaA < 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						cuts.Add(hit.LambdaA);
+				}
+				cuts.Sort();
+				for (int i = 0; i + 1 < cuts.Count; i++)
+				{
+					Vector2 a = line.p1 + (line.p2 - line.p1) * cuts[i];
+					Vector2 b = line.p1 + (line.p2 - line.p1) * cuts[i + 1];
+					if (a.GetDistanceTo(b) > 1e-9 && outline.IsPointInside((a + b) * 0.5) == inside)
+						pieces.Add(new Line2(a, b));
+				}
+			}
+			return pieces;
+		}
+
 		public virtual Poly2 Flatten(Util.AxisType z)
 		{
 			Poly2 poly = new Poly2();

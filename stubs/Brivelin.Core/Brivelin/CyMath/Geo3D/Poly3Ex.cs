@@ -98,6 +98,18 @@ namespace Brivelin.CyMath.Geo3D
 			return largest;
 		}
 
+		/// <summary>Turns the polygon by <paramref name="angle"/> (radians) about the axis through <paramref name="center"/>.</summary>
+		public void Rotate(Vector3 center, Vector3 axis, double angle)
+		{
+			Transform(Matrix4.Rotation(center, axis, angle).GetMatrix34());
+		}
+
+		/// <summary>The polygon projected onto the XY plane (the other planes are projected like it in the stand-in).</summary>
+		public Brivelin.CyMath.Geo2D.Poly2Ex Flatten(Util.PlaneType plane)
+		{
+			return new Brivelin.CyMath.Geo2D.Poly2Ex(this);
+		}
+
 		public void Translate(Vector3 v)
 		{
 			foreach (Poly3 contour in contours)

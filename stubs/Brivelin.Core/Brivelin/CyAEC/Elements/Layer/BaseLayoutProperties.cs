@@ -8,5 +8,8 @@ namespace Brivelin.CyAEC.Elements.Layer
 	public class BaseLayoutProperties : AECProperties
 	{
 		public virtual dynamic BaseObjectSubType { get; set; }
+
+		/// <summary>The layers, from one side of the wall to the other.</summary>
+		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
 	}
 }

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
-	public class AECRoofElement : AECElement
+	public class AECRoofElement : AECElement, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.ILengthProvider
 	{
 		public virtual RoofStyleBaseProperties RoofProps { get; set; }
 
@@ -30,6 +30,34 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// The polygons of the roof's surfaces in the model (those of a dormer below it stay with the
 		/// dormer); computing them from the roof's outline is the roof engine's work, done before.
 		/// </summary>
+		/// <summary>The area of the roof's surfaces.</summary>
+		public virtual Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
+		{
+			var polygons = new Poly3ExList();
+			foreach (Poly3 polygon in GetRoofPolygons(this))
+				polygons.Add(new Poly3Ex(polygon));
+			return new Brivelin.CyCore.Quantities.AreaResult(polygons);
+		}
+
+		public virtual double GetArea(params object[] parameters)
+		{
+			return GetAreaResult(parameters).Area;
+		}
+
+		/// <summary>The edges of one kind (a <see cref="RoofLengthType"/>): telling eaves from ridges is the roof engine's work, so none in the stand-in.</summary>
+		public virtual Brivelin.CyCore.Quantities.LengthResult GetLengthResult(params object[] parameters)
+		{
+			return new Brivelin.CyCore.Quantities.LengthResult(new Poly3List());
+		}
+
+		public virtual double GetLength(params object[] parameters)
+		{
+			double length = 0.0;
+			foreach (Poly3 polygon in GetLengthResult(parameters).Polygons)
+				length += polygon.Length;
+			return length;
+		}
+
 		public virtual Poly3List GetRoofPolygons(object roof)
 		{
 			Poly3List polygons = new Poly3List();

@@ -18,6 +18,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic ParentSection { get; set; }
 
+		/// <summary>The roof windows set into the crease's surface.</summary>
+		public virtual List<Brivelin.CyAEC.Elements.BaseOpening> RoofWindowList { get; } = new List<Brivelin.CyAEC.Elements.BaseOpening>();
+
 		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
 		{
 			return default(bool);

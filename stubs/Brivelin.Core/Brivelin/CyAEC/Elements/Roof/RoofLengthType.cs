@@ -8,6 +8,10 @@ namespace Brivelin.CyAEC.Elements.Roof
         Ridge,
         Verge,
         Valley,
-        Hip
+        Hip,
+        Eaves = Drip,
+        Water = Drip,
+        Border = Verge,
+        Crease = Valley
     }
 }

@@ -6,6 +6,7 @@ namespace Brivelin.CyAEC.Elements.Support
     public enum SupportType
     {
         Circular,
-        Rectangular
+        Rectangular,
+        Typical
     }
 }

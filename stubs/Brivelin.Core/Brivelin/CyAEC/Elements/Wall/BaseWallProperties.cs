@@ -7,5 +7,10 @@ namespace Brivelin.CyAEC.Elements.Wall
 {
 	public class BaseWallProperties : AECProperties
 	{
+		/// <summary>The name of a wall type (a <see cref="WallType"/> by its number).</summary>
+		public static string GetTypeDescription(int wallType)
+		{
+			return Enum.IsDefined(typeof(WallType), wallType) ? ((WallType)wallType).ToString() : wallType.ToString();
+		}
 	}
 }

@@ -1,0 +1,22 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyAEC.Materials;
+
+namespace Brivelin.CyAEC.Elements
+{
+	/// <summary>One layer of a layout: its name, material and width.</summary>
+	[Serializable]
+	public class BaseLayer
+	{
+		public BaseLayer(double width)
+		{
+			Width = width;
+		}
+
+		public string Name { get; set; }
+
+		public IAECMaterial Material { get; set; } = new AECMaterial();
+
+		public double Width { get; set; }
+	}
+}

@@ -1,0 +1,41 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Globalization;
+
+namespace Brivelin.CyUtil
+{
+	/// <summary>A display unit: its factor from model units (metres), its symbol and its decimals.</summary>
+	public class Unit : ICloneable
+	{
+		public Unit(string symbol, double factor, int decimals)
+		{
+			Symbol = symbol;
+			Factor = factor;
+			Decimals = decimals;
+		}
+
+		public string Symbol { get; private set; }
+
+		/// <summary>The symbol (the name the reports use).</summary>
+		public string Token
+		{
+			get { return Symbol; }
+		}
+
+		public double Factor { get; private set; }
+
+		public int Decimals { get; private set; }
+
+		/// <summary>The value (in model units) in this unit, with the symbol when asked.</summary>
+		public string FormatValue(double value, bool withSymbol)
+		{
+			string text = (value / Factor).ToString("F" + Decimals, CultureInfo.CurrentCulture);
+			return withSymbol ? text + " " + Symbol : text;
+		}
+
+		public object Clone()
+		{
+			return MemberwiseClone();
+		}
+	}
+}
