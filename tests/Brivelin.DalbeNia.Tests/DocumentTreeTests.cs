@@ -30,6 +30,8 @@ namespace Brivelin.DalbeNia.Tests
             _program = program;
             _viewer = (DocumentViewer)ProgramFixture.Field(program.EnsureWindow(), "_documentViewer");
             _tree = _viewer.Controls.OfType<UltraTree>().Single();
+            // The documents pane in front, as the window shows it for a new document (plug-ins' panes come before it).
+            program.Window.ActivateToolboxItem(_viewer);
         }
 
         public void Dispose()

@@ -63,8 +63,9 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             string[] lines = Report("Floor areas", Path.Combine(_folder, "floor.csv"), form => DialogResult.OK);
 
             // Height, area, (ceiling area,) volume of the building, its story and the room of 4 m by 5 m.
-            Assert.Equal(new[] { "Building 1;2.50;20.00;50.00;", "  Story 1 (Building 1);2.50;20.00;50.00;",
-                                 "    Kitchen (Building 1 / Story 1);2.50;20.00;20.00;50.00;" }, lines.Take(3));
+            // (lengths in cm, areas in m², volumes in m³: the program's display units)
+            Assert.Equal(new[] { "Building 1;250.0;20.00;50.000;", "  Story 1 (Building 1);250.0;20.00;50.000;",
+                                 "    Kitchen (Building 1 / Story 1);250.0;20.00;20.00;50.000;" }, lines.Take(3));
         }
 
         /// <summary>The menu entries of the plug-in's menu on the plug-in menu bar.</summary>

@@ -166,6 +166,13 @@ namespace Brivelin.CyUtil
 			return category.Categories[name, true];
 		}
 
-		public static dynamic Units { get; set; }
+		/// <summary>The display units, indexed by <see cref="UnitType"/>: the program's unit settings unless set.</summary>
+		public static dynamic Units
+		{
+			get { return units ?? (Brivelin.CyCore.Application.Settings != null ? Brivelin.CyCore.Application.Settings.Unit.Units : null); }
+			set { units = value; }
+		}
+
+		private static dynamic units;
 	}
 }

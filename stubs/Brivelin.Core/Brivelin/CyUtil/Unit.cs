@@ -22,6 +22,24 @@ namespace Brivelin.CyUtil
 			get { return Symbol; }
 		}
 
+		/// <summary>The unit's description as the program shows it (its token is the symbol).</summary>
+		public UnitDescription DefaultDescription
+		{
+			get { return new UnitDescription(Symbol); }
+		}
+
+		/// <summary>The description the views show (the same as <see cref="DefaultDescription"/>).</summary>
+		public UnitDescription PresentationDescription
+		{
+			get { return DefaultDescription; }
+		}
+
+		/// <summary>The value (in model units) in this unit.</summary>
+		public double GetPresentationValue(double value)
+		{
+			return value / Factor;
+		}
+
 		public double Factor { get; private set; }
 
 		public int Decimals { get; private set; }

@@ -1,0 +1,14 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyUtil
+{
+	/// <summary>How a unit is written: its token.</summary>
+	public class UnitDescription
+	{
+		public UnitDescription(string token)
+		{
+			Token = token;
+		}
+
+		public string Token { get; private set; }
+	}
+}
