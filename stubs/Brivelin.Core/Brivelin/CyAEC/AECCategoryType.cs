@@ -8,5 +8,11 @@ namespace Brivelin.CyAEC
         AEC_CYM,
         AEC_LIB3D,
         AEC_DYNAWIND,
+        RoofWindow,
+        RoofPanel,
+        WindowGeometry,
+        DoorGeometry,
+        WindowConstructionGeometry,
+        Openings
     }
 }

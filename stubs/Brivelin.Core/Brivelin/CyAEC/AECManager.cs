@@ -1,7 +1,9 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
+using System;
 
 namespace Brivelin.CyAEC
 {
@@ -111,6 +113,14 @@ namespace Brivelin.CyAEC
 		{
 		}
 
+		/// <summary>Updates the document's clipped representations: the CAD engine's work.</summary>
+		public static void UpdateClipping(Document document)
+		{
+		}
+
+		/// <summary>The materials of the AEC elements.</summary>
+		public static AECMaterialDatabase MaterialDatabase { get; } = new AECMaterialDatabase();
+
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
 		{
 		}
@@ -118,5 +128,20 @@ namespace Brivelin.CyAEC
 		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
 		{
 		}
+
+		/// <summary>Rebuilds the element after a change (the stand-in has no geometry to rebuild).</summary>
+		public static void ChangeElement(AECElement element, bool boolean)
+		{
+		}
+
+        public static dynamic GetHeightFromFoil(params object[] args)
+        {
+            return null;
+        }
+
+        public static dynamic UpdateClipping(params object[] args)
+        {
+            return null;
+        }
 	}
 }

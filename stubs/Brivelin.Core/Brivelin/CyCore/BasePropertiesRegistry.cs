@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyCore
 {
@@ -30,9 +31,40 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>All properties registered for the type and sub type (a new list of the registered objects).</summary>
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType, int subType)
+        {
+            var list = new Collections.BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null && properties.ObjectType == objectType && properties.ObjectSubType == subType)
+                    list.Add(properties);
+            }
+            return list;
+        }
+
+        public Collections.BasePropertiesCollList FindBasePropertiesList(Type objectType)
+        {
+            return FindBasePropertiesList(objectType, 0);
+        }
+
         public BaseProperties FindBaseProperties(Type objectType)
         {
             return FindBaseProperties(objectType, 0);
+        }
+
+        /// <summary>All registered properties, as a list.</summary>
+        public static implicit operator BasePropertiesCollList(BasePropertiesRegistry registry)
+        {
+            BasePropertiesCollList list = new BasePropertiesCollList();
+            foreach (object registered in Application.BasePropertiesObjects)
+            {
+                BaseProperties properties = registered as BaseProperties;
+                if (properties != null)
+                    list.Add(properties);
+            }
+            return list;
         }
     }
 }

@@ -65,13 +65,26 @@ namespace Brivelin.CyCore
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
             DocUndoManager = new UndoManager(this);
+            DataObjects = new Collections.DataObjectList();
+            DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectSiteAdressData());
+            DataObjects.Add(new CyAEC.Model.ProjectPlannerAdressData());
         }
+
+        /// <summary>The project's data that belongs to no model object (its addresses ...).</summary>
+        public Collections.DataObjectList DataObjects { get; private set; }
 
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
 
         /// <summary>Raised (for every document) before objects are selected, with the selections to be made; a handler may add to them.</summary>
         public static event SelectedObjectsChangingEventHandler SelectedObjectsChanging;
+
+        /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
+        public static event PasteObjectEventHandler PasteCopiedObject;
+
+        /// <summary>Lets the plug-ins show another object's properties dialog in place of an object's.</summary>
+        public event EventHandler<Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs> ReroutePropertiesDialog;
 
         public Guid DocumentGuid { get; private set; }
 
@@ -225,6 +238,19 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Inserts an object under a name (the name of an object that has none yet).</summary>
+        /// <summary>Inserts the objects into the foil as one undo step named so.</summary>
+        public void Insert(Collections.BaseObjectCollList baseObjects, IBaseObject foil, string name)
+        {
+            Insert((IEnumerable<IBaseObject>)baseObjects, foil, UndoMode.Standard);
+        }
+
+        /// <summary>Removes the objects.</summary>
+        public void Remove(Collections.BaseObjectCollList baseObjects, UndoMode undoMode)
+        {
+            foreach (IBaseObject baseObject in baseObjects.ToArray())
+                Remove(baseObject, undoMode);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil, string name)
         {
             var named = baseObject as BaseObject;
@@ -324,6 +350,11 @@ namespace Brivelin.CyCore
             bool wasEnabled = m_viewMansEnabled;
             m_viewMansEnabled = false;
             return wasEnabled;
+        }
+
+        public void EnableAllViewMans()
+        {
+            EnableAllViewMans(true);
         }
 
         public void EnableAllViewMans(bool enable)
@@ -507,7 +538,17 @@ namespace Brivelin.CyCore
             {
                 // Every paste gets new ids, so that the same clipboard can be pasted again.
                 var cloneable = baseObject as ICloneable;
-                baseObjects.Add(cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject);
+                IBaseObject copy = cloneable != null ? (IBaseObject)cloneable.Clone() : baseObject;
+                if (copy is IDifferentPasteable && PasteCopiedObject != null)
+                {
+                    // Pasted its own way: the copy (its Tag the clipboard's object) goes to the handlers.
+                    var pasted = copy as BaseObject;
+                    if (pasted != null)
+                        pasted.Tag = baseObject;
+                    PasteCopiedObject(this, new PasteObjectEventArgs(new Collections.BaseObjectCollList { copy }) { ActiveView = view });
+                    continue;
+                }
+                baseObjects.Add(copy);
             }
             Insert(baseObjects, foil, UndoMode.Standard);
             m_selectedObjects.Clear();
@@ -816,5 +857,36 @@ namespace Brivelin.CyCore
 		public virtual void ViewManInsert(AECElement child, bool boolean)
 		{
 		}
+
+        public virtual dynamic MoveObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObjects(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic MirrorObjects(params object[] args)
+        {
+            return null;
+        }
+
+
+
+        public virtual dynamic MirrorObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic ReshapeObject(params object[] args)
+        {
+            return null;
+        }
+
+        public virtual dynamic IsDisposed { get; set; }
+
+        public virtual dynamic VisibleViewCount { get; set; }
 	}
 }

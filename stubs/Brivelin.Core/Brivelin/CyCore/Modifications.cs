@@ -34,6 +34,13 @@ namespace Brivelin.CyCore
         eMove = 8388608,
         eRotate = 16777216,
         eMirror = 33554432,
-        eReshape = 67108864
+        eReshape = 67108864,
+        UPDATE_ALL = 134217728,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
     }
 }

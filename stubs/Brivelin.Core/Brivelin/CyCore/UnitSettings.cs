@@ -9,5 +9,8 @@ namespace Brivelin.CyCore
     {
         public Unit[] Units { get; } = { new Unit("m", 1.0, 3), new Unit("cm", 0.01, 1), null, null, null, null, null, null, null, null,
                                          new Unit("m²", 1.0, 2), new Unit("m³", 1.0, 3) };
+
+        /// <summary>How the settings show lengths.</summary>
+        public UnitFlags Flags { get; set; }
     }
 }

@@ -14,6 +14,7 @@ namespace Brivelin.CyCore
         DisableViewManCaptions = 4,
         UpdateViews = 8,
         SelectionMans = 16,
+        Pick = 1048576,
         PreviewModeOnly = 32,
         HiddenViewMan = 64,
         AllowInvalidateViews = 128,
@@ -23,6 +24,23 @@ namespace Brivelin.CyCore
         UPDATE_UNDO = 512,
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
-        eExcludeView3D = 4096
+        eExcludeView3D = 4096,
+        Redraw = 8192,
+        TOOL_EXECUTION_ACTIVE = 16384,
+        OnlySecondEvent = 0x200000,
+        Visu = 0x400000,
+        TwoDim = 0x800000,
+        Cursor = 0x1000000,
+        SPECIFIC_USER_CONTROLLED_CURSOR = 0x2000000,
+        UpdateOnly = 0x4000000,
+        enableCursor = 0x8000000,
+        ToggleSelectable = 0x10000000,
+        ToggledVisible = 0x20000000,
+        DOCUMENTVIEW = 0x40000000,
+        User3DView = eExcludeView3D,
+        EnableGeom = 32768,
+        Inform = 65536,
+        WithoutDocumentManagement = 131072,
+        Redrawing = Redraw
     }
 }

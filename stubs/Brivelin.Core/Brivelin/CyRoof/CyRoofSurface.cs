@@ -5,6 +5,7 @@ using Brivelin.CyMath.Geo3D;
 using System;
 using Brivelin.CyNcStruct.Lib3D;
 using System.Collections.Generic;
+using System.Linq;
 
 using Brivelin.CyMath.Collections;
 
@@ -32,9 +33,22 @@ namespace Brivelin.CyRoof
 
 		public virtual bool IsRung { get; set; }
 
-		public virtual dynamic FindEdge(int int32, Vector3 org, double value)
+		/// <summary>The edge of type <paramref name="typeId"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
+		public virtual dynamic FindEdge(int typeId, Vector3 point, double tolerance)
 		{
+			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
+			{
+				if (edge.Info != null && edge.Info.TypeID == typeId && Touches(edge, point, tolerance))
+				{
+					return edge;
+				}
+			}
 			return null;
+		}
+
+		private static bool Touches(CyRoofEdge edge, Vector3 point, double tolerance)
+		{
+			return edge.GetDistanceTo(point) <= tolerance || edge.NextEdge != null && edge.NextEdge.GetDistanceTo(point) <= tolerance;
 		}
 
 		public virtual List<CyRoofEdge> GetEdgeList(bool boolean)
@@ -57,6 +71,8 @@ namespace Brivelin.CyRoof
 			CyRoofEdge first = Points.Count > 0 ? Points[0] as CyRoofEdge : null;
 			CyRoofEdge last = Points.Count > 0 ? Points[Points.Count - 1] as CyRoofEdge : null;
 			Points.Add(roofEdge);
+			if (roofEdge.Info != null && roofEdge.Info.ParentSurface == null)
+				roofEdge.Info.ParentSurface = this;
 			if (last != null)
 			{
 				last.P2 = roofEdge;
@@ -80,14 +96,24 @@ namespace Brivelin.CyRoof
 			return default(CyRoofEdge);
 		}
 
+		/// <summary>The information of the roof edge at <paramref name="i"/>; null where the point is no roof edge.</summary>
 		public virtual CyRoofEdgeInfo GetEdgeInfo(int i)
 		{
-			return default(CyRoofEdgeInfo);
+			CyRoofEdge edge = GetEdge(i);
+			return edge == null ? null : edge.Info as CyRoofEdgeInfo;
 		}
 
-		public virtual dynamic FindEdge(CyRoofEdge cyRoofEdge, Vector3 org, double value)
+		/// <summary>The edge other than <paramref name="cyRoofEdge"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
+		public virtual dynamic FindEdge(CyRoofEdge cyRoofEdge, Vector3 point, double tolerance)
 		{
-			return default(dynamic);
+			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
+			{
+				if (!ReferenceEquals(edge, cyRoofEdge) && Touches(edge, point, tolerance))
+				{
+					return edge;
+				}
+			}
+			return null;
 		}
 
 		public virtual dynamic FindEdge(Vector3 org, Vector3 dir, double value)
@@ -105,10 +131,10 @@ namespace Brivelin.CyRoof
 			return rays;
 		}
 
-		/// <summary>The roof edge at <paramref name="index"/>; the stand-in keeps no roof edges.</summary>
+		/// <summary>The roof edge that starts at point <paramref name="index"/>; null where the point is no roof edge.</summary>
 		public new virtual CyRoofEdge GetEdge(int index)
 		{
-			return null;
+			return index >= 0 && index < Points.Count ? Points[index] as CyRoofEdge : null;
 		}
 	}
 }

@@ -14,6 +14,14 @@ namespace Brivelin.CyUtil
 			Decimals = decimals;
 		}
 
+		/// <summary>A copy of the unit.</summary>
+		public Unit(Unit source) : this(source.Symbol, source.Factor, source.Decimals)
+		{
+		}
+
+		/// <summary>How lengths are shown across the program.</summary>
+		public static Brivelin.CyCore.UnitFlags Flags { get; set; }
+
 		public string Symbol { get; private set; }
 
 		/// <summary>The symbol (the name the reports use).</summary>

@@ -17,9 +17,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual HallPurlins HallPurlins { get; set; }
 
-		public virtual double Pitch { get; set; }
+		public override double Pitch { get; set; }
 
-		public virtual double Overhang { get; set; }
+		public override double Overhang { get; set; }
 
 		/// <summary>
 		/// The crease's frame in the model: origin at the start of its section's reference edge, x along
@@ -48,7 +48,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Battens Battens { get; set; }
 
-		public virtual bool IsVerge { get; set; }
+		public override bool IsVerge { get; set; }
 
 		public virtual bool WithDoubleRoof { get; set; }
 
@@ -134,11 +134,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic Height { get; set; }
+		public override dynamic Height { get; set; }
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 
-		public virtual dynamic RoofWindowList { get; set; }
+		public override dynamic RoofWindowList { get; set; }
 
 		public virtual Poly3List GetSurfaces()
 		{
@@ -163,7 +163,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic CreaseReference { get; set; }
 
-		public virtual dynamic RafterRidgeType { get; set; }
+		public override dynamic RafterRidgeType { get; set; }
 
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
 		{
@@ -184,6 +184,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(Matrix34);
 		}
 
-		public virtual dynamic RafterRidgeCutProjection { get; set; }
+		public override dynamic RafterRidgeCutProjection { get; set; }
 	}
 }

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
-	public class AECElement : BaseObject, IAECElement
+	public class AECElement : BConstructionalElement, IAECElement
 	{
 		protected virtual void Dispose(bool disposing)
 		{
@@ -35,6 +35,12 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Adds the element to this element's children; returns its index.</summary>
+		/// <summary>Adds the child without recording it for undo.</summary>
+		public int AddChildElement(IAECElement childElement)
+		{
+			return AddChildElement(childElement, false);
+		}
+
 		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
 		{
 			BaseObjectList.Add(childElement);
@@ -50,7 +56,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual ISceneNode GetVisualizationObject()
+		public override ISceneNode GetVisualizationObject()
 		{
 			return default(ISceneNode);
 		}
@@ -59,7 +65,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 		}
 
@@ -265,5 +271,7 @@ namespace Brivelin.CyAEC.Elements
 					CollectChildren(child, type, searchRec, stopType, result);
 			}
 		}
+
+		public virtual dynamic IsPartOfTree { get; set; }
 	}
 }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class AECProperties : BaseProperties
 	{
 		public virtual void OnReconstructReferences()
@@ -18,10 +19,11 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public AECProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 
-		public AECProperties(AECProperties properties)
+		public AECProperties(AECProperties properties) : base(properties)
 		{
 		}
 
@@ -33,7 +35,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic Materials { get; set; }
+		public virtual dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public AECProperties(SerializationInfo info, StreamingContext context)
 		{

@@ -85,6 +85,9 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual DormerBaseProperties DormerProperties { get; set; }
 
+		/// <summary>The roof a dormer shown as a tool's cursor is laid in for the moment (not inserted), or null.</summary>
+		public virtual AECRoofElement ParentRoofTemporary { get; set; }
+
 		public virtual BaseWallProperties FrontWallProps { get; set; }
 
 		public virtual BaseWallProperties LeftWallProps { get; set; }
@@ -165,6 +168,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public BaseDormer(SerializationInfo a, StreamingContext b)
+			: base(a, b)
 		{
 		}
 
@@ -187,9 +191,10 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic Tree { get; set; }
 
-		public static dynamic WallSubType(object fRONT)
+		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
+		public static int WallSubType(WallLocation location)
 		{
-			return null;
+			return (int)location + 1;
 		}
 
 		public virtual void PlaceWalls(BFoil foil)

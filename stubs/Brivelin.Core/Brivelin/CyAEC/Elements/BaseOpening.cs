@@ -1,12 +1,61 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
 	public class BaseOpening : AECElement
 	{
-		/// <summary>Which outline of an opening is meant.</summary>
+		public BaseOpening()
+		{
+		}
+
+		public BaseOpening(Brivelin.CyCore.Document doc) : base(doc)
+		{
+		}
+
+		/// <summary>An opening placed into its insertion parent (wall or ceiling) with its transformation.</summary>
+		public BaseOpening(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+			: base(doc)
+		{
+			InsertionParent = insertionParent as AECElement;
+			if (transform != null)
+				Transformation = transform;
+			RefNormal = refNormal == null ? null : new Vector3(refNormal);
+			Properties = properties ?? new BasePropertiesCollList();
+			IsCursoring = cursoring;
+		}
+
+		public Vector3 RefNormal { get; set; }
+
+		/// <summary>The opening's properties.</summary>
+		public BasePropertiesCollList Properties { get; set; }
+
+		/// <summary>Whether the opening only follows the cursor (not yet placed).</summary>
+		public bool IsCursoring { get; set; }
+
+		public BaseOpening(BaseOpening source) : base(source)
+		{
+		}
+
+		/// <summary>The element the opening is inserted into (null: none yet).</summary>
+		public AECElement InsertionParent { get; private set; }
+
+		public void SetInsertionParent(AECElement parent)
+		{
+			InsertionParent = parent;
+		}
+
+		public virtual dynamic OpeningSolid { get; set; }
+
+		public static dynamic GetNormalRotationZ(params object[] args)
+		{
+		    return null;
+		}
+
 		public virtual double Width { get; set; }
 
 		public virtual double Height { get; set; }

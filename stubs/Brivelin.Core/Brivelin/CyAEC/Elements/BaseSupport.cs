@@ -2,6 +2,9 @@
 using Brivelin.CyCore;
 using Brivelin.CyCore.Quantities;
 
+using Brivelin.CyCore.Collections;
+using Brivelin.CyMath;using System;
+
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A support (column) of a story.</summary>
@@ -39,6 +42,32 @@ namespace Brivelin.CyAEC.Elements
         {
             bool crossSection = parameters.Length > 0 && parameters[0] is SupportAreaType && (SupportAreaType)parameters[0] == SupportAreaType.Outside;
             return new AreaResult(crossSection ? BoxFaces.CrossSection(Width, Depth) : BoxFaces.Sides(Width, Depth, Height));
+        }
+
+        public BaseSupport()
+        {
+        }
+
+        /// <summary>A support standing at the position with its properties.</summary>
+        public BaseSupport(Document doc, Vector3 position, BaseProperties properties)
+            : base(doc)
+        {
+            Position = position == null ? null : new Vector3(position);
+            Properties = new BasePropertiesCollList();
+            if (properties != null)
+                Properties.Add(properties);
+        }
+
+        public Vector3 Position { get; set; }
+
+        public BasePropertiesCollList Properties { get; set; }
+
+        /// <summary>The faces of the support's solid.</summary>
+        public virtual dynamic FacesPolys { get; set; } = new Brivelin.CyMath.Collections.Poly3ExList();
+
+        public virtual dynamic AddToggleOffsets(params object[] args)
+        {
+            return null;
         }
     }
 }

@@ -9,21 +9,117 @@ using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyAEC.Elements
 {
-	/// <summary>
-	/// A wall: its centre line, thickness and height. Its two sides lie half the thickness to either
-	/// side of the centre line (external to the right of the line's direction), one segment each;
-	/// the faces of a side are its segments raised to the wall's height.
-	/// </summary>
-	public class BaseWall : AECElement
+	[Serializable]
+	public class BaseWall : AECElement, ISnapable
 	{
+		public BaseWall()
+		{
+		}
+
+		public BaseWall(Document doc) : base(doc)
+		{
+		}
+
+		protected BaseWall(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+			CenterLine = (Line3)info.GetValue("CenterLine", typeof(Line3));
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("CenterLine", (Line3)CenterLine);
+		}
+
+		/// <summary>
+		/// A wall in the story along the centre line from p1 to p2, with the properties of the list (its
+		/// wall and layout properties and the plug-ins' additional ones).
+		/// </summary>
+		public BaseWall(Document doc, BStory story, Vector3 p1, Vector3 p2, double offset1, double offset2, List<BaseProperties> props)
+			: base(doc)
+		{
+			CenterLine = new Line3(p1, p2);
+			ParentStory = story;
+			foreach (BaseProperties properties in props)
+				objectProps.Add(properties);
+			Props = objectProps.GetTypedObject(typeof(BaseWallProperties));
+			LayoutProps = objectProps.GetTypedObject(typeof(BaseLayoutProperties)) as BaseLayoutProperties;
+			if (Props != null)
+				Height = Props.Height;
+			if (LayoutProps != null)
+				Thickness = LayoutProps.Width;
+		}
+
+		/// <summary>Updates the wall's inner segments after its joints changed: the CAD engine's work.</summary>
+		public virtual void UpdateInnerSegmentData()
+		{
+		}
+
 		public virtual BaseLayoutProperties LayoutProps { get; set; }
+
 		public virtual dynamic CenterLine { get; set; }
+
 		public virtual dynamic Props { get; set; }
+
 		public virtual dynamic Height { get; set; }
+
 		public virtual double Thickness { get; set; }
+
+		/// <summary>The wall's two faces, from its centre line and thickness (none without a centre line), outside first; each has one segment, the whole face.</summary>
+		public WallSideDictionary WallSides
+		{
+			get
+			{
+				var sides = new WallSideDictionary();
+				Brivelin.CyMath.Geo3D.Line3 center = CenterLine as Brivelin.CyMath.Geo3D.Line3;
+				if (center != null)
+				{
+					foreach (Wall.WallSideType type in new[] { Wall.WallSideType.Outside, Wall.WallSideType.Inside })
+					{
+						var side = new Wall.WallSide(center, Thickness, type);
+						side.Segments.Add(new Wall.WallSegment(new Vector2(side.Line.p1.x, side.Line.p1.y), new Vector2(side.Line.p2.x, side.Line.p2.y), HeightValue));
+						sides[type] = side;
+					}
+				}
+				return sides;
+			}
+		}
+
+		/// <summary>The story the wall stands on.</summary>
+		public virtual BStory ParentStory
+		{
+			get
+			{
+				if (parentStory != null)
+					return parentStory;
+				// A wall inserted without its story: the story of the foil it is in.
+				IBaseObject parent = Parent;
+				while (parent != null && !(parent is BStory))
+					parent = parent.Parent;
+				return parent as BStory;
+			}
+			set { parentStory = value; }
+		}
+
+		private BStory parentStory;
+
+		/// <summary>The length of the wall's axis; set, the end moves along the axis.</summary>
+		public virtual double Length
+		{
+			get { Line3 center = CenterLine as Line3; return center == null ? 0.0 : center.p2.Subtracted(center.p1).Length; }
+			set { Line3 center = CenterLine as Line3; center.p2 = center.p1.AddedToPoint(Direction.Scaled(value)); }
+		}
+
+		/// <summary>The unit direction of the wall's axis, from start to end.</summary>
+		public virtual Vector3 Direction
+		{
+			get { Line3 center = CenterLine as Line3; return center.p2.Subtracted(center.p1).Normalized(); }
+		}
 
 		/// <summary>The centre line, when it is set as a 3D line.</summary>
 		private Line3 Axis
@@ -34,47 +130,6 @@ namespace Brivelin.CyAEC.Elements
 		private double HeightValue
 		{
 			get { return Height == null ? 0.0 : (double)Height; }
-		}
-
-		/// <summary>The length of the centre line.</summary>
-		public virtual double Length
-		{
-			get { return Axis != null ? Axis.Length : 0.0; }
-		}
-
-		/// <summary>The story the wall stands in.</summary>
-		public virtual BStory ParentStory
-		{
-			get
-			{
-				IBaseObject parent = Parent;
-				while (parent != null && !(parent is BStory))
-					parent = parent.Parent;
-				return parent as BStory;
-			}
-		}
-
-		/// <summary>The external and the internal side.</summary>
-		public virtual List<WallSide> WallSides
-		{
-			get
-			{
-				var sides = new List<WallSide>();
-				Line3 axis = Axis;
-				if (axis == null || Length <= 0.0)
-					return sides;
-				Vector3 direction = Vector3.Normalize(axis.p2 - axis.p1);
-				var right = new Vector3(direction.y, -direction.x, 0.0);
-				foreach (WallFaceLocation location in new[] { WallFaceLocation.External, WallFaceLocation.Internal })
-				{
-					Vector3 normal = location == WallFaceLocation.External ? right : right * -1.0;
-					Vector3 offset = normal * (Thickness / 2.0);
-					var side = new WallSide(location, normal);
-					side.Segments.Add(new WallSegment(new Vector2((axis.p1 + offset).x, (axis.p1 + offset).y), new Vector2((axis.p2 + offset).x, (axis.p2 + offset).y), HeightValue));
-					sides.Add(side);
-				}
-				return sides;
-			}
 		}
 
 		/// <summary>The wall's outline in plan.</summary>
@@ -129,9 +184,9 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The faces of the side at the position <paramref name="sideIndex"/> of <see cref="WallSides"/>.</summary>
 		public virtual Poly3ExList GetWallSideFacePolys(int sideIndex, int layerIndex, bool inverted, bool withOpenings)
 		{
-			List<WallSide> sides = WallSides;
+			WallSideDictionary sides = WallSides;
 			return sideIndex >= 0 && sideIndex < sides.Count
-				? GetWallSideFacePolys(sides[sideIndex].Location, layerIndex, inverted, withOpenings)
+				? GetWallSideFacePolys(((List<WallSide>)sides)[sideIndex].Location, layerIndex, inverted, withOpenings)
 				: new Poly3ExList();
 		}
 
@@ -173,9 +228,137 @@ namespace Brivelin.CyAEC.Elements
 			return Length * Thickness * HeightValue;
 		}
 
-		/// <summary>Rebuilding the wall's geometry is the CAD engine's work: nothing to do in the stand-in.</summary>
-		public virtual void Rebuild(bool createUndo, bool notify)
+		/// <summary>An interim wall (numeric refinish) is replaced once the input ends.</summary>
+		public virtual bool IsInterim { get; set; }
+
+		public bool intersectAtBeginning = true;
+
+		public bool intersectAtEnd = true;
+
+		/// <summary>The walls this wall meets.</summary>
+		public List<IntersectionWall> intersectedWalls = new List<IntersectionWall>();
+
+		/// <summary>Any object may snap on a wall.</summary>
+		public virtual bool CheckValid(ISnapable otherSnabObject)
 		{
+			return true;
+		}
+
+		public virtual SnapOptions SnapOptions
+		{
+			get { return default(SnapOptions); }
+		}
+
+		public virtual Brivelin.CyMath.Collections.Vector3List RestrictedDirs { get; } = new Brivelin.CyMath.Collections.Vector3List();
+
+		/// <summary>The wall's axis is what a point snaps on.</summary>
+		public virtual IGeo3D GetSnapGeo(ViewMan viewMan = null)
+		{
+			return CenterLine as IGeo3D;
+		}
+
+		public virtual List<Type> IncludeSnapTypes { get; } = new List<Type>();
+
+		public virtual dynamic Reset(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic AddCursor3D(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic CursorPolys(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic GetInnerWallSide(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic LowerLevel { get; set; }
+
+		public virtual dynamic HasFixedIntersection(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic ShowTopViewEdges { get; set; }
+
+		public virtual dynamic Rebuild(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic DisconnectFixedIntersection(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic FixedIntersectedWallBeginning { get; set; }
+
+		public virtual dynamic FixedIntersectedWallEnd { get; set; }
+
+		public virtual dynamic ConnectFixedIntersection(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic AdjustLength(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic UpperLevel { get; set; }
+
+		public virtual dynamic BuildPrimalGeometry(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic TopViewEdgesIntersected { get; set; }
+
+		public virtual dynamic AddWallSideLine(params object[] args)
+		{
+		    return null;
+		}
+	}
+
+	/// <summary>
+	/// A wall's faces in order, and by side; by number the sides run from the right face (0) over the
+	/// axis (1) to the left face (2).
+	/// </summary>
+	public class WallSideDictionary : List<Wall.WallSide>
+	{
+		public Wall.WallSide this[Wall.WallSideType type]
+		{
+			get
+			{
+				Wall.WallSide side = Find(s => s.Type == type);
+				if (side == null)
+					throw new KeyNotFoundException("No wall side " + type + ".");
+				return side;
+			}
+			set
+			{
+				RemoveAll(s => s.Type == type);
+				Add(value);
+			}
+		}
+
+		public new Wall.WallSide this[int index]
+		{
+			get
+			{
+				if (index == 0)
+					return this[Wall.WallSideType.Outside];
+				if (index == 2)
+					return this[Wall.WallSideType.Inside];
+				throw new KeyNotFoundException("No wall side " + index + ".");
+			}
 		}
 	}
 }

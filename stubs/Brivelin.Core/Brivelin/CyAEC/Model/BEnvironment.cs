@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -46,6 +47,31 @@ namespace Brivelin.CyAEC.Model
             get { return Terrain.Foil; }
         }
 
+        /// <summary>The objects of the type (or derived from it): in the whole document, or below <paramref name="root"/>.</summary>
+        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType)
+        {
+            var list = new BaseObjectCollList();
+            if (scope == ObjectSearchScope.ActiveStory)
+            {
+                // The foils of the story handed in, or of the current story of the building handed in (or of the current building).
+                BStory story = root as BStory;
+                BBuilding building = root as BBuilding ?? CurrentBuilding;
+                if (story == null && building != null)
+                    story = building.CurrentStory;
+                root = story != null ? story.Foils : null;
+                if (root == null)
+                    return list;
+            }
+            IBaseObject[] roots = scope == ObjectSearchScope.Everthing || root == null
+                ? new IBaseObject[] { Document.DocumentGroup, Document.FoilShell }
+                : new[] { root };
+            foreach (IBaseObject start in roots)
+                foreach (IBaseObject baseObject in Document.GetAllObjects(start))
+                    if (objectType.IsInstanceOfType(baseObject) && !list.Contains(baseObject))
+                        list.Add(baseObject);
+            return list;
+        }
+
         /// <summary>Makes the building one of the environment's buildings.</summary>
         public void AddBuilding(BBuilding building)
         {
@@ -58,27 +84,6 @@ namespace Brivelin.CyAEC.Model
                 building.Parent.BaseObjectList.Remove(building);
             }
             BaseObjectList.Add(building);
-        }
-
-        /// <summary>The objects of the type (and its subtypes) in the story (CurrentStory), its building or all buildings.</summary>
-        public Brivelin.CyCore.Collections.BaseObjectCollList GetObjects(ObjectSearchScope scope, BStory story, Type type)
-        {
-            IBaseObject root = scope == ObjectSearchScope.CurrentStory ? story
-                : scope == ObjectSearchScope.CurrentBuilding && story != null ? (IBaseObject)story.Building : this;
-            var objects = new Brivelin.CyCore.Collections.BaseObjectCollList();
-            if (root != null)
-                Collect(root, type, objects);
-            return objects;
-        }
-
-        private static void Collect(IBaseObject parent, Type type, Brivelin.CyCore.Collections.BaseObjectCollList objects)
-        {
-            foreach (IBaseObject child in parent.BaseObjectList)
-            {
-                if (type.IsInstanceOfType(child))
-                    objects.Add(child);
-                Collect(child, type, objects);
-            }
         }
 
         public void RemoveBuilding(BBuilding building)
@@ -99,6 +104,11 @@ namespace Brivelin.CyAEC.Model
                 return buildings.Find(b => b.ObjectGuid == m_currentBuildingGuid) ?? (buildings.Count > 0 ? buildings[0] : null);
             }
             set { m_currentBuildingGuid = value != null ? value.ObjectGuid : Guid.Empty; }
+        }
+
+        public virtual dynamic GetObjects(params object[] args)
+        {
+            return null;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>A story of a building: its level and height, and its foils that hold its elements.</summary>
     [Serializable]
-    public class BStory : BaseObject, IAECModelNode, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
+    public class BStory : AECModelNode, IAECModelNode, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
     {
         private StoryProperties m_props = new StoryProperties();
         private BFoilShell m_foils;
@@ -19,7 +19,7 @@ namespace Brivelin.CyAEC.Model
         {
         }
 
-        /// <summary>A story at the given level; with createFoil it gets a first foil.</summary>
+        /// <summary>A story at the given level; with createFoil it gets a first foil, which it is batched into.</summary>
         public BStory(Document document, BBuilding building, StoryProperties props, double level, bool createFoil)
             : base(document)
         {
@@ -33,7 +33,8 @@ namespace Brivelin.CyAEC.Model
             BaseObjectList.Add(m_foils);
             if (createFoil)
             {
-                m_foils.BaseObjectList.Add(new BFoil(document, m_props.ObjectName));
+                m_batchFoil = new BFoil(document, m_props.ObjectName);
+                m_foils.BaseObjectList.Add(m_batchFoil);
             }
         }
 
@@ -92,6 +93,17 @@ namespace Brivelin.CyAEC.Model
         public double Height
         {
             get { return m_props.Height; }
+            set { m_props.Height = value; }
+        }
+
+        /// <summary>Takes a wall of the story's foil into the story's rooms and ceilings; finding them is the CAD engine's work.</summary>
+        public void AddNewWall(Brivelin.CyAEC.Elements.BaseWall wall, Brivelin.CyCore.Collections.BaseObjectCollList newWalls)
+        {
+        }
+
+        /// <summary>Fits the story's ceiling to its walls; the CAD engine's work.</summary>
+        public void UpdateCeiling()
+        {
         }
 
         /// <summary>The story's place in its building while it is taken out; -1 for none.</summary>
@@ -251,5 +263,10 @@ namespace Brivelin.CyAEC.Model
 		public virtual void AddRoof(BaseRoof newRoof)
 		{
 		}
+
+        public virtual dynamic LevelAtPos(params object[] args)
+        {
+            return null;
+        }
 	}
 }

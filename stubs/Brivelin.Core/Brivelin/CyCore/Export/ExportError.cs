@@ -9,6 +9,8 @@ namespace Brivelin.CyCore.Export
 		NoError,
 		UnknownError,
 		CannotGetExportFile,
+		Error_Invalid_Data,
+		Error_User_Aborted,
 		FileNotCreated,
 		NoOrWrongFileSupplied,
 		Argument,

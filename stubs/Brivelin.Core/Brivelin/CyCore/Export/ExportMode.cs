@@ -7,8 +7,9 @@ namespace Brivelin.CyCore.Export
 	public enum ExportMode
 	{
 		Data,
-		Write,
 		/// <summary>The ordinary export: the file is asked for when the report has none.</summary>
+		Mode_Default = Data,
+		Write,
 		Default = Data,
 		/// <summary>The file is asked for again and written anew.</summary>
 		Overwrite,

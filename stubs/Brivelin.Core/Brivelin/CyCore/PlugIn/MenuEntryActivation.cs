@@ -9,5 +9,6 @@ namespace Brivelin.CyCore.PlugIn
         Always = AlwaysActive,
         /// <summary>Active while the program is in create mode (a document is open).</summary>
         Create = DocumentRelated,
+        DocumentOpen = DocumentRelated,
     }
 }

@@ -77,10 +77,11 @@ namespace Brivelin.CyCore.UndoRedo
             OpenEntry(type, text, tag);
         }
 
-        /// <summary>Opens an entry; nested opens add to the outer one.</summary>
-        public void OpenEntry(UndoType type, string text)
+        /// <summary>Opens an entry; nested opens add to the outer one. True: the entry is open (to be closed).</summary>
+        public bool OpenEntry(UndoType type, string text)
         {
             OpenEntry(type, text, null);
+            return true;
         }
 
         public void OpenEntry(UndoType type, string text, object tag)
@@ -128,6 +129,13 @@ namespace Brivelin.CyCore.UndoRedo
             var entry = new UndoEntry(type, type.ToString());
             entry.AddChanged(element);
             AddOneEntry(entry);
+        }
+
+        /// <summary>Removes the newest entry from the undo stack.</summary>
+        public void RemoveOneEntry()
+        {
+            if (UndoCount > 0)
+                RemoveOneEntry(0);
         }
 
         /// <summary>Removes the entry at the given position (0 is the newest) from the undo stack.</summary>

@@ -55,7 +55,7 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
-		/// <summary>Shows the pages of the data without an owner window.</summary>
+		/// <summary>Shows the data's pages without an owner.</summary>
 		public System.Windows.Forms.DialogResult ShowDialog()
 		{
 			return ShowDialog((System.Windows.Forms.IWin32Window)null);
@@ -103,6 +103,13 @@ namespace Brivelin.CyGUI.Base
 
 		protected virtual void Dispose(bool disposing)
 		{
+		}
+
+		public virtual dynamic Parent { get; set; }
+
+		public virtual dynamic InvokeEvent(params object[] args)
+		{
+		    return null;
 		}
 	}
 }

@@ -12,6 +12,9 @@ namespace Brivelin.CyGUI.Controls
 		DistanceOrLength = Length,
 		Positive,
 		Integer,
-		Volume
-	}
+		Angle,
+		Distance = Length,
+		Volume,
+		LENGTH
+}
 }

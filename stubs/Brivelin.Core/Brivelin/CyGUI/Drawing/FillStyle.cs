@@ -13,6 +13,8 @@ namespace Brivelin.CyGUI.Drawing
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
 		Hatched = Hatch,
+		SolidFilling,
+		HorizontalGradient,
 		FilledWithHatch
-	}
+}
 }

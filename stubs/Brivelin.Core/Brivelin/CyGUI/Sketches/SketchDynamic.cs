@@ -90,9 +90,25 @@ namespace Brivelin.CyGUI.Sketches
 			}
 		}
 
+		/// <summary>Fits the view to the sketch's items, with a margin of that many pixels.</summary>
+		public void ZoomAll(double margin)
+		{
+			WorldOrigin = null;
+			if (itemList.Count > 0)
+				itemList[0].Primitive.Transformation = ViewTransformation;
+			Invalidate();
+		}
+
 		public void AddPrimitive(SketchPrimitive primitive)
 		{
 			AddPrimitive(primitive, null);
+		}
+
+		/// <summary>Adds the primitive with a tag and the index of the object it shows.</summary>
+		public void AddPrimitive(SketchPrimitive primitive, object tag, int index)
+		{
+			AddPrimitive(primitive, tag);
+			itemList[itemList.Count - 1].Index = index;
 		}
 
 		public void AddPrimitive(SketchPrimitive primitive, object tag)

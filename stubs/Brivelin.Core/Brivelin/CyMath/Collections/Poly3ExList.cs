@@ -67,5 +67,6 @@ namespace Brivelin.CyMath.Collections
 		{
 			return null;
 		}
+
 	}
 }

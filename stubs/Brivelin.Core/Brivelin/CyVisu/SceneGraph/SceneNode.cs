@@ -152,6 +152,12 @@ namespace Brivelin.CyVisu.SceneGraph
 			}
 		}
 
+		/// <summary>Where the node's origin lies in the world.</summary>
+		public Vector3 GetWorldPosition()
+		{
+			return new Vector3().Transformed(WorldTransform.Matrix);
+		}
+
 		public Transform3D TextureTransform { get { return textureTransform; } }
 
 		/// <summary>The core's transform control (App.Scene.NodeTransformControl) aimed at this node.</summary>
@@ -219,6 +225,22 @@ namespace Brivelin.CyVisu.SceneGraph
 			SceneNode node = parent as SceneNode;
 			if (node != null)
 				node.RaiseBoundsChanged();
+		}
+
+		/// <summary>The size of the node's world bounds (x, y and z extent); zero without geometry.</summary>
+		public Vector3 GetWorldExtends()
+		{
+			IBounds bounds = WorldBounds;
+			if (bounds == null || bounds.BoxMin == null || bounds.BoxMax == null)
+				return new Vector3(0, 0, 0);
+			return bounds.BoxMax.Subtracted(bounds.BoxMin);
+		}
+
+		/// <summary>Removes the node's children.</summary>
+		public void RemoveChildren()
+		{
+			children.Clear();
+			RaiseBoundsChanged();
 		}
 	}
 }

@@ -27,12 +27,17 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 		/// <summary>The copy constructor</summary>
         public BaseNcBeamProperties(BaseNcBeamProperties source)
             : base(source) {
+            Length = source.Length;
         }
 
         public BaseNcBeamProperties(BaseNcBeamProperties source, NcNode ncNode)
             : base(source, ncNode) {
+            Length = source.Length;
         }
 		#endregion
+
+		/// <summary>The beam's length along its axis.</summary>
+		public virtual double Length { get; set; }
 
 		#region private methods
 		private static void CpAR(BaseNcBeamProperties destination, BaseNcBeamProperties source, bool b) {

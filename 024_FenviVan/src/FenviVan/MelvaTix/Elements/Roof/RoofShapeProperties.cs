@@ -9,6 +9,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class RoofShapeProperties : RoofStyleBaseProperties
 	{
+		/// <summary>The properties of roof shapes (BaseRoofShape).</summary>
+		public RoofShapeProperties() : base(typeof(BaseRoofShape), 0)
+		{
+		}
+
 		public virtual bool IsHallConstruction { get; set; }
 
 		public override dynamic Materials { get; set; } = new AECMaterialList();
@@ -26,6 +31,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public override dynamic RoofSections { get; set; } = new List<RoofSection>();
 
 		public virtual Section DefaultSection { get; set; } = new Section();
+
+		public virtual double TrussWith { get; set; }
+
+		public virtual double TrussHeight { get; set; }
+
+		public virtual double TrussPitchTopEdge { get; set; }
+
+		public virtual double TrussE { get; set; }
+
+		public virtual double TrussE1 { get; set; }
 
 		public virtual void InitSectionData()
 		{

@@ -5,8 +5,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public enum eRafterRidgeType
 	{
+		None,
 		BIRDSMOUTH,
 		EXACT,
-		Sharp
+		Sharp,
+		Direct
 	}
 }

@@ -1,14 +1,35 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
 using Brivelin.CyAEC.Elements.Layer;
-using Brivelin.CyMath.Geo3D;
-
+using System;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A foundation slab: its outline, openings, thickness and layers.</summary>
     public class BaseFoundation : AECElement
     {
-        public virtual Poly3 Contour { get; set; } = new Poly3();
+
+        public BaseFoundation()
+        {
+        }
+
+        public BaseFoundation(Document doc) : base(doc)
+        {
+        }
+
+        /// <summary>A foundation with the outline on the foil.</summary>
+        public BaseFoundation(Document doc, BFoil foil, Poly2 contour, BasePropertiesCollList properties)
+            : base(doc)
+        {
+            Contour = contour;
+            Properties = properties ?? new BasePropertiesCollList();
+        }
+
+        public Poly2 Contour { get; set; }
+
+        public BasePropertiesCollList Properties { get; set; }
 
         public virtual List<BaseOpening> Openings { get; } = new List<BaseOpening>();
 

@@ -1,11 +1,29 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Text;
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
-    /// <summary>The text of a window sill shown in the plan.</summary>
-    public class BSillText : AECElement
-    {
-    }
+	/// <summary>The text of an opening's sill height; it belongs to the opening.</summary>
+	[Serializable]
+	public class BSillText : BaseObject
+	{
+		/// <summary>A sill text of the opening (added to its children), in the text properties given.</summary>
+		public BSillText(Document doc, BaseOpening opening, IView view, TextProperties textProps) : base(doc)
+		{
+			TextProps = textProps;
+			if (opening != null)
+				opening.BaseObjectList.Add(this);
+		}
+
+		public TextProperties TextProps { get; }
+
+		public virtual dynamic ChildTextProps { get; set; }
+
+		public virtual dynamic RebuildText(params object[] args)
+		{
+		    return null;
+		}
+	}
 }

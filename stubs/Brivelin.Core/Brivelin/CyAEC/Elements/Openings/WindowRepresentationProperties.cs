@@ -1,14 +1,21 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyAEC.Elements;
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
-    /// <summary>How a window is drawn in the plan.</summary>
-    public class WindowRepresentationProperties : AECProperties
-    {
-        public WindowRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
-        {
-        }
-    }
+	/// <summary>How a window is drawn in plan.</summary>
+	[Serializable]
+	public class WindowRepresentationProperties : AECProperties
+	{
+		/// <summary>Whether the window's sill height is written beside it.</summary>
+		public bool ShowSillText { get; set; } = true;
+
+		public WindowRepresentationProperties()
+		{
+		}
+
+		public WindowRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+	}
 }

@@ -18,14 +18,33 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic ParentSection { get; set; }
 
-		/// <summary>The roof windows set into the crease's surface.</summary>
-		public virtual List<Brivelin.CyAEC.Elements.BaseOpening> RoofWindowList { get; } = new List<Brivelin.CyAEC.Elements.BaseOpening>();
-
 		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
 		{
 			return default(bool);
 		}
 
 		public virtual dynamic Rafter { get; set; }
+
+		public virtual dynamic Height { get; set; }
+
+		public virtual double Pitch { get; set; }
+
+		public virtual double Overhang { get; set; }
+
+		/// <summary>The horizontal projection of the crease's overhang at a verge.</summary>
+		public virtual double Projection { get; set; }
+
+		/// <summary>Whether the crease is a verge (a gable end, no eaves).</summary>
+		public virtual bool IsVerge { get; set; }
+
+		/// <summary>The roof windows in the crease.</summary>
+		public virtual dynamic RoofWindowList { get; set; }
+
+		public virtual dynamic RafterRidgeType { get; set; }
+
+		public virtual dynamic RafterRidgeCutProjection { get; set; }
+
+		/// <summary>The roof element (section) the crease's elements are children of.</summary>
+		public virtual AECElement ParentRoofElement { get; set; }
 	}
 }

@@ -9,10 +9,43 @@ namespace Brivelin.CyAEC.Elements.Roof
 	{
 		public virtual Line3 ReferenceEdge { get; set; }
 
+		/// <summary>What the section is on its edge.</summary>
+		public virtual RoofSectionType Type { get; set; }
+
+		/// <summary>The creases of the section, the lowest first.</summary>
+		public virtual dynamic RoofCreases { get; set; }
+
+		public virtual dynamic InferiorPurlin { get; set; }
+
+		/// <summary>Sets up the creases of the section: the roof engine's work.</summary>
+		public virtual void InitCreasesOfSection()
+		{
+		}
+
+		/// <summary>Computes the creases' geometry: the roof engine's work.</summary>
+		public virtual void CalcCreases()
+		{
+		}
+
 		public virtual void SetParents()
 		{
 		}
 
-		public virtual dynamic WallInfo { get; set; }
+		public virtual WallInfo WallInfo { get; set; } = new WallInfo();
+
+		/// <summary>The dialog page that shows the section.</summary>
+		public object DialogPage { get; set; }
+
+		/// <summary>The properties of the purlin under the section's jamb.</summary>
+		public object JampPurlProps { get; set; }
+
+		/// <summary>Moves the section up (down for a negative height): its reference edge.</summary>
+		public virtual void MoveZ(double height)
+		{
+			if (ReferenceEdge == null)
+				return;
+			ReferenceEdge.p1.z += height;
+			ReferenceEdge.p2.z += height;
+		}
 	}
 }

@@ -7,6 +7,8 @@ namespace Brivelin.CyAEC.Elements.Support
     {
         Circular,
         Rectangular,
+        CIRCULAR_SUPPORT = Circular,
+        RECTANGULAR_SUPPORT = Rectangular,
         Typical
     }
 }

@@ -25,5 +25,7 @@ namespace Brivelin.CyAEC.Elements.Wall
         protected virtual void OnCurrentObjectChanged()
         {
         }
+
+        public virtual dynamic CurrentWall { get; set; }
     }
 }

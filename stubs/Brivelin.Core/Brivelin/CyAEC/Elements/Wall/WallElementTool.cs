@@ -38,5 +38,26 @@ namespace Brivelin.CyAEC.Elements.Wall
         protected virtual void UpdateCursor3D()
         {
         }
+
+        public virtual dynamic CursoringObject { get; set; }
+
+        public virtual dynamic InsertionWall { get; set; }
+
+        public virtual dynamic ValidPosition { get; set; }
+
+        public virtual dynamic ToggleOffset { get; set; }
+
+        public virtual dynamic UpdateToggleOffsets(params object[] args)
+        {
+            return null;
+        }
+
+        /// <summary>The element shown at the cursor before it is placed.</summary>
+        protected dynamic cursoringObject;
+
+        /// <summary>The arrows that show the element's opening direction: as lines, and as a scene node.</summary>
+        protected dynamic arrowEdges;
+
+        protected dynamic arrowObject;
     }
 }
