@@ -68,6 +68,18 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
                                  "    Kitchen (Building 1 / Story 1);250.0;20.00;20.00;50.000;" }, lines.Take(3));
         }
 
+        [Fact]
+        public void FacadeAreasWritesTheOutsideWallsOfTheBuilding()
+        {
+            var wall = new BaseWall { CenterLine = new Line3(new Vector3(0, 0, 0), new Vector3(6, 0, 0)), Thickness = 0.3, Height = 2.5 };
+            _document.Insert(wall, _story.CurrentFoil);
+
+            string[] lines = Report("Facade areas", Path.Combine(_folder, "facade.csv"), form => DialogResult.OK);
+
+            Assert.StartsWith("Building 1;", lines[0]);
+            Assert.Contains(lines, l => l.Contains(";15;"));
+        }
+
         /// <summary>The menu entries of the plug-in's menu on the plug-in menu bar.</summary>
         private List<MenuEntry> MenuEntries()
         {

@@ -75,8 +75,14 @@ namespace Brivelin.CyAEC.Elements
 		{
 			get
 			{
-				var sides = new WallSideDictionary();
+				// The same faces while the wall keeps its axis, thickness and height (callers compare them).
 				Brivelin.CyMath.Geo3D.Line3 center = CenterLine as Brivelin.CyMath.Geo3D.Line3;
+				string shape = center == null ? string.Empty : string.Join(";", center.p1.x, center.p1.y, center.p1.z, center.p2.x, center.p2.y, center.p2.z, Thickness, HeightValue);
+				if (wallSides != null && shape == wallSidesShape)
+					return wallSides;
+				var sides = new WallSideDictionary();
+				wallSides = sides;
+				wallSidesShape = shape;
 				if (center != null)
 				{
 					foreach (Wall.WallSideType type in new[] { Wall.WallSideType.Outside, Wall.WallSideType.Inside })
@@ -89,6 +95,12 @@ namespace Brivelin.CyAEC.Elements
 				return sides;
 			}
 		}
+
+		[NonSerialized]
+		private WallSideDictionary wallSides;
+
+		[NonSerialized]
+		private string wallSidesShape;
 
 		/// <summary>The story the wall stands on.</summary>
 		public virtual BStory ParentStory
