@@ -5,8 +5,9 @@ namespace Brivelin.CyCore
     public enum BuildingRibbonGroups
     {
         RibbonGroupGewendelsConstructionen,
-        BuildingRoof,
         Home,
+        Polygon,
+        BuildingRoof,
         BaseBuildingElements
     }
 }

@@ -8,6 +8,27 @@ namespace Brivelin.CyNcStruct
 {
 	public class NcNode : NcBaseNode
 	{
+		/// <summary>The node's solid as one object (null where the node works with its solid list).</summary>
+		public virtual object SolidObject { get; set; }
+
+		/// <summary>The tree the node hangs in: its topmost parent.</summary>
+		public object GetParentTree()
+		{
+			NcBaseNode node = this;
+			while (node.Parent != null)
+				node = node.Parent;
+			return node;
+		}
+
+		/// <summary>The box of the beam in its own coordinates; computing it needs the CNC solids, so the stand-in gives none (false).</summary>
+		public bool BeamGetLocalBox(bool workWithSolids, out Brivelin.CyMath.Vector3 min, out Brivelin.CyMath.Vector3 max, out Brivelin.CyMath.Matrix34 matrix)
+		{
+			min = null;
+			max = null;
+			matrix = null;
+			return false;
+		}
+
 		public NcNode(NcBaseNode parent)
 			: base(parent)
 		{
@@ -64,6 +85,22 @@ namespace Brivelin.CyNcStruct
 		}
 
 		/// <summary>Sets the named parameter (adds it where the node has none).</summary>
+		/// <summary>
+		/// A beam node hung under this one: its axis frame <paramref name="matrix"/>, its length along x and its
+		/// section (width, height) as parameters LX, WY, HZ. Its solid is the timber engine's work.
+		/// </summary>
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, object posture, double length, object width, object height, int int32)
+		{
+			NcNode node = new NcNode(this);
+			node.Name = strName;
+			node.Matrix = matrix;
+			node.SetParaDouble("LX", length);
+			node.SetParaDouble("WY", width);
+			node.SetParaDouble("HZ", height);
+			Clients.Add(node);
+			return node;
+		}
+
 		public virtual void SetParaDouble(string value, object width)
 		{
 			NcPara para = Parameter.Find(value);

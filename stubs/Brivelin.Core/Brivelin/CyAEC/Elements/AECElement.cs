@@ -21,6 +21,34 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
+		{
+			return CloneWithChildren(types, recursive, recursiveStop, false);
+		}
+
+		/// <summary>The element's AEC properties (the first of its properties that is one), or null.</summary>
+		public AECProperties GetAECProperties
+		{
+			get { return objectProps.GetTypedObject(typeof(AECProperties)) as AECProperties; }
+		}
+
+		/// <summary>Builds the element's 3D scene node; drawing needs the renderer, so the stand-in builds none.</summary>
+		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+		{
+			return null;
+		}
+
+		/// <summary>Inserts the 2D outline of the element's solid into the view manager; cutting the solid needs the solid kernel, so the stand-in inserts nothing.</summary>
+		public virtual void InsertSolid2DRep(ViewMan2D viewMan, Brivelin.CyGUI.Drawing.LineProperties lineProperties, Brivelin.CyCore.Hatchures.HatchFillProperties hatchFillProperties)
+		{
+		}
+
+		/// <summary>The element that is rebuilt for a change of the tree; null where this one rebuilds nothing.</summary>
+		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
+		{
+			return null;
+		}
+
 		public virtual object GetUpdateData(TreeMutationReason reason)
 		{
 			return default(object);

@@ -5,6 +5,8 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
+        ModifiedValues,
+        Creation,
         ValueChange
     }
 }

@@ -128,13 +128,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Guid FoilGuid { get; set; }
 
-		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
-		{
-		}
-
-		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foi, bool boolean)
-		{
-		}
 
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
