@@ -185,18 +185,6 @@ namespace Brivelin.CyCore
             get { return Parent != null ? Parent.Level : 0.0; }
         }
 
-        /// <summary>Whether the object is among its document's selected objects.</summary>
-        public bool IsSelected
-        {
-            get { return Document != null && Document.SelectedObjects.Contains(this); }
-        }
-
-        /// <summary>The text that names the object in lists and reports: its name.</summary>
-        public virtual string ItemDescription
-        {
-            get { return Name; }
-        }
-
         public virtual string Name
         {
             get { return m_name; }
