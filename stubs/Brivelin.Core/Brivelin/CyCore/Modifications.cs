@@ -45,6 +45,8 @@ namespace Brivelin.CyCore
         Multi = CopyMultiple,
         Mirrored = Mirror,
         Size = eReshape,
-        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape,
+        /// <summary>Every modification.</summary>
+        All = -1,
     }
 }

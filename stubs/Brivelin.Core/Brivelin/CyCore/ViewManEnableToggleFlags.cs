@@ -45,6 +45,8 @@ namespace Brivelin.CyCore
         EnableGeom = 32768,
         Inform = 65536,
         WithoutDocumentManagement = 131072,
-        Redrawing = Redraw
+        Redrawing = Redraw,
+        /// <summary>Only the dispatching of changes to the views is switched off.</summary>
+        PureDispatcherDisable = 262144,
     }
 }

@@ -45,5 +45,6 @@ namespace Brivelin.CyCore
         SelectionChanged,
         TransferPointVisual,
         active,
+        UpdateCursors,
     }
 }

@@ -89,7 +89,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(ISceneNode);
 		}
 
-		public virtual void Move(Vector3 translation, bool createUndoEntry)
+		public override void Move(Vector3 translation, bool createUndoEntry)
 		{
 		}
 
@@ -259,7 +259,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic PolyTools { get; set; }
 
-		public virtual dynamic Solids { get; set; }
+		public override dynamic Solids { get; set; }
 
 		public AECElement(AECElement source)
 			: base(source)

@@ -27,19 +27,22 @@ namespace Brivelin.CyCore.Cursors
             ConstructionalCursor,
             ArchitecturalCursor,
             SINGLE_LINES,
-            GLYPH_POINT_WITH_PLUS
+            GLYPH_POINT_WITH_PLUS,
+            Line = LINES,
+            Object = EDGES,
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)
         {
-            Type = type;
+            TypeOfCursor = type;
         }
 
-        public CursorType Type { get; }
+        public CursorType Type { get { return TypeOfCursor; } }
+
+        public CursorType TypeOfCursor { get; set; }
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;
 
-        public virtual dynamic TypeOfCursor { get; set; }
     }
 }

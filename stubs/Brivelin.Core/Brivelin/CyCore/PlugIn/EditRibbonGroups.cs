@@ -7,5 +7,6 @@ namespace Brivelin.CyCore.PlugIn
         Arrange,
         Modify,
         Off,
+        Segments,
     }
 }

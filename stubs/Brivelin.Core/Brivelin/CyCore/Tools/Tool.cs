@@ -134,7 +134,7 @@ namespace Brivelin.CyCore.Tools
             this.foil = foil;
             this.undoText = undoText;
             this.cursor = cursor;
-            Exclusive = exclusiveMode;
+            exclusivityMode = exclusiveMode;
             // A tool starts in the active view, as the view that started it.
             startViewMap = Application.ActiveViewMap;
             currentViewMap = startViewMap;
@@ -152,6 +152,8 @@ namespace Brivelin.CyCore.Tools
         protected bool restrictToWorkingPlane = true;
         protected bool restrictToStartViewMap;
         protected SnapOnObjectFlags adjustAtObjectFlags;
+        protected ExclusiveMode exclusivityMode;
+        private readonly ToolConstraintStack toolConstraintStack = new ToolConstraintStack();
         protected SnapInfo snapInfo = new SnapInfo();
         /// <summary>The object a tool stacked above this one handed down (see OnDataReceived).</summary>
         protected object resultingObject;
@@ -172,10 +174,10 @@ namespace Brivelin.CyCore.Tools
             NoToolStack = 0x4
         }
 
-        /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
+        /// <summary>The constraints that move the tool's points.</summary>
         public ToolConstraintStack ToolConstraintStack
         {
-            get { return null; }
+            get { return toolConstraintStack; }
         }
 
         /// <summary>Takes the current point from a position of a view.</summary>
@@ -196,7 +198,27 @@ namespace Brivelin.CyCore.Tools
         public BFoil Foil { get { return foil; } set { foil = value; } }
         public string UndoText { get { return undoText; } set { undoText = value; } }
         public Cursor Cursor { get { return cursor; } set { cursor = value; } }
-        public ExclusiveMode Exclusive { get; }
+        public ExclusiveMode Exclusive { get { return exclusivityMode; } }
+
+        /// <summary>The points relative to the cursor that the user may switch the cursor to.</summary>
+        public List<Vector3> ToggleOffsets
+        {
+            get { return toggleOffsets; }
+        }
+
+        /// <summary>Whether the tool's points are held in the working plane.</summary>
+        public bool RestrictToWorkingPlane
+        {
+            get { return restrictToWorkingPlane; }
+            set { restrictToWorkingPlane = value; }
+        }
+
+        /// <summary>What of objects the tool's cursor snaps to.</summary>
+        public SnapOnObjectFlags AdjustAtObjectFlags
+        {
+            get { return adjustAtObjectFlags; }
+            set { adjustAtObjectFlags = value; }
+        }
 
         /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
         public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
@@ -286,6 +308,7 @@ namespace Brivelin.CyCore.Tools
             }
             currentViewMap = viewMap;
             lastCurrentPoint = currentPoint;
+            toolConstraintStack.ConstrainPoint(this, ref point);
             currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);
@@ -297,7 +320,7 @@ namespace Brivelin.CyCore.Tools
             UpdateAllViews(ViewUpdateReason.EntireView);
         }
 
-        protected void UpdateAllViews(ViewUpdateReason reason)
+        public virtual void UpdateAllViews(ViewUpdateReason reason)
         {
             if (document != null)
             {
@@ -358,6 +381,7 @@ namespace Brivelin.CyCore.Tools
         {
             foreach (BaseProperties properties in Properties)
                 e.Result = PropertiesDialog.Show(properties, undoText);
+            OnPropertiesChanged(0, e);
         }
 
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
@@ -425,7 +449,6 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        public virtual dynamic exclusivityMode { get; set; }
 
         public virtual dynamic ToggleOffset { get; set; }
 

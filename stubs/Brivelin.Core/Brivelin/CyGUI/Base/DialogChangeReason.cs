@@ -7,6 +7,8 @@ namespace Brivelin.CyGUI.Base
         DataChanged,
         ModifiedValues,
         Creation,
-        ValueChange
+        ValueChange,
+        /// <summary>Another node of a tree of pages was chosen.</summary>
+        TreeStructure,
     }
 }

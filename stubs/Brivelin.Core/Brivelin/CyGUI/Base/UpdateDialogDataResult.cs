@@ -71,6 +71,7 @@ namespace Brivelin.CyGUI.Base
 		DialogAll,
 		DialogNotInitialized,
 		Successful,
-		InvalidDialogData
-}
+		InvalidDialogData,
+		DataGiven = DataToDialog,
+	}
 }
