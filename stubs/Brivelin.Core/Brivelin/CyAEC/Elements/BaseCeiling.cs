@@ -44,5 +44,12 @@ namespace Brivelin.CyAEC.Elements
         public virtual dynamic Thickness { get; set; }
 
         public virtual dynamic CeilingProps { get; set; }
+
+        public System.Collections.Generic.List<BaseOpening> Openings { get; } = new System.Collections.Generic.List<BaseOpening>();
+
+        /// <summary>The ceiling's solids: built by the solid kernel, none in the stand-in.</summary>
+        public System.Collections.Generic.List<Brivelin.CySolid.Solid> Solids { get; } = new System.Collections.Generic.List<Brivelin.CySolid.Solid>();
+
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }
 }

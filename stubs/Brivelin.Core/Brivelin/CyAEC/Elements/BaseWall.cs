@@ -4,6 +4,8 @@ using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using System;
 using System.Collections.Generic;
@@ -15,6 +17,10 @@ namespace Brivelin.CyAEC.Elements
 	public class BaseWall : AECElement, ISnapable
 	{
 		public BaseWall()
+		{
+		}
+
+		public BaseWall(Document doc) : base(doc)
 		{
 		}
 
@@ -64,24 +70,55 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual double Thickness { get; set; }
 
-		/// <summary>The wall's two faces, from its centre line and thickness (none without a centre line).</summary>
+		/// <summary>The wall's two faces, from its centre line and thickness (none without a centre line), outside first; each has one segment, the whole face.</summary>
 		public WallSideDictionary WallSides
 		{
 			get
 			{
-				var sides = new WallSideDictionary();
+				// The same faces while the wall keeps its axis, thickness and height (callers compare them).
 				Brivelin.CyMath.Geo3D.Line3 center = CenterLine as Brivelin.CyMath.Geo3D.Line3;
+				string shape = center == null ? string.Empty : string.Join(";", center.p1.x, center.p1.y, center.p1.z, center.p2.x, center.p2.y, center.p2.z, Thickness, HeightValue);
+				if (wallSides != null && shape == wallSidesShape)
+					return wallSides;
+				var sides = new WallSideDictionary();
+				wallSides = sides;
+				wallSidesShape = shape;
 				if (center != null)
 				{
-					sides[Wall.WallSideType.Inside] = new Wall.WallSide(center, Thickness, Wall.WallSideType.Inside);
-					sides[Wall.WallSideType.Outside] = new Wall.WallSide(center, Thickness, Wall.WallSideType.Outside);
+					foreach (Wall.WallSideType type in new[] { Wall.WallSideType.Outside, Wall.WallSideType.Inside })
+					{
+						var side = new Wall.WallSide(center, Thickness, type);
+						side.Segments.Add(new Wall.WallSegment(new Vector2(side.Line.p1.x, side.Line.p1.y), new Vector2(side.Line.p2.x, side.Line.p2.y), HeightValue));
+						sides[type] = side;
+					}
 				}
 				return sides;
 			}
 		}
 
+		[NonSerialized]
+		private WallSideDictionary wallSides;
+
+		[NonSerialized]
+		private string wallSidesShape;
+
 		/// <summary>The story the wall stands on.</summary>
-		public virtual BStory ParentStory { get; set; }
+		public virtual BStory ParentStory
+		{
+			get
+			{
+				if (parentStory != null)
+					return parentStory;
+				// A wall inserted without its story: the story of the foil it is in.
+				IBaseObject parent = Parent;
+				while (parent != null && !(parent is BStory))
+					parent = parent.Parent;
+				return parent as BStory;
+			}
+			set { parentStory = value; }
+		}
+
+		private BStory parentStory;
 
 		/// <summary>The length of the wall's axis; set, the end moves along the axis.</summary>
 		public virtual double Length
@@ -94,6 +131,113 @@ namespace Brivelin.CyAEC.Elements
 		public virtual Vector3 Direction
 		{
 			get { Line3 center = CenterLine as Line3; return center.p2.Subtracted(center.p1).Normalized(); }
+		}
+
+		/// <summary>The centre line, when it is set as a 3D line.</summary>
+		private Line3 Axis
+		{
+			get { return CenterLine as Line3; }
+		}
+
+		private double HeightValue
+		{
+			get { return Height == null ? 0.0 : (double)Height; }
+		}
+
+		/// <summary>The wall's outline in plan.</summary>
+		public virtual Poly2 TopViewEdges
+		{
+			get
+			{
+				var points = new List<Vector2>();
+				foreach (WallSide side in WallSides)
+					foreach (WallSegment segment in side.Segments)
+					{
+						points.Add(segment.p1);
+						points.Add(segment.p2);
+					}
+				if (points.Count == 4)
+					points.Reverse(2, 2);
+				return new Poly2(points);
+			}
+		}
+
+		/// <summary>The segments of both sides (those facing rooms among them).</summary>
+		public virtual List<WallSegment> GetRoomSegments()
+		{
+			var segments = new List<WallSegment>();
+			foreach (WallSide side in WallSides)
+				segments.AddRange(side.Segments);
+			return segments;
+		}
+
+		/// <summary>The face of a segment: the segment raised from the wall's foot to its height.</summary>
+		public virtual Poly3Ex GetWallSegmentFacePoly(WallSegment segment, bool roomSide)
+		{
+			double z = Parent != null ? Parent.Level : 0.0;
+			return new Poly3Ex(new Poly3(new[]
+			{
+				new Vector3(segment.p1, z), new Vector3(segment.p2, z),
+				new Vector3(segment.p2, z + segment.Height), new Vector3(segment.p1, z + segment.Height)
+			}));
+		}
+
+		/// <summary>The faces of a side (the layer and the flags change nothing in the stand-in).</summary>
+		public virtual Poly3ExList GetWallSideFacePolys(WallFaceLocation location, int layerIndex, bool inverted, bool withOpenings)
+		{
+			var faces = new Poly3ExList();
+			foreach (WallSide side in WallSides)
+				if (side.Location == location)
+					foreach (WallSegment segment in side.Segments)
+						faces.Add(GetWallSegmentFacePoly(segment, false));
+			return faces;
+		}
+
+		/// <summary>The faces of the side at the position <paramref name="sideIndex"/> of <see cref="WallSides"/>.</summary>
+		public virtual Poly3ExList GetWallSideFacePolys(int sideIndex, int layerIndex, bool inverted, bool withOpenings)
+		{
+			WallSideDictionary sides = WallSides;
+			return sideIndex >= 0 && sideIndex < sides.Count
+				? GetWallSideFacePolys(((List<WallSide>)sides)[sideIndex].Location, layerIndex, inverted, withOpenings)
+				: new Poly3ExList();
+		}
+
+		/// <summary>The walls of the story above (or below) whose outlines overlap this wall's in plan.</summary>
+		public virtual List<BaseWall> GetWallsFromAdjacentStory(object filter, bool above, bool overlapping)
+		{
+			var walls = new List<BaseWall>();
+			BStory story = ParentStory;
+			if (story == null || story.Building == null)
+				return walls;
+			List<BStory> stories = story.Building.Stories;
+			int index = stories.IndexOf(story) + (above ? 1 : -1);
+			if (index < 0 || index >= stories.Count)
+				return walls;
+			BBox2 box = TopViewEdges.GetBBox();
+			foreach (BaseWall wall in FindWalls(stories[index]))
+			{
+				BBox2 other = wall.TopViewEdges.GetBBox();
+				if (!box.IsEmpty && !other.IsEmpty && box.min.x <= other.max.x && other.min.x <= box.max.x && box.min.y <= other.max.y && other.min.y <= box.max.y)
+					walls.Add(wall);
+			}
+			return walls;
+		}
+
+		private static IEnumerable<BaseWall> FindWalls(IBaseObject parent)
+		{
+			foreach (IBaseObject child in parent.BaseObjectList)
+			{
+				if (child is BaseWall)
+					yield return (BaseWall)child;
+				foreach (BaseWall wall in FindWalls(child))
+					yield return wall;
+			}
+		}
+
+		/// <summary>The wall's volume: length by thickness by height.</summary>
+		public virtual double GetVolume()
+		{
+			return Length * Thickness * HeightValue;
 		}
 
 		/// <summary>An interim wall (numeric refinish) is replaced once the input ends.</summary>
@@ -166,8 +310,6 @@ namespace Brivelin.CyAEC.Elements
 		    return null;
 		}
 
-		public virtual dynamic TopViewEdges { get; set; }
-
 		public virtual dynamic FixedIntersectedWallBeginning { get; set; }
 
 		public virtual dynamic FixedIntersectedWallEnd { get; set; }
@@ -198,12 +340,28 @@ namespace Brivelin.CyAEC.Elements
 	}
 
 	/// <summary>
-	/// A wall's faces by side; by number the sides run from the right face (0) over the axis (1) to
-	/// the left face (2).
+	/// A wall's faces in order, and by side; by number the sides run from the right face (0) over the
+	/// axis (1) to the left face (2).
 	/// </summary>
-	public class WallSideDictionary : Dictionary<Wall.WallSideType, Wall.WallSide>
+	public class WallSideDictionary : List<Wall.WallSide>
 	{
-		public Wall.WallSide this[int index]
+		public Wall.WallSide this[Wall.WallSideType type]
+		{
+			get
+			{
+				Wall.WallSide side = Find(s => s.Type == type);
+				if (side == null)
+					throw new KeyNotFoundException("No wall side " + type + ".");
+				return side;
+			}
+			set
+			{
+				RemoveAll(s => s.Type == type);
+				Add(value);
+			}
+		}
+
+		public new Wall.WallSide this[int index]
 		{
 			get
 			{

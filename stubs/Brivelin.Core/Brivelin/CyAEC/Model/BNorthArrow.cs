@@ -30,17 +30,5 @@ namespace Brivelin.CyAEC.Model
         {
             GetVisualizationObject().LocalTransform.Rotate(center, axis, angle);
         }
-
-        /// <summary>The properties of a north arrow.</summary>
-        [Serializable]
-        public class NorthArrowProperties : BaseProperties
-        {
-            public NorthArrowProperties() : base(typeof(BNorthArrow))
-            {
-            }
-
-            /// <summary>The rotation in radians.</summary>
-            public double Rotation { get; set; }
-        }
     }
 }

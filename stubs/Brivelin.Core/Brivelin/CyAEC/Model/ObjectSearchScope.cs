@@ -10,6 +10,8 @@ namespace Brivelin.CyAEC.Model
         Object,
         /// <summary>In the foils of one story (the one handed in, or the current story of the building handed in).</summary>
         ActiveStory,
-        FloorAndTopFloor
+        FloorAndTopFloor,
+        /// <summary>The same as <see cref="ActiveStory"/>.</summary>
+        CurrentStory = ActiveStory
     }
 }

@@ -10,6 +10,11 @@ namespace Brivelin.CyCore.Export
 		/// <summary>The ordinary export: the file is asked for when the report has none.</summary>
 		Mode_Default = Data,
 		Write,
-		Report
+		Report,
+		Default = Data,
+		/// <summary>The file is asked for again and written anew.</summary>
+		Overwrite,
+		/// <summary>The report goes to the clipboard (and to its file when it has one).</summary>
+		ExportToClipboard
 	}
 }

@@ -1,11 +1,13 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
+using Brivelin.CyAEC.Elements.Layer;
 using System;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
-    /// <summary>A foundation of a story.</summary>
+    /// <summary>A foundation slab: its outline, openings, thickness and layers.</summary>
     public class BaseFoundation : AECElement
     {
 
@@ -28,5 +30,11 @@ namespace Brivelin.CyAEC.Elements
         public Poly2 Contour { get; set; }
 
         public BasePropertiesCollList Properties { get; set; }
+
+        public virtual List<BaseOpening> Openings { get; } = new List<BaseOpening>();
+
+        public virtual FoundationProperties FoundationProps { get; set; } = new FoundationProperties();
+
+        public virtual BaseLayoutProperties Layout { get; set; } = new BaseLayoutProperties();
     }
 }

@@ -7,8 +7,8 @@ using Brivelin.CyCore;
 using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
-    /// <summary>A strip foundation under walls.</summary>
-    public class BaseStripFoundation : BaseFoundation
+    /// <summary>A strip foundation under walls: laid out and measured like a wall.</summary>
+    public class BaseStripFoundation : BaseWall
     {
 
         public BaseStripFoundation()
@@ -23,12 +23,13 @@ namespace Brivelin.CyAEC.Elements
             CenterLine = new Line3(p1, p2);
             TopLevel = topLevel;
             BottomLevel = bottomLevel;
-            Properties = properties ?? new BasePropertiesCollList();
+            Height = topLevel - bottomLevel;
+            if (properties != null)
+                foreach (BaseProperties props in properties)
+                    Properties.Add(props);
         }
 
         public BStory Story { get; set; }
-
-        public Line3 CenterLine { get; set; }
 
         public double TopLevel { get; set; }
 

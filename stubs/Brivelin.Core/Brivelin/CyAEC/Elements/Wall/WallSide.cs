@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using System;
@@ -44,6 +45,38 @@ namespace Brivelin.CyAEC.Elements.Wall
 			return length > 0.0 ? new Vector3(d.y / length, -d.x / length, 0.0) : new Vector3();
 		}
 
-		public virtual dynamic Segments { get; set; }
+		/// <summary>The stretches of the face in plan: the whole face, one segment, in the stand-in.</summary>
+		public virtual List<WallSegment> Segments { get; set; } = new List<WallSegment>();
+
+		/// <summary>The side of the wall the face lies on.</summary>
+		public WallSideType Type
+		{
+			get { return type; }
+		}
+
+		/// <summary>The side of the wall the face lies on (outside: external).</summary>
+		public WallFaceLocation Location
+		{
+			get { return type == WallSideType.Outside ? WallFaceLocation.External : WallFaceLocation.Internal; }
+		}
+
+		public WallSegment FirstSegment
+		{
+			get { return Segments.Count > 0 ? Segments[0] : null; }
+		}
+
+		public WallSegment LastSegment
+		{
+			get { return Segments.Count > 0 ? Segments[Segments.Count - 1] : null; }
+		}
+
+		/// <summary>Whether the face looks outside: none of its segments faces a room.</summary>
+		public bool IsOutside()
+		{
+			foreach (WallSegment segment in Segments)
+				if (segment.IsInside)
+					return false;
+			return true;
+		}
 	}
 }

@@ -1,9 +1,10 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyAEC.Materials;
 
-namespace Brivelin.CyAEC.Elements.Layer
+namespace Brivelin.CyAEC.Elements
 {
-	/// <summary>One layer of a wall's layout.</summary>
+	/// <summary>One layer of a layout: its name, material and width.</summary>
 	[Serializable]
 	public class BaseLayer
 	{
@@ -12,13 +13,15 @@ namespace Brivelin.CyAEC.Elements.Layer
 			Width = width;
 		}
 
-		public double Width { get; set; }
-
 		public virtual string Name { get; set; }
 
 		public virtual bool LoadBearing { get; set; }
 
 		/// <summary>The line drawn between this layer and the next.</summary>
 		public virtual Brivelin.CyGUI.Drawing.LineProperties Separator { get; set; }
+
+		public IAECMaterial Material { get; set; } = new AECMaterial();
+
+		public double Width { get; set; }
 	}
 }

@@ -1,0 +1,18 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC.Model
+{
+    /// <summary>The properties of a north arrow.</summary>
+    [Serializable]
+    public class NorthArrowProperties : BaseProperties
+    {
+        public NorthArrowProperties() : base(typeof(BNorthArrow))
+        {
+        }
+
+        /// <summary>The rotation in radians.</summary>
+        public double Rotation { get; set; }
+    }
+}
