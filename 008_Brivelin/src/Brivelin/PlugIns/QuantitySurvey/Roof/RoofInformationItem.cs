@@ -47,7 +47,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Roof
 				LengthTraufe = GetRoofLengthType(element, RoofLengthType.Eaves);
 				LengthFirst = GetRoofLengthType(element, RoofLengthType.Ridge);
 				LengthOrtgang = GetRoofLengthType(element, RoofLengthType.Verge);
-				LengthGrat = GetRoofLengthType(element, RoofLengthType.Valley);
+				LengthGrat = GetRoofLengthType(element, RoofLengthType.Hip);
 				LengthKehle = GetRoofLengthType(element, RoofLengthType.Crease);
 
 				RoofBitmap = GetRoofBitmap(element);
