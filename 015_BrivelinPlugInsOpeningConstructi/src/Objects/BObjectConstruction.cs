@@ -13,7 +13,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Drawing;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyCore.Text;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyCore.Collections;

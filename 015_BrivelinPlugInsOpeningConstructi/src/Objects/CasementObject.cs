@@ -287,7 +287,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
             {
                 // The construction is regenerated before FinalizeUpdate so the new bar layout is
                 // drawn in the same update.
-                viewConstruction.RegenerateConstruction(this);
+                viewConstruction.RebuildNeededObjects(this);
             }
             FinalizeUpdate(wasDisabled);
         }

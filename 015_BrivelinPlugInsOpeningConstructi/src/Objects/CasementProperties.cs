@@ -14,6 +14,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
    using Brivelin.CyUtil;
    using Brivelin.CyUtil.Configuration;
    using Brivelin.CyUtil.Serialization;
+   using ResourceHelper = Brivelin.PlugIns.OpeningConstruction.ResourceHelper;
 
    // ##==##====##==##====##==##====##==##====##==##====##==##====##==##====##==##
    // Module of component: CData

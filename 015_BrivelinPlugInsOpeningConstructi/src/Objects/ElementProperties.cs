@@ -11,6 +11,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
    using Brivelin.CyUtil;
    using Brivelin.CyUtil.Configuration;
    using Brivelin.CyUtil.Serialization;
+   using ResourceHelper = Brivelin.PlugIns.OpeningConstruction.ResourceHelper;
 
    // ##==##====##==##====##==##====##==##====##==##====##==##====##==##====##==##
    // Module of component: CData

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Brivelin.CyAEC.Architecture;
-using Brivelin.CyAEC.Document;
 using Brivelin.CyAEC.Elements.OpeningConstruction;
 
 using Brivelin.CyCore.Cursors;

@@ -185,6 +185,24 @@ namespace Brivelin.CyCore
             set { m_name = value; }
         }
 
+        /// <summary>The document (the name the objects of the plug-ins read it by).</summary>
+        protected Document objectDocument
+        {
+            get { return m_document; }
+        }
+
+        /// <summary>The foil the object lies in (the name the objects of the plug-ins read it by).</summary>
+        protected BFoil objectFoil
+        {
+            get { return Foil; }
+        }
+
+        /// <summary>The id of the foil the object lies in (empty when it lies in none).</summary>
+        protected Guid objectFoilGuid
+        {
+            get { return Foil == null ? Guid.Empty : Foil.ObjectGuid; }
+        }
+
         /// <summary>The document; setting it hands it down to the children.</summary>
         public Document Document
         {

@@ -27,6 +27,10 @@ namespace Brivelin.CyCore
         MovedHandleOnly,
         eDialog,
         eUpdate,
-        eChangedObject
+        eChangedObject,
+        Inserted,
+        Erased,
+        Incremental_Modification,
+        Complete_Modification,
     }
 }

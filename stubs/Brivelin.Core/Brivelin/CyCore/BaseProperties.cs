@@ -81,6 +81,18 @@ namespace Brivelin.CyCore
 
         public int ObjectSubType { get; private set; }
 
+        /// <summary>The sub type of the objects the properties are made for (the name the plug-ins read it by).</summary>
+        public int BaseObjectSubType
+        {
+            get { return ObjectSubType; }
+        }
+
+        /// <summary>The sub type (the name the properties of the plug-ins read it by).</summary>
+        protected int subType
+        {
+            get { return ObjectSubType; }
+        }
+
         protected string objectName;
 
         public string ObjectName

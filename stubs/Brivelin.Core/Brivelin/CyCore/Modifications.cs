@@ -35,6 +35,8 @@ namespace Brivelin.CyCore
         eRotate = 16777216,
         eMirror = 33554432,
         eReshape = 67108864,
-        UPDATE_ALL = 134217728
+        UPDATE_ALL = 134217728,
+        External = 268435456,
+        GeometryModified = 536870912,
     }
 }

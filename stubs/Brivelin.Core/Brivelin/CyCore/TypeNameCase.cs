@@ -20,5 +20,8 @@ namespace Brivelin.CyCore
         SingularWithAddition,
         PluralWithAddition,
         Undo,
+        Undefined,
+        SingularConstant,
+        DefaultCase,
     }
 }

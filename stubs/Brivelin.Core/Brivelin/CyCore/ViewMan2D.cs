@@ -92,6 +92,29 @@ namespace Brivelin.CyCore
             }
         }
 
+        /// <summary>Inserts a line of the object given in the view's plane.</summary>
+        public void InsertLineSegment(BaseObject baseObject, Vector2 p1, Vector2 p2, LineProperties lineProps, V2DObjectBehaviorFlags flags)
+        {
+            InsertV2DObject(baseObject, new V2DLine(new Line2(p1, p2), lineProps));
+        }
+
+        public void InsertPoly3(BaseObject baseObject, Poly3 poly, LineProperties lineProps, HatchFillProperties fillProps, V2DObjectBehaviorFlags flags)
+        {
+            InsertPoly3(baseObject, poly, lineProps, fillProps, flags, baseObject.DrawingPriority);
+        }
+
+        /// <summary>Inserts a polygon of the object given in the view's plane.</summary>
+        public void InsertPoly2(BaseObject baseObject, Poly2 poly, LineProperties lineProps, HatchFillProperties fillProps, V2DObjectBehaviorFlags flags)
+        {
+            InsertV2DObject(baseObject, new V2DPolygon(new Poly2(poly), fillProps, lineProps, flags));
+        }
+
+        /// <summary>Inserts the text of the text properties at the point.</summary>
+        public void InsertText(BaseObject baseObject, Vector3 position, Brivelin.CyCore.Text.TextProperties text, double height, double width, V2DObjectBehaviorFlags flags)
+        {
+            InsertText(baseObject, position, text.Text, text.Font, width, height, text.TextData, flags, baseObject.DrawingPriority);
+        }
+
         /// <summary>Inserts a text of the object at the point.</summary>
         public void InsertText(BaseObject baseObject, Vector3 position, string text, System.Drawing.Font font, double width, double height,
                                TextData textData, V2DObjectBehaviorFlags flags, int priority)

@@ -27,5 +27,7 @@ namespace Brivelin.CyCore
         eExcludeView3D = 4096,
         Redraw = 8192,
         TOOL_EXECUTION_ACTIVE = 16384,
+        CallRedraw = Redraw,
+        ViewSpecific = 32768,
     }
 }

@@ -125,6 +125,8 @@ namespace Brivelin.CyMath
 
 		public void Translate(double dx, double dy) { x += dx; y += dy; }
 
+		public void Translate(Vector2 v) { x += v.x; y += v.y; }
+
 		public bool NearEqual(Vector2 v) { return NearEqual(v, Util.Epsilon); }
 
 		public bool NearEqual(Vector2 v, double epsilon)

@@ -9,6 +9,9 @@ namespace Brivelin.CyCore.Cursors
         public enum CursorType
         {
             Standard,
+            Simple = Standard,
+            Crosshair,
+            CrossHair = Crosshair,
             Point,
             Move,
             /// <summary>The cursor's own 3D lines.</summary>
@@ -22,7 +25,14 @@ namespace Brivelin.CyCore.Cursors
             Type = type;
         }
 
-        public CursorType Type { get; }
+        public CursorType Type { get; set; }
+
+        /// <summary>The kind of cursor drawn (the name the tools of the plug-ins set it by).</summary>
+        public CursorType TypeOfCursor
+        {
+            get { return Type; }
+            set { Type = value; }
+        }
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;

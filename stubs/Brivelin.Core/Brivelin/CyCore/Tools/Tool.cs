@@ -155,10 +155,12 @@ namespace Brivelin.CyCore.Tools
             ContinousUsage = 2,
         }
 
-        /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
+        private readonly ToolConstraintStack m_constraints = new ToolConstraintStack();
+
+        /// <summary>The constraints that move the tool's points (onto a grid ...) before the tool takes them.</summary>
         public ToolConstraintStack ToolConstraintStack
         {
-            get { return null; }
+            get { return m_constraints; }
         }
 
         /// <summary>Takes the current point from a position of a view.</summary>
@@ -252,6 +254,7 @@ namespace Brivelin.CyCore.Tools
             }
             currentViewMap = viewMap;
             lastCurrentPoint = currentPoint;
+            m_constraints.ConstrainPoint(this, ref point);
             currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);

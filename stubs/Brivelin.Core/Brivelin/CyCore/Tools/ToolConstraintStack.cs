@@ -1,14 +1,28 @@
 // Stand-in for the program's missing core framework.
+using System.Collections.Generic;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools
 {
-    /// <summary>Constraints (guides, angles) that move a tool's point.</summary>
+    /// <summary>The constraints of a tool; each bends the point in turn, the last pushed first.</summary>
     public class ToolConstraintStack
     {
-        /// <summary>Moves the point onto the constraints; constraints need the drawing aids of the views, so the point stays.</summary>
+        private readonly Stack<ToolConstraint> m_constraints = new Stack<ToolConstraint>();
+
+        public void Push(ToolConstraint constraint)
+        {
+            m_constraints.Push(constraint);
+        }
+
+        public void Clear()
+        {
+            m_constraints.Clear();
+        }
+
         public void ConstrainPoint(Tool tool, ref Vector3 point)
         {
+            foreach (ToolConstraint constraint in m_constraints)
+                constraint.ConstrainPoint(tool, ref point);
         }
     }
 }

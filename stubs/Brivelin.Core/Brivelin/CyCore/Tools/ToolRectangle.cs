@@ -12,6 +12,7 @@ namespace Brivelin.CyCore.Tools
             Normal = Standard,
             DiagonalRect = Standard,
             Rectangle = Standard,
+            TwoPoints = Standard,
             Directed,
             Rounded = Directed,
             ThreePoints = Directed,

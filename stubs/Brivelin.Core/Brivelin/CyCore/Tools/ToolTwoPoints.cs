@@ -7,7 +7,7 @@ namespace Brivelin.CyCore.Tools
     /// <summary>A tool that takes a start and an end point.</summary>
     public abstract class ToolTwoPoints : Tool
     {
-        private Vector3 startPoint;
+        protected Vector3 startPoint;
 
         protected ToolTwoPoints(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
             : base(doc, foil, undoText, cursor, exclusiveMode)

@@ -23,6 +23,13 @@ namespace Brivelin.CyCore.V2D
 
         public double WorldHeight { get; set; } = 1.0;
 
+        /// <summary>The font's family (its name).</summary>
+        public string FamilyName
+        {
+            get { return FontName; }
+            set { FontName = value; }
+        }
+
         /// <summary>A font of the text's name and style (at a fixed size; the world height scales it).</summary>
         public Font CreateFont()
         {

@@ -18,6 +18,11 @@ namespace Brivelin.CyCore.V2D
         ReferencePoints = 128,
         Movable = 256,
         Rotatable = 512,
-        Visible = 1024
+        Visible = 1024,
+        InView = 2048,
+        QueryableDraws = 4096,
+        PersistentDraws = 8192,
+        HasPosition = 16384,
+        ConstrainingPoint = 32768,
     }
 }

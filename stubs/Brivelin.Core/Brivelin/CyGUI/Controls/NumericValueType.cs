@@ -14,6 +14,7 @@ namespace Brivelin.CyGUI.Controls
 		Integer,
 		Angle,
 		Distance = Length,
-		Volume
+		Volume,
+		Float,
 	}
 }

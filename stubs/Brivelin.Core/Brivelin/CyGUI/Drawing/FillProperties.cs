@@ -44,6 +44,9 @@ namespace Brivelin.CyGUI.Drawing
 			hatchStyle = (HatchStyle)info.GetValue("HatchStyle", typeof(HatchStyle));
 		}
 
+		/// <summary>The direction of a gradient fill.</summary>
+		public System.Drawing.Drawing2D.LinearGradientMode LinearGradientMode { get; set; }
+
 		public FillStyle FillStyle
 		{
 			get { return fillStyle; }

@@ -12,6 +12,7 @@ namespace Brivelin.CyGUI.Drawing
 		ColorFill = Solid,
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
-		Hatched = Hatch
+		Hatched = Hatch,
+		HorizontalHatch,
 	}
 }

@@ -12,6 +12,7 @@ namespace Brivelin.CyGUI.Drawing
 		Solid,
 		/// <summary>The solid line under the name the roof library uses.</summary>
 		Straight = Solid,
-		Filled
+		Filled,
+		Line = Solid,
 	}
 }

@@ -32,5 +32,22 @@ namespace Brivelin.CyMath.Collections
 				}
 			}
 		}
+
+		/// <summary>The point of the list nearest to the point, null for an empty list.</summary>
+		public Vector2 GetNearestPoint(Vector2 point)
+		{
+			Vector2 nearest = null;
+			double distance = double.MaxValue;
+			foreach (Vector2 candidate in this)
+			{
+				double d = candidate.GetDistanceTo(point);
+				if (d < distance)
+				{
+					distance = d;
+					nearest = candidate;
+				}
+			}
+			return nearest;
+		}
 	}
 }

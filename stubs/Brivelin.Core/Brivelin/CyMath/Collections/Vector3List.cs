@@ -49,5 +49,22 @@ namespace Brivelin.CyMath.Collections
 				}
 			}
 		}
+
+		/// <summary>The point of the list nearest to the point, null for an empty list.</summary>
+		public Vector3 GetNearestPoint(Vector3 point)
+		{
+			Vector3 nearest = null;
+			double distance = double.MaxValue;
+			foreach (Vector3 candidate in this)
+			{
+				double d = candidate.GetDistanceTo(point);
+				if (d < distance)
+				{
+					distance = d;
+					nearest = candidate;
+				}
+			}
+			return nearest;
+		}
 	}
 }
