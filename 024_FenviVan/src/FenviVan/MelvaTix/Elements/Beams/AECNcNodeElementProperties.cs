@@ -27,16 +27,28 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
+		/// <summary>Properties for elements of the type, with the node their elements are named and built from.</summary>
 		public AECNcNodeElementProperties(Type baseObjectType, int int32, bool createDefaultMaterials)
 		{
+			Bough = new NcBough(null);
 		}
 
+		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on its node.</summary>
 		public AECNcNodeElementProperties(BaseNcBeamProperties source)
+			: this(source, source.Bough as NcNode)
 		{
 		}
 
+		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on the node <paramref name="ncNode"/>.</summary>
 		public AECNcNodeElementProperties(BaseNcBeamProperties source, NcNode ncNode)
 		{
+			Width = source.Width;
+			Height = source.Height;
+			Material = source.Material;
+			AxisPosture = source.AxisPosture;
+			ManuelStatus = source.ManuelStatus;
+			TextureTransform = source.TextureTransform;
+			Bough = ncNode;
 		}
 
 		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)
