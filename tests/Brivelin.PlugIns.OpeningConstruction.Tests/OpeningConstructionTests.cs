@@ -2,6 +2,7 @@ using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Brivelin.CyAEC.Elements.OpeningConstruction;
 using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
@@ -73,6 +74,55 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tests
             Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { casement.NodeLeftBottom.NodeX, casement.NodeLeftBottom.NodeY, casement.NodeRightTop.NodeX, casement.NodeRightTop.NodeY });
         }
 
+        [Fact]
+        public void ElementToolInsertsAMullionBetweenTwoRasterNodes()
+        {
+            BViewConstruction view = OpenConstruction();
+            Start("strElementObject", 0);
+
+            Click(new Vector3(1.02, 0.01, 0));
+            Click(new Vector3(0.98, 0.96, 0));
+
+            var mullion = (ElementFrameMullion)view.BaseObjectList.OfType<ElementObject>().Single().Element;
+            Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { mullion.Node1.NodeX, mullion.Node1.NodeY, mullion.Node2.NodeX, mullion.Node2.NodeY });
+        }
+
+        [Fact]
+        public void RasterParameterMeasuresTheNodesAndLiesAtThePlacementPoint()
+        {
+            BViewConstruction view = OpenConstruction();
+            Start("strParameterObject", 0);
+
+            Click(new Vector3(0.02, 0.03, 0));
+            Click(new Vector3(1.01, -0.02, 0));
+            Click(new Vector3(0.5, -0.3, 0));
+
+            ParameterObject parameter = view.BaseObjectList.OfType<ParameterObject>().Single();
+            Assert.True(parameter.IsRasterParameter);
+            Assert.Equal(1.0, parameter.Parameter.Length, 9);
+            Assert.Equal(0.3, Math.Abs(parameter.Parameter.Distance), 9);
+        }
+
+        [Fact]
+        public void DiagonalParametersAndCasementsWithoutAreaAreRefused()
+        {
+            BViewConstruction view = OpenConstruction();
+            string caption = null;
+            Start("strParameterObject", 0);
+            Answer(DialogResult.OK, dialog => caption = dialog.Text);
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(1, 1, 0));
+            Click(new Vector3(0.2, 0.8, 0));
+
+            Start("strCasementObject", 0);
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(0.1, 1, 0));
+
+            Assert.Equal("msgCaptionError", caption);
+            Assert.Empty(view.BaseObjectList.OfType<ParameterObject>());
+            Assert.Empty(view.BaseObjectList.OfType<CasementObject>());
+        }
+
         private BViewConstruction OpenConstruction()
         {
             ToolsData tool = Tool("strConstruction");
@@ -94,6 +144,22 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tests
         {
             ToolsData tool = Tool(name).SubOrHowTools[howTool];
             tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+        }
+
+        /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>
+        private static void Answer(DialogResult result, Action<Form> look)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                look(dialog);
+                dialog.DialogResult = result;
+            };
+            timer.Start();
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>

@@ -1555,7 +1555,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
 		private static LineProperties CreateLineProperties()
 		{
 			// Thin light blue dashed lines, created once and shared by all raster objects.
-			return new LineProperties(LineStyle.Line, 0.01f, System.Drawing.Color.LightBlue) { PenStyle = PenStyle.Dashed };
+			return new LineProperties(LineStyle.Line, 0.01f, System.Drawing.Color.LightBlue) { PenStyle = PenStyle.Dash };
 		}
 
 		private static readonly LineProperties lineProperties = CreateLineProperties();

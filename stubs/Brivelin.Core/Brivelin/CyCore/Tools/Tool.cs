@@ -256,8 +256,14 @@ namespace Brivelin.CyCore.Tools
             lastCurrentPoint = currentPoint;
             m_constraints.ConstrainPoint(this, ref point);
             currentPoint = point;
-            m_points.Add(point);
+            RecordPoint(point);
             return TransferPoint(point);
+        }
+
+        /// <summary>Adds the point handed by a view to the points taken.</summary>
+        protected virtual void RecordPoint(Vector3 point)
+        {
+            m_points.Add(point);
         }
 
         /// <summary>Redraws the views of the tool's document.</summary>
