@@ -159,6 +159,6 @@ namespace Brivelin.CyCore
             }
         }
 
-
+        public virtual dynamic BaseObjectType { get; set; }
     }
 }

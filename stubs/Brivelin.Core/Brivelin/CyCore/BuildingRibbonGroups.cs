@@ -6,6 +6,7 @@ namespace Brivelin.CyCore
     {
         RibbonGroupGewendelsConstructionen,
         BuildingRoof,
-        Home
+        Home,
+        BaseBuildingElements
     }
 }

@@ -38,5 +38,11 @@ namespace Brivelin.CyCore
         UPDATE_ALL = 134217728,
         External = 268435456,
         GeometryModified = 536870912,
+        Deleted = ModDelete,
+        Copied = Copy,
+        Multi = CopyMultiple,
+        Mirrored = Mirror,
+        Size = eReshape,
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
     }
 }

@@ -28,6 +28,21 @@ namespace Brivelin.CyCore
         Redraw = 8192,
         TOOL_EXECUTION_ACTIVE = 16384,
         CallRedraw = Redraw,
-        ViewSpecific = 32768,
+        ViewSpecific = 262144,
+        OnlySecondEvent = 0x200000,
+        Visu = 0x400000,
+        TwoDim = 0x800000,
+        Cursor = 0x1000000,
+        SPECIFIC_USER_CONTROLLED_CURSOR = 0x2000000,
+        UpdateOnly = 0x4000000,
+        enableCursor = 0x8000000,
+        ToggleSelectable = 0x10000000,
+        ToggledVisible = 0x20000000,
+        DOCUMENTVIEW = 0x40000000,
+        User3DView = eExcludeView3D,
+        EnableGeom = 32768,
+        Inform = 65536,
+        WithoutDocumentManagement = 131072,
+        Redrawing = Redraw
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Tools;
+using System;
 
 namespace Brivelin.CyCore.Cursors
 {
@@ -18,6 +19,18 @@ namespace Brivelin.CyCore.Cursors
             LINES,
             /// <summary>The edges of the object the cursor carries.</summary>
             EDGES,
+            Cross,
+            Mirror,
+            Solid,
+            SpecialObject,
+            TwoDim,
+            disable,
+            standard,
+            NotAvailable,
+            ConstructionalCursor,
+            ArchitecturalCursor,
+            SINGLE_LINES,
+            GLYPH_POINT_WITH_PLUS
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)

@@ -4,10 +4,14 @@ using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools
 {
-	/// <summary>Bends a point handed to a tool (onto a grid, a line ...).</summary>
-	public abstract class ToolConstraint
-	{
-		/// <summary>Bends the point handed to the tool; true when it was changed.</summary>
-		public abstract bool ConstrainPoint(Tool tool, ref Vector3 point);
-	}
+    /// <summary>A constraint that a tool applies to the points it takes.</summary>
+    public abstract class ToolConstraint
+    {
+        protected ToolConstraint()
+        {
+        }
+
+        /// <summary>Moves the point onto the constraint; false when the point cannot be taken.</summary>
+        public abstract bool ConstrainPoint(Tool tool, ref Vector3 point);
+    }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyCore.Cursors;
 using Brivelin.CyMath;
+using System;
 
 namespace Brivelin.CyCore.Tools
 {
@@ -18,6 +19,7 @@ namespace Brivelin.CyCore.Tools
         public new Vector3 StartPoint
         {
             get { return startPoint; }
+            set { startPoint = value; }
         }
 
         /// <summary>The last point taken.</summary>

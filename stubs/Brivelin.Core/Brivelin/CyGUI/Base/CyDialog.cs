@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System.Drawing;
 using System.Windows.Forms;
+using System;
 
 namespace Brivelin.CyGUI.Base
 {
@@ -199,5 +200,14 @@ namespace Brivelin.CyGUI.Base
 				UpdateDialogData(true);
 			}
 		}
+
+		public virtual dynamic OnDialogChanging { get; set; }
+
+		public virtual dynamic Data { get; set; }
+
+        /// <summary>A control of the dialog changed a value.</summary>
+        protected virtual void OnDialogChanged(object sender, EventArgs e)
+        {
+        }
 	}
 }

@@ -16,5 +16,6 @@ namespace Brivelin.CyGUI.Controls
 		Distance = Length,
 		Volume,
 		Float,
-	}
+		LENGTH
+}
 }

@@ -14,5 +14,6 @@ namespace Brivelin.CyGUI.Drawing
 		Straight = Solid,
 		Filled,
 		Line = Solid,
-	}
+		NoLine
+}
 }

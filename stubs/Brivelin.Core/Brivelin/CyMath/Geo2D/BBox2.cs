@@ -79,6 +79,12 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		/// <summary>Adds the x and y extent of a 3D box.</summary>
+		/// <summary>Grows the box by the other (the name of Add the callers use).</summary>
+		public void AddBounds(BBox2 box)
+		{
+			Add(box);
+		}
+
 		public void AddBounds(Geo3D.BBox3 box)
 		{
 			Add(new Vector2(box.min.x, box.min.y));
@@ -95,5 +101,12 @@ namespace Brivelin.CyMath.Geo2D
 		{
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
 		}
+
+		public virtual dynamic UserValidation(params object[] args)
+		{
+		    return null;
+		}
+
+		public static dynamic UserValidationFlags { get; set; }
 	}
 }

@@ -15,5 +15,11 @@ namespace Brivelin.CyVisu.Public
 		void AddPolygon(Brivelin.CyMath.Geo3D.Poly3 polygon);
 		/// <summary>Adds each contour of the polygons as a face.</summary>
 		void AddPolygons(Brivelin.CyMath.Collections.Poly3ExList polygons);
+
+		/// <summary>Removes the node's vertices and faces.</summary>
+		void ClearGeometry();
+
+		/// <summary>Removes the node's children.</summary>
+		void RemoveChildren();
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
 using System;
+using Brivelin.CyGUI.Base;
 using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Layer
@@ -52,5 +53,49 @@ namespace Brivelin.CyAEC.Elements.Layer
 				return width;
 			}
 		}
+
+		private double thickness = 0.24;
+
+		/// <summary>The layers' widths together; without layers, the thickness set.</summary>
+		public virtual double Thickness
+		{
+			get { return Layers.Count == 0 ? thickness : Width; }
+			set { thickness = value; }
+		}
+
+		/// <summary>Reads the stored defaults (the stand-in keeps the values it has).</summary>
+		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			return false;
+		}
+
+		public event EventHandler ThicknessChanged;
+
+		public virtual dynamic AdjustLayout(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic UpdateLayoutChanges(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic InsertLayerFromIndex(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic SwapLayer(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic RemoveLayer(params object[] args)
+		{
+		    return null;
+		}
+
+		public virtual dynamic Changed { get; set; }
 	}
 }

@@ -20,6 +20,12 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
 
         public Poly2 Contour { get; private set; } = new Poly2();
 
+        /// <summary>The box around the outline.</summary>
+        public BBox2 GetBBox()
+        {
+            return Contour.GetBBox();
+        }
+
         public bool IsEmpty
         {
             get { return Contour.Count < 3; }

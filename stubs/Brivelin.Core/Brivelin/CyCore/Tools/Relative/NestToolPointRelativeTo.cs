@@ -14,7 +14,7 @@ namespace Brivelin.CyCore.Tools.Relative
 	public class NestToolPointRelativeTo : Tool
 	{
 		public NestToolPointRelativeTo(Tool parentTool, Document doc, BFoil foil, string undoText)
-			: this(parentTool, doc, foil, undoText, null, null)
+			: this(parentTool, doc, foil, undoText, null, (Poly3Ex)null)
 		{
 		}
 
@@ -22,6 +22,21 @@ namespace Brivelin.CyCore.Tools.Relative
 			: base(doc, foil, undoText, cursor)
 		{
 		}
+
+		public NestToolPointRelativeTo(Tool parentTool, Document doc, BFoil foil, string undoText, Cursor cursor, BaseProperties properties)
+			: base(doc, foil, undoText, cursor)
+		{
+			RelativeProperties = properties;
+		}
+
+		/// <summary>The properties of the object placed.</summary>
+		public BaseProperties RelativeProperties { get; }
+
+		/// <summary>Asks the starting tool for the surface under the cursor.</summary>
+		public event SurfaceUnderCursorEventHandler OnSurfaceUnderCursor;
+
+		/// <summary>Raised when the properties of the object placed changed.</summary>
+		public event EventHandler OnBasePropertiesChanged;
 
 		/// <summary>Raised when the mouse moves over a view (sender: the view map, the mouse event args).</summary>
 		public event EventHandler RelativeToolMouseMove;
