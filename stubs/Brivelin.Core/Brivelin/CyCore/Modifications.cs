@@ -36,13 +36,21 @@ namespace Brivelin.CyCore
         eMirror = 33554432,
         eReshape = 67108864,
         UPDATE_ALL = 134217728,
-        External = 268435456,
-        GeometryModified = 536870912,
+        Shear = 268435456,
+        Scale = 536870912,
+        ChangeXYZ = 1073741824,
+        ChangeOrigin = int.MinValue,
         Deleted = ModDelete,
         Copied = Copy,
         Multi = CopyMultiple,
         Mirrored = Mirror,
         Size = eReshape,
-        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape,
+        /// <summary>A change that reaches the object from outside (through what it refers to).</summary>
+        External = Reference,
+        /// <summary>Any change of the object's geometry.</summary>
+        GeometryModified = ALL_GEOMETRY_MODIFICATIONS,
+        /// <summary>Every modification.</summary>
+        All = -1,
     }
 }

@@ -22,6 +22,7 @@ namespace Brivelin.CyCore
 
         public virtual dynamic IgnoreNode { get; set; }
 
-        public virtual dynamic IncludeTypes { get; set; }
+        /// <summary>The object types searched for.</summary>
+        public virtual dynamic IncludeTypes { get; set; } = new List<Type>();
     }
 }

@@ -25,6 +25,10 @@ namespace Brivelin.CyCore
         OnlyCAD2DSwitching = 1024,
         eExcludeBarScaled = 2048,
         eExcludeView3D = 4096,
+        UpdateViewsOnEnable = UpdateViews,
+        Solid = 65536,
+        MAIN_VIEWMANS = 131072,
+        SUB_VIEWMANS = 262144,
         Redraw = 8192,
         TOOL_EXECUTION_ACTIVE = 16384,
         CallRedraw = Redraw,
@@ -43,6 +47,8 @@ namespace Brivelin.CyCore
         EnableGeom = 32768,
         Inform = 65536,
         WithoutDocumentManagement = 131072,
-        Redrawing = Redraw
+        Redrawing = Redraw,
+        /// <summary>Only the dispatching of changes to the views is switched off.</summary>
+        PureDispatcherDisable = 262144,
     }
 }

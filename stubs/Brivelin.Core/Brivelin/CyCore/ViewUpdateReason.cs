@@ -26,6 +26,8 @@ namespace Brivelin.CyCore
         Geometry,
         Operation,
         MouseMove,
+        FOIL_CONTENT,
+        Adjust,
         Unknown,
         Erase,
         Repaint,
@@ -43,5 +45,6 @@ namespace Brivelin.CyCore
         SelectionChanged,
         TransferPointVisual,
         active,
+        UpdateCursors,
     }
 }

@@ -20,7 +20,7 @@ namespace Brivelin.CyRoof
 
 		public virtual AECRoofElement BaseObjectReference { get; set; }
 
-		public virtual dynamic Min { get; set; }
+		public virtual dynamic Min { get; set; } = new Brivelin.CyMath.Vector3();
 
 		public virtual int GetSectionCount()
 		{

@@ -30,24 +30,22 @@ namespace Brivelin.CyCore.Cursors
             ConstructionalCursor,
             ArchitecturalCursor,
             SINGLE_LINES,
-            GLYPH_POINT_WITH_PLUS
+            GLYPH_POINT_WITH_PLUS,
+            Line = LINES,
+            Object = EDGES,
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)
         {
-            Type = type;
+            TypeOfCursor = type;
         }
 
-        public CursorType Type { get; set; }
+        public CursorType Type { get { return TypeOfCursor; } }
 
-        /// <summary>The kind of cursor drawn (the name the tools of the plug-ins set it by).</summary>
-        public CursorType TypeOfCursor
-        {
-            get { return Type; }
-            set { Type = value; }
-        }
+        public CursorType TypeOfCursor { get; set; }
 
         /// <summary>Whether the cross wire is drawn also where the tool has lines of its own.</summary>
         public bool DrawCrossWireAlways { get; set; } = true;
+
     }
 }

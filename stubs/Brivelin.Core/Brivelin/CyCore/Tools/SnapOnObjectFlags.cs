@@ -23,6 +23,10 @@ namespace Brivelin.CyCore.Tools
         wall = 0x800,
         SHOWOBJECTSNAPGLYPH = 0x1000,
         NoObjectSnap = 0x2000,
-        NoAutosnap = 0x4000
+        NoAutosnap = 0x4000,
+        /// <summary>Snaps on the corners of an object's bounding box.</summary>
+        BoundaryBoxPoint = 0x8000,
+        /// <summary>Snaps on points of two objects (their intersection).</summary>
+        SnapOn2Obj = 0x10000,
     }
 }

@@ -5,25 +5,27 @@ using System;
 
 namespace Brivelin.CyCore.Tools
 {
-    /// <summary>The constraints of a tool; each bends the point in turn, the last pushed first.</summary>
+    /// <summary>The constraints that move a tool's points, applied bottom to top.</summary>
     public class ToolConstraintStack
     {
-        private readonly Stack<ToolConstraint> m_constraints = new Stack<ToolConstraint>();
+        private readonly List<ToolConstraint> constraints = new List<ToolConstraint>();
 
         public void Push(ToolConstraint constraint)
         {
-            m_constraints.Push(constraint);
+            constraints.Add(constraint);
         }
 
         public void Clear()
         {
-            m_constraints.Clear();
+            constraints.Clear();
         }
 
         public void ConstrainPoint(Tool tool, ref Vector3 point)
         {
-            foreach (ToolConstraint constraint in m_constraints)
+            foreach (ToolConstraint constraint in constraints)
+            {
                 constraint.ConstrainPoint(tool, ref point);
+            }
         }
 
         public virtual dynamic Push(params object[] args)

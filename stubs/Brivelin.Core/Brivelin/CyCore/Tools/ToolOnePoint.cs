@@ -24,9 +24,9 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        public List<Vector3> ToggleOffsets
+        protected ToolOnePoint(Document doc, BFoil foil, string undoText)
+            : base(doc, foil, undoText)
         {
-            get { return toggleOffsets; }
         }
 
         /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>

@@ -45,6 +45,8 @@ namespace Brivelin.CyGUI.Base
         /// <summary>Fills the page from its data (the dialog calls this when it shows the page).</summary>
         public void InitDialogPage()
         {
+            if (preInitialized)
+                PostInitialize();
             OnInitDialogPage(this, new CyInitDialogEventArgs());
         }
 
@@ -78,6 +80,11 @@ namespace Brivelin.CyGUI.Base
 
         /// <summary>Called when the dialog that shows the page is closed.</summary>
         protected virtual void OnFinishedDialogPage(object sender, CyFinishDialogEventArgs e)
+        {
+        }
+
+        /// <summary>Called when the page is shown in its container.</summary>
+        public virtual void OnPageActivated(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
         {
         }
 

@@ -69,6 +69,7 @@ namespace Brivelin.CyGUI.Base
 		DialogAll,
 		DialogNotInitialized,
 		Successful,
-		InvalidDialogData
-}
+		InvalidDialogData,
+		DataGiven = DataToDialog,
+	}
 }
