@@ -42,6 +42,34 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         /// <summary>Whether the geometry was computed since the last change.</summary>
         public bool IsComputed { get; private set; }
 
+        /// <summary>Takes the size, raster, frame, casements and parameters of the other construction (the parts are shared).</summary>
+        public void CopyValuesFrom(Construction source)
+        {
+            Name = source.Name;
+            IsDoor = source.IsDoor;
+            Width = source.Width;
+            Height = source.Height;
+            UseParapetHeight = source.UseParapetHeight;
+            ParapetHeight = source.ParapetHeight;
+            Raster = source.Raster;
+            Frame = source.Frame;
+            Casements.Clear();
+            Casements.AddRange(source.Casements);
+            Parameters.Clear();
+            Parameters.AddRange(source.Parameters);
+            Profiles.CopyValuesFrom(source.Profiles);
+            IsComputed = false;
+        }
+
+        /// <summary>A copy with lists of its own (the parts are shared).</summary>
+        public Construction Copy()
+        {
+            var copy = new Construction(IsDoor);
+            copy.CopyValuesFrom(this);
+            copy.IsComputed = IsComputed;
+            return copy;
+        }
+
         /// <summary>Empties the construction: one raster field of its size, a frame without elements.</summary>
         public void Clear(bool isDoor)
         {

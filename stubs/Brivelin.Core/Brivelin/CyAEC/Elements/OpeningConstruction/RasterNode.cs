@@ -14,6 +14,10 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         {
         }
 
+        public RasterNode(RasterNode source) : this(source.raster, source.NodeX, source.NodeY)
+        {
+        }
+
         public RasterNode(Raster raster, int nodeX, int nodeY)
         {
             this.raster = raster;
