@@ -13,7 +13,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Drawing;
-using Brivelin.CyMath.Util;
+using static Brivelin.CyMath.Util;
 using Brivelin.CyCore.Text;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyCore.Collections;
@@ -1555,7 +1555,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
 		private static LineProperties CreateLineProperties()
 		{
 			// Thin light blue dashed lines, created once and shared by all raster objects.
-			return new LineProperties(LineStyle.Line, 0.01f, System.Drawing.Color.LightBlue) { PenStyle = PenStyle.Dashed };
+			return new LineProperties(LineStyle.Line, 0.01f, System.Drawing.Color.LightBlue) { PenStyle = PenStyle.Dash };
 		}
 
 		private static readonly LineProperties lineProperties = CreateLineProperties();

@@ -46,6 +46,10 @@ namespace Brivelin.CyCore
         Mirrored = Mirror,
         Size = eReshape,
         ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape,
+        /// <summary>A change that reaches the object from outside (through what it refers to).</summary>
+        External = Reference,
+        /// <summary>Any change of the object's geometry.</summary>
+        GeometryModified = ALL_GEOMETRY_MODIFICATIONS,
         /// <summary>Every modification.</summary>
         All = -1,
     }

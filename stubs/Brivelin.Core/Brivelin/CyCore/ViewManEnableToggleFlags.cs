@@ -31,6 +31,8 @@ namespace Brivelin.CyCore
         SUB_VIEWMANS = 262144,
         Redraw = 8192,
         TOOL_EXECUTION_ACTIVE = 16384,
+        CallRedraw = Redraw,
+        ViewSpecific = 262144,
         OnlySecondEvent = 0x200000,
         Visu = 0x400000,
         TwoDim = 0x800000,

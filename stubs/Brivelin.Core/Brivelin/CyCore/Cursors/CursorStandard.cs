@@ -10,6 +10,9 @@ namespace Brivelin.CyCore.Cursors
         public enum CursorType
         {
             Standard,
+            Simple = Standard,
+            Crosshair,
+            CrossHair = Crosshair,
             Point,
             Move,
             /// <summary>The cursor's own 3D lines.</summary>

@@ -19,7 +19,12 @@ namespace Brivelin.CyCore.V2D
         Movable = 256,
         Rotatable = 512,
         Visible = 1024,
-        HighlightOnSelect = 2048,
-        TreeViewCanDelete = 4096
+        InView = 2048,
+        QueryableDraws = 4096,
+        PersistentDraws = 8192,
+        HasPosition = 16384,
+        ConstrainingPoint = 32768,
+        HighlightOnSelect = 65536,
+        TreeViewCanDelete = 131072,
     }
 }

@@ -15,6 +15,7 @@ namespace Brivelin.CyGUI.Controls
 		Angle,
 		Distance = Length,
 		Volume,
+		Float,
 		LENGTH
 }
 }

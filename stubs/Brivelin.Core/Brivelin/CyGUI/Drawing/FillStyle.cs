@@ -13,6 +13,7 @@ namespace Brivelin.CyGUI.Drawing
 		Hatch,
 		/// <summary>The hatch under the name the DXF import uses.</summary>
 		Hatched = Hatch,
+		HorizontalHatch,
 		SolidFilling,
 		HorizontalGradient,
 		FilledWithHatch

@@ -13,6 +13,7 @@ namespace Brivelin.CyGUI.Drawing
 		/// <summary>The solid line under the name the roof library uses.</summary>
 		Straight = Solid,
 		Filled,
+		Line = Solid,
 		NoLine
 }
 }

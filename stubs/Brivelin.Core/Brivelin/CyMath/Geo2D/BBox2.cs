@@ -79,6 +79,12 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		/// <summary>Adds the x and y extent of a 3D box.</summary>
+		/// <summary>Grows the box by the other (the name of Add the callers use).</summary>
+		public void AddBounds(BBox2 box)
+		{
+			Add(box);
+		}
+
 		public void AddBounds(Geo3D.BBox3 box)
 		{
 			Add(new Vector2(box.min.x, box.min.y));

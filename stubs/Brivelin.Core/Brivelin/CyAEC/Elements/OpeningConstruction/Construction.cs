@@ -1,58 +1,123 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
-    /// <summary>A window construction: its elements and their geometry.</summary>
+    /// <summary>A window construction: its raster, frame, casements, parameters and profiles.</summary>
+    [Serializable]
     public class Construction
     {
-        /// <summary>The construction's casements.</summary>
-        public System.Collections.Generic.List<Casement> Casements { get; private set; } = new System.Collections.Generic.List<Casement>();
-
-        /// <summary>The construction's dimension parameters.</summary>
-        public System.Collections.Generic.List<Parameter> Parameters { get; private set; } = new System.Collections.Generic.List<Parameter>();
-
-        /// <summary>The outer frame of the construction (its elements and shape).</summary>
-        public virtual dynamic Frame { get; set; }
-
-        /// <summary>Whether the geometry of the elements was computed for the current size.</summary>
-        public bool IsComputed { get; private set; }
-
-        /// <summary>Computes the elements' geometry for the size (the stand-in has no element geometry; it marks the size as taken).</summary>
-        public void ComputeGeometry()
+        public Construction() : this(false)
         {
-            IsComputed = true;
         }
 
-        /// <summary>Takes the size and the elements of the other construction.</summary>
+        public Construction(bool isDoor)
+        {
+            Clear(isDoor);
+        }
+
+        public string Name { get; set; }
+
+        public bool IsDoor { get; set; }
+
+        public double Width { get; set; } = 1.0;
+
+        public double Height { get; set; } = 1.0;
+
+        public bool UseParapetHeight { get; set; }
+
+        public double ParapetHeight { get; set; }
+
+        public Raster Raster { get; private set; }
+
+        public Frame Frame { get; private set; }
+
+        public List<Casement> Casements { get; } = new List<Casement>();
+
+        public List<Parameter> Parameters { get; } = new List<Parameter>();
+
+        public ProfileList Profiles { get; } = new ProfileList();
+
+        /// <summary>Whether the geometry was computed since the last change.</summary>
+        public bool IsComputed { get; private set; }
+
+        /// <summary>Takes the size, raster, frame, casements and parameters of the other construction (the parts are shared).</summary>
         public void CopyValuesFrom(Construction source)
         {
+            Name = source.Name;
+            IsDoor = source.IsDoor;
             Width = source.Width;
             Height = source.Height;
             UseParapetHeight = source.UseParapetHeight;
             ParapetHeight = source.ParapetHeight;
+            Raster = source.Raster;
             Frame = source.Frame;
-            Casements = new System.Collections.Generic.List<Casement>(source.Casements);
-            Parameters = new System.Collections.Generic.List<Parameter>(source.Parameters);
+            Casements.Clear();
+            Casements.AddRange(source.Casements);
+            Parameters.Clear();
+            Parameters.AddRange(source.Parameters);
+            Profiles.CopyValuesFrom(source.Profiles);
             IsComputed = false;
         }
 
-        /// <summary>A copy with lists of its own (the casements and parameters are shared).</summary>
+        /// <summary>A copy with lists of its own (the parts are shared).</summary>
         public Construction Copy()
         {
-            Construction copy = (Construction)MemberwiseClone();
-            copy.Casements = new System.Collections.Generic.List<Casement>(Casements);
-            copy.Parameters = new System.Collections.Generic.List<Parameter>(Parameters);
+            var copy = new Construction(IsDoor);
+            copy.CopyValuesFrom(this);
+            copy.IsComputed = IsComputed;
             return copy;
         }
 
+        /// <summary>Empties the construction: one raster field of its size, a frame without elements.</summary>
+        public void Clear(bool isDoor)
+        {
+            IsDoor = isDoor;
+            Raster = new Raster(this);
+            Frame = new Frame(this);
+            Casements.Clear();
+            Parameters.Clear();
+            IsComputed = false;
+        }
 
-    public virtual dynamic Width { get; set; }
+        /// <summary>Computes the shapes: the frame is the raster's rectangle, elements and casements follow their nodes.</summary>
+        public void ComputeGeometry()
+        {
+            Frame.Shape.SetRectangle(0, 0, Width, Height);
+            foreach (ElementBase element in Frame.Elements)
+                element.Compute();
+            foreach (Casement casement in Casements)
+            {
+                casement.Compute();
+                foreach (ElementBase element in casement.Elements)
+                    element.Compute();
+            }
+            IsComputed = true;
+        }
 
-    public virtual dynamic Height { get; set; }
+        /// <summary>Points the parts back at this construction.</summary>
+        public void ReconstructReferences()
+        {
+            Raster.ReconstructReferences(this);
+            Frame.ReconstructReferences(this);
+            foreach (Casement casement in Casements)
+                casement.ReconstructReferences(this);
+            foreach (Parameter parameter in Parameters)
+                parameter.ReconstructReferences(this);
+        }
 
-    public virtual dynamic UseParapetHeight { get; set; }
-
-    public virtual dynamic ParapetHeight { get; set; }
+        /// <summary>Gives each casement without a name (or with a name used twice) a new one.</summary>
+        public void ValidateElementNames()
+        {
+            var names = new HashSet<string>();
+            int number = 1;
+            foreach (Casement casement in Casements)
+            {
+                while (string.IsNullOrEmpty(casement.Name) || names.Contains(casement.Name))
+                    casement.Name = "F" + number++;
+                names.Add(casement.Name);
+            }
+        }
     }
 }

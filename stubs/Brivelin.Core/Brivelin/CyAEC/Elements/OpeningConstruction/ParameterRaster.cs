@@ -3,36 +3,25 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
-    /// <summary>A dimension parameter of a construction between two raster points.</summary>
+    /// <summary>A dimension between raster nodes; it sets the fields it spans (Raster.ApplyParameters).</summary>
+    [Serializable]
     public class ParameterRaster : Parameter
     {
-        public ParameterRaster(Construction construction, string name, double x1, double y1, double x2, double y2, int side, double offset)
+        public ParameterRaster(Construction construction, string name, int node0X, int node0Y, int node1X, int node1Y, int node2X, int node2Y, double length, double distance)
+            : base(construction, name, node0X, node0Y, node1X, node1Y, node2X, node2Y, length, distance)
         {
-            Construction = construction;
-            Name = name;
-            X1 = x1;
-            Y1 = y1;
-            X2 = x2;
-            Y2 = y2;
-            Side = side;
-            Offset = offset;
         }
 
-        public Construction Construction { get; }
+        /// <summary>A dimension between two nodes on the given side, measuring the raster between them.</summary>
+        public ParameterRaster(Construction construction, string name, int node0X, int node0Y, int node1X, int node1Y, int side, double distance)
+            : base(construction, name, node0X, node0Y, node1X, node1Y, -1, -1, 0.0, distance)
+        {
+            Side = side;
+            if (HasValidRasterNodes)
+                Length = CreateBaseLine().Length;
+        }
 
-        public string Name { get; }
-
-        public double X1 { get; }
-
-        public double Y1 { get; }
-
-        public double X2 { get; }
-
-        public double Y2 { get; }
-
-        public int Side { get; }
-
-        /// <summary>How far the dimension line lies from the construction.</summary>
-        public double Offset { get; }
+        /// <summary>The side of the construction the dimension lies on.</summary>
+        public int Side { get; private set; }
     }
 }
