@@ -11,6 +11,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore.V2D;
 using AcpImport;
 
 namespace AcpDialogs {
