@@ -16,5 +16,6 @@ namespace Brivelin.CyAEC
         Openings,
         /// <summary>Solids placed from files.</summary>
         Solids,
+        Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow
     }
 }

@@ -16,6 +16,7 @@ namespace Brivelin.CyAEC.Elements
         BearerUpstandBeam,
         CeilingDesign,
         CeilingDesignSpline,
-        GroundDesign
+        GroundDesign,
+        eWall, eSpecialWall, ePartitionWall, eCurtainWall, eColumn, eBeam
     }
 }

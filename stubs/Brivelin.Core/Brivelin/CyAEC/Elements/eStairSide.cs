@@ -6,6 +6,7 @@ namespace Brivelin.CyAEC.Elements
     {
         StairCenter,
         StairLeft,
-        StairRight
+        StairRight,
+        eCENTER = StairCenter, eLEFT = StairLeft, eRIGHT = StairRight
     }
 }

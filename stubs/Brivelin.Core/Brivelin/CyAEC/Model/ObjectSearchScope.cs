@@ -12,6 +12,7 @@ namespace Brivelin.CyAEC.Model
         ActiveStory,
         FloorAndTopFloor,
         /// <summary>The same as <see cref="ActiveStory"/>.</summary>
-        CurrentStory = ActiveStory
+        CurrentStory = ActiveStory,
+        eAll = Everthing
     }
 }

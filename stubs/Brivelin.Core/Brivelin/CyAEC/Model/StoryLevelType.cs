@@ -7,6 +7,7 @@ namespace Brivelin.CyAEC.Model
     {
         Bottom,
         Top,
-        TOP = Top
+        TOP = Top,
+        eStory
     }
 }

@@ -8,5 +8,6 @@ namespace Brivelin.CyCore.Guides
         Start,
         End,
         Both,
+        eHALF, eDOUBLE
     }
 }

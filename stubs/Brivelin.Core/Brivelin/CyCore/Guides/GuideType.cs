@@ -8,5 +8,6 @@ namespace Brivelin.CyCore.Guides
         Rectangle,
         Circle,
         Ellipse,
+        eFREELINE
     }
 }

@@ -77,5 +77,6 @@ namespace Brivelin.CyGUI.Base
 		Successful,
 		InvalidDialogData,
 		DataGiven = DataToDialog,
+		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog
 	}
 }

@@ -5,6 +5,7 @@ namespace Brivelin.CyGUI.Controls
     /// <summary>The catalogue categories a file selector shows.</summary>
     public enum CatalogCategoryType
     {
-        Opening
+        Opening,
+        AEC3D
     }
 }

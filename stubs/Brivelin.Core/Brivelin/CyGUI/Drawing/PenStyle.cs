@@ -10,6 +10,7 @@ namespace Brivelin.CyGUI.Drawing
 		Dash,
 		Dot,
 		DashDot,
-		DashDotDot
+		DashDotDot,
+		Invisible
 	}
 }

@@ -11,6 +11,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         SKYLIGHT,
         Wall = HoleWall,
         Ceiling = HoleCeiling,
-        floor = HoleCeiling
+        floor = HoleCeiling,
+        eOpeningNotch
     }
 }

@@ -8,6 +8,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         None,
         Inside,
         Outside,
-        NONE = None
+        NONE = None,
+        eNONE = None, eINSIDE = Inside, eOUTSIDE = Outside
     }
 }

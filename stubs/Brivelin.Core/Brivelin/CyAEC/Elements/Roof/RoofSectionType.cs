@@ -13,6 +13,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		PultHalle,
 		StandardFlat,
 		FlatDummy,
-		HigherShelf
+		HigherShelf,
+		Pitched, Mansard, VertFirstCrease
 	}
 }

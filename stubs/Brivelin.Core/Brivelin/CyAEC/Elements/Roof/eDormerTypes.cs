@@ -14,5 +14,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		Eyebrow,
 		RoofAttic,
 		Split,
+		eSHED_SYMMETRIC, eSHED_NON_SYMMETRIC, eRECTANGLE, eHIP_SYMMETRIC, eHIP_NON_SYMMETRIC, eGABLE_SYMMETRIC, eGABLE_NON_SYMMETRIC
 	}
 }

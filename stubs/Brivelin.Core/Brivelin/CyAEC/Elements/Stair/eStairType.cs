@@ -10,6 +10,7 @@ namespace Brivelin.CyAEC.Elements.Stair
         FloorParts,
         FloorUpstairs,
         FloorDownstairs,
-        AscendingStair
+        AscendingStair,
+        eSTRAIGHT, eWINDER, eTURNRIGHT90, eTURNBACK90
     }
 }

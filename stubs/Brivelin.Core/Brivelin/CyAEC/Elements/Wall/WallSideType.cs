@@ -6,5 +6,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 	{
 		Inside,
 		Outside,
+		/// <summary>The outside face lies right of the wall's axis, the inside face left of it.</summary>
+		Right = Outside, Left = Inside, eLEFT = Inside
 	}
 }
