@@ -18,6 +18,9 @@ namespace Brivelin.CyUtil
 		private static string userDataPath;
 		private static CyConfig userConfig;
 
+		/// <summary>Marks a path as relative to the default folders ("*\\folder\\file").</summary>
+		public const char RelativePathAsteriskChar = '*';
+
 		/// <summary>Entries below this level are not logged.</summary>
 		public static LoggingLevelType LoggingLevel { get; set; } = LoggingLevelType.Error;
 

@@ -7,7 +7,7 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A door in a wall.</summary>
-    public class BaseDoor : BaseOpening
+    public class BaseDoor : BaseOpeningObject
     {
         public BaseDoor()
         {

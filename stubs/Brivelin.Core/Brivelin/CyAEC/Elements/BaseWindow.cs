@@ -7,7 +7,7 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A window in a wall.</summary>
-    public class BaseWindow : BaseOpening
+    public class BaseWindow : BaseOpeningObject
     {
         public BaseWindow()
         {

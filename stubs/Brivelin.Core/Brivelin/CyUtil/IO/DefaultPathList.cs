@@ -29,5 +29,13 @@ namespace Brivelin.CyUtil.IO
             string folder = GetDefaultPath().TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             return path != null && path.StartsWith(folder) ? path.Substring(folder.Length) : path;
         }
+
+        /// <summary>A path marked relative ("*\\file") below the default folder; any other path as it is.</summary>
+        public string GetAbsolutePath(string path)
+        {
+            if (!PathListItem.IsRelativePath(path))
+                return path;
+            return Path.Combine(GetDefaultPath(), path.Substring(1).TrimStart('\\', '/'));
+        }
     }
 }

@@ -5,7 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The properties of a window.</summary>
-    public class BaseWindowProperties : AECProperties
+    public class BaseWindowProperties : OpeningObjectProperties
     {
         public BaseWindowProperties() : base(typeof(BaseWindow), 0)
         {
@@ -14,11 +14,5 @@ namespace Brivelin.CyAEC.Elements.Openings
         public BaseWindowProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
-
-        public virtual dynamic ObjectFile { get; set; }
-
-        public virtual dynamic Width { get; set; }
-
-        public virtual dynamic Height { get; set; }
     }
 }

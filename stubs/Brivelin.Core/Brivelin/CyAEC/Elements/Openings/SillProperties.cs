@@ -10,5 +10,9 @@ namespace Brivelin.CyAEC.Elements.Openings
         public SillProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public SillSideProperties Inside { get; } = new SillSideProperties();
+
+        public SillSideProperties Outside { get; } = new SillSideProperties();
     }
 }

@@ -1,0 +1,20 @@
+// Stand-in for the program's missing core framework.
+using Brivelin.CyCore.Collections;
+using Brivelin.CyCore;
+using Brivelin.CyMath;
+
+namespace Brivelin.CyAEC.Elements
+{
+    /// <summary>An opening built from an object file (windows and doors).</summary>
+    public class BaseOpeningObject : BaseOpening
+    {
+        public BaseOpeningObject()
+        {
+        }
+
+        public BaseOpeningObject(Document doc, BConstructionalElement insertionParent, Transform3D transform, Vector3 refNormal, BasePropertiesCollList properties, bool cursoring)
+            : base(doc, insertionParent, transform, refNormal, properties, cursoring)
+        {
+        }
+    }
+}
