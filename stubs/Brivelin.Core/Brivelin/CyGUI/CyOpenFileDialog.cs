@@ -52,5 +52,7 @@ namespace Brivelin.CyGUI
                 return result;
             }
         }
+
+        public virtual string InitialFile { get; set; }
     }
 }

@@ -26,5 +26,7 @@ namespace Brivelin.CyAEC.Model
             Level = source.Level;
             Height = source.Height;
         }
+
+        public virtual double CeilingHeightPreset { get; set; }
     }
 }

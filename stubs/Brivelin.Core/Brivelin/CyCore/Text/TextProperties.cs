@@ -62,5 +62,7 @@ namespace Brivelin.CyCore.Text
             if (defaults != null && defaults != this)
                 ObjectName = defaults.ObjectName;
         }
+
+        public virtual double Angle { get; set; }
     }
 }

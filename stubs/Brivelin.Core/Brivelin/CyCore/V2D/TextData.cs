@@ -75,5 +75,9 @@ namespace Brivelin.CyCore.V2D
             category.SetValue("TextWorldHeight", WorldHeight);
             return true;
         }
+
+        public virtual dynamic Style { get; set; }
+
+        public virtual dynamic Height { get; set; }
     }
 }

@@ -20,5 +20,9 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         {
             return ArchShapes.Arch(x1, y1, x2, y2, ArchType, false);
         }
+
+        public virtual double ArchRiseTop { get; set; }
+
+        public virtual double ArchRiseBottom { get; set; }
     }
 }

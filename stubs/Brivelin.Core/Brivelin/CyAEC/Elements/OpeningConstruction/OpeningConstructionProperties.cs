@@ -20,5 +20,7 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         public virtual double Width { get; set; }
 
         public virtual double Height { get; set; }
+
+        public virtual double ParapetHeight { get; set; }
     }
 }

@@ -14,5 +14,21 @@ namespace Brivelin.CyAEC.Elements.Openings
         public BaseDoorProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        public virtual DoorFrameType FrameType { get; set; }
+
+        public virtual dynamic FrameWidth { get; set; }
+
+        public virtual dynamic FrameDepth { get; set; }
+
+        public virtual dynamic FrameMaterial { get; set; }
+
+        public virtual dynamic FrameTexTransform { get; set; }
+
+        public virtual dynamic DoorRebate { get; set; }
+
+        public virtual dynamic DoorOverlap { get; set; }
+
+        public virtual dynamic RevealDepth { get; set; }
     }
 }

@@ -20,5 +20,7 @@ namespace Brivelin.CyAEC.Elements.Openings
 		public virtual dynamic RabbetTop { get; set; }
 
 		public virtual dynamic RabbetBottom { get; set; }
+
+		public virtual dynamic RabbetDepth { get; set; }
 	}
 }

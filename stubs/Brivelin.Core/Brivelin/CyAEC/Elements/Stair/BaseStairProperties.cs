@@ -46,5 +46,15 @@ namespace Brivelin.CyAEC.Elements.Stair
                 copy.InputPolygon = new Poly3(InputPolygon);
             return copy;
         }
+
+        public virtual eReplacementViewType ReplacementViewType { get; set; }
+
+        public virtual dynamic MinDistanceToNextLanding { get; set; }
+
+        public virtual dynamic LevelEnd { get; set; }
+
+        public virtual dynamic HandrailLeft { get; set; }
+
+        public virtual dynamic HandrailRight { get; set; }
     }
 }

@@ -39,5 +39,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 		{
 			return Length * Height;
 		}
+
+		public virtual int MatID { get; set; }
 	}
 }
