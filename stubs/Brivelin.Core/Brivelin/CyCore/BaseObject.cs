@@ -374,6 +374,12 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Tells the object that its own properties were changed in place (as after ApplyData).</summary>
+        public virtual void FireAppliedData(object sender)
+        {
+            OnAppliedData(new AppliedDataEventArgs(objectProps));
+        }
+
         /// <summary>The version the object is written with.</summary>
         public int ObjectVersion { get; set; }
 

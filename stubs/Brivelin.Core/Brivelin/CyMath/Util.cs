@@ -34,6 +34,10 @@ namespace Brivelin.CyMath
 		public static double Min(double a, double b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static double Max(double a, double b) { return Math.Max(a, b); }
+
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static double Sqrt(double value) { return Math.Sqrt(value); }
 		public static double Sin(double angle) { return Math.Sin(angle); }

@@ -42,5 +42,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual dynamic Typ { get; set; }
+
+		public virtual dynamic TextureTransformList { get; set; }
 	}
 }

@@ -28,7 +28,6 @@ namespace Brivelin.CyAEC.Elements
         return null;
     }
 
-    public virtual dynamic RefNormalRotationZ { get; set; }
 
     public virtual dynamic SetInsertionParent(params object[] args)
     {
@@ -46,5 +45,7 @@ namespace Brivelin.CyAEC.Elements
     }
 
     public virtual dynamic Width { get; set; }
+
+        public virtual dynamic DoorRepresentationProps { get; set; }
     }
 }

@@ -60,7 +60,6 @@ namespace Brivelin.CyAEC.Elements
         return null;
     }
 
-    public virtual dynamic RefNormalRotationZ { get; set; }
 
     public virtual dynamic HoleProps { get; set; }
 

@@ -94,5 +94,19 @@ namespace Brivelin.CyAEC.Elements
 			WallHoleContour,
 			WithoutFrame
 		}
+
+		public virtual dynamic RefNormalRotationZ { get; set; }
+
+		/// <summary>The opening's object properties (windows and doors), null if it has none.</summary>
+		public Openings.OpeningObjectProperties OpeningObjectProps
+		{
+			get { return Properties == null ? null : Properties.GetTypedObject(typeof(Openings.OpeningObjectProperties)) as Openings.OpeningObjectProperties; }
+		}
+
+		/// <summary>The opening's rabbet properties, null if it has none.</summary>
+		public Openings.BaseOpeningProperties OpeningProps
+		{
+			get { return Properties == null ? null : Properties.GetTypedObject(typeof(Openings.BaseOpeningProperties)) as Openings.BaseOpeningProperties; }
+		}
 	}
 }

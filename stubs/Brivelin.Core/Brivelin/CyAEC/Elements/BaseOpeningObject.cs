@@ -16,5 +16,7 @@ namespace Brivelin.CyAEC.Elements
             : base(doc, insertionParent, transform, refNormal, properties, cursoring)
         {
         }
+
+        public virtual dynamic VisualizationMaterials { get; set; }
     }
 }

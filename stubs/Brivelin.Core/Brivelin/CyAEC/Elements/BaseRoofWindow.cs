@@ -46,7 +46,7 @@ namespace Brivelin.CyAEC.Elements
 		public double RefNormalRotationXY { get; set; }
 
 		/// <summary>The rotation of the window about z to the roof's eaves.</summary>
-		public double RefNormalRotationZ { get; set; }
+		public new double RefNormalRotationZ { get; set; }
 
 		/// <summary>The window's outline in its own plane (width along x, height along y, centred).</summary>
 		public Brivelin.CyMath.Collections.Poly3ExList GetOpeningPolys()

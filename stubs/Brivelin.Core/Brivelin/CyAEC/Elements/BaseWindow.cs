@@ -30,7 +30,6 @@ namespace Brivelin.CyAEC.Elements
 
     public virtual dynamic RefNormalRotationXY { get; set; }
 
-    public virtual dynamic RefNormalRotationZ { get; set; }
 
     public virtual dynamic SetInsertionParent(params object[] args)
     {

@@ -53,7 +53,6 @@ namespace Brivelin.CyAEC.Elements
         }
 
 
-    public virtual dynamic RefNormalRotationZ { get; set; }
 
     public virtual dynamic Width { get; set; }
 

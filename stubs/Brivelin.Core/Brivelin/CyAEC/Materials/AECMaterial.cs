@@ -30,5 +30,14 @@ namespace Brivelin.CyAEC.Materials
 		public virtual void LoadVisuMaterial()
 		{
 		}
+
+		public virtual dynamic FillStyle { get; set; }
+
+		public virtual int VisuMaterialIndex { get; set; }
+
+		public virtual void SetVisuMaterialIndex(int index)
+		{
+			VisuMaterialIndex = index;
+		}
 	}
 }

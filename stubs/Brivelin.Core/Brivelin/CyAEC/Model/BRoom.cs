@@ -174,5 +174,7 @@ namespace Brivelin.CyAEC.Model
             if (Document != null)
                 Document.OnBaseObjectModified(this, BaseObjectEventDescription.Set, null);
         }
+
+        public virtual dynamic LabelProps { get; set; }
     }
 }

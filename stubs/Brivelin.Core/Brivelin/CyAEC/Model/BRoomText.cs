@@ -6,5 +6,11 @@ namespace Brivelin.CyAEC.Model
 	/// <summary>The label of a room, a child of the room.</summary>
 	public class BRoomText : BaseObject
 	{
+
+		public virtual Brivelin.CyCore.Text.TextProperties TextProps { get; set; }
+
+		public virtual dynamic ChildTextProps { get; set; }
+
+		public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
 	}
 }

@@ -14,5 +14,7 @@ namespace Brivelin.CyAEC.Model
 
         /// <summary>The rotation in radians.</summary>
         public double Rotation { get; set; }
+
+        public virtual dynamic Position { get; set; }
     }
 }

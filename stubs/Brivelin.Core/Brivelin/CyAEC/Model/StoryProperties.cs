@@ -28,5 +28,14 @@ namespace Brivelin.CyAEC.Model
         }
 
         public virtual double CeilingHeightPreset { get; set; }
+
+        public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
+        {
+        	Brivelin.CyUtil.Configuration.CyConfigCategory category = eventArgs.ConfigCategory;
+        	if (category == null)
+        		return false;
+        	CeilingHeightPreset = category.GetValue("CeilingHeightPreset", CeilingHeightPreset);
+        	return true;
+        }
     }
 }

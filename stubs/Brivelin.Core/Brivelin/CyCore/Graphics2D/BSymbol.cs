@@ -40,7 +40,7 @@ namespace Brivelin.CyCore.Graphics2D
         public BasePropertiesCollList Properties { get; private set; }
 
         /// <summary>Tells the views that the symbol's data was applied (raised as AppliedData).</summary>
-        public void FireAppliedData(object sender)
+        public override void FireAppliedData(object sender)
         {
             if (AppliedData != null)
                 AppliedData(sender ?? this, EventArgs.Empty);

@@ -21,5 +21,11 @@ namespace Brivelin.CyUtil.IO
 
         /// <summary>The loaders and writers registered for the category.</summary>
         public IORegister IORegister { get; } = new IORegister(default(CyFileType));
+
+        /// <summary>The category's folder below the program's data folder, named after it.</summary>
+        public DefaultPathList DefaultPaths
+        {
+            get { return new DefaultPathList(Name); }
+        }
 	}
 }

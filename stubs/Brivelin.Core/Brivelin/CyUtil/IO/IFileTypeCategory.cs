@@ -8,5 +8,8 @@ namespace Brivelin.CyUtil.IO
 
         /// <summary>The loaders and writers registered for the category.</summary>
         IORegister IORegister { get; }
+
+        /// <summary>The folders the category's files are searched in.</summary>
+        DefaultPathList DefaultPaths { get; }
     }
 }

@@ -17,5 +17,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         public virtual dynamic Height { get; set; }
 
         public virtual double ParapetHeight { get; set; }
+
+        public virtual bool LeftHinge { get; set; }
     }
 }

@@ -17,5 +17,7 @@ namespace Brivelin.CyAEC.Elements.Openings
 		public WindowRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
 		{
 		}
+
+		public virtual Brivelin.CyAEC.Elements.Openings.OpeningRepresentationType RepresentationType { get; set; }
 	}
 }

@@ -23,5 +23,12 @@ namespace Brivelin.CyAEC.Elements.Stair
 
         /// <summary>The view the label is shown in.</summary>
         public Guid ViewGuid { get; private set; }
+
+        /// <summary>The same as <see cref="Properties"/>.</summary>
+        public TextProperties TextProps { get { return Properties; } }
+
+        public virtual dynamic ChildTextProps { get; set; }
+
+        public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
     }
 }

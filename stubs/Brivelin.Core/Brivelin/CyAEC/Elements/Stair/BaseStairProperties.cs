@@ -56,5 +56,14 @@ namespace Brivelin.CyAEC.Elements.Stair
         public virtual dynamic HandrailLeft { get; set; }
 
         public virtual dynamic HandrailRight { get; set; }
+
+        public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
+        {
+        	Brivelin.CyUtil.Configuration.CyConfigCategory category = eventArgs.ConfigCategory;
+        	if (category == null)
+        		return false;
+        	ReplacementViewType = category.GetValue("ReplacementViewType", ReplacementViewType);
+        	return true;
+        }
     }
 }

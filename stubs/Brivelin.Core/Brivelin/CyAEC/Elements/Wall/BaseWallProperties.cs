@@ -79,5 +79,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 		{
 			return Enum.IsDefined(typeof(WallType), wallType) ? ((WallType)wallType).ToString() : wallType.ToString();
 		}
+
+		public virtual dynamic Length { get; set; }
 	}
 }
