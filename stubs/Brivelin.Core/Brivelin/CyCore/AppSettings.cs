@@ -23,6 +23,8 @@ namespace Brivelin.CyCore
         public Settings.SnapSettings Snap { get; }
         public SnapOnObjects.SnapOnObjectsSettings SnapOnObjects { get; }
         public Settings.SelectionSettings Selection { get; } = new Settings.SelectionSettings();
+
+        public Settings.PathSettings Path { get; } = new Settings.PathSettings();
         public CommonSettings Common { get; }
 
         /// <summary>The messages that the user may switch off, and whether each shows.</summary>

@@ -110,5 +110,33 @@ namespace Brivelin.CyAEC.Model
         {
             return null;
         }
+
+        /// <summary>The first object of the type (or derived from it) whose plan covers <paramref name="position"/>: a wall between its faces, a ceiling inside its contour.</summary>
+        public IBaseObject GetObjectAtPos(ObjectSearchScope scope, IBaseObject root, Type objectType, Brivelin.CyMath.Vector2 position)
+        {
+            foreach (IBaseObject baseObject in GetObjects(scope, root, objectType))
+            {
+                Brivelin.CyMath.Geo2D.Poly2 plan = null;
+                var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
+                var ceiling = baseObject as Brivelin.CyAEC.Elements.BaseCeiling;
+                if (wall != null && wall.WallSides.Count == 2)
+                {
+                    var outside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Outside].Line;
+                    var inside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Inside].Line;
+                    plan = new Brivelin.CyMath.Geo2D.Poly2(new[]
+                    {
+                        new Brivelin.CyMath.Vector2(outside.p1.x, outside.p1.y), new Brivelin.CyMath.Vector2(outside.p2.x, outside.p2.y),
+                        new Brivelin.CyMath.Vector2(inside.p2.x, inside.p2.y), new Brivelin.CyMath.Vector2(inside.p1.x, inside.p1.y)
+                    });
+                }
+                else if (ceiling != null)
+                {
+                    plan = ceiling.Contour;
+                }
+                if (plan != null && plan.IsPointInside(position))
+                    return baseObject;
+            }
+            return null;
+        }
     }
 }
