@@ -43,12 +43,6 @@ namespace Brivelin.CyRoof
 		{
 		}
 
-		public virtual void ClearSolidGeometry()
-		{
-		}
-
-		protected dynamic solids;
-
 		public AECRoofPartialElement(AECRoofPartialElement src)
 			: base(src)
 		{

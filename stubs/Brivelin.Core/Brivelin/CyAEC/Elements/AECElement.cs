@@ -187,7 +187,8 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		protected dynamic solids;
+		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
+		protected dynamic solids = new List<Brivelin.CySolid.Solid>();
 
 		public virtual dynamic Tree { get; set; }
 
@@ -219,8 +220,11 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Drops the element's solids before they are built again.</summary>
 		public virtual void ClearSolidGeometry()
 		{
+			if (solids != null)
+				solids.Clear();
 		}
 
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
@@ -231,7 +235,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic PolyTools { get; set; }
 
-		public virtual dynamic Solids { get; set; }
+		public virtual dynamic Solids { get { return solids; } set { solids = value; } }
 
 		public AECElement(AECElement source)
 			: base(source)

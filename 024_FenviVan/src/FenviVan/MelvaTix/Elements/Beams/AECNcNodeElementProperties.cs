@@ -15,11 +15,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double Height { get; set; }
 
-		public virtual dynamic Materials { get; set; }
-
 		public virtual int ManuelStatus { get; set; }
 
-		public virtual dynamic Material { get; set; }
+		/// <summary>The element's material list (the properties' Materials, read under this name too).</summary>
+		public virtual dynamic Material { get { return Materials; } set { Materials = value; } }
 
 		public virtual dynamic AxisPosture { get; set; }
 

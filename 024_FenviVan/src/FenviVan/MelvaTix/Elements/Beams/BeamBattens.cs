@@ -139,6 +139,21 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                 // Battens start relative to the second batten measured from the eaves point.
                 double distanceTO2Batten = battens.GetDistanceEavespointToSecendBatten();
 
+                // The laths reach up to the crease's surfaces (their highest point plus the overhang
+                // along the slope) and run across their whole width: ClippAxisList keeps a ray only
+                // from its origin to origin + direction.
+                double minX = 0.0, widthX = 1.0, maxY = 0.0;
+                if (candidate.roofSurfaces != null && candidate.roofSurfaces.Count > 0) {
+                    BBox3 surfacesBox = new BBox3();
+                    foreach (Poly3 surface in candidate.roofSurfaces)
+                        foreach (Vector3 point in surface.Points)
+                            surfacesBox.Add(point);
+                    minX = surfacesBox.min.x;
+                    widthX = surfacesBox.max.x - surfacesBox.min.x;
+                    maxY = surfacesBox.max.y;
+                }
+                battens.Compute(maxY + crProps.Overhang / Util.Cos(crProps.Pitch));
+
                 Poly2List lattenList = new Poly2List();
                 battens.CreateLocal(battens.LathWidth, battens.LathHeight, lattenList);
                 // Converts the horizontal overhang into a length along the slope, e.g. overhang
@@ -152,7 +167,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                 // from lattenList[0] further down.
                 for (int i = 1; i < lattenList.Count; i++) {
                     Vector2 tmpPt = lattenList[i].Points[0];
-                    lattRays.Add(new RayXYZ(0, tmpPt.x + xValue, tmpPt.y + zValue, 1, 0, 0));
+                    lattRays.Add(new RayXYZ(minX, tmpPt.x + xValue, tmpPt.y, widthX, 0, 0));
                 }
 
                 Poly3List roofSurfaces = candidate.roofSurfaces;
@@ -185,7 +200,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                 Vector2 firstPoint = lattenList[0].Points[0];
                 // The eaves batten ray is shifted by the eaves board width here and shifted back
                 // when its solid is placed.
-                RayXYZ tiefenRay = new RayXYZ(0, firstPoint.x + xValue + eavesBoardWidth, firstPoint.y, 1, 0, 0);
+                RayXYZ tiefenRay = new RayXYZ(minX, firstPoint.x + xValue + eavesBoardWidth, firstPoint.y, widthX, 0, 0);
                 Poly3List axisClippPolies = new Poly3List();
                 // Dormer contours clip the eaves batten so no batten runs through an opening.
                 foreach (BaseRoofDragg roofDragg in candidate.FindChildren(typeof(BaseRoofDragg), false)) {
@@ -264,7 +279,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                         lattenRays = new RayXYZArray();
                         double lattY = firstLattY;
                         for (int i = 0; i < numRays; i++) {
-                            lattenRays.Add(new RayXYZ(0, lattY, 0, 1, 0, 0));
+                            lattenRays.Add(new RayXYZ(minX, lattY, 0, widthX, 0, 0));
                             lattY -= battens.LathingDistance;
                         }
                     }
