@@ -13,6 +13,8 @@ namespace Brivelin.CyAEC
         WindowGeometry,
         DoorGeometry,
         WindowConstructionGeometry,
-        Openings
+        Openings,
+        /// <summary>Solids placed from files.</summary>
+        Solids,
     }
 }

@@ -28,5 +28,34 @@ namespace Brivelin.CyCore
 
 		/// <summary>Whether the views draw the element see-through.</summary>
 		public bool TransparentVisualization { get; set; }
+
+		/// <summary>The element's solids.</summary>
+		public virtual dynamic Solids { get; set; }
+
+		public virtual void Move(Brivelin.CyMath.Vector3 translation, bool createUndoEntry)
+		{
+		}
+
+		/// <summary>
+		/// Adds the points a placing tool may hold the element at, relative to its origin: the corners of
+		/// its solids' bounds.
+		/// </summary>
+		public virtual void AddToggleOffsets(List<Brivelin.CyMath.Vector3> offsets, Modifications modifications)
+		{
+			Brivelin.CySolid.Collections.SolidCollList solids = Solids as Brivelin.CySolid.Collections.SolidCollList;
+			if (solids == null || solids.Count == 0)
+				return;
+			Brivelin.CyMath.IBounds bounds = solids.GetBounds();
+			for (int i = 0; i < 8; i++)
+			{
+				offsets.Add(new Brivelin.CyMath.Vector3((i & 1) == 0 ? bounds.BoxMin.x : bounds.BoxMax.x, (i & 2) == 0 ? bounds.BoxMin.y : bounds.BoxMax.y, (i & 4) == 0 ? bounds.BoxMin.z : bounds.BoxMax.z));
+			}
+		}
+
+		/// <summary>Transforms the element without an undo entry.</summary>
+		public void Transform(Brivelin.CyMath.Matrix4 matrix)
+		{
+			Transform(matrix, false);
+		}
 	}
 }

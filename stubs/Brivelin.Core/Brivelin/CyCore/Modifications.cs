@@ -36,11 +36,17 @@ namespace Brivelin.CyCore
         eMirror = 33554432,
         eReshape = 67108864,
         UPDATE_ALL = 134217728,
+        Shear = 268435456,
+        Scale = 536870912,
+        ChangeXYZ = 1073741824,
+        ChangeOrigin = int.MinValue,
         Deleted = ModDelete,
         Copied = Copy,
         Multi = CopyMultiple,
         Mirrored = Mirror,
         Size = eReshape,
-        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape
+        ALL_GEOMETRY_MODIFICATIONS = Move | Mirror | Rotate | eReshape,
+        /// <summary>Every modification.</summary>
+        All = -1,
     }
 }

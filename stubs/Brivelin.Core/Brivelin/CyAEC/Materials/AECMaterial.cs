@@ -5,13 +5,21 @@ using System.Collections.Generic;
 namespace Brivelin.CyAEC.Materials
 {
 	[System.Serializable]
-	public class AECMaterial
+	public class AECMaterial : IAECMaterial
 	{
+		/// <summary>Drops the material's link to its visualisation material, so it gets a new one.</summary>
+		public virtual void ResetVisuMaterialIndex()
+		{
+		}
+
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)
 		{
 		}
 
 		public virtual dynamic Name { get; set; }
+
+		/// <summary>The material the views draw with.</summary>
+		public virtual Brivelin.CyVisu.SceneGraph.Material VisuMaterial { get; set; }
 
 		public virtual object Clone()
 		{

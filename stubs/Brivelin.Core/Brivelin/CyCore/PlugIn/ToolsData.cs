@@ -33,7 +33,8 @@ namespace Brivelin.CyCore.PlugIn
             SubOrHow = PopupMenu,
             SUB = PopupMenu,
             SUB_TOOL = PopupMenu,
-            PopUpCheckButton,
+            // A check button on a toolbar is a state button.
+            PopUpCheckButton = StateButton,
             PopupSelection,
             CategoryTool,
             HowToFunction,
@@ -50,6 +51,7 @@ namespace Brivelin.CyCore.PlugIn
             ImageAndText,
             STYLE_IMAGE_ONLY,
             TextOnly,
+            Default = ImageAndText,
         }
 
         public ToolsData()

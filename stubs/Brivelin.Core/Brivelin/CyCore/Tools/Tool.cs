@@ -82,7 +82,9 @@ namespace Brivelin.CyCore.Tools
             CONTINUE = Continue,
             FINISHED_CONTINUE,
             FINISHEDWITHOUTFLUSH = Finished,
-            Wait = Continue
+            Wait = Continue,
+            /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
+            FinishedContinue = FINISHED_CONTINUE,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -132,7 +134,7 @@ namespace Brivelin.CyCore.Tools
             this.foil = foil;
             this.undoText = undoText;
             this.cursor = cursor;
-            Exclusive = exclusiveMode;
+            exclusivityMode = exclusiveMode;
             // A tool starts in the active view, as the view that started it.
             startViewMap = Application.ActiveViewMap;
             currentViewMap = startViewMap;
@@ -150,11 +152,15 @@ namespace Brivelin.CyCore.Tools
         protected bool restrictToWorkingPlane = true;
         protected bool restrictToStartViewMap;
         protected SnapOnObjectFlags adjustAtObjectFlags;
+        protected ExclusiveMode exclusivityMode;
+        private readonly ToolConstraintStack toolConstraintStack = new ToolConstraintStack();
         protected SnapInfo snapInfo = new SnapInfo();
         /// <summary>The object a tool stacked above this one handed down (see OnDataReceived).</summary>
         protected object resultingObject;
         protected ToolOptionsControl optionsControl;
         protected ToolFlags flags;
+        /// <summary>The context menu the tool fills on a right click.</summary>
+        protected ContextMenu menu;
 
         /// <summary>What a tool accepts besides points.</summary>
         [Flags]
@@ -163,13 +169,15 @@ namespace Brivelin.CyCore.Tools
             None = 0,
             AcceptsLocalSelections = 1,
             ContinousUsage = 2,
+            OPERATES_ON_VIEWMAP = 8,
+            RightMouseClickTransfersPoint = 16,
             NoToolStack = 0x4
         }
 
-        /// <summary>The constraints that move the tool's points (none in this stand-in).</summary>
+        /// <summary>The constraints that move the tool's points.</summary>
         public ToolConstraintStack ToolConstraintStack
         {
-            get { return null; }
+            get { return toolConstraintStack; }
         }
 
         /// <summary>Takes the current point from a position of a view.</summary>
@@ -190,7 +198,27 @@ namespace Brivelin.CyCore.Tools
         public BFoil Foil { get { return foil; } set { foil = value; } }
         public string UndoText { get { return undoText; } set { undoText = value; } }
         public Cursor Cursor { get { return cursor; } set { cursor = value; } }
-        public ExclusiveMode Exclusive { get; }
+        public ExclusiveMode Exclusive { get { return exclusivityMode; } }
+
+        /// <summary>The points relative to the cursor that the user may switch the cursor to.</summary>
+        public List<Vector3> ToggleOffsets
+        {
+            get { return toggleOffsets; }
+        }
+
+        /// <summary>Whether the tool's points are held in the working plane.</summary>
+        public bool RestrictToWorkingPlane
+        {
+            get { return restrictToWorkingPlane; }
+            set { restrictToWorkingPlane = value; }
+        }
+
+        /// <summary>What of objects the tool's cursor snaps to.</summary>
+        public SnapOnObjectFlags AdjustAtObjectFlags
+        {
+            get { return adjustAtObjectFlags; }
+            set { adjustAtObjectFlags = value; }
+        }
 
         /// <summary>Whether the tool may take points from the view map; any view map unless a tool says otherwise.</summary>
         public virtual bool IsContextValid(IViewMapGeo candidateViewMap)
@@ -280,6 +308,7 @@ namespace Brivelin.CyCore.Tools
             }
             currentViewMap = viewMap;
             lastCurrentPoint = currentPoint;
+            toolConstraintStack.ConstrainPoint(this, ref point);
             currentPoint = point;
             m_points.Add(point);
             return TransferPoint(point);
@@ -291,7 +320,7 @@ namespace Brivelin.CyCore.Tools
             UpdateAllViews(ViewUpdateReason.EntireView);
         }
 
-        protected void UpdateAllViews(ViewUpdateReason reason)
+        public virtual void UpdateAllViews(ViewUpdateReason reason)
         {
             if (document != null)
             {
@@ -308,6 +337,23 @@ namespace Brivelin.CyCore.Tools
         public virtual Result TransferObject()
         {
             return Result.Continue;
+        }
+
+        /// <summary>What the tool hands to the tool below it on the stack when it ends.</summary>
+        public object ResultingObject
+        {
+            get { return resultingObject; }
+            set { resultingObject = value; }
+        }
+
+        public virtual Result OnKeyUp(object sender, KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            return Result.Continue;
+        }
+
+        /// <summary>The context menu's exit entry.</summary>
+        public virtual void Menu_ExitClick(object sender, EventArgs e)
+        {
         }
 
         public virtual Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
@@ -335,6 +381,7 @@ namespace Brivelin.CyCore.Tools
         {
             foreach (BaseProperties properties in Properties)
                 e.Result = PropertiesDialog.Show(properties, undoText);
+            OnPropertiesChanged(0, e);
         }
 
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
@@ -402,7 +449,6 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        public virtual dynamic exclusivityMode { get; set; }
 
         public virtual dynamic ToggleOffset { get; set; }
 

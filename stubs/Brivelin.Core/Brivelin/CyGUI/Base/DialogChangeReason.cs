@@ -5,6 +5,10 @@ namespace Brivelin.CyGUI.Base
     public enum DialogChangeReason
     {
         DataChanged,
-        ValueChange
+        ModifiedValues,
+        Creation,
+        ValueChange,
+        /// <summary>Another node of a tree of pages was chosen.</summary>
+        TreeStructure,
     }
 }

@@ -12,6 +12,7 @@ namespace Brivelin.CyGUI.Base
 		Ignored = None,
 		Nothing = None,
 		CancelUpdate = None,
+		AlreadyUpdating = None,
 		Null = None,
 		Continue,
 		DataToDialog,
@@ -20,16 +21,19 @@ namespace Brivelin.CyGUI.Base
 		UpdateControlValues = DataToDialog,
 		UpdateFromData = DataToDialog,
 		DialogUpdated = DataToDialog,
+		ControlsUpdated = DataToDialog,
 		Success,
 		DialogToData,
 		UpdatedFromDialog = DialogToData,
 		DataUpdated = DialogToData,
+		DialogDataUpdated = DialogToData,
 		UpdateDataValues = DialogToData,
 		UpdateFromDialog = DialogToData,
 		Success_Redraw,
 		Failure,
 		Failed = Failure,
 		DataInvalid = Failure,
+		UnexpectedError = Failure,
 		ParameterError = Failure,
 		NoSource = Failure,
 		GetDataErrorOccurred,
@@ -69,6 +73,7 @@ namespace Brivelin.CyGUI.Base
 		DialogAll,
 		DialogNotInitialized,
 		Successful,
-		InvalidDialogData
-}
+		InvalidDialogData,
+		DataGiven = DataToDialog,
+	}
 }

@@ -29,6 +29,12 @@ namespace Brivelin.CyMath.Geo3D
 		{
 		}
 
+		/// <summary>The normalized direction from p1 to p2.</summary>
+		public Vector3 GetDirection()
+		{
+			return GetDirection(true);
+		}
+
 		public Line3(Line3 source)
 		{
 			p1 = new Vector3(source.p1);

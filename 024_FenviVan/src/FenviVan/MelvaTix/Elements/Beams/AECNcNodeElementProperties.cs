@@ -15,6 +15,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double Height { get; set; }
 
+		public override dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
+
 		public virtual int ManuelStatus { get; set; }
 
 		/// <summary>The element's material list (the properties' Materials, read under this name too).</summary>
