@@ -9,6 +9,7 @@ using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using Brivelin.CySolid;
 using FenviVan.MelvaTix.Elements;
+using FenviVan.MelvaTix.Elements.Common;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
@@ -62,6 +63,28 @@ namespace FenviVan.MelvaTix.Tests
             Poly2List eavesOnly = new Poly2List();
             battens.CreateLocal(0.03, 0.05, eavesOnly);
             Assert.Single(eavesOnly.Cast<Poly2>());
+        }
+
+        [Fact]
+        public void RebuildingRemovesTheAutomaticRaftersFirstAndAVergeKeepsOnlyHandSetOnes()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            BaseRoofCrease crease = RoofTimberTests.AddCrease(doc, roof);
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            Assert.Equal(6, crease.FindChildren(typeof(BeamRafter), true).Count);
+
+            // Turned into a verge, the crease keeps an area whose geometry was set by hand and loses the automatic one.
+            BaseRoofSurface surface = crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
+            BaseBeamArea area = surface.Children.OfType<BaseBeamArea>().Single();
+            area.DivideProperties.ManuelStatus |= (int)ComponentManuelFlags.geometrical;
+            ((Crease)crease.CreaseProperties.Data).IsVerge = true;
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            Assert.Same(area, surface.Children.OfType<BaseBeamArea>().Single());
+            area.DivideProperties.ManuelStatus &= ~(int)ComponentManuelFlags.geometrical;
+            new RoofStructureAutomatic(roof).CreateRoofStructure();
+            Assert.Empty(surface.Children.OfType<BaseBeamArea>());
         }
     }
 }

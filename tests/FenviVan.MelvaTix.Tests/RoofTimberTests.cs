@@ -177,7 +177,7 @@ namespace FenviVan.MelvaTix.Tests
             return surface;
         }
 
-        private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        internal static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
         {
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })

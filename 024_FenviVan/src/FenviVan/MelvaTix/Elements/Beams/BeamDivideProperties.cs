@@ -1,5 +1,6 @@
 using System;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Common;
 using Brivelin.CyAEC.Elements;
 using System.Collections.Generic;
 
@@ -24,9 +25,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual int ManuelStatus { get; set; }
 
-		public virtual bool IsManuel(object geometrical)
+		/// <summary>Whether the flag is set in the area's ManuelStatus.</summary>
+		public virtual bool IsManuel(ComponentManuelFlags flag)
 		{
-			return default(bool);
+			return (ManuelStatus & (int)flag) != 0;
 		}
 	}
 }

@@ -7,12 +7,12 @@ namespace FenviVan.MelvaTix.Elements.Common
 	public enum ComponentManuelFlags
 	{
 		geometrical = 1,
-		roofAutoPlaced = 2,
+		roofAutoPlaced = 64,
 		NoCalcChildren = 4,
 		CalcChildsOfArea = 8,
 		IsManual = 16,
 		material = 32,
-		copied = 64,
+		copied = 2,
 		transformed = 128,
 		rotated = 256,
 		removed_CNC = 512,

@@ -6,6 +6,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyCore;
 using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Common;
 using Brivelin.CyMath;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyAEC.Elements.Roof;
@@ -51,8 +52,22 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new BeamRafter(document, bShP);
 		}
 
+		/// <summary>
+		/// Removes what the automatic roof structure placed in this crease: the beam areas of its surfaces
+		/// and its trimmer joints, all but those whose geometry was set by hand.
+		/// </summary>
 		public virtual void RemoveAutomaticCreatedChildElements()
 		{
+			foreach (BaseRoofSurface roofSurface in FindChildren(typeof(BaseRoofSurface), false))
+			{
+				foreach (BaseBeamArea area in roofSurface.FindChildren(typeof(BaseBeamArea), false))
+				{
+					if (!area.DivideProperties.IsManuel(ComponentManuelFlags.geometrical))
+						roofSurface.RemoveChildElement(area, false);
+				}
+			}
+			foreach (BeamTrimmerJoint joint in ComponentBaseUtils.FindChildrenOnlyNotGeometricManuel(this, typeof(BeamTrimmerJoint), true))
+				RemoveChildElement(joint, false);
 		}
 
 		public virtual List<Poly3> axisSurfaceRays { get; set; }
