@@ -179,6 +179,12 @@ namespace Brivelin.CyCore
         [NonSerialized]
         private bool m_updating;
 
+        /// <summary>The level of the object it is inserted into (its story's, at the top).</summary>
+        public virtual double Level
+        {
+            get { return Parent != null ? Parent.Level : 0.0; }
+        }
+
         public virtual string Name
         {
             get { return m_name; }

@@ -77,6 +77,9 @@ namespace Brivelin.CyCore
         public event DocumentBaseObjectEventHandler DocumentBaseObjectModified;
         public event EventHandler SelectedObjectsChanged;
 
+        /// <summary>Raised (for every document) before objects are selected, with the selections to be made; a handler may add to them.</summary>
+        public static event SelectedObjectsChangingEventHandler SelectedObjectsChanging;
+
         /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
         public static event PasteObjectEventHandler PasteCopiedObject;
 
@@ -169,6 +172,12 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The object of the given id in the model or among the foils, or null.</summary>
+        /// <summary>The objects of the model of type <typeparamref name="T"/> (at any depth).</summary>
+        public List<T> FindBaseObjectsByType<T>()
+        {
+            return GetAllObjects(m_documentGroup).OfType<T>().ToList();
+        }
+
         public IBaseObject FindBaseObjectByGuid(Guid guid)
         {
             if (guid == Guid.Empty)
@@ -426,9 +435,22 @@ namespace Brivelin.CyCore
             {
                 m_selectedObjects.Clear();
             }
-            if (baseObject != null && !m_selectedObjects.Contains(baseObject))
+            var selections = new SelectionList();
+            if (baseObject != null)
             {
-                m_selectedObjects.Add(baseObject);
+                selections.Add(new Selection(baseObject as BaseObject, 0));
+            }
+            if (SelectedObjectsChanging != null && selections.Count > 0)
+            {
+                SelectedObjectsChanging(this, selections);
+            }
+            foreach (Selection selection in selections)
+            {
+                IBaseObject selected = selection.BaseObject ?? baseObject;
+                if (selected != null && !m_selectedObjects.Contains(selected))
+                {
+                    m_selectedObjects.Add(selected);
+                }
             }
             OnSelectedObjectsChanged();
         }

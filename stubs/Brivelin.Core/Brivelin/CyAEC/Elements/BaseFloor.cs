@@ -20,5 +20,7 @@ namespace Brivelin.CyAEC.Elements
         public BaseProperties FloorProps { get; } = new BaseProperties(typeof(BaseFloor));
 
         public BFoil Foil { get; set; }
+
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }
 }

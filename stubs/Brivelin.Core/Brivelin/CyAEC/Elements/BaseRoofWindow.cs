@@ -94,17 +94,18 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual double Width { get; set; }
+		public override double Width { get; set; }
 
-		public virtual double Height { get; set; }
+		public override double Height { get; set; }
 
 		public virtual void SetParentRoofCrease(object data)
 		{
 		}
 
+		/// <summary>The window's outline from above in its own coordinates (centred, width along x, height along y).</summary>
 		public virtual dynamic GetTopViewPoly(params object[] args)
 		{
-		    return null;
+			return GetOpeningPolys()[0][0];
 		}
 	}
 }

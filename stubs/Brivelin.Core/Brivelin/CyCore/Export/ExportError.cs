@@ -13,6 +13,8 @@ namespace Brivelin.CyCore.Export
 		Error_User_Aborted,
 		ExportCancelled = Error_User_Aborted,
 		FileNotCreated,
-		NoOrWrongFileSupplied
+		NoOrWrongFileSupplied,
+		Argument,
+		UserCanelled
 	}
 }

@@ -8,6 +8,7 @@ namespace Brivelin.CyGUI.Base
 	{
 		None,
 		NoChange = None,
+		UpdateNotNecessary = None,
 		NotUpdated = None,
 		Ignored = None,
 		Nothing = None,
@@ -32,6 +33,7 @@ namespace Brivelin.CyGUI.Base
 		Success_Redraw,
 		Failure,
 		Failed = Failure,
+		DataNotCompatible = Failure,
 		DataInvalid = Failure,
 		UnexpectedError = Failure,
 		ParameterError = Failure,

@@ -14,6 +14,7 @@ namespace Brivelin.CyGUI.Drawing
 		/// <summary>The hatch under the name the DXF import uses.</summary>
 		Hatched = Hatch,
 		SolidFilling,
-		HorizontalGradient
+		HorizontalGradient,
+		FilledWithHatch
 }
 }

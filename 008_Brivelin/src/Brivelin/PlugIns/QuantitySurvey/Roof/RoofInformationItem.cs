@@ -20,7 +20,6 @@ using Brivelin.CyGUI.Forms;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyPlugIn;
 using Brivelin.CyRoof;
 using Brivelin.CySolid.Presentation;
@@ -48,7 +47,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Roof
 				LengthTraufe = GetRoofLengthType(element, RoofLengthType.Eaves);
 				LengthFirst = GetRoofLengthType(element, RoofLengthType.Ridge);
 				LengthOrtgang = GetRoofLengthType(element, RoofLengthType.Verge);
-				LengthGrat = GetRoofLengthType(element, RoofLengthType.Valley);
+				LengthGrat = GetRoofLengthType(element, RoofLengthType.Hip);
 				LengthKehle = GetRoofLengthType(element, RoofLengthType.Crease);
 
 				RoofBitmap = GetRoofBitmap(element);

@@ -8,6 +8,7 @@ namespace Brivelin.CyAEC.Elements.Support
         Circular,
         Rectangular,
         CIRCULAR_SUPPORT = Circular,
-        RECTANGULAR_SUPPORT = Rectangular
+        RECTANGULAR_SUPPORT = Rectangular,
+        Typical
     }
 }
