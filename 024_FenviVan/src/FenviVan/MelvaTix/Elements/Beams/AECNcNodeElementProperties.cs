@@ -19,7 +19,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual int ManuelStatus { get; set; }
 
-		public virtual dynamic Material { get; set; }
+		/// <summary>The element's material list (the properties' Materials, read under this name too).</summary>
+		public virtual dynamic Material { get { return Materials; } set { Materials = value; } }
 
 		public virtual dynamic AxisPosture { get; set; }
 
