@@ -31,8 +31,8 @@ namespace Brivelin.CyAEC.Elements
 
 		public Vector3 RefNormal { get; set; }
 
-		/// <summary>The opening's properties.</summary>
-		public BasePropertiesCollList Properties { get; set; }
+		/// <summary>The opening's properties (the object's own list, which its typed properties are read from).</summary>
+		public BasePropertiesCollList Properties { get { return objectProps; } set { objectProps = value; } }
 
 		/// <summary>Whether the opening only follows the cursor (not yet placed).</summary>
 		public bool IsCursoring { get; set; }
