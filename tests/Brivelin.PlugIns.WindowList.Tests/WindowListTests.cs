@@ -46,7 +46,10 @@ namespace Brivelin.PlugIns.WindowList.Tests
             for (int i = 0; i < 2; i++)
             {
                 var props = new WindowConstructionProperties();
-                props.Construction.Casements.Add(new Casement { NodeRightTop = new RasterNode(1.2, 1.4) });
+                var casement = new CasementRectangle(props.Construction);
+                casement.NodeRightTop.NodeX = 1;
+                casement.NodeRightTop.NodeY = 1;
+                props.Construction.Casements.Add(casement);
                 props.Width = 1.2;
                 props.Height = 1.4;
                 var window = new BaseWindowConstruction(document, null, null, Vector3.zeroVector, new BasePropertiesCollList { props }, false);
