@@ -215,7 +215,8 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		protected dynamic solids;
+		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
+		protected dynamic solids = new List<Brivelin.CySolid.Solid>();
 
 		public virtual dynamic Tree { get; set; }
 
@@ -247,8 +248,11 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Drops the element's solids before they are built again.</summary>
 		public virtual void ClearSolidGeometry()
 		{
+			if (solids != null)
+				solids.Clear();
 		}
 
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
@@ -259,7 +263,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic PolyTools { get; set; }
 
-		public override dynamic Solids { get; set; }
+		public override dynamic Solids { get { return solids; } set { solids = value; } }
 
 		public AECElement(AECElement source)
 			: base(source)
