@@ -39,5 +39,18 @@ namespace Brivelin.CyAEC.Materials
 		{
 			VisuMaterialIndex = index;
 		}
+
+		public AECMaterial()
+		{
+		}
+
+		/// <summary>A copy of the material (name, fill, visualisation material and its index).</summary>
+		public AECMaterial(AECMaterial source)
+		{
+			Name = source.Name;
+			FillStyle = source.FillStyle;
+			VisuMaterial = source.VisuMaterial;
+			VisuMaterialIndex = source.VisuMaterialIndex;
+		}
 	}
 }

@@ -10,7 +10,6 @@ namespace Brivelin.CyGUI.Drawing
 		Dash,
 		Dot,
 		DashDot,
-		DashDotDot,
-		Invisible
+		DashDotDot
 	}
 }

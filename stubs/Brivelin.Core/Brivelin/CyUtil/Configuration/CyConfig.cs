@@ -259,5 +259,8 @@ namespace Brivelin.CyUtil.Configuration
 			}
 			return null;
 		}
+
+		/// <summary>Separates an object type from its subtype in a configuration key.</summary>
+		public const string DefaultTypeSubTypeSeparator = ".";
 	}
 }

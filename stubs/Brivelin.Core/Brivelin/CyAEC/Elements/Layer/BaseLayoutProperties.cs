@@ -97,5 +97,12 @@ namespace Brivelin.CyAEC.Elements.Layer
 		}
 
 		public virtual dynamic Changed { get; set; }
+
+		/// <summary>Gives the layout one material when it has none.</summary>
+		public virtual void CreateDefaultMaterials()
+		{
+			if (Materials.Count == 0)
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
+		}
 	}
 }
