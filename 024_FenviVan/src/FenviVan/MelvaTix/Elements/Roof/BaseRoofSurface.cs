@@ -21,6 +21,7 @@ using Brivelin.CySolid;
 using Brivelin.CyUtil;
 using Brivelin.CyVisu;
 using Brivelin.CyVisu.Public;
+using RennotraUtils = FenviVan.MelvaTix.BatiUtils;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {

@@ -150,8 +150,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual dynamic RennotraUtils { get; set; }
-
 		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
 		{
 		}
