@@ -189,7 +189,10 @@ namespace Brivelin.ZenlaFen
             switch (kind)
             {
                 case "S":
-                    tool = new StateButtonTool(key);
+                    var stateTool = new StateButtonTool(key);
+                    // The status bar and the tool tips are shown from the start.
+                    stateTool.InitializeChecked(key == "StatusBar" || key == "ToolTips");
+                    tool = stateTool;
                     break;
                 case "P":
                     tool = new PopupMenuTool(key);

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyGUI.Drawing;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -12,6 +14,27 @@ namespace Brivelin.CyCore.Graphics2D
         {
             IsViewSpecific = viewSpecific;
             Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
+        }
+
+        protected Base2DObject(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            IsViewSpecific = info.GetBoolean("ViewSpecific");
+            Props2D = (Base2DProperties)info.GetValue("Props2D", typeof(Base2DProperties));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ViewSpecific", IsViewSpecific);
+            info.AddValue("Props2D", Props2D);
+        }
+
+        /// <summary>A direction (a normal, an axis) turned by the matrix, without its translation.</summary>
+        protected static Vector3 TransformedDirection(Vector3 direction, Matrix4 matrix)
+        {
+            var result = new Vector3(direction);
+            result.TransformDirection(matrix);
+            return result;
         }
 
         /// <summary>The object's own properties.</summary>

@@ -2,6 +2,7 @@
 using System;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -13,6 +14,28 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Arc = arc;
+        }
+
+        protected BaseArc(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Arc = (Arc3)info.GetValue("Arc", typeof(Arc3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Arc", Arc);
+        }
+
+        /// <summary>A mirroring matrix turns the arc's sense: its start and end change places.</summary>
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            bool mirrored = matrix.GetMatrix34().Determinant < 0;
+            Vector3 start = Arc.StartPoint.Transformed(matrix);
+            Vector3 end = Arc.EndPoint.Transformed(matrix);
+            Arc = new Arc3(Arc.Center.Transformed(matrix), Arc.RadiusX, Arc.RadiusY, mirrored ? end : start, mirrored ? start : end,
+                           TransformedDirection(Arc.Normal, matrix));
         }
 
         public Arc3 Arc { get; set; }

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -12,6 +14,23 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Circle = circle;
+        }
+
+        protected BaseCircle(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Circle = (Circle3)info.GetValue("Circle", typeof(Circle3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Circle", Circle);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Circle = new Circle3(Circle.Center.Transformed(matrix), Circle.Radius, TransformedDirection(Circle.Normal, matrix));
         }
 
         public Circle3 Circle { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -13,6 +14,26 @@ namespace Brivelin.CyCore.Graphics2D
         {
             StartPoint = startPoint;
             EndPoint = endPoint;
+        }
+
+        protected BaseLine(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            StartPoint = (Vector3)info.GetValue("StartPoint", typeof(Vector3));
+            EndPoint = (Vector3)info.GetValue("EndPoint", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("StartPoint", StartPoint);
+            info.AddValue("EndPoint", EndPoint);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            StartPoint = StartPoint.Transformed(matrix);
+            EndPoint = EndPoint.Transformed(matrix);
         }
 
         public Vector3 StartPoint { get; set; }

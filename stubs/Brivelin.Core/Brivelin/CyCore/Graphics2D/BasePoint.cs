@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -12,6 +13,23 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Position = position;
+        }
+
+        protected BasePoint(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Position = (Vector3)info.GetValue("Position", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Position", Position);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Position = Position.Transformed(matrix);
         }
 
         public Vector3 Position { get; set; }

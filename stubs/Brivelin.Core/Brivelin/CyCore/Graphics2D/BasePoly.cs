@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -12,6 +14,24 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Polygon = copyPolygon ? new Poly3(polygon) : polygon;
+        }
+
+        protected BasePoly(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Polygon = (Poly3)info.GetValue("Polygon", typeof(Poly3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Polygon", Polygon);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Polygon = new Poly3(Polygon);
+            Polygon.Transform(matrix);
         }
 
         public Poly3 Polygon { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -12,6 +13,26 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Corners = new[] { p1, p2, p3, p4 };
+        }
+
+        protected BaseRect(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Corners = (Vector3[])info.GetValue("Corners", typeof(Vector3[]));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Corners", Corners);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            for (int i = 0; i < Corners.Length; i++)
+            {
+                Corners[i] = Corners[i].Transformed(matrix);
+            }
         }
 
         public Vector3[] Corners { get; }
