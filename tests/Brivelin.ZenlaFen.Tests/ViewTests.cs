@@ -1,6 +1,8 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyCore;
+using Brivelin.CyUtil;
 using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -47,6 +49,68 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.Equal(2, shown.Count);
             Application.DocManager.CloseDocument(document);
             Assert.Empty(document.Views);
+        }
+
+        [Fact]
+        public void TheStatusBarAndToolTipsButtonsStartCheckedAndTheFirstClickHidesThem()
+        {
+            var statusBar = (StateButtonTool)m_program.Tool("StatusBar");
+            var toolTips = (StateButtonTool)m_program.Tool("ToolTips");
+            var bar = (Control)ProgramFixture.Field(m_program.Window, "_statusBar");
+            Assert.True(statusBar.Checked && toolTips.Checked && bar.Visible);
+
+            // A click on a state button switches it and raises its click.
+            statusBar.Checked = false;
+            toolTips.Checked = false;
+            Assert.False(bar.Visible);
+            Assert.False((bool)ProgramFixture.Field(m_program.Window, "m_tooltipsEnabled"));
+            statusBar.Checked = true;
+            toolTips.Checked = true;
+            Assert.True(bar.Visible);
+        }
+
+        [Fact]
+        public void ASettingChangedInItsDialogIsKeptAtTheNextStartOfTheCore()
+        {
+            // The common settings' line width and the application settings' nested grid distance are
+            // changed in the grid and taken with OK.
+            Dialogs.Answer(() => m_program.Click("CommonSettings"), f => SetInGrid(f, "ShowLineWidth", true));
+            Dialogs.Answer(() => m_program.Click("AppSettings"), f => SetInGrid(f, "GridSize", 0.25));
+            Assert.True(File.Exists(Path.Combine(GlobalConfig.UserDataPath, "UserConfig.xml")));
+
+            GlobalConfig.Initialize();
+            Application.Initialize();
+            m_program.ReopenWindow();
+            Assert.True(Application.Settings.Common.ShowLineWidth);
+            Assert.True(((StateButtonTool)m_program.Tool("ShowLineWidth")).Checked);
+            Assert.Equal(0.25, Application.Settings.Grid.Distance, 6);
+            Application.Settings.Common.ShowLineWidth = false;
+            Application.Settings.Grid.Distance = 0.1;
+            Dialogs.Answer(() => m_program.Click("AppSettings"), f => DialogResult.OK);
+        }
+
+        /// <summary>Changes a value in the settings dialog's property grid (nested settings opened) and answers OK.</summary>
+        private static DialogResult SetInGrid(Form dialog, string label, object value)
+        {
+            var grid = dialog.Controls.OfType<PropertyGrid>().Single();
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+            {
+                root = root.Parent;
+            }
+            GridItem item = Find(root, label);
+            Assert.True(item.Parent.Parent == null || item.Parent.Expandable);
+            item.PropertyDescriptor.SetValue(item.Parent.Value ?? grid.SelectedObject, value);
+            return DialogResult.OK;
+        }
+
+        private static GridItem Find(GridItem item, string label)
+        {
+            if (item.Label == label)
+            {
+                return item;
+            }
+            return item.GridItems.Cast<GridItem>().Select(child => Find(child, label)).FirstOrDefault(found => found != null);
         }
     }
 }

@@ -15,6 +15,7 @@ namespace Brivelin.CyCore
             Snap = new Settings.SnapSettings();
             SnapOnObjects = new SnapOnObjects.SnapOnObjectsSettings();
             Common = new CommonSettings();
+            Settings.SettingsConfig.Read(this, "AppSettings");
         }
 
         public UnitSettings Unit { get; } = new UnitSettings();
@@ -37,12 +38,17 @@ namespace Brivelin.CyCore
         [Browsable(false)]
         public bool ShowCommon { get; set; }
 
-        /// <summary>Shows the settings dialog (the given page first); OK keeps the changes.</summary>
+        /// <summary>Shows the settings dialog (the given page first); OK writes the settings to the user's configuration.</summary>
         public DialogResult ShowDialog(IWin32Window owner, DialogCreateFlags flags, int page = 0)
         {
-            using (var dialog = new PropertiesDialog(ShowCommon ? (object)Common : this, "Settings"))
+            object settings = ShowCommon ? (object)Common : this;
+            Settings.SettingsConfig.MakeExpandable(settings);
+            using (var dialog = new PropertiesDialog(settings, "Settings"))
             {
-                return dialog.ShowDialog(owner);
+                DialogResult result = dialog.ShowDialog(owner);
+                if (result == DialogResult.OK)
+                    Settings.SettingsConfig.Write(this, "AppSettings");
+                return result;
             }
         }
 

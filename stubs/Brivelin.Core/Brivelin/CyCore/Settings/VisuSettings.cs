@@ -7,6 +7,12 @@ namespace Brivelin.CyCore.Settings
     /// <summary>The settings of the 3D views: display, snap, sun, ray tracer and walkthrough.</summary>
     public class VisuSettings
     {
+        /// <summary>The settings, with the values the user's configuration keeps.</summary>
+        public VisuSettings()
+        {
+            SettingsConfig.Read(this, "VisuSettings");
+        }
+
         public ViewSettings View { get; } = new ViewSettings { ObjectName = "View" };
         public Snap3dSettings Snap3d { get; } = new Snap3dSettings { ObjectName = "Snap" };
         public SunAndMoonData SunAndMoon { get; } = new SunAndMoonData { ObjectName = "Sun" };
@@ -15,9 +21,13 @@ namespace Brivelin.CyCore.Settings
 
         public DialogResult ShowDialog(IWin32Window owner, DialogCreateFlags flags)
         {
+            SettingsConfig.MakeExpandable(this);
             using (var dialog = new PropertiesDialog(this, "3D"))
             {
-                return dialog.ShowDialog(owner);
+                DialogResult result = dialog.ShowDialog(owner);
+                if (result == DialogResult.OK)
+                    SettingsConfig.Write(this, "VisuSettings");
+                return result;
             }
         }
     }
