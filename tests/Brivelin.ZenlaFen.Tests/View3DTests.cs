@@ -1,6 +1,8 @@
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyVisu.Public;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -59,6 +61,44 @@ namespace Brivelin.ZenlaFen.Tests
                 Trace.Listeners.Remove(log);
                 SceneManager.SceneGraph.RemoveObject(box);
             }
+        }
+
+        [Fact]
+        public void A3DViewDrawsTheDocumentsLibraryObjectWhereItIs()
+        {
+            // A library object's file: a cube of side 1 around its origin.
+            IGeometryNode cube = SceneManager.CreateGeometryNode();
+            foreach (int[] face in new[] { new[] { 0, 2, 3, 1 }, new[] { 4, 5, 7, 6 }, new[] { 0, 1, 5, 4 }, new[] { 2, 6, 7, 3 }, new[] { 0, 4, 6, 2 }, new[] { 1, 3, 7, 5 } })
+            {
+                foreach (int corner in face)
+                {
+                    cube.AddVertex((corner & 1) - 0.5, (corner & 2) / 2 - 0.5, (corner & 4) / 4 - 0.5, 0, 0);
+                }
+                cube.AddFace();
+            }
+            SceneManager.WriteSceneNode(cube, Path.Combine(m_program.TempFolder, "Cube.cyg"));
+            Document document = m_program.NewDocument();
+            int count = SceneManager.SceneGraph.Objects.Count;
+            BMeshObject placed = m_program.PlaceObject("Cube", 0, 0);
+            m_program.Click("New3DView");
+            var viewMap = (ViewMap3D)Application.ActiveView.ViewMap;
+            Assert.True(IsDrawnAtCentre(viewMap));
+
+            // Moved away, it leaves the view's centre; with its document closed it leaves the scene.
+            document.Select(placed, false);
+            m_program.Click("MoveSelection");
+            m_program.HandPoint(0, 0);
+            m_program.HandPoint(40, 0);
+            Assert.False(IsDrawnAtCentre(viewMap));
+            Assert.Equal(count + 1, SceneManager.SceneGraph.Objects.Count);
+            Application.DocManager.CloseDocument(document);
+            Assert.Equal(count, SceneManager.SceneGraph.Objects.Count);
+        }
+
+        private static bool IsDrawnAtCentre(ViewMap3D viewMap)
+        {
+            Bitmap image = viewMap.SceneRenderer.RenderToImage(viewMap.SceneGraph, viewMap.Camera, 101, 101);
+            return image.GetPixel(50, 50).ToArgb() != viewMap.Renderer.BackgroundColor.ToArgb();
         }
 
         private class LogListener : TraceListener

@@ -217,6 +217,7 @@ namespace Brivelin.CyCore
             document.Name = Path.GetFileName(fullName);
             document.Modified = false;
             m_documents.Add(document);
+            document.Scene.Update(null);
             // The first view makes the document active, so that the document is shown with its view;
             // the loaded document is announced with its view.
             New2DView(document);
@@ -406,6 +407,7 @@ namespace Brivelin.CyCore
                     CloseView(view);
                 }
                 m_documents.Remove(document);
+                document.Scene.Clear();
                 if (m_activeView != null && m_activeView.Document == document)
                 {
                     ActiveView = null;

@@ -423,7 +423,16 @@ namespace Brivelin.CyCore
             {
                 handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
+            Scene.Update(description == BaseObjectEventDescription.Set ? baseObject as BaseObject : null);
         }
+
+        /// <summary>The document's objects in the application's 3D scene.</summary>
+        internal Graphics3D.DocumentScene Scene
+        {
+            get { return m_scene ?? (m_scene = new Graphics3D.DocumentScene(this)); }
+        }
+
+        private Graphics3D.DocumentScene m_scene;
 
         #endregion
 

@@ -64,10 +64,34 @@ namespace Brivelin.CyCore
             UpdateView();
         }
 
-        /// <summary>Fits the model into the view: the origin goes back to its start.</summary>
+        /// <summary>
+        /// Fits the bounds of the objects the view shows (its view manager's 2D objects, inserted anew) into the
+        /// window, a tenth of it left free; without objects the origin goes back to its start.
+        /// </summary>
         public void ZoomAll()
         {
-            Origin = new System.Drawing.Point(20, 300);
+            V2D.V2DBoundingBox box = null;
+            ViewMan2D viewMan2D = ViewMan as ViewMan2D;
+            if (viewMan2D != null)
+            {
+                viewMan2D.InsertAllObjects();
+                foreach (Tuple<BaseObject, V2D.V2DObject> entry in viewMan2D.V2DObjects)
+                {
+                    V2D.V2DBoundingBox objectBox = entry.Item2.Visible ? entry.Item2.GetBoundingBox() : null;
+                    box = objectBox != null ? objectBox.Union(box) : box;
+                }
+            }
+            if (box == null)
+            {
+                Origin = new System.Drawing.Point(20, 300);
+                UpdateView();
+                return;
+            }
+            Rectangle client = ViewControl.ClientRectangle;
+            int width = Math.Max(client.Width, 1), height = Math.Max(client.Height, 1);
+            PixelsPerUnit = 0.9 * Math.Min(width / Math.Max(box.Width, 0.01), height / Math.Max(box.Height, 0.01));
+            Origin = new System.Drawing.Point((int)Math.Round(width / 2.0 - (box.MinX + box.MaxX) / 2 * PixelsPerUnit),
+                                              (int)Math.Round(height / 2.0 + (box.MinY + box.MaxY) / 2 * PixelsPerUnit));
             UpdateView();
         }
 

@@ -32,10 +32,14 @@ namespace Brivelin.CyAEC.Elements
 			get { return objectProps.GetTypedObject(typeof(AECProperties)) as AECProperties; }
 		}
 
-		/// <summary>Builds the element's 3D scene node; drawing needs the renderer, so the stand-in builds none.</summary>
+		/// <summary>Builds the element's 3D scene node from the faces of its solids; none without faces.</summary>
 		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
 		{
-			return null;
+			var node = new Brivelin.CyVisu.SceneGraph.GeometryNode();
+			foreach (Brivelin.CySolid.Solid solid in (System.Collections.IEnumerable)Solids ?? new Brivelin.CySolid.Solid[0])
+				node.AddPolygons(solid.FacesPolys());
+			node.Name = Name;
+			return node.VertexCount > 0 ? node : null;
 		}
 
 		/// <summary>Inserts the 2D outline of the element's solid into the view manager; cutting the solid needs the solid kernel, so the stand-in inserts nothing.</summary>
@@ -86,7 +90,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public override ISceneNode GetVisualizationObject()
 		{
-			return default(ISceneNode);
+			return CreateVisualizationObject();
 		}
 
 		public override void Move(Vector3 translation, bool createUndoEntry)

@@ -55,6 +55,25 @@ namespace Brivelin.CyAEC.Elements
 				Thickness = LayoutProps.Width;
 		}
 
+		/// <summary>The wall's solid: its outline in plan raised from its story's level by its height.</summary>
+		public override void ConstructSolidGeometry()
+		{
+			ClearSolidGeometry();
+			Poly2 outline = TopViewEdges;
+			if (outline.Points.Count < 3 || HeightValue <= 0)
+				return;
+			var solid = new Brivelin.CySolid.Solid();
+			solid.Sweep(new Poly3(outline, Level) { Closed = true }, new Vector3(0, 0, HeightValue));
+			Solids.Add(solid);
+		}
+
+		/// <summary>The wall's node, from its solid built anew.</summary>
+		public override Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+		{
+			ConstructSolidGeometry();
+			return base.CreateVisualizationObject();
+		}
+
 		/// <summary>Updates the wall's inner segments after its joints changed: the CAD engine's work.</summary>
 		public virtual void UpdateInnerSegmentData()
 		{

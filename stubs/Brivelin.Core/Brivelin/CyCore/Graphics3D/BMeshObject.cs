@@ -29,6 +29,19 @@ namespace Brivelin.CyCore.Graphics3D
             info.AddValue("Position", Position);
         }
 
+        /// <summary>The library file's node (its .cyg file), placed at the object's position; none when the file cannot be read.</summary>
+        public override CyVisu.Public.ISceneNode GetVisualizationObject()
+        {
+            CyVisu.Public.ISceneNode node = CyVisu.Public.SceneManager.LoadSceneNode(FileName);
+            if (node == null)
+                return null;
+            CyVisu.Public.IGroupNode placed = CyVisu.Public.SceneManager.CreateGroupNode();
+            placed.Name = Name;
+            placed.AddChild(node);
+            placed.LocalTransform.MoveTo(Position);
+            return placed;
+        }
+
         public string FileName { get; }
         public Vector3 Position { get; set; }
 

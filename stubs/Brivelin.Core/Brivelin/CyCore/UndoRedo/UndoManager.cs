@@ -207,6 +207,7 @@ namespace Brivelin.CyCore.UndoRedo
         {
             m_document.Modified = true;
             m_document.SelectedObjects.Clear();
+            m_document.Scene.Update(null);
             var mdiParent = Application.MDIParent;
             if (mdiParent == null)
             {

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
@@ -22,6 +23,11 @@ namespace Brivelin.CyCore.V2D
         public Line2 Line { get; set; }
 
         public LineProperties LineProps { get; private set; }
+
+        public override V2DBoundingBox GetBoundingBox()
+        {
+            return new V2DBoundingBox(Math.Min(Line.p1.x, Line.p2.x), Math.Min(Line.p1.y, Line.p2.y), Math.Max(Line.p1.x, Line.p2.x), Math.Max(Line.p1.y, Line.p2.y));
+        }
 
         public override void Transform(Matrix4 matrix)
         {
