@@ -52,6 +52,26 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
         }
 
         [Fact]
+        public void AClickBesideALineInThePlanPicksIt()
+        {
+            Document document = Application.DocManager.NewDocument();
+            var viewMap = (ViewMap2D)Application.DocManager.ActiveView.ViewMap;
+            m_program.Click(ResourceHelper.GetGuid("LineHow1").ToString());
+            viewMap.HandPoint(new Vector3(0, 0, 0));
+            viewMap.HandPoint(new Vector3(4, 0, 0));
+            document.ToolStack.AbortAllTools();
+            BaseLine line = viewMap.ActiveFoil.BaseObjectList.OfType<BaseLine>().Single();
+
+            // Two pixels beside the line hits it; a metre away nothing is hit.
+            System.Drawing.Point pixel = viewMap.WCtoDC(new Vector3(2, 0, 0));
+            var picked = new SelectionList();
+            Assert.True(viewMap.SelectByPoint(viewMap.DCtoWC(new System.Drawing.Point(pixel.X, pixel.Y + 2)), picked));
+            Assert.Same(line, picked.Single().BaseObject);
+            Assert.False(viewMap.SelectByPoint(new Vector3(2, 1, 0), new SelectionList()));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void ShapeToolsFollowTheirRules()
         {
             Document document = Application.DocManager.NewDocument();

@@ -23,6 +23,6 @@ namespace Brivelin.CyCore
         public virtual dynamic IgnoreNode { get; set; }
 
         /// <summary>The object types searched for.</summary>
-        public virtual dynamic IncludeTypes { get; set; } = new List<Type>();
+        public List<Type> IncludeTypes { get; set; } = new List<Type>();
     }
 }

@@ -6,16 +6,142 @@ using System.Windows.Forms;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyCore
 {
     /// <summary>The view map of a plan view: maps the view manager's coordinates into a rectangle of the window.</summary>
     public class ViewMap2D : ViewMapGeo
     {
-        /// <summary>The objects of the searched types under the point; finding them needs the view's drawing, so the stand-in finds none.</summary>
+        /// <summary>The objects under the point (see <see cref="ObjectsAtPoint(Vector3)"/>) of the searched types (all without arguments or types), nearest first.</summary>
         public Brivelin.CyCore.Collections.BaseObjectCollList ObjectsUnderCursor(Vector3 point, ObjectDetectionArgs detectionArgs)
         {
-            return new Brivelin.CyCore.Collections.BaseObjectCollList();
+            var objects = new Brivelin.CyCore.Collections.BaseObjectCollList();
+            foreach (Selection hit in ObjectsAtPoint(point))
+            {
+                if (detectionArgs == null || detectionArgs.IncludeTypes.Count == 0 || detectionArgs.IncludeTypes.Exists(t => t.IsInstanceOfType(hit.BaseObject)))
+                    objects.Add(hit.BaseObject);
+            }
+            return objects;
+        }
+
+        /// <summary>How near (in pixels) a pick must come to an object's lines to hit it.</summary>
+        public const int PickRadius = 5;
+
+        /// <summary>
+        /// The objects of the foils the view shows (its own view foil and active foil with them) under the model point,
+        /// nearest first: those whose plan (<see cref="GetPlanDistance"/>) lies within <see cref="PickRadius"/> pixels
+        /// of the point at the view's scale.
+        /// </summary>
+        public SelectionList ObjectsAtPoint(Vector3 point)
+        {
+            var foils = new List<BFoil>();
+            if (view != null)
+                foils.AddRange(view.FoilMap.ViewFoils);
+            foreach (BFoil foil in new[] { viewFoil, activeFoil })
+                if (foil != null && !foils.Contains(foil))
+                    foils.Add(foil);
+            return ObjectsAtPoint(viewMan.Document, foils, new Vector2(point), PickRadius / PixelsPerUnit);
+        }
+
+        /// <summary>The objects below the foils whose plan lies within <paramref name="tolerance"/> (model units) of the point, nearest first.</summary>
+        public static SelectionList ObjectsAtPoint(Document document, IEnumerable<BFoil> foils, Vector2 point, double tolerance)
+        {
+            var hits = new List<Selection>();
+            var seen = new HashSet<IBaseObject>();
+            foreach (BFoil foil in foils)
+                foreach (IBaseObject candidate in document.GetAllObjects(foil))
+                {
+                    if (candidate is BFoil || !(candidate is BaseObject) || !seen.Add(candidate))
+                        continue;
+                    double distance = GetPlanDistance(candidate, point);
+                    if (distance <= tolerance)
+                        hits.Add(new Selection((BaseObject)candidate, distance));
+                }
+            var selections = new SelectionList();
+            selections.AddRange(System.Linq.Enumerable.OrderBy(hits, s => s.Distance));
+            return selections;
+        }
+
+        /// <summary>
+        /// An element's outline in plan: a wall's faces, a ceiling's contour, else the bounds of its solids; null for
+        /// objects without one.
+        /// </summary>
+        public static Poly2 GetPlanOutline(IBaseObject baseObject)
+        {
+            var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
+            if (wall != null && wall.WallSides.Count == 2)
+            {
+                var outside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Outside].Line;
+                var inside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Inside].Line;
+                return new Poly2(new[] { new Vector2(outside.p1), new Vector2(outside.p2), new Vector2(inside.p2), new Vector2(inside.p1) }) { Closed = true };
+            }
+            var ceiling = baseObject as Brivelin.CyAEC.Elements.BaseCeiling;
+            if (ceiling != null)
+                return ceiling.Contour;
+            var element = baseObject as Brivelin.CyAEC.Elements.AECElement;
+            var solids = element == null ? null : element.Solids as Brivelin.CySolid.Collections.SolidCollList;
+            if (solids == null || solids.Count == 0)
+                return null;
+            IBounds bounds = solids.GetBounds();
+            return new Poly2(new[] { new Vector2(bounds.BoxMin.x, bounds.BoxMin.y), new Vector2(bounds.BoxMax.x, bounds.BoxMin.y),
+                                     new Vector2(bounds.BoxMax.x, bounds.BoxMax.y), new Vector2(bounds.BoxMin.x, bounds.BoxMax.y) }) { Closed = true };
+        }
+
+        /// <summary>
+        /// How far the object lies from the point in plan: 0 inside an element's outline, else the distance to it; a 2D
+        /// object's distance to its lines (a point's to its position); infinity for objects without a plan.
+        /// </summary>
+        public static double GetPlanDistance(IBaseObject baseObject, Vector2 point)
+        {
+            Poly2 outline = GetPlanOutline(baseObject);
+            if (outline != null && outline.PointCount > 0)
+                return outline.PointCount >= 3 && outline.IsPointInside(point) ? 0.0 : GetDistance(outline.Points, true, point);
+            var line = baseObject as Brivelin.CyCore.Graphics2D.BaseLine;
+            if (line != null)
+                return new Line2(new Vector2(line.StartPoint), new Vector2(line.EndPoint)).GetDistanceTo(point);
+            var rect = baseObject as Brivelin.CyCore.Graphics2D.BaseRect;
+            if (rect != null)
+                return GetDistance(System.Linq.Enumerable.Select(rect.Corners, c => new Vector2(c)), true, point);
+            var poly = baseObject as Brivelin.CyCore.Graphics2D.BasePoly;
+            if (poly != null)
+                return GetDistance(System.Linq.Enumerable.Select(poly.Polygon.Points, c => new Vector2(c)), poly.Polygon.Closed, point);
+            var path = baseObject as Brivelin.CyCore.Graphics2D.BaseLinePath;
+            if (path != null)
+                return GetDistance(System.Linq.Enumerable.Select(path.Polygon.Points, c => new Vector2(c)), path.Polygon.Closed, point);
+            var circle = baseObject as Brivelin.CyCore.Graphics2D.BaseCircle;
+            if (circle != null)
+                return Math.Abs(point.GetDistanceTo(new Vector2(circle.Circle.Center)) - circle.Circle.Radius);
+            var arc = baseObject as Brivelin.CyCore.Graphics2D.BaseArc;
+            if (arc != null)
+                return GetDistance(System.Linq.Enumerable.Select(arc.Arc.Discretize(false, 64).Points, c => new Vector2(c)), false, point);
+            var ellipse = baseObject as Brivelin.CyCore.Graphics2D.BaseEllipse;
+            if (ellipse != null)
+            {
+                Ellipse3 e = ellipse.Ellipse;
+                var points = new List<Vector2>();
+                for (int i = 0; i < 64; i++)
+                {
+                    double a = 2 * Math.PI * i / 64, x = e.RadiusX * Math.Cos(a), y = e.RadiusY * Math.Sin(a);
+                    points.Add(new Vector2(e.Center.x + x * Math.Cos(e.Rotation) - y * Math.Sin(e.Rotation), e.Center.y + x * Math.Sin(e.Rotation) + y * Math.Cos(e.Rotation)));
+                }
+                return GetDistance(points, true, point);
+            }
+            var position = baseObject as Brivelin.CyCore.Graphics2D.BasePoint;
+            if (position != null)
+                return point.GetDistanceTo(new Vector2(position.Position));
+            return double.PositiveInfinity;
+        }
+
+        /// <summary>The distance of the point from a polyline (closed: back to its first point).</summary>
+        private static double GetDistance(IEnumerable<Vector2> polyline, bool closed, Vector2 point)
+        {
+            var points = new List<Vector2>(polyline);
+            double distance = points.Count == 1 ? point.GetDistanceTo(points[0]) : double.PositiveInfinity;
+            int segments = closed && points.Count > 2 ? points.Count : points.Count - 1;
+            for (int i = 0; i < segments; i++)
+                distance = Math.Min(distance, new Line2(points[i], points[(i + 1) % points.Count]).GetDistanceTo(point));
+            return distance;
         }
 
         /// <summary>Maps view-manager coordinates (min to max) onto a device rectangle, y upwards.</summary>
@@ -280,10 +406,12 @@ namespace Brivelin.CyCore
             return false;
         }
 
-        /// <summary>Picks the objects at the point; the stand-in's views have no hit test.</summary>
+        /// <summary>Adds the objects under the point (<see cref="ObjectsAtPoint(Vector3)"/>, nearest first) to the list; true when there are any.</summary>
         public virtual bool SelectByPoint(Vector3 point, SelectionList selectedObjects)
         {
-            return false;
+            SelectionList hits = ObjectsAtPoint(point);
+            selectedObjects.AddRange(hits);
+            return hits.Count > 0;
         }
 
         public virtual void OnMouseUp(object sender, MouseEventArgs e, ContextMenu contextMenu)

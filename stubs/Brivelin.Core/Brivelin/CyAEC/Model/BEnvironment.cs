@@ -106,33 +106,21 @@ namespace Brivelin.CyAEC.Model
             set { m_currentBuildingGuid = value != null ? value.ObjectGuid : Guid.Empty; }
         }
 
-        public virtual dynamic GetObjects(params object[] args)
+        /// <summary>The objects of the type, or (with <paramref name="includeDerivedTypes"/> false) of exactly that type, where <paramref name="scope"/> says.</summary>
+        public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType, bool includeDerivedTypes)
         {
-            return null;
+            BaseObjectCollList list = GetObjects(scope, root, objectType);
+            if (!includeDerivedTypes)
+                list.RemoveAll(o => o.GetType() != objectType);
+            return list;
         }
 
-        /// <summary>The first object of the type (or derived from it) whose plan covers <paramref name="position"/>: a wall between its faces, a ceiling inside its contour.</summary>
+        /// <summary>The first object of the type (or derived from it) whose plan covers <paramref name="position"/> (<see cref="ViewMap2D.GetPlanOutline"/>: a wall between its faces, a ceiling inside its contour).</summary>
         public IBaseObject GetObjectAtPos(ObjectSearchScope scope, IBaseObject root, Type objectType, Brivelin.CyMath.Vector2 position)
         {
             foreach (IBaseObject baseObject in GetObjects(scope, root, objectType))
             {
-                Brivelin.CyMath.Geo2D.Poly2 plan = null;
-                var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
-                var ceiling = baseObject as Brivelin.CyAEC.Elements.BaseCeiling;
-                if (wall != null && wall.WallSides.Count == 2)
-                {
-                    var outside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Outside].Line;
-                    var inside = wall.WallSides[Brivelin.CyAEC.Elements.Wall.WallSideType.Inside].Line;
-                    plan = new Brivelin.CyMath.Geo2D.Poly2(new[]
-                    {
-                        new Brivelin.CyMath.Vector2(outside.p1.x, outside.p1.y), new Brivelin.CyMath.Vector2(outside.p2.x, outside.p2.y),
-                        new Brivelin.CyMath.Vector2(inside.p2.x, inside.p2.y), new Brivelin.CyMath.Vector2(inside.p1.x, inside.p1.y)
-                    });
-                }
-                else if (ceiling != null)
-                {
-                    plan = ceiling.Contour;
-                }
+                Brivelin.CyMath.Geo2D.Poly2 plan = ViewMap2D.GetPlanOutline(baseObject);
                 if (plan != null && plan.IsPointInside(position))
                     return baseObject;
             }
