@@ -29,6 +29,13 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             return Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseLine>().Last();
         }
 
+        /// <summary>Clicks the point with the select tool (What > Select).</summary>
+        private void SelectAt(double x, double y)
+        {
+            m_program.Click("Select");
+            m_program.HandPoint(x, y);
+        }
+
         private static bool Ends(BaseLine line, double x1, double y1, double x2, double y2)
         {
             return line.StartPoint.NearEqual(new Vector3(x1, y1, 0)) && line.EndPoint.NearEqual(new Vector3(x2, y2, 0));
@@ -66,7 +73,7 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Document document = m_program.NewDocument();
             BFoil foil = Application.ActiveView.ActiveFoil;
             BaseLine line = DrawLine(1, 1, 3, 1);
-            document.ToolStack.AbortAllTools();
+            m_program.Click("Select");
 
             m_program.Click("Undo");
             Assert.Empty(foil.BaseObjectList.OfType<BaseLine>());
@@ -74,19 +81,20 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             line = foil.BaseObjectList.OfType<BaseLine>().Single();
             Assert.True(Ends(line, 1, 1, 3, 1));
 
-            document.Select(line, false);
+            SelectAt(2, 1);
             m_program.Click("Copy");
             m_program.Click("Paste");
             Assert.Equal(2, foil.BaseObjectList.OfType<BaseLine>().Count());
             Assert.True(Ends(foil.BaseObjectList.OfType<BaseLine>().Last(), 1, 1, 3, 1));
-            document.Select(line, false);
+            SelectAt(2, 1);
             m_program.Click("Cut");
             Assert.Single(foil.BaseObjectList.OfType<BaseLine>());
             m_program.Click("Paste");
             line = foil.BaseObjectList.OfType<BaseLine>().Last();
             Assert.True(Ends(line, 1, 1, 3, 1));
 
-            document.Select(line, false);
+            SelectAt(2, 1);
+            line = (BaseLine)document.SelectedObjects[0];
             m_program.Click("MoveSelection");
             m_program.HandPoint(1, 1);
             m_program.HandPoint(2, 3);
@@ -97,7 +105,24 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             m_program.HandPoint(5, 1);
             Assert.True(Ends(line, 8, 3, 6, 3));
             m_program.Click("Undo");
-            Assert.True(Ends(foil.BaseObjectList.OfType<BaseLine>().Last(), 2, 3, 4, 3));
+            Assert.Contains(foil.BaseObjectList.OfType<BaseLine>(), l => Ends(l, 2, 3, 4, 3));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void AClickSelectsTheLineUnderItAndOneOnEmptySpaceClearsTheSelection()
+        {
+            Document document = m_program.NewDocument();
+            BaseLine first = DrawLine(0, 0, 4, 0);
+            BaseLine second = DrawLine(0, 2, 4, 2);
+            m_program.Click("Select");
+
+            m_program.HandPoint(2, 0);
+            Assert.Equal(new IBaseObject[] { first }, document.SelectedObjects.Cast<IBaseObject>());
+            m_program.HandPoint(2, 1);
+            Assert.Empty(document.SelectedObjects);
+            m_program.HandPoint(2, 2);
+            Assert.Equal(new IBaseObject[] { second }, document.SelectedObjects.Cast<IBaseObject>());
             Application.DocManager.CloseDocument(document);
         }
     }

@@ -64,6 +64,7 @@ namespace Brivelin.CyCore
             m_documentGroup = new BaseObject(this);
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
+            ToolStack.DefaultTool = new ToolSelect(this, null, "Select");
             DocUndoManager = new UndoManager(this);
             DataObjects = new Collections.DataObjectList();
             DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());

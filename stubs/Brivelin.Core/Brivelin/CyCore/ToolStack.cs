@@ -13,6 +13,9 @@ namespace Brivelin.CyCore
 
         public event EventHandler ActiveToolChanged;
 
+        /// <summary>The tool that takes the views' clicks while no other runs: the document's selection.</summary>
+        internal Tool DefaultTool { get; set; }
+
         public bool IsEmpty
         {
             get { return m_tools.Count == 0; }
@@ -121,7 +124,7 @@ namespace Brivelin.CyCore
         /// <summary>Hands a point of the model to the top tool; a tool that is done is finished and removed.</summary>
         public Tool.Result TransferPoint(IViewMap viewMap, Vector3 point)
         {
-            Tool tool = Peek();
+            Tool tool = Peek() ?? DefaultTool;
             if (tool == null)
             {
                 return Tool.Result.Ignored;

@@ -24,5 +24,43 @@ namespace Brivelin.CyCore.Tools
             : base(doc, foil, undoText)
         {
         }
+
+        private bool m_adding;
+
+        /// <summary>
+        /// Selects the object under the point, the nearest of those the view picks there (they are kept in
+        /// <see cref="FoundSelection"/>); with Ctrl it is added to the selection. A point on no object clears the selection.
+        /// </summary>
+        protected override Result TransferPoint(Vector3 point)
+        {
+            bool add = m_adding || (System.Windows.Forms.Control.ModifierKeys & System.Windows.Forms.Keys.Control) == System.Windows.Forms.Keys.Control;
+            m_adding = false;
+            var picked = new SelectionList();
+            var viewMap = currentViewMap as ViewMap2D;
+            if (viewMap != null)
+                viewMap.SelectByPoint(point, picked);
+            FoundSelection.Clear();
+            foreach (Selection selection in picked)
+                FoundSelection.Add(selection.BaseObject);
+            Index = 0;
+            if (FoundSelection.Count > 0)
+                document.Select(FoundSelection[0], add);
+            else if (!add)
+                document.ClearSelection();
+            return Result.CompleteNew;
+        }
+
+        /// <summary>Ctrl pressed in the view: the next click adds to the selection.</summary>
+        public override Result OnKeyDown(object sender, System.Windows.Forms.KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            m_adding = e.Control;
+            return Result.Continue;
+        }
+
+        public override Result OnKeyUp(object sender, System.Windows.Forms.KeyEventArgs e, IViewMapGeo viewMap)
+        {
+            m_adding = e.Control;
+            return Result.Continue;
+        }
     }
 }
