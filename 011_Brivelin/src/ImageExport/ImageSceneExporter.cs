@@ -63,8 +63,8 @@ namespace ImageExport
 				{
 					string name = Path.GetDirectoryName(filename);
 					// Mirrors the source tree: the base directory part of the path is replaced by
-					// the target directory, compared in lower case.
-					name = name.ToLower().Replace(settings.BaseDirectory.ToLower(),settings.CurrentDirectory.ToLower());
+					// the target directory.
+					name = settings.CurrentDirectory + name.Substring(settings.BaseDirectory.Length);
 					if(!Directory.Exists(name))
 						Directory.CreateDirectory(name);
 					savePath = Path.Combine(Path.Combine(settings.CurrentDirectory,name),Path.GetFileNameWithoutExtension(filename));

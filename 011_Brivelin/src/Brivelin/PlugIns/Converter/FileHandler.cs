@@ -493,7 +493,7 @@ namespace Brivelin.PlugIns.Converter
 
 				for(int i=0; i<selNode.Nodes.Count; i++)
 				{
-					DirectoryInfo diCurrentDir = new DirectoryInfo(LogPath(selNode.Nodes[i].FullPath + Path.DirectorySeparatorChar));
+					DirectoryInfo diCurrentDir = new DirectoryInfo(selNode.Nodes[i].Tag == null ? LogPath(selNode.Nodes[i].FullPath + Path.DirectorySeparatorChar) : selNode.Nodes[i].Name);
 					Image fileImage, fileImage2;
 					if(IsDrive(diCurrentDir))
 					{
