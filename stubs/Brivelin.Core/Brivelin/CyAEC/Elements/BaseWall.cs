@@ -52,7 +52,7 @@ namespace Brivelin.CyAEC.Elements
 			if (Props != null)
 				Height = Props.Height;
 			if (LayoutProps != null)
-				Thickness = LayoutProps.Width;
+				Thickness = LayoutProps.Thickness;
 		}
 
 		/// <summary>The wall's solid: its outline in plan raised from its story's level by its height.</summary>
