@@ -387,6 +387,11 @@ namespace Brivelin.ZenlaFen
 				{
 					this.RibbonTabAddExistingTool(toolBase.Key, ribbonTabToUse.ToString(), groupToSearchFirst);
 				}
+				// A sub tool's own how-tools (the third level) get their tools too.
+				if (tool.SubOrHowTools != null && tool.SubOrHowTools.Count > 0)
+				{
+					this.buildPopupSubToolbar(imgLstFonds16, tool, this.utmMDIParentManagerBasis.Tools[toolBase.Key], ribbonTabToUse, groupToSearchFirst);
+				}
 			}
 			catch (Exception exception)
 			{

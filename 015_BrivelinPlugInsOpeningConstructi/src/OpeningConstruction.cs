@@ -32,6 +32,9 @@ namespace Brivelin.PlugIns.OpeningConstruction
 			data.CategoryPlugIn = this;
 			data.CategoryName = ResourceHelper.GetString("strPlugInName");
 			data.CategoryToolTipText = data.CategoryName;
+			// The category's and its tools' image (index 0 of the list).
+			data.CategoryAndToolsImageList = new ImageList();
+			data.CategoryAndToolsImageList.Images.Add(ResourceHelper.LoadBitmap("btnConstructionTools"));
 			data.CategoryTools = new ToolsDataList();
 
 			data.CategoryTools.Add(CreateTool("strConstruction", OnNewConstruction));

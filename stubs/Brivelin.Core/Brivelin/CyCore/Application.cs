@@ -242,6 +242,7 @@ namespace Brivelin.CyCore
         /// <summary>Calls Initialize(host) on every collected plug-in; one that throws is logged, remembered and dropped.</summary>
         public static void InitializePlugIns()
         {
+            AddCoreTools();
             foreach (IPlugIn plugIn in s_plugIns.ToArray())
             {
                 try
@@ -254,6 +255,52 @@ namespace Brivelin.CyCore
                     s_plugIns.Remove(plugIn);
                 }
             }
+        }
+
+        /// <summary>The ribbon groups of the core's group lists on their tabs of the main window.</summary>
+        private static readonly KeyValuePair<string, Type>[] s_coreRibbonGroups =
+        {
+            new KeyValuePair<string, Type>("RibbonBuilding", typeof(BuildingRibbonGroups)),
+            new KeyValuePair<string, Type>("RibbonConstruction", typeof(ConstructionRibbonGroups)),
+            new KeyValuePair<string, Type>("RibbonEdit", typeof(EditRibbonGroups)),
+            new KeyValuePair<string, Type>("RibbonLayout", typeof(LayoutRibbonGroups)),
+        };
+
+        /// <summary>
+        /// What the core puts into the main window before the plug-ins add to it: its ribbon groups, and its
+        /// roof construction category with the two tool rows that plug-ins add roof tools to.
+        /// </summary>
+        private static void AddCoreTools()
+        {
+            if (MDIParent == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<string, Type> tab in s_coreRibbonGroups)
+            {
+                foreach (string group in Enum.GetNames(tab.Value))
+                {
+                    MDIParent.RibbonTabAddGroup(tab.Key, new RibbonGroupData(group) { GroupText = ResourceHelper.GetString(group) }, null);
+                }
+            }
+            var roofConstruction = new CategoryToolsData(new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}"))
+            {
+                CategoryName = ResourceHelper.GetString("Roof construction"),
+                CategoryAndToolsImageList = new ImageList(),
+            };
+            roofConstruction.CategoryToolTipText = roofConstruction.CategoryName;
+            roofConstruction.CategoryAndToolsImageList.Images.Add(ResourceHelper.LoadBitmap("RoofConstruction16"));
+            roofConstruction.CategoryTools.Add(new ToolsData(new Guid("{48ba7e56-bed5-437d-8ccb-468922f51804}"))
+            {
+                ToolName = ResourceHelper.GetString("Roof tools"),
+                ToolType = ToolsData.TypeOfTool.PopupMenu,
+            });
+            roofConstruction.CategoryTools.Add(new ToolsData(new Guid("{d42bfd3c-ee68-4127-a7ba-e1f830835234}"))
+            {
+                ToolName = ResourceHelper.GetString("Roof floors"),
+                ToolType = ToolsData.TypeOfTool.PopupMenu,
+            });
+            MDIParent.CategoryAddTools(roofConstruction, ApplicationRibbonTabs.Building, BuildingRibbonGroups.Polygon.ToString());
         }
 
         private static void AddLoadError(string source, Exception ex)

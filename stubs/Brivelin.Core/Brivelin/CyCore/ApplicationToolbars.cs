@@ -8,7 +8,8 @@ namespace Brivelin.CyCore
         Toolbar = ToolbarStandard,
         // The edit tools (undo, cut, copy, paste, move to foil) sit on the standard toolbar.
         Edit = ToolbarStandard,
-        ModifyGroup,
+        // The group of view toggles (016's ceiling on/off, as 004's cladding toggle) is on the standard toolbar.
+        ModifyGroup = ToolbarStandard,
         ToolbarWindow,
         ToolbarView3D,
         View3D = ToolbarView3D,

@@ -26,21 +26,25 @@ namespace Brivelin.CyCore.PlugIn
             TOOL = StateButton,
             Element = StateButton,
             TOOL_TOGGLE = StateButton,
+            // 004's sub and how tools: one chosen among its siblings (a popup only when it has sub tools).
+            SUB_TOOL = StateButton,
             StateButtonGroup,
             PopupMenu,
             Popup = PopupMenu,
             SubMenu = PopupMenu,
             SubOrHow = PopupMenu,
             SUB = PopupMenu,
-            SUB_TOOL = PopupMenu,
             // A check button on a toolbar is a state button.
             PopUpCheckButton = StateButton,
-            PopupSelection,
-            CategoryTool,
+            // A tool whose sub tools are chosen from its menu (025, 016).
+            PopupSelection = PopupMenu,
+            CategoryTool = PopupMenu,
             HowToFunction,
-            DialogBased,
+            // A tool chosen among others that opens its dialog (025's primitives and their how-tools).
+            DialogBased = StateButton,
             ElementPlusModal,
-            ActionTool,
+            // A button that acts once per click (016's ceiling on/off).
+            ActionTool = Button,
             Container,
             Repeat,
         }
@@ -78,7 +82,14 @@ namespace Brivelin.CyCore.PlugIn
         public string ToolTipText { get; set; }
         public int ToolImageIndex { get; set; }
         public TypeOfTool ToolType { get; set; }
-        public TypeOfTool RibbonToolType { get; set; }
+        private TypeOfTool? m_ribbonToolType;
+
+        /// <summary>Kind of the tool's ribbon button: the tool's own kind unless set.</summary>
+        public TypeOfTool RibbonToolType
+        {
+            get { return m_ribbonToolType ?? ToolType; }
+            set { m_ribbonToolType = value; }
+        }
         public ToolsDataList SubOrHowTools { get; set; }
         public ToolClickEventHandler ToolClickHandler { get; set; }
         public ToolRightClickEventHandler ToolRightClickHandler { get; set; }

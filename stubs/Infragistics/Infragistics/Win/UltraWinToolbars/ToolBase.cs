@@ -54,18 +54,31 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>What holds this tool; during a click in a menu, the menu (instance) it was clicked in.</summary>
     public object Owner
     {
-      get { return (object)menuOfClick ?? owner; }
+      get { return (object)menuOfClick ?? Placement; }
+    }
+
+    /// <summary>What holds this tool. A root menu is shown only through its instances: it is held where its
+    /// first instance is (a menu before a toolbar), so that a nested menu leads up to its top menu.</summary>
+    private object Placement
+    {
+      get
+      {
+        UltraToolbarsManager manager = owner as UltraToolbarsManager;
+        if (manager == null || !(this is PopupMenuTool))
+          return owner;
+        return manager.PlaceOf(Key) ?? owner;
+      }
     }
 
     public UltraToolbar OwningToolbar
     {
-      get { return owner as UltraToolbar; }
+      get { return Placement as UltraToolbar; }
     }
 
     /// <summary>The menu that holds this tool; during a click, the menu (instance) it was clicked in.</summary>
     public PopupMenuTool OwningMenu
     {
-      get { return menuOfClick ?? owner as PopupMenuTool; }
+      get { return menuOfClick ?? Placement as PopupMenuTool; }
     }
 
     public RibbonGroup OwningRibbonGroup
@@ -75,7 +88,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public bool OwnerIsToolbar
     {
-      get { return owner is UltraToolbar; }
+      get { return Placement is UltraToolbar; }
     }
 
     public bool OwnerIsMenu

@@ -25,15 +25,10 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return List[index]; }
     }
 
+    /// <summary>The tool of the key, or null when there is none (the callers test for null).</summary>
     public ToolBase this[string key]
     {
-      get
-      {
-        ToolBase tool = Find(key);
-        if (tool == null)
-          throw new KeyNotFoundException("Key not found: " + key);
-        return tool;
-      }
+      get { return Find(key); }
     }
 
     public bool Exists(string key)

@@ -213,6 +213,21 @@ namespace Infragistics.Win.UltraWinToolbars
       ribbon.QuickAccessToolbar.Tools.RemoveInstancesOf(key);
     }
 
+    /// <summary>The menu, else the toolbar, that holds the first instance of a key; null when none does.</summary>
+    internal object PlaceOf(string key)
+    {
+      foreach (ToolBase tool in tools)
+      {
+        PopupMenuTool popup = tool as PopupMenuTool;
+        if (popup != null && popup.Tools.Exists(key))
+          return popup;
+      }
+      foreach (UltraToolbar toolbar in toolbars)
+        if (toolbar.Tools.Exists(key))
+          return toolbar;
+      return null;
+    }
+
     internal void OnToolClick(ToolClickEventArgs e)
     {
       ActiveTool = e.Tool;
