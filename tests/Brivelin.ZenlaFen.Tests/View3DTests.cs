@@ -1,8 +1,12 @@
+using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyMath;
 using Brivelin.CyVisu.Public;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -64,7 +68,7 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
-        public void A3DViewDrawsTheDocumentsLibraryObjectWhereItIs()
+        public void A3DViewDrawsTheDocumentsWallAndLibraryObject()
         {
             // A library object's file: a cube of side 1 around its origin.
             IGeometryNode cube = SceneManager.CreateGeometryNode();
@@ -79,24 +83,35 @@ namespace Brivelin.ZenlaFen.Tests
             SceneManager.WriteSceneNode(cube, Path.Combine(m_program.TempFolder, "Cube.cyg"));
             Document document = m_program.NewDocument();
             int count = SceneManager.SceneGraph.Objects.Count;
-            BMeshObject placed = m_program.PlaceObject("Cube", 0, 0);
+            // A wall drawn by two points with 016's outer wall and its two-point how-tool (What and How bars).
+            ToolsData outerWall = ((IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.Cast<CategoryToolsData>()
+                                  .SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            m_program.Click(outerWall.ToolID.ToString());
+            m_program.Click(outerWall.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolID.ToString());
+            m_program.HandPoint(-2, 0);
+            m_program.HandPoint(2, 0);
+            BMeshObject placed = m_program.PlaceObject("Cube", 10, 10);
             m_program.Click("New3DView");
             var viewMap = (ViewMap3D)Application.ActiveView.ViewMap;
-            Assert.True(IsDrawnAtCentre(viewMap));
 
-            // Moved away, it leaves the view's centre; with its document closed it leaves the scene.
+            Assert.True(IsDrawnAt(viewMap, new Vector3(0, 0, 1)));
+            Assert.True(IsDrawnAt(viewMap, new Vector3(10, 10, 0)));
+            Assert.False(IsDrawnAt(viewMap, new Vector3(5, 5, 0)));
+            // Moved away, the object leaves its place in the view; with its document closed the scene is as before.
             document.Select(placed, false);
             m_program.Click("MoveSelection");
-            m_program.HandPoint(0, 0);
-            m_program.HandPoint(40, 0);
-            Assert.False(IsDrawnAtCentre(viewMap));
-            Assert.Equal(count + 1, SceneManager.SceneGraph.Objects.Count);
+            m_program.HandPoint(10, 10);
+            m_program.HandPoint(30, 10);
+            Assert.False(IsDrawnAt(viewMap, new Vector3(10, 10, 0)));
             Application.DocManager.CloseDocument(document);
             Assert.Equal(count, SceneManager.SceneGraph.Objects.Count);
         }
 
-        private static bool IsDrawnAtCentre(ViewMap3D viewMap)
+        /// <summary>Whether the view, looking at the point from above its front left, draws something there.</summary>
+        private static bool IsDrawnAt(ViewMap3D viewMap, Vector3 point)
         {
+            viewMap.Target = point;
+            viewMap.Eye = new Vector3(point.x - 10, point.y - 10, point.z + 8);
             Bitmap image = viewMap.SceneRenderer.RenderToImage(viewMap.SceneGraph, viewMap.Camera, 101, 101);
             return image.GetPixel(50, 50).ToArgb() != viewMap.Renderer.BackgroundColor.ToArgb();
         }
