@@ -2,6 +2,7 @@ using System.Text;
 using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Commands;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Menus;
 using Brivelin.CyCore.NodeAlgo;
 using Brivelin.CyGUI;

@@ -132,7 +132,7 @@ namespace Brivelin.Plugins.Terrain
             m_CategoryAndTools.CategoryPlugIn = this;
             m_CategoryAndTools.CategoryAndToolsImageList = m_ImageList;
             m_CategoryAndTools.CategoryImageIndex = IconTerrainName16;
-            m_CategoryAndTools.CategoryName = PlugIns.Terrain.Resources.Strings.TerrainDesigner;
+            m_CategoryAndTools.CategoryName = Brivelin.PlugIns.Terrain.Resources.Strings.TerrainDesigner;
             m_CategoryAndTools.CategoryToolTipText = m_CategoryAndTools.CategoryName;
             // Top-level entries go into CategoryTools. Second and third levels go into each
             // entry's SubOrHowTools. The tree is finished in memory and handed to the host only
@@ -720,7 +720,7 @@ namespace Brivelin.Plugins.Terrain
         private static void TerrainVolumePlugin_ClickEventHandler(IView view, Guid objectGuid)
         {
             // Show Dialog..
-            new PlugIns.Terrain.Excavation.ExcavationProperties().ShowDialog();
+            new Brivelin.PlugIns.Terrain.Excavation.ExcavationProperties().ShowDialog();
         }
 
         #endregion

@@ -8,6 +8,7 @@ using Brivelin.CyCore.Tools;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
+using Application = Brivelin.CyCore.Application;
 using BFoil = Brivelin.CyCore.BFoil;
 using Cursor = Brivelin.CyCore.Cursors.Cursor;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.SolidConstruction;
 using Brivelin.CyAEC.Elements.Foundation;
 using Brivelin.CyAEC.Elements.Terrain;
 using Brivelin.CyAEC.Model;
@@ -28,12 +29,12 @@ namespace Brivelin.PlugIns.Terrain.Excavation
     /// foundations and subtraction bodies, plus per-element excavation data for the test list.
     /// </summary>
     [Serializable]
-    public class ExcavationProperties : CyDialogData, 
+    public partial class ExcavationProperties : CyDialogData, 
                 ICyDialogPageProvider, 
                 ICyDialogDefaultsProvider
     {
-        private List<TerrainElement>                 m_List                      = null;
-        private List<TerrainElement>                 mTestList                   = null;
+        private List<ExcavationInfo>                 m_List                      = null;
+        private List<ExcavationInfo>                 mTestList                   = null;
         private Preview.BrivelinPreview              mPreview3D                  = null;
         private Preview.BrivelinPreview              mPreview3DElements          = null;
         private ISceneNode                           mPreviewObject              = null;
@@ -186,13 +187,13 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             }
         }
 
-        internal List<TerrainElement> List
+        internal List<ExcavationInfo> List
         {
             get { return m_List; }
             set { m_List = value; }
         }
 
-        internal List<TerrainElement> TestList
+        internal List<ExcavationInfo> TestList
         {
             get { return mTestList; }
             set { mTestList = value; }
@@ -202,7 +203,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
         {
             BaseTerrain terrainElement = null;
             VolumeResult terrainResult = null;
-            m_List = new List<TerrainElement>();
+            m_List = new List<ExcavationInfo>();
             foreach (IBaseObject element1 in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList)
             {
                 terrainElement = element1 as BaseTerrain;
@@ -253,7 +254,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                     if (solid1.Volume() <= 1E-05)
                         continue;
 
-                    m_List.Add(new TerrainElement(building.ObjectGuid, solid1, typeof(BBuilding),
+                    m_List.Add(new ExcavationInfo(building.ObjectGuid, solid1, typeof(BBuilding),
                                                   outlineSolid, building.Props.ObjectName, building.GetArea(null)));
                 }
 
@@ -295,7 +296,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                     var story = AECManager.GetStoryFromFoil(baseElement.Document, baseElement.Foil);
                     if (solid3.Volume() > 1E-05)
                     {
-                        var foundation = new TerrainElement(story.Building.ObjectGuid, solid3,
+                        var foundation = new ExcavationInfo(story.Building.ObjectGuid, solid3,
                                                          typeof(BaseFoundation), solidHeight, descriptionText, baseElement.GetArea(null))
                         {
                             IsBasePlate = baseElement.FoundationProps.FoundationType ==
@@ -353,7 +354,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                     if (solid1.Volume() > 1E-05)
                     {
                         var story = AECManager.GetStoryFromFoil(baseElement.Document, baseElement.Foil);
-                        m_List.Add(new TerrainElement(
+                        m_List.Add(new ExcavationInfo(
                                                      story.Building.ObjectGuid, 
                                                      solid1, 
                                                      typeof(BaseStripFoundation), 
@@ -399,7 +400,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                         // the area is always given as 0.
                         if (solid2.Volume() > 1E-05)
                         {
-                            m_List.Add(new TerrainElement(
+                            m_List.Add(new ExcavationInfo(
                                                          baseElement.FoilGuid,
                                                          solid2, 
                                                          typeof(BaseSolidSubtraction),
@@ -420,7 +421,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
         {
             if ( mTestList == null )
             {
-                mTestList = new List<TerrainElement>();
+                mTestList = new List<ExcavationInfo>();
             }
             else
             {
@@ -455,7 +456,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                     }
                     var props = terrainEle.Properties.GetTypedObject(typeof(AECProperties), true);
                     mTestList.Add(
-                            new TerrainElement(terrainEle.FoilGuid, elementArea.ExcavationSolid,
+                            new ExcavationInfo(terrainEle.FoilGuid, elementArea.ExcavationSolid,
                                                typeof(BaseSolidSubtraction), unionSolid, props.ObjectName, elementArea.Area));
                 }
             }

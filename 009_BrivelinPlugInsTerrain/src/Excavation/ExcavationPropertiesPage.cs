@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.SolidConstruction;
 using Brivelin.CyAEC.Elements.Terrain;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
@@ -194,7 +195,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             base.OnInitDialogPage(sender, e);
         }
 
-        private void AddExcavationForObjectTypeTab(TreeNode mainNode, Excavation excavation, Type excavationType, string type)
+        private void AddExcavationForObjectTypeTab(TreeNode mainNode, ExcavationInfo excavation, Type excavationType, string type)
         {
             var node = new TreeNode(excavation.NameAndVolume);
 
@@ -267,7 +268,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
         {
             foreach (var node in GetAllNodes(treeExcavations.Nodes[0]))
             {
-                if (node.Tag is Excavation excavation)
+                if (node.Tag is ExcavationInfo excavation)
                 {
                     excavation.Node.Material.BaseColor = shaded;
                     excavation.MainNode.Material.BaseColor = shaded;
@@ -280,7 +281,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 
             foreach (var node in children)
             {
-                if (node.Tag is Excavation excavation)
+                if (node.Tag is ExcavationInfo excavation)
                 {
                     numCurrentExcavation.Value += excavation.Volume;
                     // The volume field adds the excavation to the volume of the main solid. For
@@ -361,7 +362,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                 foreach (var node in GetAllNodes(e.Node))
                 {
                     node.Checked = e.Node.Checked;
-                    if (node.Tag is Excavation tag)
+                    if (node.Tag is ExcavationInfo tag)
                     {
                         tag.Node.Visible = e.Node.Checked;
                         tag.MainNode.Visible = e.Node.Checked;

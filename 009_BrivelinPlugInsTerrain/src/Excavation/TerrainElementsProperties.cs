@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.SolidConstruction;
 using Brivelin.CyAEC.Elements.Terrain;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
@@ -25,7 +26,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
     {
         private Preview.BrivelinPreview mPreview3D    = null;
         private ISceneNode              mPreviewObject  = null;
-        private      List<TerrainElement> m_List = null;
+        private      List<ExcavationInfo> m_List = null;
 
         public TerrainElementsProperties()
         {
@@ -147,7 +148,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             }
         }
 
-        internal List<TerrainElement> List
+        internal List<ExcavationInfo> List
         {
             get { return m_List; }
             set { m_List = value; }
@@ -157,7 +158,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
         {
             BaseTerrain terrainElement = null;
             VolumeResult terrainResult = null;
-            m_List = new List<TerrainElement>();
+            m_List = new List<ExcavationInfo>();
             foreach ( IBaseObject element1 in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList )
             {
                 terrainElement = element1 as BaseTerrain;
@@ -209,7 +210,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                     // Cuts of 1E-05 volume or less count as empty and are not listed.
                     if ( solid1.Volume() > 1E-05 )
                     {
-                        m_List.Add(new TerrainElement(
+                        m_List.Add(new ExcavationInfo(
                                                      building.ObjectGuid, 
                                                      solid1, 
                                                      typeof(BBuilding),
@@ -253,7 +254,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                         solid.SubtractSolid(solid2);
                         if (solid2.Volume() <= 1E-05)
                             continue;
-                        m_List.Add(new TerrainElement(
+                        m_List.Add(new ExcavationInfo(
                                                      item.FoilGuid, 
                                                      solid2,
                                                      typeof(BaseSolidSubtraction),

@@ -48,6 +48,12 @@ namespace Brivelin.CyAEC
         }
 
         /// <summary>The document's environment (its buildings), or null when it has none.</summary>
+        /// <summary>True where the document has an environment (buildings and terrain) to work in.</summary>
+        public static bool IsCurrentEnvActive(Document document)
+        {
+            return GetEnvironment(document) != null;
+        }
+
         public static BEnvironment GetEnvironment(Document document)
         {
             if (document == null)

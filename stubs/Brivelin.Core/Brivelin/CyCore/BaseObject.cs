@@ -209,6 +209,12 @@ namespace Brivelin.CyCore
             get { return Foil == null ? Guid.Empty : Foil.ObjectGuid; }
         }
 
+        /// <summary>The id of the foil the object lies in (empty when it lies in none).</summary>
+        public Guid FoilGuid
+        {
+            get { return objectFoilGuid; }
+        }
+
         /// <summary>The document; setting it hands it down to the children.</summary>
         public Document Document
         {
@@ -267,6 +273,11 @@ namespace Brivelin.CyCore
         /// Shows the object's properties dialog over the data that <see cref="PreparePageDialog"/> hands
         /// out (no data: no dialog, Cancel); on OK the edited data is applied to the object.
         /// </summary>
+        public System.Windows.Forms.DialogResult ShowDialog()
+        {
+            return ShowDialog(null);
+        }
+
         public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
         {
             System.Collections.IList data = PreparePageDialog(new CyGUI.Base.CyDialogPageArgs(null, null, null));

@@ -6,8 +6,11 @@ namespace Brivelin.CyCore
     {
         Wire,
         ModeWire = Wire,
+        Wireframe = Wire,
         Inklined,
         ModeInklined = Inklined,
+        /// <summary>Lines over the shaded surfaces.</summary>
+        WireFrameAndSmooth = Inklined,
         FullFeatured,
         ModeFullFeatured = FullFeatured,
         GTex,

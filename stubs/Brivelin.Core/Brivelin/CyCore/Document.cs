@@ -116,6 +116,16 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The document's own foils (not those of stories) and the views' foils.</summary>
+        /// <summary>The foil new elements go into: the active view's, where it shows this document; else none.</summary>
+        public BFoil ActiveFoil
+        {
+            get
+            {
+                IView view = Application.ActiveView;
+                return view != null && view.Document == this ? view.ActiveFoil : null;
+            }
+        }
+
         public BFoilShell FoilShell
         {
             get { return m_foilShell; }
@@ -176,6 +186,13 @@ namespace Brivelin.CyCore
         public List<T> FindBaseObjectsByType<T>()
         {
             return GetAllObjects(m_documentGroup).OfType<T>().ToList();
+        }
+
+        /// <summary>The objects of type <typeparamref name="T"/> in the model and the foils, hidden ones only with <paramref name="includeHidden"/>.</summary>
+        public List<T> FindBaseObjectsByType<T>(bool includeHidden)
+        {
+            return GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)).OfType<T>()
+                .Where(o => includeHidden || !(o is BaseObject) || !((BaseObject)(object)o).IsHide).Distinct().ToList();
         }
 
         public IBaseObject FindBaseObjectByGuid(Guid guid)

@@ -50,5 +50,14 @@ namespace Brivelin.CyCore
         Redrawing = Redraw,
         /// <summary>Only the dispatching of changes to the views is switched off.</summary>
         PureDispatcherDisable = 262144,
+        Plan = TwoDim,
+        PlanViewMans = TwoDim,
+        Geometry = EnableGeom,
+        All3dViewMans = Visu,
+        Interactive = TOOL_EXECUTION_ACTIVE,
+        Enable = UpdateViews,
+        Detail = ViewSpecific,
+        Snap = Pick,
+        Repaint = Redraw,
     }
 }

@@ -182,7 +182,19 @@ namespace Brivelin.CyAEC.Model
             return new Brivelin.CyCore.Quantities.AreaResult(polygons);
         }
 
-        public DialogResult ShowDialog()
+        /// <summary>The building's plan area: of the story, or (null) of all its stories.</summary>
+        public double GetArea(BStory story)
+        {
+            return story != null ? story.GetAreaResult().Area : GetAreaResult().Area;
+        }
+
+        /// <summary>The body of the building's outline; the stand-in's stories trace no outline, so there is none.</summary>
+        public Brivelin.CySolid.Solid GetOutlineSolid()
+        {
+            return null;
+        }
+
+        public new DialogResult ShowDialog()
         {
             return PropertiesDialog.Show(m_props, m_props.ObjectName);
         }

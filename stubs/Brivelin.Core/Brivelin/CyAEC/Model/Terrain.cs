@@ -11,13 +11,20 @@ namespace Brivelin.CyAEC.Model
         public Terrain(Document document)
         {
             Foil = new BFoil(document, "Terrain");
+            TerrainObject = new TerrainObject(document, Foil);
         }
 
         public BFoil Foil { get; private set; }
 
         public double TopLevel { get; set; }
 
-        /// <summary>The terrain element; null while none was made.</summary>
+        /// <summary>The terrain element, over the terrain foil.</summary>
         public TerrainObject TerrainObject { get; set; }
+
+        /// <summary>The elements laid into the terrain (beds, paths, terraces, water), in the terrain foil.</summary>
+        public System.Collections.Generic.List<Brivelin.CyAEC.Elements.Terrain.BaseTerrainElement> TerrainElements
+        {
+            get { return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Brivelin.CyAEC.Elements.Terrain.BaseTerrainElement>(Foil.BaseObjectList)); }
+        }
     }
 }

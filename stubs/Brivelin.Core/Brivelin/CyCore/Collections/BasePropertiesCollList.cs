@@ -40,6 +40,12 @@ namespace Brivelin.CyCore.Collections
             return null;
         }
 
+        /// <summary>The first entry of the type, or (with <paramref name="derivedTypes"/>) of a type derived from it; or null.</summary>
+        public BaseProperties GetTypedObject(Type type, bool derivedTypes)
+        {
+            return derivedTypes ? GetTypedObject(type) : Find(p => p != null && p.GetType() == type);
+        }
+
         /// <summary>Shows the properties in a list dialog.</summary>
         public DialogResult ShowDialog(IWin32Window owner)
         {

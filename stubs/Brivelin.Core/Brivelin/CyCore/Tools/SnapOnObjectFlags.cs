@@ -28,5 +28,7 @@ namespace Brivelin.CyCore.Tools
         BoundaryBoxPoint = 0x8000,
         /// <summary>Snaps on points of two objects (their intersection).</summary>
         SnapOn2Obj = 0x10000,
+        /// <summary>Snaps on the boundaries of drawings.</summary>
+        DrawingsBouandary = 0x20000,
     }
 }

@@ -85,6 +85,8 @@ namespace Brivelin.CyCore.Tools
             Wait = Continue,
             /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
             FinishedContinue = FINISHED_CONTINUE,
+            OK_FinishNow = Finished,
+            ContinuePicking = Continue,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>

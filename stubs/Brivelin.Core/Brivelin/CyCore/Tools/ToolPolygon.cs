@@ -28,6 +28,11 @@ namespace Brivelin.CyCore.Tools
             Line = Open,
             /// <summary>A polygon drawn in its plane.</summary>
             Create2D = Closed,
+            Static = Closed,
+            Simple = Closed,
+            Polyline = Open,
+            /// <summary>An open line the tool lays a spline through.</summary>
+            Spline,
         }
 
         protected ToolPolygon(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, PolyType polyType)

@@ -13,6 +13,8 @@ namespace Brivelin.CyCore.Tools
             DiagonalRect = Standard,
             Rectangle = Standard,
             TwoPoints = Standard,
+            Poly2Pts = Standard,
+            COUNT_2 = Standard,
             Directed,
             Rounded = Directed,
             ThreePoints = Directed,

@@ -77,6 +77,10 @@ namespace Brivelin.CyGUI.Base
 		Successful,
 		InvalidDialogData,
 		DataGiven = DataToDialog,
+		TransferredToDialog = DataToDialog, UpdatedDialog = DataToDialog, EnableChanged = DataToDialog, True = DataToDialog,
+		TransferredToData = DialogToData, DialogChanged = DialogToData, Transferred = DialogToData, ChangeableData = DialogToData,
+		OK = Success, Buffered = None, Running = None, NoDialogData = None, NoEffectNecessary = None,
+		Incompatible = Failure, DataTypeError = Failure, NoDataError = Failure, AllChanged = Failure,
 		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog
 	}
 }

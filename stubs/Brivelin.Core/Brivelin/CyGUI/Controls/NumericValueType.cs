@@ -15,6 +15,11 @@ namespace Brivelin.CyGUI.Controls
 		Angle,
 		Distance = Length,
 		Volume,
+		Vol = Volume,
+		Volume3 = Volume,
+		Area,
+		/// <summary>A position (a level above the project's zero).</summary>
+		AbsolutePosition,
 		Float,
 		LENGTH
 }

@@ -29,6 +29,12 @@ namespace Brivelin.CyAEC.Elements
 
         public Poly2 Contour { get; set; }
 
+        /// <summary>The foundation's plan area (the area of its contour); the story is the one it lies on, or null.</summary>
+        public double GetArea(Brivelin.CyAEC.Model.BStory story)
+        {
+            return Contour != null ? Contour.Area : 0;
+        }
+
         public BasePropertiesCollList Properties { get; set; }
 
         public virtual List<BaseOpening> Openings { get; } = new List<BaseOpening>();

@@ -31,6 +31,12 @@ namespace Brivelin.CyAEC.Elements
 
         public BStory Story { get; set; }
 
+        /// <summary>The strip's plan area: its length by its thickness.</summary>
+        public double GetArea()
+        {
+            return Length * Thickness;
+        }
+
         public double TopLevel { get; set; }
 
         public double BottomLevel { get; set; }

@@ -6,6 +6,8 @@ namespace Brivelin.CyAEC.Elements
     {
         public double Thickness { get; set; }
 
+        public Brivelin.CyAEC.Elements.Foundation.FoundationType FoundationType { get; set; }
+
         public string TypeName { get; set; }
 
         public string GetTypeName()

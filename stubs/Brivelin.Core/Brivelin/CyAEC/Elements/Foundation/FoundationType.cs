@@ -7,6 +7,7 @@ namespace Brivelin.CyAEC.Elements.Foundation
     {
         Flat,
         Plate,
+        BasePlate = Plate,
         Strip
     }
 }

@@ -50,6 +50,13 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 			get { return Properties.GetTypedObject(typeof(SolidSubtractionProperties)) as SolidSubtractionProperties; }
 		}
 
+		/// <summary>A new solid of the body that the element cuts away (built from its tree), or null.</summary>
+		public Solid GetSubtractionSolid()
+		{
+			SolidProperties props = SolidProps;
+			return props != null ? props.SolidTree.CreateSolid(new Matrix4()) : null;
+		}
+
 		/// <summary>Builds the element's solid from its tree (placed by the root's transformation).</summary>
 		public override void ConstructSolidGeometry()
 		{

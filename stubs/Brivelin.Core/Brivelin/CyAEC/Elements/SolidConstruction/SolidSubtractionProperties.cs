@@ -12,6 +12,9 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 		{
 		}
 
+		/// <summary>The foils whose elements the body cuts (the terrain's, for an excavation).</summary>
+		public System.Collections.Generic.List<Brivelin.CyCore.BFoil> ElementFoils { get; } = new System.Collections.Generic.List<Brivelin.CyCore.BFoil>();
+
 		protected SolidSubtractionProperties(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

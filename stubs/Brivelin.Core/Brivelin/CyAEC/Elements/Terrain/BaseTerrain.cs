@@ -20,5 +20,11 @@ namespace Brivelin.CyAEC.Elements.Terrain
         protected BaseTerrain(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
+
+        /// <summary>The terrain's body and its volume; building the body needs the solid kernel's terrain mesh, so there is none.</summary>
+        public virtual Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(object[] args)
+        {
+            return null;
+        }
     }
 }

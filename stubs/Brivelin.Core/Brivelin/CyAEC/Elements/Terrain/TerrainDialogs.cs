@@ -1,0 +1,21 @@
+// Stand-in for the program's missing core framework.
+using System.Windows.Forms;
+using Brivelin.CyCore;
+
+namespace Brivelin.CyAEC.Elements.Terrain
+{
+    /// <summary>The properties dialog of a terrain object: the pages the plug-ins add for its first properties.</summary>
+    internal static class TerrainDialogs
+    {
+        internal static DialogResult ShowPages(BaseObject element)
+        {
+            BaseProperties own = element.Properties[0];
+            var copy = (BaseProperties)own.Clone();
+            copy.Parent = element;
+            DialogResult result = PropertiesDialog.ShowPages(null, copy, element.GetType().Name);
+            if (result == DialogResult.OK)
+                element.ApplyData(new System.Collections.ArrayList { copy });
+            return result;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the program's missing core framework.
+using System;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+
+namespace Brivelin.CyAEC.Elements.Terrain
+{
+    /// <summary>The properties of a slope (its rectangle, the direction it falls in and its height): its rectangle and height.</summary>
+    [Serializable]
+    public class TerrainFormSlopeProperties : BaseTerrainShaperProperties
+    {
+        public TerrainFormSlopeProperties() : base(typeof(TerrainFormSlope), 1.0)
+        {
+        }
+
+        /// <summary>The slope's tools for the command framework.</summary>
+        public static TerrainFormSlopeTypeProps TypeProps { get; } = new TerrainFormSlopeTypeProps();
+
+        public Rect2 Rect { get; set; } = new Rect2(0, 0, 0, 0);
+
+        /// <summary>The direction the slope falls in: from the edge it falls from towards the rectangle's centre.</summary>
+        public Vector2 Direction { get; set; } = new Vector2(1, 0);
+
+        public override void CopyValuesTo(CyDialogData destination)
+        {
+            base.CopyValuesTo(destination);
+            var target = destination as TerrainFormSlopeProperties;
+            if (target != null)
+            {
+                target.Rect = new Rect2(Rect.origin.x, Rect.origin.y, Rect.width, Rect.height);
+                target.Direction = new Vector2(Direction);
+            }
+        }
+    }
+}
