@@ -56,11 +56,5 @@ namespace Brivelin.CyCore.Tools
             m_adding = e.Control;
             return Result.Continue;
         }
-
-        public override Result OnKeyUp(object sender, System.Windows.Forms.KeyEventArgs e, IViewMapGeo viewMap)
-        {
-            m_adding = e.Control;
-            return Result.Continue;
-        }
     }
 }
