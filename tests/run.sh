@@ -6,7 +6,10 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build Program.slnx -nologo -v q -clp:ErrorsOnly || exit 1
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
-runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# A copy of the runner beside the build: tests that make culture folders beside the running executable
+# then stay within this checkout.
+mkdir -p bin/runner && cp -ru "$packages/xunit.runner.console/2.9.3/tools/net48/." bin/runner/
+runner="bin/runner/xunit.console.exe"
 export MONO_IOMAP=all
 rm -f bin/TestResults.xml
 # One app domain for all test assemblies: under Mono a second assembly in its own domain
