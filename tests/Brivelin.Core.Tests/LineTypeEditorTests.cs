@@ -127,9 +127,9 @@ namespace Brivelin.Core.Tests
 			using (Form form = Ui.Host(combo, 150, 24))
 			{
 				combo.EndInit();
-				Assert.Equal(new object[] { PenStyle.Solid, PenStyle.Dash, PenStyle.Dot, PenStyle.DashDot, PenStyle.DashDotDot, stretching },
+				Assert.Equal(new object[] { PenStyle.Solid, PenStyle.Dash, PenStyle.Dot, PenStyle.DashDot, PenStyle.DashDotDot, PenStyle.Invisible, stretching },
 					combo.Items.Cast<object>().ToArray());
-				Assert.Equal(5, combo.DefaultPenStylesCount);
+				Assert.Equal(6, combo.DefaultPenStylesCount);
 				// A copy of a listed line selects that entry.
 				LineData copy = new LineData(stretching);
 				copy.LineGuid = stretching.LineGuid;
@@ -138,7 +138,7 @@ namespace Brivelin.Core.Tests
 
 				combo.AllowFixedLength = true;
 				combo.EndInit();
-				Assert.Equal(7, combo.Items.Count);
+				Assert.Equal(8, combo.Items.Count);
 			}
 		}
 	}

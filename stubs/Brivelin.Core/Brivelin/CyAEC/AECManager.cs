@@ -124,6 +124,9 @@ namespace Brivelin.CyAEC
 		/// <summary>The materials of the AEC elements.</summary>
 		public static AECMaterialDatabase MaterialDatabase { get; } = new AECMaterialDatabase();
 
+		/// <summary>The materials the user kept.</summary>
+		public static AECMaterialContainer UserMaterials { get; } = new AECMaterialContainer();
+
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
 		{
 		}

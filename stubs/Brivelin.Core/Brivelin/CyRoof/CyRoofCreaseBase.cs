@@ -23,6 +23,9 @@ namespace Brivelin.CyRoof
 
 		public virtual double EavesHeight { get; set; }
 
+		/// <summary>The horizontal direction the crease's surface rises along (the roof engine sets it).</summary>
+		public virtual Vector3 SweepVector { get; set; }
+
 		public virtual int Overhang { get; set; }
 
 		public virtual Line2 GetRafterLine()

@@ -161,7 +161,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double DoubleRoofCutProjection { get; set; }
 
-		public virtual dynamic CreaseReference { get; set; }
+		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
+		public virtual double ConstructionThickness { get; set; }
 
 		public override dynamic RafterRidgeType { get; set; }
 

@@ -35,7 +35,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
+		public virtual new Brivelin.CyAEC.Materials.AECMaterialList Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public AECProperties(SerializationInfo info, StreamingContext context)
 		{
@@ -43,6 +43,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic Typ { get; set; }
 
-		public virtual dynamic TextureTransformList { get; set; }
+		/// <summary>The texture placements of the materials, one per material.</summary>
+		public virtual Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new Brivelin.CyMath.Collections.Transform3DList();
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using System;
 using Brivelin.CyMath;
@@ -38,22 +39,24 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		/// <summary>A chimney at the position with its properties (and the roof it stands under).</summary>
+		/// <summary>A chimney at the position with its properties (and the story it stands in).</summary>
 		public BaseChimney(Document doc, Vector3 position, IEnumerable<BaseProperties> properties)
 			: this(doc, position, properties, null)
 		{
 		}
 
-		public BaseChimney(Document doc, Vector3 position, IEnumerable<BaseProperties> properties, AECElement roof)
+		public BaseChimney(Document doc, Vector3 position, IEnumerable<BaseProperties> properties, BStory story)
 			: base(doc)
 		{
 			Position = position == null ? null : new Vector3(position);
 			if (properties != null)
 				Properties.AddRange(properties);
-			Roof = roof;
+			Story = story;
 		}
 
 		public Vector3 Position { get; set; }
+
+		public BStory Story { get; set; }
 
 		public AECElement Roof { get; set; }
 

@@ -17,7 +17,7 @@ namespace Brivelin.CyAEC.Elements
         public BRoom Room { get; private set; }
 
         /// <summary>The floor's properties (its materials ...).</summary>
-        public BaseProperties FloorProps { get; } = new BaseProperties(typeof(BaseFloor));
+        public AECProperties FloorProps { get; } = new AECProperties(typeof(BaseFloor), 0);
 
         public BFoil Foil { get; set; }
 

@@ -43,9 +43,9 @@ namespace Brivelin.CyAEC.Elements
         public HoleType HoleType { get; set; }
 
 
-    public virtual dynamic AddOpeningToFloorAbove(params object[] args)
+    /// <summary>Cuts the hole into the floor build-up above the ceiling: the solid kernel's work, nothing to cut here.</summary>
+    public virtual void AddOpeningToFloorAbove()
     {
-        return null;
     }
 
     public virtual dynamic GetOpeningPolys(params object[] args)

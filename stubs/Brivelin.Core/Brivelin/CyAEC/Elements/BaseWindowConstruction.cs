@@ -11,7 +11,7 @@ namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A window built from a window construction.</summary>
     [Serializable]
-    public class BaseWindowConstruction : BaseOpening
+    public class BaseWindowConstruction : BaseOpeningConstruction
     {
         public BaseWindowConstruction()
         {

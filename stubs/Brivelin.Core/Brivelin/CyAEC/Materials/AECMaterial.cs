@@ -12,11 +12,26 @@ namespace Brivelin.CyAEC.Materials
 		{
 		}
 
+		/// <summary>Takes the source's name, fill and visualisation material (the same one, see CloneVisuMaterial).</summary>
 		public virtual void CopyValuesFrom(AECMaterial aECMaterial2)
 		{
+			Name = aECMaterial2.Name;
+			FillStyle = new Brivelin.CyGUI.Drawing.FillProperties(aECMaterial2.FillStyle);
+			VisuMaterial = aECMaterial2.VisuMaterial;
 		}
 
-		public virtual dynamic Name { get; set; }
+		/// <summary>Gives the material a copy of its visualisation material of its own.</summary>
+		public virtual void CloneVisuMaterial()
+		{
+			if (VisuMaterial == null)
+				return;
+			var copy = new Brivelin.CyVisu.SceneGraph.Material();
+			copy.CopyFrom(VisuMaterial, true);
+			copy.BaseTexture = VisuMaterial.BaseTexture;
+			VisuMaterial = copy;
+		}
+
+		public virtual string Name { get; set; }
 
 		/// <summary>The material the views draw with.</summary>
 		public virtual Brivelin.CyVisu.SceneGraph.Material VisuMaterial { get; set; }
@@ -31,7 +46,8 @@ namespace Brivelin.CyAEC.Materials
 		{
 		}
 
-		public virtual dynamic FillStyle { get; set; }
+		/// <summary>The fill of the material's cut faces in plans.</summary>
+		public virtual Brivelin.CyGUI.Drawing.FillProperties FillStyle { get; set; } = new Brivelin.CyGUI.Drawing.FillProperties();
 
 		public virtual int VisuMaterialIndex { get; set; }
 
@@ -48,7 +64,7 @@ namespace Brivelin.CyAEC.Materials
 		public AECMaterial(AECMaterial source)
 		{
 			Name = source.Name;
-			FillStyle = source.FillStyle;
+			FillStyle = new Brivelin.CyGUI.Drawing.FillProperties(source.FillStyle);
 			VisuMaterial = source.VisuMaterial;
 			VisuMaterialIndex = source.VisuMaterialIndex;
 		}

@@ -17,6 +17,22 @@ namespace Brivelin.CyAEC.Materials
 			return Materials.Find(m => m.Name == name);
 		}
 
+		/// <summary>
+		/// A new material of the name: a copy of the database's material of that name where there is one
+		/// (a visualisation material made where it has none and instantiateVisuMaterial is set, or one of its own
+		/// where cloneVisuMaterial is set), else an empty one of the name.
+		/// </summary>
+		public AECMaterial CreateMaterial(string name, bool instantiateVisuMaterial, bool cloneVisuMaterial)
+		{
+			AECMaterial found = FindMaterial(name);
+			AECMaterial material = found == null ? new AECMaterial { Name = name } : new AECMaterial(found);
+			if (instantiateVisuMaterial && material.VisuMaterial == null)
+				material.VisuMaterial = new Brivelin.CyVisu.SceneGraph.Material { Name = name };
+			else if (cloneVisuMaterial)
+				material.CloneVisuMaterial();
+			return material;
+		}
+
 		/// <summary>The name of the default material of the key; the key itself where none is set.</summary>
 		public string GetDefaultMaterialName(string key)
 		{

@@ -4,6 +4,9 @@ namespace Brivelin.CyAEC.Materials
 	/// <summary>A building material.</summary>
 	public interface IAECMaterial
 	{
-		dynamic Name { get; set; }
+		string Name { get; set; }
+
+		/// <summary>The material the views draw with.</summary>
+		Brivelin.CyVisu.SceneGraph.Material VisuMaterial { get; set; }
 	}
 }

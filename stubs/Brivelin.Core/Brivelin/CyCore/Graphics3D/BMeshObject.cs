@@ -2,6 +2,8 @@
 using System;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
+using Brivelin.CyVisu.Collections;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore.Graphics3D
 {
@@ -14,6 +16,12 @@ namespace Brivelin.CyCore.Graphics3D
             FileName = fileName;
             Name = System.IO.Path.GetFileNameWithoutExtension(fileName);
             Position = new Vector3();
+        }
+
+        /// <summary>The mesh of a library file as a scene node, placed at the origin.</summary>
+        public BMeshObject(Document document, ISceneNode mesh, string fileName) : this(document, fileName)
+        {
+            Mesh = mesh;
         }
 
         protected BMeshObject(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -30,6 +38,30 @@ namespace Brivelin.CyCore.Graphics3D
         }
 
         public string FileName { get; }
+
+        /// <summary>The object's mesh (null where it was placed by its file only).</summary>
+        [field: NonSerialized]
+        public ISceneNode Mesh { get; private set; }
+
+        /// <summary>The distinct materials of the mesh's nodes, in the order of the nodes.</summary>
+        public IMaterialList VisualizationMaterials
+        {
+            get
+            {
+                MaterialList list = new MaterialList();
+                if (Mesh != null)
+                    AddMaterials(Mesh, list);
+                return list;
+            }
+        }
+
+        private static void AddMaterials(ISceneNode node, MaterialList list)
+        {
+            if (node.Material != null && !list.Contains(node.Material))
+                list.Add(node.Material);
+            for (int i = 0; i < node.ChildCount; i++)
+                AddMaterials(node.GetChild(i), list);
+        }
         public Vector3 Position { get; set; }
 
         public override void Transform(Matrix4 matrix, bool createUndoEntry)

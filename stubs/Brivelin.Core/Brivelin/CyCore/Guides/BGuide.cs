@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Guides
 {
@@ -7,8 +8,32 @@ namespace Brivelin.CyCore.Guides
     [Serializable]
     public class BGuide : BaseObject
     {
+        public BGuide()
+        {
+        }
+
+        /// <summary>A guide of the type through two points with its properties.</summary>
+        public BGuide(Document document, bool cursoring, GuideType type, GuideLineExtensionType extensionType, GuideLineType lineType, GuideProperties properties, Vector3 p1, Vector3 p2)
+            : base(document)
+        {
+            Type = type;
+            ExtensionType = extensionType;
+            LineType = lineType;
+            Properties = properties;
+            P1 = new Vector3(p1);
+            P2 = new Vector3(p2);
+        }
+
         public GuideType Type { get; set; }
 
         public GuideLineExtensionType ExtensionType { get; set; }
+
+        public GuideLineType LineType { get; set; }
+
+        public GuideProperties Properties { get; set; }
+
+        public Vector3 P1 { get; set; }
+
+        public Vector3 P2 { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace Brivelin.CyGUI.Drawing
 		Dash,
 		Dot,
 		DashDot,
-		DashDotDot
+		DashDotDot,
+		/// <summary>No line drawn.</summary>
+		Invisible
 	}
 }

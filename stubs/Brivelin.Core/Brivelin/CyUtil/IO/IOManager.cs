@@ -104,6 +104,20 @@ namespace Brivelin.CyUtil.IO
             }
         }
 
+        /// <summary>The loader of any register that reads the extension (or the file name's extension), or null.</summary>
+        public static IFileLoader FindLoaderByExtension(string extension)
+        {
+            foreach (IORegister register in IORegistry.Values)
+            {
+                IFileLoader loader = register.FindLoaderByExtension(extension);
+                if (loader != null)
+                {
+                    return loader;
+                }
+            }
+            return null;
+        }
+
         /// <summary>Called once all plug-ins registered their loaders and writers; the registers answer from their lists directly.</summary>
         public static void UpdateSupportedFileTypes()
         {

@@ -4,7 +4,7 @@ namespace Brivelin.CyVisu.Public
 	/// <summary>
 	/// An indexed list of materials.
 	/// </summary>
-	public interface IMaterialList
+	public interface IMaterialList : System.Collections.Generic.IEnumerable<IMaterial>
 	{
 		int Count { get; }
 

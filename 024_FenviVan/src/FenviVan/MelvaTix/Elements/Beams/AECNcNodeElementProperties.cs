@@ -15,12 +15,23 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double Height { get; set; }
 
-		public override dynamic Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
+		public override Brivelin.CyAEC.Materials.AECMaterialList Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public virtual int ManuelStatus { get; set; }
 
-		/// <summary>The element's material list (the properties' Materials, read under this name too).</summary>
-		public virtual dynamic Material { get { return Materials; } set { Materials = value; } }
+		private object material;
+
+		/// <summary>The element's material: the one set, else the properties' Materials (a list set here becomes them).</summary>
+		public virtual dynamic Material
+		{
+			get { return material ?? Materials; }
+			set
+			{
+				material = value;
+				if (value is Brivelin.CyAEC.Materials.AECMaterialList)
+					Materials = value;
+			}
+		}
 
 		public virtual dynamic AxisPosture { get; set; }
 

@@ -3,6 +3,8 @@ using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyVisu.Collections;
 using System;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyUtil.Configuration;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
@@ -16,9 +18,20 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual bool IsHallConstruction { get; set; }
 
-		public override dynamic Materials { get; set; } = new AECMaterialList();
+		public override AECMaterialList Materials { get; set; } = new AECMaterialList();
 
 		public virtual bool IsFreeTimberWork { get; set; }
+
+		/// <summary>Reads the roof's defaults (hall construction, free timber work) from the configuration.</summary>
+		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
+		{
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			IsHallConstruction = category.GetValue("IsHallConstruction", IsHallConstruction);
+			IsFreeTimberWork = category.GetValue("IsFreeTimberWork", IsFreeTimberWork);
+			return true;
+		}
 
 		public virtual BaseRoofShape TheRoofBuffer { get; set; }
 
@@ -60,6 +73,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public override dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
-		public override dynamic TextureTransformList { get; set; } = new TextureTransformList();
+		public override Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new TextureTransformList();
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {

@@ -8,7 +8,7 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
     /// <summary>The frame of a window construction: its outer shape and its elements (posts, transoms).</summary>
     [Serializable]
-    public class Frame : ICloneable
+    public class Frame : FrameBase, ICloneable
     {
         [NonSerialized] private Construction parent;
 
@@ -42,6 +42,7 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         public void CopyValuesFrom(Frame source)
         {
             Shape.CopyValuesFrom(source.Shape);
+            Profile = source.Profile;
         }
 
         public void ReconstructReferences(Construction construction)

@@ -3,19 +3,14 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
-	/// <summary>The properties of a roof window: its object file and size.</summary>
+	/// <summary>The properties of a roof window: its object file and size (those of an opening object).</summary>
 	[Serializable]
-	public class BaseRoofWindowProperties : AECProperties
+	public class BaseRoofWindowProperties : OpeningObjectProperties
 	{
 		public BaseRoofWindowProperties() : base(typeof(BaseRoofWindow), 0)
 		{
+			Width = 0.78;
+			Height = 1.18;
 		}
-
-		/// <summary>The file of the window's 3D object.</summary>
-		public string ObjectFile { get; set; }
-
-		public double Width { get; set; } = 0.78;
-
-		public double Height { get; set; } = 1.18;
 	}
 }

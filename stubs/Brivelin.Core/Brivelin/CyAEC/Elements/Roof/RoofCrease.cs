@@ -18,6 +18,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic ParentSection { get; set; }
 
+		/// <summary>The roof engine's crease this crease is built from.</summary>
+		public virtual CyRoofCreaseBase CreaseReference { get; set; }
+
 		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
 		{
 			return default(bool);

@@ -30,7 +30,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic DefaultCrease { get; set; }
 
-		public virtual dynamic Materials { get; set; } = new AECMaterialList();
+		public override AECMaterialList Materials { get; set; } = new AECMaterialList();
 
 		public virtual dynamic DefaultRafterDivideType { get; set; }
 
@@ -44,6 +44,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
-		public virtual dynamic TextureTransformList { get; set; } = new TextureTransformList();
+		public override Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new TextureTransformList();
 	}
 }
