@@ -26,7 +26,8 @@ namespace Brivelin.CyMath
 			NonZero = Nonzero
 		}
 
-		public static double Round(double value) { return Math.Round(value); }
+		/// <summary>The value at the model's precision (six decimals: a float read from a file loses its noise, 2.5499999523 gives 2.55).</summary>
+		public static double Round(double value) { return Math.Round(value, 6); }
 		public static double Round(double value, int digits) { return Math.Round(value, digits); }
 		public static int RoundToInt(double value) { return (int)Math.Round(value); }
 		public static double Abs(double value) { return Math.Abs(value); }

@@ -15,6 +15,7 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The rotation in radians.</summary>
         public double Rotation { get; set; }
 
-        public virtual dynamic Position { get; set; }
+        /// <summary>The arrow's position in the plan.</summary>
+        public virtual Brivelin.CyMath.Vector2 Position { get; set; } = new Brivelin.CyMath.Vector2();
     }
 }

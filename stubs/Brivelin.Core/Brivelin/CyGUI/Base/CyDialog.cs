@@ -142,12 +142,14 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
+		/// <summary>Fills the dialog's controls from its data (as a page does when it is shown).</summary>
 		protected virtual void OnInitDialog(object sender, CyInitDialogEventArgs e)
 		{
 			if (InitDialog != null)
 			{
 				InitDialog(sender, e);
 			}
+			UpdateDialogData(false);
 		}
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
@@ -203,7 +205,12 @@ namespace Brivelin.CyGUI.Base
 
 		public virtual dynamic OnDialogChanging { get; set; }
 
-		public virtual dynamic Data { get; set; }
+		/// <summary>The data the dialog shows and edits (the one handed to ShowDialog).</summary>
+		public virtual CyDialogData Data
+		{
+			get { return dialogData; }
+			set { dialogData = value; }
+		}
 
         /// <summary>A control of the dialog changed a value.</summary>
         protected virtual void OnDialogChanged(object sender, EventArgs e)

@@ -71,9 +71,17 @@ namespace Brivelin.CyAEC.Elements.Layer
 
 		public event EventHandler ThicknessChanged;
 
-		public virtual dynamic AdjustLayout(params object[] args)
+		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it).</summary>
+		public virtual void AdjustLayout(double thickness)
 		{
-		    return null;
+			double width = Width;
+			if (Layers.Count == 0 || width <= 0)
+			{
+				this.thickness = thickness;
+				return;
+			}
+			foreach (BaseLayer layer in Layers)
+				layer.Width *= thickness / width;
 		}
 
 		public virtual dynamic UpdateLayoutChanges(params object[] args)

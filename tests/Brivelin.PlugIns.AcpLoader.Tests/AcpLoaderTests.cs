@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Model;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Guides;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.Text;
+using Brivelin.CyUtil;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.AcpLoader.Tests
+{
+    /// <summary>The project file import as the program loaded it, behind the licence check.</summary>
+    [Collection("Program")]
+    public class AcpLoaderTests : IDisposable
+    {
+        private readonly ProgramFixture _program;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "AcpLoaderTests" + Guid.NewGuid().ToString("N"));
+        private readonly Document _document;
+
+        public AcpLoaderTests(ProgramFixture program)
+        {
+            _program = program;
+            _program.EnsureWindow();
+            Directory.CreateDirectory(_folder);
+            _document = _program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(_document);
+            Directory.Delete(_folder, true);
+        }
+
+        private static string Key
+        {
+            get
+            {
+                return new PlugInMenuEntry(Application.PlugIns.OfType<AcpLoader>().Single(), ResourceHelper.GetString("mnuFileImport"),
+                    MenuCategories.File, SubMenuCategories.Import, null, 0, null).Key;
+            }
+        }
+
+        /// <summary>Clicks File > Import, types the file into the file dialog and answers the import's dialogs.</summary>
+        private List<string> Import(string file, Func<Form, DialogResult> answer)
+        {
+            Func<Form, DialogResult> typeFile = Dialogs.FileName(file);
+            var entries = (Brivelin.CyCore.Collections.StringObjectDictionary)ProgramFixture.Field(_program.Window, "_fileMenuPlugInEntries");
+            var entry = (PlugInMenuEntry)entries.GetByKey(Key);
+            return Dialogs.Answer(() => entry.EventHandler(Application.ActiveView, entry.Key), form => form.GetType().Name == "DialogForm" ? typeFile(form) : answer(form));
+        }
+
+        private BBuilding Building(string name)
+        {
+            return AECManager.GetEnvironment(_document).Buildings.Cast<BBuilding>().SingleOrDefault(b => b.Props.ObjectName == name);
+        }
+
+        [Fact]
+        public void ImportShowsTheProjectTreeAndBuildsTheChosenStories()
+        {
+            string file = Write("house.acp", Preview(), Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f), Story(2, "Attic", 2.5f, 5f)),
+                Origin(-10, -20), Compass(3, 4, 0.5f));
+            var tree = new List<string>();
+            bool previews = false;
+            Import(file, form =>
+            {
+                if (!(form is AcpImportDialog)) return DialogResult.Cancel;
+                TreeView view = All(form).OfType<TreeView>().Single();
+                foreach (TreeNode node in Nodes(view.Nodes))
+                    tree.Add(node.FullPath + (node.Checked ? " +" : " -"));
+                previews = All(form).OfType<PictureBox>().Count(p => p.BackgroundImage != null && p.BackgroundImage.Width == 4) == 2;
+                TreeNode attic = Nodes(view.Nodes).FirstOrDefault(n => n.Text == "Attic");
+                if (attic != null)
+                    attic.Checked = false;
+                return DialogResult.OK;
+            });
+
+            Assert.Equal(new[] { "house +", "house\\House +", "house\\House\\Ground +", "house\\House\\Attic +" }, tree);
+            Assert.True(previews);
+            BBuilding building = Building("House");
+            Assert.Equal(new[] { "Ground" }, building.Stories.Cast<BStory>().Select(s => s.Name));
+            Assert.Equal(2.5, building.Stories[0].Height, 6);
+        }
+
+        [Fact]
+        public void ImportBuildsWallsGuidesAndTextsAtTheProjectOrigin()
+        {
+            string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
+                Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")));
+            Import(file, form => DialogResult.OK);
+
+            BStory story = Building("House").Stories[0];
+            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single();
+            Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
+            Assert.Equal(0.3, wall.Thickness, 6);
+            BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
+            Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
+            BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
+            Assert.Equal("Kitchen", text.Properties.Text);
+            Assert.Equal("(-8, -17, 0)", Line(text.Position));
+        }
+
+        [Fact]
+        public void PostProcessingSetsTheNorthArrowFromTheCompass()
+        {
+            // The document's north arrow (a template brings it).
+            var northArrow = new BNorthArrow(_document);
+            _document.Insert(northArrow, AECManager.GetEnvironment(_document), Document.UndoMode.WithoutUndo);
+            string file = Write("north.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Origin(-10, -20), Compass(3, 4, 0.5f));
+            Import(file, form => DialogResult.OK);
+
+            Assert.Equal("(-7, -16)", Line(northArrow.Props.Position));
+            Assert.Equal(0.5, northArrow.Props.Rotation, 6);
+        }
+
+        [Fact]
+        public void WarningsReportListsWhatCouldNotBeImported()
+        {
+            string file = Write("warnings.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)),
+                Records(0x140000, Bytes(w => { w.Write(12); w.Write(0); w.Write(9); })));
+            string report = null;
+            Import(file, form =>
+            {
+                if (form is WarningsDialog)
+                    report = All(form).OfType<TextBox>().Single().Text;
+                return DialogResult.OK;
+            });
+
+            Assert.Contains("strWarningUnknownOpening 9", report);
+            Assert.NotNull(Building("House"));
+        }
+
+        [Fact]
+        public void FileWithoutTheHeaderIsRefusedAndBuildsNothing()
+        {
+            string file = Path.Combine(_folder, "other.acp");
+            File.WriteAllBytes(file, new byte[400]);
+            int buildings = AECManager.GetEnvironment(_document).Buildings.Count;
+
+            List<string> shown = Import(file, form => DialogResult.OK);
+
+            Assert.Contains(shown, s => s.StartsWith("MessageBoxForm"));
+            Assert.DoesNotContain(shown, s => s.StartsWith("AcpImportDialog"));
+            Assert.Equal(buildings, AECManager.GetEnvironment(_document).Buildings.Count);
+        }
+
+        private static string Line(params Brivelin.CyMath.Vector3[] points)
+        {
+            return string.Join(" ", points.Select(p => string.Format("({0}, {1}, {2})", p.x, p.y, p.z)));
+        }
+
+        private static string Line(Brivelin.CyMath.Vector2 point)
+        {
+            return string.Format("({0}, {1})", point.x, point.y);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in All(control))
+                    yield return child;
+            }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        // ---- A project file as the importer reads it: a header, the chunk table, the chunks' data (a combined
+        // ---- chunk holds the table of its sub-chunks), each chunk with the CRC of its data.
+
+        private string Write(string name, params Tuple<uint, byte[][]>[] chunks)
+        {
+            var stream = new MemoryStream();
+            var w = new BinaryWriter(stream);
+            w.Write(Encoding.ASCII.GetBytes("ArCon - Projekt\0"));
+            w.Write((ushort)0);
+            w.Write((ushort)1);
+            w.Write(new byte[8]);
+            w.Write(chunks.Length);
+            w.Write(new byte[68 + 16 * chunks.Length]);
+            for (int i = 0; i < chunks.Length; i++)
+            {
+                uint id = chunks[i].Item1;
+                byte[][] data = chunks[i].Item2;
+                bool combined = id >= 0x40000 && id <= 0x40090;
+                byte[] table = combined ? Bytes(t => { t.Write(data.Length); t.Write(new byte[16 * data.Length]); }) : data[0];
+                long at = Append(stream, table);
+                Header(stream, 100 + 16 * i, id, at, table);
+                for (int j = 0; combined && j < data.Length; j++)
+                    Header(stream, at + 4 + 16 * j, 0, Append(stream, data[j]), data[j]);
+            }
+            string file = Path.Combine(_folder, name);
+            File.WriteAllBytes(file, stream.ToArray());
+            return file;
+        }
+
+        private static long Append(MemoryStream stream, byte[] data)
+        {
+            long at = stream.Length;
+            stream.Position = at;
+            stream.Write(data, 0, data.Length);
+            return at;
+        }
+
+        private static void Header(MemoryStream stream, long position, uint id, long address, byte[] data)
+        {
+            stream.Position = position;
+            var w = new BinaryWriter(stream);
+            w.Write(id);
+            w.Write((uint)address);
+            w.Write((uint)data.Length);
+            w.Write(Crc32.Encode(data, (uint)data.Length));
+        }
+
+        private static byte[] Bytes(Action<BinaryWriter> write)
+        {
+            var stream = new MemoryStream();
+            write(new BinaryWriter(stream));
+            return stream.ToArray();
+        }
+
+        private static Tuple<uint, byte[][]> Chunk(uint id, params byte[][] data)
+        {
+            return Tuple.Create(id, data);
+        }
+
+        private static void Text(BinaryWriter w, string text, int length)
+        {
+            w.Write(Encoding.ASCII.GetBytes(text.PadRight(length, '\0')));
+        }
+
+        private static Tuple<uint, byte[][]> Preview()
+        {
+            byte[] image = Bytes(w =>
+            {
+                using (var bitmap = new Bitmap(4, 3))
+                {
+                    var png = new MemoryStream();
+                    bitmap.Save(png, ImageFormat.Png);
+                    w.Write(png.ToArray());
+                }
+            });
+            return Chunk(0x390001, Bytes(w =>
+            {
+                w.Write(new byte[16]);
+                w.Write(0);
+                w.Write(image.Length);
+                w.Write(image.Length);
+                w.Write(image);
+                w.Write(image);
+            }));
+        }
+
+        /// <summary>The buildings ("levels"): a count, then a record of 28 bytes and the name each.</summary>
+        private static Tuple<uint, byte[][]> Levels(params string[] names)
+        {
+            return Chunk(0x1C0000, Bytes(w =>
+            {
+                w.Write(new byte[8]);
+                w.Write(names.Length);
+                w.Write(new byte[4 + 4 * names.Length]);
+                foreach (string name in names)
+                {
+                    w.Write(28);
+                    w.Write(0);
+                    w.Write(name.Length);
+                    w.Write(0);
+                    w.Write(new byte[12]);
+                    Text(w, name, name.Length);
+                }
+            }));
+        }
+
+        private static Tuple<uint, byte[][]> Stories(int building, params byte[][] stories)
+        {
+            return Chunk(0x40000u + (uint)(building * 16), stories);
+        }
+
+        /// <summary>A story: its id, levels and name (at 424), then its walls.</summary>
+        private static byte[] Story(byte id, string name, float level, float top, params byte[][] walls)
+        {
+            return Bytes(w =>
+            {
+                w.Write(456);
+                w.Write(0);
+                w.Write((byte)0);
+                w.Write(id);
+                w.Write(level);
+                w.Write(top);
+                w.Write(new byte[424 - 18]);
+                Text(w, name, 32);
+                w.Write(12);
+                w.Write(0);
+                w.Write(walls.Length);
+                foreach (byte[] wall in walls)
+                    w.Write(wall);
+            });
+        }
+
+        /// <summary>A wall record from its two points, without texture segments.</summary>
+        private static byte[] Wall(float x1, float y1, float x2, float y2, float thickness)
+        {
+            return Bytes(w =>
+            {
+                w.Write(159);
+                w.Write(0);
+                foreach (float value in new[] { x1, y1, x2, y2 })
+                    w.Write(value);
+                w.Write(0);
+                w.Write(1);
+                w.Write(thickness);
+                w.Write(new byte[47 + 4 + 16 + 4 + 24 + 4 + 24]);
+            });
+        }
+
+        /// <summary>A chunk of records of a building: a count at 8, then the records.</summary>
+        private static Tuple<uint, byte[][]> Records(uint id, params byte[][] records)
+        {
+            return Chunk(id, Bytes(w =>
+            {
+                w.Write(new byte[8]);
+                w.Write(records.Length);
+                foreach (byte[] record in records)
+                    w.Write(record);
+            }));
+        }
+
+        /// <summary>A guide line between two points on the story.</summary>
+        private static byte[] Guide(byte story, float x1, float y1, float x2, float y2)
+        {
+            return Bytes(w =>
+            {
+                w.Write(32);
+                w.Write(false);
+                foreach (float value in new[] { x1, y1, x2, y2 })
+                    w.Write(value);
+                w.Write((short)0);
+                w.Write(new byte[4]);
+                w.Write(story);
+                w.Write(0);
+            });
+        }
+
+        /// <summary>A text at a point of the story: its font record, position and characters.</summary>
+        private static byte[] Label(byte story, float x, float y, string text)
+        {
+            return Bytes(w =>
+            {
+                w.Write(97);
+                w.Write(-16);
+                w.Write(new byte[12]);
+                w.Write(400);
+                w.Write(new byte[8]);
+                Text(w, "Arial", 32);
+                w.Write(new byte[8]);
+                w.Write(x);
+                w.Write(y);
+                w.Write(story);
+                w.Write(0);
+                w.Write(text.Length);
+                w.Write(new byte[8]);
+                Text(w, text, text.Length + 1);
+            });
+        }
+
+        /// <summary>The project's origin (stored negated) and scale.</summary>
+        private static Tuple<uint, byte[][]> Origin(float x, float y)
+        {
+            return Chunk(0x10000, Bytes(w =>
+            {
+                w.Write(new byte[29]);
+                w.Write(-x);
+                w.Write(-y);
+                w.Write(0f);
+                w.Write((byte)1);
+                w.Write((byte)0);
+            }));
+        }
+
+        /// <summary>The compass: the north arrow's position and bearing.</summary>
+        private static Tuple<uint, byte[][]> Compass(float x, float y, float bearing)
+        {
+            return Chunk(0x180000, Bytes(w =>
+            {
+                w.Write(0x24);
+                w.Write(new byte[16]);
+                w.Write(x);
+                w.Write(y);
+                w.Write(bearing);
+                w.Write(0);
+            }));
+        }
+    }
+}
