@@ -93,10 +93,11 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
-        public void ImportBuildsWallsGuidesAndTextsAtTheProjectOrigin()
+        public void ImportBuildsWallsSupportsChimneysGuidesAndTextsAtTheProjectOrigin()
         {
             string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
-                Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")));
+                Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
+                Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
@@ -108,6 +109,12 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
             Assert.Equal("Kitchen", text.Properties.Text);
             Assert.Equal("(-8, -17, 0)", Line(text.Position));
+            BaseSupport support = story.CurrentFoil.BaseObjectList.OfType<BaseSupport>().Single();
+            Assert.Equal("(-6, -16, 0)", Line(support.Position));
+            Assert.Equal(0.25, ((Brivelin.CyAEC.Elements.Support.BaseSupportProperties)support.Properties[0]).Width, 6);
+            BaseChimney chimney = story.CurrentFoil.BaseObjectList.OfType<BaseChimney>().Single();
+            Assert.Equal("(-9, -16, 0)", Line(chimney.Position));
+            Assert.Same(story, chimney.Story);
         }
 
         [Fact]
@@ -342,6 +349,24 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 foreach (byte[] record in records)
                     w.Write(record);
             }));
+        }
+
+        /// <summary>A support or chimney record (96 bytes): its story, position, kind and a square section of the width.</summary>
+        private static byte[] Post(int story, float x, float y, float width)
+        {
+            return Bytes(w =>
+            {
+                w.Write(96);
+                w.Write(0);
+                w.Write(story);
+                w.Write(x);
+                w.Write(y);
+                w.Write(0);
+                w.Write(width);
+                w.Write(width);
+                w.Write(2f);
+                w.Write(new byte[96 - 36]);
+            });
         }
 
         /// <summary>A guide line between two points on the story.</summary>

@@ -15,24 +15,24 @@ namespace Brivelin.CyAEC.Elements.Chimney
         {
         }
 
-        public virtual dynamic Rotation { get; set; }
+        public virtual double Rotation { get; set; }
 
-        public virtual dynamic Width { get; set; }
+        public virtual double Width { get; set; }
 
-        public virtual dynamic Height { get; set; }
+        public virtual double Height { get; set; }
 
-        public virtual dynamic Depth { get; set; }
+        public virtual double Depth { get; set; }
 
-        public virtual dynamic FluesCount { get; set; }
+        public virtual int FluesCount { get; set; }
 
-        public virtual dynamic FlueDimension { get; set; }
+        public virtual double FlueDimension { get; set; }
 
-        public virtual dynamic WithVentilation { get; set; }
+        public virtual bool WithVentilation { get; set; }
 
-        public virtual dynamic UseSymbol { get; set; }
+        public virtual bool UseSymbol { get; set; }
 
-        public virtual dynamic SymbolFile { get; set; }
+        public virtual string SymbolFile { get; set; }
 
-        public virtual dynamic FixedHeight { get; set; }
+        public virtual bool FixedHeight { get; set; }
     }
 }

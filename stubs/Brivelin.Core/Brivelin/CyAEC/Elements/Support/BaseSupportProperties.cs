@@ -18,13 +18,13 @@ namespace Brivelin.CyAEC.Elements.Support
 
         public SupportType SupportType { get; }
 
-        public virtual dynamic Width { get; set; }
+        public virtual double Width { get; set; }
 
-        public virtual dynamic Depth { get; set; }
+        public virtual double Depth { get; set; }
 
-        public virtual dynamic Height { get; set; }
+        public virtual double Height { get; set; }
 
-        public virtual dynamic AutoHeight { get; set; }
+        public virtual bool AutoHeight { get; set; }
 
         public virtual dynamic LineProps { get; set; }
 
