@@ -131,6 +131,42 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
+        public void MissingTextureIsListedAndReplacedByTheFileChosenForIt()
+        {
+            string oak = Path.Combine(_folder, "oak.png");
+            using (var bitmap = new Bitmap(2, 2))
+                bitmap.Save(oak, ImageFormat.Png);
+            string pine = Path.Combine(_folder, "pine.png");
+            string file = Write("textures.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Chunk(0xA0000, Bytes(w =>
+            {
+                w.Write(new byte[8]);
+                w.Write(1);
+                w.Write(16 + pine.Length);
+                w.Write((short)7);
+                w.Write(new byte[10]);
+                Text(w, pine, pine.Length);
+            })));
+            var listed = new List<string>();
+            Import(file, form =>
+            {
+                ListBox list = All(form).OfType<ListBox>().SingleOrDefault();
+                if (form is ReplaceTexturesDialog)
+                {
+                    listed.Add(((IReplaceableItem)list.Items[0]).Text);
+                    list.SelectedIndex = 0;
+                    Dialogs.Answer(() => ProgramFixture.Invoke(list, "OnClick", EventArgs.Empty), Dialogs.FileName(oak));
+                    listed.Add(((IReplaceableItem)list.Items[0]).Text);
+                    // The search paths (the older program's folders, none here) are searched and every texture checked again.
+                    All(form).OfType<Button>().Single(b => b.Name == "btnSearchPaths").PerformClick();
+                    listed.Add(((IReplaceableItem)list.Items[0]).IsMissing ? "missing" : "found");
+                }
+                return DialogResult.OK;
+            });
+
+            Assert.Equal(new[] { pine, oak, "found" }, listed);
+        }
+
+        [Fact]
         public void WarningsReportListsWhatCouldNotBeImported()
         {
             string file = Write("warnings.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)),
