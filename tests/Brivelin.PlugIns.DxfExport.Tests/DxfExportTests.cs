@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,135 +7,121 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.V2D;
-using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
-using Brivelin.CyUtil;
-using Brivelin.CyUtil.IO;
+using Brivelin.PlugIns.DxfImport;
+using Brivelin.ZenlaFen.Tests;
 using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
+using Graphics2DResources = Brivelin.PlugIns.Graphics2D.ResourceHelper;
 
 namespace Brivelin.PlugIns.DxfExport.Tests
 {
+    /// <summary>The DXF export as the program loaded it, behind the licence check.</summary>
+    [Collection("Program")]
     public class DxfExportTests : IDisposable
     {
+        private readonly ProgramFixture _program;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "DxfExportTests" + Guid.NewGuid().ToString("N"));
-        private readonly TestHost _host;
+        private readonly Document _document;
 
-        /// <summary>What Main does after the licence check: the core, the plug-ins, the main window.</summary>
-        public DxfExportTests()
+        public DxfExportTests(ProgramFixture program)
         {
-            _host = TestHost.Start(_folder);
+            _program = program;
+            _program.EnsureWindow();
+            Directory.CreateDirectory(_folder);
+            _document = _program.NewDocument();
         }
 
         public void Dispose()
         {
-            _host.Stop();
+            Application.DocManager.CloseDocument(_document);
             Directory.Delete(_folder, true);
         }
 
         [Fact]
-        public void ExportEntryWritesTheViewsObjectsToADxfFileThatReadsBack()
+        public void ExportWritesTheDrawnAndImportedObjectsOfThePlanThatReadBack()
         {
-            PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfExport);
-            Assert.Equal(SubMenuCategories.Output2DFormatsRoot, entry.SubCategory);
-            Application.DocManager.NewDocument();
-            IView view = Application.ActiveView;
-            BaseObject owner = Draw(view, new V2DLine(new Line2(0, 0, 100, 50), new LineProperties()),
-                new V2DPolygon(Square(10), new FillProperties(FillStyle.Solid, Color.Red), new LineProperties()));
-            string file = Path.Combine(_folder, "plan");
+            Draw("LineHow1", 0, 0, 100, 50);
+            Draw("RectHow1", 10, 10, 30, 20);
+            Draw("CircleHow1", 50, 0, 55, 0);
+            // A drawing with a text, imported from its file and placed at (200, 0).
+            AcadDocument drawing = new AcadApplication().Documents.Add(null);
+            drawing.ModelSpace.AddMText(new[] { 0.0, 0.0, 0.0 }, 10, "Kitchen");
+            string imported = Path.Combine(_folder, "text.dxf");
+            drawing.SaveAs(imported, AcSaveAsType.acR14_dxf, null);
+            Dialogs.Answer(() => Run(Entry("_fileMenuPlugInEntries", e => e.PlugIn is DxfImport.DxfImport)),
+                f => f is AcadImportDialog ? DialogResult.OK : Dialogs.FileName(imported)(f));
+            _program.HandPoint(200, 0);
 
-            Answer(file);
-            entry.EventHandler(view, null);
+            string file = Path.Combine(_folder, "plan.dxf");
+            Dialogs.Answer(() => Run(Entry("_outputMenuPlugInEntries", e => e.PlugIn is DxfExport)),
+                f => f is AcadExportDialog ? DialogResult.OK : Dialogs.FileName(file)(f));
 
-            AcadDocument dxf = new AcadApplication().Documents.Open(file + ".dxf", true, string.Empty);
-            List<IAcadEntity> entities = dxf.ModelSpace.Cast<IAcadEntity>().ToList();
-            IAcadLine line = entities.OfType<IAcadLine>().Single();
-            Assert.Equal(new[] { 100.0, 50.0, 0.0 }, (double[])line.EndPoint);
-            Assert.Equal(owner.Foil.NameExtended, line.Layer);
-            IAcadPolyline outline = entities.OfType<IAcadPolyline>().Single(p => ((IAcadEntity)p).Visible);
-            Assert.True(outline.Closed);
-            Assert.Equal(15, ((double[])outline.Coordinates).Length);
-            IAcadHatch hatch = entities.OfType<IAcadHatch>().Single();
-            Assert.Equal("SOLID", hatch.PatternName);
-            Assert.Equal(1, hatch.NumberOfLoops);
-            Assert.Equal(255, hatch.TrueColor.Red);
+            var data = new AcadImportData(file, Application.ActiveView);
+            data.Initialize();
+            List<V2DObject> objects = data.CreateV2DObjectList(false);
+            List<Poly2> contours = objects.OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).ToList();
+            Poly2 line = contours.Single(c => c.PointCount == 2);
+            Assert.True(line.Points[1].NearEqual(new Vector2(100, 50)));
+            Assert.Contains(contours, c => c.Closed && c.PointCount == 4 && c.Points.Any(p => p.NearEqual(new Vector2(30, 20))));
+            Assert.Contains(contours, c => c.Closed && c.PointCount == 36 && c.Points.All(p => Math.Abs(p.GetDistanceTo(new Vector2(50, 0)) - 5) < 1e-6));
+            V2DText text = objects.OfType<V2DText>().Single();
+            Assert.Contains("Kitchen", text.Text);
+            Assert.True(text.Position.x > 150);
         }
 
+        /// <summary>
+        /// What the export rests on: the plan's objects of the foils selected (the view's hidden foils start
+        /// deselected but are counted), DXF only; an empty plan writes nothing.
+        /// </summary>
         [Fact]
-        public void ExportWritesVisibleObjectsOfSelectedFoilsAsDxfOnly()
+        public void ExportTakesTheSelectedFoilsWritesDxfOnlyAndRefusesAnEmptyPlan()
         {
-            Application.DocManager.NewDocument();
-            IView view = Application.ActiveView;
-            var hidden = new V2DLine(new Line2(0, 0, 1, 1), new LineProperties()) { Visible = false };
-            BaseObject owner = Draw(view, new V2DLine(new Line2(0, 0, 5, 0), new LineProperties()), hidden);
-            var data = new AcadExportData((ViewMan2D)view.ViewMap.ViewMan);
-            data.Initialize();
-            Assert.Equal(2, data.SelectedEntityCount);
+            List<string> shown = Dialogs.Answer(() => Run(Entry("_outputMenuPlugInEntries", e => e.PlugIn is DxfExport)), null);
+            Assert.Single(shown);
+            Assert.Empty(Directory.GetFiles(_folder));
 
+            Draw("LineHow1", 0, 0, 5, 0);
+            var viewMan = (ViewMan2D)Application.ActiveView.ViewMap.ViewMan;
+            var data = new AcadExportData(viewMan);
+            data.Initialize();
+            Assert.Equal(1, data.SelectedEntityCount);
             string file = Path.Combine(_folder, "a.dxf");
             Assert.True(new AcadDrawingWriter { ExportData = data }.Write(data.SelectedV2DObjects, file));
             Assert.Single(new AcadApplication().Documents.Open(file, true, string.Empty).ModelSpace.Cast<IAcadLine>());
 
-            view.ViewMap.ViewMan.ViewVisibilities.ExcludedFoils.Add(owner.Foil);
-            var hiddenFoilData = new AcadExportData((ViewMan2D)view.ViewMap.ViewMan);
+            viewMan.ViewVisibilities.ExcludedFoils.Add(Application.ActiveView.ActiveFoil);
+            var hiddenFoilData = new AcadExportData(viewMan);
             hiddenFoilData.Initialize();
             Assert.Equal(0, hiddenFoilData.SelectedEntityCount);
-            Assert.Equal(2, hiddenFoilData.EntityCount);
+            Assert.Equal(1, hiddenFoilData.EntityCount);
+            viewMan.ViewVisibilities.ExcludedFoils.Clear();
 
             data.FileType = AcadFileType.Ac2000_dwg;
             Assert.False(new AcadDrawingWriter { ExportData = data }.Write(data.SelectedV2DObjects, Path.Combine(_folder, "a.dwg")));
         }
 
-        /// <summary>Puts an object with the given 2D objects into the view's active foil, as the view draws it.</summary>
-        private static BaseObject Draw(IView view, params V2DObject[] v2dObjects)
+        /// <summary>Clicks the 2D tool's button and hands its two points through the view; ends the tool.</summary>
+        private void Draw(string tool, double x1, double y1, double x2, double y2)
         {
-            var owner = new BGroup(view.Document);
-            view.Document.Insert(owner, view.ActiveFoil);
-            foreach (V2DObject v2dObject in v2dObjects)
-                v2dObject.Owner = owner;
-            ((ViewMan2D)view.ViewMap.ViewMan).ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(owner, new V2DObjectCollList(v2dObjects)));
-            return owner;
+            _program.Click(Graphics2DResources.GetGuid(tool).ToString());
+            _program.HandPoint(x1, y1);
+            _program.HandPoint(x2, y2);
+            _document.ToolStack.AbortAllTools();
         }
 
-        private static Poly2Ex Square(double size)
+        /// <summary>The plug-in's entry in a menu of the main window.</summary>
+        private PlugInMenuEntry Entry(string menu, Func<PlugInMenuEntry, bool> match)
         {
-            var poly = new Poly2Ex();
-            poly.Contours.Add(new Poly2(new[] { new Vector2(0, 0), new Vector2(size, 0), new Vector2(size, size), new Vector2(0, size) }) { Closed = true });
-            return poly;
+            return ((StringObjectDictionary)ProgramFixture.Field(_program.Window, menu)).Select(p => p.Value).OfType<PlugInMenuEntry>().Single(match);
         }
 
-        /// <summary>Answers the export dialog with OK and the file dialog with the file name.</summary>
-        private static void Answer(string fileName)
+        /// <summary>The entry as the window runs it on a click (its handler with the active view).</summary>
+        private static void Run(PlugInMenuEntry entry)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (dialog is AcadExportDialog)
-                {
-                    dialog.DialogResult = DialogResult.OK;
-                }
-                else if (dialog != null)
-                {
-                    // The file dialog: its editable file name box and its Save button.
-                    timer.Stop();
-                    Descendants(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = fileName;
-                    Descendants(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
-                }
-            };
-            timer.Start();
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control below in Descendants(child))
-                    yield return below;
-            }
+            entry.EventHandler(Application.ActiveView, entry.Key);
         }
     }
 }

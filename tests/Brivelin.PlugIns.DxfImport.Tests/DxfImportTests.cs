@@ -15,7 +15,6 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
-using Brivelin.PlugIns.DxfExport;
 using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -40,15 +39,14 @@ namespace Brivelin.PlugIns.DxfImport.Tests
         }
 
         [Fact]
-        public void ImportEntryReadsAnExportedDxfAndPlacesItAtTheHandedPoint()
+        public void ImportEntryReadsADxfFileAndPlacesItAtTheHandedPoint()
         {
             PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfImport);
             Assert.Equal(SubMenuCategories.Import, entry.SubCategory);
             Assert.IsType<AcadDrawingLoader>(IOManager.IORegistry[CyFileType.Format2D].FindLoaderByExtension(".dxf"));
             Application.DocManager.NewDocument();
             IView view = Application.ActiveView;
-            string file = Export(view, new V2DLine(new Line2(0, 0, 100, 50), new LineProperties()),
-                new V2DPolygon(Square(10), new FillProperties(FillStyle.Solid, Color.Red), new LineProperties()));
+            string file = Export();
 
             Answer(file);
             entry.EventHandler(view, entry.Key);
@@ -59,12 +57,12 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
             Assert.True(drawing.Position.NearEqual(new Vector3(5, 5, 0)));
             Assert.Equal(file, drawing.DrawingProps.FileName);
-            // The line, the outline and the hatch of the square, centred on the origin.
+            // The line and the square, centred on the origin.
             List<Poly2> contours = drawing.V2DObjects.OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).ToList();
-            Assert.Equal(3, contours.Count);
+            Assert.Equal(2, contours.Count);
             Poly2 line = contours.Single(c => c.PointCount == 2);
             Assert.True(line.Points[0].NearEqual(new Vector2(-50, -25)) && line.Points[1].NearEqual(new Vector2(50, 25)));
-            Assert.Equal(2, contours.Count(c => c.PointCount == 4 && c.Closed));
+            Assert.Single(contours, c => c.PointCount == 4 && c.Closed);
         }
 
         [Fact]
@@ -95,27 +93,15 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             Assert.True(new AcadImportData(Path.Combine(_folder, "missing.dxf"), view).IsEmpty);
         }
 
-        /// <summary>Writes the 2D objects of an object in the story's foil with the DXF export.</summary>
-        private string Export(IView view, params V2DObject[] v2dObjects)
+        /// <summary>Writes a DXF file of a line and a closed square.</summary>
+        private string Export()
         {
-            var owner = new BGroup(view.Document);
-            view.Document.Insert(owner, view.Document.GetFoilSelectionList(false).First(f => f.GetType() == typeof(BFoil)));
-            foreach (V2DObject v2dObject in v2dObjects)
-                v2dObject.Owner = owner;
-            var viewMan = (ViewMan2D)view.ViewMap.ViewMan;
-            viewMan.ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(owner, new V2DObjectCollList(v2dObjects)));
-            var data = new AcadExportData(viewMan);
-            data.Initialize();
+            AcadDocument dxf = new AcadApplication().Documents.Add(null);
+            dxf.ModelSpace.AddLine(new[] { 0.0, 0.0, 0.0 }, new[] { 100.0, 50.0, 0.0 });
+            dxf.ModelSpace.AddPolyline(new[] { 0.0, 0.0, 0.0, 10.0, 0.0, 0.0, 10.0, 10.0, 0.0, 0.0, 10.0, 0.0 }).Closed = true;
             string file = Path.Combine(_folder, "export.dxf");
-            Assert.True(new AcadDrawingWriter { ExportData = data }.Write(data.SelectedV2DObjects, file));
+            dxf.SaveAs(file, AcSaveAsType.acR14_dxf, null);
             return file;
-        }
-
-        private static Poly2Ex Square(double size)
-        {
-            var poly = new Poly2Ex();
-            poly.Contours.Add(new Poly2(new[] { new Vector2(0, 0), new Vector2(size, 0), new Vector2(size, size), new Vector2(0, size) }) { Closed = true });
-            return poly;
         }
 
         /// <summary>Answers the file dialog with the file name and the import dialog with OK.</summary>

@@ -320,6 +320,17 @@ namespace Brivelin.CyCore
             RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BEnvironment), "Environment", false);
             RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BBuilding), "Building", true);
             RegisterBaseObjectType("AEC", typeof(CyAEC.Model.BStory), "Story", true);
+            string graphics2D = ResourceHelper.GetString("strCatGraphics2D");
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseLine), "Line", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseRect), "Rectangle", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BasePoly), "Polygon", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseCircle), "Circle", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseArc), "Arc", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseEllipse), "Ellipse", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BasePoint), "Point", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseImage), "Image", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BaseLinePath), "Line path", true);
+            RegisterBaseObjectType(graphics2D, typeof(Graphics2D.BSymbol), "Symbol", true);
         }
 
         /// <summary>Registers the default properties of the core's settings.</summary>

@@ -95,7 +95,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The view map no longer shows this view manager.</summary>
-        public void Remove(IViewMap viewMap)
+        public virtual void Remove(IViewMap viewMap)
         {
             if (ViewMap == viewMap)
             {

@@ -29,7 +29,16 @@ namespace Brivelin.CyCore
 
         protected override IViewMap NewViewMap(IView view, System.Windows.Forms.Form viewForm)
         {
-            return new ViewMap2D(view, this);
+            ViewMap2D viewMap = new ViewMap2D(view, this);
+            m_viewMaps.Add(viewMap);
+            return viewMap;
+        }
+
+        /// <summary>The view map no longer shows this view manager.</summary>
+        public override void Remove(IViewMap viewMap)
+        {
+            base.Remove(viewMap);
+            m_viewMaps.Remove(viewMap);
         }
 
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
@@ -226,12 +235,46 @@ namespace Brivelin.CyCore
         public void InsertV2DObject(BaseObject baseObject, V2DObject v2dObject)
         {
             V2DObjects.Add(Tuple.Create(baseObject, v2dObject));
+            if (v2dObject.Owner == null)
+                v2dObject.Owner = baseObject;
+            foreach (BaseObjectV2DObjectListPair pair in ObjectV2DDictionary)
+            {
+                if (pair.Key == baseObject)
+                {
+                    pair.Value.Add(v2dObject);
+                    return;
+                }
+            }
+            ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(baseObject, new V2DObjectCollList { v2dObject }));
+        }
+
+        /// <summary>Inserts anew the 2D representation of each object that the view shows (not those of hidden foils and types).</summary>
+        public override void InsertAllObjects()
+        {
+            V2DObjects.Clear();
+            ObjectV2DDictionary.Clear();
+            InsertObjects(Document.DocumentGroup);
+            InsertObjects(Document.FoilShell);
+        }
+
+        private void InsertObjects(IBaseObject parent)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                if (child is BFoil && ViewVisibilities.ExcludedFoils.Contains((BFoil)child))
+                    continue;
+                BaseObject baseObject = child as BaseObject;
+                if (baseObject != null && !ViewVisibilities.ExcludedBaseObjectTypes.Contains(baseObject.GetType()))
+                    baseObject.Insert2DRep(this);
+                InsertObjects(child);
+            }
         }
 
         /// <summary>Takes out the 2D representations of the object.</summary>
         public void RemoveV2DObjects(BaseObject baseObject)
         {
             V2DObjects.RemoveAll(entry => entry.Item1 == baseObject);
+            ObjectV2DDictionary.Remove(baseObject);
         }
     }
 }

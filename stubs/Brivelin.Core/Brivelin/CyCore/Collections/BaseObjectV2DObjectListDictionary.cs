@@ -42,6 +42,17 @@ namespace Brivelin.CyCore.Collections
             m_pairs.AddRange(pairs);
         }
 
+        /// <summary>Takes out the object's 2D objects.</summary>
+        public void Remove(BaseObject key)
+        {
+            m_pairs.RemoveAll(p => p.Key == key);
+        }
+
+        public void Clear()
+        {
+            m_pairs.Clear();
+        }
+
         public IEnumerator<BaseObjectV2DObjectListPair> GetEnumerator()
         {
             return m_pairs.GetEnumerator();

@@ -4,6 +4,8 @@ using System.IO;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+using System.Linq;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -47,5 +49,37 @@ namespace Brivelin.CyCore.Graphics2D
         }
 
         public event EventHandler AppliedData;
+
+        /// <summary>The symbol's 2D objects, moved to where it was placed.</summary>
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            Vector2 offset = new Vector2(Position);
+            foreach (V2DObject v2dObject in V2DObjects)
+                viewMan.InsertV2DObject(this, Moved(v2dObject, offset));
+        }
+
+        /// <summary>A copy of the 2D object moved by the offset (kinds without points as they are).</summary>
+        private static V2DObject Moved(V2DObject v2dObject, Vector2 offset)
+        {
+            V2DPolygon polygon = v2dObject as V2DPolygon;
+            if (polygon != null)
+            {
+                Poly2Ex poly = new Poly2Ex();
+                foreach (Poly2 contour in polygon.Poly.Contours)
+                    poly.Contours.Add(new Poly2(contour.Points.Select(p => p + offset)) { Closed = contour.Closed });
+                return new V2DPolygon(poly, polygon.FillProps, polygon.LineProps) { Visible = polygon.Visible };
+            }
+            V2DLine line = v2dObject as V2DLine;
+            if (line != null)
+                return new V2DLine(new Line2(line.Line.p1 + offset, line.Line.p2 + offset), line.LineProps) { Visible = line.Visible };
+            V2DText text = v2dObject as V2DText;
+            if (text != null)
+                return new V2DText(text.Position + offset, text.Text, text.TheFont, text.WorldHeight, text.WorldWidth, text.Scaled, text.Angle, text.FontColor,
+                                   text.LineCount, text.HAlign, text.VAlign, text.Flags, 0) { TextModifier = text.TextModifier, Visible = text.Visible };
+            V2DPoint point = v2dObject as V2DPoint;
+            if (point != null)
+                return new V2DPoint(point.Point + offset, point.MarkerProps) { Visible = point.Visible };
+            return v2dObject;
+        }
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -20,6 +23,14 @@ namespace Brivelin.CyCore.Graphics2D
         public LineProperties LineProps
         {
             get { return Props2D != null ? Props2D.LineProps : null; }
+        }
+
+        /// <summary>Inserts the object's outline in plan into the view: closed, with the fill of its properties.</summary>
+        protected void InsertOutline(ViewMan2D viewMan, Poly3 outline)
+        {
+            Filled2DProperties filled = Props2D as Filled2DProperties;
+            HatchFillProperties fill = filled != null && outline.Closed ? filled.FillProps : HatchFillProperties.Empty;
+            viewMan.InsertPoly3(this, outline, LineProps, fill, V2DObjectBehaviorFlags.None, DrawingPriority);
         }
     }
 }

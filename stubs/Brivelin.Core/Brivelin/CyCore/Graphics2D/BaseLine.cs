@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using Brivelin.CyCore.V2D;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -28,6 +29,11 @@ namespace Brivelin.CyCore.Graphics2D
         public new Line2DProperties LineProps
         {
             get { return (Line2DProperties)Props2D; }
+        }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            viewMan.InsertLineSegment(this, StartPoint, EndPoint, base.LineProps, V2DObjectBehaviorFlags.None, DrawingPriority);
         }
     }
 }

@@ -15,5 +15,10 @@ namespace Brivelin.CyCore.Graphics2D
         }
 
         public Poly3 Polygon { get; set; }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            InsertOutline(viewMan, Polygon);
+        }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyGUI.Drawing;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -15,5 +17,10 @@ namespace Brivelin.CyCore.Graphics2D
         }
 
         public Vector3 Position { get; set; }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            viewMan.InsertV2DObject(this, new V2DPoint(new Vector2(Position), new MarkerProperties()));
+        }
     }
 }

@@ -21,5 +21,10 @@ namespace Brivelin.CyCore.Graphics2D
         {
             get { return (Filled2DProperties)base.Props2D; }
         }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            InsertOutline(viewMan, Polygon);
+        }
     }
 }

@@ -33,5 +33,10 @@ namespace Brivelin.CyCore.Graphics2D
         {
             get { return (Filled2DProperties)base.Props2D; }
         }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            InsertOutline(viewMan, new Brivelin.CyMath.Geo3D.Poly3(Corners) { Closed = true });
+        }
     }
 }

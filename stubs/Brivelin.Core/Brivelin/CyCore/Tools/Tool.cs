@@ -46,7 +46,7 @@ namespace Brivelin.CyCore.Tools
             Finished,
             Finish = Finished,
             FINISHED = Finished,
-            Done = Finished,
+            Done = Continue,
             End = Finished,
             Complete = Finished,
             COMPLETE = Finished,

@@ -44,6 +44,12 @@ namespace Brivelin.CyCore.V2D
             Position = new Vector2(matrix.MultPoint(new Vector3(Position)));
         }
 
+        /// <summary>The box of the text at its position, its world width and height (the turn is left out).</summary>
+        public override V2DBoundingBox GetBoundingBox()
+        {
+            return new V2DBoundingBox(Position.x, Position.y, Position.x + WorldWidth, Position.y + WorldHeight);
+        }
+
         public string Text { get; set; }
 
         public Vector2 Position { get; set; }
