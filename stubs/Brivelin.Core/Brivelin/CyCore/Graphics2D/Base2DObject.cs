@@ -4,6 +4,8 @@ using Brivelin.CyGUI.Drawing;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -15,6 +17,27 @@ namespace Brivelin.CyCore.Graphics2D
         {
             IsViewSpecific = viewSpecific;
             Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
+        }
+
+        protected Base2DObject(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            IsViewSpecific = info.GetBoolean("ViewSpecific");
+            Props2D = (Base2DProperties)info.GetValue("Props2D", typeof(Base2DProperties));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ViewSpecific", IsViewSpecific);
+            info.AddValue("Props2D", Props2D);
+        }
+
+        /// <summary>A direction (a normal, an axis) turned by the matrix, without its translation.</summary>
+        protected static Vector3 TransformedDirection(Vector3 direction, Matrix4 matrix)
+        {
+            var result = new Vector3(direction);
+            result.TransformDirection(matrix);
+            return result;
         }
 
         /// <summary>The object's own properties.</summary>

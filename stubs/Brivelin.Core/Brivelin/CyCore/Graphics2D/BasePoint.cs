@@ -3,6 +3,7 @@ using System;
 using Brivelin.CyMath;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Drawing;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -14,6 +15,23 @@ namespace Brivelin.CyCore.Graphics2D
             : base(document, viewSpecific, properties, copyProperties)
         {
             Position = position;
+        }
+
+        protected BasePoint(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Position = (Vector3)info.GetValue("Position", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Position", Position);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Position = Position.Transformed(matrix);
         }
 
         public Vector3 Position { get; set; }
