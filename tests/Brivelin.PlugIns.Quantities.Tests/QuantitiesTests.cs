@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC;
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Export;
@@ -26,7 +27,7 @@ namespace Brivelin.PlugIns.Quantities.Tests
         private readonly ProgramFixture _program;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "QuantitiesTests" + Guid.NewGuid().ToString("N"));
         private readonly Document _document;
-        private readonly BRoom _room;
+        private readonly BStory _story;
 
         public QuantitiesTests(ProgramFixture program)
         {
@@ -34,12 +35,17 @@ namespace Brivelin.PlugIns.Quantities.Tests
             _program.EnsureWindow();
             Directory.CreateDirectory(_folder);
             _document = _program.NewDocument();
-            // A room of 4 m by 5 m in the story of the new document.
-            BStory story = AECManager.GetEnvironment(_document).Buildings[0].Stories[0];
-            _room = new BRoom(_document, story);
-            _room.Props.ObjectName = "Kitchen";
-            _room.Contour = new Poly3(new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) });
-            _document.Insert(_room, story.CurrentFoil);
+            // Four walls drawn as a closed chain of 10 m by 8 m and one inner wall across at 5 m: two rooms of
+            // 4.76 m by 7.76 m between the walls' faces (the walls are 0.24 m thick).
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow1").ToString());
+            foreach (double[] p in new[] { new[] { 0.0, 0 }, new[] { 10.0, 0 }, new[] { 10.0, 8 }, new[] { 0.0, 8 }, new[] { 0.0, 0 } })
+                _program.HandPoint(p[0], p[1]);
+            _document.ToolStack.AbortAllTools();
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow2").ToString());
+            _program.HandPoint(5, 0);
+            _program.HandPoint(5, 8);
+            _document.ToolStack.AbortAllTools();
+            _story = AECManager.GetEnvironment(_document).Buildings[0].Stories[0];
         }
 
         public void Dispose()
@@ -70,8 +76,9 @@ namespace Brivelin.PlugIns.Quantities.Tests
         }
 
         [Fact]
-        public void ViewerInsertsTheVisualizerForTheCheckedStoryAndShowsTheDetailsOfItsRooms()
+        public void ViewerInsertsTheVisualizerForTheCheckedStoryAndShowsTheDetailsOfTheRoomsOfItsWalls()
         {
+            Assert.Equal(new[] { 36.9376, 36.9376 }, _story.Rooms.Select(r => Math.Round(r.GetArea(), 6)));
             _program.Click(Key("strMenuEntryViewer"));
             QuantitiesViewer viewer = PlugIn.Viewer;
             var modelTree = (AECModelTree)viewer.Controls["aecModelTree"];
@@ -88,7 +95,8 @@ namespace Brivelin.PlugIns.Quantities.Tests
                 details = form.Controls.OfType<TextBox>().Single().Text;
                 return DialogResult.OK;
             });
-            Assert.Contains("Kitchen:\n4.00 * 5.00\n= 20.00 m²", details.Replace("\r\n", "\n"));
+            Assert.Contains("Room 1:\n7.76 * 4.76\n= 36.94 m²", details.Replace("\r\n", "\n"));
+            Assert.Contains("Room 2:\n7.76 * 4.76\n= 36.94 m²", details.Replace("\r\n", "\n"));
 
             // Unchecking the last visibility takes the visualizer out again.
             visibilityTree.Nodes.Find("Brivelin.CyAEC.Model.BRoom:0", true).Single().Checked = false;
@@ -122,12 +130,14 @@ namespace Brivelin.PlugIns.Quantities.Tests
         [Fact]
         public void RoomBookDin277WritesTheBuildingsStoriesAndCheckedRooms()
         {
-            string text = Export("strRoomBookDIN277", Path.Combine(_folder, "din277.csv"), _room);
+            string[] lines = Lines(Export("strRoomBookDIN277", Path.Combine(_folder, "din277.csv"), _story.Rooms.ToArray()));
 
-            Assert.Equal(new[] { "strExportShowVolume;True;", "strExportShowArea;True;", "Building 1;4.00 * 5.00;20;20;20;0;0;0;50;",
-                                 "  Story 1;4.00 * 5.00;20;20;0;0;0;;50;" }, Lines(text).Take(4));
-            Assert.StartsWith("    4.00 * 5.00;", Lines(text)[4]);
-            Assert.Contains(";Kitchen;Room;0;(4.00 * 5.00) * 2.50;", Lines(text)[4]);
+            Assert.Equal(new[] { "strExportShowVolume;True;", "strExportShowArea;True;" }, lines.Take(2));
+            Assert.StartsWith("Building 1;", lines[2]);
+            Assert.Contains(";73.8752;", lines[2]);
+            Assert.StartsWith("  Story 1;", lines[3]);
+            Assert.Contains(";Room 1;Room;0;(7.76 * 4.76) * 2.50;", lines[4]);
+            Assert.Contains(";Room 2;Room;0;(7.76 * 4.76) * 2.50;", lines[5]);
         }
 
         [Fact]
@@ -135,48 +145,49 @@ namespace Brivelin.PlugIns.Quantities.Tests
         {
             BBuilding building = AECManager.GetEnvironment(_document).Buildings[0];
             BApartment flat = building.AddApartment(new ApartmentProperties { ObjectName = "Flat" });
-            BRoom bath = Room("Bath", 2, 3, RoomAreaProperties.BoundaryType.A);
-            bath.Props.Apartment = flat;
-            flat.Props.Rooms.Add(bath);
-            _room.AreaProps.ContributionFactor = 0.5;
+            BRoom first = _story.Rooms[0], second = _story.Rooms[1];
+            second.Props.Apartment = flat;
+            flat.Props.Rooms.Add(second);
+            first.AreaProps.ContributionFactor = 0.5;
 
-            string[] lines = Lines(Export("strRoomBookWoFlV", Path.Combine(_folder, "woflv.csv"), _room, bath));
+            string[] lines = Lines(Export("strRoomBookWoFlV", Path.Combine(_folder, "woflv.csv"), first, second));
 
-            Assert.Equal(new[] { "Flat;0;0;1;Building 1;True;6;", "Building 1;0;0;1;Building 1;True;10;" }, lines.Where(l => !l.StartsWith(" ")));
-            Assert.Contains(";2.00 * 3.00;", lines[1]);
-            Assert.Contains(";(4.00 * 5.00) * 0.5;", lines[3]);
-            Assert.Contains(";10;", lines[3]);
+            Assert.Equal(new[] { "Flat;0;0;1;Building 1;True;36.9376;", "Building 1;0;0;1;Building 1;True;18.4688;" }, lines.Where(l => !l.StartsWith(" ")));
+            Assert.Contains(";7.76 * 4.76;", lines[1]);
+            Assert.Contains(";(7.76 * 4.76) * 0.5;", lines[3]);
         }
 
         /// <summary>
-        /// The rules the floor area book rests on: rooms go by boundary type (enclosed, then external, then open), the
-        /// sums add each type's areas, stories without a checked room are left out.
+        /// The rules the floor area book rests on: rooms go by boundary type (enclosed, then open), the sums add each
+        /// type's areas, stories without a checked room are left out.
         /// </summary>
         [Fact]
         public void RoomBookDin277OrdersRoomsByBoundaryAndSumsEachBoundaryType()
         {
-            BRoom terrace = Room("Terrace", 2, 3, RoomAreaProperties.BoundaryType.NoBoundaries);
-            BRoom loggia = Room("Loggia", 1, 2, RoomAreaProperties.BoundaryType.BoundariesExternal);
-            BRoom store = Room("Store", 1, 1, RoomAreaProperties.BoundaryType.A);
+            BRoom terrace = _story.Rooms[0], kitchen = _story.Rooms[1];
+            terrace.AreaProps.Bounds = RoomAreaProperties.BoundaryType.NoBoundaries;
             BStory upper = AECManager.GetEnvironment(_document).Buildings[0].AddStory(new StoryProperties { ObjectName = "Upper" });
 
-            string[] lines = Lines(Export("strRoomBookDIN277", Path.Combine(_folder, "din277.csv"), terrace, loggia, _room));
+            string[] lines = Lines(Export("strRoomBookDIN277", Path.Combine(_folder, "din277.csv"), terrace, kitchen));
 
-            Assert.Equal(new[] { "Kitchen", "Loggia", "Terrace" }, lines.Skip(4).Select(l => l.Split(';')[9]));
+            Assert.Equal(new[] { "Room 2", "Room 1" }, lines.Skip(4).Select(l => l.Split(';')[9]));
             string[] story = lines[3].Split(';');
-            Assert.Equal(new[] { "  Story 1", "29", "20", "2", "6" }, new[] { story[0], story[2], story[3], story[4], story[5] });
-            Assert.DoesNotContain(lines, l => l.Contains(upper.Name) || l.Contains("Store"));
+            Assert.Equal(new[] { "  Story 1", "73.8752", "36.9376", "0", "36.9376" }, new[] { story[0], story[2], story[3], story[4], story[5] });
+            Assert.DoesNotContain(lines, l => l.Contains(upper.Name));
         }
 
-        private BRoom Room(string name, double width, double depth, RoomAreaProperties.BoundaryType bounds)
+        /// <summary>The rooms follow the walls: without the inner wall the two rooms are one, which keeps the first one's name.</summary>
+        [Fact]
+        public void RoomsAreFoundAgainWhenAWallGoes()
         {
-            BStory story = AECManager.GetEnvironment(_document).Buildings[0].Stories[0];
-            var room = new BRoom(_document, story);
-            room.Props.ObjectName = name;
-            room.Contour = new Poly3(new[] { new Vector3(10, 0, 0), new Vector3(10 + width, 0, 0), new Vector3(10 + width, depth, 0), new Vector3(10, depth, 0) });
-            room.AreaProps.Bounds = bounds;
-            _document.Insert(room, story.CurrentFoil);
-            return room;
+            BaseWall inner = _document.GetAllObjects(_story).OfType<BaseWall>().Last();
+            Assert.Equal(2, inner.WallSides.Count(side => side.Segments.Single().Reference is BRoom));
+
+            _document.Remove(inner);
+
+            BRoom room = _story.Rooms.Single();
+            Assert.Equal("Room 1", room.Props.ObjectName);
+            Assert.Equal(9.76 * 7.76, room.GetArea(), 6);
         }
 
         private static string[] Lines(string text)

@@ -35,6 +35,16 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             Directory.CreateDirectory(_folder);
             _document = _program.NewDocument();
             _story = AECManager.GetEnvironment(_document).Buildings[0].Stories[0];
+            // Four walls drawn as a closed chain of 10 m by 8 m and one inner wall across at 5 m, 0.24 m thick and
+            // 2.5 m high: two rooms of 4.76 m by 7.76 m.
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow1").ToString());
+            foreach (double[] p in new[] { new[] { 0.0, 0 }, new[] { 10.0, 0 }, new[] { 10.0, 8 }, new[] { 0.0, 8 }, new[] { 0.0, 0 } })
+                _program.HandPoint(p[0], p[1]);
+            _document.ToolStack.AbortAllTools();
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow2").ToString());
+            _program.HandPoint(5, 0);
+            _program.HandPoint(5, 8);
+            _document.ToolStack.AbortAllTools();
         }
 
         public void Dispose()
@@ -56,28 +66,36 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
         }
 
         [Fact]
-        public void FloorAreasWritesTheBuildingsStoriesAndRooms()
+        public void FloorAreasWritesTheBuildingsStoriesAndTheRoomsOfItsWalls()
         {
-            Room("Kitchen", 4, 5);
-
             string[] lines = Report("Floor areas", Path.Combine(_folder, "floor.csv"), form => DialogResult.OK);
 
-            // Height, area, (ceiling area,) volume of the building, its story and the room of 4 m by 5 m.
-            // (lengths in cm, areas in m², volumes in m³: the program's display units)
-            Assert.Equal(new[] { "Building 1;250.0;20.00;50.000;", "  Story 1 (Building 1);250.0;20.00;50.000;",
-                                 "    Kitchen (Building 1 / Story 1);250.0;20.00;20.00;50.000;" }, lines.Take(3));
+            // Height, area, (floor area,) volume of the building, its story and the two rooms (lengths in cm, areas in
+            // m², volumes in m³: the program's display units).
+            Assert.Equal(new[] { "Building 1;250.0;73.88;184.688;", "  Story 1 (Building 1);250.0;73.88;184.688;",
+                                 "    Room 1 (Building 1 / Story 1);250.0;36.94;36.94;92.344;",
+                                 "    Room 2 (Building 1 / Story 1);250.0;36.94;36.94;92.344;" }, lines.Take(4));
+        }
+
+        [Fact]
+        public void WallAndRoomAreasWritesTheWallsWithTheirSideAreasAndVolumes()
+        {
+            string[] lines = Report("Wall and room areas", Path.Combine(_folder, "walls.csv"), form => DialogResult.OK);
+
+            // Type, length, height, thickness, outside face and volume of each wall; the inner wall's face is the
+            // stretch between the outer walls (7.76 m).
+            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
+                                 ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
+                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;" }, lines.Skip(4).Select(l => l.Substring(l.IndexOf(';'))));
         }
 
         [Fact]
         public void FacadeAreasWritesTheOutsideWallsOfTheBuilding()
         {
-            var wall = new BaseWall { CenterLine = new Line3(new Vector3(0, 0, 0), new Vector3(6, 0, 0)), Thickness = 0.3, Height = 2.5 };
-            _document.Insert(wall, _story.CurrentFoil);
-
             string[] lines = Report("Facade areas", Path.Combine(_folder, "facade.csv"), form => DialogResult.OK);
 
-            Assert.StartsWith("Building 1;", lines[0]);
-            Assert.Contains(lines, l => l.Contains(";15;"));
+            Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;25;25;", "  East-Facade;", "    BaseWall;8;0;2.5;20;20;",
+                                 "  North-Facade;", "    BaseWall;10;0;2.5;25;25;", "  West-Facade;", "    BaseWall;8;0;2.5;20;20;" }, lines);
         }
 
         /// <summary>The menu entries of the plug-in's menu on the plug-in menu bar.</summary>
@@ -122,15 +140,6 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             });
             Assert.True(File.Exists(file), string.Join(" | ", shown));
             return File.ReadAllLines(file);
-        }
-
-        private BRoom Room(string name, double width, double depth)
-        {
-            var room = new BRoom(_document, _story);
-            room.Props.ObjectName = name;
-            room.Contour = new Poly3(new[] { new Vector3(0, 0, 0), new Vector3(width, 0, 0), new Vector3(width, depth, 0), new Vector3(0, depth, 0) });
-            _document.Insert(room, _story.CurrentFoil);
-            return room;
         }
 
         private static IEnumerable<Control> All(Control control)

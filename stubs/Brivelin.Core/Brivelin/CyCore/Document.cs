@@ -435,6 +435,12 @@ namespace Brivelin.CyCore
         /// <summary>Tells the listeners that an object was added, changed or deleted (data: its replacement, if any).</summary>
         public void OnBaseObjectModified(IBaseObject baseObject, BaseObjectEventDescription description, object data)
         {
+            // A story finds its rooms anew when one of its walls changes.
+            var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
+            if (wall != null && wall.ParentStory != null)
+            {
+                wall.ParentStory.UpdateRooms();
+            }
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {

@@ -43,6 +43,11 @@ namespace Brivelin.CyMath
 			this.d = Vector3.DotProduct(this.normal, line.p1);
 		}
 
+		/// <summary>The upright plane through a line (a wall's, up to its height).</summary>
+		public Plane(Line3 line, double height) : this(line, 2)
+		{
+		}
+
 		public Plane(Plane source)
 		{
 			this.normal = new Vector3(source.normal);

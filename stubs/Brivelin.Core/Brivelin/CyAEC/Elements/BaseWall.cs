@@ -9,12 +9,13 @@ using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace Brivelin.CyAEC.Elements
 {
 	[Serializable]
-	public class BaseWall : AECElement, ISnapable
+	public class BaseWall : AECElement, ISnapable, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
 	{
 		public BaseWall()
 		{
@@ -47,12 +48,12 @@ namespace Brivelin.CyAEC.Elements
 			ParentStory = story;
 			foreach (BaseProperties properties in props)
 				objectProps.Add(properties);
-			Props = objectProps.GetTypedObject(typeof(BaseWallProperties));
+			Props = objectProps.GetTypedObject(typeof(BaseWallProperties)) as BaseWallProperties;
 			LayoutProps = objectProps.GetTypedObject(typeof(BaseLayoutProperties)) as BaseLayoutProperties;
 			if (Props != null)
 				Height = Props.Height;
 			if (LayoutProps != null)
-				Thickness = LayoutProps.Width;
+				Thickness = LayoutProps.Thickness;
 		}
 
 		/// <summary>Updates the wall's inner segments after its joints changed: the CAD engine's work.</summary>
@@ -62,11 +63,11 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual BaseLayoutProperties LayoutProps { get; set; }
 
-		public virtual dynamic CenterLine { get; set; }
+		public virtual Line3 CenterLine { get; set; }
 
-		public virtual dynamic Props { get; set; }
+		public virtual BaseWallProperties Props { get; set; }
 
-		public virtual dynamic Height { get; set; }
+		public virtual double Height { get; set; }
 
 		public virtual double Thickness { get; set; }
 
@@ -141,7 +142,7 @@ namespace Brivelin.CyAEC.Elements
 
 		private double HeightValue
 		{
-			get { return Height == null ? 0.0 : (double)Height; }
+			get { return Height; }
 		}
 
 		/// <summary>The wall's outline in plan.</summary>
@@ -151,14 +152,49 @@ namespace Brivelin.CyAEC.Elements
 			{
 				var points = new List<Vector2>();
 				foreach (WallSide side in WallSides)
-					foreach (WallSegment segment in side.Segments)
-					{
-						points.Add(segment.p1);
-						points.Add(segment.p2);
-					}
+				{
+					points.Add(new Vector2(side.Line.p1));
+					points.Add(new Vector2(side.Line.p2));
+				}
 				if (points.Count == 4)
 					points.Reverse(2, 2);
 				return new Poly2(points);
+			}
+		}
+
+		/// <summary>
+		/// Each face's segments anew from the rooms of the wall's story: each stretch of the face that bounds a room
+		/// references it; a face that bounds no room is one segment that faces none (outside).
+		/// </summary>
+		internal void ReferenceRooms(List<BRoom> rooms)
+		{
+			foreach (WallSide side in WallSides)
+			{
+				Vector2 start = new Vector2(side.Line.p1);
+				Vector2 direction = new Vector2(side.Line.p2) - start;
+				double length = start.GetDistanceTo(new Vector2(side.Line.p2));
+				if (length < 1e-9)
+					continue;
+				direction = direction / length;
+				Func<Vector2, double> along = p => (p.x - start.x) * direction.x + (p.y - start.y) * direction.y;
+				Func<Vector2, double> across = p => Math.Abs((p.x - start.x) * direction.y - (p.y - start.y) * direction.x);
+				var segments = new List<WallSegment>();
+				foreach (BRoom room in rooms)
+				{
+					List<Vector3> points = room.Contour.Points;
+					for (int i = 0; i < points.Count; i++)
+					{
+						Vector2 p = new Vector2(points[i]), q = new Vector2(points[(i + 1) % points.Count]);
+						if (across(p) > 1e-6 || across(q) > 1e-6)
+							continue;
+						double from = Math.Max(0.0, Math.Min(along(p), along(q))), to = Math.Min(length, Math.Max(along(p), along(q)));
+						if (to - from > 1e-6)
+							segments.Add(new WallSegment(start + direction * from, start + direction * to, HeightValue) { Reference = room });
+					}
+				}
+				if (segments.Count == 0)
+					segments.Add(new WallSegment(start, new Vector2(side.Line.p2), HeightValue));
+				side.Segments = segments.OrderBy(segment => along(segment.p1)).ToList();
 			}
 		}
 
@@ -235,9 +271,25 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>The wall's volume: length by thickness by height.</summary>
-		public virtual double GetVolume()
+		public virtual double GetVolume(params object[] parameters)
 		{
 			return Length * Thickness * HeightValue;
+		}
+
+		public Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(params object[] parameters)
+		{
+			return new Brivelin.CyCore.Quantities.VolumeResult(string.Join(" * ", new[] { Length, Thickness, HeightValue }.Select(Brivelin.CyCore.Quantities.FormulaCreator.Format)), null, null);
+		}
+
+		/// <summary>The wall's side area: its outside face, openings cut out.</summary>
+		public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
+		{
+			return new Brivelin.CyCore.Quantities.AreaResult(GetWallSideFacePolys(WallFaceLocation.External, 0, false, true));
+		}
+
+		public double GetArea(params object[] parameters)
+		{
+			return GetAreaResult(parameters).Area;
 		}
 
 		/// <summary>An interim wall (numeric refinish) is replaced once the input ends.</summary>

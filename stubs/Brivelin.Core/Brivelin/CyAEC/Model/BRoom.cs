@@ -175,6 +175,9 @@ namespace Brivelin.CyAEC.Model
                 Document.OnBaseObjectModified(this, BaseObjectEventDescription.Set, null);
         }
 
+        /// <summary>Whether the story found the room from its walls (and finds it anew when they change).</summary>
+        internal bool FromWalls { get; set; }
+
         public virtual dynamic LabelProps { get; set; }
     }
 }

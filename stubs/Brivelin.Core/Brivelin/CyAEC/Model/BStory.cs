@@ -1,8 +1,14 @@
 // Stand-in for the program's missing core framework.
 using Brivelin.CyAEC.Elements;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using Brivelin.CyCore;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
+using Clipper2Lib;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -99,6 +105,61 @@ namespace Brivelin.CyAEC.Model
         /// <summary>Takes a wall of the story's foil into the story's rooms and ceilings; finding them is the CAD engine's work.</summary>
         public void AddNewWall(Brivelin.CyAEC.Elements.BaseWall wall, Brivelin.CyCore.Collections.BaseObjectCollList newWalls)
         {
+            UpdateRooms();
+        }
+
+        /// <summary>
+        /// Finds the story's rooms anew from its walls: the areas that the walls enclose, the holes of the union of
+        /// the walls' outlines in plan (bounded by their inner faces). A room found before keeps its properties in the
+        /// first area that holds its middle or whose middle it holds; one that no area takes goes. The walls' segments
+        /// then reference the rooms they bound.
+        /// </summary>
+        internal void UpdateRooms()
+        {
+            if (Document == null)
+                return;
+            List<BaseWall> walls = Document.GetAllObjects(this).OfType<BaseWall>().ToList();
+            PathsD outlines = new PathsD();
+            foreach (BaseWall wall in walls)
+            {
+                PathD path = new PathD(wall.TopViewEdges.Points.Select(p => new PointD(p.x, p.y)));
+                if (path.Count < 3 || Math.Abs(Clipper.Area(path)) < 1e-9)
+                    continue;
+                if (!Clipper.IsPositive(path))
+                    path.Reverse();
+                outlines.Add(path);
+            }
+            List<BRoom> before = Rooms.Where(r => r.FromWalls).ToList();
+            var rooms = new List<BRoom>();
+            foreach (PathD hole in Clipper.BooleanOp(ClipType.Union, outlines, null, FillRule.NonZero, 6).Where(p => !Clipper.IsPositive(p)))
+            {
+                hole.Reverse();
+                var contour = new Poly3(hole.Select(p => new Vector3(p.x, p.y, Level))) { Closed = true };
+                var area = new Poly2(contour, Brivelin.CyMath.Util.AxisType.Z);
+                BRoom room = before.FirstOrDefault(r =>
+                {
+                    var old = new Poly2(r.Contour, Brivelin.CyMath.Util.AxisType.Z);
+                    return area.IsPointInside(old.GetCentroid()) || old.IsPointInside(area.GetCentroid());
+                });
+                if (room == null)
+                {
+                    room = new BRoom(Document, this) { FromWalls = true };
+                    room.Props.ObjectName = "Room " + (Rooms.Count + 1);
+                    room.Contour = contour;
+                    Document.Insert(room, CurrentFoil, Document.UndoMode.WithoutUndo);
+                }
+                else
+                {
+                    before.Remove(room);
+                    room.Contour = contour;
+                    room.FireChangedEvent(false);
+                }
+                rooms.Add(room);
+            }
+            foreach (BRoom gone in before)
+                Document.Remove(gone, Document.UndoMode.WithoutUndo);
+            foreach (BaseWall wall in walls)
+                wall.ReferenceRooms(rooms);
         }
 
         /// <summary>Fits the story's ceiling to its walls; the CAD engine's work.</summary>

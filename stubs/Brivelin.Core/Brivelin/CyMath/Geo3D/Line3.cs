@@ -56,6 +56,13 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Clone() { return new Line3(this); }
 
+		/// <summary>Takes the end points of the other line (copies of them).</summary>
+		public void CopyValuesFrom(Line3 source)
+		{
+			p1 = new Vector3(source.p1);
+			p2 = new Vector3(source.p2);
+		}
+
 		/// <summary>The direction p2 - p1, of unit length when <paramref name="normalized"/> is set.</summary>
 		public Vector3 GetDirection(bool normalized)
 		{
