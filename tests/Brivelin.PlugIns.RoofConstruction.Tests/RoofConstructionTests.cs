@@ -86,6 +86,35 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void RectangleRoofHasFourSurfacesOverItsOutlineAtItsPitch()
+        {
+            // The roof style's default crease (the template a user sets) has a pitch of 30 degrees.
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                StoryOfActiveView();
+                StartHowTool(0, 0, 0);
+                Answer(DialogResult.OK, dialog => { });
+                Click(new Vector3(0, 0, 0));
+                Click(new Vector3(10, 6, 0));
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
+
+            List<BaseRoofSurface> surfaces = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.Equal(60.0 / Math.Cos(Math.PI / 6), surfaces.Sum(s => s.RoofSurface.Area), 6);
+            // Each surface rises from its eaves (type 1) to the ridge or its hips, its neighbours across them.
+            Assert.All(surfaces, s => Assert.NotNull(s.RoofSurface.FindEdge(1)));
+            Assert.Equal(2, surfaces.Count(s => s.RoofSurface.FindEdge(2) != null));
+            Assert.All(surfaces.SelectMany(s => s.RoofSurface.GetEdgeList(false)).Where(e => e.Info.TypeID == 4), e => Assert.NotNull(e.Info.NeighbourSurface));
+        }
+
+        [Fact]
         public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
         {
             StoryOfActiveView();

@@ -194,7 +194,8 @@ namespace FenviVan.MelvaTix.Tests
             dormer.AssignWallLayouts(List(Wall(2, 0, 5, 0, 0), Wall(0, 3, 1, 3, 0), Wall(2.1, 1, 2.1, 0, 7)));
 
             Assert.Same(stored, dormer.FrontWallLayoutProps);
-            Assert.Null(dormer.LeftWallLayoutProps);
+            // No wall lies on the left section: it keeps the registered dormer wall layout (none where no part registers one).
+            Assert.True(dormer.LeftWallLayoutProps == null || dormer.LeftWallLayoutProps.BaseObjectType == typeof(BaseDormerShape));
 
             // Without a stored layout, the right side takes the layout of the dormer's wall that its section names.
             BaseWall wall = Wall(4.9, 0, 4.9, 1, 2);

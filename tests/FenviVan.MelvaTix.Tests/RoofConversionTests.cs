@@ -26,7 +26,8 @@ namespace FenviVan.MelvaTix.Tests
             plain.RoofProps = new RoofStyleBaseProperties();
             plain.RoofProps.RoofSections = new List<RoofSection> {
                 new RoofSection { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(8, 0, 0)) },
-                new RoofSection { ReferenceEdge = new Line3(new Vector3(8, 0, 0), new Vector3(8, 5, 0)) } };
+                new RoofSection { ReferenceEdge = new Line3(new Vector3(8, 0, 0), new Vector3(8, 5, 0)) },
+                new RoofSection { ReferenceEdge = new Line3(new Vector3(8, 5, 0), new Vector3(0, 0, 0)) } };
             doc.Insert(plain, story.CurrentFoil);
 
             // What the roof plug-in does when the core reports a plain roof read from a file.
@@ -49,7 +50,7 @@ namespace FenviVan.MelvaTix.Tests
 
             BaseRoofShape shape = story.CurrentFoil.BaseObjectList.Cast<object>().OfType<BaseRoofShape>().Single();
             Assert.DoesNotContain(plain, story.CurrentFoil.BaseObjectList.Cast<object>());
-            Assert.Equal(new[] { "0,0", "8,0" }, shape.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
+            Assert.Equal(new[] { "0,0", "8,0", "8,5" }, shape.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
                 .Select(s => (Vector3)s.SectionProperties.Data.ReferenceEdge.p1).Select(p => p.x + "," + p.y));
         }
 

@@ -11,19 +11,19 @@ namespace Brivelin.CyRoof
 	{
 		public virtual int GetSurfaceCount()
 		{
-			return default(int);
+			return Surfaces == null ? 0 : Surfaces.Count;
 		}
 
 		public virtual CyRoofSurface GetSurface(int i)
 		{
-			return default(CyRoofSurface);
+			return Surfaces[i];
 		}
 
-		public virtual dynamic ParentSection { get; set; }
+		public virtual CyRoofSection ParentSection { get; set; }
 
 		public virtual double EavesHeight { get; set; }
 
-		public virtual int Overhang { get; set; }
+		public virtual double Overhang { get; set; }
 
 		public virtual Line2 GetRafterLine()
 		{
@@ -31,6 +31,9 @@ namespace Brivelin.CyRoof
 		}
 
 		public virtual bool IsVerge { get; set; }
+
+		/// <summary>The level direction up the crease's slope (into the roof, square to its eaves).</summary>
+		public virtual Vector3 SweepVector { get; set; }
 
 		public virtual List<CyRoofSurface> Surfaces { get; set; }
 
@@ -64,19 +67,29 @@ namespace Brivelin.CyRoof
 			return new Matrix34(x.x, x.y, x.z, y.x, y.y, y.z, z.x, z.y, z.z, o.x, o.y, o.z);
 		}
 
-		public virtual void RemoveSurface(object value)
+		public virtual void RemoveSurface(CyRoofSurface value)
 		{
+			if (Surfaces != null && Surfaces.Remove(value))
+				value.Crease = null;
 		}
 
-		public virtual dynamic CreaseDataReference { get; set; }
+		/// <summary>The crease data (the roof element's crease) this crease was made from.</summary>
+		public virtual object CreaseDataReference { get; set; }
 
 		public virtual dynamic Pos { get; set; }
 
-		public virtual dynamic Pitch { get; set; }
+		/// <summary>The pitch, in radians.</summary>
+		public virtual double Pitch { get; set; }
 
-		public virtual RayXYZArray GetEdges(bool boolean)
+		/// <summary>The edges of the crease's surfaces (see <see cref="CyRoofSurface.GetEdges"/>).</summary>
+		public virtual RayXYZArray GetEdges(bool closed)
 		{
-			return new RayXYZArray();
+			var rays = new RayXYZArray();
+			if (Surfaces != null)
+				foreach (CyRoofSurface surface in Surfaces)
+					foreach (RayXYZ ray in surface.GetEdges(closed).Rays)
+						rays.Add(ray);
+			return rays;
 		}
 
 		public virtual dynamic CurvePoints { get; set; }

@@ -17,15 +17,16 @@ namespace Brivelin.CyRoof
 			Info = cyRoofEdgeInfo;
 		}
 
-		public virtual dynamic Info { get; set; }
+		public virtual CyRoofEdgeInfo Info { get; set; }
 
 		public virtual Vector3 P2 { get; set; }
 
 		public virtual CyRoofEdge NextEdge { get; set; }
 
+		/// <summary>Whether the edge is of the type (<see cref="RoofEdgeInfoType"/> id); the stand-in's edges have no other kinds.</summary>
 		public virtual bool IsTyp(object hip)
 		{
-			return default(bool);
+			return hip is int && Info != null && Info.TypeID == (int)hip;
 		}
 
 		public virtual CyRoofEdge PrevEdge { get; set; }

@@ -12,14 +12,17 @@ namespace Brivelin.CyRoof
 
 		public CyRoofEdgeInfo(CyRoofSurface surface)
 		{
+			ParentSurface = surface;
 		}
 
 		public virtual int TypeID { get; set; }
 
-		public virtual dynamic NeighbourSurface { get; set; }
+		public virtual CyRoofSurface NeighbourSurface { get; set; }
 
 		public CyRoofEdgeInfo(CyRoofSurface roofSurface, int int32)
 		{
+			ParentSurface = roofSurface;
+			TypeID = int32;
 		}
 
 		public virtual dynamic NcComponent { get; set; }
@@ -28,6 +31,9 @@ namespace Brivelin.CyRoof
 
 		public virtual CyRoofEdge NeighbourEdge { get; set; }
 
-		public virtual dynamic ParentSurface { get; set; }
+		/// <summary>The edge of another layer's surface that this edge corresponds to.</summary>
+		public virtual CyRoofEdge CrossReference { get; set; }
+
+		public virtual CyRoofSurface ParentSurface { get; set; }
 	}
 }

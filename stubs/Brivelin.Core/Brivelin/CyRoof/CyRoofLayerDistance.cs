@@ -6,9 +6,9 @@ namespace Brivelin.CyRoof
 {
 	public class CyRoofLayerDistance
 	{
-		public virtual dynamic distance { get; set; }
+		public virtual double distance { get; set; }
 
-		public virtual dynamic creaseReference { get; set; }
+		public virtual CyRoofCreaseBase creaseReference { get; set; }
 
 		public virtual bool projectionZero { get; set; }
 	}

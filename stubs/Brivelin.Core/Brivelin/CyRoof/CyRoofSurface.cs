@@ -15,7 +15,7 @@ namespace Brivelin.CyRoof
 	{
 		public virtual dynamic Holes { get; set; }
 
-		public virtual dynamic Crease { get; set; }
+		public virtual CyRoofCreaseBase Crease { get; set; }
 
 		public virtual bool IsFromDormer { get; set; }
 
@@ -51,14 +51,16 @@ namespace Brivelin.CyRoof
 			return edge.GetDistanceTo(point) <= tolerance || edge.NextEdge != null && edge.NextEdge.GetDistanceTo(point) <= tolerance;
 		}
 
+		/// <summary>The surface's edges, each from its point to the next.</summary>
 		public virtual List<CyRoofEdge> GetEdgeList(bool boolean)
 		{
-			return new List<CyRoofEdge>();
+			return Points.OfType<CyRoofEdge>().ToList();
 		}
 
+		/// <summary>The first edge of the type (<see cref="RoofEdgeInfoType"/> id), or null.</summary>
 		public virtual CyRoofEdge FindEdge(int int32)
 		{
-			return default(CyRoofEdge);
+			return Points.OfType<CyRoofEdge>().FirstOrDefault(e => e.Info != null && e.Info.TypeID == int32);
 		}
 
 		public virtual void SetCoordinates(object value)
@@ -91,16 +93,17 @@ namespace Brivelin.CyRoof
 		{
 		}
 
-		public virtual CyRoofEdge FindEdge(CyRoofEdge qEdge, int int32, Vector3 qP2Line, double value)
+		/// <summary>The edge other than <paramref name="qEdge"/> of the type (<see cref="RoofEdgeInfoType"/> id; the stand-in's edges have no other kinds) that starts or ends within <paramref name="value"/> of the point, or null.</summary>
+		public virtual CyRoofEdge FindEdge(CyRoofEdge qEdge, object type, Vector3 qP2Line, double value)
 		{
-			return default(CyRoofEdge);
+			return Points.OfType<CyRoofEdge>().FirstOrDefault(e => !ReferenceEquals(e, qEdge) && e.IsTyp(type) && Touches(e, qP2Line, value));
 		}
 
 		/// <summary>The information of the roof edge at <paramref name="i"/>; null where the point is no roof edge.</summary>
 		public virtual CyRoofEdgeInfo GetEdgeInfo(int i)
 		{
 			CyRoofEdge edge = GetEdge(i);
-			return edge == null ? null : edge.Info as CyRoofEdgeInfo;
+			return edge == null ? null : edge.Info;
 		}
 
 		/// <summary>The edge other than <paramref name="cyRoofEdge"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>

@@ -1,7 +1,11 @@
 // Stand-in for the program's missing core framework.
 namespace Brivelin.CyRoof
 {
-	/// <summary>What a roof edge borders on: the values of <see cref="CyRoofEdgeInfo.TypeID"/>.</summary>
+	/// <summary>
+	/// What a roof edge is: the values of <see cref="CyRoofEdgeInfo.TypeID"/>. A flat roof's edges tell what they border on
+	/// (rfe…); a pitched roof's surface edges are, as 024 tests them, 1 the eaves, 2 the ridge, 4 a hip (the rafters are
+	/// cut on it), 6 and 7 a verge rising and falling along the surface (the ridge runs on past them), 8 a valley.
+	/// </summary>
 	public static class RoofEdgeInfoType
 	{
 		public const int rfeFree = 0;
@@ -11,5 +15,12 @@ namespace Brivelin.CyRoof
 		public const int rfeHall = 4;
 		public const int rfeElement = 5;
 		public const int rfeAbsorber = 6;
+
+		public const int Eaves = 1;
+		public const int Ridge = 2;
+		public const int Hip = 4;
+		public const int VergeRising = 6;
+		public const int VergeFalling = 7;
+		public const int Valley = 8;
 	}
 }

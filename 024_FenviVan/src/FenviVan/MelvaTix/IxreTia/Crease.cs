@@ -109,12 +109,25 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public Crease(object data)
+		/// <summary>A crease of the section.</summary>
+		public Crease(Section data)
 		{
+			ParentSection = data;
 		}
 
+		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge and double roof.</summary>
 		public virtual void CopyValuesFrom(Crease crData)
 		{
+			if (crData == null)
+				return;
+			Pitch = crData.Pitch;
+			Overhang = crData.Overhang;
+			Projection = crData.Projection;
+			Height = crData.Height;
+			IsVerge = crData.IsVerge;
+			WithDoubleRoof = crData.WithDoubleRoof;
+			DoubleRoofHeight = crData.DoubleRoofHeight;
+			DoubleRoofDistance = crData.DoubleRoofDistance;
 		}
 
 		public virtual void CopyValuesTo(Crease destination)
@@ -140,9 +153,14 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public override dynamic RoofWindowList { get; set; }
 
+		/// <summary>The surfaces the roof engine computed for the crease (those of <see cref="CreaseReference"/>).</summary>
 		public virtual Poly3List GetSurfaces()
 		{
-			return new Poly3List();
+			var surfaces = new Poly3List();
+			if (CreaseReference != null && CreaseReference.Surfaces != null)
+				foreach (CyRoofSurface surface in CreaseReference.Surfaces)
+					surfaces.Add(surface);
+			return surfaces;
 		}
 
 		public virtual CyRoofCreaseBase DoubleRoofCreaseReference { get; set; }
@@ -161,7 +179,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double DoubleRoofCutProjection { get; set; }
 
-		public virtual dynamic CreaseReference { get; set; }
+		/// <summary>The roof engine's crease made from this data.</summary>
+		public virtual CyRoofCreaseBase CreaseReference { get; set; }
 
 		public override dynamic RafterRidgeType { get; set; }
 

@@ -28,7 +28,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public override dynamic RoofCreases { get; set; }
+		public override dynamic RoofCreases { get; set; } = new List<RoofCrease>();
 
 		public virtual dynamic OppositeSection { get; set; }
 

@@ -6,6 +6,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyAEC.Elements.Roof;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
@@ -50,8 +51,21 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			AddChildElement(crease, false);
 		}
 
+		/// <summary>
+		/// Gives the roof engine's section a crease for each of the section's crease elements (without any, for each crease of
+		/// its data: the default one the roof's SetSectionParents gives it), linked both ways.
+		/// </summary>
 		public virtual void CopyValuesTo(CyRoofSection cySec)
 		{
+			List<Crease> creases = FindChildren(typeof(BaseRoofCrease), false).Cast<BaseRoofCrease>().Select(c => (Crease)c.CreaseProperties.Data).ToList();
+			if (creases.Count == 0 && SectionProperties.Data.RoofCreases != null)
+				creases = Enumerable.ToList(Enumerable.OfType<Crease>(SectionProperties.Data.RoofCreases));
+			foreach (Crease data in creases)
+			{
+				CyRoofCrease cyCrease = new CyRoofCrease { Pitch = data.Pitch, Overhang = data.Overhang, IsVerge = data.IsVerge, CreaseDataReference = data };
+				data.CreaseReference = cyCrease;
+				cySec.AddCrease(cyCrease);
+			}
 		}
 
 		/// <summary>The outlines of the openings (chimneys) through the section, in the roof's frame.</summary>

@@ -31,12 +31,33 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>
+		/// Gives each crease of the roof (not of its dormers) one roof surface element per surface the roof engine computed
+		/// for it (a verge none), each holding its surface, as AssignSurfacesFromCreases(AECRoofElement) pairs them.
+		/// </summary>
 		public static void AssignSurfacesFromCreases(BaseRoofShape baseRoofShape)
 		{
+			foreach (BaseRoofCrease crease in baseRoofShape.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
+			{
+				Poly3List polies = crease.CreaseProperties.Data.IsVerge ? new Poly3List() : crease.CreaseProperties.Data.GetSurfaces();
+				BaseObjectCollList surfaces = crease.FindChildren(typeof(BaseRoofSurface), false);
+				for (int i = surfaces.Count - 1; i >= polies.Count; i--)
+					crease.RemoveChildElement((AECElement)surfaces[i], false);
+				for (int i = 0; i < polies.Count; i++)
+				{
+					BaseRoofSurface surface = i < surfaces.Count ? (BaseRoofSurface)surfaces[i] : new BaseRoofSurface(baseRoofShape.Document, new RoofSurfaceProperties(), null);
+					surface.RoofSurface = polies[i] as CyRoofSurface;
+					if (i >= surfaces.Count)
+						crease.AddChildElement(surface, false);
+					surface.ConstructSolidGeometry();
+				}
+			}
 		}
 
+		/// <summary>The section and crease links of the roof's data (SetSectionParents(AECRoofElement), which calls with the roof reach through this overload).</summary>
 		public static void SetSectionParents(BaseRoofShape baseRoofShape)
 		{
+			SetSectionParents((AECRoofElement)baseRoofShape);
 		}
 
 		public virtual bool SetTransparent(RoofSection section)
@@ -203,13 +224,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		/// <summary>
-		/// The roof engine's computation of the style is not part of the stand-in: a roof that has its
-		/// style goes on with no surfaces computed.
-		/// </summary>
+		/// <summary>Computes the roof style's surfaces and gives the creases their surface elements.</summary>
 		public virtual bool ComputeRoof()
 		{
-			return Roof != null;
+			if (Roof == null || !Roof.ComputeRoof())
+				return false;
+			AssignSurfacesFromCreases(this);
+			return true;
 		}
 
 		public virtual void ClearSolidGeometry()
