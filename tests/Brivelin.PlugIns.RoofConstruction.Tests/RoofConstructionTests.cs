@@ -115,6 +115,35 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void AutomaticRoofIsBuiltOverTheOuterFacesOfTheWallsRoundTheClick()
+        {
+            // Four outer walls drawn by 016's wall tool along their centre lines (0.24 thick, their layout's default).
+            ToolsData outer = s_host.Categories.SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            ToolsData twoPoints = outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints");
+            var corners = new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(0, 6, 0) };
+            for (int i = 0; i < 4; i++)
+            {
+                twoPoints.ToolClickHandler(Application.ActiveView, outer.ToolID);
+                Click(corners[i]);
+                Click(corners[(i + 1) % 4]);
+                _document.ToolStack.AbortAllTools();
+            }
+
+            StartHowTool(0, 0, 2);
+            Assert.IsType<RoofToolOnePoint>(_document.ToolStack.Peek());
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<BaseRoofShape>());
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 3, 0));
+
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<Vector3> edges = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Select(s => (Vector3)s.SectionProperties.Data.ReferenceEdge.p1).ToList();
+            Assert.Equal(4, edges.Count);
+            Assert.Contains(edges, p => p.NearEqual(new Vector3(-0.12, -0.12, 0)));
+            Assert.Contains(edges, p => p.NearEqual(new Vector3(10.12, 6.12, 0)));
+        }
+
+        [Fact]
         public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
         {
             StoryOfActiveView();

@@ -52,7 +52,7 @@ namespace Brivelin.CyAEC.Elements
 			if (Props != null)
 				Height = Props.Height;
 			if (LayoutProps != null)
-				Thickness = LayoutProps.Width;
+				Thickness = LayoutProps.Thickness;
 		}
 
 		/// <summary>Updates the wall's inner segments after its joints changed: the CAD engine's work.</summary>
