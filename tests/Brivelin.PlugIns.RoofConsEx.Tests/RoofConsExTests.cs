@@ -100,16 +100,27 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void CircularRoofIsBuiltAroundTheCentreWithTheDialogsRadiusAndSegments()
         {
-            Start("strHowRoofCircFloor");
-            Answer(DialogResult.OK, dialog =>
+            // The roof style's default crease (the template a user sets) has a pitch of 40 degrees.
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = 40 * Math.PI / 180;
+            try
             {
-                var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
-                Assert.Equal(5m, form.numRadius.Value);
-                form.numSegments.Value = 8;
-            });
+                Start("strHowRoofCircFloor");
+                Answer(DialogResult.OK, dialog =>
+                {
+                    var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
+                    Assert.Equal(5m, form.numRadius.Value);
+                    form.numSegments.Value = 8;
+                });
 
-            Click(new Vector3(10, 10, 0));
-            Click(new Vector3(13, 14, 0));
+                Click(new Vector3(10, 10, 0));
+                Click(new Vector3(13, 14, 0));
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
 
             BaseRoofShape roof = Objects<BaseRoofShape>().Single();
             List<Vector3> corners = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
@@ -118,6 +129,11 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.All(corners, p => Assert.Equal(5.0, Math.Sqrt((p.x - 10) * (p.x - 10) + (p.y - 10) * (p.y - 10)), 6));
             Assert.Equal(13.0, corners[0].x, 6);
             Assert.Equal(14.0, corners[0].y, 6);
+            // One surface a section, each a triangle up to the apex over the centre.
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            Assert.Equal(8, surfaces.Count);
+            Assert.All(surfaces, s => Assert.Equal(3, s.RoofSurface.PointCount));
+            Assert.All(surfaces, s => Assert.Contains(s.RoofSurface.Points, p => Math.Abs(p.x - 10) < 1e-6 && Math.Abs(p.y - 10) < 1e-6));
         }
 
         [Fact]

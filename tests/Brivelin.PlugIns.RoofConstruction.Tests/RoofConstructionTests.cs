@@ -88,22 +88,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         [Fact]
         public void RectangleRoofHasFourSurfacesOverItsOutlineAtItsPitch()
         {
-            // The roof style's default crease (the template a user sets) has a pitch of 30 degrees.
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = Math.PI / 6;
-            try
-            {
-                StoryOfActiveView();
-                StartHowTool(0, 0, 0);
-                Answer(DialogResult.OK, dialog => { });
-                Click(new Vector3(0, 0, 0));
-                Click(new Vector3(10, 6, 0));
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
+            PitchedRectangleRoof();
 
             List<BaseRoofSurface> surfaces = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
             Assert.Equal(4, surfaces.Count);
@@ -219,6 +204,23 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void RoofWindowIsPlacedIntoTheRoofOnTheSurfaceUnderTheClick()
+        {
+            PitchedRectangleRoof();
+            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+            var tool = Assert.IsType<RoofWindowTool>(_document.ToolStack.Peek());
+
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<BaseRoofWindow>());
+            Click(new Vector3(5, 1, 0));
+            BaseRoofWindow window = Objects<BaseRoofWindow>().Single();
+            Assert.Contains(window, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofWindow), false).Cast<BaseRoofWindow>());
+            // The crease found is the south eaves' (the surface from y = 0 up the slope).
+            Assert.Contains(tool.InsertionRoofCreaseSurface.Points, p => p.NearEqual(new Vector3(0, 0, 0)) || p.NearEqual(new Vector3(10, 0, 0)));
+        }
+
+        [Fact]
         public void TimberListOfLooseBeamsIsWrittenAfterItsDialog()
         {
             string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");
@@ -293,6 +295,26 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, v => v.BaseObjectType == typeof(BaseRoofShape));
             Assert.True(visibilities.IsObjectSubTypeVisible(roof, 0));
+        }
+
+        /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its style's default crease (the template a user sets) at 30 degrees.</summary>
+        private void PitchedRectangleRoof()
+        {
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                StoryOfActiveView();
+                StartHowTool(0, 0, 0);
+                Answer(DialogResult.OK, dialog => { });
+                Click(new Vector3(0, 0, 0));
+                Click(new Vector3(10, 6, 0));
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
         }
 
         private static double Poly3Area(Poly3 poly)

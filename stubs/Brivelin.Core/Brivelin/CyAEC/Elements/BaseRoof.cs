@@ -37,9 +37,13 @@ namespace Brivelin.CyAEC.Elements
 			return new Poly3List();
 		}
 
+		/// <summary>The crease whose roof surface (of the roof engine) holds the point in plan, or null.</summary>
 		public virtual RoofCrease GetRoofCreaseAtPos(Vector3 pos)
 		{
-			return default(RoofCrease);
+			foreach (AECRoofSurface surface in FindChildren(typeof(AECRoofSurface), true))
+				if (surface.RoofSurface != null && surface.RoofSurface.Crease != null && surface.RoofSurface.IsPointInside(pos))
+					return surface.RoofSurface.Crease.CreaseDataReference as RoofCrease;
+			return null;
 		}
 
 		public virtual void InitDelegates(TreeMutationReason reason)

@@ -39,6 +39,12 @@ namespace Brivelin.CyAEC.Elements
 			RefNormalRotationZ = source.RefNormalRotationZ;
 		}
 
+		/// <summary>A copy of the window (<see cref="BaseRoofWindow(BaseRoofWindow)"/>), with its own id.</summary>
+		public override object Clone()
+		{
+			return new BaseRoofWindow(this);
+		}
+
 		/// <summary>Whether the window checks the crease it sits in whenever it changes.</summary>
 		public bool AutoValidateRoofCrease { get; set; } = true;
 

@@ -103,9 +103,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Poly3List TempGlobalTopCladdingSurfaceList { get; set; } = new Poly3List();
 
+		/// <summary>The crease's roof surface that holds the point in plan, or null.</summary>
 		public virtual BaseRoofSurface IsPosInside(Vector3 pos)
 		{
-			return default(BaseRoofSurface);
+			foreach (BaseRoofSurface surface in FindChildren(typeof(BaseRoofSurface), false))
+				if (surface.RoofSurface != null && surface.RoofSurface.IsPointInside(pos))
+					return surface;
+			return null;
 		}
 
 		/// <summary>Adds a wind zone to the crease's children.</summary>

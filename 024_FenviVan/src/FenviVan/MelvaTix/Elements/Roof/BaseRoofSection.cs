@@ -64,6 +64,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				CyRoofCrease cyCrease = new CyRoofCrease { Pitch = data.Pitch, Overhang = data.Overhang, IsVerge = data.IsVerge, CreaseDataReference = data };
 				data.CreaseReference = cyCrease;
+				data.ParentRoofElement = Parent as Brivelin.CyAEC.Elements.AECElement;
 				cySec.AddCrease(cyCrease);
 			}
 		}

@@ -10,8 +10,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	/// <summary>
 	/// Places an element (roof window, panel) on a roof crease: a point taken finds the crease under
-	/// it. Which crease lies under a point is the roof engine's work; here none is found, so the
-	/// tool takes points and places nothing.
+	/// it (<see cref="BaseRoof.GetRoofCreaseAtPos"/>) and the roof surface that holds it in plan.
 	/// </summary>
 	public abstract class RoofElementTool : ToolOnePoint
 	{
@@ -52,6 +51,21 @@ namespace Brivelin.CyAEC.Elements.Roof
 			InsertionRoofCrease = null;
 			InsertionRoofCreaseSurface = null;
 			ValidPosition = false;
+			Brivelin.CyAEC.Model.BEnvironment environment = AECManager.GetEnvironment(document);
+			if (environment == null)
+				return Result.Continue;
+			foreach (BaseRoof roof in environment.GetObjects(Brivelin.CyAEC.Model.ObjectSearchScope.Everthing, null, typeof(BaseRoof)))
+			{
+				RoofCrease crease = roof.GetRoofCreaseAtPos(point);
+				if (crease == null)
+					continue;
+				InsertionRoofCrease = crease;
+				foreach (AECRoofSurface surface in roof.FindChildren(typeof(AECRoofSurface), true))
+					if (surface.RoofSurface != null && surface.RoofSurface.IsPointInside(point))
+						InsertionRoofCreaseSurface = surface.RoofSurface;
+				ValidPosition = true;
+				break;
+			}
 			return Result.Continue;
 		}
 	}
