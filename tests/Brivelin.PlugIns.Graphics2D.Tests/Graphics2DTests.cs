@@ -85,5 +85,59 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Single(view.ActiveFoil.BaseObjectList.OfType<BaseRect>());
             Application.DocManager.CloseDocument(document);
         }
+
+        /// <summary>Starts a how-tool from its button and clicks the points in the view.</summary>
+        private void Draw(string howTool, params Vector3[] points)
+        {
+            m_program.Click(ResourceHelper.GetGuid(howTool).ToString());
+            var viewMap = (ViewMap)Application.DocManager.ActiveView.ViewMap;
+            foreach (Vector3 point in points)
+            {
+                viewMap.HandPoint(point);
+            }
+        }
+
+        [Fact]
+        public void EachCircleToolDrawsItsCircleAndStaysForTheNext()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("CircleHow1", new Vector3(0, 0, 0), new Vector3(3, 4, 0));
+            Draw("CircleHow2", new Vector3(0, 0, 0), new Vector3(6, 0, 0));
+            Draw("CircleHow3", new Vector3(-2, 0, 0), new Vector3(0, 2, 0), new Vector3(2, 0, 0));
+            Assert.Equal(new[] { 5.0, 3.0, 2.0 }, view.ActiveFoil.BaseObjectList.OfType<BaseCircle>().Select(c => Math.Round(c.Circle.Radius, 6)));
+            Assert.True(view.ActiveFoil.BaseObjectList.OfType<BaseCircle>().Last().Circle.Center.NearEqual(new Vector3(0, 0, 0)));
+            Assert.IsType<CircleTool>(document.ToolStack.Peek());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void EachArcToolDrawsItsArc()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("ArcHow1", new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(2, 2, 0));
+            Draw("ArcHow2", new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(0, 3, 0));
+            Draw("ArcHow3", new Vector3(0, 0, 0), new Vector3(2, 2, 0), new Vector3(4, 0, 0));
+            BaseArc[] arcs = view.ActiveFoil.BaseObjectList.OfType<BaseArc>().ToArray();
+            Assert.Equal(new[] { 2.0, 3.0, 2.0 }, arcs.Select(a => Math.Round(a.Arc.RadiusX, 6)));
+            Assert.True(arcs[2].Arc.Center.NearEqual(new Vector3(2, 0, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void EachEllipseToolDrawsItsEllipse()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("EllipseHow1", new Vector3(0, 0, 0), new Vector3(3, 2, 0));
+            Draw("EllipseHow2", new Vector3(0, 0, 0), new Vector3(4, 2, 0));
+            Draw("EllipseHow3", new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(2, 1, 0));
+            BaseEllipse[] ellipses = view.ActiveFoil.BaseObjectList.OfType<BaseEllipse>().ToArray();
+            Assert.Equal(3, ellipses.Length);
+            Assert.Equal(new[] { 3.0, 2.0 }, new[] { ellipses[0].Ellipse.RadiusX, ellipses[0].Ellipse.RadiusY }.Select(r => Math.Round(r, 6)));
+            Assert.True(ellipses[1].Ellipse.Center.NearEqual(new Vector3(2, 1, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }

@@ -101,24 +101,23 @@ namespace Brivelin.CyCore
             return Pop();
         }
 
-        /// <summary>Aborts and removes every tool, top first.</summary>
+        /// <summary>Aborts and removes the running tools, top first. Each is taken off before it is finished, so a tool
+        /// whose Finish starts another tool (the wall tool's numeric input) leaves that one running.</summary>
         public void AbortAllTools()
         {
-            while (m_tools.Count > 0)
+            Tool[] running = m_tools.ToArray();
+            for (int i = running.Length - 1; i >= 0; i--)
             {
-                Tool tool = Peek();
-                try
+                Tool tool = running[i];
+                if (m_tools.Contains(tool))
                 {
+                    Remove(tool, Tool.Result.Abort);
                     tool.Finish(true);
-                }
-                finally
-                {
-                    Pop();
                 }
             }
         }
 
-        /// <summary>Hands a point of the model to the top tool; a tool that is done is finished and removed.</summary>
+        /// <summary>Hands a point of the model to the top tool and acts on its answer (Settle).</summary>
         public Tool.Result TransferPoint(IViewMap viewMap, Vector3 point)
         {
             Tool tool = Peek();
@@ -129,7 +128,7 @@ namespace Brivelin.CyCore
             return Settle(tool, tool.HandlePoint(viewMap, point));
         }
 
-        /// <summary>The end of a click in a view: the top tool's mouse-up; a tool that is done is finished and removed.</summary>
+        /// <summary>The end of a click in a view: the top tool's mouse-up, its answer acted on.</summary>
         public Tool.Result MouseUp(IViewMap viewMap)
         {
             Tool tool = Peek();
@@ -140,27 +139,52 @@ namespace Brivelin.CyCore
             return Settle(tool, tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null));
         }
 
-        /// <summary>What a tool's answer means for the stack: a finished, aborted or failed tool is removed,
-        /// one that completed an object and goes on starts anew.</summary>
+        /// <summary>A key pressed in a view (Enter, Escape, Backspace ...): the top tool's OnKeyDown, its answer acted on.</summary>
+        public Tool.Result KeyDown(IViewMap viewMap, System.Windows.Forms.KeyEventArgs e)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            return Settle(tool, tool.OnKeyDown(viewMap, e, viewMap as IViewMapGeo));
+        }
+
+        /// <summary>A double click in a view ends the top tool's input: the tool is finished and its answer acted on.</summary>
+        public Tool.Result DoubleClick(IViewMap viewMap)
+        {
+            Tool tool = Peek();
+            if (tool == null)
+            {
+                return Tool.Result.Ignored;
+            }
+            return Settle(tool, tool.Finish(false));
+        }
+
+        /// <summary>What a tool's answer means for the stack (see Tool.Result): an aborted or failed tool is taken off
+        /// and finished as aborted; one that completed an object and starts anew restarts; a tool stacked on another
+        /// that has its result is taken off, finished, and hands its resulting object to the tool below. A tool that
+        /// goes on, took the event or finished an object stays.</summary>
         private Tool.Result Settle(Tool tool, Tool.Result result)
         {
+            if (Peek() != tool)
+            {
+                // The tool has taken itself off or started another on top of it.
+                return result;
+            }
             switch (result)
             {
-                case Tool.Result.Finished:
-                    tool.Finish(false);
-                    Pop();
-                    break;
                 case Tool.Result.Abort:
                 case Tool.Result.Error:
+                    Remove(tool, result);
                     tool.Finish(true);
-                    Pop();
                     break;
                 case Tool.Result.CompleteNew:
                     tool.Restart();
                     break;
                 case Tool.Result.FinishedContinue:
+                    Remove(tool, result);
                     tool.Finish(false);
-                    Pop();
                     Tool below = Peek();
                     if (below != null)
                     {
@@ -170,6 +194,20 @@ namespace Brivelin.CyCore
                     break;
             }
             return result;
+        }
+
+        /// <summary>Takes a tool off the stack with a result.</summary>
+        private void Remove(Tool tool, Tool.Result result)
+        {
+            tool.OnDeactivate(result);
+            m_tools.Remove(tool);
+            tool.OnDeactivate();
+            Tool next = Peek();
+            if (next != null)
+            {
+                next.OnActivate();
+            }
+            OnActiveToolChanged();
         }
 
         private void OnActiveToolChanged()

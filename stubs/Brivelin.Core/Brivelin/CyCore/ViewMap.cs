@@ -31,6 +31,13 @@ namespace Brivelin.CyCore
             m_panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
             m_panel.MouseClick += OnViewClick;
             m_panel.MouseMove += OnMouseMove;
+            m_panel.MouseDoubleClick += (sender, e) => { if (e.Button == MouseButtons.Left) HandDoubleClick(); };
+            if (viewForm != null)
+            {
+                // The view's window takes the keys for its panel (a panel takes no focus).
+                viewForm.KeyPreview = true;
+                viewForm.KeyDown += (sender, e) => HandKey(e.KeyData);
+            }
         }
 
         public IView View
@@ -98,6 +105,24 @@ namespace Brivelin.CyCore
             if (result == Tools.Tool.Result.Continue)
                 result = document.ToolStack.MouseUp(this);
             return result;
+        }
+
+        /// <summary>Hands a key pressed in the view to the document's active tool.</summary>
+        public Tools.Tool.Result HandKey(Keys keyData)
+        {
+            return ViewMan.Document.ToolStack.KeyDown(this, new KeyEventArgs(keyData));
+        }
+
+        /// <summary>A double click at a model point: its first click hands the point, the second ends the active tool's input.</summary>
+        public Tools.Tool.Result HandDoubleClick(Vector3 worldPoint)
+        {
+            HandPoint(worldPoint);
+            return HandDoubleClick();
+        }
+
+        private Tools.Tool.Result HandDoubleClick()
+        {
+            return ViewMan.Document.ToolStack.DoubleClick(this);
         }
 
         /// <summary>A click in the view: a left click hands its point to the active tool, a right click aborts the tools.</summary>

@@ -16,10 +16,14 @@ namespace Brivelin.CyCore.Tools
     /// </summary>
     public abstract class Tool
     {
-        /// <summary>What a tool step returned; the parts spell several values two ways, which are one value here.</summary>
+        /// <summary>
+        /// What a tool answered to a point, key or click, and what the tool stack does on it. The parts spell
+        /// each meaning several ways (the names a base tool's answer is compared with); they are one value here.
+        /// </summary>
         public enum Result
         {
-            Continue,
+            /// <summary>The tool goes on taking input.</summary>
+            Continue = 0,
             Active = Continue,
             Running = Continue,
             NoUpdate = Continue,
@@ -39,13 +43,22 @@ namespace Brivelin.CyCore.Tools
             Replacing = Continue,
             Reset = Continue,
             DOUBLE_CLICKED = Continue,
-            Handled,
+            Standard = Continue,
+            InProcess = Continue,
+            CONTINUE = Continue,
+            Wait = Continue,
+            Repeat = Continue,
+            /// <summary>The tool took the event (a key, a click); it goes on.</summary>
+            Handled = 1,
             KeyHandled = Handled,
             Ready = Handled,
-            IterationFinished,
-            Finished,
+            Consumed = Handled,
+            /// <summary>The tool's input for an object is complete (a base tool's last point, Enter, a closing point) or
+            /// the tool has done its step; the tool stays for the next object until the user ends it.</summary>
+            Finished = 2,
             Finish = Finished,
             FINISHED = Finished,
+            FINISH = Finished,
             Done = Finished,
             End = Finished,
             Complete = Finished,
@@ -57,34 +70,31 @@ namespace Brivelin.CyCore.Tools
             OK = Finished,
             Ok = Finished,
             NoError = Finished,
-            NewObject = Finished,
+            FINISHEDWITHOUTFLUSH = Finished,
             UserAborted = Finished,
-            CompleteNew,
-            Abort,
+            LastPoint = Finished,
+            IterationFinished = Finished,
+            /// <summary>The object is complete and the tool starts over (the stack calls Restart).</summary>
+            CompleteNew = 3,
+            /// <summary>A tool stacked on another (a chooser, a selection) has its result: the stack takes it off and
+            /// hands its ResultingObject to the tool below (OnDataReceived).</summary>
+            FINISHED_CONTINUE = 4,
+            FinishedContinue = FINISHED_CONTINUE,
+            NewObject = FINISHED_CONTINUE,
+            /// <summary>The tool is aborted (Escape): the stack finishes it as aborted and takes it off.</summary>
+            Abort = 5,
             ABORT = Abort,
             Cancelled = Abort,
             Cancel = Abort,
             AbortDeleted = Abort,
             FORCED_ABORT = Abort,
-            Error,
+            Aborted = Abort,
+            /// <summary>The tool failed: taken off as aborted.</summary>
+            Error = 6,
             Failed = Error,
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
-            /// <summary>The last point a tool asks for has come in.</summary>
-            LastPoint,
-            Consumed = Handled,
-            Repeat,
-            Standard = Continue,
-            Aborted = Abort,
-            InProcess = Continue,
-            FINISH = Finished,
-            CONTINUE = Continue,
-            FINISHED_CONTINUE,
-            FINISHEDWITHOUTFLUSH = Finished,
-            Wait = Continue,
-            /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
-            FinishedContinue = FINISHED_CONTINUE,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -456,14 +466,22 @@ namespace Brivelin.CyCore.Tools
         }
 
 
-        public virtual dynamic ToggleOffset { get; set; }
+        /// <summary>The offset the cursor is held at: none unless the tool lets the user switch to one (ToolOnePoint).</summary>
+        public virtual Vector3 ToggleOffset
+        {
+            get { return new Vector3(); }
+        }
 
         public static dynamic EnsureVisibiliy(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic CurrentPixPoint { get; set; }
+        /// <summary>The pixel of the current point in the view it came from.</summary>
+        public virtual System.Drawing.Point CurrentPixPoint
+        {
+            get { return currentViewMap == null || currentPoint == null ? System.Drawing.Point.Empty : currentViewMap.WCtoDC(currentPoint); }
+        }
 
         /// <summary>The mouse cursor the views show while the tool is active.</summary>
         public virtual System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;

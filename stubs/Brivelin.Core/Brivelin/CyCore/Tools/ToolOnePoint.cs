@@ -30,7 +30,7 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>The offset the cursor is held at: none until the user switches to one.</summary>
-        public Vector3 ToggleOffset
+        public override Vector3 ToggleOffset
         {
             get { return m_toggleIndex >= 0 && m_toggleIndex < toggleOffsets.Count ? toggleOffsets[m_toggleIndex] : new Vector3(); }
         }

@@ -30,6 +30,8 @@ namespace Brivelin.CyCore.Tools
                 mesh.Position = new Vector3(point);
             }
             Document.Insert(m_object, Foil, Document.UndoMode.Standard);
+            // Its one step is done: the tool ends (a finished tool stays otherwise).
+            document.ToolStack.Pop(Result.Finished);
             return Result.Finished;
         }
 

@@ -19,6 +19,8 @@ namespace Brivelin.CyCore.Tools
         {
             m_symbol.Position = new Vector3(point);
             Document.Insert(m_symbol, Foil, Document.UndoMode.Standard);
+            // Its one step is done: the tool ends (a finished tool stays otherwise).
+            document.ToolStack.Pop(Result.Finished);
             return Result.Finished;
         }
     }

@@ -30,6 +30,8 @@ namespace Brivelin.CyCore.Tools
             viewMap.Origin = new System.Drawing.Point((int)Math.Round(-Math.Min(p0.x, point.x) * viewMap.PixelsPerUnit),
                                                       (int)Math.Round(Math.Max(p0.y, point.y) * viewMap.PixelsPerUnit));
             viewMap.UpdateView();
+            // Its one step is done: the tool ends (a finished tool stays otherwise).
+            document.ToolStack.Pop(Result.Finished);
             return Result.Finished;
         }
     }

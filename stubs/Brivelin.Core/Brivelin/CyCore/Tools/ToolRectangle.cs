@@ -22,8 +22,10 @@ namespace Brivelin.CyCore.Tools
             XZVertical
         }
 
-        protected ToolRectangle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int nPoints, RectType rectType)
-            : base(doc, foil, undoText, cursor, exclusiveMode, nPoints)
+        /// <summary>A rectangle of the type, square to the axis (the parts pass 2 or the Z axis: a rectangle in plan);
+        /// it takes two corners, a directed one an edge and a point of the opposite edge.</summary>
+        protected ToolRectangle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int axis, RectType rectType)
+            : base(doc, foil, undoText, cursor, exclusiveMode, rectType == RectType.Directed ? 3 : 2)
         {
             Type = rectType;
         }

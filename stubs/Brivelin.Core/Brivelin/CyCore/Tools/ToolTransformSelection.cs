@@ -49,6 +49,8 @@ namespace Brivelin.CyCore.Tools
             {
                 return Result.CompleteNew;
             }
+            // Its one step is done: the tool ends (a finished tool stays otherwise).
+            document.ToolStack.Pop(Result.Finished);
             return Result.Finished;
         }
 

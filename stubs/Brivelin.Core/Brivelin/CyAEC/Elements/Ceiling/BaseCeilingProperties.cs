@@ -29,7 +29,8 @@ namespace Brivelin.CyAEC.Elements.Ceiling
 
         public virtual dynamic Level { get; set; }
 
-        public virtual dynamic Thickness { get; set; }
+        /// <summary>The ceiling's thickness (its top lies at the story's height).</summary>
+        public virtual double Thickness { get; set; }
 
         public virtual dynamic OnThicknessChanged { get; set; }
 

@@ -37,6 +37,7 @@ namespace Brivelin.CyAEC.Elements.Foundation
 
         public virtual dynamic Level { get; set; }
 
-        public virtual dynamic Thickness { get; set; }
+        /// <summary>The foundation's thickness.</summary>
+        public virtual double Thickness { get; set; }
     }
 }

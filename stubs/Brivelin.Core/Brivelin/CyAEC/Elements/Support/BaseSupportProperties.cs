@@ -24,7 +24,8 @@ namespace Brivelin.CyAEC.Elements.Support
 
         public virtual dynamic Height { get; set; }
 
-        public virtual dynamic AutoHeight { get; set; }
+        /// <summary>Whether the support's height runs up to the story's top at its place.</summary>
+        public virtual bool AutoHeight { get; set; }
 
         public virtual dynamic LineProps { get; set; }
 

@@ -3,6 +3,7 @@ using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.Cursors;
+using Brivelin.CyAEC.Model;
 
 namespace Brivelin.CyAEC.Elements.Wall
 {
@@ -39,21 +40,35 @@ namespace Brivelin.CyAEC.Elements.Wall
         {
         }
 
-        public virtual dynamic CursoringObject { get; set; }
-
-        public virtual dynamic InsertionWall { get; set; }
-
-        public virtual dynamic ValidPosition { get; set; }
-
-        public virtual dynamic ToggleOffset { get; set; }
-
-        public virtual dynamic UpdateToggleOffsets(params object[] args)
+        /// <summary>The element shown at the cursor before it is placed.</summary>
+        public virtual BaseOpening CursoringObject
         {
-            return null;
+            get { return cursoringObject; }
+        }
+
+        /// <summary>The wall under the last point taken, or null.</summary>
+        public virtual BaseWall InsertionWall { get; set; }
+
+        /// <summary>Whether the element may be placed at the last point taken: there is a wall under it.</summary>
+        public virtual bool ValidPosition { get; set; }
+
+        /// <summary>Takes the wall under the point (in plan) as the wall the element goes into.</summary>
+        protected override Result TransferPoint(Brivelin.CyMath.Vector3 point)
+        {
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            InsertionWall = environment == null ? null : environment.GetObjectAtPos(ObjectSearchScope.eAll, foil, typeof(BaseWall), new Brivelin.CyMath.Vector2(point)) as BaseWall;
+            ValidPosition = InsertionWall != null;
+            return base.TransferPoint(point);
+        }
+
+        /// <summary>Takes the offsets the cursor may be held at from the element; they come from its geometry, which the stand-in's elements lack, so there are none.</summary>
+        protected void UpdateToggleOffsets()
+        {
+            toggleOffsets.Clear();
         }
 
         /// <summary>The element shown at the cursor before it is placed.</summary>
-        protected dynamic cursoringObject;
+        protected BaseOpening cursoringObject;
 
         /// <summary>The arrows that show the element's opening direction: as lines, and as a scene node.</summary>
         protected dynamic arrowEdges;

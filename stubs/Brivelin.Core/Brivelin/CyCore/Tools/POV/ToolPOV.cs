@@ -22,6 +22,8 @@ namespace Brivelin.CyCore.Tools.POV
             }
             var viewPoint = new BViewPoint(Document, Points[0], point, false) { Name = UndoText };
             Document.Insert(viewPoint, Foil, Document.UndoMode.Standard);
+            // Its one step is done: the tool ends (a finished tool stays otherwise).
+            document.ToolStack.Pop(Result.Finished);
             return Result.Finished;
         }
     }
