@@ -139,6 +139,17 @@ namespace Brivelin.CyCore
             return Settle(tool, tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null));
         }
 
+        /// <summary>The pointer moved to a point of a view: the top tool's OnMouseMove (what is under the cursor).</summary>
+        public void MouseMove(IViewMap viewMap, Vector3 point)
+        {
+            Tool tool = Peek();
+            if (tool != null)
+            {
+                System.Drawing.Point pixel = viewMap.WCtoDC(point);
+                tool.OnMouseMove(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, pixel.X, pixel.Y, 0), viewMap as IViewMapGeo);
+            }
+        }
+
         /// <summary>A key pressed in a view (Enter, Escape, Backspace ...): the top tool's OnKeyDown, its answer acted on.</summary>
         public Tool.Result KeyDown(IViewMap viewMap, System.Windows.Forms.KeyEventArgs e)
         {
@@ -161,10 +172,10 @@ namespace Brivelin.CyCore
             return Settle(tool, tool.Finish(false));
         }
 
-        /// <summary>What a tool's answer means for the stack (see Tool.Result): an aborted or failed tool is taken off
-        /// and finished as aborted; one that completed an object and starts anew restarts; a tool stacked on another
+        /// <summary>What a tool's answer means for the stack (see Tool.Result): an aborted tool is taken off and finished
+        /// as aborted; one that completed an object and starts anew restarts; a tool stacked on another
         /// that has its result is taken off, finished, and hands its resulting object to the tool below. A tool that
-        /// goes on, took the event or finished an object stays.</summary>
+        /// goes on, took the event, finished an object or failed a step stays.</summary>
         private Tool.Result Settle(Tool tool, Tool.Result result)
         {
             if (Peek() != tool)
@@ -175,7 +186,6 @@ namespace Brivelin.CyCore
             switch (result)
             {
                 case Tool.Result.Abort:
-                case Tool.Result.Error:
                     Remove(tool, result);
                     tool.Finish(true);
                     break;

@@ -100,6 +100,8 @@ namespace Brivelin.CyCore
             {
                 Application.DocManager.ActiveView = View;
             }
+            // A click is made where the pointer has moved to.
+            document.ToolStack.MouseMove(this, worldPoint);
             Tools.Tool.Result result = document.ToolStack.TransferPoint(this, worldPoint);
             // A click is a press that hands the point and a release.
             if (result == Tools.Tool.Result.Continue)
@@ -142,6 +144,7 @@ namespace Brivelin.CyCore
         public virtual void OnMouseMove(object sender, MouseEventArgs e)
         {
             Vector3 point = DCtoWC(e.Location);
+            ViewMan.Document.ToolStack.MouseMove(this, point);
             if (Application.MDIParent != null)
             {
                 Application.MDIParent.StatusCoord = string.Format("{0:0.00}\t{1:0.00}\t{2:0.00}", point.x, point.y, point.z);

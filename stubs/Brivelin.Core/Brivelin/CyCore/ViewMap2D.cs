@@ -25,6 +25,13 @@ namespace Brivelin.CyCore
             return objects;
         }
 
+        /// <summary>The nearest object of the searched types under a pixel of the view, or null.</summary>
+        public override object ObjectUnderCursor(Point pixel, ObjectDetectionArgs args)
+        {
+            Brivelin.CyCore.Collections.BaseObjectCollList objects = ObjectsUnderCursor(DCtoWC(pixel), args);
+            return objects.Count > 0 ? objects[0] : null;
+        }
+
         /// <summary>How near (in pixels) a pick must come to an object's lines to hit it.</summary>
         public const int PickRadius = 5;
 

@@ -293,9 +293,28 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic LowerLevel { get; set; }
 
-		public virtual dynamic HasFixedIntersection(params object[] args)
+		/// <summary>Whether the wall is joined fixed to another wall at either end.</summary>
+		public bool HasFixedIntersection()
 		{
-		    return null;
+		    return FixedIntersectedWallBeginning != null || FixedIntersectedWallEnd != null;
+		}
+
+		/// <summary>Whether the wall is joined fixed to another wall at its beginning (or its end).</summary>
+		public bool HasFixedIntersection(bool atBeginning)
+		{
+		    return (atBeginning ? FixedIntersectedWallBeginning : FixedIntersectedWallEnd) != null;
+		}
+
+		/// <summary>Whether the wall is joined fixed to the other wall.</summary>
+		public bool HasFixedIntersection(BaseWall wall)
+		{
+		    return wall != null && (FixedIntersectedWallBeginning == wall || FixedIntersectedWallEnd == wall);
+		}
+
+		/// <summary>The wall joined fixed at the beginning (Front) or the end (Back), or null.</summary>
+		public BaseWall GetConnectedWall(IntersectionLocation location)
+		{
+		    return location == IntersectionLocation.Front ? FixedIntersectedWallBeginning : location == IntersectionLocation.Back ? FixedIntersectedWallEnd : null;
 		}
 
 		public virtual dynamic ShowTopViewEdges { get; set; }
@@ -310,9 +329,11 @@ namespace Brivelin.CyAEC.Elements
 		    return null;
 		}
 
-		public virtual dynamic FixedIntersectedWallBeginning { get; set; }
+		/// <summary>The wall joined fixed at the wall's beginning, or null.</summary>
+		public virtual BaseWall FixedIntersectedWallBeginning { get; set; }
 
-		public virtual dynamic FixedIntersectedWallEnd { get; set; }
+		/// <summary>The wall joined fixed at the wall's end, or null.</summary>
+		public virtual BaseWall FixedIntersectedWallEnd { get; set; }
 
 		public virtual dynamic ConnectFixedIntersection(params object[] args)
 		{

@@ -89,7 +89,7 @@ namespace Brivelin.CyCore.Tools
             AbortDeleted = Abort,
             FORCED_ABORT = Abort,
             Aborted = Abort,
-            /// <summary>The tool failed: taken off as aborted.</summary>
+            /// <summary>The tool's step failed (nothing was done); the tool stays.</summary>
             Error = 6,
             Failed = Error,
             FAILED = Error,

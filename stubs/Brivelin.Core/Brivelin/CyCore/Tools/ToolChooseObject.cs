@@ -1,21 +1,17 @@
 // Stand-in for the program's missing core framework.
-using System;
-using System.Collections.Generic;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Tools
 {
-    /// <summary>Lets the user pick one object of the given types; it is handed to the tool below it on the stack.</summary>
+    /// <summary>
+    /// Lets the user pick one object of the given types for the tool below it on the stack: a click picks the
+    /// nearest such object under the point (the plan view's picking, ViewMap2D.ObjectsUnderCursor) and hands it
+    /// down (NewObject); a click beside every such object picks nothing and the chooser waits.
+    /// </summary>
     public class ToolChooseObject : Tool
     {
-        /// <summary>Which objects may be picked.</summary>
-        public class ObjectDetectionArgs
-        {
-            public List<Type> IncludeTypes { get; } = new List<Type>();
-        }
-
         public ToolChooseObject(Document doc, BFoil foil, string undoText)
-            : base(doc, foil, undoText, null, ExclusiveMode.None)
+            : base(doc, foil, undoText, null, ExclusiveMode.WORKING_PLANE)
         {
         }
 
@@ -27,45 +23,38 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>The object under the cursor, or null.</summary>
-        public object CurrentObject { get; set; }
-
-        /// <summary>
-        /// Picks the first object of the tool's foil, of one of the types asked for, whose solids' bounds
-        /// hold the point in plan; it becomes the tool's result.
-        /// </summary>
-        protected override Result TransferPoint(Vector3 point)
+        public object CurrentObject
         {
-            if (foil == null)
-            {
-                return Result.Error;
-            }
-            foreach (IBaseObject candidate in foil.BaseObjectList)
-            {
-                if (detectionArgs.IncludeTypes.Count > 0 && !detectionArgs.IncludeTypes.Exists(t => t.IsInstanceOfType(candidate)))
-                {
-                    continue;
-                }
-                Brivelin.CyAEC.Elements.AECElement element = candidate as Brivelin.CyAEC.Elements.AECElement;
-                Brivelin.CySolid.Collections.SolidCollList solids = element == null ? null : element.Solids as Brivelin.CySolid.Collections.SolidCollList;
-                IBounds bounds = solids == null || solids.Count == 0 ? null : solids.GetBounds();
-                if (bounds == null || point.x < bounds.BoxMin.x || point.x > bounds.BoxMax.x || point.y < bounds.BoxMin.y || point.y > bounds.BoxMax.y)
-                {
-                    continue;
-                }
-                CurrentObject = candidate;
-                resultingObject = candidate;
-                return Result.NewObject;
-            }
-            return Result.Error;
-        }
-
-        /// <summary>The object picked, or null.</summary>
-        public object ChosenObject
-        {
-            get { return resultingObject; }
+            get { return currentObject; }
+            set { currentObject = value as IBaseObject; }
         }
 
         /// <summary>The object under the cursor.</summary>
         protected IBaseObject currentObject;
+
+        /// <summary>The cursor moved: the object under it becomes the current object.</summary>
+        public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
+        {
+            currentObject = ObjectAt(viewMap as ViewMap2D, viewMap == null ? null : viewMap.DCtoWC(e.Location));
+            return Result.Continue;
+        }
+
+        protected override Result TransferPoint(Vector3 point)
+        {
+            currentObject = ObjectAt(CurrentViewMap as ViewMap2D, point);
+            if (currentObject == null)
+            {
+                return Result.Continue;
+            }
+            resultingObject = currentObject;
+            return Result.NewObject;
+        }
+
+        /// <summary>The nearest object of the types asked for under the point (the plan view's picking), or null.</summary>
+        private IBaseObject ObjectAt(ViewMap2D viewMap, Vector3 point)
+        {
+            Collections.BaseObjectCollList hits = viewMap == null || point == null ? null : viewMap.ObjectsUnderCursor(point, detectionArgs);
+            return hits == null || hits.Count == 0 ? null : hits[0];
+        }
     }
 }

@@ -12,6 +12,9 @@ namespace Brivelin.CyAEC.Elements.Wall
             : base(doc, foil, undoText)
         {
             TheChooseType = chooseType;
+            // A tool of its own (not a chooser stacked on another tool); it picks walls.
+            exclusivityMode = ExclusiveMode.None;
+            detectionArgs.IncludeTypes.Add(typeof(BaseWall));
         }
 
         public ChooseType TheChooseType { get; set; }
@@ -26,6 +29,27 @@ namespace Brivelin.CyAEC.Elements.Wall
         {
         }
 
-        public virtual dynamic CurrentWall { get; set; }
+        /// <summary>The wall under the cursor, or null.</summary>
+        public virtual BaseWall CurrentWall { get; set; }
+
+        /// <summary>The cursor moved: the wall under it becomes the current wall.</summary>
+        public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
+        {
+            Result result = base.OnMouseMove(sender, e, viewMap);
+            if (CurrentWall != currentObject)
+            {
+                CurrentWall = currentObject as BaseWall;
+                OnCurrentObjectChanged();
+            }
+            return result;
+        }
+
+        /// <summary>The choose step: the wall under the point (or none) is the current wall; Finished.</summary>
+        protected override Result TransferPoint(Brivelin.CyMath.Vector3 point)
+        {
+            base.TransferPoint(point);
+            CurrentWall = currentObject as BaseWall;
+            return Result.Finished;
+        }
     }
 }
