@@ -152,6 +152,61 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             Assert.Same(box, Assert.Single(Solids(document)));
         }
 
+        [Fact]
+        public void ABoxIsDrawnByRectangleOnTheChosenWorkingPlane()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            StartHowTool("ToolSolidBox", "ToolSolidBox");
+            program.HandPoint(5, 5);
+            program.HandPoint(0, 0);
+            program.HandPoint(2, 1);
+
+            IBounds bounds = Bounds(Assert.Single(Solids(document)));
+            Assert.Equal(new[] { 0.0, 0.0, 0.0, 2.0, 1.0 }, new[] { bounds.BoxMin.x, bounds.BoxMin.y, bounds.BoxMin.z, bounds.BoxMax.x, bounds.BoxMax.y }.Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void ADrawnPolygonIsExtrudedRotatedAndSwept()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            program.Click(Brivelin.PlugIns.Graphics2D.ResourceHelper.GetGuid("PolygonHow1").ToString());
+            foreach (var p in new[] { new[] { 1.0, 0 }, new[] { 2.0, 0 }, new[] { 2.0, 1 }, new[] { 1.0, 0 } })
+            {
+                program.HandPoint(p[0], p[1]);
+            }
+
+            StartHowTool("ToolSolidExtrusion", "ToolSolidHowChoosePoly");
+            program.HandPoint(1.5, 0);
+            StartHowTool("ToolSolidRotation", "ToolSolidHowRotation");
+            program.HandPoint(1.5, 0);
+            program.HandPoint(0, -1);
+            program.HandPoint(0, 1);
+            StartHowTool("ToolSolidSweep", "ToolSolidHowChoosePath");
+            program.HandPoint(1.5, 0);
+
+            Assert.Equal(new[] { typeof(CsgNodeExtrusion), typeof(CsgNodeRotation), typeof(CsgNodeSweep) }, Solids(document).Select(s => s.SolidProps.SolidTree.Root.GetType()));
+            Assert.Equal(new[] { 1.0, 2.0 }, new[] { Bounds(Solids(document)[0]).BoxMin.x, Bounds(Solids(document)[0]).BoxMax.x }.Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void ASubtractionPlaneIsPlacedOnTheChosenPlane()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            StartHowTool("ToolSubtractPlane", "ToolSubtractHowChoose");
+            program.HandPoint(1, 1);
+
+            Assert.IsType<BaseSolidSubtraction>(Assert.Single(Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BConstructionalElement>()));
+        }
+
+        /// <summary>Starts a how-tool of a tool of the category as the host does (with the tool's id).</summary>
+        private void StartHowTool(string toolKey, string howToolKey)
+        {
+            Guid toolId = ResourceHelper.GetGuid(toolKey);
+            ToolsData tool = Category.CategoryTools.SelectMany(t => new[] { t }.Concat(t.SubOrHowTools)).First(t => t.ToolID == toolId);
+            ToolsData howTool = howToolKey == toolKey ? tool.SubOrHowTools.First() : tool.SubOrHowTools.First(t => t.ToolID == ResourceHelper.GetGuid(howToolKey));
+            howTool.ToolClickHandler(Application.ActiveView, toolId);
+        }
+
         /// <summary>Places a solid by the "place" entry of the primitive's tool, as the host starts a how-tool (with its tool's id).</summary>
         private BaseSolidConstruction PlaceSolid(Document document, string primitiveTool, double x, double y)
         {

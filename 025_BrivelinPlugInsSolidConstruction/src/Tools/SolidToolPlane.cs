@@ -42,11 +42,25 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
             Plane plane = CreatePlane(this.Points, this.vertical);
             if (plane == null)
                 return Tool.Result.Error;
+            Insert(plane);
+            return Tool.Result.Finish;
+        }
+
+        /// <summary>A plane chosen on top of the tool (the "by choice" how-tool) is the subtraction plane.</summary>
+        public override void OnDataReceived(Tool.Result result)
+        {
+            Plane plane = this.resultingObject as Plane;
+            if (plane != null)
+                Insert(plane);
+            base.OnDataReceived(result);
+        }
+
+        private void Insert(Plane plane)
+        {
             BaseSolidSubtraction planeElement = new BaseSolidSubtraction(this.document, this.properties);
             planeElement.Transform(plane.CreateMatrix());
             planeElement.ConstructSolidGeometry();
             this.document.Insert(planeElement, this.foil, this.undoText);
-            return Tool.Result.Finish;
         }
 
         /// <summary>
