@@ -159,5 +159,90 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.True(ellipses[1].Ellipse.Center.NearEqual(new Vector3(2, 1, 0)));
             Application.DocManager.CloseDocument(document);
         }
+
+        /// <summary>Two lines crossing at (2, 0): from (0, 0) to (4, 0) and from (2, -2) to (2, 2).</summary>
+        private ViewMap TwoCrossingLines()
+        {
+            Draw("LineHow1", new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+            Draw("LineHow1", new Vector3(2, -2, 0), new Vector3(2, 2, 0));
+            return (ViewMap)Application.DocManager.ActiveView.ViewMap;
+        }
+
+        /// <summary>Starts an edit tool from its registered entry, as the modify toolbar does (with the tool's own id).</summary>
+        private static void StartEditTool(string key)
+        {
+            Guid id = ResourceHelper.GetGuid(key);
+            Application.EditTools.First(t => t.ToolID == id).ToolClickHandler(Application.DocManager.ActiveView, id);
+        }
+
+        private static string[] Lines(IView view)
+        {
+            return view.ActiveFoil.BaseObjectList.OfType<BaseLine>().Select(l => l.StartPoint.x + "," + l.StartPoint.y + "-" + l.EndPoint.x + "," + l.EndPoint.y).ToArray();
+        }
+
+        [Fact]
+        public void CopyParallelCopiesThePickedLineWhenTheToolIsEndedWithADoubleClick()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolCopyParallel");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandDoubleClick(new Vector3(1, 1, 0));
+            Assert.Equal(new[] { "0,0-4,0", "2,-2-2,2", "0,-0.2-4,-0.2" }, Lines(Application.DocManager.ActiveView));
+            Assert.IsType<LineTool>(document.ToolStack.Peek());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TrimCutsOffThePickedLineBeyondTheLineClickedOnTheClickedSide()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolTrimLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(2, 1, 0));
+            viewMap.HandPoint(new Vector3(3, 1, 0));
+            Assert.Equal(new[] { "0,0-2,0", "2,-2-2,2" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TrimTwoLinesCutsOffBothPickedLinesOnTheClickedSideOfTheirCrossing()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolTrimTwoLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(2, 1, 0));
+            viewMap.HandPoint(new Vector3(1, 1, 0));
+            Assert.Equal(new[] { "2,0-4,0", "2,-2-2,0" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void SplitLinesRemovesTheClickedPieceOfThePickedLine()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolSplitLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(3, 0, 0));
+            Assert.Equal(new[] { "0,0-2,0", "2,-2-2,2" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void ContourJoinsThePickedLineAndTheLinesMeetingItIntoOnePolyline()
+        {
+            Document document = Application.DocManager.NewDocument();
+            Draw("LineHow1", new Vector3(0, 0, 0), new Vector3(2, 0, 0));
+            Draw("LineHow1", new Vector3(2, 0, 0), new Vector3(2, 2, 0));
+            StartEditTool("ToolCreateContour");
+            ((ViewMap)Application.DocManager.ActiveView.ViewMap).HandPoint(new Vector3(1, 0, 0));
+            IView view = Application.DocManager.ActiveView;
+            Assert.Empty(Lines(view));
+            Assert.Equal(3, view.ActiveFoil.BaseObjectList.OfType<BasePoly>().Single().Polygon.PointCount);
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }

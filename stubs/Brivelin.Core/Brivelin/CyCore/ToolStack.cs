@@ -139,7 +139,8 @@ namespace Brivelin.CyCore
             return Settle(tool, tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null));
         }
 
-        /// <summary>The pointer moved to a point of a view: the top tool's OnMouseMove (what is under the cursor).</summary>
+        /// <summary>The pointer moved to a point of a view: the top tool's OnMouseMove (what is under the cursor), then its
+        /// cursor is put there (ModifyCursorOnReplace).</summary>
         public void MouseMove(IViewMap viewMap, Vector3 point)
         {
             Tool tool = Peek();
@@ -147,6 +148,8 @@ namespace Brivelin.CyCore
             {
                 System.Drawing.Point pixel = viewMap.WCtoDC(point);
                 tool.OnMouseMove(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, pixel.X, pixel.Y, 0), viewMap as IViewMapGeo);
+                // The view puts the tool's cursor at the new place.
+                tool.ModifyCursorOnReplace(viewMap as IViewMapGeo);
             }
         }
 
@@ -174,7 +177,8 @@ namespace Brivelin.CyCore
 
         /// <summary>What a tool's answer means for the stack (see Tool.Result): an aborted tool is taken off and finished
         /// as aborted; one that completed an object and starts anew restarts; a tool stacked on another
-        /// that has its result is taken off, finished, and hands its resulting object to the tool below. A tool that
+        /// that has its result is taken off, finished, and hands its resulting object to the tool below, which takes it
+        /// (OnDataReceived, then TransferObject, whose answer is acted on in turn). A tool that
         /// goes on, took the event, finished an object or failed a step stays.</summary>
         private Tool.Result Settle(Tool tool, Tool.Result result)
         {
@@ -200,6 +204,8 @@ namespace Brivelin.CyCore
                     {
                         below.ResultingObject = tool.ResultingObject;
                         below.OnDataReceived(result);
+                        // The tool takes the object handed (unless it stacked another tool on itself).
+                        Settle(below, below.TransferObject());
                     }
                     break;
             }

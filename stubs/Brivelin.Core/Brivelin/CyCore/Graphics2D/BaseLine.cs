@@ -15,6 +15,20 @@ namespace Brivelin.CyCore.Graphics2D
             EndPoint = endPoint;
         }
 
+        /// <summary>Reads the line as GetObjectData wrote it (undo copies).</summary>
+        protected BaseLine(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+            StartPoint = (Vector3)info.GetValue("StartPoint", typeof(Vector3));
+            EndPoint = (Vector3)info.GetValue("EndPoint", typeof(Vector3));
+        }
+
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("StartPoint", StartPoint);
+            info.AddValue("EndPoint", EndPoint);
+        }
+
         public Vector3 StartPoint { get; set; }
 
         public Vector3 EndPoint { get; set; }

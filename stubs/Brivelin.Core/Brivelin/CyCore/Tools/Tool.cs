@@ -198,10 +198,27 @@ namespace Brivelin.CyCore.Tools
             currentPoint = viewMap.DCtoWC(new System.Drawing.Point(x, y));
         }
 
-        /// <summary>Looks for what the cursor snaps to at the current point; the search needs the views' object geometry, so nothing is found.</summary>
+        /// <summary>Looks for what the cursor snaps to at the current point: in a plan view, the nearest 2D line under it (its
+        /// edge, in the view manager's coordinates). Other snaps (end points, 3D faces) need the CAD engine: none.</summary>
         protected void UpdateSnapInfo()
         {
             snapInfo.Clear();
+            ViewMap2D viewMap = currentViewMap as ViewMap2D;
+            ViewMan2D viewMan = viewMap == null ? null : viewMap.ViewMan as ViewMan2D;
+            if (viewMan == null || currentPoint == null)
+            {
+                return;
+            }
+            foreach (Selection hit in viewMap.ObjectsAtPoint(currentPoint))
+            {
+                Graphics2D.BaseLine line = hit.BaseObject as Graphics2D.BaseLine;
+                if (line != null)
+                {
+                    var edge = new Brivelin.CyMath.Geo2D.Line2(new Vector2(viewMan.WCtoViewManC(line.StartPoint)), new Vector2(viewMan.WCtoViewManC(line.EndPoint)));
+                    snapInfo.Add(new SnapData { Type = SnapData.SnapType.Edge, SnapLine = edge, SnapPointWC = currentPoint, SnapPoint = new Vector2(viewMan.WCtoViewManC(currentPoint)) });
+                    return;
+                }
+            }
         }
 
         public Document Document { get { return document; } }
@@ -349,7 +366,7 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        /// <summary>Hands this tool's result (resultingObject) to the tool below it on the stack.</summary>
+        /// <summary>Takes the object a tool stacked above this one handed down (after OnDataReceived); the stack acts on the answer.</summary>
         public virtual Result TransferObject()
         {
             return Result.Continue;
@@ -400,8 +417,14 @@ namespace Brivelin.CyCore.Tools
             OnPropertiesChanged(0, e);
         }
 
+        /// <summary>The cursor moved: the current point and what it snaps to follow it.</summary>
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
         {
+            if (viewMap != null)
+            {
+                UpdateCurrentFields(viewMap, e.X, e.Y);
+                UpdateSnapInfo();
+            }
             return Result.Continue;
         }
 
