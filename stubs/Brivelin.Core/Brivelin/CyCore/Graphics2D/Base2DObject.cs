@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyGUI.Drawing;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -14,18 +16,25 @@ namespace Brivelin.CyCore.Graphics2D
             Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
         }
 
-        /// <summary>Reads the object as GetObjectData wrote it (undo copies).</summary>
-        protected Base2DObject(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        protected Base2DObject(SerializationInfo info, StreamingContext context) : base(info, context)
         {
-            IsViewSpecific = info.GetBoolean("IsViewSpecific");
+            IsViewSpecific = info.GetBoolean("ViewSpecific");
             Props2D = (Base2DProperties)info.GetValue("Props2D", typeof(Base2DProperties));
         }
 
-        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            info.AddValue("IsViewSpecific", IsViewSpecific);
+            info.AddValue("ViewSpecific", IsViewSpecific);
             info.AddValue("Props2D", Props2D);
+        }
+
+        /// <summary>A direction (a normal, an axis) turned by the matrix, without its translation.</summary>
+        protected static Vector3 TransformedDirection(Vector3 direction, Matrix4 matrix)
+        {
+            var result = new Vector3(direction);
+            result.TransformDirection(matrix);
+            return result;
         }
 
         /// <summary>The object's own properties.</summary>

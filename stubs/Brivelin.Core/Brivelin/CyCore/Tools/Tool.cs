@@ -48,6 +48,7 @@ namespace Brivelin.CyCore.Tools
             CONTINUE = Continue,
             Wait = Continue,
             Repeat = Continue,
+            ContinuePicking = Continue,
             /// <summary>The tool took the event (a key, a click); it goes on.</summary>
             Handled = 1,
             KeyHandled = Handled,
@@ -74,6 +75,7 @@ namespace Brivelin.CyCore.Tools
             UserAborted = Finished,
             LastPoint = Finished,
             IterationFinished = Finished,
+            OK_FinishNow = Finished,
             /// <summary>The object is complete and the tool starts over (the stack calls Restart).</summary>
             CompleteNew = 3,
             /// <summary>A tool stacked on another (a chooser, a selection) has its result: the stack takes it off and
