@@ -18,11 +18,11 @@ namespace Brivelin.CyAEC.Elements.Support
 
         public SupportType SupportType { get; }
 
-        public virtual dynamic Width { get; set; }
+        public virtual double Width { get; set; }
 
-        public virtual dynamic Depth { get; set; }
+        public virtual double Depth { get; set; }
 
-        public virtual dynamic Height { get; set; }
+        public virtual double Height { get; set; }
 
         /// <summary>Whether the support's height runs up to the story's top at its place.</summary>
         public virtual bool AutoHeight { get; set; }
