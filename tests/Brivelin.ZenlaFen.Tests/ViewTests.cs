@@ -52,6 +52,27 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void AClickOnAWallInThePlanPicksIt()
+        {
+            Document document = m_program.NewDocument();
+            var viewMap = (ViewMap2D)Application.ActiveView.ViewMap;
+            // An outer wall drawn by 016's two-point tool from its entry in the window (0.24 thick).
+            var categories = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.Cast<Brivelin.CyCore.PlugIn.CategoryToolsData>();
+            Brivelin.CyCore.PlugIn.ToolsData outer = categories.SelectMany(c => c.CategoryTools)
+                .SelectMany(t => t.SubOrHowTools ?? new Brivelin.CyCore.PlugIn.ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            m_program.Click(outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolID.ToString());
+            viewMap.HandPoint(new Brivelin.CyMath.Vector3(0, 0, 0));
+            viewMap.HandPoint(new Brivelin.CyMath.Vector3(4, 0, 0));
+            document.ToolStack.AbortAllTools();
+
+            var picked = new SelectionList();
+            Assert.True(viewMap.SelectByPoint(viewMap.DCtoWC(viewMap.WCtoDC(new Brivelin.CyMath.Vector3(2, 0.1, 0))), picked));
+            Assert.IsType<Brivelin.CyAEC.Elements.BaseWall>(picked.Single().BaseObject);
+            Assert.False(viewMap.SelectByPoint(new Brivelin.CyMath.Vector3(2, 1, 0), new SelectionList()));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void TheStatusBarAndToolTipsButtonsStartCheckedAndTheFirstClickHidesThem()
         {
             var statusBar = (StateButtonTool)m_program.Tool("StatusBar");
