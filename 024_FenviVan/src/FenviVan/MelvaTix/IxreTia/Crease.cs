@@ -182,6 +182,9 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The roof engine's crease made from this data.</summary>
 		public virtual CyRoofCreaseBase CreaseReference { get; set; }
 
+		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
+		public virtual double ConstructionThickness { get; set; }
+
 		public override dynamic RafterRidgeType { get; set; }
 
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
