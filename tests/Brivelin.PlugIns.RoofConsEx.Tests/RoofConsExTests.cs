@@ -235,17 +235,13 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             return roof;
         }
 
-        /// <summary>A roof whose first section carries a crease with a flat roof surface over the outline (the roof engine computes none).</summary>
+        /// <summary>A roof over (0,0)-(6,5) pitched at 30 degrees, its surfaces computed by the roof engine.</summary>
         private BaseRoofShape InsertRoofWithSurface()
         {
             BaseRoofShape roof = InsertRoof(0, 6);
-            var surface = new Brivelin.CyRoof.CyRoofSurface();
-            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(6, 0, 0), new Vector3(6, 5, 0), new Vector3(0, 5, 0) })
-                surface.Points.Add(p);
-            var section = (BaseRoofSection)roof.FindChildren(typeof(BaseRoofSection), false)[0];
-            var crease = new BaseRoofCrease();
-            section.AddChildElement(crease, false);
-            crease.AddChildElement(new BaseRoofSurface(_document, null, surface), false);
+            foreach (BaseRoofCrease crease in roof.FindChildren(typeof(BaseRoofCrease), true))
+                crease.CreaseProperties.Data.Pitch = Math.PI / 6;
+            Assert.True(roof.RebuildSurfaces(true));
             return roof;
         }
 
