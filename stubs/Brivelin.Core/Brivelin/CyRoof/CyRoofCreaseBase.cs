@@ -23,9 +23,6 @@ namespace Brivelin.CyRoof
 
 		public virtual double EavesHeight { get; set; }
 
-		/// <summary>The horizontal direction the crease's surface rises along (the roof engine sets it).</summary>
-		public virtual Vector3 SweepVector { get; set; }
-
 		public virtual double Overhang { get; set; }
 
 		public virtual Line2 GetRafterLine()
@@ -34,6 +31,9 @@ namespace Brivelin.CyRoof
 		}
 
 		public virtual bool IsVerge { get; set; }
+
+		/// <summary>The level direction up the crease's slope (into the roof, square to its eaves).</summary>
+		public virtual Vector3 SweepVector { get; set; }
 
 		public virtual List<CyRoofSurface> Surfaces { get; set; }
 
