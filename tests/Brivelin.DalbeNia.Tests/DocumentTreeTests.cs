@@ -174,7 +174,7 @@ namespace Brivelin.DalbeNia.Tests
                 Ok(dialog);
             });
 
-            Assert.Same(destination, element.Parent);
+            Assert.Contains(element, destination.BaseObjectList);
             Assert.DoesNotContain(element, source.BaseObjectList);
         }
 

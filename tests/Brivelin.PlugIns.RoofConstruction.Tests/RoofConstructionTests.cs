@@ -187,6 +187,34 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void GableDormerIsPlacedOnTheRoofSurfaceUnderOnePointAfterItsDialog()
+        {
+            PitchedRectangleRoof();
+            // The dormer tools look for the roof's surfaces among the foil's objects.
+            Assert.Equal(4, Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseRoofSurface>().Count());
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Assert.Equal(eDormerTypes.Gable, ((DormerShapeProperties)dormer.DormerProperties).Typ);
+            Assert.NotNull(dormer.FindParent(typeof(BaseRoofShape)));
+        }
+
+        [Fact]
+        public void GableDormerIsPlacedBetweenTwoPointsOnTheRoofSurfaceWithTheirDistanceAsItsWidth()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 1);
+            Click(new Vector3(3, 1, 0));
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(6, 1, 0));
+
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Assert.Equal(3.0, dormer.DormerProperties.Width, 6);
+        }
+
+        [Fact]
         public void RoofWindowToolStartsOnlyFromTheRoofWindowToolWithTheRegisteredWindowAsItsCursor()
         {
             CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);

@@ -62,7 +62,7 @@ namespace FenviVan.MelvaTix.Tests
             Assert.True(((ICustomTaskProvider)right).AddCustomTasks(tasks));
             tasks.Single().OnClick(right, System.EventArgs.Empty);
 
-            Assert.Equal(new object[] { left, right }, story.CurrentFoil.BaseObjectList.Cast<object>());
+            Assert.Equal(new object[] { left, right }, story.CurrentFoil.BaseObjectList.Where(o => o.Parent == null).Cast<object>());
             Assert.Empty(group.Children);
             Assert.All(new[] { left, right }, r => Assert.Equal(0, r.ShapeProps.IsMergeGroupElement));
         }

@@ -47,6 +47,29 @@ namespace Brivelin.CyCore
             info.AddValue("IsVisible", m_isVisible);
         }
 
+        /// <summary>
+        /// Keeps <paramref name="element"/> (with <paramref name="withElement"/>) and the elements of its tree, at
+        /// any depth, in this foil's list: the core keeps each tree element in its foil, beside its parent.
+        /// </summary>
+        internal void InsertTree(IBaseObject element, bool withElement)
+        {
+            if (withElement && !BaseObjectList.Contains(element))
+                BaseObjectList.Add(element);
+            foreach (IBaseObject child in element.BaseObjectList.ToArray())
+                if (child is IAECElement)
+                    InsertTree(child, true);
+        }
+
+        /// <summary>Takes <paramref name="element"/> (with <paramref name="withElement"/>) and its tree's elements out of this foil's list.</summary>
+        internal void RemoveTree(IBaseObject element, bool withElement)
+        {
+            if (withElement && BaseObjectList.Remove(element) && element is BaseObject)
+                ((BaseObject)element).LeaveFoil();
+            foreach (IBaseObject child in element.BaseObjectList)
+                if (child is IAECElement)
+                    RemoveTree(child, true);
+        }
+
         public bool IsSelectable
         {
             get { return m_isSelectable; }

@@ -138,9 +138,11 @@ namespace Brivelin.CyCore
         {
             get
             {
-                IBaseObject parent = m_parent;
+                if (m_foil != null)
+                    return m_foil;
+                IBaseObject parent = Container;
                 while (parent != null && !(parent is BFoil))
-                    parent = (parent as BaseObject)?.Parent;
+                    parent = (parent as BaseObject)?.Container;
                 return parent as BFoil;
             }
         }
@@ -182,7 +184,7 @@ namespace Brivelin.CyCore
         /// <summary>The level of the object it is inserted into (its story's, at the top).</summary>
         public virtual double Level
         {
-            get { return Parent != null ? Parent.Level : 0.0; }
+            get { return Container != null ? Container.Level : 0.0; }
         }
 
         public virtual string Name
@@ -230,10 +232,50 @@ namespace Brivelin.CyCore
             }
         }
 
+        /// <summary>
+        /// The element the object belongs to. A foil holds its elements but is not their parent:
+        /// setting a foil (as its list does) records the foil the object lies in, the parent stays.
+        /// </summary>
         public IBaseObject Parent
         {
             get { return m_parent; }
-            set { m_parent = value; }
+            set
+            {
+                if (value is BFoil && !(this is BFoil))
+                {
+                    m_foil = (BFoil)value;
+                    return;
+                }
+                m_parent = value;
+                if (value != null)
+                    m_foil = null;
+            }
+        }
+
+        [NonSerialized] private BFoil m_foil;
+
+        /// <summary>The object whose list holds this one: its parent, else the foil it lies in.</summary>
+        internal IBaseObject Container
+        {
+            get { return m_parent ?? m_foil; }
+        }
+
+        /// <summary>Whether the object is an element of a tree that its foil's list also holds.</summary>
+        internal bool KeptInFoil
+        {
+            get { return m_parent != null && m_foil != null; }
+        }
+
+        /// <summary>Forgets the foil the object lay in (once its foil's list no longer holds it).</summary>
+        internal void LeaveFoil()
+        {
+            m_foil = null;
+        }
+
+        /// <summary>The object whose list holds <paramref name="baseObject"/>.</summary>
+        internal static IBaseObject ContainerOf(IBaseObject baseObject)
+        {
+            return baseObject is BaseObject ? ((BaseObject)baseObject).Container : baseObject.Parent;
         }
 
         /// <summary>Takes <paramref name="child"/> out of this object's children.</summary>
@@ -241,6 +283,8 @@ namespace Brivelin.CyCore
         {
             if (child == null)
                 return;
+            if (Foil != null && Foil != this && child is Brivelin.CyAEC.Elements.IAECElement)
+                Foil.RemoveTree(child, true);
             baseObjectList.Remove(child);
             if (child.Parent == this)
                 child.Parent = null;

@@ -234,10 +234,21 @@ namespace Brivelin.CyCore
 
         public IEnumerable<IBaseObject> GetAllObjects(IBaseObject root)
         {
+            return GetAllObjects(root, false);
+        }
+
+        /// <summary>As <see cref="GetAllObjects(IBaseObject)"/>; below a foil, the tree elements that its list holds are yielded there only.</summary>
+        internal static IEnumerable<IBaseObject> GetAllObjects(IBaseObject root, bool belowFoil)
+        {
+            belowFoil |= root is BFoil;
             foreach (IBaseObject child in root.BaseObjectList)
             {
+                if (belowFoil && !(root is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil)
+                {
+                    continue;
+                }
                 yield return child;
-                foreach (IBaseObject below in GetAllObjects(child))
+                foreach (IBaseObject below in GetAllObjects(child, belowFoil))
                 {
                     yield return below;
                 }
@@ -306,7 +317,15 @@ namespace Brivelin.CyCore
             }
             IBaseObject container = foil ?? m_documentGroup;
             baseObject.Document = this;
-            container.BaseObjectList.Add(baseObject);
+            // A tree element that its foil already holds beside its parent is not held twice.
+            if (!(container is BFoil) || !container.BaseObjectList.Contains(baseObject))
+            {
+                container.BaseObjectList.Add(baseObject);
+            }
+            if (container is BFoil)
+            {
+                ((BFoil)container).InsertTree(baseObject, false);
+            }
             if (undoMode != UndoMode.WithoutUndo)
             {
                 DocUndoManager.Record(UndoStep.Inserted(baseObject, container.BaseObjectList), "Insert");
@@ -361,7 +380,7 @@ namespace Brivelin.CyCore
             {
                 foreach (IBaseObject baseObject in baseObjects.ToArray())
                 {
-                    if (baseObject.Parent == destinationFoil)
+                    if (BaseObject.ContainerOf(baseObject) == destinationFoil)
                     {
                         continue;
                     }
@@ -413,7 +432,7 @@ namespace Brivelin.CyCore
 
         public void Remove(IBaseObject baseObject, UndoMode undoMode)
         {
-            IBaseObject parent = baseObject.Parent;
+            IBaseObject parent = BaseObject.ContainerOf(baseObject);
             if (parent == null)
             {
                 return;
@@ -423,7 +442,12 @@ namespace Brivelin.CyCore
             {
                 return;
             }
+            BFoil foil = baseObject is BaseObject ? ((BaseObject)baseObject).Foil : null;
             parent.BaseObjectList.RemoveAt(index);
+            if (foil != null)
+            {
+                foil.RemoveTree(baseObject, foil != parent);
+            }
             m_selectedObjects.Remove(baseObject);
             if (undoMode != UndoMode.WithoutUndo)
             {
@@ -659,7 +683,7 @@ namespace Brivelin.CyCore
                     {
                         var clone = (BaseObject)element.Clone();
                         clone.Transform(matrix, false);
-                        Insert(clone, element.Parent, UndoMode.Standard, false);
+                        Insert(clone, BaseObject.ContainerOf(element), UndoMode.Standard, false);
                         copies.Add(clone);
                     }
                     else
@@ -684,7 +708,7 @@ namespace Brivelin.CyCore
                 return;
             }
             var selection = new List<IBaseObject>(m_selectedObjects);
-            IBaseObject container = selection[0].Parent;
+            IBaseObject container = BaseObject.ContainerOf(selection[0]);
             var group = new BGroup(this);
             DocUndoManager.OpenEntry(UndoManager.UndoType.Group, "Group", null);
             try
@@ -729,7 +753,7 @@ namespace Brivelin.CyCore
             {
                 foreach (BGroup group in groups)
                 {
-                    IBaseObject container = group.Parent;
+                    IBaseObject container = BaseObject.ContainerOf(group);
                     var members = new List<IBaseObject>(group.BaseObjectList);
                     Remove(group, UndoMode.Standard);
                     foreach (IBaseObject member in members)

@@ -263,6 +263,9 @@ namespace Brivelin.CyCore
             {
                 if (child is BFoil && ViewVisibilities.ExcludedFoils.Contains((BFoil)child))
                     continue;
+                // A tree element that its foil's list holds is drawn from there.
+                if (!(parent is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil)
+                    continue;
                 BaseObject baseObject = child as BaseObject;
                 if (baseObject != null && !ViewVisibilities.ExcludedBaseObjectTypes.Contains(baseObject.GetType()))
                     baseObject.Insert2DRep(this);

@@ -1146,22 +1146,22 @@ namespace Brivelin.PlugIns.RoofConstruction
                 // and are skipped here.
                 var listRoofs = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamPurlin))
                                     .OfType<BeamPurlin>()
-                                    .Where(a => !(a.Parent is AECElement))
+                                    .Where(a => a.Parent == null)
                                     .ToList();
 
                 var listPieces = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamTiePiece))
                                     .OfType<BeamTiePiece>()
-                                    .Where(a => !(a.Parent is AECElement))
+                                    .Where(a => a.Parent == null)
                                     .ToList();
 
                 var listRafters = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamRafter))
                                       .OfType<BeamRafter>()
-                                      .Where(a => !(a.Parent is AECElement))
+                                      .Where(a => a.Parent == null)
                                       .ToList();
 
                 var listValleys = oDoc.GetObjects(ObjectSearchScope.Everthing, null, typeof(BeamAngleValley))
                                       .OfType<BeamAngleValley>()
-                                      .Where(a => !(a.Parent is AECElement))
+                                      .Where(a => a.Parent == null)
                                       .ToList();
 
                 // With no roofs and no standalone beams, no dialog is shown.

@@ -77,6 +77,8 @@ namespace Brivelin.CyAEC.Elements
 		{
 			BaseObjectList.Add(childElement);
 			childElement.Parent = this;
+			if (Foil != null)
+				Foil.InsertTree(childElement, true);
 			return BaseObjectList.Count - 1;
 		}
 
@@ -212,6 +214,8 @@ namespace Brivelin.CyAEC.Elements
 			BFoil foil = Foil;
 			foreach (IAECElement child in Children)
 			{
+				if (foil != null)
+					foil.RemoveTree(child, true);
 				BaseObjectList.Remove(child);
 				child.Parent = null;
 				if (foil != null && Document != null)
@@ -277,6 +281,8 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Takes the element out of this element's children.</summary>
 		public virtual void RemoveChildElement(IAECElement roofRef, bool boolean)
 		{
+			if (Foil != null)
+				Foil.RemoveTree(roofRef, true);
 			if (BaseObjectList.Remove(roofRef))
 				roofRef.Parent = null;
 		}

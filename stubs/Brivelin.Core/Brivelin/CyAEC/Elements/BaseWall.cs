@@ -130,9 +130,9 @@ namespace Brivelin.CyAEC.Elements
 				if (parentStory != null)
 					return parentStory;
 				// A wall inserted without its story: the story of the foil it is in.
-				IBaseObject parent = Parent;
+				IBaseObject parent = Container;
 				while (parent != null && !(parent is BStory))
-					parent = parent.Parent;
+					parent = BaseObject.ContainerOf(parent);
 				return parent as BStory;
 			}
 			set { parentStory = value; }

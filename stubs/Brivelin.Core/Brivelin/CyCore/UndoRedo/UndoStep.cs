@@ -44,7 +44,7 @@ namespace Brivelin.CyCore.UndoRedo
         /// <summary>Keeps a copy of the element as it is now, before the change.</summary>
         public static UndoStep Changed(IBaseObject element)
         {
-            var parent = element.Parent;
+            var parent = BaseObject.ContainerOf(element);
             var list = parent != null ? parent.BaseObjectList : null;
             var step = new UndoStep(StepKind.Changed, element, list, list != null ? list.IndexOf(element) : -1);
             var baseObject = element as BaseObject;

@@ -334,9 +334,13 @@ namespace Brivelin.CyMath.Geo2D
 			return poly;
 		}
 
-		public virtual bool IsPointInside(Vector2 vector2, bool boolean, bool boolean2)
+		/// <summary>Whether the point lies inside; with <paramref name="onEdgeInside"/> a point on an edge counts as inside, else as outside (<paramref name="boolean2"/>: the engine's further option, not needed here).</summary>
+		public virtual bool IsPointInside(Vector2 vector2, bool onEdgeInside, bool boolean2)
 		{
-			return default(bool);
+			for (int i = 0, j = points.Count - 1; i < points.Count; j = i++)
+				if (new Line2(points[j], points[i]).GetDistanceTo(vector2) < Util.Epsilon)
+					return onEdgeInside;
+			return IsPointInside(vector2);
 		}
 
 		/// <summary>Moves each point (taken at z 0) by the matrix (a Matrix4 or Matrix34); keeps x and y.</summary>

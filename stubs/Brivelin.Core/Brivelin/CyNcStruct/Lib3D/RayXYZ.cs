@@ -106,9 +106,13 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(RayXYZ);
 		}
 
+		/// <summary>The ray parameter where the ray meets the plane (Org + Dir * parameter); 1e100 when it runs parallel to it.</summary>
 		public virtual double GetLambdaInterSection(PlanePN plSelName)
 		{
-			return default(double);
+			double denominator = Vector3.DotProduct(plSelName.Normal, dir);
+			if (Math.Abs(denominator) < Util.Epsilon)
+				return 1e100;
+			return Vector3.DotProduct(plSelName.Normal, plSelName.Point - org) / denominator;
 		}
 
 		/// <summary>
