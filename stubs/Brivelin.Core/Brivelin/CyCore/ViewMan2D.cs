@@ -248,7 +248,7 @@ namespace Brivelin.CyCore
             ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(baseObject, new V2DObjectCollList { v2dObject }));
         }
 
-        /// <summary>Inserts anew the 2D representation of each object that the view shows (not those of hidden foils and types).</summary>
+        /// <summary>Inserts anew the 2D representation of each object that the view shows (not those of foils switched off or hidden in the view, nor of hidden types).</summary>
         public override void InsertAllObjects()
         {
             V2DObjects.Clear();
@@ -261,7 +261,8 @@ namespace Brivelin.CyCore
         {
             foreach (IBaseObject child in parent.BaseObjectList)
             {
-                if (child is BFoil && ViewVisibilities.ExcludedFoils.Contains((BFoil)child))
+                BFoil foil = child as BFoil;
+                if (foil != null && (!foil.IsVisible || ViewVisibilities.ExcludedFoils.Contains(foil)))
                     continue;
                 BaseObject baseObject = child as BaseObject;
                 if (baseObject != null && !ViewVisibilities.ExcludedBaseObjectTypes.Contains(baseObject.GetType()))
