@@ -56,6 +56,12 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Clone() { return new Line3(this); }
 
+		/// <summary>Whether the lines run the same or the opposite way.</summary>
+		public bool IsParallelTo(Line3 line)
+		{
+			return Vector3.CrossProduct(Direction, line.Direction).Length < 1e-9;
+		}
+
 		/// <summary>Takes the end points of the other line (copies of them).</summary>
 		public void CopyValuesFrom(Line3 source)
 		{
