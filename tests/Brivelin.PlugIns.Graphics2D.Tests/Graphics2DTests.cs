@@ -105,5 +105,144 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Single(view.ActiveFoil.BaseObjectList.OfType<BaseRect>());
             Application.DocManager.CloseDocument(document);
         }
+
+        /// <summary>Starts a how-tool from its button and clicks the points in the view.</summary>
+        private void Draw(string howTool, params Vector3[] points)
+        {
+            m_program.Click(ResourceHelper.GetGuid(howTool).ToString());
+            var viewMap = (ViewMap)Application.DocManager.ActiveView.ViewMap;
+            foreach (Vector3 point in points)
+            {
+                viewMap.HandPoint(point);
+            }
+        }
+
+        [Fact]
+        public void EachCircleToolDrawsItsCircleAndStaysForTheNext()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("CircleHow1", new Vector3(0, 0, 0), new Vector3(3, 4, 0));
+            Draw("CircleHow2", new Vector3(0, 0, 0), new Vector3(6, 0, 0));
+            Draw("CircleHow3", new Vector3(-2, 0, 0), new Vector3(0, 2, 0), new Vector3(2, 0, 0));
+            Assert.Equal(new[] { 5.0, 3.0, 2.0 }, view.ActiveFoil.BaseObjectList.OfType<BaseCircle>().Select(c => Math.Round(c.Circle.Radius, 6)));
+            Assert.True(view.ActiveFoil.BaseObjectList.OfType<BaseCircle>().Last().Circle.Center.NearEqual(new Vector3(0, 0, 0)));
+            Assert.IsType<CircleTool>(document.ToolStack.Peek());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void EachArcToolDrawsItsArc()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("ArcHow1", new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(2, 2, 0));
+            Draw("ArcHow2", new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(0, 3, 0));
+            Draw("ArcHow3", new Vector3(0, 0, 0), new Vector3(2, 2, 0), new Vector3(4, 0, 0));
+            BaseArc[] arcs = view.ActiveFoil.BaseObjectList.OfType<BaseArc>().ToArray();
+            Assert.Equal(new[] { 2.0, 3.0, 2.0 }, arcs.Select(a => Math.Round(a.Arc.RadiusX, 6)));
+            Assert.True(arcs[2].Arc.Center.NearEqual(new Vector3(2, 0, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void EachEllipseToolDrawsItsEllipse()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("EllipseHow1", new Vector3(0, 0, 0), new Vector3(3, 2, 0));
+            Draw("EllipseHow2", new Vector3(0, 0, 0), new Vector3(4, 2, 0));
+            Draw("EllipseHow3", new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(2, 1, 0));
+            BaseEllipse[] ellipses = view.ActiveFoil.BaseObjectList.OfType<BaseEllipse>().ToArray();
+            Assert.Equal(3, ellipses.Length);
+            Assert.Equal(new[] { 3.0, 2.0 }, new[] { ellipses[0].Ellipse.RadiusX, ellipses[0].Ellipse.RadiusY }.Select(r => Math.Round(r, 6)));
+            Assert.True(ellipses[1].Ellipse.Center.NearEqual(new Vector3(2, 1, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        /// <summary>Two lines crossing at (2, 0): from (0, 0) to (4, 0) and from (2, -2) to (2, 2).</summary>
+        private ViewMap TwoCrossingLines()
+        {
+            Draw("LineHow1", new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+            Draw("LineHow1", new Vector3(2, -2, 0), new Vector3(2, 2, 0));
+            return (ViewMap)Application.DocManager.ActiveView.ViewMap;
+        }
+
+        /// <summary>Starts an edit tool from its registered entry, as the modify toolbar does (with the tool's own id).</summary>
+        private static void StartEditTool(string key)
+        {
+            Guid id = ResourceHelper.GetGuid(key);
+            Application.EditTools.First(t => t.ToolID == id).ToolClickHandler(Application.DocManager.ActiveView, id);
+        }
+
+        private static string[] Lines(IView view)
+        {
+            return view.ActiveFoil.BaseObjectList.OfType<BaseLine>().Select(l => l.StartPoint.x + "," + l.StartPoint.y + "-" + l.EndPoint.x + "," + l.EndPoint.y).ToArray();
+        }
+
+        [Fact]
+        public void CopyParallelCopiesThePickedLineWhenTheToolIsEndedWithADoubleClick()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolCopyParallel");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandDoubleClick(new Vector3(1, 1, 0));
+            Assert.Equal(new[] { "0,0-4,0", "2,-2-2,2", "0,-0.2-4,-0.2" }, Lines(Application.DocManager.ActiveView));
+            Assert.IsType<LineTool>(document.ToolStack.Peek());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TrimCutsOffThePickedLineBeyondTheLineClickedOnTheClickedSide()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolTrimLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(2, 1, 0));
+            viewMap.HandPoint(new Vector3(3, 1, 0));
+            Assert.Equal(new[] { "0,0-2,0", "2,-2-2,2" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TrimTwoLinesCutsOffBothPickedLinesOnTheClickedSideOfTheirCrossing()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolTrimTwoLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(2, 1, 0));
+            viewMap.HandPoint(new Vector3(1, 1, 0));
+            Assert.Equal(new[] { "2,0-4,0", "2,-2-2,0" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void SplitLinesRemovesTheClickedPieceOfThePickedLine()
+        {
+            Document document = Application.DocManager.NewDocument();
+            ViewMap viewMap = TwoCrossingLines();
+            StartEditTool("ToolSplitLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(3, 0, 0));
+            Assert.Equal(new[] { "0,0-2,0", "2,-2-2,2" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void ContourJoinsThePickedLineAndTheLinesMeetingItIntoOnePolyline()
+        {
+            Document document = Application.DocManager.NewDocument();
+            Draw("LineHow1", new Vector3(0, 0, 0), new Vector3(2, 0, 0));
+            Draw("LineHow1", new Vector3(2, 0, 0), new Vector3(2, 2, 0));
+            StartEditTool("ToolCreateContour");
+            ((ViewMap)Application.DocManager.ActiveView.ViewMap).HandPoint(new Vector3(1, 0, 0));
+            IView view = Application.DocManager.ActiveView;
+            Assert.Empty(Lines(view));
+            Assert.Equal(3, view.ActiveFoil.BaseObjectList.OfType<BasePoly>().Single().Polygon.PointCount);
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }

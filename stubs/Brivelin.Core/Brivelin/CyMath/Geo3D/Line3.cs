@@ -56,10 +56,10 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Clone() { return new Line3(this); }
 
-		/// <summary>Whether the lines run the same or the opposite way.</summary>
+		/// <summary>Whether both lines run the same or the opposite way.</summary>
 		public bool IsParallelTo(Line3 line)
 		{
-			return Vector3.CrossProduct(Direction, line.Direction).Length < 1e-9;
+			return Vector3.CrossProduct(Direction, line.Direction).Length <= Util.Epsilon;
 		}
 
 		/// <summary>Takes the end points of the other line (copies of them).</summary>
