@@ -55,9 +55,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         private List<string> Import(string file, Func<Form, DialogResult> answer)
         {
             Func<Form, DialogResult> typeFile = Dialogs.FileName(file);
-            var entries = (Brivelin.CyCore.Collections.StringObjectDictionary)ProgramFixture.Field(_program.Window, "_fileMenuPlugInEntries");
-            var entry = (PlugInMenuEntry)entries.GetByKey(Key);
-            return Dialogs.Answer(() => entry.EventHandler(Application.ActiveView, entry.Key), form => form.GetType().Name == "DialogForm" ? typeFile(form) : answer(form));
+            return Dialogs.Answer(() => _program.Click(Key), form => form.GetType().Name == "DialogForm" ? typeFile(form) : answer(form));
         }
 
         private BBuilding Building(string name)
