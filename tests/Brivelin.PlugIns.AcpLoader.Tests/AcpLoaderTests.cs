@@ -91,15 +91,16 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
-        public void ImportBuildsWallsSupportsChimneysGuidesAndTextsAtTheProjectOrigin()
+        public void ImportBuildsTheElementsOfTheChosenStoriesAtTheProjectOrigin()
         {
             string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
-                Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)));
+                Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
+                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
-            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single();
+            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single(w => !(w is BaseBearer));
             Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
             Assert.Equal(0.3, wall.Thickness, 6);
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
@@ -113,6 +114,11 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseChimney chimney = story.CurrentFoil.BaseObjectList.OfType<BaseChimney>().Single();
             Assert.Equal("(-9, -16, 0)", Line(chimney.Position));
             Assert.Same(story, chimney.Story);
+            BaseBearer bearer = story.CurrentFoil.BaseObjectList.OfType<BaseBearer>().Single();
+            Assert.Equal("(-10, -14.9, 0) (-6, -14.9, 0)", Line(bearer.CenterLine.p1, bearer.CenterLine.p2));
+            Assert.Equal(0.4, (double)bearer.Height, 6);
+            BaseCeiling ceiling = story.CurrentFoil.BaseObjectList.OfType<BaseCeiling>().Single();
+            Assert.Equal("(-10, -20) (-6, -20) (-6, -17)", string.Join(" ", ceiling.Contour.Points.Select(Line)));
         }
 
         [Fact]
@@ -400,6 +406,47 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(width);
                 w.Write(2f);
                 w.Write(new byte[96 - 36]);
+            });
+        }
+
+        /// <summary>The bearers' chunk with one upstand bearer over a rectangle (its corners, texture and side records empty).</summary>
+        private static Tuple<uint, byte[][]> Bearer(int story, float x1, float y1, float x2, float y2, float height)
+        {
+            return Chunk(0x280000, Bytes(w =>
+            {
+                w.Write(0);
+                w.Write(1);
+                w.Write(0);
+                w.Write(380);
+                w.Write(0);
+                w.Write(story);
+                foreach (float value in new[] { x1, y1, x2, y1, x2, y2, x1, y2 })
+                    w.Write(value);
+                w.Write(new byte[8 + 47 + 4 * 63 + 16]);
+                w.Write(x2 - x1);
+                w.Write(y2 - y1);
+                w.Write(height);
+                w.Write(true);
+            }));
+        }
+
+        /// <summary>A ceiling record (213 bytes, its texture records empty) followed by its outline.</summary>
+        private static byte[] Ceiling(int story, params float[] xy)
+        {
+            return Bytes(w =>
+            {
+                w.Write(213);
+                w.Write(0);
+                w.Write(story);
+                w.Write(0);
+                w.Write(0);
+                w.Write(20 + 4 * xy.Length);
+                w.Write(new byte[213 - 24]);
+                w.Write(20);
+                w.Write(new byte[12]);
+                w.Write(xy.Length / 2);
+                foreach (float value in xy)
+                    w.Write(value);
             });
         }
 
