@@ -14,6 +14,9 @@ using Brivelin.CyCore.Guides;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Text;
 using Brivelin.CyUtil;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyVisu.Public;
+using Brivelin.CyVisu.SceneGraph;
 using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -137,19 +140,9 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         [Fact]
         public void MissingTextureIsListedAndReplacedByTheFileChosenForIt()
         {
-            string oak = Path.Combine(_folder, "oak.png");
-            using (var bitmap = new Bitmap(2, 2))
-                bitmap.Save(oak, ImageFormat.Png);
+            string oak = Png("oak.png");
             string pine = Path.Combine(_folder, "pine.png");
-            string file = Write("textures.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Chunk(0xA0000, Bytes(w =>
-            {
-                w.Write(new byte[8]);
-                w.Write(1);
-                w.Write(16 + pine.Length);
-                w.Write((short)7);
-                w.Write(new byte[10]);
-                Text(w, pine, pine.Length);
-            })));
+            string file = Write("textures.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Textures(7, pine));
             var listed = new List<string>();
             Import(file, form =>
             {
@@ -168,6 +161,47 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             });
 
             Assert.Equal(new[] { pine, oak, "found" }, listed);
+        }
+
+        [Fact]
+        public void PostProcessingLoadsTheObjectsAndTheirTexturesAndPlacesThem()
+        {
+            string chair = Path.Combine(_folder, "chair.cyg");
+            Assert.True(SceneManager.WriteSceneNode(new GeometryNode { Material = new Material { BaseTexture = new Texture(new Bitmap(1, 1)) } }, chair));
+            string file = Write("objects.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Origin(-10, -20), Textures(7, Png("oak.png")),
+                Chunk(0x30000, Bytes(w =>
+                {
+                    w.Write(new byte[57]);
+                    w.Write(1);
+                    w.Write(new byte[20]);
+                    w.Write(4096);
+                    w.Write(new byte[8]);
+                    foreach (float value in new[] { 1f, 1f, 1f, 0f, 2f, 3f, 0f })
+                        w.Write(value);
+                    w.Write(new byte[17]);
+                    w.Write(chair.Length);
+                    w.Write(new byte[24]);
+                    Text(w, chair, chair.Length);
+                    w.Write(new byte[8]);
+                    w.Write(1);
+                    w.Write(7);
+                })));
+            Import(file, form => DialogResult.OK);
+
+            BMeshObject mesh = Objects(_document.DocumentGroup).OfType<BMeshObject>().Single();
+            Assert.Equal(chair, mesh.FileName);
+            Assert.Equal("(-8, -17, 0)", Line(mesh.Position));
+            Assert.Equal(2, mesh.VisualizationMaterials[0].BaseTexture.Image.Width);
+        }
+
+        private static IEnumerable<IBaseObject> Objects(IBaseObject parent)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                yield return child;
+                foreach (IBaseObject grandChild in Objects(child))
+                    yield return grandChild;
+            }
         }
 
         [Fact]
@@ -448,6 +482,28 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 foreach (float value in xy)
                     w.Write(value);
             });
+        }
+
+        private string Png(string name)
+        {
+            string file = Path.Combine(_folder, name);
+            using (var bitmap = new Bitmap(2, 2))
+                bitmap.Save(file, ImageFormat.Png);
+            return file;
+        }
+
+        /// <summary>The textures' chunk with one texture file under its id.</summary>
+        private static Tuple<uint, byte[][]> Textures(short id, string file)
+        {
+            return Chunk(0xA0000, Bytes(w =>
+            {
+                w.Write(new byte[8]);
+                w.Write(1);
+                w.Write(16 + file.Length);
+                w.Write(id);
+                w.Write(new byte[10]);
+                Text(w, file, file.Length);
+            }));
         }
 
         /// <summary>A guide line between two points on the story.</summary>
