@@ -205,6 +205,32 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
+        public void ExtendedDoorPagesEditTheInsideAndOutsideDoorData()
+        {
+            string file = Write("doors.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)));
+            var seen = new List<string>();
+            Import(file, form =>
+            {
+                Button extended = All(form).OfType<Button>().Single(b => b.Name == "btnExtendedData");
+                for (int i = 0; i < 2; i++)
+                    Dialogs.Answer(() => extended.PerformClick(), dialog =>
+                    {
+                        foreach (AcpExtendedDoorPage page in All(dialog).OfType<AcpExtendedDoorPage>())
+                        {
+                            var width = (Brivelin.CyGUI.Controls.NumericEditor)All(page).Single(c => c.Name == "numFrameWidth");
+                            seen.Add(page.Text + " " + width.Value + (width.Enabled ? "" : " (no frame)"));
+                            width.Value = 0.09;
+                        }
+                        return DialogResult.OK;
+                    });
+                return DialogResult.Cancel;
+            });
+
+            // The inside door has its enclosing frame, the outside one none; the values typed are kept in the import's data.
+            Assert.Equal(new[] { "strDoorInside 0.06", "strDoorOutside 0.06 (no frame)", "strDoorInside 0.09", "strDoorOutside 0.09 (no frame)" }, seen);
+        }
+
+        [Fact]
         public void WarningsReportListsWhatCouldNotBeImported()
         {
             string file = Write("warnings.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)),

@@ -40,6 +40,12 @@ namespace Brivelin.PlugIns.AcpLoader
         private Label lblFrameType;
         private Label lblDoorRebate;
 
+        public AcpExtendedDoorPage()
+        {
+            InitializeComponent();
+            frameMaterials = new AECMaterialList();
+        }
+
         protected override void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
         {
             AcpExtendedDoorData acpExtendedDoorData = base.Data as AcpExtendedDoorData;

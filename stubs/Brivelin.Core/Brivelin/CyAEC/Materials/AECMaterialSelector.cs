@@ -5,12 +5,30 @@ using System.Windows.Forms;
 namespace Brivelin.CyAEC.Materials
 {
     /// <summary>A combo box that picks a material.</summary>
-    public class AECMaterialSelector : ComboBox
+    public class AECMaterialSelector : ComboBox, System.ComponentModel.ISupportInitialize
     {
 
-    public virtual dynamic InitializeSelection(params object[] args)
+    /// <summary>Lists the materials and selects the one at the index.</summary>
+    public virtual void InitializeSelection(System.Collections.IEnumerable materials, int index)
     {
-        return null;
+        Items.Clear();
+        foreach (object material in materials)
+            Items.Add(material);
+        SelectedIndex = index < Items.Count ? index : -1;
+    }
+
+    /// <summary>Lists the properties' materials: the stand-in's properties hold none.</summary>
+    public virtual void InitializeSelection(Brivelin.CyCore.PropertiesMaterials materials, int index)
+    {
+        Items.Clear();
+    }
+
+    public void BeginInit()
+    {
+    }
+
+    public void EndInit()
+    {
     }
 
     public event EventHandler MaterialChanged;

@@ -17,18 +17,20 @@ namespace Brivelin.CyAEC.Elements.Openings
 
         public virtual DoorFrameType FrameType { get; set; }
 
-        public virtual dynamic FrameWidth { get; set; }
+        public virtual double FrameWidth { get; set; }
 
-        public virtual dynamic FrameDepth { get; set; }
+        public virtual double FrameDepth { get; set; }
 
-        public virtual dynamic FrameMaterial { get; set; }
+        /// <summary>The frame's material.</summary>
+        public virtual Brivelin.CyAEC.Materials.AECMaterial FrameMaterial { get; set; } = new Brivelin.CyAEC.Materials.AECMaterial();
 
-        public virtual dynamic FrameTexTransform { get; set; }
+        /// <summary>The placement of the frame material's texture.</summary>
+        public virtual Brivelin.CyMath.Transform3D FrameTexTransform { get; set; } = new Brivelin.CyMath.Transform3D();
 
-        public virtual dynamic DoorRebate { get; set; }
+        public virtual double DoorRebate { get; set; }
 
-        public virtual dynamic DoorOverlap { get; set; }
+        public virtual double DoorOverlap { get; set; }
 
-        public virtual dynamic RevealDepth { get; set; }
+        public virtual double RevealDepth { get; set; }
     }
 }
