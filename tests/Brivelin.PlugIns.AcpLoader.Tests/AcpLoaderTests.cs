@@ -99,7 +99,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
-                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3)));
+                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
@@ -121,7 +121,10 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             Assert.Equal("(-10, -14.9, 0) (-6, -14.9, 0)", Line(bearer.CenterLine.p1, bearer.CenterLine.p2));
             Assert.Equal(0.4, (double)bearer.Height, 6);
             BaseCeiling ceiling = story.CurrentFoil.BaseObjectList.OfType<BaseCeiling>().Single();
-            Assert.Equal("(-10, -20) (-6, -20) (-6, -17)", string.Join(" ", ceiling.Contour.Points.Select(Line)));
+            Assert.Equal("(-10, -20) (-6, -20) (-6, -17) (-10, -17)", string.Join(" ", ceiling.Contour.Points.Select(Line)));
+            BaseHole hole = ceiling.BaseObjectList.OfType<BaseHole>().Single();
+            Assert.Equal("(-8.5, -18.5)", Line(new Brivelin.CyMath.Vector2(hole.Transformation.ExtractTranslate())));
+            Assert.Equal(1, hole.Contour.GetBBox().Width, 6);
         }
 
         [Fact]
@@ -530,6 +533,24 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(new byte[10]);
                 Text(w, file, file.Length);
             }));
+        }
+
+        /// <summary>A hole record (20 bytes) followed by its outline.</summary>
+        private static byte[] Hole(int story, params float[] xy)
+        {
+            return Bytes(w =>
+            {
+                w.Write(20);
+                w.Write(0);
+                w.Write(story);
+                w.Write(20 + 4 * xy.Length);
+                w.Write(0);
+                w.Write(20);
+                w.Write(new byte[12]);
+                w.Write(xy.Length / 2);
+                foreach (float value in xy)
+                    w.Write(value);
+            });
         }
 
         /// <summary>A guide line between two points on the story.</summary>

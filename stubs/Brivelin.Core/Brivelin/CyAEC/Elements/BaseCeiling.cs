@@ -43,7 +43,11 @@ namespace Brivelin.CyAEC.Elements
 
         public virtual dynamic Thickness { get; set; }
 
-        public virtual dynamic CeilingProps { get; set; }
+        /// <summary>The ceiling's own properties (from its properties list).</summary>
+        public virtual Ceiling.BaseCeilingProperties CeilingProps
+        {
+            get { return Properties == null ? null : Properties.GetTypedObject(typeof(Ceiling.BaseCeilingProperties)) as Ceiling.BaseCeilingProperties; }
+        }
 
         public System.Collections.Generic.List<BaseOpening> Openings { get; } = new System.Collections.Generic.List<BaseOpening>();
 

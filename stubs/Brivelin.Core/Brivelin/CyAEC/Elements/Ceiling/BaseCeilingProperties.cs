@@ -27,9 +27,9 @@ namespace Brivelin.CyAEC.Elements.Ceiling
 
         public virtual dynamic TextureTransform { get; set; }
 
-        public virtual dynamic Level { get; set; }
+        public virtual double Level { get; set; }
 
-        public virtual dynamic Thickness { get; set; }
+        public virtual double Thickness { get; set; }
 
         public virtual dynamic OnThicknessChanged { get; set; }
 
