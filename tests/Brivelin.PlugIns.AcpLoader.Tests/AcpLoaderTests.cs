@@ -99,13 +99,17 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
-                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)));
+                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
+                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
             BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single(w => !(w is BaseBearer));
             Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
             Assert.Equal(0.3, wall.Thickness, 6);
+            BaseDoor door = wall.BaseObjectList.OfType<BaseDoor>().Single();
+            Assert.Equal("(-7.5, -20)", Line(new Brivelin.CyMath.Vector2(door.Transformation.ExtractTranslate())));
+            Assert.Equal(0.9, door.OpeningObjectProps.Width, 6);
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -533,6 +537,26 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(new byte[10]);
                 Text(w, file, file.Length);
             }));
+        }
+
+        /// <summary>An opening record of a door (type 2) and the door's record (90 bytes): story, position, size.</summary>
+        private static byte[] Door(int story, float x, float y, float width, float height)
+        {
+            return Bytes(w =>
+            {
+                w.Write(12);
+                w.Write(0);
+                w.Write(2);
+                w.Write(90);
+                w.Write(0);
+                w.Write(story);
+                w.Write(x);
+                w.Write(y);
+                w.Write(new byte[52]);
+                w.Write(width);
+                w.Write(height);
+                w.Write(new byte[10]);
+            });
         }
 
         /// <summary>A hole record (20 bytes) followed by its outline.</summary>

@@ -51,9 +51,10 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic OpeningSolid { get; set; }
 
-		public static dynamic GetNormalRotationZ(params object[] args)
+		/// <summary>The angle of the normal in plan, from the x axis (radians).</summary>
+		public static double GetNormalRotationZ(Vector3 normal)
 		{
-		    return null;
+			return Math.Atan2(normal.y, normal.x);
 		}
 
 		public virtual double Width { get; set; }
@@ -95,7 +96,11 @@ namespace Brivelin.CyAEC.Elements
 			WithoutFrame
 		}
 
-		public virtual dynamic RefNormalRotationZ { get; set; }
+		/// <summary>The angle of the reference normal in plan (see GetNormalRotationZ).</summary>
+		public virtual double RefNormalRotationZ
+		{
+			get { return RefNormal == null ? 0.0 : GetNormalRotationZ(RefNormal); }
+		}
 
 		/// <summary>The opening's object properties (windows and doors), null if it has none.</summary>
 		public Openings.OpeningObjectProperties OpeningObjectProps
