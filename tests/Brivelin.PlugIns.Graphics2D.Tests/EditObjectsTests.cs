@@ -125,5 +125,21 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Equal(new IBaseObject[] { second }, document.SelectedObjects.Cast<IBaseObject>());
             Application.DocManager.CloseDocument(document);
         }
+
+        [Fact]
+        public void ZoomAllShowsBothEndsOfALine()
+        {
+            Document document = m_program.NewDocument();
+            DrawLine(0, 0, 10, 5);
+            m_program.Click("ZoomAll");
+
+            var viewMap = (ViewMap)Application.ActiveView.ViewMap;
+            System.Drawing.Rectangle client = viewMap.ViewControl.ClientRectangle;
+            Assert.True(client.Contains(viewMap.WCtoDC(new Vector3(0, 0, 0))) && client.Contains(viewMap.WCtoDC(new Vector3(10, 5, 0))));
+            // The line fills the window's width or height, a tenth left free.
+            System.Drawing.Point start = viewMap.WCtoDC(new Vector3(0, 0, 0)), end = viewMap.WCtoDC(new Vector3(10, 5, 0));
+            Assert.True(end.X - start.X >= 0.85 * client.Width || start.Y - end.Y >= 0.85 * client.Height);
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }
