@@ -110,7 +110,7 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
         }
 
         [Fact]
-        public void AClickSelectsTheLineUnderItAndOneOnEmptySpaceClearsTheSelection()
+        public void AClickSelectsTheLineUnderItOneOnEmptySpaceClearsAndCtrlAddsASecond()
         {
             Document document = m_program.NewDocument();
             BaseLine first = DrawLine(0, 0, 4, 0);
@@ -121,8 +121,11 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Equal(new IBaseObject[] { first }, document.SelectedObjects.Cast<IBaseObject>());
             m_program.HandPoint(2, 1);
             Assert.Empty(document.SelectedObjects);
+            m_program.HandPoint(2, 0);
+            // Ctrl pressed in the view: the click adds the second line.
+            ((ViewMap)Application.ActiveView.ViewMap).HandKey(System.Windows.Forms.Keys.ControlKey | System.Windows.Forms.Keys.Control);
             m_program.HandPoint(2, 2);
-            Assert.Equal(new IBaseObject[] { second }, document.SelectedObjects.Cast<IBaseObject>());
+            Assert.Equal(new IBaseObject[] { first, second }, document.SelectedObjects.Cast<IBaseObject>());
             Application.DocManager.CloseDocument(document);
         }
 

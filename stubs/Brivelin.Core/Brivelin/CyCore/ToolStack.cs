@@ -120,7 +120,7 @@ namespace Brivelin.CyCore
             }
         }
 
-        /// <summary>Hands a point of the model to the top tool and acts on its answer (Settle).</summary>
+        /// <summary>Hands a point of the model to the top tool (the default tool while none runs) and acts on its answer (Settle).</summary>
         public Tool.Result TransferPoint(IViewMap viewMap, Vector3 point)
         {
             Tool tool = Peek() ?? DefaultTool;
@@ -156,10 +156,10 @@ namespace Brivelin.CyCore
             }
         }
 
-        /// <summary>A key pressed in a view (Enter, Escape, Backspace ...): the top tool's OnKeyDown, its answer acted on.</summary>
+        /// <summary>A key pressed in a view (Enter, Escape, Backspace ...): the top tool's OnKeyDown (the default tool's while none runs), its answer acted on.</summary>
         public Tool.Result KeyDown(IViewMap viewMap, System.Windows.Forms.KeyEventArgs e)
         {
-            Tool tool = Peek();
+            Tool tool = Peek() ?? DefaultTool;
             if (tool == null)
             {
                 return Tool.Result.Ignored;
