@@ -457,6 +457,27 @@ namespace Brivelin.Plugins.Terrain
 
             #endregion
 
+            #region the Estate
+
+            cTool5 = new PlugIn.ToolsData(ResourceHelper.GetGuid("Estate"));
+            cTool5.ToolType = PlugIn.ToolsData.TypeOfTool.Element;
+            cTool5.ToolName = ResourceHelper.GetString("Estate");
+            cTool5.ToolTipText = cTool5.ToolName;
+            cTool5.ToolImageIndex = IconEstate;
+            cTool5.SubOrHowTools = new ToolsDataList();
+            cTool5.AttachToBaseObjectType(typeof(TerrainEstate), 0);
+            cTool4.SubOrHowTools.Add(cTool5);
+
+            cTool6 = new PlugIn.ToolsData(ResourceHelper.GetGuid("EstateHow1"));
+            cTool6.ToolType = PlugIn.ToolsData.TypeOfTool.Element;
+            cTool6.ToolName = ResourceHelper.GetString("EstateHow1");
+            cTool6.ToolTipText = cTool6.ToolName;
+            cTool6.ToolImageIndex = IconEstateHow1;
+            cTool6.ToolClickHandler = new PlugIn.ToolClickEventHandler(TerrainElementsEstatePlugin_Polygon_ClickEventHandler);
+            cTool5.SubOrHowTools.Add(cTool6);
+
+            #endregion
+
             #endregion
 
 

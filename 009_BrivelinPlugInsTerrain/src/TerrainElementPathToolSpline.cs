@@ -65,7 +65,7 @@ namespace Brivelin.Plugins.Terrain
 			// give a leading point (-2,0) and a trailing point (0,0).
 			polyCpy.Points.Add(Poly.Points[0] + (Poly.Points[0] - Poly.Points[1]));
 			polyCpy.Points.AddRange(Poly.Points);
-			polyCpy.Points.Add(Poly.Points[Poly.Points.Count - 1] + (Poly.Points[Poly.Points.Count - 2] - Poly.Points[Poly.Points.Count - 1]));
+			polyCpy.Points.Add(Poly.Points[Poly.Points.Count - 1] + (Poly.Points[Poly.Points.Count - 1] - Poly.Points[Poly.Points.Count - 2]));
 			
 			// Each drawn segment becomes 8 curve points at t = 0, 0.125 … 0.875; t = 1 is left out
 			// because it repeats the start of the next segment.

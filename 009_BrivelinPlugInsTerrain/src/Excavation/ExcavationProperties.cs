@@ -387,13 +387,14 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                         Solid solid3 = new Solid(TerrainSolid);
                         TerrainSolid.SubtractSolid(baseElement.GetSubtractionSolid());
                         // After an invalid boolean the cut is retried with the body enlarged by
-                        // 1.001 (0.1 %) to avoid coincident faces; only the copy solid3 gets this
-                        // retry.
+                        // 1.001 (0.1 %) to avoid coincident faces, on the copy solid3, which then
+                        // becomes the terrain.
                         if (!TerrainSolid.IntegrityTest || !solid1.IntegrityTest)
                         {
                             Solid solid4 = baseElement.GetSubtractionSolid();
                             solid4.Scale(1.001);
                             solid3.SubtractSolid(solid4);
+                            TerrainSolid = solid3;
                         }
                         solid.SubtractSolid(solid2);
                         // Bodies whose overlap with the terrain is 1E-05 or less are not listed;

@@ -174,10 +174,9 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             // result, and m_List then stays empty rather than null.
             if ( terrainElement != null && terrainResult != null )
             {
-                // TerrainSolid refers to the result solid itself, not a copy, so every
-                // SubtractSolid below works on terrainResult.Solid; the later copies of
-                // terrainResult.Solid already lack the cuts made so far.
-                TerrainSolid = terrainResult.Solid;
+                // TerrainSolid is a copy of the result solid, so the cuts below leave
+                // terrainResult.Solid whole for the later copies.
+                TerrainSolid = new Solid(terrainResult.Solid);
 
                 #region Hochbauten
 
@@ -244,12 +243,13 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                         TerrainSolid.SubtractSolid(item.GetSubtractionSolid());
                         // If the boolean leaves an invalid solid, the cut is repeated on a copy
                         // with the body scaled by 1.001, so about 0.1 % larger, to avoid faces
-                        // that coincide; the result only goes into solid3.
+                        // that coincide; the result then becomes the terrain.
                         if (!TerrainSolid.IntegrityTest || !solid1.IntegrityTest)
                         {
                             Solid mItem = item.GetSubtractionSolid();
                             mItem.Scale(1.001);
                             solid3.SubtractSolid(mItem);
+                            TerrainSolid = solid3;
                         }
                         solid.SubtractSolid(solid2);
                         if (solid2.Volume() <= 1E-05)

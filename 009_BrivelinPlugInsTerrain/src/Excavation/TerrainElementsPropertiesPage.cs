@@ -389,7 +389,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 				{
 					numCurrentExcavation.Value += info.Volume;
 					numCurrentVolume.Value += info.MainSolid.Volume();
-					numArea.Value = info.Area;
+					numArea.Value += info.Area;
 					if( info.Node != null )
 					{
 						info.Node.Material.BaseColor = colorCurrentReference;

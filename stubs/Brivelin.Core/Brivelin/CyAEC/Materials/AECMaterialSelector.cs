@@ -5,8 +5,15 @@ using System.Windows.Forms;
 namespace Brivelin.CyAEC.Materials
 {
     /// <summary>A combo box that picks a material.</summary>
-    public class AECMaterialSelector : ComboBox
+    public class AECMaterialSelector : ComboBox, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
     public virtual dynamic InitializeSelection(params object[] args)
     {

@@ -71,8 +71,8 @@ namespace Brivelin.CyCore.Tools
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
-            /// <summary>The last point a tool asks for has come in.</summary>
-            LastPoint,
+            /// <summary>The last point a tool asks for has come in (the object is complete).</summary>
+            LastPoint = Finished,
             Consumed = Handled,
             Repeat,
             Standard = Continue,

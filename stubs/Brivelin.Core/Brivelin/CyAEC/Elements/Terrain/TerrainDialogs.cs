@@ -12,7 +12,7 @@ namespace Brivelin.CyAEC.Elements.Terrain
             BaseProperties own = element.Properties[0];
             var copy = (BaseProperties)own.Clone();
             copy.Parent = element;
-            DialogResult result = PropertiesDialog.ShowPages(null, copy, element.GetType().Name);
+            DialogResult result = PropertiesDialog.ShowPages(CyCore.Application.MDIParent as IWin32Window, copy, element.GetType().Name);
             if (result == DialogResult.OK)
                 element.ApplyData(new System.Collections.ArrayList { copy });
             return result;

@@ -1,0 +1,158 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Elements.Terrain;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyGUI.Controls;
+using Brivelin.CyMath;
+using Brivelin.Plugins.Terrain;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+using ResourceHelper = Brivelin.Plugins.Terrain.ResourceHelper;
+
+namespace Brivelin.PlugIns.Terrain.Tests
+{
+    /// <summary>The program's fixture; when it is done the core no longer points at its closed main window.</summary>
+    public sealed class TerrainProgramFixture : IDisposable
+    {
+        public ProgramFixture Program { get; } = new ProgramFixture();
+
+        public void Dispose()
+        {
+            Program.Dispose();
+            Application.MDIParent = null;
+            System.Windows.Forms.Application.DoEvents();
+        }
+    }
+
+    [CollectionDefinition("Program")]
+    public class ProgramCollection : ICollectionFixture<TerrainProgramFixture>
+    {
+    }
+
+    /// <summary>The terrain plug-in's jobs, from the program's main window (behind the licence check).</summary>
+    [Collection("Program")]
+    public partial class TerrainTests
+    {
+        private readonly ProgramFixture program;
+        private readonly Document document;
+
+        public TerrainTests(TerrainProgramFixture fixture)
+        {
+            program = fixture.Program;
+            program.EnsureWindow();
+            document = program.NewDocument();
+        }
+
+        /// <summary>The objects of the type in the terrain foil.</summary>
+        private List<T> InTerrain<T>()
+        {
+            return AECManager.GetEnvironment(document).Terrain.Foil.BaseObjectList.OfType<T>().ToList();
+        }
+
+        /// <summary>The terrain's category as the main window registered it.</summary>
+        private CategoryToolsData Category()
+        {
+            return ((IDictionary)ProgramFixture.Field(program.Window, "cx")).Values.OfType<CategoryToolsData>()
+                .Single(c => c.CategoryPlugIn is Brivelin.Plugins.Terrain.Terrain);
+        }
+
+        private static IEnumerable<ToolsData> All(ToolsDataList tools)
+        {
+            return tools == null ? Enumerable.Empty<ToolsData>() : tools.SelectMany(t => new[] { t }.Concat(All(t.SubOrHowTools)));
+        }
+
+        /// <summary>Clicks the entry (by its resource key) through the main window's click dispatch.</summary>
+        private void Start(string key)
+        {
+            ToolsData tool = All(Category().CategoryTools).Single(t => t.ToolID == ResourceHelper.GetGuid(key));
+            ProgramFixture.Invoke(program.Window, "InvokeToolClickHandler", tool.ToolClickHandler, Application.ActiveView, tool.ToolID, Category(), tool);
+        }
+
+        /// <summary>Hands the points through the view; the dialog that opens is answered by setting its values and OK.</summary>
+        private List<string> Points(Action<Form> answer, params double[] xy)
+        {
+            return Dialogs.Answer(() =>
+            {
+                for (int i = 0; i < xy.Length; i += 2)
+                    program.HandPoint(xy[i], xy[i + 1]);
+            }, form =>
+            {
+                answer?.Invoke(form);
+                return DialogResult.OK;
+            });
+        }
+
+        /// <summary>
+        /// Sets the editor of the label (a page's numeric editor) in the dialog. Each start of the main window
+        /// initializes the plug-in again, which adds its page handler again: every copy of the page is set.
+        /// </summary>
+        private static Action<Form> Set(string label, double value, bool heightPoints = false)
+        {
+            return form =>
+            {
+                foreach (NumericEditor editor in Editors(form).Where(e => e.Name == "num" + label))
+                    editor.Value = value;
+                foreach (CheckBox check in All(form).OfType<CheckBox>().Where(c => heightPoints && c.Name == "chkHeightPoints"))
+                    check.Checked = true;
+            };
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        private static IEnumerable<NumericEditor> Editors(Form form)
+        {
+            return All(form).OfType<NumericEditor>();
+        }
+
+        private double HeightAt(double x, double y)
+        {
+            return AECManager.GetEnvironment(document).Terrain.TerrainObject.HeightAt(new Vector2(x, y));
+        }
+
+        [Fact]
+        public void PlugInLoadsWithItsEntriesInTheMainWindow()
+        {
+            Assert.Contains(Application.PlugIns, p => p is Brivelin.Plugins.Terrain.Terrain);
+            var keys = new[] { "TerrainFormHillToolRect", "TerrainFormHollowToolRect", "TerrainFormPlateauToolRect", "TerrainFormBankToolLine",
+                "TerrainFormDrainToolLine", "TerrainFormSlopeToolRect", "TerrainElementBedToolPolygon", "TerrainElementPathToolPolygon",
+                "TerrainElementPathToolSpline", "TerrainElementTerraceToolPolygon", "TerrainElementWaterToolPolygon", "TerrainElementRiverToolPolygon",
+                "TerrainElementRiverToolSpline", "EstateHow1", "TerrainContoursHow1", "TerrainContoursHow2", "TerrainVolume" };
+            Assert.All(keys, k => Assert.NotNull(All(Category().CategoryTools).Single(t => t.ToolID == ResourceHelper.GetGuid(k)).ToolClickHandler));
+            Assert.IsType<TerrainFormHillProperties>(Application.BaseProps.FindBaseProperties(typeof(TerrainFormHill), 0));
+        }
+
+        [Fact]
+        public void HillByRectangleGoesInAsAFormThroughItsDialog()
+        {
+            Start("TerrainFormHillToolRect");
+            Points(Set("strHeight", 2), 0, 0, 4, 2);
+
+            TerrainFormHill hill = Assert.Single(InTerrain<TerrainFormHill>());
+            Assert.Equal(new[] { 0.0, 0.0, 4.0, 2.0 }, new[] { hill.Props.Rect.origin.x, hill.Props.Rect.origin.y, hill.Props.Rect.width, hill.Props.Rect.height });
+            Assert.Equal(2.0, HeightAt(2, 1), 9);
+            Assert.Equal(0.0, HeightAt(0, 1), 9);
+        }
+
+        [Fact]
+        public void HollowByRectangleGoesInAsItsHeightPoints()
+        {
+            Start("TerrainFormHollowToolRect");
+            Points(Set("strDepth", 1.5, true), 0, 0, 4, 4);
+
+            Assert.Empty(InTerrain<TerrainFormHollow>());
+            List<TerrainFormHeightPoint> points = InTerrain<TerrainFormHeightPoint>();
+            Assert.Equal(25, points.Count);
+            Assert.Equal(-1.5, points.Min(p => p.Props.Point.z), 9);
+            Assert.Equal(-1.5, HeightAt(2, 2), 9);
+        }
+    }
+}
