@@ -134,7 +134,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The foil the object lies in: the nearest foil among its parents.</summary>
-        public BFoil Foil
+        public virtual BFoil Foil
         {
             get
             {

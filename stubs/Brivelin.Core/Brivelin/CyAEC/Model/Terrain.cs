@@ -12,6 +12,7 @@ namespace Brivelin.CyAEC.Model
         {
             Foil = new BFoil(document, "Terrain");
             TerrainObject = new TerrainObject(document, Foil);
+            document.FoilShell.BaseObjectList.Add(TerrainObject);
         }
 
         public BFoil Foil { get; private set; }

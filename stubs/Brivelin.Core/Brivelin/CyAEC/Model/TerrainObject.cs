@@ -17,10 +17,47 @@ namespace Brivelin.CyAEC.Model
     public class TerrainObject : BaseTerrain
     {
         private int m_lockCount;
+        private readonly BFoil m_foil;
 
+        /// <summary>The terrain object lies among the document's foils; its elements go into its own foil.</summary>
         public TerrainObject(Document document, BFoil foil) : base(document)
         {
-            Parent = foil;
+            m_foil = foil;
+        }
+
+        /// <summary>The terrain's foil: its forms, height points and elements lie in it.</summary>
+        public override BFoil Foil
+        {
+            get { return m_foil; }
+        }
+
+        /// <summary>
+        /// The terrain's body: its outline (the estate's, else the rectangle round its elements) from its depth (the
+        /// registered terrain properties') up to the level 0; its volume is the kernel's.
+        /// </summary>
+        public override Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(object[] args)
+        {
+            var estate = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<TerrainEstate>(m_foil.BaseObjectList));
+            Brivelin.CyMath.Geo2D.Poly2 outline = estate != null ? estate.Outline : null;
+            if (outline == null)
+            {
+                var box = new Brivelin.CyMath.Geo2D.BBox2();
+                bool any = false;
+                foreach (BaseTerrainElement element in System.Linq.Enumerable.OfType<BaseTerrainElement>(m_foil.BaseObjectList))
+                    foreach (Vector2 p in element.Outline.Points)
+                    {
+                        box.Add(p);
+                        any = true;
+                    }
+                if (!any)
+                    return null;
+                outline = new Brivelin.CyMath.Geo2D.Rect2(box.min.x, box.min.y, box.Width, box.Height).CreatePolygon();
+            }
+            var props = Application.BaseProps.FindBaseProperties(typeof(BaseTerrain), 0) as BaseTerrainProperties;
+            double depth = props != null ? props.Depth : 2.0;
+            var solid = new Brivelin.CySolid.Solid();
+            solid.Sweep(new Brivelin.CyMath.Geo3D.Poly3(outline, -depth) { Closed = true }, new Vector3(0, 0, depth));
+            return new Brivelin.CyCore.Quantities.VolumeResult(string.Format("{0:0.00} * {1:0.00}", outline.Area, depth), solid, new Brivelin.CySolid.Collections.SolidCollList());
         }
 
         protected TerrainObject(SerializationInfo info, StreamingContext context) : base(info, context)

@@ -97,16 +97,28 @@ namespace Brivelin.CyAEC.Elements.Terrain
             get { return Area * ElementProps.HeightBelowGround; }
         }
 
-        /// <summary>The element's solids; building them needs the solid kernel's terrain cut, so there are none.</summary>
+        /// <summary>The element's body: its outline from its depth below the ground up to its height (the ground taken at the level 0).</summary>
         public List<CySolid.Solid> Solids
         {
-            get { return new List<CySolid.Solid>(); }
+            get
+            {
+                var solid = new CySolid.Solid();
+                double bottom = -ElementProps.HeightBelowGround;
+                solid.Sweep(new CyMath.Geo3D.Poly3(Outline, bottom) { Closed = true }, new Vector3(0, 0, ElementProps.Height - bottom));
+                return new List<CySolid.Solid> { solid };
+            }
         }
 
-        /// <summary>What the element digs out of the terrain: its outline down to its depth below the ground.</summary>
+        /// <summary>What the element digs out of the terrain: its outline from its depth below the ground up to the level 0.</summary>
         public CySolid.Solid ExcavationSolid
         {
-            get { return null; }
+            get
+            {
+                var solid = new CySolid.Solid();
+                double depth = ElementProps.HeightBelowGround;
+                solid.Sweep(new CyMath.Geo3D.Poly3(Outline, -depth) { Closed = true }, new Vector3(0, 0, depth));
+                return solid;
+            }
         }
 
         /// <summary>The element's properties pages over a copy of its properties; OK takes the copy back.</summary>

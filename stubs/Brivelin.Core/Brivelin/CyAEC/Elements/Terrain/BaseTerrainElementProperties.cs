@@ -11,7 +11,7 @@ namespace Brivelin.CyAEC.Elements.Terrain
 {
     /// <summary>The properties of an element laid into the terrain: its outline, width, height above and depth below the ground, its drawing.</summary>
     [Serializable]
-    public abstract class BaseTerrainElementProperties : BaseProperties, ICyDialogDefaultsProvider
+    public abstract class BaseTerrainElementProperties : AECProperties, ICyDialogDefaultsProvider
     {
         protected BaseTerrainElementProperties(Type objectType) : base(objectType, 0)
         {
@@ -36,7 +36,6 @@ namespace Brivelin.CyAEC.Elements.Terrain
         /// <summary>Creates the renderer's default materials of the element; without the renderer there are none.</summary>
         public void CreateDefaultMaterials()
         {
-            Materials.InstantiateVisuMaterials(false);
         }
 
         public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)

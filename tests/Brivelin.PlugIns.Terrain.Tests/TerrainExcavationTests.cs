@@ -1,0 +1,36 @@
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyGUI.Base;
+using Brivelin.PlugIns.Terrain.Excavation;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+
+namespace Brivelin.PlugIns.Terrain.Tests
+{
+    public partial class TerrainTests
+    {
+        [Fact]
+        public void ExcavationShowsItsPagesAndTheTableOfAreasAndVolumes()
+        {
+            Start("TerrainElementBedToolPolygon");
+            Points(null, 0, 0, 4, 0, 4, 3, 0, 3, 0, 0);
+            string[] pages = null;
+            string[][] rows = null;
+
+            Dialogs.Answer(() => Start("TerrainVolume"), form =>
+            {
+                pages = All(form).OfType<CyUserDialogPage>().Select(p => p.GetType().Name).ToArray();
+                DataGridView grid = All(form).OfType<DataGridView>().Single();
+                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (c.Value ?? "").ToString()).ToArray()).ToArray();
+                // "Copy" runs; Mono's clipboard does not hand the grid's data object back to the same process.
+                All(form).OfType<Button>().Single(b => b.Name == "btnCopyClipBoard").PerformClick();
+                return DialogResult.Cancel;
+            });
+
+            Assert.Equal(new[] { nameof(ExcavationPropertiesPage), nameof(TerrainElementsPropertiesPage), nameof(ExcavationVolumesPage) }, pages);
+            // The bed digs its area (12) down to its depth (0.3): 3.6; the sum row repeats it.
+            Assert.Contains(rows, r => r[1] == 12.ToString("#0.00") && r[3] == 3.6.ToString("#0.00") && r[0] != "strSum");
+            Assert.Contains(rows, r => r[0] == "strSum" && r[3] == 3.6.ToString("#0.00"));
+        }
+    }
+}
