@@ -64,6 +64,7 @@ namespace Brivelin.CyCore
             m_documentGroup = new BaseObject(this);
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
+            ToolStack.DefaultTool = new ToolSelect(this, null, "Select");
             DocUndoManager = new UndoManager(this);
             DataObjects = new Collections.DataObjectList();
             DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
@@ -435,12 +436,27 @@ namespace Brivelin.CyCore
         /// <summary>Tells the listeners that an object was added, changed or deleted (data: its replacement, if any).</summary>
         public void OnBaseObjectModified(IBaseObject baseObject, BaseObjectEventDescription description, object data)
         {
+            // A story finds its rooms anew when one of its walls changes.
+            var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
+            if (wall != null && wall.ParentStory != null)
+            {
+                wall.ParentStory.UpdateRooms();
+            }
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {
                 handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
+            Scene.Update(description == BaseObjectEventDescription.Set ? baseObject as BaseObject : null);
         }
+
+        /// <summary>The document's objects in the application's 3D scene.</summary>
+        internal Graphics3D.DocumentScene Scene
+        {
+            get { return m_scene ?? (m_scene = new Graphics3D.DocumentScene(this)); }
+        }
+
+        private Graphics3D.DocumentScene m_scene;
 
         #endregion
 
