@@ -64,12 +64,7 @@ namespace Brivelin.CyAEC.Model
         {
         }
 
-        /// <summary>True while updates are held back (a batch of height points goes in).</summary>
-        public bool IsUpdateLocked
-        {
-            get { return m_lockCount > 0; }
-        }
-
+        /// <summary>Holds back the terrain's updates while a batch of height points goes in.</summary>
         public void LockUpdate()
         {
             m_lockCount++;
@@ -114,28 +109,6 @@ namespace Brivelin.CyAEC.Model
                 weights += 1 / d2;
             }
             return weights > 0 ? sum / weights : 0;
-        }
-
-        /// <summary>
-        /// The volume between the terrain and the level over a plan polygon (positive above the level), summed over a
-        /// grid of cells of the given size inside the polygon.
-        /// </summary>
-        public double VolumeAbove(Brivelin.CyMath.Geo2D.Poly2 outline, double level, double cell)
-        {
-            double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
-            foreach (Vector2 p in outline.Points)
-            {
-                minX = Math.Min(minX, p.x); minY = Math.Min(minY, p.y); maxX = Math.Max(maxX, p.x); maxY = Math.Max(maxY, p.y);
-            }
-            double volume = 0;
-            for (double x = minX + cell / 2; x < maxX; x += cell)
-                for (double y = minY + cell / 2; y < maxY; y += cell)
-                {
-                    var p = new Vector2(x, y);
-                    if (outline.IsPointInside(p))
-                        volume += (HeightAt(p) - level) * cell * cell;
-                }
-            return volume;
         }
     }
 }

@@ -3,14 +3,9 @@ using System;
 
 namespace Brivelin.CyCore.Graphics3D
 {
-    /// <summary>How a texture lies on a surface: offset, scale and rotation.</summary>
+    /// <summary>How a texture lies on a surface (the renderer's; the stand-in keeps none of its values).</summary>
     [Serializable]
     public class TextureTransform
     {
-        public double OffsetX { get; set; }
-        public double OffsetY { get; set; }
-        public double ScaleX { get; set; } = 1;
-        public double ScaleY { get; set; } = 1;
-        public double Angle { get; set; }
     }
 }
