@@ -31,6 +31,13 @@ namespace Brivelin.CyCore
             m_panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
             m_panel.MouseClick += OnViewClick;
             m_panel.MouseMove += OnMouseMove;
+            m_panel.MouseDoubleClick += (sender, e) => { if (e.Button == MouseButtons.Left) HandDoubleClick(); };
+            if (viewForm != null)
+            {
+                // The view's window takes the keys for its panel (a panel takes no focus).
+                viewForm.KeyPreview = true;
+                viewForm.KeyDown += (sender, e) => HandKey(e.KeyData);
+            }
         }
 
         public IView View
@@ -93,11 +100,31 @@ namespace Brivelin.CyCore
             {
                 Application.DocManager.ActiveView = View;
             }
+            // A click is made where the pointer has moved to.
+            document.ToolStack.MouseMove(this, worldPoint);
             Tools.Tool.Result result = document.ToolStack.TransferPoint(this, worldPoint);
             // A click is a press that hands the point and a release.
             if (result == Tools.Tool.Result.Continue)
                 result = document.ToolStack.MouseUp(this);
             return result;
+        }
+
+        /// <summary>Hands a key pressed in the view to the document's active tool.</summary>
+        public Tools.Tool.Result HandKey(Keys keyData)
+        {
+            return ViewMan.Document.ToolStack.KeyDown(this, new KeyEventArgs(keyData));
+        }
+
+        /// <summary>A double click at a model point: its first click hands the point, the second ends the active tool's input.</summary>
+        public Tools.Tool.Result HandDoubleClick(Vector3 worldPoint)
+        {
+            HandPoint(worldPoint);
+            return HandDoubleClick();
+        }
+
+        private Tools.Tool.Result HandDoubleClick()
+        {
+            return ViewMan.Document.ToolStack.DoubleClick(this);
         }
 
         /// <summary>A click in the view: a left click hands its point to the active tool, a right click aborts the tools.</summary>
@@ -117,6 +144,7 @@ namespace Brivelin.CyCore
         public virtual void OnMouseMove(object sender, MouseEventArgs e)
         {
             Vector3 point = DCtoWC(e.Location);
+            ViewMan.Document.ToolStack.MouseMove(this, point);
             if (Application.MDIParent != null)
             {
                 Application.MDIParent.StatusCoord = string.Format("{0:0.00}\t{1:0.00}\t{2:0.00}", point.x, point.y, point.z);
