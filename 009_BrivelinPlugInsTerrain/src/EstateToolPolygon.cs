@@ -12,7 +12,7 @@ namespace Brivelin.Plugins.Terrain
 {
 	/// <summary>
 	/// Draws the outline of an estate point by point and inserts it into the terrain's foil when
-	/// the polygon is closed or finished.
+	/// the polygon is closed (a point on the first) or the tool is finished.
 	/// </summary>
 	public class EstateToolPolygon : ToolPolygon
 	{
@@ -43,10 +43,20 @@ namespace Brivelin.Plugins.Terrain
 			Poly.Points.Clear();
 		}
 
+		/// <summary>Finishing the tool inserts the outline drawn so far (two points at least).</summary>
 		public override Result Finish(bool aborted)
 		{
 			Result result = base.Finish(aborted);
 			if (!aborted && result == Result.Finished)
+				CreateEstate();
+			return result;
+		}
+
+		/// <summary>A point that closes the outline inserts the estate; the tool stays for the next one.</summary>
+		protected override Result TransferPoint(Vector3 point)
+		{
+			Result result = base.TransferPoint(point);
+			if (result == Result.Finished)
 				CreateEstate();
 			return result;
 		}

@@ -13,7 +13,8 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void ExcavationShowsItsPagesAndTheTableOfAreasAndVolumes()
         {
             Start("TerrainElementBedToolPolygon");
-            Points(null, 0, 0, 4, 0, 4, 3, 0, 3, 0, 0);
+            Points(null, 0, 0, 4, 0, 4, 3, 0, 3);
+            DoubleClick(0, 0);
             string[] pages = null;
             string[][] rows = null;
 

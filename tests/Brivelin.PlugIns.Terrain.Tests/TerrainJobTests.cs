@@ -11,11 +11,16 @@ namespace Brivelin.PlugIns.Terrain.Tests
 {
     public partial class TerrainTests
     {
-        /// <summary>Presses Enter in the view: the running tool takes it (answering the dialog it may open with OK).</summary>
+        /// <summary>Presses Enter in the view (answering the dialog the tool may open with OK).</summary>
         private void Enter()
         {
-            Dialogs.Answer(() => document.ToolStack.Peek().OnKeyDown(program.Window, new KeyEventArgs(Keys.Enter), (IViewMapGeo)Application.ActiveViewMap),
-                f => DialogResult.OK);
+            Dialogs.Answer(() => ((ViewMap)Application.ActiveViewMap).HandKey(Keys.Enter), f => DialogResult.OK);
+        }
+
+        /// <summary>Double-clicks the view at a point: the point is handed and the tool's input ends.</summary>
+        private void DoubleClick(double x, double y)
+        {
+            ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(x, y, 0));
         }
 
         [Fact]
@@ -58,7 +63,8 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void BedByPolygonIsInsertedWithItsAreaAndVolumes()
         {
             Start("TerrainElementBedToolPolygon");
-            Points(null, 0, 0, 4, 0, 4, 3, 0, 3, 0, 0);
+            Points(null, 0, 0, 4, 0, 4, 3, 0, 3);
+            DoubleClick(0, 0);
 
             TerrainElementBed bed = Assert.Single(InTerrain<TerrainElementBed>());
             Assert.Equal(12.0, bed.Area, 9);

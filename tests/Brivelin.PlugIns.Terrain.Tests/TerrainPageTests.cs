@@ -21,7 +21,8 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void BedPageShowsTheAreaAndWritesTheHeightBack()
         {
             Start("TerrainElementBedToolPolygon");
-            Points(null, 0, 0, 4, 0, 4, 3, 0, 3, 0, 0);
+            Points(null, 0, 0, 4, 0, 4, 3, 0, 3);
+            DoubleClick(0, 0);
             TerrainElementBed bed = Assert.Single(InTerrain<TerrainElementBed>());
             double shownArea = 0;
 
