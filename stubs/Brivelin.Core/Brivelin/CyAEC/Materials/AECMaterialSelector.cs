@@ -7,6 +7,13 @@ namespace Brivelin.CyAEC.Materials
     /// <summary>A combo box that picks a material.</summary>
     public class AECMaterialSelector : ComboBox, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
 
     /// <summary>Lists the materials and selects the one at the index.</summary>
     public virtual void InitializeSelection(System.Collections.IEnumerable materials, int index)
