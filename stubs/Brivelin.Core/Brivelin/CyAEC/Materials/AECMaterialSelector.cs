@@ -30,14 +30,6 @@ namespace Brivelin.CyAEC.Materials
         Items.Clear();
     }
 
-    public void BeginInit()
-    {
-    }
-
-    public void EndInit()
-    {
-    }
-
     public event EventHandler MaterialChanged;
 
     public virtual dynamic DynamicList { get; set; }
