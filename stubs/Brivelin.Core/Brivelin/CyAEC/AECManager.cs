@@ -146,9 +146,11 @@ namespace Brivelin.CyAEC
 		{
 		}
 
-        public static dynamic GetHeightFromFoil(params object[] args)
+        /// <summary>The height of the story the foil belongs to (0 for a foil of no story).</summary>
+        public static double GetHeightFromFoil(Document document, BFoil foil)
         {
-            return null;
+            BStory story = GetStoryFromFoil(document, foil);
+            return story != null ? story.Height : 0.0;
         }
 
         public static dynamic UpdateClipping(params object[] args)

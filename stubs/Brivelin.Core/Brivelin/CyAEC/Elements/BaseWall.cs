@@ -43,7 +43,8 @@ namespace Brivelin.CyAEC.Elements
 		public BaseWall(Document doc, BStory story, Vector3 p1, Vector3 p2, double offset1, double offset2, List<BaseProperties> props)
 			: base(doc)
 		{
-			CenterLine = new Line3(p1, p2);
+			// The wall keeps its own axis points (callers go on using theirs).
+			CenterLine = new Line3(new Vector3(p1), new Vector3(p2));
 			ParentStory = story;
 			foreach (BaseProperties properties in props)
 				objectProps.Add(properties);
@@ -52,7 +53,7 @@ namespace Brivelin.CyAEC.Elements
 			if (Props != null)
 				Height = Props.Height;
 			if (LayoutProps != null)
-				Thickness = LayoutProps.Width;
+				Thickness = LayoutProps.Thickness;
 		}
 
 		/// <summary>Updates the wall's inner segments after its joints changed: the CAD engine's work.</summary>
