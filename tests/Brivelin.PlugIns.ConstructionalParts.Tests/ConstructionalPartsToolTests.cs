@@ -74,6 +74,16 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
+        public void AWallIsSplitWhereItIsClicked()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 6, 0);
+            Use("EditWallHow4", 3, 0);
+            Assert.Equal(new[] { 3.0, 3.0 }, Elements<BaseWall>(document).Select(w => Math.Round(w.Length, 6)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void CeilingsAreDrawnByRectangleAndByAPolygonEndedWithADoubleClick()
         {
             Document document = m_program.NewDocument();

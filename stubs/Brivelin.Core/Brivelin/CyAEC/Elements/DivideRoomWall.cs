@@ -8,8 +8,14 @@ using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A wall that only divides a room (no construction).</summary>
+    [System.Serializable]
     public class DivideRoomWall : BaseWall
     {
+        /// <summary>Reads the wall as its base wrote it (undo copies).</summary>
+        protected DivideRoomWall(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public DivideRoomWall()
         {
         }
