@@ -86,6 +86,49 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void RectangleRoofHasFourSurfacesOverItsOutlineAtItsPitch()
+        {
+            PitchedRectangleRoof();
+
+            List<BaseRoofSurface> surfaces = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.Equal(60.0 / Math.Cos(Math.PI / 6), surfaces.Sum(s => s.RoofSurface.Area), 6);
+            // Each surface rises from its eaves (type 1) to the ridge or its hips, its neighbours across them.
+            Assert.All(surfaces, s => Assert.NotNull(s.RoofSurface.FindEdge(1)));
+            Assert.Equal(2, surfaces.Count(s => s.RoofSurface.FindEdge(2) != null));
+            Assert.All(surfaces.SelectMany(s => s.RoofSurface.GetEdgeList(false)).Where(e => e.Info.TypeID == 4), e => Assert.NotNull(e.Info.NeighbourSurface));
+        }
+
+        [Fact]
+        public void AutomaticRoofIsBuiltOverTheOuterFacesOfTheWallsRoundTheClick()
+        {
+            // Four outer walls drawn by 016's wall tool along their centre lines (0.24 thick, their layout's default).
+            ToolsData outer = s_host.Categories.SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            ToolsData twoPoints = outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints");
+            var corners = new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(0, 6, 0) };
+            for (int i = 0; i < 4; i++)
+            {
+                twoPoints.ToolClickHandler(Application.ActiveView, outer.ToolID);
+                Click(corners[i]);
+                Click(corners[(i + 1) % 4]);
+                _document.ToolStack.AbortAllTools();
+            }
+
+            StartHowTool(0, 0, 2);
+            Assert.IsType<RoofToolOnePoint>(_document.ToolStack.Peek());
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<BaseRoofShape>());
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 3, 0));
+
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<Vector3> edges = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().Select(s => (Vector3)s.SectionProperties.Data.ReferenceEdge.p1).ToList();
+            Assert.Equal(4, edges.Count);
+            Assert.Contains(edges, p => p.NearEqual(new Vector3(-0.12, -0.12, 0)));
+            Assert.Contains(edges, p => p.NearEqual(new Vector3(10.12, 6.12, 0)));
+        }
+
+        [Fact]
         public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
         {
             StoryOfActiveView();
@@ -158,6 +201,23 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             var props = (BaseRoofWindowProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofWindow), 0, typeof(BaseRoofWindowProperties));
             // The cursor shows the window's outline: width by height round its centre.
             Assert.Equal(props.Width * props.Height, Poly3Area(new BaseRoofWindow(_document, null, null, new Vector3(), new[] { props }, true).GetOpeningPolys()[0].Contours[0]), 9);
+        }
+
+        [Fact]
+        public void RoofWindowIsPlacedIntoTheRoofOnTheSurfaceUnderTheClick()
+        {
+            PitchedRectangleRoof();
+            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+            var tool = Assert.IsType<RoofWindowTool>(_document.ToolStack.Peek());
+
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<BaseRoofWindow>());
+            Click(new Vector3(5, 1, 0));
+            BaseRoofWindow window = Objects<BaseRoofWindow>().Single();
+            Assert.Contains(window, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofWindow), false).Cast<BaseRoofWindow>());
+            // The crease found is the south eaves' (the surface from y = 0 up the slope).
+            Assert.Contains(tool.InsertionRoofCreaseSurface.Points, p => p.NearEqual(new Vector3(0, 0, 0)) || p.NearEqual(new Vector3(10, 0, 0)));
         }
 
         [Fact]
@@ -235,6 +295,26 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, v => v.BaseObjectType == typeof(BaseRoofShape));
             Assert.True(visibilities.IsObjectSubTypeVisible(roof, 0));
+        }
+
+        /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its style's default crease (the template a user sets) at 30 degrees.</summary>
+        private void PitchedRectangleRoof()
+        {
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                StoryOfActiveView();
+                StartHowTool(0, 0, 0);
+                Answer(DialogResult.OK, dialog => { });
+                Click(new Vector3(0, 0, 0));
+                Click(new Vector3(10, 6, 0));
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
         }
 
         private static double Poly3Area(Poly3 poly)

@@ -13,6 +13,9 @@ namespace Brivelin.CyCore
 
         public event EventHandler ActiveToolChanged;
 
+        /// <summary>The tool that takes the views' clicks while no other runs: the document's selection.</summary>
+        internal Tool DefaultTool { get; set; }
+
         public bool IsEmpty
         {
             get { return m_tools.Count == 0; }
@@ -120,7 +123,7 @@ namespace Brivelin.CyCore
         /// <summary>Hands a point of the model to the top tool and acts on its answer (Settle).</summary>
         public Tool.Result TransferPoint(IViewMap viewMap, Vector3 point)
         {
-            Tool tool = Peek();
+            Tool tool = Peek() ?? DefaultTool;
             if (tool == null)
             {
                 return Tool.Result.Ignored;
