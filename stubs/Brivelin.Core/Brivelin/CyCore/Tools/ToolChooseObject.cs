@@ -35,8 +35,9 @@ namespace Brivelin.CyCore.Tools
         /// <summary>The cursor moved: the object under it becomes the current object.</summary>
         public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
         {
-            currentObject = ObjectAt(viewMap as ViewMap2D, viewMap == null ? null : viewMap.DCtoWC(e.Location));
-            return Result.Continue;
+            Result result = base.OnMouseMove(sender, e, viewMap);
+            currentObject = ObjectAt(viewMap as ViewMap2D, viewMap == null ? null : currentPoint);
+            return result;
         }
 
         protected override Result TransferPoint(Vector3 point)
