@@ -56,6 +56,12 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Clone() { return new Line3(this); }
 
+		/// <summary>Whether both lines run the same or the opposite way.</summary>
+		public bool IsParallelTo(Line3 line)
+		{
+			return Vector3.CrossProduct(Direction, line.Direction).Length <= Util.Epsilon;
+		}
+
 		/// <summary>Takes the end points of the other line (copies of them).</summary>
 		public void CopyValuesFrom(Line3 source)
 		{
@@ -90,9 +96,6 @@ namespace Brivelin.CyMath.Geo3D
 
 		/// <summary>The point at <paramref name="distance"/> from p1 towards p2.</summary>
 		public Vector3 CreateCollinearPoint(double distance) { return p1 + Direction * distance; }
-
-		/// <summary>Whether the line runs parallel to the other (either way).</summary>
-		public bool IsParallelTo(Line3 line) { return Util.NearZero(Vector3.CrossProduct(Direction, line.Direction).Length); }
 
 		/// <summary>The point p1 + lambda (p2 - p1).</summary>
 		public Vector3 CreateCollinearPointEx(double lambda) { return p1 + (p2 - p1) * lambda; }
