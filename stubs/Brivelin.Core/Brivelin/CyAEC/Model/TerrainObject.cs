@@ -17,22 +17,54 @@ namespace Brivelin.CyAEC.Model
     public class TerrainObject : BaseTerrain
     {
         private int m_lockCount;
+        private readonly BFoil m_foil;
 
+        /// <summary>The terrain object lies among the document's foils; its elements go into its own foil.</summary>
         public TerrainObject(Document document, BFoil foil) : base(document)
         {
-            Parent = foil;
+            m_foil = foil;
+        }
+
+        /// <summary>The terrain's foil: its forms, height points and elements lie in it.</summary>
+        public override BFoil Foil
+        {
+            get { return m_foil; }
+        }
+
+        /// <summary>
+        /// The terrain's body: its outline (the estate's, else the rectangle round its elements) from its depth (the
+        /// registered terrain properties') up to the level 0; its volume is the kernel's.
+        /// </summary>
+        public override Brivelin.CyCore.Quantities.VolumeResult GetVolumeResult(object[] args)
+        {
+            var estate = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<TerrainEstate>(m_foil.BaseObjectList));
+            Brivelin.CyMath.Geo2D.Poly2 outline = estate != null ? estate.Outline : null;
+            if (outline == null)
+            {
+                var box = new Brivelin.CyMath.Geo2D.BBox2();
+                bool any = false;
+                foreach (BaseTerrainElement element in System.Linq.Enumerable.OfType<BaseTerrainElement>(m_foil.BaseObjectList))
+                    foreach (Vector2 p in element.Outline.Points)
+                    {
+                        box.Add(p);
+                        any = true;
+                    }
+                if (!any)
+                    return null;
+                outline = new Brivelin.CyMath.Geo2D.Rect2(box.min.x, box.min.y, box.Width, box.Height).CreatePolygon();
+            }
+            var props = Application.BaseProps.FindBaseProperties(typeof(BaseTerrain), 0) as BaseTerrainProperties;
+            double depth = props != null ? props.Depth : 2.0;
+            var solid = new Brivelin.CySolid.Solid();
+            solid.Sweep(new Brivelin.CyMath.Geo3D.Poly3(outline, -depth) { Closed = true }, new Vector3(0, 0, depth));
+            return new Brivelin.CyCore.Quantities.VolumeResult(string.Format("{0:0.00} * {1:0.00}", outline.Area, depth), solid, new Brivelin.CySolid.Collections.SolidCollList());
         }
 
         protected TerrainObject(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
 
-        /// <summary>True while updates are held back (a batch of height points goes in).</summary>
-        public bool IsUpdateLocked
-        {
-            get { return m_lockCount > 0; }
-        }
-
+        /// <summary>Holds back the terrain's updates while a batch of height points goes in.</summary>
         public void LockUpdate()
         {
             m_lockCount++;
@@ -77,28 +109,6 @@ namespace Brivelin.CyAEC.Model
                 weights += 1 / d2;
             }
             return weights > 0 ? sum / weights : 0;
-        }
-
-        /// <summary>
-        /// The volume between the terrain and the level over a plan polygon (positive above the level), summed over a
-        /// grid of cells of the given size inside the polygon.
-        /// </summary>
-        public double VolumeAbove(Brivelin.CyMath.Geo2D.Poly2 outline, double level, double cell)
-        {
-            double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
-            foreach (Vector2 p in outline.Points)
-            {
-                minX = Math.Min(minX, p.x); minY = Math.Min(minY, p.y); maxX = Math.Max(maxX, p.x); maxY = Math.Max(maxY, p.y);
-            }
-            double volume = 0;
-            for (double x = minX + cell / 2; x < maxX; x += cell)
-                for (double y = minY + cell / 2; y < maxY; y += cell)
-                {
-                    var p = new Vector2(x, y);
-                    if (outline.IsPointInside(p))
-                        volume += (HeightAt(p) - level) * cell * cell;
-                }
-            return volume;
         }
     }
 }
