@@ -27,7 +27,7 @@ namespace Brivelin.CyAEC.Elements.Ceiling
 
         public virtual dynamic TextureTransform { get; set; }
 
-        public virtual dynamic Level { get; set; }
+        public virtual double Level { get; set; }
 
         /// <summary>The ceiling's thickness (its top lies at the story's height).</summary>
         public virtual double Thickness { get; set; }
