@@ -249,6 +249,21 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void SolarPanelIsPlacedIntoTheRoofOnTheCreaseUnderTheClick()
+        {
+            PitchedRectangleRoof();
+            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
+            Assert.IsType<RoofPanels.SolarPanelTool>(_document.ToolStack.Peek());
+
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<Brivelin.CyAEC.Elements.RoofPanels.BaseSolarPanel>());
+            Click(new Vector3(5, 5, 0));
+            var panel = Objects<Brivelin.CyAEC.Elements.RoofPanels.BaseSolarPanel>().Single();
+            Assert.Same(Objects<BaseRoofShape>().Single(), panel.Parent);
+        }
+
+        [Fact]
         public void TimberListOfLooseBeamsIsWrittenAfterItsDialog()
         {
             string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");

@@ -1,6 +1,9 @@
+using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyMath;
 
 namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 {
@@ -17,6 +20,20 @@ namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 		public void Initialize(string fileName)
 		{
 			this.cursor = new SolarPanelCursor(this);
+		}
+
+		/// <summary>A point on a roof crease: a panel with the registered properties there, in the crease's roof and its foil.</summary>
+		protected override Tool.Result TransferPoint(Vector3 point)
+		{
+			base.TransferPoint(point);
+			if (this.InsertionRoofCrease == null || !this.ValidPosition)
+				return Tool.Result.DEFAULT;
+			BaseSolarPanel panel = new BaseSolarPanel(this.document, Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarPanel)));
+			panel.Transformation.Move(this.currentPoint);
+			AECElement roof = this.InsertionRoofCrease.ParentRoofElement;
+			roof.AddChildElement(panel);
+			this.document.Insert(panel, roof.Foil, this.undoText);
+			return Tool.Result.DEFAULT;
 		}
 	}
 }

@@ -7,5 +7,17 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	[Serializable]
 	public class BaseSolarPanel : AECElement
 	{
+		public BaseSolarPanel()
+		{
+		}
+
+		/// <summary>A panel of the document with the properties of the list.</summary>
+		public BaseSolarPanel(Brivelin.CyCore.Document doc, System.Collections.IList properties)
+			: base(doc)
+		{
+			foreach (object item in properties)
+				if (item is Brivelin.CyCore.BaseProperties)
+					objectProps.Add((Brivelin.CyCore.BaseProperties)item);
+		}
 	}
 }
