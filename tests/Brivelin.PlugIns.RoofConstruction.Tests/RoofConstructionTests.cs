@@ -264,6 +264,19 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void RoofEdgeListOfARectangleRoofHasItsEavesRidgeAndHipLengthsOnce()
+        {
+            PitchedRectangleRoof();
+            var roofs = new Brivelin.CyCore.Collections.BaseObjectCollList();
+            roofs.Add(Objects<BaseRoofShape>().Single());
+            // No entry of the program writes the edge list (024's report is not registered): its elements are read as the report does.
+            var values = new FenviVan.MelvaTix.IxreTia.RoofEdgeListElements(roofs).GetRoofEdgeList().Single().objects.Single();
+            Assert.Equal(32.0, values.eaves, 6);
+            Assert.Equal(4.0, values.ridge, 6);
+            Assert.Equal(4 * Math.Sqrt(21.0), values.angle, 6);
+        }
+
+        [Fact]
         public void TimberListOfLooseBeamsIsWrittenAfterItsDialog()
         {
             string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");

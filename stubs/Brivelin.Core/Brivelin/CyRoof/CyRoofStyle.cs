@@ -171,7 +171,7 @@ namespace Brivelin.CyRoof
 		/// <summary>
 		/// The type of each edge of surface i (<see cref="RoofEdgeInfoType"/>): on its own reference edge the eaves, on a
 		/// verge's a verge (rising or falling), shared with another surface a ridge (level), hip or valley, with that surface
-		/// as its neighbour.
+		/// as its neighbour (active on the first of the two surfaces only).
 		/// </summary>
 		private static void SetEdgeTypes(List<CyRoofSection> sections, double[][] planes, CyRoofSurface[] surfaces, int i)
 		{
@@ -197,6 +197,8 @@ namespace Brivelin.CyRoof
 					if (j == i || surfaces[j] == null || Math.Abs(Height(planes[j], new Vector2(edge)) - edge.z) > 1e-5 || Math.Abs(Height(planes[j], new Vector2(end)) - end.z) > 1e-5)
 						continue;
 					info.NeighbourSurface = surfaces[j];
+					// Of the two copies of a shared edge, the first surface's is the active one (counted once).
+					info.IsActive = j > i;
 					info.NeighbourEdge = surfaces[j].GetEdgeList(false).FirstOrDefault(e => e.GetDistanceTo(end) < 1e-5 && e.P2.GetDistanceTo(edge) < 1e-5);
 					if (Math.Abs(end.z - edge.z) < 1e-5)
 					{
