@@ -1,4 +1,3 @@
-using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,24 +17,33 @@ using Brivelin.PlugIns.RoofConstruction.Openings;
 using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
+using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.RoofConstruction.Tests
 {
+    [Collection("Program")]
     public class RoofConstructionTests : IDisposable
     {
-        private static TestHost s_host;
         private static readonly List<Timer> s_answers = new List<Timer>();
+        private readonly ProgramFixture m_program;
         private readonly Document _document;
 
-        public RoofConstructionTests()
+        public RoofConstructionTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-                s_host = TestHost.Start(Path.Combine(Path.GetTempPath(), "RoofTests" + Guid.NewGuid().ToString("N")));
-            Application.MDIParent = s_host;
-            _document = Application.DocManager.NewDocument();
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
+        }
+
+        /// <summary>The plug-in's category in the main window.</summary>
+        private CategoryToolsData Category
+        {
+            get
+            {
+                return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction);
+            }
         }
 
         public void Dispose()
@@ -56,7 +64,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         public void PlugInLoadsAndRegistersItsToolsTypesPropertiesAndTimberListEntry()
         {
             Assert.Contains(Application.PlugIns, p => p is RoofConstruction);
-            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            CategoryToolsData category = Category;
             Assert.Equal(4, category.CategoryTools.Count);
             Assert.Equal(3, category.CategoryTools[0].SubOrHowTools[0].SubOrHowTools.Count);
             Assert.Equal(7, category.CategoryTools[1].SubOrHowTools.Count);
@@ -64,8 +72,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BaseDormerShape));
             Assert.IsType<RoofShapeProperties>(Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape)));
             Assert.Equal(eDormerTypes.Hip, ((DormerShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)eDormerTypes.Hip, typeof(DormerShapeProperties))).Typ);
-            Assert.Contains(s_host.MenuEntries, e => e.PlugIn is RoofConstruction && e.Name == "Holzliste");
-            Assert.Contains(s_host.ToolbarTools, t => t.ToolName == ResourceHelper.GetString("strCladdingOnOff"));
+            Assert.Equal("Holzliste", TimberListItem().Text);
+            Assert.NotNull(m_program.Window.FindToolByID(ResourceHelper.GetGuid("CladdingOnOff").ToString()));
         }
 
         [Fact]
@@ -146,7 +154,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         [Fact]
         public void RoofWindowToolStartsOnlyFromTheRoofWindowToolWithTheRegisteredWindowAsItsCursor()
         {
-            CategoryToolsData category = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction);
+            CategoryToolsData category = Category;
             ToolsData free = category.CategoryTools[2].SubOrHowTools[0];
             int before = _document.ToolStack.Count;
             free.ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
@@ -172,8 +180,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             bool shown = false;
             Answer(DialogResult.OK, dialog => shown = true);
 
-            PlugInMenuEntry entry = s_host.MenuEntries.Last(e => e.PlugIn is RoofConstruction);
-            entry.EventHandler(Application.ActiveView, entry.Name);
+            TimberListItem().PerformClick();
 
             Assert.True(shown);
             string[] lines = File.ReadAllLines(file);
@@ -190,10 +197,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         [Fact]
         public void TimberListIsNotShownForAnEmptyDocumentListsRoofsByTheirPlaceUnderTheirStoryAndLeavesOutBeamsOfARoof()
         {
-            PlugInMenuEntry entry = s_host.MenuEntries.Last(e => e.PlugIn is RoofConstruction);
             bool shown = false;
             Answer(DialogResult.OK, dialog => shown = true);
-            entry.EventHandler(Application.ActiveView, entry.Name);
+            TimberListItem().PerformClick();
             System.Windows.Forms.Application.DoEvents();
             Assert.False(shown);
             ForgetAnswers();
@@ -211,7 +217,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             rafter.Properties.Add(new BaseNcBeamProperties(typeof(BeamRafter), eNcBeamTypes.FreeTimber, false) { Length = 5.0 });
             roof.AddChildElement(rafter, false);
 
-            entry.EventHandler(Application.ActiveView, entry.Name);
+            TimberListItem().PerformClick();
 
             Assert.True(shown);
             string[] lines = File.ReadAllLines(file);
@@ -222,17 +228,17 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         [Fact]
         public void CladdingToggleHidesStructureAndDetailsOfRoofsAndShowsThemAgain()
         {
-            ToolsData toggle = s_host.ToolbarTools.Last(t => t.ToolName == ResourceHelper.GetString("strCladdingOnOff"));
+            string toggle = ResourceHelper.GetGuid("CladdingOnOff").ToString();
             var visibilities = Application.ActiveViewMap.ViewMan.ViewVisibilities;
             var roof = new BaseRoofShape(_document, null, new RoofShapeProperties());
 
-            toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
+            m_program.Click(toggle);
             Assert.Equal(new[] { true, false, true }, visibilities.ExcludedSubTypes.Single(v => v.BaseObjectType == typeof(BaseRoofShape)).Flags);
             Assert.False(visibilities.IsObjectSubTypeVisible(roof, 0));
             Assert.True(visibilities.IsObjectSubTypeVisible(roof, 1));
             Assert.Contains(typeof(BaseRoofSurface), visibilities.ExcludedBaseObjectTypes);
 
-            toggle.ToolClickHandler(Application.ActiveView, toggle.ToolID);
+            m_program.Click(toggle);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, v => v.BaseObjectType == typeof(BaseRoofShape));
             Assert.True(visibilities.IsObjectSubTypeVisible(roof, 0));
         }
@@ -262,11 +268,31 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             return Brivelin.CyAEC.AECManager.GetStoryFromFoil(Application.ActiveView.ActiveFoil);
         }
 
+        /// <summary>
+        /// Starts a how-tool of the category. The roof insert's are clicked in the window (category, tool, sub tool,
+        /// how-tool); the dormers share their how-tools, so the window cannot tell them which dormer was chosen: their
+        /// handler is called with the dormer's id, as the plug-in expects.
+        /// </summary>
         private void StartHowTool(int tool, int subTool, int howTool)
         {
-            ToolsData parent = s_host.Categories.Last(c => c.CategoryPlugIn is RoofConstruction).CategoryTools[tool].SubOrHowTools[subTool];
+            CategoryToolsData category = Category;
+            ToolsData parent = category.CategoryTools[tool].SubOrHowTools[subTool];
             ToolsData how = parent.SubOrHowTools[howTool];
-            how.ToolClickHandler(Application.ActiveView, parent.ToolID);
+            if (tool != 0)
+            {
+                how.ToolClickHandler(Application.ActiveView, parent.ToolID);
+                return;
+            }
+            foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[tool].ToolID, parent.ToolID, how.ToolID })
+                m_program.Click(id.ToString());
+        }
+
+        /// <summary>The timber list's entry: the Statistics menu of the plug-in menu bar.</summary>
+        private ToolStripItem TimberListItem()
+        {
+            var manager = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var menu = (ToolStripDropDownItem)manager.Toolbars["PlugInMenubar"].ToolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Statistics");
+            return menu.DropDownItems.Cast<ToolStripItem>().Single();
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>

@@ -1,4 +1,3 @@
-using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.IO;
 using System.Linq;
@@ -12,36 +11,43 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Export;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
+using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.WindowList.Tests
 {
+    [Collection("Program")]
     public class WindowListTests
     {
-        private static TestHost s_host;
+        private readonly ProgramFixture m_program;
 
-        public WindowListTests()
+        public WindowListTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-                s_host = TestHost.Start(Path.Combine(Path.GetTempPath(), "WindowListTests" + Guid.NewGuid().ToString("N")));
-            Application.MDIParent = s_host;
+            m_program = program;
+            m_program.EnsureWindow();
         }
 
         [Fact]
         public void PlugInLoadsAndRegistersTheWindowListMenuEntry()
         {
             Assert.Contains(Application.PlugIns, p => p is WindowList);
-            PlugInMenuEntry entry = s_host.MenuEntries.Single(e => e.PlugIn is WindowList);
-            Assert.Equal("strMenuEntryName", entry.Name);
+            Assert.Equal("strMenuEntryName", WindowListItem().Text);
+        }
+
+        /// <summary>The window list's entry: the Model menu of the plug-in menu bar.</summary>
+        private ToolStripItem WindowListItem()
+        {
+            var manager = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var menu = (ToolStripDropDownItem)manager.Toolbars["PlugInMenubar"].ToolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Model");
+            return menu.DropDownItems.Cast<ToolStripItem>().Single();
         }
 
         [Fact]
         public void WindowScheduleIsWrittenToTheFileChosenInItsDialogWithTheWindowsCounted()
         {
             string file = Path.Combine(Path.GetTempPath(), "Windows" + Guid.NewGuid().ToString("N") + ".csv");
-            Document document = Application.DocManager.NewDocument();
+            Document document = m_program.NewDocument();
             BStory story = AECManager.GetEnvironment(document).Buildings[0].Stories[0];
             for (int i = 0; i < 2; i++)
             {
@@ -68,8 +74,7 @@ namespace Brivelin.PlugIns.WindowList.Tests
             };
             timer.Start();
 
-            PlugInMenuEntry entry = s_host.MenuEntries.Single(e => e.PlugIn is WindowList);
-            entry.EventHandler(Application.ActiveView, entry.Name);
+            WindowListItem().PerformClick();
 
             timer.Dispose();
             Application.DocManager.CloseDocument(document);

@@ -76,6 +76,8 @@ namespace Brivelin.ZenlaFen.Tests
             {
                 Window = OpenWindow();
             }
+            // A test host of another test project may have become the core's main window meanwhile.
+            Application.MDIParent = Window;
             return Window;
         }
 

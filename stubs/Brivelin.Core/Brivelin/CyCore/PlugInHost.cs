@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -106,14 +107,29 @@ namespace Brivelin.CyCore
 
         public void MenuAddEntry(PlugInMenuEntry menuEntry)
         {
-            // The window's menus take the file, view, settings, output and help entries; an add-in
-            // entry with sub-entries becomes a menu of the plug-in menu bar holding its sub-entries.
-            if (menuEntry != null && menuEntry.Category == MenuCategories.AddIns && menuEntry.SubEntries != null)
+            // The window's menus take the file, view, settings, output and help entries. The "New" folder of
+            // the file menu is the menu's root (an entry's index puts it beside "New"); the plug-ins' entries
+            // go to the help menu's plug-in folder.
+            if (menuEntry != null && menuEntry.Category == MenuCategories.FileMenu && menuEntry.SubCategory == SubMenuCategories.New)
             {
-                Guid menuID = EntryID(menuEntry);
-                MDIParent.PlugInMenubarAddMenu(menuID, menuEntry.Name, null, null, null);
+                menuEntry.SubCategory = SubMenuCategories.FileMenuRoot;
+            }
+            else if (menuEntry != null && menuEntry.Category == MenuCategories.PlugIns)
+            {
+                menuEntry.Category = MenuCategories.HelpMenu;
+                menuEntry.SubCategory = SubMenuCategories.HelpMenuPlugIns;
+            }
+            // The other categories (add-ins, model, statistics, document, 3D view) are menus of the plug-in
+            // menu bar: an entry with sub-entries is a menu of its own holding them, any other entry goes
+            // into the menu of its category.
+            if (menuEntry != null && Array.IndexOf(s_plugInMenubarCategories, menuEntry.Category) >= 0)
+            {
+                bool ownMenu = menuEntry.SubEntries != null;
+                string menuText = ownMenu ? menuEntry.Name : ResourceHelper.GetString(menuEntry.Category.ToString());
+                Guid menuID = ownMenu ? EntryID(menuEntry) : MenuID(menuText);
+                MDIParent.PlugInMenubarAddMenu(menuID, menuText, null, null, null);
                 var entries = new MenuEntryList();
-                foreach (PlugInMenuEntry subEntry in menuEntry.SubEntries)
+                foreach (PlugInMenuEntry subEntry in ownMenu ? menuEntry.SubEntries : new List<PlugInMenuEntry> { menuEntry })
                 {
                     PlugInMenuEntry clicked = subEntry;
                     entries.Add(new MenuEntry(EntryID(subEntry))
@@ -126,6 +142,18 @@ namespace Brivelin.CyCore
                 return;
             }
             MDIParent.AddPlugInMenuEntry(menuEntry);
+        }
+
+        private static readonly MenuCategories[] s_plugInMenubarCategories =
+        {
+            MenuCategories.AddIns, MenuCategories.Model, MenuCategories.Statistics, MenuCategories.Document, MenuCategories.View3D
+        };
+
+        /// <summary>The id of a plug-in menu bar menu, made from its caption.</summary>
+        private static Guid MenuID(string menuText)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes("Menu|" + menuText)));
         }
 
         /// <summary>The id of a plug-in menu entry on the plug-in menu bar, made from its key.</summary>
