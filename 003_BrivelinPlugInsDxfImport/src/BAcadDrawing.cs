@@ -1,5 +1,6 @@
 using System;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.V2D;
 
@@ -10,7 +11,7 @@ namespace Brivelin.PlugIns.DxfImport
     /// properties.
     /// </summary>
     [Serializable]
-    public class BAcadDrawing : BSymbol
+    public class BAcadDrawing : BSymbol, ICustomTaskProvider
     {
         public BAcadDrawing(Document document, V2DObjectList objectList, string fileName)
             : base(document, new V2DObjectCollList(objectList), fileName)
@@ -23,6 +24,16 @@ namespace Brivelin.PlugIns.DxfImport
         public AcadDrawingProperties DrawingProps
         {
             get { return Properties.Find(p => p is AcadDrawingProperties) as AcadDrawingProperties; }
+        }
+
+        /// <summary>
+        /// The drawing's task: scale it by two picked points and the length typed for their distance.
+        /// </summary>
+        public bool AddCustomTasks(CustomTaskList customTasks)
+        {
+            customTasks.Add(new CustomTask(ResourceHelper.GetString("strScaleTitle"), (sender, e) =>
+                Document.ToolStack.Push(new ScaleDrawingTool(this, ResourceHelper.GetString("strScaleTitle")), true), System.Windows.Forms.Shortcut.None));
+            return true;
         }
     }
 }

@@ -81,6 +81,9 @@ namespace Brivelin.ZenlaFen
 
 			// Initialize the IOManager's supported file type information.
 			IOManager.UpdateSupportedFileTypes();
+
+			// The catalogue pane's folders, under the catalogue path of the registered file types.
+			InitCatalogDirectories();
 				
 			// Attach events to the document viewer.
 			AttachDocViewerEvents();

@@ -10,6 +10,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.V2D;
+using Brivelin.CyGUI;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
@@ -65,6 +66,43 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             Poly2 line = contours.Single(c => c.PointCount == 2);
             Assert.True(line.Points[0].NearEqual(new Vector2(-50, -25)) && line.Points[1].NearEqual(new Vector2(50, 25)));
             Assert.Equal(2, contours.Count(c => c.PointCount == 4 && c.Closed));
+        }
+
+        [Fact]
+        public void AnImportedDrawingIsScaledByItsTaskToTheLengthTypedForTwoPickedPoints()
+        {
+            PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfImport);
+            Application.DocManager.NewDocument();
+            IView view = Application.ActiveView;
+            Answer(Export(view, new V2DLine(new Line2(0, 0, 100, 50), new LineProperties())));
+            entry.EventHandler(view, entry.Key);
+            view.Document.ToolStack.Peek().HandlePoint(view.ViewMap, new Vector3(5, 5, 0));
+            BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
+            double scale = drawing.DrawingProps.ScaleX;
+
+            // The drawing's task (its menu in the document tree) starts the scale tool.
+            var tasks = new CustomTaskList();
+            Assert.True(drawing.AddCustomTasks(tasks));
+            Assert.Single(tasks).OnClick(drawing, EventArgs.Empty);
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                if (System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal) is EditValueDialog dialog)
+                {
+                    timer.Stop();
+                    dialog.Controls["txtValue"].Text = "100";
+                    dialog.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+            Tool tool = view.Document.ToolStack.Peek();
+            tool.HandlePoint(view.ViewMap, new Vector3(0, 0, 0));
+            tool.HandlePoint(view.ViewMap, new Vector3(25, 0, 0));
+            timer.Dispose();
+
+            // 25 picked, 100 typed: four times the scale.
+            Assert.Equal(4 * scale, drawing.DrawingProps.ScaleX, 9);
+            Assert.Equal(4 * scale, drawing.DrawingProps.ScaleY, 9);
         }
 
         [Fact]

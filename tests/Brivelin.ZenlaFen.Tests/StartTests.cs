@@ -64,6 +64,8 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.NotNull(ProgramFixture.Field(m_program.Window, "_statusBar"));
             var dock = (Infragistics.Win.UltraWinDock.UltraDockManager)ProgramFixture.Field(m_program.Window, "_dockManager");
             Assert.True(dock.DockAreas[0].Panes.Count >= 2);
+            // The catalogue pane's symbol (2D) folder lies under the catalogue path.
+            Assert.StartsWith(Brivelin.CyUtil.GlobalConfig.CatalogPath, ((Brivelin.CyCatalog.Catalog)ProgramFixture.Field(m_program.Window, "_catalog")).Graphics2DDirectory);
         }
     }
 
