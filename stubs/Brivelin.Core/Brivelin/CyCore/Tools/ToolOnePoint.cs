@@ -14,14 +14,17 @@ namespace Brivelin.CyCore.Tools
     {
         private int m_toggleIndex = -1;
 
+        /// <summary>A tool handed no cursor gets the standard cross-hair cursor.</summary>
         protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode)
             : base(doc, foil, undoText, cursor, exclusiveMode)
         {
+            this.cursor = this.cursor ?? new Brivelin.CyCore.Cursors.CursorStandard(this, Brivelin.CyCore.Cursors.CursorStandard.CursorType.Crosshair);
         }
 
         protected ToolOnePoint(Document doc, BFoil foil, string undoText, Cursor cursor)
             : base(doc, foil, undoText, cursor)
         {
+            this.cursor = this.cursor ?? new Brivelin.CyCore.Cursors.CursorStandard(this, Brivelin.CyCore.Cursors.CursorStandard.CursorType.Crosshair);
         }
 
         protected ToolOnePoint(Document doc, BFoil foil, string undoText)
