@@ -64,6 +64,7 @@ namespace Brivelin.CyCore
             m_documentGroup = new BaseObject(this);
             m_foilShell = new BFoilShell(this);
             ToolStack = new ToolStack();
+            ToolStack.DefaultTool = new ToolSelect(this, null, "Select");
             DocUndoManager = new UndoManager(this);
             DataObjects = new Collections.DataObjectList();
             DataObjects.Add(new CyAEC.Model.ProjectOwnerAdressData());
@@ -116,6 +117,16 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The document's own foils (not those of stories) and the views' foils.</summary>
+        /// <summary>The foil new elements go into: the active view's, where it shows this document; else none.</summary>
+        public BFoil ActiveFoil
+        {
+            get
+            {
+                IView view = Application.ActiveView;
+                return view != null && view.Document == this ? view.ActiveFoil : null;
+            }
+        }
+
         public BFoilShell FoilShell
         {
             get { return m_foilShell; }
@@ -176,6 +187,13 @@ namespace Brivelin.CyCore
         public List<T> FindBaseObjectsByType<T>()
         {
             return GetAllObjects(m_documentGroup).OfType<T>().ToList();
+        }
+
+        /// <summary>The objects of type <typeparamref name="T"/> in the model and the foils, hidden ones only with <paramref name="includeHidden"/>.</summary>
+        public List<T> FindBaseObjectsByType<T>(bool includeHidden)
+        {
+            return GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)).OfType<T>()
+                .Where(o => includeHidden || !(o is BaseObject) || !((BaseObject)(object)o).IsHide).Distinct().ToList();
         }
 
         public IBaseObject FindBaseObjectByGuid(Guid guid)
@@ -418,12 +436,27 @@ namespace Brivelin.CyCore
         /// <summary>Tells the listeners that an object was added, changed or deleted (data: its replacement, if any).</summary>
         public void OnBaseObjectModified(IBaseObject baseObject, BaseObjectEventDescription description, object data)
         {
+            // A story finds its rooms anew when one of its walls changes.
+            var wall = baseObject as Brivelin.CyAEC.Elements.BaseWall;
+            if (wall != null && wall.ParentStory != null)
+            {
+                wall.ParentStory.UpdateRooms();
+            }
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {
                 handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
+            Scene.Update(description == BaseObjectEventDescription.Set ? baseObject as BaseObject : null);
         }
+
+        /// <summary>The document's objects in the application's 3D scene.</summary>
+        internal Graphics3D.DocumentScene Scene
+        {
+            get { return m_scene ?? (m_scene = new Graphics3D.DocumentScene(this)); }
+        }
+
+        private Graphics3D.DocumentScene m_scene;
 
         #endregion
 

@@ -1,6 +1,11 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyCore.Hatchures;
+using Brivelin.CyCore.V2D;
+using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -14,12 +19,41 @@ namespace Brivelin.CyCore.Graphics2D
             Props2D = copyProperties && properties != null ? (Base2DProperties)properties.Clone() : properties;
         }
 
+        protected Base2DObject(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            IsViewSpecific = info.GetBoolean("ViewSpecific");
+            Props2D = (Base2DProperties)info.GetValue("Props2D", typeof(Base2DProperties));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ViewSpecific", IsViewSpecific);
+            info.AddValue("Props2D", Props2D);
+        }
+
+        /// <summary>A direction (a normal, an axis) turned by the matrix, without its translation.</summary>
+        protected static Vector3 TransformedDirection(Vector3 direction, Matrix4 matrix)
+        {
+            var result = new Vector3(direction);
+            result.TransformDirection(matrix);
+            return result;
+        }
+
         /// <summary>The object's own properties.</summary>
         public Base2DProperties Props2D { get; set; }
 
         public LineProperties LineProps
         {
             get { return Props2D != null ? Props2D.LineProps : null; }
+        }
+
+        /// <summary>Inserts the object's outline in plan into the view: closed, with the fill of its properties.</summary>
+        protected void InsertOutline(ViewMan2D viewMan, Poly3 outline)
+        {
+            Filled2DProperties filled = Props2D as Filled2DProperties;
+            HatchFillProperties fill = filled != null && outline.Closed ? filled.FillProps : HatchFillProperties.Empty;
+            viewMan.InsertPoly3(this, outline, LineProps, fill, V2DObjectBehaviorFlags.None, DrawingPriority);
         }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath;
+using Brivelin.CyCore.V2D;
+using System.Runtime.Serialization;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -13,6 +15,26 @@ namespace Brivelin.CyCore.Graphics2D
         {
             StartPoint = startPoint;
             EndPoint = endPoint;
+        }
+
+        protected BaseLine(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            StartPoint = (Vector3)info.GetValue("StartPoint", typeof(Vector3));
+            EndPoint = (Vector3)info.GetValue("EndPoint", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("StartPoint", StartPoint);
+            info.AddValue("EndPoint", EndPoint);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            StartPoint = StartPoint.Transformed(matrix);
+            EndPoint = EndPoint.Transformed(matrix);
         }
 
         public Vector3 StartPoint { get; set; }
@@ -28,6 +50,11 @@ namespace Brivelin.CyCore.Graphics2D
         public new Line2DProperties LineProps
         {
             get { return (Line2DProperties)Props2D; }
+        }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            viewMan.InsertLineSegment(this, StartPoint, EndPoint, base.LineProps, V2DObjectBehaviorFlags.None, DrawingPriority);
         }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyMath.Geo3D;
+using System.Runtime.Serialization;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Graphics2D
 {
@@ -14,12 +16,35 @@ namespace Brivelin.CyCore.Graphics2D
             Polygon = copyPolygon ? new Poly3(polygon) : polygon;
         }
 
+        protected BasePoly(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Polygon = (Poly3)info.GetValue("Polygon", typeof(Poly3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Polygon", Polygon);
+        }
+
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            Polygon = new Poly3(Polygon);
+            Polygon.Transform(matrix);
+        }
+
         public Poly3 Polygon { get; set; }
 
         /// <summary>The object's own properties.</summary>
         public new Filled2DProperties Props2D
         {
             get { return (Filled2DProperties)base.Props2D; }
+        }
+
+        public override void Insert2DRep(ViewMan2D viewMan)
+        {
+            InsertOutline(viewMan, Polygon);
         }
     }
 }
