@@ -1,4 +1,3 @@
-using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,30 +10,29 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
+using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.StairConstruction.Tests
 {
+    [Collection("Program")]
     public class StairConstructionTests : IDisposable
     {
-        private static TestHost s_host;
+        private readonly ProgramFixture m_program;
         private readonly Document _document;
 
-        public StairConstructionTests()
+        public StairConstructionTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-            {
-                GlobalConfig.UserDataPath = Path.Combine(Path.GetTempPath(), "StairTests" + Guid.NewGuid().ToString("N"));
-                Application.Initialize();
-                s_host = new TestHost();
-                Application.MDIParent = s_host;
-                Application.CollectPlugIns();
-                Application.InitializePlugIns();
-            }
-            Application.MDIParent = s_host;
-            _document = Application.DocManager.NewDocument();
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
+        }
+
+        /// <summary>The plug-in's category in the main window.</summary>
+        private CategoryToolsData Category
+        {
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is StairConstruction); }
         }
 
         public void Dispose()
@@ -46,7 +44,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
         public void PlugInLoadsAndRegistersTheStairToolsTypeAndProperties()
         {
             Assert.Contains(Application.PlugIns, p => p is StairConstruction);
-            CategoryToolsData category = s_host.Categories.Single(c => c.CategoryPlugIn is StairConstruction);
+            CategoryToolsData category = Category;
             ToolsData tool = category.CategoryTools.Single();
             Assert.Equal("StairConObject", tool.ToolName);
             Assert.Equal(new[] { "StairConObjectHow1", "StairConObjectHow2", "StairConObjectHow3" }, tool.SubOrHowTools.Select(t => t.ToolName));
@@ -101,10 +99,12 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             Assert.Empty(Stairs());
         }
 
-        private static void Start(int howTool)
+        /// <summary>Clicks the stair category, its tool and the how-tool in the main window.</summary>
+        private void Start(int howTool)
         {
-            ToolsData tool = s_host.Categories.Single(c => c.CategoryPlugIn is StairConstruction).CategoryTools.Single().SubOrHowTools[howTool];
-            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+            ToolsData tool = Category.CategoryTools.Single();
+            foreach (Guid id in new[] { Category.CategoryID, tool.ToolID, tool.SubOrHowTools[howTool].ToolID })
+                m_program.Click(id.ToString());
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>
