@@ -16,7 +16,7 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.StairConstruction.Tests
 {
-    [Collection("Program")]
+    [Collection("Stair program")]
     public class StairConstructionTests : IDisposable
     {
         private readonly ProgramFixture m_program;

@@ -16,10 +16,14 @@ namespace Brivelin.CyCore.Tools
     /// </summary>
     public abstract class Tool
     {
-        /// <summary>What a tool step returned; the parts spell several values two ways, which are one value here.</summary>
+        /// <summary>
+        /// What a tool answered to a point, key or click, and what the tool stack does on it. The parts spell
+        /// each meaning several ways (the names a base tool's answer is compared with); they are one value here.
+        /// </summary>
         public enum Result
         {
-            Continue,
+            /// <summary>The tool goes on taking input.</summary>
+            Continue = 0,
             Active = Continue,
             Running = Continue,
             NoUpdate = Continue,
@@ -39,14 +43,24 @@ namespace Brivelin.CyCore.Tools
             Replacing = Continue,
             Reset = Continue,
             DOUBLE_CLICKED = Continue,
-            Handled,
+            Standard = Continue,
+            InProcess = Continue,
+            CONTINUE = Continue,
+            Wait = Continue,
+            Repeat = Continue,
+            ContinuePicking = Continue,
+            /// <summary>The tool took the event (a key, a click); it goes on.</summary>
+            Handled = 1,
             KeyHandled = Handled,
             Ready = Handled,
-            IterationFinished,
-            Finished,
+            Consumed = Handled,
+            /// <summary>The tool's input for an object is complete (a base tool's last point, Enter, a closing point) or
+            /// the tool has done its step; the tool stays for the next object until the user ends it.</summary>
+            Finished = 2,
             Finish = Finished,
             FINISHED = Finished,
-            Done = Continue,
+            FINISH = Finished,
+            Done = Finished,
             End = Finished,
             Complete = Finished,
             COMPLETE = Finished,
@@ -57,36 +71,32 @@ namespace Brivelin.CyCore.Tools
             OK = Finished,
             Ok = Finished,
             NoError = Finished,
-            NewObject = Finished,
+            FINISHEDWITHOUTFLUSH = Finished,
             UserAborted = Finished,
-            CompleteNew,
-            Abort,
+            LastPoint = Finished,
+            IterationFinished = Finished,
+            OK_FinishNow = Finished,
+            /// <summary>The object is complete and the tool starts over (the stack calls Restart).</summary>
+            CompleteNew = 3,
+            /// <summary>A tool stacked on another (a chooser, a selection) has its result: the stack takes it off and
+            /// hands its ResultingObject to the tool below (OnDataReceived).</summary>
+            FINISHED_CONTINUE = 4,
+            FinishedContinue = FINISHED_CONTINUE,
+            NewObject = FINISHED_CONTINUE,
+            /// <summary>The tool is aborted (Escape): the stack finishes it as aborted and takes it off.</summary>
+            Abort = 5,
             ABORT = Abort,
             Cancelled = Abort,
             Cancel = Abort,
             AbortDeleted = Abort,
             FORCED_ABORT = Abort,
-            Error,
+            Aborted = Abort,
+            /// <summary>The tool's step failed (nothing was done); the tool stays.</summary>
+            Error = 6,
             Failed = Error,
             FAILED = Error,
             failed = Error,
             WrongTool = Error,
-            /// <summary>The last point a tool asks for has come in.</summary>
-            LastPoint,
-            Consumed = Handled,
-            Repeat,
-            Standard = Continue,
-            Aborted = Abort,
-            InProcess = Continue,
-            FINISH = Finished,
-            CONTINUE = Continue,
-            FINISHED_CONTINUE,
-            FINISHEDWITHOUTFLUSH = Finished,
-            Wait = Continue,
-            /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
-            FinishedContinue = FINISHED_CONTINUE,
-            OK_FinishNow = Finished,
-            ContinuePicking = Continue,
         }
 
         /// <summary>How a tool shares the tool stack with the tools below it.</summary>
@@ -190,10 +200,27 @@ namespace Brivelin.CyCore.Tools
             currentPoint = viewMap.DCtoWC(new System.Drawing.Point(x, y));
         }
 
-        /// <summary>Looks for what the cursor snaps to at the current point; the search needs the views' object geometry, so nothing is found.</summary>
+        /// <summary>Looks for what the cursor snaps to at the current point: in a plan view, the nearest 2D line under it (its
+        /// edge, in the view manager's coordinates). Other snaps (end points, 3D faces) need the CAD engine: none.</summary>
         protected void UpdateSnapInfo()
         {
             snapInfo.Clear();
+            ViewMap2D viewMap = currentViewMap as ViewMap2D;
+            ViewMan2D viewMan = viewMap == null ? null : viewMap.ViewMan as ViewMan2D;
+            if (viewMan == null || currentPoint == null)
+            {
+                return;
+            }
+            foreach (Selection hit in viewMap.ObjectsAtPoint(currentPoint))
+            {
+                Graphics2D.BaseLine line = hit.BaseObject as Graphics2D.BaseLine;
+                if (line != null)
+                {
+                    var edge = new Brivelin.CyMath.Geo2D.Line2(new Vector2(viewMan.WCtoViewManC(line.StartPoint)), new Vector2(viewMan.WCtoViewManC(line.EndPoint)));
+                    snapInfo.Add(new SnapData { Type = SnapData.SnapType.Edge, SnapLine = edge, SnapPointWC = currentPoint, SnapPoint = new Vector2(viewMan.WCtoViewManC(currentPoint)) });
+                    return;
+                }
+            }
         }
 
         public Document Document { get { return document; } }
@@ -341,7 +368,7 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        /// <summary>Hands this tool's result (resultingObject) to the tool below it on the stack.</summary>
+        /// <summary>Takes the object a tool stacked above this one handed down (after OnDataReceived); the stack acts on the answer.</summary>
         public virtual Result TransferObject()
         {
             return Result.Continue;
@@ -392,8 +419,14 @@ namespace Brivelin.CyCore.Tools
             OnPropertiesChanged(0, e);
         }
 
+        /// <summary>The cursor moved: the current point and what it snaps to follow it.</summary>
         public virtual Result OnMouseMove(object sender, MouseEventArgs e, IViewMapGeo viewMap)
         {
+            if (viewMap != null)
+            {
+                UpdateCurrentFields(viewMap, e.X, e.Y);
+                UpdateSnapInfo();
+            }
             return Result.Continue;
         }
 
@@ -458,14 +491,22 @@ namespace Brivelin.CyCore.Tools
         }
 
 
-        public virtual dynamic ToggleOffset { get; set; }
+        /// <summary>The offset the cursor is held at: none unless the tool lets the user switch to one (ToolOnePoint).</summary>
+        public virtual Vector3 ToggleOffset
+        {
+            get { return new Vector3(); }
+        }
 
         public static dynamic EnsureVisibiliy(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic CurrentPixPoint { get; set; }
+        /// <summary>The pixel of the current point in the view it came from.</summary>
+        public virtual System.Drawing.Point CurrentPixPoint
+        {
+            get { return currentViewMap == null || currentPoint == null ? System.Drawing.Point.Empty : currentViewMap.WCtoDC(currentPoint); }
+        }
 
         /// <summary>The mouse cursor the views show while the tool is active.</summary>
         public virtual System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;

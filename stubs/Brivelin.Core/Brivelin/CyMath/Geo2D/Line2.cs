@@ -156,9 +156,11 @@ namespace Brivelin.CyMath.Geo2D
 			return default(Vector2);
 		}
 
+		/// <summary>Whether both lines run the same or the opposite way.</summary>
 		public virtual bool IsParallelTo(Line2 axLine)
 		{
-			return default(bool);
+			double dx1 = p2.x - p1.x, dy1 = p2.y - p1.y, dx2 = axLine.p2.x - axLine.p1.x, dy2 = axLine.p2.y - axLine.p1.y;
+			return Math.Abs(dx1 * dy2 - dy1 * dx2) <= Util.Epsilon * Math.Sqrt((dx1 * dx1 + dy1 * dy1) * (dx2 * dx2 + dy2 * dy2));
 		}
 	}
 }
