@@ -407,6 +407,7 @@ namespace Brivelin.CyCore
                     CloseView(view);
                 }
                 m_documents.Remove(document);
+                document.IsDisposed = true;
                 document.Scene.Clear();
                 if (m_activeView != null && m_activeView.Document == document)
                 {
