@@ -955,8 +955,13 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        public virtual dynamic IsDisposed { get; set; }
+        /// <summary>True once the document manager has closed the document.</summary>
+        public virtual bool IsDisposed { get; set; }
 
-        public virtual dynamic VisibleViewCount { get; set; }
+        /// <summary>The document's views whose window is shown.</summary>
+        public virtual int VisibleViewCount
+        {
+            get { return Views.Cast<IView>().Count(v => !(v is System.Windows.Forms.Control control) || control.Visible); }
+        }
 	}
 }
