@@ -195,6 +195,34 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void GableDormerIsPlacedOnTheRoofSurfaceUnderOnePointAfterItsDialog()
+        {
+            PitchedRectangleRoof();
+            // The dormer tools look for the roof's surfaces among the foil's objects.
+            Assert.Equal(4, Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseRoofSurface>().Count());
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Assert.Equal(eDormerTypes.Gable, ((DormerShapeProperties)dormer.DormerProperties).Typ);
+            Assert.NotNull(dormer.FindParent(typeof(BaseRoofShape)));
+        }
+
+        [Fact]
+        public void GableDormerIsPlacedBetweenTwoPointsOnTheRoofSurfaceWithTheirDistanceAsItsWidth()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 1);
+            Click(new Vector3(3, 1, 0));
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(6, 1, 0));
+
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Assert.Equal(3.0, dormer.DormerProperties.Width, 6);
+        }
+
+        [Fact]
         public void RoofWindowToolStartsOnlyFromTheRoofWindowToolWithTheRegisteredWindowAsItsCursor()
         {
             CategoryToolsData category = Category;
@@ -226,6 +254,34 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Contains(window, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofWindow), false).Cast<BaseRoofWindow>());
             // The crease found is the south eaves' (the surface from y = 0 up the slope).
             Assert.Contains(tool.InsertionRoofCreaseSurface.Points, p => p.NearEqual(new Vector3(0, 0, 0)) || p.NearEqual(new Vector3(10, 0, 0)));
+        }
+
+        [Fact]
+        public void SolarPanelIsPlacedIntoTheRoofOnTheCreaseUnderTheClick()
+        {
+            PitchedRectangleRoof();
+            CategoryToolsData category = Category;
+            category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
+            Assert.IsType<RoofPanels.SolarPanelTool>(_document.ToolStack.Peek());
+
+            Click(new Vector3(20, 20, 0));
+            Assert.Empty(Objects<Brivelin.CyAEC.Elements.RoofPanels.BaseSolarPanel>());
+            Click(new Vector3(5, 5, 0));
+            var panel = Objects<Brivelin.CyAEC.Elements.RoofPanels.BaseSolarPanel>().Single();
+            Assert.Same(Objects<BaseRoofShape>().Single(), panel.Parent);
+        }
+
+        [Fact]
+        public void RoofEdgeListOfARectangleRoofHasItsEavesRidgeAndHipLengthsOnce()
+        {
+            PitchedRectangleRoof();
+            var roofs = new Brivelin.CyCore.Collections.BaseObjectCollList();
+            roofs.Add(Objects<BaseRoofShape>().Single());
+            // No entry of the program writes the edge list (024's report is not registered): its elements are read as the report does.
+            var values = new FenviVan.MelvaTix.IxreTia.RoofEdgeListElements(roofs).GetRoofEdgeList().Single().objects.Single();
+            Assert.Equal(32.0, values.eaves, 6);
+            Assert.Equal(4.0, values.ridge, 6);
+            Assert.Equal(4 * Math.Sqrt(21.0), values.angle, 6);
         }
 
         [Fact]

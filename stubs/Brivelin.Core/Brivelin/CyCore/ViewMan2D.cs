@@ -264,6 +264,9 @@ namespace Brivelin.CyCore
                 BFoil foil = child as BFoil;
                 if (foil != null && (!foil.IsVisible || ViewVisibilities.ExcludedFoils.Contains(foil)))
                     continue;
+                // A tree element that its foil's list holds is drawn from there.
+                if (!(parent is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil)
+                    continue;
                 BaseObject baseObject = child as BaseObject;
                 if (baseObject != null && !ViewVisibilities.ExcludedBaseObjectTypes.Contains(baseObject.GetType()))
                     baseObject.Insert2DRep(this);
