@@ -24,7 +24,6 @@ using Brivelin.PlugIns.SolarPlants.PartsList;
 using Brivelin.PlugIns.SolarPlants.Plants;
 using Brivelin.PlugIns.SolarPlants.Tools;
 using Infragistics.Shared;
-using Rectangle = Brivelin.CyMath.Geo2D.Rectangle;
 
 namespace Brivelin.PlugIns.SolarPlants
 {

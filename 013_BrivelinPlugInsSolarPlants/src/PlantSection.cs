@@ -1,5 +1,6 @@
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.RoofPanels;
+using FenviVan.MelvaTix.Elements.Roof;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
 

@@ -9,7 +9,6 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.SolarPlants.Plants;
-using Brivelin.PlugIns.SolarPlants.PlugIns.SolarPlants.Roofs.Mounting;
 
 namespace Brivelin.PlugIns.SolarPlants
 {

@@ -7,7 +7,6 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.UndoRedo;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
-using Brivelin.CyMath.Util;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.SolarPlants.Flat;
 using Brivelin.PlugIns.SolarPlants.Flat.Flex;

@@ -12,7 +12,6 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.ViewMan2D;
 using Brivelin.CyCore.Views;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
@@ -23,7 +22,6 @@ using Brivelin.PlugIns.SolarPlants.Plants;
 using System.Collections.Generic;
 
 using FenviVan.MelvaTix.Elements.Roof;
-using Brivelin.CyMath.Util;
 
 using Brivelin.PlugIns.SolarPlants.PartsList;
 using Brivelin.CyGUI.Controls;
@@ -889,7 +887,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 Application.MDIParent.InvokeToolClickEvent(Guids.SolarCategory);
             }
 
-            Tool setOriginTool = new SolarPlantSetOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.setOrigin);
+            Tool setOriginTool = new GridTools.SetGridOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.setOrigin);
             view.Document.ToolStack.Push(setOriginTool, false);
 
             ToolChooseObject chooseToolInside = new ToolChooseObject(view.Document, view.ActiveFoil, string.Empty, true);
@@ -913,7 +911,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 Application.MDIParent.InvokeToolClickEvent(Guids.SolarCategory);
             }
 
-            Tool setOriginTool = new SolarPlantSetOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.rotateOrigin);
+            Tool setOriginTool = new GridTools.SetGridOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.rotateOrigin);
             view.Document.ToolStack.Push(setOriginTool, false);
 
             ToolChooseObject chooseToolInside = new ToolChooseObject(view.Document, view.ActiveFoil, string.Empty, true);

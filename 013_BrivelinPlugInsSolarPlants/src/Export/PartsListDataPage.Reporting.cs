@@ -342,7 +342,7 @@ namespace Brivelin.PlugIns.SolarPlants.Export
                 PlantListItem item = handler.PlantList[i];
                 PlantPartsList pList = handler.MH(item.Guid);
                 reportData.PlantsList.Add(pList);
-                reportData.PlantsToExport.Add(pList.Name);
+                reportData.PlantsToExport.Add(pList.ID);
             }
 
         }

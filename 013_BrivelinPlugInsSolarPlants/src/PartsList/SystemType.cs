@@ -4,7 +4,6 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
     using Brivelin.CyMath;
     using Brivelin.CyAEC.Elements;
     using Brivelin.PlugIns.SolarPlants.Plants;
-    using static Brivelin.CyAEC.Elements.RoofPanels.BaseRoofPanelProperties;
     using Brivelin.PlugIns.SolarPlants.Flat;
     
     /// <summary>

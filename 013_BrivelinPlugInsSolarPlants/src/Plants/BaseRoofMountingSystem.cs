@@ -22,22 +22,6 @@ using Brivelin.PlugIns;
 using Brivelin.PlugIns.SolarPlants;
 using Brivelin.PlugIns.SolarPlants.Resources;
 
-using Bati.CyAEC;
-using Bati.CyAEC.Utilities;
-using Bati.CyAEC.DocumentObjects;
-using Bati.CyAEC.DocumentObjects.ParallelObjects;
-using Bati.CyAEC.DocumentObjects.FigureArea;
-using Bati.CyAEC.CyForms.PropertyEditor;
-using Bati.CyAEC.Tools.Element;
-using Bati.CyAEC.Tools.System;
-using Bati.CyAEC.CyForms.ObjectSelector.TreeBrowserNodes;
-using Bati.CyAEC.CyForms.ObjectSelector;
-using Bati.CyAEC.CyForms.CatalogDialog;
-using Bati.CyAEC.DocumentObjects.Foundation;
-using Bati.CyAEC.Tools.Room;
-using Bati.CyAEC.Tools.Flex;
-using Bati.CyAEC.CyForms.SelectListDialog;
-using Bati.CyAEC.Messages;
 using Brivelin.CyGUI.Tools.BaseTool;
 
 namespace Brivelin.PlugIns.SolarPlants.Plants {

@@ -51,9 +51,6 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 		public ModulesDisplayFilter() {
 			allowarchive = true;
 		}
-		/// <summary>
-		/// minwidth is not copied, so a copy starts with MinWidth at zero.
-		/// </summary>
 		public ModulesDisplayFilter(ModulesDisplayFilter source) {
 			modules = new List<string>(source.modules);
 			lengths = new List<double>(source.lengths);
@@ -62,6 +59,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			maxarea = source.maxarea;
 			maxlength = source.maxlength;
 			maxwidth = source.maxwidth;
+			minwidth = source.minwidth;
 			maxsnowload = source.maxsnowload;
 			allowarchive = source.allowarchive;
 		}

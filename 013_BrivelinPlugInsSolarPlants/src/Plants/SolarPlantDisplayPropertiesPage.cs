@@ -13,8 +13,6 @@ using Brivelin.CyUtil;
 using Brivelin.CyVisu;
 using Brivelin.PlugIns.SolarPlants.Properties;
 
-using Color = Brivelin.CyVisu.Color;
-using Matrix = Brivelin.CyMath.Matrix;
 
 namespace Brivelin.PlugIns.SolarPlants.Plants
 {

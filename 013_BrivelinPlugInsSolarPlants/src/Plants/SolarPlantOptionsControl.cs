@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyCore;
-using Brivelin.CyCore.Application;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.SolarPlants.PartsList;

@@ -7,7 +7,6 @@ using Brivelin.CyCore.Cursors;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyUtil;
 using Brivelin.CyVisu;
-using Brivelin.CyGUI.Control;
 using Brivelin.PlugIns.SolarPlants.Flat.Tools;
 
 namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors

@@ -1,5 +1,6 @@
 namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
 {
+    using Brivelin.CyCore;
     using Brivelin.CyCore.Cursors;
     using Brivelin.CyCore.Tools;
     using Brivelin.CyMath;

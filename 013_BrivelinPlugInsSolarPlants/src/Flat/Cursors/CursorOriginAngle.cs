@@ -61,7 +61,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
             return List;
         }
 
-        private Line3List CreateAxisLines(CursorOriginAngleTool t, Vector3 p) {
+        private Line3List CreateAxisLines(GridTools.SetGridOriginTool t, Vector3 p) {
             Line3List list = new Line3List(10);
 
             Line3 L3 = new Line3(t.Pos + p, t.DirX, ArrowLength);
@@ -114,7 +114,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
             }
         }
 
-        private Line3List CreateRotationLines(CursorOriginAngleTool t, Vector3 p) {
+        private Line3List CreateRotationLines(GridTools.SetGridOriginTool t, Vector3 p) {
             // No rotation marks are drawn while the X direction equals its previous value.
             if (System.Math.Abs(Vector3.DotProduct(t.DirXOld, t.DirX) - 1) < 1e-6) { return new Line3List(); }
 
@@ -142,7 +142,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
         }
 
         public override void Draw(Graphics graphics, IViewMapGeo viewMap, Vector3 point) {
-            CursorOriginAngleTool t = this.Tool as CursorOriginAngleTool;
+            GridTools.SetGridOriginTool t = this.Tool as GridTools.SetGridOriginTool;
             if (t != null) {
                 Lines3D.Clear();
 
@@ -191,7 +191,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
         /// Extension lines start 2.8 beyond the origin and run the length of the contour's
         /// bounding-box diagonal. Any failure gives no lines.
         /// </summary>
-        static Line3List CreateExtensionLines(CursorOriginAngleTool t) {
+        static Line3List CreateExtensionLines(GridTools.SetGridOriginTool t) {
             Line3List list = new Line3List();
             BaseSolarArea tr = t.ResultingObject as BaseSolarArea;
             if (tr != null) {
@@ -229,7 +229,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
             }
 
 
-            CursorOriginAngleTool t = this.Tool as CursorOriginAngleTool;
+            GridTools.SetGridOriginTool t = this.Tool as GridTools.SetGridOriginTool;
             if (t != null) {
 
                 // A small offset along the plane normal lifts the 3D lines off the surface so they

@@ -8,7 +8,6 @@ using System.Text;
 
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
-using Brivelin.CyMath.Util;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 

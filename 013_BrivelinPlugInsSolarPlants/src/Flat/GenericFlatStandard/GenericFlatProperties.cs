@@ -18,7 +18,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
     using CyUtil.IO;
     using CyVisu.Public;
 
-    using SolarPlants.Flat.FlatBase;
+    using Brivelin.PlugIns.SolarPlants.Flat.FlatBase;
     using CySolid;
     using PlugIns.SolarPlants.Plants;
 

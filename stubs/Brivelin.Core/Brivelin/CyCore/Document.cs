@@ -50,6 +50,16 @@ namespace Brivelin.CyCore
         }
 
         public delegate void DocumentBaseObjectEventHandler(Document document, BaseObjectEventArgs args);
+        public delegate void InsertObjectsEventHandler(Document document, InsertObjectsEventArgs args);
+        public delegate void RemoveObjectsEventHandler(Document document, RemoveObjectsEventArgs args);
+
+        /// <summary>Raised (for every document) after objects were inserted, removed or changed.</summary>
+        public static event InsertObjectsEventHandler InsertedObjects;
+        public static event RemoveObjectsEventHandler RemovedObjects;
+        public static event ChangeObjectsEventHandler ChangedObjects;
+
+        /// <summary>Raised before an object is selected.</summary>
+        public event SelectObjectEventHandler SelectingBaseObject;
 
         private readonly BaseObject m_documentGroup;
         private readonly BFoilShell m_foilShell;
@@ -423,6 +433,13 @@ namespace Brivelin.CyCore
             {
                 handler(this, new BaseObjectEventArgs(baseObject, description, data));
             }
+            var objects = new BaseObjectCollList { baseObject };
+            if (description == BaseObjectEventDescription.Add && InsertedObjects != null)
+                InsertedObjects(this, new InsertObjectsEventArgs(objects));
+            else if (description == BaseObjectEventDescription.Delete && RemovedObjects != null)
+                RemovedObjects(this, new RemoveObjectsEventArgs(objects));
+            else if (description == BaseObjectEventDescription.Set && ChangedObjects != null)
+                ChangedObjects(this, new ChangeObjectsEventArgs(objects));
         }
 
         #endregion
@@ -436,6 +453,8 @@ namespace Brivelin.CyCore
                 m_selectedObjects.Clear();
             }
             var selections = new SelectionList();
+            if (baseObject != null && SelectingBaseObject != null)
+                SelectingBaseObject(this, new SelectObjectEventArgs(baseObject));
             if (baseObject != null)
             {
                 selections.Add(new Selection(baseObject as BaseObject, 0));

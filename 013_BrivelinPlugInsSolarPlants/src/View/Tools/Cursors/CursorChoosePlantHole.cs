@@ -3,8 +3,6 @@ using Brivelin.CyCore.Tools;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
 using Brivelin.CyVisu; 
-using Color = Brivelin.CyVisu.Color;
-using Font = Brivelin.CyVisu.Font;
 using Brivelin.CyVisu.Essentials;
 using Brivelin.CyVisu.MathHelpers;
 using Brivelin.PlugIns.SolarPlants.Plants;

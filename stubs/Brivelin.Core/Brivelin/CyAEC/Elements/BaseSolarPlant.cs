@@ -1,7 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 
-namespace Brivelin.CyAEC.Elements.RoofPanels
+namespace Brivelin.CyAEC.Elements
 {
 	/// <summary>A plant of solar panels.</summary>
 	[Serializable]

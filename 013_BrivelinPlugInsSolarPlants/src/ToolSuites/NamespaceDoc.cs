@@ -1,0 +1,9 @@
+namespace Brivelin.PlugIns.SolarPlants.ToolSuites
+{
+    /// <summary>
+    /// Marks a namespace of the plug-in that files import without naming one of its types.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the program's missing core framework.
+namespace Brivelin.CyAEC.Elements.RoofPanels
+{
+	/// <summary>The mounting properties a plant carries beside its own.</summary>
+	public interface IExtendedPlantProperties
+	{
+	}
+}
