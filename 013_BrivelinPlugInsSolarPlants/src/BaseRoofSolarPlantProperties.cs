@@ -13,6 +13,7 @@ using Brivelin.CyCore.Tools;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
+using Brivelin.CyUtil.Collections;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Attributes;
@@ -1257,6 +1258,14 @@ namespace Brivelin.PlugIns.SolarPlants
         internal virtual void ResetInvalidFlag()
         {
             m_InvalidFlags = InvalidFlags.No;
+        }
+
+        /// <summary>
+        /// Sets the invalid flags anew from the current mounting (the systems add their own checks).
+        /// </summary>
+        internal virtual void CheckForErrors()
+        {
+            ResetInvalidFlag();
         }
 
         internal void SetMountingParams(string anchorId, string tensionAnchorId, string profileType)

@@ -634,7 +634,7 @@ namespace Brivelin.PlugIns.SolarPlants
 
 
 		/// <inheritdoc />
-		internal override PanelOrientation GetPanelOrientation()
+		internal override PanelOrientation ComputePanelOrientation()
 		{
 			if (this._crossProfileDirection == MountingDirection.Vertical)
 				return PanelOrientation.Vertical;

@@ -164,7 +164,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 }
                 baseSolarArea.InitRows();
                 GenericFlatProperties genericFlatProperties = (Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), 0).GetTypedObject(typeof(GenericFlatProperties)) as GenericFlatProperties) ?? new GenericFlatProperties(typeof(BaseSolarArea), 0);
-                baseSolarArea.ApplyGenericFlatProperties(genericFlatProperties);
+                baseSolarArea.SetPlantProperties(genericFlatProperties);
                 SolarModulRowProperties solarModulRowProperties = (Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties) ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
                 SolarModulRowProperties solarModulRowProperties2 = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
                 solarModulRowProperties2.CopyValuesFrom(solarModulRowProperties);

@@ -834,6 +834,9 @@ namespace Brivelin.PlugIns.SolarPlants
             return detectionArgs;
         }
 
+        /// <summary>The sub-type the row properties of solar areas are registered under.</summary>
+        internal const int RowPropertiesIndex = 1;
+
         internal static string FlatRoofAreaIndexKey = "SolarPlants\\GenericFlatStandard";
         internal static string FlatRoofAreaIndexOppositeKey = "SolarPlants\\GenericFlatOpposed";
 
@@ -2370,7 +2373,7 @@ namespace Brivelin.PlugIns.SolarPlants
 
         internal static void UpdatePartsList(BaseSolarPlant plant)
         {
-            partsListHandlingControl.PartsListHandler.UpdatePartsList(plant, true);
+            partsListHandlingControl.PartsListHandler.RebuildPartsList(plant, true);
         }
 
         /// <summary>

@@ -340,7 +340,7 @@ namespace Brivelin.PlugIns.SolarPlants.Export
             for (int i = 1; i < handler.PlantList.Count; i++)
             {
                 PlantListItem item = handler.PlantList[i];
-                PlantPartsList pList = handler.MH(item.Guid);
+                PlantPartsList pList = handler.BuildPartsList(item.Guid);
                 reportData.PlantsList.Add(pList);
                 reportData.PlantsToExport.Add(pList.ID);
             }

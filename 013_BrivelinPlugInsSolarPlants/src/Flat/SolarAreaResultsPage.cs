@@ -454,7 +454,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
 
 				// The parts list is built from the copy with the edited prices, so its Sum
 				// includes values not yet saved.
-				PartsListCreator.Mq(this.m_ResultArea, this.m_PartsListProperties);
+				PartsListCreator.GenerateList(this.m_ResultArea, this.m_PartsListProperties);
 
 				numFull.Value = (double)this.m_PartsListProperties.PartsList.Sum;
 			}

@@ -385,7 +385,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
                 {
                     list = (PlantPartsList)plant.PartsListProps.PartsList;
-                    ((BaseRoofSolarPlantProperties)plant.ExtendedProps).jO();
+                    ((BaseRoofSolarPlantProperties)plant.ExtendedProps).CheckForErrors();
                 }
                 list.Name = plant.PlantProps.ObjectName;
                 list.ID = plant.ObjectGuid.ToString();
@@ -408,7 +408,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 try
                 {
                     SolarPlantPartsListProperties partsListProps = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
-                    PartsListCreator.MP(a.PlantProps, ext, partsListProps);
+                    PartsListCreator.GenerateList(a.PlantProps, ext, partsListProps);
                 }
                 catch (Exception exception)
                 {
@@ -507,7 +507,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             } 
             try
             {
-                PartsListCreator.Mq(a, properties);
+                PartsListCreator.GenerateList(a, properties);
             }
             catch (Exception exception)
             {

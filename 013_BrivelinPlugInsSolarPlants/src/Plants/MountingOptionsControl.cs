@@ -140,7 +140,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             }
 
             updating = wasUpdating;
-            SolarPlants.ew.PartsListHandler.JJ(plantProps.Parent as BaseSolarPlant, false);
+            SolarPlants.partsListHandlingControl.PartsListHandler.RebuildPartsList(plantProps.Parent as BaseSolarPlant, false);
             numDistanceX.Enabled = true;
         }
 
@@ -411,7 +411,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             var endClampPrice = partsListProps.EndClampPrice;
             var crossClampPrice = partsListProps.CrossClampPrice;
             var plantCalculationDialog = new PlantCalculationDialog();
-            plantCalculationDialog.iL(plantProps, mountingProps, partsListProps, hideModuleSettings);
+            plantCalculationDialog.SetValues(plantProps, mountingProps, partsListProps, hideModuleSettings);
             if (plantCalculationDialog.ShowDialog(this) != DialogResult.OK)
             {
                 partsListProps.ModulePrice = modulePrice;

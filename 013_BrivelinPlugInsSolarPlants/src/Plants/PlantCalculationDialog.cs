@@ -224,7 +224,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			_numCrossClampsPrice.Value = partsListProperties.CrossClampPrice;
 			// The parts list is rebuilt from the current prices before its sum is read, so the
 			// total matches what is shown.
-			PartsListCreator.MP(plant, mountingProfile, partsListProperties);
+			PartsListCreator.GenerateList(plant, mountingProfile, partsListProperties);
 			// The sum editor is capped at 100000 by its MaxValue.
 			_numSum.Value = (double) partsListProperties.PartsList.Sum;
 			updating = false;
@@ -256,7 +256,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			}
 			// The same rebuild-then-read order as UpdateView, so the shown total uses the prices
 			// just entered.
-			PartsListCreator.MP(plant, mountingProfile, partsListProperties);
+			PartsListCreator.GenerateList(plant, mountingProfile, partsListProperties);
 			_numSum.Value = (double) partsListProperties.PartsList.Sum;
 			updating = false;
 		}

@@ -572,7 +572,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                     // The stand file path is static and shared with GenericFlatOpposedElement. The
                     // model is reloaded only when that shared path differs or no node is held, so
                     // instances with the same file reuse one load.
-                    if (string.Compare(GenericFlatOpposedElement.g_standFile, s, StringComparison.OrdinalIgnoreCase) != 0 || standNode == null)
+                    if (string.Compare(GenericFlatOpposedElement.standFile, s, StringComparison.OrdinalIgnoreCase) != 0 || standNode == null)
                     {
                         if (File.Exists(s))
                         {
@@ -582,14 +582,14 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                             standNode = SceneManager.LoadSceneNode(s);
                             standNode.HardCenterObject();
 
-                            GenericFlatOpposedElement.g_standFile = s;
+                            GenericFlatOpposedElement.standFile = s;
                         }
                     }
                 }
                 catch
                 {
                     standFile = null;
-                    GenericFlatOpposedElement.g_standFile = "";
+                    GenericFlatOpposedElement.standFile = "";
                 }
 
                 try
@@ -678,7 +678,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 catch
                 {
                     standFile = null;
-                    GenericFlatOpposedElement.g_standFile = "";
+                    GenericFlatOpposedElement.standFile = "";
                 }
             }
             catch (System.Exception exc)

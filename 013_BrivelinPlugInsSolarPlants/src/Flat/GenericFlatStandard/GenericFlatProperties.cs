@@ -648,12 +648,12 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 // Stand object
                 try
                 {
-                    string str2 = System.IO.Path.Combine(SolarPlants.es, SolarPlants.eu);
+                    string str2 = System.IO.Path.Combine(SolarPlants.dataPath, SolarPlants.FlatRoofAreaIndexKey);
                     str2 = System.IO.Path.Combine(str2, standFile);
                     // Reloads only when the combined path differs from the last one recorded, or
                     // when no node is cached yet. This avoids reading the same file again for each
                     // instance.
-                    if ((string.Compare(GenericFlatElement.aib, str2, StringComparison.OrdinalIgnoreCase) != 0) || (nodeStand == null))
+                    if ((string.Compare(GenericFlatElement.cachedString1, str2, StringComparison.OrdinalIgnoreCase) != 0) || (nodeStand == null))
                     {
                         if (System.IO.File.Exists(str2))
                         {
@@ -667,7 +667,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                             // Centers the model so that placement code can position it by its
                             // center.
                             nodeStand.HardCenterObject();
-                            GenericFlatElement.aib = str2;
+                            GenericFlatElement.cachedString1 = str2;
                         }
                     }
                 }
@@ -675,14 +675,14 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 {
                     // Probably the file does not exist
                     standFile = null;
-                    GenericFlatElement.aib = "";
+                    GenericFlatElement.cachedString1 = "";
                 }
 
                 // Module object
                 try
                 {
                     string str = ObjectFile;
-                    if ((string.Compare(GenericFlatElement.aic, str, StringComparison.OrdinalIgnoreCase) != 0) || (solarModule == null))
+                    if ((string.Compare(GenericFlatElement.cachedString2, str, StringComparison.OrdinalIgnoreCase) != 0) || (solarModule == null))
                     {
                         if (System.IO.File.Exists(str))
                         {
@@ -693,7 +693,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                             solarModule = SceneManager.LoadSceneNode(str);
                             solarModule.HardCenterObject();
                             GenericFlatElement.aid = SolarPlants.Jg(solarModule);
-                            GenericFlatElement.aic = str;
+                            GenericFlatElement.cachedString2 = str;
                         }
                     }
                     if (solarModule != null)
@@ -710,7 +710,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                                 solarModule = SceneManager.LoadSceneNode(str);
                                 solarModule.HardCenterObject();
                                 GenericFlatElement.aid = SolarPlants.Jg(solarModule);
-                                GenericFlatElement.aic = str;
+                                GenericFlatElement.cachedString2 = str;
                                 v3 = solarModule.GetWorldExtends();
                             }
                             width = v3.x;
@@ -748,7 +748,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 {
                     // Probably the file does not exist
                     standFile = null;
-                    GenericFlatElement.aib = "";
+                    GenericFlatElement.cachedString1 = "";
                 }
             }
             catch (Exception ex)

@@ -1,31 +1,306 @@
 using System;
 using System.Runtime.Serialization;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Collections;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 {
     /// <summary>
-    /// The grid of a solar area: fields of the module size laid from the grid's origin along its
-    /// directions over the area's contour.
+    /// The grid of a solar area: fields of the module size laid from the grid's offset along the
+    /// area's local axes over its contour, with a node at each field corner. The kinds of plants
+    /// (GridFlex and its systems) say which fields take a module and what is mounted.
     /// </summary>
     [Serializable]
-    public abstract class Grid : ICloneable, ISerializable
+    public abstract class Grid : ICloneable, ISerializable, IDeserializationCallback
     {
+        protected SolarAreaProperties parent;
+        protected Poly2 contour;
+        protected GridField[,] fields;
+        protected GridNode[,] nodes;
+        protected double gridOffsetX, gridOffsetY;
+        protected double offsetX, offsetY;
+        protected double sizeX, sizeY;
+        protected double fieldSizeX, fieldSizeY;
+
         protected Grid(SolarAreaProperties props)
         {
+            parent = props;
         }
 
         protected Grid(Grid source)
         {
+            source.r(this, false);
         }
 
         protected Grid(SerializationInfo info, StreamingContext context)
         {
+            gridOffsetX = info.GetDouble("gridOffsetX");
+            gridOffsetY = info.GetDouble("gridOffsetY");
+            fieldSizeX = info.GetDouble("fieldSizeX");
+            fieldSizeY = info.GetDouble("fieldSizeY");
+            fields = (GridField[,])info.GetValue("fields", typeof(GridField[,]));
+            nodes = (GridNode[,])info.GetValue("nodes", typeof(GridNode[,]));
         }
 
         public abstract object Clone();
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            info.AddValue("gridOffsetX", gridOffsetX);
+            info.AddValue("gridOffsetY", gridOffsetY);
+            info.AddValue("fieldSizeX", fieldSizeX);
+            info.AddValue("fieldSizeY", fieldSizeY);
+            info.AddValue("fields", fields);
+            info.AddValue("nodes", nodes);
+        }
+
+        public virtual void OnDeserialization(object sender)
+        {
+        }
+
+        /// <summary>The fields (null until the grid is built).</summary>
+        public GridField[,] Fields
+        {
+            get { return fields; }
+        }
+
+        /// <summary>The nodes at the field corners (null until the grid is built).</summary>
+        public GridNode[,] Nodes
+        {
+            get { return nodes; }
+        }
+
+        /// <summary>The name of the kind of plant (the kinds of plants give theirs).</summary>
+        public virtual string PlantTypeName
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The 3D object file of the module (the kinds of plants give theirs).</summary>
+        public virtual string ModuleFile
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The 3D object file of the stand (the kinds of plants give theirs).</summary>
+        public virtual string StandFile
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>The count of fields that take a module.</summary>
+        public virtual int ModuleCntCommon
+        {
+            get { return GetNumberOfResultingItems(GridFieldResultFlags.PlaceModule, GridNodeResultFlags.None); }
+        }
+
+        /// <summary>The count of fields that take a module and are assigned to a system.</summary>
+        public virtual int ModuleCntAssigned
+        {
+            get { return GetNumberOfResultingItems(GridFieldResultFlags.PlaceModule | GridFieldResultFlags.Assigned, GridNodeResultFlags.None); }
+        }
+
+        /// <summary>The count of nodes that take a tray.</summary>
+        public virtual int TraysCnt
+        {
+            get { return GetNumberOfResultingItems(GridFieldResultFlags.None, GridNodeResultFlags.PlaceTray); }
+        }
+
+        /// <summary>The count of nodes that take an end tray.</summary>
+        public virtual int TraysEndCnt
+        {
+            get
+            {
+                return GetNumberOfResultingItems(GridFieldResultFlags.None, GridNodeResultFlags.PlaceEndTrayAtStart)
+                    + GetNumberOfResultingItems(GridFieldResultFlags.None, GridNodeResultFlags.PlaceEndTrayAtEnd);
+            }
+        }
+
+        /// <summary>The count of stands (the fields that take a module).</summary>
+        public virtual int StandsCnt
+        {
+            get { return GetNumberOfResultingItems(GridFieldResultFlags.PlaceModule, GridNodeResultFlags.None); }
+        }
+
+        /// <summary>The axes of the mounting profiles (none by default).</summary>
+        internal virtual Line3List ProfileAxes
+        {
+            get { return new Line3List(); }
+        }
+
+        /// <summary>The 3D object file of a mounting profile (the kinds of plants give theirs).</summary>
+        public virtual string GetProfileFile(eProfileMountingType type)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>The lengths of the mounting profiles (none by default).</summary>
+        public virtual DoubleList GetProfileAxisLengths(eProfileMountingType type)
+        {
+            return new DoubleList();
+        }
+
+        /// <summary>The extra distances after each row (none by default).</summary>
+        internal virtual double[] N7()
+        {
+            return null;
+        }
+
+        public virtual void CopyValuesTo(Grid destination)
+        {
+        }
+
+        public virtual void CopyValuesFrom(Grid source)
+        {
+        }
+
+        internal virtual void CopyValuesTo(Grid destination, bool noChildCopy)
+        {
+            CopyValuesTo(destination);
+        }
+
+        /// <summary>Writes this grid's layout into the destination (arrays by reference); dataOnly leaves its owner.</summary>
+        internal virtual void r(Grid destination, bool dataOnly)
+        {
+            if (!dataOnly)
+                destination.parent = parent;
+            destination.contour = contour;
+            destination.fields = fields;
+            destination.nodes = nodes;
+            destination.gridOffsetX = gridOffsetX;
+            destination.gridOffsetY = gridOffsetY;
+            destination.offsetX = offsetX;
+            destination.offsetY = offsetY;
+            destination.sizeX = sizeX;
+            destination.sizeY = sizeY;
+            destination.fieldSizeX = fieldSizeX;
+            destination.fieldSizeY = fieldSizeY;
+        }
+
+        /// <summary>Takes its owner (the area) and builds the grid again.</summary>
+        internal virtual void Nb(object owner)
+        {
+            Rebuild();
+        }
+
+        /// <summary>Builds the fields and nodes again over the contour.</summary>
+        public virtual void Rebuild()
+        {
+            if (contour != null)
+                RebuildGrid();
+        }
+
+        /// <summary>Lays fields of the field size from the offset over the contour's bounds.</summary>
+        protected virtual void RebuildGrid()
+        {
+            offsetX = gridOffsetX;
+            offsetY = gridOffsetY;
+            sizeX = fieldSizeX;
+            sizeY = fieldSizeY;
+            if (sizeX < 1e-6 || sizeY < 1e-6)
+            {
+                fields = null;
+                nodes = null;
+                return;
+            }
+            BBox2 bbox = contour.GetBBox();
+            int cntX = (int)Math.Floor((bbox.Width - offsetX) / sizeX);
+            int cntY = (int)Math.Floor((bbox.Height - offsetY) / sizeY);
+            if (cntX <= 0 || cntY <= 0)
+            {
+                fields = null;
+                nodes = null;
+                return;
+            }
+            fields = new GridField[cntX, cntY];
+            nodes = new GridNode[cntX + 1, cntY + 1];
+            ResetFields();
+        }
+
+        /// <summary>Places modules on the fields that lie inside the contour.</summary>
+        public virtual void Compute()
+        {
+            if (fields == null)
+                return;
+            ResetFields();
+            for (int i = 0; i < fields.GetLength(0); i++)
+            {
+                for (int j = 0; j < fields.GetLength(1); j++)
+                {
+                    if (fields[i, j].IgnoreField)
+                        continue;
+                    bool inside = true;
+                    foreach (Vector2 point in GetGridFieldPoly(i, j).Points)
+                        inside &= contour.IsPointInside(point, true);
+                    fields[i, j].PlaceModule = inside;
+                }
+            }
+        }
+
+        /// <summary>Clears the results and indices of every field.</summary>
+        protected void ResetFields()
+        {
+            if (fields == null)
+                return;
+            for (int i = 0; i < fields.GetLength(0); i++)
+            {
+                for (int j = 0; j < fields.GetLength(1); j++)
+                {
+                    fields[i, j].ClearResult();
+                    fields[i, j].ClearIndices();
+                }
+            }
+        }
+
+        /// <summary>The length an array of that many entries is given (room for one more).</summary>
+        protected static int GetMaxLen(int count)
+        {
+            return count + 1;
+        }
+
+        /// <summary>The count of fields with all the field flags set (and of nodes with all the node flags, when given).</summary>
+        public int GetNumberOfResultingItems(GridFieldResultFlags fieldFlags, GridNodeResultFlags nodeFlags)
+        {
+            int count = 0;
+            if (fieldFlags != GridFieldResultFlags.None && fields != null)
+            {
+                foreach (GridField field in fields)
+                    if ((field.Result & fieldFlags) == fieldFlags)
+                        count++;
+            }
+            if (nodeFlags != GridNodeResultFlags.None && nodes != null)
+            {
+                foreach (GridNode node in nodes)
+                    if ((node.Result & nodeFlags) == nodeFlags)
+                        count++;
+            }
+            return count;
+        }
+
+        /// <summary>The corner of a field in the area's local plane.</summary>
+        public virtual Vector2 GetGridNodePoint(int index0, int index1)
+        {
+            return new Vector2(offsetX + index0 * sizeX, offsetY + index1 * sizeY);
+        }
+
+        /// <summary>The centre of a field in the area's local plane.</summary>
+        public virtual Vector2 GetGridFieldPoint(int index0, int index1)
+        {
+            return new Vector2(offsetX + (index0 + 0.5) * sizeX, offsetY + (index1 + 0.5) * sizeY);
+        }
+
+        /// <summary>The outline of a field in the area's local plane.</summary>
+        public virtual Poly2 GetGridFieldPoly(int index0, int index1)
+        {
+            Poly2 poly = new Poly2(4, true);
+            Vector2 p0 = GetGridNodePoint(index0, index1);
+            poly.AddPoint(p0);
+            poly.AddPoint(new Vector2(p0.x + sizeX, p0.y));
+            poly.AddPoint(new Vector2(p0.x + sizeX, p0.y + sizeY));
+            poly.AddPoint(new Vector2(p0.x, p0.y + sizeY));
+            return poly;
         }
     }
 }

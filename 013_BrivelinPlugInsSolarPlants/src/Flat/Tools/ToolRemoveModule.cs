@@ -119,7 +119,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 			primedFieldIndex.Invalidate();
 			try
 			{
-				primedArea = viewMap.ObjectUnderCursor(currentPoint, SolarPlants.et) as BaseSolarArea;
+				primedArea = viewMap.ObjectUnderCursor(currentPoint, SolarPlants.FlatDetectionArgs) as BaseSolarArea;
 
 				if (primedArea == null)
 				{

@@ -50,28 +50,28 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 
 					BasePropertiesCollList basePropertiesList = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)BaseProperties.AppProperties.genericProperties);
 
-					if (SolarPlants.CurrentFlatSystemPath == SolarPlants.eu)
+					if (SolarPlants.CurrentFlatSystemPath == SolarPlants.FlatRoofAreaIndexKey)
 					{
 						// Falls back to fresh generic properties when none are registered for
 						// BaseSolarArea.
 						GenericFlatProperties genericFlatProperties = (basePropertiesList.GetTypedObject(typeof(GenericFlatProperties)) as GenericFlatProperties) ?? new GenericFlatProperties(typeof(BaseSolarArea), (int)BaseProperties.AppProperties.genericProperties);
-						this.referenceArea.MX(genericFlatProperties);
-						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.ek).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.ek);
+						this.referenceArea.SetPlantProperties(genericFlatProperties);
+						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						// A new object is filled from the registered one, so turning on
 						// UseCommonRowDistance does not alter the registered template.
-						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.ek);
+						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						solarModulRowPropertiesNew.CopyValuesFrom(solarModulRowProperties);
 						solarModulRowPropertiesNew.UseCommonRowDistance = true;
 						this.referenceArea.Properties.Add(solarModulRowPropertiesNew);
 						this.referenceArea.Props.Grid = new GenericFlatGrid(this.referenceArea, genericFlatProperties.FieldSize);
                         this.referenceArea.Props.EnableBoxCommon  = false;
 					}
-					else if (SolarPlants.CurrentFlatSystemPath == SolarPlants.ev)
+					else if (SolarPlants.CurrentFlatSystemPath == SolarPlants.FlatRoofAreaIndexOppositeKey)
 					{
 						GenericFlatOpposedProperties genericFlatProperties = (basePropertiesList.GetTypedObject(typeof(GenericFlatOpposedProperties)) as GenericFlatOpposedProperties) ?? new GenericFlatOpposedProperties(typeof(BaseSolarArea), (int)BaseProperties.AppProperties.genericProperties);
-						this.referenceArea.MX(genericFlatProperties);
-						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.ek).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.ek);
-						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.ek);
+						this.referenceArea.SetPlantProperties(genericFlatProperties);
+						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
+						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						solarModulRowPropertiesNew.CopyValuesFrom(solarModulRowProperties);
 						// Opposed systems get a fixed row distance of 0.05 here instead of the
 						// template's value.

@@ -507,9 +507,15 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        public virtual dynamic GetPoly2D(params object[] args)
+        /// <summary>The object's outline in a plan view (null: it has none of its own).</summary>
+        public virtual CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
         {
             return null;
+        }
+
+        /// <summary>Lets the object find the objects it refers to again after it was read.</summary>
+        public virtual void OnReconstructReferences()
+        {
         }
 	}
 }

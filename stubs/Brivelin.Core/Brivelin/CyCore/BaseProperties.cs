@@ -36,6 +36,11 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Called when the properties have been read.</summary>
+        public virtual void OnDeserializationFinished()
+        {
+        }
+
         public BaseProperties(BaseProperties source) : base(source)
         {
             objectName = source.objectName;

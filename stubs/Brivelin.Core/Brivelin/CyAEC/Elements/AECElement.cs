@@ -105,7 +105,24 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void OnReconstructReferences()
+		public override void OnReconstructReferences()
+		{
+		}
+
+		/// <summary>The tool tip of the element: its name, else its type.</summary>
+		public virtual ObjectToolTipInfo GetToolTipInfo()
+		{
+			return new ObjectToolTipInfo(this, GetToolTipInfoObjectText());
+		}
+
+		/// <summary>The constraint a tool keeps while it changes the element (null: none).</summary>
+		public virtual Brivelin.CyCore.Tools.ToolConstraint GetMutationConstraint(Brivelin.CyCore.Tools.Tool tool, Modifications modification)
+		{
+			return null;
+		}
+
+		/// <summary>Gives the element the shape its reshape data carry.</summary>
+		public virtual void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
 		{
 		}
 

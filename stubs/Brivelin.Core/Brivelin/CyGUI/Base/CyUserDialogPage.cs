@@ -84,6 +84,16 @@ namespace Brivelin.CyGUI.Base
         }
 
         /// <summary>Called when the page is shown in its container.</summary>
+        /// <summary>Called before the page is shown.</summary>
+        public virtual void OnPageActivating(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
+        {
+        }
+
+        /// <summary>Called when the dialog is about to close, before the data are applied.</summary>
+        protected virtual void OnFinishingDialogPage(object sender, CyFinishDialogEventArgs e)
+        {
+        }
+
         public virtual void OnPageActivated(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
         {
         }

@@ -17,6 +17,11 @@ namespace Brivelin.CyUtil.Attributes
 			PropertyType = propertyType;
 		}
 
+		public AssignablePropertyAttribute(Type resourceType, string resourceKey)
+			: this(resourceType, resourceKey, AssignablePropertyType.None)
+		{
+		}
+
 		public Type ResourceType { get; private set; }
 
 		public string ResourceKey { get; private set; }

@@ -11,6 +11,7 @@ namespace Brivelin.CyUtil.Attributes
 	{
 		None = 0,
 		Export = 1,
-		Import = 2
+		Import = 2,
+		Include = 4
 	}
 }

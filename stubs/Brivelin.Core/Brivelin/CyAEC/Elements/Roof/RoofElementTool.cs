@@ -47,6 +47,27 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>The point the element is placed at while it stays fixed (null: it follows the cursor).</summary>
+		public virtual Vector3 FixedTargetPoint
+		{
+			get { return null; }
+		}
+
+		/// <summary>Called when the cursor enters a crease.</summary>
+		protected virtual void OnEnteringRoofCrease()
+		{
+		}
+
+		/// <summary>Called when the cursor leaves the crease it was on.</summary>
+		protected virtual void OnLeavingRoofCrease(RoofCrease lastInsertionRoofCrease)
+		{
+		}
+
+		/// <summary>Sets the offsets the TAB key switches between for the current element.</summary>
+		protected virtual void UpdateToggleOffsets()
+		{
+		}
+
 		protected override Result TransferPoint(Vector3 point)
 		{
 			InsertionRoofCrease = null;

@@ -6,6 +6,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	public enum PanelOrientation
 	{
 		Horizontal,
-		Vertical
+		Vertical,
+		Portrait = Vertical
 	}
 }

@@ -1,0 +1,91 @@
+// Stand-in for the program's missing core framework.
+using System;
+using System.Runtime.Serialization;
+using Brivelin.CyGUI.Controls;
+using Brivelin.CyVisu.Public;
+
+namespace Brivelin.CyAEC.Elements.RoofPanels
+{
+	/// <summary>
+	/// The properties of a panel laid on a roof (solar module, roof panel): its size, its 3D object
+	/// file with the product details and data sheet, its kind, position and orientation.
+	/// </summary>
+	[Serializable]
+	public class BaseRoofPanelProperties : AECProperties
+	{
+		/// <summary>The kinds of panels.</summary>
+		public enum RoofPanelType
+		{
+			Generic,
+			Module,
+			Photovoltaic,
+			FlatPanel,
+			FlatRoofPanel,
+			RigidPanel
+		}
+
+		/// <summary>Where a panel lies on the roof.</summary>
+		public enum RoofPanelPositionType
+		{
+			OnRoof,
+			Facesheet
+		}
+
+		public BaseRoofPanelProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
+		{
+		}
+
+		public BaseRoofPanelProperties(BaseRoofPanelProperties source) : base(source)
+		{
+			Width = source.Width;
+			Height = source.Height;
+			Depth = source.Depth;
+			DepthOffset = source.DepthOffset;
+			ObjectFile = source.ObjectFile;
+			FileInfo = source.FileInfo;
+			PdfChunk = source.PdfChunk;
+			PanelType = source.PanelType;
+			PositionType = source.PositionType;
+			Orientation = source.Orientation;
+		}
+
+		protected BaseRoofPanelProperties(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		/// <summary>The panel's width (across the roof's slope), height (up the slope) and thickness.</summary>
+		public double Width { get; set; } = 1.0;
+
+		public double Height { get; set; } = 1.6;
+
+		public double Depth { get; set; } = 0.04;
+
+		/// <summary>The distance of the panel above the roof surface.</summary>
+		public double DepthOffset { get; set; }
+
+		/// <summary>The panel's 3D object file.</summary>
+		public string ObjectFile { get; set; } = string.Empty;
+
+		/// <summary>The product details of the object file (null: none).</summary>
+		public IProductDetails FileInfo { get; set; }
+
+		/// <summary>The data sheet of the product (null: none).</summary>
+		public byte[] PdfChunk { get; set; }
+
+		public RoofPanelType PanelType { get; set; }
+
+		public RoofPanelPositionType PositionType { get; set; }
+
+		public PanelOrientation Orientation { get; set; }
+
+		/// <summary>
+		/// Takes the product details of a loaded 3D object. The details a catalogue object carries
+		/// are read by the catalogue engine; here the object brings none, so the panel keeps none.
+		/// </summary>
+		public void UpdateObjectFileInfoFromSceneNode(ISceneNode sceneNode)
+		{
+			FileInfo = null;
+			PdfChunk = null;
+		}
+	}
+}
