@@ -83,7 +83,7 @@ namespace Brivelin.PlugIns.SolarPlants {
     }
 
     private void _OnDoubleClick(object sender, System.EventArgs e) {
-      SolarPlants.CheckInst(Application.ActiveDocument);
+      SolarPlants.UpdateSolarPlants(Application.ActiveDocument);
       SolarPlants.UpdateSolarWidget(Application.ActiveDocument);
     }
 

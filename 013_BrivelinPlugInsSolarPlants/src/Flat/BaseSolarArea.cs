@@ -894,7 +894,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                             var topFrameWidth = 0.0;
                             var topFrameHeight = 0.0;
 
-                            if (SolarPlants.GetViewFrameForText(graphics, props.Font, props.TextData, topLablel, ref topFrameWidth,
+                            if (SolarPlants.TryTextBoxDinLegacy(graphics, props.Font, props.TextData, topLablel, ref topFrameWidth,
                                     ref topFrameHeight))
                             {
                                 var topTextPos = new Vector3(props.Grid.GetGridFieldTextPos(i, j, true));
@@ -911,7 +911,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                             var botFrameWidth = 0.0;
                             var botFrameHeight = 0.0;
                             if (
-                                SolarPlants.GetViewFrameForText(graphics, props.Font, props.TextData, botLablel, ref botFrameWidth,
+                                SolarPlants.TryTextBoxDinLegacy(graphics, props.Font, props.TextData, botLablel, ref botFrameWidth,
                                     ref botFrameHeight))
                             {
                                 var botTextPos = new Vector3(props.Grid.GetGridFieldTextPos(i, j, false));

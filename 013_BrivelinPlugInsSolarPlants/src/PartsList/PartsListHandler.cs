@@ -124,7 +124,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 {
                     if (obj2 is BaseRoofShapeEx)
                     {
-                        SolarPlants.JL(obj2.Document, (BaseRoofShapeEx) obj2);
+                        SolarPlants.UpdateRoofSolarPlants(obj2.Document, (BaseRoofShapeEx) obj2);
                     }
                     if ((obj2 is BaseChimney) || (obj2 is BaseRoofWindow))
                     {

@@ -602,7 +602,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 
 							double rot = 0.0;
 							double len = 0.0;
-							if (SolarPlants.MeasureLabelText(g, areaProps.Font, areaProps.TextData, text, ref rot, ref len))
+							if (SolarPlants.TryTextBoxDinLegacy(g, areaProps.Font, areaProps.TextData, text, ref rot, ref len))
 							{
 								Vector3 pos = new Vector3(areaProps.Grid.GetGridFieldTextPos(i, j, true));
 								pos.Transform(areaProps.Grid.LocalToWorldTransformation);
@@ -633,7 +633,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 
 							double orot = 0.0;
 							double olen = 0.0;
-							if (SolarPlants.MeasureLabelText(g, areaProps.Font, areaProps.TextData, cothertext, ref orot, ref olen))
+							if (SolarPlants.TryTextBoxDinLegacy(g, areaProps.Font, areaProps.TextData, cothertext, ref orot, ref olen))
 							{
 								Vector3 pos = new Vector3(flexRoofGrid.GetGridFieldTextPos(i, j, false));
 								pos.Transform(areaProps.Grid.LocalToWorldTransformation);

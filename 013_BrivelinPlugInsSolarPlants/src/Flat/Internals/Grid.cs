@@ -13,7 +13,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
     /// (GridFlex and its systems) say which fields take a module and what is mounted.
     /// </summary>
     [Serializable]
-    public abstract class Grid : ICloneable, ISerializable, IDeserializationCallback
+    public abstract class Grid : ICloneable, ISerializable, IDeserializationCallback, ISolarAreaMountingInfo
     {
         protected SolarAreaProperties parent;
         protected Poly2 contour;
@@ -23,6 +23,12 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         protected double offsetX, offsetY;
         protected double sizeX, sizeY;
         protected double fieldSizeX, fieldSizeY;
+        protected Plane plane;
+        protected Vector3 pos = new Vector3(0.0, 0.0, 0.0);
+        protected Vector3 dirX = new Vector3(1.0, 0.0, 0.0);
+        protected Vector3 dirY = new Vector3(0.0, 1.0, 0.0);
+        private SystemSet systems = new SystemSet();
+        private SystemSetList systemSets = new SystemSetList();
 
         protected Grid(SolarAreaProperties props)
         {
@@ -36,6 +42,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         protected Grid(SerializationInfo info, StreamingContext context)
         {
+            pos = (Vector3)info.GetValue("pos", typeof(Vector3));
+            dirX = (Vector3)info.GetValue("dirX", typeof(Vector3));
+            dirY = (Vector3)info.GetValue("dirY", typeof(Vector3));
             gridOffsetX = info.GetDouble("gridOffsetX");
             gridOffsetY = info.GetDouble("gridOffsetY");
             fieldSizeX = info.GetDouble("fieldSizeX");
@@ -48,6 +57,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            info.AddValue("pos", pos);
+            info.AddValue("dirX", dirX);
+            info.AddValue("dirY", dirY);
             info.AddValue("gridOffsetX", gridOffsetX);
             info.AddValue("gridOffsetY", gridOffsetY);
             info.AddValue("fieldSizeX", fieldSizeX);
@@ -58,6 +70,127 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         public virtual void OnDeserialization(object sender)
         {
+        }
+
+        /// <summary>The grid's origin and axes in the world, on the area's plane.</summary>
+        public Vector3 Pos
+        {
+            get { return pos; }
+        }
+
+        public Vector3 DirX
+        {
+            get { return dirX; }
+        }
+
+        public Vector3 DirY
+        {
+            get { return dirY; }
+        }
+
+        /// <summary>Places the grid on the plane: origin and axes (normalised); the grid is built again.</summary>
+        public void Initialize(Plane plane, Vector3 position, Vector3 xDirection, Vector3 yDirection)
+        {
+            this.plane = plane;
+            pos = new Vector3(position);
+            dirX = xDirection.Normalized();
+            dirY = yDirection.Normalized();
+            Rebuild();
+        }
+
+        /// <summary>Takes the grid's local coordinates (x along DirX, y along DirY from Pos) to the world.</summary>
+        public Matrix4 MatLocal2World
+        {
+            get
+            {
+                Vector3 dirZ = Vector3.CrossProduct(dirX, dirY);
+                return new Matrix4(new Matrix34(dirX.x, dirX.y, dirX.z, dirY.x, dirY.y, dirY.z,
+                    dirZ.x, dirZ.y, dirZ.z, pos.x, pos.y, pos.z));
+            }
+        }
+
+        public Matrix4 LocalToWorldTransformation
+        {
+            get { return MatLocal2World; }
+        }
+
+        /// <summary>The area's contour (outline and holes) in the grid's local coordinates, or null.</summary>
+        public Poly2Ex LocalContour
+        {
+            get
+            {
+                if (parent == null || parent.Contour == null || parent.Contour.ContourCount == 0)
+                    return null;
+                Poly3Ex local = new Poly3Ex(parent.Contour);
+                local.Transform(MatLocal2World.Inverse());
+                return new Poly2Ex(local);
+            }
+        }
+
+        /// <summary>Whether the grid can be built: it has an area with a contour and a field size.</summary>
+        public bool IsComputable
+        {
+            get { return fieldSizeX > 1e-6 && fieldSizeY > 1e-6 && LocalContour != null; }
+        }
+
+        /// <summary>The systems placed on the grid, and their sets.</summary>
+        public SystemSet Systems
+        {
+            get { return systems; }
+        }
+
+        public SystemSetList SystemSets
+        {
+            get { return systemSets; }
+        }
+
+        /// <summary>Whether east and west are swapped in the fields' labels.</summary>
+        public bool SwapEastWest { get; set; }
+
+        /// <summary>The counts of fields along the grid's axes (0 until it is built).</summary>
+        public int FieldCountX
+        {
+            get { return fields == null ? 0 : fields.GetLength(0); }
+        }
+
+        public int FieldCountY
+        {
+            get { return fields == null ? 0 : fields.GetLength(1); }
+        }
+
+        /// <summary>The grid's counts for the parts list.</summary>
+        public ISolarAreaMountingInfo IMountingInfo
+        {
+            get { return this; }
+        }
+
+        /// <summary>The count of end stands (the kinds of plants that have them count theirs).</summary>
+        public virtual int StandsEndCnt
+        {
+            get { return 0; }
+        }
+
+        /// <summary>The distances after each row (null: the rows lie at the field size).</summary>
+        public double[] GetVariableRowDistsInWC()
+        {
+            return N7();
+        }
+
+        /// <summary>Where a field's label goes: in the upper or the lower half of the field.</summary>
+        public Vector2 GetGridFieldTextPos(int index0, int index1, bool top)
+        {
+            Vector2 center = GetGridFieldPoint(index0, index1);
+            return new Vector2(center.x, center.y + (top ? 0.25 : -0.25) * sizeY);
+        }
+
+        /// <summary>The bounds of the fields of a system.</summary>
+        public BBox2 GetGridFieldBounds(SystemDefinition system)
+        {
+            BBox2 bounds = new BBox2();
+            foreach (GridIndex index in system)
+                foreach (Vector2 point in GetGridFieldPoly(index.Index0, index.Index1).Points)
+                    bounds.Add(point);
+            return bounds;
         }
 
         /// <summary>The fields (null until the grid is built).</summary>
@@ -188,8 +321,11 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         /// <summary>Builds the fields and nodes again over the contour.</summary>
         public virtual void Rebuild()
         {
-            if (contour != null)
-                RebuildGrid();
+            Poly2Ex local = LocalContour;
+            if (local == null)
+                return;
+            contour = local.Contours[0];
+            RebuildGrid();
         }
 
         /// <summary>Lays fields of the field size from the offset over the contour's bounds.</summary>
@@ -233,7 +369,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
                         continue;
                     bool inside = true;
                     foreach (Vector2 point in GetGridFieldPoly(i, j).Points)
-                        inside &= contour.IsPointInside(point, true);
+                        inside &= contour.IsPointInside(point);
                     fields[i, j].PlaceModule = inside;
                 }
             }
@@ -260,21 +396,40 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             return count + 1;
         }
 
-        /// <summary>The count of fields with all the field flags set (and of nodes with all the node flags, when given).</summary>
+        /// <summary>
+        /// The count of fields with all the field flags (a field is Assigned when a system holds it),
+        /// plus, when node flags are given, the count of nodes with all of those.
+        /// </summary>
         public int GetNumberOfResultingItems(GridFieldResultFlags fieldFlags, GridNodeResultFlags nodeFlags)
         {
             int count = 0;
             if (fieldFlags != GridFieldResultFlags.None && fields != null)
             {
                 foreach (GridField field in fields)
-                    if ((field.Result & fieldFlags) == fieldFlags)
-                        count++;
+                {
+                    if ((fieldFlags & GridFieldResultFlags.PlaceModule) != 0 && !field.PlaceModule)
+                        continue;
+                    if ((fieldFlags & GridFieldResultFlags.Assigned) != 0 && field.SystemIndex.SystemDefinitionIndex < 0)
+                        continue;
+                    count++;
+                }
             }
             if (nodeFlags != GridNodeResultFlags.None && nodes != null)
             {
                 foreach (GridNode node in nodes)
-                    if ((node.Result & nodeFlags) == nodeFlags)
-                        count++;
+                {
+                    if ((nodeFlags & GridNodeResultFlags.PlaceTray) != 0 && !node.PlaceTray)
+                        continue;
+                    if ((nodeFlags & GridNodeResultFlags.PlaceEndTrayAtStart) != 0 && !node.PlaceEndTrayAtStart)
+                        continue;
+                    if ((nodeFlags & GridNodeResultFlags.PlaceEndTrayAtEnd) != 0 && !node.PlaceEndTrayAtEnd)
+                        continue;
+                    if ((nodeFlags & GridNodeResultFlags.MoveTrayLeft) != 0 && !node.MoveTrayLeft)
+                        continue;
+                    if ((nodeFlags & GridNodeResultFlags.MoveTrayRight) != 0 && !node.MoveTrayRight)
+                        continue;
+                    count++;
+                }
             }
             return count;
         }

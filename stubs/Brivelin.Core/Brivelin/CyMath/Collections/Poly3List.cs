@@ -18,6 +18,14 @@ namespace Brivelin.CyMath.Collections
 
 		public Poly3List(IEnumerable<Poly3> collection) : base(collection) { }
 
+		/// <summary>A list of copies of the polygons.</summary>
+		public new Poly3List Copy()
+		{
+			var copy = new Poly3List(Count);
+			DeepCopyFieldsTo(copy);
+			return copy;
+		}
+
 		public virtual dynamic Clone()
 		{
 			return null;

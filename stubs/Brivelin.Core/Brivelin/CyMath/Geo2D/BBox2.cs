@@ -91,6 +91,11 @@ namespace Brivelin.CyMath.Geo2D
 			Add(new Vector2(box.max.x, box.max.y));
 		}
 
+		public void Translate(double x, double y)
+		{
+			Translate(new Vector2(x, y));
+		}
+
 		public void Translate(Vector2 v)
 		{
 			min = new Vector2(min.x + v.x, min.y + v.y);
