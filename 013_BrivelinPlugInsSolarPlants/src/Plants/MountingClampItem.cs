@@ -3,7 +3,8 @@ using System.Runtime.Serialization;
 
 namespace Brivelin.PlugIns.SolarPlants.Plants {
 	/// <summary>
-	/// A clamp of a mounting system (end or middle clamp that holds the modules on the rails).
+	/// A clamp of a mounting system (end or middle clamp that holds the modules on the rails), for
+	/// the modules whose name holds its module type (any module where it has none).
 	/// </summary>
 	[Serializable]
 	public class MountingClampItem : MountingSystemItem {
@@ -13,10 +14,19 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 
 		public MountingClampItem(MountingClampItem source)
 			: base(source) {
+			ModuleType = source.ModuleType;
 		}
 
 		protected MountingClampItem(SerializationInfo info, StreamingContext context)
 			: base(info, context) {
+			ModuleType = info.GetString("moduleType");
+		}
+
+		public string ModuleType { get; set; } = string.Empty;
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("moduleType", ModuleType);
 		}
 
 		public override object Clone() {

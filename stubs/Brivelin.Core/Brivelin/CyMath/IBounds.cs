@@ -12,6 +12,13 @@ namespace Brivelin.CyMath
 
 		Vector3 BoxMax { get; }
 
+		/// <summary>The extents of the box along x, y and z.</summary>
+		double BoxWidth { get; }
+
+		double BoxDepth { get; }
+
+		double BoxHeight { get; }
+
 		bool IntersectsRay(Ray ray);
 
         /// <summary>Widens the bounds to hold the point.</summary>

@@ -67,6 +67,26 @@ namespace Brivelin.CyUtil
 			get { return Path.Combine(AppDataPath, "Catalog"); }
 		}
 
+		/// <summary>The folder the plug-ins are loaded from (the program's folder).</summary>
+		public static string AppPlugInPath
+		{
+			get { return AppPath; }
+		}
+
+		private static CyConfig solarConfig;
+
+		/// <summary>The solar plants' configuration (SolarConfig.xml in the data folder; null where there is none), read on first use.</summary>
+		public static CyConfig SolarConfig
+		{
+			get
+			{
+				string path = Path.Combine(AppDataPath, "SolarConfig.xml");
+				if (solarConfig == null && File.Exists(path))
+					solarConfig = new CyConfig(path);
+				return solarConfig;
+			}
+		}
+
 		/// <summary>The user configuration (UserConfig.xml in the user's folder), read on first use.</summary>
 		public static CyConfig UserConfig
 		{

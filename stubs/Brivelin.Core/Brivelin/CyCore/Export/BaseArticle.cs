@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Runtime.Serialization;
+using Brivelin.CyUtil.Collections;
 
 namespace Brivelin.CyCore.Export
 {
@@ -16,6 +17,8 @@ namespace Brivelin.CyCore.Export
 		protected double height;
 		protected double depth;
 		protected double price;
+		/// <summary>The catalogue paths of the article's objects.</summary>
+		protected BaseList<string> paths = new BaseList<string>();
 
 		public BaseArticle()
 		{
@@ -31,6 +34,7 @@ namespace Brivelin.CyCore.Export
 			height = source.height;
 			depth = source.depth;
 			price = source.price;
+			paths = new BaseList<string>(source.paths);
 		}
 
 		protected BaseArticle(SerializationInfo info, StreamingContext context)
@@ -43,6 +47,7 @@ namespace Brivelin.CyCore.Export
 			height = info.GetDouble("height");
 			depth = info.GetDouble("depth");
 			price = info.GetDouble("price");
+			paths = (BaseList<string>)info.GetValue("paths", typeof(BaseList<string>));
 		}
 
 		public string ArticleName { get { return articleName; } set { articleName = value; } }
@@ -63,6 +68,8 @@ namespace Brivelin.CyCore.Export
 		/// <summary>The price of one unit.</summary>
 		public double Price { get { return price; } set { price = value; } }
 
+		public BaseList<string> Paths { get { return paths; } }
+
 		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue("articleName", articleName);
@@ -73,6 +80,7 @@ namespace Brivelin.CyCore.Export
 			info.AddValue("height", height);
 			info.AddValue("depth", depth);
 			info.AddValue("price", price);
+			info.AddValue("paths", paths);
 		}
 
 		public virtual object Clone()

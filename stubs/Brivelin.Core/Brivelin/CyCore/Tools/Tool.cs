@@ -86,6 +86,8 @@ namespace Brivelin.CyCore.Tools
             /// <summary>A nested tool is done: the stack removes it and hands its resulting object to the tool below.</summary>
             FinishedContinue = FINISHED_CONTINUE,
             OK_FinishNow = Finished,
+            FinishTool = Finished,
+            NotHit = Continue,
             ContinuePicking = Continue,
         }
 

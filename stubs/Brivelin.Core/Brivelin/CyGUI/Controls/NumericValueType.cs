@@ -21,6 +21,24 @@ namespace Brivelin.CyGUI.Controls
 		/// <summary>A position (a level above the project's zero).</summary>
 		AbsolutePosition,
 		Float,
-		LENGTH
+		LENGTH,
+		FLOAT = Float,
+		INTEGER = Integer,
+		WholeNumber = Integer,
+		ANGLE = Angle,
+		BuildingLength = Length,
+		RealMeasure = Length,
+		POSFLOAT = Positive,
+		UnsignedDouble = Positive,
+		Percentage,
+		Percent = Percentage,
+		Price,
+		Power,
+		SolarPeakPower,
+		PeakPowerPerSquarMeter,
+		EnergyPerYear,
+		ElectricityConsumption,
+		EnergyPricePerKwh,
+		CurrencyPerEnergy
 }
 }

@@ -45,6 +45,13 @@ namespace Brivelin.CyUtil.Collections
 			return copy;
 		}
 
+		/// <summary>Takes copies of the source's items in place of its own.</summary>
+		public void CopyValuesFrom(BaseList<T> source)
+		{
+			Clear();
+			source.DeepCopyFieldsTo(this);
+		}
+
 		/// <summary>Adds copies of the items (items that cannot be cloned as they are) to the destination.</summary>
 		protected void DeepCopyFieldsTo(BaseList<T> destination)
 		{

@@ -16,6 +16,9 @@ namespace Brivelin.CyVisu.Public
 		int ChildCount { get; }
 		ISceneNode GetChild(int index);
 		void AddChild(ISceneNode child);
+
+		/// <summary>Moves the node so that the centre of its bounds lies at its origin.</summary>
+		void HardCenterObject();
 		void RemoveChild(ISceneNode child);
 		bool IsInternal { get; set; }
 		bool Visible { get; set; }

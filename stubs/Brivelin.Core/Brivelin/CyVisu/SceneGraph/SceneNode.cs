@@ -101,6 +101,15 @@ namespace Brivelin.CyVisu.SceneGraph
 			RaiseBoundsChanged();
 		}
 
+		public void HardCenterObject()
+		{
+			IBounds bounds = WorldBounds;
+			var box = bounds as Brivelin.CyMath.Geo3D.BBox3;
+			if (bounds == null || bounds.BoxMin == null || bounds.BoxMax == null || (box != null && box.IsEmpty))
+				return;
+			LocalTransform.Move(-(bounds.BoxMin.x + bounds.BoxMax.x) / 2, -(bounds.BoxMin.y + bounds.BoxMax.y) / 2, -(bounds.BoxMin.z + bounds.BoxMax.z) / 2);
+		}
+
 		public void RemoveChild(ISceneNode child)
 		{
 			if (children.Remove(child))

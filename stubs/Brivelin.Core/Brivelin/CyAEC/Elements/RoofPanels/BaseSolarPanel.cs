@@ -7,5 +7,10 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	[Serializable]
 	public class BaseSolarPanel : AECElement
 	{
+		/// <summary>The panel's properties, or null.</summary>
+		public BaseSolarPanelProperties SolarPanelProps
+		{
+			get { return objectProps.GetTypedObject(typeof(BaseSolarPanelProperties)) as BaseSolarPanelProperties; }
+		}
 	}
 }
