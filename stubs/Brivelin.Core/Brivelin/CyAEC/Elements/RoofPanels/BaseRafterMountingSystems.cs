@@ -13,8 +13,8 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		protected BaseSolarPanelProperties panelProps;
 		protected BaseSolarPlantProperties plantProps;
 		protected Line3List rafterAxes;
-		protected MountingData mountingData;
-		protected MountingResult mountingResult;
+		protected RoofMountingData mountingData;
+		protected RoofMountingResult mountingResult;
 		protected double parentDepthOffset;
 		/// <summary>The area the mounting is laid in, its bounds, and the bounds of the plant's modules.</summary>
 		protected Poly2 mountingArea;

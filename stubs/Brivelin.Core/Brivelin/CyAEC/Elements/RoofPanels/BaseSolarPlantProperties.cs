@@ -66,9 +66,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		public int LastRafterIndex { get; set; }
 
-		public MountingData MountingData { get; set; } = new MountingData();
+		public RoofMountingData MountingData { get; set; } = new RoofMountingData(string.Empty);
 
-		public MountingResult MountingResult { get; set; } = new MountingResult();
+		public RoofMountingResult MountingResult { get; set; } = new RoofMountingResult();
 
 		/// <summary>The mounting properties the plant carries beside these.</summary>
 		public IExtendedPlantProperties ExtendedPlantProperties { get; set; }

@@ -9,8 +9,13 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	/// the rails may reach past them, and the clamps' files and offsets.
 	/// </summary>
 	[Serializable]
-	public class MountingData
+	public class RoofMountingData
 	{
+		public RoofMountingData(string identifier)
+		{
+			Identifier = identifier;
+		}
+
 		/// <summary>The mounting system the data come from.</summary>
 		public string Identifier { get; set; }
 

@@ -10,7 +10,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	/// with their total lengths, and the positions of the anchors and clamps.
 	/// </summary>
 	[Serializable]
-	public class MountingResult
+	public class RoofMountingResult
 	{
 		public Line3List ProfileAxesH { get; private set; } = new Line3List();
 
