@@ -14,6 +14,9 @@ using Brivelin.CyCore.Guides;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Text;
 using Brivelin.CyUtil;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyVisu.Public;
+using Brivelin.CyVisu.SceneGraph;
 using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -55,9 +58,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         private List<string> Import(string file, Func<Form, DialogResult> answer)
         {
             Func<Form, DialogResult> typeFile = Dialogs.FileName(file);
-            var entries = (Brivelin.CyCore.Collections.StringObjectDictionary)ProgramFixture.Field(_program.Window, "_fileMenuPlugInEntries");
-            var entry = (PlugInMenuEntry)entries.GetByKey(Key);
-            return Dialogs.Answer(() => entry.EventHandler(Application.ActiveView, entry.Key), form => form.GetType().Name == "DialogForm" ? typeFile(form) : answer(form));
+            return Dialogs.Answer(() => _program.Click(Key), form => form.GetType().Name == "DialogForm" ? typeFile(form) : answer(form));
         }
 
         private BBuilding Building(string name)
@@ -93,17 +94,22 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
-        public void ImportBuildsWallsSupportsChimneysGuidesAndTextsAtTheProjectOrigin()
+        public void ImportBuildsTheElementsOfTheChosenStoriesAtTheProjectOrigin()
         {
             string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
-                Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)));
+                Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
+                Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
+                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
-            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single();
+            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single(w => !(w is BaseBearer));
             Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
             Assert.Equal(0.3, wall.Thickness, 6);
+            BaseDoor door = wall.BaseObjectList.OfType<BaseDoor>().Single();
+            Assert.Equal("(-7.5, -20)", Line(new Brivelin.CyMath.Vector2(door.Transformation.ExtractTranslate())));
+            Assert.Equal(0.9, door.OpeningObjectProps.Width, 6);
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -115,6 +121,14 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseChimney chimney = story.CurrentFoil.BaseObjectList.OfType<BaseChimney>().Single();
             Assert.Equal("(-9, -16, 0)", Line(chimney.Position));
             Assert.Same(story, chimney.Story);
+            BaseBearer bearer = story.CurrentFoil.BaseObjectList.OfType<BaseBearer>().Single();
+            Assert.Equal("(-10, -14.9, 0) (-6, -14.9, 0)", Line(bearer.CenterLine.p1, bearer.CenterLine.p2));
+            Assert.Equal(0.4, (double)bearer.Height, 6);
+            BaseCeiling ceiling = story.CurrentFoil.BaseObjectList.OfType<BaseCeiling>().Single();
+            Assert.Equal("(-10, -20) (-6, -20) (-6, -17) (-10, -17)", string.Join(" ", ceiling.Contour.Points.Select(Line)));
+            BaseHole hole = ceiling.BaseObjectList.OfType<BaseHole>().Single();
+            Assert.Equal("(-8.5, -18.5)", Line(new Brivelin.CyMath.Vector2(hole.Transformation.ExtractTranslate())));
+            Assert.Equal(1, hole.Contour.GetBBox().Width, 6);
         }
 
         [Fact]
@@ -133,19 +147,9 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         [Fact]
         public void MissingTextureIsListedAndReplacedByTheFileChosenForIt()
         {
-            string oak = Path.Combine(_folder, "oak.png");
-            using (var bitmap = new Bitmap(2, 2))
-                bitmap.Save(oak, ImageFormat.Png);
+            string oak = Png("oak.png");
             string pine = Path.Combine(_folder, "pine.png");
-            string file = Write("textures.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Chunk(0xA0000, Bytes(w =>
-            {
-                w.Write(new byte[8]);
-                w.Write(1);
-                w.Write(16 + pine.Length);
-                w.Write((short)7);
-                w.Write(new byte[10]);
-                Text(w, pine, pine.Length);
-            })));
+            string file = Write("textures.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Textures(7, pine));
             var listed = new List<string>();
             Import(file, form =>
             {
@@ -164,6 +168,73 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             });
 
             Assert.Equal(new[] { pine, oak, "found" }, listed);
+        }
+
+        [Fact]
+        public void PostProcessingLoadsTheObjectsAndTheirTexturesAndPlacesThem()
+        {
+            string chair = Path.Combine(_folder, "chair.cyg");
+            Assert.True(SceneManager.WriteSceneNode(new GeometryNode { Material = new Material { BaseTexture = new Texture(new Bitmap(1, 1)) } }, chair));
+            string file = Write("objects.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Origin(-10, -20), Textures(7, Png("oak.png")),
+                Chunk(0x30000, Bytes(w =>
+                {
+                    w.Write(new byte[57]);
+                    w.Write(1);
+                    w.Write(new byte[20]);
+                    w.Write(4096);
+                    w.Write(new byte[8]);
+                    foreach (float value in new[] { 1f, 1f, 1f, 0f, 2f, 3f, 0f })
+                        w.Write(value);
+                    w.Write(new byte[17]);
+                    w.Write(chair.Length);
+                    w.Write(new byte[24]);
+                    Text(w, chair, chair.Length);
+                    w.Write(new byte[8]);
+                    w.Write(1);
+                    w.Write(7);
+                })));
+            Import(file, form => DialogResult.OK);
+
+            BMeshObject mesh = Objects(_document.DocumentGroup).OfType<BMeshObject>().Single();
+            Assert.Equal(chair, mesh.FileName);
+            Assert.Equal("(-8, -17, 0)", Line(mesh.Position));
+            Assert.Equal(2, mesh.VisualizationMaterials[0].BaseTexture.Image.Width);
+        }
+
+        private static IEnumerable<IBaseObject> Objects(IBaseObject parent)
+        {
+            foreach (IBaseObject child in parent.BaseObjectList)
+            {
+                yield return child;
+                foreach (IBaseObject grandChild in Objects(child))
+                    yield return grandChild;
+            }
+        }
+
+        [Fact]
+        public void ExtendedDoorPagesEditTheInsideAndOutsideDoorData()
+        {
+            string file = Write("doors.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)));
+            var seen = new List<string>();
+            Import(file, form =>
+            {
+                Button extended = All(form).OfType<Button>().Single(b => b.Name == "btnExtendedData");
+                for (int i = 0; i < 2; i++)
+                    Dialogs.Answer(() => extended.PerformClick(), dialog =>
+                    {
+                        foreach (AcpExtendedDoorPage page in All(dialog).OfType<AcpExtendedDoorPage>())
+                        {
+                            var width = (Brivelin.CyGUI.Controls.NumericEditor)All(page).Single(c => c.Name == "numFrameWidth");
+                            seen.Add(page.Text + " " + width.Value + (width.Enabled ? "" : " (no frame)"));
+                            width.Value = 0.09;
+                        }
+                        return DialogResult.OK;
+                    });
+                return DialogResult.Cancel;
+            });
+
+            // The inside door has its enclosing frame, the outside one none; the values typed are kept in the import's data.
+            Assert.Equal(new[] { "strDoorInside 0.06", "strDoorOutside 0.06 (no frame)", "strDoorInside 0.09", "strDoorOutside 0.09 (no frame)" }, seen);
         }
 
         [Fact]
@@ -402,6 +473,107 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(width);
                 w.Write(2f);
                 w.Write(new byte[96 - 36]);
+            });
+        }
+
+        /// <summary>The bearers' chunk with one upstand bearer over a rectangle (its corners, texture and side records empty).</summary>
+        private static Tuple<uint, byte[][]> Bearer(int story, float x1, float y1, float x2, float y2, float height)
+        {
+            return Chunk(0x280000, Bytes(w =>
+            {
+                w.Write(0);
+                w.Write(1);
+                w.Write(0);
+                w.Write(380);
+                w.Write(0);
+                w.Write(story);
+                foreach (float value in new[] { x1, y1, x2, y1, x2, y2, x1, y2 })
+                    w.Write(value);
+                w.Write(new byte[8 + 47 + 4 * 63 + 16]);
+                w.Write(x2 - x1);
+                w.Write(y2 - y1);
+                w.Write(height);
+                w.Write(true);
+            }));
+        }
+
+        /// <summary>A ceiling record (213 bytes, its texture records empty) followed by its outline.</summary>
+        private static byte[] Ceiling(int story, params float[] xy)
+        {
+            return Bytes(w =>
+            {
+                w.Write(213);
+                w.Write(0);
+                w.Write(story);
+                w.Write(0);
+                w.Write(0);
+                w.Write(20 + 4 * xy.Length);
+                w.Write(new byte[213 - 24]);
+                w.Write(20);
+                w.Write(new byte[12]);
+                w.Write(xy.Length / 2);
+                foreach (float value in xy)
+                    w.Write(value);
+            });
+        }
+
+        private string Png(string name)
+        {
+            string file = Path.Combine(_folder, name);
+            using (var bitmap = new Bitmap(2, 2))
+                bitmap.Save(file, ImageFormat.Png);
+            return file;
+        }
+
+        /// <summary>The textures' chunk with one texture file under its id.</summary>
+        private static Tuple<uint, byte[][]> Textures(short id, string file)
+        {
+            return Chunk(0xA0000, Bytes(w =>
+            {
+                w.Write(new byte[8]);
+                w.Write(1);
+                w.Write(16 + file.Length);
+                w.Write(id);
+                w.Write(new byte[10]);
+                Text(w, file, file.Length);
+            }));
+        }
+
+        /// <summary>An opening record of a door (type 2) and the door's record (90 bytes): story, position, size.</summary>
+        private static byte[] Door(int story, float x, float y, float width, float height)
+        {
+            return Bytes(w =>
+            {
+                w.Write(12);
+                w.Write(0);
+                w.Write(2);
+                w.Write(90);
+                w.Write(0);
+                w.Write(story);
+                w.Write(x);
+                w.Write(y);
+                w.Write(new byte[52]);
+                w.Write(width);
+                w.Write(height);
+                w.Write(new byte[10]);
+            });
+        }
+
+        /// <summary>A hole record (20 bytes) followed by its outline.</summary>
+        private static byte[] Hole(int story, params float[] xy)
+        {
+            return Bytes(w =>
+            {
+                w.Write(20);
+                w.Write(0);
+                w.Write(story);
+                w.Write(20 + 4 * xy.Length);
+                w.Write(0);
+                w.Write(20);
+                w.Write(new byte[12]);
+                w.Write(xy.Length / 2);
+                foreach (float value in xy)
+                    w.Write(value);
             });
         }
 

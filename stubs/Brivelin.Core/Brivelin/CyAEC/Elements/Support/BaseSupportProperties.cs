@@ -24,6 +24,7 @@ namespace Brivelin.CyAEC.Elements.Support
 
         public virtual double Height { get; set; }
 
+        /// <summary>Whether the support's height runs up to the story's top at its place.</summary>
         public virtual bool AutoHeight { get; set; }
 
         public virtual dynamic LineProps { get; set; }
