@@ -42,7 +42,8 @@ namespace Brivelin.CyCore.PlugIn
             HowToFunction,
             // A tool chosen among others that opens its dialog (025's primitives and their how-tools).
             DialogBased = StateButton,
-            ElementPlusModal,
+            // A tool that opens its modal dialog once per click (009's terrain volume).
+            ElementPlusModal = Button,
             // A button that acts once per click (016's ceiling on/off).
             ActionTool = Button,
             Container,
