@@ -12,7 +12,6 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyCore.Tools;
-using Brivelin.CyCore.ViewMan2D;
 using Brivelin.CyCore.Views;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
@@ -23,7 +22,6 @@ using Brivelin.PlugIns.SolarPlants.Plants;
 using System.Collections.Generic;
 
 using FenviVan.MelvaTix.Elements.Roof;
-using Brivelin.CyMath.Util;
 
 using Brivelin.PlugIns.SolarPlants.PartsList;
 using Brivelin.CyGUI.Controls;
@@ -836,6 +834,9 @@ namespace Brivelin.PlugIns.SolarPlants
             return detectionArgs;
         }
 
+        /// <summary>The sub-type the row properties of solar areas are registered under.</summary>
+        internal const int RowPropertiesIndex = 1;
+
         internal static string FlatRoofAreaIndexKey = "SolarPlants\\GenericFlatStandard";
         internal static string FlatRoofAreaIndexOppositeKey = "SolarPlants\\GenericFlatOpposed";
 
@@ -889,7 +890,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 Application.MDIParent.InvokeToolClickEvent(Guids.SolarCategory);
             }
 
-            Tool setOriginTool = new SolarPlantSetOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.setOrigin);
+            Tool setOriginTool = new GridTools.SetGridOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.setOrigin);
             view.Document.ToolStack.Push(setOriginTool, false);
 
             ToolChooseObject chooseToolInside = new ToolChooseObject(view.Document, view.ActiveFoil, string.Empty, true);
@@ -913,7 +914,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 Application.MDIParent.InvokeToolClickEvent(Guids.SolarCategory);
             }
 
-            Tool setOriginTool = new SolarPlantSetOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.rotateOrigin);
+            Tool setOriginTool = new GridTools.SetGridOriginTool(view.Document, view.ActiveFoil, eCursorGridOriginType.rotateOrigin);
             view.Document.ToolStack.Push(setOriginTool, false);
 
             ToolChooseObject chooseToolInside = new ToolChooseObject(view.Document, view.ActiveFoil, string.Empty, true);
@@ -2372,7 +2373,7 @@ namespace Brivelin.PlugIns.SolarPlants
 
         internal static void UpdatePartsList(BaseSolarPlant plant)
         {
-            partsListHandlingControl.PartsListHandler.UpdatePartsList(plant, true);
+            partsListHandlingControl.PartsListHandler.RebuildPartsList(plant, true);
         }
 
         /// <summary>

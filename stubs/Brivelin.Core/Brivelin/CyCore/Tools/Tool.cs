@@ -49,6 +49,7 @@ namespace Brivelin.CyCore.Tools
             Wait = Continue,
             Repeat = Continue,
             ContinuePicking = Continue,
+            NotHit = Continue,
             /// <summary>The tool took the event (a key, a click); it goes on.</summary>
             Handled = 1,
             KeyHandled = Handled,
@@ -73,6 +74,7 @@ namespace Brivelin.CyCore.Tools
             NoError = Finished,
             FINISHEDWITHOUTFLUSH = Finished,
             UserAborted = Finished,
+            FinishTool = Finished,
             LastPoint = Finished,
             IterationFinished = Finished,
             OK_FinishNow = Finished,

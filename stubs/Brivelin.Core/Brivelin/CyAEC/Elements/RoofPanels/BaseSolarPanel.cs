@@ -19,5 +19,11 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 				if (item is Brivelin.CyCore.BaseProperties)
 					objectProps.Add((Brivelin.CyCore.BaseProperties)item);
 		}
+
+		/// <summary>The panel's properties, or null.</summary>
+		public BaseSolarPanelProperties SolarPanelProps
+		{
+			get { return objectProps.GetTypedObject(typeof(BaseSolarPanelProperties)) as BaseSolarPanelProperties; }
+		}
 	}
 }

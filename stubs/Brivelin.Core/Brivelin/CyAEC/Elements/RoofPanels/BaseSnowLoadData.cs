@@ -3,9 +3,9 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.RoofPanels
 {
-	/// <summary>A plant of solar panels.</summary>
+	/// <summary>The snow load of a plant's location.</summary>
 	[Serializable]
-	public class BaseSolarPlant : AECElement
+	public class BaseSnowLoadData
 	{
 	}
 }
