@@ -1,4 +1,3 @@
-using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -16,36 +15,47 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
+using Brivelin.ZenlaFen.Tests;
 using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.DxfImport.Tests
 {
+    /// <summary>The DXF import as the program loaded it, behind the licence check.</summary>
+    [Collection("Program")]
     public class DxfImportTests : IDisposable
     {
+        private readonly ProgramFixture _program;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "DxfImportTests" + Guid.NewGuid().ToString("N"));
-        private readonly TestHost _host;
 
-        /// <summary>What Main does after the licence check: the core, the plug-ins, the main window.</summary>
-        public DxfImportTests()
+        public DxfImportTests(ProgramFixture program)
         {
-            _host = TestHost.Start(_folder);
+            _program = program;
+            _program.EnsureWindow();
+            Directory.CreateDirectory(_folder);
         }
 
         public void Dispose()
         {
-            _host.Stop();
+            foreach (Document document in Application.DocList.ToArray())
+                Application.DocManager.CloseDocument(document);
             Directory.Delete(_folder, true);
+        }
+
+        /// <summary>The plug-in's entry in the File menu of the main window.</summary>
+        private PlugInMenuEntry Entry()
+        {
+            return ((StringObjectDictionary)ProgramFixture.Field(_program.Window, "_fileMenuPlugInEntries")).Select(p => p.Value).OfType<PlugInMenuEntry>().Single(e => e.PlugIn is DxfImport);
         }
 
         [Fact]
         public void ImportEntryReadsADxfFileAndPlacesItAtTheHandedPoint()
         {
-            PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfImport);
+            PlugInMenuEntry entry = Entry();
             Assert.Equal(SubMenuCategories.Import, entry.SubCategory);
             Assert.IsType<AcadDrawingLoader>(IOManager.IORegistry[CyFileType.Format2D].FindLoaderByExtension(".dxf"));
-            Application.DocManager.NewDocument();
+            _program.NewDocument();
             IView view = Application.ActiveView;
             string file = Export();
 
@@ -69,8 +79,8 @@ namespace Brivelin.PlugIns.DxfImport.Tests
         [Fact]
         public void AnImportedDrawingIsScaledByItsTaskToTheLengthTypedForTwoPickedPoints()
         {
-            PlugInMenuEntry entry = _host.MenuEntries.Single(e => e.PlugIn is DxfImport);
-            Application.DocManager.NewDocument();
+            PlugInMenuEntry entry = Entry();
+            _program.NewDocument();
             IView view = Application.ActiveView;
             Answer(Export());
             entry.EventHandler(view, entry.Key);
@@ -106,7 +116,7 @@ namespace Brivelin.PlugIns.DxfImport.Tests
         [Fact]
         public void ImportTakesSelectedLayersAndExpandsBlockReferences()
         {
-            Application.DocManager.NewDocument();
+            _program.NewDocument();
             IView view = Application.ActiveView;
             AcadDocument dxf = new AcadApplication().Documents.Add(null);
             dxf.Layers.Add("Walls");

@@ -1,4 +1,3 @@
-using Brivelin.PlugIns.DxfExport.Tests;
 using System;
 using System.IO;
 using System.Linq;
@@ -9,30 +8,24 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.PlugIns.OpeningConstruction.Objects;
+using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.OpeningConstruction.Tests
 {
+    /// <summary>The window construction as the program loaded it, behind the licence check.</summary>
+    [Collection("Program")]
     public class OpeningConstructionTests : IDisposable
     {
-        private static TestHost s_host;
+        private readonly ProgramFixture _program;
         private readonly Document _document;
 
-        public OpeningConstructionTests()
+        public OpeningConstructionTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-            {
-                GlobalConfig.UserDataPath = Path.Combine(Path.GetTempPath(), "OpeningTests" + Guid.NewGuid().ToString("N"));
-                Application.Initialize();
-                s_host = new TestHost();
-                Application.MDIParent = s_host;
-                Application.CollectPlugIns();
-                Application.InitializePlugIns();
-            }
-            Application.MDIParent = s_host;
-            _document = Application.DocManager.NewDocument();
+            _program = program;
+            _program.EnsureWindow();
+            _document = _program.NewDocument();
         }
 
         public void Dispose()
@@ -125,25 +118,29 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tests
 
         private BViewConstruction OpenConstruction()
         {
-            ToolsData tool = Tool("strConstruction");
-            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+            Start("strConstruction", -1);
             return (BViewConstruction)Application.ActiveViewMap.ViewFoil;
         }
 
-        private static CategoryToolsData Category()
+        /// <summary>The plug-in's category in the main window.</summary>
+        private CategoryToolsData Category()
         {
-            return s_host.Categories.Single(c => c.CategoryPlugIn is OpeningConstruction);
+            return ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is OpeningConstruction);
         }
 
-        private static ToolsData Tool(string name)
+        private ToolsData Tool(string name)
         {
             return Category().CategoryTools.Single(t => t.ToolName == name);
         }
 
-        private static void Start(string name, int howTool)
+        /// <summary>Clicks the category, the tool and its how-tool (none for -1) in the main window.</summary>
+        private void Start(string name, int howTool)
         {
-            ToolsData tool = Tool(name).SubOrHowTools[howTool];
-            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+            ToolsData tool = Tool(name);
+            _program.Click(Category().CategoryID.ToString());
+            _program.Click(tool.ToolID.ToString());
+            if (howTool >= 0)
+                _program.Click(tool.SubOrHowTools[howTool].ToolID.ToString());
         }
 
         /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>
