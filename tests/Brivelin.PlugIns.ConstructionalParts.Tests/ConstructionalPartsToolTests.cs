@@ -127,5 +127,18 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Same(tool, document.ToolStack.Peek());
             Application.DocManager.CloseDocument(document);
         }
+
+        [Fact]
+        public void ADoorAndAWindowArePlacedInAWallDrawnBefore()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("DoorToolDefault", 2, 0);
+            Use("WindowToolConstruction", 6, 0);
+            List<IAECElement> openings = Elements<BaseWall>(document).Single().Children;
+            Assert.Single(openings.OfType<BaseDoor>());
+            Assert.Single(openings.OfType<BaseWindowConstruction>());
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }

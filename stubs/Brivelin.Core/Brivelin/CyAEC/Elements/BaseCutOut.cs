@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyAEC.Elements.Openings;
 using Brivelin.CyAEC.Elements.Support;
 using Brivelin.CyAEC.Elements.Foundation;
@@ -13,8 +14,14 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A cut-out in a wall.</summary>
+    [Serializable]
     public class BaseCutOut : BaseOpening
     {
+        protected BaseCutOut(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseCutOut()
         {
         }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyMath;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
@@ -7,8 +8,14 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A door in a wall.</summary>
+    [Serializable]
     public class BaseDoor : BaseOpeningObject
     {
+        protected BaseDoor(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseDoor()
         {
         }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyAEC.Elements.Openings;
 using Brivelin.CyAEC.Elements.Support;
 using Brivelin.CyAEC.Elements.Foundation;
@@ -12,8 +13,14 @@ using Brivelin.CyMath.Geo3D;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A hole in a wall or a ceiling.</summary>
+    [Serializable]
     public class BaseHole : BaseOpening
     {
+        protected BaseHole(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseHole()
         {
         }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyMath;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
@@ -7,8 +8,21 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class BaseOpening : AECElement
 	{
+		protected BaseOpening(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+			RefNormal = (Vector3)info.GetValue("RefNormal", typeof(Vector3));
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("RefNormal", RefNormal);
+		}
+
 		public BaseOpening()
 		{
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyMath;
@@ -10,6 +11,11 @@ namespace Brivelin.CyAEC.Elements
     [Serializable]
     public abstract class BaseOpeningConstruction : BaseOpening
     {
+        protected BaseOpeningConstruction(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         protected BaseOpeningConstruction()
         {
         }

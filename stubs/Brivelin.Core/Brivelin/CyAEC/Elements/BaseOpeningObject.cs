@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Runtime.Serialization;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
@@ -6,8 +8,14 @@ using Brivelin.CyMath;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>An opening built from an object file (windows and doors).</summary>
+    [Serializable]
     public class BaseOpeningObject : BaseOpening
     {
+        protected BaseOpeningObject(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseOpeningObject()
         {
         }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyAEC.Elements.OpeningConstruction;
 using Brivelin.CyAEC.Elements.Openings;
 using System.Linq;
@@ -13,6 +14,11 @@ namespace Brivelin.CyAEC.Elements
     [Serializable]
     public class BaseWindowConstruction : BaseOpeningConstruction
     {
+        protected BaseWindowConstruction(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseWindowConstruction()
         {
         }

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
     /// <summary>The properties of an opening built from a construction: the construction and the opening's size.</summary>
+    [Serializable]
     public class OpeningConstructionProperties : AECProperties
     {
         public OpeningConstructionProperties()

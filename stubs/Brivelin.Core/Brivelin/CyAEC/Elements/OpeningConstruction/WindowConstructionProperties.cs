@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.OpeningConstruction
 {
     /// <summary>The properties of a window built from a construction.</summary>
+    [Serializable]
     public class WindowConstructionProperties : OpeningConstructionProperties
     {
     public WindowConstructionProperties() : base(typeof(BaseWindowConstruction), 0)

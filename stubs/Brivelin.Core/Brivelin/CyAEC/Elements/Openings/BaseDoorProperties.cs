@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The properties of a door.</summary>
+    [Serializable]
     public class BaseDoorProperties : OpeningObjectProperties
     {
         public BaseDoorProperties() : base(typeof(BaseDoor), 0)

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>How a door is drawn in the plan.</summary>
+    [Serializable]
     public class DoorRepresentationProperties : AECProperties
     {
         public DoorRepresentationProperties() : base(typeof(BaseDoor), 0)

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The sill of a window.</summary>
+    [Serializable]
     public class SillProperties : AECProperties
     {
         public SillProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)

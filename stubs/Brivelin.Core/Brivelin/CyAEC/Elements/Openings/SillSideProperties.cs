@@ -1,8 +1,10 @@
 // Stand-in for the program's missing core framework.
+using System;
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The sill on one side of a window.</summary>
+    [Serializable]
     public class SillSideProperties
     {
         public SillType Type { get; set; }
