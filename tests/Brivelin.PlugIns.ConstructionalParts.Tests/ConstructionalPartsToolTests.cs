@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Support;
 using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.ZenlaFen.Tests;
@@ -40,12 +41,33 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             return Dialogs.Answer(() =>
             {
-                m_program.Click(ResourceHelper.GetGuid(key).ToString());
+                if (key != null)
+                {
+                    m_program.Click(ResourceHelper.GetGuid(key).ToString());
+                }
                 for (int i = 0; i + 1 < xy.Length; i += 2)
                 {
                     View.HandPoint(new Vector3(xy[i], xy[i + 1], 0));
                 }
             }, f => DialogResult.OK);
+        }
+
+        /// <summary>
+        /// Starts the how-tool of the key for the type tool of the second key (the window hands its how-tools no type,
+        /// which the cut-out's and ceiling hole's how-tools need) and clicks the points in the view.
+        /// </summary>
+        private void UseHow(string key, string typeKey, params double[] xy)
+        {
+            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
+            ToolsData how = All(categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools))
+                .First(t => t.ToolID == ResourceHelper.GetGuid(key));
+            how.ToolClickHandler(Application.ActiveView, ResourceHelper.GetGuid(typeKey));
+            Use(null, xy);
+        }
+
+        private static IEnumerable<ToolsData> All(IEnumerable<ToolsData> tools)
+        {
+            return tools.SelectMany(t => new[] { t }.Concat(All(t.SubOrHowTools ?? new ToolsDataList())));
         }
 
         private static List<T> Elements<T>(Document document)
@@ -138,6 +160,19 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             List<IAECElement> openings = Elements<BaseWall>(document).Single().Children;
             Assert.Single(openings.OfType<BaseDoor>());
             Assert.Single(openings.OfType<BaseWindowConstruction>());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void HolesArePlacedInAWallAndInACeiling()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleHowFree", 4, 0);
+            Use("CeilingHowRect", 0, 10, 6, 14);
+            UseHow("HoleHowFree", "HoleCeilingTool", 3, 12);
+            Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseHole>());
+            Assert.Single(Elements<BaseCeiling>(document).Single().Children.OfType<BaseHole>());
             Application.DocManager.CloseDocument(document);
         }
     }

@@ -76,6 +76,5 @@ namespace Brivelin.CyAEC.Elements
 
     public virtual dynamic Height { get; set; }
 
-    public virtual dynamic OpeningSolid { get; set; }
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
 using System.Collections.Generic;
@@ -63,7 +64,18 @@ namespace Brivelin.CyAEC.Elements
 			InsertionParent = parent;
 		}
 
-		public virtual dynamic OpeningSolid { get; set; }
+		/// <summary>The opening's solid: its width (x) by its depth (y) about its origin, raised by its height; empty while it has no size.</summary>
+		public virtual Brivelin.CySolid.Solid OpeningSolid
+		{
+			get
+			{
+				var solid = new Brivelin.CySolid.Solid();
+				double w = Width / 2, d = Depth / 2;
+				if (w > 0 && d > 0 && Height > 0)
+					solid.Sweep(new Poly3(new[] { new Vector3(-w, -d, 0), new Vector3(w, -d, 0), new Vector3(w, d, 0), new Vector3(-w, d, 0) }) { Closed = true }, new Vector3(0, 0, Height));
+				return solid;
+			}
+		}
 
 		/// <summary>The angle of the normal in plan, from the x axis (radians).</summary>
 		public static double GetNormalRotationZ(Vector3 normal)

@@ -3,6 +3,7 @@ using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.Cursors;
+using Brivelin.CyAEC.Model;
 
 namespace Brivelin.CyAEC.Elements.Ceiling
 {
@@ -26,13 +27,26 @@ namespace Brivelin.CyAEC.Elements.Ceiling
 
         public virtual dynamic CursoringObject { get; set; }
 
-        public virtual dynamic InsertionCeiling { get; set; }
+        /// <summary>The ceiling under the cursor, or null.</summary>
+        public virtual BaseCeiling InsertionCeiling
+        {
+            get { return insertionCeiling; }
+        }
 
         /// <summary>The element shown at the cursor before it is placed.</summary>
         protected dynamic cursoringObject;
 
-        /// <summary>The ceiling the element is placed into.</summary>
-        protected dynamic insertionCeiling;
+        /// <summary>The ceiling under the cursor the element is placed into, or null.</summary>
+        protected BaseCeiling insertionCeiling;
+
+        /// <summary>The cursor moved: the ceiling under it (in plan) is the one the element goes into.</summary>
+        public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
+        {
+            Result result = base.OnMouseMove(sender, e, viewMap);
+            BEnvironment environment = AECManager.GetEnvironment(document);
+            insertionCeiling = environment == null || currentPoint == null ? null : environment.GetObjectAtPos(ObjectSearchScope.eAll, foil, typeof(BaseCeiling), new Brivelin.CyMath.Vector2(currentPoint)) as BaseCeiling;
+            return result;
+        }
 
         /// <summary>Called when the element's position starts or stops changing.</summary>
         protected virtual void OnChangingPosition(bool changing)

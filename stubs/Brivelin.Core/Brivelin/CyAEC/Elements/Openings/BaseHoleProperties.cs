@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The properties of a hole of one type.</summary>
+    [Serializable]
     public class BaseHoleProperties : AECProperties
     {
     /// <summary>The shapes of a hole's contour.</summary>

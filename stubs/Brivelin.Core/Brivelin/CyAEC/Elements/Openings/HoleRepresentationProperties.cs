@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>How a hole of one type is drawn in the plan.</summary>
+    [Serializable]
     public class HoleRepresentationProperties : AECProperties
     {
         public HoleRepresentationProperties(HoleType holeType) : base(typeof(BaseHole), (int)holeType)
