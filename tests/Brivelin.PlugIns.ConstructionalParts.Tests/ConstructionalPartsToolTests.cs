@@ -175,5 +175,17 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Single(Elements<BaseCeiling>(document).Single().Children.OfType<BaseHole>());
             Application.DocManager.CloseDocument(document);
         }
+
+        [Fact]
+        public void TheCounterWallToolStartsItsNumericInputOnADoubleClickAndAllToolsAbort()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow3", 0, 0, 6, 0);
+            View.HandDoubleClick(new Vector3(6, 0, 0));
+            Assert.IsType<Wall.NumInputWallTool>(document.ToolStack.Peek());
+            document.ToolStack.AbortAllTools();
+            Assert.Equal(0, document.ToolStack.Count);
+            Application.DocManager.CloseDocument(document);
+        }
     }
 }
