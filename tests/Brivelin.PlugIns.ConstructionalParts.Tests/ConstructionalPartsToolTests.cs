@@ -180,6 +180,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void TheCounterWallToolStartsItsNumericInputOnADoubleClickAndAllToolsAbort()
         {
             Document document = m_program.NewDocument();
+            Use("WallOuter");
             Use("WallHow3", 0, 0, 6, 0);
             View.HandDoubleClick(new Vector3(6, 0, 0));
             Assert.IsType<Wall.NumInputWallTool>(document.ToolStack.Peek());
