@@ -404,21 +404,13 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             return Brivelin.CyAEC.AECManager.GetStoryFromFoil(Application.ActiveView.ActiveFoil);
         }
 
-        /// <summary>
-        /// Starts a how-tool of the category. The roof insert's are clicked in the window (category, tool, sub tool,
-        /// how-tool); the dormers share their how-tools, so the window cannot tell them which dormer was chosen: their
-        /// handler is called with the dormer's id, as the plug-in expects.
-        /// </summary>
+        /// <summary>Starts a how-tool of the category as a user does: category, tool, sub tool (the one checked in the
+        /// tool's popup) and how-tool clicked in the window.</summary>
         private void StartHowTool(int tool, int subTool, int howTool)
         {
             CategoryToolsData category = Category;
             ToolsData parent = category.CategoryTools[tool].SubOrHowTools[subTool];
             ToolsData how = parent.SubOrHowTools[howTool];
-            if (tool != 0)
-            {
-                how.ToolClickHandler(Application.ActiveView, parent.ToolID);
-                return;
-            }
             foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[tool].ToolID, parent.ToolID, how.ToolID })
                 m_program.Click(id.ToString());
         }

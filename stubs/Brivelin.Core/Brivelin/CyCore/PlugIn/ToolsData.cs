@@ -15,7 +15,6 @@ namespace Brivelin.CyCore.PlugIn
             Normal = Button,
             Plain = Button,
             PUSH = Button,
-            PUSH_BUTTON = Button,
             clickDontSave = Button,
             StateButton,
             StateTool = StateButton,
@@ -34,6 +33,8 @@ namespace Brivelin.CyCore.PlugIn
             SubMenu = PopupMenu,
             SubOrHow = PopupMenu,
             SUB = PopupMenu,
+            // 004's roof insert and dormers: a popup of the sub tools, the chosen one checked.
+            PUSH_BUTTON = PopupMenu,
             // A check button on a toolbar is a state button.
             PopUpCheckButton = StateButton,
             // A tool whose sub tools are chosen from its menu (025, 016).
