@@ -52,24 +52,6 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             }, f => DialogResult.OK);
         }
 
-        /// <summary>
-        /// Starts the how-tool of the key for the type tool of the second key (the window hands its how-tools no type,
-        /// which the cut-out's and ceiling hole's how-tools need) and clicks the points in the view.
-        /// </summary>
-        private void UseHow(string key, string typeKey, params double[] xy)
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            ToolsData how = All(categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools))
-                .First(t => t.ToolID == ResourceHelper.GetGuid(key));
-            how.ToolClickHandler(Application.ActiveView, ResourceHelper.GetGuid(typeKey));
-            Use(null, xy);
-        }
-
-        private static IEnumerable<ToolsData> All(IEnumerable<ToolsData> tools)
-        {
-            return tools.SelectMany(t => new[] { t }.Concat(All(t.SubOrHowTools ?? new ToolsDataList())));
-        }
-
         private static List<T> Elements<T>(Document document)
         {
             return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<T>().ToList();
@@ -170,7 +152,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Use("WallHow2", 0, 0, 8, 0);
             Use("HoleHowFree", 4, 0);
             Use("CeilingHowRect", 0, 10, 6, 14);
-            UseHow("HoleHowFree", "HoleCeilingTool", 3, 12);
+            Use("HoleCeilingTool");
+            Use("HoleHowFree", 3, 12);
             Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseHole>());
             Assert.Single(Elements<BaseCeiling>(document).Single().Children.OfType<BaseHole>());
             Application.DocManager.CloseDocument(document);
