@@ -81,7 +81,8 @@ namespace Brivelin.ZenlaFen
             new[] { "RibbonEditSelection", "Selection" },
             new[] { "RibbonView", "View", "ViewNew" },
             new[] { "RibbonLayout", "Layout" },
-            new[] { "RibbonTerrain", "Terrain" },
+            // The terrain plug-in's groups (its forms, elements and volume; "None" holds its tools of no group).
+            new[] { "RibbonTerrain", "Terrain", "None", "TerrainForm", "TerrainElements", "TerrainVolume" },
             new[] { "RibbonHelp", "Help" },
         };
 

@@ -11,6 +11,8 @@ using Brivelin.CyGUI.Controls;
 using Brivelin.CyMath;
 using Brivelin.Plugins.Terrain;
 using Brivelin.ZenlaFen.Tests;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 using ResourceHelper = Brivelin.Plugins.Terrain.ResourceHelper;
@@ -67,11 +69,24 @@ namespace Brivelin.PlugIns.Terrain.Tests
             return tools == null ? Enumerable.Empty<ToolsData>() : tools.SelectMany(t => new[] { t }.Concat(All(t.SubOrHowTools)));
         }
 
-        /// <summary>Clicks the entry (by its resource key) through the main window's click dispatch.</summary>
+        /// <summary>The entries from the category's top down to the one of the key.</summary>
+        private static IEnumerable<ToolsData> PathTo(ToolsDataList tools, Guid id)
+        {
+            foreach (ToolsData tool in tools ?? new ToolsDataList())
+            {
+                var below = tool.ToolID == id ? Enumerable.Empty<ToolsData>() : PathTo(tool.SubOrHowTools, id);
+                if (tool.ToolID == id || below.Any())
+                    return new[] { tool }.Concat(below);
+            }
+            return Enumerable.Empty<ToolsData>();
+        }
+
+        /// <summary>Clicks the category in the main window and its entries down to the one of the key (by its resource key), as a user does.</summary>
         private void Start(string key)
         {
-            ToolsData tool = All(Category().CategoryTools).Single(t => t.ToolID == ResourceHelper.GetGuid(key));
-            ProgramFixture.Invoke(program.Window, "InvokeToolClickHandler", tool.ToolClickHandler, Application.ActiveView, tool.ToolID, Category(), tool);
+            program.Click(Category().CategoryID.ToString());
+            foreach (ToolsData tool in PathTo(Category().CategoryTools, ResourceHelper.GetGuid(key)).ToList())
+                program.Click(tool.ToolID.ToString());
         }
 
         /// <summary>Hands the points through the view; the dialog that opens is answered by setting its values and OK.</summary>
@@ -122,11 +137,19 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void PlugInLoadsWithItsEntriesInTheMainWindow()
         {
             Assert.Contains(Application.PlugIns, p => p is Brivelin.Plugins.Terrain.Terrain);
-            var keys = new[] { "TerrainFormHillToolRect", "TerrainFormHollowToolRect", "TerrainFormPlateauToolRect", "TerrainFormBankToolLine",
-                "TerrainFormDrainToolLine", "TerrainFormSlopeToolRect", "TerrainElementBedToolPolygon", "TerrainElementPathToolPolygon",
-                "TerrainElementPathToolSpline", "TerrainElementTerraceToolPolygon", "TerrainElementWaterToolPolygon", "TerrainElementRiverToolPolygon",
-                "TerrainElementRiverToolSpline", "EstateHow1", "TerrainContoursHow1", "TerrainContoursHow2", "TerrainVolume" };
-            Assert.All(keys, k => Assert.NotNull(All(Category().CategoryTools).Single(t => t.ToolID == ResourceHelper.GetGuid(k)).ToolClickHandler));
+            var bars = (UltraToolbarsManager)ProgramFixture.Field(program.Window, "utmMDIParentManagerBasis");
+            Func<string, string, bool> shown = (bar, key) => bars.Toolbars[bar].Tools[ResourceHelper.GetGuid(key).ToString()].InstanceProps.Visible == DefaultableBoolean.True;
+
+            // The category shows its entries in the What bar, an entry its how-tools in the How bar.
+            program.Click(Category().CategoryID.ToString());
+            Assert.All(new[] { "TerrainForm", "TerrainElements", "TerrainEditContour", "TerrainVolume" }, k => Assert.True(shown("What", k)));
+            program.Click(ResourceHelper.GetGuid("TerrainForm").ToString());
+            Assert.All(new[] { "TerrainFormHill", "TerrainFormHollow", "TerrainFormPlateau", "TerrainFormBank", "TerrainFormDrain", "TerrainFormSlope" }, k => Assert.True(shown("How", k)));
+            // On the ribbon they stand in the terrain tab's groups.
+            RibbonTab tab = bars.Ribbon.Tabs["RibbonTerrain"];
+            Func<string, string> group = key => tab.Groups.Cast<RibbonGroup>().Single(g => g.Tools.Exists(ResourceHelper.GetGuid(key).ToString())).Key;
+            Assert.Equal(new[] { "TerrainForm", "TerrainElements", "TerrainElements", "None", "TerrainVolume" },
+                new[] { "TerrainFormHillToolRect", "TerrainElementRiverToolSpline", "EstateHow1", "TerrainContoursHow2", "TerrainVolume" }.Select(group));
             Assert.IsType<TerrainFormHillProperties>(Application.BaseProps.FindBaseProperties(typeof(TerrainFormHill), 0));
         }
 

@@ -11,7 +11,6 @@ namespace Brivelin.CyCore
         Building,
         RibbonBuilding = Building,
         BuildingCreation,
-        Architectural,
         Create,
         RibbonConstruction = Create,
         Drawing,
@@ -24,6 +23,8 @@ namespace Brivelin.CyCore
         Viewing = View,
         RibbonView = View,
         RibbonTerrain,
+        // 009's terrain tools go to the window's terrain tab.
+        Architectural = RibbonTerrain,
         RibbonHelp,
     }
 }
