@@ -100,7 +100,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
                 Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
-                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f)));
+                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
@@ -110,6 +110,9 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseDoor door = wall.BaseObjectList.OfType<BaseDoor>().Single();
             Assert.Equal("(-7.5, -20)", Line(new Brivelin.CyMath.Vector2(door.Transformation.ExtractTranslate())));
             Assert.Equal(0.9, door.OpeningObjectProps.Width, 6);
+            BaseWindow window = wall.BaseObjectList.OfType<BaseWindow>().Single();
+            Assert.Equal("(-9, -20)", Line(new Brivelin.CyMath.Vector2(window.Transformation.ExtractTranslate())));
+            Assert.Equal(1.2, window.OpeningObjectProps.Width, 6);
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -171,28 +174,38 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
+        public void MissingObjectIsListedAndReplacedByTheFileChosenForIt()
+        {
+            string table = Path.Combine(_folder, "table.cyg");
+            Assert.True(SceneManager.WriteSceneNode(new GeometryNode(), table));
+            string chair = Path.Combine(_folder, "chair.cyg");
+            string file = Write("missing.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Object(chair));
+            var listed = new List<string>();
+            Import(file, form =>
+            {
+                ListBox list = All(form).OfType<ListBox>().SingleOrDefault();
+                if (form is ReplaceObjectsDialog)
+                {
+                    listed.Add(((IReplaceableItem)list.Items[0]).Text);
+                    list.SelectedIndex = 0;
+                    Dialogs.Answer(() => ProgramFixture.Invoke(list, "OnClick", EventArgs.Empty), Dialogs.FileName(table));
+                    All(form).OfType<Button>().Single(b => b.Name == "btnSearchPaths").PerformClick();
+                    listed.Add(((IReplaceableItem)list.Items[0]).Text + (((IReplaceableItem)list.Items[0]).IsMissing ? " missing" : " found"));
+                }
+                return DialogResult.OK;
+            });
+
+            Assert.Equal(new[] { chair, table + " found" }, listed);
+            Assert.Equal(table, Objects(_document.DocumentGroup).OfType<BMeshObject>().Single().FileName);
+        }
+
+        [Fact]
         public void PostProcessingLoadsTheObjectsAndTheirTexturesAndPlacesThem()
         {
             string chair = Path.Combine(_folder, "chair.cyg");
             Assert.True(SceneManager.WriteSceneNode(new GeometryNode { Material = new Material { BaseTexture = new Texture(new Bitmap(1, 1)) } }, chair));
             string file = Write("objects.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)), Origin(-10, -20), Textures(7, Png("oak.png")),
-                Chunk(0x30000, Bytes(w =>
-                {
-                    w.Write(new byte[57]);
-                    w.Write(1);
-                    w.Write(new byte[20]);
-                    w.Write(4096);
-                    w.Write(new byte[8]);
-                    foreach (float value in new[] { 1f, 1f, 1f, 0f, 2f, 3f, 0f })
-                        w.Write(value);
-                    w.Write(new byte[17]);
-                    w.Write(chair.Length);
-                    w.Write(new byte[24]);
-                    Text(w, chair, chair.Length);
-                    w.Write(new byte[8]);
-                    w.Write(1);
-                    w.Write(7);
-                })));
+                Object(chair));
             Import(file, form => DialogResult.OK);
 
             BMeshObject mesh = Objects(_document.DocumentGroup).OfType<BMeshObject>().Single();
@@ -212,14 +225,14 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
-        public void ExtendedDoorPagesEditTheInsideAndOutsideDoorData()
+        public void ExtendedDoorPagesEditTheDoorDataKeptAsDefaults()
         {
             string file = Write("doors.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f)));
             var seen = new List<string>();
-            Import(file, form =>
-            {
-                Button extended = All(form).OfType<Button>().Single(b => b.Name == "btnExtendedData");
-                for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 2; i++)
+                Import(file, form =>
+                {
+                    Button extended = All(form).OfType<Button>().Single(b => b.Name == "btnExtendedData");
                     Dialogs.Answer(() => extended.PerformClick(), dialog =>
                     {
                         foreach (AcpExtendedDoorPage page in All(dialog).OfType<AcpExtendedDoorPage>())
@@ -230,10 +243,10 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                         }
                         return DialogResult.OK;
                     });
-                return DialogResult.Cancel;
-            });
+                    return DialogResult.Cancel;
+                });
 
-            // The inside door has its enclosing frame, the outside one none; the values typed are kept in the import's data.
+            // The inside door has its enclosing frame, the outside one none; the values confirmed are the next import's defaults.
             Assert.Equal(new[] { "strDoorInside 0.06", "strDoorOutside 0.06 (no frame)", "strDoorInside 0.09", "strDoorOutside 0.09 (no frame)" }, seen);
         }
 
@@ -525,6 +538,28 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             return file;
         }
 
+        /// <summary>The objects' chunk with one object of the file at (2, 3), given the texture of id 7.</summary>
+        private static Tuple<uint, byte[][]> Object(string file)
+        {
+            return Chunk(0x30000, Bytes(w =>
+            {
+                w.Write(new byte[57]);
+                w.Write(1);
+                w.Write(new byte[20]);
+                w.Write(4096);
+                w.Write(new byte[8]);
+                foreach (float value in new[] { 1f, 1f, 1f, 0f, 2f, 3f, 0f })
+                    w.Write(value);
+                w.Write(new byte[17]);
+                w.Write(file.Length);
+                w.Write(new byte[24]);
+                Text(w, file, file.Length);
+                w.Write(new byte[8]);
+                w.Write(1);
+                w.Write(7);
+            }));
+        }
+
         /// <summary>The textures' chunk with one texture file under its id.</summary>
         private static Tuple<uint, byte[][]> Textures(short id, string file)
         {
@@ -556,6 +591,31 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(width);
                 w.Write(height);
                 w.Write(new byte[10]);
+            });
+        }
+
+        /// <summary>An opening record of a window (type 3): its record (story, position, size, no symbol) and an empty texture list.</summary>
+        private static byte[] Window(int story, float x, float y, float width, float height, float parapet)
+        {
+            byte[] record = Bytes(w =>
+            {
+                w.Write(new byte[20]);
+                foreach (int value in new[] { 12, 0, story })
+                    w.Write(value);
+                w.Write(x);
+                w.Write(y);
+                foreach (int value in new[] { 0, 65278, 0, 1, 0, 0, 0, 0, 0, 0 })
+                    w.Write(value);
+                foreach (float value in new[] { width, height, parapet })
+                    w.Write(value);
+                w.Write(new byte[12]);
+            });
+            return Bytes(w =>
+            {
+                foreach (int value in new[] { 12, 0, 3, 4 + record.Length })
+                    w.Write(value);
+                w.Write(record);
+                w.Write(new byte[12]);
             });
         }
 

@@ -21,7 +21,7 @@ namespace Brivelin.CyCore
 
         /// <summary>
         /// The dialog of the pages that the plug-ins add for the properties: each page is filled
-        /// from them, and on OK writes its values back.
+        /// from them, and on OK writes its values back (and settings their defaults).
         /// </summary>
         public static DialogResult ShowPages(IWin32Window owner, CyDialogData properties, string title)
         {
@@ -43,9 +43,14 @@ namespace Brivelin.CyCore
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
-                    if (e.Result == DialogResult.OK)
-                        foreach (CyUserDialogPage page in pages)
-                            page.ApplyDialogData();
+                    if (e.Result != DialogResult.OK)
+                        return;
+                    foreach (CyUserDialogPage page in pages)
+                        page.ApplyDialogData();
+                    // Settings that bring their own pages keep what OK confirms as their defaults.
+                    if (properties is ICyDialogPageProvider && properties is ICyDialogDefaultsProvider)
+                        ((ICyDialogDefaultsProvider)properties).WriteDefaults(new CyDialogDefaultsEventArgs(properties, false)
+                            { ConfigCategory = CyDialogDefaultsEventArgs.DefaultsCategory(properties, true) });
                 };
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
             }

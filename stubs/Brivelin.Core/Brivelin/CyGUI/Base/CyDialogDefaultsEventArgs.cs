@@ -15,11 +15,21 @@ namespace Brivelin.CyGUI.Base
 			PrefixIndex = -1;
 		}
 
-		/// <summary>Defaults for the given properties; restore says whether saved defaults are read back.</summary>
+		/// <summary>
+		/// Defaults for the given properties; restore says whether saved defaults are read back. The
+		/// category is the one of the properties' type in the user configuration, where one was kept.
+		/// </summary>
 		public CyDialogDefaultsEventArgs(object properties, bool restore) : this()
 		{
 			Properties = properties;
 			Restore = restore;
+			ConfigCategory = DefaultsCategory(properties, false);
+		}
+
+		/// <summary>The user configuration's category of the defaults of the properties' type; created when missing and <paramref name="create"/> is set.</summary>
+		internal static CyConfigCategory DefaultsCategory(object properties, bool create)
+		{
+			return properties == null ? null : Brivelin.CyUtil.GlobalConfig.Categories[properties.GetType().Name, create];
 		}
 
 		public object Properties { get; private set; }
