@@ -14,7 +14,10 @@ export MONO_IOMAP=all
 rm -f bin/TestResults.xml
 # One app domain for all test assemblies: under Mono a second assembly in its own domain
 # aborts the runtime (mono_class_from_mono_type_internal) while xunit orders its collections.
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
+# Mono keeps its registry and file-dialog settings under $HOME/.mono: a home of this checkout's own keeps
+# runs of other checkouts (and folders they remove) out of these tests.
+mkdir -p bin/home
+HOME="$PWD/bin/home" xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
 status=$?
 python3 - <<'PY' | tee bin/test-summary.txt
 import xml.etree.ElementTree as ET
