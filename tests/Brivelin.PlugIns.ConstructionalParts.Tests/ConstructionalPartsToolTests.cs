@@ -78,6 +78,22 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
+        public void LeftInputPutsThePickedLineOnAFaceOfTheOuterWall()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallOuter");
+            Use("WallHow2");
+            ((Wall.WallTool)document.ToolStack.Peek()).ToggleInputMode();
+            Use(null, 0, 0, 4, 0);
+            BaseWall wall = Elements<BaseWall>(document).Single();
+            Line3 axis = (Line3)wall.CenterLine;
+            // Half the default thickness of 0.24 to the side of the picked line.
+            Assert.True(axis.p1.NearEqual(new Vector3(0, -0.12, 0)) && axis.p2.NearEqual(new Vector3(4, -0.12, 0)));
+            Assert.Equal(WallType.WallOuter, ((Brivelin.CyAEC.Elements.Wall.BaseWallProperties)wall.Props).WallType);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void AWallIsSplitWhereItIsClicked()
         {
             Document document = m_program.NewDocument();
