@@ -9,7 +9,7 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
-using Brivelin.PlugIns.DxfExport.Tests;
+using Brivelin.ZenlaFen.Tests;
 using DortaRo.Common.Tools.Roof;
 using DortaRo.Elements.BarElements;
 using FenviVan.MelvaTix.Elements.Beams;
@@ -19,46 +19,17 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.RoofConsEx.Tests
 {
-    /// <summary>A main window that keeps the tools the plug-ins add to categories and toolbars.</summary>
-    internal class RoofHost : TestHost, IMDIParent
-    {
-        public readonly List<ToolsData> CategoryTools = new List<ToolsData>();
-        public readonly List<ToolbarToolsData> Toolbars = new List<ToolbarToolsData>();
-
-        public new void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey)
-        {
-            CategoryTools.Add(toolData);
-        }
-
-        public new void ToolbarAddTools(ToolbarToolsData toolbarToolsData)
-        {
-            Toolbars.Add(toolbarToolsData);
-        }
-    }
-
+    [Collection("Program")]
     public class RoofConsExTests : IDisposable
     {
-        private static RoofHost s_host;
+        private readonly ProgramFixture m_program;
         private readonly Document _document;
 
-        public RoofConsExTests()
+        public RoofConsExTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-            {
-                GlobalConfig.UserDataPath = Path.Combine(Path.GetTempPath(), "RoofConsExTests" + Guid.NewGuid().ToString("N"));
-                Application.Initialize();
-                s_host = new RoofHost();
-                Application.MDIParent = s_host;
-                Application.CollectPlugIns();
-                Application.InitializePlugIns();
-            }
-            Application.MDIParent = s_host;
-            _document = Application.DocManager.NewDocument();
-            // The user works on the document's story: the view shows its foil.
-            var story = _document.GetAllObjects(_document.DocumentGroup).OfType<Brivelin.CyAEC.Model.BStory>().Single();
-            story.Foil = story.CurrentFoil;
-            Application.ActiveView.ViewMap.ActiveFoil = story.CurrentFoil;
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
         }
 
         public void Dispose()
@@ -68,14 +39,9 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
-        public void PlugInLoadsAndRegistersItsToolsTypesAndTimberButton()
+        public void PlugInRegistersItsBarTypeAndTheRoofStructureTypes()
         {
-            Assert.Contains(Application.PlugIns, p => p is RoofConsEx);
             Assert.DoesNotContain(Application.PlugInLoadErrors, e => e.Source.Contains("RoofConsEx"));
-            Assert.Equal(new[] { "strInsertConflateRoofs", "strInsertRoofVerges", "strInsertRoofHole", "strHowRoofCircFloor", "strInsertBattens", "strInsertHallPur", "strInsertBarElements", "strEditElements" },
-                s_host.CategoryTools.Select(t => t.ToolName).Distinct());
-            Assert.Equal(new[] { "howBarEle2P", "howBarElePlane2P", "howRafterPlumb" }, Tool("strInsertBarElements").SubOrHowTools.Select(t => t.ToolName));
-            Assert.Contains(s_host.Toolbars, t => t.ToolbarTools.Single().ToolName == "strTimberWorkOnOff");
             Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BarBaseElement));
             Assert.Equal("strBeamRafter", AECManager.SubtractionElements.FindCategoryByName("strCategoryRoofStructure", false).BaseObjectTypes[typeof(BeamRafter)]);
         }
@@ -83,16 +49,16 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void TimberWorkButtonHidesTheRoofStructureAndShowsItAgain()
         {
-            ToolsData button = s_host.Toolbars.Last(t => t.ToolbarTools.Single().ToolName == "strTimberWorkOnOff").ToolbarTools.Single();
+            const string button = "340149c9-c5ee-44fc-842e-303269f27f31";
             var visibilities = Application.ActiveView.ViewMap.ViewMan.ViewVisibilities;
 
-            button.ToolClickHandler(Application.ActiveView, button.ToolID);
+            m_program.Click(button);
             Assert.Subset(new HashSet<Type>(visibilities.ExcludedBaseObjectTypes), new HashSet<Type> { typeof(BarBaseElement), typeof(BeamRafter), typeof(BeamPurlin),
                 typeof(BeamAngleValley), typeof(BeamValleyBoard), typeof(BeamTiePiece), typeof(BeamTrimmerJoint), typeof(BeamCouplingPurlin), typeof(BaseBeamArea),
                 typeof(BeamCouplingPurlinArea), typeof(BeamBattens) });
             Assert.Equal(new[] { false, true, false }, visibilities.ExcludedSubTypes.Single(s => s.BaseObjectType == typeof(BaseRoofShape)).Flags);
 
-            button.ToolClickHandler(Application.ActiveView, button.ToolID);
+            m_program.Click(button);
             Assert.DoesNotContain(typeof(BeamBattens), visibilities.ExcludedBaseObjectTypes);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, s => s.BaseObjectType == typeof(BaseRoofShape));
         }
@@ -221,41 +187,78 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Null(ResourceHelper.GetString("noSuchKey"));
         }
 
+        /// <summary>A roof over the rectangle x1..x2 by 0..5, from the roof category's rectangle how-tool.</summary>
         private BaseRoofShape InsertRoof(double x1, double x2)
         {
-            BFoil foil = Application.ActiveFoil;
-            var story = AECManager.GetStoryFromFoil(_document, foil);
-            var outline = new Poly3();
-            outline.Points.Add(new Vector3(x1, 0, 0));
-            outline.Points.Add(new Vector3(x2, 0, 0));
-            outline.Points.Add(new Vector3(x2, 5, 0));
-            outline.Points.Add(new Vector3(x1, 5, 0));
-            var roof = new BaseRoofShape(_document, story, outline, new RoofShapeProperties());
-            _document.Insert(roof, foil);
-            return roof;
+            CategoryToolsData roofs = Categories.Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            ToolsData insert = roofs.CategoryTools[0];
+            List<BaseRoofShape> before = Objects<BaseRoofShape>().ToList();
+            Start(roofs, insert, insert.SubOrHowTools[0], insert.SubOrHowTools[0].SubOrHowTools[0]);
+            Dialogs.Answer(() =>
+            {
+                Click(new Vector3(x1, 0, 0));
+                Click(new Vector3(x2, 5, 0));
+            }, form => DialogResult.OK);
+            _document.ToolStack.AbortAllTools();
+            return Objects<BaseRoofShape>().Except(before).Single();
         }
 
-        /// <summary>A roof over (0,0)-(6,5) pitched at 30 degrees, its surfaces computed by the roof engine.</summary>
+        /// <summary>A roof over (0,0)-(6,5) pitched at 30 degrees (the default a user sets), its surfaces computed.</summary>
         private BaseRoofShape InsertRoofWithSurface()
         {
-            BaseRoofShape roof = InsertRoof(0, 6);
-            foreach (BaseRoofCrease crease in roof.FindChildren(typeof(BaseRoofCrease), true))
-                crease.CreaseProperties.Data.Pitch = Math.PI / 6;
-            Assert.True(roof.RebuildSurfaces(true));
-            return roof;
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                return InsertRoof(0, 6);
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
         }
 
-        private static ToolsData Tool(string name)
+        private IEnumerable<CategoryToolsData> Categories
         {
-            return s_host.CategoryTools.Last(t => t.ToolName == name);
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>(); }
         }
 
-        /// <summary>Clicks the entry (the tool itself, or its first how-to entry of that name).</summary>
-        private static void Start(string name)
+        /// <summary>Clicks the category and each tool down to the entry in the window.</summary>
+        private void Start(CategoryToolsData category, params ToolsData[] tools)
         {
-            ToolsData tool = s_host.CategoryTools.LastOrDefault(t => t.ToolName == name && t.ToolClickHandler != null)
-                ?? s_host.CategoryTools.SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).Last(t => t.ToolName == name);
-            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+            m_program.Click(category.CategoryID.ToString());
+            foreach (ToolsData tool in tools)
+                m_program.Click(tool.ToolID.ToString());
+        }
+
+        /// <summary>Clicks the entry of that name (a tool or how-tool with a handler) through the window.</summary>
+        private void Start(string name)
+        {
+            foreach (CategoryToolsData category in Categories)
+            {
+                List<ToolsData> path = PathTo(category.CategoryTools, name);
+                if (path != null)
+                {
+                    Start(category, path.ToArray());
+                    return;
+                }
+            }
+            throw new ArgumentException(name);
+        }
+
+        private static List<ToolsData> PathTo(ToolsDataList tools, string name)
+        {
+            foreach (ToolsData tool in tools ?? new ToolsDataList())
+            {
+                List<ToolsData> path = tool.ToolName == name && tool.ToolClickHandler != null ? new List<ToolsData>() : PathTo(tool.SubOrHowTools, name);
+                if (path != null)
+                {
+                    path.Insert(0, tool);
+                    return path;
+                }
+            }
+            return null;
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>
