@@ -40,11 +40,7 @@ namespace Brivelin.CyAEC.Elements.Terrain
 
         public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            BaseProperties registered = Application.BaseProps.FindBaseProperties(ObjectType, 0);
-            if (registered == null || registered == this || registered.GetType() != GetType())
-                return false;
-            registered.CopyValuesTo(this);
-            return true;
+            return TerrainDialogs.ReadRegistered(this);
         }
 
         public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)

@@ -27,11 +27,7 @@ namespace Brivelin.CyAEC.Elements.Terrain
         /// <summary>Takes the values of the registered properties of the same type, where there are.</summary>
         public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            BaseProperties registered = Application.BaseProps.FindBaseProperties(ObjectType, 0);
-            if (registered == null || registered == this || registered.GetType() != GetType())
-                return false;
-            registered.CopyValuesTo(this);
-            return true;
+            return TerrainDialogs.ReadRegistered(this);
         }
 
         public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)

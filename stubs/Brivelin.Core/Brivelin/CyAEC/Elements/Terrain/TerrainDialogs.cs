@@ -17,5 +17,15 @@ namespace Brivelin.CyAEC.Elements.Terrain
                 element.ApplyData(new System.Collections.ArrayList { copy });
             return result;
         }
+
+        /// <summary>Takes the values of the registered properties of the same type, where there are.</summary>
+        internal static bool ReadRegistered(BaseProperties props)
+        {
+            BaseProperties registered = CyCore.Application.BaseProps.FindBaseProperties(props.ObjectType, 0);
+            if (registered == null || registered == props || registered.GetType() != props.GetType())
+                return false;
+            registered.CopyValuesTo(props);
+            return true;
+        }
     }
 }

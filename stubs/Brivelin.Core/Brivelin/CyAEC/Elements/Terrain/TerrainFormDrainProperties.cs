@@ -1,33 +1,14 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyGUI.Base;
-using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyAEC.Elements.Terrain
 {
     /// <summary>The properties of a drain: its line, width and height.</summary>
     [Serializable]
-    public class TerrainFormDrainProperties : BaseTerrainShaperProperties
+    public class TerrainFormDrainProperties : TerrainLineShaperProperties
     {
-        public TerrainFormDrainProperties() : base(typeof(TerrainFormDrain), 1.0)
+        public TerrainFormDrainProperties() : base(typeof(TerrainFormDrain))
         {
-        }
-
-        public Line2 Line { get; set; } = new Line2(0, 0, 0, 0);
-
-        /// <summary>The width of the drain across its line.</summary>
-        public double Width { get; set; } = 2.0;
-
-        public override void CopyValuesTo(CyDialogData destination)
-        {
-            base.CopyValuesTo(destination);
-            var target = destination as TerrainFormDrainProperties;
-            if (target != null)
-            {
-                target.Line = new Line2(new Vector2(Line.p1), new Vector2(Line.p2));
-                target.Width = Width;
-            }
         }
     }
 }

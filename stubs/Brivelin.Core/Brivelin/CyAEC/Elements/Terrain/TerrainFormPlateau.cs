@@ -26,11 +26,8 @@ namespace Brivelin.CyAEC.Elements.Terrain
 
         public override double HeightAt(Vector2 point)
         {
-            var r = Props.Rect;
-            double u = r.width > 0 ? (point.x - r.origin.x) / r.width : -1, v = r.height > 0 ? (point.y - r.origin.y) / r.height : -1;
-            if (u < -1e-9 || u > 1 + 1e-9 || v < -1e-9 || v > 1 + 1e-9)
-                return double.NaN;
-            return Props.Height;
+            double u, v;
+            return InRect(Props.Rect, point, out u, out v) ? Props.Height : double.NaN;
         }
 
         public override List<Vertex3> HeightPoints

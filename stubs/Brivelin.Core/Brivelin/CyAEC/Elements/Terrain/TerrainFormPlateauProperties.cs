@@ -1,29 +1,14 @@
 // Stand-in for the program's missing core framework.
 using System;
-using Brivelin.CyGUI.Base;
-using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyAEC.Elements.Terrain
 {
     /// <summary>The properties of a plateau: its rectangle and height.</summary>
     [Serializable]
-    public class TerrainFormPlateauProperties : BaseTerrainShaperProperties
+    public class TerrainFormPlateauProperties : TerrainRectShaperProperties
     {
-        public TerrainFormPlateauProperties() : base(typeof(TerrainFormPlateau), 1.0)
+        public TerrainFormPlateauProperties() : base(typeof(TerrainFormPlateau))
         {
-        }
-
-        public Rect2 Rect { get; set; } = new Rect2(0, 0, 0, 0);
-
-        public override void CopyValuesTo(CyDialogData destination)
-        {
-            base.CopyValuesTo(destination);
-            var target = destination as TerrainFormPlateauProperties;
-            if (target != null)
-            {
-                target.Rect = new Rect2(Rect.origin.x, Rect.origin.y, Rect.width, Rect.height);
-            }
         }
     }
 }

@@ -27,8 +27,8 @@ namespace Brivelin.CyAEC.Elements.Terrain
         public override double HeightAt(Vector2 point)
         {
             var r = Props.Rect;
-            double u = r.width > 0 ? (point.x - r.origin.x) / r.width : -1, v = r.height > 0 ? (point.y - r.origin.y) / r.height : -1;
-            if (u < -1e-9 || u > 1 + 1e-9 || v < -1e-9 || v > 1 + 1e-9)
+            double u, v;
+            if (!InRect(r, point, out u, out v))
                 return double.NaN;
             Vector2 d = Props.Direction.Normalized();
             double extent = Math.Abs(d.x) * r.width + Math.Abs(d.y) * r.height;

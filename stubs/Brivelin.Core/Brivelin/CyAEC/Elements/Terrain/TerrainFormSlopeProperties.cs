@@ -2,22 +2,19 @@
 using System;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
-using Brivelin.CyMath.Geo2D;
 
 namespace Brivelin.CyAEC.Elements.Terrain
 {
-    /// <summary>The properties of a slope (its rectangle, the direction it falls in and its height): its rectangle and height.</summary>
+    /// <summary>The properties of a slope: its rectangle, the direction it falls in and its height.</summary>
     [Serializable]
-    public class TerrainFormSlopeProperties : BaseTerrainShaperProperties
+    public class TerrainFormSlopeProperties : TerrainRectShaperProperties
     {
-        public TerrainFormSlopeProperties() : base(typeof(TerrainFormSlope), 1.0)
+        public TerrainFormSlopeProperties() : base(typeof(TerrainFormSlope))
         {
         }
 
         /// <summary>The slope's tools for the command framework.</summary>
         public static TerrainFormSlopeTypeProps TypeProps { get; } = new TerrainFormSlopeTypeProps();
-
-        public Rect2 Rect { get; set; } = new Rect2(0, 0, 0, 0);
 
         /// <summary>The direction the slope falls in: from the edge it falls from towards the rectangle's centre.</summary>
         public Vector2 Direction { get; set; } = new Vector2(1, 0);
@@ -28,7 +25,6 @@ namespace Brivelin.CyAEC.Elements.Terrain
             var target = destination as TerrainFormSlopeProperties;
             if (target != null)
             {
-                target.Rect = new Rect2(Rect.origin.x, Rect.origin.y, Rect.width, Rect.height);
                 target.Direction = new Vector2(Direction);
             }
         }
