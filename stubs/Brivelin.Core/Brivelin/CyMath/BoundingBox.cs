@@ -47,7 +47,7 @@ namespace Brivelin.CyMath
 			}
 		}
 
-		public virtual dynamic Empty { get; set; }
+		public bool Empty { get { return IsEmpty; } }
 
 	}
 }

@@ -235,14 +235,16 @@ namespace Brivelin.CyMath
 			m = Matrix34.Translation(-center.x, -center.y, -center.z) * r * Matrix34.Translation(center);
 		}
 
-		public virtual dynamic InitAxisRotated(params object[] args)
+		/// <summary>Sets this matrix to the rotation by <paramref name="angle"/> (radians) about the axis through the origin.</summary>
+		public virtual void InitAxisRotated(Vector3 axis, double angle)
 		{
-		    return null;
+			CopyValuesFrom(Rotation(new Vector3(0, 0, 0), axis, angle));
 		}
 
-		public virtual dynamic PreTranslate(params object[] args)
+		/// <summary>Moves points by v before this transformation (a translation applied first).</summary>
+		public virtual void PreTranslate(Vector3 v)
 		{
-		    return null;
+			CopyValuesFrom(Translation(v) * this);
 		}
 	}
 }

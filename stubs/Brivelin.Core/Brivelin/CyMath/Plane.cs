@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath.Geo2D;
 using Brivelin.CyMath.Geo3D;
 
 namespace Brivelin.CyMath
@@ -132,19 +133,28 @@ namespace Brivelin.CyMath
 
 		public Matrix4 CreateInverseMatrix() { return Matrix4.Invert(CreateMatrix()); }
 
-		public virtual dynamic Intersection(Ray viewRay)
+		/// <summary>Where the ray's line meets the plane; not intersecting when it runs parallel to it.</summary>
+		public virtual IntersectionResult Intersection(Ray viewRay)
 		{
-			return null;
+			double along = Vector3.DotProduct(normal, viewRay.direction);
+			if (Math.Abs(along) < Util.Epsilon)
+			{
+				return new IntersectionResult();
+			}
+			double t = (d - Vector3.DotProduct(normal, viewRay.origin)) / along;
+			return new IntersectionResult(t, viewRay.GetPoint(t));
 		}
 
+		/// <summary>The height of the plane above the plan point (x, y); 0 for an upright plane.</summary>
 		public virtual double GetZHeightAt(double x, double y)
 		{
-			return default(double);
+			return Math.Abs(normal.z) < Util.Epsilon ? 0.0 : (d - normal.x * x - normal.y * y) / normal.z;
 		}
 
-		public virtual dynamic GetPointInPlane(params object[] args)
+		/// <summary>The point of the plane above the plan point (x, y).</summary>
+		public virtual Vector3 GetPointInPlane(double x, double y)
 		{
-		    return null;
+			return new Vector3(x, y, GetZHeightAt(x, y));
 		}
 	}
 }

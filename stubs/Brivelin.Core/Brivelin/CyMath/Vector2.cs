@@ -151,7 +151,7 @@ namespace Brivelin.CyMath
 			return default(bool);
 		}
 
-		public virtual dynamic Tag { get; set; }
+		public object Tag { get; set; }
 
 		public Vector2(double x, double y, object tag)
 			: this(x, y)

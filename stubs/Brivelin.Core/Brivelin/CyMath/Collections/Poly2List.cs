@@ -40,15 +40,44 @@ namespace Brivelin.CyMath.Collections
 			return box;
 		}
 
-		public virtual dynamic Contours { get; set; }
-
 		public virtual void RemoveUnnecessaryPoints()
 		{
 		}
 
-		public virtual dynamic ConvexHull(params object[] args)
+		/// <summary>The convex hull of all points of the polygons, counter-clockwise.</summary>
+		public virtual Poly2 ConvexHull()
 		{
-		    return null;
+			List<Vector2> points = new List<Vector2>();
+			foreach (Poly2 poly in this)
+				points.AddRange(poly.Points);
+			return ConvexHullOf(points);
+		}
+
+		/// <summary>The convex hull of the points (monotone chain), counter-clockwise.</summary>
+		internal static Poly2 ConvexHullOf(List<Vector2> points)
+		{
+			points.Sort((a, b) => a.x != b.x ? a.x.CompareTo(b.x) : a.y.CompareTo(b.y));
+			if (points.Count < 3)
+				return new Poly2(points);
+			List<Vector2> hull = new List<Vector2>();
+			for (int pass = 0; pass < 2; pass++)
+			{
+				int start = hull.Count;
+				for (int i = 0; i < points.Count; i++)
+				{
+					Vector2 p = points[pass == 0 ? i : points.Count - 1 - i];
+					while (hull.Count >= start + 2 && Cross(hull[hull.Count - 2], hull[hull.Count - 1], p) <= 0.0)
+						hull.RemoveAt(hull.Count - 1);
+					hull.Add(p);
+				}
+				hull.RemoveAt(hull.Count - 1);
+			}
+			return new Poly2(hull);
+		}
+
+		private static double Cross(Vector2 o, Vector2 a, Vector2 b)
+		{
+			return (a.x - o.x) * (b.y - o.y) - (a.y - o.y) * (b.x - o.x);
 		}
 	}
 }

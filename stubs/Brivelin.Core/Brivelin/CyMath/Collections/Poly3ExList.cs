@@ -63,9 +63,12 @@ namespace Brivelin.CyMath.Collections
 			return largest;
 		}
 
-		public virtual dynamic Clone()
+		/// <summary>A copy holding copies of the polygons.</summary>
+		public virtual Poly3ExList Clone()
 		{
-			return null;
+			Poly3ExList copy = new Poly3ExList(Count);
+			ForEach(p => copy.Add(new Poly3Ex(p)));
+			return copy;
 		}
 
 	}

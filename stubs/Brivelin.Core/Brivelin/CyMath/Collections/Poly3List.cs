@@ -26,17 +26,22 @@ namespace Brivelin.CyMath.Collections
 			return copy;
 		}
 
-		public virtual dynamic Clone()
+		/// <summary>A copy holding copies of the polygons.</summary>
+		public virtual Poly3List Clone()
 		{
-			return null;
+			Poly3List copy = new Poly3List(Count);
+			ForEach(p => copy.Add(new Poly3(p)));
+			return copy;
 		}
 
 		public virtual void Translate(Vector3 translation)
 		{
+			ForEach(p => p.Translate(translation));
 		}
 
 		public virtual void Transform(Matrix4 matrix)
 		{
+			ForEach(p => p.Transform(matrix));
 		}
 	}
 }

@@ -119,11 +119,27 @@ namespace Brivelin.CyMath.Geo2D
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
 		}
 
-		public virtual dynamic UserValidation(params object[] args)
+		/// <summary>Whether the box is usable as drawn (Size: not flat); warns the user otherwise when asked.</summary>
+		public virtual bool UserValidation(UserValidationFlags flags, bool showMessage)
 		{
-		    return null;
+			bool valid = (flags & UserValidationFlags.Size) == 0 || (Width > Util.Epsilon && Height > Util.Epsilon);
+			return Warn(valid, showMessage, "The rectangle is too small.");
 		}
 
-		public static dynamic UserValidationFlags { get; set; }
+		private static bool Warn(bool valid, bool showMessage, string text)
+		{
+			if (!valid && showMessage)
+			{
+				System.Windows.Forms.MessageBox.Show(text, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+			}
+			return valid;
+		}
+
+		/// <summary>What <see cref="UserValidation"/> checks.</summary>
+		[Flags]
+		public enum UserValidationFlags
+		{
+			Size = 1
+		}
 	}
 }

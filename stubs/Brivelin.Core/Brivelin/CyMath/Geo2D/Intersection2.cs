@@ -17,7 +17,7 @@ namespace Brivelin.CyMath.Geo2D
         public class LineIntersectionResult : LineIntersection
         {
             /// <summary>How the lines meet.</summary>
-            public dynamic Type { get; set; }
+            public LineIntersectionType Type { get; set; }
         }
 
         /// <summary>The intersection of the infinite lines through the two lines.</summary>
@@ -30,9 +30,22 @@ namespace Brivelin.CyMath.Geo2D
         public static LineIntersectionResult IntersectionTwoLines(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2)
         {
             IntersectionResult result = new Line2(a1, a2).Intersection(new Line2(b1, b2));
-            return new LineIntersectionResult { Hit = result.IsIntersecting, IntersectionPoint = result.Intersection2 };
+            LineIntersectionType type = LineIntersectionType.Intersecting;
+            if (!result.IsIntersecting)
+            {
+                // Parallel lines coincide when b1 lies on the line through a1-a2.
+                double cross = (a2.x - a1.x) * (b1.y - a1.y) - (a2.y - a1.y) * (b1.x - a1.x);
+                type = Math.Abs(cross) < Util.Epsilon ? LineIntersectionType.Coincides : LineIntersectionType.Parallel;
+            }
+            return new LineIntersectionResult { Hit = result.IsIntersecting, IntersectionPoint = result.Intersection2, Type = type };
         }
 
-        public static dynamic LineIntersectionType { get; set; }
+        /// <summary>How two lines meet.</summary>
+        public enum LineIntersectionType
+        {
+            Intersecting,
+            Parallel,
+            Coincides
+        }
     }
 }

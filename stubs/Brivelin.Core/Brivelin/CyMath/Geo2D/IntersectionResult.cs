@@ -19,11 +19,19 @@ namespace Brivelin.CyMath.Geo2D
 			Intersection2 = intersection2;
 		}
 
+		/// <summary>A line meeting a plane at the parameter <paramref name="lambda"/> on the line.</summary>
+		public IntersectionResult(double lambda, Vector3 intersection3)
+		{
+			IsIntersecting = true;
+			LambdaA = lambda;
+			Intersection3 = intersection3;
+		}
+
 		public bool IsIntersecting { get; private set; }
 		public double LambdaA { get; private set; }
 		public double LambdaB { get; private set; }
 		public Vector2 Intersection2 { get; private set; }
 
-		public virtual dynamic Intersection3 { get; set; }
+		public Vector3 Intersection3 { get; private set; }
 	}
 }

@@ -9,9 +9,14 @@ namespace Brivelin.CyMath.Geo2D
     public class Poly2ExList : List<Poly2Ex>
     {
 
-    public virtual dynamic ConvexHull(params object[] args)
+    /// <summary>The convex hull of all points of all contours, counter-clockwise.</summary>
+    public virtual Poly2 ConvexHull()
     {
-        return null;
+        List<Vector2> points = new List<Vector2>();
+        foreach (Poly2Ex poly in this)
+            foreach (Poly2 contour in poly.Contours)
+                points.AddRange(contour.Points);
+        return Collections.Poly2List.ConvexHullOf(points);
     }
     }
 }

@@ -48,11 +48,22 @@ namespace Brivelin.CyMath.Geo3D
         public double Radius { get; set; }
         public Vector3 Normal { get; set; }
 
-        public virtual dynamic UserValidation(params object[] args)
+        /// <summary>Whether the circle has a radius; WARN or <paramref name="showMessage"/> warns the user otherwise.</summary>
+        public virtual bool UserValidation(UserValidationFlags flags, bool showMessage)
         {
-            return null;
+            bool valid = Radius > Util.Epsilon;
+            if (!valid && (showMessage || (flags & UserValidationFlags.WARN) != 0))
+            {
+                System.Windows.Forms.MessageBox.Show("The circle is too small.", "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+            }
+            return valid;
         }
 
-        public static dynamic UserValidationFlags { get; set; }
+        /// <summary>How <see cref="UserValidation"/> reports.</summary>
+        [Flags]
+        public enum UserValidationFlags
+        {
+            WARN = 1
+        }
     }
 }

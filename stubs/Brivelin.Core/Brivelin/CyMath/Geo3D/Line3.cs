@@ -146,7 +146,7 @@ namespace Brivelin.CyMath.Geo3D
 			p2 = new Vector3(x2, y2, z2);
 		}
 
-		public virtual dynamic Tag { get; set; }
+		public object Tag { get; set; }
 
 		public virtual double GetLambdaPerpendicular(Vector3 giebOrg)
 		{

@@ -542,11 +542,42 @@ namespace Brivelin.CyMath.Geo3D
 			}
 		}
 
-		public virtual dynamic UserValidation(params object[] args)
+		/// <summary>
+		/// Whether the polygon is usable as drawn (Size: an area; Spikes: no edge of no length and no edge
+		/// turning straight back); warns the user otherwise when asked.
+		/// </summary>
+		public virtual bool UserValidation(UserValidationFlags flags, bool showMessage)
 		{
-		    return null;
+			bool valid = IsValid;
+			if (valid && (flags & UserValidationFlags.Size) != 0)
+			{
+				valid = Area > Util.Epsilon;
+			}
+			for (int i = 0; valid && (flags & UserValidationFlags.Spikes) != 0 && i < points.Count; i++)
+			{
+				Vector3 before = points[i] - points[(i + points.Count - 1) % points.Count];
+				Vector3 after = points[(i + 1) % points.Count] - points[i];
+				valid = before.Length > Util.Epsilon && after.Length > Util.Epsilon
+					&& (Vector3.CrossProduct(before, after).Length > Util.Epsilon || Vector3.DotProduct(before, after) > 0.0);
+			}
+			return Warn(valid, showMessage, "The polygon is too small or has spikes.");
 		}
 
-		public static dynamic UserValidationFlags { get; set; }
+		private static bool Warn(bool valid, bool showMessage, string text)
+		{
+			if (!valid && showMessage)
+			{
+				System.Windows.Forms.MessageBox.Show(text, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+			}
+			return valid;
+		}
+
+		/// <summary>What <see cref="UserValidation"/> checks.</summary>
+		[Flags]
+		public enum UserValidationFlags
+		{
+			Size = 1,
+			Spikes = 2
+		}
 	}
 }

@@ -154,9 +154,6 @@ namespace Brivelin.CyMath.Geo3D
 		{
 		}
 
-		public virtual dynamic AddPoly(params object[] args)
-		{
-		    return null;
-		}
+		public void AddPoly(Poly3 poly) { contours.Add(poly); }
 	}
 }
