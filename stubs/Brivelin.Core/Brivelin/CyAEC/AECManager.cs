@@ -153,7 +153,7 @@ namespace Brivelin.CyAEC
             return story != null ? story.Height : 0.0;
         }
 
-        public static dynamic UpdateClipping(params object[] args)
+        public static object UpdateClipping(params object[] args)
         {
             return null;
         }

@@ -503,11 +503,17 @@ namespace Brivelin.CyCore
 			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 
-        public static dynamic DefaultLengthUnit { get; set; }
-
-        public static dynamic CloseToolOptionsWindow(params object[] args)
+        /// <summary>The unit that lengths are shown in.</summary>
+        public static Brivelin.CyUtil.Unit DefaultLengthUnit
         {
-            return null;
+            get { return Brivelin.CyUtil.GlobalConfig.Units[(int)Brivelin.CyUtil.UnitType.Length]; }
+        }
+
+        /// <summary>Closes the open tool options windows.</summary>
+        public static void CloseToolOptionsWindow()
+        {
+            foreach (var window in System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().ToList())
+                window.Close();
         }
 	}
 }

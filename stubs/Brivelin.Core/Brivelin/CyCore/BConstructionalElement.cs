@@ -30,7 +30,7 @@ namespace Brivelin.CyCore
 		public bool TransparentVisualization { get; set; }
 
 		/// <summary>The element's solids.</summary>
-		public virtual dynamic Solids { get; set; }
+		public virtual Brivelin.CySolid.Collections.SolidCollList Solids { get; set; } = new Brivelin.CySolid.Collections.SolidCollList();
 
 		public virtual void Move(Brivelin.CyMath.Vector3 translation, bool createUndoEntry)
 		{

@@ -557,9 +557,10 @@ namespace Brivelin.CyCore
             return m_name ?? GetType().Name;
         }
 
-        public virtual dynamic GetMutationParent(params object[] args)
+        /// <summary>The object whose change of the kind carries this one along (its parent object), else null.</summary>
+        public virtual BaseObject GetMutationParent(Modifications modification)
         {
-            return null;
+            return Parent as BaseObject;
         }
 
         /// <summary>The object's outline in a plan view (null: it has none of its own).</summary>

@@ -167,7 +167,7 @@ namespace Brivelin.CyCore
         private object baseObjectType;
 
         /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
-        public virtual dynamic BaseObjectType
+        public virtual object BaseObjectType
         {
             get { return baseObjectType ?? ObjectType; }
             set { baseObjectType = value; }

@@ -947,29 +947,29 @@ namespace Brivelin.CyCore
 		{
 		}
 
-        public virtual dynamic MoveObjects(params object[] args)
+        public virtual object MoveObjects(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic ReshapeObjects(params object[] args)
+        public virtual object ReshapeObjects(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic MirrorObjects(params object[] args)
+        public virtual object MirrorObjects(params object[] args)
         {
             return null;
         }
 
 
 
-        public virtual dynamic MirrorObject(params object[] args)
+        public virtual object MirrorObject(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic ReshapeObject(params object[] args)
+        public virtual object ReshapeObject(params object[] args)
         {
             return null;
         }

@@ -18,9 +18,9 @@ namespace Brivelin.CyCore
 
         public List<Type> ObjectTypes { get; private set; }
 
-        public virtual dynamic ActiveFoil { get; set; }
+        public virtual object ActiveFoil { get; set; }
 
-        public virtual dynamic IgnoreNode { get; set; }
+        public virtual object IgnoreNode { get; set; }
 
         /// <summary>The object types searched for.</summary>
         public List<Type> IncludeTypes { get; set; } = new List<Type>();

@@ -34,24 +34,24 @@ namespace Brivelin.CyCore
                 if (properties is BaseProperties)
                     ((BaseProperties)properties).AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
                 dialog.Text = pageDialog.Text;
-                var pages = new System.Collections.Generic.List<CyUserDialogPage>();
+                var pages = new System.Collections.Generic.List<CyDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 AddPages(tabs, container.PageNodes, pages);
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
-                foreach (CyUserDialogPage page in pages)
+                foreach (CyDialogPage page in pages)
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
                     if (e.Result == DialogResult.OK)
-                        foreach (CyUserDialogPage page in pages)
+                        foreach (CyDialogPage page in pages)
                             page.ApplyDialogData();
                 };
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
             }
         }
 
-        private static void AddPages(TabControl tabs, CyPageNodeCollection nodes, System.Collections.Generic.List<CyUserDialogPage> pages)
+        private static void AddPages(TabControl tabs, CyPageNodeCollection nodes, System.Collections.Generic.List<CyDialogPage> pages)
         {
             foreach (CyPageNode node in nodes)
             {
@@ -59,8 +59,8 @@ namespace Brivelin.CyCore
                 node.Dock = DockStyle.Fill;
                 tab.Controls.Add(node);
                 tabs.TabPages.Add(tab);
-                if (node is CyUserDialogPage)
-                    pages.Add((CyUserDialogPage)node);
+                if (node is CyDialogPage)
+                    pages.Add((CyDialogPage)node);
                 AddPages(tabs, node.PageNodes, pages);
             }
         }

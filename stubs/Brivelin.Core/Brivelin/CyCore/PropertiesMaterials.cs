@@ -19,7 +19,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The material at the index: the stand-in holds none.</summary>
-        public dynamic this[int index]
+        public object this[int index]
         {
             get { throw new ArgumentOutOfRangeException("index"); }
         }

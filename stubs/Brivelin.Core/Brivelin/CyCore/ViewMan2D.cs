@@ -52,15 +52,15 @@ namespace Brivelin.CyCore
 		{
 		}
 
-		public virtual void InsertPoly3Ex(BaseDormer baseDormerShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic tRANSPARENT)
+		public virtual void InsertPoly3Ex(BaseDormer baseDormerShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, object tRANSPARENT)
 		{
 		}
 
-		public virtual void InsertPoly3Ex(AECElement baseBeamArea, Poly3Ex outlinePoly, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic dynamic)
+		public virtual void InsertPoly3Ex(AECElement baseBeamArea, Poly3Ex outlinePoly, LineProperties lineProperties, HatchFillProperties hatchFillProperties, object flags)
 		{
 		}
 
-		public virtual void InsertPoly3Ex(BaseRoof baseRoofShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic eAll)
+		public virtual void InsertPoly3Ex(BaseRoof baseRoofShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, object eAll)
 		{
 		}
         /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>

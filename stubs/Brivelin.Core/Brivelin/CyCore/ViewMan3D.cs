@@ -25,9 +25,11 @@ namespace Brivelin.CyCore
 		{
 		}
 
-        public virtual dynamic GetCursoringObject(params object[] args)
+        /// <summary>The scene node that a cursor shows for the object: its element's 3D node, else none.</summary>
+        public virtual Brivelin.CyVisu.Public.ISceneNode GetCursoringObject(BaseObject baseObject)
         {
-            return null;
+            var element = baseObject as Brivelin.CyAEC.Elements.AECElement;
+            return element != null ? element.CreateVisualizationObject() : null;
         }
 	}
 }

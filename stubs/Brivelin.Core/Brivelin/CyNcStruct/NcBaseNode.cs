@@ -50,6 +50,6 @@ namespace Brivelin.CyNcStruct
 			return clone;
 		}
 
-		public virtual dynamic Attributes { get; set; } = new NcAttributeList();
+		public virtual NcAttributeList Attributes { get; set; } = new NcAttributeList();
 	}
 }

@@ -99,7 +99,7 @@ namespace Brivelin.CyNcStruct
 
 		public virtual int MaterialID { get; set; }
 
-		public virtual dynamic Movements { get; set; } = new List<object>();
+		public virtual List<NcMovementTranslation> Movements { get; set; } = new List<NcMovementTranslation>();
 
 		public virtual void ComputeMovementsAndParameter()
 		{

@@ -34,7 +34,7 @@ namespace Brivelin.CyNcStruct
 		{
 		}
 
-		public virtual dynamic Typ { get; set; }
+		public virtual int Typ { get; set; }
 
 		/// <summary>Hangs the bough under this node; returns it.</summary>
 		/// <summary>Hangs <paramref name="node"/> under this node; returns it.</summary>
@@ -48,24 +48,22 @@ namespace Brivelin.CyNcStruct
 			return node;
 		}
 
-		public virtual NcBough InsertBough(NcBough bough)
+		public virtual NcNode InsertBough(NcNode bough)
 		{
 			if (bough != null)
 				Clients.Add(bough);
 			return bough;
 		}
 
-		public virtual dynamic Matrix { get; set; }
+		public virtual Matrix34 Matrix { get; set; }
 
 		/// <summary>The node's frame in the model: its own matrix placed by its parents' (none is the identity).</summary>
 		public virtual Matrix34 ComputeGlobalMatrix()
 		{
-			Matrix34 local = Matrix as Matrix34 ?? new Matrix34();
-			foreach (object movement in Movements)
+			Matrix34 local = Matrix ?? new Matrix34();
+			foreach (NcMovementTranslation translation in Movements)
 			{
-				NcMovementTranslation translation = movement as NcMovementTranslation;
-				if (translation != null)
-					local = local * Matrix34.Translation(translation.Vector.x, translation.Vector.y, translation.Vector.z);
+				local = local * Matrix34.Translation(translation.Vector.x, translation.Vector.y, translation.Vector.z);
 			}
 			NcNode parent = Parent as NcNode;
 			return parent == null ? local : local * parent.ComputeGlobalMatrix();
@@ -101,6 +99,28 @@ namespace Brivelin.CyNcStruct
 			return node;
 		}
 
+		/// <summary>A beam node along <paramref name="edge"/>, its section <paramref name="width"/> by <paramref name="height"/>.</summary>
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, double length, Brivelin.CyMath.Collections.Vector3List edge, double width, double height, int int32)
+		{
+			return CreateBeamNode(boolean, strName, matrix, null, length, width, height, int32);
+		}
+
+		/// <summary>A beam node of the cross-section <paramref name="section"/> (its box gives width and height).</summary>
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, double length, Brivelin.CyMath.Collections.Vector3List edge, Brivelin.CyMath.Geo2D.Poly2 section, int int32)
+		{
+			Brivelin.CyMath.Geo2D.BBox2 box = section.GetBBox();
+			return CreateBeamNode(boolean, strName, matrix, null, length, box.Width, box.Height, int32);
+		}
+
+		/// <summary>A node without geometry hung under this one, grouping the nodes put under it.</summary>
+		public virtual NcNode CreateLogicalNode(string strName)
+		{
+			NcNode node = new NcNode(this);
+			node.Name = strName;
+			Clients.Add(node);
+			return node;
+		}
+
 		public virtual void SetParaDouble(string value, object width)
 		{
 			NcPara para = Parameter.Find(value);
@@ -115,12 +135,12 @@ namespace Brivelin.CyNcStruct
 			return default(bool);
 		}
 
-		public virtual dynamic BeamTrimOnPlane(Vector3 pt, PlanePN plane, object value, int int32, object none)
+		public virtual object BeamTrimOnPlane(Vector3 pt, PlanePN plane, object value, int int32, object none)
 		{
 			return null;
 		}
 
-		public virtual dynamic CNC_PlaceMachineOperation(object value, object locPt)
+		public virtual object CNC_PlaceMachineOperation(object value, object locPt)
 		{
 			return null;
 		}

@@ -11,7 +11,7 @@ namespace Brivelin.CyNcStruct
 		}
 
 		/// <summary>The node the tree's boughs (its timber parts) hang from.</summary>
-		public virtual dynamic Root { get; set; } = new NcNode(null);
+		public virtual NcNode Root { get; set; } = new NcNode(null);
 
 		public virtual SolidObjCollection CreateSolids(object value)
 		{

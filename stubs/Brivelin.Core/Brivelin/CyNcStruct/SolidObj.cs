@@ -35,6 +35,6 @@ namespace Brivelin.CyNcStruct
 
 		public virtual Matrix34 mMatrix { get; set; }
 
-		public virtual dynamic mNcRef { get; set; }
+		public virtual NcNode mNcRef { get; set; }
 	}
 }

@@ -21,7 +21,7 @@ namespace Brivelin.CyUtil
 
 		public static void RemoveFlag(ref int value, int flag) { value &= ~flag; }
 
-		public static bool AnyFlagsSet(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags, dynamic eExcludeDormers)
+		public static bool AnyFlagsSet(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags, object eExcludeDormers)
 		{
 			return default(bool);
 		}

@@ -190,12 +190,12 @@ namespace Brivelin.CyUtil
 		}
 
 		/// <summary>The display units, indexed by <see cref="UnitType"/>: the program's unit settings unless set.</summary>
-		public static dynamic Units
+		public static Unit[] Units
 		{
 			get { return units ?? (Brivelin.CyCore.Application.Settings != null ? Brivelin.CyCore.Application.Settings.Unit.Units : null); }
 			set { units = value; }
 		}
 
-		private static dynamic units;
+		private static Unit[] units;
 	}
 }

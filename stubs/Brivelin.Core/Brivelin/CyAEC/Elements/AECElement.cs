@@ -36,7 +36,7 @@ namespace Brivelin.CyAEC.Elements
 		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
 		{
 			var node = new Brivelin.CyVisu.SceneGraph.GeometryNode();
-			foreach (Brivelin.CySolid.Solid solid in (System.Collections.IEnumerable)Solids ?? new Brivelin.CySolid.Solid[0])
+			foreach (Brivelin.CySolid.Solid solid in Solids ?? new Brivelin.CySolid.Collections.SolidCollList())
 				node.AddPolygons(solid.FacesPolys());
 			node.Name = Name;
 			return node.VertexCount > 0 ? node : null;
@@ -241,7 +241,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
-		protected dynamic solids = new List<Brivelin.CySolid.Solid>();
+		protected Brivelin.CySolid.Collections.SolidCollList solids = new Brivelin.CySolid.Collections.SolidCollList();
 
 		public virtual dynamic Tree { get; set; }
 
@@ -288,7 +288,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic PolyTools { get; set; }
 
-		public override dynamic Solids { get { return solids; } set { solids = value; } }
+		public override Brivelin.CySolid.Collections.SolidCollList Solids { get { return solids; } set { solids = value; } }
 
 		public AECElement(AECElement source)
 			: base(source)

@@ -7,7 +7,5 @@ namespace Brivelin.CyAEC.Materials
     /// <summary>A combo box that picks a material, filled when it opens.</summary>
     public class AECMaterialDynamicSelector : AECMaterialSelector
     {
-
-    public virtual dynamic Material { get; set; }
     }
 }

@@ -32,8 +32,25 @@ namespace Brivelin.CyAEC.Materials
 
     public event EventHandler MaterialChanged;
 
-    public virtual dynamic DynamicList { get; set; }
+    /// <summary>Whether the list is filled when it opens (else once, by InitializeSelection).</summary>
+    public virtual bool DynamicList { get; set; }
 
-    public virtual dynamic Material { get; set; }
+    /// <summary>The selected material; setting one selects it (listing it when it is not listed).</summary>
+    public virtual AECMaterial Material
+    {
+        get { return SelectedItem as AECMaterial; }
+        set
+        {
+            if (value != null && !Items.Contains(value))
+                Items.Add(value);
+            SelectedItem = value;
+        }
+    }
+
+    protected override void OnSelectedIndexChanged(EventArgs e)
+    {
+        base.OnSelectedIndexChanged(e);
+        MaterialChanged?.Invoke(this, e);
+    }
     }
 }

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Collections;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -199,14 +200,22 @@ namespace Brivelin.CyAEC.Model
             return PropertiesDialog.Show(m_props, m_props.ObjectName);
         }
 
-        public virtual dynamic CollectOneWayReferences(params object[] args)
+        /// <summary>
+        /// The objects of the foil that others refer to without being their parent; the stand-in's model
+        /// keeps no references beside the object tree, so there are none.
+        /// </summary>
+        public virtual BaseObjectCollList CollectOneWayReferences(BFoil foil, StoryTransferProperties trafo)
         {
-            return null;
+            return new BaseObjectCollList();
         }
 
-        public virtual dynamic CopyObjectToNewFoil(params object[] args)
+        /// <summary>Puts a copy of the object into the new foil (the foil's plane gives its level).</summary>
+        public virtual void CopyObjectToNewFoil(BaseObject baseObject, StoryTransferProperties trafo, BFoil newFoil, BaseObjectCollList referenceObjects, GuidCollList cutLines, GuidCollList deleteParents)
         {
-            return null;
+            var copy = baseObject.Clone() as BaseObject;
+            if (copy == null)
+                return;
+            newFoil.BaseObjectList.Add(copy);
         }
     }
 }

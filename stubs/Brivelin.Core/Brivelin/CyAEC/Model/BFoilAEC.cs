@@ -28,6 +28,10 @@ namespace Brivelin.CyAEC.Model
 
         [NonSerialized] private BStory m_story;
 
-        public virtual dynamic Props { get; set; }
+        /// <summary>The properties of the foil's story (its level).</summary>
+        public virtual StoryProperties Props
+        {
+            get { return Story != null ? Story.Props : null; }
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Brivelin.CyAEC.Model
 
 		public virtual Brivelin.CyCore.Text.TextProperties TextProps { get; set; }
 
-		public virtual dynamic ChildTextProps { get; set; }
+		public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
 		public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
 	}

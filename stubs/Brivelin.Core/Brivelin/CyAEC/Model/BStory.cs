@@ -325,9 +325,10 @@ namespace Brivelin.CyAEC.Model
 		{
 		}
 
-        public virtual dynamic LevelAtPos(params object[] args)
+        /// <summary>The story's bottom or top level at the plan position (the story is level throughout).</summary>
+        public virtual double LevelAtPos(Brivelin.CyMath.Vector2 position, StoryLevelType type, bool boolean)
         {
-            return null;
+            return type == StoryLevelType.Top ? Level + Height : Level;
         }
 	}
 }

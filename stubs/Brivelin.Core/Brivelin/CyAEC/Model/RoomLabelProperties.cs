@@ -7,6 +7,9 @@ namespace Brivelin.CyAEC.Model
     /// <summary>What a room label shows.</summary>
     public class RoomLabelProperties
     {
+        /// <summary>The values the label shows.</summary>
+        public RoomLabelFlags RoomLabels { get; set; }
+
         [Flags]
         public enum RoomLabelFlags
         {

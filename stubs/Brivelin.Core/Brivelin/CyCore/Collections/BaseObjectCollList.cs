@@ -22,7 +22,7 @@ namespace Brivelin.CyCore.Collections
         }
 
 		/// <summary>The object whose guid is <paramref name="baseObjectReference"/>, or null.</summary>
-		public virtual dynamic GetByKey(object baseObjectReference)
+		public virtual object GetByKey(object baseObjectReference)
 		{
 			int index = IndexOfKey(baseObjectReference);
 			return index < 0 ? null : this[index];

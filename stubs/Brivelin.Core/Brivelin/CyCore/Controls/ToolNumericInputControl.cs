@@ -11,8 +11,8 @@ namespace Brivelin.CyCore.Controls
         {
         }
 
-        public virtual dynamic CurrentLength { get; set; }
+        public virtual object CurrentLength { get; set; }
 
-        public virtual dynamic CurrentAngle { get; set; }
+        public virtual object CurrentAngle { get; set; }
     }
 }

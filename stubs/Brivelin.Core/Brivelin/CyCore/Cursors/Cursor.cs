@@ -153,13 +153,13 @@ namespace Brivelin.CyCore.Cursors
                 pen.Dispose();
             }
 
-            public virtual dynamic DrawArc(params object[] args)
+            public virtual object DrawArc(params object[] args)
             {
                 return null;
             }
         }
 
-        public virtual dynamic Lines3DClear(params object[] args)
+        public virtual object Lines3DClear(params object[] args)
         {
             return null;
         }

@@ -27,7 +27,7 @@ namespace Brivelin.CyCore.Cursors
 		{
 		}
 
-		protected dynamic visuObject;
+		protected Brivelin.CyVisu.Public.ISceneNode visuObject;
 
 		/// <summary>The objects the cursor shows.</summary>
 		protected Brivelin.CyCore.Collections.BaseObjectCollList baseObjects = new Brivelin.CyCore.Collections.BaseObjectCollList();

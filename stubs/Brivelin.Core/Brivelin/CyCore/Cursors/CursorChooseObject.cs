@@ -11,7 +11,7 @@ namespace Brivelin.CyCore.Cursors
         {
         }
 
-        public virtual dynamic Lines3DClear(params object[] args)
+        public virtual object Lines3DClear(params object[] args)
         {
             return null;
         }

@@ -25,7 +25,7 @@ namespace Brivelin.CyCore.Export
 		}
 
 		/// <summary>The report's data.</summary>
-		public virtual dynamic Props { get; set; }
+		public virtual object Props { get; set; }
 
 		public bool OldVersion { get; private set; }
 

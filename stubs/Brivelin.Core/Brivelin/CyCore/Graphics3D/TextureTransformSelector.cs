@@ -8,7 +8,7 @@ namespace Brivelin.CyCore.Graphics3D
     public class TextureTransformSelector : UserControl
     {
 
-    public virtual dynamic TextureTransform { get; set; }
+    public virtual object TextureTransform { get; set; }
 
     public event EventHandler TextureTransformed;
     }

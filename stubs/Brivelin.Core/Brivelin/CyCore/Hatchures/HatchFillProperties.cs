@@ -65,6 +65,10 @@ namespace Brivelin.CyCore.Hatchures
 
         public virtual Color FillColor { get; set; }
 
-        public static dynamic Default { get; set; }
+        /// <summary>The default fill.</summary>
+        public static HatchFillProperties Default
+        {
+            get { return new HatchFillProperties(); }
+        }
     }
 }

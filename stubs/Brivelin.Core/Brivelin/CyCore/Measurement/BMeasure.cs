@@ -30,19 +30,24 @@ namespace Brivelin.CyCore.Measurement
             get { return true; }
         }
 
-        public virtual dynamic InsertLines(params object[] args)
+        /// <summary>Puts the dimension lines into the dimension's foil.</summary>
+        public virtual void InsertLines(Document.UndoMode undoMode)
         {
-            return null;
+            if (Document != null && Foil != null)
+                Document.Insert(m_lines.ConvertAll(l => (IBaseObject)l), Foil, undoMode);
         }
 
-        public virtual dynamic RemoveLines(params object[] args)
+        /// <summary>Takes the dimension lines out of the document.</summary>
+        public virtual void RemoveLines(Document.UndoMode undoMode)
         {
-            return null;
+            if (Document != null)
+                Document.Remove(new Collections.BaseObjectCollList(m_lines), undoMode);
         }
 
-        public virtual dynamic CreateLines(params object[] args)
+        /// <summary>Builds the dimension lines anew for the view (all views for none): the stand-in draws no dimension lines, so there are none.</summary>
+        public virtual void CreateLines(IView view)
         {
-            return null;
+            m_lines.Clear();
         }
     }
 }

@@ -16,6 +16,23 @@ namespace Brivelin.CyCore.UndoRedo
         public string Text { get; set; }
         public List<UndoStep> Steps { get; } = new List<UndoStep>();
 
+        public UndoManager.UndoType TheType
+        {
+            get { return Type; }
+        }
+
+        /// <summary>The elements of the steps.</summary>
+        public IEnumerable<IBaseObject> ObjStack
+        {
+            get { return Steps.ConvertAll(s => s.Element); }
+        }
+
+        /// <summary>The other states of the steps' elements, in the order of <see cref="ObjStack"/>.</summary>
+        public IEnumerable<IBaseObject> ClonedObjStack
+        {
+            get { return Steps.ConvertAll(s => s.Other); }
+        }
+
         internal void AddChanged(IBaseObject element)
         {
             foreach (UndoStep step in Steps)

@@ -7,6 +7,6 @@ namespace Brivelin.CyCore.UndoRedo
     public class UndoRedoData : EventArgs
     {
 
-    public virtual dynamic UndoRedoEntry { get; set; }
+    public virtual UndoEntry UndoRedoEntry { get; set; }
     }
 }

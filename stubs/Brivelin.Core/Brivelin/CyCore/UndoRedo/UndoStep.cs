@@ -31,6 +31,12 @@ namespace Brivelin.CyCore.UndoRedo
             get { return m_element; }
         }
 
+        /// <summary>The other state of a changed element (the copy kept for the way back), else the element.</summary>
+        public IBaseObject Other
+        {
+            get { return m_other ?? m_element; }
+        }
+
         public static UndoStep Inserted(IBaseObject element, BaseObjectList list)
         {
             return new UndoStep(StepKind.Inserted, element, list, list.IndexOf(element));

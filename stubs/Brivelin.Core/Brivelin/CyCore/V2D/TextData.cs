@@ -76,8 +76,8 @@ namespace Brivelin.CyCore.V2D
             return true;
         }
 
-        public virtual dynamic Style { get; set; }
+        public virtual System.Drawing.FontStyle Style { get; set; }
 
-        public virtual dynamic Height { get; set; }
+        public virtual double Height { get; set; }
     }
 }

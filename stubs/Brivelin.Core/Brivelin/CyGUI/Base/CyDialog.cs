@@ -203,7 +203,10 @@ namespace Brivelin.CyGUI.Base
 			}
 		}
 
-		public virtual dynamic OnDialogChanging { get; set; }
+		/// <summary>A control of the dialog is changing a value (the value is taken when it has changed).</summary>
+		protected virtual void OnDialogChanging(object sender, EventArgs e)
+		{
+		}
 
 		/// <summary>The data the dialog shows and edits (the one handed to ShowDialog).</summary>
 		public virtual CyDialogData Data

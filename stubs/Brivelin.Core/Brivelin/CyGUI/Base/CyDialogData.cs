@@ -105,11 +105,15 @@ namespace Brivelin.CyGUI.Base
 		{
 		}
 
-		public virtual dynamic Parent { get; set; }
+		public virtual object Parent { get; set; }
 
-		public virtual dynamic InvokeEvent(params object[] args)
+		/// <summary>The data objects that the dialog edits together with this one (set by the dialog that shows them).</summary>
+		public virtual System.Collections.Generic.List<CyDialogData> DialogDataObjects { get; set; }
+
+		/// <summary>Tells the data's listeners that it changed (its dialog shows it anew).</summary>
+		public virtual void InvokeEvent(DialogDataEventType type, object sender, EventArgs e)
 		{
-		    return null;
+			FireUpdateDialog(sender);
 		}
 	}
 }

@@ -8,14 +8,14 @@ namespace Brivelin.CyGUI.Base
 	/// <summary>Where a page provider adds its pages: under ParentPageNode if set, else at the top of PageContainer.</summary>
 	public class CyDialogPageArgs : EventArgs
 	{
-		public CyDialogPageArgs(Form pageDialog, ICyDialogPageNode pageContainer, ICyDialogPageNode parentPageNode)
+		public CyDialogPageArgs(CyListDialog pageDialog, ICyDialogPageNode pageContainer, ICyDialogPageNode parentPageNode)
 		{
 			PageDialog = pageDialog;
 			PageContainer = pageContainer;
 			ParentPageNode = parentPageNode;
 		}
 
-		public dynamic PageDialog { get; private set; }
+		public CyListDialog PageDialog { get; private set; }
 
 		public ICyDialogPageNode PageContainer { get; private set; }
 

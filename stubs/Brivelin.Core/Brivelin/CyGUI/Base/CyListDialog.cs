@@ -24,11 +24,23 @@ namespace Brivelin.CyGUI.Base
 
         public PageEventHandlingType DefaultsEventHandling { get; set; }
 
+        public PageEventHandlingType PreviewEventHandling { get; set; }
+
+        /// <summary>The pages that the properties add (through the page arguments or this dialog).</summary>
+        public CyDialogPageContainer PageContainer { get; } = new CyDialogPageContainer();
+
         public DialogResult ShowDialog(IWin32Window owner, BasePropertiesCollList propertiesList)
         {
             Text = CustomizedDialogTitle;
             pages.TabPages.Clear();
-            var container = new PageNode();
+            PageContainer.PageNodes.Clear();
+            var container = PageContainer;
+            var dataObjects = new System.Collections.Generic.List<CyDialogData>();
+            foreach (BaseProperties properties in propertiesList)
+            {
+                dataObjects.Add(properties);
+                properties.DialogDataObjects = dataObjects;
+            }
             foreach (BaseProperties properties in propertiesList)
             {
                 var provider = properties as ICyDialogPageProvider;
@@ -41,7 +53,7 @@ namespace Brivelin.CyGUI.Base
                 pages.TabPages.Add(page);
             }
             // Pages that the properties bring along show their data and write it back on OK.
-            foreach (CyUserDialogPage userPage in container.AllPages())
+            foreach (CyDialogPage userPage in AllPages(container))
             {
                 var page = new TabPage(userPage.Text);
                 userPage.Dock = DockStyle.Fill;
@@ -52,7 +64,7 @@ namespace Brivelin.CyGUI.Base
             DialogResult result = owner == null ? ShowDialog() : ShowDialog(owner);
             if (result == DialogResult.OK)
             {
-                foreach (CyUserDialogPage userPage in container.AllPages())
+                foreach (CyDialogPage userPage in AllPages(container))
                 {
                     userPage.ApplyDialogData();
                 }
@@ -60,23 +72,18 @@ namespace Brivelin.CyGUI.Base
             return result;
         }
 
-        /// <summary>The top of the pages that the properties add.</summary>
-        private class PageNode : ICyDialogPageNode
+        /// <summary>The user pages under the top node, level by level.</summary>
+        private static System.Collections.Generic.IEnumerable<CyDialogPage> AllPages(ICyDialogPageNode top)
         {
-            public CyPageNodeCollection PageNodes { get; } = new CyPageNodeCollection();
-
-            public System.Collections.Generic.IEnumerable<CyUserDialogPage> AllPages()
+            var pending = new System.Collections.Generic.List<CyPageNode>(top.PageNodes);
+            for (int i = 0; i < pending.Count; i++)
             {
-                var pending = new System.Collections.Generic.List<CyPageNode>(PageNodes);
-                for (int i = 0; i < pending.Count; i++)
+                var page = pending[i] as CyDialogPage;
+                if (page != null)
                 {
-                    var page = pending[i] as CyUserDialogPage;
-                    if (page != null)
-                    {
-                        yield return page;
-                    }
-                    pending.AddRange(pending[i].PageNodes);
+                    yield return page;
                 }
+                pending.AddRange(pending[i].PageNodes);
             }
         }
     }

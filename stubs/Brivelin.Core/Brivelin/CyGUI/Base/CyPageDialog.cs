@@ -4,10 +4,11 @@ using System.Windows.Forms;
 namespace Brivelin.CyGUI.Base
 {
     /// <summary>A dialog of pages (one per properties object).</summary>
-    public class CyPageDialog : Form
+    public class CyPageDialog : CyListDialog
     {
-        /// <summary>The pages the dialog shows.</summary>
-        public CyDialogPageContainer PageContainer { get; } = new CyDialogPageContainer();
+        public CyPageDialog() : base(DialogCreateFlags.Ok | DialogCreateFlags.Cancel)
+        {
+        }
 
         /// <summary>Shows the object's properties (a page each) and writes them back on OK.</summary>
         public DialogResult ShowDialog(IWin32Window owner, Brivelin.CyCore.BaseObject baseObject)

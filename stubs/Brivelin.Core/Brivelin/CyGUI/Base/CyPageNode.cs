@@ -27,18 +27,18 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
-        private object dialogPage;
+        private CyDialogPage dialogPage;
 
         /// <summary>The dialog page the node shows: the one set, else the node itself where it is a page.</summary>
-        public virtual dynamic DialogPage
+        public virtual CyDialogPage DialogPage
         {
-            get { return dialogPage ?? (this as CyUserDialogPage); }
+            get { return dialogPage ?? (this as CyDialogPage); }
             set { dialogPage = value; }
         }
 
         /// <summary>The dialog's pages, set by the dialog that shows the page.</summary>
         public CyDialogPageContainer DialogPageContainer { get; set; }
 
-        public virtual dynamic DataObject { get; set; }
+        public virtual object DataObject { get; set; }
     }
 }

@@ -9,9 +9,9 @@ namespace Brivelin.CyGUI.Base
 	{
 		public virtual List<IBaseObject> SelectedObjects { get; set; }
 
-		public virtual dynamic DialogResult { get; set; }
+		public virtual System.Windows.Forms.DialogResult DialogResult { get; set; }
 
-		public virtual dynamic ChangedObjects { get; set; }
+		public virtual List<IBaseObject> ChangedObjects { get; set; } = new List<IBaseObject>();
 
 		public virtual bool called { get; set; }
 	}

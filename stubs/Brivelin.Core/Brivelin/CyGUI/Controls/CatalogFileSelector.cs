@@ -8,13 +8,17 @@ namespace Brivelin.CyGUI.Controls
     public class CatalogFileSelector : UserControl
     {
 
-    public virtual dynamic File { get; set; }
+    /// <summary>The picked file.</summary>
+    public virtual string File { get; set; }
 
-    public virtual dynamic FileTypeCategory { get; set; }
+    /// <summary>The kinds of file offered.</summary>
+    public virtual Brivelin.CyUtil.IO.IFileTypeCategory FileTypeCategory { get; set; }
 
-    public virtual dynamic Category { get; set; }
+    /// <summary>The catalogue folder the files are picked from.</summary>
+    public virtual CatalogCategoryType Category { get; set; }
 
-    public virtual dynamic SplitButton { get; set; }
+    /// <summary>Whether the button also drops down the recent files.</summary>
+    public virtual bool SplitButton { get; set; }
 
     public event FileChangedEventHandler FileChanged;
     }

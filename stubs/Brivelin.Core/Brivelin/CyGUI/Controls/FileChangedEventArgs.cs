@@ -13,6 +13,6 @@ namespace Brivelin.CyGUI.Controls
 
         public string FileName { get; }
 
-        public virtual dynamic UseObjectSize { get; set; }
+        public virtual bool UseObjectSize { get; set; }
     }
 }

@@ -21,8 +21,8 @@ namespace Brivelin.CyGUI.Sketches
 		/// <summary>The index of the object the item shows among those of its tag.</summary>
 		public int Index { get; set; } = -1;
 
-		public virtual dynamic Control { get; set; }
+		public virtual System.Windows.Forms.Control Control { get; set; }
 
-		public virtual dynamic ControlSelectedIndex { get; set; }
+		public virtual int ControlSelectedIndex { get; set; }
 	}
 }

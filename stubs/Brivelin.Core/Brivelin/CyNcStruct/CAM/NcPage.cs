@@ -24,19 +24,19 @@ namespace Brivelin.CyNcStruct.CAM
 			return default(int);
 		}
 
-		public static dynamic Page(int bottomPage)
+		public static eRefPageTyp Page(int bottomPage)
 		{
-			return null;
+			return (eRefPageTyp)bottomPage;
 		}
 
-		public virtual dynamic sizeZ { get; set; }
+		public virtual double sizeZ { get; set; }
 
 		public virtual PlanePN GetPlaneXY(object sizeZ = null)
 		{
 			return default(PlanePN);
 		}
 
-		public virtual dynamic matrixInvers { get; set; }
+		public virtual Matrix34 matrixInvers { get; set; }
 
 		public virtual double sizeY { get; set; }
 

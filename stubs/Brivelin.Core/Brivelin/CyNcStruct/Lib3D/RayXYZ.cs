@@ -79,7 +79,7 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return (ray1.org + ray1.dir * lambda).MidPoint(ray2.org + ray2.dir * mu);
 		}
 
-		public virtual dynamic Tag { get; set; }
+		public virtual object Tag { get; set; }
 
 		/// <summary>The line where the two planes meet (its direction the cross product of their normals); null for parallel planes.</summary>
 		public static RayXYZ GetInterRay(PlanePN planePN, PlanePN cutPlane_helper)
@@ -137,9 +137,17 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return true;
 		}
 
+		public static RayXYZ operator *(RayXYZ ray, Matrix34 matrix)
+		{
+			return TransCoordinates(ray, matrix);
+		}
+
+		/// <summary>A copy of the ray moved into the frame <paramref name="entInvTrans"/>.</summary>
 		public static RayXYZ TransCoordinates(RayXYZ ray3D, Matrix34 entInvTrans)
 		{
-			return default(RayXYZ);
+			RayXYZ ray = ray3D.Clone();
+			ray.Trans(entInvTrans);
+			return ray;
 		}
 
 		/// <summary>The ray through the ends of <paramref name="line"/>, carrying <paramref name="tag"/>.</summary>
@@ -163,9 +171,14 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(Vector3);
 		}
 
-		public static dynamic InterSectionTwoLines(RayXYZ aa, RayXYZ r, double value)
+		/// <summary>Where the two lines meet: the middle of their closest points when these lie within <paramref name="value"/>, else null.</summary>
+		public static Vector3 InterSectionTwoLines(RayXYZ aa, RayXYZ r, double value)
 		{
-			return null;
+			double lambda = 0.0;
+			Vector3 middle = InterSectionTwoRays(aa, r, ref lambda);
+			if (middle == null || middle.GetDistanceTo(aa.org + aa.dir * lambda) * 2.0 > value)
+				return null;
+			return middle;
 		}
 
 		public static RayXYZ GetPlumbLine(RayXYZ tieRay, RayXYZ rafterRay)
@@ -173,9 +186,10 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return default(RayXYZ);
 		}
 
+		/// <summary>Where the two lines meet within <paramref name="maxDistance"/> (see the three-argument form).</summary>
 		public static Vector3 InterSectionTwoLines(RayXYZ tieRay, RayXYZ purlinRay, double maxDistance, double value)
 		{
-			return default(Vector3);
+			return InterSectionTwoLines(tieRay, purlinRay, maxDistance);
 		}
 
 		/// <summary>Moves the ray into the outer frame of <paramref name="mEdge"/>.</summary>
@@ -200,9 +214,9 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return LineAboutLine(axis, ray, roundTol, ref distance);
 		}
 
-		public virtual dynamic Clone()
+		public virtual RayXYZ Clone()
 		{
-			return null;
+			return new RayXYZ(false, org, dir, Tag);
 		}
 
 	}

@@ -9,7 +9,7 @@ namespace Brivelin.CyNcStruct.Lib3D
 		public virtual RayXYZArray Rays { get { return this; } }
 
 		/// <summary>The ray at the index.</summary>
-		public virtual dynamic Item(int int32)
+		public virtual RayXYZ Item(int int32)
 		{
 			return this[int32];
 		}

@@ -17,12 +17,13 @@ namespace Brivelin.CyVisu.Public
 			Color = color;
 		}
 
-		public Vector3 Start { get; set; }
-		public Vector3 End { get; set; }
+		public Vector3 Start { get { return Line.p1; } set { Line.p1 = value; } }
+		public Vector3 End { get { return Line.p2; } set { Line.p2 = value; } }
 		public Color4 Color { get; set; }
 		public ISceneNode ParentNode { get; set; }
 
-		public virtual dynamic Line { get; set; }
+		/// <summary>The line from <see cref="Start"/> to <see cref="End"/>.</summary>
+		public virtual Brivelin.CyMath.Geo3D.Line3 Line { get; set; } = new Brivelin.CyMath.Geo3D.Line3();
 
 		public virtual bool Endless { get; set; }
 

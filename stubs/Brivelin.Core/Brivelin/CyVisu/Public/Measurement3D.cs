@@ -23,6 +23,6 @@ namespace Brivelin.CyVisu.Public
 
 		public virtual string Label { get; set; }
 
-		public virtual dynamic Factor { get; set; }
+		public virtual double Factor { get; set; } = 1.0;
 	}
 }

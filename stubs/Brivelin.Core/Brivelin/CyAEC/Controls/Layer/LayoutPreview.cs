@@ -8,6 +8,6 @@ namespace Brivelin.CyAEC.Controls.Layer
     public class LayoutPreview : Panel
     {
 
-    public virtual dynamic LayoutProperties { get; set; }
+    public virtual object LayoutProperties { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace Brivelin.CyAEC.Elements.Openings
 
 		public TextProperties TextProps { get; }
 
-		public virtual dynamic ChildTextProps { get; set; }
+		public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
 		public virtual dynamic RebuildText(params object[] args)
 		{

@@ -27,7 +27,7 @@ namespace Brivelin.CyAEC.Elements.Stair
         /// <summary>The same as <see cref="Properties"/>.</summary>
         public TextProperties TextProps { get { return Properties; } }
 
-        public virtual dynamic ChildTextProps { get; set; }
+        public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
         public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
     }

@@ -30,7 +30,7 @@ namespace FenviVan.RennotraCAM.NcStruct.CAM.Birdmouths
 
 		public virtual BeamPurlin supportingElement2 { get; set; }
 
-		public virtual dynamic placeType { get; set; }
+		public virtual object placeType { get; set; }
 
 		public ParaBirdmouthEvent(BeamAngleValley bV, PlanePN p3, PlanePN p4, object value, bool boolean)
 		{

@@ -21,7 +21,7 @@ namespace FenviVan.RennotraCAM.NcStruct.CAM.Drilling
 
 		public virtual NcPage ncPage { get; set; }
 
-		public ParaDrillingEvent(BeamTiePiece tiePiece, BeamPurlin purlin, dynamic drillDiameterPurlin)
+		public ParaDrillingEvent(BeamTiePiece tiePiece, BeamPurlin purlin, object drillDiameterPurlin)
 		{
 		}
 	}

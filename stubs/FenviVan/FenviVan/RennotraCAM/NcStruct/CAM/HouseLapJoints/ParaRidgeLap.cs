@@ -6,27 +6,27 @@ namespace FenviVan.RennotraCAM.NcStruct.CAM.HouseLapJoints
 {
 	public class ParaRidgeLap
 	{
-		public virtual dynamic Length { get; set; }
+		public virtual object Length { get; set; }
 
-		public virtual dynamic dHouseLength { get; set; }
+		public virtual object dHouseLength { get; set; }
 
 		public virtual double dBevel { get; set; }
 
 		public virtual double dOppPitch { get; set; }
 
-		public virtual dynamic dBackCut { get; set; }
+		public virtual object dBackCut { get; set; }
 
 		public virtual int dDrillDia { get; set; }
 
-		public virtual dynamic iLocation { get; set; }
+		public virtual object iLocation { get; set; }
 
-		public virtual dynamic refPage { get; set; }
+		public virtual object refPage { get; set; }
 
-		public virtual dynamic New_CNC()
+		public virtual object New_CNC()
 		{
 			return null;
 		}
 
-		public virtual dynamic locPt { get; set; }
+		public virtual object locPt { get; set; }
 	}
 }
