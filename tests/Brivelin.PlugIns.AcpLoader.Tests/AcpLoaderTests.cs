@@ -18,6 +18,7 @@ using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyVisu.Public;
 using Brivelin.CyVisu.SceneGraph;
 using Brivelin.ZenlaFen.Tests;
+using FenviVan.MelvaTix.Elements.Roof;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
@@ -100,7 +101,8 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
                 Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
-                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f)));
+                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f)), Records(0x100000, Stair(1, 0, 1, 0, 4, 0.9, 2.5)),
+                Records(0x110000, Roof(1, 45, 0, 0, 4, 0, 4, 3, 0, 3)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
@@ -113,6 +115,14 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseWindow window = wall.BaseObjectList.OfType<BaseWindow>().Single();
             Assert.Equal("(-9, -20)", Line(new Brivelin.CyMath.Vector2(window.Transformation.ExtractTranslate())));
             Assert.Equal(1.2, window.OpeningObjectProps.Width, 6);
+            BaseStair stair = story.CurrentFoil.BaseObjectList.OfType<BaseStair>().Single();
+            Assert.Equal("(-10, -19, 0) (-10, -16, 0)", Line(stair.Properties.InputPolygon.Points.ToArray()));
+            Assert.Equal(0.9, stair.Properties.StairWidth, 6);
+            Assert.Equal(2.5, stair.Properties.LevelEnd, 6);
+            BaseRoofShape roof = story.CurrentFoil.BaseObjectList.OfType<BaseRoofShape>().Single();
+            BaseRoofSection[] sections = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToArray();
+            Assert.Equal("(-10, -20, 0) (-6, -20, 0) (-6, -17, 0) (-10, -17, 0)", Line(sections.Select(s => (Brivelin.CyMath.Vector3)s.SectionProperties.Data.ReferenceEdge.p1).ToArray()));
+            Assert.All(sections, s => Assert.Equal(Math.PI / 4, s.SectionProperties.Data.RoofCreases[0].Pitch, 6));
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -616,6 +626,55 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                     w.Write(value);
                 w.Write(record);
                 w.Write(new byte[12]);
+            });
+        }
+
+        /// <summary>A straight stair record (161 bytes) between two points, its empty texture list and its parameters (width and levels in cm).</summary>
+        private static byte[] Stair(int story, float x1, float y1, float x2, float y2, double width, double top)
+        {
+            return Bytes(w =>
+            {
+                foreach (int value in new[] { 161, 0, story, 0, 12 + 1152, 0, 0 })
+                    w.Write(value);
+                foreach (float value in new[] { x1, y1, x2, y2, x2, y2 })
+                    w.Write(value);
+                w.Write(new byte[5 + 4 + 68 + 8]);
+                w.Write(1);
+                w.Write(new byte[20 + 12]);
+                foreach (double value in new[] { 0, 0, 100 * width, 0, 0, 0, 0, 100 * top, 0 })
+                    w.Write(value);
+                w.Write(new byte[1152 - 72]);
+            });
+        }
+
+        /// <summary>A roof record over an outline: its empty texture list, the outline and the roof's info (a section of one crease of the pitch, in degrees, per edge).</summary>
+        private static byte[] Roof(int story, double pitch, params float[] xy)
+        {
+            byte[] info = Bytes(w =>
+            {
+                w.Write(new byte[12 + 8 + 48]);
+                w.Write(24.0);
+                w.Write(8.0);
+                w.Write(new byte[8 * 23 + 464 + 4 + 400 + 4]);
+                w.Write(xy.Length / 2);
+                w.Write(new byte[84]);
+                for (int i = 0; i < xy.Length / 2; i++)
+                {
+                    w.Write(new byte[16]);
+                    w.Write(1);
+                    w.Write(new byte[4 + 32 + 56]);
+                    w.Write(pitch);
+                    w.Write(new byte[8 + 8 + 72]);
+                }
+            });
+            return Bytes(w =>
+            {
+                foreach (int value in new[] { 60, 0, story, 0, 0, xy.Length / 2, info.Length, 0, 0, 0, 0, 0, 0, 0, 0 })
+                    w.Write(value);
+                w.Write(new byte[12]);
+                foreach (float value in xy)
+                    w.Write(value);
+                w.Write(info);
             });
         }
 

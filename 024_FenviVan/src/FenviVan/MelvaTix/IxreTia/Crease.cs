@@ -147,7 +147,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public override dynamic Height { get; set; }
+		public override double Height { get; set; }
 
 		public virtual dynamic GetCutPointHeight { get; set; }
 

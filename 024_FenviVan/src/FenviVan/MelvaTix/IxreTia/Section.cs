@@ -8,15 +8,21 @@ namespace FenviVan.MelvaTix.IxreTia
 	{
 		public Section()
 		{
+			InferiorPurlin = new TemplatePurlin();
 		}
 
-		/// <summary>A copy of the section's data.</summary>
+		/// <summary>A copy of the section's data: its creases and eaves purlin are copies of the source's.</summary>
 		public Section(Section source)
 		{
 			ReferenceEdge = source.ReferenceEdge;
 			Type = source.Type;
-			RoofCreases = source.RoofCreases;
-			InferiorPurlin = source.InferiorPurlin;
+			foreach (RoofCrease crease in source.RoofCreases)
+			{
+				Crease copy = new Crease(this);
+				copy.CopyValuesFrom(crease as Crease);
+				RoofCreases.Add(copy);
+			}
+			InferiorPurlin = source.InferiorPurlin == null ? null : source.InferiorPurlin.Copy();
 			RidgePurlin = source.RidgePurlin;
 		}
 
@@ -24,8 +30,11 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic ParentObject { get; set; }
 
+		/// <summary>The section's creases: a section is never without one (a default crease where it has none).</summary>
 		public override void CalcCreases()
 		{
+			if (RoofCreases.Count < 1)
+				RoofCreases.Add(new Crease(this));
 		}
 
 		public override dynamic RoofCreases { get; set; } = new List<RoofCrease>();

@@ -6,7 +6,8 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public class TemplatePurlin
 	{
-		public virtual dynamic ToCreate { get; set; }
+		/// <summary>Whether the purlin is built.</summary>
+		public virtual bool ToCreate { get; set; }
 
 		public virtual double SuppHeight { get; set; }
 
@@ -24,5 +25,11 @@ namespace FenviVan.MelvaTix.IxreTia
 		public virtual dynamic AngleX { get; set; }
 
 		public virtual RoofCrease ParentCrease { get; set; }
+
+		/// <summary>A copy of the template's values.</summary>
+		public TemplatePurlin Copy()
+		{
+			return (TemplatePurlin)MemberwiseClone();
+		}
 	}
 }

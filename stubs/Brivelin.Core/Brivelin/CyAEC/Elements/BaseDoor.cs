@@ -53,6 +53,10 @@ namespace Brivelin.CyAEC.Elements
 
     public virtual dynamic Width { get; set; }
 
-        public virtual dynamic DoorRepresentationProps { get; set; }
+        /// <summary>The door's plan representation, or null.</summary>
+        public virtual Brivelin.CyAEC.Elements.Openings.DoorRepresentationProperties DoorRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Openings.DoorRepresentationProperties)) as Brivelin.CyAEC.Elements.Openings.DoorRepresentationProperties; }
+        }
     }
 }

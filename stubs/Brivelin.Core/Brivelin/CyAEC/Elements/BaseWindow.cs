@@ -48,7 +48,11 @@ namespace Brivelin.CyAEC.Elements
         return null;
     }
 
-    public virtual dynamic WindowRepresentationProps { get; set; }
+    /// <summary>The window's plan representation, or null.</summary>
+    public virtual Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties WindowRepresentationProps
+    {
+        get { return objectProps.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties)) as Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties; }
+    }
 
     public virtual dynamic FindOpeningMeasureText(params object[] args)
     {

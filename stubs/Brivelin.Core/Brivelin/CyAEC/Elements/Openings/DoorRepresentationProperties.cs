@@ -15,5 +15,8 @@ namespace Brivelin.CyAEC.Elements.Openings
         public DoorRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        /// <summary>Whether the door is drawn in plan, in 3D or both.</summary>
+        public virtual OpeningRepresentationType RepresentationType { get; set; }
     }
 }

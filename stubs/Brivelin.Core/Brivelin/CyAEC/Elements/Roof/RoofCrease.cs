@@ -28,7 +28,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual dynamic Rafter { get; set; }
 
-		public virtual dynamic Height { get; set; }
+		/// <summary>The crease's height (of its eaves line above the story).</summary>
+		public virtual double Height { get; set; }
 
 		public virtual double Pitch { get; set; }
 

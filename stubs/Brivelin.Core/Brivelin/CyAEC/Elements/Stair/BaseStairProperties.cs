@@ -38,24 +38,28 @@ namespace Brivelin.CyAEC.Elements.Stair
         /// <summary>The headway above the steps, in the number of steps the opening reaches back.</summary>
         public double Headway { get; set; }
 
-        /// <summary>A copy; the input polygon is copied too.</summary>
+        /// <summary>A copy; the input polygon and the handrails are copied too.</summary>
         public override object Clone()
         {
             BaseStairProperties copy = (BaseStairProperties)base.Clone();
             if (InputPolygon != null)
                 copy.InputPolygon = new Poly3(InputPolygon);
+            copy.HandrailLeft = new StairHandrail { CreateHandrail = HandrailLeft.CreateHandrail };
+            copy.HandrailRight = new StairHandrail { CreateHandrail = HandrailRight.CreateHandrail };
             return copy;
         }
 
         public virtual eReplacementViewType ReplacementViewType { get; set; }
 
-        public virtual dynamic MinDistanceToNextLanding { get; set; }
+        /// <summary>The least run between a landing and the next one.</summary>
+        public virtual double MinDistanceToNextLanding { get; set; }
 
-        public virtual dynamic LevelEnd { get; set; }
+        /// <summary>The level the stair ends at.</summary>
+        public virtual double LevelEnd { get; set; }
 
-        public virtual dynamic HandrailLeft { get; set; }
+        public virtual StairHandrail HandrailLeft { get; private set; } = new StairHandrail();
 
-        public virtual dynamic HandrailRight { get; set; }
+        public virtual StairHandrail HandrailRight { get; private set; } = new StairHandrail();
 
         public bool ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs eventArgs)
         {
