@@ -177,15 +177,45 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
-        public void TheCounterWallToolStartsItsNumericInputOnADoubleClickAndAllToolsAbort()
+        public void ACutOutIsPlacedInAWallDrawnBefore()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 8, 0);
+            UseHow("CutOutHowFree", "CutOutTool", 4, 0);
+            Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseCutOut>());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void AWallIsExtendedToAPointAndTrimmedAtTheWallItMeets()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 4, 0);
+            // Extend: the wall picked near its end, then the new end.
+            Use("EditWallHow1", 3.9, 0, 6, 0);
+            BaseWall wall = Elements<BaseWall>(document).Single();
+            Assert.Equal(6.0, wall.Length, 9);
+            // Trim: the wall picked on the part that stays, then the wall it meets.
+            Use("WallHow2", 5, -2, 5, 2);
+            Use("EditWallHow2", 1, 0, 5, 1);
+            Assert.True(wall.CenterLine.p1.NearEqual(new Vector3(0, 0, 0)) && wall.CenterLine.p2.NearEqual(new Vector3(5, 0, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TheCounterWallToolEndedThroughItsNumericInputKeepsItsWalls()
         {
             Document document = m_program.NewDocument();
             Use("WallOuter");
             Use("WallHow3", 0, 0, 6, 0);
-            View.HandDoubleClick(new Vector3(6, 0, 0));
+            View.HandDoubleClick(new Vector3(6, 4, 0));
+            // The numeric input runs on top of the wall tool; a double click ends it and the wall tool runs again.
             Assert.IsType<Wall.NumInputWallTool>(document.ToolStack.Peek());
+            View.HandDoubleClick(new Vector3(6, 4, 0));
+            Assert.IsType<Wall.WallTool>(document.ToolStack.Peek());
             document.ToolStack.AbortAllTools();
             Assert.Equal(0, document.ToolStack.Count);
+            Assert.Equal(2, Elements<BaseWall>(document).Count(w => !w.IsInterim));
             Application.DocManager.CloseDocument(document);
         }
     }

@@ -503,7 +503,11 @@ namespace Brivelin.CyCore
 			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 
-        public static dynamic DefaultLengthUnit { get; set; }
+        /// <summary>The unit lengths are shown in: the settings' first unit (the one for lengths).</summary>
+        public static Brivelin.CyUtil.Unit DefaultLengthUnit
+        {
+            get { return Settings.Unit.Units[0]; }
+        }
 
         public static dynamic CloseToolOptionsWindow(params object[] args)
         {

@@ -17,8 +17,8 @@ namespace Brivelin.CyCore
 			newGeo = newGeometry;
 		}
 
-		public virtual dynamic newGeo { get; set; }
+		public virtual object newGeo { get; set; }
 
-		public virtual dynamic oldGeo { get; set; }
+		public virtual object oldGeo { get; set; }
 	}
 }

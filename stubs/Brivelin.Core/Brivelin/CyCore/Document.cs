@@ -969,9 +969,18 @@ namespace Brivelin.CyCore
             return null;
         }
 
-        public virtual dynamic ReshapeObject(params object[] args)
+        /// <summary>Gives an element the shape its reshape data carry; with createUndoEntry its state before is an undo entry.</summary>
+        public virtual void ReshapeObject(IBaseObject obj, BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
         {
-            return null;
+            if (createUndoEntry)
+            {
+                DocUndoManager.AddOneEntry(UndoRedo.UndoManager.UndoType.ChangeElement, obj);
+            }
+            AECElement element = obj as AECElement;
+            if (element != null)
+            {
+                element.Reshape(reshapeData, false);
+            }
         }
 
         /// <summary>True once the document manager has closed the document.</summary>

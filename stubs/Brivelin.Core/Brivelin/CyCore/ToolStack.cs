@@ -11,6 +11,12 @@ namespace Brivelin.CyCore
     {
         private readonly List<Tool> m_tools = new List<Tool>();
 
+        /// <summary>The tool the stack hands an event to (a point, a key, a double click ...), or null.</summary>
+        private Tool m_handling;
+
+        /// <summary>The tools that a running tool pushed on top of itself.</summary>
+        private readonly HashSet<Tool> m_stacked = new HashSet<Tool>();
+
         public event EventHandler ActiveToolChanged;
 
         /// <summary>The tool that takes the views' clicks while no other runs: the document's selection.</summary>
@@ -51,12 +57,21 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Puts a tool on top; with abortOthers the running tools are aborted first, except under a tool that
-        /// works nested on the working plane (a selection that hands its result to the tool below). Returns true (the tool runs).</summary>
+        /// works nested on the working plane (a selection that hands its result to the tool below) and except when a
+        /// running tool pushes it while it takes an event (the wall tool's numeric input): then it runs on top of that
+        /// tool, which runs again once it is taken off. Returns true (the tool runs).</summary>
         public bool Push(Tool tool, bool abortOthers)
         {
             if (abortOthers && tool.Exclusive != Tool.ExclusiveMode.WORKING_PLANE)
             {
-                AbortAllTools();
+                if (m_handling != null && m_tools.Contains(m_handling))
+                {
+                    m_stacked.Add(tool);
+                }
+                else
+                {
+                    AbortAllTools();
+                }
             }
             Tool previous = Peek();
             if (previous != null)
@@ -83,6 +98,7 @@ namespace Brivelin.CyCore
                 return null;
             }
             m_tools.RemoveAt(m_tools.Count - 1);
+            m_stacked.Remove(tool);
             tool.OnDeactivate();
             Tool next = Peek();
             if (next != null)
@@ -128,7 +144,7 @@ namespace Brivelin.CyCore
             {
                 return Tool.Result.Ignored;
             }
-            return Settle(tool, tool.HandlePoint(viewMap, point));
+            return Settle(tool, Hand(tool, () => tool.HandlePoint(viewMap, point)));
         }
 
         /// <summary>The end of a click in a view: the top tool's mouse-up, its answer acted on.</summary>
@@ -139,11 +155,11 @@ namespace Brivelin.CyCore
             {
                 return Tool.Result.Ignored;
             }
-            return Settle(tool, tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null));
+            return Settle(tool, Hand(tool, () => tool.OnMouseUp(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0), viewMap as IViewMapGeo, null)));
         }
 
         /// <summary>The pointer moved to a point of a view: the top tool's OnMouseMove (what is under the cursor), then its
-        /// cursor is put there (ModifyCursorOnReplace).</summary>
+        /// cursor is put there (ModifyCursorOnReplace) and its status bar text shown (SetStatusbarText).</summary>
         public void MouseMove(IViewMap viewMap, Vector3 point)
         {
             Tool tool = Peek();
@@ -153,6 +169,8 @@ namespace Brivelin.CyCore
                 tool.OnMouseMove(viewMap, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, pixel.X, pixel.Y, 0), viewMap as IViewMapGeo);
                 // The view puts the tool's cursor at the new place.
                 tool.ModifyCursorOnReplace(viewMap as IViewMapGeo);
+                // The status bar shows the tool's text for the new place.
+                tool.SetStatusbarText();
             }
         }
 
@@ -164,10 +182,11 @@ namespace Brivelin.CyCore
             {
                 return Tool.Result.Ignored;
             }
-            return Settle(tool, tool.OnKeyDown(viewMap, e, viewMap as IViewMapGeo));
+            return Settle(tool, Hand(tool, () => tool.OnKeyDown(viewMap, e, viewMap as IViewMapGeo)));
         }
 
-        /// <summary>A double click in a view ends the top tool's input: the tool is finished and its answer acted on.</summary>
+        /// <summary>A double click in a view ends the top tool's input: the tool is finished and its answer acted on; a
+        /// tool that a running tool pushed on top of itself is then taken off (the tool below runs again).</summary>
         public Tool.Result DoubleClick(IViewMap viewMap)
         {
             Tool tool = Peek();
@@ -175,7 +194,28 @@ namespace Brivelin.CyCore
             {
                 return Tool.Result.Ignored;
             }
-            return Settle(tool, tool.Finish(false));
+            Tool.Result result = Hand(tool, () => tool.Finish(false));
+            if (result == Tool.Result.Finished && Peek() == tool && m_stacked.Contains(tool))
+            {
+                Remove(tool, result);
+                return result;
+            }
+            return Settle(tool, result);
+        }
+
+        /// <summary>Hands an event to a tool: a tool that it pushes meanwhile runs on top of it.</summary>
+        private Tool.Result Hand(Tool tool, Func<Tool.Result> handle)
+        {
+            Tool outer = m_handling;
+            m_handling = tool;
+            try
+            {
+                return handle();
+            }
+            finally
+            {
+                m_handling = outer;
+            }
         }
 
         /// <summary>What a tool's answer means for the stack (see Tool.Result): an aborted tool is taken off and finished
@@ -208,7 +248,7 @@ namespace Brivelin.CyCore
                         below.ResultingObject = tool.ResultingObject;
                         below.OnDataReceived(result);
                         // The tool takes the object handed (unless it stacked another tool on itself).
-                        Settle(below, below.TransferObject());
+                        Settle(below, Hand(below, below.TransferObject));
                     }
                     break;
             }
@@ -220,6 +260,7 @@ namespace Brivelin.CyCore
         {
             tool.OnDeactivate(result);
             m_tools.Remove(tool);
+            m_stacked.Remove(tool);
             tool.OnDeactivate();
             Tool next = Peek();
             if (next != null)

@@ -343,6 +343,14 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual List<Type> IncludeSnapTypes { get; } = new List<Type>();
 
+		/// <summary>The new centre line of the reshape data becomes the wall's axis.</summary>
+		public override void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
+		{
+			Line3 line = reshapeData.newGeo as Line3;
+			if (line != null)
+				CenterLine = new Line3(new Vector3(line.p1), new Vector3(line.p2));
+		}
+
 		public virtual dynamic Reset(params object[] args)
 		{
 		    return null;
@@ -389,7 +397,8 @@ namespace Brivelin.CyAEC.Elements
 		    return location == IntersectionLocation.Front ? FixedIntersectedWallBeginning : location == IntersectionLocation.Back ? FixedIntersectedWallEnd : null;
 		}
 
-		public virtual dynamic ShowTopViewEdges { get; set; }
+		/// <summary>Whether the wall shows its outline's edges (while a wall tool works on it).</summary>
+		public virtual bool ShowTopViewEdges { get; set; }
 
 		public virtual dynamic Rebuild(params object[] args)
 		{

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The properties of a cut-out.</summary>
+    [Serializable]
     public class BaseCutOutProperties : AECProperties
     {
         public BaseCutOutProperties() : base(typeof(BaseCutOut), 0)

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>How a cut-out is drawn in the plan.</summary>
+    [Serializable]
     public class CutOutRepresentationProperties : AECProperties
     {
         public CutOutRepresentationProperties() : base(typeof(BaseCutOut), 0)
