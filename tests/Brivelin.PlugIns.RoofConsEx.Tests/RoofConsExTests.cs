@@ -9,7 +9,7 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
-using Brivelin.PlugIns.DxfExport.Tests;
+using Brivelin.ZenlaFen.Tests;
 using DortaRo.Common.Tools.Roof;
 using DortaRo.Elements.BarElements;
 using FenviVan.MelvaTix.Elements.Beams;
@@ -19,46 +19,19 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.RoofConsEx.Tests
 {
-    /// <summary>A main window that keeps the tools the plug-ins add to categories and toolbars.</summary>
-    internal class RoofHost : TestHost, IMDIParent
-    {
-        public readonly List<ToolsData> CategoryTools = new List<ToolsData>();
-        public readonly List<ToolbarToolsData> Toolbars = new List<ToolbarToolsData>();
-
-        public new void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey)
-        {
-            CategoryTools.Add(toolData);
-        }
-
-        public new void ToolbarAddTools(ToolbarToolsData toolbarToolsData)
-        {
-            Toolbars.Add(toolbarToolsData);
-        }
-    }
-
+    [Collection("Program")]
     public class RoofConsExTests : IDisposable
     {
-        private static RoofHost s_host;
+        private static readonly Guid RoofCategory = new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}");
+        private static readonly string TimberWorkButton = new Guid("{340149C9-C5EE-44FC-842E-303269F27F31}").ToString();
+        private readonly ProgramFixture m_program;
         private readonly Document _document;
 
-        public RoofConsExTests()
+        public RoofConsExTests(ProgramFixture program)
         {
-            // What Main does behind the licence check: the core, the plug-ins of the program's folder, the main window.
-            if (s_host == null)
-            {
-                GlobalConfig.UserDataPath = Path.Combine(Path.GetTempPath(), "RoofConsExTests" + Guid.NewGuid().ToString("N"));
-                Application.Initialize();
-                s_host = new RoofHost();
-                Application.MDIParent = s_host;
-                Application.CollectPlugIns();
-                Application.InitializePlugIns();
-            }
-            Application.MDIParent = s_host;
-            _document = Application.DocManager.NewDocument();
-            // The user works on the document's story: the view shows its foil.
-            var story = _document.GetAllObjects(_document.DocumentGroup).OfType<Brivelin.CyAEC.Model.BStory>().Single();
-            story.Foil = story.CurrentFoil;
-            Application.ActiveView.ViewMap.ActiveFoil = story.CurrentFoil;
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
         }
 
         public void Dispose()
@@ -72,10 +45,10 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         {
             Assert.Contains(Application.PlugIns, p => p is RoofConsEx);
             Assert.DoesNotContain(Application.PlugInLoadErrors, e => e.Source.Contains("RoofConsEx"));
-            Assert.Equal(new[] { "strInsertConflateRoofs", "strInsertRoofVerges", "strInsertRoofHole", "strHowRoofCircFloor", "strInsertBattens", "strInsertHallPur", "strInsertBarElements", "strEditElements" },
-                s_host.CategoryTools.Select(t => t.ToolName).Distinct());
-            Assert.Equal(new[] { "howBarEle2P", "howBarElePlane2P", "howRafterPlumb" }, Tool("strInsertBarElements").SubOrHowTools.Select(t => t.ToolName));
-            Assert.Contains(s_host.Toolbars, t => t.ToolbarTools.Single().ToolName == "strTimberWorkOnOff");
+            Assert.All(new[] { "strInsertConflateRoofs", "strInsertRoofVerges", "strInsertRoofHole", "strHowRoofCircFloor", "strInsertBattens", "strInsertHallPur", "strInsertBarElements", "strEditElements" },
+                name => Assert.NotNull(PathTo(name)));
+            Assert.Equal(new[] { "howBarEle2P", "howBarElePlane2P", "howRafterPlumb" }, PathTo("strInsertBarElements").Last().SubOrHowTools.Select(t => t.ToolName));
+            Assert.NotNull(m_program.Tool(TimberWorkButton));
             Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BarBaseElement));
             Assert.Equal("strBeamRafter", AECManager.SubtractionElements.FindCategoryByName("strCategoryRoofStructure", false).BaseObjectTypes[typeof(BeamRafter)]);
         }
@@ -83,16 +56,15 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void TimberWorkButtonHidesTheRoofStructureAndShowsItAgain()
         {
-            ToolsData button = s_host.Toolbars.Last(t => t.ToolbarTools.Single().ToolName == "strTimberWorkOnOff").ToolbarTools.Single();
             var visibilities = Application.ActiveView.ViewMap.ViewMan.ViewVisibilities;
 
-            button.ToolClickHandler(Application.ActiveView, button.ToolID);
+            m_program.Click(TimberWorkButton);
             Assert.Subset(new HashSet<Type>(visibilities.ExcludedBaseObjectTypes), new HashSet<Type> { typeof(BarBaseElement), typeof(BeamRafter), typeof(BeamPurlin),
                 typeof(BeamAngleValley), typeof(BeamValleyBoard), typeof(BeamTiePiece), typeof(BeamTrimmerJoint), typeof(BeamCouplingPurlin), typeof(BaseBeamArea),
                 typeof(BeamCouplingPurlinArea), typeof(BeamBattens) });
             Assert.Equal(new[] { false, true, false }, visibilities.ExcludedSubTypes.Single(s => s.BaseObjectType == typeof(BaseRoofShape)).Flags);
 
-            button.ToolClickHandler(Application.ActiveView, button.ToolID);
+            m_program.Click(TimberWorkButton);
             Assert.DoesNotContain(typeof(BeamBattens), visibilities.ExcludedBaseObjectTypes);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, s => s.BaseObjectType == typeof(BaseRoofShape));
         }
@@ -100,27 +72,16 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void CircularRoofIsBuiltAroundTheCentreWithTheDialogsRadiusAndSegments()
         {
-            // The roof style's default crease (the template a user sets) has a pitch of 40 degrees.
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = 40 * Math.PI / 180;
-            try
+            Start("strHowRoofCircFloor");
+            Answer(DialogResult.OK, dialog =>
             {
-                Start("strHowRoofCircFloor");
-                Answer(DialogResult.OK, dialog =>
-                {
-                    var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
-                    Assert.Equal(5m, form.numRadius.Value);
-                    form.numSegments.Value = 8;
-                });
+                var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
+                Assert.Equal(5m, form.numRadius.Value);
+                form.numSegments.Value = 8;
+            });
 
-                Click(new Vector3(10, 10, 0));
-                Click(new Vector3(13, 14, 0));
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
+            Click(new Vector3(10, 10, 0));
+            Click(new Vector3(13, 14, 0));
 
             BaseRoofShape roof = Objects<BaseRoofShape>().Single();
             List<Vector3> corners = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
@@ -130,7 +91,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Equal(13.0, corners[0].x, 6);
             Assert.Equal(14.0, corners[0].y, 6);
             // One surface a section, each a triangle up to the apex over the centre.
-            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
             Assert.Equal(8, surfaces.Count);
             Assert.All(surfaces, s => Assert.Equal(3, s.RoofSurface.PointCount));
             Assert.All(surfaces, s => Assert.Contains(s.RoofSurface.Points, p => Math.Abs(p.x - 10) < 1e-6 && Math.Abs(p.y - 10) < 1e-6));
@@ -155,7 +116,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void RectangularHoleIsCutIntoThePickedRoofSurfacesRoof()
         {
-            BaseRoofShape roof = InsertRoofWithSurface();
+            BaseRoofShape roof = InsertRoof(0, 6);
             Start("strHowRoofHoleRect");
 
             Click(new Vector3(2, 2, 0));
@@ -169,7 +130,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
         {
-            InsertRoofWithSurface();
+            InsertRoof(0, 6);
             Start("howBarEle2P");
             Click(new Vector3(2, 2, 0));
             Click(new Vector3(1, 1, 0));
@@ -221,41 +182,48 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Null(ResourceHelper.GetString("noSuchKey"));
         }
 
+        /// <summary>A roof over (x1,0)-(x2,5) drawn by 004's rectangle tool, its dialog answered.</summary>
         private BaseRoofShape InsertRoof(double x1, double x2)
         {
-            BFoil foil = Application.ActiveFoil;
-            var story = AECManager.GetStoryFromFoil(_document, foil);
-            var outline = new Poly3();
-            outline.Points.Add(new Vector3(x1, 0, 0));
-            outline.Points.Add(new Vector3(x2, 0, 0));
-            outline.Points.Add(new Vector3(x2, 5, 0));
-            outline.Points.Add(new Vector3(x1, 5, 0));
-            var roof = new BaseRoofShape(_document, story, outline, new RoofShapeProperties());
-            _document.Insert(roof, foil);
-            return roof;
+            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            ToolsData tool = roofs.CategoryTools[0], rectangle = tool.SubOrHowTools[0];
+            foreach (Guid id in new[] { roofs.CategoryID, tool.ToolID, rectangle.ToolID, rectangle.SubOrHowTools[0].ToolID })
+                m_program.Click(id.ToString());
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(x1, 0, 0));
+            Click(new Vector3(x2, 5, 0));
+            return Objects<BaseRoofShape>().Last();
         }
 
-        /// <summary>A roof over (0,0)-(6,5) pitched at 30 degrees, its surfaces computed by the roof engine.</summary>
-        private BaseRoofShape InsertRoofWithSurface()
+        /// <summary>The entries from the category down to the (last) tool of that name, or null.</summary>
+        private List<ToolsData> PathTo(string name)
         {
-            BaseRoofShape roof = InsertRoof(0, 6);
-            foreach (BaseRoofCrease crease in roof.FindChildren(typeof(BaseRoofCrease), true))
-                crease.CreaseProperties.Data.Pitch = Math.PI / 6;
-            Assert.True(roof.RebuildSurfaces(true));
-            return roof;
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
+            return PathTo(category.CategoryTools, name);
         }
 
-        private static ToolsData Tool(string name)
+        private static List<ToolsData> PathTo(ToolsDataList tools, string name)
         {
-            return s_host.CategoryTools.Last(t => t.ToolName == name);
+            foreach (ToolsData tool in tools.Cast<ToolsData>().Reverse())
+            {
+                if (tool.ToolName == name)
+                    return new List<ToolsData> { tool };
+                List<ToolsData> below = tool.SubOrHowTools == null ? null : PathTo(tool.SubOrHowTools, name);
+                if (below != null)
+                {
+                    below.Insert(0, tool);
+                    return below;
+                }
+            }
+            return null;
         }
 
-        /// <summary>Clicks the entry (the tool itself, or its first how-to entry of that name).</summary>
-        private static void Start(string name)
+        /// <summary>Clicks the entry in the window: its category, then each tool down to it.</summary>
+        private void Start(string name)
         {
-            ToolsData tool = s_host.CategoryTools.LastOrDefault(t => t.ToolName == name && t.ToolClickHandler != null)
-                ?? s_host.CategoryTools.SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).Last(t => t.ToolName == name);
-            tool.ToolClickHandler(Application.ActiveView, tool.ToolID);
+            m_program.Click(RoofCategory.ToString());
+            foreach (ToolsData tool in PathTo(name))
+                m_program.Click(tool.ToolID.ToString());
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>

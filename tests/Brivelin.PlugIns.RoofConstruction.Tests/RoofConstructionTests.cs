@@ -98,9 +98,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         {
             PitchedRectangleRoof();
 
-            List<BaseRoofSurface> surfaces = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            // The surfaces of the creases (a crease's wind zone is a roof surface too).
+            List<BaseRoofSurface> surfaces = Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
             Assert.Equal(4, surfaces.Count);
-            Assert.Equal(60.0 / Math.Cos(Math.PI / 6), surfaces.Sum(s => s.RoofSurface.Area), 6);
+            Assert.Equal(60.0 / Math.Cos(Pitch), surfaces.Sum(s => s.RoofSurface.Area), 6);
             // Each surface rises from its eaves (type 1) to the ridge or its hips, its neighbours across them.
             Assert.All(surfaces, s => Assert.NotNull(s.RoofSurface.FindEdge(1)));
             Assert.Equal(2, surfaces.Count(s => s.RoofSurface.FindEdge(2) != null));
@@ -199,7 +200,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         {
             PitchedRectangleRoof();
             // The dormer tools look for the roof's surfaces among the foil's objects.
-            Assert.Equal(4, Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseRoofSurface>().Count());
+            Assert.Equal(4, Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseRoofSurface>().Count(s => !(s is RoofWindZoneElement)));
             StartHowTool(1, 0, 0);
             Answer(DialogResult.OK, dialog => { });
             Click(new Vector3(5, 1, 0));
@@ -279,9 +280,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             roofs.Add(Objects<BaseRoofShape>().Single());
             // No entry of the program writes the edge list (024's report is not registered): its elements are read as the report does.
             var values = new FenviVan.MelvaTix.IxreTia.RoofEdgeListElements(roofs).GetRoofEdgeList().Single().objects.Single();
-            Assert.Equal(32.0, values.eaves, 6);
+            // The eaves twice: each crease's wind zone (a roof surface of the crease, on its surface's bottom layer) is counted too.
+            Assert.Equal(2 * 32.0, values.eaves, 6);
             Assert.Equal(4.0, values.ridge, 6);
-            Assert.Equal(4 * Math.Sqrt(21.0), values.angle, 6);
+            Assert.Equal(4 * Math.Sqrt(18 + 9 * Math.Tan(Pitch) * Math.Tan(Pitch)), values.angle, 6);
         }
 
         [Fact]
@@ -359,24 +361,53 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.True(visibilities.IsObjectSubTypeVisible(roof, 0));
         }
 
-        /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its style's default crease (the template a user sets) at 30 degrees.</summary>
+        /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its creases at the pitch a new roof gets.</summary>
         private void PitchedRectangleRoof()
         {
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = Math.PI / 6;
-            try
-            {
-                StoryOfActiveView();
-                StartHowTool(0, 0, 0);
-                Answer(DialogResult.OK, dialog => { });
-                Click(new Vector3(0, 0, 0));
-                Click(new Vector3(10, 6, 0));
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
+            StoryOfActiveView();
+            StartHowTool(0, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 6, 0));
+        }
+
+        [Fact]
+        public void RoofOfTheRectangleToolGetsItsWindZonesFromItsSurfaces()
+        {
+            PitchedRectangleRoof();
+
+            // 002's RoofConsEx answers the roof tool's request: the roof is the extended one, which makes the wind zones.
+            BaseRoofShapeEx roof = Assert.IsType<BaseRoofShapeEx>(Objects<BaseRoofShape>().Single());
+            List<RoofWindZoneElement> zones = roof.FindChildren(typeof(RoofWindZoneElement), true).Cast<RoofWindZoneElement>().ToList();
+            Assert.Equal(4, zones.Count);
+            RoofWindZoneElement front = zones.Single(z => z.RoofSurface.Points.Any(p => p.NearEqual(new Vector3(10, 0, 0))) && z.RoofSurface.Points.Any(p => p.NearEqual(new Vector3(0, 0, 0))));
+            // e = min(2h, b): twice the roof's height (3 m up at the pitch) against the 10 m eaves.
+            Assert.Equal(6 * Math.Tan(Pitch), front.WindProperties.EffectWidth_0, 6);
+            Assert.NotEmpty(front.AreaF);
+            Assert.NotEmpty(front.AreaG);
+        }
+
+        [Fact]
+        public void RoofOfTheRectangleToolGetsRafterAreasOnItsSurfaces()
+        {
+            PitchedRectangleRoof();
+
+            // The extended roof's automatic structure: a rafter area on each crease's surface, its rafters every 0.8 m
+            // (a new crease's rafter distance) over the eaves widened by half a rafter at each end.
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.All(surfaces, s => Assert.Single(s.Children.OfType<BaseBeamArea>()));
+            BaseRoofSurface front = surfaces.Single(s => s.RoofSurface.Points.Any(p => p.NearEqual(new Vector3(10, 0, 0))) && s.RoofSurface.Points.Any(p => p.NearEqual(new Vector3(0, 0, 0))));
+            BaseBeamArea rafters = front.Children.OfType<BaseBeamArea>().Single();
+            ParamFieldDivider divider = rafters.DivideProperties.Divider;
+            Assert.Equal(new[] { -0.05, 10.05, 0.8 }, new[] { divider.mStartPos, divider.mEndPos, divider.AxisMeasure }.Select(v => Math.Round(v, 6)));
+            Assert.Equal(13, rafters.FindChildren(typeof(BeamRafter), true).Count);
+        }
+
+        /// <summary>The pitch of a new roof's creases (radians).</summary>
+        private static double Pitch
+        {
+            get { return new FenviVan.MelvaTix.IxreTia.Crease().Pitch; }
         }
 
         private static double Poly3Area(Poly3 poly)

@@ -135,7 +135,7 @@ namespace FenviVan.MelvaTix.Tests
             Neighbours(left, null, front, back);
             Neighbours(front, null, right, back, left);
 
-            HandedCladding cladding = new HandedCladding { Max = new Vector3(10, 6, 3) };
+            HandedCladding cladding = new HandedCladding();
             foreach (CyRoofSurface s in new[] { right, back, left, front })
                 cladding.Surfaces.Add(s);
             roof.RoofCladdingBottom = cladding;

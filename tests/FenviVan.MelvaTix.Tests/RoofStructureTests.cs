@@ -12,6 +12,7 @@ using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyAEC.Elements.Roof;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
@@ -119,9 +120,7 @@ namespace FenviVan.MelvaTix.Tests
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
                 outline.Points.Add(p);
-            dynamic rafter = new ExpandoObject();
-            rafter.Width = 0.1;
-            rafter.Height = 0.2;
+            var rafter = new RafterProperties { Width = 0.1, Height = 0.2 };
             RayXYZArray axes = new RayXYZArray();
             foreach (double x in axisX.Length > 0 ? axisX : new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
                 axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));

@@ -32,9 +32,7 @@ namespace FenviVan.MelvaTix.Tests
             roof = new BaseRoofShape(doc, story, new RoofShapeProperties());
             Section sectionData = new Section { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(10, 0, 0)) };
             BaseRoofSection section = new BaseRoofSection(doc, sectionData);
-            dynamic rafter = new ExpandoObject();
-            rafter.Width = 0.08;
-            rafter.Height = 0.2;
+            var rafter = new RafterProperties { Width = 0.08, Height = 0.2 };
             dynamic creaseProps = new ExpandoObject();
             creaseProps.Data = new Crease { Pitch = Math.Atan2(3, 4), ParentSection = sectionData, Rafter = rafter };
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };

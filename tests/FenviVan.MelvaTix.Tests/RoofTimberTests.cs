@@ -14,6 +14,7 @@ using FenviVan.MelvaTix.Elements;
 using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
+using Brivelin.CyAEC.Elements.Roof;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
@@ -182,9 +183,7 @@ namespace FenviVan.MelvaTix.Tests
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
                 outline.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = 1 }));
-            dynamic rafter = new ExpandoObject();
-            rafter.Width = 0.1;
-            rafter.Height = 0.2;
+            var rafter = new RafterProperties { Width = 0.1, Height = 0.2 };
             RayXYZArray axes = new RayXYZArray();
             foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
                 axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));

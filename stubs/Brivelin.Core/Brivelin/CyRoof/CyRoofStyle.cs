@@ -71,7 +71,11 @@ namespace Brivelin.CyRoof
 
 		public virtual AECRoofElement BaseObjectReference { get; set; }
 
-		public virtual dynamic Min { get; set; } = new Brivelin.CyMath.Vector3();
+		/// <summary>The lowest corner of the box round the style's surfaces (the origin without surfaces).</summary>
+		public virtual Vector3 Min
+		{
+			get { return Corner(Math.Min); }
+		}
 
 		public virtual int GetSectionCount()
 		{
@@ -83,7 +87,19 @@ namespace Brivelin.CyRoof
 			return m_sections[sectionIndex];
 		}
 
-		public virtual dynamic Max { get; set; }
+		/// <summary>The highest corner of the box round the style's surfaces (the origin without surfaces).</summary>
+		public virtual Vector3 Max
+		{
+			get { return Corner(Math.Max); }
+		}
+
+		private Vector3 Corner(Func<double, double, double> pick)
+		{
+			List<Vector3> points = GetRoofPolygons().Cast<CyMath.Geo3D.Poly3>().SelectMany(p => p.Points).ToList();
+			if (points.Count == 0)
+				return new Vector3();
+			return new Vector3(points.Select(p => p.x).Aggregate(pick), points.Select(p => p.y).Aggregate(pick), points.Select(p => p.z).Aggregate(pick));
+		}
 
 		public virtual void Clear()
 		{
@@ -170,7 +186,7 @@ namespace Brivelin.CyRoof
 
 		/// <summary>
 		/// The type of each edge of surface i (<see cref="RoofEdgeInfoType"/>): on its own reference edge the eaves, on a
-		/// verge's a verge (rising or falling), shared with another surface a ridge (level), hip or valley, with that surface
+		/// verge's a verge, shared with another surface a ridge (level), hip or valley, with that surface
 		/// as its neighbour (active on the first of the two surfaces only).
 		/// </summary>
 		private static void SetEdgeTypes(List<CyRoofSection> sections, double[][] planes, CyRoofSurface[] surfaces, int i)
@@ -189,7 +205,7 @@ namespace Brivelin.CyRoof
 				}
 				if (onSection >= 0)
 				{
-					info.TypeID = end.z > edge.z ? RoofEdgeInfoType.VergeRising : RoofEdgeInfoType.VergeFalling;
+					info.TypeID = RoofEdgeInfoType.Verge;
 					continue;
 				}
 				for (int j = 0; j < surfaces.Length; j++)

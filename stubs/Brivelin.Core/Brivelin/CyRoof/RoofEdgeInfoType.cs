@@ -4,7 +4,8 @@ namespace Brivelin.CyRoof
 	/// <summary>
 	/// What a roof edge is: the values of <see cref="CyRoofEdgeInfo.TypeID"/>. A flat roof's edges tell what they border on
 	/// (rfe…); a pitched roof's surface edges are, as 024 tests them, 1 the eaves, 2 the ridge, 4 a hip (the rafters are
-	/// cut on it), 6 and 7 a verge rising and falling along the surface (the ridge runs on past them), 8 a valley.
+	/// cut on it), 6 a verge (the ridge runs on past it; 024 also tests 7 beside it, a kind the stand-in does not
+	/// make; the edge list tells left from right verges by the edge's direction), 8 a valley.
 	/// </summary>
 	public static class RoofEdgeInfoType
 	{
@@ -19,8 +20,7 @@ namespace Brivelin.CyRoof
 		public const int Eaves = 1;
 		public const int Ridge = 2;
 		public const int Hip = 4;
-		public const int VergeRising = 6;
-		public const int VergeFalling = 7;
+		public const int Verge = 6;
 		public const int Valley = 8;
 	}
 }

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
+using FenviVan.MelvaTix;
 using FenviVan.MelvaTix.Elements.Roof;
 
 namespace Brivelin.PlugIns.RoofConstruction
@@ -23,7 +24,11 @@ namespace Brivelin.PlugIns.RoofConstruction
 				RoofShapeProperties defaults = Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties)) as RoofShapeProperties;
 				RoofShapeProperties props = defaults != null ? (RoofShapeProperties)defaults.Clone() : new RoofShapeProperties();
 				BStory story = AECManager.GetStoryFromFoil(document, foil);
-				BaseRoofShape roof = new BaseRoofShape(document, story, outline, props);
+				// As the roof shapes' own CreateAndInsertRoof: a plug-in that answers the request (002's RoofConsEx) has the
+				// extended roof made, which builds its timber structure and wind zones.
+				AECEventArgs request = new AECEventArgs(null, eAECEventArgsDescription.AECRequestOverrideObject);
+				AECEvents.FireOnInsertBaseObject("CreateAndInsertRoof.CheckRoofConsExPlugin", request);
+				BaseRoofShape roof = request.returnedData != null ? new BaseRoofShapeEx(document, story, outline, props) : new BaseRoofShape(document, story, outline, props);
 				if (roof.ShowDialog(Brivelin.CyCore.Application.MDIWindow) != DialogResult.OK)
 					return false;
 				roof.RebuildSurfaces(true);

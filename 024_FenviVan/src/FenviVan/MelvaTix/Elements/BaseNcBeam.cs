@@ -10,6 +10,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements
 {
+	[Serializable]
 	public class BaseNcBeam : AECNcNodeElement
 	{
 		public virtual string GetTypeName(TypeNameCase nameCase)

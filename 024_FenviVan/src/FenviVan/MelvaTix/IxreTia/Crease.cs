@@ -15,9 +15,11 @@ namespace FenviVan.MelvaTix.IxreTia
 	{
 		public virtual dynamic CurrentSheetProfileData { get; set; }
 
-		public virtual HallPurlins HallPurlins { get; set; }
+		/// <summary>The crease's hall purlins (none made until CreateHallPurlin is set).</summary>
+		public virtual HallPurlins HallPurlins { get; set; } = new HallPurlins();
 
-		public override double Pitch { get; set; }
+		/// <summary>The pitch in radians; a new crease starts at the 35 degrees that the program's new-project wizard gives a roof.</summary>
+		public override double Pitch { get; set; } = 35 * Math.PI / 180;
 
 		public override double Overhang { get; set; }
 
@@ -40,9 +42,11 @@ namespace FenviVan.MelvaTix.IxreTia
 			return GetMatrix().Origin.z;
 		}
 
-		public virtual dynamic Rafter { get; set; }
+		/// <summary>The template of the crease's rafters: their section, spacing and cuts.</summary>
+		public virtual RafterProperties Rafter { get; set; } = new RafterProperties();
 
-		public virtual dynamic TiePieces { get; set; }
+		/// <summary>The templates of the tie pieces (collar beams) the crease's rafters carry.</summary>
+		public virtual List<TiePiece> TiePieces { get; set; } = new List<TiePiece>();
 
 		public virtual Guid BaseObjectReference { get; set; }
 
@@ -63,7 +67,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual EavesBoard EavesBoard { get; set; }
 
-		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType>();
+		// A new crease carries rafters.
+		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType> { RoofComponentType.Rafter };
 
 		/// <summary>Whether the crease's structure carries this kind of component.</summary>
 		public virtual bool IsComponentUsed(RoofComponentType component)

@@ -139,7 +139,7 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual dynamic Roof { get; set; }
 
-		public virtual Poly3List GetBasePolygon(object roof, int int32)
+		public virtual Poly3List GetBasePolygon(object roof, double height)
 		{
 			return new Poly3List();
 		}

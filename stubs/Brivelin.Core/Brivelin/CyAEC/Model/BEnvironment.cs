@@ -47,8 +47,16 @@ namespace Brivelin.CyAEC.Model
             get { return Terrain.Foil; }
         }
 
-        /// <summary>The objects of the type (or derived from it): in the whole document, or below <paramref name="root"/>.</summary>
+        /// <summary>
+        /// The objects of exactly the type: in the whole document, or below <paramref name="root"/> (004's timber list asks
+        /// for the roof shapes and the extended roof shapes one after the other and joins the two lists).
+        /// </summary>
         public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType)
+        {
+            return GetObjects(scope, root, objectType, false);
+        }
+
+        private BaseObjectCollList ObjectsOfTypeOrDerived(ObjectSearchScope scope, IBaseObject root, Type objectType)
         {
             var list = new BaseObjectCollList();
             if (scope == ObjectSearchScope.ActiveStory)
@@ -109,7 +117,7 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The objects of the type, or (with <paramref name="includeDerivedTypes"/> false) of exactly that type, where <paramref name="scope"/> says.</summary>
         public BaseObjectCollList GetObjects(ObjectSearchScope scope, IBaseObject root, Type objectType, bool includeDerivedTypes)
         {
-            BaseObjectCollList list = GetObjects(scope, root, objectType);
+            BaseObjectCollList list = ObjectsOfTypeOrDerived(scope, root, objectType);
             if (!includeDerivedTypes)
                 list.RemoveAll(o => o.GetType() != objectType);
             return list;
@@ -118,7 +126,7 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The first object of the type (or derived from it) whose plan covers <paramref name="position"/> (<see cref="ViewMap2D.GetPlanOutline"/>: a wall between its faces, a ceiling inside its contour).</summary>
         public IBaseObject GetObjectAtPos(ObjectSearchScope scope, IBaseObject root, Type objectType, Brivelin.CyMath.Vector2 position)
         {
-            foreach (IBaseObject baseObject in GetObjects(scope, root, objectType))
+            foreach (IBaseObject baseObject in ObjectsOfTypeOrDerived(scope, root, objectType))
             {
                 Brivelin.CyMath.Geo2D.Poly2 plan = ViewMap2D.GetPlanOutline(baseObject);
                 if (plan != null && plan.IsPointInside(position))

@@ -63,9 +63,12 @@ namespace Brivelin.CyMath.Collections
 			return largest;
 		}
 
-		public virtual dynamic Clone()
+		/// <summary>A list of copies of the polygons.</summary>
+		public override object Clone()
 		{
-			return null;
+			var copy = new Poly3ExList();
+			DeepCopyFieldsTo(copy);
+			return copy;
 		}
 
 	}

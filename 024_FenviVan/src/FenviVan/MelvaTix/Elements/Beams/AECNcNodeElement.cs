@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class AECNcNodeElement : AECElement
 	{
 		public virtual eBeamDrawingType BeamDrawingType { get; set; }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamRafter : BaseNcBeam
 	{
 		public virtual void ConstructSolidGeometry()
@@ -24,6 +25,12 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public BeamRafter(Document document, BaseNcBeamProperties np)
 			: base(document, np)
+		{
+		}
+
+		/// <summary>A rafter read back (the undo manager's copy).</summary>
+		protected BeamRafter(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
 		{
 		}
 

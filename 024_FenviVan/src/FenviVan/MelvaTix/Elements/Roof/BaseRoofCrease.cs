@@ -12,6 +12,7 @@ using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyAEC.Elements.Roof;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
@@ -84,7 +85,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return yy;
 		}
 
-		public virtual dynamic claddingSurfaces { get; set; }
+		public virtual List<Poly3> claddingSurfaces { get; set; }
 
 		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
 		{
@@ -93,8 +94,47 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic CreaseCladdingMatrix { get; set; }
 
+		/// <summary>
+		/// The crease's part of its roof's construction, as the timber structure reads it: its frame (on its section's
+		/// eaves, x along them, y up the slope), its roof surfaces in that frame (axisSurfaceRays, claddingSurfaces, each
+		/// tagged with its surface element) and in the roof (roofSurfaces), and, while it has none, the axes its rafters
+		/// are laid on: up the slope every rafter distance across the surfaces' width, the first half a distance in.
+		/// </summary>
 		public virtual void ConstructSolidGeometry()
 		{
+			Crease data = CreaseProperties == null ? null : CreaseProperties.Data as Crease;
+			if (data == null)
+				return;
+			Matrix34 frame = data.GetMatrix();
+			Matrix34 toCrease = Matrix34.Invert(frame);
+			CreaseBaseMatrix = frame;
+			CreaseCladdingMatrix = frame;
+			yy = null;
+			List<Poly3> surfaces = new List<Poly3>();
+			roofSurfaces = new Poly3List();
+			foreach (BaseRoofSurface surface in FindChildren(typeof(BaseRoofSurface), false))
+			{
+				if (surface is RoofWindZoneElement || surface.RoofSurface == null)
+					continue;
+				CyRoofSurface inCrease = AECRoofSurface.SurfacePolyCloneFrom(surface.RoofSurface, toCrease);
+				inCrease.Tag = surface;
+				surfaces.Add(inCrease);
+				roofSurfaces.Add(surface.RoofSurface);
+			}
+			axisSurfaceRays = surfaces;
+			claddingSurfaces = new List<Poly3>(surfaces);
+			if (data.RafterAxisField != null && data.RafterAxisField.Count > 0)
+				return;
+			RayXYZArray axes = new RayXYZArray();
+			List<Vector3> points = surfaces.SelectMany(p => p.Points).ToList();
+			double distance = data.Rafter.MaxDistance;
+			if (points.Count > 0 && distance > 0.0)
+			{
+				double minX = points.Min(p => p.x), maxX = points.Max(p => p.x), minY = points.Min(p => p.y), maxY = points.Max(p => p.y);
+				for (int i = 0; minX + distance * (i + 0.5) < maxX - 1e-9; i++)
+					axes.Add(new RayXYZ(false, new Vector3(minX + distance * (i + 0.5), minY - 1.0, 0.0), new Vector3(0.0, maxY - minY + 2.0, 0.0)));
+			}
+			data.RafterAxisField = axes;
 		}
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }

@@ -14,8 +14,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		public virtual dynamic SectionProperties { get; set; }
 
+		/// <summary>Constructs the section's creases (their frames, surfaces and rafter axes).</summary>
 		public virtual void ConstructSolidGeometry()
 		{
+			foreach (BaseRoofCrease crease in FindChildren(typeof(BaseRoofCrease), false))
+				crease.ConstructSolidGeometry();
 		}
 
 		public BaseRoofSection()

@@ -7,7 +7,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class RoofWindZoneProperties : RoofSurfaceProperties
 	{
-		public virtual bool Automatic { get; set; }
+		/// <summary>Whether the zone's widths follow its roof surface (as a zone does until it is edited by hand).</summary>
+		public virtual bool Automatic { get; set; } = true;
 
 		public virtual Poly2 LocalCoordSys { get; set; }
 

@@ -3,7 +3,7 @@ using System;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
-	/// <summary>The cuts of a crease's rafters at the eaves.</summary>
+	/// <summary>A crease's rafters: their section, spacing and cuts at the eaves.</summary>
 	[Serializable]
 	public class RafterProperties : ICloneable
 	{
@@ -16,6 +16,12 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public double CutAngle2 { get; set; }
 
 		public double HeadDistance { get; set; }
+
+		/// <summary>The rafter's width.</summary>
+		public double Width { get; set; } = 0.1;
+
+		/// <summary>The largest distance between two rafters' axes.</summary>
+		public double MaxDistance { get; set; } = 0.8;
 
 		/// <summary>The rafter's height (depth of its section).</summary>
 		public double Height { get; set; } = 0.2;

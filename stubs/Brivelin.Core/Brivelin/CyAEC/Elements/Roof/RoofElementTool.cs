@@ -75,7 +75,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			Brivelin.CyAEC.Model.BEnvironment environment = AECManager.GetEnvironment(document);
 			if (environment == null)
 				return Result.Continue;
-			foreach (BaseRoof roof in environment.GetObjects(Brivelin.CyAEC.Model.ObjectSearchScope.Everthing, null, typeof(BaseRoof)))
+			foreach (BaseRoof roof in environment.GetObjects(Brivelin.CyAEC.Model.ObjectSearchScope.Everthing, null, typeof(BaseRoof), true))
 			{
 				RoofCrease crease = roof.GetRoofCreaseAtPos(point);
 				if (crease == null)
