@@ -180,7 +180,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 8, 0);
-            UseHow("CutOutHowFree", "CutOutTool", 4, 0);
+            Use("CutOutTool");
+            Use("CutOutHowFree", 4, 0);
             Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseCutOut>());
             Application.DocManager.CloseDocument(document);
         }

@@ -22,6 +22,8 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
     [Collection("Program")]
     public class RoofConsExTests : IDisposable
     {
+        private static readonly Guid RoofCategory = new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}");
+        private static readonly string TimberWorkButton = new Guid("{340149C9-C5EE-44FC-842E-303269F27F31}").ToString();
         private readonly ProgramFixture m_program;
         private readonly Document _document;
 
@@ -39,9 +41,14 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
-        public void PlugInRegistersItsBarTypeAndTheRoofStructureTypes()
+        public void PlugInLoadsAndRegistersItsToolsTypesAndTimberButton()
         {
+            Assert.Contains(Application.PlugIns, p => p is RoofConsEx);
             Assert.DoesNotContain(Application.PlugInLoadErrors, e => e.Source.Contains("RoofConsEx"));
+            Assert.All(new[] { "strInsertConflateRoofs", "strInsertRoofVerges", "strInsertRoofHole", "strHowRoofCircFloor", "strInsertBattens", "strInsertHallPur", "strInsertBarElements", "strEditElements" },
+                name => Assert.NotNull(PathTo(name)));
+            Assert.Equal(new[] { "howBarEle2P", "howBarElePlane2P", "howRafterPlumb" }, PathTo("strInsertBarElements").Last().SubOrHowTools.Select(t => t.ToolName));
+            Assert.NotNull(m_program.Tool(TimberWorkButton));
             Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BarBaseElement));
             Assert.Equal("strBeamRafter", AECManager.SubtractionElements.FindCategoryByName("strCategoryRoofStructure", false).BaseObjectTypes[typeof(BeamRafter)]);
         }
@@ -49,16 +56,15 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void TimberWorkButtonHidesTheRoofStructureAndShowsItAgain()
         {
-            const string button = "340149c9-c5ee-44fc-842e-303269f27f31";
             var visibilities = Application.ActiveView.ViewMap.ViewMan.ViewVisibilities;
 
-            m_program.Click(button);
+            m_program.Click(TimberWorkButton);
             Assert.Subset(new HashSet<Type>(visibilities.ExcludedBaseObjectTypes), new HashSet<Type> { typeof(BarBaseElement), typeof(BeamRafter), typeof(BeamPurlin),
                 typeof(BeamAngleValley), typeof(BeamValleyBoard), typeof(BeamTiePiece), typeof(BeamTrimmerJoint), typeof(BeamCouplingPurlin), typeof(BaseBeamArea),
                 typeof(BeamCouplingPurlinArea), typeof(BeamBattens) });
             Assert.Equal(new[] { false, true, false }, visibilities.ExcludedSubTypes.Single(s => s.BaseObjectType == typeof(BaseRoofShape)).Flags);
 
-            m_program.Click(button);
+            m_program.Click(TimberWorkButton);
             Assert.DoesNotContain(typeof(BeamBattens), visibilities.ExcludedBaseObjectTypes);
             Assert.DoesNotContain(visibilities.ExcludedSubTypes, s => s.BaseObjectType == typeof(BaseRoofShape));
         }
@@ -66,27 +72,16 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void CircularRoofIsBuiltAroundTheCentreWithTheDialogsRadiusAndSegments()
         {
-            // The roof style's default crease (the template a user sets) has a pitch of 40 degrees.
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = 40 * Math.PI / 180;
-            try
+            Start("strHowRoofCircFloor");
+            Answer(DialogResult.OK, dialog =>
             {
-                Start("strHowRoofCircFloor");
-                Answer(DialogResult.OK, dialog =>
-                {
-                    var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
-                    Assert.Equal(5m, form.numRadius.Value);
-                    form.numSegments.Value = 8;
-                });
+                var form = (DortaRo.Elements.RoofEdit.RoofCircFloorForm)dialog;
+                Assert.Equal(5m, form.numRadius.Value);
+                form.numSegments.Value = 8;
+            });
 
-                Click(new Vector3(10, 10, 0));
-                Click(new Vector3(13, 14, 0));
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
+            Click(new Vector3(10, 10, 0));
+            Click(new Vector3(13, 14, 0));
 
             BaseRoofShape roof = Objects<BaseRoofShape>().Single();
             List<Vector3> corners = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>()
@@ -96,7 +91,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Equal(13.0, corners[0].x, 6);
             Assert.Equal(14.0, corners[0].y, 6);
             // One surface a section, each a triangle up to the apex over the centre.
-            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().ToList();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
             Assert.Equal(8, surfaces.Count);
             Assert.All(surfaces, s => Assert.Equal(3, s.RoofSurface.PointCount));
             Assert.All(surfaces, s => Assert.Contains(s.RoofSurface.Points, p => Math.Abs(p.x - 10) < 1e-6 && Math.Abs(p.y - 10) < 1e-6));
@@ -121,7 +116,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void RectangularHoleIsCutIntoThePickedRoofSurfacesRoof()
         {
-            BaseRoofShape roof = InsertRoofWithSurface();
+            BaseRoofShape roof = InsertRoof(0, 6);
             Start("strHowRoofHoleRect");
 
             Click(new Vector3(2, 2, 0));
@@ -135,7 +130,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
         {
-            InsertRoofWithSurface();
+            InsertRoof(0, 6);
             Start("howBarEle2P");
             Click(new Vector3(2, 2, 0));
             Click(new Vector3(1, 1, 0));
@@ -187,78 +182,48 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Null(ResourceHelper.GetString("noSuchKey"));
         }
 
-        /// <summary>A roof over the rectangle x1..x2 by 0..5, from the roof category's rectangle how-tool.</summary>
+        /// <summary>A roof over (x1,0)-(x2,5) drawn by 004's rectangle tool, its dialog answered.</summary>
         private BaseRoofShape InsertRoof(double x1, double x2)
         {
-            CategoryToolsData roofs = Categories.Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
-            ToolsData insert = roofs.CategoryTools[0];
-            List<BaseRoofShape> before = Objects<BaseRoofShape>().ToList();
-            Start(roofs, insert, insert.SubOrHowTools[0], insert.SubOrHowTools[0].SubOrHowTools[0]);
-            Dialogs.Answer(() =>
-            {
-                Click(new Vector3(x1, 0, 0));
-                Click(new Vector3(x2, 5, 0));
-            }, form => DialogResult.OK);
-            _document.ToolStack.AbortAllTools();
-            return Objects<BaseRoofShape>().Except(before).Single();
+            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            ToolsData tool = roofs.CategoryTools[0], rectangle = tool.SubOrHowTools[0];
+            foreach (Guid id in new[] { roofs.CategoryID, tool.ToolID, rectangle.ToolID, rectangle.SubOrHowTools[0].ToolID })
+                m_program.Click(id.ToString());
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(x1, 0, 0));
+            Click(new Vector3(x2, 5, 0));
+            return Objects<BaseRoofShape>().Last();
         }
 
-        /// <summary>A roof over (0,0)-(6,5) pitched at 30 degrees (the default a user sets), its surfaces computed.</summary>
-        private BaseRoofShape InsertRoofWithSurface()
+        /// <summary>The entries from the category down to the (last) tool of that name, or null.</summary>
+        private List<ToolsData> PathTo(string name)
         {
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = Math.PI / 6;
-            try
-            {
-                return InsertRoof(0, 6);
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
-        }
-
-        private IEnumerable<CategoryToolsData> Categories
-        {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>(); }
-        }
-
-        /// <summary>Clicks the category and each tool down to the entry in the window.</summary>
-        private void Start(CategoryToolsData category, params ToolsData[] tools)
-        {
-            m_program.Click(category.CategoryID.ToString());
-            foreach (ToolsData tool in tools)
-                m_program.Click(tool.ToolID.ToString());
-        }
-
-        /// <summary>Clicks the entry of that name (a tool or how-tool with a handler) through the window.</summary>
-        private void Start(string name)
-        {
-            foreach (CategoryToolsData category in Categories)
-            {
-                List<ToolsData> path = PathTo(category.CategoryTools, name);
-                if (path != null)
-                {
-                    Start(category, path.ToArray());
-                    return;
-                }
-            }
-            throw new ArgumentException(name);
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
+            return PathTo(category.CategoryTools, name);
         }
 
         private static List<ToolsData> PathTo(ToolsDataList tools, string name)
         {
-            foreach (ToolsData tool in tools ?? new ToolsDataList())
+            foreach (ToolsData tool in tools.Cast<ToolsData>().Reverse())
             {
-                List<ToolsData> path = tool.ToolName == name && tool.ToolClickHandler != null ? new List<ToolsData>() : PathTo(tool.SubOrHowTools, name);
-                if (path != null)
+                if (tool.ToolName == name)
+                    return new List<ToolsData> { tool };
+                List<ToolsData> below = tool.SubOrHowTools == null ? null : PathTo(tool.SubOrHowTools, name);
+                if (below != null)
                 {
-                    path.Insert(0, tool);
-                    return path;
+                    below.Insert(0, tool);
+                    return below;
                 }
             }
             return null;
+        }
+
+        /// <summary>Clicks the entry in the window: its category, then each tool down to it.</summary>
+        private void Start(string name)
+        {
+            m_program.Click(RoofCategory.ToString());
+            foreach (ToolsData tool in PathTo(name))
+                m_program.Click(tool.ToolID.ToString());
         }
 
         /// <summary>A click in the active view at that point of the model.</summary>

@@ -26,11 +26,11 @@ namespace Brivelin.CyMath.Collections
 			return copy;
 		}
 
-		/// <summary>A copy holding copies of the polygons.</summary>
-		public virtual Poly3List Clone()
+		/// <summary>A list of copies of the polygons.</summary>
+		public override object Clone()
 		{
-			Poly3List copy = new Poly3List(Count);
-			ForEach(p => copy.Add(new Poly3(p)));
+			var copy = new Poly3List();
+			DeepCopyFieldsTo(copy);
 			return copy;
 		}
 
