@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.OpeningConstruction;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Export;
@@ -45,10 +46,25 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             _program.HandPoint(5, 0);
             _program.HandPoint(5, 8);
             _document.ToolStack.AbortAllTools();
+            // A window of 1.5 m by 1.2 m at 0.9 m (the template a user sets) placed by 016's window tool into the
+            // south wall in the first room.
+            _window = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
+            _window.Width = 1.5;
+            _window.Height = 1.2;
+            _window.ParapetHeight = 0.9;
+            Brivelin.ZenlaFen.Tests.Dialogs.Answer(() =>
+            {
+                _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction").ToString());
+                _program.HandPoint(2.5, 0);
+            }, form => DialogResult.OK);
+            _document.ToolStack.AbortAllTools();
         }
+
+        private readonly WindowConstructionProperties _window;
 
         public void Dispose()
         {
+            _window.Width = _window.Height = _window.ParapetHeight = 0;
             Application.DocManager.CloseDocument(_document);
             Directory.Delete(_folder, true);
         }
@@ -83,10 +99,12 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             string[] lines = Report("Wall and room areas", Path.Combine(_folder, "walls.csv"), form => DialogResult.OK);
 
             // Type, length, height, thickness, outside face and volume of each wall; the inner wall's face is the
-            // stretch between the outer walls (7.76 m).
-            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
+            // stretch between the outer walls (7.76 m); the window (1.8 m²) is cut out of the south wall's face and
+            // listed with its width, height, depth, area and volume.
+            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;23.20;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
                                  ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
-                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;" }, lines.Skip(4).Select(l => l.Substring(l.IndexOf(';'))));
+                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "150.0;120.0;0.0;1.80;0.000;" },
+                         lines.Skip(4).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
         }
 
         [Fact]
@@ -94,7 +112,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
         {
             string[] lines = Report("Facade areas", Path.Combine(_folder, "facade.csv"), form => DialogResult.OK);
 
-            Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;25;25;", "  East-Facade;", "    BaseWall;8;0;2.5;20;20;",
+            Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;23.2;25;", "  East-Facade;", "    BaseWall;8;0;2.5;20;20;",
                                  "  North-Facade;", "    BaseWall;10;0;2.5;25;25;", "  West-Facade;", "    BaseWall;8;0;2.5;20;20;" }, lines);
         }
 

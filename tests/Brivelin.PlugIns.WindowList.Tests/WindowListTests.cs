@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -48,43 +49,44 @@ namespace Brivelin.PlugIns.WindowList.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "Windows" + Guid.NewGuid().ToString("N") + ".csv");
             Document document = m_program.NewDocument();
-            BStory story = AECManager.GetEnvironment(document).Buildings[0].Stories[0];
-            for (int i = 0; i < 2; i++)
+            // A wall drawn by 016's wall tool, then two windows placed into it by its window tool, of the template a
+            // user sets: 1.2 m by 1.4 m, one casement.
+            var template = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
+            var casement = new CasementRectangle(template.Construction);
+            casement.NodeRightTop.NodeX = 1;
+            casement.NodeRightTop.NodeY = 1;
+            template.Construction.Casements.Add(casement);
+            template.Width = 1.2;
+            template.Height = 1.4;
+            Dialogs.Answer(() =>
             {
-                var props = new WindowConstructionProperties();
-                var casement = new CasementRectangle(props.Construction);
-                casement.NodeRightTop.NodeX = 1;
-                casement.NodeRightTop.NodeY = 1;
-                props.Construction.Casements.Add(casement);
-                props.Width = 1.2;
-                props.Height = 1.4;
-                var window = new BaseWindowConstruction(document, null, null, Vector3.zeroVector, new BasePropertiesCollList { props }, false);
-                document.Insert(window, story.CurrentFoil);
-            }
+                m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow2").ToString());
+                m_program.HandPoint(0, 0);
+                m_program.HandPoint(8, 0);
+                document.ToolStack.AbortAllTools();
+                m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction").ToString());
+                m_program.HandPoint(2, 0);
+                m_program.HandPoint(6, 0);
+                document.ToolStack.AbortAllTools();
+            }, form => DialogResult.OK);
+            template.Construction.Casements.Clear();
+            template.Width = template.Height = 0;
             // The dialog answered as a user does: the file typed into the report settings, OK.
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            List<string> shown = Dialogs.Answer(() => WindowListItem().PerformClick(), dialog =>
             {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog == null)
-                    return;
-                timer.Dispose();
                 All(dialog).OfType<ReportDataControl>().Single().Controls["fileName"].Text = file;
-                dialog.DialogResult = DialogResult.OK;
-            };
-            timer.Start();
+                return DialogResult.OK;
+            });
 
-            WindowListItem().PerformClick();
-
-            timer.Dispose();
             Application.DocManager.CloseDocument(document);
+            Assert.True(File.Exists(file), string.Join(" | ", shown));
             string[] lines = File.ReadAllLines(file);
             File.Delete(file);
             // The two alike windows are one row of two: width, height, quantity.
             Assert.StartsWith("1.2;1.4;2;", lines[0]);
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> All(Control control)
+        private static IEnumerable<Control> All(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }

@@ -25,34 +25,10 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-
-    public virtual dynamic Level { get; set; }
-
-    public virtual dynamic Height { get; set; }
-
-    public virtual dynamic GetOpeningPolys(params object[] args)
-    {
-        return null;
-    }
-
-
-    public virtual dynamic SetInsertionParent(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic ValidateMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic FindOpeningMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic Width { get; set; }
-
-        public virtual dynamic DoorRepresentationProps { get; set; }
+        /// <summary>The door's plan representation, or null.</summary>
+        public Openings.DoorRepresentationProperties DoorRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(Openings.DoorRepresentationProperties)) as Openings.DoorRepresentationProperties; }
+        }
     }
 }

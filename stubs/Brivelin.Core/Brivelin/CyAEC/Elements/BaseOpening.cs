@@ -6,6 +6,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Brivelin.CyAEC.Elements
 {
@@ -83,9 +84,64 @@ namespace Brivelin.CyAEC.Elements
 			return Math.Atan2(normal.y, normal.x);
 		}
 
-		public virtual double Width { get; set; }
+		/// <summary>The opening's width: its properties' (doors and windows), else its own.</summary>
+		public virtual double Width
+		{
+			get { Openings.OpeningObjectProperties props = OpeningObjectProps; return props != null ? props.Width : width; }
+			set { Openings.OpeningObjectProperties props = OpeningObjectProps; if (props != null) props.Width = value; else width = value; }
+		}
 
-		public virtual double Height { get; set; }
+		/// <summary>The opening's height: its properties' (doors and windows), else its own.</summary>
+		public virtual double Height
+		{
+			get { Openings.OpeningObjectProperties props = OpeningObjectProps; return props != null ? props.Height : height; }
+			set { Openings.OpeningObjectProperties props = OpeningObjectProps; if (props != null) props.Height = value; else height = value; }
+		}
+
+		private double width, height;
+
+		/// <summary>The height of the opening's foot above its wall's: its properties' parapet height (doors and windows), else 0.</summary>
+		protected virtual double ParapetHeight
+		{
+			get { Openings.OpeningObjectProperties props = OpeningObjectProps; return props != null ? props.ParapetHeight : 0.0; }
+		}
+
+		/// <summary>The level of the opening's foot: the level it is inserted at raised by its parapet height.</summary>
+		public override double Level
+		{
+			get { return base.Level + ParapetHeight; }
+		}
+
+		/// <summary>The rotation of the opening's outline about x into its plane.</summary>
+		public double RefNormalRotationXY { get; set; }
+
+		/// <summary>The opening's outline in its own plane (width along x, height along y, centred).</summary>
+		public Brivelin.CyMath.Collections.Poly3ExList GetOpeningPolys()
+		{
+			var poly = new Poly3();
+			poly.Points.Add(new Vector3(-Width / 2.0, -Height / 2.0, 0.0));
+			poly.Points.Add(new Vector3(Width / 2.0, -Height / 2.0, 0.0));
+			poly.Points.Add(new Vector3(Width / 2.0, Height / 2.0, 0.0));
+			poly.Points.Add(new Vector3(-Width / 2.0, Height / 2.0, 0.0));
+			poly.Closed = true;
+			var outline = new Poly3Ex();
+			outline.AddContour(poly);
+			var list = new Brivelin.CyMath.Collections.Poly3ExList();
+			list.Add(outline);
+			return list;
+		}
+
+		/// <summary>Brings the opening's measure texts up to date: dimensioning is the CAD engine's, the stand-in makes none.</summary>
+		public void ValidateMeasureText(bool rebuild)
+		{
+		}
+
+		/// <summary>The opening's two measure texts (its children), or null when it has not both.</summary>
+		public Openings.BOpeningMeasureText[] FindOpeningMeasureText()
+		{
+			Openings.BOpeningMeasureText[] texts = BaseObjectList.OfType<Openings.BOpeningMeasureText>().ToArray();
+			return texts.Length == 2 ? texts : null;
+		}
 
 		public virtual double Depth { get; set; }
 

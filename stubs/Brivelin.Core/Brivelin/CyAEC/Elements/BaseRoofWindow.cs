@@ -48,27 +48,8 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Whether the window checks the crease it sits in whenever it changes.</summary>
 		public bool AutoValidateRoofCrease { get; set; } = true;
 
-		/// <summary>The rotation of the window about x into the roof's pitch.</summary>
-		public double RefNormalRotationXY { get; set; }
-
 		/// <summary>The rotation of the window about z to the roof's eaves.</summary>
 		public new double RefNormalRotationZ { get; set; }
-
-		/// <summary>The window's outline in its own plane (width along x, height along y, centred).</summary>
-		public Brivelin.CyMath.Collections.Poly3ExList GetOpeningPolys()
-		{
-			var poly = new Poly3();
-			poly.Points.Add(new Brivelin.CyMath.Vector3(-Width / 2.0, -Height / 2.0, 0.0));
-			poly.Points.Add(new Brivelin.CyMath.Vector3(Width / 2.0, -Height / 2.0, 0.0));
-			poly.Points.Add(new Brivelin.CyMath.Vector3(Width / 2.0, Height / 2.0, 0.0));
-			poly.Points.Add(new Brivelin.CyMath.Vector3(-Width / 2.0, Height / 2.0, 0.0));
-			poly.Closed = true;
-			var outline = new Poly3Ex();
-			outline.AddContour(poly);
-			var list = new Brivelin.CyMath.Collections.Poly3ExList();
-			list.Add(outline);
-			return list;
-		}
 
 		/// <summary>The offsets a placing tool switches between (TAB); the window offers none besides its centre.</summary>
 		public void AddToggleOffsets(List<Brivelin.CyMath.Vector3> offsets, Brivelin.CyCore.Modifications modification)

@@ -227,25 +227,51 @@ namespace Brivelin.CyAEC.Elements
 			return segments;
 		}
 
-		/// <summary>The face of a segment: the segment raised from the wall's foot to its height.</summary>
+		/// <summary>The face of a segment: the segment raised from the wall's foot to its height, its openings cut out.</summary>
 		public virtual Poly3Ex GetWallSegmentFacePoly(WallSegment segment, bool roomSide)
 		{
-			double z = Parent != null ? Parent.Level : 0.0;
-			return new Poly3Ex(new Poly3(new[]
+			return FacePoly(segment, true);
+		}
+
+		/// <summary>
+		/// The face of a segment, with a hole for each opening of the wall within it (openings go through the wall: both
+		/// sides): its width about its position along the segment, from its parapet height up by its height.
+		/// </summary>
+		private Poly3Ex FacePoly(WallSegment segment, bool withOpenings)
+		{
+			double z = Level;
+			var face = new Poly3Ex(new Poly3(new[]
 			{
 				new Vector3(segment.p1, z), new Vector3(segment.p2, z),
 				new Vector3(segment.p2, z + segment.Height), new Vector3(segment.p1, z + segment.Height)
 			}));
+			double length = segment.p1.GetDistanceTo(segment.p2);
+			if (!withOpenings || length < 1e-9)
+				return face;
+			Vector2 direction = (segment.p2 - segment.p1) / length;
+			foreach (BaseOpening opening in Children.OfType<BaseOpening>())
+			{
+				Vector3 position = ((Transform3D)opening.Transformation).ExtractTranslate();
+				double along = (position.x - segment.p1.x) * direction.x + (position.y - segment.p1.y) * direction.y;
+				double from = Math.Max(0.0, along - opening.Width / 2), to = Math.Min(length, along + opening.Width / 2);
+				double bottom = Math.Max(0.0, opening.Level - z), top = Math.Min(segment.Height, bottom + opening.Height);
+				if (to - from < 1e-9 || top - bottom < 1e-9)
+					continue;
+				Vector2 left = segment.p1 + direction * from, right = segment.p1 + direction * to;
+				// From a top corner, which lies inside the face unless the opening reaches the face's top.
+				face.AddHole(new Poly3(new[] { new Vector3(left, z + top), new Vector3(right, z + top), new Vector3(right, z + bottom), new Vector3(left, z + bottom) }));
+			}
+			return face;
 		}
 
-		/// <summary>The faces of a side (the layer and the flags change nothing in the stand-in).</summary>
+		/// <summary>The faces of a side, openings cut out when asked (the layer and the inversion change nothing in the stand-in).</summary>
 		public virtual Poly3ExList GetWallSideFacePolys(WallFaceLocation location, int layerIndex, bool inverted, bool withOpenings)
 		{
 			var faces = new Poly3ExList();
 			foreach (WallSide side in WallSides)
 				if (side.Location == location)
 					foreach (WallSegment segment in side.Segments)
-						faces.Add(GetWallSegmentFacePoly(segment, false));
+						faces.Add(FacePoly(segment, withOpenings));
 			return faces;
 		}
 
@@ -343,27 +369,34 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual List<Type> IncludeSnapTypes { get; } = new List<Type>();
 
-		public virtual dynamic Reset(params object[] args)
+		/// <summary>Takes back the outline's joints: the stand-in computes the outline from the axis each time, there are none.</summary>
+		public virtual void Reset()
 		{
-		    return null;
 		}
 
-		public virtual dynamic AddCursor3D(params object[] args)
+		/// <summary>Puts the wall's 3D cursor along the line into the node: rendering, the CAD engine's; none is made.</summary>
+		public virtual bool AddCursor3D(Line3 line, Brivelin.CyVisu.Public.IGeometryNode node)
 		{
-		    return null;
+		    return false;
 		}
 
-		public virtual dynamic CursorPolys(params object[] args)
+		/// <summary>The outlines that draw the wall's cursor along the line: drawing, the CAD engine's; none.</summary>
+		public virtual Poly3ExList CursorPolys(Line3 line, IViewMapGeo viewMap)
 		{
-		    return null;
+		    return new Poly3ExList();
 		}
 
-		public virtual dynamic GetInnerWallSide(params object[] args)
+		/// <summary>The wall's inside face.</summary>
+		public virtual WallSide GetInnerWallSide()
 		{
-		    return null;
+		    return WallSides[WallSideType.Inside];
 		}
 
-		public virtual dynamic LowerLevel { get; set; }
+		/// <summary>The level of the wall's foot.</summary>
+		public virtual double LowerLevel
+		{
+		    get { return Level; }
+		}
 
 		/// <summary>Whether the wall is joined fixed to another wall at either end.</summary>
 		public bool HasFixedIntersection()
@@ -389,16 +422,36 @@ namespace Brivelin.CyAEC.Elements
 		    return location == IntersectionLocation.Front ? FixedIntersectedWallBeginning : location == IntersectionLocation.Back ? FixedIntersectedWallEnd : null;
 		}
 
-		public virtual dynamic ShowTopViewEdges { get; set; }
+		/// <summary>Whether the plan draws the wall's outline.</summary>
+		public virtual bool ShowTopViewEdges { get; set; } = true;
 
-		public virtual dynamic Rebuild(params object[] args)
+		/// <summary>Builds the wall's geometry anew (its solid).</summary>
+		public virtual void Rebuild(bool intersect, bool update)
 		{
-		    return null;
+		    ConstructSolidGeometry();
 		}
 
-		public virtual dynamic DisconnectFixedIntersection(params object[] args)
+		/// <summary>Lets go of the fixed joint at the wall's beginning (Front) or end (Back), on both walls.</summary>
+		public virtual void DisconnectFixedIntersection(IntersectionLocation location)
 		{
-		    return null;
+		    BaseWall other = GetConnectedWall(location);
+		    if (location == IntersectionLocation.Front)
+		        FixedIntersectedWallBeginning = null;
+		    else if (location == IntersectionLocation.Back)
+		        FixedIntersectedWallEnd = null;
+		    if (other != null && other.FixedIntersectedWallBeginning == this)
+		        other.FixedIntersectedWallBeginning = null;
+		    if (other != null && other.FixedIntersectedWallEnd == this)
+		        other.FixedIntersectedWallEnd = null;
+		}
+
+		/// <summary>Lets go of the fixed joints with the wall.</summary>
+		public virtual void DisconnectFixedIntersection(BaseWall wall)
+		{
+		    if (FixedIntersectedWallBeginning == wall)
+		        DisconnectFixedIntersection(IntersectionLocation.Front);
+		    if (FixedIntersectedWallEnd == wall)
+		        DisconnectFixedIntersection(IntersectionLocation.Back);
 		}
 
 		/// <summary>The wall joined fixed at the wall's beginning, or null.</summary>
@@ -407,28 +460,45 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The wall joined fixed at the wall's end, or null.</summary>
 		public virtual BaseWall FixedIntersectedWallEnd { get; set; }
 
-		public virtual dynamic ConnectFixedIntersection(params object[] args)
+		/// <summary>Joins the wall fixed at its location to the other wall at the other's location.</summary>
+		public virtual void ConnectFixedIntersection(IntersectionLocation location, BaseWall wall, IntersectionLocation wallLocation)
 		{
-		    return null;
+		    if (location == IntersectionLocation.Front)
+		        FixedIntersectedWallBeginning = wall;
+		    else if (location == IntersectionLocation.Back)
+		        FixedIntersectedWallEnd = wall;
+		    if (wallLocation == IntersectionLocation.Front)
+		        wall.FixedIntersectedWallBeginning = this;
+		    else if (wallLocation == IntersectionLocation.Back)
+		        wall.FixedIntersectedWallEnd = this;
 		}
 
-		public virtual dynamic AdjustLength(params object[] args)
+		/// <summary>Brings the length up to the centre line: the stand-in's length is the centre line's, nothing to do.</summary>
+		public virtual void AdjustLength()
 		{
-		    return null;
 		}
 
-		public virtual dynamic UpperLevel { get; set; }
-
-		public virtual dynamic BuildPrimalGeometry(params object[] args)
+		/// <summary>The level of the wall's top.</summary>
+		public virtual double UpperLevel
 		{
-		    return null;
+		    get { return Level + HeightValue; }
 		}
 
-		public virtual dynamic TopViewEdgesIntersected { get; set; }
-
-		public virtual dynamic AddWallSideLine(params object[] args)
+		/// <summary>Builds the wall's geometry (its solid) before its joints.</summary>
+		public virtual void BuildPrimalGeometry(bool update)
 		{
-		    return null;
+		    ConstructSolidGeometry();
+		}
+
+		/// <summary>The outline in plan after the joints with other walls: their corners are the CAD engine's, the outline is the plain one.</summary>
+		public virtual Poly2 TopViewEdgesIntersected
+		{
+		    get { return TopViewEdges; }
+		}
+
+		/// <summary>Draws the side line of the numeric input: drawing, the CAD engine's; none.</summary>
+		public virtual void AddWallSideLine(WallSideNumInput side, bool update)
+		{
 		}
 	}
 

@@ -25,36 +25,10 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-
-    public virtual dynamic Level { get; set; }
-
-    public virtual dynamic Height { get; set; }
-
-    public virtual dynamic GetOpeningPolys(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic RefNormalRotationXY { get; set; }
-
-
-    public virtual dynamic SetInsertionParent(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic ValidateMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic WindowRepresentationProps { get; set; }
-
-    public virtual dynamic FindOpeningMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic Width { get; set; }
+        /// <summary>The window's plan representation, or null.</summary>
+        public Openings.WindowRepresentationProperties WindowRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(Openings.WindowRepresentationProperties)) as Openings.WindowRepresentationProperties; }
+        }
     }
 }

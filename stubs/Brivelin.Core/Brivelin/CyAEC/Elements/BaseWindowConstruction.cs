@@ -58,35 +58,24 @@ namespace Brivelin.CyAEC.Elements
             return BaseObjectList.OfType<BSillText>().FirstOrDefault();
         }
 
+        /// <summary>The window's width: its construction properties'.</summary>
+        public override double Width
+        {
+            get { WindowConstructionProperties props = WindowProps; return props != null ? props.Width : base.Width; }
+            set { WindowConstructionProperties props = WindowProps; if (props != null) props.Width = value; else base.Width = value; }
+        }
 
+        /// <summary>The window's height: its construction properties'.</summary>
+        public override double Height
+        {
+            get { WindowConstructionProperties props = WindowProps; return props != null ? props.Height : base.Height; }
+            set { WindowConstructionProperties props = WindowProps; if (props != null) props.Height = value; else base.Height = value; }
+        }
 
-    public virtual dynamic Width { get; set; }
-
-    public virtual dynamic Level { get; set; }
-
-    public virtual dynamic Height { get; set; }
-
-    public virtual dynamic GetOpeningPolys(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic RefNormalRotationXY { get; set; }
-
-    public virtual dynamic SetInsertionParent(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic ValidateMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-
-    public virtual dynamic FindOpeningMeasureText(params object[] args)
-    {
-        return null;
-    }
+        /// <summary>The window's parapet height: its construction properties'.</summary>
+        protected override double ParapetHeight
+        {
+            get { WindowConstructionProperties props = WindowProps; return props != null ? props.ParapetHeight : base.ParapetHeight; }
+        }
     }
 }

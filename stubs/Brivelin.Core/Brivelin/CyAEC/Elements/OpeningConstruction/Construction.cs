@@ -96,6 +96,13 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
             IsComputed = true;
         }
 
+        /// <summary>A construction read back (a copied or loaded window's) points its parts back at itself.</summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            ReconstructReferences();
+        }
+
         /// <summary>Points the parts back at this construction.</summary>
         public void ReconstructReferences()
         {

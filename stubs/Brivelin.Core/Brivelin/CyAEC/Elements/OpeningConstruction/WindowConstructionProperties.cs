@@ -32,16 +32,34 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         /// <summary>The materials of the window's parts.</summary>
         public System.Collections.Generic.List<Brivelin.CyAEC.Materials.AECMaterial> WindowMaterials { get; } = new System.Collections.Generic.List<Brivelin.CyAEC.Materials.AECMaterial>();
 
+        /// <summary>The construction file the window was taken from (a catalogue entry), or null.</summary>
+        public virtual string ConstructionFile { get; set; }
 
-
-        public virtual dynamic ParapetHeight { get; set; }
-
-        public virtual dynamic ConstructionFile { get; set; }
-
-
-        public virtual dynamic LoadConstructionFile(params object[] args)
+        /// <summary>
+        /// Reads the construction from <see cref="ConstructionFile"/> by the openings' loader for its extension; with
+        /// <paramref name="useObjectSize"/> the window takes the construction's size, else the construction the window's.
+        /// </summary>
+        public virtual void LoadConstructionFile(bool useObjectSize)
         {
-            return null;
+            Brivelin.CyUtil.IO.IFileTypeCategory category;
+            Brivelin.CyUtil.IO.IOManager.IOCategories.TryGetValue(AECCategoryType.Openings, out category);
+            IConstructionLoader loader = category == null || string.IsNullOrEmpty(ConstructionFile) ? null : category.IORegister.FindLoaderByExtension(ConstructionFile) as IConstructionLoader;
+            Construction construction = loader == null ? null : loader.Load(ConstructionFile);
+            if (construction == null)
+                return;
+            Construction.CopyValuesFrom(construction);
+            if (useObjectSize)
+            {
+                Width = construction.Width;
+                Height = construction.Height;
+                if (construction.UseParapetHeight)
+                    ParapetHeight = construction.ParapetHeight;
+            }
+            else
+            {
+                Construction.Width = Width;
+                Construction.Height = Height;
+            }
         }
     }
 }
