@@ -55,26 +55,30 @@ namespace Brivelin.CyAEC.Elements
     {
     }
 
-    public virtual dynamic GetOpeningPolys(params object[] args)
+    /// <summary>The hole's properties of its type, or null.</summary>
+    public BaseHoleProperties HoleProps
     {
-        return null;
+        get { return objectProps.GetTypedObject(typeof(BaseHoleProperties)) as BaseHoleProperties; }
     }
 
-    public virtual dynamic RefNormalRotationXY { get; set; }
-
-    public virtual dynamic SetInsertionParent(params object[] args)
+    /// <summary>The hole's width: its properties'.</summary>
+    public override double Width
     {
-        return null;
+        get { BaseHoleProperties props = HoleProps; return props != null ? props.Width : base.Width; }
+        set { BaseHoleProperties props = HoleProps; if (props != null) props.Width = value; else base.Width = value; }
     }
 
+    /// <summary>The hole's height: its properties'.</summary>
+    public override double Height
+    {
+        get { BaseHoleProperties props = HoleProps; return props != null ? props.Height : base.Height; }
+        set { BaseHoleProperties props = HoleProps; if (props != null) props.Height = value; else base.Height = value; }
+    }
 
-    public virtual dynamic HoleProps { get; set; }
-
-    public virtual dynamic Width { get; set; }
-
-    public virtual dynamic Level { get; set; }
-
-    public virtual dynamic Height { get; set; }
-
+    /// <summary>The hole's parapet height: its properties'.</summary>
+    protected override double ParapetHeight
+    {
+        get { BaseHoleProperties props = HoleProps; return props != null ? props.ParapetHeight : base.ParapetHeight; }
+    }
     }
 }

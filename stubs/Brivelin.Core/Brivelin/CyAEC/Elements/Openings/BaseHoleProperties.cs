@@ -23,12 +23,16 @@ namespace Brivelin.CyAEC.Elements.Openings
 
         public HoleType HoleType { get; }
 
-        public virtual dynamic Width { get; set; }
+        /// <summary>The hole's outer width.</summary>
+        public virtual double Width { get; set; }
 
-        public virtual dynamic Height { get; set; }
+        /// <summary>The hole's outer height.</summary>
+        public virtual double Height { get; set; }
 
-        public virtual dynamic ParapetHeight { get; set; }
+        /// <summary>The height of the hole's foot above its wall's.</summary>
+        public virtual double ParapetHeight { get; set; }
 
-        public virtual dynamic ContourShape { get; set; }
+        /// <summary>The shape of the hole's contour.</summary>
+        public virtual ContourType ContourShape { get; set; }
     }
 }
