@@ -16,7 +16,7 @@ namespace Brivelin.CyAEC.Elements.Openings
         {
         }
 
-        /// <summary>Whether the door is drawn in plan, in 3D or both.</summary>
+        /// <summary>In which views the door is drawn.</summary>
         public virtual OpeningRepresentationType RepresentationType { get; set; }
     }
 }
