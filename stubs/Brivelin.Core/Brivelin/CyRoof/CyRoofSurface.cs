@@ -13,7 +13,7 @@ namespace Brivelin.CyRoof
 {
 	public class CyRoofSurface : Poly3W
 	{
-		public virtual dynamic Holes { get; set; }
+		public virtual Poly3List Holes { get; set; }
 
 		public virtual CyRoofCreaseBase Crease { get; set; }
 
@@ -34,7 +34,7 @@ namespace Brivelin.CyRoof
 		public virtual bool IsRung { get; set; }
 
 		/// <summary>The edge of type <paramref name="typeId"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
-		public virtual dynamic FindEdge(int typeId, Vector3 point, double tolerance)
+		public virtual CyRoofEdge FindEdge(int typeId, Vector3 point, double tolerance)
 		{
 			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
 			{
@@ -107,7 +107,7 @@ namespace Brivelin.CyRoof
 		}
 
 		/// <summary>The edge other than <paramref name="cyRoofEdge"/> that starts or ends within <paramref name="tolerance"/> of <paramref name="point"/>, or null.</summary>
-		public virtual dynamic FindEdge(CyRoofEdge cyRoofEdge, Vector3 point, double tolerance)
+		public virtual CyRoofEdge FindEdge(CyRoofEdge cyRoofEdge, Vector3 point, double tolerance)
 		{
 			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
 			{
@@ -119,9 +119,9 @@ namespace Brivelin.CyRoof
 			return null;
 		}
 
-		public virtual dynamic FindEdge(Vector3 org, Vector3 dir, double value)
+		public virtual CyRoofEdge FindEdge(Vector3 org, Vector3 dir, double value)
 		{
-			return default(dynamic);
+			return null;
 		}
 
 		/// <summary>The surface's edges as rays from each point to the next (and back to the first when <paramref name="closed"/>), each tagged with its start point.</summary>

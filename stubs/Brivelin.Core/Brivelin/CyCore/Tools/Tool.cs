@@ -268,6 +268,13 @@ namespace Brivelin.CyCore.Tools
             optionsControl = new ToolOptionsControl(this);
         }
 
+        /// <summary>Shows the objects of the type in the view again where the view hides them (a tool that works on them needs them seen).</summary>
+        public static void EnsureVisibiliy(IView view, Type type)
+        {
+            if (view != null && view.ViewMap != null && view.ViewMap.ViewMan != null)
+                view.ViewMap.ViewMan.ViewVisibilities.ExcludedBaseObjectTypes.Remove(type);
+        }
+
         /// <summary>Called on the active tool after an undo or redo step.</summary>
         public virtual void OnUndoRedo(Brivelin.CyCore.UndoRedo.UndoRedoData undoRedoData)
         {
@@ -499,10 +506,6 @@ namespace Brivelin.CyCore.Tools
             get { return new Vector3(); }
         }
 
-        public static dynamic EnsureVisibiliy(params object[] args)
-        {
-            return null;
-        }
 
         /// <summary>The pixel of the current point in the view it came from.</summary>
         public virtual System.Drawing.Point CurrentPixPoint

@@ -28,19 +28,19 @@ namespace Brivelin.CyCore.Tools
             }
         }
 
-        public virtual dynamic Push(params object[] args)
+        /// <summary>The constraint on top, or null.</summary>
+        public virtual ToolConstraint Peek()
         {
-            return null;
+            return constraints.Count > 0 ? constraints[constraints.Count - 1] : null;
         }
 
-        public virtual dynamic Peek(params object[] args)
+        /// <summary>Takes the constraint on top off the stack and returns it (null when empty).</summary>
+        public virtual ToolConstraint Pop()
         {
-            return null;
-        }
-
-        public virtual dynamic Pop(params object[] args)
-        {
-            return null;
+            ToolConstraint top = Peek();
+            if (top != null)
+                constraints.RemoveAt(constraints.Count - 1);
+            return top;
         }
     }
 }

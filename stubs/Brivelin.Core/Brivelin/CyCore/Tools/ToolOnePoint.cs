@@ -49,9 +49,10 @@ namespace Brivelin.CyCore.Tools
             return Result.Finished;
         }
 
-        public virtual dynamic ResetToggleOffsets(params object[] args)
+        /// <summary>Goes back to no offset (the point itself).</summary>
+        public virtual void ResetToggleOffsets()
         {
-            return null;
+            m_toggleIndex = -1;
         }
 
         /// <summary>The modifications the offsets are taken for.</summary>

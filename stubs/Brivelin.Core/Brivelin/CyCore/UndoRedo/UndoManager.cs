@@ -208,6 +208,11 @@ namespace Brivelin.CyCore.UndoRedo
             m_document.Modified = true;
             m_document.SelectedObjects.Clear();
             m_document.Scene.Update(null);
+            Tools.Tool activeTool = m_document.ToolStack.Peek();
+            if (activeTool != null)
+            {
+                activeTool.OnUndoRedo(new UndoRedoData { UndoRedoEntry = entry });
+            }
             var mdiParent = Application.MDIParent;
             if (mdiParent == null)
             {

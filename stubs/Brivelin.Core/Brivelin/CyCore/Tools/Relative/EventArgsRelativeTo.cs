@@ -7,6 +7,6 @@ namespace Brivelin.CyCore.Tools.Relative
     public class EventArgsRelativeTo : EventArgs
     {
 
-    public virtual dynamic data { get; set; }
+    public virtual object data { get; set; }
     }
 }
