@@ -98,7 +98,8 @@ namespace Brivelin.ZenlaFen.Tests
 
             DrawRoof();
 
-            Assert.Single(Objects(document, "BaseRoofShape"));
+            // The extended roof, as 002's RoofConsEx answers the roof tool's request for it.
+            Assert.Single(Objects(document, "BaseRoofShapeEx"));
         }
 
         [Fact]
