@@ -101,7 +101,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
                 Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
-                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f)), Records(0x100000, Stair(1, 0, 1, 0, 4, 0.9, 2.5)),
+                Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f), Window(1, 2, 0.8f, 0.8f, 1f, 0, true)), Records(0x100000, Stair(1, 0, 1, 0, 4, 0.9, 2.5)),
                 Records(0x110000, Roof(1, 45, 0, 0, 4, 0, 4, 3, 0, 3)));
             Import(file, form => DialogResult.OK);
 
@@ -123,6 +123,8 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseRoofSection[] sections = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToArray();
             Assert.Equal("(-10, -20, 0) (-6, -20, 0) (-6, -17, 0) (-10, -17, 0)", Line(sections.Select(s => (Brivelin.CyMath.Vector3)s.SectionProperties.Data.ReferenceEdge.p1).ToArray()));
             Assert.All(sections, s => Assert.Equal(Math.PI / 4, s.SectionProperties.Data.RoofCreases[0].Pitch, 6));
+            BaseRoofWindow roofWindow = Objects(roof).OfType<BaseRoofWindow>().Single();
+            Assert.Equal("(-8, -19.2)", Line(new Brivelin.CyMath.Vector2(roofWindow.Transformation.ExtractTranslate())));
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -604,8 +606,8 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             });
         }
 
-        /// <summary>An opening record of a window (type 3): its record (story, position, size, no symbol) and an empty texture list.</summary>
-        private static byte[] Window(int story, float x, float y, float width, float height, float parapet)
+        /// <summary>An opening record of a window (type 3) in a wall or a roof: its record (story, position, size, no symbol) and an empty texture list.</summary>
+        private static byte[] Window(int story, float x, float y, float width, float height, float parapet, bool roof = false)
         {
             byte[] record = Bytes(w =>
             {
@@ -614,11 +616,13 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                     w.Write(value);
                 w.Write(x);
                 w.Write(y);
-                foreach (int value in new[] { 0, 65278, 0, 1, 0, 0, 0, 0, 0, 0 })
+                foreach (int value in new[] { 0, 65278, 0, 1, roof ? 1 : 0, 0, 0, 0, 0, 0 })
                     w.Write(value);
+                if (roof)
+                    w.Write(new byte[4 + 16]);
                 foreach (float value in new[] { width, height, parapet })
                     w.Write(value);
-                w.Write(new byte[12]);
+                w.Write(new byte[roof ? 4 : 12]);
             });
             return Bytes(w =>
             {

@@ -182,7 +182,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
 		public virtual double ConstructionThickness { get; set; }
 		/// <summary>The roof engine's crease made from this data.</summary>
-		public virtual CyRoofCreaseBase CreaseReference { get; set; }
+		public override CyRoofCreaseBase CreaseReference { get; set; }
 
 		public override dynamic RafterRidgeType { get; set; }
 

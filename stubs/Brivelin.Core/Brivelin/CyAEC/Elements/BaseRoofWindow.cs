@@ -27,6 +27,8 @@ namespace Brivelin.CyAEC.Elements
 					Height = windowProps.Height;
 				}
 			}
+			if (transform != null)
+				Transformation = transform;
 			SetInsertionParent(parent);
 		}
 

@@ -525,9 +525,20 @@ namespace Brivelin.CyMath.Geo3D
 			points.AddRange(moved);
 		}
 
-		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)
+		/// <summary>
+		/// Whether the point lies inside the polygon seen along the axis nearest its normal (a roof surface in
+		/// plan), wherever the point lies on that axis; with <paramref name="onEdgeInside"/> a point on an edge
+		/// counts as inside (<paramref name="engineOption"/>: the engine's further option, as for Poly2).
+		/// </summary>
+		public virtual bool IsPointInside(Vector3 point, bool onEdgeInside, bool engineOption)
 		{
-			return default(bool);
+			Vector3 n = GetNormal();
+			if (n.IsZero)
+				return false;
+			double ax = System.Math.Abs(n.x), ay = System.Math.Abs(n.y), az = System.Math.Abs(n.z);
+			Util.AxisType axis = az >= ax && az >= ay ? Util.AxisType.Z : ay >= ax ? Util.AxisType.Y : Util.AxisType.X;
+			Vector2 p = axis == Util.AxisType.Z ? new Vector2(point.x, point.y) : axis == Util.AxisType.Y ? new Vector2(point.x, point.z) : new Vector2(point.y, point.z);
+			return Flatten(axis).IsPointInside(p, onEdgeInside, engineOption);
 		}
 
 		/// <summary>The turning sense in plan; setting it reverses the points where they turn the other way.</summary>

@@ -209,7 +209,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> RoofSurfaces { get; set; }
 
-		public virtual dynamic ParentRoofShape { get; set; }
+		/// <summary>The roof shape the crease belongs to.</summary>
+		public virtual BaseRoofShape ParentRoofShape
+		{
+			get { return FindParent(typeof(BaseRoofShape)) as BaseRoofShape; }
+		}
 
 		public virtual Matrix34 CreaseMatrix { get; set; }
 
