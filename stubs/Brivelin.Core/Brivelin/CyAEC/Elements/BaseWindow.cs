@@ -25,40 +25,10 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-
-    public virtual dynamic Level { get; set; }
-
-    public virtual dynamic Height { get; set; }
-
-    public virtual dynamic GetOpeningPolys(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic RefNormalRotationXY { get; set; }
-
-
-    public virtual dynamic SetInsertionParent(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic ValidateMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    /// <summary>The window's plan representation, or null.</summary>
-    public virtual Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties WindowRepresentationProps
-    {
-        get { return objectProps.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties)) as Brivelin.CyAEC.Elements.Openings.WindowRepresentationProperties; }
-    }
-
-    public virtual dynamic FindOpeningMeasureText(params object[] args)
-    {
-        return null;
-    }
-
-    public virtual dynamic Width { get; set; }
+        /// <summary>The window's plan representation, or null.</summary>
+        public Openings.WindowRepresentationProperties WindowRepresentationProps
+        {
+            get { return objectProps.GetTypedObject(typeof(Openings.WindowRepresentationProperties)) as Openings.WindowRepresentationProperties; }
+        }
     }
 }

@@ -26,17 +26,22 @@ namespace Brivelin.CyMath.Collections
 			return copy;
 		}
 
-		public virtual dynamic Clone()
+		/// <summary>A list of copies of the polygons.</summary>
+		public override object Clone()
 		{
-			return null;
+			var copy = new Poly3List();
+			DeepCopyFieldsTo(copy);
+			return copy;
 		}
 
 		public virtual void Translate(Vector3 translation)
 		{
+			ForEach(p => p.Translate(translation));
 		}
 
 		public virtual void Transform(Matrix4 matrix)
 		{
+			ForEach(p => p.Transform(matrix));
 		}
 	}
 }
