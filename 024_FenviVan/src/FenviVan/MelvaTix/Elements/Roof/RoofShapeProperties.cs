@@ -14,6 +14,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>The properties of roof shapes (BaseRoofShape).</summary>
 		public RoofShapeProperties() : base(typeof(BaseRoofShape), 0)
 		{
+			// The default crease is the default section's.
+			DefaultCrease.ParentSection = DefaultSection;
 		}
 
 		public virtual bool IsHallConstruction { get; set; }
