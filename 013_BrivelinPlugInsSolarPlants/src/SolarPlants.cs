@@ -1396,6 +1396,26 @@ namespace Brivelin.PlugIns.SolarPlants
             }
 
         /// <summary>
+        /// Whether the polygon lies inside the outer contour of the area's contour and outside its
+        /// holes; if so it is added to the contour as a new hole.
+        /// </summary>
+        internal static bool IsInsideOuterContour(Poly3Ex contour, Poly3 polygon)
+        {
+            if (contour.ContourCount == 0)
+                return false;
+            foreach (Vector3 point in polygon.Points)
+            {
+                if (!contour[0].IsPointInside(point))
+                    return false;
+                for (int i = 1; i < contour.ContourCount; i++)
+                    if (contour[i].IsPointInside(point))
+                        return false;
+            }
+            contour.AddHole(polygon);
+            return true;
+        }
+
+        /// <summary>
         /// Merges the hole-free polygon into the first contour of openPolyEx. The result becomes
         /// one outer contour, and any remaining union contours are kept as holes. openPolyEx is
         /// only changed after every check has passed, so a false return leaves it untouched.

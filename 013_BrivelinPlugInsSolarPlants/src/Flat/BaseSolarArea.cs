@@ -762,7 +762,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             base.OnDeserializationFinished();
             var partsProps = Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (partsProps != null)
-                PartsListCreator.CreatePartsListForSystem(this, partsProps);
+                PartsListCreator.GenerateList(this, partsProps);
         }
 
         #region ' Reshape'
@@ -989,7 +989,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                 return;
             }
 
-            SolarPlants.launchOnceMore();
+            SolarPlants.TryLoadFlatModuleObjects();
             gridExtentSet.Clear();
             Matrix4 flipDir = null;
             if (!props.DefaultDirY)
@@ -1006,9 +1006,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                     // Module types whose name ends in "BL" use the BL module model; all others use
                     // the standard model.
                     var solarModule = (props.ModuleType.EndsWith("BL"))
-                        ? (ISceneNode) SolarPlants.GenericFlatRoofStandard_BLRectModules.Clone()
-                        : (ISceneNode) SolarPlants.GenericFlatRoofStandard_RectModules.Clone();
-                    var gridExtent = (V2DObjectList) SolarPlants.OflGeneric2D_Rectangle.Clone();
+                        ? (ISceneNode) SolarPlants.moduleViewBL.Clone()
+                        : (ISceneNode) SolarPlants.moduleView.Clone();
+                    var gridExtent = (V2DObjectList) SolarPlants.moduleV2DObjects.Clone();
                     if (flipDir != null)
                     {
                         solarModule.LocalTransform.Transform(flipDir);
@@ -1040,8 +1040,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                         continue;
 
                     var currFieldPos = props.Grid.GetGridNodePoint(i, j);
-                    var solarModule = (ISceneNode) SolarPlants.GenericEndCap_PanelRail.Clone();
-                    var gridExtent = (V2DObjectList) SolarPlants.OflGeneric2D_SmallRectangle.Clone();
+                    var solarModule = (ISceneNode) SolarPlants.trayView.Clone();
+                    var gridExtent = (V2DObjectList) SolarPlants.trayV2DObjects.Clone();
                     double currXMove = 0;
                     double currYMove = 0;
                     if (props.Grid.Nodes[i, j].PlaceEndTrayAtStart)
@@ -1138,7 +1138,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             // The outline is turned counter-clockwise in place before the solid is built, so this
             // changes the stored contour.
-            if (props.Contour[0].Winding == Winding.CW)
+            if (props.Contour[0].Winding == Util.WindingRule.Clockwise)
                 props.Contour[0].Revert();
 
             Solid contourSolid;
@@ -1195,9 +1195,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             if (props.Grid.ProfileAxes == null || props.Grid.ProfileAxes.Count == 0)
                 return;
 
-            SolarPlants.invokeOnceMore();
+            SolarPlants.TryInitializeFlatAreaMaterial();
             if (visualizationMaterials.Count == 0)
-                visualizationMaterials.Add(SolarPlants.hlgr2d__105);
+                visualizationMaterials.Add(SolarPlants.flexBackSurfaceMaterial);
             var solidSet = new SolidCollList();
             foreach (var currAxis in props.Grid.ProfileAxes)
             {
@@ -1227,12 +1227,12 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             if (axis == null || axis.Length.NearZero())
                 return null;
-            if (SolarPlants.GenericRoofMountingSystem_CrossSection2D__Current == null)
+            if (SolarPlants.flatAreaProfile == null)
                 return null;
             // An axis with equal x at both ends, within 1e-5, counts as vertical; others get the
             // cross-section turned 90 degrees about z.
             var vertical = axis.p1.x.NearEqual(axis.p2.x, 1e-5);
-            var shape = SolarPlants.GenericRoofMountingSystem_CrossSection2D__Current.GetPoly3(true, Util.WindingRule.CCW);
+            var shape = SolarPlants.flatAreaProfile.GetPoly3(true, Util.WindingRule.CCW);
             if (shape == null || !shape.IsValid)
                 return null;
             shape.Rotate(Vector3.zeroVector, Vector3.unitX, -Math.PI/2.0);
@@ -1353,7 +1353,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             if (activeViewMap is ViewMap3D && activeViewMap.ActiveFoil != objectFoil)
             {
                 sb.Append(",<br/>");
-                sb.Append(ResourceHelper.GetString("strHintActivateFoilIn3D)"));
+                sb.Append(Brivelin.CyCore.ResourceHelper.GetString("strHintActivateFoilIn3D"));
             }
             ti.ToolTipText = sb.ToString();
             return ti;

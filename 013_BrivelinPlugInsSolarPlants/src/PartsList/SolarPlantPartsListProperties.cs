@@ -49,6 +49,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList {
             this.flatRoofProfileRmPrice = 6.0;
         }
 
+        /// <summary>The parts list properties of the objects of the type (sub-type 0).</summary>
+        public SolarPlantPartsListProperties(Type type) : this(type, 0) {
+        }
+
         /// <summary>
         /// Copy constructor used by Clone; the base copies its own state first, then the ten prices
         /// are copied here.

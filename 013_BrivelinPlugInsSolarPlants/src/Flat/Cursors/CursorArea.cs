@@ -114,7 +114,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
                             normal = plane.Normal;
                             // The polygon normal is turned to face the camera, so the filled
                             // preview is seen from its front side.
-                            if (vm3D.Camera.Direction * normal > 0) {
+                            if (Vector3.DotProduct(vm3D.Camera.Direction, normal) > 0) {
                                 normal *= -1;
                             }
                         }

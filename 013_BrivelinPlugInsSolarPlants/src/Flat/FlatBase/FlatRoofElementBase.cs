@@ -119,7 +119,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.FlatBase
                             double textWidth = 0;
                             double textHeight = 0;
                             // A label is inserted only if its text could be measured.
-                            if (SolarPlants.GetStringDimensions3D(g, solarAreaProps.Font, solarAreaProps.TextData, text, ref textWidth, ref textHeight)) {
+                            if (SolarPlants.TryTextBoxDinLegacy(g, solarAreaProps.Font, solarAreaProps.TextData, text, ref textWidth, ref textHeight)) {
                                 Vector3 pos = new Vector3(solarAreaProps.Grid.GetGridFieldPoint(col, row));
                                 // The label is placed at the field point converted from grid-local
                                 // to world coordinates.

@@ -1,3 +1,4 @@
+using ObjectFlags = Brivelin.CyCore.BaseObjectFlags;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
@@ -485,7 +486,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 					// The dialog shows the grid's current common-distance state and distance list,
 					// not the row's own stored values.
 					RowProps.UseCommonRowDistance = grid.UseCommonRowDistance;
-					RowProps.DialogDistanceList = grid.BuildRowDistanceList();
+					RowProps.DialogDistanceList = grid.GetRowDistanceList();
 				}
 			}
 			return base.PreparePageDialog(args);
@@ -681,7 +682,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 			{
 				return;
 			}
-			SolarPlants.ReadModuleAndTray();
+			SolarPlants.TryLoadFlatModuleObjects();
 			// replacement2D is cleared only after the guards above. An early return leaves the
 			// previous 2D replacement in place.
 			replacement2D.Clear();
@@ -711,8 +712,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 					Vector2 module = flexRoofGrid.GetGridFieldPoint(i, j);
 					// A module type ending in "BL" uses the bottom module shape. Any other type
 					// uses the top module.
-					ISceneNode modyP = areaProps.ModuleType.EndsWith("BL") ? (ISceneNode)SolarPlants.bottomModule.Clone() : (ISceneNode)SolarPlants.topModule.Clone();
-					V2DObjectList repP = (V2DObjectList)SolarPlants.replacementModule.Clone();
+					ISceneNode modyP = areaProps.ModuleType.EndsWith("BL") ? (ISceneNode)SolarPlants.moduleViewBL.Clone() : (ISceneNode)SolarPlants.moduleView.Clone();
+					V2DObjectList repP = (V2DObjectList)SolarPlants.moduleV2DObjects.Clone();
 					if (roty != null)
 					{
 						modyP.LocalTransform.Transform(roty);
@@ -745,8 +746,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 				if (flexRoofGrid.Nodes[i, j].PlaceAnyTray)
 				{
 					Vector2 pos = flexRoofGrid.GetGridNodePoint(i, j);
-					ISceneNode tryP = (ISceneNode)SolarPlants.topTray.Clone();
-					V2DObjectList refP = (V2DObjectList)SolarPlants.replacementTray.Clone();
+					ISceneNode tryP = (ISceneNode)SolarPlants.trayView.Clone();
+					V2DObjectList refP = (V2DObjectList)SolarPlants.trayV2DObjects.Clone();
 					double x = 0.0f;
 					double y = 0.0f;
 					// The end-tray checks run in order, so a later flag overrides an earlier one

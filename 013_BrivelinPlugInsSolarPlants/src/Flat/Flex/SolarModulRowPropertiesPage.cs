@@ -80,7 +80,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 							Internals.GridFlex gridFlex = areaProperties.Grid as Internals.GridFlex;
 							if (gridFlex != null) 
 							{
-								modulRowProperties.DialogDistanceList = gridFlex.AvailableDistanceList();
+								modulRowProperties.DialogDistanceList = gridFlex.GetRowDistanceList();
 								break;
 							}
 						}

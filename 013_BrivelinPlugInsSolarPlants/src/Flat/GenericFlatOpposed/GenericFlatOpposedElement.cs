@@ -29,6 +29,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed {
 		/// </summary>
 		internal static string standFile = "";
 		internal static string profileFile = "";
+		// module object file whose 2D drawing standLine holds
+		internal static string g_objectFile = "";
 		// 2D drawing of a module used as template for each placed module
 		internal static V2DObjectList standLine;
 
@@ -214,7 +216,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed {
 			// The module is offset by half its depth, or by half its width when turned to
 			// landscape, so it stands on the field edge.
 			double halfTotalOffset = module.WorldBounds.BoxDepth * 0.5;
-			if(props.ModuleOrientation == eOrientation.Landscape) {
+			if(props.ModuleOrientation == eModulOrientation.horizontal) {
 				simpleModulRotation = Math.PI * 0.5;
 				halfTotalOffset = module.WorldBounds.BoxWidth * 0.5;
 			}

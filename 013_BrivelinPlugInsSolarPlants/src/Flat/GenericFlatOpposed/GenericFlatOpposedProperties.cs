@@ -338,7 +338,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
         /// <returns></returns>
         public string GetProfileFile(eProfileMountingType direction)
         {
-            if (direction == eProfileMountingType.Horizontal)
+            if (direction == eProfileMountingType.horizontal)
                 return ProfileFileH;
             // Only horizontal mounting has a profile; every other direction gives null.
             return null;
@@ -566,7 +566,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 // calculate stand bounding box
                 try
                 {
-                    String s = Path.Combine(Brivelin.PlugIns.SolarPlants.SolarPlants.OwnInstallFolder, Brivelin.PlugIns.SolarPlants.SolarPlants.SubFolderSolarModules);
+                    String s = Path.Combine(Brivelin.PlugIns.SolarPlants.SolarPlants.dataPath, Brivelin.PlugIns.SolarPlants.SolarPlants.FlatRoofAreaIndexOppositeKey);
                     s = Path.Combine(s, standFile);
 
                     // The stand file path is static and shared with GenericFlatOpposedElement. The
@@ -614,7 +614,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                                 SceneManager.DisposeSceneNode(moduleNode);
                             moduleNode = SceneManager.LoadSceneNode(s);
                             moduleNode.HardCenterObject();
-                            GenericFlatOpposedElement.g_drawPriority = SolarPlants.GetDrawOrder(moduleNode);
+                            GenericFlatOpposedElement.standLine = SolarPlants.LoadModelObject(moduleNode);
                             GenericFlatOpposedElement.g_objectFile = s;
                         }
                     }
@@ -633,7 +633,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                                 SceneManager.DisposeSceneNode(moduleNode);
                                 moduleNode = SceneManager.LoadSceneNode(s);
                                 moduleNode.HardCenterObject();
-                                GenericFlatOpposedElement.g_drawPriority = SolarPlants.GetDrawOrder(moduleNode);
+                                GenericFlatOpposedElement.standLine = SolarPlants.LoadModelObject(moduleNode);
                                 GenericFlatOpposedElement.g_objectFile = s;
                                 size = moduleNode.GetWorldExtends();
                             }

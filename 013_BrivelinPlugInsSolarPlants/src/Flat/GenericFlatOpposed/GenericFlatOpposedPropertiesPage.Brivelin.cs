@@ -744,7 +744,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
             var flatOpposedModuleRow = Data as GenericFlatOpposedProperties;
             if (flatOpposedModuleRow != null)
             {
-                flatOpposedModuleRow.ModulesDisplayFilter = new ModulesDisplayFilter(SolarPlants.Generator);
+                flatOpposedModuleRow.ModulesDisplayFilter = new ModulesDisplayFilter(SolarPlants.FlatRoofAreaIndexOppositeKey);
                 catalogFileSelector.DisplayFilter = flatOpposedModuleRow.ModulesDisplayFilter;
 
                 OnCatalogFileSelectorFileChanged(null, (FileChangedEventArgs)null);
@@ -883,7 +883,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 data.StandDistance = 1.02;
             }
             SetupProfileHCombo();
-            data.NotifyChanged();
+            data.RebuildModelData();
             UpdateDialogData(false);
             OnDialogPageChanged(this, null);
         }
@@ -932,7 +932,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                     }
                     break;
             }
-            data.NotifyChanged();
+            data.RebuildModelData();
             UpdateDialogData(false);
             OnDialogPageChanged(this, null);
             if (data.ShadowDistAuto)
@@ -971,7 +971,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                         cBStandBetweenModul.Enabled = true;
                         break;
                 }
-                data.NotifyChanged();
+                data.RebuildModelData();
                 data.ModuleOrientation = (FlatBase.eModulOrientation)cboMounting.SelectedIndex;
                 UpdateDialogData(false);
                 SetupStandCombo();
@@ -999,7 +999,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 data.ObjectFile = args.FileName;
                 data.ModuleName = sender.ToString();
             }
-            data.NotifyChanged();
+            data.RebuildModelData();
             UpdateDialogData(false);
             var newObject = data.SolarModule;
             if (newObject != null)

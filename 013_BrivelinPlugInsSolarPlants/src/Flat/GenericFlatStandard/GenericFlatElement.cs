@@ -209,7 +209,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 				Matrix4.RotationZ(Math.PI / 2.0);
 			}
 			double num = 0.0;
-			if (genericFlatProperties.ModuleOrientation == eModuleOrientation.Horizontal)
+			if (genericFlatProperties.ModuleOrientation == eModulOrientation.horizontal)
 			{
 				num = Math.PI / 2.0;
 			}

@@ -692,7 +692,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                             }
                             solarModule = SceneManager.LoadSceneNode(str);
                             solarModule.HardCenterObject();
-                            GenericFlatElement.aid = SolarPlants.Jg(solarModule);
+                            GenericFlatElement.moduleSymbol2D = SolarPlants.LoadModelObject(solarModule);
                             GenericFlatElement.cachedString2 = str;
                         }
                     }
@@ -709,7 +709,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                                 SceneManager.DisposeSceneNode(solarModule);
                                 solarModule = SceneManager.LoadSceneNode(str);
                                 solarModule.HardCenterObject();
-                                GenericFlatElement.aid = SolarPlants.Jg(solarModule);
+                                GenericFlatElement.moduleSymbol2D = SolarPlants.LoadModelObject(solarModule);
                                 GenericFlatElement.cachedString2 = str;
                                 v3 = solarModule.GetWorldExtends();
                             }

@@ -353,7 +353,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
             // The profile list depends on StandOnTheEnds, so reload it before recomputing the box
             // and refreshing controls.
             this.LoadProfile();
-            properties.CalculateBoundingBox();
+            properties.LoadObjects();
             this.UpdateDialogData(false);
             this.OnDialogPageChanged(this, null);
         }
@@ -396,7 +396,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                         properties.StandFile = "VerticalPedestal.cyg";
                     break;
             }
-            properties.CalculateBoundingBox();
+            properties.LoadObjects();
             this.UpdateDialogData(false);
             this.OnDialogPageChanged(this, null);
             if (properties.ShadowDistAuto)
@@ -435,7 +435,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 
                     cBStandBetweenModul.Enabled = true;
                 }
-                properties.CalculateBoundingBox();
+                properties.LoadObjects();
                 // Refresh controls before reloading the lists, because LoadStand and LoadProfile
                 // read the orientation already stored in properties.
                 this.UpdateDialogData(false);
@@ -466,7 +466,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 properties.ModuleName = sender.ToString();
 
             }
-            properties.CalculateBoundingBox();
+            properties.LoadObjects();
             this.UpdateDialogData(false);
 
             var newObject = properties.SolarModule;

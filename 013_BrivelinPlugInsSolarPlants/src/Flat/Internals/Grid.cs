@@ -183,14 +183,48 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             return new Vector2(center.x, center.y + (top ? 0.25 : -0.25) * sizeY);
         }
 
-        /// <summary>The bounds of the fields of a system.</summary>
-        public BBox2 GetGridFieldBounds(SystemDefinition system)
+        /// <summary>The bounds of a field.</summary>
+        public BBox2 GetGridFieldBounds(GridIndex index)
         {
             BBox2 bounds = new BBox2();
-            foreach (GridIndex index in system)
-                foreach (Vector2 point in GetGridFieldPoly(index.Index0, index.Index1).Points)
-                    bounds.Add(point);
+            foreach (Vector2 point in GetGridFieldPoly(index).Points)
+                bounds.Add(point);
             return bounds;
+        }
+
+        /// <summary>Whether the grid's rows run along the area's y axis (the area says).</summary>
+        public bool DefaultDirY
+        {
+            get { return parent != null && parent.DefaultDirY; }
+        }
+
+        /// <summary>The width of a tray: that of the tray object (0 until it is loaded).</summary>
+        internal static double tray_width
+        {
+            get { return SolarPlants.trayView == null ? 0.0 : SolarPlants.trayView.WorldBounds.BoxWidth; }
+        }
+
+        /// <summary>The field under a world point (an invalid index where there is none).</summary>
+        public GridIndex GetGridFieldIndex(Vector3 worldPoint)
+        {
+            GridIndex result = new GridIndex();
+            result.Invalidate();
+            if (fields == null)
+                return result;
+            Vector3 local = new Vector3(worldPoint);
+            local.Transform(MatLocal2World.Inverse());
+            Vector2 point = new Vector2(local.x, local.y);
+            for (int i = 0; i < FieldCountX; i++)
+                for (int j = 0; j < FieldCountY; j++)
+                    if (GetGridFieldPoly(i, j).IsPointInside(point))
+                        return new GridIndex(i, j);
+            return result;
+        }
+
+        /// <summary>The outline of a field in the area's local plane.</summary>
+        public Poly2 GetGridFieldPoly(GridIndex index)
+        {
+            return GetGridFieldPoly(index.Index0, index.Index1);
         }
 
         /// <summary>The fields (null until the grid is built).</summary>

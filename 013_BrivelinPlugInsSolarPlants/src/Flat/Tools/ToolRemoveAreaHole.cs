@@ -96,7 +96,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 		/// </summary>
 		public override void SetStatusbarText()
 		{
-			Application.StatusbarText = Resources.Strings.strStatusToolChoosePoly2D;
+			Brivelin.CyCore.Application.StatusbarText = Resources.Strings.strStatusToolChoosePoly2D;
 		}
 
 		protected override Result TransferPoint(Vector3 point)

@@ -241,7 +241,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 
 				// The outer contour is made counter-clockwise and the plane recomputed, so the
 				// plane normal follows the reversed winding used for dirY below.
-				if (this.referenceArea.Props.Contour[0].Winding == Winding.Clockwise)
+				if (this.referenceArea.Props.Contour[0].Winding == Util.WindingRule.Clockwise)
 				{
 					this.referenceArea.Props.Contour[0].Revert();
 					this.referencePlane = this.referenceArea.Props.Contour.GetPolygonPlane();

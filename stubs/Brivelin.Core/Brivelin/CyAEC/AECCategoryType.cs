@@ -16,6 +16,11 @@ namespace Brivelin.CyAEC
         Openings,
         /// <summary>Solids placed from files.</summary>
         Solids,
-        Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow
+        Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow,
+        /// <summary>Profile cross-sections (of mounting rails).</summary>
+        AEC_CAT_PROFILE,
+        AECFileType_ProfileModel = AEC_CAT_PROFILE,
+        /// <summary>The flat-roof profiles of the solar plug-in.</summary>
+        Plugin_Solarplant_FlatProfile
     }
 }

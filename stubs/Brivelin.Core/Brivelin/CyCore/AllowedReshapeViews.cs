@@ -6,6 +6,8 @@ namespace Brivelin.CyCore
 {
 	public enum AllowedReshapeViews
 	{
-		eTopView
+		eTopView,
+		/// <summary>The views the reshape tool works in by default.</summary>
+		Default
 	}
 }

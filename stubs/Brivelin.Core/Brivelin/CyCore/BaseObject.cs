@@ -404,6 +404,8 @@ namespace Brivelin.CyCore
             {
                 data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
             }
+            foreach (BaseProperties properties in data)
+                properties.DialogDataObjects = data;
             return data;
         }
 
@@ -442,7 +444,19 @@ namespace Brivelin.CyCore
         public bool IsHide { get; set; }
 
         /// <summary>Whether the object is selected.</summary>
-        public bool IsSelected { get; set; }
+        public bool IsSelected
+        {
+            get { return objectSelected; }
+            set { objectSelected = value; }
+        }
+
+        [NonSerialized] protected bool objectSelected;
+
+        /// <summary>Whether the object is shown highlighted (under the cursor).</summary>
+        [NonSerialized] protected bool objectHighlighted;
+
+        /// <summary>The object's state flags.</summary>
+        protected BaseObjectFlags objectFlags;
 
         /// <summary>Shows the object as selected in the view manager.</summary>
         public void Select(ViewMan viewMan)

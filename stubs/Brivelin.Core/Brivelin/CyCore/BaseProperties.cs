@@ -11,6 +11,13 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BaseProperties : CyDialogData, IBaseObjectProperties
     {
+        /// <summary>The sub-types properties are registered under for an object type.</summary>
+        public enum AppProperties
+        {
+            /// <summary>The object type's general properties.</summary>
+            genericProperties = 0,
+        }
+
         public BaseProperties()
         {
         }

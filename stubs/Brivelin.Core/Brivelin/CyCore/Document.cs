@@ -428,6 +428,18 @@ namespace Brivelin.CyCore
 
         private bool m_viewMansEnabled = true;
 
+        /// <summary>The view map of the document's first view (the one updated first); null without views.</summary>
+        public IViewMapGeo FirstUpdatViewMap
+        {
+            get
+            {
+                foreach (IView view in m_views)
+                    if (view.ViewMap is IViewMapGeo)
+                        return (IViewMapGeo)view.ViewMap;
+                return null;
+            }
+        }
+
         /// <summary>Shows every view of the document anew.</summary>
         public void UpdateAllViews(ViewUpdateReason reason, IViewMap sender)
         {

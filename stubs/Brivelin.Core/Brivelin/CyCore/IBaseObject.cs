@@ -13,6 +13,9 @@ namespace Brivelin.CyCore
         void RemoveChildElement(IBaseObject child, bool createUndo);
         BaseObjectList BaseObjectList { get; }
 
+        /// <summary>The object's properties.</summary>
+        Collections.BasePropertiesCollList Properties { get; }
+
         /// <summary>The order in which views draw the object (higher on top).</summary>
         int DrawingPriority { get; set; }
 

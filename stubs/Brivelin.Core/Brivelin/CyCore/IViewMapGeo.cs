@@ -14,5 +14,8 @@ namespace Brivelin.CyCore
 
         /// <summary>The object of the document under a pixel of the view, of the types the arguments ask for.</summary>
         object ObjectUnderCursor(System.Drawing.Point pixel, ObjectDetectionArgs args);
+
+        /// <summary>The nearest object of the searched types at a model point of the view, or null.</summary>
+        object ObjectUnderCursor(Brivelin.CyMath.Vector3 point, ObjectDetectionArgs args);
     }
 }

@@ -50,6 +50,14 @@ namespace Brivelin.CyCore
         External = Reference,
         /// <summary>Any change of the object's geometry.</summary>
         GeometryModified = ALL_GEOMETRY_MODIFICATIONS,
+        /// <summary>The names the solar plug-in gives to changes above.</summary>
+        Rotation = Rotate,
+        InvertX = Mirror,
+        InvertY = Mirror,
+        Conversion = eReshape,
+        CreationReference = Reference,
+        TreeMutation = UPDATE_ALL,
+        JobDataApplied = INTERNAL,
         /// <summary>Every modification.</summary>
         All = -1,
     }

@@ -12,6 +12,18 @@ namespace Brivelin.CyCore
             Text = text;
         }
 
+        /// <summary>A tool tip whose text the object sets (ToolTipText).</summary>
+        public ObjectToolTipInfo()
+        {
+        }
+
+        /// <summary>The tool tip's text (the same as Text).</summary>
+        public string ToolTipText
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
         public IBaseObject BaseObject { get; private set; }
 
         public string Text { get; private set; }

@@ -232,6 +232,13 @@ namespace Brivelin.CyCore
         /// <summary>The 2D representations inserted into the view, with the objects they show.</summary>
         public System.Collections.Generic.List<Tuple<BaseObject, V2DObject>> V2DObjects { get; } = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
 
+        /// <summary>Inserts each object of the list for the base object.</summary>
+        public void InsertV2DObjectList(BaseObject baseObject, V2DObjectList v2dObjects)
+        {
+            foreach (V2DObject v2dObject in v2dObjects)
+                InsertV2DObject(baseObject, v2dObject);
+        }
+
         public void InsertV2DObject(BaseObject baseObject, V2DObject v2dObject)
         {
             V2DObjects.Add(Tuple.Create(baseObject, v2dObject));

@@ -13,6 +13,11 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Inserts the section of the mesh through the view's plane; cutting a mesh needs the CAD engine, so nothing is inserted.</summary>
+        public void InsertMeshObject(BaseObject baseObject, Brivelin.CyVisu.Public.ISceneNode mesh, Brivelin.CyGUI.Drawing.LineProperties lineProps, Brivelin.CyCore.Hatchures.HatchFillProperties fillProps, V2D.V2DObjectBehaviorFlags flags)
+        {
+        }
+
         public LineProperties ClipLineProps { get; set; }
         public HatchFillProperties ClipDefaultFillProps { get; set; }
     }

@@ -28,7 +28,13 @@ namespace Brivelin.CyCore
         /// <summary>The nearest object of the searched types under a pixel of the view, or null.</summary>
         public override object ObjectUnderCursor(Point pixel, ObjectDetectionArgs args)
         {
-            Brivelin.CyCore.Collections.BaseObjectCollList objects = ObjectsUnderCursor(DCtoWC(pixel), args);
+            return ObjectUnderCursor(DCtoWC(pixel), args);
+        }
+
+        /// <summary>The nearest object of the searched types at a model point of the view, or null.</summary>
+        public override object ObjectUnderCursor(Vector3 point, ObjectDetectionArgs args)
+        {
+            Brivelin.CyCore.Collections.BaseObjectCollList objects = ObjectsUnderCursor(point, args);
             return objects.Count > 0 ? objects[0] : null;
         }
 

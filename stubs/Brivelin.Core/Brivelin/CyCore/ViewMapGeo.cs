@@ -110,5 +110,11 @@ namespace Brivelin.CyCore
         {
             return null;
         }
+
+        /// <summary>The object at a model point: the stand-in view does no picking, so none.</summary>
+        public virtual object ObjectUnderCursor(Vector3 point, ObjectDetectionArgs args)
+        {
+            return null;
+        }
 	}
 }

@@ -28,6 +28,16 @@ namespace Brivelin.CyGUI
             m_value.Text = value.ToString(CultureInfo.CurrentCulture);
         }
 
+        /// <summary>The dialog's title.</summary>
+        public string Title
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The kind of number asked for (a length, an angle ...).</summary>
+        public Controls.NumericValueType ValueType { get; set; }
+
         public string Description
         {
             get { return m_description.Text; }

@@ -5,5 +5,7 @@ namespace Brivelin.CyMath
     public static class Constant
     {
         public const double DoubleZero = 0.0;
+
+        public const double Pi = System.Math.PI;
     }
 }

@@ -130,6 +130,9 @@ namespace Brivelin.CyMath
 		}
 
 		/// <summary>The inverse; a singular matrix gives the identity.</summary>
+		/// <summary>The inverse, as a 4x4 matrix.</summary>
+		public Matrix4 Inverse() { return new Matrix4(Invert(this)); }
+
 		public static Matrix34 Invert(Matrix34 m)
 		{
 			double det = m.Determinant;

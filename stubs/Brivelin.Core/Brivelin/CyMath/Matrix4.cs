@@ -163,6 +163,7 @@ namespace Brivelin.CyMath
 		public static Matrix4 RotationX(double angle) { return new Matrix4(Matrix34.RotationX(angle)); }
 		public static Matrix4 RotationX(double cos, double sin) { return new Matrix4(Matrix34.RotationX(cos, sin)); }
 		public static Matrix4 RotationY(double angle) { return new Matrix4(Matrix34.RotationY(angle)); }
+		public static Matrix4 RotationY(double cos, double sin) { return new Matrix4(Matrix34.RotationY(cos, sin)); }
 		public static Matrix4 RotationZ(double angle) { return new Matrix4(Matrix34.RotationZ(angle)); }
 
 		/// <summary>Rotation by <paramref name="angle"/> (radians) about the axis through <paramref name="center"/>.</summary>

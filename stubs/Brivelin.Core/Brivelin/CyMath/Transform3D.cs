@@ -63,6 +63,9 @@ namespace Brivelin.CyMath
 		private void Pre(Matrix4 m) { Set(m * matrix); }
 
 		public void Move(double dx, double dy, double dz) { Post(Matrix4.Translation(dx, dy, dz)); }
+
+		/// <summary>Applies the matrix after the transformation.</summary>
+		public void Transform(Matrix4 m) { Post(m); }
 		public void Move(Vector3 delta) { Move(delta.x, delta.y, delta.z); }
 		public void Move(double dx, double dy) { Move(dx, dy, 0.0); }
 		public void Move(Vector2 delta) { Move(delta.x, delta.y, 0.0); }

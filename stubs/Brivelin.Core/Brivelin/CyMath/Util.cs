@@ -51,7 +51,7 @@ namespace Brivelin.CyMath
 		public static bool NearZero(this double value) { return Math.Abs(value) < Epsilon; }
 		public static bool NearZero(double value, double epsilon) { return Math.Abs(value) < epsilon; }
 		public static bool NearEqual(this double a, double b) { return Math.Abs(a - b) < Epsilon; }
-		public static bool NearEqual(double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
+		public static bool NearEqual(this double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
 
 		public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180.0; }
 		public static double RadiansToDegrees(double radians) { return radians * 180.0 / Math.PI; }

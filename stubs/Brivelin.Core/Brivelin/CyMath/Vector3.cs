@@ -153,6 +153,9 @@ namespace Brivelin.CyMath
 
 		public void Transform(Matrix4 m) { CopyValuesFrom(m.MultPoint(this)); }
 
+		/// <summary>Turns the point about the axis through the centre by the angle.</summary>
+		public void Rotate(Vector3 center, Vector3 axis, double angle) { Transform(Matrix4.Rotation(center, axis, angle)); }
+
 		public Vector3 Transformed(Matrix4 m) { return m.MultPoint(this); }
 
 		/// <summary>Transforms this direction by the matrix without its translation; the length may change.</summary>

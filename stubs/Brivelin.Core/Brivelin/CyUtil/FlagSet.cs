@@ -15,7 +15,7 @@ namespace Brivelin.CyUtil
 
 		public static bool AnyFlagsSet(int value, int flags) { return (value & flags) != 0; }
 
-		public static bool AnyFlagsSet(Enum value, Enum flags) { return AnyFlagsSet(Convert.ToInt32(value), Convert.ToInt32(flags)); }
+		public static bool AnyFlagsSet(this Enum value, Enum flags) { return AnyFlagsSet(Convert.ToInt32(value), Convert.ToInt32(flags)); }
 
 		public static void SetFlag(ref int value, int flag) { value |= flag; }
 

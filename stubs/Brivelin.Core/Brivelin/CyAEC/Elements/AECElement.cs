@@ -331,6 +331,33 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		public virtual dynamic IsPartOfTree { get; set; }
+		/// <summary>Whether the element is a member of a tree that another element manages.</summary>
+		public virtual bool IsPartOfTree { get; set; }
+
+		/// <summary>Whether the element is managed as an element tree (it has a tree).</summary>
+		public bool IsTreeElement
+		{
+			get { return Tree != null; }
+		}
+
+		/// <summary>The topmost element of the tree the element belongs to (itself at the top).</summary>
+		public AECElement GetRoot()
+		{
+			AECElement root = this;
+			while (root.Parent is AECElement && root.Parent is IAECTreeElement)
+				root = (AECElement)root.Parent;
+			return root;
+		}
+
+		/// <summary>Updates the branch below the element through the element tree; the stand-in has no tree engine, so nothing is updated.</summary>
+		public virtual void UpdateBough(AECElement treeElement, Document.UndoMode undoMode)
+		{
+		}
+
+		/// <summary>Builds the element's 3D representation again.</summary>
+		public virtual void UpdateVisualizationObject()
+		{
+			visualizationObject = CreateVisualizationObject();
+		}
 	}
 }

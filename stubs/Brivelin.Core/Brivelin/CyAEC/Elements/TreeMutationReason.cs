@@ -19,5 +19,6 @@ namespace Brivelin.CyAEC.Elements
 		AddRedo,
 		eMirror,
 		Branch,
+		Modified,
 	}
 }

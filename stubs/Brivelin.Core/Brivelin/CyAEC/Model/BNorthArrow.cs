@@ -1,9 +1,11 @@
-// Stand-in for the program's missing core framework.
+// Stand-in for the program's missing core framework (namespace Brivelin.CyCore, where the callers find it; the file stays beside the model types).
 using System;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Model;
 
-namespace Brivelin.CyAEC.Model
+namespace Brivelin.CyCore
 {
     /// <summary>The north arrow of a project: its rotation (radians) gives the building's alignment.</summary>
     [Serializable]
@@ -11,9 +13,14 @@ namespace Brivelin.CyAEC.Model
     {
         public BNorthArrow(Document document) : base(document)
         {
+            objectProps.Add(new NorthArrowProperties());
         }
 
-        public NorthArrowProperties Props { get; } = new NorthArrowProperties();
+        /// <summary>The arrow's properties (among its properties).</summary>
+        public NorthArrowProperties Props
+        {
+            get { return objectProps.GetTypedObject(typeof(NorthArrowProperties)) as NorthArrowProperties; }
+        }
 
         /// <summary>The document's north arrow, or null when it has none.</summary>
         public static BNorthArrow FindNorthArrow(Document document)

@@ -1,8 +1,8 @@
-// Stand-in for the program's missing core framework.
+// Stand-in for the program's missing core framework (namespace Brivelin.CyCore, where the callers find it; the file stays beside the model types).
 using System;
 using Brivelin.CyCore;
 
-namespace Brivelin.CyAEC.Model
+namespace Brivelin.CyCore
 {
     /// <summary>The properties of a north arrow.</summary>
     [Serializable]

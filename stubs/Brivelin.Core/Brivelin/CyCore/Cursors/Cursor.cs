@@ -39,7 +39,7 @@ namespace Brivelin.CyCore.Cursors
         {
         }
 
-        private readonly List<Line3> lines3D = new List<Line3>();
+        protected readonly List<Line3> lines3D = new List<Line3>();
         /// <summary>The cursor's 3D object; drawing it needs the renderer, so it is only kept.</summary>
         protected ISceneNode visuObject;
 
@@ -175,6 +175,66 @@ namespace Brivelin.CyCore.Cursors
             foreach (object poly in polys)
                 if (poly is Poly3)
                     Lines3DAddPoly((Poly3)poly);
+        }
+
+        /// <summary>What of the cursor is drawn in 3D views.</summary>
+        protected CursorDrawingFlags drawFlags = CursorDrawingFlags.Cursor | CursorDrawingFlags.Cursor3DVisible;
+
+        /// <summary>The faces of the cursor's 3D object.</summary>
+        protected Brivelin.CyVisu.SceneGraph.GeometryNode visuFaces;
+
+        /// <summary>The colour of the cursor's lines.</summary>
+        public Color LineColor
+        {
+            get { return lineColor; }
+            set { lineColor = value; }
+        }
+
+        /// <summary>Gives the cursor its 3D object (lines and faces); showing it needs the renderer.</summary>
+        protected void CreateDefaultCursor3D()
+        {
+            visuFaces = new Brivelin.CyVisu.SceneGraph.GeometryNode();
+            visuObject = visuFaces;
+        }
+
+        /// <summary>Adds the lines to the cursor's 3D lines.</summary>
+        public void Lines3DAddLines(IEnumerable<Line3> lines)
+        {
+            lines3D.AddRange(lines);
+        }
+
+        /// <summary>
+        /// An arrow along the line: the shaft and two head strokes in the plane of the given normal,
+        /// a fifth of the line's length long, 30 degrees off the shaft.
+        /// </summary>
+        protected Line3List CreateArrowLines(Line3 line, Vector3 normal)
+        {
+            Vector3 dir = (line.p2 - line.p1).Normalized();
+            Vector3 side = Vector3.CrossProduct(normal, dir).Normalized();
+            double head = (line.p2 - line.p1).Length / 5.0;
+            Vector3 back = dir * (-head * Math.Cos(Math.PI / 6.0));
+            Vector3 across = side * (head * Math.Sin(Math.PI / 6.0));
+            return new Line3List
+            {
+                new Line3(line.p1, line.p2),
+                new Line3(line.p2, line.p2 + back + across),
+                new Line3(line.p2, line.p2 + back - across),
+            };
+        }
+
+        /// <summary>Draws a line into the cursor's 3D object; that needs the renderer, so nothing is drawn.</summary>
+        protected void DrawLine3D(Vector3 p1, Vector3 p2, Brivelin.CyVisu.Color4 color, bool dashed = false, bool onTop = true, bool thick = false, int width = 1)
+        {
+        }
+
+        /// <summary>Draws the 3D crosswire at the point; that needs the renderer, so nothing is drawn.</summary>
+        protected void DrawCrosswire3D(Vector3 point, Brivelin.CyVisu.Color4 color)
+        {
+        }
+
+        /// <summary>Draws the filled polygon into the cursor's 3D object; that needs the renderer, so nothing is drawn.</summary>
+        protected void DrawPolygon3D(Poly3 polygon, Vector3 normal, Brivelin.CyVisu.Color4 color)
+        {
         }
 
         /// <summary>Draws the snap line through the point (the stand-in view draws none).</summary>

@@ -11,6 +11,9 @@ namespace Brivelin.CyCore.Graphics3D
     [Serializable]
     public class BMeshObject : BaseObject
     {
+        /// <summary>The lines mesh objects are drawn with in plan and section views.</summary>
+        public static Brivelin.CyGUI.Drawing.LineProperties MeshLineProps = new Brivelin.CyGUI.Drawing.LineProperties();
+
         public BMeshObject(Document document, string fileName) : base(document)
         {
             FileName = fileName;

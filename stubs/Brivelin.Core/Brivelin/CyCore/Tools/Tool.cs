@@ -93,6 +93,7 @@ namespace Brivelin.CyCore.Tools
             AbortDeleted = Abort,
             FORCED_ABORT = Abort,
             Aborted = Abort,
+            CreationCanceled = Abort,
             /// <summary>The tool's step failed (nothing was done); the tool stays.</summary>
             Error = 6,
             Failed = Error,

@@ -43,6 +43,16 @@ namespace Brivelin.CyCore.Tools
             Poly.Closed = polyType == PolyType.Closed;
         }
 
+        /// <summary>A polygon tool with the default cursor, sharing the tool stack.</summary>
+        protected ToolPolygon(Document doc, BFoil foil, string undoText)
+            : this(doc, foil, undoText, null, ExclusiveMode.None, PolyType.Closed)
+        {
+            CreateDefaultCursor(true);
+        }
+
+        /// <summary>The plane the points are taken in (null: the working plane).</summary>
+        protected Plane referencePlane;
+
         public PolyType Type { get; }
 
         /// <summary>The points taken so far.</summary>

@@ -20,6 +20,21 @@ namespace Brivelin.CyCore.V2D
         {
         }
 
+        public V2DLine(Line2 line, LineProperties lineProps, V2DObjectBehaviorFlags flags)
+            : this(line, lineProps)
+        {
+            Flags = flags;
+        }
+
+        public V2DObjectBehaviorFlags Flags { get; private set; }
+
+        public override V2DObject Clone()
+        {
+            V2DLine clone = (V2DLine)base.Clone();
+            clone.Line = new Line2(new Vector2(Line.p1), new Vector2(Line.p2));
+            return clone;
+        }
+
         public Line2 Line { get; set; }
 
         public LineProperties LineProps { get; private set; }

@@ -34,6 +34,12 @@ namespace Brivelin.CyCore.V2D
 		/// <summary>Free slot of the creator (a view, where one made it).</summary>
 		public object Tag { get; set; }
 
+		/// <summary>A copy of the object whose points can be moved without moving this one's.</summary>
+		public virtual V2DObject Clone()
+		{
+			return (V2DObject)MemberwiseClone();
+		}
+
 		/// <summary>Moves the object's points by the matrix; kinds without points keep this.</summary>
 		public virtual void Transform(Matrix4 matrix)
 		{

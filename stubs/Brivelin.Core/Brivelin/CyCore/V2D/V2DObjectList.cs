@@ -26,6 +26,20 @@ namespace Brivelin.CyCore.V2D
 				v2dObject.Transform(matrix);
 		}
 
+		/// <summary>A list of copies of the objects.</summary>
+		public object Clone()
+		{
+			V2DObjectCollList copy = new V2DObjectCollList();
+			foreach (V2DObject item in this)
+				copy.Add(item.Clone());
+			return copy;
+		}
+
+		public void Translate(double dx, double dy)
+		{
+			Transform(Matrix4.Translation(dx, dy, 0.0));
+		}
+
 		public void Translate(Vector2 delta)
 		{
 			Transform(Matrix4.Translation(new Vector3(delta)));

@@ -33,6 +33,15 @@ namespace Brivelin.CyCore.V2D
             return box.IsEmpty ? null : new V2DBoundingBox(box.min.x, box.min.y, box.max.x, box.max.y);
         }
 
+        public override V2DObject Clone()
+        {
+            V2DPolygon clone = (V2DPolygon)base.Clone();
+            clone.Poly = new Poly2Ex();
+            foreach (Poly2 contour in Poly.Contours)
+                clone.Poly.AddContour(new Poly2(contour));
+            return clone;
+        }
+
         public override void Transform(Matrix4 matrix)
         {
             foreach (Poly2 contour in Poly.Contours)

@@ -31,6 +31,10 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>The version written with the data.</summary>
 		public int DataVersion { get; set; }
 
+		/// <summary>The data objects shown together with this one in a dialog.</summary>
+		[System.Xml.Serialization.XmlIgnore]
+		public System.Collections.IList DialogDataObjects { get; set; }
+
 		/// <summary>The data's place in the list a properties dialog shows.</summary>
 		public int DataIndex { get; set; }
 

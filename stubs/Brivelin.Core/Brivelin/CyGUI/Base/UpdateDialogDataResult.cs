@@ -81,6 +81,7 @@ namespace Brivelin.CyGUI.Base
 		TransferredToData = DialogToData, DialogChanged = DialogToData, Transferred = DialogToData, ChangeableData = DialogToData,
 		OK = Success, Buffered = None, Running = None, NoDialogData = None, NoEffectNecessary = None,
 		Incompatible = Failure, DataTypeError = Failure, NoDataError = Failure, AllChanged = Failure,
-		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog
+		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog,
+		SetProperties = DialogToData, Update = DialogToData, Done = DialogToData, GetProperties = DataToDialog, All = DataToDialog, UIItemsUpdated = DataToDialog, NothingChanged = None, Undefined = None
 	}
 }

@@ -6,6 +6,9 @@ namespace Brivelin.CyGUI.Controls
     public enum CatalogCategoryType
     {
         Opening,
-        AEC3D
+        AEC3D,
+        /// <summary>Solar modules.</summary>
+        SolarModule,
+        PdModul = SolarModule
     }
 }

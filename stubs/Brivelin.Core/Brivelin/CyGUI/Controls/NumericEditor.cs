@@ -82,6 +82,19 @@ namespace Brivelin.CyGUI.Controls
 
 		public NumericValueType ValueType { get; set; }
 
+		/// <summary>An editor that its container disposes.</summary>
+		public NumericEditor(System.ComponentModel.IContainer container) : this()
+		{
+			container.Add(this);
+		}
+
+		/// <summary>The opposite of Editable.</summary>
+		public bool ReadOnly
+		{
+			get { return !Editable; }
+			set { Editable = !value; }
+		}
+
 		public bool Editable
 		{
 			get { return !textBox.ReadOnly; }

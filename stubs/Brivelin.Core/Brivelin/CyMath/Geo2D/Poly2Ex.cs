@@ -31,6 +31,16 @@ namespace Brivelin.CyMath.Geo2D
 		}
 
 		public Poly2List Contours { get { return contours; } }
+
+		/// <summary>The bounds of all contours.</summary>
+		public BBox2 GetBBox()
+		{
+			BBox2 box = new BBox2();
+			foreach (Poly2 contour in contours)
+				foreach (Vector2 p in contour.Points)
+					box.Add(p);
+			return box;
+		}
 		public int ContourCount { get { return contours.Count; } }
 
 		public Poly2Ex(Poly2 roofPolygon)

@@ -24,6 +24,15 @@ namespace Brivelin.CyMath.Geo2D
 			return poly == null ? null : poly.GetBBox();
 		}
 
+		/// <summary>The profile at z = 0 (closed when asked), its points in the given turning sense unless that is Default.</summary>
+		public Poly3 GetPoly3(bool closed, Util.WindingRule winding)
+		{
+			Poly3 poly3 = GetPoly3(closed);
+			if (poly3 != null && winding != Util.WindingRule.Default)
+				poly3.Winding = winding;
+			return poly3;
+		}
+
 		/// <summary>The profile at z = 0, closed when <paramref name="closed"/> is set; null without a polygon.</summary>
 		public Poly3 GetPoly3(bool closed)
 		{

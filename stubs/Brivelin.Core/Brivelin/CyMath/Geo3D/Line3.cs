@@ -35,6 +35,11 @@ namespace Brivelin.CyMath.Geo3D
 			return GetDirection(true);
 		}
 
+		/// <summary>The line from the point along the direction, of the given length.</summary>
+		public Line3(Vector3 point, Vector3 direction, double length) : this(point, point + direction.Normalized() * length)
+		{
+		}
+
 		public Line3(Line3 source)
 		{
 			p1 = new Vector3(source.p1);

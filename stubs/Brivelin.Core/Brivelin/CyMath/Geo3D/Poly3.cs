@@ -525,6 +525,33 @@ namespace Brivelin.CyMath.Geo3D
 			points.AddRange(moved);
 		}
 
+		/// <summary>Moves every edge parallel by the distance within the plane (left of its direction there).</summary>
+		public void MoveEdgesParallel(double distance, Plane plane)
+		{
+			if (plane == null)
+			{
+				MoveEdgesParallel(distance);
+				return;
+			}
+			Matrix4 toPlane = plane.CreateInverseMatrix();
+			Transform(toPlane);
+			MoveEdgesParallel(distance);
+			Transform(toPlane.Inverse());
+		}
+
+		/// <summary>Moves one edge (from point index to the next) parallel by the distance within the plane.</summary>
+		public void MoveEdgeParallel(int index, double distance, Plane plane)
+		{
+			int n = points.Count;
+			if (n < 2 || index < 0 || index >= n)
+				return;
+			Vector3 a = points[index], b = points[(index + 1) % n];
+			Vector3 normal = plane != null ? plane.Normal : Vector3.unitZ;
+			Vector3 offset = Vector3.CrossProduct(normal, b - a).Normalized() * distance;
+			a.CopyValuesFrom(a + offset);
+			b.CopyValuesFrom(b + offset);
+		}
+
 		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)
 		{
 			return default(bool);

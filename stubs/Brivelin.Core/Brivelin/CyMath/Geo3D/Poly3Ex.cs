@@ -41,6 +41,15 @@ namespace Brivelin.CyMath.Geo3D
 
 		public Poly3List Contours { get { return contours; } }
 
+		/// <summary>Takes copies of the contours of another polygon.</summary>
+		public void CopyValuesFrom(Poly3Ex source)
+		{
+			contours.Clear();
+			foreach (Poly3 contour in source.contours)
+				contours.Add(new Poly3(contour));
+			tag = source.tag;
+		}
+
 		/// <summary>The contour at <paramref name="index"/> (0 is the outline, the others are holes).</summary>
 		public Poly3 this[int index] { get { return contours[index]; } }
 

@@ -26,6 +26,7 @@ namespace Brivelin.CyUtil.IO
                     {
                         s_categories[type] = new FileTypeCategory(type.ToString());
                     }
+                    s_categories[AECCategoryType.AEC_CAT_PROFILE].IORegister.Loaders.Add(new Brivelin.CyAEC.Elements.Profile.ProfileLoader());
                 }
                 return s_categories;
             }

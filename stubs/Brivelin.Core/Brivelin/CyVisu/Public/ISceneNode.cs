@@ -35,6 +35,8 @@ namespace Brivelin.CyVisu.Public
 		bool LockDispose { get; set; }
 		Guid GUID { get; set; }
 		bool IsHighlighted { get; set; }
+		/// <summary>The same flag as IsHighlighted.</summary>
+		bool Highlighted { get; set; }
 		bool IsCustomized { get; set; }
 		bool HasGhost { get; }
 		Vector3 GhostOffset { get; set; }

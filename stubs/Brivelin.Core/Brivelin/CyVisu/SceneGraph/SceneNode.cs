@@ -82,6 +82,9 @@ namespace Brivelin.CyVisu.SceneGraph
 		public Guid GUID { get; set; }
 
 		public bool IsHighlighted { get; set; }
+
+		/// <summary>The same flag as IsHighlighted.</summary>
+		public bool Highlighted { get { return IsHighlighted; } set { IsHighlighted = value; } }
 		public bool IsCustomized { get; set; }
 		public Vector3 GhostOffset { get; set; }
 		public bool HasGhost { get { return GhostOffset != null; } }

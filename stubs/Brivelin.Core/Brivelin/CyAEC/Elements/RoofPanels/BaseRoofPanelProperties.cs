@@ -54,17 +54,23 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		}
 
 		/// <summary>The panel's width (across the roof's slope), height (up the slope) and thickness.</summary>
-		public double Width { get; set; } = 1.0;
+		public double Width { get { return width; } set { width = value; } }
 
-		public double Height { get; set; } = 1.6;
+		public double Height { get { return height; } set { height = value; } }
 
-		public double Depth { get; set; } = 0.04;
+		public double Depth { get { return depth; } set { depth = value; } }
+
+		protected double width = 1.0;
+		protected double height = 1.6;
+		protected double depth = 0.04;
 
 		/// <summary>The distance of the panel above the roof surface.</summary>
 		public double DepthOffset { get; set; }
 
 		/// <summary>The panel's 3D object file.</summary>
-		public string ObjectFile { get; set; } = string.Empty;
+		public string ObjectFile { get { return objectFile; } set { objectFile = value; } }
+
+		protected string objectFile = string.Empty;
 
 		/// <summary>The product details of the object file (null: none).</summary>
 		public IProductDetails FileInfo { get; set; }
