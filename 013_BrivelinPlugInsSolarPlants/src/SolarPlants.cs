@@ -53,6 +53,7 @@ using Brivelin.CyCore.Licensing;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyPlugIn;
 using Application = Brivelin.CyCore.Application;
+using WindingRule = Brivelin.CyMath.Util.WindingRule;
 
 namespace Brivelin.PlugIns.SolarPlants
 {
@@ -808,7 +809,9 @@ namespace Brivelin.PlugIns.SolarPlants
         #region Fields
 
         // current selected Flat-system type for new plant generation
-        private static string currentFlatSystemPath = "GenericFlatRoof";
+        internal const string DefaultFlatSystemPath = "GenericFlatRoof";
+
+        private static string currentFlatSystemPath = DefaultFlatSystemPath;
 
         internal static int selectedModuleIndex = 1;
 
@@ -2371,7 +2374,15 @@ namespace Brivelin.PlugIns.SolarPlants
 
         #region Functions
 
+        /// <summary>Takes the object out of the views and puts it in again, redrawn.</summary>
+        internal static void ForceObjectRedraw(BaseObject baseObject)
+        {
+            baseObject.Document.ViewManRemove(baseObject, false);
+            baseObject.Document.ViewManInsert(baseObject, true);
+        }
+
         internal static void UpdatePartsList(BaseSolarPlant plant)
+
         {
             partsListHandlingControl.PartsListHandler.RebuildPartsList(plant, true);
         }

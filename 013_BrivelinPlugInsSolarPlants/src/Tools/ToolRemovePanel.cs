@@ -157,7 +157,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tools
 						plant.UpdateSolarPlant(false, false, true, false);
 					} finally {
 						plant.FinalizeUpdate(success);
-						SolarPlants.UpdatePlantWeights(plant);
+						SolarPlants.UpdatePartsList(plant);
 					}
 					// After one toggle the click is finished. The panel cache is not collected
 					// again here, so a toggle does not rebuild it.

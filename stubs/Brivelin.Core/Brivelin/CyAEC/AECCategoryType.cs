@@ -16,6 +16,9 @@ namespace Brivelin.CyAEC
         Openings,
         /// <summary>Solids placed from files.</summary>
         Solids,
-        Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow
+        Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow,
+        // 013's profiles, modules, roofs and flat-roof profiles.
+        AECFileType_ProfileModel, AEC_CAT_PROFILE, Module, Plugin_Solarplant_FlatProfile, Roof
+
     }
 }

@@ -335,10 +335,18 @@ namespace Brivelin.CyCore
             s_objectTypes[objectType] = new ObjectTypeRegistration(category, objectType, typeName, visible);
         }
 
+        /// <summary>Registers an object type in a category object: the category lists it under its name.</summary>
+        public static void RegisterBaseObjectType(CyAEC.BaseObjectCategory category, Type objectType, string typeName, bool visible)
+        {
+            category.BaseObjectTypes.Add(objectType, typeName);
+            RegisterBaseObjectType(category.Name, objectType, typeName, visible);
+        }
+
         /// <summary>Registers an object type that is not shown to the user.</summary>
+
         public static void RegisterInternalBaseObjectType(Type objectType, string typeName)
         {
-            RegisterBaseObjectType(null, objectType, typeName ?? objectType.Name, false);
+            RegisterBaseObjectType((string)null, objectType, typeName ?? objectType.Name, false);
             InternalDict[objectType] = null;
         }
 

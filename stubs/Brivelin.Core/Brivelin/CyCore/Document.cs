@@ -284,8 +284,15 @@ namespace Brivelin.CyCore
             Insert(baseObject, FoilInternal, undoText);
         }
 
+        /// <summary>Inserts a helper object into the internal foil in the undo mode.</summary>
+        public void InsertInternally(IBaseObject baseObject, UndoMode undoMode)
+        {
+            Insert(baseObject, FoilInternal, undoMode, true);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil)
         {
+
             Insert(baseObject, foil, UndoMode.Standard, true);
         }
 

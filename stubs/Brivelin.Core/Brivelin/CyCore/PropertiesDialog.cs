@@ -44,8 +44,12 @@ namespace Brivelin.CyCore
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
                     if (e.Result == DialogResult.OK)
+                    {
                         foreach (CyUserDialogPage page in pages)
                             page.ApplyDialogData();
+                        properties.FireAppliedToObject(properties);
+                    }
+
                 };
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
             }

@@ -34,7 +34,18 @@ namespace Brivelin.CyGUI
             set { m_description.Text = value; }
         }
 
+        /// <summary>The dialog's caption.</summary>
+        public string Title
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The kind of number asked for.</summary>
+        public Controls.NumericValueType ValueType { get; set; }
+
         /// <summary>The number entered (0 when the text is no number).</summary>
+
         public double CurrentValue
         {
             get

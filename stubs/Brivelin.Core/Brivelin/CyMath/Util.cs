@@ -23,6 +23,8 @@ namespace Brivelin.CyMath
 
 		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion,
 			Negative = Clockwise,
+			winding_CounterClockwise = Positive,
+
 			NonZero = Nonzero
 		}
 

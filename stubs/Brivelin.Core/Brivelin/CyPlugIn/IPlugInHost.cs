@@ -21,7 +21,7 @@ namespace Brivelin.CyPlugIn
 
         void CategoryAddTools(CategoryToolsData categoryToolData, ApplicationRibbonTabs ribbonTab, string ribbonGroupKey);
 
-        void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon, string ribbonGroupKey);
+        void CategoryAddTool(Guid categoryID, Guid parentToolID, ImageList toolImages, ToolsData toolData, ApplicationRibbonTabs ribbon = ApplicationRibbonTabs.None, string ribbonGroupKey = null);
 
         void CategoryUpdateTool(ToolsData toolsData);
 
@@ -33,7 +33,7 @@ namespace Brivelin.CyPlugIn
 
         void RibbonTabAddExistingTool(string toolKey, string ribbonTabKey, string ribbonGroupKey);
 
-        void RibbonTabAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup, bool createSubMenu);
+        void RibbonTabAddTool(string categoryName, int categoryImageIndex, ImageList categoryImages, ToolsData tool, ApplicationRibbonTabs ribbon, string ribbonGroup, bool createSubMenu = false);
 
         void RibbonToolAddPopupMenu(ImageList imageList, ToolsData tool, string parentToolId, bool cretaSubPopupMenus = false);
 

@@ -154,7 +154,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		public override dynamic RoofWindowList { get; set; }
 
 		/// <summary>The surfaces the roof engine computed for the crease (those of <see cref="CreaseReference"/>).</summary>
-		public virtual Poly3List GetSurfaces()
+		public override Poly3List GetSurfaces()
 		{
 			var surfaces = new Poly3List();
 			if (CreaseReference != null && CreaseReference.Surfaces != null)
@@ -182,7 +182,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
 		public virtual double ConstructionThickness { get; set; }
 		/// <summary>The roof engine's crease made from this data.</summary>
-		public virtual CyRoofCreaseBase CreaseReference { get; set; }
+		public override CyRoofCreaseBase CreaseReference { get; set; }
 
 		public override dynamic RafterRidgeType { get; set; }
 

@@ -198,7 +198,7 @@ namespace Brivelin.CyAEC.Elements
 
 
 
-		public virtual dynamic Transformation { get; set; } = new Transform3D();
+		public virtual Transform3D Transformation { get; set; } = new Transform3D();
 
 		public AECElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)

@@ -19,7 +19,14 @@ namespace Brivelin.CyAEC.Elements
 			LateralSurface
 		}
 
+		/// <summary>The roof the chimney stands in (the topmost roof element above it), or null.</summary>
+		public Elements.Roof.AECRoofElement ParentRoof
+		{
+			get { return Elements.Roof.AECRoofElement.TopRoofElement(Parent as AECElement); }
+		}
+
 		public virtual double Width { get; set; }
+
 
 		public virtual double Depth { get; set; }
 

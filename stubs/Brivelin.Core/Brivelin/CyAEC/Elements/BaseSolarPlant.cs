@@ -1,5 +1,12 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
+using Brivelin.CyMath;
+using Brivelin.CyMath.Geo2D;
+using Brivelin.CyMath.Geo3D;
+
 using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyCore.Export;
@@ -16,6 +23,247 @@ namespace Brivelin.CyAEC.Elements
 	public class BaseSolarPlant : AECElement
 	{
 		private Poly3List userPlantHoles = new Poly3List();
+
+		[NonSerialized]
+		private RoofCrease parentRoofCrease;
+
+		[NonSerialized]
+		private Roof.AECRoofElement parentRoof;
+
+		private Poly3ExList elementRep = new Poly3ExList();
+
+		/// <summary>Builds plants from code (set by the plug-in that lays them).</summary>
+		public static ISolarPlantBuilder SolarPlantbuilder { get; set; }
+
+		/// <summary>A plant with copies of the properties (or the list itself), at the position, in the parent (may be null).</summary>
+		public BaseSolarPlant(Document doc, BFoil foil, AECElement parent, Vector3 position, BasePropertiesCollList properties, bool copyProperties)
+			: base(doc)
+		{
+			if (properties != null)
+			{
+				if (copyProperties)
+					foreach (BaseProperties props in properties)
+						objectProps.Add((BaseProperties)props.Clone());
+				else
+					objectProps = properties;
+			}
+			if (parent != null)
+				Parent = parent;
+			else if (foil != null)
+				Parent = foil;
+			Transformation.Move(position);
+		}
+
+		public BaseSolarPlant(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+
+		/// <summary>A copy with new ids, on the same crease and roof.</summary>
+		public override object Clone()
+		{
+			BaseSolarPlant clone = (BaseSolarPlant)base.Clone();
+			clone.parentRoofCrease = parentRoofCrease;
+			clone.parentRoof = parentRoof;
+			return clone;
+		}
+
+
+		/// <summary>Whether the plant checks that it still lies on its crease when it is changed.</summary>
+		public bool AutoValidateRoofCrease { get; set; }
+
+		/// <summary>The roof the plant lies on.</summary>
+		public Roof.AECRoofElement ParentRoof
+		{
+			get { return parentRoof; }
+		}
+
+		public void SetParentRoof(Roof.AECRoofElement roof)
+		{
+			parentRoof = roof;
+		}
+
+		/// <summary>Sets the element the plant is inserted under (none while it follows the cursor).</summary>
+		public void SetInsertionParent(AECElement parent)
+		{
+			Parent = parent;
+		}
+
+		/// <summary>The upward normal of the crease the plant lies on (z without one).</summary>
+		public Vector3 RefNormal
+		{
+			get { return parentRoofCrease != null ? parentRoofCrease.GetCreaseNormal() : Vector3.unitZ; }
+		}
+
+		/// <summary>The crease's slope: the turn about x that tilts the plant's plane into the roof's.</summary>
+		public double RefNormalRotationXY
+		{
+			get { return Math.Acos(Math.Max(-1.0, Math.Min(1.0, RefNormal.z))); }
+		}
+
+		/// <summary>The turn about z that brings the plant's y axis up the crease's fall line.</summary>
+		public double RefNormalRotationZ
+		{
+			get
+			{
+				Vector3 normal = RefNormal;
+				return new Vector2(normal.x, normal.y).Length < CyMath.Util.Epsilon ? 0.0 : Math.Atan2(normal.x, -normal.y);
+			}
+		}
+
+		/// <summary>How far the roof's cladding lies above the crease plane (the roof engine's: none).</summary>
+		public double ParentDepthOffset
+		{
+			get { return 0.0; }
+		}
+
+		/// <summary>The surface of the crease the plant lies on, in world coordinates; null without a crease.</summary>
+		public Poly3 PlantArea
+		{
+			get
+			{
+				Poly3List surfaces = parentRoofCrease == null ? null : parentRoofCrease.GetSurfaces();
+				return surfaces == null || surfaces.Count == 0 ? null : surfaces[0];
+			}
+		}
+
+		/// <summary>The plane of the plant (the crease's surface through the plant's point).</summary>
+		public Plane GetRefPlane()
+		{
+			return new Plane(RefNormal, Transformation.ExtractTranslate());
+		}
+
+		/// <summary>The matrix from the plant's grid (x across, y up the roof, z off it) into the world.</summary>
+		public Matrix4 GetFinalTransformation(BaseSolarPanelProperties panelProps, bool withRotation, bool withTranslation)
+		{
+			Matrix4 matrix = withRotation ? Matrix4.RotationX(RefNormalRotationXY) * Matrix4.RotationZ(RefNormalRotationZ) : new Matrix4();
+			return withTranslation ? matrix * Matrix4.Translation(Transformation.ExtractTranslate()) : matrix;
+		}
+
+		/// <summary>The outlines of the plant's modules in its grid's plane.</summary>
+		public Poly3ExList ElementRep
+		{
+			get { return elementRep; }
+		}
+
+		public void UpdateSolarPlant(bool computeMounting)
+		{
+			UpdateSolarPlant(computeMounting, false, true, false);
+		}
+
+		/// <summary>
+		/// Lays the modules: with MaxModules, as many fields as fit into the crease's surface less the border (the grid
+		/// starting at its lower left corner); then one outline per field that holds a module and lies on the surface
+		/// outside the holes.
+		/// </summary>
+		public void UpdateSolarPlant(bool computeMounting, bool cursorOnly, bool rebuild, bool keepCounts)
+		{
+			BaseSolarPlantProperties plantProps = PlantProps;
+			BaseSolarPanelProperties panelProps = PanelProps;
+			elementRep.Clear();
+			if (plantProps == null || panelProps == null)
+				return;
+			Poly3 area = LocalArea();
+			if (plantProps.MaxModules && area != null && !keepCounts)
+			{
+				BBox3 box = area.GetBBox();
+				double width = plantProps.GetPlantWidth(panelProps, false) / plantProps.CountX - (plantProps.CountX - 1) * plantProps.DistanceX / plantProps.CountX;
+				double height = plantProps.GetPlantHeight(panelProps, false) / plantProps.CountY - (plantProps.CountY - 1) * plantProps.DistanceY / plantProps.CountY;
+				plantProps.CountX = (int)Math.Floor((box.max.x - box.min.x - 2 * plantProps.AreaBorder + plantProps.DistanceX) / (width + plantProps.DistanceX));
+				plantProps.CountY = (int)Math.Floor((box.max.y - box.min.y - 2 * plantProps.AreaBorder + plantProps.DistanceY) / (height + plantProps.DistanceY));
+				Vector3 corner = GetFinalTransformation(panelProps, true, true).MultPoint(new Vector3(box.min.x + plantProps.AreaBorder, box.min.y + plantProps.AreaBorder, 0.0));
+				Transformation.Reset();
+				Transformation.RotateZ(RefNormalRotationZ);
+				Transformation.Move(corner);
+				area = LocalArea();
+			}
+			foreach (Poly3 field in FieldOutlines(plantProps, panelProps, true))
+				if (area == null || FieldOnArea(field, area))
+					elementRep.Add(new Poly3Ex(field));
+		}
+
+		/// <summary>The outlines of the modules (with deactivated fields when asked), in world coordinates.</summary>
+		public Poly3List GetPanelPolys(bool activeOnly)
+		{
+			var polys = new Poly3List();
+			if (PlantProps == null || PanelProps == null)
+				return polys;
+			Poly3 area = LocalArea();
+			Matrix4 matrix = GetFinalTransformation(PanelProps, true, true);
+			foreach (Poly3 field in FieldOutlines(PlantProps, PanelProps, activeOnly))
+				if (area == null || FieldOnArea(field, area))
+				{
+					field.Transform(matrix);
+					polys.Add(field);
+				}
+			return polys;
+		}
+
+		/// <summary>Switches the module of the field whose outline holds the point (world coordinates) on or off; false when none does.</summary>
+		public bool TogglePanelState(Vector3 point)
+		{
+			BaseSolarPlantProperties plantProps = PlantProps;
+			if (plantProps == null || PanelProps == null)
+				return false;
+			Vector3 local = GetFinalTransformation(PanelProps, true, true).Inverse().MultPoint(point);
+			for (int x = 0; x < plantProps.CountX; x++)
+				for (int y = 0; y < plantProps.CountY; y++)
+					if (FieldOutline(plantProps, PanelProps, x, y).IsPointInside(new Vector3(local.x, local.y, 0.0)))
+					{
+						plantProps.MountingGrid[x, y] ^= MountingGridFieldFlags.Deactivated;
+						return true;
+					}
+			return false;
+		}
+
+		/// <summary>The crease's surface less nothing, in the plant's grid plane; null without a crease.</summary>
+		private Poly3 LocalArea()
+		{
+			Poly3 area = PlantArea;
+			if (area == null || PanelProps == null)
+				return null;
+			area = new Poly3(area);
+			area.Transform(GetFinalTransformation(PanelProps, true, true).Inverse());
+			return area;
+		}
+
+		private bool FieldOnArea(Poly3 field, Poly3 area)
+		{
+			Matrix4 toLocal = GetFinalTransformation(PanelProps, true, true).Inverse();
+			foreach (Vector3 p in field.Points)
+			{
+				Vector3 flat = new Vector3(p.x, p.y, 0.0);
+				if (!new Poly2(area, CyMath.Util.AxisType.Z).IsPointInside(new Vector2(flat)))
+					return false;
+				foreach (Poly3 hole in userPlantHoles)
+				{
+					Poly3 localHole = new Poly3(hole);
+					localHole.Transform(toLocal);
+					if (new Poly2(localHole, CyMath.Util.AxisType.Z).IsPointInside(new Vector2(flat)))
+						return false;
+				}
+			}
+			return true;
+		}
+
+		private static Poly3List FieldOutlines(BaseSolarPlantProperties plantProps, BaseSolarPanelProperties panelProps, bool activeOnly)
+		{
+			var outlines = new Poly3List();
+			for (int x = 0; x < plantProps.CountX; x++)
+				for (int y = 0; y < plantProps.CountY; y++)
+					if (!activeOnly || plantProps.GridFieldHasModule(x, y))
+						outlines.Add(FieldOutline(plantProps, panelProps, x, y));
+			return outlines;
+		}
+
+		private static Poly3 FieldOutline(BaseSolarPlantProperties plantProps, BaseSolarPanelProperties panelProps, int x, int y)
+		{
+			Vector2 c = plantProps.GetGridFieldCenter(panelProps, x, y);
+			double w = (panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Height : panelProps.Width) / 2;
+			double h = (panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Width : panelProps.Height) / 2;
+			return new Poly3(new[] { new Vector3(c.x - w, c.y - h, 0), new Vector3(c.x + w, c.y - h, 0), new Vector3(c.x + w, c.y + h, 0), new Vector3(c.x - w, c.y + h, 0) }) { Closed = true };
+		}
+
 
 		/// <summary>The plant's properties (module grid, mounting), or null.</summary>
 		public BaseSolarPlantProperties PlantProps
@@ -39,12 +287,16 @@ namespace Brivelin.CyAEC.Elements
 		public IExtendedPlantProperties ExtendedProps { get; set; }
 
 		/// <summary>The crease the plant lies on.</summary>
-		public RoofCrease ParentRoofCrease { get; private set; }
+		public RoofCrease ParentRoofCrease
+		{
+			get { return parentRoofCrease; }
+		}
 
 		public void SetParentRoofCrease(RoofCrease roofCrease)
 		{
-			ParentRoofCrease = roofCrease;
+			parentRoofCrease = roofCrease;
 		}
+
 
 		/// <summary>The holes cut into the plant, in world coordinates.</summary>
 		public Poly3List UserPlantHoles

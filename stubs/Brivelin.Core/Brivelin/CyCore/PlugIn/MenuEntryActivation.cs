@@ -10,5 +10,7 @@ namespace Brivelin.CyCore.PlugIn
         /// <summary>Active while the program is in create mode (a document is open).</summary>
         Create = DocumentRelated,
         DocumentOpen = DocumentRelated,
+        OnDocumentActivated = DocumentRelated,
+
     }
 }

@@ -56,6 +56,9 @@ namespace Brivelin.CyCore.PlugIn
             ImageAndText,
             STYLE_IMAGE_ONLY,
             TextOnly,
+            Label = TextOnly,
+            Image = STYLE_IMAGE_ONLY,
+
             Default = ImageAndText,
         }
 

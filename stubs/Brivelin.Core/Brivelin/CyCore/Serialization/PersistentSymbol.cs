@@ -14,5 +14,12 @@ namespace Brivelin.CyCore.Serialization
 		}
 
 		public V2DObjectList V2DObjects { get; private set; }
+
+		/// <summary>The placement of the drawing objects in the symbol, or null.</summary>
+		public Brivelin.CyMath.Matrix4 Transformation { get; set; }
+
+		/// <summary>Whether the symbol is stretched to the extents of the object it shows.</summary>
+		public bool ScaleToObject { get; set; }
+
 	}
 }

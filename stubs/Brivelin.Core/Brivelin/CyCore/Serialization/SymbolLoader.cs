@@ -33,7 +33,17 @@ namespace Brivelin.CyCore.Serialization
 		}
 
 		/// <summary>
+		/// The symbol stored in a scene node's chunks. Decoding a symbol chunk is the engine's part: the stand-in
+		/// reads none (null), and its callers draw the node's outline instead.
+		/// </summary>
+		public static PersistentSymbol ReadSymbolChunkFromSceneNode(Brivelin.CyVisu.Public.ISceneNode node)
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// The symbol of the file, or null when the file is not a chunk file.
+
 		/// </summary>
 		public PersistentSymbol LoadSymbol(string fileName)
 		{

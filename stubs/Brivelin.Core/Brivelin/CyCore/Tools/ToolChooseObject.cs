@@ -15,7 +15,14 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        protected ObjectDetectionArgs detectionArgs = new ObjectDetectionArgs();
+        /// <summary>A chooser that highlights the object under the cursor (highlighting is the renderer's: none here).</summary>
+        public ToolChooseObject(Document doc, BFoil foil, string undoText, bool highlight)
+            : this(doc, foil, undoText)
+        {
+        }
+
+        protected ObjectDetectionArgs detectionArgs
+ = new ObjectDetectionArgs();
 
         public ObjectDetectionArgs DetectionArgs
         {

@@ -9,6 +9,11 @@ namespace Brivelin.CyCore.V2D
 	/// </summary>
 	public class V2DObjectList : List<V2DObject>
 	{
+		public V2DObjectList() { }
+
+		public V2DObjectList(int capacity) : base(capacity) { }
+
+
 		/// <summary>A new list of the same objects.</summary>
 		public V2DObjectCollList Copy()
 		{

@@ -31,13 +31,15 @@ namespace Brivelin.CyCore.V2D
         public V2DObjectBehaviorFlags Flags { get; private set; }
 
         /// <summary>The size of the text's box relative to the font's size, and the ratio of cell to text height (1 here).</summary>
-        public static void GetTextBoxDIN(Graphics g, Font font, string text, ref double worldHeight, ref double worldWidth, ref double aspectRatio, bool multiLine)
+        public static bool GetTextBoxDIN(Graphics g, Font font, string text, ref double worldHeight, ref double worldWidth, ref double aspectRatio, bool multiLine)
         {
             SizeF size = g.MeasureString(text ?? string.Empty, font);
             worldHeight = size.Height / font.Size;
             worldWidth = size.Width / font.Size;
             aspectRatio = 1.0;
+            return true;
         }
+
 
         public override void Transform(Matrix4 matrix)
         {

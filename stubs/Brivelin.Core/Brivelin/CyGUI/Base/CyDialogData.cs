@@ -76,7 +76,22 @@ namespace Brivelin.CyGUI.Base
 				UpdateDialog(sender ?? this, EventArgs.Empty);
 		}
 
+		/// <summary>The objects whose data the dialog shows (the selected objects it is applied to).</summary>
+		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
+
+		/// <summary>Raised when the data's dialog applied it (OK).</summary>
+
+		public event CyUpdateDialogEventHandler AppliedToObject;
+
+		/// <summary>Raises <see cref="AppliedToObject"/> for the object the data was applied to.</summary>
+		public void FireAppliedToObject(object target)
+		{
+			if (AppliedToObject != null)
+				AppliedToObject(this, new CyUpdateDialogEventArgs(target));
+		}
+
 		/// <summary>Called once the whole object graph is deserialized.</summary>
+
 		public virtual void OnDeserialization(object sender)
 		{
 		}

@@ -31,7 +31,20 @@ namespace Brivelin.CyMath.Collections
 		}
 
 		/// <summary>The box around all points of the polygons.</summary>
+		/// <summary>Removes the polygons without points (and, with zeroArea, those of no area).</summary>
+		public void RemoveEmptyPolygons(bool zeroArea)
+		{
+			RemoveAll(p => p.Count == 0 || (zeroArea && Math.Abs(p.Area) < Util.Epsilon));
+		}
+
+		/// <summary>Removes the polygons of fewer than three points.</summary>
+		public void RemoveInvalidPolygons()
+		{
+			RemoveAll(p => p.Count < 3);
+		}
+
 		public BBox2 GetBBox()
+
 		{
 			BBox2 box = new BBox2();
 			foreach (Poly2 poly in this)

@@ -297,7 +297,14 @@ namespace Brivelin.CyMath.Geo2D
 		/// <summary>Whether the edges of this polygon cross those of <paramref name="poly"/> seen from above.</summary>
 		public bool IsIntersecting(Poly3 poly)
 		{
-			Line2List others = new Poly2(poly, Util.AxisType.Z).GetEdges();
+			return IsIntersecting(new Poly2(poly, Util.AxisType.Z));
+		}
+
+		/// <summary>Whether the edges of this polygon cross those of <paramref name="poly"/>.</summary>
+		public bool IsIntersecting(Poly2 poly)
+		{
+			Line2List others = poly.GetEdges();
+
 			foreach (Line2 edge in GetEdges())
 				foreach (Line2 other in others)
 				{

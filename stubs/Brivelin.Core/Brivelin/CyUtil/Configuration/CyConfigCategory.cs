@@ -29,6 +29,13 @@ namespace Brivelin.CyUtil.Configuration
 			set { name = value; }
 		}
 
+		/// <summary>The category's name as an item of its parent (its Name).</summary>
+		public string ItemName
+		{
+			get { return name; }
+		}
+
+
 		public CyConfigOptionCollection Options { get { return options; } }
 
 		public CyConfigCategoryCollection Categories { get { return categories; } }

@@ -15,7 +15,17 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofElement : AECElement, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.ILengthProvider
 	{
+		/// <summary>The topmost roof element at or above the element (a section's roof), or null when it is none.</summary>
+		public static AECRoofElement TopRoofElement(AECElement element)
+		{
+			AECRoofElement roof = element as AECRoofElement;
+			while (roof != null && roof.Parent is AECRoofElement)
+				roof = (AECRoofElement)roof.Parent;
+			return roof;
+		}
+
 		/// <summary>Hands the roof's data to the roof engine's style; the engine is the CAD system's, so nothing is handed.</summary>
+
 		public virtual void CopyValuesTo(CyRoofStyle destination)
 		{
 		}

@@ -49,5 +49,32 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		/// <summary>The roof element (section) the crease's elements are children of.</summary>
 		public virtual AECElement ParentRoofElement { get; set; }
+
+		/// <summary>The roof the crease belongs to: the topmost roof element above its section, or null.</summary>
+		public AECRoofElement ParentRoof
+		{
+			get { return AECRoofElement.TopRoofElement(ParentRoofElement); }
+		}
+
+		/// <summary>The surfaces the roof engine computed for the crease (those of <see cref="CreaseReference"/>).</summary>
+		public virtual Brivelin.CyMath.Collections.Poly3List GetSurfaces()
+		{
+			var surfaces = new Brivelin.CyMath.Collections.Poly3List();
+			if (CreaseReference != null && CreaseReference.Surfaces != null)
+				foreach (CyRoofSurface surface in CreaseReference.Surfaces)
+					surfaces.Add(surface);
+			return surfaces;
+		}
+
+		/// <summary>The upward normal of the crease's plane (its first surface's), or the z axis without surfaces.</summary>
+		public Vector3 GetCreaseNormal()
+		{
+			var surfaces = GetSurfaces();
+			Vector3 normal = surfaces.Count > 0 ? surfaces[0].GetNormal() : Vector3.unitZ;
+			if (normal.IsZero)
+				return new Vector3(Vector3.unitZ);
+			return normal.z < 0 ? normal * -1.0 : normal;
+		}
+
 	}
 }

@@ -89,7 +89,44 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		public LineProperties AnchorLineProps { get; set; } = new LineProperties();
 
+		/// <summary>Whether modules may be laid into the border kept to the crease's edges.</summary>
+		public bool AllowBuildingAtBorderArea { get; set; }
+
+		/// <summary>The width of the module grid across the roof (with the border on both sides when asked).</summary>
+		public double GetPlantWidth(BaseSolarPanelProperties panelProps, bool withBorder)
+		{
+			double width = panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Height : panelProps.Width;
+			return countX * width + (countX - 1) * DistanceX + (withBorder ? 2 * AreaBorder : 0.0);
+		}
+
+		/// <summary>The height of the module grid up the roof (with the border on both sides when asked).</summary>
+		public double GetPlantHeight(BaseSolarPanelProperties panelProps, bool withBorder)
+		{
+			double height = panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Width : panelProps.Height;
+			return countY * height + (countY - 1) * DistanceY + (withBorder ? 2 * AreaBorder : 0.0);
+		}
+
+		/// <summary>The height up the roof of the rows that hold a module (from the lowest to the highest such row).</summary>
+		public double GetRealPlantHeight(BaseSolarPanelProperties panelProps)
+		{
+			int low = -1, high = -1;
+			for (int y = 0; y < countY; y++)
+				for (int x = 0; x < countX; x++)
+					if (GridFieldHasModule(x, y))
+					{
+						if (low < 0)
+							low = y;
+						high = y;
+					}
+			if (low < 0)
+				return 0.0;
+			double height = panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Width : panelProps.Height;
+			int rows = high - low + 1;
+			return rows * height + (rows - 1) * DistanceY;
+		}
+
 		/// <summary>Whether the field holds a module (it lies in the grid and is not deactivated).</summary>
+
 		public bool GridFieldHasModule(int x, int y)
 		{
 			if (x < 0 || y < 0 || x >= countX || y >= countY)

@@ -9,6 +9,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	{
 		None = 0,
 		Deactivated = 1,
-		AttachmentOfflimits = 2
+		AttachmentOfflimits = 4
+
 	}
 }

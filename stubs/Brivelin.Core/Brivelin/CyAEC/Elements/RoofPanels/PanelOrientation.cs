@@ -6,6 +6,8 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	public enum PanelOrientation
 	{
 		Horizontal,
+		Landscape = Horizontal,
+
 		Vertical,
 		Portrait = Vertical
 	}
