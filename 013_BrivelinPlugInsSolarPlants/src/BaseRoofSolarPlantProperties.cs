@@ -812,8 +812,15 @@ namespace Brivelin.PlugIns.SolarPlants
             EditMountingGridAllocation(plantProps.MountingGrid);
         }
 
+        /// <summary>Updates the properties from the plant's and applies them to the given ones.</summary>
+        public void UpdateProperties(BaseSolarPanelProperties panelProps, BaseSolarPlantProperties plantProps)
+        {
+            UpdateProperties(panelProps, plantProps, true);
+        }
+
         public virtual void UpdateProperties(BaseSolarPanelProperties panelProps, BaseSolarPlantProperties plantProps, bool applyToGivenProps)
         {
+
             m_InvalidFlags = InvalidFlags.No;
             offsetX = 0;
 

@@ -50,6 +50,9 @@ namespace Brivelin.CyCore
         Redrawing = Redraw,
         /// <summary>Only the dispatching of changes to the views is switched off.</summary>
         PureDispatcherDisable = 262144,
+        /// <summary>013's names: the graphic views, the editors, at once, not every view.</summary>
+        Graphic = TwoDim, Editor = UpdateOnly, Immediate = Redraw, NotMultiView = ViewSpecific,
+
         Plan = TwoDim,
         PlanViewMans = TwoDim,
         Geometry = EnableGeom,

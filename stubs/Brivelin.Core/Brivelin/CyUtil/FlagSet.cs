@@ -17,7 +17,10 @@ namespace Brivelin.CyUtil
 
 		public static bool AnyFlagsSet(Enum value, Enum flags) { return AnyFlagsSet(Convert.ToInt32(value), Convert.ToInt32(flags)); }
 
+		public static bool AnyFlagsSet(int value, Enum flags) { return AnyFlagsSet(value, Convert.ToInt32(flags)); }
+
 		public static void SetFlag(ref int value, int flag) { value |= flag; }
+
 
 		public static void RemoveFlag(ref int value, int flag) { value &= ~flag; }
 

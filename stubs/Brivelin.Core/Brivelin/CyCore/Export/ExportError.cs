@@ -15,6 +15,9 @@ namespace Brivelin.CyCore.Export
 		FileNotCreated,
 		NoOrWrongFileSupplied,
 		Argument,
-		UserCanelled
+		UserCanelled,
+		NoExportFile = NoOrWrongFileSupplied,
+		WrongArguments = Argument
+
 	}
 }

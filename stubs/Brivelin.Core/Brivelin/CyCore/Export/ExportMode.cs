@@ -15,6 +15,11 @@ namespace Brivelin.CyCore.Export
 		/// <summary>The file is asked for again and written anew.</summary>
 		Overwrite,
 		/// <summary>The report goes to the clipboard (and to its file when it has one).</summary>
-		ExportToClipboard
+		ExportToClipboard,
+		/// <summary>The report is printed (013's parts list; written to its file here).</summary>
+		Print,
+		/// <summary>The report goes to its file.</summary>
+		File = Write
+
 	}
 }

@@ -23,7 +23,28 @@ namespace Brivelin.CyCore.ViewVisibilities
             return entry == null || subType < 0 || subType >= entry.Flags.Length || !entry.Flags[subType];
         }
 
+        /// <summary>Shows the foil (takes it out of the hidden foils).</summary>
+        public void SetFoilVisible(BFoil foil)
+        {
+            ExcludedFoils.Remove(foil);
+        }
+
+        /// <summary>Hides every registered object type.</summary>
+        public void SetNoTypesVisible()
+        {
+            ExcludedBaseObjectTypes.Clear();
+            foreach (ObjectTypeRegistration registration in Application.BaseObjectTypes)
+                ExcludedBaseObjectTypes.Add(registration.ObjectType);
+        }
+
+        /// <summary>Shows the objects of the type.</summary>
+        public void SetBaseObjectTypeVisible(Type objectType)
+        {
+            ExcludedBaseObjectTypes.Remove(objectType);
+        }
+
         /// <summary>Hides every foil of the document.</summary>
+
 
         public void SetNoFoilsVisible(Document document)
         {

@@ -81,6 +81,14 @@ namespace Brivelin.CyGUI.Base
 		TransferredToData = DialogToData, DialogChanged = DialogToData, Transferred = DialogToData, ChangeableData = DialogToData,
 		OK = Success, Buffered = None, Running = None, NoDialogData = None, NoEffectNecessary = None,
 		Incompatible = Failure, DataTypeError = Failure, NoDataError = Failure, AllChanged = Failure,
-		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog
+		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog,
+		// 013's names.
+		NothingChanged = None, AllAttributesUpdated = DialogToData, success = Success, noData = None, unknownError = Error,
+		setSuccessfull = DialogToData, retrieveSuccessfull = DataToDialog, Exception = Error, FromDialogPageToData = DialogToData,
+		FromDataToDialogPage = DataToDialog, Undefined = None, Done = Success, UIItemsUpdated = DataToDialog, Update = DialogToData,
+		All = DialogToData, SetProperties = DialogToData, GetProperties = DataToDialog, NoData = None, Valid = ValidationSuccess,
+		NoDisplayUpdate = None, NoDataSource = None, InputFieldsChanged = DialogToData, Succeeded = Success, NotSupported = Failure,
+		ValidationError = ValidationFailed
+
 	}
 }

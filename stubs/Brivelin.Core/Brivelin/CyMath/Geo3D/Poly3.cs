@@ -423,7 +423,13 @@ namespace Brivelin.CyMath.Geo3D
 			return best;
 		}
 
+		public Vector3 GetPointMin(AxisType axis)
+		{
+			return GetPointMin(axis == AxisType.X ? Util.AxisType.X : axis == AxisType.Y ? Util.AxisType.Y : Util.AxisType.Z);
+		}
+
 		private static double Coordinate(Vector3 p, Util.AxisType axis)
+
 		{
 			return axis == Util.AxisType.X ? p.x : axis == Util.AxisType.Y ? p.y : p.z;
 		}
