@@ -405,7 +405,10 @@ namespace Brivelin.CyCore
                 data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
             }
             foreach (BaseProperties properties in data)
-                properties.DialogDataObjects = data;
+            {
+                properties.DialogDataObjects.Clear();
+                properties.DialogDataObjects.AddRange(System.Linq.Enumerable.Cast<object>(data));
+            }
             return data;
         }
 

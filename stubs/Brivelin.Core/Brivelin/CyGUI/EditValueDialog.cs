@@ -28,23 +28,24 @@ namespace Brivelin.CyGUI
             m_value.Text = value.ToString(CultureInfo.CurrentCulture);
         }
 
-        /// <summary>The dialog's title.</summary>
-        public string Title
-        {
-            get { return Text; }
-            set { Text = value; }
-        }
-
-        /// <summary>The kind of number asked for (a length, an angle ...).</summary>
-        public Controls.NumericValueType ValueType { get; set; }
-
         public string Description
         {
             get { return m_description.Text; }
             set { m_description.Text = value; }
         }
 
+        /// <summary>The dialog's caption.</summary>
+        public string Title
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The kind of number asked for.</summary>
+        public Controls.NumericValueType ValueType { get; set; }
+
         /// <summary>The number entered (0 when the text is no number).</summary>
+
         public double CurrentValue
         {
             get
