@@ -495,7 +495,14 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Builds the object's 3D scene node; plain objects have none.</summary>
+        public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+        {
+            return null;
+        }
+
         public virtual object Clone()
+
         {
             var clone = (BaseObject)CloneUndo();
             clone.RenewGuids();

@@ -284,7 +284,13 @@ namespace Brivelin.CyCore
             Insert(baseObject, FoilInternal, undoText);
         }
 
+        /// <summary>Checks the count of objects of the type against the licence's limit; the stand-in's licences set none.</summary>
+        public void CheckBaseObjectLimit(Type objectType, bool showMessage, int count)
+        {
+        }
+
         /// <summary>Inserts a helper object into the internal foil in the undo mode.</summary>
+
         public void InsertInternally(IBaseObject baseObject, UndoMode undoMode)
         {
             Insert(baseObject, FoilInternal, undoMode, true);

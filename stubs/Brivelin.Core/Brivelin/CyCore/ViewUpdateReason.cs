@@ -46,5 +46,9 @@ namespace Brivelin.CyCore
         TransferPointVisual,
         active,
         UpdateCursors,
+        /// <summary>013's names: an ordinary update, and the one after a tool finished.</summary>
+        Standard = Normal,
+        Finished = Update,
     }
+
 }

@@ -30,9 +30,9 @@ namespace Brivelin.CyMath
 
 		/// <summary>The value at the model's precision (six decimals: a float read from a file loses its noise, 2.5499999523 gives 2.55).</summary>
 		public static double Round(double value) { return Math.Round(value, 6); }
-		public static double Round(double value, int digits) { return Math.Round(value, digits); }
-		public static int RoundToInt(double value) { return (int)Math.Round(value); }
-		public static double Abs(double value) { return Math.Abs(value); }
+		public static double Round(this double value, int digits) { return Math.Round(value, digits); }
+		public static int RoundToInt(this double value) { return (int)Math.Round(value); }
+		public static double Abs(this double value) { return Math.Abs(value); }
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static double Min(double a, double b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
@@ -56,7 +56,7 @@ namespace Brivelin.CyMath
 		public static bool NearEqual(double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
 
 		public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180.0; }
-		public static double RadiansToDegrees(double radians) { return radians * 180.0 / Math.PI; }
+		public static double RadiansToDegrees(this double radians) { return radians * 180.0 / Math.PI; }
 
 		/// <summary>
 		/// Brings an angle into [0, 2 PI).

@@ -33,7 +33,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Builds the element's 3D scene node from the faces of its solids; none without faces.</summary>
-		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+		public override Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
 		{
 			var node = new Brivelin.CyVisu.SceneGraph.GeometryNode();
 			foreach (Brivelin.CySolid.Solid solid in (System.Collections.IEnumerable)Solids ?? new Brivelin.CySolid.Solid[0])

@@ -20,12 +20,9 @@ namespace Brivelin.CyAEC.Elements
 	/// the holes the user cut into it.
 	/// </summary>
 	[Serializable]
-	public class BaseSolarPlant : AECElement
+	public class BaseSolarPlant : BaseRoofPanel
 	{
 		private Poly3List userPlantHoles = new Poly3List();
-
-		[NonSerialized]
-		private RoofCrease parentRoofCrease;
 
 		[NonSerialized]
 		private Roof.AECRoofElement parentRoof;
@@ -63,7 +60,7 @@ namespace Brivelin.CyAEC.Elements
 		public override object Clone()
 		{
 			BaseSolarPlant clone = (BaseSolarPlant)base.Clone();
-			clone.parentRoofCrease = parentRoofCrease;
+			clone.SetParentRoofCrease(ParentRoofCrease);
 			clone.parentRoof = parentRoof;
 			return clone;
 		}
@@ -87,12 +84,6 @@ namespace Brivelin.CyAEC.Elements
 		public void SetInsertionParent(AECElement parent)
 		{
 			Parent = parent;
-		}
-
-		/// <summary>The upward normal of the crease the plant lies on (z without one).</summary>
-		public Vector3 RefNormal
-		{
-			get { return parentRoofCrease != null ? parentRoofCrease.GetCreaseNormal() : Vector3.unitZ; }
 		}
 
 		/// <summary>The crease's slope: the turn about x that tilts the plant's plane into the roof's.</summary>
@@ -122,7 +113,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 			get
 			{
-				Poly3List surfaces = parentRoofCrease == null ? null : parentRoofCrease.GetSurfaces();
+				Poly3List surfaces = ParentRoofCrease == null ? null : ParentRoofCrease.GetSurfaces();
 				return surfaces == null || surfaces.Count == 0 ? null : surfaces[0];
 			}
 		}
@@ -286,16 +277,6 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The mounting properties a plug-in gives the plant.</summary>
 		public IExtendedPlantProperties ExtendedProps { get; set; }
 
-		/// <summary>The crease the plant lies on.</summary>
-		public RoofCrease ParentRoofCrease
-		{
-			get { return parentRoofCrease; }
-		}
-
-		public void SetParentRoofCrease(RoofCrease roofCrease)
-		{
-			parentRoofCrease = roofCrease;
-		}
 
 
 		/// <summary>The holes cut into the plant, in world coordinates.</summary>

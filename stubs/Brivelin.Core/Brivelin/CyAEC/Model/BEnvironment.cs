@@ -9,7 +9,7 @@ namespace Brivelin.CyAEC.Model
 {
     /// <summary>The buildings of a document; its children are BBuilding objects.</summary>
     [Serializable]
-    public class BEnvironment : BaseObject
+    public class BEnvironment : AECEnvironment
     {
         private Guid m_currentBuildingGuid;
 

@@ -33,6 +33,10 @@ namespace Brivelin.CyCore.Cursors
             GLYPH_POINT_WITH_PLUS,
             Line = LINES,
             Object = EDGES,
+            /// <summary>013's names: the cursor's symbol, and the cursor the tool draws itself.</summary>
+            Icon = GLYPH_POINT_WITH_PLUS,
+            Manual = SpecialObject,
+
         }
 
         public CursorStandard(Tool tool, CursorType type) : base(tool)

@@ -20,6 +20,16 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The offsets the TAB key switches between.</summary>
 		protected List<Vector3> toggleOffsets;
 
+		/// <summary>While set, the tool's cursor is not updated (nor the views invalidated).</summary>
+		protected bool suppressCursorUpdates;
+
+		/// <summary>The element the cursor carries (the one the tool inserts a copy of).</summary>
+		public BaseObject CursoringObject
+		{
+			get { return cursoringObject; }
+		}
+
+
 		protected RoofElementTool(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int numberOfPoints)
 			: base(doc, foil, undoText, cursor)
 		{

@@ -5,7 +5,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 {
 	/// <summary>A solar panel laid on a roof crease.</summary>
 	[Serializable]
-	public class BaseSolarPanel : AECElement
+	public class BaseSolarPanel : BaseRoofPanel
 	{
 		public BaseSolarPanel()
 		{
