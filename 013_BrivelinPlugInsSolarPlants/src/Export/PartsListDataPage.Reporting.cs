@@ -129,8 +129,8 @@ namespace Brivelin.PlugIns.SolarPlants.Export
             }
 
             PartsListDataPage page = new PartsListDataPage();
-            page.ListImage = ResourceHelper.LoadBitmap("imgExport32");
-            page.TreeImage = ResourceHelper.LoadBitmap("imgExport16");
+            page.ListImage = Brivelin.PlugIns.SolarPlants.ResourceHelper.LoadBitmap("imgExport32");
+            page.TreeImage = Brivelin.PlugIns.SolarPlants.ResourceHelper.LoadBitmap("imgExport16");
             page.SetDataReference(this);
 
             // The page goes under the parent node when one is given; otherwise it goes into the

@@ -346,7 +346,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         internal PlantPartsList BuildSummaryPartsList()
         {
             PlantPartsList list = new PlantPartsList {
-                Name = ResourceHelper.GetString("strSumPartsList"),
+                Name = Brivelin.PlugIns.SolarPlants.ResourceHelper.GetString("strSumPartsList"),
                 ID = Guid.Empty.ToString()
             };
             // Start at 1 to skip the summary entry. Entry 0 carries Guid.Empty, and

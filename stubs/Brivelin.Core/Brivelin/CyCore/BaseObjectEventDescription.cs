@@ -7,12 +7,21 @@ namespace Brivelin.CyCore
         Add,
         Set,
         Delete,
+        /// <summary>013's names.</summary>
+        ObjectCreated = Add,
+        ObjectDeleted = Delete,
+        /// <summary>A change of the object was given up.</summary>
+        ObjectModifyingAborted = 1000,
+
+
         RemoveFromBatch,
         UndoRemoveFromBatch,
         NULL,
         CHANGE,
         Applied,
         Modified,
+        ObjectModified = Modified,
+
         Removed,
         GeometricModified,
         GeometricHoleModified,

@@ -164,10 +164,11 @@ namespace Brivelin.CyCore
             }
         }
 
-        private object baseObjectType;
+        private Type baseObjectType;
 
         /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
-        public virtual dynamic BaseObjectType
+        public virtual Type BaseObjectType
+
         {
             get { return baseObjectType ?? ObjectType; }
             set { baseObjectType = value; }

@@ -10,6 +10,9 @@ namespace Brivelin.CyCore
         Singular,
         Plural,
         Genitive,
+        PluralCase = Plural,
+        GenetiveCase = Genitive,
+
         none,
         firstUpper,
         lowerAll,

@@ -147,7 +147,19 @@ namespace Brivelin.CyMath
 
 		public void Translate(Vector3 v) { AddToPoint(v); }
 
+		/// <summary>Turns the vector about the z axis by the angle (radians, counter-clockwise).</summary>
+		public void RotateZ(double angle) { CopyValuesFrom(RotatedZ(angle)); }
+
+		public Vector3 RotatedZ(double angle)
+		{
+			double c = Math.Cos(angle), s = Math.Sin(angle);
+			return new Vector3(x * c - y * s, x * s + y * c, z);
+		}
+
+		public void CopyValuesTo(Vector3 destination) { destination.CopyValuesFrom(this); }
+
 		public void Transform(Matrix34 m) { CopyValuesFrom(m.MultPoint(this)); }
+
 
 		public Vector3 Transformed(Matrix34 m) { return m.MultPoint(this); }
 

@@ -13,6 +13,8 @@ namespace Brivelin.CyAEC.Model
         FloorAndTopFloor,
         /// <summary>The same as <see cref="ActiveStory"/>.</summary>
         CurrentStory = ActiveStory,
-        eAll = Everthing
+        eAll = Everthing,
+        All = Everthing
+
     }
 }

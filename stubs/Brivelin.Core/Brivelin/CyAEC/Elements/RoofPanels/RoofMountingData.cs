@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using Brivelin.CyMath;
 
 namespace Brivelin.CyAEC.Elements.RoofPanels
 {
@@ -32,9 +33,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		public double ProfileWidthV { get; set; }
 
-		public double ProfileOffsetH { get; set; }
+		public Vector3 ProfileOffsetH { get; set; } = new Vector3();
 
-		public double ProfileOffsetV { get; set; }
+		public Vector3 ProfileOffsetV { get; set; } = new Vector3();
 
 		public bool IsProfileHorizontalBottom { get; set; }
 
@@ -75,9 +76,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		public double MountingConstructionDepth { get; set; }
 
-		public double EndClampOffset { get; set; }
+		public Vector3 EndClampOffset { get; set; } = new Vector3();
 
-		public double MidClampOffset { get; set; }
+		public Vector3 MidClampOffset { get; set; } = new Vector3();
 
 		public string EndClampFile { get; set; }
 
