@@ -17,8 +17,12 @@ namespace Brivelin.CyAEC
         /// <summary>Solids placed from files.</summary>
         Solids,
         Catalog3D, eOpSymbolsWindow, eOpSymbolsRoofWindow,
-        // 013's profiles, modules, roofs and flat-roof profiles.
-        AECFileType_ProfileModel, AEC_CAT_PROFILE, Module, Plugin_Solarplant_FlatProfile, Roof
-
+        /// <summary>Profile cross-sections (of mounting rails).</summary>
+        AEC_CAT_PROFILE,
+        AECFileType_ProfileModel = AEC_CAT_PROFILE,
+        /// <summary>The flat-roof profiles of the solar plug-in.</summary>
+        Plugin_Solarplant_FlatProfile,
+        // 013's modules and roofs.
+        Module, Roof
     }
 }

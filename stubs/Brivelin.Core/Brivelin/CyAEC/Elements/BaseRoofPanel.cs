@@ -52,9 +52,11 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>
-		/// The panel description stored in a library object's chunks. Decoding the chunk is the engine's part: the
-		/// stand-in reads none (null), and the panel keeps its own values.
+		/// The roof panel description a catalogue 3D object carries in its data chunks. The chunk is
+		/// written by the catalogue's tools, whose format is not part of the program; objects without
+		/// it (all the program's own) give null, and the callers keep their panel's values.
 		/// </summary>
+
 		public static BaseRoofPanelContour ReadRoofPanelChunkFromSceneNode(Brivelin.CyVisu.Public.ISceneNode node)
 		{
 			return null;

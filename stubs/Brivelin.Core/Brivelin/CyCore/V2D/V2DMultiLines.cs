@@ -23,6 +23,22 @@ namespace Brivelin.CyCore.V2D
 
         public List<Line2> Lines { get; private set; }
 
+        public override V2DObject Clone()
+        {
+            V2DMultiLines clone = (V2DMultiLines)base.Clone();
+            clone.Lines = Lines.ConvertAll(l => new Line2(new Brivelin.CyMath.Vector2(l.p1), new Brivelin.CyMath.Vector2(l.p2)));
+            return clone;
+        }
+
+        public override void Transform(Brivelin.CyMath.Matrix4 matrix)
+        {
+            foreach (Line2 line in Lines)
+            {
+                line.p1 = new Brivelin.CyMath.Vector2(matrix.MultPoint(new Brivelin.CyMath.Vector3(line.p1)));
+                line.p2 = new Brivelin.CyMath.Vector2(matrix.MultPoint(new Brivelin.CyMath.Vector3(line.p2)));
+            }
+        }
+
         public LineProperties LineProps { get; private set; }
 
         /// <summary>How the lines behave in a view (movable, selectable ...).</summary>
@@ -31,11 +47,6 @@ namespace Brivelin.CyCore.V2D
         public override V2DBoundingBox GetBoundingBox()
         {
             return LineBounds(Lines);
-        }
-
-        public override void Transform(Matrix4 matrix)
-        {
-            TransformLines(Lines, matrix);
         }
 
         /// <summary>The box around the lines, or null for none.</summary>
@@ -53,15 +64,6 @@ namespace Brivelin.CyCore.V2D
                     maxY = System.Math.Max(maxY, p.y);
                 }
             return new V2DBoundingBox(minX, minY, maxX, maxY);
-        }
-
-        internal static void TransformLines(List<Line2> lines, Matrix4 matrix)
-        {
-            foreach (Line2 line in lines)
-            {
-                line.p1 = new Vector2(matrix.MultPoint(new Vector3(line.p1)));
-                line.p2 = new Vector2(matrix.MultPoint(new Vector3(line.p2)));
-            }
         }
     }
 }
