@@ -28,21 +28,21 @@ namespace Brivelin.CyGUI
             m_value.Text = value.ToString(CultureInfo.CurrentCulture);
         }
 
-        public string Description
-        {
-            get { return m_description.Text; }
-            set { m_description.Text = value; }
-        }
-
-        /// <summary>The dialog's caption.</summary>
+        /// <summary>The dialog's title.</summary>
         public string Title
         {
             get { return Text; }
             set { Text = value; }
         }
 
-        /// <summary>The kind of number asked for.</summary>
+        /// <summary>The kind of number asked for (a length, an angle ...).</summary>
         public Controls.NumericValueType ValueType { get; set; }
+
+        public string Description
+        {
+            get { return m_description.Text; }
+            set { m_description.Text = value; }
+        }
 
         /// <summary>The number entered (0 when the text is no number).</summary>
 

@@ -43,7 +43,11 @@ namespace Brivelin.CyCore.V2D
 
         public override void Transform(Matrix4 matrix)
         {
-            TransformLines(Lines, matrix);
+            foreach (Line2 line in Lines)
+            {
+                line.p1 = new Vector2(matrix.MultPoint(new Vector3(line.p1)));
+                line.p2 = new Vector2(matrix.MultPoint(new Vector3(line.p2)));
+            }
         }
 
         /// <summary>The box around the lines, or null for none.</summary>
@@ -61,15 +65,6 @@ namespace Brivelin.CyCore.V2D
                     maxY = System.Math.Max(maxY, p.y);
                 }
             return new V2DBoundingBox(minX, minY, maxX, maxY);
-        }
-
-        internal static void TransformLines(List<Line2> lines, Matrix4 matrix)
-        {
-            foreach (Line2 line in lines)
-            {
-                line.p1 = new Vector2(matrix.MultPoint(new Vector3(line.p1)));
-                line.p2 = new Vector2(matrix.MultPoint(new Vector3(line.p2)));
-            }
         }
     }
 }
