@@ -77,7 +77,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>
-        /// An element's outline in plan: a wall's faces, a ceiling's contour, else the bounds of its solids; null for
+        /// An element's outline in plan: a wall's faces, a ceiling's contour, the plan the element gives of itself, else the bounds of its solids; null for
         /// objects without one.
         /// </summary>
         public static Poly2 GetPlanOutline(IBaseObject baseObject)
@@ -92,6 +92,9 @@ namespace Brivelin.CyCore
             var ceiling = baseObject as Brivelin.CyAEC.Elements.BaseCeiling;
             if (ceiling != null)
                 return ceiling.Contour;
+            Poly2 plan = baseObject is BaseObject ? ((BaseObject)baseObject).GetPoly2D(null) : null;
+            if (plan != null)
+                return plan;
             var element = baseObject as Brivelin.CyAEC.Elements.AECElement;
             var solids = element == null ? null : element.Solids as Brivelin.CySolid.Collections.SolidCollList;
             if (solids == null || solids.Count == 0)

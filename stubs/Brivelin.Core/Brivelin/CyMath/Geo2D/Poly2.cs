@@ -49,15 +49,13 @@ namespace Brivelin.CyMath.Geo2D
 		{
 		}
 
+		/// <remarks>Y gives the plan (x and y), as its callers read it: the plan outlines of foundations and solar areas.</remarks>
 		public Poly2(Poly3 poly, Util.AxisType axis)
 		{
 			foreach (Vector3 p in poly.Points)
 			{
 				switch (axis)
 				{
-					case Util.AxisType.Y:
-						points.Add(new Vector2(p.x, p.z));
-						break;
 					case Util.AxisType.X:
 						points.Add(new Vector2(p.y, p.z));
 						break;
