@@ -41,6 +41,11 @@ namespace Brivelin.PlugIns.SolarPlants
         /// <summary>
         /// The wind load profile.
         /// </summary>
-        WindLoadProfile = 50
+        WindLoadProfile = 50,
+
+        /// <summary>
+        /// The anchors are further apart than the rafters allow.
+        /// </summary>
+        NotEnoughHookSpace = 64
     }
 }

@@ -712,7 +712,7 @@ namespace Brivelin.PlugIns.SolarPlants
 			{
 				SolarPlantPartsListProperties partsListProp =
 						plant.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
-				PartsListCreator.CreateMountingPartsListItems(
+				PartsListCreator.GenerateList(
 					plant.PlantProps, this, partsListProp);
 			}
 		}

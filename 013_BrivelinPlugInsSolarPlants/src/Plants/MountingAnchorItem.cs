@@ -10,7 +10,6 @@ using Brivelin.CyUtil.Configuration;
 using Brivelin.CyUtil.Attributes;
 using Brivelin.CyUtil.Serialization;
 using Brivelin.CyUtil.Enumerations;
-using Brivelin.CyMath;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Brivelin.CyGUI.Controls;

@@ -132,10 +132,27 @@ namespace Brivelin.CyMath
 
 		public Matrix4 CreateInverseMatrix() { return Matrix4.Invert(CreateMatrix()); }
 
-		public virtual dynamic Intersection(Ray viewRay)
+		/// <summary>Where the ray's line meets the plane (Intersection3); not intersecting when it runs parallel to it.</summary>
+		public Geo2D.IntersectionResult Intersection(Ray viewRay)
 		{
-			return null;
+			double along = Vector3.DotProduct(normal, viewRay.direction);
+			if (Math.Abs(along) < Util.Epsilon)
+				return new Geo2D.IntersectionResult();
+			double t = (d - Vector3.DotProduct(normal, viewRay.origin)) / along;
+			return new Geo2D.IntersectionResult(viewRay.origin + viewRay.direction * t);
 		}
+
+		/// <summary>The line where the two planes meet (IntersectionLine: through a point of it, one unit long); not intersecting when they are parallel.</summary>
+		public Geo2D.IntersectionResult Intersection(Plane other)
+		{
+			Vector3 direction = Vector3.CrossProduct(normal, other.normal);
+			double lengthSquared = Vector3.DotProduct(direction, direction);
+			if (lengthSquared < Util.Epsilon * Util.Epsilon)
+				return new Geo2D.IntersectionResult();
+			Vector3 point = (Vector3.CrossProduct(other.normal, direction) * d + Vector3.CrossProduct(direction, normal) * other.d) * (1.0 / lengthSquared);
+			return new Geo2D.IntersectionResult(new Geo3D.Line3(point, point + direction.Normalize()));
+		}
+
 
 		public virtual double GetZHeightAt(double x, double y)
 		{

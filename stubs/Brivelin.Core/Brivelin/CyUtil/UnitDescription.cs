@@ -10,5 +10,9 @@ namespace Brivelin.CyUtil
 		}
 
 		public string Token { get; private set; }
+
+		/// <summary>The factor from the base unit to this one (1 unless set).</summary>
+		public double Factor { get; set; } = 1.0;
+
 	}
 }

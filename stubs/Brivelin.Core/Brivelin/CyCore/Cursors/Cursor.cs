@@ -237,6 +237,12 @@ namespace Brivelin.CyCore.Cursors
         {
         }
 
+        /// <summary>Draws the filled polygon in the cursor's colour (nothing is drawn, as above).</summary>
+        protected void DrawPolygon3D(Poly3 polygon, Vector3 normal)
+        {
+        }
+
+
         /// <summary>Draws the snap line through the point (the stand-in view draws none).</summary>
         protected virtual void DrawSnapLine(Graphics graphics, object point)
         {

@@ -10,5 +10,8 @@ namespace Brivelin.CyCore.Cursors
         None = 0,
         Cursor = 1,
         Cursor3DVisible = 2,
+        /// <summary>The cursor draws the tool's polygon.</summary>
+        Polygon = 4,
+
     }
 }

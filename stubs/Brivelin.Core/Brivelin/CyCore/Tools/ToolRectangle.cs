@@ -14,6 +14,8 @@ namespace Brivelin.CyCore.Tools
             Rectangle = Standard,
             TwoPoints = Standard,
             Poly2Pts = Standard,
+            PolyArea = Standard,
+
             COUNT_2 = Standard,
             Directed,
             Rounded = Directed,

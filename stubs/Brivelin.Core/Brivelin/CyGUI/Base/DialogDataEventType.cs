@@ -5,6 +5,10 @@ namespace Brivelin.CyGUI.Base
     public enum DialogDataEventType
     {
         Changed,
-        DialogDataChanged
+        DialogDataChanged,
+        /// <summary>013's names: the data changed; a value that is not drawn changed.</summary>
+        DataChanged = Changed,
+        NonVisualParamChanged
+
     }
 }

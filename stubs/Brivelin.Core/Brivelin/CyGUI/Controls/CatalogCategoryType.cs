@@ -9,6 +9,10 @@ namespace Brivelin.CyGUI.Controls
         AEC3D,
         /// <summary>Solar modules.</summary>
         SolarModule,
-        PdModul = SolarModule
+        PdModul = SolarModule,
+        Modules = SolarModule,
+        /// <summary>Roof panels.</summary>
+        Roof
+
     }
 }

@@ -19,7 +19,14 @@ namespace Brivelin.CyMath.Collections
 
 		public Line3List(IEnumerable<Line3> collection) : base(collection) { }
 
+		/// <summary>A deep copy of the list.</summary>
+		public new Line3List Copy()
+		{
+			return (Line3List)base.Copy();
+		}
+
 		/// <summary>Moves every line by the matrix.</summary>
+
 		public void Transform(Matrix4 matrix)
 		{
 			foreach (Line3 line in this)

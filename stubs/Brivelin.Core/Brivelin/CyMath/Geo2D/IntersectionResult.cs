@@ -19,11 +19,29 @@ namespace Brivelin.CyMath.Geo2D
 			Intersection2 = intersection2;
 		}
 
+		/// <summary>A point where a line meets a plane.</summary>
+		public IntersectionResult(Vector3 intersection3)
+		{
+			IsIntersecting = true;
+			Intersection3 = intersection3;
+		}
+
+		/// <summary>The line where two planes meet.</summary>
+		public IntersectionResult(Geo3D.Line3 intersectionLine)
+		{
+			IsIntersecting = true;
+			IntersectionLine = intersectionLine;
+		}
+
 		public bool IsIntersecting { get; private set; }
+
 		public double LambdaA { get; private set; }
 		public double LambdaB { get; private set; }
 		public Vector2 Intersection2 { get; private set; }
 
-		public virtual dynamic Intersection3 { get; set; }
+		public Vector3 Intersection3 { get; set; }
+
+		public Geo3D.Line3 IntersectionLine { get; set; }
+
 	}
 }

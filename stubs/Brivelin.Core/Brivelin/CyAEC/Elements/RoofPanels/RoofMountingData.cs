@@ -68,7 +68,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		/// <summary>The height of an anchor above the roof surface.</summary>
 		public double AnchorHeight { get; set; }
 
-		public double RoofHookOffset { get; set; }
+		public Vector3 RoofHookOffset { get; set; } = new Vector3();
 
 		public string RoofHookFile { get; set; }
 
