@@ -1,7 +1,9 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore.V2D
 {
@@ -15,33 +17,34 @@ namespace Brivelin.CyCore.V2D
         }
 
         /// <summary>
-        /// The edges of the node's faces (those of its children too) seen from above: each point is
-        /// taken to the world by its node's transformation, then by the given matrix.
+        /// A scene node seen in a 2D view from above: the edges of its faces (those of its children too),
+        /// each point taken to the world by its node's transformation, then by the matrix.
         /// </summary>
-        public V2DMeshObject(Brivelin.CyVisu.Public.ISceneNode node, Brivelin.CyMath.Vector3 position, Brivelin.CyMath.Matrix4 transform, LineProperties lineProps, V2DObjectBehaviorFlags flags, RepresentationFlags representation)
+        public V2DMeshObject(ISceneNode node, Vector3 position, Matrix4 matrix, LineProperties lineProps, V2DObjectBehaviorFlags flags, Representation2D representation)
             : this(new Line2[0], lineProps)
         {
             Flags = flags;
-            AddFaceEdges(node, transform);
+            AddFaceEdges(node, matrix);
         }
 
-        /// <summary>The node's face edges seen from where the representation says (from above).</summary>
-        public V2DMeshObject(Brivelin.CyVisu.Public.ISceneNode node, Brivelin.CyMath.Vector3 position, Brivelin.CyMath.Matrix4 transform, LineProperties lineProps, V2DObjectBehaviorFlags flags, Representation2D representation)
-            : this(node, position, transform, lineProps, flags, RepresentationFlags.Contour3DObjects)
+        /// <summary>As above, for a view of the representation flags.</summary>
+        public V2DMeshObject(ISceneNode node, Vector3 position, Matrix4 matrix, LineProperties lineProps, V2DObjectBehaviorFlags flags, RepresentationFlags representation)
+            : this(new Line2[0], lineProps)
         {
+            Flags = flags;
+            AddFaceEdges(node, matrix);
         }
 
         public V2DObjectBehaviorFlags Flags { get; private set; }
 
-
-        private void AddFaceEdges(Brivelin.CyVisu.Public.ISceneNode node, Brivelin.CyMath.Matrix4 transform)
+        private void AddFaceEdges(ISceneNode node, Matrix4 matrix)
         {
             if (node == null)
                 return;
             var geometry = node as Brivelin.CyVisu.SceneGraph.GeometryNode;
             if (geometry != null)
             {
-                Brivelin.CyMath.Matrix4 toView = geometry.WorldTransform.Matrix * transform;
+                Matrix4 toView = geometry.WorldTransform.Matrix * matrix;
                 for (int f = 0; f < geometry.FaceCount; f++)
                 {
                     int i0 = 0, i1 = 0, i2 = 0;
@@ -49,16 +52,16 @@ namespace Brivelin.CyCore.V2D
                     int[] corners = { i0, i1, i2 };
                     for (int k = 0; k < 3; k++)
                     {
-                        var a = new Brivelin.CyMath.Vector3();
-                        var b = new Brivelin.CyMath.Vector3();
+                        var a = new Vector3();
+                        var b = new Vector3();
                         geometry.GetVertex(corners[k], a);
                         geometry.GetVertex(corners[(k + 1) % 3], b);
-                        MeshLines.Add(new Line2(new Brivelin.CyMath.Vector2(toView.MultPoint(a)), new Brivelin.CyMath.Vector2(toView.MultPoint(b))));
+                        MeshLines.Add(new Line2(new Vector2(toView.MultPoint(a)), new Vector2(toView.MultPoint(b))));
                     }
                 }
             }
             for (int i = 0; i < node.ChildCount; i++)
-                AddFaceEdges(node.GetChild(i), transform);
+                AddFaceEdges(node.GetChild(i), matrix);
         }
 
         public List<Line2> MeshLines { get; private set; }
@@ -70,15 +73,17 @@ namespace Brivelin.CyCore.V2D
             return clone;
         }
 
-        public override void Transform(Brivelin.CyMath.Matrix4 matrix)
-        {
-            foreach (Line2 line in MeshLines)
-            {
-                line.p1 = new Brivelin.CyMath.Vector2(matrix.MultPoint(new Brivelin.CyMath.Vector3(line.p1)));
-                line.p2 = new Brivelin.CyMath.Vector2(matrix.MultPoint(new Brivelin.CyMath.Vector3(line.p2)));
-            }
-        }
 
         public LineProperties LineProps { get; private set; }
+
+        public override V2DBoundingBox GetBoundingBox()
+        {
+            return V2DMultiLines.LineBounds(MeshLines);
+        }
+
+        public override void Transform(Matrix4 matrix)
+        {
+            V2DMultiLines.TransformLines(MeshLines, matrix);
+        }
     }
 }
