@@ -50,7 +50,7 @@ namespace Brivelin.PlugIns.SolarPlants
             }
             else
             {
-                this.InitializePage();
+                this.InitializeComponent();
             }
         }
 
@@ -256,7 +256,7 @@ namespace Brivelin.PlugIns.SolarPlants
         public override void PostInitialize()
         {
             base.PostInitialize();
-            this.InitializePage();
+            this.InitializeComponent();
         }
 
         /// <summary>

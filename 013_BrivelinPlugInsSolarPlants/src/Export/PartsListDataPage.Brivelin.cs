@@ -37,7 +37,7 @@ namespace Brivelin.PlugIns.SolarPlants.Export
                 return;
             }
 
-            this.InitializePage();
+            this.InitializeComponent();
         }
 
         #endregion
@@ -178,7 +178,7 @@ namespace Brivelin.PlugIns.SolarPlants.Export
         public override void PostInitialize()
         {
             base.PostInitialize();
-            this.InitializePage();
+            this.InitializeComponent();
         }
         #endregion
 

@@ -156,7 +156,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 var item = cboPlantList.SelectedItem as PlantListItem;
                 if (item != null)
                 {
-                    PlantPartsList plantPList = _partsListHandler.GetPlantPartsList(item.Guid);
+                    PlantPartsList plantPList = _partsListHandler.BuildPartsList(item.Guid);
                     lblSumValue.Text = plantPList.Sum.ToString("C");
                     SetDataGrid(plantPList);
                 }
@@ -334,7 +334,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             PlantListItem selItem = cboPlantList.SelectedItem as PlantListItem;
             if (selItem != null)
             {
-                PlantPartsList currPl = _partsListHandler.GetPlantPartsList(selItem.Guid);
+                PlantPartsList currPl = _partsListHandler.BuildPartsList(selItem.Guid);
                 lblSumValue.Text = currPl.Sum.ToString("C2");
             }
         }

@@ -31,10 +31,25 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// </summary>
         private int componentCount;
 	    private string imageName;
+        /// <summary>
+        /// The unit the article is counted in.
+        /// </summary>
+        private UnitType unitType;
         private const int ClassVersion = 5;
+
 		#endregion Fields 
 
+        /// <summary>
+        /// Gets or sets the unit the article is counted in.
+        /// </summary>
+        public UnitType UnitType
+        {
+            get { return unitType; }
+            set { unitType = value; }
+        }
+
 		#region Constructors (2)
+
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PlantBaseArticle"/> class.

@@ -23,6 +23,12 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// <summary>
         /// The runningmeters.
         /// </summary>
-        RunningMeters
+        RunningMeters,
+
+        /// <summary>
+        /// Counted by quantity (pieces).
+        /// </summary>
+        Quantity = Piece
+
     }
 }

@@ -139,7 +139,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
                 }
             }
 
-            mountingOptionsControl.Setup(dpp, profileSystemProperties, profileProperties, properties, true);
+            mountingOptionsControl.Reinitialize(dpp, profileSystemProperties, profileProperties, properties, true);
             updatingDialogData = false;
             base.OnInitDialogPage(sender, e);
         }
@@ -155,7 +155,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             {
                 UpdateDialogData(false);
             }
-            mountingOptionsControl.UpdateDialog();
+            mountingOptionsControl.RefreshControls();
         }
 
         /// <summary>

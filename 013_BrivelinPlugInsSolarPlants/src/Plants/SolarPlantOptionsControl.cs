@@ -34,7 +34,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 		{
 			// Assigned after the chained constructor has already run InitializeComponent and the
 			// first dialog update.
-			globalUnit = Settings.Unit.Units[1];
+			globalUnit = CyCore.Application.Settings.Unit.Units[1];
 		}
 
 		public SolarPlantOptionsControl(Tool parentTool)
@@ -140,13 +140,13 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 				if (initSystemParams)
 				{
 					txtPlantName.Text = props.ObjectName;
-					mountingOptionsControl.InitDialog(props, systemProps, PanelProps, PartsListProps);
+					mountingOptionsControl.Initialize(props, systemProps, PanelProps, PartsListProps);
 				}
 				// A common-only update refreshes values for the new plant without reinitialising
 				// the controls.
 				if (!initSystemParams && updateCommonParams)
 				{
-					mountingOptionsControl.UpdateValuesForNewPlant(true);
+					mountingOptionsControl.RefreshControls(true);
 				}
 			}
 			finally
@@ -166,7 +166,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 			bool oldInternalProp = internalPropertyChange;
 			internalPropertyChange = false;
 
-			mountingOptionsControl.UpdateValuesForNewPlant(true);
+			mountingOptionsControl.RefreshControls(true);
 
 			internalPropertyChange = oldInternalProp;
 
@@ -187,7 +187,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 		void CreateDemoPlant()
 		{
 			SolarPlantTool plantTool = ParentSolarPlantTool;
-			plantTool?.CreateDemoSolarPlant(true);
+			plantTool?.CheckGrowingMode(true);
 		}
 		#endregion
 

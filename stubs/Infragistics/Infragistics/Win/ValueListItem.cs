@@ -12,7 +12,7 @@ namespace Infragistics.Win
   /// <summary>One entry of a value list: a value and the text shown for it.</summary>
   public class ValueListItem
   {
-    private readonly Appearance appearance = new Appearance();
+    private Appearance appearance = new Appearance();
 
     public ValueListItem()
     {
@@ -46,6 +46,7 @@ namespace Infragistics.Win
     public Appearance Appearance
     {
       get { return appearance; }
+      set { appearance = value ?? new Appearance(); }
     }
 
     public override string ToString()

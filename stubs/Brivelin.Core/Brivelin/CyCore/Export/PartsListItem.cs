@@ -58,7 +58,11 @@ namespace Brivelin.CyCore.Export
 		/// <summary>The price of one unit, and of the ordered units.</summary>
 		public double DisplayPrice { get { return Article == null ? 0.0 : Article.Price; } }
 
-		public double Price { get { return Amount * DisplayPrice; } }
+		public double Price { get { return Amount * DisplayPrice * (1.0 - Discount); } }
+
+		/// <summary>The rebate on the line as a fraction of its price (0.1 for 10 %).</summary>
+		public double Discount { get; set; }
+
 
 		/// <summary>The object the line belongs to.</summary>
 		public Guid PlantGuid { get { return plantGuid; } }

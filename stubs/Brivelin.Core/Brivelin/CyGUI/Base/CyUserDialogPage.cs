@@ -8,6 +8,16 @@ namespace Brivelin.CyGUI.Base
     /// <summary>A page of a properties dialog that shows and edits one data object.</summary>
     public class CyUserDialogPage : CyPageNode
     {
+        public CyUserDialogPage()
+        {
+        }
+
+        /// <summary>A page whose controls are made later (PostInitialize) when the flag says so.</summary>
+        public CyUserDialogPage(bool preInitialize)
+        {
+        }
+
+
         /// <summary>The data the page shows and edits (dialog data, or an object's properties).</summary>
         public dynamic Data { get; private set; }
 
@@ -123,7 +133,14 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
+        /// <summary>A value of a part that the preview shows changed.</summary>
+        protected virtual void OnVisualSubParamChanged(object sender, EventArgs e)
+        {
+            OnVisualParamChanged(sender, e);
+        }
+
         /// <summary>A value changed that the preview shows.</summary>
+
         protected virtual void OnVisualParamChanged(object sender, EventArgs e)
         {
             OnDialogPageChanged(sender, e);
