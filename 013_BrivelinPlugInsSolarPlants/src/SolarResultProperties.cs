@@ -487,7 +487,7 @@ namespace Brivelin.PlugIns.SolarPlants
                     numberOfModules += section.NumberOfModules;
                     sumPeakPower += section.PeakPower * section.NumberOfModules;
                     if (computeSections)
-                        section.Compute();
+                        section.Calculate();
                 }
 
                 // compute specific data

@@ -118,7 +118,7 @@ namespace GridTools
 				// Replaces any earlier constraints, so every later pick stays on the area's
 				// contour plane.
 				ToolConstraintStack.Push(new ToolConstraintPlane(this.referencePlane));
-				cursor = new h.ToolCursor(this, true);
+				cursor = new Brivelin.PlugIns.SolarPlants.Flat.Cursors.CursorOriginAngle(this, true);
 			}
 
 			base.OnDataReceived(result);

@@ -73,7 +73,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 
             this.currentPoly = null;
 			this.ToolConstraintStack.Push(new ToolConstraintPlantHole());
-		    this.cursor = new CursorChoosePlantHole(this);
+		    this.cursor = new View.Tools.Cursors.CursorChoosePlantHole(this);
         }
         #endregion Constructors 
 

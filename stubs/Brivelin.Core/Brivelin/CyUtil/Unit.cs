@@ -52,7 +52,15 @@ namespace Brivelin.CyUtil
 
 		public int Decimals { get; private set; }
 
+		/// <summary>The value (in model units) in this unit with the decimals given, with the symbol when asked.</summary>
+		public string FormatValue(double value, bool withSymbol, int decimals)
+		{
+			string text = (value / Factor).ToString("F" + decimals, CultureInfo.CurrentCulture);
+			return withSymbol ? text + " " + Symbol : text;
+		}
+
 		/// <summary>The value (in model units) in this unit, with the symbol when asked.</summary>
+
 		public string FormatValue(double value, bool withSymbol)
 		{
 			string text = (value / Factor).ToString("F" + Decimals, CultureInfo.CurrentCulture);

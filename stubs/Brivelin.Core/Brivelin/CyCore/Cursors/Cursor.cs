@@ -190,7 +190,22 @@ namespace Brivelin.CyCore.Cursors
             set { lineColor = value; }
         }
 
+        /// <summary>Empties the cursor's 3D object (its lines and faces).</summary>
+        protected void ClearCursor3D()
+        {
+            if (visuObject != null)
+                visuObject.Lines3D.Clear();
+            if (visuFaces != null)
+                visuFaces.ClearGeometry();
+        }
+
+        /// <summary>Draws the solid into the cursor's 3D object; that needs the renderer, so nothing is drawn.</summary>
+        protected void DrawSolid3D(Brivelin.CySolid.Solid solid, Brivelin.CyVisu.Color4 color)
+        {
+        }
+
         /// <summary>Gives the cursor its 3D object (lines and faces); showing it needs the renderer.</summary>
+
         protected void CreateDefaultCursor3D()
         {
             visuFaces = new Brivelin.CyVisu.SceneGraph.GeometryNode();

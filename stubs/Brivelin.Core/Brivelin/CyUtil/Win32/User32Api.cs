@@ -15,7 +15,20 @@ namespace Brivelin.CyUtil.Win32
         private static readonly Dictionary<string, int> s_messages = new Dictionary<string, int>();
         private static readonly MethodInfo s_wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
 
+        /// <summary>The drawing context of a window of this process: the window's handle stands for it (see <see cref="Gdi32Api.GetPixel"/>).</summary>
+        public static IntPtr GetDC(IntPtr hWnd)
+        {
+            return hWnd;
+        }
+
+        /// <summary>Gives back a context from <see cref="GetDC"/> (nothing is held).</summary>
+        public static int ReleaseDC(IntPtr hWnd, IntPtr hDC)
+        {
+            return 1;
+        }
+
         public static int RegisterWindowMessage(string name)
+
         {
             lock (s_messages)
             {
