@@ -948,7 +948,20 @@ namespace Brivelin.PlugIns.SolarPlants
             set { offsetZ = value; }
         }
 
+        /// <summary>
+        /// A plant on a flat crease (no pitch) lies on the crease: its height offset is reset; on a
+        /// pitched crease the offset set from the cladding stays.
+        /// </summary>
+        internal void UpdateFlatRoofHeight(BaseSolarPlant plant)
+        {
+            if (plant != null && plant.ParentRoofCrease != null && plant.ParentRoofCrease.Pitch.NearZero())
+            {
+                offsetZ = 0.0;
+            }
+        }
+
         public void ReplaceMissingModule(BaseSolarPanelProperties panelProps)
+
         {
             // Module must be set. The panel is pointed at a file of the same name in an "Archiv"
             // subfolder next to the current module file. The module is then looked up again by

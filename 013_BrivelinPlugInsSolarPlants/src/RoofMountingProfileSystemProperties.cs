@@ -699,6 +699,19 @@ namespace Brivelin.PlugIns.SolarPlants
 		internal bool AllowVerticalStandard { get; set; }
 
 		/// <summary>
+		/// Takes the clamp files and offsets of the plant's mounting anew from the system's clamp
+		/// items (after reading a plant, whose mounting data may lack them).
+		/// </summary>
+		private void FixClamping(BaseSolarPlant plant)
+		{
+			if (plant != null && plant.PlantProps != null && plant.PanelProps != null)
+			{
+				UpdateProperties(plant.PanelProps, plant.PlantProps, true);
+			}
+		}
+
+
+		/// <summary>
 		/// Called when deserialization finished.
 		/// </summary>
 		public override void OnDeserializationFinished()

@@ -2372,12 +2372,12 @@ namespace Brivelin.PlugIns.SolarPlants
             }
 
 
-            PartsListExportDlg aPartsListExportDlg = new PartsListExportDlg();
+            Export.PartsListData aPartsListExportDlg = new Export.PartsListData();
 
             // The data object is created when it is missing, so the report always has yield data
             // to print.
             BaseSolarData data = TryFindBaseSolarData(Application.ActiveDocument) ?? TryCreateBaseSolarData(Application.ActiveDocument);
-            PartsListReportWriter printPartsList = new PartsListReportWriter(aPartsListHandling, aPartsListExportDlg, data);
+            Export.PartsListReportWriter printPartsList = new Export.PartsListReportWriter(aPartsListHandling, aPartsListExportDlg, data);
 
             if (aPartsListExportDlg.ShowDialog((IWin32Window)Application.MDIParent) == DialogResult.OK)
             {

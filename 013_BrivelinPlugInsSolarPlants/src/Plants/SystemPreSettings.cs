@@ -298,7 +298,18 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 			}
 		}
 
+		/// <summary>
+		/// The profile type of the mounting the settings were made for.
+		/// </summary>
+		internal string MountingProfileType { get; private set; }
+
+		internal void SetMounting(string profileType)
+		{
+			MountingProfileType = profileType;
+		}
+
 		private double clearWidth;
+
 		internal double ClearWidth
 		{
 			get { return clearWidth; }

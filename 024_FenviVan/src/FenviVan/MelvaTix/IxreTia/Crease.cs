@@ -89,15 +89,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual dynamic CollarBeamHeightBE { get; set; }
 
-		public virtual dynamic GetWoodDimension(object collarBeam)
-		{
-			return null;
-		}
 
-		public virtual dynamic GetWoodDimension(object collarBeam, bool heightDim)
-		{
-			return null;
-		}
 
 		public virtual dynamic TrapezCladding { get; set; }
 

@@ -54,7 +54,16 @@ namespace Brivelin.CyCore.Export
 			return true;
 		}
 
+		/// <summary>Adds the project's data to the export variables: the active document's name and today's date.</summary>
+		protected void CreateProjectData()
+		{
+			Document document = Brivelin.CyCore.Application.ActiveDocument;
+			ExportVariables["ProjectName"] = document == null ? string.Empty : document.Name;
+			ExportVariables["ProjectDate"] = DateTime.Today.ToString("d", System.Globalization.CultureInfo.CurrentCulture);
+		}
+
 		public ExportError Write()
+
 		{
 			return Write(ExportMode.Mode_Default);
 		}

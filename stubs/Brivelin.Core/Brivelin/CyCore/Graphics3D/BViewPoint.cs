@@ -35,6 +35,26 @@ namespace Brivelin.CyCore.Graphics3D
         public Vector3 Target { get; set; }
         public bool IsOrtho { get; set; }
 
+        /// <summary>The eye (the camera's position).</summary>
+        public Vector3 Position
+        {
+            get { return Eye; }
+            set { Eye = value; }
+        }
+
+        public bool Ortho
+        {
+            get { return IsOrtho; }
+            set { IsOrtho = value; }
+        }
+
+        /// <summary>The camera's up direction (z: the views keep the vertical up).</summary>
+        public Vector3 Up { get; set; } = Vector3.unitZ;
+
+        /// <summary>The camera's opening angle in degrees.</summary>
+        public double FieldOfView { get; set; } = 45.0;
+
+
         /// <summary>The viewpoint's properties (its name).</summary>
         public BaseProperties Props
         {

@@ -14,5 +14,12 @@ namespace Brivelin.CyCore.Graphics3D
         public Color LowColor { get; set; } = Color.Gainsboro;
         public Color BottomColor { get; set; } = Color.Gray;
         public DisplayMode DisplayMode { get; set; } = DisplayMode.FullFeatured;
+
+        /// <summary>Draws the scene as the camera sees it into an image of the size (an offscreen renderer's; blank without OpenGL).</summary>
+        public Image RenderToImage(Brivelin.CyVisu.Public.ISceneGraph scene, Brivelin.CyVisu.Public.ICameraNode camera, int width, int height)
+        {
+            return Brivelin.CyVisu.Public.SceneManager.CreateRenderer().RenderToImage(scene, camera, width, height);
+        }
+
     }
 }

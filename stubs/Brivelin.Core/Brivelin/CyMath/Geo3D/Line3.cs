@@ -108,7 +108,14 @@ namespace Brivelin.CyMath.Geo3D
 		public void SwapPoints() { Revert(); }
 
 		/// <summary>The foot of the perpendicular from the point onto the (infinite) line.</summary>
+		/// <summary>The point projected onto the line (its foot on it).</summary>
+		public Vector3 Project(Vector3 point)
+		{
+			return PerpendicularPoint(point);
+		}
+
 		public Vector3 PerpendicularPoint(Vector3 point)
+
 		{
 			Vector3 d = p2 - p1;
 			double lengthSquared = d.LengthSquared;

@@ -66,6 +66,12 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return surfaces;
 		}
 
+		/// <summary>The width (or height) of the crease's timber of that kind; the timber is the CAD engine's (NC solids), so the stand-in's creases have none (0).</summary>
+		public virtual double GetWoodDimension(RoofComponentType component, bool heightDim = false)
+		{
+			return 0.0;
+		}
+
 		/// <summary>The upward normal of the crease's plane (its first surface's), or the z axis without surfaces.</summary>
 		public Vector3 GetCreaseNormal()
 		{

@@ -35,7 +35,21 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			get { return ProfileAxesV.Sum(line => line.Length); }
 		}
 
+		/// <summary>Sets the rail clamps: one where a vertical rail crosses a horizontal one (in the plant's plane), at the upper rail's height.</summary>
+		public void ComputeRailClampPositions(BaseSolarPlantProperties plantProps, BaseSolarPanelProperties panelProps)
+		{
+			RailClampPositions.Clear();
+			foreach (Brivelin.CyMath.Geo3D.Line3 horizontal in ProfileAxesH)
+				foreach (Brivelin.CyMath.Geo3D.Line3 vertical in ProfileAxesV)
+				{
+					var hit = new Brivelin.CyMath.Geo2D.Line2(horizontal).Intersection(new Brivelin.CyMath.Geo2D.Line2(vertical));
+					if (hit.IsIntersecting && hit.LambdaA >= 0.0 && hit.LambdaA <= 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						RailClampPositions.Add(new Brivelin.CyMath.Vector3(hit.Intersection2.x, hit.Intersection2.y, Math.Max(horizontal.p1.z, vertical.p1.z)));
+				}
+		}
+
 		/// <summary>Forgets the laid-out mounting.</summary>
+
 		public void Clear()
 		{
 			ProfileAxesH.Clear();
