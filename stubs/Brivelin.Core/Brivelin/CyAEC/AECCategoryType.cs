@@ -20,9 +20,7 @@ namespace Brivelin.CyAEC
         /// <summary>Profile cross-sections (of mounting rails).</summary>
         AEC_CAT_PROFILE,
         AECFileType_ProfileModel = AEC_CAT_PROFILE,
-        /// <summary>The flat-roof profiles of the solar plug-in.</summary>
-        Plugin_Solarplant_FlatProfile,
-        // 013's modules and roofs.
-        Module, Roof
+        // 013's modules, roofs and flat-roof profiles.
+        Module, Plugin_Solarplant_FlatProfile, Roof
     }
 }

@@ -43,11 +43,7 @@ namespace Brivelin.CyCore.V2D
 
         public override void Transform(Matrix4 matrix)
         {
-            foreach (Line2 line in Lines)
-            {
-                line.p1 = new Vector2(matrix.MultPoint(new Vector3(line.p1)));
-                line.p2 = new Vector2(matrix.MultPoint(new Vector3(line.p2)));
-            }
+            TransformLines(Lines, matrix);
         }
 
         /// <summary>The box around the lines, or null for none.</summary>
@@ -65,6 +61,15 @@ namespace Brivelin.CyCore.V2D
                     maxY = System.Math.Max(maxY, p.y);
                 }
             return new V2DBoundingBox(minX, minY, maxX, maxY);
+        }
+
+        internal static void TransformLines(List<Line2> lines, Matrix4 matrix)
+        {
+            foreach (Line2 line in lines)
+            {
+                line.p1 = new Vector2(matrix.MultPoint(new Vector3(line.p1)));
+                line.p2 = new Vector2(matrix.MultPoint(new Vector3(line.p2)));
+            }
         }
     }
 }
