@@ -1,3 +1,4 @@
+using Brivelin.CyAEC.Elements.Roof;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
