@@ -701,7 +701,7 @@ namespace Brivelin.PlugIns.SolarPlants
         protected override void ComputePlantBounds()
         {
             base.ComputePlantBounds();
-            if (roofProfileProps is RoofMountingProfileSystemProperties && mountingData.IsProfileVerticalBottom && ((RoofMountingProfileSystemProperties)roofProfileProps).CrossProfileDirection == CrossProfileDirection.Up && (rafterAxes.Count > 0))
+            if (roofProfileProps is RoofMountingProfileSystemProperties && mountingData.IsProfileVerticalBottom && ((RoofMountingProfileSystemProperties)roofProfileProps).CrossProfileDirection == MountingDirection.Vertical && (rafterAxes.Count > 0))
             {
                 for (int i = 0; i < rafterAxes.Count; i++)
                 {
