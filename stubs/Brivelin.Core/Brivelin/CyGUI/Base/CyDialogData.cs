@@ -31,6 +31,9 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>The version written with the data.</summary>
 		public int DataVersion { get; set; }
 
+		/// <summary>The data objects shown together with this one in the object's dialog.</summary>
+		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
+
 
 		/// <summary>The data's place in the list a properties dialog shows.</summary>
 		public int DataIndex { get; set; }
