@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;

@@ -80,9 +80,6 @@ namespace Brivelin.CyGUI.Base
 				UpdateDialog(sender ?? this, EventArgs.Empty);
 		}
 
-		/// <summary>The objects whose data the dialog shows (the selected objects it is applied to).</summary>
-		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
-
 		/// <summary>Raised when the data's dialog applied it (OK).</summary>
 
 		public event CyUpdateDialogEventHandler AppliedToObject;

@@ -79,12 +79,27 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		protected override Result TransferPoint(Vector3 point)
 		{
+			RoofCrease lastCrease = InsertionRoofCrease;
+			FindRoofCrease(point);
+			// A roof panel the cursor carries lies on the crease under it; the tool hears of leaving and entering creases.
+			if (InsertionRoofCrease != null && cursoringObject is BaseRoofPanel)
+				((BaseRoofPanel)cursoringObject).SetParentRoofCrease(InsertionRoofCrease);
+			if (lastCrease != null && lastCrease != InsertionRoofCrease)
+				OnLeavingRoofCrease(lastCrease);
+			if (InsertionRoofCrease != null && lastCrease != InsertionRoofCrease)
+				OnEnteringRoofCrease();
+			return Result.Continue;
+		}
+
+		/// <summary>Finds the crease of a roof of the document under the point (and its surface there).</summary>
+		private void FindRoofCrease(Vector3 point)
+		{
 			InsertionRoofCrease = null;
 			InsertionRoofCreaseSurface = null;
 			ValidPosition = false;
 			Brivelin.CyAEC.Model.BEnvironment environment = AECManager.GetEnvironment(document);
 			if (environment == null)
-				return Result.Continue;
+				return;
 			foreach (BaseRoof roof in environment.GetObjects(Brivelin.CyAEC.Model.ObjectSearchScope.Everthing, null, typeof(BaseRoof)))
 			{
 				RoofCrease crease = roof.GetRoofCreaseAtPos(point);
@@ -97,7 +112,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 				ValidPosition = true;
 				break;
 			}
-			return Result.Continue;
 		}
 	}
 }
