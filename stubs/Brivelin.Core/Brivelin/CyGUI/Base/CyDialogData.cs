@@ -31,6 +31,8 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>The version written with the data.</summary>
 		public int DataVersion { get; set; }
 
+		/// <summary>The data objects shown together with this one in the object's dialog.</summary>
+		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
 
 
 		/// <summary>The data's place in the list a properties dialog shows.</summary>
@@ -77,9 +79,6 @@ namespace Brivelin.CyGUI.Base
 			if (UpdateDialog != null)
 				UpdateDialog(sender ?? this, EventArgs.Empty);
 		}
-
-		/// <summary>The objects whose data the dialog shows (the selected objects it is applied to).</summary>
-		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
 
 		/// <summary>Raised when the data's dialog applied it (OK).</summary>
 

@@ -83,12 +83,11 @@ namespace Brivelin.CyGUI.Base
 		Incompatible = Failure, DataTypeError = Failure, NoDataError = Failure, AllChanged = Failure,
 		Ok = Success, ErrorInvalidData = Failure, Aborted = None, NullReference = Error, Missing = Failure, NOTHING = None, DATA_UPDATED = DialogToData, CONTROL_UPDATED = DataToDialog,
 		// 013's names.
-		NothingChanged = None, AllAttributesUpdated = DialogToData, success = Success, noData = None, unknownError = Error,
+		AllAttributesUpdated = DialogToData, success = Success, noData = None, unknownError = Error,
 		setSuccessfull = DialogToData, retrieveSuccessfull = DataToDialog, Exception = Error, FromDialogPageToData = DialogToData,
-		FromDataToDialogPage = DataToDialog, Undefined = None, Done = DialogToData, UIItemsUpdated = DataToDialog, Update = DialogToData,
-		All = DataToDialog, SetProperties = DialogToData, GetProperties = DataToDialog, NoData = None, Valid = ValidationSuccess,
+		FromDataToDialogPage = DataToDialog, NoData = None, Valid = ValidationSuccess,
 		NoDisplayUpdate = None, NoDataSource = None, InputFieldsChanged = DialogToData, Succeeded = Success, NotSupported = Failure,
-		ValidationError = ValidationFailed
-
+		ValidationError = ValidationFailed,
+		SetProperties = DialogToData, Update = DialogToData, Done = DialogToData, GetProperties = DataToDialog, All = DataToDialog, UIItemsUpdated = DataToDialog, NothingChanged = None, Undefined = None
 	}
 }
