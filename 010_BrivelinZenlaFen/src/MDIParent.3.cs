@@ -586,7 +586,7 @@ namespace Brivelin.ZenlaFen
               break;
             }
 
-            foreach (ToolsData cattoolhow in cattool.SubOrHowTools)
+            foreach (ToolsData cattoolhow in cattool.SubOrHowTools ?? new ToolsDataList())
             {
               if (cattoolhow.SubOrHowTools != null)
               {

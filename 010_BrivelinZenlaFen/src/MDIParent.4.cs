@@ -590,9 +590,10 @@ namespace Brivelin.ZenlaFen
 
 
 
-			if (ribbonPane.Groups.Exists(ribbonGroup))
+			if (ribbonPane != null && ribbonPane.Groups.Exists(ribbonGroup))
 			{
 				ribbonPane.Groups[ribbonGroup].Tools.AddTool(ribbonTab.Key);
+
 			}
 		}
 

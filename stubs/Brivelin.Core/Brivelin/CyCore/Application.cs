@@ -306,7 +306,7 @@ namespace Brivelin.CyCore
         private static void AddLoadError(string source, Exception ex)
         {
             s_loadErrors.Add(new PlugInLoadError(source, ex));
-            Logging.Log(null, "CollectPlugIns", source + ": " + ex.Message, LoggingType.Error);
+            Logging.Log(null, "CollectPlugIns", source + ": " + ex, LoggingType.Error);
         }
 
         /// <summary>
