@@ -6,6 +6,8 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyMath;
 using Brivelin.PlugIns.SolarPlants.Flat;
+using Brivelin.PlugIns.SolarPlants.Flat.Flex;
+using Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard;
 using Brivelin.ZenlaFen.Tests;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -87,14 +89,19 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
-        public void AreaIsFilledWithModuleRows()
+        public void AreaIsFilledWithModuleRowsAndOpensItsProperties()
         {
             BaseSolarArea area = RectangleArea();
 
             Start("ToolModuleClick");
             Points(5, 3, 0, 0);
+            m_document.Select(area, false);
+            Dialogs.Answer(() => m_program.Click("EditProperties"), f => DialogResult.OK);
 
+            area.Rebuild(true);
+            Assert.IsType<GenericFlatGrid>(area.Props.Grid);
             Assert.True(area.Props.Grid.ModuleCntCommon > 0);
+            Assert.NotEmpty(area.FindChildren(typeof(SolarModulRowElement), false));
         }
 
         [Fact]

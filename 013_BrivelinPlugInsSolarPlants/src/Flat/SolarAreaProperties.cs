@@ -31,6 +31,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         public SolarAreaProperties()
             : base(typeof(BaseSolarArea), 0)
         {
+            grid = new Grid(this);
         }
 
         public SolarAreaProperties(SolarAreaProperties source)
@@ -38,6 +39,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             contour = new Poly3Ex(source.contour);
             grid = source.grid == null ? null : (Grid)source.grid.Clone();
+            if (grid != null)
+                grid.Owner = this;
             defaultDirY = source.defaultDirY;
             moduleType = source.moduleType;
             enableBoxCommon = source.enableBoxCommon;
@@ -53,6 +56,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             contour = (Poly3Ex)info.GetValue("contour", typeof(Poly3Ex));
             grid = (Grid)info.GetValue("grid", typeof(Grid));
+            if (grid != null)
+                grid.Owner = this;
             defaultDirY = info.GetBoolean("defaultDirY");
             moduleType = info.GetString("moduleType");
             enableBoxCommon = info.GetBoolean("enableBoxCommon");

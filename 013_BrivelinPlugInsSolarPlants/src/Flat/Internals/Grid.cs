@@ -13,7 +13,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
     /// (GridFlex and its systems) say which fields take a module and what is mounted.
     /// </summary>
     [Serializable]
-    public abstract class Grid : ICloneable, ISerializable, IDeserializationCallback, ISolarAreaMountingInfo
+    public class Grid : ICloneable, ISerializable, IDeserializationCallback, ISolarAreaMountingInfo
     {
         protected SolarAreaProperties parent;
         protected Poly2 contour;
@@ -30,7 +30,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         private SystemSet systems = new SystemSet();
         private SystemSetList systemSets = new SystemSetList();
 
-        protected Grid(SolarAreaProperties props)
+        /// <summary>The grid of an area before a kind of plant is chosen: no field size, so no fields.</summary>
+        public Grid(SolarAreaProperties props)
         {
             parent = props;
         }
@@ -53,7 +54,10 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             nodes = (GridNode[,])info.GetValue("nodes", typeof(GridNode[,]));
         }
 
-        public abstract object Clone();
+        public virtual object Clone()
+        {
+            return new Grid(this);
+        }
 
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -70,6 +74,13 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         public virtual void OnDeserialization(object sender)
         {
+        }
+
+        /// <summary>The area properties the grid belongs to (a copied grid is given its new owner's).</summary>
+        internal SolarAreaProperties Owner
+        {
+            get { return parent; }
+            set { parent = value; }
         }
 
         /// <summary>The grid's origin and axes in the world, on the area's plane.</summary>

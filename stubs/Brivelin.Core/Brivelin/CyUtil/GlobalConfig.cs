@@ -70,7 +70,7 @@ namespace Brivelin.CyUtil
 		/// <summary>The folder the plug-ins are loaded from (the program's folder).</summary>
 		public static string AppPlugInPath
 		{
-			get { return AppPath; }
+			get { return Brivelin.CyCore.Application.ProgramFolder; }
 		}
 
 		private static CyConfig solarConfig;
