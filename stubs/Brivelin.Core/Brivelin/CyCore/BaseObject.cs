@@ -404,11 +404,9 @@ namespace Brivelin.CyCore
             {
                 data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
             }
+            var dataObjects = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
             foreach (BaseProperties properties in data)
-            {
-                properties.DialogDataObjects.Clear();
-                properties.DialogDataObjects.AddRange(System.Linq.Enumerable.Cast<object>(data));
-            }
+                properties.DialogDataObjects = dataObjects;
             return data;
         }
 
@@ -581,9 +579,10 @@ namespace Brivelin.CyCore
             return m_name ?? GetType().Name;
         }
 
-        public virtual dynamic GetMutationParent(params object[] args)
+        /// <summary>The object whose change of the kind carries this one along (its parent object), else null.</summary>
+        public virtual BaseObject GetMutationParent(Modifications modification)
         {
-            return null;
+            return Parent as BaseObject;
         }
 
         /// <summary>The object's outline in a plan view (null: it has none of its own).</summary>

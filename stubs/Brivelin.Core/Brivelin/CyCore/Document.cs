@@ -972,31 +972,40 @@ namespace Brivelin.CyCore
 		{
 		}
 
-        public virtual dynamic MoveObjects(params object[] args)
+        public virtual object MoveObjects(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic ReshapeObjects(params object[] args)
+        public virtual object ReshapeObjects(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic MirrorObjects(params object[] args)
+        public virtual object MirrorObjects(params object[] args)
         {
             return null;
         }
 
 
 
-        public virtual dynamic MirrorObject(params object[] args)
+        public virtual object MirrorObject(params object[] args)
         {
             return null;
         }
 
-        public virtual dynamic ReshapeObject(params object[] args)
+        /// <summary>Gives an element the shape its reshape data carry; with createUndoEntry its state before is an undo entry.</summary>
+        public virtual void ReshapeObject(IBaseObject obj, BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
         {
-            return null;
+            if (createUndoEntry)
+            {
+                DocUndoManager.AddOneEntry(UndoRedo.UndoManager.UndoType.ChangeElement, obj);
+            }
+            AECElement element = obj as AECElement;
+            if (element != null)
+            {
+                element.Reshape(reshapeData, false);
+            }
         }
 
         /// <summary>True once the document manager has closed the document.</summary>

@@ -33,6 +33,14 @@ namespace Brivelin.CyMath.Geo2D
 			IntersectionLine = intersectionLine;
 		}
 
+		/// <summary>A line meeting a plane at the parameter <paramref name="lambda"/> on the line.</summary>
+		public IntersectionResult(double lambda, Vector3 intersection3)
+		{
+			IsIntersecting = true;
+			LambdaA = lambda;
+			Intersection3 = intersection3;
+		}
+
 		public bool IsIntersecting { get; private set; }
 
 		public double LambdaA { get; private set; }
