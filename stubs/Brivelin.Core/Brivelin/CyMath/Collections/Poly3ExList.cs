@@ -63,11 +63,11 @@ namespace Brivelin.CyMath.Collections
 			return largest;
 		}
 
-		/// <summary>A copy holding copies of the polygons.</summary>
-		public virtual Poly3ExList Clone()
+		/// <summary>A list of copies of the polygons.</summary>
+		public override object Clone()
 		{
-			Poly3ExList copy = new Poly3ExList(Count);
-			ForEach(p => copy.Add(new Poly3Ex(p)));
+			var copy = new Poly3ExList();
+			DeepCopyFieldsTo(copy);
 			return copy;
 		}
 
