@@ -65,7 +65,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         {
             Assert.Contains(Application.PlugIns, p => p is RoofConstruction);
             CategoryToolsData category = Category;
-            Assert.Equal(4, category.CategoryTools.Count);
+            // The roof category holds 004's four tools first; the solar plug-in (013) adds its tools after them.
+            Assert.Equal(new[] { "Dachkonstruktion", "Gauben", "Dachfenster", "Solarmodul" }, category.CategoryTools.Take(4).Select(t => t.ToolName));
             Assert.Equal(3, category.CategoryTools[0].SubOrHowTools[0].SubOrHowTools.Count);
             Assert.Equal(7, category.CategoryTools[1].SubOrHowTools.Count);
             Assert.Contains(Application.BaseObjectTypes, t => t.ObjectType == typeof(BaseRoofShape));
