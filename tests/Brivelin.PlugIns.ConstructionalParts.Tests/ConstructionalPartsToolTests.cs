@@ -78,6 +78,22 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
+        public void LeftInputPutsThePickedLineOnAFaceOfTheOuterWall()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallOuter");
+            Use("WallHow2");
+            ((Wall.WallTool)document.ToolStack.Peek()).ToggleInputMode();
+            Use(null, 0, 0, 4, 0);
+            BaseWall wall = Elements<BaseWall>(document).Single();
+            Line3 axis = (Line3)wall.CenterLine;
+            // Half the default thickness of 0.24 to the side of the picked line.
+            Assert.True(axis.p1.NearEqual(new Vector3(0, -0.12, 0)) && axis.p2.NearEqual(new Vector3(4, -0.12, 0)));
+            Assert.Equal(WallType.WallOuter, ((Brivelin.CyAEC.Elements.Wall.BaseWallProperties)wall.Props).WallType);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void AWallIsSplitWhereItIsClicked()
         {
             Document document = m_program.NewDocument();
@@ -160,15 +176,46 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
-        public void TheCounterWallToolStartsItsNumericInputOnADoubleClickAndAllToolsAbort()
+        public void ACutOutIsPlacedInAWallDrawnBefore()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("CutOutTool");
+            Use("CutOutHowFree", 4, 0);
+            Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseCutOut>());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void AWallIsExtendedToAPointAndTrimmedAtTheWallItMeets()
+        {
+            Document document = m_program.NewDocument();
+            Use("WallHow2", 0, 0, 4, 0);
+            // Extend: the wall picked near its end, then the new end.
+            Use("EditWallHow1", 3.9, 0, 6, 0);
+            BaseWall wall = Elements<BaseWall>(document).Single();
+            Assert.Equal(6.0, wall.Length, 9);
+            // Trim: the wall picked on the part that stays, then the wall it meets.
+            Use("WallHow2", 5, -2, 5, 2);
+            Use("EditWallHow2", 1, 0, 5, 1);
+            Assert.True(wall.CenterLine.p1.NearEqual(new Vector3(0, 0, 0)) && wall.CenterLine.p2.NearEqual(new Vector3(5, 0, 0)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TheCounterWallToolEndedThroughItsNumericInputKeepsItsWalls()
         {
             Document document = m_program.NewDocument();
             Use("WallOuter");
             Use("WallHow3", 0, 0, 6, 0);
-            View.HandDoubleClick(new Vector3(6, 0, 0));
+            View.HandDoubleClick(new Vector3(6, 4, 0));
+            // The numeric input runs on top of the wall tool; a double click ends it and the wall tool runs again.
             Assert.IsType<Wall.NumInputWallTool>(document.ToolStack.Peek());
+            View.HandDoubleClick(new Vector3(6, 4, 0));
+            Assert.IsType<Wall.WallTool>(document.ToolStack.Peek());
             document.ToolStack.AbortAllTools();
             Assert.Equal(0, document.ToolStack.Count);
+            Assert.Equal(2, Elements<BaseWall>(document).Count(w => !w.IsInterim));
             Application.DocManager.CloseDocument(document);
         }
     }

@@ -406,8 +406,7 @@ namespace Brivelin.CyCore
             }
             foreach (BaseProperties properties in data)
             {
-                properties.DialogDataObjects.Clear();
-                properties.DialogDataObjects.AddRange(System.Linq.Enumerable.Cast<object>(data));
+                properties.DialogDataObjects = new System.Collections.Generic.List<CyGUI.Base.CyDialogData>(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
             }
             return data;
         }
@@ -581,9 +580,10 @@ namespace Brivelin.CyCore
             return m_name ?? GetType().Name;
         }
 
-        public virtual dynamic GetMutationParent(params object[] args)
+        /// <summary>The object whose change of the kind carries this one along (its parent object), else null.</summary>
+        public virtual BaseObject GetMutationParent(Modifications modification)
         {
-            return null;
+            return Parent as BaseObject;
         }
 
         /// <summary>The object's outline in a plan view (null: it has none of its own).</summary>

@@ -171,11 +171,10 @@ namespace Brivelin.CyCore
             }
         }
 
-        private Type baseObjectType;
+        private object baseObjectType;
 
         /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
-        public virtual Type BaseObjectType
-
+        public virtual object BaseObjectType
         {
             get { return baseObjectType ?? ObjectType; }
             set { baseObjectType = value; }

@@ -31,9 +31,6 @@ namespace Brivelin.CyGUI.Base
 		/// <summary>The version written with the data.</summary>
 		public int DataVersion { get; set; }
 
-		/// <summary>The data objects shown together with this one in the object's dialog.</summary>
-		public System.Collections.Generic.List<object> DialogDataObjects { get; } = new System.Collections.Generic.List<object>();
-
 
 		/// <summary>The data's place in the list a properties dialog shows.</summary>
 		public int DataIndex { get; set; }
@@ -121,11 +118,15 @@ namespace Brivelin.CyGUI.Base
 		{
 		}
 
-		public virtual dynamic Parent { get; set; }
+		public virtual object Parent { get; set; }
 
-		public virtual dynamic InvokeEvent(params object[] args)
+		/// <summary>The data objects that the dialog edits together with this one (set by the dialog that shows them).</summary>
+		public virtual System.Collections.Generic.List<CyDialogData> DialogDataObjects { get; set; }
+
+		/// <summary>Tells the data's listeners that it changed (its dialog shows it anew).</summary>
+		public virtual void InvokeEvent(DialogDataEventType type, object sender, EventArgs e)
 		{
-		    return null;
+			FireUpdateDialog(sender);
 		}
 	}
 }

@@ -8,17 +8,20 @@ namespace Brivelin.CyGUI.Controls
     /// <summary>Picks a file of a catalogue folder.</summary>
     public class CatalogFileSelector : UserControl
     {
-        /// <summary>The file shown (set by the page; the user's choice raises FileChanged).</summary>
-        public virtual string File { get; set; }
+    /// <summary>The picked file.</summary>
+    public virtual string File { get; set; }
 
-        public virtual IFileTypeCategory FileTypeCategory { get; set; }
+    /// <summary>The kinds of file offered.</summary>
+    public virtual Brivelin.CyUtil.IO.IFileTypeCategory FileTypeCategory { get; set; }
 
-        public virtual CatalogCategoryType Category { get; set; }
+    /// <summary>The catalogue folder the files are picked from.</summary>
+    public virtual CatalogCategoryType Category { get; set; }
 
-        public virtual bool SplitButton { get; set; }
+    /// <summary>Whether the button also drops down the recent files.</summary>
+    public virtual bool SplitButton { get; set; }
 
-        /// <summary>Which of the catalogue's files are offered (null: all).</summary>
-        public ICatalogFilter DisplayFilter { get; set; }
+    /// <summary>Which of the catalogue's files are offered (null: all).</summary>
+    public ICatalogFilter DisplayFilter { get; set; }
 
         public event FileChangedEventHandler FileChanged;
     }

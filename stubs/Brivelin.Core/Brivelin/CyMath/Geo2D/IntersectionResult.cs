@@ -19,10 +19,11 @@ namespace Brivelin.CyMath.Geo2D
 			Intersection2 = intersection2;
 		}
 
-		/// <summary>A point where a line meets a plane.</summary>
-		public IntersectionResult(Vector3 intersection3)
+		/// <summary>A line meeting a plane at the parameter <paramref name="lambda"/> on the line.</summary>
+		public IntersectionResult(double lambda, Vector3 intersection3)
 		{
 			IsIntersecting = true;
+			LambdaA = lambda;
 			Intersection3 = intersection3;
 		}
 
@@ -39,9 +40,8 @@ namespace Brivelin.CyMath.Geo2D
 		public double LambdaB { get; private set; }
 		public Vector2 Intersection2 { get; private set; }
 
-		public Vector3 Intersection3 { get; set; }
+		public Vector3 Intersection3 { get; private set; }
 
-		public Geo3D.Line3 IntersectionLine { get; set; }
-
+		public Geo3D.Line3 IntersectionLine { get; private set; }
 	}
 }
