@@ -30,8 +30,6 @@ namespace Brivelin.ZenlaFen.Tests
             TempFolder = Path.Combine(Path.GetTempPath(), "ZenlaFenTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(TempFolder);
             GlobalConfig.UserDataPath = Path.Combine(TempFolder, "User");
-            // The data folder beside the program, as the program has it (the runner runs from a folder of its own).
-            GlobalConfig.AppDataPath = Path.Combine(Application.ProgramFolder, "Data");
 
             Application.AppGuid = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
 
