@@ -404,10 +404,9 @@ namespace Brivelin.CyCore
             {
                 data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
             }
+            var dataObjects = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
             foreach (BaseProperties properties in data)
-            {
-                properties.DialogDataObjects = new System.Collections.Generic.List<CyGUI.Base.CyDialogData>(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
-            }
+                properties.DialogDataObjects = dataObjects;
             return data;
         }
 

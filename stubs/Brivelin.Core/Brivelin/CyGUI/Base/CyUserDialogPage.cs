@@ -1,4 +1,5 @@
 // Stand-in for the program's missing core framework.
+using System;
 
 namespace Brivelin.CyGUI.Base
 {
