@@ -16,7 +16,7 @@ namespace Brivelin.CyGUI.Base
         }
 
         /// <summary>A value of a part that the preview shows changed.</summary>
-        protected virtual void OnVisualSubParamChanged(object sender, EventArgs e)
+        protected virtual void OnVisualSubParamChanged(object sender, System.EventArgs e)
         {
             OnVisualParamChanged(sender, e);
         }
