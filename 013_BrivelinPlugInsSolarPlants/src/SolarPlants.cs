@@ -53,6 +53,7 @@ using Brivelin.CyCore.Licensing;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyPlugIn;
 using Application = Brivelin.CyCore.Application;
+using WindingRule = Brivelin.CyMath.Util.WindingRule;
 
 namespace Brivelin.PlugIns.SolarPlants
 {
@@ -362,7 +363,7 @@ namespace Brivelin.PlugIns.SolarPlants
             #region Holes
 
             // The handler is empty, so cursor requests are observed but not changed.
-            BaseObject.CursorRequest += new BaseObject.CursorRequestEventHandler(OnHandleCursorRequest);
+            BaseObject.CursorRequest += new CursorRequestEventHandler(OnHandleCursorRequest);
 
             ToolsData roofPlantHoleRibbon = new ToolsData(new Guid(Guids.RoofPlantHoleRibbonMenu));
             roofPlantHoleRibbon.ToolName = Strings.strSolarPlantHoleToolName;
@@ -808,7 +809,9 @@ namespace Brivelin.PlugIns.SolarPlants
         #region Fields
 
         // current selected Flat-system type for new plant generation
-        private static string currentFlatSystemPath = "GenericFlatRoof";
+        internal const string DefaultFlatSystemPath = "GenericFlatRoof";
+
+        private static string currentFlatSystemPath = DefaultFlatSystemPath;
 
         internal static int selectedModuleIndex = 1;
 
@@ -1394,6 +1397,26 @@ namespace Brivelin.PlugIns.SolarPlants
                     TryRemoveBaseSolarData(document);
                 }
             }
+
+        /// <summary>
+        /// Whether the polygon lies inside the outer contour of the area's contour and outside its
+        /// holes; if so it is added to the contour as a new hole.
+        /// </summary>
+        internal static bool IsInsideOuterContour(Poly3Ex contour, Poly3 polygon)
+        {
+            if (contour.ContourCount == 0)
+                return false;
+            foreach (Vector3 point in polygon.Points)
+            {
+                if (!contour[0].IsPointInside(point))
+                    return false;
+                for (int i = 1; i < contour.ContourCount; i++)
+                    if (contour[i].IsPointInside(point))
+                        return false;
+            }
+            contour.AddHole(polygon);
+            return true;
+        }
 
         /// <summary>
         /// Merges the hole-free polygon into the first contour of openPolyEx. The result becomes
@@ -2349,12 +2372,12 @@ namespace Brivelin.PlugIns.SolarPlants
             }
 
 
-            PartsListExportDlg aPartsListExportDlg = new PartsListExportDlg();
+            Export.PartsListData aPartsListExportDlg = new Export.PartsListData();
 
             // The data object is created when it is missing, so the report always has yield data
             // to print.
             BaseSolarData data = TryFindBaseSolarData(Application.ActiveDocument) ?? TryCreateBaseSolarData(Application.ActiveDocument);
-            PartsListReportWriter printPartsList = new PartsListReportWriter(aPartsListHandling, aPartsListExportDlg, data);
+            Export.PartsListReportWriter printPartsList = new Export.PartsListReportWriter(aPartsListHandling, aPartsListExportDlg, data);
 
             if (aPartsListExportDlg.ShowDialog((IWin32Window)Application.MDIParent) == DialogResult.OK)
             {
@@ -2371,7 +2394,15 @@ namespace Brivelin.PlugIns.SolarPlants
 
         #region Functions
 
+        /// <summary>Takes the object out of the views and puts it in again, redrawn.</summary>
+        internal static void ForceObjectRedraw(BaseObject baseObject)
+        {
+            baseObject.Document.ViewManRemove(baseObject, false);
+            baseObject.Document.ViewManInsert(baseObject, true);
+        }
+
         internal static void UpdatePartsList(BaseSolarPlant plant)
+
         {
             partsListHandlingControl.PartsListHandler.RebuildPartsList(plant, true);
         }

@@ -28,6 +28,16 @@ namespace Brivelin.CyGUI
             m_value.Text = value.ToString(CultureInfo.CurrentCulture);
         }
 
+        /// <summary>The dialog's title.</summary>
+        public string Title
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The kind of number asked for (a length, an angle ...).</summary>
+        public Controls.NumericValueType ValueType { get; set; }
+
         public string Description
         {
             get { return m_description.Text; }
@@ -35,6 +45,7 @@ namespace Brivelin.CyGUI
         }
 
         /// <summary>The number entered (0 when the text is no number).</summary>
+
         public double CurrentValue
         {
             get

@@ -6,6 +6,13 @@ namespace Brivelin.CyGUI.Controls
     public enum CatalogCategoryType
     {
         Opening,
-        AEC3D
+        AEC3D,
+        /// <summary>Solar modules.</summary>
+        SolarModule,
+        PdModul = SolarModule,
+        Modules = SolarModule,
+        /// <summary>Roof panels.</summary>
+        Roof
+
     }
 }

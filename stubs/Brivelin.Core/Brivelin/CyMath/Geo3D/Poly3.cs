@@ -423,7 +423,13 @@ namespace Brivelin.CyMath.Geo3D
 			return best;
 		}
 
+		public Vector3 GetPointMin(AxisType axis)
+		{
+			return GetPointMin(axis == AxisType.X ? Util.AxisType.X : axis == AxisType.Y ? Util.AxisType.Y : Util.AxisType.Z);
+		}
+
 		private static double Coordinate(Vector3 p, Util.AxisType axis)
+
 		{
 			return axis == Util.AxisType.X ? p.x : axis == Util.AxisType.Y ? p.y : p.z;
 		}
@@ -523,6 +529,33 @@ namespace Brivelin.CyMath.Geo3D
 				moved.Add(new Vector3(moved[0]));
 			points.Clear();
 			points.AddRange(moved);
+		}
+
+		/// <summary>Moves every edge parallel by the distance within the plane (left of its direction there).</summary>
+		public void MoveEdgesParallel(double distance, Plane plane)
+		{
+			if (plane == null)
+			{
+				MoveEdgesParallel(distance);
+				return;
+			}
+			Matrix4 toPlane = plane.CreateInverseMatrix();
+			Transform(toPlane);
+			MoveEdgesParallel(distance);
+			Transform(toPlane.Inverse());
+		}
+
+		/// <summary>Moves one edge (from point index to the next) parallel by the distance within the plane.</summary>
+		public void MoveEdgeParallel(int index, double distance, Plane plane)
+		{
+			int n = points.Count;
+			if (n < 2 || index < 0 || index >= n)
+				return;
+			Vector3 a = points[index], b = points[(index + 1) % n];
+			Vector3 normal = plane != null ? plane.Normal : Vector3.unitZ;
+			Vector3 offset = Vector3.CrossProduct(normal, b - a).Normalized() * distance;
+			a.CopyValuesFrom(a + offset);
+			b.CopyValuesFrom(b + offset);
 		}
 
 		/// <summary>
