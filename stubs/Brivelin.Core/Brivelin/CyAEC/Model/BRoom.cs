@@ -178,6 +178,7 @@ namespace Brivelin.CyAEC.Model
         /// <summary>Whether the story found the room from its walls (and finds it anew when they change).</summary>
         internal bool FromWalls { get; set; }
 
-        public virtual dynamic LabelProps { get; set; }
+        /// <summary>What the room's label shows.</summary>
+        public virtual RoomLabelProperties LabelProps { get; set; } = new RoomLabelProperties();
     }
 }

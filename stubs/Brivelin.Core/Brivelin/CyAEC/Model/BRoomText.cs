@@ -9,7 +9,8 @@ namespace Brivelin.CyAEC.Model
 
 		public virtual Brivelin.CyCore.Text.TextProperties TextProps { get; set; }
 
-		public virtual dynamic ChildTextProps { get; set; }
+		/// <summary>How the text follows the object it belongs to.</summary>
+		public Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
 		public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
 	}

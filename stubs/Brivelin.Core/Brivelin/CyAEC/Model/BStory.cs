@@ -325,9 +325,10 @@ namespace Brivelin.CyAEC.Model
 		{
 		}
 
-        public virtual dynamic LevelAtPos(params object[] args)
+        /// <summary>The level of the story's top at the position: its level raised by its height (ceilings that slope or build up there are the CAD engine's).</summary>
+        public virtual double LevelAtPos(Vector2 position, StoryLevelType levelType, bool withCeiling)
         {
-            return null;
+            return Level + Height;
         }
 	}
 }

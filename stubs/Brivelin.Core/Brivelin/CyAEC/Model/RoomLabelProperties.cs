@@ -5,8 +5,12 @@ using System;
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>What a room label shows.</summary>
+    [Serializable]
     public class RoomLabelProperties
     {
+        /// <summary>What the label shows.</summary>
+        public RoomLabelFlags RoomLabels { get; set; }
+
         [Flags]
         public enum RoomLabelFlags
         {

@@ -50,6 +50,7 @@ namespace Brivelin.CyCore.V2D
             VAlign = source.VAlign;
             Scaled = source.Scaled;
             WorldHeight = source.WorldHeight;
+            Height = source.Height;
         }
 
         public void CopyValuesTo(TextData destination)
@@ -76,8 +77,14 @@ namespace Brivelin.CyCore.V2D
             return true;
         }
 
-        public virtual dynamic Style { get; set; }
+        /// <summary>The font style (the name the importers use for <see cref="FontStyle"/>).</summary>
+        public FontStyle Style
+        {
+            get { return FontStyle; }
+            set { FontStyle = value; }
+        }
 
-        public virtual dynamic Height { get; set; }
+        /// <summary>The font's height as the source file gives it.</summary>
+        public double Height { get; set; }
     }
 }

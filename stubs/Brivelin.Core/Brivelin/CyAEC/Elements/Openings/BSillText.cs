@@ -19,11 +19,12 @@ namespace Brivelin.CyAEC.Elements.Openings
 
 		public TextProperties TextProps { get; }
 
-		public virtual dynamic ChildTextProps { get; set; }
+		/// <summary>How the text follows the object it belongs to.</summary>
+		public Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
-		public virtual dynamic RebuildText(params object[] args)
+		/// <summary>Lays the text out anew at its opening: the CAD engine's text layout; the text stays as it is.</summary>
+		public virtual void RebuildText()
 		{
-		    return null;
 		}
 	}
 }

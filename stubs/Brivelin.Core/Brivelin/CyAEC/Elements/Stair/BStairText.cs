@@ -27,7 +27,8 @@ namespace Brivelin.CyAEC.Elements.Stair
         /// <summary>The same as <see cref="Properties"/>.</summary>
         public TextProperties TextProps { get { return Properties; } }
 
-        public virtual dynamic ChildTextProps { get; set; }
+        /// <summary>How the text follows the object it belongs to.</summary>
+        public Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
         public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
     }

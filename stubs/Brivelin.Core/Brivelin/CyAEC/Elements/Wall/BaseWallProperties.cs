@@ -69,10 +69,15 @@ namespace Brivelin.CyAEC.Elements.Wall
 			{
 				Height = source.Height;
 				BearingDepth = source.BearingDepth;
+				Length = source.Length;
+				WallFaceLineProps.Clear();
+				foreach (Brivelin.CyGUI.Drawing.LineProperties lineProps in source.WallFaceLineProps)
+					WallFaceLineProps.Add(new Brivelin.CyGUI.Drawing.LineProperties(lineProps));
 			}
 		}
 
-		public virtual dynamic WallFaceLineProps { get; set; }
+		/// <summary>How the wall's faces are drawn in the plan: the outside face, then the inside face.</summary>
+		public virtual List<Brivelin.CyGUI.Drawing.LineProperties> WallFaceLineProps { get; } = new List<Brivelin.CyGUI.Drawing.LineProperties> { new Brivelin.CyGUI.Drawing.LineProperties(), new Brivelin.CyGUI.Drawing.LineProperties() };
 
 		/// <summary>The name of a wall type (a <see cref="WallType"/> by its number).</summary>
 		public static string GetTypeDescription(int wallType)
@@ -80,6 +85,7 @@ namespace Brivelin.CyAEC.Elements.Wall
 			return Enum.IsDefined(typeof(WallType), wallType) ? ((WallType)wallType).ToString() : wallType.ToString();
 		}
 
-		public virtual dynamic Length { get; set; }
+		/// <summary>The length of a wall with these properties.</summary>
+		public virtual double Length { get; set; }
 	}
 }

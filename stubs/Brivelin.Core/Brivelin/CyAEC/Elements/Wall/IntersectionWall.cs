@@ -16,6 +16,10 @@ namespace Brivelin.CyAEC.Elements.Wall
 
         public IntersectionLocation Location { get; }
 
-        public virtual dynamic WallGuid { get; set; }
+        /// <summary>The id of the wall met.</summary>
+        public Guid WallGuid
+        {
+            get { return Wall == null ? Guid.Empty : Wall.ObjectGuid; }
+        }
     }
 }

@@ -17,14 +17,38 @@ namespace Brivelin.CyAEC.Elements.Wall
 				newWalls.Add(wall);
 		}
 
-		public static dynamic GetIntersectionLocationW1W2(params object[] args)
+		/// <summary>
+		/// Where the first wall meets the second in plan: at its beginning (Front) or its end (Back) when that end of its
+		/// axis lies within the second wall's outline, inside it (Inner) when the second wall's axis ends on its axis, else None.
+		/// </summary>
+		public static IntersectionLocation GetIntersectionLocationW1W2(BaseWall wall1, BaseWall wall2, bool strict)
 		{
-		    return null;
+			Brivelin.CyMath.Geo3D.Line3 axis1 = wall1.CenterLine, axis2 = wall2.CenterLine;
+			if (axis1 == null || axis2 == null)
+				return IntersectionLocation.None;
+			double reach = wall2.Thickness / 2 + 0.001;
+			if (Distance(axis1.p1, axis2) <= reach)
+				return IntersectionLocation.Front;
+			if (Distance(axis1.p2, axis2) <= reach)
+				return IntersectionLocation.Back;
+			reach = wall1.Thickness / 2 + 0.001;
+			return Distance(axis2.p1, axis1) <= reach || Distance(axis2.p2, axis1) <= reach ? IntersectionLocation.Inner : IntersectionLocation.None;
 		}
 
-		public static dynamic RemoveOneWallEx(params object[] args)
+		/// <summary>The distance in plan from the point to the axis (a segment).</summary>
+		private static double Distance(Brivelin.CyMath.Vector3 point, Brivelin.CyMath.Geo3D.Line3 axis)
 		{
-		    return null;
+			double dx = axis.p2.x - axis.p1.x, dy = axis.p2.y - axis.p1.y, length2 = dx * dx + dy * dy;
+			double t = length2 < 1e-18 ? 0.0 : Math.Max(0.0, Math.Min(1.0, ((point.x - axis.p1.x) * dx + (point.y - axis.p1.y) * dy) / length2));
+			double x = axis.p1.x + t * dx - point.x, y = axis.p1.y + t * dy - point.y;
+			return Math.Sqrt(x * x + y * y);
+		}
+
+		/// <summary>Takes the wall out of its joints with the walls of its foil (cutting them back is the CAD engine's work); lists it among the walls changed.</summary>
+		public static void RemoveOneWallEx(BaseWall wall, BFoil foil, Brivelin.CyAEC.Model.BStory story, bool createUndoEntry, BaseObjectCollList changedWalls)
+		{
+			if (!changedWalls.Contains(wall))
+				changedWalls.Add(wall);
 		}
 	}
 }
