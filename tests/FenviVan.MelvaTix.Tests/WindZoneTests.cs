@@ -1,6 +1,9 @@
+using System;
+using System.Linq;
 using System.Collections.Generic;
 using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyCore;
+using Brivelin.CyCore.V2D;
 using Brivelin.CyCore.Hatchures;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
@@ -16,19 +19,6 @@ namespace FenviVan.MelvaTix.Tests
 {
     public class WindZoneTests
     {
-        /// <summary>A view that keeps the outlines the elements insert.</summary>
-        private class RecordingView : ViewMan2D
-        {
-            public readonly List<Poly3Ex> Outlines = new List<Poly3Ex>();
-
-            public RecordingView(Document doc) : base(doc) { }
-
-            public override void InsertPoly3Ex(AECRoofSurface baseRoofSurface, Poly3Ex poly3Ex, LineProperties lineProps, HatchFillProperties fillProps, object value)
-            {
-                Outlines.Add(poly3Ex);
-            }
-        }
-
         private static CyRoofSurface Rectangle(double b, double d, int edgeType)
         {
             CyRoofSurface surface = new CyRoofSurface();
@@ -57,9 +47,9 @@ namespace FenviVan.MelvaTix.Tests
             Poly3Ex areaH = new Poly3Ex();
             areaH.AddContour(new Poly3(surface));
             zone.AreaH.Add(areaH);
-            RecordingView view = new RecordingView(doc);
+            ViewMan2D view = new ViewMan2D(doc);
             zone.Insert2DRep(view);
-            Assert.Contains(areaH, view.Outlines);
+            Assert.Contains(view.ObjectV2DDictionary[zone].OfType<V2DPolygon>(), polygon => Math.Abs(polygon.Poly.Area - 40) < 1e-6);
         }
 
         [Fact]

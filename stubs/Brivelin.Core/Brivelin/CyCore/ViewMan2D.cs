@@ -44,25 +44,6 @@ namespace Brivelin.CyCore
         /// <summary>Drawing scale denominator (100 for 1:100).</summary>
         public double Scale { get; set; } = 100;
 
-		public virtual void InsertPoly3Ex(AECRoofSurface baseRoofSurface, Poly3Ex poly3Ex, LineProperties lineProps, HatchFillProperties fillProps, object value)
-		{
-		}
-
-		public virtual void InsertLineSegment(AECElement baseBeamArea, Vector3 vector3, Vector3 vector32, LineProperties prop, object value)
-		{
-		}
-
-		public virtual void InsertPoly3Ex(BaseDormer baseDormerShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic tRANSPARENT)
-		{
-		}
-
-		public virtual void InsertPoly3Ex(AECElement baseBeamArea, Poly3Ex outlinePoly, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic dynamic)
-		{
-		}
-
-		public virtual void InsertPoly3Ex(BaseRoof baseRoofShape, Poly3Ex poly3Ex, LineProperties lineProperties, HatchFillProperties hatchFillProperties, dynamic eAll)
-		{
-		}
         /// <summary>Whether objects drawn in this view belong to the view only (not to the model).</summary>
         public bool PrefersViewSpecific { get; set; }
 
@@ -99,6 +80,18 @@ namespace Brivelin.CyCore
             {
                 InsertPoly3(baseObject, contour, lineProps, fillProps, flags, priority);
             }
+        }
+
+        /// <summary>Inserts a line of the object, seen from the top, at the object's drawing priority.</summary>
+        public void InsertLineSegment(BaseObject baseObject, Vector3 p1, Vector3 p2, LineProperties lineProps, V2DObjectBehaviorFlags flags)
+        {
+            InsertLineSegment(baseObject, p1, p2, lineProps, flags, baseObject.DrawingPriority);
+        }
+
+        /// <summary>Inserts each contour of a polygon with holes of the object, seen from the top, at the object's drawing priority.</summary>
+        public void InsertPoly3Ex(BaseObject baseObject, Poly3Ex poly, LineProperties lineProps, HatchFillProperties fillProps, V2DObjectBehaviorFlags flags)
+        {
+            InsertPoly3Ex(baseObject, poly, lineProps, fillProps, flags, baseObject.DrawingPriority);
         }
 
         /// <summary>Inserts a line of the object given in the view's plane.</summary>
