@@ -369,6 +369,14 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual List<Type> IncludeSnapTypes { get; } = new List<Type>();
 
+		/// <summary>The new centre line of the reshape data becomes the wall's axis.</summary>
+		public override void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
+		{
+			Line3 line = reshapeData.newGeo as Line3;
+			if (line != null)
+				CenterLine = new Line3(new Vector3(line.p1), new Vector3(line.p2));
+		}
+
 		/// <summary>Takes back the outline's joints: the stand-in computes the outline from the axis each time, there are none.</summary>
 		public virtual void Reset()
 		{
@@ -422,8 +430,8 @@ namespace Brivelin.CyAEC.Elements
 		    return location == IntersectionLocation.Front ? FixedIntersectedWallBeginning : location == IntersectionLocation.Back ? FixedIntersectedWallEnd : null;
 		}
 
-		/// <summary>Whether the plan draws the wall's outline.</summary>
-		public virtual bool ShowTopViewEdges { get; set; } = true;
+		/// <summary>Whether the wall shows its outline's edges (while a wall tool works on it).</summary>
+		public virtual bool ShowTopViewEdges { get; set; }
 
 		/// <summary>Builds the wall's geometry anew (its solid).</summary>
 		public virtual void Rebuild(bool intersect, bool update)

@@ -325,10 +325,10 @@ namespace Brivelin.CyAEC.Model
 		{
 		}
 
-        /// <summary>The level of the story's top at the position: its level raised by its height (ceilings that slope or build up there are the CAD engine's).</summary>
-        public virtual double LevelAtPos(Vector2 position, StoryLevelType levelType, bool withCeiling)
+        /// <summary>The story's bottom or top level at the plan position (the story is level throughout).</summary>
+        public virtual double LevelAtPos(Brivelin.CyMath.Vector2 position, StoryLevelType type, bool boolean)
         {
-            return Level + Height;
+            return type == StoryLevelType.Top ? Level + Height : Level;
         }
 	}
 }

@@ -5,10 +5,9 @@ using System;
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>What a room label shows.</summary>
-    [Serializable]
     public class RoomLabelProperties
     {
-        /// <summary>What the label shows.</summary>
+        /// <summary>The values the label shows.</summary>
         public RoomLabelFlags RoomLabels { get; set; }
 
         [Flags]

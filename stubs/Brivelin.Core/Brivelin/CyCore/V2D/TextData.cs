@@ -50,7 +50,6 @@ namespace Brivelin.CyCore.V2D
             VAlign = source.VAlign;
             Scaled = source.Scaled;
             WorldHeight = source.WorldHeight;
-            Height = source.Height;
         }
 
         public void CopyValuesTo(TextData destination)
@@ -77,14 +76,8 @@ namespace Brivelin.CyCore.V2D
             return true;
         }
 
-        /// <summary>The font style (the name the importers use for <see cref="FontStyle"/>).</summary>
-        public FontStyle Style
-        {
-            get { return FontStyle; }
-            set { FontStyle = value; }
-        }
+        public virtual System.Drawing.FontStyle Style { get; set; }
 
-        /// <summary>The font's height as the source file gives it.</summary>
-        public double Height { get; set; }
+        public virtual double Height { get; set; }
     }
 }

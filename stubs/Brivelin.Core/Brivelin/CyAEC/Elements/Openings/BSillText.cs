@@ -19,12 +19,11 @@ namespace Brivelin.CyAEC.Elements.Openings
 
 		public TextProperties TextProps { get; }
 
-		/// <summary>How the text follows the object it belongs to.</summary>
-		public Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; } = new Brivelin.CyCore.Text.ChildTextProperties();
+		public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
-		/// <summary>Lays the text out anew at its opening: the CAD engine's text layout; the text stays as it is.</summary>
-		public virtual void RebuildText()
+		public virtual dynamic RebuildText(params object[] args)
 		{
+		    return null;
 		}
 	}
 }
