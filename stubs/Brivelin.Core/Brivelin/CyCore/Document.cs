@@ -284,8 +284,21 @@ namespace Brivelin.CyCore
             Insert(baseObject, FoilInternal, undoText);
         }
 
+        /// <summary>Checks the count of objects of the type against the licence's limit; the stand-in's licences set none.</summary>
+        public void CheckBaseObjectLimit(Type objectType, bool showMessage, int count)
+        {
+        }
+
+        /// <summary>Inserts a helper object into the internal foil in the undo mode.</summary>
+
+        public void InsertInternally(IBaseObject baseObject, UndoMode undoMode)
+        {
+            Insert(baseObject, FoilInternal, undoMode, true);
+        }
+
         public void Insert(IBaseObject baseObject, IBaseObject foil)
         {
+
             Insert(baseObject, foil, UndoMode.Standard, true);
         }
 
@@ -427,6 +440,18 @@ namespace Brivelin.CyCore
         }
 
         private bool m_viewMansEnabled = true;
+
+        /// <summary>The view map of the document's first view (the one updated first); null without views.</summary>
+        public IViewMapGeo FirstUpdatViewMap
+        {
+            get
+            {
+                foreach (IView view in m_views)
+                    if (view.ViewMap is IViewMapGeo)
+                        return (IViewMapGeo)view.ViewMap;
+                return null;
+            }
+        }
 
         /// <summary>Shows every view of the document anew.</summary>
         public void UpdateAllViews(ViewUpdateReason reason, IViewMap sender)

@@ -145,6 +145,17 @@ namespace Brivelin.CyMath
 			return new IntersectionResult(t, viewRay.GetPoint(t));
 		}
 
+		/// <summary>The line where the two planes meet (IntersectionLine: through a point of it, one unit long); not intersecting when they are parallel.</summary>
+		public Geo2D.IntersectionResult Intersection(Plane other)
+		{
+			Vector3 direction = Vector3.CrossProduct(normal, other.normal);
+			double lengthSquared = Vector3.DotProduct(direction, direction);
+			if (lengthSquared < Util.Epsilon * Util.Epsilon)
+				return new Geo2D.IntersectionResult();
+			Vector3 point = (Vector3.CrossProduct(other.normal, direction) * d + Vector3.CrossProduct(direction, normal) * other.d) * (1.0 / lengthSquared);
+			return new Geo2D.IntersectionResult(new Geo3D.Line3(point, point + direction.Normalize()));
+		}
+
 		/// <summary>The height of the plane above the plan point (x, y); 0 for an upright plane.</summary>
 		public virtual double GetZHeightAt(double x, double y)
 		{

@@ -147,11 +147,26 @@ namespace Brivelin.CyMath
 
 		public void Translate(Vector3 v) { AddToPoint(v); }
 
+		/// <summary>Turns the vector about the z axis by the angle (radians, counter-clockwise).</summary>
+		public void RotateZ(double angle) { CopyValuesFrom(RotatedZ(angle)); }
+
+		public Vector3 RotatedZ(double angle)
+		{
+			double c = Math.Cos(angle), s = Math.Sin(angle);
+			return new Vector3(x * c - y * s, x * s + y * c, z);
+		}
+
+		public void CopyValuesTo(Vector3 destination) { destination.CopyValuesFrom(this); }
+
 		public void Transform(Matrix34 m) { CopyValuesFrom(m.MultPoint(this)); }
+
 
 		public Vector3 Transformed(Matrix34 m) { return m.MultPoint(this); }
 
 		public void Transform(Matrix4 m) { CopyValuesFrom(m.MultPoint(this)); }
+
+		/// <summary>Turns the point about the axis through the centre by the angle.</summary>
+		public void Rotate(Vector3 center, Vector3 axis, double angle) { Transform(Matrix4.Rotation(center, axis, angle)); }
 
 		public Vector3 Transformed(Matrix4 m) { return m.MultPoint(this); }
 

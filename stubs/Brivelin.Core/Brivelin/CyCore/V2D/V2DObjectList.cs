@@ -9,6 +9,11 @@ namespace Brivelin.CyCore.V2D
 	/// </summary>
 	public class V2DObjectList : List<V2DObject>
 	{
+		public V2DObjectList() { }
+
+		public V2DObjectList(int capacity) : base(capacity) { }
+
+
 		/// <summary>A new list of the same objects.</summary>
 		public V2DObjectCollList Copy()
 		{
@@ -24,6 +29,20 @@ namespace Brivelin.CyCore.V2D
 		{
 			foreach (V2DObject v2dObject in this)
 				v2dObject.Transform(matrix);
+		}
+
+		/// <summary>A list of copies of the objects.</summary>
+		public object Clone()
+		{
+			V2DObjectCollList copy = new V2DObjectCollList();
+			foreach (V2DObject item in this)
+				copy.Add(item.Clone());
+			return copy;
+		}
+
+		public void Translate(double dx, double dy)
+		{
+			Transform(Matrix4.Translation(dx, dy, 0.0));
 		}
 
 		public void Translate(Vector2 delta)

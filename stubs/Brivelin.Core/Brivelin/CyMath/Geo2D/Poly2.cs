@@ -49,15 +49,13 @@ namespace Brivelin.CyMath.Geo2D
 		{
 		}
 
+		/// <remarks>Y gives the plan (x and y), as its callers read it: the plan outlines of foundations and solar areas.</remarks>
 		public Poly2(Poly3 poly, Util.AxisType axis)
 		{
 			foreach (Vector3 p in poly.Points)
 			{
 				switch (axis)
 				{
-					case Util.AxisType.Y:
-						points.Add(new Vector2(p.x, p.z));
-						break;
 					case Util.AxisType.X:
 						points.Add(new Vector2(p.y, p.z));
 						break;
@@ -297,7 +295,14 @@ namespace Brivelin.CyMath.Geo2D
 		/// <summary>Whether the edges of this polygon cross those of <paramref name="poly"/> seen from above.</summary>
 		public bool IsIntersecting(Poly3 poly)
 		{
-			Line2List others = new Poly2(poly, Util.AxisType.Z).GetEdges();
+			return IsIntersecting(new Poly2(poly, Util.AxisType.Z));
+		}
+
+		/// <summary>Whether the edges of this polygon cross those of <paramref name="poly"/>.</summary>
+		public bool IsIntersecting(Poly2 poly)
+		{
+			Line2List others = poly.GetEdges();
+
 			foreach (Line2 edge in GetEdges())
 				foreach (Line2 other in others)
 				{

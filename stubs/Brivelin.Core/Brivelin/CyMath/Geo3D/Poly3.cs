@@ -423,7 +423,13 @@ namespace Brivelin.CyMath.Geo3D
 			return best;
 		}
 
+		public Vector3 GetPointMin(AxisType axis)
+		{
+			return GetPointMin(axis == AxisType.X ? Util.AxisType.X : axis == AxisType.Y ? Util.AxisType.Y : Util.AxisType.Z);
+		}
+
 		private static double Coordinate(Vector3 p, Util.AxisType axis)
+
 		{
 			return axis == Util.AxisType.X ? p.x : axis == Util.AxisType.Y ? p.y : p.z;
 		}
@@ -525,9 +531,47 @@ namespace Brivelin.CyMath.Geo3D
 			points.AddRange(moved);
 		}
 
-		public virtual bool IsPointInside(Vector3 posInPlane, bool boolean, bool boolean2)
+		/// <summary>Moves every edge parallel by the distance within the plane (left of its direction there).</summary>
+		public void MoveEdgesParallel(double distance, Plane plane)
 		{
-			return default(bool);
+			if (plane == null)
+			{
+				MoveEdgesParallel(distance);
+				return;
+			}
+			Matrix4 toPlane = plane.CreateInverseMatrix();
+			Transform(toPlane);
+			MoveEdgesParallel(distance);
+			Transform(toPlane.Inverse());
+		}
+
+		/// <summary>Moves one edge (from point index to the next) parallel by the distance within the plane.</summary>
+		public void MoveEdgeParallel(int index, double distance, Plane plane)
+		{
+			int n = points.Count;
+			if (n < 2 || index < 0 || index >= n)
+				return;
+			Vector3 a = points[index], b = points[(index + 1) % n];
+			Vector3 normal = plane != null ? plane.Normal : Vector3.unitZ;
+			Vector3 offset = Vector3.CrossProduct(normal, b - a).Normalized() * distance;
+			a.CopyValuesFrom(a + offset);
+			b.CopyValuesFrom(b + offset);
+		}
+
+		/// <summary>
+		/// Whether the point lies inside the polygon seen along the axis nearest its normal (a roof surface in
+		/// plan), wherever the point lies on that axis; with <paramref name="onEdgeInside"/> a point on an edge
+		/// counts as inside (<paramref name="engineOption"/>: the engine's further option, as for Poly2).
+		/// </summary>
+		public virtual bool IsPointInside(Vector3 point, bool onEdgeInside, bool engineOption)
+		{
+			Vector3 n = GetNormal();
+			if (n.IsZero)
+				return false;
+			double ax = System.Math.Abs(n.x), ay = System.Math.Abs(n.y), az = System.Math.Abs(n.z);
+			Util.AxisType axis = az >= ax && az >= ay ? Util.AxisType.Z : ay >= ax ? Util.AxisType.Y : Util.AxisType.X;
+			Vector2 p = axis == Util.AxisType.Z ? new Vector2(point.x, point.y) : axis == Util.AxisType.Y ? new Vector2(point.x, point.z) : new Vector2(point.y, point.z);
+			return Flatten(axis).IsPointInside(p, onEdgeInside, engineOption);
 		}
 
 		/// <summary>The turning sense in plan; setting it reverses the points where they turn the other way.</summary>
