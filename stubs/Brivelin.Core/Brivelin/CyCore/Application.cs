@@ -503,15 +503,17 @@ namespace Brivelin.CyCore
 			return s_objectTypes.TryGetValue(type, out registration) ? registration.TypeName : null;
 		}
 
-        /// <summary>The unit lengths are shown in: the settings' first unit (the one for lengths).</summary>
+        /// <summary>The unit that lengths are shown in.</summary>
         public static Brivelin.CyUtil.Unit DefaultLengthUnit
         {
-            get { return Settings.Unit.Units[0]; }
+            get { return Brivelin.CyUtil.GlobalConfig.Units[(int)Brivelin.CyUtil.UnitType.Length]; }
         }
 
-        public static dynamic CloseToolOptionsWindow(params object[] args)
+        /// <summary>Closes the open tool options windows.</summary>
+        public static void CloseToolOptionsWindow()
         {
-            return null;
+            foreach (var window in System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().ToList())
+                window.Close();
         }
 	}
 }
