@@ -33,8 +33,7 @@ namespace FenviVan.MelvaTix.Tests
                 Pitch = 0.0, Overhang = 0.0, EavesBoard = new EavesBoard(),
                 Battens = new Battens { CreateBattens = true, LathWidth = 0.03, LathHeight = 0.05, FirstLathingDistance = 0.3, LathingDistance = 1.0 }
             };
-            dynamic creaseProps = new System.Dynamic.ExpandoObject();
-            creaseProps.Data = data;
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = data };
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), roofSurfaces = new Poly3List { surface } };
             roof.AddChildElement(crease, false);
             BeamBattens battens = new BeamBattens(doc, new BaseNcBeamProperties(typeof(BeamBattens), eNcBeamTypes.FreeTimber, true));

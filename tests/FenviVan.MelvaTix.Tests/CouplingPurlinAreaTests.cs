@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Dynamic;
 using System.Linq;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore;
@@ -27,8 +26,7 @@ namespace FenviVan.MelvaTix.Tests
             window.Transformation.Matrix = new Matrix4(Matrix34.Translation(new Vector3(1.25, 2.5, 0)));
             Crease creaseData = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } };
             creaseData.RoofWindowList = new List<BaseOpening> { window };
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = creaseData;
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = creaseData };
             BaseRoofSection section = new BaseRoofSection();
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
             section.AddChildElement(crease, false);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Dynamic;
 using System.Linq;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
@@ -128,8 +127,7 @@ namespace FenviVan.MelvaTix.Tests
                 HallPurlins = new HallPurlins { CreateHallPurlin = true, FirstPurlinDistance = 0.3, RidgePurlinDistance = 0.2,
                     PurlinDistance = 2.0, PurlinWidth = 0.1, PurlinHeight = 0.12, TypVarValue = (int)HallPurlins.TypVar.Standard } };
             data.SetComponentUsed(RoofComponentType.Rafter, true);
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = data;
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = data };
             BaseRoofSection section = new BaseRoofSection(doc, new Section());
             roof.AddChildElement(section, false);
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };

@@ -1,5 +1,4 @@
 using System;
-using System.Dynamic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,8 +32,7 @@ namespace FenviVan.MelvaTix.Tests
             Section sectionData = new Section { ReferenceEdge = new Line3(new Vector3(0, 0, 0), new Vector3(10, 0, 0)) };
             BaseRoofSection section = new BaseRoofSection(doc, sectionData);
             var rafter = new RafterProperties { Width = 0.08, Height = 0.2 };
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = new Crease { Pitch = Math.Atan2(3, 4), ParentSection = sectionData, Rafter = rafter };
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { Pitch = Math.Atan2(3, 4), ParentSection = sectionData, Rafter = rafter } };
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
             CyRoofSurface polygon = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 4, 3), new Vector3(0, 4, 3) })
@@ -196,8 +194,7 @@ namespace FenviVan.MelvaTix.Tests
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 5, 0), new Vector3(0, 5, 0) })
                 outline.Points.Add(p);
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } };
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } } };
             BaseRoofSection section = new BaseRoofSection();
             Poly3 chimneyHole = new Poly3();
             foreach (Vector3 p in new[] { new Vector3(0.82, 1.87, 0), new Vector3(1.68, 1.87, 0), new Vector3(1.68, 3.13, 0), new Vector3(0.82, 3.13, 0) })

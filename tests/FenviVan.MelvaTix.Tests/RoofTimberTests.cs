@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Dynamic;
 using System.Linq;
 using Brivelin.CyAEC.Materials;
 using Brivelin.CyAEC.Model;
@@ -120,8 +119,7 @@ namespace FenviVan.MelvaTix.Tests
         {
             BaseRoofSection section = new BaseRoofSection(doc, new Section { ReferenceEdge = new Line3(eavesStart, eavesEnd) });
             roof.AddChildElement(section, false);
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = new Crease { TiePieces = tiePieces };
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { TiePieces = tiePieces } };
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
             section.AddChildElement(crease, false);
             BaseRoofSurface surface = new BaseRoofSurface(doc, null, new CyRoofSurface());
@@ -146,8 +144,7 @@ namespace FenviVan.MelvaTix.Tests
                 RidgePurlin = new TemplatePurlin { ToCreate = true, Size = new Vector2(0.12, 0.16), PlumbDis = 0.05, Alignment = ePurlinAlignment.Center, AngleX = 0.0 } };
             BaseRoofSection section = new BaseRoofSection(doc, sectionData);
             roof.AddChildElement(section, false);
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = new Crease { CreaseReference = new CyRoofCrease() };
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { CreaseReference = new CyRoofCrease() } };
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34() };
             section.AddChildElement(crease, false);
             CyRoofEdge ridge = new CyRoofEdge(4, 2, 1, new CyRoofEdgeInfo { TypeID = 2, IsActive = true });
@@ -189,8 +186,7 @@ namespace FenviVan.MelvaTix.Tests
                 axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
             Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0, HallPurlins = new HallPurlins() };
             data.SetComponentUsed(RoofComponentType.Rafter, true);
-            dynamic creaseProps = new ExpandoObject();
-            creaseProps.Data = data;
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = data };
             BaseRoofSection section = new BaseRoofSection(doc, new Section());
             roof.AddChildElement(section, false);
             BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };

@@ -215,6 +215,12 @@ namespace Brivelin.CyCore
             return m_documentGroup.BaseObjectList.FindByGuid(guid) ?? m_foilShell.BaseObjectList.FindByGuid(guid);
         }
 
+        /// <summary>The object of the document with the guid (FindBaseObjectByGuid); null where none is.</summary>
+        public IBaseObject GetByKey(Guid key)
+        {
+            return FindBaseObjectByGuid(key);
+        }
+
         /// <summary>The foils of the document, all selected (or all but the views when withViews is false).</summary>
         public FoilSelectionList GetFoilSelectionList(bool withViews)
         {

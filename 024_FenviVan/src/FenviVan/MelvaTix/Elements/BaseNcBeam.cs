@@ -1,3 +1,4 @@
+using FenviVan.MelvaTix.Elements.Common;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
 using Brivelin.CyCore;
@@ -76,9 +77,10 @@ namespace FenviVan.MelvaTix.Elements
 
 		public virtual Guid objectGuid { get; set; }
 
-		public virtual bool IsManuel(object geometrical)
+		/// <summary>Whether the user set the flag's values of the beam by hand (its properties' ManuelStatus).</summary>
+		public override bool IsManuel(ComponentManuelFlags flag)
 		{
-			return default(bool);
+			return BeamProperties != null && (BeamProperties.ManuelStatus & (int)flag) != 0;
 		}
 
 		public virtual BaseNcBeamProperties BeamProperties { get; set; }

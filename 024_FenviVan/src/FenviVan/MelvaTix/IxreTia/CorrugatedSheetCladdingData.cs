@@ -30,6 +30,12 @@ namespace FenviVan.MelvaTix.IxreTia
             : base(corrugatedData) {
         }
 
+        /// <summary>The width of a wave (SegmentWidth).</summary>
+        public double LedgeWidth {
+            get { return SegmentWidth; }
+            set { SegmentWidth = value; }
+        }
+
         public override object Clone( ) {
             return new CorrugatedSheetCladdingData(this);
         }

@@ -13,7 +13,7 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public class Crease : RoofCrease
 	{
-		public virtual dynamic CurrentSheetProfileData { get; set; }
+		public virtual ISheetProfileData CurrentSheetProfileData { get; set; }
 
 		/// <summary>The crease's hall purlins (none made until CreateHallPurlin is set).</summary>
 		public virtual HallPurlins HallPurlins { get; set; } = new HallPurlins();
@@ -56,9 +56,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual bool WithDoubleRoof { get; set; }
 
-		public virtual dynamic DoubleRoofHeight { get; set; }
+		public virtual double DoubleRoofHeight { get; set; }
 
-		public virtual dynamic DoubleRoofDistance { get; set; }
+		public virtual double DoubleRoofDistance { get; set; }
 
 		public virtual double GetVertWood(object value)
 		{
@@ -66,6 +66,14 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		public virtual EavesBoard EavesBoard { get; set; }
+
+		/// <summary>The fixed width of the crease (0: the width follows the roof).</summary>
+		public virtual double FixWidth { get; set; }
+
+		/// <summary>The width of the crease's section as last computed.</summary>
+		public virtual double SectionWidth { get; set; }
+
+		public virtual eCreaseTyp Typ { get; set; }
 
 		// A new crease carries rafters.
 		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType> { RoofComponentType.Rafter };
@@ -86,29 +94,40 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The rafter axes of the crease's field, in the crease frame.</summary>
 		public virtual RayXYZArray RafterAxisField { get; set; }
 
-		public virtual dynamic ParentSection { get; set; }
+		public virtual List<TemplatePurlin> Purlins { get; set; }
 
-		public virtual dynamic Purlins { get; set; }
+		public virtual eCollarBeamPos CollarBeamOpt { get; set; }
 
-		public virtual dynamic CollarBeamOpt { get; set; }
+		public virtual double CollarBeamHeightBE { get; set; }
 
-		public virtual dynamic CollarBeamHeightBE { get; set; }
-
-		public virtual dynamic GetWoodDimension(object collarBeam)
+		/// <summary>The width of the crease's timber of the kind (rafter, collar beam).</summary>
+		public virtual double GetWoodDimension(RoofComponentType component)
 		{
-			return null;
+			return GetWoodDimension(component, false);
 		}
 
-		public virtual dynamic GetWoodDimension(object collarBeam, bool heightDim)
+		/// <summary>
+		/// The width (or with heightDim the height) of the crease's timber of the kind: a collar beam's
+		/// from the crease's first tie piece that has one, else the rafter's.
+		/// </summary>
+		public virtual double GetWoodDimension(RoofComponentType component, bool heightDim)
 		{
-			return null;
+			if (component == RoofComponentType.CollarBeam && TiePieces != null)
+			{
+				foreach (TiePiece tp in TiePieces)
+				{
+					if (tp.Width > 0.0 && tp.Height > 0.0)
+						return heightDim ? tp.Height : tp.Width;
+				}
+			}
+			return heightDim ? Rafter.Height : Rafter.Width;
 		}
 
-		public virtual dynamic TrapezCladding { get; set; }
+		public virtual TrapezProfileData TrapezCladding { get; set; }
 
-		public virtual dynamic CorrugatedSheetCladding { get; set; }
+		public virtual CorrugatedSheetCladdingData CorrugatedSheetCladding { get; set; }
 
-		public virtual dynamic StandingSeamCladding { get; set; }
+		public virtual StandingSeamData StandingSeamCladding { get; set; }
 
 		public Crease()
 		{

@@ -39,7 +39,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public override dynamic RoofCreases { get; set; } = new List<RoofCrease>();
 
-		public virtual dynamic OppositeSection { get; set; }
+		public virtual Section OppositeSection { get; set; }
 
 		public virtual dynamic OppoSection { get; set; }
 
@@ -61,6 +61,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			set { base.InferiorPurlin = value; }
 		}
 
-		public virtual dynamic RidgePurlin { get; set; }
+		public virtual TemplatePurlin RidgePurlin { get; set; }
 	}
 }

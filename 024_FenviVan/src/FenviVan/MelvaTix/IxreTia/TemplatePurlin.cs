@@ -1,3 +1,5 @@
+using Brivelin.CyMath;
+using FenviVan.MelvaTix.Elements.Roof;
 using Brivelin.CyAEC.Elements.Roof;
 using System;
 using System.Collections.Generic;
@@ -11,18 +13,18 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double SuppHeight { get; set; }
 
-		public virtual dynamic GroundDist { get; set; }
+		public virtual double GroundDist { get; set; }
 
-		public virtual dynamic Size { get; set; }
+		public virtual Vector2 Size { get; set; }
 
 		public virtual double PlumbDis { get; set; }
 
 		/// <summary>How the purlin's place is given.</summary>
 		public virtual ePurlinLocationType LocationType { get; set; }
 
-		public virtual dynamic Alignment { get; set; }
+		public virtual ePurlinAlignment Alignment { get; set; }
 
-		public virtual dynamic AngleX { get; set; }
+		public virtual double AngleX { get; set; }
 
 		public virtual RoofCrease ParentCrease { get; set; }
 

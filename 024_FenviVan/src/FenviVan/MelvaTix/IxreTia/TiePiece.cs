@@ -16,19 +16,19 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual bool Create { get; set; }
 
-		public virtual dynamic Alignment { get; set; }
+		public virtual eTiePieceAlignment Alignment { get; set; }
 
-		public virtual dynamic Location { get; set; }
+		public virtual eTiePieceLocation Location { get; set; }
 
 		public virtual double LapDepth { get; set; }
 
 		public virtual int PurlinIndex { get; set; }
 
-		public virtual dynamic SupportHeight { get; set; }
+		public virtual double SupportHeight { get; set; }
 
-		public virtual dynamic Width { get; set; }
+		public virtual double Width { get; set; }
 
-		public virtual dynamic Height { get; set; }
+		public virtual double Height { get; set; }
 
 		public virtual eTiePieceType Type { get; set; }
 	}

@@ -17,7 +17,7 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
 		{
 		}
 
-		public virtual dynamic cursorFlags { get; set; }
+		public virtual CursorBeamSelectFlags cursorFlags { get; set; }
 
 		public virtual void ClearTargetBeams()
 		{

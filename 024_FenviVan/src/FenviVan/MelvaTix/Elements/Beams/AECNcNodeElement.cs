@@ -1,3 +1,4 @@
+using FenviVan.MelvaTix.Elements.Common;
 using System.Collections;
 using Brivelin.CyAEC.Materials;
 using System.Runtime.Serialization;
@@ -109,9 +110,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual Guid objectGuid { get; set; }
 
-		public virtual bool IsManuel(object material)
+		/// <summary>Whether the user set the flag's values of the element by hand (its properties' ManuelStatus).</summary>
+		public virtual bool IsManuel(ComponentManuelFlags flag)
 		{
-			return default(bool);
+			AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
+			return props != null && (props.ManuelStatus & (int)flag) != 0;
 		}
 
 		public virtual dynamic Material { get; set; }

@@ -1,3 +1,4 @@
+using FenviVan.MelvaTix.Elements.Roof;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
 using Brivelin.CyGUI.Base;
@@ -33,7 +34,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			}
 		}
 
-		public virtual dynamic AxisPosture { get; set; }
+		public virtual eAxisPosture AxisPosture { get; set; }
 
 		public AECNcNodeElementProperties()
 		{
@@ -71,7 +72,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual dynamic Bough { get; set; }
+		public virtual NcNode Bough { get; set; }
 
 		public virtual Transform3D TextureTransform { get; set; }
 

@@ -6,11 +6,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BaseSteelGirderProperties : AECNcNodeElementProperties
 	{
-		public virtual dynamic Series { get; set; }
+		public virtual string Series { get; set; }
 
-		public virtual dynamic Size { get; set; }
+		public virtual string Size { get; set; }
 
-		public virtual dynamic Name { get; set; }
+		public virtual string Name { get; set; }
 
 		public virtual double Height { get; set; }
 

@@ -61,5 +61,21 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual double RoofDistance { get; set; }
 
 		public virtual double LathingDistance { get; set; }
+
+		/// <summary>How far the laths reach beyond the crease.</summary>
+		public virtual double ProjectionAbout { get; set; }
+
+		/// <summary>Takes the batten values of <paramref name="source"/>.</summary>
+		public virtual void CopyValues(Battens source)
+		{
+			CreateBattens = source.CreateBattens;
+			LathWidth = source.LathWidth;
+			LathHeight = source.LathHeight;
+			RoofLength = source.RoofLength;
+			FirstLathingDistance = source.FirstLathingDistance;
+			RoofDistance = source.RoofDistance;
+			LathingDistance = source.LathingDistance;
+			ProjectionAbout = source.ProjectionAbout;
+		}
 	}
 }

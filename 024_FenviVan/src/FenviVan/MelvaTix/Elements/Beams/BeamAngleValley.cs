@@ -22,11 +22,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual bool IsManuel(object geometrical)
-		{
-			return default(bool);
-		}
-
 		public virtual NcNode GetNcNode(CyRoofEdge rfe)
 		{
 			return default(NcNode);

@@ -14,9 +14,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual bool DeepMove { get; set; }
 
-		public virtual dynamic Width { get; set; }
+		public virtual double Width { get; set; }
 
-		public virtual dynamic Height { get; set; }
+		public virtual double Height { get; set; }
 
 		public virtual bool IsValley { get; set; }
 

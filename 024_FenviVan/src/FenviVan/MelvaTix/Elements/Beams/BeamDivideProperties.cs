@@ -21,7 +21,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 				Divider = new ParamDivideInvariable();
 		}
 
-		public virtual dynamic Divider { get; set; }
+		public virtual ParamFieldDivider Divider { get; set; }
 
 		public virtual int ManuelStatus { get; set; }
 

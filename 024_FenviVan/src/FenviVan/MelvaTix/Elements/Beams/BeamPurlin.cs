@@ -8,15 +8,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BeamPurlin : BaseNcBeam
 	{
-		public virtual bool IsManuel(object removed_CNC)
-		{
-			return default(bool);
-		}
-
 		public virtual double CrossSectionHeight { get; set; }
 
 		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
-		public virtual dynamic NcBeamProperties
+		public virtual BaseNcBeamProperties NcBeamProperties
 		{
 			get { return BeamProperties; }
 			set { BeamProperties = value; }

@@ -36,11 +36,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual RayXYZ Tag { get; set; }
 
-		public virtual bool IsManuel(object removed_CNC)
-		{
-			return default(bool);
-		}
-
-		public virtual dynamic NcBeamProperties { get; set; }
+		public virtual BaseNcBeamProperties NcBeamProperties { get; set; }
 	}
 }

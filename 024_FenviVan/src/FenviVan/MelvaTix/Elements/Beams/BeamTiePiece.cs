@@ -8,11 +8,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BeamTiePiece : BaseNcBeam
 	{
-		public virtual bool IsManuel(object geometrical)
-		{
-			return default(bool);
-		}
-
 		public virtual void ConstructSolidGeometry()
 		{
 		}
@@ -33,7 +28,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual double CrossSectionHeight { get; set; }
 
 		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
-		public virtual dynamic NcBeamProperties
+		public virtual BaseNcBeamProperties NcBeamProperties
 		{
 			get { return BeamProperties; }
 			set { BeamProperties = value; }

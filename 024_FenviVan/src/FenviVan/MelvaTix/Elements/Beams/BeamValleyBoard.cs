@@ -18,11 +18,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual bool IsManuel(object geometrical)
-		{
-			return default(bool);
-		}
-
 		/// <summary>
 		/// The board's node on the roof edge: its axis runs from the edge's start to its end (at level
 		/// zero), with the board's section and the edge's length; the board keeps the edge's line.

@@ -11,9 +11,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double borderAxisMeasureEnd { get; set; }
 
-		public virtual dynamic mAboutAxisMeasure { get; set; }
+		public virtual double mAboutAxisMeasure { get; set; }
 
-		public virtual dynamic mFixEnd { get; set; }
+		public virtual bool mFixEnd { get; set; }
 
 		public virtual bool mFixStart { get; set; }
 	}

@@ -8,9 +8,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class ParamFieldDivider
 	{
-		public virtual dynamic mBeamWidthLeft { get; set; }
+		public virtual double mBeamWidthLeft { get; set; }
 
-		public virtual dynamic mBeamWidthRight { get; set; }
+		public virtual double mBeamWidthRight { get; set; }
 
 		public virtual double AxisMeasure { get; set; }
 
@@ -69,7 +69,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual double mSuppHeight { get; set; }
 
-		public virtual dynamic mBeamHeightOrientation { get; set; }
+		public virtual FenviVan.MelvaTix.BeamTools.ePlacePosHeightTyp mBeamHeightOrientation { get; set; }
 
 		public virtual double Fieldbroad { get; set; }
 	}

@@ -41,7 +41,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new BaseRoofCrease(this);
 		}
 
-		public virtual dynamic CreaseProperties { get; set; }
+		public virtual RoofCreaseProperties CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
 
@@ -92,7 +92,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new BaseObjectCollList();
 		}
 
-		public virtual dynamic CreaseCladdingMatrix { get; set; }
+		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
 
 		/// <summary>
 		/// The crease's part of its roof's construction, as the timber structure reads it: its frame (on its section's
@@ -249,7 +249,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> RoofSurfaces { get; set; }
 
-		public virtual dynamic ParentRoofShape { get; set; }
+		public virtual BaseRoofShape ParentRoofShape { get; set; }
 
 		public virtual Matrix34 CreaseMatrix { get; set; }
 

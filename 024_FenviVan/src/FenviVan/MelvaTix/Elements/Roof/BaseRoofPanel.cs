@@ -10,6 +10,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic ParentRoofCrease { get; set; }
+		public virtual FenviVan.MelvaTix.IxreTia.Crease ParentRoofCrease { get; set; }
 	}
 }

@@ -12,7 +12,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofSection : AECRoofElement
 	{
-		public virtual dynamic SectionProperties { get; set; }
+		public virtual RoofSectionProperties SectionProperties { get; set; }
 
 		/// <summary>Constructs the section's creases (their frames, surfaces and rafter axes).</summary>
 		public virtual void ConstructSolidGeometry()
@@ -28,7 +28,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public BaseRoofSection(Document document, RoofSection section1)
 			: base(document)
 		{
-			SectionProperties = new RoofSectionProperties { Data = section1 };
+			SectionProperties = new RoofSectionProperties { Data = (Section)section1 };
 		}
 
 		public virtual bool ChangeSectionShapeStructure(object data)

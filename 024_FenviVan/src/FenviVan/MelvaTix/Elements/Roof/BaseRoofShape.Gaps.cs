@@ -99,7 +99,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic mDoc { get; set; }
+		/// <summary>The roof's document.</summary>
+		public virtual Document mDoc
+		{
+			get { return Document; }
+		}
 
 		public static void OnInsert(IAECElement childElement, BaseDormerShape baseDormerShape)
 		{
@@ -111,10 +115,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic RoofUtils { get; set; }
 
-		public virtual dynamic Tree { get; set; }
-
-		public virtual dynamic FindParent(AECElement e)
+		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
+		public virtual AECElement FindParent(AECElement e)
 		{
+			for (IBaseObject p = this; p != null; p = p.Parent)
+			{
+				if (p == e)
+					return e;
+			}
 			return null;
 		}
 

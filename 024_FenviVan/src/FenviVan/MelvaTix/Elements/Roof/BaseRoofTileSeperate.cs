@@ -6,11 +6,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofTileSeperate : AECRoofElement
 	{
-		public virtual dynamic FindParent(Type type)
-		{
-			return null;
-		}
-
 		public virtual dynamic TileProperties { get; set; }
 	}
 }

@@ -24,6 +24,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			Data = secData;
 		}
 
-		public virtual dynamic Data { get; set; }
+		public virtual Section Data { get; set; }
 	}
 }

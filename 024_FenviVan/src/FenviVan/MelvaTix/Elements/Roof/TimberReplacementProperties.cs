@@ -6,13 +6,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class TimberReplacementProperties : AECProperties
 	{
-		public virtual dynamic Type { get; set; }
+		public virtual eReplacementTypes Type { get; set; }
 
 		public TimberReplacementProperties()
 		{
 		}
 
-		public TimberReplacementProperties(Type type, object rafter, int int32)
+		public TimberReplacementProperties(Type type, eReplacementTypes rafter, int int32)
 		{
 			Type = rafter;
 		}
