@@ -92,8 +92,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		protected dynamic visualizationObject;
-
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
 		}
@@ -105,8 +103,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual AECProperties GetAECProperties { get; set; }
 
 		protected dynamic mExternResultObjs;
-
-		protected dynamic solids;
 
 		public virtual Guid objectGuid { get; set; }
 

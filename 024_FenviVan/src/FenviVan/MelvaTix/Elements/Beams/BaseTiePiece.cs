@@ -6,7 +6,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BaseTiePiece : BaseNcBeam
 	{
-		public virtual dynamic CreaseProperties { get; set; }
+		public virtual Roof.RoofCreaseProperties CreaseProperties { get; set; }
 
 		public virtual void InitMatRefsFromSectData()
 		{

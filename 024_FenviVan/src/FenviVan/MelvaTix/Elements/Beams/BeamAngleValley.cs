@@ -16,8 +16,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual CyRoofEdge Tag { get; set; }
 
-		public virtual dynamic Bough { get; set; }
-
 		public virtual void SetManuel(object geometrical)
 		{
 		}

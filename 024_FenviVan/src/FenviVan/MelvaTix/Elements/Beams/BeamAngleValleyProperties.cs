@@ -20,6 +20,5 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual bool IsValley { get; set; }
 
-		public virtual dynamic Bough { get; set; }
 	}
 }

@@ -65,14 +65,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return default(bool);
 		}
 
-		public virtual void InsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
-		{
-		}
-
-		public virtual void FinalizeUpdate(bool initializeResult)
-		{
-		}
-
 		public virtual void SetReferenceToChimney(BaseChimney ch, bool remove)
 		{
 		}
@@ -81,8 +73,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual Guid objectGuid { get; set; }
-
 		public virtual void CloneAndUpdateVisuMaterials()
 		{
 		}
@@ -90,10 +80,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual void InitMaterials()
 		{
 		}
-
-		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
-
-		public virtual CyRoofStyle RoofCladdingTop { get; set; }
 
 		public virtual void FindChimneys(ref BaseObjectCollList chimneys)
 		{
@@ -153,10 +139,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
 
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
-		public virtual Guid FoilGuid { get; set; }
-
 
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
@@ -191,30 +173,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void DisposeVisualizationObject(bool boolean)
-		{
-		}
-
-		protected dynamic visualizationObject;
-
-		public virtual void GetVisualizationObject()
-		{
-		}
-
-		public virtual bool InitializeUpdate()
-		{
-		return true;
-		}
-
-		public virtual void Dispose()
-		{
-		}
-
 		public virtual void MoveChildrenToFoil(AECElement child, BFoil sourceFoil, BFoil destinationFoil)
-		{
-		}
-
-		public virtual void UpdateTree(Document.UndoMode eNone, object updateData, bool boolean, bool boolean2, bool boolean3)
 		{
 		}
 
@@ -239,10 +198,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				return false;
 			AssignSurfacesFromCreases(this);
 			return true;
-		}
-
-		public virtual void ClearSolidGeometry()
-		{
 		}
 
 		public virtual void UpdateBough(BaseRoofShape baseRoofShape, Document.UndoMode eNone)

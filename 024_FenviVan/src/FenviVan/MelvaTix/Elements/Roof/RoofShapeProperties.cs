@@ -67,8 +67,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic Parent { get; set; }
-
 		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
 
 		public override dynamic SizeValleyBoard { get; set; } = new BeamSize();
