@@ -28,7 +28,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Guid BaseObjectReference { get; set; }
 
-		public virtual dynamic ParentObject { get; set; }
+		/// <summary>The roof element the section belongs to.</summary>
+		public virtual Brivelin.CyAEC.Elements.AECElement ParentObject { get; set; }
 
 		/// <summary>The section's creases: a section is never without one (a default crease where it has none).</summary>
 		public override void CalcCreases()
@@ -41,7 +42,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Section OppositeSection { get; set; }
 
-		public virtual dynamic OppoSection { get; set; }
+		public virtual Section OppoSection { get; set; }
 
 		public virtual void SetParents()
 		{

@@ -13,8 +13,16 @@ namespace FenviVan.MelvaTix.Tools
 		{
 		}
 
-		public virtual dynamic FoilRef { get; set; }
+		/// <summary>The foil the tool inserts on.</summary>
+		public virtual BFoil FoilRef
+		{
+			get { return Foil; }
+		}
 
-		public virtual dynamic UndoTextRef { get; set; }
+		/// <summary>The tool's undo text.</summary>
+		public virtual string UndoTextRef
+		{
+			get { return UndoText; }
+		}
 	}
 }
