@@ -199,11 +199,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			get { return FindParent(typeof(BaseRoofSection)) as BaseRoofSection; }
 		}
 
-		public virtual dynamic ys { get; set; } = new RayXYZArray();
+		public virtual RayXYZArray ys { get; set; } = new RayXYZArray();
 
 		public virtual BaseTiePiece DoubleRoofTiePiece { get; set; }
 
-		public virtual dynamic CachedSheetProfile { get; set; }
+		public virtual ISheetProfileData CachedSheetProfile { get; set; }
 
 		public virtual void InvalidateSheetProfileData()
 		{
@@ -225,13 +225,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic yz { get; set; }
+		public virtual Matrix34 yz { get; set; }
 
 		public virtual void bU()
 		{
 		}
 
-		public virtual dynamic bV(bool boolean)
+		public virtual RayXYZArray bV(bool boolean)
 		{
 			return null;
 		}

@@ -37,7 +37,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>A copy of the section on the same reference edge, with its own section data.</summary>
-		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
+		public virtual BaseRoofSection CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
 		{
 			return new BaseRoofSection(Document, new RoofSectionProperties(typeof(BaseRoofSection), SectionProperties.Data.ReferenceEdge, 0, SectionProperties.Data));
 		}
