@@ -30,6 +30,7 @@ namespace Brivelin.ZenlaFen.Tests
             TempFolder = Path.Combine(Path.GetTempPath(), "ZenlaFenTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(TempFolder);
             GlobalConfig.UserDataPath = Path.Combine(TempFolder, "User");
+
             Application.AppGuid = new Guid("{E74F4F84-EFA6-46A8-91CD-9DE3ED514807}");
 
             GlobalConfig.Initialize();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Brivelin.CyAEC.Materials;
+using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;

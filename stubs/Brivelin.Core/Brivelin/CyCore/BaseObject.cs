@@ -404,6 +404,9 @@ namespace Brivelin.CyCore
             {
                 data.Add(deepCopyDataObjects ? (BaseProperties)properties.Clone() : properties);
             }
+            var dataObjects = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
+            foreach (BaseProperties properties in data)
+                properties.DialogDataObjects = dataObjects;
             return data;
         }
 
@@ -442,7 +445,19 @@ namespace Brivelin.CyCore
         public bool IsHide { get; set; }
 
         /// <summary>Whether the object is selected.</summary>
-        public bool IsSelected { get; set; }
+        public bool IsSelected
+        {
+            get { return objectSelected; }
+            set { objectSelected = value; }
+        }
+
+        [NonSerialized] protected bool objectSelected;
+
+        /// <summary>Whether the object is shown highlighted (under the cursor).</summary>
+        [NonSerialized] protected bool objectHighlighted;
+
+        /// <summary>The object's state flags.</summary>
+        protected BaseObjectFlags objectFlags;
 
         /// <summary>Shows the object as selected in the view manager.</summary>
         public void Select(ViewMan viewMan)
@@ -495,7 +510,14 @@ namespace Brivelin.CyCore
         {
         }
 
+        /// <summary>Builds the object's 3D scene node; plain objects have none.</summary>
+        public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+        {
+            return null;
+        }
+
         public virtual object Clone()
+
         {
             var clone = (BaseObject)CloneUndo();
             clone.RenewGuids();

@@ -11,6 +11,13 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BaseProperties : CyDialogData, IBaseObjectProperties
     {
+        /// <summary>The sub-types properties are registered under for an object type.</summary>
+        public enum AppProperties
+        {
+            /// <summary>The object type's general properties.</summary>
+            genericProperties = 0,
+        }
+
         public BaseProperties()
         {
         }
@@ -164,10 +171,11 @@ namespace Brivelin.CyCore
             }
         }
 
-        private object baseObjectType;
+        private Type baseObjectType;
 
         /// <summary>The object type the properties are for: the one set, else ObjectType.</summary>
-        public virtual object BaseObjectType
+        public virtual Type BaseObjectType
+
         {
             get { return baseObjectType ?? ObjectType; }
             set { baseObjectType = value; }

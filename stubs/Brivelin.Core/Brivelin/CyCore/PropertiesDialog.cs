@@ -47,6 +47,7 @@ namespace Brivelin.CyCore
                         return;
                     foreach (CyDialogPage page in pages)
                         page.ApplyDialogData();
+                    properties.FireAppliedToObject(properties);
                     // Settings that bring their own pages keep what OK confirms as their defaults.
                     if (properties is ICyDialogPageProvider && properties is ICyDialogDefaultsProvider)
                         ((ICyDialogDefaultsProvider)properties).WriteDefaults(new CyDialogDefaultsEventArgs(properties, false)

@@ -23,14 +23,16 @@ namespace Brivelin.CyMath
 
 		public enum WindingRule { Default, Positive, Nonzero, CCW, Clockwise, CounterClockwise, RuleUnion,
 			Negative = Clockwise,
+			winding_CounterClockwise = Positive,
+
 			NonZero = Nonzero
 		}
 
 		/// <summary>The value at the model's precision (six decimals: a float read from a file loses its noise, 2.5499999523 gives 2.55).</summary>
 		public static double Round(double value) { return Math.Round(value, 6); }
-		public static double Round(double value, int digits) { return Math.Round(value, digits); }
-		public static int RoundToInt(double value) { return (int)Math.Round(value); }
-		public static double Abs(double value) { return Math.Abs(value); }
+		public static double Round(this double value, int digits) { return Math.Round(value, digits); }
+		public static int RoundToInt(this double value) { return (int)Math.Round(value); }
+		public static double Abs(this double value) { return Math.Abs(value); }
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static double Min(double a, double b) { return Math.Min(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
@@ -51,10 +53,10 @@ namespace Brivelin.CyMath
 		public static bool NearZero(this double value) { return Math.Abs(value) < Epsilon; }
 		public static bool NearZero(double value, double epsilon) { return Math.Abs(value) < epsilon; }
 		public static bool NearEqual(this double a, double b) { return Math.Abs(a - b) < Epsilon; }
-		public static bool NearEqual(double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
+		public static bool NearEqual(this double a, double b, double epsilon) { return Math.Abs(a - b) < epsilon; }
 
 		public static double DegreesToRadians(double degrees) { return degrees * Math.PI / 180.0; }
-		public static double RadiansToDegrees(double radians) { return radians * 180.0 / Math.PI; }
+		public static double RadiansToDegrees(this double radians) { return radians * 180.0 / Math.PI; }
 
 		/// <summary>
 		/// Brings an angle into [0, 2 PI).

@@ -100,17 +100,11 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double CollarBeamHeightBE { get; set; }
 
-		/// <summary>The width of the crease's timber of the kind (rafter, collar beam).</summary>
-		public virtual double GetWoodDimension(RoofComponentType component)
-		{
-			return GetWoodDimension(component, false);
-		}
-
 		/// <summary>
 		/// The width (or with heightDim the height) of the crease's timber of the kind: a collar beam's
 		/// from the crease's first tie piece that has one, else the rafter's.
 		/// </summary>
-		public virtual double GetWoodDimension(RoofComponentType component, bool heightDim)
+		public override double GetWoodDimension(RoofComponentType component, bool heightDim = false)
 		{
 			if (component == RoofComponentType.CollarBeam && TiePieces != null)
 			{
@@ -122,6 +116,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 			return heightDim ? Rafter.Height : Rafter.Width;
 		}
+
 
 		public virtual TrapezProfileData TrapezCladding { get; set; }
 
@@ -178,7 +173,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		public override dynamic RoofWindowList { get; set; }
 
 		/// <summary>The surfaces the roof engine computed for the crease (those of <see cref="CreaseReference"/>).</summary>
-		public virtual Poly3List GetSurfaces()
+		public override Poly3List GetSurfaces()
 		{
 			var surfaces = new Poly3List();
 			if (CreaseReference != null && CreaseReference.Surfaces != null)
@@ -206,7 +201,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
 		public virtual double ConstructionThickness { get; set; }
 		/// <summary>The roof engine's crease made from this data.</summary>
-		public virtual CyRoofCreaseBase CreaseReference { get; set; }
+		public override CyRoofCreaseBase CreaseReference { get; set; }
 
 		public override dynamic RafterRidgeType { get; set; }
 

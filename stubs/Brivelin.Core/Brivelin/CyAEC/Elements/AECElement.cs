@@ -33,7 +33,7 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Builds the element's 3D scene node from the faces of its solids; none without faces.</summary>
-		public virtual Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
+		public override Brivelin.CyVisu.Public.ISceneNode CreateVisualizationObject()
 		{
 			var node = new Brivelin.CyVisu.SceneGraph.GeometryNode();
 			foreach (Brivelin.CySolid.Solid solid in Solids ?? new Brivelin.CySolid.Collections.SolidCollList())
@@ -198,7 +198,7 @@ namespace Brivelin.CyAEC.Elements
 
 
 
-		public virtual dynamic Transformation { get; set; } = new Transform3D();
+		public virtual Transform3D Transformation { get; set; } = new Transform3D();
 
 		public AECElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)
@@ -331,6 +331,33 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		public virtual dynamic IsPartOfTree { get; set; }
+		/// <summary>Whether the element is a member of a tree that another element manages.</summary>
+		public virtual bool IsPartOfTree { get; set; }
+
+		/// <summary>Whether the element is managed as an element tree (it has a tree).</summary>
+		public bool IsTreeElement
+		{
+			get { return Tree != null; }
+		}
+
+		/// <summary>The topmost element of the tree the element belongs to (itself at the top).</summary>
+		public AECElement GetRoot()
+		{
+			AECElement root = this;
+			while (root.Parent is AECElement && root.Parent is IAECTreeElement)
+				root = (AECElement)root.Parent;
+			return root;
+		}
+
+		/// <summary>Updates the branch below the element through the element tree; the stand-in has no tree engine, so nothing is updated.</summary>
+		public virtual void UpdateBough(AECElement treeElement, Document.UndoMode undoMode)
+		{
+		}
+
+		/// <summary>Builds the element's 3D representation again.</summary>
+		public virtual void UpdateVisualizationObject()
+		{
+			visualizationObject = CreateVisualizationObject();
+		}
 	}
 }
