@@ -41,7 +41,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new BaseRoofCrease(this);
 		}
 
-		public virtual dynamic CreaseProperties { get; set; }
+		public virtual RoofCreaseProperties CreaseProperties { get; set; }
 
 		public virtual RayXYZArray axisSurfaceRayList { get; set; }
 
@@ -92,7 +92,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new BaseObjectCollList();
 		}
 
-		public virtual dynamic CreaseCladdingMatrix { get; set; }
+		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
 
 		/// <summary>
 		/// The crease's part of its roof's construction, as the timber structure reads it: its frame (on its section's
@@ -199,11 +199,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			get { return FindParent(typeof(BaseRoofSection)) as BaseRoofSection; }
 		}
 
-		public virtual dynamic ys { get; set; } = new RayXYZArray();
+		public virtual RayXYZArray ys { get; set; } = new RayXYZArray();
 
 		public virtual BaseTiePiece DoubleRoofTiePiece { get; set; }
 
-		public virtual dynamic CachedSheetProfile { get; set; }
+		public virtual ISheetProfileData CachedSheetProfile { get; set; }
 
 		public virtual void InvalidateSheetProfileData()
 		{
@@ -225,13 +225,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic yz { get; set; }
+		public virtual Matrix34 yz { get; set; }
 
 		public virtual void bU()
 		{
 		}
 
-		public virtual dynamic bV(bool boolean)
+		public virtual RayXYZArray bV(bool boolean)
 		{
 			return null;
 		}
