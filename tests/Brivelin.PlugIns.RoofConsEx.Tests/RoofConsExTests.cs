@@ -128,6 +128,36 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void HallPurlinsTickedInTheDialogGoToThePickedSurfacesCreaseOnly()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strHallPurSingleSurfaces");
+            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog).chkCreate.Checked = true);
+
+            Click(new Vector3(3, 0.5, 0));
+
+            List<BaseRoofCrease> creases = roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>().ToList();
+            BaseRoofCrease picked = creases.Single(c => c.CreaseProperties.Data.HallPurlins.CreateHallPurlin);
+            Assert.Equal(0.0, ((BaseRoofSection)picked.Parent).SectionProperties.Data.ReferenceEdge.p1.y, 9);
+            Assert.Equal(4, creases.Count);
+        }
+
+        [Fact]
+        public void BattensTickedInTheDialogGoToThePickedSurfacesCreaseOnly()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strBattensSingleSurfaces");
+            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog).chkCreate.Checked = true);
+
+            Click(new Vector3(5.5, 2.5, 0));
+
+            List<BaseRoofCrease> creases = roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>().ToList();
+            BaseRoofCrease picked = creases.Single(c => c.CreaseProperties.Data.Battens.CreateBattens);
+            Assert.Equal(6.0, ((BaseRoofSection)picked.Parent).SectionProperties.Data.ReferenceEdge.p1.x, 9);
+            Assert.Equal(4, creases.Count);
+        }
+
+        [Fact]
         public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
         {
             InsertRoof(0, 6);

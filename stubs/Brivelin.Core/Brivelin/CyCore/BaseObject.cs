@@ -38,6 +38,7 @@ namespace Brivelin.CyCore
 
         public BaseObject()
         {
+            objectProps.Owner = this;
             baseObjectList = new BaseObjectList(this);
         }
 

@@ -50,7 +50,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Guid BaseObjectReference { get; set; }
 
-		public virtual Battens Battens { get; set; }
+		/// <summary>The crease's battens (none made until CreateBattens is set).</summary>
+		public virtual Battens Battens { get; set; } = new Battens();
 
 		public override bool IsVerge { get; set; }
 
@@ -65,7 +66,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(double);
 		}
 
-		public virtual EavesBoard EavesBoard { get; set; }
+		public virtual EavesBoard EavesBoard { get; set; } = new EavesBoard();
 
 		// A new crease carries rafters.
 		private readonly List<RoofComponentType> usedComponents = new List<RoofComponentType> { RoofComponentType.Rafter };

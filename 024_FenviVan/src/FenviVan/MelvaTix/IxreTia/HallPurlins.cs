@@ -39,6 +39,22 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double CouplingOverlapping { get; set; }
 
+		/// <summary>Takes all the values of <paramref name="source"/>.</summary>
+		public virtual void CopyValues(HallPurlins source)
+		{
+			FirstPurlinDistance = source.FirstPurlinDistance;
+			PurlinDistance = source.PurlinDistance;
+			CntDivders = source.CntDivders;
+			RidgePurlinDistance = source.RidgePurlinDistance;
+			TypVarValue = source.TypVarValue;
+			RoofDistance = source.RoofDistance;
+			PurlinWidth = source.PurlinWidth;
+			PurlinHeight = source.PurlinHeight;
+			CreateHallPurlin = source.CreateHallPurlin;
+			CouplingOverlapping = source.CouplingOverlapping;
+			CircaPurlinDistance = source.CircaPurlinDistance;
+		}
+
 		public HallPurlins()
 		{
 		}

@@ -27,6 +27,14 @@ namespace Brivelin.CyCore.Collections
             set { owner = value; }
         }
 
+        /// <summary>Adds the properties; in a list of an owner they belong to it (their Parent).</summary>
+        public new void Add(BaseProperties properties)
+        {
+            if (owner != null && properties != null)
+                properties.Parent = owner;
+            base.Add(properties);
+        }
+
         /// <summary>The first entry of the type (or of a type derived from it), or null.</summary>
         public BaseProperties GetTypedObject(Type type)
         {

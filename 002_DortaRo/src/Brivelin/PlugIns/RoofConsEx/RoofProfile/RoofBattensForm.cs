@@ -1,5 +1,8 @@
 using System.Windows.Forms;
+using Brivelin.CyAEC.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Beams;
 using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.IxreTia;
 
 namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
 {
@@ -11,6 +14,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
     {
         private Button btnOK;
         private Button btnCancel;
+        public CheckBox chkCreate;
 
         public RoofBattensForm()
         {
@@ -20,19 +24,30 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
             ClientSize = new System.Drawing.Size(260, 60);
             btnOK = new Button { Left = 80, Top = 20, Width = 80, Text = "OK", DialogResult = DialogResult.OK };
             btnCancel = new Button { Left = 170, Top = 20, Width = 80, Text = "Cancel", DialogResult = DialogResult.Cancel };
-            Controls.AddRange(new Control[] { btnOK, btnCancel });
+            chkCreate = new CheckBox { Left = 10, Top = 20, Width = 65, Text = ResourceHelper.GetString("strInsertBattens") };
+            Controls.AddRange(new Control[] { chkCreate, btnOK, btnCancel });
             AcceptButton = btnOK;
             CancelButton = btnCancel;
         }
 
         /// <summary>
-        /// Shows the battens dialog for the crease of the surface; true when the user confirmed it.
+        /// Shows the battens dialog for the crease of the surface (the properties' (a roof's or a dormer's) section and crease,
+        /// or the roof's default section's first crease for section -1); on OK its battens are made as ticked. True when the user
+        /// confirmed it.
         /// </summary>
         public static bool hz(BaseRoofSurface surface, object shapeProps, int sectionIndex, int creaseIndex)
         {
+            RoofShapeProperties roofProps = shapeProps as RoofShapeProperties;
+            RoofSection section = sectionIndex < 0 ? roofProps.DefaultSection
+                : roofProps != null ? (RoofSection)roofProps.RoofSections[sectionIndex] : ((DormerShapeProperties)shapeProps).RoofSections[sectionIndex];
+            Battens battens = ((Crease)section.RoofCreases[creaseIndex]).Battens;
             using (RoofBattensForm form = new RoofBattensForm())
             {
-                return form.ShowDialog() == DialogResult.OK;
+                form.chkCreate.Checked = battens.CreateBattens;
+                if (form.ShowDialog() != DialogResult.OK)
+                    return false;
+                battens.CreateBattens = form.chkCreate.Checked;
+                return true;
             }
         }
     }

@@ -61,5 +61,17 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual double RoofDistance { get; set; }
 
 		public virtual double LathingDistance { get; set; }
+
+		/// <summary>Takes all the values of <paramref name="source"/>.</summary>
+		public virtual void CopyValues(Battens source)
+		{
+			CreateBattens = source.CreateBattens;
+			LathWidth = source.LathWidth;
+			LathHeight = source.LathHeight;
+			RoofLength = source.RoofLength;
+			FirstLathingDistance = source.FirstLathingDistance;
+			RoofDistance = source.RoofDistance;
+			LathingDistance = source.LathingDistance;
+		}
 	}
 }

@@ -9,5 +9,12 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual double Width { get; set; }
 
 		public virtual bool WithCreateEavesBoard { get; set; }
+
+		/// <summary>Takes the eaves board values of <paramref name="source"/>: width and whether it is made.</summary>
+		public virtual void CopyValues(EavesBoard source)
+		{
+			Width = source.Width;
+			WithCreateEavesBoard = source.WithCreateEavesBoard;
+		}
 	}
 }

@@ -57,8 +57,34 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual double TrussE1 { get; set; }
 
+		/// <summary>
+		/// Takes the data of the sections of the roof the properties belong to (Parent), in the roof's order: a copy
+		/// of each section's data referring to its section, with a copy of each of its crease elements' data
+		/// (hall purlins, battens and eaves board included) referring to its crease.
+		/// </summary>
 		public virtual void InitSectionData()
 		{
+			RoofSections.Clear();
+			BaseRoofShape roof = Parent as BaseRoofShape;
+			if (roof == null)
+				return;
+			foreach (BaseRoofSection section in roof.FindChildren(typeof(BaseRoofSection), false))
+			{
+				Section data = new Section((Section)section.SectionProperties.Data);
+				data.BaseObjectReference = section.ObjectGuid;
+				data.RoofCreases.Clear();
+				foreach (BaseRoofCrease crease in section.FindChildren(typeof(BaseRoofCrease), false))
+				{
+					Crease copy = new Crease(data);
+					copy.CopyValuesFrom(crease.CreaseProperties.Data);
+					copy.HallPurlins.CopyValues(crease.CreaseProperties.Data.HallPurlins);
+					copy.Battens.CopyValues(crease.CreaseProperties.Data.Battens);
+					copy.EavesBoard.CopyValues(crease.CreaseProperties.Data.EavesBoard);
+					copy.BaseObjectReference = crease.ObjectGuid;
+					data.RoofCreases.Add(copy);
+				}
+				RoofSections.Add(data);
+			}
 		}
 
 		public virtual int IsMergeGroupElement { get; set; }
@@ -68,8 +94,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual void ClearBuffer()
 		{
 		}
-
-		public virtual dynamic Parent { get; set; }
 
 		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
 
