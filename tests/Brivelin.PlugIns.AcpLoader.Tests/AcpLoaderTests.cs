@@ -97,16 +97,17 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         [Fact]
         public void ImportBuildsTheElementsOfTheChosenStoriesAtTheProjectOrigin()
         {
-            string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f))), Origin(-10, -20),
+            string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f, 7), Wall(5, 0, 5, 4, 0.3f), Wall(5, 4, 0, 4, 0.3f), Wall(0, 4, 0, 0, 0.3f))),
+                Origin(-10, -20), Chunk(0x1A0000, Bytes(w => { w.Write(new byte[8]); w.Write(1); w.Write(RoomLabel(1, 7, 2, 1, "Living")); })),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
                 Records(0x150000, Ceiling(1, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x160000, Hole(1, 1, 1, 2, 1, 2, 2, 1, 2)),
                 Records(0x140000, Door(1, 2.5f, 0, 0.9f, 2f), Window(1, 1, 0, 1.2f, 1.4f, 0.9f), Window(1, 2, 0.8f, 0.8f, 1f, 0, true)), Records(0x100000, Stair(1, 0, 1, 0, 4, 0.9, 2.5)),
-                Records(0x110000, Roof(1, 45, 0, 0, 4, 0, 4, 3, 0, 3)));
+                Records(0x110000, Roof(1, 45, 0, 0, 4, 0, 4, 3, 0, 3)), Records(0x290000, Dormer(1, 2, 0.5f, 3, 0.5f)));
             Import(file, form => DialogResult.OK);
 
             BStory story = Building("House").Stories[0];
-            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Single(w => !(w is BaseBearer));
+            BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().First(w => !(w is BaseBearer));
             Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
             Assert.Equal(0.3, wall.Thickness, 6);
             BaseDoor door = wall.BaseObjectList.OfType<BaseDoor>().Single();
@@ -125,6 +126,12 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             Assert.All(sections, s => Assert.Equal(Math.PI / 4, s.SectionProperties.Data.RoofCreases[0].Pitch, 6));
             BaseRoofWindow roofWindow = Objects(roof).OfType<BaseRoofWindow>().Single();
             Assert.Equal("(-8, -19.2)", Line(new Brivelin.CyMath.Vector2(roofWindow.Transformation.ExtractTranslate())));
+            BaseDormerShape dormer = Objects(roof).OfType<BaseDormerShape>().Single();
+            Assert.Same(sections[0].SectionProperties.Data, dormer.DormerProperties.ParentSection);
+            Assert.Equal(1, dormer.DormerProperties.Width, 6);
+            BRoom room = story.Rooms.Cast<BRoom>().Single();
+            Assert.Equal("Living", room.Props.ObjectName);
+            Assert.Equal("(-8, -19)", Line(new Brivelin.CyMath.Vector2(room.FindChildText().Transformation.ExtractTranslate())));
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
@@ -455,8 +462,8 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             });
         }
 
-        /// <summary>A wall record from its two points, without texture segments.</summary>
-        private static byte[] Wall(float x1, float y1, float x2, float y2, float thickness)
+        /// <summary>A wall record from its two points; with a room id, a texture segment of each face (sides 0 and 2) bound to that room.</summary>
+        private static byte[] Wall(float x1, float y1, float x2, float y2, float thickness, int room = 0)
         {
             return Bytes(w =>
             {
@@ -467,7 +474,32 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 w.Write(0);
                 w.Write(1);
                 w.Write(thickness);
-                w.Write(new byte[47 + 4 + 16 + 4 + 24 + 4 + 24]);
+                w.Write(new byte[47 + 4]);
+                foreach (int count in room == 0 ? new[] { 0, 0, 0, 0 } : new[] { 1, 0, 1, 0 })
+                    w.Write(count);
+                w.Write(new byte[4 + 24 + 4 + 24]);
+                for (int side = 0; room != 0 && side < 2; side++)
+                {
+                    w.Write(205);
+                    w.Write(0);
+                    w.Write(room);
+                    w.Write(new byte[205 - 12]);
+                }
+            });
+        }
+
+        /// <summary>A room label record: its story, room, the label's offset and the room's name after the 200 bytes of its header.</summary>
+        private static byte[] RoomLabel(int story, int room, float x, float y, string name)
+        {
+            return Bytes(w =>
+            {
+                foreach (int value in new[] { 200, 0, story, name.Length, 0, room })
+                    w.Write(value);
+                w.Write(new byte[20 + 8 + 32 + 4 + 4 + 4]);
+                w.Write(x);
+                w.Write(y);
+                w.Write(new byte[200 - 24 - 72 - 8]);
+                Text(w, name, name.Length);
             });
         }
 
@@ -679,6 +711,19 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 foreach (float value in xy)
                     w.Write(value);
                 w.Write(info);
+            });
+        }
+
+        /// <summary>A dormer record (160 bytes, and as many after it: the reader wants the record's and its extension's size from its start) of the symmetric gable type at a point, as wide as its distance to the second.</summary>
+        private static byte[] Dormer(int story, params float[] xy)
+        {
+            return Bytes(w =>
+            {
+                foreach (int value in new[] { 160, 160, story, 0, 1, 0, xy.Length / 2 })
+                    w.Write(value);
+                foreach (float value in xy)
+                    w.Write(value);
+                w.Write(new byte[160 - 28 - 4 * xy.Length + 160]);
             });
         }
 

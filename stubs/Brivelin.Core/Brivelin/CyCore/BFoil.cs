@@ -28,6 +28,15 @@ namespace Brivelin.CyCore
             Parent = parent;
         }
 
+        /// <summary>Adds an object to the foil; a story finds its rooms anew when a wall is added to its foil.</summary>
+        public override void AddBaseObject(BaseObject child)
+        {
+            base.AddBaseObject(child);
+            var wall = child as BaseWall;
+            if (wall != null && wall.ParentStory != null)
+                wall.ParentStory.UpdateRooms();
+        }
+
         public BFoil(BFoil source) : base(source)
         {
             m_isSelectable = source.m_isSelectable;

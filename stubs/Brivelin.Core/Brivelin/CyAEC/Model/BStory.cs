@@ -146,6 +146,10 @@ namespace Brivelin.CyAEC.Model
                     room = new BRoom(Document, this) { FromWalls = true };
                     room.Props.ObjectName = "Room " + (Rooms.Count + 1);
                     room.Contour = contour;
+                    // Its label, placed automatically at its middle.
+                    var label = new BRoomText { Document = Document, Parent = room, TextProps = new Brivelin.CyCore.Text.TextProperties(typeof(BRoomText)) };
+                    label.Transformation.MoveTo(area.GetCentroid().x, area.GetCentroid().y, Level);
+                    room.BaseObjectList.Add(label);
                     Document.Insert(room, CurrentFoil, Document.UndoMode.WithoutUndo);
                 }
                 else
