@@ -1,3 +1,4 @@
+using FenviVan.MelvaTix.Elements.Common;
 using System.Collections;
 using Brivelin.CyAEC.Materials;
 using System.Runtime.Serialization;
@@ -91,8 +92,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		protected dynamic visualizationObject;
-
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
 		}
@@ -105,13 +104,13 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		protected dynamic mExternResultObjs;
 
-		protected dynamic solids;
-
 		public virtual Guid objectGuid { get; set; }
 
-		public virtual bool IsManuel(object material)
+		/// <summary>Whether the user set the flag's values of the element by hand (its properties' ManuelStatus).</summary>
+		public virtual bool IsManuel(ComponentManuelFlags flag)
 		{
-			return default(bool);
+			AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
+			return props != null && (props.ManuelStatus & (int)flag) != 0;
 		}
 
 		public virtual dynamic Material { get; set; }

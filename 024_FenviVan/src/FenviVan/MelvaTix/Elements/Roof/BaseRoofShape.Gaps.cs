@@ -65,14 +65,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return default(bool);
 		}
 
-		public virtual void InsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
-		{
-		}
-
-		public virtual void FinalizeUpdate(bool initializeResult)
-		{
-		}
-
 		public virtual void SetReferenceToChimney(BaseChimney ch, bool remove)
 		{
 		}
@@ -80,8 +72,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual void CreateObstacles(RoofStructureAutomatic roofStructureAutomatic)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
 
 		public virtual void CloneAndUpdateVisuMaterials()
 		{
@@ -91,15 +81,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual CyRoofStyle RoofCladdingBottom { get; set; }
-
-		public virtual CyRoofStyle RoofCladdingTop { get; set; }
-
 		public virtual void FindChimneys(ref BaseObjectCollList chimneys)
 		{
 		}
 
-		public virtual dynamic mDoc { get; set; }
+		/// <summary>The roof's document.</summary>
+		public virtual Document mDoc
+		{
+			get { return Document; }
+		}
 
 		public static void OnInsert(IAECElement childElement, BaseDormerShape baseDormerShape)
 		{
@@ -111,10 +101,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual dynamic RoofUtils { get; set; }
 
-		public virtual dynamic Tree { get; set; }
-
-		public virtual dynamic FindParent(AECElement e)
+		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
+		public virtual AECElement FindParent(AECElement e)
 		{
+			for (IBaseObject p = this; p != null; p = p.Parent)
+			{
+				if (p == e)
+					return e;
+			}
 			return null;
 		}
 
@@ -144,10 +138,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
-
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
-		public virtual Guid FoilGuid { get; set; }
 
 
 		public virtual bool HasReferenceTo(BaseChimney ch)
@@ -183,30 +173,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual void DisposeVisualizationObject(bool boolean)
-		{
-		}
-
-		protected dynamic visualizationObject;
-
-		public virtual void GetVisualizationObject()
-		{
-		}
-
-		public virtual bool InitializeUpdate()
-		{
-		return true;
-		}
-
-		public virtual void Dispose()
-		{
-		}
-
 		public virtual void MoveChildrenToFoil(AECElement child, BFoil sourceFoil, BFoil destinationFoil)
-		{
-		}
-
-		public virtual void UpdateTree(Document.UndoMode eNone, object updateData, bool boolean, bool boolean2, bool boolean3)
 		{
 		}
 
@@ -231,10 +198,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				return false;
 			AssignSurfacesFromCreases(this);
 			return true;
-		}
-
-		public virtual void ClearSolidGeometry()
-		{
 		}
 
 		public virtual void UpdateBough(BaseRoofShape baseRoofShape, Document.UndoMode eNone)
