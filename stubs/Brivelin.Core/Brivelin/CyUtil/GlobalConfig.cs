@@ -27,10 +27,10 @@ namespace Brivelin.CyUtil
 		/// <summary>Whether solid operations keep a copy of their operands to restore on failure.</summary>
 		public static bool BackupSolids { get; set; }
 
-		/// <summary>The program's folder.</summary>
+		/// <summary>The program's folder (the core's, which a test runner's base folder is not).</summary>
 		public static string AppPath
 		{
-			get { return AppDomain.CurrentDomain.BaseDirectory; }
+			get { return Brivelin.CyCore.Application.ProgramFolder; }
 		}
 
 		/// <summary>The program's data folder (shipped data: line types, database, catalogues).</summary>
