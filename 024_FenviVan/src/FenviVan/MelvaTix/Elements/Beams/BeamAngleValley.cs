@@ -16,15 +16,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual CyRoofEdge Tag { get; set; }
 
-		public virtual dynamic Bough { get; set; }
-
 		public virtual void SetManuel(object geometrical)
 		{
-		}
-
-		public virtual bool IsManuel(object geometrical)
-		{
-			return default(bool);
 		}
 
 		public virtual NcNode GetNcNode(CyRoofEdge rfe)
