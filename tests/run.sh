@@ -17,8 +17,15 @@ rm -f bin/TestResults.xml
 # Mono keeps its registry and file-dialog settings under $HOME/.mono: a home of this checkout's own keeps
 # runs of other checkouts (and folders they remove) out of these tests.
 mkdir -p bin/home
-HOME="$PWD/bin/home" xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
-status=$?
+# libgdiplus may abort the runtime while fonts are freed (a known race in its font cache): then no results
+# file is written and the run is made once more. no-gdb-backtrace keeps the crash report from hanging.
+export MONO_DEBUG=no-gdb-backtrace
+for attempt in 1 2; do
+    HOME="$PWD/bin/home" xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
+    status=$?
+    [ -f bin/TestResults.xml ] && break
+    echo "(the runtime aborted before writing the results; running the tests again)"
+done
 python3 - <<'PY' | tee bin/test-summary.txt
 import xml.etree.ElementTree as ET
 try:
