@@ -111,6 +111,8 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             {
                 int count = cboPlantList.Items.Count;
                 int sel = cboPlantList.SelectedIndex;
+                // The plant list is a plain list, changed behind its binding: its binding learns the new length first.
+                (cboPlantList.BindingContext?[_partsListHandler.PlantList] as CurrencyManager)?.Refresh();
                 cboPlantList.SelectedIndex = -1;
                 cboPlantList.DataSource = null;
                 cboPlantList.FormattingEnabled = false;

@@ -40,7 +40,9 @@ namespace Brivelin.CyCore.PlugIn
             // A tool whose sub tools are chosen from its menu (025, 016).
             PopupSelection = PopupMenu,
             CategoryTool = PopupMenu,
-            HowToFunction,
+            // 013's tools that run their function when clicked (evaluation, grid origin, modules on/off): a state
+            // button on the bars; a ribbon tool of this kind is a popup of its how-tools, as the ribbon makes any non-button.
+            HowToFunction = StateButton,
             // A tool chosen among others that opens its dialog (025's primitives and their how-tools).
             DialogBased = StateButton,
             // A tool that opens its modal dialog once per click (009's terrain volume).
