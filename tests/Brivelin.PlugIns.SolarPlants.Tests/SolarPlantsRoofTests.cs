@@ -66,7 +66,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             return Objects<BaseRoofShape>().Single();
         }
 
-        [Fact(Skip = "The roof plant's mounting system: none is configured yet (Data/SolarConfig.xml)")]
+        [Fact]
         public void PlantIsLaidOnTheClickedRoofSurfaceAsAChildOfItsRoof()
         {
             BaseRoofShape roof = Roof();

@@ -139,10 +139,11 @@ namespace Brivelin.CyCore
 
         /// <summary>Reads properties written field by field back into an object of their type.</summary>
         [Serializable]
-        private sealed class FieldSerializedProperties : ISerializable, IObjectReference
+        private sealed class FieldSerializedProperties : ISerializable, IObjectReference, IDeserializationCallback
         {
             private readonly Type type;
             private readonly object[] values;
+            private object result;
 
             private FieldSerializedProperties(SerializationInfo info, StreamingContext context)
             {
@@ -157,8 +158,17 @@ namespace Brivelin.CyCore
 
             public object GetRealObject(StreamingContext context)
             {
-                object result = FormatterServices.GetUninitializedObject(type);
+                result = result ?? FormatterServices.GetUninitializedObject(type);
                 return FormatterServices.PopulateObjectMembers(result, FormatterServices.GetSerializableMembers(type), values);
+            }
+
+            /// <summary>Sets the fields again once the whole graph is read: values read after this holder (arrays, lists) are complete only then.</summary>
+            public void OnDeserialization(object sender)
+            {
+                if (result != null)
+                {
+                    FormatterServices.PopulateObjectMembers(result, FormatterServices.GetSerializableMembers(type), values);
+                }
             }
         }
 

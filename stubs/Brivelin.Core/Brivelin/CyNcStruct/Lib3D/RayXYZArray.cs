@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct.Lib3D
 {
+	[Serializable]
 	public class RayXYZArray : List<RayXYZ>
 	{
 		public virtual RayXYZArray Rays { get { return this; } }

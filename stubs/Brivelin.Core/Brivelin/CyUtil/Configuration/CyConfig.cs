@@ -201,6 +201,11 @@ namespace Brivelin.CyUtil.Configuration
 				case CyConfigValueType.Double:
 					return Convert.ToDouble(value).ToString("R", CultureInfo.InvariantCulture);
 				case CyConfigValueType.Object:
+					Brivelin.CyMath.Vector3 vector = value as Brivelin.CyMath.Vector3;
+					if (vector != null)
+					{
+						return string.Join(";", new[] { vector.x, vector.y, vector.z }.Select(v => v.ToString("R", CultureInfo.InvariantCulture)));
+					}
 					return TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
 				default:
 					return Convert.ToString(value, CultureInfo.InvariantCulture);
@@ -230,6 +235,10 @@ namespace Brivelin.CyUtil.Configuration
 					if (type == null)
 					{
 						return text;
+					}
+					if (type == typeof(Brivelin.CyMath.Vector3))
+					{
+						return new Brivelin.CyMath.Vector3(double.Parse(items[0], c), double.Parse(items[1], c), double.Parse(items[2], c));
 					}
 					return type.IsEnum ? Enum.Parse(type, text) : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(text);
 				default:
