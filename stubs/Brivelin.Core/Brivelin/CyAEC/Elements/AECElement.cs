@@ -208,12 +208,12 @@ namespace Brivelin.CyAEC.Elements
 		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>The nearest parent of the given type, or null.</summary>
-		public virtual dynamic FindParent(Type type)
+		public virtual AECElement FindParent(Type type)
 		{
 			IBaseObject parent = Parent;
 			while (parent != null && !type.IsInstanceOfType(parent))
 				parent = (parent as BaseObject)?.Parent;
-			return parent;
+			return parent as AECElement;
 		}
 
 		/// <summary>The element's own children.</summary>
@@ -243,7 +243,8 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
 		protected Brivelin.CySolid.Collections.SolidCollList solids = new Brivelin.CySolid.Collections.SolidCollList();
 
-		public virtual dynamic Tree { get; set; }
+		/// <summary>The element tree the element heads (null: it heads none).</summary>
+		public virtual AECElementTree Tree { get; set; }
 
 		public virtual bool InitializeUpdate()
 		{
@@ -257,9 +258,6 @@ namespace Brivelin.CyAEC.Elements
 				Document.Remove(this, Document.UndoMode.WithoutUndo);
 		}
 
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
-
 		/// <summary>Puts the element, with its children, into the foil (its callers keep the undo entry).</summary>
 		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
 		{
@@ -267,7 +265,8 @@ namespace Brivelin.CyAEC.Elements
 				Document.Insert(this, foil, Document.UndoMode.WithoutUndo);
 		}
 
-		public virtual dynamic visualizationObject { get; set; }
+		/// <summary>The element's 3D representation, as last built.</summary>
+		public virtual ISceneNode visualizationObject { get; set; }
 
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
@@ -280,13 +279,12 @@ namespace Brivelin.CyAEC.Elements
 				solids.Clear();
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
+		/// <summary>The materials of the element's 3D representation.</summary>
+		public virtual Brivelin.CyVisu.Collections.MaterialList visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{
 		}
-
-		public virtual dynamic PolyTools { get; set; }
 
 		public override Brivelin.CySolid.Collections.SolidCollList Solids { get { return solids; } set { solids = value; } }
 

@@ -41,8 +41,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual dynamic Typ { get; set; }
-
 		/// <summary>The texture placements of the materials, one per material.</summary>
 		public virtual Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new Brivelin.CyMath.Collections.Transform3DList();
 	}

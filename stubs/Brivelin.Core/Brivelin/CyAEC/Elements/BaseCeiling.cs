@@ -39,9 +39,14 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-        public virtual dynamic Automatic { get; set; }
+        /// <summary>Whether the ceiling was made by the program (under a roof) rather than drawn: its level follows its top.</summary>
+        public virtual bool Automatic { get; set; }
 
-        public virtual dynamic Thickness { get; set; }
+        /// <summary>The ceiling's thickness, from its properties.</summary>
+        public virtual double Thickness
+        {
+            get { return CeilingProps == null ? 0.0 : CeilingProps.Thickness; }
+        }
 
         /// <summary>The ceiling's own properties (from its properties list).</summary>
         public virtual Ceiling.BaseCeilingProperties CeilingProps

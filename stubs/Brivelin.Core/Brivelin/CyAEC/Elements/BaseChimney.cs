@@ -67,16 +67,26 @@ namespace Brivelin.CyAEC.Elements
 
 		public AECElement Roof { get; set; }
 
-		public virtual dynamic FacesPolys { get; set; }
-
-		public virtual dynamic AddToggleOffsets(params object[] args)
+		/// <summary>The faces of the chimney's solids.</summary>
+		public virtual Brivelin.CyMath.Collections.Poly3ExList FacesPolys
 		{
-		    return null;
+			get
+			{
+				Brivelin.CyMath.Collections.Poly3ExList faces = new Brivelin.CyMath.Collections.Poly3ExList();
+				if (Solids != null)
+					foreach (Brivelin.CySolid.Solid solid in Solids)
+						faces.AddRange(solid.FacesPolys());
+				return faces;
+			}
 		}
 
-		public virtual dynamic AssignWithRoof(params object[] args)
+		/// <summary>Links the chimney with the roof whose plan covers its position (none there: no roof).</summary>
+		public virtual void AssignWithRoof()
 		{
-		    return null;
+			BEnvironment environment = Document == null || Position == null ? null : Brivelin.CyAEC.AECManager.GetEnvironment(Document);
+			AECElement found = environment == null ? null
+				: environment.GetObjectAtPos(ObjectSearchScope.Everthing, null, typeof(Elements.Roof.AECRoofElement), new Vector2(Position)) as AECElement;
+			Roof = Elements.Roof.AECRoofElement.TopRoofElement(found);
 		}
 	}
 }

@@ -25,6 +25,10 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-        public virtual dynamic VisualizationMaterials { get; set; }
+        /// <summary>The materials of the opening's 3D representation.</summary>
+        public virtual Brivelin.CyVisu.Public.IMaterialList VisualizationMaterials
+        {
+            get { return visualizationMaterials; }
+        }
     }
 }

@@ -62,12 +62,17 @@ namespace Brivelin.CyAEC.Elements
 
         public BasePropertiesCollList Properties { get; set; }
 
-        /// <summary>The faces of the support's solid.</summary>
-        public virtual dynamic FacesPolys { get; set; } = new Brivelin.CyMath.Collections.Poly3ExList();
-
-        public virtual dynamic AddToggleOffsets(params object[] args)
+        /// <summary>The faces of the support's solids.</summary>
+        public virtual Brivelin.CyMath.Collections.Poly3ExList FacesPolys
         {
-            return null;
+            get
+            {
+                Brivelin.CyMath.Collections.Poly3ExList faces = new Brivelin.CyMath.Collections.Poly3ExList();
+                if (Solids != null)
+                    foreach (Brivelin.CySolid.Solid solid in Solids)
+                        faces.AddRange(solid.FacesPolys());
+                return faces;
+            }
         }
     }
 }

@@ -26,5 +26,29 @@ namespace Brivelin.CyCore.V2D
         ConstrainingPoint = 32768,
         HighlightOnSelect = 65536,
         TreeViewCanDelete = 131072,
+        // Behaviours the parts name (024's beam areas, 002's bars, 013's solar areas); the stand-in's plan
+        // views treat every object alike.
+        Visualization = 262144,
+        SAPTS = 524288,
+        SAPATTRS = 1048576,
+        Clippable = 2097152,
+        Clipping = 4194304,
+        OutlinePoints = 8388608,
+        ReactToRedraw = 16777216,
+        IsTransparent = 33554432,
+        IsFillable = 67108864,
+        Mutateable = 134217728,
+        HasLines = 268435456,
+        HasFillPattern = 536870912,
+        HasFillPenetration = 1073741824,
+        HasAttributs = unchecked((int)0x80000000),
+        // Other spellings of the same behaviours.
+        Select = Selectable,
+        IsSelectable = Selectable,
+        Snappable = AutoSnappable,
+        Moveable = Movable,
+        TRANSPARENT = IsTransparent,
+        /// <summary>Every behaviour.</summary>
+        eAll = -1,
     }
 }

@@ -18,6 +18,14 @@ namespace Brivelin.CyMath.Collections
 
 		public Poly3ExList(IEnumerable<Poly3Ex> collection) : base(collection) { }
 
+		/// <summary>A list of copies of the polygons.</summary>
+		public new Poly3ExList Copy()
+		{
+			var copy = new Poly3ExList(Count);
+			DeepCopyFieldsTo(copy);
+			return copy;
+		}
+
 		public void Translate(Vector3 v)
 		{
 			ForEach(p => p.Translate(v));

@@ -23,17 +23,25 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         {
         }
 
-        public virtual dynamic LineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties LineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
 
-        public virtual dynamic TextureTransform { get; set; }
+        /// <summary>The placement of the ceiling's texture.</summary>
+        public virtual Brivelin.CyMath.Transform3D TextureTransform { get; set; } = new Brivelin.CyMath.Transform3D();
 
         public virtual double Level { get; set; }
 
         /// <summary>The ceiling's thickness (its top lies at the story's height).</summary>
         public virtual double Thickness { get; set; }
 
-        public virtual dynamic OnThicknessChanged { get; set; }
+        /// <summary>The layout's thickness changed: the ceiling takes it.</summary>
+        public virtual void OnThicknessChanged(object sender, EventArgs e)
+        {
+            Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties layout = sender as Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties;
+            if (layout != null)
+                Thickness = layout.Thickness;
+        }
 
-        public virtual dynamic UseMaterialFillProps { get; set; }
+        /// <summary>Whether the ceiling's section is filled as its material says.</summary>
+        public virtual bool UseMaterialFillProps { get; set; }
     }
 }

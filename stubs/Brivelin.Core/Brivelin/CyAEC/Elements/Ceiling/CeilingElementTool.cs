@@ -25,7 +25,11 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         {
         }
 
-        public virtual dynamic CursoringObject { get; set; }
+        /// <summary>The element shown at the cursor before it is placed.</summary>
+        public virtual BaseOpening CursoringObject
+        {
+            get { return cursoringObject; }
+        }
 
         /// <summary>The ceiling under the cursor, or null.</summary>
         public virtual BaseCeiling InsertionCeiling
@@ -34,7 +38,7 @@ namespace Brivelin.CyAEC.Elements.Ceiling
         }
 
         /// <summary>The element shown at the cursor before it is placed.</summary>
-        protected dynamic cursoringObject;
+        protected BaseOpening cursoringObject;
 
         /// <summary>The ceiling under the cursor the element is placed into, or null.</summary>
         protected BaseCeiling insertionCeiling;

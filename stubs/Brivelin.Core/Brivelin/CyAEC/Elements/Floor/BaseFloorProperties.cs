@@ -15,16 +15,25 @@ namespace Brivelin.CyAEC.Elements.Floor
         {
         }
 
-        public virtual dynamic OnThicknessChanged { get; set; }
+        /// <summary>The layout's thickness changed: the floor takes it.</summary>
+        public virtual void OnThicknessChanged(object sender, EventArgs e)
+        {
+            Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties layout = sender as Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties;
+            if (layout != null)
+                Thickness = layout.Thickness;
+        }
 
-        public virtual dynamic Level { get; set; }
+        /// <summary>The floor's level above its story's.</summary>
+        public virtual double Level { get; set; }
 
-        public virtual dynamic Thickness { get; set; }
+        public virtual double Thickness { get; set; }
 
-        public virtual dynamic UseMaterialFillProps { get; set; }
+        /// <summary>Whether the floor's section is filled as its material says.</summary>
+        public virtual bool UseMaterialFillProps { get; set; }
 
-        public virtual dynamic LineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties LineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
 
-        public virtual dynamic TextureTransform { get; set; }
+        /// <summary>The placement of the floor's texture.</summary>
+        public virtual Brivelin.CyMath.Transform3D TextureTransform { get; set; } = new Brivelin.CyMath.Transform3D();
     }
 }

@@ -8,6 +8,7 @@ namespace Brivelin.CyAEC.Elements.Grids
     public class BaseGridArrayElementProperties : AECProperties
     {
 
-    public virtual dynamic MaterialId { get; set; }
+    /// <summary>The index of the element's visualisation material.</summary>
+    public virtual int MaterialId { get; set; }
     }
 }

@@ -7,14 +7,15 @@ namespace Brivelin.CyAEC.Elements.Grids
     public class BaseGridColumnElementProperties : BaseGridArrayElementProperties
     {
 
-    public virtual dynamic Width { get; set; }
+    /// <summary>The column's width, its right border included.</summary>
+    public virtual double Width { get; set; }
 
-    public virtual dynamic Height { get; set; }
+    public virtual double Height { get; set; }
 
-    public virtual dynamic ResizeOptions { get; set; }
+    public virtual GridResizeOptions ResizeOptions { get; set; }
 
-    public virtual dynamic BorderRight { get; set; }
+    public virtual double BorderRight { get; set; }
 
-    public virtual dynamic IgnoreOpenings { get; set; }
+    public virtual bool IgnoreOpenings { get; set; }
     }
 }

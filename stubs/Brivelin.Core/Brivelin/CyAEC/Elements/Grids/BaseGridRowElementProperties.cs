@@ -7,16 +7,18 @@ namespace Brivelin.CyAEC.Elements.Grids
     public class BaseGridRowElementProperties : BaseGridArrayElementProperties
     {
 
-    public virtual dynamic Height { get; set; }
+    /// <summary>The row's height, its top border included.</summary>
+    public virtual double Height { get; set; }
 
-    public virtual dynamic Width { get; set; }
+    public virtual double Width { get; set; }
 
-    public virtual dynamic ResizeOptions { get; set; }
+    public virtual GridResizeOptions ResizeOptions { get; set; }
 
-    public virtual dynamic BorderTop { get; set; }
+    public virtual double BorderTop { get; set; }
 
-    public virtual dynamic IgnoreOpenings { get; set; }
+    public virtual bool IgnoreOpenings { get; set; }
 
-    public virtual dynamic FixDimensions { get; set; }
+    /// <summary>The heights the row may take (none: any height).</summary>
+    public virtual System.Collections.Generic.List<double> FixDimensions { get; set; } = new System.Collections.Generic.List<double>();
     }
 }

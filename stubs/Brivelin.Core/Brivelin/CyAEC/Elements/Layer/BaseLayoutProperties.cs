@@ -84,27 +84,51 @@ namespace Brivelin.CyAEC.Elements.Layer
 				layer.Width *= thickness / width;
 		}
 
-		public virtual dynamic UpdateLayoutChanges(params object[] args)
+		/// <summary>A layer was edited: the layout is changed, its thickness is that of its layers, its dialog shows it anew.</summary>
+		public virtual void UpdateLayoutChanges()
 		{
-		    return null;
+			Changed = true;
+			if (ThicknessChanged != null)
+				ThicknessChanged(this, EventArgs.Empty);
+			FireUpdateDialog(this);
 		}
 
-		public virtual dynamic InsertLayerFromIndex(params object[] args)
+		/// <summary>Inserts a copy of the layer at <paramref name="sourceIndex"/> (and of its material) at <paramref name="targetIndex"/>.</summary>
+		public virtual void InsertLayerFromIndex(int sourceIndex, int targetIndex)
 		{
-		    return null;
+			BaseLayer source = Layers[sourceIndex];
+			Layers.Insert(targetIndex, new BaseLayer(source.Width) { Name = source.Name, LoadBearing = source.LoadBearing, Separator = source.Separator, Material = source.Material });
+			if (sourceIndex < Materials.Count && targetIndex <= Materials.Count)
+				Materials.Insert(targetIndex, (Brivelin.CyAEC.Materials.AECMaterial)Materials[sourceIndex].Clone());
+			UpdateLayoutChanges();
 		}
 
-		public virtual dynamic SwapLayer(params object[] args)
+		/// <summary>Swaps the layers (and their materials) at the two indices.</summary>
+		public virtual void SwapLayer(int index, int otherIndex)
 		{
-		    return null;
+			BaseLayer layer = Layers[index];
+			Layers[index] = Layers[otherIndex];
+			Layers[otherIndex] = layer;
+			if (index < Materials.Count && otherIndex < Materials.Count)
+			{
+				Brivelin.CyAEC.Materials.AECMaterial material = Materials[index];
+				Materials[index] = Materials[otherIndex];
+				Materials[otherIndex] = material;
+			}
+			UpdateLayoutChanges();
 		}
 
-		public virtual dynamic RemoveLayer(params object[] args)
+		/// <summary>Takes the layer (and its material) at the index out of the layout.</summary>
+		public virtual void RemoveLayer(int index)
 		{
-		    return null;
+			Layers.RemoveAt(index);
+			if (index < Materials.Count)
+				Materials.RemoveAt(index);
+			UpdateLayoutChanges();
 		}
 
-		public virtual dynamic Changed { get; set; }
+		/// <summary>Whether the layout was changed since it was taken.</summary>
+		public virtual bool Changed { get; set; }
 
 		/// <summary>Gives the layout one material when it has none.</summary>
 		public virtual void CreateDefaultMaterials()

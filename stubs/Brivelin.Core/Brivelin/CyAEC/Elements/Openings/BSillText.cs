@@ -21,9 +21,14 @@ namespace Brivelin.CyAEC.Elements.Openings
 
 		public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
-		public virtual dynamic RebuildText(params object[] args)
+		/// <summary>Writes the sill height of its opening (the parapet height, in the length unit) into the text, where the text is made automatically.</summary>
+		public virtual void RebuildText()
 		{
-		    return null;
+			BaseOpening opening = Parent as BaseOpening;
+			OpeningObjectProperties props = opening == null ? null : opening.OpeningObjectProps;
+			if (!ChildTextProps.AutoText || props == null || TextProps == null)
+				return;
+			TextProps.Text = Brivelin.CyCore.Application.Settings.Unit.Units[(int)Brivelin.CyUtil.UnitType.Length].FormatValue(props.ParapetHeight, true);
 		}
 	}
 }

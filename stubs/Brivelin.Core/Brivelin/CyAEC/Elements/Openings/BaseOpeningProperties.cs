@@ -11,16 +11,18 @@ namespace Brivelin.CyAEC.Elements.Openings
 		{
 		}
 
-		public virtual dynamic RabbetType { get; set; }
+		/// <summary>How the opening's rabbet runs (none: no rabbet).</summary>
+		public virtual RabbetType RabbetType { get; set; }
 
-		public virtual dynamic RabbetLeft { get; set; }
+		/// <summary>The rabbet's widths on each side of the opening.</summary>
+		public virtual double RabbetLeft { get; set; }
 
-		public virtual dynamic RabbetRight { get; set; }
+		public virtual double RabbetRight { get; set; }
 
-		public virtual dynamic RabbetTop { get; set; }
+		public virtual double RabbetTop { get; set; }
 
-		public virtual dynamic RabbetBottom { get; set; }
+		public virtual double RabbetBottom { get; set; }
 
-		public virtual dynamic RabbetDepth { get; set; }
+		public virtual double RabbetDepth { get; set; }
 	}
 }

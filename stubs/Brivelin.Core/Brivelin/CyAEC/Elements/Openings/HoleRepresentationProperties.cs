@@ -15,12 +15,12 @@ namespace Brivelin.CyAEC.Elements.Openings
 
         public HoleType HoleType { get; }
 
-        public virtual dynamic TopViewLineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties TopViewLineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
 
-        public virtual dynamic TopViewFillProps { get; set; }
+        public virtual Brivelin.CyCore.Hatchures.HatchFillProperties TopViewFillProps { get; set; } = new Brivelin.CyCore.Hatchures.HatchFillProperties();
 
-        public virtual dynamic InnerEdgeLineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties InnerEdgeLineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
 
-        public virtual dynamic OuterEdgeLineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties OuterEdgeLineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
     }
 }

@@ -41,7 +41,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()
 		{
-			Brivelin.CyAEC.Model.BStory story = ParentStory ?? FindParent(typeof(Brivelin.CyAEC.Model.BStory)) as Brivelin.CyAEC.Model.BStory;
+			Brivelin.CyAEC.Model.BStory story = ParentStory ?? Brivelin.CyAEC.AECManager.GetStoryFromFoil(Foil);
 			return story != null ? story.Level : 0.0;
 		}
 

@@ -27,8 +27,9 @@ namespace Brivelin.CyAEC.Elements.Support
         /// <summary>Whether the support's height runs up to the story's top at its place.</summary>
         public virtual bool AutoHeight { get; set; }
 
-        public virtual dynamic LineProps { get; set; }
+        public virtual Brivelin.CyGUI.Drawing.LineProperties LineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
 
-        public virtual dynamic TextureTransform { get; set; }
+        /// <summary>The placement of the support's texture.</summary>
+        public virtual Brivelin.CyMath.Transform3D TextureTransform { get; set; } = new Brivelin.CyMath.Transform3D();
     }
 }

@@ -70,9 +70,9 @@ namespace Brivelin.CyAEC.Elements.Wall
         /// <summary>The element shown at the cursor before it is placed.</summary>
         protected BaseOpening cursoringObject;
 
-        /// <summary>The arrows that show the element's opening direction: as lines, and as a scene node.</summary>
-        protected dynamic arrowEdges;
+        /// <summary>The arrows that show the element's opening direction: as lines, and as a scene node (the stand-in draws none).</summary>
+        protected Brivelin.CyMath.Collections.Poly3ExList arrowEdges;
 
-        protected dynamic arrowObject;
+        protected Brivelin.CyVisu.Public.ISceneNode arrowObject;
     }
 }

@@ -7,9 +7,13 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
     public static class FacadeManager
     {
 
-    public static dynamic BuildFacadeElements(params object[] args)
+    /// <summary>
+    /// Builds the posts, transoms and panels of the document's facade walls from their grids (with
+    /// <paramref name="rebuild"/> those built before anew). Laying out the grid elements is the
+    /// construction engine's work; the stand-in builds none.
+    /// </summary>
+    public static void BuildFacadeElements(Brivelin.CyCore.Document document, bool rebuild)
     {
-        return null;
     }
     }
 }

@@ -15,9 +15,7 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
         {
         }
 
-
-    public virtual dynamic TextureTransformList { get; set; }
-
-    public virtual dynamic CellColor { get; set; }
+    /// <summary>The colour of the grid's cells (panels).</summary>
+    public virtual System.Drawing.Color CellColor { get; set; }
     }
 }

@@ -8,11 +8,15 @@ namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
     public class SurfaceGridControl : UserControl
     {
 
-    public virtual dynamic UpdateDialog(params object[] args)
+    /// <summary>
+    /// With <paramref name="toControls"/> the grid properties' values go into the control's editors,
+    /// else the editors' values into the properties; the stand-in's control has no editors of its own.
+    /// </summary>
+    public virtual void UpdateDialog(bool toControls)
     {
-        return null;
     }
 
-    public virtual dynamic Props { get; set; }
+    /// <summary>The grid properties the control edits.</summary>
+    public virtual FacadeWallGridProperties Props { get; set; }
     }
 }

@@ -1,13 +1,15 @@
-// Stand-in for the program's missing core framework.
 using Brivelin.CyMath;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Cursors;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Tools;
+using FenviVan.MelvaTix.Elements.Beams;
 using System.Windows.Forms;
 using System;
 using System.Collections.Generic;
 
-namespace Brivelin.CyCore.Tools
+namespace FenviVan.MelvaTix.Tools
 {
 	public class ToolNestable : Tool
 	{
@@ -45,9 +47,31 @@ namespace Brivelin.CyCore.Tools
 			Cursor = cursor;
 		}
 
-		public virtual dynamic SnapBeamComponents(Vector3 point)
+		/// <summary>The beam whose solids' bounds hold the point (within the snap distance), or null.</summary>
+		public virtual AECNcNodeElement SnapBeamComponents(Vector3 point)
 		{
-			return default(AECElement);
+			const double snapDistance = 0.01;
+			Brivelin.CyAEC.Model.BEnvironment environment = document == null ? null : Brivelin.CyAEC.AECManager.GetEnvironment(document);
+			if (environment == null)
+				return null;
+			foreach (IBaseObject baseObject in environment.GetObjects(Brivelin.CyAEC.Model.ObjectSearchScope.Everthing, null, typeof(AECNcNodeElement)))
+			{
+				AECNcNodeElement beam = baseObject as AECNcNodeElement;
+				if (beam == null || beam.Solids == null)
+					continue;
+				foreach (Brivelin.CySolid.Solid solid in beam.Solids)
+				{
+					if (solid == null || solid.IsEmpty)
+						continue;
+					Vector3 min = new Vector3(), max = new Vector3();
+					solid.GetBounds(min, max);
+					if (point.x >= min.x - snapDistance && point.x <= max.x + snapDistance
+						&& point.y >= min.y - snapDistance && point.y <= max.y + snapDistance
+						&& point.z >= min.z - snapDistance && point.z <= max.z + snapDistance)
+						return beam;
+				}
+			}
+			return null;
 		}
 
 		public virtual bool ShiftSelectionActive { get; set; }
