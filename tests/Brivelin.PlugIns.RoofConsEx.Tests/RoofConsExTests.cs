@@ -132,7 +132,15 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         {
             BaseRoofShape roof = InsertRoof(0, 6);
             Start("strHallPurSingleSurfaces");
-            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog).chkCreate.Checked = true);
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numWidth.Value = 0.1m;
+                form.numHeight.Value = 0.2m;
+                form.numFirstDistance.Value = 0.5m;
+                form.numDistance.Value = 1m;
+            });
 
             Click(new Vector3(3, 0.5, 0));
 
@@ -140,6 +148,11 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             BaseRoofCrease picked = creases.Single(c => c.CreaseProperties.Data.HallPurlins.CreateHallPurlin);
             Assert.Equal(0.0, ((BaseRoofSection)picked.Parent).SectionProperties.Data.ReferenceEdge.p1.y, 9);
             Assert.Equal(4, creases.Count);
+            // The roof is rebuilt: the picked crease's surface holds the hall purlins.
+            BeamCouplingPurlinArea area = roof.FindChildren(typeof(BeamCouplingPurlinArea), true).Cast<BeamCouplingPurlinArea>().Single();
+            Assert.Same(picked, area.FindParent(typeof(BaseRoofCrease)));
+            // The south surface rises 2.5 / cos 35° = 3.05 up the slope: purlins 0.5 from the eaves, then three fields of 0.85.
+            Assert.Equal(4, area.FindChildren(typeof(BeamCouplingPurlin), false).Count);
         }
 
         [Fact]
@@ -147,7 +160,15 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         {
             BaseRoofShape roof = InsertRoof(0, 6);
             Start("strBattensSingleSurfaces");
-            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog).chkCreate.Checked = true);
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numLathWidth.Value = 0.05m;
+                form.numLathHeight.Value = 0.03m;
+                form.numFirstDistance.Value = 0.3m;
+                form.numDistance.Value = 0.5m;
+            });
 
             Click(new Vector3(5.5, 2.5, 0));
 
@@ -155,6 +176,32 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             BaseRoofCrease picked = creases.Single(c => c.CreaseProperties.Data.Battens.CreateBattens);
             Assert.Equal(6.0, ((BaseRoofSection)picked.Parent).SectionProperties.Data.ReferenceEdge.p1.x, 9);
             Assert.Equal(4, creases.Count);
+            // The roof is rebuilt: the picked crease holds its battens, laid over its surface.
+            BeamBattens battens = roof.FindChildren(typeof(BeamBattens), true).Cast<BeamBattens>().Single();
+            Assert.Same(picked, battens.Parent);
+            // The hip surface rises 2.5 / cos 35° = 3.05 up the slope: the eaves batten, then laths at 0.3, 0.8 ... 2.8.
+            Assert.Equal(7, battens.Solids.Count);
+        }
+
+        [Fact]
+        public void BattensForAllSurfacesAreLaidOnEveryCreaseOfThePickedRoof()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strBattensAllSurfaces");
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numLathWidth.Value = 0.05m;
+                form.numLathHeight.Value = 0.03m;
+                form.numDistance.Value = 0.5m;
+            });
+
+            Click(new Vector3(3, 0.5, 0));
+
+            List<BeamBattens> battens = roof.FindChildren(typeof(BeamBattens), true).Cast<BeamBattens>().ToList();
+            Assert.Equal(roof.FindChildren(typeof(BaseRoofCrease), true).Cast<object>(), battens.Select(b => b.Parent));
+            Assert.All(battens, b => Assert.NotEmpty(b.Solids));
         }
 
         [Fact]

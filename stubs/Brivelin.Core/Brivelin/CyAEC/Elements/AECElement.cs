@@ -174,8 +174,23 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>
+		/// Rebuilds the element's tree after a change of it: the element that its tree names for the rebuild (itself
+		/// where it names none) is built anew from the update data (that given, else the tree's update data). The
+		/// callers that keep an undo entry add it themselves.
+		/// </summary>
 		public virtual void UpdateTree(Document.UndoMode undoMode, object updateData, bool reactive, bool replace, bool sendEvents)
 		{
+			bool initialized = InitializeUpdate();
+			Tree.GetRebuildElement(TreeMutationReason.Modified);
+			Tree.RebuildTree(updateData);
+			FinalizeUpdate(initialized);
+		}
+
+		/// <summary>Builds the element anew after a change of its tree (a tree element's own rebuild replaces this).</summary>
+		public virtual void RebuildTree(AECElement sender, object data)
+		{
+			ConstructSolidGeometry();
 		}
 
 		public virtual void FinalizeUpdate(bool initializeResult)
@@ -243,7 +258,14 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
 		protected Brivelin.CySolid.Collections.SolidCollList solids = new Brivelin.CySolid.Collections.SolidCollList();
 
-		public virtual dynamic Tree { get; set; }
+		private AECElementTree tree;
+
+		/// <summary>The element tree the element belongs to (made for the element when first asked for).</summary>
+		public virtual AECElementTree Tree
+		{
+			get { return tree != null && tree.Element == this ? tree : (tree = new AECElementTree(this)); }
+			set { tree = value; }
+		}
 
 		public virtual bool InitializeUpdate()
 		{
@@ -334,10 +356,10 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Whether the element is a member of a tree that another element manages.</summary>
 		public virtual bool IsPartOfTree { get; set; }
 
-		/// <summary>Whether the element is managed as an element tree (it has a tree).</summary>
+		/// <summary>Whether the element is managed as an element tree (a tree element).</summary>
 		public bool IsTreeElement
 		{
-			get { return Tree != null; }
+			get { return this is IAECTreeElement; }
 		}
 
 		/// <summary>The topmost element of the tree the element belongs to (itself at the top).</summary>

@@ -61,14 +61,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void InitDelegates(TreeMutationReason reason)
-		{
-		}
-
-		public virtual void UpdateTree(Document.UndoMode undoMode, object updateData, bool reactive, bool replace, bool sendEvents)
-		{
-		}
-
 		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
 		{
 			return default(AECElement);
@@ -188,8 +180,6 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual dynamic solids { get; set; }
-
-		public virtual dynamic Tree { get; set; }
 
 		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
 		public static int WallSubType(WallLocation location)

@@ -46,15 +46,6 @@ namespace Brivelin.CyAEC.Elements
 			return null;
 		}
 
-		public virtual void InitDelegates(TreeMutationReason reason)
-		{
-		}
-
-		public virtual object GetUpdateData(TreeMutationReason reason)
-		{
-			return default(object);
-		}
-
 		public virtual void TransformedTree()
 		{
 		}

@@ -32,6 +32,12 @@ namespace FenviVan.MelvaTix
 
 		public static event OnLineStyleChangeObjectEventHandler OnLineStyleChangeObject;
 
+		/// <summary>Whether a plug-in listens for the CNC joints placed in a roof structure (a carpentry plug-in).</summary>
+		internal static bool HasPlaceCncListener
+		{
+			get { return OnPlaceCnc != null; }
+		}
+
 		public static void FireOnSelectChangeBaseObject(BaseRoofSurface baseRoofSurface, AECEventArgs aECEventArgs)
 		{
 			OnSelectChangeObject?.Invoke(baseRoofSurface, aECEventArgs);

@@ -97,7 +97,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>
 		/// The crease's part of its roof's construction, as the timber structure reads it: its frame (on its section's
 		/// eaves, x along them, y up the slope), its roof surfaces in that frame (axisSurfaceRays, claddingSurfaces, each
-		/// tagged with its surface element) and in the roof (roofSurfaces), and, while it has none, the axes its rafters
+		/// tagged with its surface element; roofSurfaces, which its battens are laid on), and, while it has none, the axes its rafters
 		/// are laid on: up the slope every rafter distance across the surfaces' width, the first half a distance in.
 		/// </summary>
 		public virtual void ConstructSolidGeometry()
@@ -119,10 +119,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				CyRoofSurface inCrease = AECRoofSurface.SurfacePolyCloneFrom(surface.RoofSurface, toCrease);
 				inCrease.Tag = surface;
 				surfaces.Add(inCrease);
-				roofSurfaces.Add(surface.RoofSurface);
+				roofSurfaces.Add(inCrease);
 			}
 			axisSurfaceRays = surfaces;
 			claddingSurfaces = new List<Poly3>(surfaces);
+			ConstructBattens(data);
 			if (data.RafterAxisField != null && data.RafterAxisField.Count > 0)
 				return;
 			RayXYZArray axes = new RayXYZArray();
@@ -135,6 +136,28 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					axes.Add(new RayXYZ(false, new Vector3(minX + distance * (i + 0.5), minY - 1.0, 0.0), new Vector3(0.0, maxY - minY + 2.0, 0.0)));
 			}
 			data.RafterAxisField = axes;
+		}
+
+		/// <summary>
+		/// The crease's battens element (BeamBattens, which lays its laths from this crease's data and surfaces): made
+		/// while the data asks for battens, taken out when it does not or the crease is a verge.
+		/// </summary>
+		private void ConstructBattens(Crease data)
+		{
+			BaseObjectCollList battens = FindChildren(typeof(BeamBattens), false);
+			if (data.Battens == null || !data.Battens.CreateBattens || data.IsVerge)
+			{
+				foreach (BeamBattens old in battens)
+					RemoveChildElement(old, false);
+				return;
+			}
+			BeamBattens element = battens.Count > 0 ? (BeamBattens)battens[0] : null;
+			if (element == null)
+			{
+				element = new BeamBattens(Document, new BaseNcBeamProperties(typeof(BeamBattens), eNcBeamTypes.FreeTimber, true));
+				AddChildElement(element, false);
+			}
+			element.ConstructSolidGeometry();
 		}
 
 		public virtual DynamicJointRoofStructure CreateRafterSecondCrease { get; set; }

@@ -99,8 +99,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic RoofUtils { get; set; }
-
 		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
 		public virtual AECElement FindParent(AECElement e)
 		{

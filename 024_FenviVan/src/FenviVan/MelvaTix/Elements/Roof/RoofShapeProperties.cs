@@ -91,8 +91,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual bool IsDialogActive { get; set; }
 
+		/// <summary>Drops the buffered copy of the roof (TheRoofBuffer) once its edit is applied.</summary>
 		public virtual void ClearBuffer()
 		{
+			TheRoofBuffer = null;
 		}
 
 		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();

@@ -34,10 +34,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual void InitDelegates(TreeMutationReason reason)
-		{
-		}
-
 		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
 		{
 		}
@@ -189,8 +185,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
-
-		public virtual dynamic Tree { get; set; }
 
 		public virtual void ResetRoofSurface()
 		{
