@@ -1,61 +1,68 @@
-// Stand-in for the program's missing core framework: the element tree that an element heads (its update, rebuild and undo routing).
-using Brivelin.CyCore;
-
+// Stand-in for the program's missing core framework: the element tree of an AEC element (a roof's sections,
+// creases, surfaces ...), holding the elements that an element of the tree names for its changes.
 namespace Brivelin.CyAEC.Elements
 {
 	/// <summary>
-	/// The tree an element heads: which element takes the tree's undo entries, updates, rebuilds,
-	/// transformations and update data, and the tree's insertion into and removal from a document.
+	/// The tree an element belongs to, as far as its changes go: the element names (in its InitDelegates) which
+	/// element keeps the undo entry, is updated, is rebuilt, hands the update data and hears of a transformation;
+	/// where it names none, it is that element itself.
 	/// </summary>
 	public class AECElementTree
 	{
-		private readonly AECElement root;
-		private AECElement undoEntryDelegate, updateDelegate, rebuildDelegate, transformedTreeDelegate, updateDataDelegate;
+		private TreeMutationReason reason = TreeMutationReason.Modified;
 
-		public AECElementTree(AECElement root)
+		public AECElementTree(AECElement element)
 		{
-			this.root = root;
+			Element = element;
 		}
 
-		/// <summary>The element that records the tree's undo entries.</summary>
-		public AECElement SetUndoEntryDelegate { set { undoEntryDelegate = value; } }
+		/// <summary>The element whose tree this is.</summary>
+		public AECElement Element { get; }
 
-		/// <summary>The element that updates the tree.</summary>
-		public AECElement SetUpdateDelegates { set { updateDelegate = value; } }
+		public AECElement SetUndoEntryDelegate { get; set; }
 
-		/// <summary>The element that rebuilds the tree.</summary>
-		public AECElement SetRebuildDelegates { set { rebuildDelegate = value; } }
+		public AECElement SetUpdateDelegates { get; set; }
 
-		/// <summary>The element told when the tree was transformed.</summary>
-		public AECElement SetTransformedTreeDelegate { set { transformedTreeDelegate = value; } }
+		public AECElement SetRebuildDelegates { get; set; }
 
-		/// <summary>The element that hands the tree's update data.</summary>
-		public AECElement SetGetUpdateDataDelegate { set { updateDataDelegate = value; } }
+		public AECElement SetGetUpdateDataDelegate { get; set; }
 
-		/// <summary>The element that is rebuilt for a change of the given reason: the rebuild delegate, else the root.</summary>
-		public AECElement GetRebuildElement(TreeMutationReason reason)
+		public AECElement SetTransformedTreeDelegate { get; set; }
+
+		/// <summary>The element that is rebuilt for a change of the given reason (the element names it anew).</summary>
+		public AECElement GetRebuildElement(TreeMutationReason mutationReason)
 		{
-			return rebuildDelegate ?? root;
+			reason = mutationReason;
+			SetUndoEntryDelegate = SetUpdateDelegates = SetRebuildDelegates = SetGetUpdateDataDelegate = SetTransformedTreeDelegate = null;
+			Element.InitDelegates(mutationReason);
+			return SetRebuildDelegates ?? Element;
 		}
 
-		/// <summary>Takes the tree's root, with its children, out of its document.</summary>
-		public void RemoveTreeFromDocument(TreeArgs treeArgs)
+		/// <summary>
+		/// Rebuilds the tree: the rebuild element (of the last GetRebuildElement) rebuilds itself with the element as
+		/// the sender and the data given, else the data that the update-data element hands for the reason.
+		/// </summary>
+		public void RebuildTree(object data)
 		{
-			root.RemoveTreeFromDocument(treeArgs);
+			AECElement rebuild = SetRebuildDelegates ?? Element;
+			object updateData = data ?? (SetGetUpdateDataDelegate ?? Element).GetUpdateData(reason);
+			IAECTreeElement treeElement = rebuild as IAECTreeElement;
+			if (treeElement != null)
+				treeElement.RebuildTree(Element, updateData);
+			else
+				rebuild.RebuildTree(Element, updateData);
 		}
 
-		/// <summary>Builds the solids of the tree's elements again, the root's last.</summary>
-		public void RebuildTree(object updateData)
+		/// <summary>Takes the element, with its children, out of the document.</summary>
+		public void RemoveTreeFromDocument(TreeArgs args)
 		{
-			foreach (IBaseObject child in root.FindChildren(typeof(AECElement), true))
-				((AECElement)child).ConstructSolidGeometry();
-			root.ConstructSolidGeometry();
+			Element.RemoveTreeFromDocument(args);
 		}
 
-		/// <summary>Puts the tree's root, with its children, into the foil.</summary>
-		public void InsertTreeToDocument(TreeArgs treeArgs, BFoil foil)
+		/// <summary>Puts the element, with its children, into the foil.</summary>
+		public void InsertTreeToDocument(TreeArgs args, Brivelin.CyCore.BFoil foil)
 		{
-			root.InsertTreeToDocument(treeArgs, foil, true);
+			Element.InsertTreeToDocument(args, foil, true);
 		}
 	}
 }
