@@ -152,10 +152,5 @@ namespace Brivelin.CyAEC
             BStory story = GetStoryFromFoil(document, foil);
             return story != null ? story.Height : 0.0;
         }
-
-        public static object UpdateClipping(params object[] args)
-        {
-            return null;
-        }
 	}
 }

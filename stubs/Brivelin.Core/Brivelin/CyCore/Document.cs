@@ -978,26 +978,70 @@ namespace Brivelin.CyCore
 		{
 		}
 
-        public virtual object MoveObjects(params object[] args)
+        /// <summary>Moves each object by its translation (the one at its index); with withUndo as one undo step.</summary>
+        public virtual void MoveObjects(BaseObjectCollList baseObjects, Brivelin.CyMath.Collections.Vector3List translations, bool withUndo)
         {
-            return null;
+            if (withUndo)
+                DocUndoManager.OpenEntry(UndoManager.UndoType.ChangeElement, "Move");
+            try
+            {
+                for (int i = 0; i < baseObjects.Count && i < translations.Count; i++)
+                    MoveObject(baseObjects[i], translations[i], withUndo);
+            }
+            finally
+            {
+                if (withUndo)
+                    DocUndoManager.CloseEntry();
+            }
         }
 
-        public virtual object ReshapeObjects(params object[] args)
+        /// <summary>Gives each object the shape of its reshape data (the one at its index); with createUndoEntry as one undo step.</summary>
+        public virtual void ReshapeObjects(BaseObjectCollList baseObjects, List<BaseObjectEventDataReshaped> reshapeData, bool createUndoEntry)
         {
-            return null;
+            if (createUndoEntry)
+                DocUndoManager.OpenEntry(UndoManager.UndoType.ChangeElement, "Reshape");
+            try
+            {
+                for (int i = 0; i < baseObjects.Count && i < reshapeData.Count; i++)
+                {
+                    if (createUndoEntry)
+                        DocUndoManager.AddElement(baseObjects[i]);
+                    ReshapeObject(baseObjects[i], reshapeData[i], false);
+                }
+            }
+            finally
+            {
+                if (createUndoEntry)
+                    DocUndoManager.CloseEntry();
+            }
         }
 
-        public virtual object MirrorObjects(params object[] args)
+        /// <summary>Mirrors each object (by its own Mirror) at the axis through the centre; with createUndoEntry as one undo step.</summary>
+        public virtual void MirrorObjects(BaseObjectCollList baseObjects, Vector3 center, Vector3 axis, bool createUndoEntry)
         {
-            return null;
+            if (createUndoEntry)
+                DocUndoManager.OpenEntry(UndoManager.UndoType.ChangeElement, "Mirror");
+            try
+            {
+                foreach (IBaseObject baseObject in baseObjects)
+                    MirrorObject(baseObject, center, axis, createUndoEntry);
+            }
+            finally
+            {
+                if (createUndoEntry)
+                    DocUndoManager.CloseEntry();
+            }
         }
 
-
-
-        public virtual object MirrorObject(params object[] args)
+        /// <summary>Mirrors the object (by its own Mirror) at the axis through the centre.</summary>
+        public virtual void MirrorObject(IBaseObject baseObject, Vector3 center, Vector3 axis, bool createUndoEntry)
         {
-            return null;
+            BaseObject mirrored = baseObject as BaseObject;
+            if (mirrored == null)
+                return;
+            mirrored.Mirror(center, axis, createUndoEntry);
+            Modified = true;
+            OnBaseObjectModified(mirrored, BaseObjectEventDescription.Set, null);
         }
 
         /// <summary>Gives an element the shape its reshape data carry; with createUndoEntry its state before is an undo entry.</summary>

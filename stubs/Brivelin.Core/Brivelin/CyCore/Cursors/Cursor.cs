@@ -153,15 +153,22 @@ namespace Brivelin.CyCore.Cursors
                 pen.Dispose();
             }
 
-            public virtual object DrawArc(params object[] args)
+            /// <summary>
+            /// Draws the arc of the ellipse within the rectangle of the two corners, counter-clockwise (on screen)
+            /// from the ray towards <paramref name="start"/> to the ray towards <paramref name="end"/>, as GDI's Arc.
+            /// </summary>
+            public void DrawArc(Point corner, Point farCorner, Point start, Point end)
             {
-                return null;
+                Rectangle bounds = new Rectangle(Math.Min(corner.X, farCorner.X), Math.Min(corner.Y, farCorner.Y),
+                                                 Math.Abs(farCorner.X - corner.X), Math.Abs(farCorner.Y - corner.Y));
+                if (graphics == null || bounds.Width == 0 || bounds.Height == 0)
+                    return;
+                double centerX = bounds.X + bounds.Width / 2.0, centerY = bounds.Y + bounds.Height / 2.0;
+                double startAngle = Math.Atan2(start.Y - centerY, start.X - centerX) * 180.0 / Math.PI;
+                double endAngle = Math.Atan2(end.Y - centerY, end.X - centerX) * 180.0 / Math.PI;
+                double sweep = ((startAngle - endAngle) % 360.0 + 360.0) % 360.0;
+                graphics.DrawArc(pen, bounds, (float)startAngle, -(float)(sweep == 0.0 ? 360.0 : sweep));
             }
-        }
-
-        public virtual object Lines3DClear(params object[] args)
-        {
-            return null;
         }
 
         /// <summary>The point the cursor was last drawn at.</summary>

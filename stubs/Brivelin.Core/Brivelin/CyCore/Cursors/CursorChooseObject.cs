@@ -10,10 +10,5 @@ namespace Brivelin.CyCore.Cursors
         public CursorChooseObject(Tool tool) : base(tool, CursorType.Standard)
         {
         }
-
-        public virtual object Lines3DClear(params object[] args)
-        {
-            return null;
-        }
     }
 }
