@@ -6,6 +6,7 @@ using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
+using Clipper2Lib;
 
 namespace Brivelin.CyOpenSolid
 {
@@ -13,8 +14,10 @@ namespace Brivelin.CyOpenSolid
 	/// The solid kernel behind <c>Brivelin.CySolid.Solid</c>. A solid is a list of planar faces held
 	/// under a handle; each face keeps its outer loop counter-clockwise seen from outside and its holes
 	/// the other way. Primitives, sweeps, constructed solids, transforms, bounds, volume, area and plane
-	/// splits of convex solids are computed; union appends the operand's faces, and intersection and
-	/// difference only handle operands whose bounds do not overlap (otherwise the solid stays as it is).
+	/// splits of convex solids are computed; union appends the operand's faces. Intersection and
+	/// difference are computed for vertical extrusions (every face level or upright: plan outlines
+	/// between heights, as the program's elements are built) by clipping their outlines in plan per
+	/// height range; other operands only when their bounds do not overlap (otherwise the solid stays as it is).
 	/// </summary>
 	public static class Adapter
 	{
@@ -334,9 +337,13 @@ namespace Brivelin.CyOpenSolid
 			Union(handle, operand);
 		}
 
-		/// <summary>Empty when the bounds do not overlap; otherwise the solid stays as it is.</summary>
+		/// <summary>Empty when the bounds do not overlap; vertical extrusions are intersected; otherwise the solid stays as it is.</summary>
 		public static void Intersection(IntPtr handle, IntPtr operand)
 		{
+			if (Extrusions(handle, operand, ClipType.Intersection))
+			{
+				return;
+			}
 			if (!BoundsOverlap(handle, operand))
 			{
 				Get(handle).Faces.Clear();
@@ -347,15 +354,102 @@ namespace Brivelin.CyOpenSolid
 			}
 		}
 
-		/// <summary>Unchanged when the bounds do not overlap; overlapping operands are not subtracted.</summary>
+		/// <summary>Unchanged when the bounds do not overlap; vertical extrusions are subtracted, other overlapping operands are not.</summary>
 		public static void Difference(IntPtr handle, IntPtr operand)
 		{
-			if (BoundsOverlap(handle, operand))
+			if (!Extrusions(handle, operand, ClipType.Difference) && BoundsOverlap(handle, operand))
 			{
 				Logging.Log(null, "Adapter.Difference", "Overlapping solids are not subtracted by the stand-in kernel.", LoggingType.Warning);
 			}
 		}
 
+
+		/// <summary>
+		/// When both solids are vertical extrusions, replaces the first by the boolean of the two: per height
+		/// range between their levels, the clip of their plan sections, swept over the range. False (nothing
+		/// done) when one of them has a slanted face.
+		/// </summary>
+		private static bool Extrusions(IntPtr handle, IntPtr operand, ClipType operation)
+		{
+			KSolid solid = Get(handle);
+			SortedDictionary<double, PathsD> a = Sections(solid), b = Sections(Get(operand));
+			if (a == null || b == null)
+			{
+				return false;
+			}
+			List<double> levels = a.Keys.Union(b.Keys).OrderBy(z => z).ToList();
+			solid.Faces.Clear();
+			for (int i = 0; i + 1 < levels.Count; i++)
+			{
+				PathsD section = Clipper.BooleanOp(operation, SectionAt(a, levels[i]), SectionAt(b, levels[i]), FillRule.NonZero, 6);
+				PolyTreeD tree = new PolyTreeD();
+				Clipper.BooleanOp(ClipType.Union, section, null, tree, FillRule.NonZero, 6);
+				AddPrisms(solid, tree, levels[i], levels[i + 1]);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The plan sections of a vertical extrusion: for each of its levels (but the top), the area inside it
+		/// from there up to the next level (counter-clockwise outlines, clockwise holes); null when a face is
+		/// neither level nor upright. Going up through a bottom face enters the solid and through a top face
+		/// leaves it, so the section is where the level faces below it, each turned over, wind positively.
+		/// </summary>
+		private static SortedDictionary<double, PathsD> Sections(KSolid solid)
+		{
+			List<KeyValuePair<double, PathsD>> levelFaces = new List<KeyValuePair<double, PathsD>>();
+			SortedSet<double> levels = new SortedSet<double>();
+			foreach (KFace face in solid.Faces)
+			{
+				Vector3 normal = Vector3.Normalize(face.VectorArea());
+				if (Math.Abs(normal.z) < 1e-9)
+				{
+					face.Loops.ForEach(l => l.ForEach(p => levels.Add(Math.Round(p.z, 9))));
+				}
+				else if (Math.Abs(normal.z) > 1.0 - 1e-9)
+				{
+					double z = Math.Round(face.Loops[0][0].z, 9);
+					levels.Add(z);
+					levelFaces.Add(new KeyValuePair<double, PathsD>(z, new PathsD(face.Loops.Select(l => new PathD(Enumerable.Reverse(l).Select(p => new PointD(p.x, p.y)))))));
+				}
+				else
+				{
+					return null;
+				}
+			}
+			SortedDictionary<double, PathsD> sections = new SortedDictionary<double, PathsD>();
+			foreach (double level in levels)
+			{
+				PathsD below = new PathsD(levelFaces.Where(f => f.Key <= level).SelectMany(f => f.Value));
+				sections[level] = Clipper.BooleanOp(ClipType.Union, below, null, FillRule.Positive, 6);
+			}
+			return sections;
+		}
+
+		/// <summary>The section of the height range that begins at the level (empty below the lowest and from the highest up).</summary>
+		private static PathsD SectionAt(SortedDictionary<double, PathsD> sections, double level)
+		{
+			KeyValuePair<double, PathsD> below = sections.LastOrDefault(s => s.Key <= level);
+			return below.Value != null && below.Key != sections.Keys.Last() ? below.Value : new PathsD();
+		}
+
+		/// <summary>Adds each outline of the tree, with its holes, swept from z0 to z1.</summary>
+		private static void AddPrisms(KSolid solid, PolyPathD node, double z0, double z1)
+		{
+			for (int i = 0; i < node.Count; i++)
+			{
+				PolyPathD outline = node[i];
+				List<IList<Vector3>> holes = new List<IList<Vector3>>();
+				for (int j = 0; j < outline.Count; j++)
+				{
+					holes.Add(outline[j].Polygon.Select(p => new Vector3(p.x, p.y, z0)).ToList());
+					AddPrisms(solid, outline[j], z0, z1);
+				}
+				KSolid prism = new KSolid();
+				AddSweep(prism, outline.Polygon.Select(p => new Vector3(p.x, p.y, z0)).ToList(), holes, new Vector3(0, 0, z1 - z0), 0, 0, 0);
+				solid.Faces.AddRange(prism.Faces);
+			}
+		}
 		#endregion
 
 		#region Transformations
@@ -547,6 +641,12 @@ namespace Brivelin.CyOpenSolid
 		{
 			KSolid solid = Get(handle);
 			solid.Faces.Clear();
+			AddSweep(solid, basePoints, holes, v, topMaterialID, bottomMaterialID, lateralMaterialID);
+		}
+
+		/// <summary>Puts the faces of the base loop (with holes) swept along v in front of the solid's faces.</summary>
+		private static void AddSweep(KSolid solid, IList<Vector3> basePoints, List<IList<Vector3>> holes, Vector3 v, int topMaterialID, int bottomMaterialID, int lateralMaterialID)
+		{
 			List<Vector3> outer = basePoints.Select(p => new Vector3(p)).ToList();
 			RemoveDuplicates(outer);
 			if (outer.Count < 3 || v.Length < Util.Epsilon)

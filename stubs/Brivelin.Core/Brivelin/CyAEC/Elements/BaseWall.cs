@@ -66,7 +66,7 @@ namespace Brivelin.CyAEC.Elements
 				return;
 			var solid = new Brivelin.CySolid.Solid();
 			solid.Sweep(new Poly3(outline, Level) { Closed = true }, new Vector3(0, 0, HeightValue));
-			Solids.Add(solid);
+			solids.Add(solid);
 		}
 
 		/// <summary>The wall's node, from its solid built anew.</summary>

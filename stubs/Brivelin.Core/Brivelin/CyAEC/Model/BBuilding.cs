@@ -1,11 +1,13 @@
 // Stand-in for the program's missing core framework.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Collections;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
+using Clipper2Lib;
 
 namespace Brivelin.CyAEC.Model
 {
@@ -189,10 +191,67 @@ namespace Brivelin.CyAEC.Model
             return story != null ? story.GetAreaResult().Area : GetAreaResult().Area;
         }
 
-        /// <summary>The body of the building's outline; the stand-in's stories trace no outline, so there is none.</summary>
+        /// <summary>
+        /// The body of the building's outline: the outer faces of its stories' walls in plan (their outlines joined,
+        /// where two walls' ends meet the corner between their faces filled out to where the faces meet, holes left
+        /// out), from its lowest story's level up to the top of its highest; null without walls.
+        /// </summary>
         public Brivelin.CySolid.Solid GetOutlineSolid()
         {
-            return null;
+            List<BStory> stories = Stories;
+            var walls = stories.SelectMany(s => Document.GetAllObjects(s)).OfType<Brivelin.CyAEC.Elements.BaseWall>()
+                .Where(w => !(w is Brivelin.CyAEC.Elements.BaseStripFoundation) && !w.IsInterim && w.CenterLine is Brivelin.CyMath.Geo3D.Line3).ToList();
+            var outlines = new PathsD();
+            foreach (var wall in walls)
+            {
+                outlines.Add(new PathD(wall.TopViewEdges.Points.Select(p => new PointD(p.x, p.y))));
+                var axis = (Brivelin.CyMath.Geo3D.Line3)wall.CenterLine;
+                foreach (var other in walls.Where(o => o != wall))
+                {
+                    var otherAxis = (Brivelin.CyMath.Geo3D.Line3)other.CenterLine;
+                    foreach (var end in new[] { axis.p1, axis.p2 })
+                        foreach (var otherEnd in new[] { otherAxis.p1, otherAxis.p2 })
+                            if (new Brivelin.CyMath.Vector2(end).GetDistanceTo(new Brivelin.CyMath.Vector2(otherEnd)) < 1e-6)
+                                outlines.Add(JointCorner(new Brivelin.CyMath.Vector2(end), axis, wall.Thickness, otherAxis, other.Thickness));
+                }
+            }
+            outlines = new PathsD(outlines.Where(p => p.Count >= 3 && Math.Abs(Clipper.Area(p)) > 1e-9).Select(p => Clipper.IsPositive(p) ? p : Clipper.ReversePath(p)));
+            if (outlines.Count == 0)
+                return null;
+            double bottom = stories.Min(s => s.Level), top = stories.Max(s => s.Level + s.Height);
+            var solid = new Brivelin.CySolid.Solid();
+            foreach (PathD outline in Clipper.BooleanOp(ClipType.Union, outlines, null, FillRule.NonZero, 6).Where(Clipper.IsPositive))
+            {
+                var part = new Brivelin.CySolid.Solid();
+                part.Sweep(new Brivelin.CyMath.Geo3D.Poly3(outline.Select(p => new Brivelin.CyMath.Vector3(p.x, p.y, bottom))) { Closed = true }, new Brivelin.CyMath.Vector3(0, 0, top - bottom));
+                solid.Union(part);
+            }
+            return solid;
+        }
+
+        /// <summary>
+        /// Where two walls' ends meet at the point: the corner between the end, the two outer faces' ends and the
+        /// point where those faces meet (empty for walls in one line).
+        /// </summary>
+        private static PathD JointCorner(Brivelin.CyMath.Vector2 end, Brivelin.CyMath.Geo3D.Line3 axis, double thickness, Brivelin.CyMath.Geo3D.Line3 otherAxis, double otherThickness)
+        {
+            Func<Brivelin.CyMath.Geo3D.Line3, Brivelin.CyMath.Vector2> away = a =>
+            {
+                var p1 = new Brivelin.CyMath.Vector2(a.p1);
+                var p2 = new Brivelin.CyMath.Vector2(a.p2);
+                return (p1.GetDistanceTo(end) < p2.GetDistanceTo(end) ? p2 - p1 : p1 - p2).Normalized();
+            };
+            var d1 = away(axis);
+            var d2 = away(otherAxis);
+            double cross = d1.x * d2.y - d1.y * d2.x;
+            if (Math.Abs(cross) < 1e-9)
+                return new PathD();
+            // Each outer face lies on the side of its wall turned away from the other wall.
+            var a1 = end + new Brivelin.CyMath.Vector2(d1.y, -d1.x) * (Math.Sign(cross) * thickness / 2);
+            var a2 = end + new Brivelin.CyMath.Vector2(-d2.y, d2.x) * (Math.Sign(cross) * otherThickness / 2);
+            double t = ((a2.x - a1.x) * d2.y - (a2.y - a1.y) * d2.x) / cross;
+            var meet = a1 + d1 * t;
+            return new PathD(new[] { end, a1, meet, a2 }.Select(p => new PointD(p.x, p.y)));
         }
 
         public new DialogResult ShowDialog()

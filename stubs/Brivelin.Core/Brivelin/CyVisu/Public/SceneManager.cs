@@ -52,7 +52,8 @@ namespace Brivelin.CyVisu.Public
 
 		public static bool IsInitialized { get; private set; }
 
-		public static IGeometryNode CreateGeometryNode() { return new GeometryNode(); }
+		/// <summary>A new geometry node with a base material of its own (callers colour an empty solid's node too).</summary>
+		public static IGeometryNode CreateGeometryNode() { return new GeometryNode { Material = new Material() }; }
 
 		public static IGroupNode CreateGroupNode() { return new GroupNode(); }
 

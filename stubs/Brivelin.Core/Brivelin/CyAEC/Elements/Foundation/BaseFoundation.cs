@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
+using Brivelin.CyAEC.Elements.Foundation;
 using Brivelin.CyAEC.Elements.Layer;
 using System;
 using Brivelin.CyMath.Geo2D;
@@ -19,12 +20,14 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-        /// <summary>A foundation with the outline on the foil.</summary>
+        /// <summary>A foundation with the outline on the foil, with copies of the properties of the list.</summary>
         public BaseFoundation(Document doc, BFoil foil, Poly2 contour, BasePropertiesCollList properties)
             : base(doc)
         {
             Contour = contour;
-            Properties = properties ?? new BasePropertiesCollList();
+            Properties = new BasePropertiesCollList();
+            foreach (BaseProperties props in properties ?? new BasePropertiesCollList())
+                Properties.Add((BaseProperties)props.Clone());
         }
 
         public Poly2 Contour { get; set; }
@@ -39,8 +42,37 @@ namespace Brivelin.CyAEC.Elements
 
         public virtual List<BaseOpening> Openings { get; } = new List<BaseOpening>();
 
-        public virtual FoundationProperties FoundationProps { get; set; } = new FoundationProperties();
+        /// <summary>The foundation's own properties (type, thickness, level) among its properties.</summary>
+        public virtual BaseFoundationProperties FoundationProps
+        {
+            get { return Properties != null ? Properties.GetTypedObject(typeof(BaseFoundationProperties)) as BaseFoundationProperties : null; }
+        }
 
         public virtual BaseLayoutProperties Layout { get; set; } = new BaseLayoutProperties();
+
+        /// <summary>The foundation's body, built anew from its contour and properties.</summary>
+        public override Brivelin.CySolid.Collections.SolidCollList Solids
+        {
+            get
+            {
+                ConstructSolidGeometry();
+                return base.Solids;
+            }
+            set { base.Solids = value; }
+        }
+
+        /// <summary>The body: its contour from the top of its story (raised by its level) down by its thickness.</summary>
+        public override void ConstructSolidGeometry()
+        {
+            ClearSolidGeometry();
+            BaseFoundationProperties props = FoundationProps;
+            Brivelin.CyAEC.Model.BStory story = AECManager.GetStoryFromFoil(Foil);
+            if (Contour == null || Contour.Points.Count < 3 || props == null || props.Thickness <= 0)
+                return;
+            double top = (story != null ? story.Level + story.Height : 0) + props.Level;
+            var solid = new Brivelin.CySolid.Solid();
+            solid.Sweep(new Brivelin.CyMath.Geo3D.Poly3(Contour, top - props.Thickness) { Closed = true }, new Brivelin.CyMath.Vector3(0, 0, props.Thickness));
+            base.Solids.Add(solid);
+        }
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for the program's missing core framework.
 using System;
 using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Layer;
+using Brivelin.CyCore.Graphics3D;
+using Brivelin.CyGUI.Drawing;
 
 namespace Brivelin.CyAEC.Elements.Foundation
 {
@@ -24,20 +27,27 @@ namespace Brivelin.CyAEC.Elements.Foundation
             IsConus = isConus;
         }
 
-        public virtual dynamic GetTypeName(params object[] args)
+        /// <summary>The name of the foundation's type (a base plate or a single foundation).</summary>
+        public string GetTypeName()
         {
-            return null;
+            return ResourceHelper.GetString(FoundationType == FoundationType.BasePlate ? "strBasePlateSingular" : "strFoundationSingular");
         }
 
-        public virtual dynamic OnThicknessChanged { get; set; }
+        /// <summary>The layout's thickness changed: the foundation takes it.</summary>
+        public void OnThicknessChanged(object sender, EventArgs e)
+        {
+            if (sender is BaseLayoutProperties layout)
+                Thickness = layout.Thickness;
+        }
 
-        public virtual dynamic LineProps { get; set; }
+        public virtual LineProperties LineProps { get; set; } = new LineProperties();
 
-        public virtual dynamic TextureTransform { get; set; }
+        public virtual TextureTransform TextureTransform { get; set; } = new TextureTransform();
 
-        public virtual dynamic Level { get; set; }
+        /// <summary>How far the foundation's top lies above the top of its story (its foot is that less its thickness).</summary>
+        public virtual double Level { get; set; }
 
-        /// <summary>The foundation's thickness.</summary>
-        public virtual double Thickness { get; set; }
+        /// <summary>The foundation's thickness (the layout's default; its page keeps the two equal).</summary>
+        public virtual double Thickness { get; set; } = 0.24;
     }
 }

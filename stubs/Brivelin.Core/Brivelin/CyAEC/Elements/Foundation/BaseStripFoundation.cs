@@ -4,6 +4,7 @@ using Brivelin.CyMath.Geo3D;
 using Brivelin.CyMath;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore;
+using Brivelin.CyAEC.Elements.Layer;
 using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
@@ -15,18 +16,25 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
-        /// <summary>A strip foundation along the axis from p1 to p2 in the story.</summary>
-        public BaseStripFoundation(Document doc, BStory story, Vector3 p1, Vector3 p2, double topLevel, double bottomLevel, BasePropertiesCollList properties)
+        /// <summary>
+        /// A strip foundation along the axis from p1 to p2 in the story, from its foot level up to its top level,
+        /// as thick as its properties say.
+        /// </summary>
+        public BaseStripFoundation(Document doc, BStory story, Vector3 p1, Vector3 p2, double footLevel, double topLevel, BasePropertiesCollList properties)
             : base(doc)
         {
             Story = story;
+            ParentStory = story;
             CenterLine = new Line3(p1, p2);
-            TopLevel = topLevel;
-            BottomLevel = bottomLevel;
-            Height = topLevel - bottomLevel;
+            FootLevel = footLevel;
+            Height = topLevel - footLevel;
             if (properties != null)
                 foreach (BaseProperties props in properties)
                     Properties.Add(props);
+            Props = Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+            LayoutProps = Properties.GetTypedObject(typeof(BaseLayoutProperties)) as BaseLayoutProperties;
+            if (Props != null)
+                Thickness = Props.Thickness;
         }
 
         public BStory Story { get; set; }
@@ -37,8 +45,23 @@ namespace Brivelin.CyAEC.Elements
             return Length * Thickness;
         }
 
-        public double TopLevel { get; set; }
+        /// <summary>The level of the strip's foot.</summary>
+        public double FootLevel { get; set; }
 
-        public double BottomLevel { get; set; }
+        public override double Level
+        {
+            get { return FootLevel; }
+        }
+
+        /// <summary>The strip's body, built anew from its axis, thickness and levels.</summary>
+        public override Brivelin.CySolid.Collections.SolidCollList Solids
+        {
+            get
+            {
+                ConstructSolidGeometry();
+                return base.Solids;
+            }
+            set { base.Solids = value; }
+        }
     }
 }

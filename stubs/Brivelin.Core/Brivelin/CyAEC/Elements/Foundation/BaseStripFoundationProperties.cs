@@ -16,12 +16,16 @@ namespace Brivelin.CyAEC.Elements.Foundation
         }
 
 
-    public virtual dynamic Level { get; set; }
+    /// <summary>How far the strip's top lies above the top of its story.</summary>
+    public virtual double Level { get; set; }
 
-    public virtual dynamic WallFaceLineProps { get; set; }
+    /// <summary>The layout's thickness changed: the strip takes it.</summary>
+    public void OnThicknessChanged(object sender, EventArgs e)
+    {
+        if (sender is Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties layout)
+            Thickness = layout.Thickness;
+    }
 
-    public virtual dynamic OnThicknessChanged { get; set; }
-
-    public virtual dynamic TextureTransformList { get; set; }
+    public virtual System.Collections.Generic.List<Brivelin.CyCore.Graphics3D.TextureTransform> TextureTransformList { get; } = new System.Collections.Generic.List<Brivelin.CyCore.Graphics3D.TextureTransform> { new Brivelin.CyCore.Graphics3D.TextureTransform() };
     }
 }
