@@ -8,6 +8,7 @@ namespace Brivelin.CyMath
 	/// A point or direction in 3D space.
 	/// </summary>
 	[Serializable]
+	[System.ComponentModel.TypeConverter(typeof(Vector3Converter))]
 	public class Vector3 : ICloneable, Geo3D.IGeo3D
 	{
 		public double x;
