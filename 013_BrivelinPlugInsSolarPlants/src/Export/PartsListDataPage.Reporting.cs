@@ -345,6 +345,12 @@ namespace Brivelin.PlugIns.SolarPlants.Export
                 reportData.PlantsToExport.Add(pList.ID);
             }
 
+            // The document's views with their pictures, all chosen.
+            foreach (IView view in Brivelin.CyCore.Application.ActiveDocument.Views)
+            {
+                reportData.AllViews.Add(new ViewExportInfo(view.ViewGuid, view.ViewName, CreateViewImage(view)));
+                reportData.ViewsToExport.Add(view.ViewGuid);
+            }
         }
 
         #region Public Methods and Operators
@@ -392,6 +398,15 @@ namespace Brivelin.PlugIns.SolarPlants.Export
             }
 
             genericExportList = selectedPlants;
+
+            // The chosen views' pictures go into the report under their names.
+            foreach (ViewExportInfo view in reportData.AllViews)
+            {
+                if (reportData.ViewsToExport.Contains(view.Guid))
+                {
+                    this.ExportVariables[view.Name] = view.Image;
+                }
+            }
 
             // The file prompt appears only in File mode with SelectExportFile set. If no file is
             // chosen, NoExportFile is returned.

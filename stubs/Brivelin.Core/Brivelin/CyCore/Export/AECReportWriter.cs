@@ -10,7 +10,8 @@ namespace Brivelin.CyCore.Export
 {
 	/// <summary>
 	/// Writes a report's list to its export file: one line an item with the item's plain values
-	/// (text and numbers) separated by semicolons, the lists that an item holds below it, indented.
+	/// (text and numbers) separated by semicolons, the lists that an item holds below it, indented; pictures among the
+	/// report's variables are written beside its file.
 	/// </summary>
 	public class AECReportWriter
 	{
@@ -75,8 +76,18 @@ namespace Brivelin.CyCore.Export
 			if (data == null || (string.IsNullOrEmpty(data.FileName) && !toClipboard))
 				return ExportError.CannotGetExportFile;
 			StringWriter text = new StringWriter();
+			int images = 0;
 			foreach (System.Collections.Generic.KeyValuePair<string, object> variable in ExportVariables)
-				text.WriteLine(variable.Key + ";" + Convert.ToString(variable.Value, System.Globalization.CultureInfo.InvariantCulture) + ";");
+			{
+				object value = variable.Value;
+				// A picture is written beside the report's file (as PNG), the report names that file.
+				if (value is System.Drawing.Image image && !string.IsNullOrEmpty(data.FileName))
+				{
+					value = Path.ChangeExtension(data.FileName, null) + "_" + ++images + ".png";
+					image.Save((string)value, System.Drawing.Imaging.ImageFormat.Png);
+				}
+				text.WriteLine(variable.Key + ";" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) + ";");
+			}
 			WriteItems(text, genericExportList as IEnumerable, 0);
 			if (!string.IsNullOrEmpty(data.FileName))
 				File.WriteAllText(data.FileName, text.ToString(), Encoding.UTF8);

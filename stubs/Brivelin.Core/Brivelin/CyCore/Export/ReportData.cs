@@ -60,9 +60,11 @@ namespace Brivelin.CyCore.Export
             TemplateFile = templateFile;
         }
 
-        /// <summary>Reads the report's defaults (its template) from the configuration.</summary>
+        /// <summary>Reads the report's defaults (its template) from the configuration; false where it has none for the report.</summary>
         public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
+            if (eventArgs.ConfigCategory == null)
+                return false;
             TemplateFile = eventArgs.ConfigCategory.GetValue<string>("TemplateFile", TemplateFile);
             return true;
         }
