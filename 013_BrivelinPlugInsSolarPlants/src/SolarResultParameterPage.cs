@@ -317,6 +317,7 @@ namespace Brivelin.PlugIns.SolarPlants
             this.solarYieldDropDownButton.Name = "solarYieldDropDownButton";
             this.solarYieldDropDownButton.SplitButton = false;
             this.solarYieldDropDownButton.UseVisualStyleBackColor = true;
+            this.solarYieldDropDownButton.SolarYieldChanged += new System.EventHandler(this.solarYieldDropDownButton_SolarYieldSelected);
             resources.ApplyResources(this.lblYieldUnit, "lblYieldUnit");
             this.lblYieldUnit.Name = "lblYieldUnit";
             this.numRegionalSolarYield.BackColor = System.Drawing.Color.Transparent;
@@ -365,6 +366,7 @@ namespace Brivelin.PlugIns.SolarPlants
             this.cboLocale.FormattingEnabled = true;
             resources.ApplyResources(this.cboLocale, "cboLocale");
             this.cboLocale.Name = "cboLocale";
+            this.cboLocale.SelectedIndexChanged += new System.EventHandler(this.cboLocale_SelectedIndexChanged);
             this.Controls.Add(this.lblLocale);
             this.Controls.Add(this.cboLocale);
             this.Controls.Add(this.grpSystemLosses);

@@ -22,7 +22,7 @@ namespace Brivelin.PlugIns.SolarPlants
 	{
 		#region [Construction/Destruction]
 
-		public SolarResultPropertiesPage(): base(false)
+		public SolarResultPropertiesPage(): base(true)
 		{
 		}
 		#endregion [Construction/Destruction]

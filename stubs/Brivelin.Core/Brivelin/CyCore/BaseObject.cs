@@ -316,7 +316,8 @@ namespace Brivelin.CyCore
 
         /// <summary>
         /// Shows the object's properties dialog over the data that <see cref="PreparePageDialog"/> hands
-        /// out (no data: no dialog, Cancel); on OK the edited data is applied to the object.
+        /// out (no data: no dialog, Cancel): the pages that data bringing its own pages adds, else a property
+        /// grid; on OK the edited data is applied to the object.
         /// </summary>
         public System.Windows.Forms.DialogResult ShowDialog()
         {
@@ -329,6 +330,15 @@ namespace Brivelin.CyCore
             if (data == null)
             {
                 return System.Windows.Forms.DialogResult.Cancel;
+            }
+            if (System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<CyGUI.Base.ICyDialogPageProvider>(data)))
+            {
+                System.Windows.Forms.DialogResult pagesResult = PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.OfType<CyGUI.Base.CyDialogData>(data), ToString(), false);
+                if (pagesResult == System.Windows.Forms.DialogResult.OK)
+                {
+                    ApplyDataToObject(data, new CyGUI.Base.CyDialogChangeEventArgs(CyGUI.Base.DialogChangeReason.DataChanged, null));
+                }
+                return pagesResult;
             }
             using (var dialog = new PropertiesDialog(data, ToString()))
             {

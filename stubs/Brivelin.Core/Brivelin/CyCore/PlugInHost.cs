@@ -109,7 +109,8 @@ namespace Brivelin.CyCore
         {
             // The window's menus take the file, view, settings, output and help entries. The "New" folder of
             // the file menu is the menu's root (an entry's index puts it beside "New"); the plug-ins' entries
-            // go to the help menu's plug-in folder.
+            // go to the help menu's plug-in folder; the 3D view's settings go to the view menu (which makes a
+            // checkable entry a state button found by the entry's key).
             if (menuEntry != null && menuEntry.Category == MenuCategories.FileMenu && menuEntry.SubCategory == SubMenuCategories.New)
             {
                 menuEntry.SubCategory = SubMenuCategories.FileMenuRoot;
@@ -118,6 +119,11 @@ namespace Brivelin.CyCore
             {
                 menuEntry.Category = MenuCategories.HelpMenu;
                 menuEntry.SubCategory = SubMenuCategories.HelpMenuPlugIns;
+            }
+            else if (menuEntry != null && menuEntry.Category == MenuCategories.View3D && menuEntry.SubCategory == SubMenuCategories.View3D_ViewSettings)
+            {
+                menuEntry.Category = MenuCategories.ViewMenu;
+                menuEntry.SubCategory = SubMenuCategories.ViewMenuRoot;
             }
             // The other categories (add-ins, model, statistics, document, 3D view) are menus of the plug-in
             // menu bar: an entry with sub-entries is a menu of its own holding them, any other entry goes

@@ -25,14 +25,27 @@ namespace Brivelin.CyCore
         /// </summary>
         public static DialogResult ShowPages(IWin32Window owner, CyDialogData properties, string title)
         {
+            return ShowPages(owner, new[] { properties }, title, true);
+        }
+
+        /// <summary>
+        /// The dialog of the pages of several data objects (an object's properties): on OK each page writes
+        /// its values back; settings keep them as their defaults where <paramref name="keepDefaults"/> is set.
+        /// </summary>
+        public static DialogResult ShowPages(IWin32Window owner, System.Collections.Generic.IEnumerable<CyDialogData> dataObjects, string title, bool keepDefaults)
+        {
             using (var pageDialog = new CyPageDialog { Text = title })
             using (var dialog = new CyDialog())
             {
                 CyDialogPageContainer container = pageDialog.PageContainer;
-                if (properties is ICyDialogPageProvider)
-                    ((ICyDialogPageProvider)properties).AddDialogPages(new CyDialogPageArgs(pageDialog, container, null));
-                if (properties is BaseProperties)
-                    ((BaseProperties)properties).AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
+                var all = new System.Collections.Generic.List<CyDialogData>(dataObjects);
+                foreach (CyDialogData properties in all)
+                {
+                    if (properties is ICyDialogPageProvider)
+                        ((ICyDialogPageProvider)properties).AddDialogPages(new CyDialogPageArgs(pageDialog, container, null));
+                    if (properties is BaseProperties)
+                        ((BaseProperties)properties).AddDialogPages(new AddDialogPagesEventArgs(pageDialog));
+                }
                 dialog.Text = pageDialog.Text;
                 var pages = new System.Collections.Generic.List<CyDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
@@ -47,11 +60,14 @@ namespace Brivelin.CyCore
                         return;
                     foreach (CyDialogPage page in pages)
                         page.ApplyDialogData();
-                    properties.FireAppliedToObject(properties);
-                    // Settings that bring their own pages keep what OK confirms as their defaults.
-                    if (properties is ICyDialogPageProvider && properties is ICyDialogDefaultsProvider)
-                        ((ICyDialogDefaultsProvider)properties).WriteDefaults(new CyDialogDefaultsEventArgs(properties, false)
-                            { ConfigCategory = CyDialogDefaultsEventArgs.DefaultsCategory(properties, true) });
+                    foreach (CyDialogData properties in all)
+                    {
+                        properties.FireAppliedToObject(properties);
+                        // Settings that bring their own pages keep what OK confirms as their defaults.
+                        if (keepDefaults && properties is ICyDialogPageProvider && properties is ICyDialogDefaultsProvider)
+                            ((ICyDialogDefaultsProvider)properties).WriteDefaults(new CyDialogDefaultsEventArgs(properties, false)
+                                { ConfigCategory = CyDialogDefaultsEventArgs.DefaultsCategory(properties, true) });
+                    }
                 };
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
             }

@@ -13,6 +13,7 @@ namespace Brivelin.CyGUI.Base
         /// <summary>A page whose controls are made later (PostInitialize) when the flag says so.</summary>
         public CyUserDialogPage(bool preInitialize)
         {
+            preInitialized = preInitialize;
         }
 
         /// <summary>A value of a part that the preview shows changed.</summary>
