@@ -66,25 +66,66 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             return Objects<BaseRoofShape>().Single();
         }
 
+        /// <summary>The plug-in's how-tool in the roof category whose handler is the named one, clicked with its entry.</summary>
+        private void Start(string handler)
+        {
+            ToolsData tool = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
+            foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolID })
+                m_program.Click(id.ToString());
+        }
+
+        /// <summary>A plant laid by the plug-in's "on roof" how-tool, clicked on the south surface, its dialogs answered.</summary>
+        private BaseSolarPlant Plant()
+        {
+            Dialogs.Answer(() =>
+            {
+                Start("NewSolarPlantClick");
+                m_program.HandPoint(5, 1);
+            }, f => DialogResult.OK);
+            return Objects<BaseSolarPlant>().Single();
+        }
+
         [Fact]
         public void PlantIsLaidOnTheClickedRoofSurfaceAsAChildOfItsRoof()
         {
             BaseRoofShape roof = Roof();
 
-            // The plug-in's "on roof" entry in the roof category, as its how-tool.
-            ToolsData onRoof = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick"));
-            Dialogs.Answer(() =>
-            {
-                foreach (Guid id in new[] { RoofCategory, onRoof.ToolID, onRoof.SubOrHowTools[0].ToolID })
-                    m_program.Click(id.ToString());
-                m_program.HandPoint(5, 1);
-            }, f => DialogResult.OK);
-
-            BaseSolarPlant plant = Objects<BaseSolarPlant>().Single();
+            BaseSolarPlant plant = Plant();
             Assert.Same(roof, AECRoofElementOf(plant));
             Assert.True(plant.PlantProps.GetNumberOfModules() > 0);
             // The modules lie in the roof's plane: the south surface rises at 30 degrees.
             Assert.Equal(Math.PI / 6, plant.RefNormalRotationXY, 6);
+        }
+
+        [Fact]
+        public void HolesAreCutIntoARoofPlantByPolygonAndRectangle()
+        {
+            Roof();
+            // One module, 5.8 to 7.4 across and 0.57 to 1.43 up in plan.
+            BaseSolarPlant plant = Plant();
+            Assert.Single(plant.GetPanelPolys(true));
+
+            // The plant is picked, then the hole drawn: a triangle on the module (no corner of it inside) keeps it.
+            Dialogs.Answer(() =>
+            {
+                Start("PlantHoleHowPoly");
+                m_program.HandPoint(6.5, 1);
+                foreach (double[] p in new[] { new[] { 6.2, 0.8 }, new[] { 6.8, 0.8 }, new[] { 6.5, 1.2 }, new[] { 6.2, 0.8 } })
+                    m_program.HandPoint(p[0], p[1]);
+            }, f => DialogResult.OK);
+            Assert.Single(plant.UserPlantHoles);
+            Assert.Single(plant.GetPanelPolys(true));
+
+            // A rectangle over the whole module takes it out.
+            Dialogs.Answer(() =>
+            {
+                Start("PlantHoleHowRectangle");
+                m_program.HandPoint(6.5, 1);
+                m_program.HandPoint(5.5, 0.4);
+                m_program.HandPoint(7.6, 1.6);
+            }, f => DialogResult.OK);
+            Assert.Equal(2, plant.UserPlantHoles.Count);
+            Assert.Empty(plant.GetPanelPolys(true));
         }
 
         private static object AECRoofElementOf(BaseSolarPlant plant)

@@ -190,6 +190,19 @@ namespace Brivelin.CyAEC.Elements
 			return polys;
 		}
 
+		/// <summary>The plant in plan: the bounds of its modules' outlines (switched off ones too); null without modules.</summary>
+		public override Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			var points = new System.Collections.Generic.List<Vector2>();
+			foreach (Poly3 poly in GetPanelPolys(false))
+				foreach (Vector3 p in poly.Points)
+					points.Add(new Vector2(p));
+			if (points.Count == 0)
+				return null;
+			BBox2 box = new BBox2(points);
+			return new Poly2(new[] { box.min, new Vector2(box.max.x, box.min.y), box.max, new Vector2(box.min.x, box.max.y) }) { Closed = true };
+		}
+
 		/// <summary>Switches the module of the field whose outline holds the point (world coordinates) on or off; false when none does.</summary>
 		public bool TogglePanelState(Vector3 point)
 		{
