@@ -1,3 +1,4 @@
+using Brivelin.CyAEC.Elements.Roof;
 using System;
 using System.Linq;
 using Brivelin.CyAEC.Elements;

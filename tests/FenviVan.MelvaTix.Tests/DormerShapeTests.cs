@@ -1,3 +1,4 @@
+using Brivelin.CyAEC.Elements.Roof;
 using System.Linq;
 using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;

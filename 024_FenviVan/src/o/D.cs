@@ -7,7 +7,7 @@ namespace o
 {
 	public class D
 	{
-		public virtual dynamic parentBeam { get; set; }
+		public virtual FenviVan.MelvaTix.Elements.BaseNcBeam parentBeam { get; set; }
 
 		public virtual NcBaseObj ncNode { get; set; }
 

@@ -7,11 +7,11 @@ namespace o
 	{
 		public virtual bool drillRafterPlaced { get; set; }
 
-		public virtual dynamic tiePieceTemplate { get; set; }
+		public virtual FenviVan.MelvaTix.IxreTia.TiePiece tiePieceTemplate { get; set; }
 
 		public virtual fk cutInfo { get; set; }
 
-		public virtual dynamic parentTiePice { get; set; }
+		public virtual FenviVan.MelvaTix.Elements.Beams.BeamTiePiece parentTiePice { get; set; }
 
 		public virtual E neighBour { get; set; }
 	}

@@ -5,8 +5,8 @@ namespace o
 {
 	public class fk
 	{
-		public virtual dynamic mPlane1 { get; set; }
+		public virtual Brivelin.CyMath.PlanePN mPlane1 { get; set; }
 
-		public virtual dynamic mPlane2 { get; set; }
+		public virtual Brivelin.CyMath.PlanePN mPlane2 { get; set; }
 	}
 }

@@ -27,7 +27,7 @@ namespace FenviVan.MelvaTix
 		public object Description { get; private set; }
 
 		/// <summary>What a listener hands back.</summary>
-		public virtual dynamic returnedData { get; set; }
+		public virtual object returnedData { get; set; }
 
 		/// <summary>The data that goes with the event (for instance a CNC event).</summary>
 		public virtual object data { get; set; }

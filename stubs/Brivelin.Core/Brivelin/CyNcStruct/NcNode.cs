@@ -11,6 +11,9 @@ namespace Brivelin.CyNcStruct
 		/// <summary>The node's solid as one object (null where the node works with its solid list).</summary>
 		public virtual object SolidObject { get; set; }
 
+		/// <summary>The box solid the NC engine builds for the node (for collision tests); null until built.</summary>
+		public virtual SolidObj boxObject { get; set; }
+
 		/// <summary>The tree the node hangs in: its topmost parent.</summary>
 		public object GetParentTree()
 		{

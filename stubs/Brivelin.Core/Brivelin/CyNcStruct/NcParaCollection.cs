@@ -21,6 +21,13 @@ namespace Brivelin.CyNcStruct
 			return Find(p => p.mName == name);
 		}
 
+		/// <summary>The value of the parameter of that name (0 without one).</summary>
+		public double FindDouble(string name)
+		{
+			NcPara para = Find(name);
+			return para == null ? 0.0 : para.mVal.dVal;
+		}
+
 		/// <summary>A deep copy.</summary>
 		public NcParaCollection Clone()
 		{

@@ -28,16 +28,10 @@ namespace Brivelin.CyRoof
 		{
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; }
-
 		public AECRoofPartialElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
-
-		protected dynamic visualizationObject;
 
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{

@@ -76,7 +76,8 @@ namespace Brivelin.CyRoof
 		/// <summary>The crease data (the roof element's crease) this crease was made from.</summary>
 		public virtual object CreaseDataReference { get; set; }
 
-		public virtual dynamic Pos { get; set; }
+		/// <summary>Where the crease starts in its section's profile (x across the eaves, y up).</summary>
+		public virtual Vector2 Pos { get; set; } = new Vector2();
 
 		/// <summary>The pitch, in radians.</summary>
 		public virtual double Pitch { get; set; }
@@ -92,6 +93,7 @@ namespace Brivelin.CyRoof
 			return rays;
 		}
 
-		public virtual dynamic CurvePoints { get; set; }
+		/// <summary>The points of a curved crease's profile; null for a straight crease.</summary>
+		public virtual Brivelin.CyMath.Collections.Vector3List CurvePoints { get; set; }
 	}
 }

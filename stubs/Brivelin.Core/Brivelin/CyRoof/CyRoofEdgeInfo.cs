@@ -25,7 +25,8 @@ namespace Brivelin.CyRoof
 			TypeID = int32;
 		}
 
-		public virtual dynamic NcComponent { get; set; }
+		/// <summary>The timber node built along the edge (a hip, valley or purlin), or null.</summary>
+		public virtual Brivelin.CyNcStruct.NcNode NcComponent { get; set; }
 
 		public virtual bool IsActive { get; set; }
 

@@ -19,7 +19,8 @@ namespace Brivelin.CyRoof
 
 		public virtual bool IsFromDormer { get; set; }
 
-		public virtual dynamic Rungs { get; set; }
+		/// <summary>The rungs (steps) of a curved surface, each a surface of its own; null for a plane surface.</summary>
+		public virtual Poly3List Rungs { get; set; }
 
 		/// <summary>Adds an opening (a hole polygon) to the surface.</summary>
 		public virtual void AddHole(CyRoofSurface hdp)

@@ -1,5 +1,4 @@
 // Stand-in for the program's missing core framework.
-using Brivelin.CyAEC.Elements.Roof;
 using System;
 
 namespace Brivelin.CyUtil
@@ -23,10 +22,5 @@ namespace Brivelin.CyUtil
 
 
 		public static void RemoveFlag(ref int value, int flag) { value &= ~flag; }
-
-		public static bool AnyFlagsSet(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags, object eExcludeDormers)
-		{
-			return default(bool);
-		}
 	}
 }

@@ -14,6 +14,12 @@ namespace FenviVan.MelvaTix.Elements
 	[Serializable]
 	public class BaseNcBeam : AECNcNodeElement
 	{
+		/// <summary>The beam's frame on the axis from <paramref name="org"/> to <paramref name="end"/> (x along the axis, y horizontal, z up).</summary>
+		public virtual Matrix34 GetMatrixFromAxis(Vector3 org, Vector3 end)
+		{
+			return Matrix34.FromTwoPoints(org, end);
+		}
+
 		public virtual string GetTypeName(TypeNameCase nameCase)
 		{
 			return default(string);

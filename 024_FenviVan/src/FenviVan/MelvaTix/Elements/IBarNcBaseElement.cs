@@ -5,7 +5,7 @@ namespace FenviVan.MelvaTix.Elements
 {
 	public interface IBarNcBaseElement
 	{
-		dynamic Bough { get; set; }
+		Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
 		/// <summary>The 3D tool that placed the element; null once placed.</summary>
 		Brivelin.CyCore.Tools.Tool Tool3D { get; }

@@ -42,9 +42,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			return GetMatrix().Origin.z;
 		}
 
-		/// <summary>The template of the crease's rafters: their section, spacing and cuts.</summary>
-		public virtual RafterProperties Rafter { get; set; } = new RafterProperties();
-
 		/// <summary>The templates of the tie pieces (collar beams) the crease's rafters carry.</summary>
 		public virtual List<TiePiece> TiePieces { get; set; } = new List<TiePiece>();
 
@@ -99,8 +96,6 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual eCollarBeamPos CollarBeamOpt { get; set; }
 
-		public virtual double CollarBeamHeightBE { get; set; }
-
 		/// <summary>
 		/// The width (or with heightDim the height) of the crease's timber of the kind: a collar beam's
 		/// from the crease's first tie piece that has one, else the rafter's.
@@ -136,23 +131,15 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge and double roof.</summary>
-		public virtual void CopyValuesFrom(Crease crData)
+		public override void CopyValuesFrom(RoofCrease source)
 		{
+			base.CopyValuesFrom(source);
+			Crease crData = source as Crease;
 			if (crData == null)
 				return;
-			Pitch = crData.Pitch;
-			Overhang = crData.Overhang;
-			Projection = crData.Projection;
-			Height = crData.Height;
-			IsVerge = crData.IsVerge;
 			WithDoubleRoof = crData.WithDoubleRoof;
 			DoubleRoofHeight = crData.DoubleRoofHeight;
 			DoubleRoofDistance = crData.DoubleRoofDistance;
-		}
-
-		public virtual void CopyValuesTo(Crease destination)
-		{
-			destination.CopyValuesFrom(this);
 		}
 
 		public virtual void OnReconstructReferences()
@@ -169,9 +156,14 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public override double Height { get; set; }
 
-		public virtual dynamic GetCutPointHeight { get; set; }
-
-		public override dynamic RoofWindowList { get; set; }
+		/// <summary>
+		/// The height of the crease's cut point (where it begins on its section). The roof engine computes cut points;
+		/// its stand-in computes none, so this is the crease's own height.
+		/// </summary>
+		public virtual double GetCutPointHeight
+		{
+			get { return Height; }
+		}
 
 		/// <summary>The surfaces the roof engine computed for the crease (those of <see cref="CreaseReference"/>).</summary>
 		public override Poly3List GetSurfaces()
@@ -199,20 +191,20 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double DoubleRoofCutProjection { get; set; }
 
-		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
-		public virtual double ConstructionThickness { get; set; }
 		/// <summary>The roof engine's crease made from this data.</summary>
 		public override CyRoofCreaseBase CreaseReference { get; set; }
-
-		public override dynamic RafterRidgeType { get; set; }
 
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
 		{
 		}
 
-		public virtual dynamic GetReplacementPoly(object value, Matrix34 mParent, BaseRoofWindow bRW)
+		/// <summary>The outline of the roof window from above, placed by the window and taken into the frame <paramref name="mParent"/>.</summary>
+		public virtual Brivelin.CyMath.Geo3D.Poly3 GetReplacementPoly(object value, Matrix34 mParent, BaseRoofWindow bRW)
 		{
-			return null;
+			Brivelin.CyMath.Geo3D.Poly3 outline = new Brivelin.CyMath.Geo3D.Poly3(bRW.GetTopViewPoly());
+			outline.Transform(bRW.Transformation.Matrix);
+			outline.Transform(Matrix34.Invert(mParent));
+			return outline;
 		}
 
 		public virtual bool dm(CyRoofSurface csurPh, RayXYZArray ps)
@@ -225,6 +217,5 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(Matrix34);
 		}
 
-		public override dynamic RafterRidgeCutProjection { get; set; }
 	}
 }

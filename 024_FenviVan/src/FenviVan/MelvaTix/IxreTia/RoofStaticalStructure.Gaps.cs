@@ -1,3 +1,4 @@
+using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
@@ -48,25 +49,25 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 			public virtual BeamRafter parentBeam { get; set; }
 
-			public virtual dynamic parentCrease { get; set; }
+			public virtual BaseRoofCrease parentCrease { get; set; }
 
 			public virtual NcNode ncNode { get; set; }
 		}
 
 		public class TrimmerFl
 		{
-			public virtual dynamic mRafters1 { get; set; }
+			public virtual RayXYZArray mRafters1 { get; set; }
 
-			public virtual PlanePN GetPlane(object mRafters1, double eh, double ss, TiePiece tp)
+			public virtual PlanePN GetPlane(RayXYZArray mRafters1, double eh, double ss, TiePiece tp)
 			{
 				return default(PlanePN);
 			}
 
-			public virtual dynamic mRafters2 { get; set; }
+			public virtual RayXYZArray mRafters2 { get; set; }
 
 			public virtual bool mBaseAxis { get; set; }
 
-			public virtual dynamic mPlane { get; set; }
+			public virtual PlanePN mPlane { get; set; }
 
 			public virtual PlanePN GetPlane(bool boolean, double eh, double ss, double value)
 			{
@@ -160,18 +161,18 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public interface ITrimmerJointAxData
 		{
-			dynamic parentCrease { get; set; }
+			BaseRoofCrease parentCrease { get; set; }
 		}
 
 		public class JointTag : JointTagBase
 		{
-			public virtual dynamic existTrimmerEle { get; set; }
+			public virtual BeamTrimmerJoint existTrimmerEle { get; set; }
 
-			public virtual dynamic ParentAECElement { get; set; }
+			public virtual AECElement ParentAECElement { get; set; }
 
-			public virtual dynamic ncNode { get; set; }
+			public virtual NcNode ncNode { get; set; }
 
-			public virtual dynamic location { get; set; }
+			public virtual eTrimmerLocation location { get; set; }
 
 			public JointTag()
 			{
@@ -197,14 +198,21 @@ namespace FenviVan.MelvaTix.IxreTia
 			{
 			}
 
-			public JointCrossRef(object value, CyRoofEdge cyRoofEdge)
+			/// <summary>The cross references of the edges the joint's axis begins and ends on.</summary>
+			public JointCrossRef(CyRoofEdge edgeOnBegin, CyRoofEdge edgeOnEnd)
 			{
+				mEdgeOnBegin = edgeOnBegin;
+				mEdgeOnEnd = edgeOnEnd;
 			}
+
+			public virtual CyRoofEdge mEdgeOnBegin { get; set; }
+
+			public virtual CyRoofEdge mEdgeOnEnd { get; set; }
 		}
 
 		public class JointTagBase
 		{
-			public virtual dynamic axisEdgeRefs { get; set; }
+			public virtual RoofStaticalStructure.JointCrossRef axisEdgeRefs { get; set; }
 		}
 
 		public class RoofAxisProps
@@ -213,18 +221,18 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public virtual RayXYZ jointedAxisEnd { get; set; }
 
-			public virtual dynamic nodeElementRef { get; set; }
+			public virtual BaseNcBeam nodeElementRef { get; set; }
 
-			public virtual dynamic tag { get; set; }
+			public virtual object tag { get; set; }
 
-			public virtual dynamic purlin { get; set; }
+			public virtual TemplatePurlin purlin { get; set; }
 		}
 
 		public class CreasePairConnInfo
 		{
-			public virtual dynamic mEdgeOnBegin { get; set; }
+			public virtual CyRoofEdge mEdgeOnBegin { get; set; }
 
-			public virtual dynamic mEdgeOnEnd { get; set; }
+			public virtual CyRoofEdge mEdgeOnEnd { get; set; }
 
 			public CreasePairConnInfo()
 			{
@@ -232,6 +240,8 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public CreasePairConnInfo(CyRoofEdge pLeftEdge, CyRoofEdge pRightEdge)
 			{
+				mEdgeOnBegin = pLeftEdge;
+				mEdgeOnEnd = pRightEdge;
 			}
 
 			public static bool FromNode(NcNode compo, out RayXYZ axis, out RoofStaticalStructure.CreasePairConnInfo edgeRefs)
@@ -244,13 +254,13 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public class RafterAxisProps
 		{
-			public virtual dynamic parentBeam { get; set; }
+			public virtual BeamRafter parentBeam { get; set; }
 
 			public virtual Matrix34 beamMat { get; set; }
 
 			public virtual NcNode ncNode { get; set; }
 
-			public virtual dynamic parentSurface { get; set; }
+			public virtual CyRoofSurface parentSurface { get; set; }
 
 			public virtual RoofStaticalStructure.CreasePairConnInfo axisEdgeRefs { get; set; }
 		}
@@ -259,9 +269,9 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 			public class ParaBaseSaw
 			{
-				public virtual dynamic locPt { get; set; }
+				public virtual Vector3 locPt { get; set; }
 
-				public virtual dynamic RL { get; set; }
+				public virtual int RL { get; set; }
 			}
 
 			public static object CNC_PlaceSaw(NcNode ncNode, Vector3 sawPoint, PlanePN sawPlane, PlanePN sawPlane2, double projection, bool boolean)
@@ -273,14 +283,17 @@ namespace FenviVan.MelvaTix.IxreTia
 			{
 			}
 
-			public static dynamic eVCutTyp { get; set; }
+			public enum eVCutTyp
+			{
+				None
+			}
 		}
 
 		public class RoofSectionBoundariesData
 		{
 			public virtual BaseChimney chimney { get; set; }
 
-			public virtual dynamic crease { get; set; }
+			public virtual BaseRoofCrease crease { get; set; }
 		}
 
 		public class CrossingFlags
@@ -611,13 +624,25 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(NcNode);
 		}
 
-		public virtual dynamic Dq(RayXYZ ray, RayXYZArray welt)
+		/// <summary>The ray of the list that is the same as <paramref name="ray"/> (same start and end), or null.</summary>
+		public virtual RayXYZ Dq(RayXYZ ray, RayXYZArray welt)
 		{
-			return null;
+			return Dq(ray, welt, false, 1e-9);
 		}
 
-		public virtual dynamic Dq(RayXYZ ray, RayXYZArray schnittStrahlen, bool boolean, double value)
+		/// <summary>
+		/// The ray of the list whose start and end lie within <paramref name="value"/> of those of
+		/// <paramref name="ray"/> (with <paramref name="boolean"/>, also the other way round), or null.
+		/// </summary>
+		public virtual RayXYZ Dq(RayXYZ ray, RayXYZArray schnittStrahlen, bool boolean, double value)
 		{
+			foreach (RayXYZ r in schnittStrahlen.Rays)
+			{
+				if (r.Org.GetDistanceTo(ray.Org) <= value && r.End.GetDistanceTo(ray.End) <= value)
+					return r;
+				if (boolean && r.Org.GetDistanceTo(ray.End) <= value && r.End.GetDistanceTo(ray.Org) <= value)
+					return r;
+			}
 			return null;
 		}
 
@@ -629,9 +654,23 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic ComputeRafterRays(BaseRoofCrease rc, BaseObjectCollList bojc, BaseObjectCollList borjc, RayXYZArray rs)
+		/// <summary>
+		/// The axes of the rafters of both lists (their node's frame, their length), each tagged with its
+		/// beam, node and the crease; they are added to rs, which is handed back.
+		/// </summary>
+		public virtual RayXYZArray ComputeRafterRays(BaseRoofCrease rc, BaseObjectCollList bojc, BaseObjectCollList borjc, RayXYZArray rs)
 		{
-			return null;
+			foreach (BaseObjectCollList list in new[] { bojc, borjc })
+			{
+				foreach (BaseObject obj in list)
+				{
+					BeamRafter beam = obj as BeamRafter;
+					RayXYZ axis = RafterAxis(beam);
+					if (axis != null)
+						rs.Add(new RayXYZ(false, axis.Org, axis.Dir, new AxisRayDistance { parentBeam = beam, parentCrease = rc, ncNode = beam.Bough }));
+				}
+			}
+			return rs;
 		}
 
 		public virtual double GetAxisHeight(object width, Matrix34 normalTransform, RayXYZ ri)
@@ -639,9 +678,10 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(double);
 		}
 
-		public virtual dynamic FindAxis(RayXYZ r, RayXYZArray filtered)
+		/// <summary>The axis of the list that is the same as <paramref name="r"/>, or null.</summary>
+		public virtual RayXYZ FindAxis(RayXYZ r, RayXYZArray filtered)
 		{
-			return null;
+			return Dq(r, filtered);
 		}
 
 		public virtual RayXYZArray ClipRafterRays(BaseRoofCrease rcDes, RayXYZArray rd, object value, Poly3List l, bool cutRafters)
@@ -680,8 +720,6 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public virtual dynamic HelpConstants { get; set; }
-
 		public virtual void JoinPurlinToNeighbour(object right, RayXYZ rfAxis, int int32, RayXYZ axisNeighbour, ref bool solid)
 		{
 		}
@@ -697,8 +735,6 @@ namespace FenviVan.MelvaTix.IxreTia
 		public virtual void FindOverlappedAxises(RayXYZArray rafterAxises)
 		{
 		}
-
-		public virtual dynamic GeoMath { get; set; }
 
 		public virtual void TiePieceFindAxis(double trimmerWidth, RayXYZArray tiePieceAxList, double x, double x2, out RayXYZ axLeft, out RayXYZ axRight, out double inLength, out double inWidth)
 		{
@@ -791,11 +827,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			if (lambda < 0.0 || lambda > 1.0)
 				return null;
 			return axis.Org + axis.Dir * lambda;
-		}
-
-		public virtual RayXYZ GetRidgePurlinFromCrease(Matrix34 mSection, Line3 line3, dynamic ridgePurlin, BaseRoofCrease c2)
-		{
-			return default(RayXYZ);
 		}
 	}
 }

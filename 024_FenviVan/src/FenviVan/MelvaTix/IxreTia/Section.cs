@@ -38,10 +38,6 @@ namespace FenviVan.MelvaTix.IxreTia
 				RoofCreases.Add(new Crease(this));
 		}
 
-		public override dynamic RoofCreases { get; set; } = new List<RoofCrease>();
-
-		public virtual Section OppositeSection { get; set; }
-
 		public virtual Section OppoSection { get; set; }
 
 		public virtual void SetParents()
@@ -56,11 +52,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public new virtual TemplatePurlin InferiorPurlin
-		{
-			get { return base.InferiorPurlin; }
-			set { base.InferiorPurlin = value; }
-		}
+
 
 		public virtual TemplatePurlin RidgePurlin { get; set; }
 	}

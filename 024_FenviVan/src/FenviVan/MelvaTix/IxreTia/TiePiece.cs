@@ -30,6 +30,19 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double Height { get; set; }
 
+		/// <summary>Whether the tie piece is drilled to the rafters (and with what diameter).</summary>
+		public virtual bool CreateDrillRafter { get; set; }
+
+		public virtual double DrillDiameterRafter { get; set; }
+
+		/// <summary>Whether the tie piece is drilled to the purlin (and with what diameter).</summary>
+		public virtual bool CreateDrillPurlin { get; set; }
+
+		public virtual double DrillDiameterPurlin { get; set; }
+
+		/// <summary>How far the cut at the tie piece's ends reaches back.</summary>
+		public virtual double CutProjection { get; set; }
+
 		public virtual eTiePieceType Type { get; set; }
 	}
 }

@@ -137,9 +137,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual dynamic Roof { get; set; }
-
-		public virtual Poly3List GetBasePolygon(object roof, double height)
+		public virtual Poly3List GetBasePolygon(CyRoofStyle roof, double height)
 		{
 			return new Poly3List();
 		}
@@ -158,8 +156,6 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		public virtual dynamic drawingPriority { get; set; }
-
 		public virtual RoofSection ParentSection { get; set; }
 
 		public BaseDormer(BaseDormer source)
@@ -172,24 +168,14 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual Guid objectGuid { get; set; }
-
-		public virtual dynamic objectDocument { get; set; }
-
 		public virtual string GetTypeName(object lOWER_FORMAT)
 		{
 			return default(string);
 		}
 
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
 		public virtual void InsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties hatchFillProperties)
 		{
 		}
-
-		public virtual dynamic solids { get; set; }
-
-		public virtual dynamic Tree { get; set; }
 
 		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
 		public static int WallSubType(WallLocation location)
@@ -200,8 +186,6 @@ namespace Brivelin.CyAEC.Elements
 		public virtual void PlaceWalls(BFoil foil)
 		{
 		}
-
-		public virtual dynamic visualizationObject { get; set; }
 
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
@@ -231,9 +215,10 @@ namespace Brivelin.CyAEC.Elements
 			return default(Line3);
 		}
 
-		public virtual dynamic GetMaxHeight()
+		/// <summary>The height of the dormer's roof top above the level of its story.</summary>
+		public virtual double GetMaxHeight()
 		{
-			return null;
+			return Roof == null ? 0.0 : Roof.Max.z - GetLevelZ();
 		}
 
 		public virtual List<IAECElement> Children { get; set; }

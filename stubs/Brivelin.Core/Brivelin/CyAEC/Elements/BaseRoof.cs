@@ -228,8 +228,6 @@ namespace Brivelin.CyAEC.Elements
 			ParentStory = story;
 		}
 
-		protected dynamic drawingPriority;
-
 		public BaseRoof(BaseRoof source)
 			: base(source)
 		{
@@ -240,10 +238,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		protected dynamic visualizationMaterials = new Brivelin.CyVisu.Collections.MaterialList();
-
-		protected Guid objectGuid;
-
 		public virtual void ClippPurlins(Line2List edges, RayXYZArray purlins)
 		{
 		}
@@ -253,7 +247,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(Solid);
 		}
 
-		protected dynamic roofDoubleLayer;
+		protected CyRoofStyle roofDoubleLayer;
 
 		public virtual IEnumerable<Solid> Solids { get; set; } = new List<Solid>();
 

@@ -62,13 +62,12 @@ namespace Brivelin.CyAEC.Elements
 			return default(Poly3);
 		}
 
-		public virtual dynamic Properties { get; set; }
-
 		public virtual void OnParentChanged()
 		{
 		}
 
-		public virtual dynamic ParentRoofCrease { get; set; }
+		/// <summary>The crease the window lies in.</summary>
+		public virtual Roof.RoofCrease ParentRoofCrease { get; set; }
 
 		public virtual bool InitializeUpdate()
 		{
@@ -87,12 +86,13 @@ namespace Brivelin.CyAEC.Elements
 
 		public override double Height { get; set; }
 
-		public virtual void SetParentRoofCrease(object data)
+		public virtual void SetParentRoofCrease(Roof.RoofCrease data)
 		{
+			ParentRoofCrease = data;
 		}
 
 		/// <summary>The window's outline from above in its own coordinates (centred, width along x, height along y).</summary>
-		public virtual dynamic GetTopViewPoly(params object[] args)
+		public virtual Poly3 GetTopViewPoly()
 		{
 			return GetOpeningPolys()[0][0];
 		}

@@ -24,21 +24,23 @@ namespace Brivelin.CyAEC.Elements
 			Materials = source.Materials;
 		}
 
-		public virtual dynamic TemplateRoofSections { get; set; }
+		/// <summary>The sections a new dormer of this shape is built from.</summary>
+		public virtual RoofSectionList TemplateRoofSections { get; set; }
 
 		public virtual RoofSection ParentSection { get; set; }
 
-		public virtual dynamic SecFront { get; set; }
+		/// <summary>The dormer's front, left and right sections.</summary>
+		public virtual RoofSection SecFront { get; set; }
 
-		public virtual dynamic SecLeft { get; set; }
+		public virtual RoofSection SecLeft { get; set; }
 
-		public virtual dynamic SecRight { get; set; }
+		public virtual RoofSection SecRight { get; set; }
 
 		public virtual void Clear()
 		{
 		}
 
-		public virtual List<RoofSection> RoofSections { get; set; }
+		public virtual RoofSectionList RoofSections { get; set; }
 
 		/// <summary>Takes the defaults of the configuration category handed in; the stand-in's configuration holds no dormer defaults, so the values stay.</summary>
 		public virtual void ReadDefaults(Brivelin.CyGUI.Base.CyDialogDefaultsEventArgs args)

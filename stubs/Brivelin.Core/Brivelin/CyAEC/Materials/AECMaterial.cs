@@ -33,6 +33,11 @@ namespace Brivelin.CyAEC.Materials
 
 		public virtual string Name { get; set; }
 
+		/// <summary>Hands the renderer's material to an element's list: the stand-in's materials have none to hand.</summary>
+		public virtual void UpdateVisuMaterials(object visuMaterials)
+		{
+		}
+
 		/// <summary>The material the views draw with.</summary>
 		public virtual Brivelin.CyVisu.SceneGraph.Material VisuMaterial { get; set; }
 

@@ -6,6 +6,9 @@ namespace Brivelin.CyGUI.Base
     {
         None,
         UpdateOnShowPage,
-        ReadDefaults
+        ReadDefaults,
+        Default,
+        PersistentDialog,
+        NoFunctions
     }
 }

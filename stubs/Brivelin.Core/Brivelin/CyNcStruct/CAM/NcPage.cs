@@ -19,9 +19,10 @@ namespace Brivelin.CyNcStruct.CAM
 		{
 		}
 
-		public static int GetBottomPage(NcNode info)
+		/// <summary>The page of the node's solid it lies on; pages are the NC engine's, its stand-in gives the global one.</summary>
+		public static eRefPageTyp GetBottomPage(NcNode info)
 		{
-			return default(int);
+			return eRefPageTyp.Global;
 		}
 
 		public static eRefPageTyp Page(int bottomPage)

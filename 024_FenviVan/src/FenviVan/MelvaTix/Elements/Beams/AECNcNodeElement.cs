@@ -50,7 +50,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return default(string);
 		}
 
-		public virtual dynamic Bough { get; set; }
+		/// <summary>The element's node in its NC tree.</summary>
+		public virtual Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
 		public virtual bool GetBoxParameter(out Matrix34 toWorld, out Vector3 dim)
 		{
@@ -102,7 +103,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual AECProperties GetAECProperties { get; set; }
 
-		protected dynamic mExternResultObjs;
+		/// <summary>Solids computed outside the NC tree, which then replace its result (none unless set).</summary>
+		protected Brivelin.CyNcStruct.SolidObjCollection mExternResultObjs;
 
 		public virtual Guid objectGuid { get; set; }
 
@@ -113,10 +115,22 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return props != null && (props.ManuelStatus & (int)flag) != 0;
 		}
 
-		public virtual dynamic Material { get; set; }
+		/// <summary>The element's material: the one copied in, else the first of its properties' materials.</summary>
+		public virtual AECMaterial Material
+		{
+			get
+			{
+				AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
+				return material ?? (props != null && props.Materials.Count > 0 ? props.Materials[0] as AECMaterial : null);
+			}
+			set { material = value; }
+		}
+
+		private AECMaterial material;
 
 		public virtual void CopyMaterialFrom(AECMaterial mat)
 		{
+			Material = mat;
 		}
 
 		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)

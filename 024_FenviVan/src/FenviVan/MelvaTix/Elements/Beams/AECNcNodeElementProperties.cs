@@ -20,18 +20,13 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual int ManuelStatus { get; set; }
 
-		private object material;
+		private Brivelin.CyAEC.Materials.AECMaterial material;
 
-		/// <summary>The element's material: the one set, else the properties' Materials (a list set here becomes them).</summary>
-		public virtual dynamic Material
+		/// <summary>The element's material: the one set, else the first of the properties' Materials.</summary>
+		public virtual Brivelin.CyAEC.Materials.AECMaterial Material
 		{
-			get { return material ?? Materials; }
-			set
-			{
-				material = value;
-				if (value is Brivelin.CyAEC.Materials.AECMaterialList)
-					Materials = value;
-			}
+			get { return material ?? (Materials.Count > 0 ? Materials[0] as Brivelin.CyAEC.Materials.AECMaterial : null); }
+			set { material = value; }
 		}
 
 		public virtual eAxisPosture AxisPosture { get; set; }
@@ -44,6 +39,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public AECNcNodeElementProperties(Type baseObjectType, int int32, bool createDefaultMaterials)
 		{
 			Bough = new NcBough(null);
+			if (createDefaultMaterials)
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
 		}
 
 		/// <summary>A copy of the section, material and posture of <paramref name="source"/>, on its node.</summary>

@@ -18,6 +18,5 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual Transform3D TextureTransform { get; set; }
 
-		public virtual dynamic Bough { get; set; }
 	}
 }

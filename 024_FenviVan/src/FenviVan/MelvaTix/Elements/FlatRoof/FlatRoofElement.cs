@@ -24,6 +24,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 		{
 		}
 
-		public virtual dynamic WindZoneProps { get; set; }
+		/// <summary>The wind-zone values of the roof (its wind-zone element hands them over when its dialog closes).</summary>
+		public virtual FlatRoofWindZoneProperties WindZoneProps { get; set; } = new FlatRoofWindZoneProperties();
 	}
 }

@@ -34,6 +34,16 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 
 		public virtual double SolarPlantHight { get; set; }
 
+		/// <summary>Takes the wind-zone values of <paramref name="source"/>: its items (the same ones), height, method and plant height.</summary>
+		public virtual void CopyValuesFrom(FlatRoofWindZoneProperties source)
+		{
+			Automatic = source.Automatic;
+			MaxH = source.MaxH;
+			Items = source.Items == null ? null : new List<WindZoneItem>(source.Items);
+			CalcMethod = source.CalcMethod;
+			SolarPlantHight = source.SolarPlantHight;
+		}
+
 		public virtual double bD(object typeID, int prevIndex)
 		{
 			return default(double);

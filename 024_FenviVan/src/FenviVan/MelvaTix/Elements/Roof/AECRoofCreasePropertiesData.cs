@@ -1,3 +1,4 @@
+using Brivelin.CyAEC.Elements.Roof;
 using Brivelin.CyRoof;
 using FenviVan.MelvaTix.IxreTia;
 using Brivelin.CyMath;
@@ -38,13 +39,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 			public virtual BaseRoofCrease crease { get; set; }
 
-			public virtual dynamic jointedAxisBegin { get; set; }
+			public virtual Brivelin.CyNcStruct.Lib3D.RayXYZ jointedAxisBegin { get; set; }
 
-			public virtual dynamic jointedAxisEnd { get; set; }
+			public virtual Brivelin.CyNcStruct.Lib3D.RayXYZ jointedAxisEnd { get; set; }
 
 			public virtual TemplatePurlin purlin { get; set; }
 
-			public virtual dynamic tag { get; set; }
+			public virtual object tag { get; set; }
 
 			public virtual int typ { get; set; }
 

@@ -87,9 +87,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> claddingSurfaces { get; set; }
 
+		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
 		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
 		{
-			return new BaseObjectCollList();
+			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
 
 		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
@@ -164,7 +165,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
 
-		public virtual dynamic yy { get; set; }
+		public virtual Matrix34 yy { get; set; }
 
 		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
 		public virtual void bv()

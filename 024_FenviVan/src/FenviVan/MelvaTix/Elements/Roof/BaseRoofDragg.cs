@@ -6,7 +6,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofDragg
 	{
-		public virtual dynamic DraggProps { get; set; }
+		public virtual RoofDraggMainProperties DraggProps { get; set; }
 
 		/// <summary>
 		/// Creates the verge overhang from the reference edge (p1, p2) out to p3 on the surface and
@@ -19,7 +19,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return false;
 		}
 
-		public static Poly2 GetContourPoly(object draggProps, BaseRoofCrease candidate, bool boolean)
+		public static Poly2 GetContourPoly(RoofDraggMainProperties draggProps, BaseRoofCrease candidate, bool boolean)
 		{
 			return default(Poly2);
 		}

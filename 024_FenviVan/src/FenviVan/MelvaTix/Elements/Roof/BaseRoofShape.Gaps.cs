@@ -99,8 +99,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic RoofUtils { get; set; }
-
 		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
 		public virtual AECElement FindParent(AECElement e)
 		{
@@ -137,8 +135,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
-
 
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
@@ -157,7 +153,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic TempChimneyClippSolidList { get; set; }
+		/// <summary>The solids that clip the roof at chimneys while it is rebuilt; null when none are collected.</summary>
+		public virtual List<Brivelin.CySolid.Solid> TempChimneyClippSolidList { get; set; }
 
 		public virtual void ReAttachReferenceTo(BaseChimney item3)
 		{

@@ -2618,7 +2618,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     return;
                 }
 
-                NcBough b = a.Bough;
+                NcNode b = a.Bough;
                 NcAttribute attribut = null;
                 if (!a.IsManuel(MelvaTix.Elements.Common.ComponentManuelFlags.material)) {
                     int matindex = -1;

@@ -6,6 +6,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class BaseRoofTileSeperate : AECRoofElement
 	{
-		public virtual dynamic TileProperties { get; set; }
+		public virtual RoofTileSeperateProperties TileProperties { get; set; } = new RoofTileSeperateProperties();
 	}
 }

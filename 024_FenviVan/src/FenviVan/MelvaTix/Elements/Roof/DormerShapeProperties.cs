@@ -37,7 +37,5 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public DormerShapeProperties(object dormerProperties, bool boolean)
 		{
 		}
-
-		public virtual RoofSectionList RoofSections { get; set; }
 	}
 }

@@ -6,7 +6,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class RoofLayerMergeGroupData
 	{
-		public virtual dynamic surfaceCladdings { get; set; }
+		/// <summary>The cladding layer of each roof of the group, in the order of the group's roofs.</summary>
+		public virtual List<CyRoofStyle> surfaceCladdings { get; set; }
 
 		public RoofLayerMergeGroupData()
 		{
@@ -14,6 +15,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public RoofLayerMergeGroupData(List<CyRoofStyle> list)
 		{
+			surfaceCladdings = list;
 		}
 	}
 }

@@ -41,9 +41,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public override dynamic DefaultCrease { get; set; } = new Crease();
+		public override RoofCrease DefaultCrease { get; set; } = new Crease();
 
-		public override dynamic RoofSections { get; set; } = new List<RoofSection>();
+		public override List<RoofSection> RoofSections { get; set; } = new List<RoofSection>();
 
 		public virtual Section DefaultSection { get; set; } = new Section();
 
@@ -94,10 +94,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual void ClearBuffer()
 		{
 		}
-
-		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
-
-		public override dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
 		public override Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new TextureTransformList();
 	}

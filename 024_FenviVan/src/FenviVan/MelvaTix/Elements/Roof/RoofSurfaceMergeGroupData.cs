@@ -11,16 +11,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public RoofSurfaceMergeGroupData(CyRoofSection section, CyRoofCreaseBase memberCrease, object value)
+		/// <summary>The data of a member crease (of the section), or (without them) of one surface.</summary>
+		public RoofSurfaceMergeGroupData(CyRoofSection section, CyRoofCreaseBase memberCrease, CyRoofSurface surface)
 		{
+			crease = memberCrease;
+			this.surface = surface;
 		}
 
 		public virtual Poly3List holes { get; set; }
 
 		public virtual CyRoofCreaseBase crease { get; set; }
 
-		public virtual dynamic diffSolids { get; set; }
+		public virtual Brivelin.CySolid.Collections.SolidCollList diffSolids { get; set; }
 
-		public virtual dynamic surface { get; set; }
+		public virtual CyRoofSurface surface { get; set; }
 	}
 }

@@ -45,7 +45,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return story != null ? story.Level : 0.0;
 		}
 
-		public virtual dynamic Roof { get; set; }
+		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
 
 		/// <summary>
 		/// The polygons of the roof's surfaces in the model (those of a dormer below it stay with the
@@ -137,9 +137,9 @@ namespace Brivelin.CyAEC.Elements.Roof
 			set { parentStory = value; }
 		}
 
-		public virtual dynamic MatRafter { get; set; }
+		public virtual Brivelin.CyAEC.Materials.AECMaterial MatRafter { get; set; }
 
-		public virtual dynamic MatRidgePurlin { get; set; }
+		public virtual Brivelin.CyAEC.Materials.AECMaterial MatRidgePurlin { get; set; }
 
 		public virtual void ClippPurlins(RayXYZArray rafterAxises)
 		{

@@ -89,13 +89,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual RoofSection ParentRoofSectionData { get; set; }
 
-		public virtual Guid objectGuid { get; set; }
-
-		public virtual dynamic CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
-		{
-			return null;
-		}
-
 		public virtual void AddChildElement(AECElement area, bool boolean)
 		{
 			base.AddChildElement(area, boolean);
@@ -142,9 +135,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		/// <summary>The properties of the surface (its own list, as every base object keeps).</summary>
-		public virtual dynamic Properties { get { return objectProps; } }
-
 		public AECRoofSurface(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
@@ -154,20 +144,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
-		protected dynamic objectSelected;
-
-		protected dynamic visualizationObject;
-
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
-		}
-
-		/// <summary>Drops the surface's solids; its geometry builds them again.</summary>
-		public virtual void ClearSolidGeometry()
-		{
-			solids = new List<Brivelin.CySolid.Solid>();
 		}
 
 		public virtual IMaterialList VisualizationMaterials { get; set; }
@@ -177,20 +155,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(IList);
 		}
 
-		public virtual dynamic PageEventHandlingType { get; set; }
-
-		protected dynamic solids;
-
-		public virtual dynamic Solids { get { return solids; } set { solids = value; } }
-
-		public virtual dynamic CloneWithChildren()
+		/// <summary>A copy of the surface with all its children (<see cref="AECElement.CloneWithChildren(TypeList, bool, Type, bool)"/>).</summary>
+		public virtual AECElement CloneWithChildren()
 		{
-			return null;
+			return CloneWithChildren(null, true, null, false);
 		}
-
-		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
-
-		public virtual dynamic Tree { get; set; }
 
 		public virtual void ResetRoofSurface()
 		{

@@ -16,7 +16,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 				srf.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = RoofEdgeInfoType.rfeElement }));
 		}
 
-		public virtual dynamic ParentSection { get; set; }
+		/// <summary>The section the crease belongs to.</summary>
+		public virtual RoofSection ParentSection { get; set; }
 
 		/// <summary>The roof engine's crease this crease is built from.</summary>
 		public virtual CyRoofCreaseBase CreaseReference { get; set; }
@@ -26,7 +27,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(bool);
 		}
 
-		public virtual dynamic Rafter { get; set; }
+		/// <summary>The template of the crease's rafters: their section, spacing and cuts.</summary>
+		public virtual RafterProperties Rafter { get; set; } = new RafterProperties();
 
 		/// <summary>The crease's height (of its eaves line above the story).</summary>
 		public virtual double Height { get; set; }
@@ -41,12 +43,40 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>Whether the crease is a verge (a gable end, no eaves).</summary>
 		public virtual bool IsVerge { get; set; }
 
+		/// <summary>The thickness of the roof construction (rafter depth) under the cladding.</summary>
+		public virtual double ConstructionThickness { get; set; }
+
+		/// <summary>The height of the crease's collar beams above the eaves.</summary>
+		public virtual double CollarBeamHeightBE { get; set; }
+
+		/// <summary>The thickness of the crease's roof cladding.</summary>
+		public virtual double RoofCladdingThickness { get; set; }
+
+		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height and verge.</summary>
+		public virtual void CopyValuesFrom(RoofCrease source)
+		{
+			if (source == null)
+				return;
+			Pitch = source.Pitch;
+			Overhang = source.Overhang;
+			Projection = source.Projection;
+			Height = source.Height;
+			IsVerge = source.IsVerge;
+		}
+
+		public virtual void CopyValuesTo(RoofCrease destination)
+		{
+			destination.CopyValuesFrom(this);
+		}
+
 		/// <summary>The roof windows in the crease.</summary>
-		public virtual dynamic RoofWindowList { get; set; }
+		public virtual List<BaseOpening> RoofWindowList { get; set; }
 
-		public virtual dynamic RafterRidgeType { get; set; }
+		/// <summary>How the rafters are cut at the ridge.</summary>
+		public virtual eRafterRidgeType RafterRidgeType { get; set; }
 
-		public virtual dynamic RafterRidgeCutProjection { get; set; }
+		/// <summary>How far the ridge cut reaches back.</summary>
+		public virtual double RafterRidgeCutProjection { get; set; }
 
 		/// <summary>The roof element (section) the crease's elements are children of.</summary>
 		public virtual AECElement ParentRoofElement { get; set; }

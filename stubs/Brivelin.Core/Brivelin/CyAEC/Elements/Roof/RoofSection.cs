@@ -13,9 +13,19 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual RoofSectionType Type { get; set; }
 
 		/// <summary>The creases of the section, the lowest first.</summary>
-		public virtual dynamic RoofCreases { get; set; }
+		public virtual List<RoofCrease> RoofCreases { get; set; } = new List<RoofCrease>();
 
-		public virtual dynamic InferiorPurlin { get; set; }
+		/// <summary>The purlin under the section's eaves.</summary>
+		public virtual TemplatePurlin InferiorPurlin { get; set; }
+
+		/// <summary>How far the ridge cut of the section's rafters reaches back.</summary>
+		public virtual double RafterRidgeCutProjection { get; set; }
+
+		/// <summary>The jamb wall and sill under the section's eaves.</summary>
+		public virtual JampSillProperties JampSillProps { get; set; } = new JampSillProperties();
+
+		/// <summary>The section across the roof from this one (its ridge neighbour), or null.</summary>
+		public virtual RoofSection OppositeSection { get; set; }
 
 		/// <summary>Sets up the creases of the section: the roof engine's work.</summary>
 		public virtual void InitCreasesOfSection()

@@ -17,32 +17,33 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public class RoofSurfaceFlags
+		/// <summary>Which surfaces a roof hands out and how (bit flags).</summary>
+		[Flags]
+		public enum RoofSurfaceFlags
 		{
-			public static dynamic eExcludeDormers { get; set; }
-
-			public static dynamic eCalcOffset { get; set; }
-
-			public static dynamic eExcludeDormerElements { get; set; }
-
-			public static dynamic eAbsoluteZ { get; set; }
+			eNone = 0,
+			eExcludeDormers = 1,
+			eCalcOffset = 2,
+			eExcludeDormerElements = 4,
+			eAbsoluteZ = 8
 		}
 
-		public virtual dynamic DefaultCrease { get; set; }
+		public virtual RoofCrease DefaultCrease { get; set; }
 
 		public override AECMaterialList Materials { get; set; } = new AECMaterialList();
 
-		public virtual dynamic DefaultRafterDivideType { get; set; }
+		/// <summary>How the rafters are divided over a crease (null: none chosen, they are laid over the whole surface).</summary>
+		public virtual ePlacementType? DefaultRafterDivideType { get; set; }
 
-		public virtual dynamic DefaultVergeProps { get; set; }
+		public virtual RoofVergeProperties DefaultVergeProps { get; set; } = new RoofVergeProperties();
 
-		public virtual dynamic CladdingProps { get; set; } = new RoofCladdingProperties();
+		public virtual RoofCladdingProperties CladdingProps { get; set; } = new RoofCladdingProperties();
 
-		public virtual dynamic RoofSections { get; set; }
+		public virtual List<RoofSection> RoofSections { get; set; }
 
-		public virtual dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
+		public virtual Brivelin.CyMath.Vector2 SizeHipValleyRafter { get; set; } = new Brivelin.CyMath.Vector2();
 
-		public virtual dynamic SizeValleyBoard { get; set; } = new BeamSize();
+		public virtual Brivelin.CyMath.Vector2 SizeValleyBoard { get; set; } = new Brivelin.CyMath.Vector2();
 
 		public override Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new TextureTransformList();
 	}

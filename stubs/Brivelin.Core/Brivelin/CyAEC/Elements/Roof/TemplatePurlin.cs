@@ -1,11 +1,9 @@
+// Stand-in for the program's missing core framework.
 using Brivelin.CyMath;
-using FenviVan.MelvaTix.Elements.Roof;
-using Brivelin.CyAEC.Elements.Roof;
-using System;
-using System.Collections.Generic;
 
-namespace FenviVan.MelvaTix.IxreTia
+namespace Brivelin.CyAEC.Elements.Roof
 {
+	/// <summary>The template of a purlin of a roof section or crease: its place, section and alignment.</summary>
 	public class TemplatePurlin
 	{
 		/// <summary>Whether the purlin is built.</summary>

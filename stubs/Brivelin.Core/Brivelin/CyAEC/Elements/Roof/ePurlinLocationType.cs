@@ -1,4 +1,6 @@
-namespace FenviVan.MelvaTix.IxreTia
+// Stand-in for the program's missing core framework.
+
+namespace Brivelin.CyAEC.Elements.Roof
 {
 	/// <summary>How a purlin's place under the rafters is given.</summary>
 	public enum ePurlinLocationType
