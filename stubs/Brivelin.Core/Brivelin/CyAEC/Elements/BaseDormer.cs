@@ -61,14 +61,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void InitDelegates(TreeMutationReason reason)
-		{
-		}
-
-		public virtual void UpdateTree(Document.UndoMode undoMode, object updateData, bool reactive, bool replace, bool sendEvents)
-		{
-		}
-
 		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
 		{
 			return default(AECElement);

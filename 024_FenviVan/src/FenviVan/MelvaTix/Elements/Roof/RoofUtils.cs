@@ -1,26 +1,20 @@
+using Brivelin.CyAEC.Elements;
+
 namespace FenviVan.MelvaTix.Elements.Roof
 {
-	/// <summary>
-	/// What a roof asks of the program while it builds its timber structure.
-	/// </summary>
-	public static class RoofUtils
+	/// <summary>What a roof's rebuild asks about the plug-ins around it.</summary>
+	internal static class RoofUtils
 	{
-		/// <summary>
-		/// Whether a carpentry plug-in (one that works the timber on after the roof) is loaded; no part
-		/// of this program is one.
-		/// </summary>
-		public static bool TestExistCarpentryPlugin(BaseRoofShape roof)
+		/// <summary>Whether a carpentry plug-in is present: one that listens for the CNC joints placed in a roof structure.</summary>
+		public static bool TestExistCarpentryPlugin(AECElement roof)
 		{
-			return false;
+			return AECEvents.HasPlaceCncListener;
 		}
 
-		/// <summary>
-		/// Whether the roof's timber details (split joists, joints) are built with its structure. Only a
-		/// carpentry plug-in restricts them (see <see cref="TestExistCarpentryPlugin"/>); without one they are.
-		/// </summary>
-		public static bool AskTimberDetailsRestrict(BaseRoofShape roof)
+		/// <summary>Whether the rebuild makes the timber details (split joists, CNC joints): only for a carpentry plug-in to place them.</summary>
+		public static bool AskTimberDetailsRestrict(AECElement roof)
 		{
-			return !TestExistCarpentryPlugin(roof);
+			return TestExistCarpentryPlugin(roof);
 		}
 	}
 }

@@ -34,10 +34,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
-		public virtual void InitDelegates(TreeMutationReason reason)
-		{
-		}
-
 		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
 		{
 		}
