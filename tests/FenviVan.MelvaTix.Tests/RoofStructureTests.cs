@@ -34,12 +34,12 @@ namespace FenviVan.MelvaTix.Tests
             ParamFieldDivider rafters = surface.Children.OfType<BaseBeamArea>().Single().DivideProperties.Divider;
             Assert.Equal(new[] { -0.05, 4.05, 0.8 }, new[] { rafters.mStartPos, rafters.mEndPos, rafters.AxisMeasure }.Select(v => System.Math.Round(v, 6)));
             // Hall purlins: the 5 m roof less the first (0.3) and ridge (0.2) distances makes 4.5 m,
-            // split into the fewest fields of at most 2 m: three of 1.5 m, four purlins along the eaves
-            // (their side of the eaves follows the core stand-in's sense of RotationZ).
+            // split into the fewest fields of at most 2 m: three of 1.5 m, four purlins up the slope, each
+            // along the eaves (the area's frame, the crease's turned by RotationZ(0, -1), runs them towards -x).
             BeamCouplingPurlinArea purlins = surface.Children.OfType<BeamCouplingPurlinArea>().Single();
             Matrix34[] frames = purlins.Children.OfType<BaseNcBeam>().Select(b => (Matrix34)b.Transformation.Matrix.GetMatrix34()).ToArray();
-            Assert.Equal(new[] { 0.3, 1.8, 3.3, 4.8 }, frames.Select(f => System.Math.Round(System.Math.Abs(f.Origin.y), 6)));
-            Assert.All(frames, f => Assert.Equal(1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, 6));
+            Assert.Equal(new[] { 0.3, 1.8, 3.3, 4.8 }, frames.Select(f => System.Math.Round(f.Origin.y, 6)));
+            Assert.All(frames, f => Assert.Equal(-1.0, f.MultNormalNotNormalize(new Vector3(1, 0, 0)).x, 6));
         }
 
         [Fact]

@@ -173,20 +173,26 @@ namespace Brivelin.CyMath
 		public static Matrix34 RotationY(double angle) { return RotationY(Math.Cos(angle), Math.Sin(angle)); }
 		public static Matrix34 RotationZ(double angle) { return RotationZ(Math.Cos(angle), Math.Sin(angle)); }
 
-		/// <summary>Counter-clockwise rotation about the x axis, given by the cosine and sine of the angle.</summary>
+		/// <summary>
+		/// Rotation about the x axis by the angle given by its cosine and sine, as the callers use it: the frame turned by
+		/// the angle, so a point is turned the other way (clockwise looking down the axis). RotationZ(angle) takes the
+		/// direction (cos, sin) onto the x axis: the dormer tools' Translation(-p1) * RotationZ(Atan2(dir)) gives a point's
+		/// place along an edge, a DXF block's RotationZ(-rotation) turns it counter-clockwise, and the texture frame of
+		/// CySolid's faces and its sweeps (RotationY(0, -1): the sweep's z onto the path's x) rest on the same sense.
+		/// </summary>
 		public static Matrix34 RotationX(double cos, double sin)
 		{
-			return new Matrix34(1, 0, 0, 0, cos, sin, 0, -sin, cos, 0, 0, 0);
+			return new Matrix34(1, 0, 0, 0, cos, -sin, 0, sin, cos, 0, 0, 0);
 		}
 
 		public static Matrix34 RotationY(double cos, double sin)
 		{
-			return new Matrix34(cos, 0, -sin, 0, 1, 0, sin, 0, cos, 0, 0, 0);
+			return new Matrix34(cos, 0, sin, 0, 1, 0, -sin, 0, cos, 0, 0, 0);
 		}
 
 		public static Matrix34 RotationZ(double cos, double sin)
 		{
-			return new Matrix34(cos, sin, 0, -sin, cos, 0, 0, 0, 1, 0, 0, 0);
+			return new Matrix34(cos, -sin, 0, sin, cos, 0, 0, 0, 1, 0, 0, 0);
 		}
 
 		/// <summary>

@@ -113,11 +113,13 @@ namespace Brivelin.CyMath
 			Set(m);
 		}
 
-		public void RotateX(double angle) { Post(Matrix4.RotationX(angle)); }
-		public void RotateY(double angle) { Post(Matrix4.RotationY(angle)); }
-		public void RotateZ(double angle) { Post(Matrix4.RotationZ(angle)); }
+		// The Rotate members turn points counter-clockwise, as Rotate(center, axis, angle) does (the opening tools turn
+		// an opening's outline that way and its transformation with RotateZ); Matrix4.RotationX/Y/Z turn the frame.
+		public void RotateX(double angle) { Post(Matrix4.RotationX(-angle)); }
+		public void RotateY(double angle) { Post(Matrix4.RotationY(-angle)); }
+		public void RotateZ(double angle) { Post(Matrix4.RotationZ(-angle)); }
 		public void Rotate(double angle) { RotateZ(angle); }
-		public void Rotate(double rx, double ry, double rz) { Post(Matrix4.RotationX(rx) * Matrix4.RotationY(ry) * Matrix4.RotationZ(rz)); }
+		public void Rotate(double rx, double ry, double rz) { Post(Matrix4.RotationX(-rx) * Matrix4.RotationY(-ry) * Matrix4.RotationZ(-rz)); }
 		public void Rotate(Vector3 rot) { Rotate(rot.x, rot.y, rot.z); }
 		public void Rotate(Vector3 center, Vector3 axis, double angle) { Post(Matrix4.Rotation(center, axis, angle)); }
 

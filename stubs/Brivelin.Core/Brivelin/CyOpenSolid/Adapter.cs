@@ -230,8 +230,8 @@ namespace Brivelin.CyOpenSolid
 			int edges = basePolygon.Closed ? profile.Count : profile.Count - 1;
 			for (int s = 0; s < segments; s++)
 			{
-				Matrix34 r1 = Matrix34.RotationZ(2.0 * Math.PI * s / segments);
-				Matrix34 r2 = Matrix34.RotationZ(2.0 * Math.PI * (s + 1) / segments);
+				Matrix34 r1 = Matrix34.RotationZ(-2.0 * Math.PI * s / segments);
+				Matrix34 r2 = Matrix34.RotationZ(-2.0 * Math.PI * (s + 1) / segments);
 				for (int e = 0; e < edges; e++)
 				{
 					Vector3 a = new Vector3(profile[e].x, 0, profile[e].z);
@@ -360,10 +360,10 @@ namespace Brivelin.CyOpenSolid
 
 		#region Transformations
 
-		/// <summary>Rotates about the x, then the y, then the z axis (radians).</summary>
+		/// <summary>Rotates counter-clockwise about the x, then the y, then the z axis (radians).</summary>
 		public static void Rotate(IntPtr handle, double rotationX, double rotationY, double rotationZ)
 		{
-			Apply(handle, Matrix34.RotationX(rotationX) * Matrix34.RotationY(rotationY) * Matrix34.RotationZ(rotationZ));
+			Apply(handle, Matrix34.RotationX(-rotationX) * Matrix34.RotationY(-rotationY) * Matrix34.RotationZ(-rotationZ));
 		}
 
 		public static void Scale(IntPtr handle, double scaleFactor)

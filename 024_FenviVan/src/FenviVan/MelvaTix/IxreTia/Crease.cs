@@ -33,7 +33,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			RoofSection section = ParentSection as RoofSection;
 			if (section == null || section.ReferenceEdge == null)
 				return new Matrix34();
-			return Matrix34.RotationX(Pitch) * Matrix34.FromTwoPoints(section.ReferenceEdge.p1, section.ReferenceEdge.p2);
+			return Matrix34.RotationX(-Pitch) * Matrix34.FromTwoPoints(section.ReferenceEdge.p1, section.ReferenceEdge.p2);
 		}
 
 		/// <summary>The height of the crease's eaves line (the origin of its frame).</summary>

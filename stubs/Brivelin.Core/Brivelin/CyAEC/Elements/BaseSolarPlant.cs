@@ -127,7 +127,7 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The matrix from the plant's grid (x across, y up the roof, z off it) into the world.</summary>
 		public Matrix4 GetFinalTransformation(BaseSolarPanelProperties panelProps, bool withRotation, bool withTranslation)
 		{
-			Matrix4 matrix = withRotation ? Matrix4.RotationX(RefNormalRotationXY) * Matrix4.RotationZ(RefNormalRotationZ) : new Matrix4();
+			Matrix4 matrix = withRotation ? Matrix4.RotationX(-RefNormalRotationXY) * Matrix4.RotationZ(-RefNormalRotationZ) : new Matrix4();
 			return withTranslation ? matrix * Matrix4.Translation(Transformation.ExtractTranslate()) : matrix;
 		}
 
