@@ -20,41 +20,6 @@ namespace FenviVan.MelvaTix.Elements
 			return Matrix34.FromTwoPoints(org, end);
 		}
 
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
-		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
-		{
-			return default(object);
-		}
-
-		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
-		{
-		}
-
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual eBeamDrawingType BeamDrawingType { get; set; }
-
-		public virtual double CrossSectionHeight { get; set; }
-
-		public virtual double CrossSectionWidth { get; set; }
-
-		public virtual Transform3D TextureTransform { get; set; }
-
 		public BaseNcBeam()
 		{
 		}
@@ -80,8 +45,6 @@ namespace FenviVan.MelvaTix.Elements
 			: base(src)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>Whether the user set the flag's values of the beam by hand (its properties' ManuelStatus).</summary>
 		public override bool IsManuel(ComponentManuelFlags flag)
@@ -119,10 +82,6 @@ namespace FenviVan.MelvaTix.Elements
 		}
 
 		public virtual void SetReferenceToReplacement(object parentAECElement)
-		{
-		}
-
-		public virtual void ConstructSolidGeometry()
 		{
 		}
 

@@ -179,11 +179,6 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual CyRoofCreaseBase DoubleRoofCreaseReferenceBottom { get; set; }
 
-		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 planeNormal, ref Vector3 norm2Plane, ref Vector3 norm1Plane)
-		{
-			return default(bool);
-		}
-
 		public virtual Vector3 GetRafterDoubleRoofCut()
 		{
 			return default(Vector3);

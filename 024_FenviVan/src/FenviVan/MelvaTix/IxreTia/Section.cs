@@ -40,10 +40,6 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Section OppoSection { get; set; }
 
-		public virtual void SetParents()
-		{
-		}
-
 		public override void InitCreasesOfSection()
 		{
 		}

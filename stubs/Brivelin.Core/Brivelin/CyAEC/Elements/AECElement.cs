@@ -197,9 +197,9 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void RemoveChildElement(AECElement area, bool boolean)
+		public virtual void RemoveChildElement(AECElement area, bool onlyParent)
 		{
-			RemoveChildElement((IAECElement)area, boolean);
+			RemoveChildElement((IAECElement)area, onlyParent);
 		}
 
 		public AECElement()

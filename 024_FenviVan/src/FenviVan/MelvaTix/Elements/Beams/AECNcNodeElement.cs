@@ -23,33 +23,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual Transform3D TextureTransform { get; set; }
 
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void OnReconstructSolidGeometry()
-		{
-		}
-
-		public virtual bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
 		/// <summary>The element's node in its NC tree.</summary>
 		public virtual Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
@@ -93,20 +66,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual void DisposeVisualizationObject(bool boolean)
-		{
-		}
-
-		public virtual void ClearSolidGeometry()
-		{
-		}
-
-		public virtual AECProperties GetAECProperties { get; set; }
-
 		/// <summary>Solids computed outside the NC tree, which then replace its result (none unless set).</summary>
 		protected Brivelin.CyNcStruct.SolidObjCollection mExternResultObjs;
-
-		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>Whether the user set the flag's values of the element by hand (its properties' ManuelStatus).</summary>
 		public virtual bool IsManuel(ComponentManuelFlags flag)
@@ -131,11 +92,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual void CopyMaterialFrom(AECMaterial mat)
 		{
 			Material = mat;
-		}
-
-		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
 		}
 
 		public AECNcNodeElement(Document doc)

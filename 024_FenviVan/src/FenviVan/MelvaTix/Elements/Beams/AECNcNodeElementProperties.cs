@@ -61,14 +61,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			Bough = ncNode;
 		}
 
-		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)
-		{
-		}
-
-		public virtual void FireAddedDialogPages(AddDialogPagesEventArgs eventArgs)
-		{
-		}
-
 		public virtual NcNode Bough { get; set; }
 
 		public virtual Transform3D TextureTransform { get; set; }

@@ -12,11 +12,5 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual string Name { get; set; }
 
-		public virtual double Height { get; set; }
-
-		public virtual double Width { get; set; }
-
-		public virtual Transform3D TextureTransform { get; set; }
-
 	}
 }

@@ -14,8 +14,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual CyRoofEdge roofEdgeReference { get; set; }
 
-		public virtual CyRoofEdge Tag { get; set; }
-
 		public virtual void SetManuel(object geometrical)
 		{
 		}
@@ -23,10 +21,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		public virtual NcNode GetNcNode(CyRoofEdge rfe)
 		{
 			return default(NcNode);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
 		}
 
 		public BeamAngleValley()
@@ -37,8 +31,5 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual void CopyMaterialFrom(object value)
-		{
-		}
 	}
 }

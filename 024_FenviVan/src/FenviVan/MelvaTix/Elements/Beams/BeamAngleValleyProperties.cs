@@ -14,10 +14,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual bool DeepMove { get; set; }
 
-		public virtual double Width { get; set; }
-
-		public virtual double Height { get; set; }
-
 		public virtual bool IsValley { get; set; }
 
 	}

@@ -8,8 +8,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BeamPurlin : BaseNcBeam
 	{
-		public virtual double CrossSectionHeight { get; set; }
-
 		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
 		public virtual BaseNcBeamProperties NcBeamProperties
 		{

@@ -10,10 +10,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 	[Serializable]
 	public class BeamRafter : BaseNcBeam
 	{
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
 		public BeamRafter()
 		{
 		}
@@ -33,8 +29,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			: base(info, context)
 		{
 		}
-
-		public virtual RayXYZ Tag { get; set; }
 
 		public virtual BaseNcBeamProperties NcBeamProperties { get; set; }
 	}

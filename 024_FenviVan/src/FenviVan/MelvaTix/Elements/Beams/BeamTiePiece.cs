@@ -8,10 +8,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 {
 	public class BeamTiePiece : BaseNcBeam
 	{
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
 		public BeamTiePiece()
 		{
 		}
@@ -20,12 +16,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			: base(doc, cloned_txp)
 		{
 		}
-
-		public virtual void CopyMaterialFrom(AECMaterial tieMaterial)
-		{
-		}
-
-		public virtual double CrossSectionHeight { get; set; }
 
 		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
 		public virtual BaseNcBeamProperties NcBeamProperties

@@ -50,12 +50,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return new Vector3List();
 		}
 
-		public virtual CyRoofEdge Tag { get; set; }
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
 		public BeamValleyBoard()
 		{
 		}
@@ -64,10 +58,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			: base(document)
 		{
 			objectProps.Add(dProps);
-		}
-
-		public virtual void CopyMaterialFrom(object value)
-		{
 		}
 
 		public static Vector3List GetRefValleyEdges(CyRoofEdge info, CyRoofSurface roofSurface)

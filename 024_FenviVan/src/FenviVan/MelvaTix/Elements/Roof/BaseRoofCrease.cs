@@ -101,7 +101,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// tagged with its surface element; roofSurfaces, which its battens are laid on), and, while it has none, the axes its rafters
 		/// are laid on: up the slope every rafter distance across the surfaces' width, the first half a distance in.
 		/// </summary>
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 			Crease data = CreaseProperties == null ? null : CreaseProperties.Data as Crease;
 			if (data == null)
@@ -291,10 +291,5 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		/// <summary>Takes the element out of the crease's children.</summary>
-		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
-		{
-			base.RemoveChildElement(aECElement, onlyParent);
-		}
 	}
 }

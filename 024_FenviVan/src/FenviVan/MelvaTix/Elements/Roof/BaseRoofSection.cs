@@ -15,7 +15,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual RoofSectionProperties SectionProperties { get; set; }
 
 		/// <summary>Constructs the section's creases (their frames, surfaces and rafter axes).</summary>
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 			foreach (BaseRoofCrease crease in FindChildren(typeof(BaseRoofCrease), false))
 				crease.ConstructSolidGeometry();
