@@ -146,8 +146,13 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		/// <summary>Takes the roof window into the crease's list of windows (once).</summary>
 		public virtual void PlaceRoofWindow(BaseRoofWindow window)
 		{
+			if (RoofWindowList == null)
+				RoofWindowList = new List<BaseOpening>();
+			if (!RoofWindowList.Contains(window))
+				RoofWindowList.Add(window);
 		}
 
 		public virtual void PlaceRoofPanel(BaseRoofPanel panel1)
@@ -207,9 +212,17 @@ namespace FenviVan.MelvaTix.IxreTia
 			return default(bool);
 		}
 
-		public static Matrix34 GetPurAxisMatrix(TemplatePurlin purlin, object data)
+		/// <summary>
+		/// The frame of the purlin's axis in its section's frame (x along the eaves, y inward, z up): its ground distance
+		/// in from the eaves, at its support height or, placed by plumb distance, that far under the crease's roof plane.
+		/// </summary>
+		public static Matrix34 GetPurAxisMatrix(TemplatePurlin purlin, Crease data)
 		{
-			return default(Matrix34);
+			double y = purlin.GroundDist;
+			double z = purlin.LocationType == ePurlinLocationType.PlumbDistance
+				? data.Height + y * Math.Tan(data.Pitch) - purlin.PlumbDis
+				: purlin.SuppHeight;
+			return Matrix34.Translation(0.0, y, z);
 		}
 
 	}
