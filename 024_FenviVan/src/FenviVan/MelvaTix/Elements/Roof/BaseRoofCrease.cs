@@ -87,9 +87,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> claddingSurfaces { get; set; }
 
+		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
 		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
 		{
-			return new BaseObjectCollList();
+			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
 
 		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
@@ -100,7 +101,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// tagged with its surface element; roofSurfaces, which its battens are laid on), and, while it has none, the axes its rafters
 		/// are laid on: up the slope every rafter distance across the surfaces' width, the first half a distance in.
 		/// </summary>
-		public virtual void ConstructSolidGeometry()
+		public override void ConstructSolidGeometry()
 		{
 			Crease data = CreaseProperties == null ? null : CreaseProperties.Data as Crease;
 			if (data == null)
@@ -187,7 +188,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
 
-		public virtual dynamic yy { get; set; }
+		public virtual Matrix34 yy { get; set; }
 
 		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
 		public virtual void bv()
@@ -290,10 +291,5 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		/// <summary>Takes the element out of the crease's children.</summary>
-		public virtual void RemoveChildElement(AECElement aECElement, bool onlyParent)
-		{
-			base.RemoveChildElement(aECElement, onlyParent);
-		}
 	}
 }

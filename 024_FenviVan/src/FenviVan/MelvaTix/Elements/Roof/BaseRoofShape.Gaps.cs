@@ -135,8 +135,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual CyRoofStyle Roof { get; set; } = new CyRoofStyle();
-
 
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
@@ -155,7 +153,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual dynamic TempChimneyClippSolidList { get; set; }
+		/// <summary>The solids that clip the roof at chimneys while it is rebuilt; null when none are collected.</summary>
+		public virtual List<Brivelin.CySolid.Solid> TempChimneyClippSolidList { get; set; }
 
 		public virtual void ReAttachReferenceTo(BaseChimney item3)
 		{
