@@ -41,9 +41,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public override dynamic DefaultCrease { get; set; } = new Crease();
+		public override RoofCrease DefaultCrease { get; set; } = new Crease();
 
-		public override dynamic RoofSections { get; set; } = new List<RoofSection>();
+		public override List<RoofSection> RoofSections { get; set; } = new List<RoofSection>();
 
 		public virtual Section DefaultSection { get; set; } = new Section();
 
@@ -96,10 +96,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 			TheRoofBuffer = null;
 		}
-
-		public override dynamic SizeHipValleyRafter { get; set; } = new BeamSize();
-
-		public override dynamic SizeValleyBoard { get; set; } = new BeamSize();
 
 		public override Brivelin.CyMath.Collections.Transform3DList TextureTransformList { get; set; } = new TextureTransformList();
 	}
