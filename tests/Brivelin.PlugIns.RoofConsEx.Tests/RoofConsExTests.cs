@@ -205,6 +205,25 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void VergeOverhangIsAddedToThePickedSurfacesCrease()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strhowRoofVerges");
+
+            // The south surface, the overhang's start and end (their feet on the eaves), its width, then its overhang.
+            Click(new Vector3(3, 1, 0));
+            Click(new Vector3(1, 0.5, 0));
+            Click(new Vector3(4, 0.5, 0));
+            Click(new Vector3(4, -0.5, 0));
+
+            BaseRoofDragg dragg = roof.FindChildren(typeof(BaseRoofDragg), true).Cast<BaseRoofDragg>().Single();
+            Assert.Equal(0.0, ((BaseRoofSection)dragg.Parent.Parent).SectionProperties.Data.ReferenceEdge.p1.y, 9);
+            Assert.Equal(new[] { "1,0", "4,0", "1,-0.5" }, new[] { dragg.DraggProps.P1, dragg.DraggProps.P2, dragg.DraggProps.P3 }
+                .Select(p => Math.Round(p.x, 2).ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Math.Round(p.y, 2).ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal(0.5, dragg.DraggProps.CircaOverhang, 2);
+        }
+
+        [Fact]
         public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
         {
             InsertRoof(0, 6);

@@ -405,6 +405,30 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Equal(13, rafters.FindChildren(typeof(BeamRafter), true).Count);
         }
 
+        [Fact]
+        public void PitchChangedInTheRoofsPropertiesDialogRebuildsItsSurfaces()
+        {
+            PitchedRectangleRoof();
+            double steep = Math.PI / 4;
+
+            // The roof tool ended, a click on the roof selects it, then Edit > Properties.
+            _document.ToolStack.AbortAllTools();
+            Click(new Vector3(5, 1, 0));
+            Answer(DialogResult.OK, dialog =>
+            {
+                var grid = dialog.Controls.OfType<PropertyGrid>().First();
+                foreach (RoofSection section in grid.SelectedObjects.OfType<RoofShapeProperties>().Single().RoofSections)
+                    section.RoofCreases[0].Pitch = steep;
+            });
+            Assert.IsAssignableFrom<BaseRoofShape>(_document.SelectedObjects.Cast<object>().Single());
+            m_program.Click("EditProperties");
+
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.Equal(60.0 / Math.Cos(steep), surfaces.Sum(s => s.RoofSurface.Area), 6);
+        }
+
         /// <summary>The pitch of a new roof's creases (radians).</summary>
         private static double Pitch
         {

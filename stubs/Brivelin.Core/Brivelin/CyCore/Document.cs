@@ -835,18 +835,41 @@ namespace Brivelin.CyCore
                  | Modifications.RotateYAxis | Modifications.RotateZAxis | Modifications.Priority;
         }
 
-        /// <summary>Shows the properties of the selected object (of the document without a selection).</summary>
+        /// <summary>
+        /// Shows the properties of the selected object (of the document without a selection). The reroute handlers may
+        /// show another object's dialog for the selection instead (a roof's for its surface). A tree element confirmed
+        /// in its dialog, and each object the reroute changed, has its tree updated.
+        /// </summary>
         public void PropertiesDialog(IViewMap viewMap)
         {
+            IWin32Window owner = viewMap != null ? viewMap.ViewForm : null;
+            if (m_selectedObjects.Count > 0 && ReroutePropertiesDialog != null)
+            {
+                var reroute = new Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs { SelectedObjects = m_selectedObjects.Cast<IBaseObject>().ToList() };
+                ReroutePropertiesDialog(this, reroute);
+                if (reroute.called)
+                {
+                    if (reroute.DialogResult == DialogResult.OK)
+                        UpdateTrees(reroute.ChangedObjects);
+                    return;
+                }
+            }
             var selected = m_selectedObjects.Count == 1 ? m_selectedObjects[0] as BaseObject : null;
             if (selected != null)
             {
-                selected.ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+                if (selected.ShowDialog(owner) == DialogResult.OK && selected is IAECTreeElement)
+                    UpdateTrees(new IBaseObject[] { selected });
             }
             else
             {
-                ShowDialog(viewMap != null ? viewMap.ViewForm : null);
+                ShowDialog(owner);
             }
+        }
+
+        private static void UpdateTrees(IEnumerable<IBaseObject> changed)
+        {
+            foreach (AECElement element in changed.OfType<AECElement>())
+                element.UpdateTree(UndoMode.Standard, null, false, true, true);
         }
 
         /// <summary>Inserts an object that belongs to one view only: into the view's foil (or the active foil).</summary>

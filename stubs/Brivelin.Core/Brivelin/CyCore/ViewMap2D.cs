@@ -115,7 +115,7 @@ namespace Brivelin.CyCore
                 return outline.PointCount >= 3 && outline.IsPointInside(point) ? 0.0 : GetDistance(outline.Points, true, point);
             var line = baseObject as Brivelin.CyCore.Graphics2D.BaseLine;
             if (line != null)
-                return new Line2(new Vector2(line.StartPoint), new Vector2(line.EndPoint)).GetDistanceTo(point);
+                return Math.Abs(new Line2(new Vector2(line.StartPoint), new Vector2(line.EndPoint)).GetDistanceTo(point));
             var rect = baseObject as Brivelin.CyCore.Graphics2D.BaseRect;
             if (rect != null)
                 return GetDistance(System.Linq.Enumerable.Select(rect.Corners, c => new Vector2(c)), true, point);
@@ -156,7 +156,7 @@ namespace Brivelin.CyCore
             double distance = points.Count == 1 ? point.GetDistanceTo(points[0]) : double.PositiveInfinity;
             int segments = closed && points.Count > 2 ? points.Count : points.Count - 1;
             for (int i = 0; i < segments; i++)
-                distance = Math.Min(distance, new Line2(points[i], points[(i + 1) % points.Count]).GetDistanceTo(point));
+                distance = Math.Min(distance, Math.Abs(new Line2(points[i], points[(i + 1) % points.Count]).GetDistanceTo(point)));
             return distance;
         }
 

@@ -306,6 +306,19 @@ namespace DortaRo.Common.Tools
             }
         }
 
+        /// <summary>
+        /// As the pointer moves: the point under it is the target point and the roof surface under it the current one.
+        /// </summary>
+        public override void ModifyCursorOnReplace(IViewMapGeo viewMap)
+        {
+            base.ModifyCursorOnReplace(viewMap);
+            if (CurrentPoint != null)
+            {
+                targetPoint = new Vector3(CurrentPoint);
+                FindRoofSurfaceAt(CurrentPoint);
+            }
+        }
+
         protected override Tool.Result TransferPoint(Vector3 point)
         {
             targetPoint = new Vector3(point);

@@ -50,6 +50,19 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>The roof's plan: the polygon of its sections' eaves (none with fewer than three).</summary>
+		public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			IEnumerable<RoofSection> sections = RoofProps == null ? null : RoofProps.RoofSections as IEnumerable<RoofSection>;
+			var plan = new Brivelin.CyMath.Geo2D.Poly2();
+			if (sections != null)
+				foreach (RoofSection section in sections)
+					if (section.ReferenceEdge != null)
+						plan.Points.Add(new Vector2(section.ReferenceEdge.p1));
+			plan.Closed = true;
+			return plan.PointCount < 3 ? null : plan;
+		}
+
 		public virtual bool ChangeRoofSection(RoofSection section, RoofSection newData)
 		{
 			return default(bool);
@@ -61,10 +74,6 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual void OnFoilChangedObject(BFoil sourceFoil, BFoil destinationFoil)
-		{
-		}
-
-		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
 		{
 		}
 

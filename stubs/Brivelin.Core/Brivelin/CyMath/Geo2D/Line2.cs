@@ -60,14 +60,15 @@ namespace Brivelin.CyMath.Geo2D
 
 		public double Length { get { return p1.GetDistanceTo(p2); } }
 
-		/// <summary>The distance of <paramref name="p"/> from the segment.</summary>
+		/// <summary>The distance of <paramref name="p"/> from the segment, signed: negative right of the line (from p1 to p2).</summary>
 		public double GetDistanceTo(Vector2 p)
 		{
 			double dx = p2.x - p1.x, dy = p2.y - p1.y;
 			double lengthSquared = dx * dx + dy * dy;
 			double t = lengthSquared > 0.0 ? ((p.x - p1.x) * dx + (p.y - p1.y) * dy) / lengthSquared : 0.0;
 			t = Math.Max(0.0, Math.Min(1.0, t));
-			return p.GetDistanceTo(new Vector2(p1.x + t * dx, p1.y + t * dy));
+			double distance = p.GetDistanceTo(new Vector2(p1.x + t * dx, p1.y + t * dy));
+			return dx * (p.y - p1.y) - dy * (p.x - p1.x) < 0.0 ? -distance : distance;
 		}
 
 		public Vector2 Direction { get { return (p2 - p1).Normalize(); } }

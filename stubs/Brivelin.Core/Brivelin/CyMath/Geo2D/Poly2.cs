@@ -343,7 +343,7 @@ namespace Brivelin.CyMath.Geo2D
 		public virtual bool IsPointInside(Vector2 vector2, bool onEdgeInside, bool boolean2)
 		{
 			for (int i = 0, j = points.Count - 1; i < points.Count; j = i++)
-				if (new Line2(points[j], points[i]).GetDistanceTo(vector2) < Util.Epsilon)
+				if (Math.Abs(new Line2(points[j], points[i]).GetDistanceTo(vector2)) < Util.Epsilon)
 					return onEdgeInside;
 			return IsPointInside(vector2);
 		}

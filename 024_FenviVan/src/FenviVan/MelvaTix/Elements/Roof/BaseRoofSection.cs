@@ -31,15 +31,24 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			SectionProperties = new RoofSectionProperties { Data = (Section)section1 };
 		}
 
+		/// <summary>
+		/// Takes the shape of the section's edited data (as the roof's properties hand it: a copy whose creases refer to
+		/// this section's crease elements) into the crease elements: pitch, overhang, projection, height, verge and
+		/// double roof. False for data of no section.
+		/// </summary>
 		public virtual bool ChangeSectionShapeStructure(object data)
 		{
-		return false;
-		}
-
-		/// <summary>A copy of the section on the same reference edge, with its own section data.</summary>
-		public virtual BaseRoofSection CloneWithChildren(object value, bool boolean, object value2, bool boolean2)
-		{
-			return new BaseRoofSection(Document, new RoofSectionProperties(typeof(BaseRoofSection), SectionProperties.Data.ReferenceEdge, 0, SectionProperties.Data));
+			Section section = data as Section;
+			if (section == null || section.RoofCreases == null)
+				return false;
+			BaseObjectCollList creases = FindChildren(typeof(BaseRoofCrease), false);
+			foreach (Crease copy in Enumerable.OfType<Crease>((IEnumerable<RoofCrease>)section.RoofCreases))
+			{
+				BaseRoofCrease crease = creases.GetByKey(copy.BaseObjectReference) as BaseRoofCrease;
+				if (crease != null && crease.CreaseProperties.Data != copy)
+					crease.CreaseProperties.Data.CopyValuesFrom(copy);
+			}
+			return true;
 		}
 
 		public virtual void CreateAndFillSectionData(ref Section section2)

@@ -83,6 +83,12 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual CyRoofSurface RoofSurface { get; set; }
 
+		/// <summary>The surface's plan: its roof surface seen from above (none without one).</summary>
+		public override Poly2 GetPoly2D(Brivelin.CyCore.ViewMan2D viewMan)
+		{
+			return RoofSurface == null || RoofSurface.PointCount < 3 ? null : RoofSurface.Flatten(Brivelin.CyMath.Util.AxisType.Z);
+		}
+
 		public virtual RoofSection ParentRoofSectionData { get; set; }
 
 		public virtual Guid objectGuid { get; set; }
