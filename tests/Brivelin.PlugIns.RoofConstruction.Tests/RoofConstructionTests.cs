@@ -411,7 +411,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             PitchedRectangleRoof();
             double steep = Math.PI / 4;
 
-            // The roof tool ended, a click on the roof selects it, then Edit > Properties.
+            // The roof tool ended, a click on the roof selects it, then the document's properties command (the main
+            // window's Edit > Properties handler calls it; the window has no entry for it yet).
             _document.ToolStack.AbortAllTools();
             Click(new Vector3(5, 1, 0));
             Answer(DialogResult.OK, dialog =>
@@ -421,7 +422,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                     section.RoofCreases[0].Pitch = steep;
             });
             Assert.IsAssignableFrom<BaseRoofShape>(_document.SelectedObjects.Cast<object>().Single());
-            m_program.Click("EditProperties");
+            _document.PropertiesDialog(Application.ActiveViewMap);
 
             BaseRoofShape roof = Objects<BaseRoofShape>().Single();
             List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();

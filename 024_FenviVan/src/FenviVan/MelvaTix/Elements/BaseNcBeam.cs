@@ -14,40 +14,11 @@ namespace FenviVan.MelvaTix.Elements
 	[Serializable]
 	public class BaseNcBeam : AECNcNodeElement
 	{
-		public virtual string GetTypeName(TypeNameCase nameCase)
+		/// <summary>The beam's frame on the axis from <paramref name="org"/> to <paramref name="end"/> (x along the axis, y horizontal, z up).</summary>
+		public virtual Matrix34 GetMatrixFromAxis(Vector3 org, Vector3 end)
 		{
-			return default(string);
+			return Matrix34.FromTwoPoints(org, end);
 		}
-
-		public virtual object GetRebuildElement(object sender, TreeMutationReason reason)
-		{
-			return default(object);
-		}
-
-		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
-		{
-		}
-
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual eBeamDrawingType BeamDrawingType { get; set; }
-
-		public virtual double CrossSectionHeight { get; set; }
-
-		public virtual double CrossSectionWidth { get; set; }
-
-		public virtual Transform3D TextureTransform { get; set; }
 
 		public BaseNcBeam()
 		{
@@ -74,8 +45,6 @@ namespace FenviVan.MelvaTix.Elements
 			: base(src)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>Whether the user set the flag's values of the beam by hand (its properties' ManuelStatus).</summary>
 		public override bool IsManuel(ComponentManuelFlags flag)
@@ -113,10 +82,6 @@ namespace FenviVan.MelvaTix.Elements
 		}
 
 		public virtual void SetReferenceToReplacement(object parentAECElement)
-		{
-		}
-
-		public virtual void ConstructSolidGeometry()
 		{
 		}
 

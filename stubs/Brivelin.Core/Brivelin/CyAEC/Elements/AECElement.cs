@@ -197,9 +197,9 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void RemoveChildElement(AECElement area, bool boolean)
+		public virtual void RemoveChildElement(AECElement area, bool onlyParent)
 		{
-			RemoveChildElement((IAECElement)area, boolean);
+			RemoveChildElement((IAECElement)area, onlyParent);
 		}
 
 		public AECElement()
@@ -223,12 +223,12 @@ namespace Brivelin.CyAEC.Elements
 		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>The nearest parent of the given type, or null.</summary>
-		public virtual dynamic FindParent(Type type)
+		public virtual AECElement FindParent(Type type)
 		{
 			IBaseObject parent = Parent;
 			while (parent != null && !type.IsInstanceOfType(parent))
 				parent = (parent as BaseObject)?.Parent;
-			return parent;
+			return parent as AECElement;
 		}
 
 		/// <summary>The element's own children.</summary>
@@ -279,9 +279,6 @@ namespace Brivelin.CyAEC.Elements
 				Document.Remove(this, Document.UndoMode.WithoutUndo);
 		}
 
-		public virtual dynamic V2DObjectBehaviorFlags { get; set; }
-
-
 		/// <summary>Puts the element, with its children, into the foil (its callers keep the undo entry).</summary>
 		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
 		{
@@ -289,7 +286,8 @@ namespace Brivelin.CyAEC.Elements
 				Document.Insert(this, foil, Document.UndoMode.WithoutUndo);
 		}
 
-		public virtual dynamic visualizationObject { get; set; }
+		/// <summary>The element's 3D representation, as last built.</summary>
+		public virtual ISceneNode visualizationObject { get; set; }
 
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
@@ -302,13 +300,12 @@ namespace Brivelin.CyAEC.Elements
 				solids.Clear();
 		}
 
-		public virtual dynamic visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
+		/// <summary>The materials of the element's 3D representation.</summary>
+		public virtual Brivelin.CyVisu.Collections.MaterialList visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
 		public virtual void Dispose()
 		{
 		}
-
-		public virtual dynamic PolyTools { get; set; }
 
 		public override Brivelin.CySolid.Collections.SolidCollList Solids { get { return solids; } set { solids = value; } }
 

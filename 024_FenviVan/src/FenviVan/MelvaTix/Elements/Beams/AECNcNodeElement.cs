@@ -23,34 +23,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual Transform3D TextureTransform { get; set; }
 
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void OnReconstructSolidGeometry()
-		{
-		}
-
-		public virtual bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
-		public virtual dynamic Bough { get; set; }
+		/// <summary>The element's node in its NC tree.</summary>
+		public virtual Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
 		public virtual bool GetBoxParameter(out Matrix34 toWorld, out Vector3 dim)
 		{
@@ -92,19 +66,8 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual void DisposeVisualizationObject(bool boolean)
-		{
-		}
-
-		public virtual void ClearSolidGeometry()
-		{
-		}
-
-		public virtual AECProperties GetAECProperties { get; set; }
-
-		protected dynamic mExternResultObjs;
-
-		public virtual Guid objectGuid { get; set; }
+		/// <summary>Solids computed outside the NC tree, which then replace its result (none unless set).</summary>
+		protected Brivelin.CyNcStruct.SolidObjCollection mExternResultObjs;
 
 		/// <summary>Whether the user set the flag's values of the element by hand (its properties' ManuelStatus).</summary>
 		public virtual bool IsManuel(ComponentManuelFlags flag)
@@ -113,15 +76,22 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return props != null && (props.ManuelStatus & (int)flag) != 0;
 		}
 
-		public virtual dynamic Material { get; set; }
+		/// <summary>The element's material: the one copied in, else the first of its properties' materials.</summary>
+		public virtual AECMaterial Material
+		{
+			get
+			{
+				AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
+				return material ?? (props != null && props.Materials.Count > 0 ? props.Materials[0] as AECMaterial : null);
+			}
+			set { material = value; }
+		}
+
+		private AECMaterial material;
 
 		public virtual void CopyMaterialFrom(AECMaterial mat)
 		{
-		}
-
-		public virtual bool ApplyDataToObject(IList dataObjects, CyDialogChangeEventArgs eventArgs)
-		{
-			return default(bool);
+			Material = mat;
 		}
 
 		public AECNcNodeElement(Document doc)

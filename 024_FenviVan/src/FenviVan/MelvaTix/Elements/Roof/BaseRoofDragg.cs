@@ -61,9 +61,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>The overhang's contour (P1, P2, P2 and P3 beside them) in the crease's frame, in its plane; null without points.</summary>
-		public static Poly2 GetContourPoly(object draggProps, BaseRoofCrease candidate, bool boolean)
+		public static Poly2 GetContourPoly(RoofDraggMainProperties props, BaseRoofCrease candidate, bool boolean)
 		{
-			RoofDraggMainProperties props = draggProps as RoofDraggMainProperties;
 			if (props == null || props.P1 == null || props.P2 == null || props.P3 == null)
 				return null;
 			Matrix34 toCrease = Matrix34.Invert(candidate.GetGlobalMatrix());
