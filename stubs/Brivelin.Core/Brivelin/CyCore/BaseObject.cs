@@ -77,6 +77,14 @@ namespace Brivelin.CyCore
 
         void IDeserializationCallback.OnDeserialization(object sender)
         {
+            // The properties read belong to the object read (their list's owner and parent are not written).
+            if (objectProps != null && objectProps.Owner == null)
+            {
+                objectProps.Owner = this;
+                foreach (BaseProperties properties in objectProps)
+                    if (properties != null)
+                        properties.Parent = this;
+            }
             if (m_deserializedChildren == null)
             {
                 return;

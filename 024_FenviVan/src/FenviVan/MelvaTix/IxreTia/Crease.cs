@@ -114,11 +114,12 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 
-		public virtual TrapezProfileData TrapezCladding { get; set; }
+		/// <summary>The crease's sheet claddings (none made until their Create is set).</summary>
+		public virtual TrapezProfileData TrapezCladding { get; set; } = new TrapezProfileData();
 
-		public virtual CorrugatedSheetCladdingData CorrugatedSheetCladding { get; set; }
+		public virtual CorrugatedSheetCladdingData CorrugatedSheetCladding { get; set; } = new CorrugatedSheetCladdingData();
 
-		public virtual StandingSeamData StandingSeamCladding { get; set; }
+		public virtual StandingSeamData StandingSeamCladding { get; set; } = new StandingSeamData();
 
 		public Crease()
 		{

@@ -171,6 +171,48 @@ namespace Brivelin.CyAEC.Elements
 			foreach (Poly3 field in FieldOutlines(plantProps, panelProps, true))
 				if (area == null || FieldOnArea(field, area))
 					elementRep.Add(new Poly3Ex(field));
+			if (computeMounting && ExtendedProps != null)
+				ComputeMounting(plantProps, panelProps, area);
+		}
+
+		/// <summary>
+		/// Lays the plant's mounting: the crease's surface (in the plant's plane) is its mounting area; the crease's rafters
+		/// run up its fall line, evenly at most its rafter distance apart across the surface; those from the last one at or
+		/// left of the plant to the first one at or right of it are those it rests on; the plant's mounting properties
+		/// compute the rails, anchors and clamps from them.
+		/// </summary>
+		private void ComputeMounting(BaseSolarPlantProperties plantProps, BaseSolarPanelProperties panelProps, Poly3 area)
+		{
+			plantProps.MountingAreas.Clear();
+			if (area == null)
+			{
+				plantProps.MountingResult.Clear();
+				return;
+			}
+			plantProps.MountingAreas.Add(new Poly2(area, CyMath.Util.AxisType.Z));
+			Matrix4 matrix = GetFinalTransformation(panelProps, true, true);
+			BBox3 box = area.GetBBox();
+			RoofCrease crease = ParentRoofCrease;
+			double spacing = crease != null && crease.Rafter != null && crease.Rafter.MaxDistance > 0.0 ? crease.Rafter.MaxDistance : box.max.x - box.min.x;
+			int gaps = Math.Max(1, (int)Math.Ceiling((box.max.x - box.min.x) / spacing - 1e-9));
+			double width = plantProps.GetPlantWidth(panelProps, false);
+			var rafters = new Line3List();
+			int first = 0, last = gaps;
+			for (int i = 0; i <= gaps; i++)
+			{
+				double x = box.min.x + (box.max.x - box.min.x) * i / gaps;
+				if (x <= CyMath.Util.Epsilon)
+					first = i;
+				if (x >= width - CyMath.Util.Epsilon && last == gaps)
+					last = i;
+				var rafter = new Line3(new Vector3(x, box.min.y, 0.0), new Vector3(x, box.max.y, 0.0));
+				rafter.Transform(matrix);
+				rafters.Add(rafter);
+			}
+			plantProps.FirstRafterIndex = Math.Min(first, last);
+			plantProps.LastRafterIndex = Math.Max(first, last) - plantProps.FirstRafterIndex;
+			ExtendedProps.BeforeRebuild(rafters, matrix);
+			ExtendedProps.ComputeMountingResult(panelProps, plantProps, rafters, ParentDepthOffset, matrix);
 		}
 
 		/// <summary>The outlines of the modules (with deactivated fields when asked), in world coordinates.</summary>
@@ -287,8 +329,20 @@ namespace Brivelin.CyAEC.Elements
 			get { return objectProps.GetTypedObject(typeof(PartsListProperties)) as PartsListProperties; }
 		}
 
-		/// <summary>The mounting properties a plug-in gives the plant.</summary>
-		public IExtendedPlantProperties ExtendedProps { get; set; }
+		/// <summary>The mounting properties a plug-in gives the plant: the entry of its properties that is such; set, it takes that entry's place.</summary>
+		public IExtendedPlantProperties ExtendedProps
+		{
+			get { return objectProps.Find(p => p is IExtendedPlantProperties) as IExtendedPlantProperties; }
+			set
+			{
+				BaseProperties old = objectProps.Find(p => p is IExtendedPlantProperties);
+				if (old == value as BaseProperties)
+					return;
+				objectProps.Remove(old);
+				if (value is BaseProperties)
+					objectProps.Add((BaseProperties)value);
+			}
+		}
 
 
 

@@ -37,10 +37,10 @@ namespace Brivelin.CyUtil.Collections
 			return new BaseList<T>(this);
 		}
 
-		/// <summary>A list of copies of the items (items that cannot be cloned are taken as they are).</summary>
+		/// <summary>A list of the list's own type with copies of the items (items that cannot be cloned are taken as they are).</summary>
 		public virtual object Copy()
 		{
-			var copy = new BaseList<T>(Count);
+			var copy = (BaseList<T>)Activator.CreateInstance(GetType());
 			DeepCopyFieldsTo(copy);
 			return copy;
 		}

@@ -79,6 +79,22 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		protected override Result TransferPoint(Vector3 point)
 		{
+			FollowRoofCrease(point);
+			return Result.Continue;
+		}
+
+		/// <summary>The cursor moved: the crease under it is found (the view then updates the tool's cursor on it).</summary>
+		public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
+		{
+			Result result = base.OnMouseMove(sender, e, viewMap);
+			if (currentPoint != null)
+				FollowRoofCrease(currentPoint);
+			return result;
+		}
+
+		/// <summary>Finds the crease under the point; the carried panel lies on it, the tool hears of leaving and entering creases.</summary>
+		private void FollowRoofCrease(Vector3 point)
+		{
 			RoofCrease lastCrease = InsertionRoofCrease;
 			FindRoofCrease(point);
 			// A roof panel the cursor carries lies on the crease under it; the tool hears of leaving and entering creases.
@@ -88,7 +104,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 				OnLeavingRoofCrease(lastCrease);
 			if (InsertionRoofCrease != null && lastCrease != InsertionRoofCrease)
 				OnEnteringRoofCrease();
-			return Result.Continue;
 		}
 
 		/// <summary>Finds the crease of a roof of the document under the point (and its surface there).</summary>

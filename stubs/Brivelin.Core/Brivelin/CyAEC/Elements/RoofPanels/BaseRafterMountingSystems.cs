@@ -69,6 +69,17 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			}
 		}
 
+		/// <summary>The size of a module field across (x) and up (y) the roof: the panel turned by its orientation, as the plant's grid lays it.</summary>
+		private double FieldWidth
+		{
+			get { return panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Height : panelProps.Width; }
+		}
+
+		private double FieldHeight
+		{
+			get { return panelProps.Orientation == PanelOrientation.Horizontal ? panelProps.Width : panelProps.Height; }
+		}
+
 		private readonly List<int[]> invalidFields = new List<int[]>();
 
 		/// <summary>Whether fields were found whose mounting is invalid, so that the plant is laid once more without them.</summary>
@@ -162,7 +173,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			var profiles = new Line3List();
 			if (field.IsVirtual || !plantProps.GridFieldHasModule(x, y))
 				return profiles;
-			double width = panelProps.Width, left = plantProps.GetGridFieldCenter(panelProps, x, y).x - width / 2;
+			double width = FieldWidth, left = plantProps.GetGridFieldCenter(panelProps, x, y).x - width / 2;
 			double inset = width * (1.0 - mountingData.DistanceRatioHori) / 2;
 			profiles.Add(new Line3(new Vector3(left + inset, bottom, z), new Vector3(left + inset, top, z)));
 			profiles.Add(new Line3(new Vector3(left + width - inset, bottom, z), new Vector3(left + width - inset, top, z)));
@@ -175,7 +186,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			var profiles = new Line3List();
 			if (field.IsVirtual || !plantProps.GridFieldHasModule(x, y))
 				return profiles;
-			double height = panelProps.Height, width = panelProps.Width, left = plantProps.GetGridFieldCenter(panelProps, x, y).x - width / 2;
+			double height = FieldHeight, width = FieldWidth, left = plantProps.GetGridFieldCenter(panelProps, x, y).x - width / 2;
 			double inset = height * (1.0 - mountingData.DistanceRatioVert) / 2;
 			profiles.Add(new Line3(new Vector3(left, bottom + inset, z), new Vector3(left + width, bottom + inset, z)));
 			profiles.Add(new Line3(new Vector3(left, bottom + height - inset, z), new Vector3(left + width, bottom + height - inset, z)));
@@ -260,9 +271,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 					if (!plantProps.GridFieldHasModule(x, y))
 						continue;
 					Vector2 center = plantProps.GetGridFieldCenter(panelProps, x, y);
-					double half = panelProps.Width / 2, inset = panelProps.Height * (1.0 - ratio) / 2, bottom = center.y - panelProps.Height / 2;
+					double half = FieldWidth / 2, inset = FieldHeight * (1.0 - ratio) / 2, bottom = center.y - FieldHeight / 2;
 					rails.Add(new Line3(new Vector3(center.x - half - plantProps.DistanceX / 2, bottom + inset, z), new Vector3(center.x + half + plantProps.DistanceX / 2, bottom + inset, z)));
-					rails.Add(new Line3(new Vector3(center.x - half - plantProps.DistanceX / 2, bottom + panelProps.Height - inset, z), new Vector3(center.x + half + plantProps.DistanceX / 2, bottom + panelProps.Height - inset, z)));
+					rails.Add(new Line3(new Vector3(center.x - half - plantProps.DistanceX / 2, bottom + FieldHeight - inset, z), new Vector3(center.x + half + plantProps.DistanceX / 2, bottom + FieldHeight - inset, z)));
 				}
 				foreach (Line3 rail in Line3List.MergeLines(rails, false, true))
 				{
@@ -285,9 +296,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 					if (!plantProps.GridFieldHasModule(x, y))
 						continue;
 					Vector2 center = plantProps.GetGridFieldCenter(panelProps, x, y);
-					double half = panelProps.Height / 2, inset = panelProps.Width * (1.0 - ratio) / 2, left = center.x - panelProps.Width / 2;
+					double half = FieldHeight / 2, inset = FieldWidth * (1.0 - ratio) / 2, left = center.x - FieldWidth / 2;
 					rails.Add(new Line3(new Vector3(left + inset, center.y - half - plantProps.DistanceY / 2, z), new Vector3(left + inset, center.y + half + plantProps.DistanceY / 2, z)));
-					rails.Add(new Line3(new Vector3(left + panelProps.Width - inset, center.y - half - plantProps.DistanceY / 2, z), new Vector3(left + panelProps.Width - inset, center.y + half + plantProps.DistanceY / 2, z)));
+					rails.Add(new Line3(new Vector3(left + FieldWidth - inset, center.y - half - plantProps.DistanceY / 2, z), new Vector3(left + FieldWidth - inset, center.y + half + plantProps.DistanceY / 2, z)));
 				}
 				AddAnchorsVerticalAndAxes(Line3List.MergeLines(rails, true, true), z, maxAnchorDistance, false);
 			}
@@ -302,10 +313,10 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 					if (!plantProps.GridFieldHasModule(x, y))
 						continue;
 					Vector2 center = plantProps.GetGridFieldCenter(panelProps, x, y);
-					double left = center.x - panelProps.Width / 2, right = center.x + panelProps.Width / 2;
+					double left = center.x - FieldWidth / 2, right = center.x + FieldWidth / 2;
 					foreach (Line3 rail in profileAxes)
 					{
-						if (Math.Abs(rail.p1.y - center.y) > panelProps.Height / 2)
+						if (Math.Abs(rail.p1.y - center.y) > FieldHeight / 2)
 							continue;
 						AddClamp(new Vector3(left, rail.p1.y, z), !plantProps.GridFieldHasModule(x - 1, y));
 						if (!plantProps.GridFieldHasModule(x + 1, y))
@@ -323,10 +334,10 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 					if (!plantProps.GridFieldHasModule(x, y))
 						continue;
 					Vector2 center = plantProps.GetGridFieldCenter(panelProps, x, y);
-					double bottom = center.y - panelProps.Height / 2, top = center.y + panelProps.Height / 2;
+					double bottom = center.y - FieldHeight / 2, top = center.y + FieldHeight / 2;
 					foreach (Line3 rail in mountingResult.ProfileAxesV)
 					{
-						if (Math.Abs(rail.p1.x - center.x) > panelProps.Width / 2)
+						if (Math.Abs(rail.p1.x - center.x) > FieldWidth / 2)
 							continue;
 						AddClamp(new Vector3(rail.p1.x, bottom, z), !plantProps.GridFieldHasModule(x, y - 1));
 						if (!plantProps.GridFieldHasModule(x, y + 1))

@@ -72,7 +72,11 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		public string RoofHookFile { get; set; }
 
-		public bool HasMountingConstruction { get; set; }
+		/// <summary>Whether the data name a rail profile (across or up the roof): only then is a mounting laid.</summary>
+		public bool HasMountingConstruction
+		{
+			get { return !string.IsNullOrEmpty(ProfileFileH) || !string.IsNullOrEmpty(ProfileFileV); }
+		}
 
 		public double MountingConstructionDepth { get; set; }
 

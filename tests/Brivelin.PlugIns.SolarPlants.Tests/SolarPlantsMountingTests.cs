@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.RoofPanels;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.ZenlaFen.Tests;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.SolarPlants.Tests
+{
+    /// <summary>The mounting of a roof plant and the parts lists with their prices.</summary>
+    [Collection("Program")]
+    public class SolarPlantsMountingTests : IDisposable
+    {
+        private static readonly Guid RoofCategory = new Guid("{BE556621-0999-4459-87D1-B2B834912D68}");
+        private readonly ProgramFixture m_program;
+        private readonly Document m_document;
+
+        public SolarPlantsMountingTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            m_document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(m_document);
+        }
+
+        private CategoryToolsData Category
+        {
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
+        }
+
+        private IEnumerable<T> Objects<T>()
+        {
+            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        /// <summary>A 10 x 6 rectangle roof at 30 degrees by 004's rectangle roof tool, clicked in the window.</summary>
+        private void Roof()
+        {
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                ToolsData parent = Category.CategoryTools[0].SubOrHowTools[0];
+                Dialogs.Answer(() =>
+                {
+                    foreach (Guid id in new[] { RoofCategory, Category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
+                        m_program.Click(id.ToString());
+                    m_program.HandPoint(0, 0);
+                    m_program.HandPoint(10, 6);
+                }, f => DialogResult.OK);
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
+        }
+
+        /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface, its dialogs answered.</summary>
+        private BaseSolarPlant Plant()
+        {
+            Roof();
+            var defaults = (BaseSolarPlantProperties)Application.BaseProps.FindBaseProperties(typeof(BaseSolarPlant), 0, typeof(BaseSolarPlantProperties));
+            int count = defaults.CountX;
+            defaults.CountX = 2;
+            try
+            {
+                ToolsData tool = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick"));
+                Dialogs.Answer(() =>
+                {
+                    foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick").ToolID })
+                        m_program.Click(id.ToString());
+                    m_program.HandPoint(5, 1);
+                }, f => DialogResult.OK);
+            }
+            finally
+            {
+                defaults.CountX = count;
+            }
+            return Objects<BaseSolarPlant>().Single();
+        }
+
+        [Fact]
+        public void RailsHooksAndClampsAreLaidFromTheMountingSystem()
+        {
+            BaseSolarPlant plant = Plant();
+            RoofMountingResult result = plant.PlantProps.MountingResult;
+            double width = plant.PlantProps.GetPlantWidth(plant.PanelProps, false);
+
+            // The rail system's single rail: two rails across the row of two modules, each over both.
+            Assert.Equal(2, result.ProfileAxesH.Count);
+            Assert.Empty(result.ProfileAxesV);
+            Assert.All(result.ProfileAxesH, rail => Assert.True(rail.Length > width));
+            // Roof hooks on the rafters under each rail (at most the rafter spacing of 0.8 apart).
+            foreach (Line3 rail in result.ProfileAxesH)
+            {
+                List<double> hooks = result.AnchorPositions.Where(a => Math.Abs(a.y - rail.p1.y) < 1e-6).Select(a => a.x).OrderBy(x => x).ToList();
+                Assert.True(hooks.Count >= 2);
+                Assert.All(hooks.Zip(hooks.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 0.1, 0.8));
+            }
+            // End clamps at the row's ends, mid clamps between the modules, on both rails.
+            Assert.Equal(4, result.EndClampPositions.Count);
+            Assert.Equal(2, result.MidClampPositions.Count);
+
+            // The plant's parts list counts them: two rails of 4 m, the hooks, the clamps and the modules.
+            Dictionary<string, double> list = plant.PartsListProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
+            Assert.Equal(2, list["4536"]);
+            Assert.Equal(result.AnchorPositions.Count, list["3536"]);
+            Assert.Equal(4, list["1536"]);
+            Assert.Equal(2, list["2536"]);
+            Assert.Equal(2, list["5537"]);
+        }
+    }
+}
