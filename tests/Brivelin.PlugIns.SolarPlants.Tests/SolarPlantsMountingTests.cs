@@ -5,7 +5,11 @@ using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyGUI.Controls;
+using Brivelin.PlugIns.SolarPlants.PartsList;
+using Brivelin.PlugIns.SolarPlants.Plants;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Export;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.ZenlaFen.Tests;
 using FenviVan.MelvaTix.Elements.Roof;
@@ -68,7 +72,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface, its dialogs answered.</summary>
-        private BaseSolarPlant Plant()
+        private BaseSolarPlant Plant(Action<Control> beforeClick = null)
         {
             Roof();
             var defaults = (BaseSolarPlantProperties)Application.BaseProps.FindBaseProperties(typeof(BaseSolarPlant), 0, typeof(BaseSolarPlantProperties));
@@ -81,8 +85,9 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
                 {
                     foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick").ToolID })
                         m_program.Click(id.ToString());
-                    m_program.HandPoint(5, 1);
                 }, f => DialogResult.OK);
+                beforeClick?.Invoke(m_document.ToolStack.Peek().OptionsControl);
+                Dialogs.Answer(() => m_program.HandPoint(5, 1), f => DialogResult.OK);
             }
             finally
             {
@@ -120,6 +125,40 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Equal(4, list["1536"]);
             Assert.Equal(2, list["2536"]);
             Assert.Equal(2, list["5537"]);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void PricesEditedInTheCalculationDialogPriceThePlantsListAndTheToolboxSum()
+        {
+            // The calculation button of the tool's mounting panel: the roof hooks at 12.50, end clamps at 3.
+            // (The stand-in's window shows no tool options panel: the button is clicked where it is.)
+            Plant(options => Dialogs.Answer(() => ProgramFixture.Invoke(ProgramFixture.Field(All(options).OfType<MountingOptionsControl>().Single(), "btnCalculation"), "OnClick", EventArgs.Empty), dialog =>
+            {
+                ((NumericEditor)ProgramFixture.Field(dialog, "_numRoofHookPrice")).Value = 12.5;
+                ((NumericEditor)ProgramFixture.Field(dialog, "_numEndClampsPrice")).Value = 3.0;
+                return DialogResult.OK;
+            }));
+            BaseSolarPlant plant = Objects<BaseSolarPlant>().Single();
+
+            List<PartsListItem> items = plant.PartsListProps.PartsList.ItemList.ToList();
+            PartsListItem hooks = items.Single(i => i.ArticleNumber == "3536");
+            Assert.Equal(12.5, hooks.DisplayPrice);
+            Assert.Equal(12.5 * plant.PlantProps.MountingResult.AnchorPositions.Count, hooks.Price, 6);
+            Assert.Equal(3.0 * 4, items.Single(i => i.ArticleNumber == "1536").Price, 6);
+
+            // The toolbox's parts-list pane: its first entry sums the lists of all plants.
+            var pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
+            m_program.Window.ActivateToolboxItem(pane);
+            var plants = (ComboBox)ProgramFixture.Field(pane, "cboPlantList");
+            plants.SelectedIndex = 0;
+            var grid = (DataGridView)ProgramFixture.Field(pane, "dataGridPartsList");
+            Assert.Equal(items.Count, grid.Rows.Count);
+            Assert.Equal(items.Sum(i => i.Price).ToString("C"), ((Label)ProgramFixture.Field(pane, "lblSumValue")).Text);
         }
     }
 }
