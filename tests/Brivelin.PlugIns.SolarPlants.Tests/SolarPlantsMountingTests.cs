@@ -6,6 +6,7 @@ using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyGUI.Controls;
+using Brivelin.PlugIns.SolarPlants.Flat;
 using Brivelin.PlugIns.SolarPlants.PartsList;
 using Brivelin.PlugIns.SolarPlants.Plants;
 using Brivelin.CyCore;
@@ -159,6 +160,46 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             var grid = (DataGridView)ProgramFixture.Field(pane, "dataGridPartsList");
             Assert.Equal(items.Count, grid.Rows.Count);
             Assert.Equal(items.Sum(i => i.Price).ToString("C"), ((Label)ProgramFixture.Field(pane, "lblSumValue")).Text);
+        }
+    
+        /// <summary>Starts the how-tool whose handler has the name from its entry (the window hands it the id of its tool).</summary>
+        private void Start(string handler, params double[] points)
+        {
+            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
+            ToolsData tool = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools)
+                .First(t => new[] { t }.Concat(t.SubOrHowTools ?? new ToolsDataList()).Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
+            new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()).First(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolClickHandler(Application.ActiveView, tool.ToolID);
+            Dialogs.Answer(() =>
+            {
+                for (int i = 0; i + 1 < points.Length; i += 2)
+                    m_program.HandPoint(points[i], points[i + 1]);
+            }, f => DialogResult.OK);
+        }
+
+        [Fact]
+        public void AFlatAreasListFollowsItsModuleRows()
+        {
+            // A 10 x 6 area, module rows laid into it, their origin set: the list is built anew from the rows.
+            Start("ToolAreaRectangleClick", 0, 0, 0, 0, 10, 6);
+            BaseSolarArea area = Objects<BaseSolarArea>().Single();
+            Start("ToolModuleClick", 5, 3, 0, 0);
+            Start("PlantOriginSetIconClick", 5, 3, 2, 1);
+
+            int modules = area.Props.Grid.ModuleCntCommon;
+            Assert.True(modules > 0);
+            var listProps = (SolarPlantPartsListProperties)area.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties));
+            Dictionary<string, double> list = listProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
+            // The area's module (its file *\Flat\...\SV-235-2.cyg is the article SV-235-2), the flat roof rails, the stands and the clamps.
+            Assert.Equal(modules, list["5538"]);
+            Assert.Contains("4537", list.Keys);
+            Assert.Contains("6536", list.Keys);
+            Assert.Contains("1536", list.Keys);
+            Assert.Contains("2536", list.Keys);
+
+            // The toolbox pane shows it as its only plant.
+            var pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
+            m_program.Window.ActivateToolboxItem(pane);
+            Assert.Equal(list.Count, ((DataGridView)ProgramFixture.Field(pane, "dataGridPartsList")).Rows.Count);
         }
     }
 }

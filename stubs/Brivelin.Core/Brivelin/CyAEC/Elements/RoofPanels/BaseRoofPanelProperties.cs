@@ -67,8 +67,12 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		/// <summary>The distance of the panel above the roof surface.</summary>
 		public double DepthOffset { get; set; }
 
-		/// <summary>The panel's 3D object file.</summary>
-		public string ObjectFile { get { return objectFile; } set { objectFile = value; } }
+		/// <summary>The panel's 3D object file; a path written with Windows' backslashes ("*\\Flat\\...") is read in the system's separators.</summary>
+		public string ObjectFile
+		{
+			get { return objectFile == null ? null : objectFile.Replace('\\', System.IO.Path.DirectorySeparatorChar); }
+			set { objectFile = value; }
+		}
 
 		protected string objectFile = string.Empty;
 
