@@ -1035,7 +1035,7 @@ namespace Brivelin.PlugIns.SolarPlants
         {
             SolarAreaProperties areaProperties = Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), 0).GetTypedObject(typeof(SolarAreaProperties)) as SolarAreaProperties;
             double distance = 0;
-            string categoryName = GlobalConfig.GetCategoryName(CyConfigCategoryType.Solar, areaProperties);
+            string categoryName = GlobalConfig.GetCategoryName(CyConfigCategoryType.UserObjects, areaProperties);
             CyConfigCategory distanceCategory = GlobalConfig.Categories[categoryName];
             if (distanceCategory != null)
             {

@@ -52,6 +52,19 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             throw new InvalidOperationException("No entry " + handler);
         }
 
+        /// <summary>Right-clicks the area tool's polygon entry: its distance dialog is answered with the distance.</summary>
+        private void SetDistance(double distance)
+        {
+            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
+            ToolsData how = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList())
+                                      .First(t => t.ToolClickHandler != null && t.ToolClickHandler.Method.Name == "ToolAreaPolygonClick");
+            Dialogs.Answer(() => how.ToolRightClickHandler(Application.ActiveView, Guid.Empty), f =>
+            {
+                f.Controls.Find("txtValue", true)[0].Text = distance.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                return DialogResult.OK;
+            });
+        }
+
         /// <summary>Clicks the points in the view; the dialogs shown are answered with OK.</summary>
         private void Points(params double[] xy)
         {
@@ -86,6 +99,85 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
             Assert.Equal(2, area.Props.Contour.ContourCount);
             Assert.Equal(4.0, Math.Abs(area.Props.Contour[1].Area), 6);
+        }
+
+        [Fact]
+        public void AreaIsDrawnByPolygonAtTheEdgeDistanceSetByARightClick()
+        {
+            Start("ToolAreaPolygonClick");
+            Points(0, 0);
+            SetDistance(0.5);
+            Points(0, 0, 10, 0, 10, 6, 0, 6, 0, 0);
+            // The distance is kept: the next area tool starts with it.
+            Start("ToolAreaRectangleClick");
+            Points(20, 0, 20, 0, 30, 6);
+            SetDistance(0);
+
+            Assert.Equal(new[] { 45.0, 45.0 }, Areas().Select(a => Math.Round(Math.Abs(a.Props.Contour[0].Area), 6)));
+        }
+
+        [Fact]
+        public void AreaIsDrawnOnAPickedCeilingContour()
+        {
+            m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("CeilingHowRect").ToString());
+            Points(0, 0, 8, 5);
+            Start("ToolAreaChooseOutlineClick");
+            Points(4, 2);
+
+            Assert.Equal(40.0, Math.Abs(Areas().Single().Props.Contour[0].Area), 6);
+        }
+
+        [Fact]
+        public void AreaIsDrawnOnAPickedPolyline()
+        {
+            m_program.Click(Graphics2D.ResourceHelper.GetGuid("PolygonHow1").ToString());
+            Points(0, 0, 6, 0, 6, 4, 0, 0);
+            Start("ToolAreaChoosePolyClick");
+            Points(3, 0);
+
+            Assert.Equal(12.0, Math.Abs(Areas().Single().Props.Contour[0].Area), 6);
+        }
+
+        [Fact]
+        public void HolesAreAddedByRectangleAndRemoved()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolAreaHoleRectangleClick");
+            Points(5, 3, 1, 1, 3, 3);
+            Assert.Equal(2, area.Props.Contour.ContourCount);
+
+            Start("ToolAreaHoleRemoveClick");
+            Points(2, 2);
+            Assert.Equal(1, area.Props.Contour.ContourCount);
+        }
+
+        [Fact]
+        public void HoleAndDistanceRulesHold()
+        {
+            BaseSolarArea area = RectangleArea();
+
+            // A hole reaching out of the area is refused and the tool waits for the next rectangle.
+            Start("ToolAreaHoleRectangleClick");
+            Points(5, 3, 8, 4, 12, 5, 1, 1, 2, 2);
+            Assert.Equal(2, area.Props.Contour.ContourCount);
+
+            // A click beside every hole removes none.
+            Start("ToolAreaHoleRemoveClick");
+            Points(6, 5);
+            Assert.Equal(2, area.Props.Contour.ContourCount);
+            m_document.ToolStack.AbortAllTools();
+
+            // The distance panel's default button keeps its distance for the next area tool.
+            Start("ToolAreaPolygonClick");
+            Points(0, 10, 0, 10);
+            Control panel = m_document.ToolStack.Peek().OptionsControl;
+            ((Brivelin.CyGUI.Controls.NumericEditor)panel.Controls.Find("numDistance", true)[0]).Value = 0.25;
+            ProgramFixture.Invoke(panel.Controls.Find("btnDefault", true)[0], "OnClick", EventArgs.Empty);
+            m_document.ToolStack.AbortAllTools();
+            Start("ToolAreaRectangleClick");
+            Points(0, 10, 0, 10, 10, 16);
+            SetDistance(0);
+            Assert.Equal(9.5 * 5.5, Math.Abs(Areas().Last().Props.Contour[0].Area), 6);
         }
 
         [Fact]

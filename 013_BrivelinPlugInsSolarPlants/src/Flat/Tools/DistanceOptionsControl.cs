@@ -97,7 +97,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 
 			// The category is chosen from the parent tool's AreaProps, and the current editor
 			// value is stored as its Distance option.
-			string categoryName = GlobalConfig.GetCategoryName(CyUtil.Configuration.CyConfigCategoryType.Options, ParentPolyAreaTool.AreaProps);
+			string categoryName = GlobalConfig.GetCategoryName(CyUtil.Configuration.CyConfigCategoryType.UserObjects, ParentPolyAreaTool.AreaProps);
 			CyUtil.Configuration.CyConfigCategory category = GlobalConfig.Categories[categoryName, true];
 
 			if (category != null)

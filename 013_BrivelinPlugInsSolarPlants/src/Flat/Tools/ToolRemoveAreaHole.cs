@@ -183,7 +183,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 				return;
 			}
 
-		    foreach (IBaseObject baseObject in document.DocumentGroup.BaseObjectList)
+		    foreach (IBaseObject baseObject in document.GetFoilSelectionList(false))
 		    {
 		        BFoil foil = baseObject as BFoil;
 		        if (foil == null)
