@@ -34,36 +34,52 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
         private CategoryToolsData Category
         {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
+            get { return CategoryOf(m_program); }
+        }
+
+        private static CategoryToolsData CategoryOf(ProgramFixture program)
+        {
+            return ((System.Collections.IDictionary)ProgramFixture.Field(program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
         }
 
         private IEnumerable<T> Objects<T>()
         {
-            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().Distinct();
+            return ObjectsOf<T>(m_document);
+        }
+
+        internal static IEnumerable<T> ObjectsOf<T>(Document document)
+        {
+            return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        private BaseRoofShape Roof()
+        {
+            return Roof(m_program, m_document);
         }
 
         /// <summary>A 10 x 6 rectangle roof at 30 degrees by 004's rectangle roof tool, clicked in the window.</summary>
-        private BaseRoofShape Roof()
+        internal static BaseRoofShape Roof(ProgramFixture program, Document document)
         {
             var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
             double pitch = defaults.DefaultCrease.Pitch;
             defaults.DefaultCrease.Pitch = Math.PI / 6;
             try
             {
-                ToolsData parent = Category.CategoryTools[0].SubOrHowTools[0];
+                CategoryToolsData category = CategoryOf(program);
+                ToolsData parent = category.CategoryTools[0].SubOrHowTools[0];
                 Dialogs.Answer(() =>
                 {
-                    foreach (Guid id in new[] { RoofCategory, Category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
-                        m_program.Click(id.ToString());
-                    m_program.HandPoint(0, 0);
-                    m_program.HandPoint(10, 6);
+                    foreach (Guid id in new[] { RoofCategory, category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
+                        program.Click(id.ToString());
+                    program.HandPoint(0, 0);
+                    program.HandPoint(10, 6);
                 }, f => DialogResult.OK);
             }
             finally
             {
                 defaults.DefaultCrease.Pitch = pitch;
             }
-            return Objects<BaseRoofShape>().Single();
+            return ObjectsOf<BaseRoofShape>(document).Single();
         }
 
         /// <summary>The plug-in's how-tool in the roof category whose handler is the named one, clicked with its entry.</summary>

@@ -6,6 +6,7 @@ using Brivelin.CyAEC;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.ViewVisibilities;
 using Brivelin.CyGUI.Base;
@@ -182,6 +183,33 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.IsType<GenericFlatGrid>(area.Props.Grid);
             Assert.True(area.Props.Grid.Pos.NearEqual(new Vector3(0, 0, 0)));
             Assert.Contains(area.Properties.OfType<SolarModulRowProperties>(), p => Math.Abs(p.DistanceToNext - 0.9973) < 1e-9);
+        }
+
+        [Fact]
+        public void ThePlantBuilderThatThePlugInHandsTheCoreLaysARoofPlantOfXByYModulesLessTheRemovedOnesOnACrease()
+        {
+            // No entry of the program calls the builder (004's solar panel tools and 022 do not): called as the core hands it out,
+            // on the crease of the roof's south surface as the roof tool picks it. It sets the plant defaults that the roof tool
+            // takes too: they are put back afterwards.
+            BasePropertiesCollList defaults = Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarPlant), 0);
+            BaseProperties[] saved = defaults.Select(p => (BaseProperties)p.Clone()).ToArray();
+            try
+            {
+                FenviVan.MelvaTix.Elements.Roof.BaseRoofShape roof = SolarPlantsRoofTests.Roof(m_program, m_document);
+                Brivelin.CyAEC.Elements.Roof.RoofCrease crease = roof.GetRoofCreaseAtPos(new Vector3(5, 1, 0));
+                BaseSolarPlant.SolarPlantbuilder.BuildRoofPlant(m_document, crease, 3, 2, 1);
+
+                BaseSolarPlant plant = SolarPlantsRoofTests.ObjectsOf<BaseSolarPlant>(m_document).Single();
+                Assert.Same(crease, plant.ParentRoofCrease);
+                Assert.Same(roof, Brivelin.CyAEC.Elements.Roof.AECRoofElement.TopRoofElement(plant.Parent as AECElement));
+                // 3 x 2 modules, the last of the first row left out.
+                Assert.Equal(5, plant.PlantProps.GetNumberOfModules());
+            }
+            finally
+            {
+                defaults.Clear();
+                defaults.AddRange(saved);
+            }
         }
 
         /// <summary>The yield widget's entry in the main window's view menu, as the user clicks it.</summary>

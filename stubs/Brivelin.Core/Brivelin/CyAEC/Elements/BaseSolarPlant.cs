@@ -32,17 +32,21 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Builds plants from code (set by the plug-in that lays them).</summary>
 		public static ISolarPlantBuilder SolarPlantbuilder { get; set; }
 
-		/// <summary>A plant with copies of the properties (or the list itself), at the position, in the parent (may be null).</summary>
-		public BaseSolarPlant(Document doc, BFoil foil, AECElement parent, Vector3 position, BasePropertiesCollList properties, bool copyProperties)
+		/// <summary>
+		/// A plant with the list itself (or copies of its properties), at the position, in the parent (may be null). Both
+		/// callers hand the defaults with true and go on setting them for the plant: the builder its grid (counts, fields
+		/// left out), the tool its cursor plant's; the tool inserts a clone.
+		/// </summary>
+		public BaseSolarPlant(Document doc, BFoil foil, AECElement parent, Vector3 position, BasePropertiesCollList properties, bool useList)
 			: base(doc)
 		{
 			if (properties != null)
 			{
-				if (copyProperties)
+				if (useList)
+					objectProps = properties;
+				else
 					foreach (BaseProperties props in properties)
 						objectProps.Add((BaseProperties)props.Clone());
-				else
-					objectProps = properties;
 			}
 			if (parent != null)
 				Parent = parent;

@@ -125,13 +125,12 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			return rows * height + (rows - 1) * DistanceY;
 		}
 
-		/// <summary>Whether the field holds a module (it lies in the grid and is not deactivated).</summary>
-
+		/// <summary>Whether the field holds a module (it lies in the grid, is not deactivated nor left out as off limits).</summary>
 		public bool GridFieldHasModule(int x, int y)
 		{
 			if (x < 0 || y < 0 || x >= countX || y >= countY)
 				return false;
-			return (mountingGrid[x, y] & MountingGridFieldFlags.Deactivated) == 0;
+			return (mountingGrid[x, y] & (MountingGridFieldFlags.Deactivated | MountingGridFieldFlags.AttachmentOfflimits)) == 0;
 		}
 
 		/// <summary>The count of fields that hold a module.</summary>
