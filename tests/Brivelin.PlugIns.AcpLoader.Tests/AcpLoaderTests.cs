@@ -215,7 +215,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             });
 
             Assert.Equal(new[] { chair, table + " found" }, listed);
-            Assert.Equal(table, Objects(_document.DocumentGroup).OfType<BMeshObject>().Single().FileName);
+            Assert.Equal(table, _document.GetAllObjects(_document.DocumentGroup).OfType<BMeshObject>().Single().FileName);
         }
 
         [Fact]
@@ -227,7 +227,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
                 Object(chair));
             Import(file, form => DialogResult.OK);
 
-            BMeshObject mesh = Objects(_document.DocumentGroup).OfType<BMeshObject>().Single();
+            BMeshObject mesh = _document.GetAllObjects(_document.DocumentGroup).OfType<BMeshObject>().Single();
             Assert.Equal(chair, mesh.FileName);
             Assert.Equal("(-8, -17, 0)", Line(mesh.Position));
             Assert.Equal(2, mesh.VisualizationMaterials[0].BaseTexture.Image.Width);

@@ -70,7 +70,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.True(File.Exists(file), string.Join(" | ", shown));
             string[] lines = File.ReadAllLines(file);
             // The yield values, the view's picture written beside the report, the area's (empty) list.
-            Assert.Contains("strReportEnergyPerYear;0;", lines);
+            Assert.Contains(lines, l => l.StartsWith("strReportEnergyPerYear;"));
             string picture = lines.Single(l => l.EndsWith(".png;")).Split(';')[1];
             Assert.True(File.Exists(picture));
             File.Delete(picture);

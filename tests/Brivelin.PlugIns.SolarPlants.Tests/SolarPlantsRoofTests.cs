@@ -4,7 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyGUI.Controls;
 using Brivelin.ZenlaFen.Tests;
 using FenviVan.MelvaTix.Elements.Roof;
 using Xunit;
@@ -126,6 +128,70 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             }, f => DialogResult.OK);
             Assert.Equal(2, plant.UserPlantHoles.Count);
             Assert.Empty(plant.GetPanelPolys(true));
+        }
+
+        /// <summary>A plant whose one module a rectangle hole took out.</summary>
+        private BaseSolarPlant PlantWithHole()
+        {
+            Roof();
+            BaseSolarPlant plant = Plant();
+            Dialogs.Answer(() =>
+            {
+                Start("PlantHoleHowRectangle");
+                m_program.HandPoint(6.5, 1);
+                m_program.HandPoint(5.5, 0.4);
+                m_program.HandPoint(7.6, 1.6);
+            }, f => DialogResult.OK);
+            Assert.Empty(plant.GetPanelPolys(true));
+            return plant;
+        }
+
+        [Fact]
+        public void HoleIsRemovedFromARoofPlantByClickingIt()
+        {
+            BaseSolarPlant plant = PlantWithHole();
+
+            Dialogs.Answer(() =>
+            {
+                Start("PlantHoleHowRemove");
+                m_program.HandPoint(6.5, 1);
+            }, f => DialogResult.OK);
+            Assert.Empty(plant.UserPlantHoles);
+            Assert.Single(plant.GetPanelPolys(true));
+        }
+
+        [Fact]
+        public void SingleModuleIsRemovedByThePlantsModuleLayoutTask()
+        {
+            Roof();
+            BaseSolarPlant plant = Plant();
+
+            // The plant's task (its menu in the document tree) starts the module tool; a click on the module switches it off.
+            var tasks = new CustomTaskList();
+            Assert.True(plant.AddCustomTasks(tasks));
+            tasks.Single().OnClick(plant, EventArgs.Empty);
+            m_program.HandPoint(6.5, 1);
+            Assert.Empty(plant.GetPanelPolys(true));
+            Assert.Single(plant.GetPanelPolys(false));
+        }
+
+        [Fact]
+        public void EvaluationOfAPlantLaidFromTheRoofToolShowsItsYield()
+        {
+            Roof();
+            Plant();
+            double energy = 0;
+            Dialogs.Answer(() =>
+            {
+                m_program.Click(RoofCategory.ToString());
+                m_program.Click(Category.CategoryTools.Single(t => t.ToolClickHandler?.Method.Name == "EvaluationToolClick").ToolID.ToString());
+            }, form =>
+            {
+                Control page = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(t => t.Controls[0]).First(c => c is SolarResultPropertiesPage);
+                energy = ((NumericEditor)page.Controls.Find("numEnergyPerYear", true).Single()).Value;
+                return DialogResult.OK;
+            });
+            Assert.True(energy > 0, energy.ToString());
         }
 
         private static object AECRoofElementOf(BaseSolarPlant plant)

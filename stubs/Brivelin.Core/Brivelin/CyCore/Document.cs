@@ -190,6 +190,7 @@ namespace Brivelin.CyCore
             }
             foil.Document = this;
             m_foilShell.BaseObjectList.Add(foil);
+            ListFoils();
         }
 
         /// <summary>The object of the given id in the model or among the foils, or null.</summary>
@@ -248,6 +249,23 @@ namespace Brivelin.CyCore
             return null;
         }
 
+        /// <summary>
+        /// Lists the document's foils (its own and its stories', not the views' nor the shells) in the document group
+        /// after its children, where the parts look for them; the group does not hold them (their parent stays).
+        /// </summary>
+        internal void ListFoils()
+        {
+            m_documentGroup.BaseObjectList.RemoveAll(o => IsListedFoil(m_documentGroup, o));
+            m_documentGroup.BaseObjectList.AddRange(GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell))
+                .OfType<BFoil>().Where(f => !(f is BFoilShell) && !(f is BView)).Distinct().ToList());
+        }
+
+        /// <summary>Whether <paramref name="child"/> is a foil that the document group lists but does not hold.</summary>
+        private static bool IsListedFoil(IBaseObject root, IBaseObject child)
+        {
+            return child is BFoil && child.Parent != root && root.Document != null && root == root.Document.DocumentGroup;
+        }
+
         public IEnumerable<IBaseObject> GetAllObjects(IBaseObject root)
         {
             return GetAllObjects(root, false);
@@ -259,7 +277,7 @@ namespace Brivelin.CyCore
             belowFoil |= root is BFoil;
             foreach (IBaseObject child in root.BaseObjectList)
             {
-                if (belowFoil && !(root is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil)
+                if (belowFoil && !(root is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil || IsListedFoil(root, child))
                 {
                     continue;
                 }
@@ -507,6 +525,7 @@ namespace Brivelin.CyCore
             {
                 wall.ParentStory.UpdateRooms();
             }
+            ListFoils();
             var handler = DocumentBaseObjectModified;
             if (handler != null)
             {
@@ -935,7 +954,7 @@ namespace Brivelin.CyCore
             return new DocumentData
             {
                 DocumentGuid = DocumentGuid,
-                Objects = m_documentGroup.BaseObjectList.ToArray(),
+                Objects = m_documentGroup.BaseObjectList.Where(o => !IsListedFoil(m_documentGroup, o)).ToArray(),
                 Foils = m_foilShell.BaseObjectList.ToArray(),
                 Properties = new Dictionary<string, string>(m_properties),
             };
@@ -957,6 +976,7 @@ namespace Brivelin.CyCore
             }
             m_documentGroup.Document = this;
             m_foilShell.Document = this;
+            ListFoils();
             m_properties.Clear();
             if (data.Properties != null)
             {

@@ -265,7 +265,7 @@ namespace Brivelin.CyCore
                 if (foil != null && (!foil.IsVisible || ViewVisibilities.ExcludedFoils.Contains(foil)))
                     continue;
                 // A tree element that its foil's list holds is drawn from there.
-                if (!(parent is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil)
+                if (!(parent is BFoil) && child is BaseObject && ((BaseObject)child).KeptInFoil || parent == Document.DocumentGroup && child is BFoil && child.Parent != parent)
                     continue;
                 BaseObject baseObject = child as BaseObject;
                 if (baseObject != null && !ViewVisibilities.ExcludedBaseObjectTypes.Contains(baseObject.GetType()))

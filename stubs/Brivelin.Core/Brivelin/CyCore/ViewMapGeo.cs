@@ -95,9 +95,10 @@ namespace Brivelin.CyCore
             UpdateView();
         }
 
+        /// <summary>The line of sight through the model point: the stand-in's views look down on the plan.</summary>
         public virtual Ray GetViewRay(Vector3 p1)
         {
-            return default(Ray);
+            return p1 == null ? null : new Ray(p1, new Vector3(0, 0, -1));
         }
 
         public virtual Ray GetViewRay(Point dp1)

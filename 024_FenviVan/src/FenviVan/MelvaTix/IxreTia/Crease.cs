@@ -114,7 +114,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 
-		public virtual TrapezProfileData TrapezCladding { get; set; }
+		public virtual TrapezProfileData TrapezCladding { get; set; } = new TrapezProfileData();
 
 		public virtual CorrugatedSheetCladdingData CorrugatedSheetCladding { get; set; }
 

@@ -20,7 +20,7 @@ namespace Brivelin.CyAEC.Elements
 	/// the holes the user cut into it.
 	/// </summary>
 	[Serializable]
-	public class BaseSolarPlant : BaseRoofPanel
+	public class BaseSolarPlant : BaseRoofPanel, ICustomTaskProvider
 	{
 		private Poly3List userPlantHoles = new Poly3List();
 
@@ -269,6 +269,15 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 
+		/// <summary>The plant's task (its menu in the document tree): its mounting properties edit the module layout.</summary>
+		public bool AddCustomTasks(CustomTaskList customTasks)
+		{
+			if (ExtendedProps == null)
+				return false;
+			customTasks.Add(new CustomTask("Edit module layout", (sender, e) => ExtendedProps.EditModulLayout(), System.Windows.Forms.Shortcut.None));
+			return true;
+		}
+
 		/// <summary>The plant's properties (module grid, mounting), or null.</summary>
 		public BaseSolarPlantProperties PlantProps
 		{
@@ -287,8 +296,17 @@ namespace Brivelin.CyAEC.Elements
 			get { return objectProps.GetTypedObject(typeof(PartsListProperties)) as PartsListProperties; }
 		}
 
-		/// <summary>The mounting properties a plug-in gives the plant.</summary>
-		public IExtendedPlantProperties ExtendedProps { get; set; }
+		/// <summary>The mounting properties a plug-in gives the plant: those of its properties list (setting them replaces them there).</summary>
+		public IExtendedPlantProperties ExtendedProps
+		{
+			get { return objectProps.GetTypedObject(typeof(IExtendedPlantProperties)) as IExtendedPlantProperties; }
+			set
+			{
+				objectProps.Remove(objectProps.GetTypedObject(typeof(IExtendedPlantProperties)));
+				if (value is BaseProperties)
+					objectProps.Add((BaseProperties)value);
+			}
+		}
 
 
 

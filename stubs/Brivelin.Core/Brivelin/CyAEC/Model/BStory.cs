@@ -200,6 +200,8 @@ namespace Brivelin.CyAEC.Model
                 m_foils.BaseObjectList.Add(foil);
             }
             CurrentFoil = foil;
+            if (Document != null)
+                Document.ListFoils();
         }
 
         /// <summary>Takes a foil out of the story.</summary>

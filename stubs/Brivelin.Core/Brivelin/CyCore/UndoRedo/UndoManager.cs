@@ -207,6 +207,7 @@ namespace Brivelin.CyCore.UndoRedo
         {
             m_document.Modified = true;
             m_document.SelectedObjects.Clear();
+            m_document.ListFoils();
             m_document.Scene.Update(null);
             Tools.Tool activeTool = m_document.ToolStack.Peek();
             if (activeTool != null)

@@ -20,7 +20,8 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			Module,
 			Photovoltaic,
 			FlatPanel,
-			FlatRoofPanel,
+			/// <summary>The module a mounting system lays on the roof, as the yield evaluation names it.</summary>
+			FlatRoofPanel = Module,
 			RigidPanel
 		}
 
@@ -51,6 +52,27 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		protected BaseRoofPanelProperties(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
+			width = info.GetDouble("Width");
+			height = info.GetDouble("Height");
+			depth = info.GetDouble("Depth");
+			DepthOffset = info.GetDouble("DepthOffset");
+			objectFile = info.GetString("ObjectFile");
+			PanelType = (RoofPanelType)info.GetValue("PanelType", typeof(RoofPanelType));
+			PositionType = (RoofPanelPositionType)info.GetValue("PositionType", typeof(RoofPanelPositionType));
+			Orientation = (PanelOrientation)info.GetValue("Orientation", typeof(PanelOrientation));
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("Width", width);
+			info.AddValue("Height", height);
+			info.AddValue("Depth", depth);
+			info.AddValue("DepthOffset", DepthOffset);
+			info.AddValue("ObjectFile", objectFile);
+			info.AddValue("PanelType", PanelType);
+			info.AddValue("PositionType", PositionType);
+			info.AddValue("Orientation", Orientation);
 		}
 
 		/// <summary>The panel's width (across the roof's slope), height (up the slope) and thickness.</summary>

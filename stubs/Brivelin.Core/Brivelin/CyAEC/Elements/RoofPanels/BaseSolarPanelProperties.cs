@@ -23,6 +23,13 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		protected BaseSolarPanelProperties(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
+			PeakPower = info.GetDouble("PeakPower");
+		}
+
+		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("PeakPower", PeakPower);
 		}
 
 		public override object Clone()
