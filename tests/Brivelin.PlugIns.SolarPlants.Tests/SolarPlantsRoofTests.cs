@@ -210,6 +210,37 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.True(energy > 0, energy.ToString());
         }
 
+        [Fact]
+        public void ClicksBesideTheModulesOrBesideAHoleChangeNothing()
+        {
+            Roof();
+            BaseSolarPlant plant = Plant();
+
+            // The module tool on the roof beside the plant: the module stays on.
+            var tasks = new CustomTaskList();
+            plant.AddCustomTasks(tasks);
+            tasks.Single().OnClick(plant, EventArgs.Empty);
+            m_program.HandPoint(2, 1);
+            Assert.Single(plant.GetPanelPolys(true));
+            m_document.ToolStack.AbortAllTools();
+
+            // Beside a hole: it stays.
+            Dialogs.Answer(() =>
+            {
+                Start("PlantHoleHowRectangle");
+                m_program.HandPoint(6.5, 1);
+                m_program.HandPoint(5.5, 0.4);
+                m_program.HandPoint(7.6, 1.6);
+                Start("PlantHoleHowRemove");
+                m_program.HandPoint(2, 1);
+            }, f => DialogResult.OK);
+            Assert.Single(plant.UserPlantHoles);
+
+            // The document group lists the story's foil once, beside its children, and no walk of the model meets it twice.
+            Assert.Single(m_document.DocumentGroup.BaseObjectList.OfType<BFoil>().Where(f => f.BaseObjectList.Contains(plant)));
+            Assert.Single(m_document.GetAllObjects(m_document.DocumentGroup).OfType<BaseSolarPlant>());
+        }
+
         private static object AECRoofElementOf(BaseSolarPlant plant)
         {
             return Brivelin.CyAEC.Elements.Roof.AECRoofElement.TopRoofElement(plant.Parent as AECElement);
