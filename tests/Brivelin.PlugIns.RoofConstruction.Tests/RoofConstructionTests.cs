@@ -430,6 +430,37 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Equal(60.0 / Math.Cos(steep), surfaces.Sum(s => s.RoofSurface.Area), 6);
         }
 
+        [Fact]
+        public void HallPurlinsTickedInTheRoofsPropertiesDialogAreLaidOnEachSurfaceByTheAutomaticStructure()
+        {
+            PitchedRectangleRoof();
+            _document.ToolStack.AbortAllTools();
+            Click(new Vector3(5, 1, 0));
+            Answer(DialogResult.OK, dialog =>
+            {
+                var grid = dialog.Controls.OfType<PropertyGrid>().First();
+                // Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre.
+                foreach (RoofSection section in grid.SelectedObjects.OfType<RoofShapeProperties>().Single().RoofSections)
+                {
+                    FenviVan.MelvaTix.IxreTia.HallPurlins purlins = ((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins;
+                    purlins.CreateHallPurlin = true;
+                    purlins.PurlinWidth = 0.1;
+                    purlins.PurlinHeight = 0.2;
+                    purlins.FirstPurlinDistance = 0.5;
+                    purlins.PurlinDistance = 1.0;
+                }
+            });
+            _document.PropertiesDialog(Application.ActiveViewMap);
+
+            // The extended roof's automatic structure: rafters and, across them, the hall purlins of each crease.
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.All(roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>(), c => Assert.True(c.CreaseProperties.Data.HallPurlins.CreateHallPurlin));
+            Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
+            Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
+        }
+
         /// <summary>The pitch of a new roof's creases (radians).</summary>
         private static double Pitch
         {

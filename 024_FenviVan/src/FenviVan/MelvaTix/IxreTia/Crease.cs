@@ -130,7 +130,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			ParentSection = data;
 		}
 
-		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge and double roof.</summary>
+		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge, double roof and hall purlins.</summary>
 		public override void CopyValuesFrom(RoofCrease source)
 		{
 			base.CopyValuesFrom(source);
@@ -140,6 +140,12 @@ namespace FenviVan.MelvaTix.IxreTia
 			WithDoubleRoof = crData.WithDoubleRoof;
 			DoubleRoofHeight = crData.DoubleRoofHeight;
 			DoubleRoofDistance = crData.DoubleRoofDistance;
+			if (crData.HallPurlins != null && crData.HallPurlins != HallPurlins)
+			{
+				if (HallPurlins == null)
+					HallPurlins = new HallPurlins(this);
+				HallPurlins.CopyValues(crData.HallPurlins);
+			}
 		}
 
 		public virtual void OnReconstructReferences()
