@@ -69,6 +69,12 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.True(viewMap.SelectByPoint(viewMap.DCtoWC(viewMap.WCtoDC(new Brivelin.CyMath.Vector3(2, 0.1, 0))), picked));
             Assert.IsType<Brivelin.CyAEC.Elements.BaseWall>(picked.Single().BaseObject);
             Assert.False(viewMap.SelectByPoint(new Brivelin.CyMath.Vector3(2, 1, 0), new SelectionList()));
+
+            // A click on it with no tool running selects it; a click beside it selects nothing.
+            viewMap.HandPoint(new Brivelin.CyMath.Vector3(2, 0.1, 0));
+            Assert.IsType<Brivelin.CyAEC.Elements.BaseWall>(document.SelectedObjects.Cast<object>().Single());
+            viewMap.HandPoint(new Brivelin.CyMath.Vector3(2, 1, 0));
+            Assert.Empty(document.SelectedObjects);
             Application.DocManager.CloseDocument(document);
         }
 
