@@ -431,6 +431,21 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void PropertiesOfASelectedRoofSurfaceAreRoutedToItsRoofsDialog()
+        {
+            // 004 hooks every new document (also after a new start of the core, as each test project's fixture makes):
+            // the properties of a roof surface (selected in the document's tree, say) show its roof's dialog.
+            PitchedRectangleRoof();
+            _document.ToolStack.AbortAllTools();
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            _document.Select(roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().First(s => s.GetType() == typeof(BaseRoofSurface)), false);
+            object shown = null;
+            Answer(DialogResult.Cancel, dialog => shown = dialog.Controls.OfType<PropertyGrid>().First().SelectedObjects.OfType<RoofShapeProperties>().SingleOrDefault());
+            _document.PropertiesDialog(Application.ActiveViewMap);
+            Assert.IsType<RoofShapeProperties>(shown);
+        }
+
+        [Fact]
         public void HallPurlinsTickedInTheRoofsPropertiesDialogAreLaidOnEachSurfaceByTheAutomaticStructure()
         {
             PitchedRectangleRoof();

@@ -191,6 +191,8 @@ namespace Brivelin.CyCore
         {
             Settings = new AppSettings();
             VisuSettings = new Settings.VisuSettings();
+            if (DocManager != null)
+                s_previousDocManager = DocManager;
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
             // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
@@ -255,7 +257,18 @@ namespace Brivelin.CyCore
                     s_plugIns.Remove(plugIn);
                 }
             }
+            // A new start of the core keeps the collected plug-ins (CollectPlugIns makes each once), and with them the
+            // subscriptions to the document manager that they made once, in their constructors: the new manager takes
+            // those that the plug-ins did not make again in Initialize.
+            if (s_previousDocManager != null)
+            {
+                DocManager.TakeSubscriptions(s_previousDocManager, handler => handler.Target is IPlugIn && s_plugIns.Contains((IPlugIn)handler.Target));
+                s_previousDocManager = null;
+            }
         }
+
+        /// <summary>The document manager of the core's previous start, until the plug-ins are initialised again.</summary>
+        private static DocManager s_previousDocManager;
 
         /// <summary>The ribbon groups of the core's group lists on their tabs of the main window.</summary>
         private static readonly KeyValuePair<string, Type>[] s_coreRibbonGroups =

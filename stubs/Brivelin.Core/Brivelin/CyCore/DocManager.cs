@@ -35,6 +35,34 @@ namespace Brivelin.CyCore
         public event ViewEventHandler ActiveViewFoilChanged;
         public event ViewEventHandler ViewVisibilityChanged;
 
+        /// <summary>Adds to this manager's events the handlers of <paramref name="previous"/>'s that <paramref name="which"/> picks and that they lack.</summary>
+        internal void TakeSubscriptions(DocManager previous, Predicate<Delegate> which)
+        {
+            DocumentCreated = Take(DocumentCreated, previous.DocumentCreated, which);
+            DocumentLoading = Take(DocumentLoading, previous.DocumentLoading, which);
+            DocumentLoaded = Take(DocumentLoaded, previous.DocumentLoaded, which);
+            DocumentWriting = Take(DocumentWriting, previous.DocumentWriting, which);
+            DocumentWritten = Take(DocumentWritten, previous.DocumentWritten, which);
+            DocumentClosed = Take(DocumentClosed, previous.DocumentClosed, which);
+            ActiveDocumentChanged = Take(ActiveDocumentChanged, previous.ActiveDocumentChanged, which);
+            ActiveViewChanged = Take(ActiveViewChanged, previous.ActiveViewChanged, which);
+            ViewCreated = Take(ViewCreated, previous.ViewCreated, which);
+            ViewClosing = Take(ViewClosing, previous.ViewClosing, which);
+            ViewClosed = Take(ViewClosed, previous.ViewClosed, which);
+            ActiveViewFoilChanged = Take(ActiveViewFoilChanged, previous.ActiveViewFoilChanged, which);
+            ViewVisibilityChanged = Take(ViewVisibilityChanged, previous.ViewVisibilityChanged, which);
+        }
+
+        private static T Take<T>(T own, T previous, Predicate<Delegate> which) where T : Delegate
+        {
+            Delegate result = own;
+            if (previous != null)
+                foreach (Delegate handler in previous.GetInvocationList())
+                    if (which(handler) && (result == null || Array.IndexOf(result.GetInvocationList(), handler) < 0))
+                        result = Delegate.Combine(result, handler);
+            return (T)result;
+        }
+
         public List<Document> Documents
         {
             get { return m_documents; }
