@@ -139,7 +139,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
-        public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
+        public void PolygonRoofClosesOnItsFirstPointWithOneSurfaceASectionAndCancelInsertsNothing()
         {
             StoryOfActiveView();
             StartHowTool(0, 0, 1);
@@ -153,7 +153,12 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Answer(DialogResult.OK, dialog => { });
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(8, 0, 0), new Vector3(8, 5, 0), new Vector3(3, 7, 0), new Vector3(0, 0, 0) })
                 Click(p);
-            Assert.Equal(4, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSection), false).Count);
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            Assert.Equal(4, roof.FindChildren(typeof(BaseRoofSection), false).Count);
+            // One surface a section, together the outline's 40.5 m² over the cosine of the pitch.
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.Equal(40.5 / Math.Cos(Pitch), surfaces.Sum(s => s.RoofSurface.Area), 6);
         }
 
         [Fact]
