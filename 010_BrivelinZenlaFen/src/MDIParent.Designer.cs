@@ -24,7 +24,7 @@ namespace Brivelin.ZenlaFen
         private static readonly string[][] s_toolDefinitions =
         {
             new[] { "FileMenu", "P", "New", "Open", "Save", "SaveAs", "SaveAll", "Close", "DocumentProperties", "FileImport", "PrinterSetup", "Print", "MRUFiles", "Licensing", "Exit" },
-            new[] { "EditMenu", "P", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties" },
+            new[] { "EditMenu", "P", "Cut", "Copy", "Paste", "Delete", "GroupObjects", "UngroupObjects", "AssignProperties", "EditProperties" },
             new[] { "ViewMenu", "P", "ZoomMenu", "RefreshView", "New2DView", "New3DView", "FullscreenWalkthrough", "Adjust3DView", "StatusBar", "ToolTips", "ViewToolbars", "UserInterface", "Language" },
             new[] { "ZoomMenu", "P", "ZoomRect", "ZoomIn", "ZoomOut", "ZoomAll" },
             new[] { "UserInterface", "P", "UIRibbon", "UIToolBars" },

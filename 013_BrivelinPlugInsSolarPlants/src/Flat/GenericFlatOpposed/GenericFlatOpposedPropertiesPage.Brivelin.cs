@@ -31,6 +31,14 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
     public class GenericFlatOpposedPropertiesPage : CyUserDialogPage
     {
         /// <summary>
+        /// Initializes a new instance of the <see cref="GenericFlatOpposedPropertiesPage"/> class.
+        /// </summary>
+        public GenericFlatOpposedPropertiesPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// Nettoyage des ressources utilisées.
         /// </summary>
         protected override void Dispose(bool disposing)

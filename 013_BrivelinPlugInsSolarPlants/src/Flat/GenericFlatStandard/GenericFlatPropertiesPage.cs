@@ -15,6 +15,13 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 {
     public partial class GenericFlatPropertiesPage : CyUserDialogPage
     {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GenericFlatPropertiesPage"/> class.
+        /// </summary>
+        public GenericFlatPropertiesPage()
+        {
+            InitializeComponent();
+        }
         
         private void LoadStandAndProfile()
         {

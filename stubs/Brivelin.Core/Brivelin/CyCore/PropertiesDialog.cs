@@ -49,7 +49,7 @@ namespace Brivelin.CyCore
                 dialog.Text = pageDialog.Text;
                 var pages = new System.Collections.Generic.List<CyDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
-                AddPages(tabs, container.PageNodes, pages);
+                AddPages(tabs, container, container.PageNodes, pages);
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
                 foreach (CyDialogPage page in pages)
@@ -73,17 +73,18 @@ namespace Brivelin.CyCore
             }
         }
 
-        private static void AddPages(TabControl tabs, CyPageNodeCollection nodes, System.Collections.Generic.List<CyDialogPage> pages)
+        private static void AddPages(TabControl tabs, CyDialogPageContainer container, CyPageNodeCollection nodes, System.Collections.Generic.List<CyDialogPage> pages)
         {
             foreach (CyPageNode node in nodes)
             {
+                node.DialogPageContainer = container;
                 var tab = new TabPage(node.Text);
                 node.Dock = DockStyle.Fill;
                 tab.Controls.Add(node);
                 tabs.TabPages.Add(tab);
                 if (node is CyDialogPage)
                     pages.Add((CyDialogPage)node);
-                AddPages(tabs, node.PageNodes, pages);
+                AddPages(tabs, container, node.PageNodes, pages);
             }
         }
 

@@ -226,6 +226,40 @@ namespace Brivelin.CyCore
 
         public ViewMap2D(IView view, ViewMan2D viewMan) : base(view, viewMan, viewMan.PendingViewForm)
         {
+            ViewControl.MouseDown += (sender, e) => { if (e.Button == MouseButtons.Right) ViewControl.ContextMenu = ObjectMenu(e.Location); };
+        }
+
+        /// <summary>
+        /// The menu a right click shows where no tool runs: the tasks of the object under the pixel (it is selected;
+        /// of the nearest objects, a child before its parent, as drawn over it), its own (ICustomTaskProvider) and
+        /// those the handlers of AddingAdditionalTasks add; null where a tool runs or no object is there.
+        /// </summary>
+        public ContextMenu ObjectMenu(Point pixel)
+        {
+            if (!viewMan.Document.ToolStack.IsEmpty)
+                return null;
+            SelectionList hits = ObjectsAtPoint(DCtoWC(pixel));
+            BaseObject baseObject = null;
+            foreach (Selection hit in hits)
+            {
+                if (baseObject == null || (hit.Distance <= hits[0].Distance && hit.BaseObject.Parent == baseObject))
+                    baseObject = hit.BaseObject;
+            }
+            if (baseObject == null)
+                return null;
+            viewMan.Document.Select(baseObject, false);
+            var menu = new ContextMenu();
+            var tasks = new Collections.CustomTaskList();
+            var provider = baseObject as ICustomTaskProvider;
+            if (provider != null)
+                provider.AddCustomTasks(tasks);
+            foreach (CustomTask task in tasks)
+            {
+                EventHandler onClick = task.OnClick;
+                menu.MenuItems.Add(new MenuItem(task.Text, (sender, e) => onClick(baseObject, e), task.Shortcut));
+            }
+            OnAddingAdditionalTasks(baseObject, menu);
+            return menu.MenuItems.Count > 0 ? menu : null;
         }
 
         public ViewMan2D ViewMan2D

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyMath;
+using Brivelin.PlugIns.SolarPlants.Flat;
+using Brivelin.PlugIns.SolarPlants.Flat.Flex;
+using Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed;
+using Brivelin.ZenlaFen.Tests;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.SolarPlants.Tests
+{
+    /// <summary>The flat-roof jobs on an area's rows and grid: opposed rows, the grid's rotation, the area's level and the row's task.</summary>
+    [Collection("Program")]
+    public class SolarPlantsRowsTests : IDisposable
+    {
+        private readonly ProgramFixture m_program;
+        private readonly Document m_document;
+
+        public SolarPlantsRowsTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            m_document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(m_document);
+        }
+
+        /// <summary>Starts the how-tool whose handler has the name, from the plug-in's entry in the roof category of the main window.</summary>
+        private void Start(string handler)
+        {
+            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
+            foreach (CategoryToolsData category in categories.Values.OfType<CategoryToolsData>())
+                foreach (ToolsData tool in category.CategoryTools)
+                    foreach (ToolsData how in new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()))
+                        if (how.ToolClickHandler != null && how.ToolClickHandler.Method.Name == handler)
+                        {
+                            how.ToolClickHandler(Application.ActiveView, tool.ToolID);
+                            System.Windows.Forms.Application.DoEvents();
+                            return;
+                        }
+            throw new InvalidOperationException("No entry " + handler);
+        }
+
+        /// <summary>Clicks the points in the view; the dialogs shown get the answer (OK by default) and are listed.</summary>
+        private List<string> Points(Func<Form, DialogResult> answer, params double[] xy)
+        {
+            return Dialogs.Answer(() =>
+            {
+                for (int i = 0; i + 1 < xy.Length; i += 2)
+                    m_program.HandPoint(xy[i], xy[i + 1]);
+            }, answer ?? (f => DialogResult.OK));
+        }
+
+        private BaseSolarArea RectangleArea()
+        {
+            Start("ToolAreaRectangleClick");
+            Points(null, 0, 0, 0, 0, 10, 6);
+            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<BaseSolarArea>().Distinct().Single();
+        }
+
+        /// <summary>The names of the pages of a properties dialog (its tabs).</summary>
+        private static List<string> Pages(Form dialog)
+        {
+            return Descendants(dialog).OfType<TabPage>().SelectMany(t => t.Controls.Cast<Control>()).Select(c => c.GetType().Name).ToList();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>Clicks the entry of the main window's menu.</summary>
+        private List<string> Menu(string menu, string key, Func<Form, DialogResult> answer)
+        {
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var item = (ToolStripMenuItem)manager.Toolbars["MainMenubar"].ToolStrip.Items[menu];
+            return Dialogs.Answer(item.DropDownItems[key].PerformClick, answer);
+        }
+
+        private static T Find<T>(Control control, string name) where T : Control
+        {
+            return Descendants(control).OfType<T>().First(c => c.Name == name);
+        }
+
+        [Fact]
+        public void AreaTakesTheOpposedSystemAndItsPropertiesOpenFromTheEditMenu()
+        {
+            BaseSolarArea area = RectangleArea();
+            var pages = new List<string>();
+
+            Start("ToolModuleOppositeClick");
+            List<string> shown = Points(f => { pages.AddRange(Pages(f)); return DialogResult.OK; }, 5, 3, 0, 0);
+
+            Assert.Single(shown);
+            Assert.Contains("GenericFlatOpposedPropertiesPage", pages);
+            Assert.IsType<GenericFlatOpposedGrid>(area.Props.Grid);
+
+            // Edit > Properties on the selected area: its pages; the modules' slope picked on the opposed page.
+            m_document.Select(area, false);
+            pages.Clear();
+            shown = Menu("EditMenu", "EditProperties", f =>
+            {
+                pages.AddRange(Pages(f));
+                Find<ComboBox>(f, "cboModuleSlope").SelectedIndex = 2;
+                return DialogResult.OK;
+            });
+
+            Assert.Single(shown);
+            Assert.Contains("SolarModulRowPropertiesPage", pages);
+            Assert.Equal(15.0, area.Properties.OfType<GenericFlatOpposedProperties>().Single().ModuleSlope, 6);
+        }
+
+        /// <summary>Right-clicks the view at the point: the menu of the object there; its entry with the text.</summary>
+        private MenuItem Task(double x, double y, string text)
+        {
+            var viewMap = (ViewMap2D)Application.ActiveView.ViewMap;
+            System.Drawing.Point pixel = viewMap.WCtoDC(new Vector3(x, y, 0));
+            var right = new MouseEventArgs(MouseButtons.Right, 1, pixel.X, pixel.Y, 0);
+            // A first right click ends the tools still running (the last tool waits for another area).
+            ProgramFixture.Invoke(viewMap.ViewControl, "OnMouseDown", right);
+            ProgramFixture.Invoke(viewMap.ViewControl, "OnMouseClick", right);
+            ProgramFixture.Invoke(viewMap.ViewControl, "OnMouseDown", right);
+            return viewMap.ViewControl.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+        }
+
+        [Fact]
+        public void GridOriginIsSetAndTheGridRotatedTowardsTheClickInItsDialog()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("PlantOriginSetIconClick");
+            Points(null, 5, 3, 2, 1);
+
+            // Rotate: the area, the origin, a point along the new x axis; the rotation dialog shows the angle to it.
+            Start("PlantRotateOriginIconClick");
+            double angle = double.NaN;
+            List<string> shown = Points(f => { angle = (double)f.GetType().GetProperty("Angle", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f); return DialogResult.OK; }, 5, 3, 2, 1, 2, 4);
+
+            Assert.StartsWith("GridRotationDialog", Assert.Single(shown));
+            Assert.Equal(Math.PI / 2, angle, 6);
+            Assert.Equal(0.0, area.Props.Grid.DirX.x, 6);
+            Assert.Equal(1.0, area.Props.Grid.DirX.y, 6);
+            Assert.Equal(-1.0, area.Props.Grid.DirY.x, 6);
+            Assert.Equal(2.0, area.Props.Grid.Pos.x, 6);
+            Assert.Equal(1.0, area.Props.Grid.Pos.y, 6);
+        }
+
+        [Fact]
+        public void AreaIsRaisedAlongItsNormalByItsTask()
+        {
+            BaseSolarArea area = RectangleArea();
+            double[] levels = area.Props.Contour[0].Points.Select(p => p.z).ToArray();
+            Vector3 normal = area.Props.Contour.GetPolygonPlane().Normal;
+
+            List<string> shown = Dialogs.Answer(Task(5, 3, "mnuAdjustLevel").PerformClick, f =>
+            {
+                f.Controls["txtValue"].Text = "0.5";
+                return DialogResult.OK;
+            });
+
+            Assert.StartsWith("EditValueDialog", Assert.Single(shown));
+            Assert.Equal(levels.Select(z => z + 0.5 * normal.z), area.Props.Contour[0].Points.Select(p => p.z), new Tolerance());
+            Assert.Equal(1.0, Math.Abs(normal.z), 6);
+        }
+
+        [Fact]
+        public void RowOpensItsAreasPropertiesFromItsTask()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolModuleClick");
+            Points(null, 5, 3, 0, 0);
+            m_document.Select(area, false);
+            Menu("EditMenu", "EditProperties", f => DialogResult.OK);
+            var row = (SolarModulRowElement)area.FindChildren(typeof(SolarModulRowElement), false)[0];
+            Vector3 center = row.RowProps.Contour.Contours[0].GetCenter();
+            var pages = new List<string>();
+
+            List<string> shown = Dialogs.Answer(Task(center.x, center.y, "mnuChangeSolarArea").PerformClick, f => { pages.AddRange(Pages(f)); return DialogResult.OK; });
+
+            Assert.Single(shown);
+            Assert.Contains("GenericFlatPropertiesPage", pages);
+            Assert.Contains("SolarModulRowPropertiesPage", pages);
+        }
+
+        private class Tolerance : IEqualityComparer<double>
+        {
+            public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }
+
+            public int GetHashCode(double obj) { return 0; }
+        }
+    }
+}
