@@ -97,7 +97,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
-        public void AreaTakesTheOpposedSystemAndItsPropertiesOpenFromTheEditMenu()
+        public void AreaIsFilledWithOpposedRowsAndItsPropertiesOpenFromTheEditMenu()
         {
             BaseSolarArea area = RectangleArea();
             var pages = new List<string>();
@@ -109,7 +109,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Contains("GenericFlatOpposedPropertiesPage", pages);
             Assert.IsType<GenericFlatOpposedGrid>(area.Props.Grid);
 
-            // Edit > Properties on the selected area: its pages; the modules' slope picked on the opposed page.
+            // Edit > Properties on the selected area: its pages; the modules' slope picked on the opposed page; the rows are laid.
             m_document.Select(area, false);
             pages.Clear();
             shown = Menu("EditMenu", "EditProperties", f =>
@@ -122,6 +122,8 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Single(shown);
             Assert.Contains("SolarModulRowPropertiesPage", pages);
             Assert.Equal(15.0, area.Properties.OfType<GenericFlatOpposedProperties>().Single().ModuleSlope, 6);
+            Assert.True(area.Props.Grid.ModuleCntCommon > 0);
+            Assert.NotEmpty(area.FindChildren(typeof(GenericFlatOpposedElement), false));
         }
 
         /// <summary>Right-clicks the view at the point: the menu of the object there; its entry with the text.</summary>
@@ -193,6 +195,28 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Single(shown);
             Assert.Contains("GenericFlatPropertiesPage", pages);
             Assert.Contains("SolarModulRowPropertiesPage", pages);
+        }
+
+        [Fact]
+        public void ACancelledRotationAndAZeroLevelLeaveTheAreaAsItWas()
+        {
+            BaseSolarArea area = RectangleArea();
+            Vector3 dirX = new Vector3(area.Props.Grid.DirX);
+            double[] levels = area.Props.Contour[0].Points.Select(p => p.z).ToArray();
+
+            Start("PlantRotateOriginIconClick");
+            List<string> shown = Points(f => DialogResult.Cancel, 5, 3, 2, 1, 2, 4);
+            Assert.StartsWith("GridRotationDialog", Assert.Single(shown));
+            Assert.Equal(dirX.x, area.Props.Grid.DirX.x, 6);
+            Assert.Equal(dirX.y, area.Props.Grid.DirX.y, 6);
+
+            shown = Dialogs.Answer(Task(5, 3, "mnuAdjustLevel").PerformClick, f =>
+            {
+                f.Controls["txtValue"].Text = "0";
+                return DialogResult.OK;
+            });
+            Assert.Single(shown);
+            Assert.Equal(levels, area.Props.Contour[0].Points.Select(p => p.z), new Tolerance());
         }
 
         private class Tolerance : IEqualityComparer<double>

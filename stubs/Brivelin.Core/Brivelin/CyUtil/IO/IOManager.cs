@@ -27,6 +27,7 @@ namespace Brivelin.CyUtil.IO
                         s_categories[type] = new FileTypeCategory(type.ToString());
                     }
                     s_categories[AECCategoryType.AEC_CAT_PROFILE].IORegister.Loaders.Add(new Brivelin.CyAEC.Elements.Profile.ProfileLoader());
+                    s_categories[AECCategoryType.Plugin_Solarplant_FlatProfile].IORegister.Loaders.Add(new Brivelin.CyAEC.Elements.Profile.ProfileLoader());
                 }
                 return s_categories;
             }

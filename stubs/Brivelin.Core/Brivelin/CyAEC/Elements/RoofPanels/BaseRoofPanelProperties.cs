@@ -67,8 +67,18 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		/// <summary>The distance of the panel above the roof surface.</summary>
 		public double DepthOffset { get; set; }
 
-		/// <summary>The panel's 3D object file.</summary>
-		public string ObjectFile { get { return objectFile; } set { objectFile = value; } }
+		/// <summary>The panel's 3D object file; a path marked relative ("*\\...") lies in the modules' folder.</summary>
+		public string ObjectFile
+		{
+			get
+			{
+				if (!Brivelin.CyUtil.IO.PathListItem.IsRelativePath(objectFile))
+					return objectFile;
+				string path = Brivelin.CyUtil.IO.IOManager.IOCategories[AECCategoryType.Module].DefaultPaths.GetAbsolutePath(objectFile);
+				return path.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+			}
+			set { objectFile = value; }
+		}
 
 		protected string objectFile = string.Empty;
 
