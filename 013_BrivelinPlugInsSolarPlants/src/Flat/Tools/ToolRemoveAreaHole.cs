@@ -183,7 +183,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 				return;
 			}
 
-		    foreach (IBaseObject baseObject in document.GetFoilSelectionList(false))
+		    foreach (IBaseObject baseObject in document.DocumentGroup.BaseObjectList)
 		    {
 		        BFoil foil = baseObject as BFoil;
 		        if (foil == null)
