@@ -12,5 +12,8 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 
 		/// <summary>Lays the mounting (rails, anchors, clamps) of the plant over the rafters (world coordinates) into its mounting result.</summary>
 		void ComputeMountingResult(BaseSolarPanelProperties panelProps, BaseSolarPlantProperties plantProps, Line3List rafterAxes, double parentDepthOffset, Matrix4 transformation);
+
+		/// <summary>Lets the user switch single modules of the plant off and on.</summary>
+		void EditModulLayout();
 	}
 }
