@@ -193,11 +193,8 @@ namespace Brivelin.CyAEC.Elements
 			ConstructSolidGeometry();
 		}
 
-		/// <summary>Ends a change of the element: an element of the document is reported changed (its listeners hear it, its 3D node is built anew).</summary>
 		public virtual void FinalizeUpdate(bool initializeResult)
 		{
-			if (Document != null && ContainerOf(this) != null)
-				Document.OnBaseObjectModified(this, BaseObjectEventDescription.Set, null);
 		}
 
 		public virtual void RemoveChildElement(AECElement area, bool onlyParent)
