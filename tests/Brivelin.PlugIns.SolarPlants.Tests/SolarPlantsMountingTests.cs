@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.RoofPanels;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyGUI.Controls;
+using Brivelin.PlugIns.SolarPlants.Flat;
+using Brivelin.PlugIns.SolarPlants.PartsList;
+using Brivelin.PlugIns.SolarPlants.Plants;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Export;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.ZenlaFen.Tests;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.SolarPlants.Tests
+{
+    /// <summary>The mounting of a roof plant and the parts lists with their prices.</summary>
+    [Collection("Program")]
+    public class SolarPlantsMountingTests : IDisposable
+    {
+        private static readonly Guid RoofCategory = new Guid("{BE556621-0999-4459-87D1-B2B834912D68}");
+        private readonly ProgramFixture m_program;
+        private readonly Document m_document;
+
+        public SolarPlantsMountingTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            m_document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(m_document);
+        }
+
+        private CategoryToolsData Category
+        {
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
+        }
+
+        private IEnumerable<T> Objects<T>()
+        {
+            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        /// <summary>A 10 x 6 rectangle roof at 30 degrees by 004's rectangle roof tool, clicked in the window.</summary>
+        private void Roof()
+        {
+            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
+            double pitch = defaults.DefaultCrease.Pitch;
+            defaults.DefaultCrease.Pitch = Math.PI / 6;
+            try
+            {
+                ToolsData parent = Category.CategoryTools[0].SubOrHowTools[0];
+                Dialogs.Answer(() =>
+                {
+                    foreach (Guid id in new[] { RoofCategory, Category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
+                        m_program.Click(id.ToString());
+                    m_program.HandPoint(0, 0);
+                    m_program.HandPoint(10, 6);
+                }, f => DialogResult.OK);
+            }
+            finally
+            {
+                defaults.DefaultCrease.Pitch = pitch;
+            }
+        }
+
+        /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface, its dialogs answered.</summary>
+        private BaseSolarPlant Plant(Action<Control> beforeClick = null)
+        {
+            Roof();
+            var defaults = (BaseSolarPlantProperties)Application.BaseProps.FindBaseProperties(typeof(BaseSolarPlant), 0, typeof(BaseSolarPlantProperties));
+            int count = defaults.CountX;
+            defaults.CountX = 2;
+            try
+            {
+                ToolsData tool = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick"));
+                Dialogs.Answer(() =>
+                {
+                    foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick").ToolID })
+                        m_program.Click(id.ToString());
+                }, f => DialogResult.OK);
+                beforeClick?.Invoke(m_document.ToolStack.Peek().OptionsControl);
+                Dialogs.Answer(() => m_program.HandPoint(5, 1), f => DialogResult.OK);
+            }
+            finally
+            {
+                defaults.CountX = count;
+            }
+            return Objects<BaseSolarPlant>().Single();
+        }
+
+        [Fact]
+        public void RailsHooksAndClampsAreLaidFromTheMountingSystem()
+        {
+            BaseSolarPlant plant = Plant();
+            RoofMountingResult result = plant.PlantProps.MountingResult;
+            double width = plant.PlantProps.GetPlantWidth(plant.PanelProps, false);
+
+            // The rail system's single rail: two rails across the row of two modules, each over both.
+            Assert.Equal(2, result.ProfileAxesH.Count);
+            Assert.Empty(result.ProfileAxesV);
+            Assert.All(result.ProfileAxesH, rail => Assert.True(rail.Length > width));
+            // Roof hooks on the rafters under each rail (at most the rafter spacing of 0.8 apart).
+            foreach (Line3 rail in result.ProfileAxesH)
+            {
+                List<double> hooks = result.AnchorPositions.Where(a => Math.Abs(a.y - rail.p1.y) < 1e-6).Select(a => a.x).OrderBy(x => x).ToList();
+                Assert.True(hooks.Count >= 2);
+                Assert.All(hooks.Zip(hooks.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 0.1, 0.8));
+            }
+            // End clamps at the row's ends, mid clamps between the modules, on both rails.
+            Assert.Equal(4, result.EndClampPositions.Count);
+            Assert.Equal(2, result.MidClampPositions.Count);
+
+            // The plant's parts list counts them: two rails of 4 m, the hooks, the clamps and the modules.
+            Dictionary<string, double> list = plant.PartsListProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
+            Assert.Equal(2, list["4536"]);
+            Assert.Equal(result.AnchorPositions.Count, list["3536"]);
+            Assert.Equal(4, list["1536"]);
+            Assert.Equal(2, list["2536"]);
+            Assert.Equal(2, list["5537"]);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void PricesEditedInTheCalculationDialogPriceThePlantsListAndTheToolboxSum()
+        {
+            // The calculation button of the tool's mounting panel: the roof hooks at 12.50, end clamps at 3.
+            // (The stand-in's window shows no tool options panel: the button is clicked where it is.)
+            Plant(options => Dialogs.Answer(() => ProgramFixture.Invoke(ProgramFixture.Field(All(options).OfType<MountingOptionsControl>().Single(), "btnCalculation"), "OnClick", EventArgs.Empty), dialog =>
+            {
+                ((NumericEditor)ProgramFixture.Field(dialog, "_numRoofHookPrice")).Value = 12.5;
+                ((NumericEditor)ProgramFixture.Field(dialog, "_numEndClampsPrice")).Value = 3.0;
+                return DialogResult.OK;
+            }));
+            BaseSolarPlant plant = Objects<BaseSolarPlant>().Single();
+
+            List<PartsListItem> items = plant.PartsListProps.PartsList.ItemList.ToList();
+            PartsListItem hooks = items.Single(i => i.ArticleNumber == "3536");
+            Assert.Equal(12.5, hooks.DisplayPrice);
+            Assert.Equal(12.5 * plant.PlantProps.MountingResult.AnchorPositions.Count, hooks.Price, 6);
+            Assert.Equal(3.0 * 4, items.Single(i => i.ArticleNumber == "1536").Price, 6);
+
+            // The toolbox's parts-list pane: its first entry sums the lists of all plants.
+            var pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
+            m_program.Window.ActivateToolboxItem(pane);
+            var plants = (ComboBox)ProgramFixture.Field(pane, "cboPlantList");
+            plants.SelectedIndex = 0;
+            var grid = (DataGridView)ProgramFixture.Field(pane, "dataGridPartsList");
+            Assert.Equal(items.Count, grid.Rows.Count);
+            Assert.Equal(items.Sum(i => i.Price).ToString("C"), ((Label)ProgramFixture.Field(pane, "lblSumValue")).Text);
+        }
+    
+        /// <summary>Starts the how-tool whose handler has the name from its entry (the window hands it the id of its tool).</summary>
+        private void Start(string handler, params double[] points)
+        {
+            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
+            ToolsData tool = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools)
+                .First(t => new[] { t }.Concat(t.SubOrHowTools ?? new ToolsDataList()).Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
+            new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()).First(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolClickHandler(Application.ActiveView, tool.ToolID);
+            Dialogs.Answer(() =>
+            {
+                for (int i = 0; i + 1 < points.Length; i += 2)
+                    m_program.HandPoint(points[i], points[i + 1]);
+            }, f => DialogResult.OK);
+        }
+
+        [Fact]
+        public void AFlatAreasListFollowsItsModuleRows()
+        {
+            // A 10 x 6 area, module rows laid into it, their origin set: the list is built anew from the rows.
+            Start("ToolAreaRectangleClick", 0, 0, 0, 0, 10, 6);
+            BaseSolarArea area = Objects<BaseSolarArea>().Single();
+            Start("ToolModuleClick", 5, 3, 0, 0);
+            Start("PlantOriginSetIconClick", 5, 3, 2, 1);
+
+            int modules = area.Props.Grid.ModuleCntCommon;
+            Assert.True(modules > 0);
+            var listProps = (SolarPlantPartsListProperties)area.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties));
+            Dictionary<string, double> list = listProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
+            // The area's module (its file *\Flat\...\SV-235-2.cyg is the article SV-235-2), the flat roof rails, the stands and the clamps.
+            Assert.Equal(modules, list["5538"]);
+            Assert.Contains("4537", list.Keys);
+            Assert.Contains("6536", list.Keys);
+            Assert.Contains("1536", list.Keys);
+            Assert.Contains("2536", list.Keys);
+
+            // The toolbox pane shows it as its only plant.
+            var pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
+            m_program.Window.ActivateToolboxItem(pane);
+            Assert.Equal(list.Count, ((DataGridView)ProgramFixture.Field(pane, "dataGridPartsList")).Rows.Count);
+        }
+    }
+}
