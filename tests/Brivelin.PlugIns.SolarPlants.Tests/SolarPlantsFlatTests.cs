@@ -187,12 +187,16 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
             Start("ToolModuleClick");
             Points(5, 3, 0, 0);
-            m_document.Select(area, false);
-            Dialogs.Answer(() => m_program.Click("EditProperties"), f => DialogResult.OK);
 
-            area.Rebuild(true);
+            // The fill tool's own dialog confirmed: the rows are laid.
             Assert.IsType<GenericFlatGrid>(area.Props.Grid);
             Assert.True(area.Props.Grid.ModuleCntCommon > 0);
+            Assert.NotEmpty(area.FindChildren(typeof(SolarModulRowElement), false));
+
+            // Its properties open from Edit > Properties and keep the rows.
+            m_document.Select(area, false);
+            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), f => DialogResult.OK);
+            Assert.Single(shown);
             Assert.NotEmpty(area.FindChildren(typeof(SolarModulRowElement), false));
         }
 

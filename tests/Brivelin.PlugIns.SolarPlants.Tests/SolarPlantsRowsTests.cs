@@ -108,8 +108,11 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Single(shown);
             Assert.Contains("GenericFlatOpposedPropertiesPage", pages);
             Assert.IsType<GenericFlatOpposedGrid>(area.Props.Grid);
+            // The fill tool's own dialog confirmed: the rows are laid.
+            Assert.True(area.Props.Grid.ModuleCntCommon > 0);
+            Assert.NotEmpty(area.FindChildren(typeof(GenericFlatOpposedElement), false));
 
-            // Edit > Properties on the selected area: its pages; the modules' slope picked on the opposed page; the rows are laid.
+            // Edit > Properties on the selected area: its pages; the modules' slope picked on the opposed page; the rows stay.
             m_document.Select(area, false);
             pages.Clear();
             shown = Menu("EditMenu", "EditProperties", f =>

@@ -203,6 +203,8 @@ namespace Brivelin.CyCore
         /// <summary>
         /// Loads every plug-in assembly of the program's folder and creates each public IPlugIn class in it.
         /// An assembly or class that fails is logged, remembered for ReportPlugInsLoadErrors and skipped.
+        /// The plug-ins keep the order of their folder: one made again (dropped when its Initialize threw) takes its
+        /// place, so that the plug-ins that add to its categories are initialised after it.
         /// </summary>
         public static void CollectPlugIns()
         {
@@ -210,6 +212,7 @@ namespace Brivelin.CyCore
             {
                 return;
             }
+            var order = new List<Type>();
             foreach (string file in Directory.GetFiles(ProgramFolder, PlugInSearchPattern).OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
             {
                 Type[] types;
@@ -224,6 +227,10 @@ namespace Brivelin.CyCore
                 }
                 foreach (Type type in types)
                 {
+                    if (type.IsClass && !type.IsAbstract && typeof(IPlugIn).IsAssignableFrom(type))
+                    {
+                        order.Add(type);
+                    }
                     if (!type.IsClass || type.IsAbstract || !typeof(IPlugIn).IsAssignableFrom(type)
                         || s_plugIns.Exists(p => p.GetType() == type))
                     {
@@ -239,6 +246,9 @@ namespace Brivelin.CyCore
                     }
                 }
             }
+            List<IPlugIn> ordered = s_plugIns.OrderBy(p => order.IndexOf(p.GetType()) < 0 ? int.MaxValue : order.IndexOf(p.GetType())).ToList();
+            s_plugIns.Clear();
+            s_plugIns.AddRange(ordered);
         }
 
         /// <summary>Calls Initialize(host) on every collected plug-in; one that throws is logged, remembered and dropped.</summary>

@@ -184,6 +184,8 @@ namespace Brivelin.CyAEC.Elements
 			bool initialized = InitializeUpdate();
 			Tree.GetRebuildElement(TreeMutationReason.Modified);
 			Tree.RebuildTree(updateData);
+			// The tree was just built anew: the end of this update need not build the element again.
+			m_rebuildPending = false;
 			FinalizeUpdate(initialized);
 		}
 
@@ -193,9 +195,33 @@ namespace Brivelin.CyAEC.Elements
 			ConstructSolidGeometry();
 		}
 
+		/// <summary>
+		/// Ends a change of the element: the end of the outermost update that InitializeUpdate opened on it builds the
+		/// element anew from its changed data (OnReconstructSolidGeometry), once; not again from within that rebuild.
+		/// </summary>
 		public virtual void FinalizeUpdate(bool initializeResult)
 		{
+			if (m_updateDepth == 0 || --m_updateDepth > 0 || !m_rebuildPending || m_rebuilding)
+				return;
+			m_rebuildPending = false;
+			m_rebuilding = true;
+			try
+			{
+				OnReconstructSolidGeometry();
+			}
+			finally
+			{
+				m_rebuilding = false;
+			}
 		}
+
+		/// <summary>The updates opened on the element and not yet ended; whether their end is to rebuild it; whether it is being rebuilt.</summary>
+		[NonSerialized]
+		private int m_updateDepth;
+		[NonSerialized]
+		private bool m_rebuildPending;
+		[NonSerialized]
+		private bool m_rebuilding;
 
 		public virtual void RemoveChildElement(AECElement area, bool onlyParent)
 		{
@@ -267,8 +293,11 @@ namespace Brivelin.CyAEC.Elements
 			set { tree = value; }
 		}
 
+		/// <summary>Starts a change of the element, ended by FinalizeUpdate (which rebuilds it).</summary>
 		public virtual bool InitializeUpdate()
 		{
+			if (m_updateDepth++ == 0)
+				m_rebuildPending = true;
 			return default(bool);
 		}
 
