@@ -100,15 +100,15 @@ namespace Brivelin.PlugIns.Quantities
 
         IQuantitiesVisibilityEnumerator IQuantitiesVisibilityCollection.GetEnumerator()
         {
-            return new Enumerator(this);
+            return new VisibilityEnumerator(this);
         }
 
-        private class Enumerator : IQuantitiesVisibilityEnumerator
+        private class VisibilityEnumerator : IQuantitiesVisibilityEnumerator
         {
             private readonly QuantitiesVisibilityCollList list;
             private int index = -1;
 
-            public Enumerator(QuantitiesVisibilityCollList list)
+            public VisibilityEnumerator(QuantitiesVisibilityCollList list)
             {
                 this.list = list;
             }

@@ -237,7 +237,7 @@ namespace Brivelin.DalbeNia.Tests
         private static BRoom Room(BStory story, BApartment apartment)
         {
             var room = new BRoom(story.Document, story);
-            room.Floor.Foil = story.CurrentFoil;
+            room.Floor.Parent = story.CurrentFoil;
             room.Props.Apartment = apartment;
             if (apartment != null)
                 apartment.Props.Rooms.Add(room);

@@ -117,9 +117,10 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             Assert.Equal("(-9, -20)", Line(new Brivelin.CyMath.Vector2(window.Transformation.ExtractTranslate())));
             Assert.Equal(1.2, window.OpeningObjectProps.Width, 6);
             BaseStair stair = story.CurrentFoil.BaseObjectList.OfType<BaseStair>().Single();
-            Assert.Equal("(-10, -19, 0) (-10, -16, 0)", Line(stair.Properties.InputPolygon.Points.ToArray()));
-            Assert.Equal(0.9, stair.Properties.StairWidth, 6);
-            Assert.Equal(2.5, stair.Properties.LevelEnd, 6);
+            var stairProps = (Brivelin.CyAEC.Elements.Stair.BaseStairProperties)stair.Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Stair.BaseStairProperties));
+            Assert.Equal("(-10, -19, 0) (-10, -16, 0)", Line(stairProps.InputPolygon.Points.ToArray()));
+            Assert.Equal(0.9, stairProps.StairWidth, 6);
+            Assert.Equal(2.5, stairProps.LevelEnd, 6);
             BaseRoofShape roof = story.CurrentFoil.BaseObjectList.OfType<BaseRoofShape>().Single();
             BaseRoofSection[] sections = roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToArray();
             Assert.Equal("(-10, -20, 0) (-6, -20, 0) (-6, -17, 0) (-10, -17, 0)", Line(sections.Select(s => (Brivelin.CyMath.Vector3)s.SectionProperties.Data.ReferenceEdge.p1).ToArray()));
@@ -135,7 +136,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BGuide guide = story.CurrentFoil.BaseObjectList.OfType<BGuide>().Single();
             Assert.Equal("(-9, -18, 0) (-9, -14, 0)", Line(guide.P1, guide.P2));
             BText text = story.CurrentFoil.BaseObjectList.OfType<BText>().Single();
-            Assert.Equal("Kitchen", text.Properties.Text);
+            Assert.Equal("Kitchen", ((Brivelin.CyCore.Text.TextProperties)text.Properties.GetTypedObject(typeof(Brivelin.CyCore.Text.TextProperties))).Text);
             Assert.Equal("(-8, -17, 0)", Line(text.Position));
             BaseSupport support = story.CurrentFoil.BaseObjectList.OfType<BaseSupport>().Single();
             Assert.Equal("(-6, -16, 0)", Line(support.Position));

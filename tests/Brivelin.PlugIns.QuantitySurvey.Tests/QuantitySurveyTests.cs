@@ -100,10 +100,10 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
 
             // Type, length, height, thickness, outside face and volume of each wall; the inner wall's face is the
             // stretch between the outer walls (7.76 m); the window (1.8 m²) is cut out of the south wall's face and
-            // listed with its width, height, depth, area and volume.
+            // listed with its description (its type's name, as a wall gives its own), width, height, depth, area and volume.
             Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;23.20;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
                                  ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
-                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "150.0;120.0;0.0;1.80;0.000;" },
+                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;" },
                          lines.Skip(4).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
         }
 

@@ -67,7 +67,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             Assert.Equal("StairConObjectHow1", title);
             // Another part's tests may have initialised the plug-ins before: each Initialize adds the pages once more.
             Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "$this.Text" }, pages.Take(5));
-            Assert.Equal(5.0, stair.Properties.StairLength, 9);
+            Assert.Equal(5.0, ((BaseStairProperties)stair.Properties.GetTypedObject(typeof(BaseStairProperties))).StairLength, 9);
             Assert.Equal(1.0, stair.Transformation.Matrix.Origin.x, 9);
             Assert.IsType<BStairText>(stair.BaseObjectList.Single());
             Assert.Equal("strUndoTextStair2Points", stair.Name);

@@ -34,7 +34,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             Document document = m_program.NewDocument();
             ViewMap view = StartPolygonalStair(new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 2, 0));
             Dialogs.Answer(() => view.HandKey(Keys.Enter), f => DialogResult.OK);
-            Assert.Equal(3, Stairs(document).Single().Properties.InputPolygon.PointCount);
+            Assert.Equal(3, ((BaseStairProperties)Stairs(document).Single().Properties.GetTypedObject(typeof(BaseStairProperties))).InputPolygon.PointCount);
             // The tool stays for the next stair, its polygon empty.
             Assert.Equal(0, ((StairTool)document.ToolStack.Peek()).Poly.PointCount);
             Application.DocManager.CloseDocument(document);
@@ -46,7 +46,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             Document document = m_program.NewDocument();
             ViewMap view = StartPolygonalStair(new Vector3(0, 0, 0));
             Dialogs.Answer(() => view.HandDoubleClick(new Vector3(4, 0, 0)), f => DialogResult.OK);
-            Assert.Equal(2, Stairs(document).Single().Properties.InputPolygon.PointCount);
+            Assert.Equal(2, ((BaseStairProperties)Stairs(document).Single().Properties.GetTypedObject(typeof(BaseStairProperties))).InputPolygon.PointCount);
             Application.DocManager.CloseDocument(document);
         }
 

@@ -111,7 +111,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             Application.RegisterBaseObjectType("Roof", typeof(RoofWindZoneElement), "Wind zone", false);
             // A plug-in loaded by another test (002's RoofConsEx) may have registered the defaults already.
             var windProps = Application.BaseProps.FindBaseProperties(typeof(RoofWindZoneElement), 0, typeof(RoofWindZoneProperties)) as RoofWindZoneProperties;
@@ -211,7 +210,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             Poly3 outline = new Poly3();
             outline.Points.Add(new Vector3(0, 0, 0));
             outline.Points.Add(new Vector3(0, 6, 0));

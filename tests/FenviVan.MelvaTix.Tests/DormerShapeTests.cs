@@ -17,7 +17,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             Poly3 outline = new Poly3();
             outline.Points.Add(new Vector3(0, 0, 0));
             outline.Points.Add(new Vector3(0, 6, 0));

@@ -16,7 +16,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             BaseRoofShape left = Roof(doc, story, 0, 6);
             BaseRoofShape right = Roof(doc, story, 6, 10);
             BaseRoofMergeGroup group = new BaseRoofMergeGroup(doc, story);
@@ -47,7 +46,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             BaseRoofShapeEx left = new BaseRoofShapeEx(doc, story, Outline(0, 6), new RoofShapeProperties());
             BaseRoofShapeEx right = new BaseRoofShapeEx(doc, story, Outline(6, 10), new RoofShapeProperties());
             left.ShapeProps.IsMergeGroupElement |= 1;

@@ -21,7 +21,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties { ObjectName = "Ground floor" }, 0.0);
-            story.Foil = story.CurrentFoil;
             Poly3 outline = Outline(new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(0, 6, 0));
             BaseRoofShape roof = new BaseRoofShape(doc, story, outline, new RoofShapeProperties());
             doc.Insert(roof, story.CurrentFoil);
@@ -40,7 +39,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             BaseRoofShape roof = new BaseRoofShape(doc, story, Outline(new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 3, 0)), new RoofShapeProperties());
             doc.Insert(roof, story.CurrentFoil);
 
@@ -56,7 +54,6 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BStory story = new BStory(doc, null, new StoryProperties(), 0.0);
-            story.Foil = story.CurrentFoil;
             BaseRoofShape roof = new BaseRoofShape(doc, story, Outline(new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 3, 0)), new RoofShapeProperties());
 
             System.Collections.IList data = roof.PreparePageDialog(new Brivelin.CyGUI.Base.CyDialogPageArgs(null, null, null));

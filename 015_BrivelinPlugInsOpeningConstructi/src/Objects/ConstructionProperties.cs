@@ -1,15 +1,15 @@
 namespace Brivelin.PlugIns.OpeningConstruction.Objects
 {
    using System;
-   using System.Windows.Forms;
    using Brivelin.CyAEC.Elements.OpeningConstruction;
    using Brivelin.CyCore;
+   using Brivelin.CyGUI.Base;
 
    /// <summary>
    /// The properties of a whole construction (its name, whether it is a door, its profiles) and
    /// the dialog that edits them on a copy.
    /// </summary>
-   public class ConstructionProperties : BaseProperties
+   public class ConstructionProperties : BaseProperties, ICyDialogPageProvider
    {
       private readonly Construction construction;
 
@@ -26,28 +26,19 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
          get { return this.construction; }
       }
 
-      /// <summary>Shows the dialog; on OK the copy holds the entered values.</summary>
-      public DialogResult ShowDialog(IWin32Window owner)
+      /// <summary>Adds the construction's page (its name, whether it is a door); on OK the copy holds the entered values.</summary>
+      public bool AddDialogPages(CyDialogPageArgs args)
       {
-         using (Form form = new Form())
-         {
-            TextBox txtName = new TextBox { Name = "txtConstructionName", Text = this.construction.Name, Dock = DockStyle.Top };
-            CheckBox chkDoor = new CheckBox { Name = "chkDoor", Text = ResourceHelper.GetString("strDoor"), Checked = this.construction.IsDoor, Dock = DockStyle.Top };
-            Button btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            Button btnCancel = new Button { Text = ResourceHelper.GetString("strCancel"), DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
-            form.Text = ResourceHelper.GetString("mnuEditConstruction");
-            form.Controls.AddRange(new Control[] { chkDoor, txtName, btnCancel, btnOk });
-            form.AcceptButton = btnOk;
-            form.CancelButton = btnCancel;
+         if (args == null)
+            return false;
 
-            DialogResult result = form.ShowDialog(owner);
-            if (result == DialogResult.OK)
-            {
-               this.construction.Name = txtName.Text;
-               this.construction.IsDoor = chkDoor.Checked;
-            }
-            return result;
-         }
+         ConstructionPropertiesPage page = new ConstructionPropertiesPage();
+         page.SetDataReference(this);
+         if (args.ParentPageNode != null)
+            args.ParentPageNode.PageNodes.Add(page);
+         else
+            args.PageContainer.PageNodes.Add(page);
+         return true;
       }
    }
 }

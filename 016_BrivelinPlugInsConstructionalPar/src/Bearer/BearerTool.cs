@@ -32,27 +32,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
         }
 
         /// <summary>
-        /// The properties of the bearer drawn.
-        /// </summary>
-        public BaseWallProperties WallProps
-        {
-            get { return this.wallProps; }
-        }
-
-        /// <summary>
         /// The story the bearer is drawn in.
         /// </summary>
         public BStory Story
         {
             get { return AECManager.GetStoryFromFoil(this.document, this.foil); }
-        }
-
-        /// <summary>
-        /// The line of the bearer the points are taken on.
-        /// </summary>
-        public InputMode Mode
-        {
-            get { return this.mode; }
         }
 
         /// <summary>

@@ -121,8 +121,6 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 			get { return viewMapChild != null ? viewMapChild.ViewFoil : null; }
 		}
 
-		public bool IsSelected { get; set; }
-
 		/// <summary>The frame in the sheet window's device coordinates.</summary>
 		public Rectangle ChildRect
 		{
@@ -139,7 +137,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 		}
 
 		/// <summary>The frame as a polygon in the view manager's coordinates.</summary>
-		public Poly2 GetPoly2D(ViewMan2D viewMan)
+		public override Poly2 GetPoly2D(ViewMan2D viewMan)
 		{
 			Vector3 min = viewMan.WCtoViewManC(PCMin);
 			Vector3 max = viewMan.WCtoViewManC(PCMax);

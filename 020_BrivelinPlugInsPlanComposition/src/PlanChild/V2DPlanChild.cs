@@ -16,8 +16,6 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 
 		public Line2 Diagonal { get; private set; }
 
-		public LineProperties LineProps { get; private set; }
-
 		public V2DObjectBehaviorFlags BehaviorFlags { get; private set; }
 	}
 }

@@ -125,9 +125,11 @@ namespace Brivelin.CyCore
                 view.ViewMap.ActiveFoil = this;
         }
 
-        public DialogResult ShowDialog()
+        /// <summary>The foil's own settings in a property grid.</summary>
+        public override DialogResult ShowDialog(IWin32Window owner)
         {
-            return PropertiesDialog.Show(this, Name);
+            using (var dialog = new PropertiesDialog(this, Name))
+                return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
         }
     }
 }

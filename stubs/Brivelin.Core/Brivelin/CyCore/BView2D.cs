@@ -44,14 +44,5 @@ namespace Brivelin.CyCore
             get { return Properties.GetTypedObject(typeof(Views.View2DProperties)) as Views.View2DProperties; }
         }
 
-        /// <summary>Called once the view's objects have been read from a file, to join their references again.</summary>
-        public virtual void OnReconstructReferences()
-        {
-        }
-
-        /// <summary>Called once the view has been read from a file and shown.</summary>
-        public virtual void OnDeserializationFinished()
-        {
-        }
     }
 }

@@ -15,7 +15,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The scene node that shows the object.</summary>
-        public virtual SceneNode GetVisualizationObject()
+        public override CyVisu.Public.ISceneNode GetVisualizationObject()
         {
             return m_node ?? (m_node = new SceneNode());
         }

@@ -116,7 +116,7 @@ namespace Brivelin.CyCore
         /// <summary>What the properties belong to (a document, a building ...).</summary>
         [NonSerialized] private object parent;
 
-        public object Parent
+        public override object Parent
         {
             get { return parent; }
             set { parent = value; }

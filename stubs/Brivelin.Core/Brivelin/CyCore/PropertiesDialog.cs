@@ -50,6 +50,8 @@ namespace Brivelin.CyCore
                 var pages = new System.Collections.Generic.List<CyDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 AddPages(tabs, container.PageNodes, pages);
+                if (container.PageNodes.Count == 0)
+                    return ShowGrid(owner, all, title);
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
                 foreach (CyDialogPage page in pages)
@@ -84,6 +86,19 @@ namespace Brivelin.CyCore
                 if (node is CyDialogPage)
                     pages.Add((CyDialogPage)node);
                 AddPages(tabs, node.PageNodes, pages);
+            }
+        }
+
+        /// <summary>Data that no page shows: edited in a property grid; on OK the data reports that it was applied.</summary>
+        private static DialogResult ShowGrid(IWin32Window owner, System.Collections.Generic.List<CyDialogData> dataObjects, string title)
+        {
+            using (var dialog = new PropertiesDialog(dataObjects.Count == 1 ? (object)dataObjects[0] : dataObjects, title))
+            {
+                DialogResult result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+                if (result == DialogResult.OK)
+                    foreach (CyDialogData properties in dataObjects)
+                        properties.FireAppliedToObject(properties);
+                return result;
             }
         }
 

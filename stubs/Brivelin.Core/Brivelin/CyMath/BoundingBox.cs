@@ -14,11 +14,6 @@ namespace Brivelin.CyMath
 
 		public BoundingBox(Vector3 min, Vector3 max) : base(min, max) { }
 
-		/// <summary>The extents along x, y and z.</summary>
-		public double BoxWidth { get { return IsEmpty ? 0.0 : max.x - min.x; } }
-		public double BoxDepth { get { return IsEmpty ? 0.0 : max.y - min.y; } }
-		public double BoxHeight { get { return IsEmpty ? 0.0 : max.z - min.z; } }
-
 		/// <summary>The centre of the box (of its enclosing sphere).</summary>
 		public Vector3 SphereCenter { get { return min.MidPoint(max); } }
 
@@ -27,11 +22,6 @@ namespace Brivelin.CyMath
 		{
 			min.Set(double.MaxValue, double.MaxValue, double.MaxValue);
 			max.Set(double.MinValue, double.MinValue, double.MinValue);
-		}
-
-		public void AddPoint(double x, double y, double z)
-		{
-			Add(new Vector3(x, y, z));
 		}
 
 		/// <summary>Grows the box by the other bounds; empty bounds add nothing.</summary>

@@ -24,7 +24,7 @@ namespace Brivelin.CyNcStruct
 			mMatID = info.GetInt32("matID");
 		}
 
-		public int MaterialID
+		public override int MaterialID
 		{
 			get { return mMatID; }
 			set { mMatID = value; }

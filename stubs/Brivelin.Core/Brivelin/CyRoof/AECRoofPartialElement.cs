@@ -10,15 +10,6 @@ namespace Brivelin.CyRoof
 {
 	public class AECRoofPartialElement : AECRoofElement
 	{
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
 		public AECRoofPartialElement()
 		{
 		}
@@ -30,10 +21,6 @@ namespace Brivelin.CyRoof
 
 		public AECRoofPartialElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)
-		{
-		}
-
-		public virtual void DisposeVisualizationObject(bool boolean)
 		{
 		}
 

@@ -24,8 +24,8 @@ namespace Brivelin.CyRoof
 			{
 				foreach (Poly3 b in second)
 				{
-					List<Vector2> piece = Points(b);
-					List<Vector2> clip = Points(a);
+					List<Vector2> piece = PlanPoints(b);
+					List<Vector2> clip = PlanPoints(a);
 					for (int i = 0; i < clip.Count && piece.Count > 0; i++)
 					{
 						piece = Clip(piece, clip[i], clip[(i + 1) % clip.Count], true);
@@ -71,12 +71,12 @@ namespace Brivelin.CyRoof
 		private static Poly3List Difference(Poly3List pieces, Poly3 other)
 		{
 			Poly3List result = new Poly3List();
-			List<Vector2> clip = Points(other);
+			List<Vector2> clip = PlanPoints(other);
 			foreach (Poly3 piece in pieces)
 			{
 				// What lies outside one edge of the other polygon is kept; the rest goes on to
 				// the next edge.
-				List<Vector2> rest = Points(piece);
+				List<Vector2> rest = PlanPoints(piece);
 				for (int i = 0; i < clip.Count && rest.Count > 0; i++)
 				{
 					Add(result, Clip(rest, clip[i], clip[(i + 1) % clip.Count], false));
@@ -87,21 +87,21 @@ namespace Brivelin.CyRoof
 		}
 
 		/// <summary>The points of the polygon in the top view, counter-clockwise.</summary>
-		private static List<Vector2> Points(Poly3 polygon)
+		private static List<Vector2> PlanPoints(Poly3 polygon)
 		{
 			List<Vector2> points = new List<Vector2>();
 			foreach (Vector3 p in polygon.Points)
 			{
 				points.Add(new Vector2(p.x, p.y));
 			}
-			if (Area(points) < 0)
+			if (PlanArea(points) < 0)
 			{
 				points.Reverse();
 			}
 			return points;
 		}
 
-		private static double Area(List<Vector2> points)
+		private static double PlanArea(List<Vector2> points)
 		{
 			double area = 0.0;
 			for (int i = 0; i < points.Count; i++)
@@ -146,7 +146,7 @@ namespace Brivelin.CyRoof
 
 		private static void Add(Poly3List result, List<Vector2> points)
 		{
-			if (points.Count < 3 || Math.Abs(Area(points)) < minArea)
+			if (points.Count < 3 || Math.Abs(PlanArea(points)) < minArea)
 			{
 				return;
 			}

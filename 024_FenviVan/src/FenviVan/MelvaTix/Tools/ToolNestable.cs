@@ -18,25 +18,13 @@ namespace FenviVan.MelvaTix.Tools
 		{
 		}
 
-		public virtual Tool.Result OnMouseUp(object sender, MouseEventArgs e, IViewMapGeo viewMap, ContextMenu contextMenu)
-		{
-			return default(Tool.Result);
-		}
-
-		public virtual void Menu_ExitClick(object sender, EventArgs e)
-		{
-		}
-
-		public virtual Tool.Result OnKeyUp(object sender, KeyEventArgs e, IViewMapGeo viewMap)
-		{
-			return default(Tool.Result);
-		}
-
 		public virtual int Step { get; set; }
 
+		/// <summary>Leaves the tool: the tool itself is the result, so the tool that called it can read its selection.</summary>
 		public virtual Tool.Result LeaveObject()
 		{
-			return default(Tool.Result);
+			ResultingObject = this;
+			return Result.FINISHED_CONTINUE;
 		}
 
 		public virtual int SelectionCount { get; set; }
@@ -76,28 +64,32 @@ namespace FenviVan.MelvaTix.Tools
 
 		public virtual bool ShiftSelectionActive { get; set; }
 
-		public virtual ContextMenu menu { get; set; }
-
 		protected bool boolFlagOverLine;
 
 		public virtual bool IsCursor { get; set; }
 
-		public virtual Vector3 GetPoint(int int32)
-		{
-			return default(Vector3);
-		}
 
-		public virtual void UpdateAllViews(object mouseMove)
-		{
-		}
+		/// <summary>Raised when the tool selected or deselected an object.</summary>
+		public event EventHandler<ToolEventSenderArgs> OnSelectedObject;
 
 		public virtual void FireOnSelectedObject(ToolNestable toolBeamSelect, ToolEventSenderArgs toolEventSenderArgs)
 		{
+			if (OnSelectedObject != null)
+				OnSelectedObject(toolBeamSelect, toolEventSenderArgs);
 		}
 
+		/// <summary>The point under the mouse, moved by <paramref name="delta"/> along the view direction (towards the viewer where negative).</summary>
 		public virtual Vector3 GetPoint(double delta)
 		{
-			return default(Vector3);
+			if (currentPoint == null)
+				return null;
+			ViewMapGeo viewMap = CurrentViewMap as ViewMapGeo;
+			if (viewMap == null || delta == 0.0)
+				return new Vector3(currentPoint);
+			Ray ray = viewMap.GetViewRay(currentPoint);
+			if (ray == null || ray.direction == null)
+				return new Vector3(currentPoint);
+			return currentPoint + Vector3.Normalize(ray.direction) * delta;
 		}
 	}
 }

@@ -13,14 +13,6 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class AECElement : BConstructionalElement, IAECElement
 	{
-		protected virtual void Dispose(bool disposing)
-		{
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
 		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
 		{
 			return CloneWithChildren(types, recursive, recursiveStop, false);
@@ -80,14 +72,6 @@ namespace Brivelin.CyAEC.Elements
 			if (Foil != null)
 				Foil.InsertTree(childElement, true);
 			return BaseObjectList.Count - 1;
-		}
-
-		public virtual void Insert2DRep(ViewMan2D viewMan)
-		{
-		}
-
-		public virtual void Insert3DRep(ViewMan3D viewMan)
-		{
 		}
 
 		public override ISceneNode GetVisualizationObject()
@@ -164,11 +148,6 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
 		public virtual bool IsHandledByAECManagerIntersection()
 		{
 			return default(bool);
@@ -193,10 +172,6 @@ namespace Brivelin.CyAEC.Elements
 			ConstructSolidGeometry();
 		}
 
-		public virtual void FinalizeUpdate(bool initializeResult)
-		{
-		}
-
 		public virtual void RemoveChildElement(AECElement area, bool onlyParent)
 		{
 			RemoveChildElement((IAECElement)area, onlyParent);
@@ -219,8 +194,6 @@ namespace Brivelin.CyAEC.Elements
 			: base(info, context)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>The nearest parent of the given type, or null.</summary>
 		public virtual AECElement FindParent(Type type)
@@ -265,11 +238,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 			get { return tree != null && tree.Element == this ? tree : (tree = new AECElementTree(this)); }
 			set { tree = value; }
-		}
-
-		public virtual bool InitializeUpdate()
-		{
-			return default(bool);
 		}
 
 		/// <summary>Takes the element, with its children, out of the document (its callers keep the undo entry).</summary>

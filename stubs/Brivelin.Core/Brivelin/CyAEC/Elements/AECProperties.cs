@@ -10,10 +10,6 @@ namespace Brivelin.CyAEC.Elements
 	[Serializable]
 	public class AECProperties : BaseProperties
 	{
-		public virtual void OnReconstructReferences()
-		{
-		}
-
 		public AECProperties()
 		{
 		}

@@ -18,14 +18,14 @@ namespace Brivelin.CyAEC.Elements
         {
             Contour = contour;
             Holes = holes;
-            Properties = properties ?? new BasePropertiesCollList();
+            if (properties != null)
+                foreach (BaseProperties property in properties)
+                    objectProps.Add(property);
         }
 
         public virtual Poly2 Contour { get; set; }
 
         public Poly3List Holes { get; set; }
-
-        public BasePropertiesCollList Properties { get; set; }
 
         public BaseCeiling()
         {
@@ -55,9 +55,6 @@ namespace Brivelin.CyAEC.Elements
         }
 
         public System.Collections.Generic.List<BaseOpening> Openings { get; } = new System.Collections.Generic.List<BaseOpening>();
-
-        /// <summary>The ceiling's solids: built by the solid kernel, none in the stand-in.</summary>
-        public System.Collections.Generic.List<Brivelin.CySolid.Solid> Solids { get; } = new System.Collections.Generic.List<Brivelin.CySolid.Solid>();
 
         public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }

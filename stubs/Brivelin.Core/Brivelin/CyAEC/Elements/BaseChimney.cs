@@ -39,9 +39,6 @@ namespace Brivelin.CyAEC.Elements
 			return new Brivelin.CyCore.Quantities.AreaResult(lateral ? BoxFaces.Sides(Width, Depth, Height) : BoxFaces.CrossSection(Width, Depth));
 		}
 
-		/// <summary>The chimney's properties objects.</summary>
-		public virtual BasePropertiesCollList Properties { get; set; } = new BasePropertiesCollList();
-
 		public BaseChimney()
 		{
 		}

@@ -26,44 +26,9 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual IList PreparePageDialog(CyDialogPageArgs args)
-		{
-			return default(IList);
-		}
-
-		public virtual void Insert2DRep(ViewMan2D viewMan)
-		{
-		}
-
-		public virtual void Insert3DRep(ViewMan3D viewMan)
-		{
-		}
-
 		public virtual Tool GetMutationTool(Modifications modification)
 		{
 			return default(Tool);
-		}
-
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void OnReconstructReferences()
-		{
-		}
-
-		public virtual void OnReconstructSolidGeometry()
-		{
-		}
-
-		public virtual AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop, bool guidsBeOver)
-		{
-			return default(AECElement);
 		}
 
 		public virtual RoofCrease GetRoofCreaseAtPos(Vector3 pos)
@@ -120,10 +85,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
 		public virtual bool Rebuild()
 		{
 			return default(bool);
@@ -165,10 +126,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(string);
 		}
 
-		public virtual void InsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties hatchFillProperties)
-		{
-		}
-
 		/// <summary>The object sub type under which the properties of the dormer's wall on a side are kept (1 front, 2 left, 3 right).</summary>
 		public static int WallSubType(WallLocation location)
 		{
@@ -176,14 +133,6 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		public virtual void PlaceWalls(BFoil foil)
-		{
-		}
-
-		public virtual void DisposeVisualizationObject(bool boolean)
-		{
-		}
-
-		public virtual void ClearSolidGeometry()
 		{
 		}
 
@@ -213,8 +162,6 @@ namespace Brivelin.CyAEC.Elements
 			return Roof == null ? 0.0 : Roof.Max.z - GetLevelZ();
 		}
 
-		public virtual List<IAECElement> Children { get; set; }
-
 		public virtual void PlaceSingleWall(object value, PlanePN pn1, object lEFT, bool boolean)
 		{
 		}
@@ -232,13 +179,9 @@ namespace Brivelin.CyAEC.Elements
 			return default(Solid);
 		}
 
-		public virtual List<BaseProperties> Properties { get; set; }
-
 		public virtual void AssignWalls(BaseObjectCollList walls)
 		{
 		}
-
-		public virtual IEnumerable<Solid> Solids { get; set; }
 
 		public BaseDormer(AECProperties dormerProps)
 		{

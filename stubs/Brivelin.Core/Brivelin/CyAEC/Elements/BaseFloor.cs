@@ -19,8 +19,6 @@ namespace Brivelin.CyAEC.Elements
         /// <summary>The floor's properties (its materials ...).</summary>
         public AECProperties FloorProps { get; } = new AECProperties(typeof(BaseFloor), 0);
 
-        public BFoil Foil { get; set; }
-
         public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
     }
 }

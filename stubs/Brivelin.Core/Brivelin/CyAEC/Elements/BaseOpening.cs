@@ -41,14 +41,14 @@ namespace Brivelin.CyAEC.Elements
 			if (transform != null)
 				Transformation = transform;
 			RefNormal = refNormal == null ? null : new Vector3(refNormal);
-			Properties = properties ?? new BasePropertiesCollList();
+			if (properties != null)
+				objectProps = properties;
 			IsCursoring = cursoring;
 		}
 
 		public Vector3 RefNormal { get; set; }
 
 		/// <summary>The opening's properties (the object's own list, which its typed properties are read from).</summary>
-		public BasePropertiesCollList Properties { get { return objectProps; } set { objectProps = value; } }
 
 		/// <summary>Whether the opening only follows the cursor (not yet placed).</summary>
 		public bool IsCursoring { get; set; }

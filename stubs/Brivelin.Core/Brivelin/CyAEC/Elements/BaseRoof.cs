@@ -27,11 +27,6 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		public virtual bool RebuildSurfaces(bool allLayers)
-		{
-			return default(bool);
-		}
-
 		public virtual Poly3List GetSurfaces(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags)
 		{
 			return new Poly3List();
@@ -81,84 +76,16 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void ClippPurlins(RayXYZArray purlins)
-		{
-		}
-
 		public virtual Solid CreateInverseRoofSolid(bool withDormers, bool toTop, CyRoofStyle roofLayer, int matID)
 		{
 			return default(Solid);
-		}
-
-		public virtual int AddChildElement(IAECElement childElement, bool undoRedo)
-		{
-			return base.AddChildElement(childElement, undoRedo);
-		}
-
-		public virtual void Insert2DRep(ViewMan2D viewMan)
-		{
-		}
-
-		public virtual void Insert3DRep(ViewMan3D viewMan)
-		{
-		}
-
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
-		}
-
-		public virtual void Move(Vector3 translation, bool createUndoEntry)
-		{
-		}
-
-		public virtual void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry)
-		{
-		}
-
-		public virtual void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
-		{
-		}
-
-		public virtual void Reshape(BaseObjectEventDataReshaped reshapeData, bool createUndoEntry)
-		{
-		}
-
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void OnReconstructReferences()
-		{
 		}
 
 		public virtual void OnReconstructDormerReferences()
 		{
 		}
 
-		public virtual void OnReconstructSolidGeometry()
-		{
-		}
-
-		public virtual void OnDeserializationFinished()
-		{
-		}
-
-		public virtual NcTree CreateRoofStructureTree()
-		{
-			return default(NcTree);
-		}
-
 		public virtual void ShowTimberPartsList()
-		{
-		}
-
-		public virtual void CopyValuesTo(CyRoofStyle destination)
 		{
 		}
 
@@ -175,11 +102,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		public virtual void RemoveChildElement(IAECElement childElement, bool undoRedo)
-		{
-			base.RemoveChildElement(childElement, undoRedo);
-		}
-
 		protected virtual void SetOppositeSections()
 		{
 		}
@@ -187,10 +109,6 @@ namespace Brivelin.CyAEC.Elements
 		protected virtual bool CreateSolids()
 		{
 			return default(bool);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
 		}
 
 		public virtual bool Rebuild()
@@ -212,10 +130,6 @@ namespace Brivelin.CyAEC.Elements
 			chimList = default;
 			solidsToClipp = default;
 			return default(bool);
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
 		}
 
 		public BaseRoof()
@@ -248,8 +162,6 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		protected CyRoofStyle roofDoubleLayer;
-
-		public virtual IEnumerable<Solid> Solids { get; set; } = new List<Solid>();
 
 		public BaseRoof(SerializationInfo info, StreamingContext context)
 			: base(info, context)

@@ -53,10 +53,6 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The rotation of the window about z to the roof's eaves.</summary>
 		public new double RefNormalRotationZ { get; set; }
 
-		/// <summary>The offsets a placing tool switches between (TAB); the window offers none besides its centre.</summary>
-		public void AddToggleOffsets(List<Brivelin.CyMath.Vector3> offsets, Brivelin.CyCore.Modifications modification)
-		{
-		}
 		public virtual Poly3 GetOpeningPoly3(object fitting)
 		{
 			return default(Poly3);
@@ -68,19 +64,6 @@ namespace Brivelin.CyAEC.Elements
 
 		/// <summary>The crease the window lies in.</summary>
 		public virtual Roof.RoofCrease ParentRoofCrease { get; set; }
-
-		public virtual bool InitializeUpdate()
-		{
-			return default(bool);
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
-		public virtual void FinalizeUpdate(bool initializeResult2)
-		{
-		}
 
 		public override double Width { get; set; }
 

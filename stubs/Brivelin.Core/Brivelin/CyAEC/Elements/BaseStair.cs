@@ -21,14 +21,18 @@ namespace Brivelin.CyAEC.Elements
         public BaseStair(Document document, BStory story, BaseStairProperties properties) : base(document)
         {
             Story = story;
-            Properties = properties;
+            objectProps.Add(properties);
             if (properties.InputPolygon != null && properties.InputPolygon.Points.Count > 0)
                 transformation.Matrix = Matrix4.Translation(properties.InputPolygon.Points[0]);
         }
 
         public BStory Story { get; private set; }
 
-        public BaseStairProperties Properties { get; private set; }
+        /// <summary>The stair's properties (among its properties).</summary>
+        private BaseStairProperties StairProps
+        {
+            get { return objectProps.GetTypedObject(typeof(BaseStairProperties)) as BaseStairProperties; }
+        }
 
         public Transform3D Transformation
         {
@@ -42,9 +46,9 @@ namespace Brivelin.CyAEC.Elements
         }
 
         /// <summary>The properties dialog of the stair, with the pages the plug-ins add.</summary>
-        public DialogResult ShowDialog(IWin32Window owner)
+        public override DialogResult ShowDialog(IWin32Window owner)
         {
-            return PropertiesDialog.ShowPages(owner, Properties, Name);
+            return PropertiesDialog.ShowPages(owner, StairProps, Name);
         }
 
         /// <summary>Cuts the stair's opening into the ceiling above; that needs the ceiling's solid, which the stand-in has not.</summary>

@@ -53,14 +53,12 @@ namespace Brivelin.CyAEC.Elements
             : base(doc)
         {
             Position = position == null ? null : new Vector3(position);
-            Properties = new BasePropertiesCollList();
             if (properties != null)
-                Properties.Add(properties);
+                objectProps.Add(properties);
         }
 
         public Vector3 Position { get; set; }
 
-        public BasePropertiesCollList Properties { get; set; }
 
         /// <summary>The faces of the support's solids.</summary>
         public virtual Brivelin.CyMath.Collections.Poly3ExList FacesPolys

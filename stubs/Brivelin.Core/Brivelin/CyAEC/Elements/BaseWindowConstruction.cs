@@ -43,9 +43,6 @@ namespace Brivelin.CyAEC.Elements
             get { return objectProps.GetTypedObject(typeof(WindowConstructionProperties)) as WindowConstructionProperties; }
         }
 
-        /// <summary>The text that describes the window in lists.</summary>
-        public string ItemDescription { get; set; }
-
         /// <summary>The window's plan representation, or null.</summary>
         public WindowRepresentationProperties WindowRepresentationProps
         {

@@ -17,6 +17,6 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The height of the node's bottom above the project's zero.</summary>
-        public abstract double Level { get; }
+        public abstract override double Level { get; }
     }
 }

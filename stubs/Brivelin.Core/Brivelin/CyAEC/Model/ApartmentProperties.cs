@@ -28,10 +28,5 @@ namespace Brivelin.CyAEC.Model
 
         public HatchFillProperties RoomRepresentationFillProperties { get; set; } = new HatchFillProperties();
 
-        /// <summary>Shows the properties in a dialog.</summary>
-        public DialogResult ShowDialog()
-        {
-            return PropertiesDialog.Show(this, ObjectName);
-        }
     }
 }

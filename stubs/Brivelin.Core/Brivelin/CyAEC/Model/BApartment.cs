@@ -28,9 +28,10 @@ namespace Brivelin.CyAEC.Model
             set { props.ObjectName = value; }
         }
 
-        public DialogResult ShowDialog()
+        /// <summary>The apartment's properties in their dialog.</summary>
+        public override DialogResult ShowDialog(IWin32Window owner)
         {
-            return props.ShowDialog();
+            return props.ShowDialog(owner);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The foil new buildings are inserted into before they join the environment.</summary>
-        public BFoil Foil
+        public override BFoil Foil
         {
             get { return Terrain.Foil; }
         }

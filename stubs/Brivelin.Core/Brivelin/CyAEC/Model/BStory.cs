@@ -174,18 +174,19 @@ namespace Brivelin.CyAEC.Model
         /// <summary>The story's place in its building while it is taken out; -1 for none.</summary>
         public int ReInsertIndex { get; set; } = -1;
 
-        /// <summary>The foil the story is batched into; null while it is not batched.</summary>
-        public BFoil Foil
+        /// <summary>The story's first foil (made with the story); null where it was made without one.</summary>
+        public override BFoil Foil
         {
             get { return m_batchFoil; }
-            set { m_batchFoil = value; }
         }
 
         private BFoil m_batchFoil;
 
-        public System.Windows.Forms.DialogResult ShowDialog()
+        /// <summary>The story's properties (name, level) in the properties dialog.</summary>
+        public override System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
         {
-            return PropertiesDialog.Show(m_props, m_props.ObjectName);
+            using (var dialog = new PropertiesDialog(m_props, m_props.ObjectName))
+                return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
         }
 
         /// <summary>Adds a foil to the story and makes it the current one.</summary>

@@ -27,8 +27,6 @@ namespace Brivelin.CyCore.Cursors
 		{
 		}
 
-		protected Brivelin.CyVisu.Public.ISceneNode visuObject;
-
 		/// <summary>The objects the cursor shows.</summary>
 		protected Brivelin.CyCore.Collections.BaseObjectCollList baseObjects = new Brivelin.CyCore.Collections.BaseObjectCollList();
 	}

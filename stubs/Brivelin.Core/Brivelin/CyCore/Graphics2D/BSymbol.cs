@@ -16,7 +16,7 @@ namespace Brivelin.CyCore.Graphics2D
         public BSymbol()
         {
             Props = new SymbolProperties();
-            Properties = new BasePropertiesCollList { Props };
+            objectProps.Add(Props);
         }
 
         /// <summary>A symbol of the 2D objects loaded from the file.</summary>
@@ -26,7 +26,7 @@ namespace Brivelin.CyCore.Graphics2D
             V2DObjects.AddRange(v2dObjects);
             FileName = fileName;
             Props = new SymbolProperties();
-            Properties = new BasePropertiesCollList { Props };
+            objectProps.Add(Props);
         }
 
         public V2DObjectList V2DObjects { get; } = new V2DObjectList();
@@ -39,7 +39,6 @@ namespace Brivelin.CyCore.Graphics2D
 
         public SymbolProperties Props { get; private set; }
 
-        public BasePropertiesCollList Properties { get; private set; }
 
         /// <summary>Tells the views that the symbol's data was applied (raised as AppliedData).</summary>
         public override void FireAppliedData(object sender)

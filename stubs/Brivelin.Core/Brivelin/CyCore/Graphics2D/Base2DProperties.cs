@@ -16,7 +16,7 @@ namespace Brivelin.CyCore.Graphics2D
         public LineProperties LineProps { get; set; } = new LineProperties();
 
         /// <summary>A copy with its own line properties.</summary>
-        public virtual object Clone()
+        public override object Clone()
         {
             Base2DProperties clone = (Base2DProperties)MemberwiseClone();
             clone.LineProps = LineProps != null ? (LineProperties)LineProps.Clone() : null;

@@ -19,7 +19,8 @@ namespace Brivelin.CyCore.Guides
             Type = type;
             ExtensionType = extensionType;
             LineType = lineType;
-            Properties = properties;
+            if (properties != null)
+                objectProps.Add(properties);
             P1 = new Vector3(p1);
             P2 = new Vector3(p2);
         }
@@ -29,8 +30,6 @@ namespace Brivelin.CyCore.Guides
         public GuideLineExtensionType ExtensionType { get; set; }
 
         public GuideLineType LineType { get; set; }
-
-        public GuideProperties Properties { get; set; }
 
         public Vector3 P1 { get; set; }
 

@@ -61,10 +61,6 @@ namespace Brivelin.CyCore.Hatchures
             return new HatchFillProperties(this);
         }
 
-        public virtual FillStyle FillStyle { get; set; }
-
-        public virtual Color FillColor { get; set; }
-
         /// <summary>The default fill.</summary>
         public static HatchFillProperties Default
         {

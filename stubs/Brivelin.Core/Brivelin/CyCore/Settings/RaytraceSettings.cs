@@ -9,9 +9,5 @@ namespace Brivelin.CyCore.Settings
         public int Width { get; set; } = 800;
         public int Height { get; set; } = 600;
 
-        public DialogResult ShowDialog()
-        {
-            return PropertiesDialog.Show(this, ObjectName ?? "Raytrace");
-        }
     }
 }

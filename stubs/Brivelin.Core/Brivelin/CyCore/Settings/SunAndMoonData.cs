@@ -11,11 +11,6 @@ namespace Brivelin.CyCore.Settings
         public double Latitude { get; set; } = 50.0;
         public double Longitude { get; set; } = 8.0;
 
-        public DialogResult ShowDialog()
-        {
-            return PropertiesDialog.Show(this, ObjectName ?? "Sun");
-        }
-
         public void ApplyToViewMap(ViewMap3D viewMap)
         {
         }

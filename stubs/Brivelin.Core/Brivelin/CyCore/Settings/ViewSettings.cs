@@ -9,11 +9,6 @@ namespace Brivelin.CyCore.Settings
         public DisplayMode DisplayMode { get; set; } = DisplayMode.FullFeatured;
         public BackgroundMode BackgroundMode { get; set; } = BackgroundMode.Gradient;
 
-        public DialogResult ShowDialog()
-        {
-            return PropertiesDialog.Show(this, ObjectName ?? "View");
-        }
-
         public void ApplyToViewMap(ViewMap3D viewMap)
         {
             if (viewMap != null)

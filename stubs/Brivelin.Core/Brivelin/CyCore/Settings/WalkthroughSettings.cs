@@ -9,9 +9,5 @@ namespace Brivelin.CyCore.Settings
         public double EyeHeight { get; set; } = 1.7;
         public double Step { get; set; } = 0.5;
 
-        public DialogResult ShowDialog()
-        {
-            return PropertiesDialog.Show(this, ObjectName ?? "Walkthrough");
-        }
     }
 }

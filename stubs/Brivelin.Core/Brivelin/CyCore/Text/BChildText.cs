@@ -44,11 +44,5 @@ namespace Brivelin.CyCore.Text
             get { return true; }
         }
 
-        public virtual string GetTypeName(TypeNameCase nameCase)
-        {
-        	return default(string);
-        }
-
-        public virtual Guid objectGuid { get; set; }
     }
 }

@@ -17,11 +17,10 @@ namespace Brivelin.CyCore.Text
 			: base(document)
 		{
 			Position = new Vector3(position);
-			Properties = properties;
+			if (properties != null)
+				objectProps.Add(properties);
 		}
 
 		public Vector3 Position { get; set; }
-
-		public TextProperties Properties { get; set; }
 	}
 }

@@ -1,17 +1,16 @@
 // Stand-in for the program's missing core framework.
 using System;
-using System.Collections.Generic;
 
 namespace Brivelin.CyCore.Tools
 {
+	/// <summary>The object a tool reports (selected or deselected) to the tools listening to it.</summary>
 	public class ToolEventSenderArgs : EventArgs
 	{
-		public ToolEventSenderArgs()
-		{
-		}
+		public object data;
 
 		public ToolEventSenderArgs(BaseObject obj)
 		{
+			data = obj;
 		}
 	}
 }

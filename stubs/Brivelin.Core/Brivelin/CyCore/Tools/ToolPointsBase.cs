@@ -28,9 +28,5 @@ namespace Brivelin.CyCore.Tools
             CreateDefaultCursor(false);
         }
 
-        protected void CreateDefaultCursor(bool pointCursor)
-        {
-            cursor = new CursorStandard(this, pointCursor ? CursorStandard.CursorType.Point : CursorStandard.CursorType.Standard);
-        }
     }
 }

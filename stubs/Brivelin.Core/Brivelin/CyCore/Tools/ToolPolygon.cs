@@ -92,9 +92,5 @@ namespace Brivelin.CyCore.Tools
             return Poly.Points.Count >= 2 ? Result.Finished : Result.Abort;
         }
 
-        protected void CreateDefaultCursor(bool pointCursor)
-        {
-            cursor = new CursorStandard(this, pointCursor ? CursorStandard.CursorType.Point : CursorStandard.CursorType.Standard);
-        }
     }
 }

@@ -22,12 +22,6 @@ namespace Brivelin.CyCore.Tools
             set { startPoint = value; }
         }
 
-        /// <summary>The last point taken.</summary>
-        public Vector3 CurrentPoint
-        {
-            get { return currentPoint; }
-        }
-
         /// <summary>Records the point (the first as start point) and counts it.</summary>
         protected override Result TransferPoint(Vector3 point)
         {

@@ -34,7 +34,6 @@ namespace Brivelin.CyCore.V2D
         public double DimLineExtend { get; private set; }
         public double ExtLineExtend { get; private set; }
         public double ExtLineOffset { get; private set; }
-        public LineProperties LineProps { get; private set; }
         public V2DObjectBehaviorFlags Flags { get; private set; }
         public bool ExtLineSuppressed { get; private set; }
 

@@ -37,8 +37,6 @@ namespace Brivelin.CyCore.V2D
 
         public Line2 Line { get; set; }
 
-        public LineProperties LineProps { get; private set; }
-
         public override V2DBoundingBox GetBoundingBox()
         {
             return new V2DBoundingBox(Math.Min(Line.p1.x, Line.p2.x), Math.Min(Line.p1.y, Line.p2.y), Math.Max(Line.p1.x, Line.p2.x), Math.Max(Line.p1.y, Line.p2.y));

@@ -79,8 +79,6 @@ namespace Brivelin.CyCore.V2D
             }
         }
 
-        public LineProperties LineProps { get; private set; }
-
         public override V2DBoundingBox GetBoundingBox()
         {
             return V2DMultiLines.LineBounds(MeshLines);

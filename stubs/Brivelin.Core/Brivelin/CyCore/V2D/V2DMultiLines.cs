@@ -31,8 +31,6 @@ namespace Brivelin.CyCore.V2D
         }
 
 
-        public LineProperties LineProps { get; private set; }
-
         /// <summary>How the lines behave in a view (movable, selectable ...).</summary>
         public V2DObjectBehaviorFlags Flags { get; private set; }
 

@@ -16,11 +16,5 @@ namespace Brivelin.CyCore.V2D
             AddRange(source);
         }
 
-        /// <summary>A new list of the same objects.</summary>
-        public V2DObjectCollList Copy()
-        {
-            return new V2DObjectCollList(this);
-        }
-
     }
 }

@@ -11,14 +11,11 @@ namespace Brivelin.CyCore.V2D
         public V2DPolyList(IEnumerable<Poly2Ex> polyList, FillProperties fillProps, LineProperties lineProps)
         {
             PolyList = new List<Poly2Ex>(polyList);
-            FillProps = fillProps;
+            FillProps = fillProps as Hatchures.HatchFillProperties ?? (fillProps == null ? null : new Hatchures.HatchFillProperties(fillProps));
             LineProps = lineProps;
         }
 
         public List<Poly2Ex> PolyList { get; private set; }
 
-        public LineProperties LineProps { get; private set; }
-
-        public FillProperties FillProps { get; private set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Brivelin.CyCore.V2D
         public V2DPolygon(Poly2Ex poly, FillProperties fillProps, LineProperties lineProps)
         {
             Poly = poly;
-            FillProps = fillProps;
+            FillProps = fillProps as Hatchures.HatchFillProperties ?? (fillProps == null ? null : new Hatchures.HatchFillProperties(fillProps));
             LineProps = lineProps;
         }
 
@@ -56,8 +56,5 @@ namespace Brivelin.CyCore.V2D
 
         public Poly2Ex Poly { get; set; }
 
-        public LineProperties LineProps { get; private set; }
-
-        public FillProperties FillProps { get; private set; }
     }
 }

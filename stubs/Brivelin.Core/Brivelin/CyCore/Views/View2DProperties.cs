@@ -50,12 +50,12 @@ namespace Brivelin.CyCore.Views
 
         public double Scale { get; set; }
 
-        public virtual object Clone()
+        public override object Clone()
         {
             return new View2DProperties(this);
         }
 
-        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("ObjectName", ObjectName);
             info.AddValue("IsSectionView", IsSectionView);

@@ -4,9 +4,6 @@ namespace Brivelin.CyVisu.Public
 	/// <summary>A node with a polygon mesh: vertices are added, then closed into a face.</summary>
 	public interface IGeometryNode : ISceneNode
 	{
-		int SolidMaterialIndex { get; set; }
-		/// <summary>The id of the object the node shows.</summary>
-		System.Guid GUID { get; set; }
 		void AddVertex(double x, double y, double z, double u, double v);
 		void AddVertex(double x, double y, double z, double nx, double ny, double nz, double u, double v);
 		void AddHoleVertex(int holeIndex, double x, double y, double z, double nx, double ny, double nz, double u, double v);

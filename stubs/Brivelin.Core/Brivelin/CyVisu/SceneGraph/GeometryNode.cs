@@ -25,10 +25,6 @@ namespace Brivelin.CyVisu.SceneGraph
 
 		public override IMaterial Material { get; set; }
 
-		public int SolidMaterialIndex { get; set; }
-
-		public Guid GUID { get; set; }
-
 		public override IDisplayList DisplayList { get { return this; } }
 
 		public ISceneNode SceneNode { get { return this; } }

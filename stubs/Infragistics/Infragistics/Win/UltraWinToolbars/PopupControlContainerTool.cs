@@ -12,9 +12,6 @@ namespace Infragistics.Win.UltraWinToolbars
     {
     }
 
-    /// <summary>The control shown when the tool drops down.</summary>
-    public Control Control { get; set; }
-
     internal override ToolStripItem CreateItemCore(bool inMenu)
     {
       ToolStripDropDownItem item;

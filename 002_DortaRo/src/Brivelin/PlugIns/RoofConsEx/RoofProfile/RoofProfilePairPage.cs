@@ -8,20 +8,10 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
     /// </summary>
     public class RoofProfilePairPage : CyUserDialogPage
     {
-        private int index;
-
         public RoofProfilePairPage(int index)
         {
-            this.index = index;
+            Index = index;
             Text = "RoofProfilePairPage";
-        }
-
-        /// <summary>
-        /// Index of the roof section the page shows; -1 for the default section.
-        /// </summary>
-        public int Index
-        {
-            get { return index; }
         }
     }
 }

@@ -8,10 +8,6 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
 	{
 		public RoofWindowCursor(Tool tool) : base(tool, CursorType.LINES)
 		{
-			TypeOfCursor = CursorType.LINES;
 		}
-
-		/// <summary>Whether the cursor shows its own lines or the window's edges.</summary>
-		public CursorType TypeOfCursor { get; set; }
 	}
 }

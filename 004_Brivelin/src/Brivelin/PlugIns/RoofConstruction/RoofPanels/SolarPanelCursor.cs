@@ -8,10 +8,6 @@ namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 	{
 		public SolarPanelCursor(Tool tool) : base(tool, CursorType.LINES)
 		{
-			TypeOfCursor = CursorType.LINES;
 		}
-
-		/// <summary>Whether the cursor shows its own lines or the panel's edges.</summary>
-		public CursorType TypeOfCursor { get; set; }
 	}
 }

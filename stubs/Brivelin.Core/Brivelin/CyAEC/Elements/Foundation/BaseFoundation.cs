@@ -25,9 +25,8 @@ namespace Brivelin.CyAEC.Elements
             : base(doc)
         {
             Contour = contour;
-            Properties = new BasePropertiesCollList();
             foreach (BaseProperties props in properties ?? new BasePropertiesCollList())
-                Properties.Add((BaseProperties)props.Clone());
+                objectProps.Add((BaseProperties)props.Clone());
         }
 
         public Poly2 Contour { get; set; }
@@ -38,7 +37,6 @@ namespace Brivelin.CyAEC.Elements
             return Contour != null ? Contour.Area : 0;
         }
 
-        public BasePropertiesCollList Properties { get; set; }
 
         public virtual List<BaseOpening> Openings { get; } = new List<BaseOpening>();
 

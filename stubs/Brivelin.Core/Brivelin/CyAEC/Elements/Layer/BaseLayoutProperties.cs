@@ -33,12 +33,6 @@ namespace Brivelin.CyAEC.Elements.Layer
 				Layers.AddRange(source.Layers);
 		}
 
-		/// <summary>The sub type the layout was made for (its properties' <see cref="Brivelin.CyCore.BaseProperties.ObjectSubType"/>).</summary>
-		public virtual int BaseObjectSubType
-		{
-			get { return ObjectSubType; }
-		}
-
 		/// <summary>The layers, from one side of the wall to the other.</summary>
 		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
 

@@ -22,10 +22,5 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
 		{
 		}
 
-		/// <summary>The outline of the object in the view (none by default).</summary>
-		public virtual Poly2 GetPoly2D(ViewMan2D viewMan)
-		{
-			return null;
-		}
 	}
 }

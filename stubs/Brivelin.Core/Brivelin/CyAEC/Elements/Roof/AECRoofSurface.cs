@@ -16,69 +16,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofSurface : AECRoofElement
 	{
-		public virtual ObjectToolTipInfo GetToolTipInfo()
-		{
-			return default(ObjectToolTipInfo);
-		}
-
-		public virtual string GetToolTipInfoObjectText()
-		{
-			return default(string);
-		}
-
-		public virtual void FinalizeUpdate(bool initializeResult)
-		{
-		}
-
-		public virtual void OnReconstructReferences()
-		{
-		}
-
-		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
-		public virtual void UpdateBough(AECElement treeElement, Document.UndoMode undoMode)
-		{
-		}
-
 		public virtual void DoMutation()
 		{
-		}
-
-		protected virtual void OnAppliedData(AppliedDataEventArgs eventArgs)
-		{
-		}
-
-		public virtual void Insert2DRep(ViewMan2D viewMan)
-		{
-		}
-
-		public virtual void Insert3DRep(ViewMan3D viewMan)
-		{
-		}
-
-		public virtual void ConstructSolidGeometry()
-		{
-		}
-
-		public virtual ISceneNode GetVisualizationObject()
-		{
-			return default(ISceneNode);
-		}
-
-		public virtual IList PreparePageDialog(CyDialogPageArgs args)
-		{
-			return default(IList);
-		}
-
-		public virtual bool IsMutableBy(Modifications modification)
-		{
-			return default(bool);
 		}
 
 		public virtual CyRoofSurface RoofSurface { get; set; }
@@ -123,11 +62,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return copy;
 		}
 
-		public virtual void RemoveChildElement(AECElement childArea, bool boolean)
-		{
-			base.RemoveChildElement((IAECElement)childArea, boolean);
-		}
-
 		public AECRoofSurface()
 		{
 		}
@@ -139,14 +73,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public AECRoofSurface(SerializationInfo info, StreamingContext context)
 			: base(info, context)
-		{
-		}
-
-		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
-		{
-		}
-
-		public virtual void DisposeVisualizationObject(bool boolean)
 		{
 		}
 

@@ -17,9 +17,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The object the cursor shows, cloned into the roof when placed.</summary>
 		protected BaseObject cursoringObject;
 
-		/// <summary>The offsets the TAB key switches between.</summary>
-		protected List<Vector3> toggleOffsets;
-
 		/// <summary>While set, the tool's cursor is not updated (nor the views invalidated).</summary>
 		protected bool suppressCursorUpdates;
 
@@ -44,9 +41,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		/// <summary>Whether the element fits where the cursor is.</summary>
 		public bool ValidPosition { get; protected set; }
-
-		/// <summary>The mouse cursor shown over the views.</summary>
-		public System.Windows.Forms.Cursor FormCursor { get; set; } = System.Windows.Forms.Cursors.Default;
 
 		protected virtual void UpdateCursor(IViewMapGeo viewMap)
 		{

@@ -34,9 +34,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return false;
 		}
 
-		/// <summary>What was made for the element (the merge group keeps its layers here).</summary>
-		public virtual object Tag { get; set; }
-
 		/// <summary>The distances of the layer from the roof (CyRoofLayerDistance each).</summary>
 		public virtual ArrayList distance { get; set; }
 

@@ -48,10 +48,5 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			return eventArgs.ConfigCategory != null;
 		}
 
-		/// <summary>The type of the objects these properties belong to (a panel, or the panels of a plant).</summary>
-		public Type BaseObjectType
-		{
-			get { return ObjectType; }
-		}
 	}
 }

@@ -12,20 +12,19 @@ namespace Brivelin.CyAEC.Elements.Stair
         public BStairText(Document document, BaseStair stair, IView view, TextProperties properties) : base(document)
         {
             Stair = stair;
-            Properties = properties;
+            if (properties != null)
+                objectProps.Add(properties);
             ViewGuid = view != null ? view.ViewGuid : Guid.Empty;
             stair.BaseObjectList.Add(this);
         }
 
         public BaseStair Stair { get; private set; }
 
-        public TextProperties Properties { get; private set; }
-
         /// <summary>The view the label is shown in.</summary>
         public Guid ViewGuid { get; private set; }
 
-        /// <summary>The same as <see cref="Properties"/>.</summary>
-        public TextProperties TextProps { get { return Properties; } }
+        /// <summary>The label's text properties (among its properties).</summary>
+        public TextProperties TextProps { get { return objectProps.GetTypedObject(typeof(TextProperties)) as TextProperties; } }
 
         public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
 
