@@ -14,7 +14,8 @@ namespace FenviVan.MelvaTix.IxreTia
     using Brivelin.CyUtil;
     using FenviVan.MelvaTix.Elements.Beams;
     using FenviVan.MelvaTix.Elements.Roof;
-    using o;
+    using D = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps;
+    using fj = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.CreasePairConnInfo;
 
     /// <summary>
     /// Fasst alle Funktionalität zusammen, die man benötigt um die Sparren und Formbalken eines Daches voll zuschneiden zu können.

@@ -133,8 +133,8 @@ try { Brivelin.CyNcStruct.Lib3D.RayXYZ boughRay = tiePiece.Bough.Tag as Brivelin
 if ( (object) boughRay == null ) {
  return false;
 }
-o.E tieInfo = boughRay.Tag as o.E;
-if ( tieInfo == (o.E) null ) {
+TiePieceAxData tieInfo = boughRay.Tag as TiePieceAxData;
+if ( tieInfo == (TiePieceAxData) null ) {
  return false;
 }
 if ( tieInfo.drillRafterPlaced ) {
@@ -149,8 +149,8 @@ tieInfo.drillRafterPlaced = true;
 if ( tieInfo.tiePieceTemplate.CreateDrillRafter == false ) {
  return false;
 }
-o.fk cutInfo = tieInfo.cutInfo;
-if ( cutInfo == (o.fk) null ) {
+TiePieceCutInfo cutInfo = tieInfo.cutInfo;
+if ( cutInfo == (TiePieceCutInfo) null ) {
  return false;
 }
 Brivelin.CyNcStruct.NcNode rafterNode = null;
@@ -162,7 +162,7 @@ if ( constuctAgainList.Contains ( tieInfo.parentTiePice ) == false ) {
 }
 // A tie piece with manually removed CNC blocks the whole pair, and the neighbour is marked done so
 // the pair is drilled only once.
-if ( tieInfo.neighBour != (o.E) null && (object) tieInfo.neighBour.parentTiePice != null ) {
+if ( tieInfo.neighBour != (TiePieceAxData) null && (object) tieInfo.neighBour.parentTiePice != null ) {
  if ( tieInfo.neighBour.parentTiePice.IsManuel ( ComponentManuelFlags.removed_CNC ) ) {
  return false;
 }
@@ -177,14 +177,14 @@ double drillDiameter = tieInfo.tiePieceTemplate.DrillDiameterRafter;
 // Side 0 uses the first cut plane and side 1 the second, so a tie can be drilled into a rafter on
 // each side.
 for ( int side = 0; side < 2; side++ ) {
-o.D planeInfo = null;
+CutPlaneData planeInfo = null;
 if ( side == 0 && (object) cutInfo.mPlane1 != null ) {
- planeInfo = cutInfo.mPlane1.Tag as o.D;
+ planeInfo = cutInfo.mPlane1.Tag as CutPlaneData;
 }
 if ( side == 1 && (object) cutInfo.mPlane2 != null ) {
- planeInfo = cutInfo.mPlane2.Tag as o.D;
+ planeInfo = cutInfo.mPlane2.Tag as CutPlaneData;
 }
-if ( planeInfo != (o.D) null ) {
+if ( planeInfo != (CutPlaneData) null ) {
 if ( planeInfo.parentBeam.IsManuel ( ComponentManuelFlags.removed_CNC ) == false ) {
  rafterNode = planeInfo.parentBeam.Bough;
 if ( PlaceRafterDrilling ( cutProjection, drillDiameter, tieNode, neighbourNode, rafterNode ) ) {
@@ -210,8 +210,8 @@ Brivelin.CyNcStruct.Lib3D.RayXYZ tieRay = tiePiece.Bough.Tag as Brivelin.CyNcStr
 if ( (object) tieRay == null ) {
  return false;
 }
-o.E tieInfo = tieRay.Tag as o.E;
-if ( tieInfo == (o.E) null ) {
+TiePieceAxData tieInfo = tieRay.Tag as TiePieceAxData;
+if ( tieInfo == (TiePieceAxData) null ) {
  return false;
 }
 double tolerance = 0.001;

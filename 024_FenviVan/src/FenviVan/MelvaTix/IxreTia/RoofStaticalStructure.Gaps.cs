@@ -145,6 +145,12 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public virtual bool IsClipped { get; set; }
 
+			/// <summary>Whether the tie's drillings into the rafters were placed (once for a tie and its neighbour).</summary>
+			public virtual bool drillRafterPlaced { get; set; }
+
+			/// <summary>The tie's partner on the other side, drilled with it.</summary>
+			public virtual TiePieceAxData neighBour { get; set; }
+
 			/// <summary>A copy with its own cut planes (the clipping sets them anew), for the same tie.</summary>
 			public override RoofStaticalStructure.RoofTiePiecesData CloneSpecial()
 			{
@@ -244,11 +250,19 @@ namespace FenviVan.MelvaTix.IxreTia
 				mEdgeOnEnd = pRightEdge;
 			}
 
+			/// <summary>The axis a component is built on (its bough's ray) and the edges that axis begins and ends on.</summary>
 			public static bool FromNode(NcNode compo, out RayXYZ axis, out RoofStaticalStructure.CreasePairConnInfo edgeRefs)
 			{
-				axis = default;
-				edgeRefs = default;
-				return default(bool);
+				axis = compo == null ? null : compo.Tag as RayXYZ;
+				edgeRefs = FromAxis(axis);
+				return edgeRefs != null;
+			}
+
+			/// <summary>The edges a rafter's axis begins and ends on (from the axis' data), or null.</summary>
+			public static RoofStaticalStructure.CreasePairConnInfo FromAxis(RayXYZ rafterRay)
+			{
+				RoofStaticalStructure.RafterAxisProps props = rafterRay == null ? null : rafterRay.Tag as RoofStaticalStructure.RafterAxisProps;
+				return props == null ? null : props.axisEdgeRefs;
 			}
 		}
 
@@ -263,6 +277,11 @@ namespace FenviVan.MelvaTix.IxreTia
 			public virtual CyRoofSurface parentSurface { get; set; }
 
 			public virtual RoofStaticalStructure.CreasePairConnInfo axisEdgeRefs { get; set; }
+
+			/// <summary>Whether the rafter was cut on a hip / on a valley edge.</summary>
+			public virtual bool isCutedOnHipEdge { get; set; }
+
+			public virtual bool isCutedOnValleyEdge { get; set; }
 		}
 
 		public class CncSaws

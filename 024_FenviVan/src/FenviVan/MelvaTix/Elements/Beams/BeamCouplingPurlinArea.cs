@@ -1214,7 +1214,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                     posRay = payAxis.p2.Tag as RayXYZ;
                 if (negRay != null)
                 {
-                    o.D negVertical = negRay.Tag as o.D;
+                    FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps negVertical = negRay.Tag as FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps;
                     if (negVertical != null)
                     {
                         negDiv = negVertical.parentBeam.BeamProperties.Width * .5;
@@ -1223,7 +1223,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
                 if (posRay != null)
                 {
-                    o.D posVertical = posRay.Tag as o.D;
+                    FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps posVertical = posRay.Tag as FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps;
                     if (posVertical != null)
                     {
                         posDiv = posVertical.parentBeam.BeamProperties.Width * .5;

@@ -7,12 +7,15 @@ namespace Brivelin.CyAEC.Elements.Foundation
     /// <summary>The properties of a strip foundation.</summary>
     public class BaseStripFoundationProperties : Brivelin.CyAEC.Elements.Wall.BaseWallProperties
     {
+    /// <summary>Strip properties: their texture lies by one placement (the one their page shows).</summary>
     public BaseStripFoundationProperties()
         {
+            TextureTransformList.Add(new Brivelin.CyMath.Transform3D());
         }
 
         public BaseStripFoundationProperties(Type objectType, int objectSubType, bool readDefaults) : base(objectType, objectSubType, readDefaults)
         {
+            TextureTransformList.Add(new Brivelin.CyMath.Transform3D());
         }
 
 
@@ -26,6 +29,5 @@ namespace Brivelin.CyAEC.Elements.Foundation
             Thickness = layout.Thickness;
     }
 
-    public virtual System.Collections.Generic.List<Brivelin.CyCore.Graphics3D.TextureTransform> TextureTransformList { get; } = new System.Collections.Generic.List<Brivelin.CyCore.Graphics3D.TextureTransform> { new Brivelin.CyCore.Graphics3D.TextureTransform() };
     }
 }
