@@ -68,10 +68,11 @@ namespace FenviVan.MelvaTix.Tests
             zone.CalcWindZone(floor);
             zone.CutSurfaces();
 
-            // Eave along b = 10, e = 4: a strip e/10 deep inside the roof; F the corners e/4 long, G between them.
+            // Eave along b = 10, e = 4: a strip e/10 deep inside the roof; F the corners e/4 long, G between them. Each
+            // corner gives up the triangle it shares with the zone strip of the eave around the corner (0.12).
             Poly2Ex g = new Poly2Ex(zone.AreaG[0]), f = new Poly2Ex(zone.AreaF[0]);
             Assert.Equal((10 - 2 * 1.0) * 0.4, g.Area, 6);
-            Assert.Equal(2 * 1.0 * 0.4, f.Area, 6);
+            Assert.Equal(2 * (1.0 * 0.4 - 0.12), f.Area, 6);
             Assert.Equal(2, f.ContourCount);
             Assert.All(zone.AreaG[0].Contours[0].Points, p => Assert.InRange(p.y, 0, 0.4 + 1e-9));
         }

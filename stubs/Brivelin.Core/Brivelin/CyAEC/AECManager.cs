@@ -113,13 +113,20 @@ namespace Brivelin.CyAEC
 
 		public static int wallDrawingPriority { get; set; }
 
+		private static bool clippingDisabled;
+
+		/// <summary>Switches the clipping of the elements off; true where this call switched it off (its caller switches it on again).</summary>
 		public static bool DisableClipping()
 		{
-			return default(bool);
+			if (clippingDisabled)
+				return false;
+			clippingDisabled = true;
+			return true;
 		}
 
 		public static void EnableClipping()
 		{
+			clippingDisabled = false;
 		}
 
 		/// <summary>Updates the document's clipped representations: the CAD engine's work.</summary>

@@ -106,9 +106,10 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Builds the roof's layer solids: the solid kernel's work, so none are made (false).</summary>
 		protected virtual bool CreateSolids()
 		{
-			return default(bool);
+			return false;
 		}
 
 		public virtual bool Rebuild()

@@ -154,9 +154,10 @@ namespace Brivelin.CyMath.Geo3D
 		{
 		}
 
+		/// <summary>Whether the contour at <paramref name="i"/> is a hole: every contour after the outer one (Contours[0]).</summary>
 		public virtual bool ContourIsHole(int i)
 		{
-			return default(bool);
+			return i > 0 && i < contours.Count;
 		}
 
 		public virtual void Revert()

@@ -44,9 +44,25 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 			SolarPlantHight = source.SolarPlantHight;
 		}
 
-		public virtual double bD(object typeID, int prevIndex)
+		/// <summary>
+		/// The width of the edge zone along the edge at <paramref name="index"/> (the offset a corner is cut at), as
+		/// the zones are laid: by DIN 1055 a tenth of the edge's effect width across (eaves) or along it (verges, creases),
+		/// for a solar plant by Ruscheweyh 1.5 times the plant's height (eaves, verges, creases); other edges have none.
+		/// </summary>
+		public virtual double bD(int typeID, int index)
 		{
-			return default(double);
+			WindZoneItem item = this[index];
+			if (item == null)
+				return 0.0;
+			bool eave = typeID == Brivelin.CyRoof.RoofEdgeInfoType.rfeEave;
+			bool gable = typeID == Brivelin.CyRoof.RoofEdgeInfoType.rfeGable || typeID == Brivelin.CyRoof.RoofEdgeInfoType.rfeCrease;
+			if (!eave && !gable)
+				return 0.0;
+			if (CalcMethod == eWindZoneCalcMethod.eRuscheweyhSolar)
+				return SolarPlantHight * 1.5;
+			if (CalcMethod == eWindZoneCalcMethod.eDIN1055)
+				return (eave ? item.EffectWidth_90 : item.EffectWidth_0) / 10;
+			return 0.0;
 		}
 
 		/// <summary>The materials the wind zones are drawn with.</summary>

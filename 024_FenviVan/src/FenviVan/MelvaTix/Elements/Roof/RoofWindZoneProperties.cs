@@ -31,9 +31,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public virtual double GetHoneyCombCorrect(object typeID)
+		/// <summary>
+		/// The width of the zone's strip along an edge of the type (the offset a corner is cut at), as the zone lays its
+		/// strips: a tenth of the effect width across the eaves (type 4: EffectWidth_90; types 1 and 3: EffectWidth_0);
+		/// edges whose strip comes from the neighbouring zone (2, 6, 7) and other edges add none of their own.
+		/// </summary>
+		public virtual double GetHoneyCombCorrect(int typeID)
 		{
-			return default(double);
+			switch (typeID)
+			{
+				case 4:
+					return EffectWidth_90 / 10.0;
+				case 1:
+				case 3:
+					return EffectWidth_0 / 10.0;
+				default:
+					return 0.0;
+			}
 		}
 
 		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();

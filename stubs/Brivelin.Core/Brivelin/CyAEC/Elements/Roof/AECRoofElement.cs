@@ -108,9 +108,10 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return default(bool);
 		}
 
+		/// <summary>The solid above a roof surface that cuts what reaches through it: the solid kernel's work, so none (callers cut nothing).</summary>
 		public static Solid CreateRoofsurfaceInvertSolid(bool boolean, CyRoofStyle layerInfo, CyRoofSurface surface, int dataIndex, int int32)
 		{
-			return default(Solid);
+			return null;
 		}
 
 		public static void RemoveSpacesBetweenEdges(CyRoofStyle layerInfo)
