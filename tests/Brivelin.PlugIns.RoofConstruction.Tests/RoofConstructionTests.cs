@@ -139,7 +139,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
-        public void PolygonRoofClosesOnItsFirstPointAndCancelInsertsNothing()
+        public void PolygonRoofClosesOnItsFirstPointWithOneSurfaceASectionAndCancelInsertsNothing()
         {
             StoryOfActiveView();
             StartHowTool(0, 0, 1);
@@ -153,7 +153,12 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Answer(DialogResult.OK, dialog => { });
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(8, 0, 0), new Vector3(8, 5, 0), new Vector3(3, 7, 0), new Vector3(0, 0, 0) })
                 Click(p);
-            Assert.Equal(4, Objects<BaseRoofShape>().Single().FindChildren(typeof(BaseRoofSection), false).Count);
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            Assert.Equal(4, roof.FindChildren(typeof(BaseRoofSection), false).Count);
+            // One surface a section, together the outline's 40.5 m² over the cosine of the pitch.
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.Equal(40.5 / Math.Cos(Pitch), surfaces.Sum(s => s.RoofSurface.Area), 6);
         }
 
         [Fact]
@@ -428,6 +433,52 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
             Assert.Equal(4, surfaces.Count);
             Assert.Equal(60.0 / Math.Cos(steep), surfaces.Sum(s => s.RoofSurface.Area), 6);
+        }
+
+        [Fact]
+        public void PropertiesOfASelectedRoofSurfaceAreRoutedToItsRoofsDialog()
+        {
+            // 004 hooks every new document (also after a new start of the core, as each test project's fixture makes):
+            // the properties of a roof surface (selected in the document's tree, say) show its roof's dialog.
+            PitchedRectangleRoof();
+            _document.ToolStack.AbortAllTools();
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            _document.Select(roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().First(s => s.GetType() == typeof(BaseRoofSurface)), false);
+            object shown = null;
+            Answer(DialogResult.Cancel, dialog => shown = dialog.Controls.OfType<PropertyGrid>().First().SelectedObjects.OfType<RoofShapeProperties>().SingleOrDefault());
+            _document.PropertiesDialog(Application.ActiveViewMap);
+            Assert.IsType<RoofShapeProperties>(shown);
+        }
+
+        [Fact]
+        public void HallPurlinsTickedInTheRoofsPropertiesDialogAreLaidOnEachSurfaceByTheAutomaticStructure()
+        {
+            PitchedRectangleRoof();
+            _document.ToolStack.AbortAllTools();
+            Click(new Vector3(5, 1, 0));
+            Answer(DialogResult.OK, dialog =>
+            {
+                var grid = dialog.Controls.OfType<PropertyGrid>().First();
+                // Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre.
+                foreach (RoofSection section in grid.SelectedObjects.OfType<RoofShapeProperties>().Single().RoofSections)
+                {
+                    FenviVan.MelvaTix.IxreTia.HallPurlins purlins = ((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins;
+                    purlins.CreateHallPurlin = true;
+                    purlins.PurlinWidth = 0.1;
+                    purlins.PurlinHeight = 0.2;
+                    purlins.FirstPurlinDistance = 0.5;
+                    purlins.PurlinDistance = 1.0;
+                }
+            });
+            _document.PropertiesDialog(Application.ActiveViewMap);
+
+            // The extended roof's automatic structure: rafters and, across them, the hall purlins of each crease.
+            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
+            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces.Count);
+            Assert.All(roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>(), c => Assert.True(c.CreaseProperties.Data.HallPurlins.CreateHallPurlin));
+            Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
+            Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
         }
 
         /// <summary>The pitch of a new roof's creases (radians).</summary>

@@ -20,7 +20,7 @@ namespace Brivelin.CyAEC.Elements
 	/// the holes the user cut into it.
 	/// </summary>
 	[Serializable]
-	public class BaseSolarPlant : BaseRoofPanel
+	public class BaseSolarPlant : BaseRoofPanel, ICustomTaskProvider
 	{
 		private Poly3List userPlantHoles = new Poly3List();
 
@@ -32,17 +32,27 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Builds plants from code (set by the plug-in that lays them).</summary>
 		public static ISolarPlantBuilder SolarPlantbuilder { get; set; }
 
-		/// <summary>A plant with copies of the properties (or the list itself), at the position, in the parent (may be null).</summary>
-		public BaseSolarPlant(Document doc, BFoil foil, AECElement parent, Vector3 position, BasePropertiesCollList properties, bool copyProperties)
+		/// <summary>
+		/// A plant with the list itself (or copies of its properties), at the position, in the parent (may be null). Both
+		/// callers hand the defaults with true and go on setting them for the plant: the builder its grid (counts, fields
+		/// left out), the tool its cursor plant's; the tool inserts a clone.
+		/// </summary>
+		public BaseSolarPlant(Document doc, BFoil foil, AECElement parent, Vector3 position, BasePropertiesCollList properties, bool useList)
 			: base(doc)
 		{
 			if (properties != null)
 			{
-				if (copyProperties)
+				if (useList)
+				{
+					// The list becomes the plant's: its properties belong to the plant (their Parent).
+					objectProps = properties;
+					objectProps.Owner = this;
+					foreach (BaseProperties props in properties)
+						props.Parent = this;
+				}
+				else
 					foreach (BaseProperties props in properties)
 						objectProps.Add((BaseProperties)props.Clone());
-				else
-					objectProps = properties;
 			}
 			if (parent != null)
 				Parent = parent;
@@ -171,6 +181,48 @@ namespace Brivelin.CyAEC.Elements
 			foreach (Poly3 field in FieldOutlines(plantProps, panelProps, true))
 				if (area == null || FieldOnArea(field, area))
 					elementRep.Add(new Poly3Ex(field));
+			if (computeMounting && ExtendedProps != null)
+				ComputeMounting(plantProps, panelProps, area);
+		}
+
+		/// <summary>
+		/// Lays the plant's mounting: the crease's surface (in the plant's plane) is its mounting area; the crease's rafters
+		/// run up its fall line, evenly at most its rafter distance apart across the surface; those from the last one at or
+		/// left of the plant to the first one at or right of it are those it rests on; the plant's mounting properties
+		/// compute the rails, anchors and clamps from them.
+		/// </summary>
+		private void ComputeMounting(BaseSolarPlantProperties plantProps, BaseSolarPanelProperties panelProps, Poly3 area)
+		{
+			plantProps.MountingAreas.Clear();
+			if (area == null)
+			{
+				plantProps.MountingResult.Clear();
+				return;
+			}
+			plantProps.MountingAreas.Add(new Poly2(area, CyMath.Util.AxisType.Z));
+			Matrix4 matrix = GetFinalTransformation(panelProps, true, true);
+			BBox3 box = area.GetBBox();
+			RoofCrease crease = ParentRoofCrease;
+			double spacing = crease != null && crease.Rafter != null && crease.Rafter.MaxDistance > 0.0 ? crease.Rafter.MaxDistance : box.max.x - box.min.x;
+			int gaps = Math.Max(1, (int)Math.Ceiling((box.max.x - box.min.x) / spacing - 1e-9));
+			double width = plantProps.GetPlantWidth(panelProps, false);
+			var rafters = new Line3List();
+			int first = 0, last = gaps;
+			for (int i = 0; i <= gaps; i++)
+			{
+				double x = box.min.x + (box.max.x - box.min.x) * i / gaps;
+				if (x <= CyMath.Util.Epsilon)
+					first = i;
+				if (x >= width - CyMath.Util.Epsilon && last == gaps)
+					last = i;
+				var rafter = new Line3(new Vector3(x, box.min.y, 0.0), new Vector3(x, box.max.y, 0.0));
+				rafter.Transform(matrix);
+				rafters.Add(rafter);
+			}
+			plantProps.FirstRafterIndex = Math.Min(first, last);
+			plantProps.LastRafterIndex = Math.Max(first, last) - plantProps.FirstRafterIndex;
+			ExtendedProps.BeforeRebuild(rafters, matrix);
+			ExtendedProps.ComputeMountingResult(panelProps, plantProps, rafters, ParentDepthOffset, matrix);
 		}
 
 		/// <summary>The outlines of the modules (with deactivated fields when asked), in world coordinates.</summary>
@@ -269,6 +321,15 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 
+		/// <summary>The plant's task (its menu in the document tree): its mounting properties edit the module layout.</summary>
+		public bool AddCustomTasks(CustomTaskList customTasks)
+		{
+			if (ExtendedProps == null)
+				return false;
+			customTasks.Add(new CustomTask("Edit module layout", (sender, e) => ExtendedProps.EditModulLayout(), System.Windows.Forms.Shortcut.None));
+			return true;
+		}
+
 		/// <summary>The plant's properties (module grid, mounting), or null.</summary>
 		public BaseSolarPlantProperties PlantProps
 		{
@@ -287,8 +348,17 @@ namespace Brivelin.CyAEC.Elements
 			get { return objectProps.GetTypedObject(typeof(PartsListProperties)) as PartsListProperties; }
 		}
 
-		/// <summary>The mounting properties a plug-in gives the plant.</summary>
-		public IExtendedPlantProperties ExtendedProps { get; set; }
+		/// <summary>The mounting properties a plug-in gives the plant: those of its properties list (setting them replaces them there).</summary>
+		public IExtendedPlantProperties ExtendedProps
+		{
+			get { return objectProps.GetTypedObject(typeof(IExtendedPlantProperties)) as IExtendedPlantProperties; }
+			set
+			{
+				objectProps.Remove(objectProps.GetTypedObject(typeof(IExtendedPlantProperties)));
+				if (value is BaseProperties)
+					objectProps.Add((BaseProperties)value);
+			}
+		}
 
 
 
