@@ -13,14 +13,6 @@ namespace Brivelin.CyAEC.Elements
 {
 	public class AECElement : BConstructionalElement, IAECElement
 	{
-		protected virtual void Dispose(bool disposing)
-		{
-		}
-
-		public virtual void UpdateModified(BaseObjectEventArgs eventArgs)
-		{
-		}
-
 		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
 		{
 			return CloneWithChildren(types, recursive, recursiveStop, false);
@@ -80,14 +72,6 @@ namespace Brivelin.CyAEC.Elements
 			if (Foil != null)
 				Foil.InsertTree(childElement, true);
 			return BaseObjectList.Count - 1;
-		}
-
-		public virtual void Insert2DRep(ViewMan2D viewMan)
-		{
-		}
-
-		public virtual void Insert3DRep(ViewMan3D viewMan)
-		{
 		}
 
 		public override ISceneNode GetVisualizationObject()
@@ -164,11 +148,6 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		public virtual string GetTypeName(TypeNameCase nameCase)
-		{
-			return default(string);
-		}
-
 		public virtual bool IsHandledByAECManagerIntersection()
 		{
 			return default(bool);
@@ -185,7 +164,7 @@ namespace Brivelin.CyAEC.Elements
 			Tree.GetRebuildElement(TreeMutationReason.Modified);
 			Tree.RebuildTree(updateData);
 			// The tree was just built anew: the end of this update need not build the element again.
-			m_rebuildPending = false;
+			m_treeRebuilt = true;
 			FinalizeUpdate(initialized);
 		}
 
@@ -196,14 +175,19 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>
-		/// Ends a change of the element: the end of the outermost update that InitializeUpdate opened on it builds the
-		/// element anew from its changed data (OnReconstructSolidGeometry), once; not again from within that rebuild.
+		/// Ends a change of the element: the end of the update that opened it (InitializeUpdate answered true) builds the
+		/// element anew from its changed data (OnReconstructSolidGeometry), once; not again from within that rebuild, nor
+		/// where UpdateTree has just built its tree.
 		/// </summary>
-		public virtual void FinalizeUpdate(bool initializeResult)
+		public override void FinalizeUpdate(bool initializeResult)
 		{
-			if (m_updateDepth == 0 || --m_updateDepth > 0 || !m_rebuildPending || m_rebuilding)
+			base.FinalizeUpdate(initializeResult);
+			bool treeRebuilt = m_treeRebuilt;
+			if (!initializeResult || m_rebuilding)
 				return;
-			m_rebuildPending = false;
+			m_treeRebuilt = false;
+			if (treeRebuilt)
+				return;
 			m_rebuilding = true;
 			try
 			{
@@ -215,11 +199,9 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
-		/// <summary>The updates opened on the element and not yet ended; whether their end is to rebuild it; whether it is being rebuilt.</summary>
+		/// <summary>Whether UpdateTree built the tree within the running update; whether the element is being rebuilt.</summary>
 		[NonSerialized]
-		private int m_updateDepth;
-		[NonSerialized]
-		private bool m_rebuildPending;
+		private bool m_treeRebuilt;
 		[NonSerialized]
 		private bool m_rebuilding;
 
@@ -245,8 +227,6 @@ namespace Brivelin.CyAEC.Elements
 			: base(info, context)
 		{
 		}
-
-		public virtual Guid objectGuid { get; set; }
 
 		/// <summary>The nearest parent of the given type, or null.</summary>
 		public virtual AECElement FindParent(Type type)
@@ -291,14 +271,6 @@ namespace Brivelin.CyAEC.Elements
 		{
 			get { return tree != null && tree.Element == this ? tree : (tree = new AECElementTree(this)); }
 			set { tree = value; }
-		}
-
-		/// <summary>Starts a change of the element, ended by FinalizeUpdate (which rebuilds it).</summary>
-		public virtual bool InitializeUpdate()
-		{
-			if (m_updateDepth++ == 0)
-				m_rebuildPending = true;
-			return default(bool);
 		}
 
 		/// <summary>Takes the element, with its children, out of the document (its callers keep the undo entry).</summary>
