@@ -780,8 +780,8 @@ namespace Brivelin.ZenlaFen
 
 				if (null != tool)
 				{
-					// If no language is stored, the value defaults to "_helpMenuPlugInEntries-DE".
-					var currentLang = RegistryAccess.GetStringRegistryValue("Language", "_helpMenuPlugInEntries-DE");
+					// If no language is stored, the value defaults to "de-DE".
+					var currentLang = RegistryAccess.GetStringRegistryValue("Language", "de-DE");
 
 					// Create list of supported languages
 					CultureInfo[] supportedLangs = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
@@ -791,14 +791,14 @@ namespace Brivelin.ZenlaFen
 						Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath)));
 					for (int i = 0; i < directories.Count; i++)
 					{
-						// Only the last path segment is kept, e.g. "C:\App\_plugInMenuBar-US" becomes "_plugInMenuBar-US".
+						// Only the last path segment is kept, e.g. "C:\App\en-US" becomes "en-US".
 						directories[i] = Path.GetFileName(directories[i]);
 					}
 
-					// _helpMenuPlugInEntries-DE is always offered, even without a resource directory.
-					if (!directories.Contains("_helpMenuPlugInEntries-DE"))
+					// de-DE is always offered, even without a resource directory.
+					if (!directories.Contains("de-DE"))
 					{
-						directories.Insert(0, "_helpMenuPlugInEntries-DE");
+						directories.Insert(0, "de-DE");
 					}
 
 					// Cultures form the outer loop, so menu order follows GetCultures rather than
