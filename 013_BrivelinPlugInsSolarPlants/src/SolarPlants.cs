@@ -363,7 +363,7 @@ namespace Brivelin.PlugIns.SolarPlants
             #region Holes
 
             // The handler is empty, so cursor requests are observed but not changed.
-            BaseObject.CursorRequest += new CursorRequestEventHandler(OnHandleCursorRequest);
+            BaseObject.CursorRequest += new BaseObject.CursorRequestEventHandler(OnHandleCursorRequest);
 
             ToolsData roofPlantHoleRibbon = new ToolsData(new Guid(Guids.RoofPlantHoleRibbonMenu));
             roofPlantHoleRibbon.ToolName = Strings.strSolarPlantHoleToolName;

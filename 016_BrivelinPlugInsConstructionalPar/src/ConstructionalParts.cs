@@ -1353,7 +1353,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
 
       // Trim
       CyCore.PlugIn.ToolsData EditWallHow2 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow2"));
@@ -1376,7 +1376,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow2,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
 
       // Reverse direction
       CyCore.PlugIn.ToolsData EditWallHow3 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow3"));
@@ -1395,7 +1395,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow3,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
 
       // Split
       CyCore.PlugIn.ToolsData EditWallHow4 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow4"));
@@ -1414,7 +1414,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow4,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
 
       // Intersect
       CyCore.PlugIn.ToolsData EditWallHow5 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditWallHow5"));
@@ -1433,7 +1433,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditWallToolName"),
         btnWallOuterImgIndex, toolImageList, EditWallHow5,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Modify.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Modify.ToString());
 
       // ************
       // MODIFYING BUILDINGs
@@ -1453,7 +1453,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..expand current building..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow2"));
@@ -1471,7 +1471,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..expand all buildings..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow3"));
@@ -1488,7 +1488,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..rotate all..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow4"));
@@ -1505,7 +1505,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..rotate current building..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow5"));
@@ -1522,7 +1522,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..mirror all..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow6"));
@@ -1539,7 +1539,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..Move current..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow7"));
@@ -1556,7 +1556,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
       // ..copy..
       EditBuildingHow1 = new CyCore.PlugIn.ToolsData(ResourceHelper.GetGuid("EditBuildingHow8"));
@@ -1573,7 +1573,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
         ResourceHelper.GetString("strEditBuildingToolName"),
         btnEditBuildingImgIndex, toolImageList, EditBuildingHow1,
         Brivelin.CyCore.ApplicationRibbonTabs.Home,
-        Brivelin.CyCore.PlugIn.EditRibbonGroups.Off.ToString());
+        Brivelin.CyCore.EditRibbonGroups.Off.ToString());
 
 
       // ************************************************
@@ -1641,7 +1641,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
       CyCore.Application.RegisterOptionsControlTool(typeof(Openings.HoleToolPolygon), ResourceHelper.GetString("strHoleToolPolygonDescription"));
 
       // Pasted windows, doors and window constructions are placed by their tools
-      Document.PasteCopiedObject += new PasteObjectEventHandler(Application_PasteCopiedObject);
+      Document.PasteCopiedObject += new Document.DocumentDifferentPasteEventHandler(Application_PasteCopiedObject);
     }
 
     /// <summary>

@@ -24,6 +24,8 @@ namespace Brivelin.CyCore
         /// <summary>The object's properties (those its dialog shows).</summary>
         protected Collections.BasePropertiesCollList objectProps = new Collections.BasePropertiesCollList();
 
+        public delegate void CursorRequestEventHandler(BaseObject sender, CursorRequestEventArgs e);
+
         /// <summary>Asks the plug-ins for the cursor a tool shows for an object of theirs.</summary>
         public static event CursorRequestEventHandler CursorRequest;
 

@@ -52,6 +52,7 @@ namespace Brivelin.CyCore
         public delegate void DocumentBaseObjectEventHandler(Document document, BaseObjectEventArgs args);
         public delegate void InsertObjectsEventHandler(Document document, InsertObjectsEventArgs args);
         public delegate void RemoveObjectsEventHandler(Document document, RemoveObjectsEventArgs args);
+        public delegate void DocumentDifferentPasteEventHandler(Document sender, PasteObjectEventArgs e);
 
         /// <summary>Raised (for every document) after objects were inserted, removed or changed.</summary>
         public static event InsertObjectsEventHandler InsertedObjects;
@@ -92,7 +93,7 @@ namespace Brivelin.CyCore
         public static event SelectedObjectsChangingEventHandler SelectedObjectsChanging;
 
         /// <summary>Raised for pasted objects that are pasted their own way (IDifferentPasteable) instead of being inserted.</summary>
-        public static event PasteObjectEventHandler PasteCopiedObject;
+        public static event DocumentDifferentPasteEventHandler PasteCopiedObject;
 
         /// <summary>Lets the plug-ins show another object's properties dialog in place of an object's.</summary>
         public event EventHandler<Brivelin.CyGUI.Base.ReroutePropertiesDialogEventArgs> ReroutePropertiesDialog;
