@@ -68,11 +68,11 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             this.brivelinPreview.BackgroundColor = System.Drawing.Color.FromArgb(((int)(((byte)(176)))), ((int)(((byte)(196)))), ((int)(((byte)(222)))));
             this.brivelinPreview.BackgroundHighColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(127)))), ((int)(((byte)(127)))), ((int)(((byte)(255)))));
             this.brivelinPreview.BackgroundLowColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(102)))), ((int)(((byte)(0)))));
-            this.brivelinPreview.BackgroundMode = Brivelin.CyCore.BackgroundMode.Color;
+            this.brivelinPreview.BackgroundMode = Brivelin.CyVisu.Public.BackgroundMode.Color;
             this.brivelinPreview.BackgroundTopColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(102)))));
             this.brivelinPreview.BackpicURL = "";
             this.brivelinPreview.CurrentObject = null;
-            this.brivelinPreview.DisplayMode = Brivelin.CyCore.DisplayMode.Wireframe;
+            this.brivelinPreview.DisplayMode = Brivelin.CyVisu.Public.DisplayMode.Wireframe;
             resources.ApplyResources(this.brivelinPreview, "brivelinPreview");
             this.brivelinPreview.DrawSnapGhost = true;
             this.brivelinPreview.FixedLineColor = System.Drawing.Color.Black;

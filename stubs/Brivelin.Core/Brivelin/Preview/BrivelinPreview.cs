@@ -26,10 +26,10 @@ namespace Brivelin.Preview
 		public System.Drawing.Color BackgroundColor { get; set; }
 		public System.Drawing.Color BackgroundHighColor { get; set; }
 		public System.Drawing.Color BackgroundLowColor { get; set; }
-		public Brivelin.CyCore.BackgroundMode BackgroundMode { get; set; }
+		public BackgroundMode BackgroundMode { get; set; }
 		public System.Drawing.Color BackgroundTopColor { get; set; }
 		public string BackpicURL { get; set; }
-		public Brivelin.CyCore.DisplayMode DisplayMode { get; set; }
+		public DisplayMode DisplayMode { get; set; }
 		public bool DrawSnapGhost { get; set; }
 		public System.Drawing.Color FixedLineColor { get; set; }
 		public bool FixedLines { get; set; }

@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Drawing;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore.Graphics3D
 {

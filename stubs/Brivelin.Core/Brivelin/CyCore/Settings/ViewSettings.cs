@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System.Windows.Forms;
+using Brivelin.CyVisu.Public;
 
 namespace Brivelin.CyCore.Settings
 {

@@ -1057,7 +1057,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         fillF.FillColor = Color.FromArgb(alpha, m_ColorAreaF);
         foreach (var poly3Ex in m_AreaF)
         {
-          viewMan.InsertPoly3Ex(this, poly3Ex, lineF, fillF, Brivelin.CyCore.V2D.V2DObjectBehaviorFlags.Visible);
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineF, fillF, V2DObjectBehaviorFlags.Visible);
         }
       }
 
@@ -1072,7 +1072,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         fillG.FillColor = Color.FromArgb(alpha, m_ColorAreaG);
         foreach (var poly3Ex in m_AreaG)
         {
-          viewMan.InsertPoly3Ex(this, poly3Ex, lineG, fillG, Brivelin.CyCore.V2D.V2DObjectBehaviorFlags.Visible);
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineG, fillG, V2DObjectBehaviorFlags.Visible);
         }
       }
 
@@ -1087,7 +1087,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         fillH.FillColor = Color.FromArgb(alpha, m_ColorAreaH);
         foreach (var poly3Ex in m_AreaH)
         {
-          viewMan.InsertPoly3Ex(this, poly3Ex, lineH, fillH, Brivelin.CyCore.V2D.V2DObjectBehaviorFlags.Visible);
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineH, fillH, V2DObjectBehaviorFlags.Visible);
         }
       }
 
@@ -1102,7 +1102,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         fillL.FillColor = Color.FromArgb(alpha, m_ColorAreaL);
         foreach (var poly3Ex in m_AreaL)
         {
-          viewMan.InsertPoly3Ex(this, poly3Ex, lineL, fillL, Brivelin.CyCore.V2D.V2DObjectBehaviorFlags.Visible);
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineL, fillL, V2DObjectBehaviorFlags.Visible);
         }
       }
 
@@ -1117,7 +1117,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
         fillK.FillColor = Color.FromArgb(alpha, m_ColorAreaK);
         foreach (var poly3Ex in m_AreaK)
         {
-          viewMan.InsertPoly3Ex(this, poly3Ex, lineK, fillK, Brivelin.CyCore.V2D.V2DObjectBehaviorFlags.Visible);
+          viewMan.InsertPoly3Ex(this, poly3Ex, lineK, fillK, V2DObjectBehaviorFlags.Visible);
         }
       }
     }

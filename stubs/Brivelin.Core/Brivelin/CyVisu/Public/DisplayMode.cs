@@ -1,5 +1,5 @@
 // Stand-in for the program's missing core framework.
-namespace Brivelin.CyCore
+namespace Brivelin.CyVisu.Public
 {
     /// <summary>How a 3D view draws the model.</summary>
     public enum DisplayMode

@@ -1,5 +1,5 @@
 // Stand-in for the program's missing core framework.
-namespace Brivelin.CyCore
+namespace Brivelin.CyVisu.Public
 {
     /// <summary>What a 3D view shows behind the model.</summary>
     public enum BackgroundMode
