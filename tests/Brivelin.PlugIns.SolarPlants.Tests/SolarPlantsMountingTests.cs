@@ -136,9 +136,8 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         [Fact]
         public void PricesEditedInTheCalculationDialogPriceThePlantsListAndTheToolboxSum()
         {
-            // The calculation button of the tool's mounting panel: the roof hooks at 12.50, end clamps at 3.
-            // (The stand-in's window shows no tool options panel: the button is clicked where it is.)
-            Plant(options => Dialogs.Answer(() => ProgramFixture.Invoke(ProgramFixture.Field(All(options).OfType<MountingOptionsControl>().Single(), "btnCalculation"), "OnClick", EventArgs.Empty), dialog =>
+            // The calculation button of the mounting panel in the running tool's options window: the roof hooks at 12.50, end clamps at 3.
+            Plant(_ => Dialogs.Answer(() => ((Button)ProgramFixture.Field(All(System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().Single()).OfType<MountingOptionsControl>().Single(), "btnCalculation")).PerformClick(), dialog =>
             {
                 ((NumericEditor)ProgramFixture.Field(dialog, "_numRoofHookPrice")).Value = 12.5;
                 ((NumericEditor)ProgramFixture.Field(dialog, "_numEndClampsPrice")).Value = 3.0;

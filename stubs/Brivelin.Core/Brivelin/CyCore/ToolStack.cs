@@ -17,6 +17,9 @@ namespace Brivelin.CyCore
         /// <summary>The tools that a running tool pushed on top of itself.</summary>
         private readonly HashSet<Tool> m_stacked = new HashSet<Tool>();
 
+        /// <summary>The options control last shown in the tool options window.</summary>
+        private ToolOptionsControl m_shown;
+
         public event EventHandler ActiveToolChanged;
 
         /// <summary>The tool that takes the views' clicks while no other runs: the document's selection.</summary>
@@ -215,6 +218,11 @@ namespace Brivelin.CyCore
             finally
             {
                 m_handling = outer;
+                if (outer == null)
+                {
+                    // A tool may build its options control while it takes an event.
+                    ShowOptionsWindow(false);
+                }
             }
         }
 
@@ -270,8 +278,33 @@ namespace Brivelin.CyCore
             OnActiveToolChanged();
         }
 
+        /// <summary>Shows the top tool's options control in the tool options window, owned by the main window and not
+        /// modal; the window is closed when the top tool has no options control with content (or none runs). After an
+        /// event (activated false) a control whose window the tool closed itself is not shown again.</summary>
+        private void ShowOptionsWindow(bool activated)
+        {
+            Tool tool = Peek();
+            ToolOptionsControl control = tool == null ? null : tool.OptionsControl;
+            if (control != null && (control.Parent is ToolOptionsWindow && control.Parent.Visible || !activated && control == m_shown))
+            {
+                return;
+            }
+            m_shown = null;
+            Application.CloseToolOptionsWindow();
+            if (control == null || control.IsDisposed || control.Controls.Count == 0 || Application.MDIForm == null || !Application.MDIForm.Visible)
+            {
+                return;
+            }
+            var window = new ToolOptionsWindow { Text = tool.UndoText, ClientSize = control.Size };
+            control.Dock = System.Windows.Forms.DockStyle.Fill;
+            window.Controls.Add(control);
+            window.Show(Application.MDIForm);
+            m_shown = control;
+        }
+
         private void OnActiveToolChanged()
         {
+            ShowOptionsWindow(true);
             var handler = ActiveToolChanged;
             if (handler != null)
             {
