@@ -552,11 +552,11 @@ namespace Brivelin.PlugIns.Quantities
     #endregion
 
     #region Alteration
-    public override string GetTypeName(TypeNameCase nameCase)
+    public override string GetTypeName(CyGUI.Base.TypeNameCase nameCase)
     {
       switch (nameCase)
       {
-        case TypeNameCase.Undo:
+        case CyGUI.Base.TypeNameCase.Undo:
           return ResourceHelper.GetString("strVisualizerUndoText");
         default:
           return base.GetTypeName(nameCase);

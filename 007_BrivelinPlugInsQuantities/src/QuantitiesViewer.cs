@@ -506,7 +506,7 @@ namespace Brivelin.PlugIns.Quantities
         {
             // The unit settings are indexed by the enum's integer value, so the order of UnitType
             // has to match the order of the Units list.
-            Unit unit = Application.Settings.Unit.Units[(int)unitType];
+            Brivelin.CyUtil.Unit unit = Application.Settings.Unit.Units[(int)unitType];
             if (unit != null)
             {
                 return unit.FormatValue(val, true);

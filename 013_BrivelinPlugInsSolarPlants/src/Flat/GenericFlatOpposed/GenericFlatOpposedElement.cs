@@ -84,11 +84,11 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed {
 		/// <summary>returns localized type name</summary>
 		/// <param name="nameCase">eg. TypeNameCase.Genitive, TypeNameCase.Plural</param>
 		/// <returns> typename, in our case: Generic Flat Opposed</returns>
-		public override string GetTypeName(Brivelin.CyCore.TypeNameCase nameCase) {
+		public override string GetTypeName(Brivelin.CyGUI.Base.TypeNameCase nameCase) {
 			switch(nameCase) {
-			case Brivelin.CyCore.TypeNameCase.Plural:
+			case Brivelin.CyGUI.Base.TypeNameCase.Plural:
 				return Strings.strGenericFlatRoofPlural;
-			case Brivelin.CyCore.TypeNameCase.Genitive:
+			case Brivelin.CyGUI.Base.TypeNameCase.Genitive:
 				return Strings.strGenericFlatRoofGenitive;
 			default:
 				return Strings.strGenericFlatRoofSingular;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore
@@ -23,6 +24,9 @@ namespace Brivelin.CyCore
         protected BaseObjectList baseObjectList;
         /// <summary>The object's properties (those its dialog shows).</summary>
         protected Collections.BasePropertiesCollList objectProps = new Collections.BasePropertiesCollList();
+
+        /// <summary>The object's placement (its move and rotation into the model).</summary>
+        public virtual Transform3D Transformation { get; set; } = new Transform3D();
 
         public delegate void CursorRequestEventHandler(BaseObject sender, CursorRequestEventArgs e);
 

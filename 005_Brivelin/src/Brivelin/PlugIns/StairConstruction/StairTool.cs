@@ -284,7 +284,7 @@ namespace Brivelin.PlugIns.StairConstruction
                 // The shared defaults are cloned so that the polygon, input mode and computed step
                 // values written below stay with this stair and never leak into the tool's
                 // properties for the next stair.
-                BaseStairProperties baseStairProperties = (BaseStairProperties)this.properties.Clone();
+                BaseStairProperties baseStairProperties = (BaseStairProperties)((CyDialogData)this.properties).Clone();
 
                 // The polygon is copied because Poly.Points is cleared by every caller right after
                 // Execute returns.

@@ -221,8 +221,6 @@ namespace Brivelin.CyAEC.Elements
 
 
 
-		public virtual Transform3D Transformation { get; set; } = new Transform3D();
-
 		public AECElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

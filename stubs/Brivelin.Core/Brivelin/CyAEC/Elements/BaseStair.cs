@@ -16,14 +16,12 @@ namespace Brivelin.CyAEC.Elements
     [Serializable]
     public class BaseStair : BaseObject, IDisposable
     {
-        private readonly Transform3D transformation = new Transform3D();
-
         public BaseStair(Document document, BStory story, BaseStairProperties properties) : base(document)
         {
             Story = story;
             objectProps.Add(properties);
             if (properties.InputPolygon != null && properties.InputPolygon.Points.Count > 0)
-                transformation.Matrix = Matrix4.Translation(properties.InputPolygon.Points[0]);
+                Transformation.Matrix = Matrix4.Translation(properties.InputPolygon.Points[0]);
         }
 
         public BStory Story { get; private set; }
@@ -32,11 +30,6 @@ namespace Brivelin.CyAEC.Elements
         private BaseStairProperties StairProps
         {
             get { return objectProps.GetTypedObject(typeof(BaseStairProperties)) as BaseStairProperties; }
-        }
-
-        public Transform3D Transformation
-        {
-            get { return transformation; }
         }
 
         /// <summary>The stair model of the properties (the walking line and the steps).</summary>

@@ -10,7 +10,5 @@ namespace Brivelin.CyAEC.Model
 		public virtual Brivelin.CyCore.Text.TextProperties TextProps { get; set; }
 
 		public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
-
-		public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
 	}
 }

@@ -149,9 +149,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
         // The parent roof is taken out of the views before the window is added and put back
         // afterwards, so it is redrawn with the new opening.
         this.document.ViewManRemove((BaseObject) this.InsertionRoofCrease.ParentRoofElement);
-        baseRoofWindow.Transformation.Reset();
-        baseRoofWindow.Transformation.RotateZ(baseRoofWindow.RefNormalRotationZ);
-        baseRoofWindow.Transformation.Move(this.currentPoint + this.ToggleOffset);
+        ((BaseObject) baseRoofWindow).Transformation.Reset();
+        ((BaseObject) baseRoofWindow).Transformation.RotateZ(baseRoofWindow.RefNormalRotationZ);
+        ((BaseObject) baseRoofWindow).Transformation.Move(this.currentPoint + this.ToggleOffset);
         this.InsertionRoofCrease.ParentRoofElement.AddChildElement((IAECElement) baseRoofWindow);
         this.document.Insert((BaseObject) baseRoofWindow, ((BaseObject) this.InsertionRoofCrease.ParentRoofElement).Foil, this.undoText);
         this.document.ViewManInsert((BaseObject) this.InsertionRoofCrease.ParentRoofElement);

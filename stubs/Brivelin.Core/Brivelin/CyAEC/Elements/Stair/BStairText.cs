@@ -27,7 +27,5 @@ namespace Brivelin.CyAEC.Elements.Stair
         public TextProperties TextProps { get { return objectProps.GetTypedObject(typeof(TextProperties)) as TextProperties; } }
 
         public virtual Brivelin.CyCore.Text.ChildTextProperties ChildTextProps { get; set; } = new Brivelin.CyCore.Text.ChildTextProperties();
-
-        public virtual Brivelin.CyMath.Transform3D Transformation { get; set; } = new Brivelin.CyMath.Transform3D();
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the program's missing core framework.
 
-namespace Brivelin.CyCore
+namespace Brivelin.CyGUI.Base
 {
     /// <summary>Which form of an object type's name is asked for.</summary>
     public enum TypeNameCase
