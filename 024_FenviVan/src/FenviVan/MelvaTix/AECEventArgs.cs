@@ -26,6 +26,9 @@ namespace FenviVan.MelvaTix
 
 		public object Description { get; private set; }
 
+		/// <summary>The kind of event, <see cref="Description"/> under the name 002's listener reads.</summary>
+		public object description { get { return Description; } }
+
 		/// <summary>What a listener hands back.</summary>
 		public virtual object returnedData { get; set; }
 

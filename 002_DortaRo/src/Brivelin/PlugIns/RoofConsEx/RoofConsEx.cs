@@ -1190,7 +1190,7 @@ namespace Brivelin.PlugIns.RoofConsEx
         {
             try
             {
-                if (e.Description.Equals(FenviVan.MelvaTix.eAECEventArgsDescription.OBJ_REMOVED_FROM_DOCUMENT))
+                if (e.description.Equals(FenviVan.MelvaTix.eAECEventArgsDescription.OBJ_REMOVED_FROM_DOCUMENT))
                 {
                     String s = sender as String;
                     if (s != null)
