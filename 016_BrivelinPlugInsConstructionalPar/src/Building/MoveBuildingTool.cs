@@ -195,7 +195,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
     
             // Normalize returns the length before scaling; a zero length has no direction and
             // would break Acos.
-            if (dir.Normalize().Length < double.Epsilon)
+            if (dir.Normalize() < double.Epsilon)
             {
                 return 0;
             }

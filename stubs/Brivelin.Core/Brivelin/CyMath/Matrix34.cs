@@ -114,7 +114,7 @@ namespace Brivelin.CyMath
 		}
 
 		/// <summary>Transforms a direction (no translation) and normalizes it.</summary>
-		public Vector3 MultNormal(Vector3 n) { return MultNormalNotNormalize(n).Normalize(); }
+		public Vector3 MultNormal(Vector3 n) { return MultNormalNotNormalize(n).Normalized(); }
 
 		public Vector3 MultNormalNotNormalize(Vector3 n)
 		{
@@ -201,7 +201,7 @@ namespace Brivelin.CyMath
 		/// </summary>
 		public static Matrix34 FromTwoPoints(Vector3 p1, Vector3 p2)
 		{
-			Vector3 xAxis = (p2 - p1).Normalize();
+			Vector3 xAxis = (p2 - p1).Normalized();
 			if (xAxis.IsZero)
 			{
 				return Translation(p1);
@@ -212,7 +212,7 @@ namespace Brivelin.CyMath
 				yAxis = Vector3.unitY;
 			}
 			yAxis.Normalize();
-			Vector3 zAxis = Vector3.CrossProduct(xAxis, yAxis).Normalize();
+			Vector3 zAxis = Vector3.CrossProduct(xAxis, yAxis).Normalized();
 			return new Matrix34(xAxis.x, xAxis.y, xAxis.z, yAxis.x, yAxis.y, yAxis.z, zAxis.x, zAxis.y, zAxis.z, p1.x, p1.y, p1.z);
 		}
 

@@ -105,8 +105,8 @@ namespace Brivelin.CyMath
 		/// <summary>The view matrix of an eye at <paramref name="eye"/> looking at <paramref name="target"/> (view looks down -z).</summary>
 		public static Matrix4 LookAt(Vector3 eye, Vector3 target, Vector3 up)
 		{
-			Vector3 z = (eye - target).Normalize();
-			Vector3 x = Vector3.CrossProduct(up, z).Normalize();
+			Vector3 z = (eye - target).Normalized();
+			Vector3 x = Vector3.CrossProduct(up, z).Normalized();
 			Vector3 y = Vector3.CrossProduct(z, x);
 			return new Matrix4(new double[] { x.x, y.x, z.x, 0, x.y, y.y, z.y, 0, x.z, y.z, z.z, 0,
 				-x.DotProduct(eye), -y.DotProduct(eye), -z.DotProduct(eye), 1 });

@@ -126,7 +126,7 @@ namespace Brivelin.CyMath
 				xAxis = normal.z >= 0.0 ? Vector3.unitX : Vector3.negativeUnitX;
 			}
 			xAxis.Normalize();
-			Vector3 yAxis = Vector3.CrossProduct(normal, xAxis).Normalize();
+			Vector3 yAxis = Vector3.CrossProduct(normal, xAxis).Normalized();
 			Vector3 o = Point;
 			return new Matrix4(new Matrix34(xAxis.x, xAxis.y, xAxis.z, yAxis.x, yAxis.y, yAxis.z, normal.x, normal.y, normal.z, o.x, o.y, o.z));
 		}
@@ -153,7 +153,7 @@ namespace Brivelin.CyMath
 			if (lengthSquared < Util.Epsilon * Util.Epsilon)
 				return new Geo2D.IntersectionResult();
 			Vector3 point = (Vector3.CrossProduct(other.normal, direction) * d + Vector3.CrossProduct(direction, normal) * other.d) * (1.0 / lengthSquared);
-			return new Geo2D.IntersectionResult(new Geo3D.Line3(point, point + direction.Normalize()));
+			return new Geo2D.IntersectionResult(new Geo3D.Line3(point, point + direction.Normalized()));
 		}
 
 		/// <summary>The height of the plane above the plan point (x, y); 0 for an upright plane.</summary>

@@ -100,8 +100,8 @@ namespace Brivelin.CyMath
 			this.z = z;
 		}
 
-		/// <summary>Normalizes this vector in place; a zero vector stays zero.</summary>
-		public Vector3 Normalize()
+		/// <summary>Normalizes this vector in place and returns its length before scaling; a zero vector stays zero.</summary>
+		public double Normalize()
 		{
 			double length = Length;
 			if (length > 0.0)
@@ -110,12 +110,17 @@ namespace Brivelin.CyMath
 				y /= length;
 				z /= length;
 			}
-			return this;
+			return length;
 		}
 
-		public static Vector3 Normalize(Vector3 v) { return new Vector3(v).Normalize(); }
+		public static Vector3 Normalize(Vector3 v) { return v.Normalized(); }
 
-		public Vector3 Normalized() { return new Vector3(this).Normalize(); }
+		public Vector3 Normalized()
+		{
+			Vector3 n = new Vector3(this);
+			n.Normalize();
+			return n;
+		}
 
 		public void Invert() { x = -x; y = -y; z = -z; }
 
@@ -142,7 +147,7 @@ namespace Brivelin.CyMath
 		public Vector3 Subtracted(Vector3 v) { return new Vector3(x - v.x, y - v.y, z - v.z); }
 
 		/// <summary>The unit direction from <paramref name="v"/> to this point.</summary>
-		public Vector3 SubtractNormalized(Vector3 v) { return Subtracted(v).Normalize(); }
+		public Vector3 SubtractNormalized(Vector3 v) { return Subtracted(v).Normalized(); }
 
 		public void Translate(double dx, double dy, double dz) { x += dx; y += dy; z += dz; }
 

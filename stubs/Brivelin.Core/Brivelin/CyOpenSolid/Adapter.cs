@@ -580,7 +580,7 @@ namespace Brivelin.CyOpenSolid
 			foreach (KFace kface in Get(handle).Faces)
 			{
 				Vector3 normal = Vector3.Normalize(kface.VectorArea());
-				Vector3 uAxis = Vector3.CrossProduct(Math.Abs(normal.z) > 0.9 ? Vector3.unitY : Vector3.unitZ, normal).Normalize();
+				Vector3 uAxis = Vector3.CrossProduct(Math.Abs(normal.z) > 0.9 ? Vector3.unitY : Vector3.unitZ, normal).Normalized();
 				Vector3 vAxis = Vector3.CrossProduct(normal, uAxis);
 				Face face = new Face();
 				face.SurfaceNb = kface.Material;
@@ -769,7 +769,7 @@ namespace Brivelin.CyOpenSolid
 		/// <summary>The convex hull of points on a plane, counter-clockwise around <paramref name="normal"/>.</summary>
 		private static List<Vector3> ConvexHullInPlane(List<Vector3> points, Vector3 normal)
 		{
-			Vector3 u = Vector3.CrossProduct(Math.Abs(normal.z) > 0.9 ? Vector3.unitY : Vector3.unitZ, normal).Normalize();
+			Vector3 u = Vector3.CrossProduct(Math.Abs(normal.z) > 0.9 ? Vector3.unitY : Vector3.unitZ, normal).Normalized();
 			Vector3 w = Vector3.CrossProduct(normal, u);
 			List<Vector3> sorted = points.GroupBy(Key).Select(g => g.First())
 				.OrderBy(p => Vector3.DotProduct(p, u)).ThenBy(p => Vector3.DotProduct(p, w)).ToList();

@@ -62,7 +62,7 @@ namespace Brivelin.CyRoof
 			if (x.Length < Util.Epsilon)
 				x = new Vector3(Vector3.unitX);
 			x.Normalize();
-			Vector3 y = Vector3.CrossProduct(z, x).Normalize();
+			Vector3 y = Vector3.CrossProduct(z, x).Normalized();
 			Vector3 o = Surfaces[0].Points[0];
 			return new Matrix34(x.x, x.y, x.z, y.x, y.y, y.z, z.x, z.y, z.z, o.x, o.y, o.z);
 		}

@@ -90,7 +90,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 			for (int i = 0; i < n; i++)
 			{
 				Vector3 a = corners[i], b = corners[(i + 1) % n];
-				Vector3 d = new Vector3(b.x - a.x, b.y - a.y, 0).Normalize();
+				Vector3 d = new Vector3(b.x - a.x, b.y - a.y, 0).Normalized();
 				double half = 0.5 * chain[i].Thickness;
 				origins[i] = new Vector3(a.x + d.y * half * outwards, a.y - d.x * half * outwards, a.z);
 				directions[i] = d;

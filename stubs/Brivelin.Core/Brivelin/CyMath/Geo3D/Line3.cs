@@ -78,7 +78,7 @@ namespace Brivelin.CyMath.Geo3D
 		public Vector3 GetDirection(bool normalized)
 		{
 			Vector3 direction = p2 - p1;
-			return normalized ? direction.Normalize() : direction;
+			return normalized ? direction.Normalized() : direction;
 		}
 
 		/// <summary>Lengthens the segment by <paramref name="atStart"/> before p1 and <paramref name="atEnd"/> after p2.</summary>

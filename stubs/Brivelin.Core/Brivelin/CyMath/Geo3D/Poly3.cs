@@ -180,7 +180,7 @@ namespace Brivelin.CyMath.Geo3D
 				n.y += (a.z - b.z) * (a.x + b.x);
 				n.z += (a.x - b.x) * (a.y + b.y);
 			}
-			return n.Normalize();
+			return n.Normalized();
 		}
 
 		/// <summary>The polygon's plane; null for fewer than three points or no area.</summary>

@@ -20,7 +20,7 @@ namespace Brivelin.CyVisu.SceneGraph
 		public Vector3 Position { get; set; }
 		public Vector3 Target { get; set; }
 		public Vector3 Up { get; set; }
-		public Vector3 Direction { get { return (Target - Position).Normalize(); } }
+		public Vector3 Direction { get { return (Target - Position).Normalized(); } }
 		public bool Ortho { get; set; }
 		public double FieldOfView { get; set; }
 	}

@@ -134,7 +134,7 @@ namespace Brivelin.CyVisu.SceneGraph
 			int[] t = triangles[index];
 			Vector3 a = new Vector3(), b = new Vector3(), c = new Vector3();
 			GetVertex(t[0], a); GetVertex(t[1], b); GetVertex(t[2], c);
-			normal.CopyValuesFrom(Vector3.CrossProduct(b - a, c - a).Normalize());
+			normal.CopyValuesFrom(Vector3.CrossProduct(b - a, c - a).Normalized());
 		}
 
 		public override IBounds WorldBounds
@@ -184,7 +184,7 @@ namespace Brivelin.CyVisu.SceneGraph
 				face = f;
 				pos.CopyValuesFrom(r.GetPoint(dist));
 				if (nrm != null)
-					nrm.CopyValuesFrom(Vector3.CrossProduct(e1, e2).Normalize());
+					nrm.CopyValuesFrom(Vector3.CrossProduct(e1, e2).Normalized());
 				if (tex != null)
 				{
 					double[] va = vertices[t[0]], vb = vertices[t[1]], vc = vertices[t[2]];
