@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.RoofPanels;
+using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyGUI.Controls;
 using Brivelin.PlugIns.SolarPlants.Flat;
@@ -72,7 +73,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             }
         }
 
-        /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface, its dialogs answered.</summary>
+        /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface (both on its hip-narrowed surface), its dialogs answered.</summary>
         private BaseSolarPlant Plant(Action<Control> beforeClick = null)
         {
             Roof();
@@ -88,7 +89,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
                         m_program.Click(id.ToString());
                 }, f => DialogResult.OK);
                 beforeClick?.Invoke(m_document.ToolStack.Peek().OptionsControl);
-                Dialogs.Answer(() => m_program.HandPoint(5, 1), f => DialogResult.OK);
+                Dialogs.Answer(() => m_program.HandPoint(3, 1), f => DialogResult.OK);
             }
             finally
             {
@@ -126,6 +127,39 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Equal(4, list["1536"]);
             Assert.Equal(2, list["2536"]);
             Assert.Equal(2, list["5537"]);
+        }
+
+        [Fact]
+        public void ModulesUnderAHoleGetNoMountingNorListEntries()
+        {
+            // The hole tool's rectangle over the left corners of the first of the two modules takes it out.
+            BaseSolarPlant plant = Plant();
+            Poly3 first = plant.GetPanelPolys(true).OrderBy(p => p.GetBBox().min.x).First();
+            BBox3 box = first.GetBBox();
+            Dialogs.Answer(() =>
+            {
+                SolarPlantsRoofTests.Start(m_program, "PlantHoleHowRectangle");
+                m_program.HandPoint(box.min.x + 0.1, (box.min.y + box.max.y) / 2);
+                m_program.HandPoint(box.min.x - 0.2, box.min.y - 0.2);
+                m_program.HandPoint(box.min.x + 0.2, box.max.y + 0.2);
+            }, f => DialogResult.OK);
+            Assert.Single(plant.GetPanelPolys(true));
+            Assert.Equal(1, plant.PlantProps.GetNumberOfModules());
+
+            // The remaining module's mounting: two rails, its two end clamps on each, no mid clamp.
+            RoofMountingResult result = plant.PlantProps.MountingResult;
+            Assert.Equal(2, result.ProfileAxesH.Count);
+            Assert.Equal(4, result.EndClampPositions.Count);
+            Assert.Empty(result.MidClampPositions);
+
+            // Edit > Properties on the plant, confirmed: its list is built anew for the one module.
+            m_document.Select(plant, false);
+            var manager = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Dialogs.Answer(((ToolStripMenuItem)((ToolStripMenuItem)manager.Toolbars["MainMenubar"].ToolStrip.Items["EditMenu"]).DropDownItems["EditProperties"]).PerformClick, f => DialogResult.OK);
+            Dictionary<string, double> list = plant.PartsListProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
+            Assert.Equal(1, list["5537"]);
+            Assert.Equal(4, list["1536"]);
+            Assert.False(list.ContainsKey("2536") && list["2536"] > 0);
         }
 
         private static IEnumerable<Control> All(Control control)

@@ -87,9 +87,15 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         /// <summary>The plug-in's how-tool in the roof category whose handler is the named one, clicked with its entry.</summary>
         private void Start(string handler)
         {
-            ToolsData tool = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
+            Start(m_program, handler);
+        }
+
+        internal static void Start(ProgramFixture program, string handler)
+        {
+            CategoryToolsData category = CategoryOf(program);
+            ToolsData tool = category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
             foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolID })
-                m_program.Click(id.ToString());
+                program.Click(id.ToString());
         }
 
         /// <summary>A plant laid by the plug-in's "on roof" how-tool, clicked on the south surface, its dialogs answered.</summary>

@@ -202,8 +202,10 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
                 BaseSolarPlant plant = SolarPlantsRoofTests.ObjectsOf<BaseSolarPlant>(m_document).Single();
                 Assert.Same(crease, plant.ParentRoofCrease);
                 Assert.Same(roof, Brivelin.CyAEC.Elements.Roof.AECRoofElement.TopRoofElement(plant.Parent as AECElement));
-                // 3 x 2 modules, the last of the first row left out.
-                Assert.Equal(5, plant.PlantProps.GetNumberOfModules());
+                // 3 x 2 fields, the last of the first row left out; counted are the modules the plant lays on the crease.
+                Assert.Equal(new[] { 3, 2 }, new[] { plant.PlantProps.CountX, plant.PlantProps.CountY });
+                Assert.Equal(MountingGridFieldFlags.AttachmentOfflimits, plant.PlantProps.MountingGrid[2, 0]);
+                Assert.Equal(plant.GetPanelPolys(true).Count, plant.PlantProps.GetNumberOfModules());
             }
             finally
             {

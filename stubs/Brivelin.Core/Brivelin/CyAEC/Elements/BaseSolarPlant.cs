@@ -185,6 +185,12 @@ namespace Brivelin.CyAEC.Elements
 				ComputeMounting(plantProps, panelProps, area);
 		}
 
+		/// <summary>The plant built anew at the end of a change of it (a hole cut, a module switched off): its modules and their mounting, the counts kept.</summary>
+		public override void OnReconstructSolidGeometry()
+		{
+			UpdateSolarPlant(true, false, true, true);
+		}
+
 		/// <summary>
 		/// Lays the plant's mounting: the crease's surface (in the plant's plane) is its mounting area; the crease's rafters
 		/// run up its fall line, evenly at most its rafter distance apart across the surface; those from the last one at or
@@ -281,6 +287,13 @@ namespace Brivelin.CyAEC.Elements
 			area = new Poly3(area);
 			area.Transform(GetFinalTransformation(PanelProps, true, true).Inverse());
 			return area;
+		}
+
+		/// <summary>Whether the plant lays the field's module: on the crease's surface, outside the holes.</summary>
+		internal bool FieldOnArea(BaseSolarPlantProperties plantProps, int x, int y)
+		{
+			Poly3 area = LocalArea();
+			return area == null || FieldOnArea(FieldOutline(plantProps, PanelProps, x, y), area);
 		}
 
 		private bool FieldOnArea(Poly3 field, Poly3 area)

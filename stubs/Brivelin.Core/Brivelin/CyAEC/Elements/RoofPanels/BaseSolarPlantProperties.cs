@@ -125,12 +125,13 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			return rows * height + (rows - 1) * DistanceY;
 		}
 
-		/// <summary>Whether the field holds a module (it lies in the grid, is not deactivated nor left out as off limits).</summary>
+		/// <summary>Whether the field holds a module (it lies in the grid, is not deactivated nor left out as off limits, and its plant lays it: on the crease outside the holes).</summary>
 		public bool GridFieldHasModule(int x, int y)
 		{
 			if (x < 0 || y < 0 || x >= countX || y >= countY)
 				return false;
-			return (mountingGrid[x, y] & (MountingGridFieldFlags.Deactivated | MountingGridFieldFlags.AttachmentOfflimits)) == 0;
+			return (mountingGrid[x, y] & (MountingGridFieldFlags.Deactivated | MountingGridFieldFlags.AttachmentOfflimits)) == 0
+				&& (!(Parent is BaseSolarPlant) || ((BaseSolarPlant)Parent).FieldOnArea(this, x, y));
 		}
 
 		/// <summary>The count of fields that hold a module.</summary>
