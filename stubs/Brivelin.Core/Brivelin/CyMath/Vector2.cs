@@ -146,9 +146,10 @@ namespace Brivelin.CyMath
 			return string.Format(CultureInfo.InvariantCulture, "({0}; {1})", x, y);
 		}
 
-		public virtual bool OnLineSegment(Vector2 vector2, Vector2 vector22)
+		/// <summary>Whether this point lies on the segment from <paramref name="p1"/> to <paramref name="p2"/>, its ends included.</summary>
+		public virtual bool OnLineSegment(Vector2 p1, Vector2 p2)
 		{
-			return default(bool);
+			return OnLineSegment(p1, p2, true);
 		}
 
 		public object Tag { get; set; }
@@ -159,9 +160,12 @@ namespace Brivelin.CyMath
 			Tag = tag;
 		}
 
-		public virtual bool OnLineSegment(Vector2 p1, Vector2 p2, bool boolean)
+		/// <summary>Whether this point lies on the segment from <paramref name="p1"/> to <paramref name="p2"/> (within Util.Epsilon); its ends count only with <paramref name="withEnds"/>.</summary>
+		public virtual bool OnLineSegment(Vector2 p1, Vector2 p2, bool withEnds)
 		{
-			return default(bool);
+			if (NearEqual(p1) || NearEqual(p2))
+				return withEnds;
+			return new Geo2D.Line2(p1, p2).OnLineSegment(this);
 		}
 
 		/// <summary>The vector of length 1 in this vector's direction.</summary>

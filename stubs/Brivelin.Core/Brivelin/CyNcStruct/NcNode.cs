@@ -80,6 +80,7 @@ namespace Brivelin.CyNcStruct
 				Matrix = frame;
 		}
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in has no NC tree to add a beam node to (null).</summary>
 		public virtual NcNode CreateBeamNode(bool boolean, string strName, RayXYZ xr, object hor, double x, double y, object matRafter)
 		{
 			return default(NcNode);
@@ -133,6 +134,7 @@ namespace Brivelin.CyNcStruct
 				para.mVal.dVal = Convert.ToDouble(width);
 		}
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in has no cut nodes (false).</summary>
 		public virtual bool CNC_IsCutNode(int cutTypeOpposite)
 		{
 			return default(bool);

@@ -6,6 +6,7 @@ namespace Brivelin.CyNcStruct
 {
 	public class NcNodeFilterCollection
 	{
+		/// <summary>NC machining, the CAD engine's work: the stand-in has no filters, so no node is in one (false).</summary>
 		public virtual bool IsIn(NcBaseNode nn)
 		{
 			return default(bool);

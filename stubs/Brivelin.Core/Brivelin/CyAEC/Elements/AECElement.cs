@@ -45,6 +45,7 @@ namespace Brivelin.CyAEC.Elements
 			return null;
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no update data: null).</summary>
 		public virtual object GetUpdateData(TreeMutationReason reason)
 		{
 			return default(object);
@@ -148,6 +149,7 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
+		/// <summary>False for the base element: only a part's element (the roof merge group) says it is handled by the manager's intersection.</summary>
 		public virtual bool IsHandledByAECManagerIntersection()
 		{
 			return default(bool);

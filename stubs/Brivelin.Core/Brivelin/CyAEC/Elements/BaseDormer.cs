@@ -26,11 +26,13 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no mutation tool: null).</summary>
 		public virtual Tool GetMutationTool(Modifications modification)
 		{
 			return default(Tool);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no crease: null).</summary>
 		public virtual RoofCrease GetRoofCreaseAtPos(Vector3 pos)
 		{
 			return default(RoofCrease);
@@ -61,16 +63,19 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no section element: null).</summary>
 		public virtual AECElement GetSectionElement(RoofSection parentSection)
 		{
 			return default(AECElement);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (not inserted: false).</summary>
 		public virtual bool InsertIntoRoof(AECElement roofSection)
 		{
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (not inserted: false).</summary>
 		public virtual bool InsertIntoRoof(RoofSection parentSection, bool addChild)
 		{
 			return default(bool);
@@ -80,11 +85,13 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no solids made: false).</summary>
 		protected virtual bool CreateSolids()
 		{
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (nothing rebuilt: false).</summary>
 		public virtual bool Rebuild()
 		{
 			return default(bool);
@@ -121,6 +128,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no type name: null).</summary>
 		public virtual string GetTypeName(object lOWER_FORMAT)
 		{
 			return default(string);
@@ -146,11 +154,13 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual bool WithRoofStructure { get; set; }
 
+		/// <summary>Dormer geometry the core would compute (left undone in the stand-in): null, callers then place no back wall.</summary>
 		public virtual PlanePN GetBackPlane()
 		{
 			return default(PlanePN);
 		}
 
+		/// <summary>Dormer geometry the core would compute (left undone in the stand-in): null, the caller then keeps the wall's axis.</summary>
 		public virtual Line3 GetWallAxis(BaseWall wall1, PlanePN pn1)
 		{
 			return default(Line3);
@@ -174,6 +184,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>The solid kernel's work: the stand-in makes no solid (null), the caller then leaves the roof solid as it is.</summary>
 		public virtual Solid CreateInverseDormerSolid(Poly3List basePolygon, CyRoofStyle roofLayer, int matID)
 		{
 			return default(Solid);

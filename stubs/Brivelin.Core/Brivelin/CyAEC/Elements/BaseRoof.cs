@@ -22,6 +22,7 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>Raised when a document with roofs of an older kind has been loaded, for the plug-ins to convert them.</summary>
 		public static event ConvertRoofEventHandler OnConvertRoof;
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (nothing rebuilt: false).</summary>
 		public virtual bool RebuildSurfaces()
 		{
 			return default(bool);
@@ -58,11 +59,13 @@ namespace Brivelin.CyAEC.Elements
 			return plan.PointCount < 3 ? null : plan;
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (nothing changed: false).</summary>
 		public virtual bool ChangeRoofSection(RoofSection section, RoofSection newData)
 		{
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no layer: null).</summary>
 		public virtual CyRoofStyle CreateLayer(RoofSolidHelpElement helpEle)
 		{
 			return default(CyRoofStyle);
@@ -76,6 +79,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no solid: null).</summary>
 		public virtual Solid CreateInverseRoofSolid(bool withDormers, bool toTop, CyRoofStyle roofLayer, int matID)
 		{
 			return default(Solid);
@@ -93,6 +97,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no layers computed: false).</summary>
 		protected virtual bool ComputeLayers()
 		{
 			return default(bool);
@@ -112,6 +117,7 @@ namespace Brivelin.CyAEC.Elements
 			return false;
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (nothing rebuilt: false).</summary>
 		public virtual bool Rebuild()
 		{
 			return default(bool);
@@ -121,11 +127,13 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no new roof: null).</summary>
 		public virtual AECRoofElement NewRoof(RoofStyleBaseProperties props, bool createVisuMats)
 		{
 			return default(AECRoofElement);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no chimneys: false).</summary>
 		public virtual bool GetAssignedChimneys(bool newAssign, out List<BaseChimney> chimList, out List<Solid> solidsToClipp)
 		{
 			chimList = default;
@@ -157,6 +165,7 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>The solid kernel's work: the stand-in makes no solid (null); callers log the failure and go on.</summary>
 		public virtual Solid CreateInverseRoofSolid(bool toTop, CyRoofStyle roofLayer, object eNoDormers, int matID, int matID2, int int32)
 		{
 			return default(Solid);

@@ -354,9 +354,10 @@ namespace Brivelin.CyAEC.Elements
 			return true;
 		}
 
+		/// <summary>ISnapable asks for it; a wall names no snap points of its own (nothing in the project reads it).</summary>
 		public virtual SnapOptions SnapOptions
 		{
-			get { return default(SnapOptions); }
+			get { return SnapOptions.None; }
 		}
 
 		public virtual Brivelin.CyMath.Collections.Vector3List RestrictedDirs { get; } = new Brivelin.CyMath.Collections.Vector3List();

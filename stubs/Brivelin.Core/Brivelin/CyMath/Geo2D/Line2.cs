@@ -152,9 +152,11 @@ namespace Brivelin.CyMath.Geo2D
 			return IntersectLineResult.Intersection;
 		}
 
-		public virtual Vector2 GetDirection(bool boolean)
+		/// <summary>The direction p2 - p1, of unit length when <paramref name="normalized"/> is set.</summary>
+		public virtual Vector2 GetDirection(bool normalized)
 		{
-			return default(Vector2);
+			Vector2 direction = p2 - p1;
+			return normalized ? direction.Normalized() : direction;
 		}
 
 		/// <summary>Whether both lines run the same or the opposite way.</summary>

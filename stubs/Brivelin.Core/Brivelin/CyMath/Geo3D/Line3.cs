@@ -143,9 +143,11 @@ namespace Brivelin.CyMath.Geo3D
 			p2.Transform(m);
 		}
 
+		/// <summary>Whether the point lies on the segment (within Util.Epsilon of it, ends included).</summary>
 		public virtual bool OnLineSegment(Vector3 viewPoint)
 		{
-			return default(bool);
+			double lambda = GetLambdaPerpendicular(viewPoint);
+			return lambda > -Util.Epsilon && lambda < Length + Util.Epsilon && PerpendicularPoint(viewPoint).GetDistanceTo(viewPoint) < Util.Epsilon;
 		}
 
 		public virtual void Translate(int int32, int int322, double zAbsolute)
@@ -160,14 +162,22 @@ namespace Brivelin.CyMath.Geo3D
 
 		public object Tag { get; set; }
 
+		/// <summary>The distance from p1 along the line (towards p2) of the foot of the perpendicular from the point; 0 for a line without length.</summary>
 		public virtual double GetLambdaPerpendicular(Vector3 giebOrg)
 		{
-			return default(double);
+			double length = Length;
+			if (length < Util.Epsilon)
+				return 0.0;
+			return Vector3.DotProduct(giebOrg - p1, p2 - p1) / length;
 		}
 
-		public virtual double GetDistanceTo(Vector3 p1)
+		/// <summary>The distance of the point from the segment (as Line2.GetDistanceTo, unsigned).</summary>
+		public virtual double GetDistanceTo(Vector3 point)
 		{
-			return default(double);
+			double length = Length;
+			if (length < Util.Epsilon)
+				return point.GetDistanceTo(p1);
+			return point.GetDistanceTo(CreateCollinearPoint(Math.Max(0.0, Math.Min(length, GetLambdaPerpendicular(point)))));
 		}
 
 		public virtual void Translate(double value, double value2, double roofHeight)

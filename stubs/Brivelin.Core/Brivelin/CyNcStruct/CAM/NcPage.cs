@@ -32,6 +32,7 @@ namespace Brivelin.CyNcStruct.CAM
 
 		public virtual double sizeZ { get; set; }
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in has no page geometry (null), as GetRay.</summary>
 		public virtual PlanePN GetPlaneXY(object sizeZ = null)
 		{
 			return default(PlanePN);
@@ -41,6 +42,7 @@ namespace Brivelin.CyNcStruct.CAM
 
 		public virtual double sizeY { get; set; }
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in has no page geometry (null), as GetRay.</summary>
 		public virtual PlanePN GetPlaneXZ(double offsetY)
 		{
 			return default(PlanePN);

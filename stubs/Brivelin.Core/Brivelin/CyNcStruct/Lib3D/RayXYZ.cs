@@ -96,14 +96,19 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return new RayXYZ(false, org, dir);
 		}
 
+		/// <summary>The distance along the ray (in length units, from Org) of the foot of the perpendicular from <paramref name="p"/>; 0 for a ray without length.</summary>
 		public static double GetLambdaPlumb(RayXYZ lineIsec, Vector3 p)
 		{
-			return default(double);
+			double length = lineIsec.dir.Length;
+			if (length <= 0.0)
+				return 0.0;
+			return Vector3.DotProduct(p - lineIsec.org, lineIsec.dir) / length;
 		}
 
+		/// <summary>The x axis of the frame <paramref name="toWorld"/>: from its origin along its x direction, <paramref name="x"/> long.</summary>
 		public static RayXYZ GetXAxis(Matrix34 toWorld, double x)
 		{
-			return default(RayXYZ);
+			return new RayXYZ(true, toWorld.Origin, toWorld.MultPointX(x));
 		}
 
 		/// <summary>The ray parameter where the ray meets the plane (Org + Dir * parameter); 1e100 when it runs parallel to it.</summary>
@@ -166,9 +171,13 @@ namespace Brivelin.CyNcStruct.Lib3D
 		{
 		}
 
+		/// <summary>The point where the ray's line meets the plane; null when it runs parallel to it.</summary>
 		public virtual Vector3 InterSection(PlanePN pn1)
 		{
-			return default(Vector3);
+			double lambda = GetLambdaInterSection(pn1);
+			if (lambda >= 1e100)
+				return null;
+			return org + dir * lambda;
 		}
 
 		/// <summary>Where the two lines meet: the middle of their closest points when these lie within <paramref name="value"/>, else null.</summary>
@@ -181,9 +190,19 @@ namespace Brivelin.CyNcStruct.Lib3D
 			return middle;
 		}
 
+		/// <summary>
+		/// The common perpendicular of the two lines: from the closest point on <paramref name="tieRay"/>'s line to the
+		/// closest point on <paramref name="rafterRay"/>'s line (no length where they meet); null for parallel lines.
+		/// </summary>
 		public static RayXYZ GetPlumbLine(RayXYZ tieRay, RayXYZ rafterRay)
 		{
-			return default(RayXYZ);
+			double lambda = 0.0;
+			Vector3 middle = InterSectionTwoRays(tieRay, rafterRay, ref lambda);
+			if (middle == null)
+				return null;
+			Vector3 onTie = tieRay.org + tieRay.dir * lambda;
+			Vector3 onRafter = middle * 2.0 - onTie;
+			return new RayXYZ(true, onTie, onRafter);
 		}
 
 		/// <summary>Where the two lines meet within <paramref name="maxDistance"/> (see the three-argument form).</summary>

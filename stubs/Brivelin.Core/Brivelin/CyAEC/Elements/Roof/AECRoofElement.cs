@@ -103,6 +103,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual CyRoofStyle RoofCladdingTop { get; set; } = new CyRoofStyle();
 
+		/// <summary>Overridden by the parts' shapes; the base element has none of its own (nothing rebuilt: false).</summary>
 		public virtual bool RebuildSurfaces(bool allLayers)
 		{
 			return default(bool);
@@ -118,6 +119,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>The solid kernel's work: the stand-in makes no solid (null), the caller then unites nothing.</summary>
 		public virtual Solid CreateInverseRoofSolid(bool toTop, CyRoofStyle roofLayer, object eDefault, int matID, int matID2, double value)
 		{
 			return default(Solid);
