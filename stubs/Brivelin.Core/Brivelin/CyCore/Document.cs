@@ -1009,10 +1009,6 @@ namespace Brivelin.CyCore
 
 
 
-		public virtual bool DisableAllViewMans(object uPDATE_UNDO)
-		{
-			return default(bool);
-		}
 
 		public virtual void ViewManRemove(AECElement child, bool boolean)
 		{

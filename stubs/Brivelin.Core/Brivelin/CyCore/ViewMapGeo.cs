@@ -101,9 +101,10 @@ namespace Brivelin.CyCore
             return p1 == null ? null : new Ray(p1, new Vector3(0, 0, -1));
         }
 
+        /// <summary>The line of sight through the pixel (its model point, see the model-point form).</summary>
         public virtual Ray GetViewRay(Point dp1)
         {
-            return default(Ray);
+            return GetViewRay(DCtoWC(dp1));
         }
 
         /// <summary>The object under a pixel: the stand-in view does no picking, so none.</summary>

@@ -25,9 +25,11 @@ namespace Brivelin.CyRoof
 
 		public virtual double Overhang { get; set; }
 
+		/// <summary>The rafter's line in the section's profile: from <see cref="Pos"/> one unit up the slope at <see cref="Pitch"/>.</summary>
 		public virtual Line2 GetRafterLine()
 		{
-			return default(Line2);
+			Vector2 start = Pos ?? new Vector2();
+			return new Line2(new Vector2(start), new Vector2(start.x + Math.Cos(Pitch), start.y + Math.Sin(Pitch)));
 		}
 
 		public virtual bool IsVerge { get; set; }

@@ -53,9 +53,13 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The rotation of the window about z to the roof's eaves.</summary>
 		public new double RefNormalRotationZ { get; set; }
 
-		public virtual Poly3 GetOpeningPoly3(object fitting)
+		/// <summary>The window's opening outline in the model (its top-view outline moved by its transformation); the stand-in has one contour for every type.</summary>
+		public virtual Poly3 GetOpeningPoly3(OpeningContourType contourType)
 		{
-			return default(Poly3);
+			Poly3 outline = new Poly3(GetTopViewPoly());
+			if (Transformation != null)
+				outline.Transform(Transformation.Matrix);
+			return outline;
 		}
 
 		public virtual void OnParentChanged()

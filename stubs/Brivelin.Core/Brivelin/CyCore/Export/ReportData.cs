@@ -30,11 +30,13 @@ namespace Brivelin.CyCore.Export
             }
         }
 
+        /// <summary>A copy (reports of the parts override this with their own type).</summary>
         public override object Clone()
         {
-            return default(object);
+            return new ReportData(this);
         }
 
+        /// <summary>Overridden by the parts' reports; the base report adds no pages (false).</summary>
         public virtual bool AddDialogPages(CyDialogPageArgs args)
         {
             return default(bool);

@@ -78,9 +78,10 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual IMaterialList VisualizationMaterials { get; set; }
 
+		/// <summary>The data the surface's dialog edits: copies of its properties (as BaseObject.PreparePageDialog).</summary>
 		public virtual IList AddDialogPages(CyDialogPageArgs args)
 		{
-			return default(IList);
+			return GetDataFromObject(true);
 		}
 
 		/// <summary>A copy of the surface with all its children (<see cref="AECElement.CloneWithChildren(TypeList, bool, Type, bool)"/>).</summary>

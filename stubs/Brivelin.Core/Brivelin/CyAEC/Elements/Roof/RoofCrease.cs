@@ -22,6 +22,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The roof engine's crease this crease is built from.</summary>
 		public virtual CyRoofCreaseBase CreaseReference { get; set; }
 
+		/// <summary>Roof construction the stand-in does not compute (left undone): false, so callers cut no rafter head plane.</summary>
 		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
 		{
 			return default(bool);
