@@ -54,20 +54,32 @@ namespace FenviVan.MelvaTix.Elements
 
 		public virtual BaseNcBeamProperties BeamProperties { get; set; }
 
+		/// <summary>Whether the beam refers to <paramref name="repEle"/> (its Guid is among the beam's references).</summary>
 		public virtual bool HasReferenceTo(AECElement repEle)
 		{
-			return default(bool);
+			return repEle != null && ReferencedGuids.Contains(repEle.ObjectGuid);
 		}
 
 		public virtual void RemoveReferenceTo(AECElement repEle)
 		{
+			if (repEle != null)
+				ReferencedGuids.Remove(repEle.ObjectGuid);
 		}
 
 		public virtual void AddReferenceTo(AECElement repEle)
 		{
+			if (repEle != null && !ReferencedGuids.Contains(repEle.ObjectGuid))
+				ReferencedGuids.Add(repEle.ObjectGuid);
 		}
 
-		public virtual List<Guid> ReferencedGuids { get; set; }
+		/// <summary>The Guids of the elements (chimneys, roof windows) the beam is placed for.</summary>
+		public virtual List<Guid> ReferencedGuids
+		{
+			get { return referencedGuids ?? (referencedGuids = new List<Guid>()); }
+			set { referencedGuids = value; }
+		}
+
+		private List<Guid> referencedGuids;
 
 		public BaseNcBeam(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
 			: base(document)
@@ -81,13 +93,25 @@ namespace FenviVan.MelvaTix.Elements
 			beamProp.Bough = Bough;
 		}
 
+		/// <summary>The beam stands for the replacement element <paramref name="parentAECElement"/> alone: its references become that element.</summary>
 		public virtual void SetReferenceToReplacement(object parentAECElement)
 		{
+			AECElement ele = parentAECElement as AECElement;
+			if (ele == null)
+				return;
+			ReferencedGuids.Clear();
+			AddReferenceTo(ele);
 		}
 
+		/// <summary>
+		/// The wood of a trimmer joint set into <paramref name="ele"/>: a copy of the beam properties the element
+		/// carries, else a free timber's defaults. Trimmers on every side (<paramref name="location"/>) take the same wood.
+		/// </summary>
 		public static BaseNcBeamProperties getBeamTrimmerJointWood(AECElement ele, object location)
 		{
-			return default(BaseNcBeamProperties);
+			BaseNcBeamProperties own = ele != null ? ele.Properties.GetTypedObject(typeof(BaseNcBeamProperties)) as BaseNcBeamProperties : null;
+			return own != null ? new BaseNcBeamProperties(own)
+				: new BaseNcBeamProperties(typeof(BeamTrimmerJoint), eNcBeamTypes.FreeTimber, true);
 		}
 
 		public BaseNcBeam(SerializationInfo info, StreamingContext context)

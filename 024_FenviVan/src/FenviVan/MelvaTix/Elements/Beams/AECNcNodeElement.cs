@@ -26,16 +26,54 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		/// <summary>The element's node in its NC tree.</summary>
 		public virtual Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
+		/// <summary>The element's box: its node's global frame and its size (length LX, width, height); false without a node.</summary>
 		public virtual bool GetBoxParameter(out Matrix34 toWorld, out Vector3 dim)
 		{
-			toWorld = default;
-			dim = default;
-			return default(bool);
+			Brivelin.CyNcStruct.NcNode node = Bough;
+			toWorld = node != null && node.Matrix != null ? node.ComputeGlobalMatrix() : null;
+			dim = toWorld != null ? new Vector3(node.GetParaDouble("LX"), CrossSectionWidth, CrossSectionHeight) : null;
+			return toWorld != null;
 		}
 
+		/// <summary>
+		/// Whether the line <paramref name="bl"/> passes through the element's box, and where it enters it
+		/// (written into <paramref name="cvpoint"/>). The box lies in the node's global frame: x along the
+		/// axis from 0 to the node's length LX, y across the width about the axis, z down by the height from
+		/// the axis (the axis runs on the beam's top, as the structure's bottom heights take it).
+		/// </summary>
 		public virtual bool IsPiercing(Line3 bl, ref Vector3 cvpoint)
 		{
-			return default(bool);
+			Brivelin.CyNcStruct.NcNode node = Bough;
+			if (bl == null || node == null || node.Matrix == null)
+				return false;
+			Matrix34 frame = node.ComputeGlobalMatrix();
+			Matrix34 toLocal = Matrix34.Invert(frame);
+			Vector3 a = toLocal.MultPoint(bl.p1);
+			Vector3 d = toLocal.MultPoint(bl.p2) - a;
+			double[] lo = { 0.0, -CrossSectionWidth * 0.5, -CrossSectionHeight };
+			double[] hi = { node.GetParaDouble("LX"), CrossSectionWidth * 0.5, 0.0 };
+			double[] pa = { a.x, a.y, a.z };
+			double[] pd = { d.x, d.y, d.z };
+			double tIn = double.NegativeInfinity, tOut = double.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				if (Math.Abs(pd[i]) < 1e-12)
+				{
+					if (pa[i] < lo[i] || pa[i] > hi[i])
+						return false;
+					continue;
+				}
+				double t1 = (lo[i] - pa[i]) / pd[i], t2 = (hi[i] - pa[i]) / pd[i];
+				tIn = Math.Max(tIn, Math.Min(t1, t2));
+				tOut = Math.Min(tOut, Math.Max(t1, t2));
+			}
+			if (tIn > tOut || hi[0] <= lo[0])
+				return false;
+			Vector3 hit = frame.MultPoint(a + d * tIn);
+			cvpoint.x = hit.x;
+			cvpoint.y = hit.y;
+			cvpoint.z = hit.z;
+			return true;
 		}
 
 		public AECNcNodeElement()
