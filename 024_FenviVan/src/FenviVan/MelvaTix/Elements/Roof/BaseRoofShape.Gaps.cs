@@ -60,9 +60,24 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			SetSectionParents((AECRoofElement)baseRoofShape);
 		}
 
+		/// <summary>
+		/// Shows the roof's section elements see-through where they are the given section (its BaseObjectReference),
+		/// opaque otherwise; true when the section was found among them.
+		/// </summary>
 		public virtual bool SetTransparent(RoofSection section)
 		{
-			return default(bool);
+			Section val = section as Section;
+			bool found = false;
+			foreach (IBaseObject item in FindChildren(typeof(BaseRoofSection), true))
+			{
+				BaseRoofSection roofSection = (BaseRoofSection)item;
+				bool flag = val != null && roofSection.ObjectGuid == val.BaseObjectReference;
+				found |= flag;
+				Brivelin.CyVisu.Public.ISceneNode node = roofSection.GetVisualizationObject();
+				if (node != null)
+					node.Transparent = flag;
+			}
+			return found;
 		}
 
 		public virtual void SetReferenceToChimney(BaseChimney ch, bool remove)
@@ -126,9 +141,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Poly2List RoofList2DFromRoofSideFace { get; set; }
 
+		/// <summary>Whether a view's mutator hid the roof: the core keeps that as the element's hide flag.</summary>
 		public virtual bool IsInvisibleByMutator()
 		{
-			return default(bool);
+			return IsHide;
 		}
 
 		public virtual void BConstructionalElementInsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
@@ -136,18 +152,31 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 
+		/// <summary>Whether the roof refers to the chimney (its Guid is among the roof's chimney references).</summary>
 		public virtual bool HasReferenceTo(BaseChimney ch)
 		{
-			return default(bool);
+			return ch != null && ChimneyReferences.Contains(ch.ObjectGuid);
 		}
 
 		public virtual void RemoveReferenceTo(BaseChimney ch)
 		{
+			if (ch != null)
+				ChimneyReferences.Remove(ch.ObjectGuid);
 		}
 
 		public virtual void AddReferenceTo(BaseChimney ch)
 		{
+			if (ch != null && !ChimneyReferences.Contains(ch.ObjectGuid))
+				ChimneyReferences.Add(ch.ObjectGuid);
 		}
+
+		/// <summary>The Guids of the chimneys that cut the roof.</summary>
+		private List<Guid> ChimneyReferences
+		{
+			get { return chimneyReferences ?? (chimneyReferences = new List<Guid>()); }
+		}
+
+		private List<Guid> chimneyReferences;
 
 		public virtual void BQ(ref BaseObjectCollList zj)
 		{
