@@ -58,9 +58,10 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual double DoubleRoofDistance { get; set; }
 
-		public virtual double GetVertWood(object value)
+		/// <summary>The plumb height of a layer <paramref name="thickness"/> thick, measured square to the crease's roof plane.</summary>
+		public virtual double GetVertWood(double thickness)
 		{
-			return default(double);
+			return thickness / Math.Cos(Pitch);
 		}
 
 		public virtual EavesBoard EavesBoard { get; set; } = new EavesBoard();
@@ -191,9 +192,16 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual CyRoofCreaseBase DoubleRoofCreaseReferenceBottom { get; set; }
 
+		/// <summary>
+		/// The normal of the saw plane that cuts the crease's rafters at the double roof's kink. Fitting that cut
+		/// is the NC machining's work; this gives the least that lets the rafters be cut: a plumb cut, square to the
+		/// rafters in plan (the crease frame's slope direction laid flat).
+		/// </summary>
 		public virtual Vector3 GetRafterDoubleRoofCut()
 		{
-			return default(Vector3);
+			Vector3 up = GetMatrix().YAxis;
+			Vector3 plan = new Vector3(up.x, up.y, 0.0);
+			return plan.Length > 1e-12 ? plan.Normalized() : new Vector3(0.0, 1.0, 0.0);
 		}
 
 		public virtual double DoubleRoofCutProjection { get; set; }
@@ -214,9 +222,27 @@ namespace FenviVan.MelvaTix.IxreTia
 			return outline;
 		}
 
+		/// <summary>Whether one of the rafter axes <paramref name="ps"/> runs through the hole <paramref name="csurPh"/>, seen from above.</summary>
 		public virtual bool dm(CyRoofSurface csurPh, RayXYZArray ps)
 		{
-			return default(bool);
+			if (csurPh == null || ps == null)
+				return false;
+			Brivelin.CyMath.Geo2D.Poly2 hole = new Brivelin.CyMath.Geo2D.Poly2(csurPh, Util.AxisType.Z);
+			for (int i = 0; i < ps.Count; i++)
+			{
+				RayXYZ ray = ps.Item(i);
+				Vector3 end = ray.Org + ray.Dir;
+				Brivelin.CyMath.Geo2D.Line2 axis = new Brivelin.CyMath.Geo2D.Line2(new Vector2(ray.Org.x, ray.Org.y), new Vector2(end.x, end.y));
+				if (hole.IsPointInside(axis.p1) || hole.IsPointInside(axis.p2))
+					return true;
+				foreach (Brivelin.CyMath.Geo2D.Line2 edge in hole.GetEdges())
+				{
+					Brivelin.CyMath.Geo2D.IntersectionResult hit = axis.Intersection(edge);
+					if (hit.IsIntersecting && hit.LambdaA >= 0.0 && hit.LambdaA <= 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>
