@@ -31,17 +31,33 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public class ForSettingRafter : ForSetting
 		{
+			// The entries, and for each pair entry its two opposite sections.
+			private readonly List<ForSetting> entries = new List<ForSetting>();
+			private readonly Dictionary<ForSetting, BaseRoofSection[]> pairs = new Dictionary<ForSetting, BaseRoofSection[]>();
+
+			/// <summary>The entry already made for the two opposite sections (in either order), or null.</summary>
 			public virtual RoofStaticalStructure.ForSetting IsExistObjWithSameSection(BaseRoofSection rs, BaseRoofSection ros)
 			{
-				return default(RoofStaticalStructure.ForSetting);
+				foreach (KeyValuePair<ForSetting, BaseRoofSection[]> pair in pairs)
+				{
+					BaseRoofSection a = pair.Value[0], b = pair.Value[1];
+					if ((a == rs && b == ros) || (a == ros && b == rs))
+						return pair.Key;
+				}
+				return null;
 			}
 
+			/// <summary>An entry for the two opposite sections.</summary>
 			public virtual void Add(BaseRoofSection rs, BaseRoofSection ros)
 			{
+				ForSetting entry = new ForSetting();
+				entries.Add(entry);
+				pairs[entry] = new[] { rs, ros };
 			}
 
 			public virtual void Add(RoofStaticalStructure.ForSettingSimple forSettingSimple)
 			{
+				entries.Add(forSettingSimple);
 			}
 		}
 
@@ -725,9 +741,10 @@ namespace FenviVan.MelvaTix.IxreTia
 			rgtDist = default;
 		}
 
+		/// <summary>Whether a new node may replace the joint: none exists, or its geometry was not set by hand.</summary>
 		public virtual bool canCreateBeam(BeamTrimmerJoint existTop)
 		{
-			return default(bool);
+			return existTop == null || !existTop.IsManuel(FenviVan.MelvaTix.Elements.Common.ComponentManuelFlags.geometrical);
 		}
 
 		public virtual NcNode CreateNode(Matrix34 tInv, RayXYZ rTop, object bough)
@@ -763,9 +780,10 @@ namespace FenviVan.MelvaTix.IxreTia
 			inWidth = default;
 		}
 
+		/// <summary>Whether the tie piece's trimmer is made anew: none exists, or its geometry was not set by hand.</summary>
 		public virtual bool TiePieceNeedsNewTrimmer(BeamTrimmerJoint jTop)
 		{
-			return default(bool);
+			return canCreateBeam(jTop);
 		}
 
 		public virtual NcNode TiePieceCreateNode(string strTrimmer, NcNode ncNode, RayXYZ axLeft, Vector2 pTrimmer, int int32)
