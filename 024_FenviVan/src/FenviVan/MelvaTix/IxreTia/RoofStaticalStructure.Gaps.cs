@@ -309,6 +309,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				public virtual int RL { get; set; }
 			}
 
+			// Placing a saw cut on the node is the NC machining's work; no caller reads the result, so this places none.
 			public static object CNC_PlaceSaw(NcNode ncNode, Vector3 sawPoint, PlanePN sawPlane, PlanePN sawPlane2, double projection, bool boolean)
 			{
 				return null;
