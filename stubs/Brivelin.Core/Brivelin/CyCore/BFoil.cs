@@ -92,8 +92,11 @@ namespace Brivelin.CyCore
         }
 
 
+		/// <summary>Takes the element out of the foil's list (it is moved to another foil).</summary>
 		public virtual void RemoveBaseObject(AECElement child)
 		{
+			if (BaseObjectList.Remove(child))
+				child.LeaveFoil();
 		}
 
         /// <summary>The foil's name, under the name the document tree sorts by.</summary>

@@ -394,12 +394,25 @@ namespace Brivelin.CyCore
             Transform(Matrix4.Rotation(center, axis, angle), createUndoEntry);
         }
 
+        /// <summary>Mirrors the object at the vertical plane through the centre that holds the axis (the mirror line in plan).</summary>
         public virtual void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
         {
+            var mirror = new Matrix4();
+            mirror.InitMirrored(center, axis);
+            Transform(mirror, createUndoEntry);
         }
 
+        /// <summary>Mirrors the object at the plane.</summary>
         public virtual void Mirror(Plane plane, bool createUndoEntry)
         {
+            Vector3 n = Vector3.Normalize(plane.Normal);
+            Vector3 c = plane.Point;
+            var reflection = new Matrix34(
+                1 - 2 * n.x * n.x, -2 * n.x * n.y, -2 * n.x * n.z,
+                -2 * n.x * n.y, 1 - 2 * n.y * n.y, -2 * n.y * n.z,
+                -2 * n.x * n.z, -2 * n.y * n.z, 1 - 2 * n.z * n.z,
+                0, 0, 0);
+            Transform(new Matrix4(Matrix34.Translation(-c.x, -c.y, -c.z) * reflection * Matrix34.Translation(c)), createUndoEntry);
         }
 
         /// <summary>Inserts the object's plan representation into the view manager (none unless a type draws one).</summary>

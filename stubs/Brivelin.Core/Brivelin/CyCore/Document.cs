@@ -312,6 +312,7 @@ namespace Brivelin.CyCore
         /// <summary>Checks the count of objects of the type against the licence's limit; the stand-in's licences set none.</summary>
         public void CheckBaseObjectLimit(Type objectType, bool showMessage, int count)
         {
+            // No limit to check against: the stand-in's licences set none.
         }
 
         /// <summary>Inserts a helper object into the internal foil in the undo mode.</summary>
@@ -929,6 +930,7 @@ namespace Brivelin.CyCore
         /// <summary>Takes an object out of the views' representation (before its drawing order changes).</summary>
         public void ViewManRemove(BaseObject baseObject, bool redraw)
         {
+            // The stand-in's views draw the document's objects anew on each redraw: they hold no representation to take out.
         }
 
         /// <summary>Puts an object into the views' representation again and redraws them.</summary>
@@ -1007,16 +1009,6 @@ namespace Brivelin.CyCore
             return Name ?? string.Empty;
         }
 
-
-
-
-		public virtual void ViewManRemove(AECElement child, bool boolean)
-		{
-		}
-
-		public virtual void ViewManInsert(AECElement child, bool boolean)
-		{
-		}
 
         /// <summary>Moves each object by its translation (the one at its index); with withUndo as one undo step.</summary>
         public virtual void MoveObjects(BaseObjectCollList baseObjects, Brivelin.CyMath.Collections.Vector3List translations, bool withUndo)

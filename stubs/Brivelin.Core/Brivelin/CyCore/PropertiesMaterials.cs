@@ -35,7 +35,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Hands the renderer's materials to an element's list; the stand-in holds none to hand.</summary>
-        public void UpdateVisuMaterials(object visuMaterials)
+        public void UpdateVisuMaterials(Brivelin.CyVisu.Collections.MaterialList visuMaterials)
         {
         }
     }

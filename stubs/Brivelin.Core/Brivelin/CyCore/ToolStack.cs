@@ -312,9 +312,5 @@ namespace Brivelin.CyCore
             }
         }
 
-		public virtual void Push(object tool, bool boolean)
-		{
-		}
-
 	}
 }

@@ -16,10 +16,6 @@ namespace Brivelin.CyCore
             return new ViewMap3D(view, this, viewForm);
         }
 
-		public virtual void InsertVisualizationObject(AECRoofSurface baseRoofSurface, ISceneNode node)
-		{
-		}
-
 		/// <summary>Shows the scene node for the object in the views (drawing it needs the CAD engine).</summary>
 		public virtual void InsertVisualizationObject(BaseObject baseObject, ISceneNode node)
 		{

@@ -440,20 +440,71 @@ namespace Brivelin.CyCore
             UpdateView();
         }
 
-        /// <summary>Snaps the point to objects; the stand-in finds none.</summary>
+        /// <summary>Snaps the point to the nearest corner or end point of the objects under it (see the detection form).</summary>
         public virtual bool Snap(Vector3 point, SnapInfo snapInfo)
         {
-            return false;
+            return Snap(point, snapInfo, null);
         }
 
+        /// <summary>
+        /// Snaps the point to the nearest corner or end point (in plan) of the objects of the searched types under it, within
+        /// <see cref="PickRadius"/> pixels: the point takes its x and y, the snap is added to the snap info. False where none is near.
+        /// </summary>
         public bool Snap(Vector3 point, SnapInfo snapInfo, ObjectDetectionArgs detectionArgs)
         {
-            return false;
+            double tolerance = PickRadius / PixelsPerUnit;
+            Vector2 at = new Vector2(point);
+            Vector2 best = null;
+            double bestDistance = tolerance;
+            foreach (IBaseObject candidate in ObjectsUnderCursor(point, detectionArgs))
+                foreach (Vector2 corner in GetSnapPoints(candidate))
+                {
+                    double distance = at.GetDistanceTo(corner);
+                    if (distance <= bestDistance)
+                    {
+                        best = corner;
+                        bestDistance = distance;
+                    }
+                }
+            if (best == null)
+                return false;
+            point.x = best.x;
+            point.y = best.y;
+            snapInfo.Add(new SnapData { Type = SnapData.SnapType.Point, SnapPointWC = new Vector3(point), SnapPoint = new Vector2(best) });
+            return true;
         }
 
+        /// <summary>Snaps the point to the objects of every type under it (see the detection form).</summary>
         public bool SnapOnObjects(Vector3 point, SnapInfo snapInfo)
         {
-            return false;
+            return Snap(point, snapInfo, null);
+        }
+
+        /// <summary>The points of an object a point snaps to in plan: its outline's corners, a 2D object's end points, corners or centre.</summary>
+        private static IEnumerable<Vector2> GetSnapPoints(IBaseObject baseObject)
+        {
+            Poly2 outline = GetPlanOutline(baseObject);
+            if (outline != null)
+                return outline.Points;
+            var line = baseObject as Brivelin.CyCore.Graphics2D.BaseLine;
+            if (line != null)
+                return new[] { new Vector2(line.StartPoint), new Vector2(line.EndPoint) };
+            var rect = baseObject as Brivelin.CyCore.Graphics2D.BaseRect;
+            if (rect != null)
+                return System.Linq.Enumerable.Select(rect.Corners, c => new Vector2(c));
+            var poly = baseObject as Brivelin.CyCore.Graphics2D.BasePoly;
+            if (poly != null)
+                return System.Linq.Enumerable.Select(poly.Polygon.Points, c => new Vector2(c));
+            var path = baseObject as Brivelin.CyCore.Graphics2D.BaseLinePath;
+            if (path != null)
+                return System.Linq.Enumerable.Select(path.Polygon.Points, c => new Vector2(c));
+            var circle = baseObject as Brivelin.CyCore.Graphics2D.BaseCircle;
+            if (circle != null)
+                return new[] { new Vector2(circle.Circle.Center) };
+            var position = baseObject as Brivelin.CyCore.Graphics2D.BasePoint;
+            if (position != null)
+                return new[] { new Vector2(position.Position) };
+            return new Vector2[0];
         }
 
         /// <summary>Adds the objects under the point (<see cref="ObjectsAtPoint(Vector3)"/>, nearest first) to the list; true when there are any.</summary>
@@ -464,17 +515,26 @@ namespace Brivelin.CyCore
             return hits.Count > 0;
         }
 
+        /// <summary>A mouse button released in the view.</summary>
         public virtual void OnMouseUp(object sender, MouseEventArgs e, ContextMenu contextMenu)
         {
+            // The stand-in's view hands the release to the tool stack with the click (OnViewClick): nothing is left to do here.
         }
 
+        /// <summary>The view's window was closed.</summary>
         public virtual void OnClosed(object sender, EventArgs e)
         {
+            // The stand-in's view map holds nothing besides its panel, which closes with the window.
         }
 
+        /// <summary>The tool tip of the nearest object under the pixel (its name and type), or null where there is none.</summary>
         public virtual ObjectToolTipInfo GetToolTipInfoAtPoint(Point point)
         {
-            return null;
+            SelectionList hits = ObjectsAtPoint(DCtoWC(point));
+            if (hits.Count == 0)
+                return null;
+            BaseObject hit = hits[0].BaseObject;
+            return new ObjectToolTipInfo(hit, string.IsNullOrEmpty(hit.Name) ? hit.ItemDescription : hit.Name + " (" + hit.ItemDescription + ")");
         }
     }
 }

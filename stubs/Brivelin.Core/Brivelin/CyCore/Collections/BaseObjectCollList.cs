@@ -22,14 +22,14 @@ namespace Brivelin.CyCore.Collections
         }
 
 		/// <summary>The object whose guid is <paramref name="baseObjectReference"/>, or null.</summary>
-		public virtual object GetByKey(object baseObjectReference)
+		public virtual IBaseObject GetByKey(Guid baseObjectReference)
 		{
 			int index = IndexOfKey(baseObjectReference);
 			return index < 0 ? null : this[index];
 		}
 
 		/// <summary>The index of the object whose guid is <paramref name="wallGuid"/>, or -1.</summary>
-		public virtual int IndexOfKey(object wallGuid)
+		public virtual int IndexOfKey(Guid wallGuid)
 		{
 			for (int i = 0; i < Count; i++)
 			{

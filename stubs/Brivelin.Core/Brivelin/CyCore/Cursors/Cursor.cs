@@ -266,7 +266,7 @@ namespace Brivelin.CyCore.Cursors
 
 
         /// <summary>Draws the snap line through the point (the stand-in view draws none).</summary>
-        protected virtual void DrawSnapLine(Graphics graphics, object point)
+        protected virtual void DrawSnapLine(Graphics graphics, System.Drawing.Point point)
         {
         }
     }

@@ -36,10 +36,18 @@ namespace Brivelin.CyCore.Export
             return new ReportData(this);
         }
 
-        /// <summary>Overridden by the parts' reports; the base report adds no pages (false).</summary>
+        /// <summary>Adds the report's general page (the file it is written to), under the parent page or at the top; the parts' reports add their own.</summary>
         public virtual bool AddDialogPages(CyDialogPageArgs args)
         {
-            return default(bool);
+            if (args == null)
+                return false;
+            var generalPage = new ReportDataPage();
+            generalPage.SetDataReference(this);
+            if (args.ParentPageNode != null)
+                args.ParentPageNode.PageNodes.Add(generalPage);
+            else
+                args.PageContainer.PageNodes.Add(generalPage);
+            return true;
         }
 
         public ReportData()

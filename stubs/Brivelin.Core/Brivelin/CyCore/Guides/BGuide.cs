@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Runtime.Serialization;
 using Brivelin.CyMath;
 
 namespace Brivelin.CyCore.Guides
@@ -23,6 +24,25 @@ namespace Brivelin.CyCore.Guides
                 objectProps.Add(properties);
             P1 = new Vector3(p1);
             P2 = new Vector3(p2);
+        }
+
+        protected BGuide(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            Type = (GuideType)info.GetInt32("Type");
+            ExtensionType = (GuideLineExtensionType)info.GetInt32("ExtensionType");
+            LineType = (GuideLineType)info.GetInt32("LineType");
+            P1 = (Vector3)info.GetValue("P1", typeof(Vector3));
+            P2 = (Vector3)info.GetValue("P2", typeof(Vector3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Type", (int)Type);
+            info.AddValue("ExtensionType", (int)ExtensionType);
+            info.AddValue("LineType", (int)LineType);
+            info.AddValue("P1", P1);
+            info.AddValue("P2", P2);
         }
 
         public GuideType Type { get; set; }

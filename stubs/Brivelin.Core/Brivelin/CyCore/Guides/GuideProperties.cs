@@ -12,6 +12,21 @@ namespace Brivelin.CyCore.Guides
         {
         }
 
+        /// <summary>The registered guide properties that new guides take; made and registered on first use.</summary>
+        public static GuideProperties Current
+        {
+            get
+            {
+                GuideProperties properties = Application.BaseProps.FindBaseProperties(typeof(BGuide), 0) as GuideProperties;
+                if (properties == null)
+                {
+                    properties = new GuideProperties();
+                    Application.BasePropertiesObjects.Add(properties);
+                }
+                return properties;
+            }
+        }
+
         public GuideType GuideType { get; set; }
 
         public GuideLineType LineType { get; set; }

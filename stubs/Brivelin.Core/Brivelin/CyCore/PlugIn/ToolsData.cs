@@ -127,7 +127,6 @@ namespace Brivelin.CyCore.PlugIn
         /// <summary>Handler run by a right click on a tool that has no right-click handler of its own.</summary>
         public Action DefaultRightClickHandler { get; set; } = delegate { };
 
-        /// <summary>Makes the objects the tool works on visible in the view; nothing is hidden in the stand-in's views.</summary>
         /// <summary>The object type the tool builds; the host shows the tool with that type.</summary>
         public Type BaseObjectType { get; private set; }
 
@@ -136,8 +135,11 @@ namespace Brivelin.CyCore.PlugIn
             BaseObjectType = objectType;
         }
 
+        /// <summary>Shows the objects of the tool's type in the view again where the view hides them.</summary>
         public void EnsureObjectVisibility(IView view)
         {
+            if (BaseObjectType != null)
+                Tools.Tool.EnsureVisibiliy(view, BaseObjectType);
         }
     }
 }

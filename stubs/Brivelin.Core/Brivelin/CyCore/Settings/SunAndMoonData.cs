@@ -11,8 +11,10 @@ namespace Brivelin.CyCore.Settings
         public double Latitude { get; set; } = 50.0;
         public double Longitude { get; set; } = 8.0;
 
+        /// <summary>Lights the 3D view by the sun of the time and place.</summary>
         public void ApplyToViewMap(ViewMap3D viewMap)
         {
+            // Rendering: lighting a 3D view is the renderer's; the stand-in's 3D views are not lit.
         }
     }
 }

@@ -126,7 +126,13 @@ namespace Brivelin.CyCore.UndoRedo
         /// <summary>Records the object's state before a change of the given kind, as an entry of its own.</summary>
         public void AddOneEntry(UndoType type, IBaseObject element)
         {
-            var entry = new UndoEntry(type, type.ToString());
+            AddOneEntry(type, element, type.ToString());
+        }
+
+        /// <summary>Records the object's state before a change of the given kind, as an entry of its own with the text.</summary>
+        public void AddOneEntry(UndoType type, IBaseObject element, string undoText)
+        {
+            var entry = new UndoEntry(type, undoText);
             entry.AddChanged(element);
             AddOneEntry(entry);
         }
@@ -241,13 +247,5 @@ namespace Brivelin.CyCore.UndoRedo
             m_currentEntry = null;
             m_openCount = 0;
         }
-
-		public virtual void AddElement(object baseRoofShape)
-		{
-		}
-
-		public virtual void AddOneEntry(UndoManager.UndoType eModify, object baseRoofShape, string undoText)
-		{
-		}
 	}
 }

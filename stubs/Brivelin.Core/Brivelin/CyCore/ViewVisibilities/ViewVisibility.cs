@@ -17,7 +17,7 @@ namespace Brivelin.CyCore.ViewVisibilities
         public List<VisibilitySubType> ExcludedSubTypes { get; } = new List<VisibilitySubType>();
 
         /// <summary>Whether the sub type of the object is shown: not when its type's entry flags it.</summary>
-        public bool IsObjectSubTypeVisible(object baseObject, int subType)
+        public bool IsObjectSubTypeVisible(IBaseObject baseObject, int subType)
         {
             VisibilitySubType entry = baseObject == null ? null : ExcludedSubTypes.Find(v => v.BaseObjectType == baseObject.GetType());
             return entry == null || subType < 0 || subType >= entry.Flags.Length || !entry.Flags[subType];
