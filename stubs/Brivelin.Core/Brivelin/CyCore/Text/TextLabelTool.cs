@@ -4,15 +4,17 @@ using Brivelin.CyCore;
 
 namespace Brivelin.CyCore.Text
 {
-    /// <summary>The text label tool of the How toolbar; placing labels needs the CAD engine's drawing, so a click starts nothing.</summary>
+    /// <summary>The text label tool of the How toolbar: a click starts placing labels (a text with a leader line); a right click shows the text properties.</summary>
     public static class TextLabelTool
     {
         public static void OnTextLabelRightClick(IView view)
         {
+            TextTool.ShowProperties();
         }
 
         public static void OnTextLabelHowLineClick(IView view)
         {
+            TextTool.Start(view, true);
         }
     }
 }
