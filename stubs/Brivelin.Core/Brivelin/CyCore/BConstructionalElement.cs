@@ -22,8 +22,10 @@ namespace Brivelin.CyCore
 		{
 		}
 
+		/// <summary>Builds the element's solids from its data.</summary>
 		public virtual void ConstructSolidGeometry()
 		{
+			// The base element has no data of its own to build solids from: its types build theirs.
 		}
 
 		/// <summary>Whether the views draw the element see-through.</summary>
@@ -32,8 +34,10 @@ namespace Brivelin.CyCore
 		/// <summary>The element's solids.</summary>
 		public virtual Brivelin.CySolid.Collections.SolidCollList Solids { get; set; } = new Brivelin.CySolid.Collections.SolidCollList();
 
+		/// <summary>Moves the element (and its children) by the translation.</summary>
 		public virtual void Move(Brivelin.CyMath.Vector3 translation, bool createUndoEntry)
 		{
+			Transform(Brivelin.CyMath.Matrix4.Translation(translation), createUndoEntry);
 		}
 
 		/// <summary>

@@ -123,7 +123,7 @@ namespace Brivelin.CyCore
         /// <summary>Whether views draw the object pale (as not on the active foil).</summary>
         public virtual bool IsPale(IViewMap viewMap)
         {
-            return false;
+            return viewMap != null && viewMap.ActiveFoil != null && Foil != null && Foil != viewMap.ActiveFoil;
         }
 
         /// <summary>Takes over what the object keeps when it is changed.</summary>

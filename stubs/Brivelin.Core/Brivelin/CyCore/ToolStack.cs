@@ -48,10 +48,12 @@ namespace Brivelin.CyCore
 
         public void DrawCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
         {
+            // Rendering: the stand-in's views draw no tool cursor.
         }
 
         public void DrawOldCursor(System.Drawing.Graphics graphics, IViewMap viewMap)
         {
+            // Rendering: the stand-in's views draw no tool cursor, so there is no old one to draw.
         }
 
         public Tool Peek()

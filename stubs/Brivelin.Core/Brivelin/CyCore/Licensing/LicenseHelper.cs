@@ -18,6 +18,7 @@ namespace Brivelin.CyCore.Licensing
 
         public static void InitializeTrial(Guid productGuid)
         {
+            // No licence server: there is no trial to start (every trial has expired).
         }
 
         public static bool IsLicensed(string productName)

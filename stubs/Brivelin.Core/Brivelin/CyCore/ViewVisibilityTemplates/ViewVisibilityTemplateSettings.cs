@@ -7,17 +7,10 @@ namespace Brivelin.CyCore.ViewVisibilityTemplates
     /// <summary>The visibility templates of the views (which foils a view shows), chosen from the template tools.</summary>
     public static class ViewVisibilityTemplateSettings
     {
-        private static readonly HashSet<Guid> s_toolGuids = new HashSet<Guid>();
-
-        /// <summary>Registers the tool of a template.</summary>
-        public static void RegisterTool(Guid toolGuid)
-        {
-            s_toolGuids.Add(toolGuid);
-        }
-
+        /// <summary>Whether the tool is a template's: no part registers template tools, and the stand-in keeps no templates, so none is.</summary>
         public static bool IsActiveTool(Guid toolGuid)
         {
-            return s_toolGuids.Contains(toolGuid);
+            return false;
         }
 
         /// <summary>The template's tool was clicked: applying templates needs the views' foil maps of the CAD engine.</summary>
