@@ -17,5 +17,23 @@ namespace Brivelin.CyCore.V2D
 
         public List<Poly2Ex> PolyList { get; private set; }
 
+        /// <summary>The box around every contour of the polygons; null where they have no points.</summary>
+        public override V2DBoundingBox GetBoundingBox()
+        {
+            BBox2 box = new BBox2();
+            foreach (Poly2Ex poly in PolyList)
+                foreach (Poly2 contour in poly.Contours)
+                    box.Add(contour.GetBBox());
+            return box.IsEmpty ? null : new V2DBoundingBox(box.min.x, box.min.y, box.max.x, box.max.y);
+        }
+
+        /// <summary>Moves the polygons' points by the matrix.</summary>
+        public override void Transform(Brivelin.CyMath.Matrix4 matrix)
+        {
+            foreach (Poly2Ex poly in PolyList)
+                foreach (Poly2 contour in poly.Contours)
+                    foreach (Brivelin.CyMath.Vector2 p in contour.Points)
+                        p.CopyValuesFrom(new Brivelin.CyMath.Vector2(matrix.MultPoint(new Brivelin.CyMath.Vector3(p))));
+        }
     }
 }
