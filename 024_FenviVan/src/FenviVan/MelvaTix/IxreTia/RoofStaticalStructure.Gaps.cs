@@ -21,10 +21,29 @@ namespace FenviVan.MelvaTix.IxreTia
 	// The members and nested types that the pieces of RoofStaticalStructure use and none of them holds.
 	public partial class RoofStaticalStructure
 	{
-		/// <summary>The node of a tie piece's end moved into its parent's frame; building it needs the timber engine.</summary>
-		private NcNode TiePieceTran(Matrix34 globalParentToChild, object axis, object bough)
+		/// <summary>The node of a tie piece trimmer set by hand, taken into the opening's frame and laid on its axis.</summary>
+		private NcNode TiePieceTran(Matrix34 globalParentToChild, RayXYZ axis, NcNode bough)
 		{
-			return null;
+			return NodeInFrame(globalParentToChild, axis, bough);
+		}
+
+		/// <summary>
+		/// A copy of a joint's existing node (name, type, parameters, attributes) with its frame in the model
+		/// taken into the frame <paramref name="globalToLocal"/>, tagged with the axis as a new node is
+		/// (CreateBeamNode); none without the node or the axis.
+		/// </summary>
+		private static NcNode NodeInFrame(Matrix34 globalToLocal, RayXYZ axis, NcNode bough)
+		{
+			if (bough == null || axis == null)
+				return null;
+			NcNode node = new NcNode(null);
+			node.Copy(bough);
+			node.Typ = bough.Typ;
+			node.Attributes.AddRange(bough.Attributes);
+			node.Matrix = bough.ComputeGlobalMatrix() * globalToLocal;
+			node.Tag = axis;
+			axis.Org.Tag = node;
+			return node;
 		}
 
 		private static string apz, apy, aqa;
@@ -70,24 +89,56 @@ namespace FenviVan.MelvaTix.IxreTia
 			public virtual NcNode ncNode { get; set; }
 		}
 
+		/// <summary>
+		/// A field a tie piece spans: the rafters on its two sides, its base axis across the field and
+		/// the plane along the field (its normal runs along the eaves).
+		/// </summary>
 		public class TrimmerFl
 		{
 			public virtual RayXYZArray mRafters1 { get; set; }
 
+			/// <summary>
+			/// The plane the tie piece's end meets on this side: the roof plane of the side's first rafter
+			/// (its axis and the eaves direction), through the point where that rafter reaches the top
+			/// height <paramref name="eh"/>, facing away from the field and tagged with the rafter's data;
+			/// none without rafters or where the rafter does not rise.
+			/// </summary>
 			public virtual PlanePN GetPlane(RayXYZArray mRafters1, double eh, double ss, TiePiece tp)
 			{
-				return default(PlanePN);
+				if (mRafters1 == null || mRafters1.Count < 1 || mPlane == null)
+					return null;
+				RayXYZ rafter = mRafters1.Item(0);
+				if (Math.Abs(rafter.Dir.z) < 1e-9)
+					return null;
+				Vector3 p = rafter.Org + rafter.Dir * ((eh - rafter.Org.z) / rafter.Dir.z);
+				Vector3 n = Vector3.CrossProduct(rafter.Dir, mPlane.Normal);
+				if (n.Length < 1e-12)
+					return null;
+				n = Vector3.Normalize(n);
+				if (mBaseAxis != null && Vector3.DotProduct(n, p - (mBaseAxis.Org + mBaseAxis.Dir * 0.5)) < 0.0)
+					n = n * -1.0;
+				return new PlanePN(p, n, rafter.Tag);
 			}
 
 			public virtual RayXYZArray mRafters2 { get; set; }
 
-			public virtual bool mBaseAxis { get; set; }
+			public virtual RayXYZ mBaseAxis { get; set; }
 
 			public virtual PlanePN mPlane { get; set; }
 
+			/// <summary>
+			/// The plane a side without rafters ends the tie piece at: square to the field's base axis
+			/// through its start (<paramref name="boolean"/>) or its end, at the top height
+			/// <paramref name="eh"/>, facing out of the field; none without a base axis.
+			/// </summary>
 			public virtual PlanePN GetPlane(bool boolean, double eh, double ss, double value)
 			{
-				return default(PlanePN);
+				if (mBaseAxis == null || mBaseAxis.Dir.Length < 1e-12)
+					return null;
+				Vector3 dir = Vector3.Normalize(mBaseAxis.Dir);
+				Vector3 p = boolean ? new Vector3(mBaseAxis.Org) : mBaseAxis.Org + mBaseAxis.Dir;
+				p.z = eh;
+				return new PlanePN(p, boolean ? dir * -1.0 : dir);
 			}
 		}
 
@@ -123,32 +174,51 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public class ForSettingDormer : ForSetting
 		{
-			public virtual object mSec2 { get; set; }
+			public virtual BaseRoofSection mSec2 { get; set; }
+
+			/// <summary>The further sections the dormer's entry takes in.</summary>
+			public readonly List<BaseRoofSection> mExtSections = new List<BaseRoofSection>();
 
 			public virtual void AddExtSection(BaseRoofSection rs)
 			{
+				if (!mExtSections.Contains(rs))
+					mExtSections.Add(rs);
 			}
 		}
 
+		/// <summary>An entry of a section without an opposite one.</summary>
 		public class ForSettingSimple : ForSetting
 		{
+			public BaseRoofSection mSec;
+
 			public ForSettingSimple()
 			{
 			}
 
 			public ForSettingSimple(BaseRoofSection rs)
 			{
+				mSec = rs;
 			}
 		}
 
+		/// <summary>A tie piece axis' template and the planes its ends are cut at.</summary>
 		public class TiePieceAttachInf
 		{
+			public TiePiece mTiePiece;
+
+			public PlanePN mPlane1;
+
+			public PlanePN mPlane2;
+
 			public TiePieceAttachInf()
 			{
 			}
 
 			public TiePieceAttachInf(TiePiece tp, PlanePN pn1, PlanePN pn2)
 			{
+				mTiePiece = tp;
+				mPlane1 = pn1;
+				mPlane2 = pn2;
 			}
 
 			public virtual RoofStaticalStructure.TiePieceAttachInf neighBour { get; set; }
@@ -196,16 +266,18 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public virtual eTrimmerLocation location { get; set; }
 
+			/// <summary>The roof surface the opening lies in.</summary>
+			public virtual CyRoofSurface roofSurface { get; set; }
+
 			public JointTag()
 			{
 			}
 
-			public JointTag(object top, CyRoofSurface cyRoofSurface)
-			{
-			}
-
+			/// <summary>The tag of the trimmer at that side of the opening in the surface.</summary>
 			public JointTag(eTrimmerLocation top, CyRoofSurface cyRoofSurface)
 			{
+				location = top;
+				roofSurface = cyRoofSurface;
 			}
 		}
 
@@ -315,6 +387,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				return null;
 			}
 
+			// NC machining: the saw cut at a valley, hip or ridge is the timber engine's; the stand-in places none.
 			public static void CNC_PlaceSawValleyHipRidge(NcNode rafterNode, Vector3 org, PlanePN p_Y_Z, object value)
 			{
 			}
@@ -332,17 +405,33 @@ namespace FenviVan.MelvaTix.IxreTia
 			public virtual BaseRoofCrease crease { get; set; }
 		}
 
-		public class CrossingFlags
+		/// <summary>The data of a tie piece trimmer's axis: its side of the opening, crease, chimney, the joint it renews and the tie piece layer.</summary>
+		public class CrossingFlags : ITrimmerJointAxData
 		{
 			public CrossingFlags()
 			{
 			}
 
-			public CrossingFlags(object top, object crease, object chimney, BeamTrimmerJoint jTop, int tiePieceIndex)
+			public CrossingFlags(eTrimmerLocation top, BaseRoofCrease crease, BaseChimney chimney, BeamTrimmerJoint jTop, int tiePieceIndex)
 			{
+				location = top;
+				parentCrease = crease;
+				this.chimney = chimney;
+				existTrimmerEle = jTop;
+				this.tiePieceIndex = tiePieceIndex;
 			}
 
 			public virtual NcNode ncNode { get; set; }
+
+			public virtual eTrimmerLocation location { get; set; }
+
+			public virtual BaseRoofCrease parentCrease { get; set; }
+
+			public virtual BaseChimney chimney { get; set; }
+
+			public virtual BeamTrimmerJoint existTrimmerEle { get; set; }
+
+			public virtual int tiePieceIndex { get; set; }
 		}
 
 		public class TiePieceCollection : List<TiePiece>
@@ -438,15 +527,55 @@ namespace FenviVan.MelvaTix.IxreTia
 			RefreshBeamReferences(progressDialog, newCreatedAreaList);
 		}
 
+		// NC machining: cutting the second crease's rafters is the timber engine's; the stand-in cuts none.
 		public virtual void CutRafters(DynamicJointRoofStructure scnd)
 		{
 		}
 
+		/// <summary>
+		/// Cuts the rafter rays <paramref name="ps"/> at the opening <paramref name="i"/> (its outline from
+		/// above, po2[i]): a ray running through it is replaced by its pieces outside; the rays so cut
+		/// are kept in <paramref name="psv"/> where given. True when a ray was cut.
+		/// </summary>
 		public virtual bool Cp(BaseRoofCrease bR, RayXYZArray ps, int i, Poly3List pol2, Poly2List po2, Poly2List po1, RayXYZArray r1, BaseObjectCollList bLi, RayXYZArray psv)
 		{
-			return default(bool);
+			Brivelin.CyMath.Geo2D.Poly2 hole = po2[i];
+			bool cut = false;
+			foreach (RayXYZ ray in new List<RayXYZ>(ps.Rays))
+			{
+				List<double> cuts = new List<double> { 0.0, 1.0 };
+				Brivelin.CyMath.Geo2D.Line2 axis = new Brivelin.CyMath.Geo2D.Line2(new Vector2(ray.Org.x, ray.Org.y), new Vector2(ray.End.x, ray.End.y));
+				foreach (Brivelin.CyMath.Geo2D.Line2 edge in hole.GetEdges())
+				{
+					Brivelin.CyMath.Geo2D.IntersectionResult hit = axis.Intersection(edge);
+					if (hit.IsIntersecting && hit.LambdaA > 0.0 && hit.LambdaA < 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						cuts.Add(hit.LambdaA);
+				}
+				cuts.Sort();
+				RayXYZArray pieces = new RayXYZArray();
+				bool inside = false;
+				for (int k = 1; k < cuts.Count; k++)
+				{
+					if (cuts[k] - cuts[k - 1] < 1e-9)
+						continue;
+					Vector3 mid = ray.Org + ray.Dir * (0.5 * (cuts[k - 1] + cuts[k]));
+					if (hole.IsPointInside(new Vector2(mid.x, mid.y)))
+						inside = true;
+					else
+						pieces.Add(new RayXYZ(true, ray.Org + ray.Dir * cuts[k - 1], ray.Org + ray.Dir * cuts[k], ray.Tag));
+				}
+				if (!inside)
+					continue;
+				cut = true;
+				ps.Rays.Remove(ray);
+				ps.AddRange(pieces);
+				if (psv != null)
+					psv.Add(ray);
+			}
+			return cut;
 		}
 
+		// NC machining: cutting the rafters at the double roof's tie piece is the timber engine's; the stand-in cuts none.
 		public virtual void CutRafters(BaseTiePiece td)
 		{
 		}
@@ -566,10 +695,12 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		// NC machining: fitting the timbers where they meet is the timber engine's; the stand-in fits none.
 		public virtual void CreateCriticalTimberSimple()
 		{
 		}
 
+		// NC machining: the joints between the roof's timbers are the timber engine's; the stand-in makes none.
 		public virtual void DP()
 		{
 		}
@@ -580,13 +711,23 @@ namespace FenviVan.MelvaTix.IxreTia
 			b.EdgeCoords = new Line3(new Vector3(rfe), new Vector3(rfe.P2));
 		}
 
+		/// <summary>A hip or valley rafter set on a new node keeps the line of the roof edge it runs along.</summary>
 		public virtual void RefreshedBeamAngleValley(CyRoofEdge rfe, BeamAngleValley b)
 		{
+			b.EdgeCoords = new Line3(new Vector3(rfe), new Vector3(rfe.P2));
+			b.roofEdgeReference = rfe;
 		}
 
+		/// <summary>The creases of the roof that ask for tie pieces.</summary>
 		public static BaseObjectCollList FindTiePieceCreases(BaseRoofShape baseRoofShape, object value)
 		{
-			return new BaseObjectCollList();
+			BaseObjectCollList creases = new BaseObjectCollList();
+			foreach (BaseRoofCrease crease in baseRoofShape.FindChildren(typeof(BaseRoofCrease), true))
+			{
+				if (new CreaseData { mCrease1 = crease }.GetTiePieceTemplates().Count > 0)
+					creases.Add(crease);
+			}
+			return creases;
 		}
 
 		/// <summary>
@@ -630,34 +771,91 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
+		// NC machining: the joints between the roof's timbers are the timber engine's; the stand-in makes none.
 		public virtual void CreateTimberJoints()
 		{
 		}
 
+		/// <summary>Takes the rafters out of the roof (those whose geometry was set by hand stay), for them to be laid anew.</summary>
 		public virtual void ClearRafters()
 		{
+			foreach (BeamRafter rafter in roof.FindChildren(typeof(BeamRafter), true))
+			{
+				AECElement parent = rafter.Parent as AECElement;
+				if (parent != null && !rafter.IsManuel(FenviVan.MelvaTix.Elements.Common.ComponentManuelFlags.geometrical))
+					parent.RemoveChildElement(rafter, false);
+			}
 		}
 
+		// NC machining: cutting the crease's rafters at the trimmers is the timber engine's; the stand-in cuts none.
 		public virtual void CutRaftersAtTrimmers(BaseRoofCrease bc, RayXYZArray trimmerAxis)
 		{
 		}
 
+		/// <summary>
+		/// A hip or valley rafter on the roof edge (its frame from CreateAngleValleyFrame); its node
+		/// becomes the edge's component and its neighbour edge's, so the shared edge gets one rafter.
+		/// </summary>
 		public virtual AECElement CreateAngleValley(BeamAngleProperties angleProps, BeamValleyProperties gratProps, BaseRoofSurface rfs, CyRoofEdge rfe, CyRoofEdgeInfo rfeInfo)
 		{
-			return default(AECElement);
+			BeamAngleValley beam = CreateAngleValleyFrame(angleProps, gratProps, rfs, rfe, rfeInfo);
+			NcNode node = beam.Bough;
+			if (node != null)
+			{
+				rfeInfo.NcComponent = node;
+				if (rfeInfo.NeighbourEdge != null && rfeInfo.NeighbourEdge.Info != null)
+					rfeInfo.NeighbourEdge.Info.NcComponent = node;
+			}
+			return beam;
 		}
 
-		public virtual void Dt(CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, PlanePN section, object value, double rafterHeight, double offset)
+		/// <summary>
+		/// Cuts the rafter nodes that begin or end on the edge at the plane (and the second plane where
+		/// given), both raised by <paramref name="offset"/> as the nodes are; the saw stands ten units
+		/// beyond the rafter's end, as DU places it.
+		/// </summary>
+		public virtual void Dt(CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, PlanePN section, PlanePN section2, double projection, double offset)
 		{
+			foreach (NcNode ncNode in ncNodes)
+			{
+				RayXYZ ray;
+				CreasePairConnInfo axis;
+				if (!CreasePairConnInfo.FromNode(ncNode, out ray, out axis))
+					continue;
+				Vector3 dir = Vector3.Normalize(ray.Dir);
+				Vector3 sawPoint;
+				if (rayEdge == axis.mEdgeOnBegin)
+					sawPoint = ray.Org - dir * 10.0;
+				else if (rayEdge == axis.mEdgeOnEnd)
+					sawPoint = ray.Org + ray.Dir + dir * 10.0;
+				else
+					continue;
+				sawPoint.z += offset;
+				CncSaws.CNC_PlaceSaw(ncNode, sawPoint, RaisedPlane(section, offset), RaisedPlane(section2, offset), projection, false);
+			}
 		}
 
+		/// <summary>A copy of the plane raised by dz; none for none.</summary>
+		private static PlanePN RaisedPlane(PlanePN plane, double dz)
+		{
+			if (plane == null)
+				return null;
+			PlanePN raised = new PlanePN(new Vector3(plane.Point), plane.Normal, plane.Tag);
+			raised.Point.z += dz;
+			return raised;
+		}
+
+		/// <summary>The exact ridge cut: the rafters end plumb in the upright plane through the ridge edge, without projection.</summary>
 		public virtual void Du(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double offset)
 		{
+			Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
+			Dt(rayEdge, ncNodes, new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0))), null, 0.0, offset);
 		}
 
+		/// <summary>The node of the beam (hip, valley, valley board) that runs along the edge, or null.</summary>
 		public virtual NcNode DT(CyRoofEdge rayEdge)
 		{
-			return default(NcNode);
+			return rayEdge.Info == null ? null : rayEdge.Info.NcComponent;
 		}
 
 		/// <summary>The ray of the list that is the same as <paramref name="ray"/> (same start and end), or null.</summary>
@@ -682,12 +880,33 @@ namespace FenviVan.MelvaTix.IxreTia
 			return null;
 		}
 
+		/// <summary>
+		/// Gives each rafter ray its node: a beam node along the ray with its rafter's section, typed a
+		/// rafter and tagged with the ray; rays without their rafter's data get none.
+		/// </summary>
 		public virtual void DR(BaseRoofCrease roofPart, RayXYZArray rays)
 		{
+			foreach (RayXYZ ray in rays.Rays)
+			{
+				RafterAxisProps tag = ray.Tag as RafterAxisProps;
+				if (tag == null || tag.parentBeam == null || ray.Dir.Length < 1e-6)
+					continue;
+				BaseNcBeamProperties props = tag.parentBeam.BeamProperties;
+				Matrix34 frame = tag.parentBeam.GetMatrixFromAxis(ray.Org, ray.End);
+				NcNode node = new NcTree().Root.CreateBeamNode(true, tag.parentBeam.Bough == null ? null : tag.parentBeam.Bough.Name, frame, eAxisPosture.Above, ray.Dir.Length, props.Width, props.Height, 1);
+				if (node == null)
+					continue;
+				node.Typ = 10006;
+				node.Tag = ray;
+				tag.beamMat = frame;
+				tag.ncNode = node;
+			}
 		}
 
+		/// <summary>The rafters of a curved crease: bending them along the curve is the timber engine's; the stand-in lays them straight as DR does.</summary>
 		public virtual void DS(BaseRoofCrease roofPart, RayXYZArray rays)
 		{
+			DR(roofPart, rays);
 		}
 
 		/// <summary>
@@ -709,9 +928,14 @@ namespace FenviVan.MelvaTix.IxreTia
 			return rs;
 		}
 
-		public virtual double GetAxisHeight(object width, Matrix34 normalTransform, RayXYZ ri)
+		/// <summary>
+		/// The plumb height over the crease's roof plane (the xy plane of <paramref name="normalTransform"/>)
+		/// of the axis of a timber of that width lying on it: half the width square to the plane.
+		/// </summary>
+		public virtual double GetAxisHeight(double width, Matrix34 normalTransform, RayXYZ ri)
 		{
-			return default(double);
+			Vector3 n = Vector3.Normalize(normalTransform.MultNormalNotNormalize(new Vector3(0.0, 0.0, 1.0)));
+			return Math.Abs(n.z) < 1e-9 ? 0.0 : 0.5 * width / Math.Abs(n.z);
 		}
 
 		/// <summary>The axis of the list that is the same as <paramref name="r"/>, or null.</summary>
@@ -720,26 +944,99 @@ namespace FenviVan.MelvaTix.IxreTia
 			return Dq(r, filtered);
 		}
 
+		/// <summary>
+		/// The rafter axes over the surfaces: each ray (a start and a direction) is run across the
+		/// surface and cut to the pieces over it (with <paramref name="cutRafters"/>, also outside its
+		/// holes), each tagged with its ray's tag.
+		/// </summary>
 		public virtual RayXYZArray ClipRafterRays(BaseRoofCrease rcDes, RayXYZArray rd, object value, Poly3List l, bool cutRafters)
 		{
-			return new RayXYZArray();
+			RayXYZArray res = new RayXYZArray();
+			foreach (Poly3 poly in l)
+			{
+				CyRoofSurface surface = poly as CyRoofSurface;
+				if (surface == null)
+					continue;
+				BBox3 box = surface.GetBBox();
+				double reach = 2.0 * (box.max - box.min).Length;
+				RayXYZArray rays = new RayXYZArray();
+				foreach (RayXYZ r in rd.Rays)
+				{
+					if (r.Dir.Length > 1e-12)
+						rays.Add(new RayXYZ(false, new Vector3(r.Org), Vector3.Normalize(r.Dir) * reach, r.Tag));
+				}
+				res.AddRange(GeoTools.AxisClipping.ClippAxisList(rays, surface, cutRafters ? surface.Holes : null));
+			}
+			return res;
 		}
 
+		/// <summary>The axes of the tie pieces (their node's frame and length), each tagged with its tie piece.</summary>
 		public virtual RayXYZArray TiePieces2RayList(BaseObjectCollList existTieList)
 		{
-			return new RayXYZArray();
+			RayXYZArray axes = new RayXYZArray();
+			foreach (BaseObject obj in existTieList)
+			{
+				BeamTiePiece tie = obj as BeamTiePiece;
+				RayXYZ axis = RafterAxis(tie);
+				if (axis != null)
+					axes.Add(new RayXYZ(true, axis.Org, axis.End, tie));
+			}
+			return axes;
 		}
 
+		/// <summary>
+		/// Makes the crease's tie piece trimmers from the new axes' nodes: a trimmer the axis renews
+		/// (still in <paramref name="oldTrimmers"/>) takes the node and leaves that list, the others are
+		/// made anew on the crease, referring to the chimney they frame.
+		/// </summary>
 		public virtual void ValidateTies(BaseRoofCrease bp, RayXYZArray newTrimmers, ref BaseObjectCollList oldTrimmers)
 		{
+			foreach (RayXYZ ray in newTrimmers.Rays)
+			{
+				CrossingFlags flags = ray.Tag as CrossingFlags;
+				if (flags == null || flags.ncNode == null)
+					continue;
+				BeamTrimmerJoint joint = flags.existTrimmerEle;
+				if (joint != null && oldTrimmers.Contains(joint))
+				{
+					joint.Bough = new NcTree().Root.AddClient(flags.ncNode);
+					joint.SetReferenceToReplacement(flags.chimney);
+					joint.ConstructSolidGeometry();
+					oldTrimmers.Remove(joint);
+					continue;
+				}
+				BeamTrimmerJoint made = new BeamTrimmerJoint(bp.Document, new BaseNcBeamProperties(BeamTrimmerJoint.getBeamTrimmerJointWood(bp, flags.location), flags.ncNode));
+				made.ConstructSolidGeometry();
+				made.SetReferenceToReplacement(flags.chimney);
+				bp.AddChildElement(made, false);
+			}
 		}
 
+		/// <summary>
+		/// The nearest axes (running up the roof, at their x) left of <paramref name="x"/> and right of
+		/// <paramref name="x2"/>, and the clear widths from the timbers' faces (half the width off the
+		/// axis) to those x; none and 0 on a side without an axis.
+		/// </summary>
 		public virtual void findNearLines(double trimmerWidth, RayXYZArray axes, double x, double x2, out RayXYZ rLft, out RayXYZ rRgt, out double lftDist, out double rgtDist)
 		{
-			rLft = default;
-			rRgt = default;
-			lftDist = default;
-			rgtDist = default;
+			rLft = null;
+			rRgt = null;
+			lftDist = 0.0;
+			rgtDist = 0.0;
+			foreach (RayXYZ axis in axes.Rays)
+			{
+				double ax = 0.5 * (axis.Org.x + axis.End.x);
+				if (ax <= x && (rLft == null || ax > 0.5 * (rLft.Org.x + rLft.End.x)))
+				{
+					rLft = axis;
+					lftDist = Math.Max(0.0, x - ax - 0.5 * trimmerWidth);
+				}
+				if (ax >= x2 && (rRgt == null || ax < 0.5 * (rRgt.Org.x + rRgt.End.x)))
+				{
+					rRgt = axis;
+					rgtDist = Math.Max(0.0, ax - 0.5 * trimmerWidth - x2);
+				}
+			}
 		}
 
 		/// <summary>Whether a new node may replace the joint: none exists, or its geometry was not set by hand.</summary>
@@ -748,37 +1045,83 @@ namespace FenviVan.MelvaTix.IxreTia
 			return existTop == null || !existTop.IsManuel(FenviVan.MelvaTix.Elements.Common.ComponentManuelFlags.geometrical);
 		}
 
-		public virtual NcNode CreateNode(Matrix34 tInv, RayXYZ rTop, object bough)
+		/// <summary>The node of a trimmer set by hand, taken into the crease's frame and laid on its axis.</summary>
+		public virtual NcNode CreateNode(Matrix34 tInv, RayXYZ rTop, NcNode bough)
 		{
-			return default(NcNode);
+			return NodeInFrame(tInv, rTop, bough);
 		}
 
+		/// <summary>
+		/// Cuts the trimmer nodes that begin or end on the valley or hip edge in the upright plane
+		/// through the edge, the saw ten units beyond the trimmer's end.
+		/// </summary>
 		public virtual void TrimValleys(Crease bEdgeProperties, CyRoofEdge jEdge, NcBaseObjCollection joints, double value, bool boolean)
 		{
+			Vector3 edgeVector = new Vector3(jEdge.P2 - jEdge);
+			PlanePN plane = new PlanePN(new Vector3(jEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
+			foreach (NcNode node in joints)
+			{
+				RayXYZ ray = node.Tag as RayXYZ;
+				JointTagBase tag = ray == null ? null : ray.Tag as JointTagBase;
+				if (tag == null || tag.axisEdgeRefs == null)
+					continue;
+				Vector3 dir = Vector3.Normalize(ray.Dir);
+				if (jEdge.Equals(tag.axisEdgeRefs.mEdgeOnBegin))
+					CncSaws.CNC_PlaceSaw(node, ray.Org - dir * 10.0, plane, null, value, boolean);
+				else if (jEdge.Equals(tag.axisEdgeRefs.mEdgeOnEnd))
+					CncSaws.CNC_PlaceSaw(node, ray.End + dir * 10.0, plane, null, value, boolean);
+			}
 		}
 
-		public virtual void JoinPurlinToNeighbour(object right, RayXYZ rfAxis, int int32, RayXYZ axisNeighbour, ref bool solid)
+		// NC machining: trimming the purlin's page against its neighbour is the timber engine's; the stand-in trims none (solid stays).
+		public virtual void JoinPurlinToNeighbour(eRefPageTyp right, RayXYZ rfAxis, int int32, RayXYZ axisNeighbour, ref bool solid)
 		{
 		}
 
-		public virtual void CutRafterOnEdge(RayXYZ rfAxis, int int32, object mEdgeOnBegin, ref bool solid)
+		// NC machining: cutting the rafter at the edge is the timber engine's; the stand-in cuts none (solid stays).
+		public virtual void CutRafterOnEdge(RayXYZ rfAxis, int int32, CyRoofEdge mEdgeOnBegin, ref bool solid)
 		{
 		}
 
+		/// <summary>
+		/// Adds the axes of the section's rafters and purlins (their node's frame and length), each
+		/// tagged with the beam it belongs to (and, for a purlin, its crease's template on that axis).
+		/// </summary>
 		public virtual void CollectSectionAxises(BaseRoofSection section, ref RayXYZArray rafterAxises)
 		{
+			foreach (BaseNcBeam beam in section.FindChildren(typeof(BaseNcBeam), true, typeof(BaseDormerShape)))
+			{
+				if (!(beam is BeamRafter) && !(beam is BeamPurlin))
+					continue;
+				RayXYZ axis = RafterAxis(beam);
+				if (axis != null)
+					rafterAxises.Add(new RayXYZ(true, axis.Org, axis.End, new RoofAxisProps { nodeElementRef = beam }));
+			}
 		}
 
+		/// <summary>Links the axes that meet: an axis beginning where another ends (within 0.001) takes it as its begin neighbour, and that one it as its end neighbour.</summary>
 		public virtual void FindOverlappedAxises(RayXYZArray rafterAxises)
 		{
+			foreach (RayXYZ a in rafterAxises.Rays)
+			{
+				RoofAxisProps pa = a.Tag as RoofAxisProps;
+				if (pa == null)
+					continue;
+				foreach (RayXYZ b in rafterAxises.Rays)
+				{
+					RoofAxisProps pb = b.Tag as RoofAxisProps;
+					if (b == a || pb == null || a.Org.GetDistanceTo(b.End) >= 0.001)
+						continue;
+					pa.jointedAxisBegin = b;
+					pb.jointedAxisEnd = a;
+				}
+			}
 		}
 
+		/// <summary>The tie piece axes nearest the opening on its left and right and the clear widths to them (as findNearLines).</summary>
 		public virtual void TiePieceFindAxis(double trimmerWidth, RayXYZArray tiePieceAxList, double x, double x2, out RayXYZ axLeft, out RayXYZ axRight, out double inLength, out double inWidth)
 		{
-			axLeft = default;
-			axRight = default;
-			inLength = default;
-			inWidth = default;
+			findNearLines(trimmerWidth, tiePieceAxList, x, x2, out axLeft, out axRight, out inLength, out inWidth);
 		}
 
 		/// <summary>Whether the tie piece's trimmer is made anew: none exists, or its geometry was not set by hand.</summary>
@@ -787,13 +1130,24 @@ namespace FenviVan.MelvaTix.IxreTia
 			return canCreateBeam(jTop);
 		}
 
+		/// <summary>A tie piece trimmer's or packing piece's node on the axis, as a window's trimmer is made (CreateBeamNode).</summary>
 		public virtual NcNode TiePieceCreateNode(string strTrimmer, NcNode ncNode, RayXYZ axLeft, Vector2 pTrimmer, int int32)
 		{
-			return default(NcNode);
+			return CreateBeamNode(strTrimmer, ncNode, axLeft, pTrimmer, int32);
 		}
 
+		/// <summary>Turns the axes to run one way, up the roof (their start at the lower y), for the search left and right of an opening.</summary>
 		public virtual void TiePieceAlignAxes(RayXYZArray horzAxeList)
 		{
+			foreach (RayXYZ axis in horzAxeList.Rays)
+			{
+				if (axis.Dir.y < 0.0)
+				{
+					Vector3 end = axis.End;
+					axis.Dir = axis.Dir * -1.0;
+					axis.Org = end;
+				}
+			}
 		}
 
 		/// <summary>
