@@ -14,6 +14,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
+		// Roof engine: typing the merged roofs' edges and pairing their neighbours is the roof engine's; the stand-in leaves the edges' infos as they are.
 		public virtual void Calc()
 		{
 		}

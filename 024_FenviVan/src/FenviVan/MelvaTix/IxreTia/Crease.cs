@@ -150,8 +150,13 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
+		/// <summary>Points the crease's purlin templates at this crease (those of a copied crease still point at its source).</summary>
 		public virtual void OnReconstructReferences()
 		{
+			if (Purlins == null)
+				return;
+			foreach (TemplatePurlin purlin in Purlins)
+				purlin.ParentCrease = this;
 		}
 
 		/// <summary>Takes the roof window into the crease's list of windows (once).</summary>
@@ -163,8 +168,16 @@ namespace FenviVan.MelvaTix.IxreTia
 				RoofWindowList.Add(window);
 		}
 
+		/// <summary>The roof panels placed in the crease.</summary>
+		public virtual List<BaseRoofPanel> RoofPanelList { get; set; }
+
+		/// <summary>Takes the roof panel into the crease's list of panels (once).</summary>
 		public virtual void PlaceRoofPanel(BaseRoofPanel panel1)
 		{
+			if (RoofPanelList == null)
+				RoofPanelList = new List<BaseRoofPanel>();
+			if (!RoofPanelList.Contains(panel1))
+				RoofPanelList.Add(panel1);
 		}
 
 		public override double Height { get; set; }
@@ -209,8 +222,40 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The roof engine's crease made from this data.</summary>
 		public override CyRoofCreaseBase CreaseReference { get; set; }
 
+		/// <summary>
+		/// Moves the points of the surfaces' holes that would cut into a rafter (nearer a rafter axis
+		/// <paramref name="ps"/> than half the rafter's width, seen from above) out to that rafter's
+		/// nearer side, so an opening is framed beside the rafter, not through it. Holes and axes are in
+		/// the same frame.
+		/// </summary>
 		public virtual void ReplacementHoleMoveCoordinatesNearRafters(Matrix34 mParent, Poly3List pol, RayXYZArray ps)
 		{
+			double half = 0.5 * Rafter.Width;
+			foreach (Brivelin.CyMath.Geo3D.Poly3 poly in pol)
+			{
+				CyRoofSurface surface = poly as CyRoofSurface;
+				if (surface == null || surface.Holes == null)
+					continue;
+				foreach (Brivelin.CyMath.Geo3D.Poly3 hole in surface.Holes)
+				{
+					foreach (Vector3 p in hole.Points)
+					{
+						foreach (RayXYZ ray in ps.Rays)
+						{
+							Vector3 side = new Vector3(-ray.Dir.y, ray.Dir.x, 0.0);
+							if (side.Length < 1e-12)
+								continue;
+							side = Vector3.Normalize(side);
+							double d = (p.x - ray.Org.x) * side.x + (p.y - ray.Org.y) * side.y;
+							if (Math.Abs(d) >= half)
+								continue;
+							double shift = (d < 0.0 ? -half : half) - d;
+							p.x += side.x * shift;
+							p.y += side.y * shift;
+						}
+					}
+				}
+			}
 		}
 
 		/// <summary>The outline of the roof window from above, placed by the window and taken into the frame <paramref name="mParent"/>.</summary>

@@ -144,6 +144,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public class DataPair : RafterOrthoPair
 		{
+			// The chimney holes framed by tie pieces: a hole's tag (ReplacementOpening, Elements/Roof) keeps neither its chimney nor its crease, so none can be told; none is given.
 			public virtual Poly3List GetChimneyReplacementHoles()
 			{
 				return new Poly3List();
@@ -687,10 +688,17 @@ namespace FenviVan.MelvaTix.IxreTia
 			RebuildBeams(axisExistRays, axisNewRays, newCreatedAreaList);
 		}
 
+		/// <summary>Constructs the roof's own elements that are neither sections nor dormers (its windows, panels ...), which the structure's openings rest on, before the sections and dormers are.</summary>
 		public virtual void Constrct_All_NotConstructed()
 		{
+			foreach (AECElement child in roof.FindChildren(typeof(AECElement), false))
+			{
+				if (!(child is BaseRoofSection) && !(child is BaseDormerShape))
+					child.ConstructSolidGeometry();
+			}
 		}
 
+		// Timber engine: framing the dormers' openings in the roof's rafters is the timber engine's; the stand-in frames none (the dormers' own rafters are laid with the other creases').
 		public virtual void CreateRoofStructureDormers()
 		{
 		}

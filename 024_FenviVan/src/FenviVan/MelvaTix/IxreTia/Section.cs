@@ -40,12 +40,11 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public virtual Section OppoSection { get; set; }
 
-		public override void InitCreasesOfSection()
-		{
-		}
-
+		/// <summary>Points the section's creases at this section.</summary>
 		public virtual void UpdateCreaseReferences()
 		{
+			foreach (RoofCrease crease in RoofCreases)
+				crease.ParentSection = this;
 		}
 
 

@@ -11,10 +11,10 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		/// <summary>The ridge purlin of the crease, lying <paramref name="plumbDis"/> below the roof planes.</summary>
-		public TemplatePurlinRidge(RoofCrease roofCrease, object value, object plumbDis, object matRidgePurlin)
+		public TemplatePurlinRidge(RoofCrease roofCrease, string value, double plumbDis, Brivelin.CyAEC.Materials.AECMaterial matRidgePurlin)
 		{
 			ParentCrease = roofCrease;
-			PlumbDis = Convert.ToDouble(plumbDis);
+			PlumbDis = plumbDis;
 		}
 	}
 }

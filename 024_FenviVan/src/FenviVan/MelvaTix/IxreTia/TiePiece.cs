@@ -10,8 +10,10 @@ namespace FenviVan.MelvaTix.IxreTia
 		{
 		}
 
-		public TiePiece(Crease data, object eCollarBeam)
+		/// <summary>A tie piece of the kind for the crease.</summary>
+		public TiePiece(Crease data, eTiePieceType eCollarBeam)
 		{
+			Type = eCollarBeam;
 		}
 
 		public virtual bool Create { get; set; }
