@@ -318,7 +318,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public virtual BaseNcBeam nodeElementRef { get; set; }
 
-			public virtual object tag { get; set; }
+			public virtual RoofStaticalStructure.CreasePairConnInfo tag { get; set; }
 
 			public virtual TemplatePurlin purlin { get; set; }
 		}
@@ -460,9 +460,9 @@ namespace FenviVan.MelvaTix.IxreTia
 
 			public virtual PlanePN mPlane2 { get; set; }
 
-			public virtual object mClippObj1 { get; set; }
+			public virtual Brivelin.CyMath.Geo2D.Line2 mClippObj1 { get; set; }
 
-			public virtual object mClippObj2 { get; set; }
+			public virtual Brivelin.CyMath.Geo2D.Line2 mClippObj2 { get; set; }
 
 			public virtual TiePieceCutInfo Clone()
 			{
