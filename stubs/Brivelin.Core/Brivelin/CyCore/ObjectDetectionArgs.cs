@@ -18,9 +18,9 @@ namespace Brivelin.CyCore
 
         public List<Type> ObjectTypes { get; private set; }
 
-        public virtual object ActiveFoil { get; set; }
+        public virtual BFoil ActiveFoil { get; set; }
 
-        public virtual object IgnoreNode { get; set; }
+        public virtual Brivelin.CyVisu.Public.ISceneNode IgnoreNode { get; set; }
 
         /// <summary>The object types searched for.</summary>
         public List<Type> IncludeTypes { get; set; } = new List<Type>();

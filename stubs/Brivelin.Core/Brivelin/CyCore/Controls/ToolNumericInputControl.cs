@@ -11,8 +11,8 @@ namespace Brivelin.CyCore.Controls
         {
         }
 
-        public virtual object CurrentLength { get; set; }
+        public virtual double CurrentLength { get; set; }
 
-        public virtual object CurrentAngle { get; set; }
+        public virtual double CurrentAngle { get; set; }
     }
 }

@@ -26,7 +26,7 @@ namespace Brivelin.CyCore.Export
 		}
 
 		/// <summary>The report's data.</summary>
-		public virtual object Props { get; set; }
+		public virtual ReportData Props { get; set; }
 
 		public bool OldVersion { get; private set; }
 
