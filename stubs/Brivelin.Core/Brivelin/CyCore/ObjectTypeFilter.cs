@@ -9,7 +9,7 @@ namespace Brivelin.CyCore
     {
         public List<Type> IncludeTypes { get; } = new List<Type>();
 
-        public bool Matches(object obj)
+        public bool Matches(IBaseObject obj)
         {
             if (obj == null)
                 return false;

@@ -7,7 +7,7 @@ namespace Brivelin.CyCore.PlugIn
     public static class PlugInHostConfigExtensions
     {
         /// <summary>The plug-in's category of the user configuration, under the plug-in's name (made when missing).</summary>
-        public static object RegisterConfigCategory(this IPlugInHost host, IPlugIn plugIn)
+        public static CyUtil.Configuration.CyConfigCategory RegisterConfigCategory(this IPlugInHost host, IPlugIn plugIn)
         {
             return CyUtil.GlobalConfig.Categories[plugIn.Name, true];
         }
