@@ -22,10 +22,48 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The roof engine's crease this crease is built from.</summary>
 		public virtual CyRoofCreaseBase CreaseReference { get; set; }
 
-		/// <summary>Roof construction the stand-in does not compute (left undone): false, so callers cut no rafter head plane.</summary>
+		/// <summary>
+		/// The planes that cut the crease's rafters at the eaves, as the rafter page draws the head in the section's
+		/// profile (across the eaves, inward to the reference edge's left, up): <paramref name="aDir"/> the normal of the
+		/// head cut (plumb, square to the rafter, horizontal for a birdsmouth, or at the cut angle);
+		/// <paramref name="aSecondDir"/> the way from the head cut's eaves point to the second cut along the head, and
+		/// <paramref name="bDir"/> the second cut's normal when the rafter has one that ends above its bottom (else null).
+		/// False for a verge, a rafter without head cut, or a crease without section edge.
+		/// </summary>
 		public virtual bool GetRafterHeadPlaneDirs(ref Vector3 aDir, ref Vector3 aSecondDir, ref Vector3 bDir)
 		{
-			return default(bool);
+			Line3 edge = ParentSection == null ? null : ParentSection.ReferenceEdge;
+			if (IsVerge || Rafter == null || Rafter.CutType1 == eRafterCutType.None || edge == null)
+				return false;
+			Vector3 along = new Vector3(edge.p2.x - edge.p1.x, edge.p2.y - edge.p1.y, 0.0);
+			if (along.Length < Brivelin.CyMath.Util.Epsilon)
+				return false;
+			along = along.Normalized();
+			Vector3 inward = new Vector3(-along.y, along.x, 0.0);
+			double headAngle;
+			switch (Rafter.CutType1)
+			{
+				case eRafterCutType.RightAngled: headAngle = Pitch - Math.PI / 2; break;
+				case eRafterCutType.Plumb: headAngle = -Math.PI / 2; break;
+				case eRafterCutType.Birdsmouth: headAngle = 0.0; break;
+				case eRafterCutType.Vee: headAngle = -Rafter.CutAngle1; break;
+				default: headAngle = Math.PI / 2; break;
+			}
+			double headDistance = Math.Max(Rafter.HeadDistance, 0.01);
+			aDir = ProfileNormal(inward, headAngle);
+			aSecondDir = (inward * Math.Cos(headAngle) + Vector3.unitZ * Math.Sin(headAngle)) * headDistance;
+			bDir = null;
+			// The depth of the head's end under the rafter's top, as on the rafter page.
+			double headDepth = headDistance * Math.Sin(Pitch - headAngle);
+			if (Rafter.CutType2 != eRafterCutType.None && Rafter.CutType1 != eRafterCutType.Birdsmouth && Rafter.Height - headDepth > 0.001)
+				bDir = ProfileNormal(inward, Rafter.CutType2 == eRafterCutType.Birdsmouth ? 0.0 : Pitch - Rafter.CutAngle2);
+			return true;
+		}
+
+		/// <summary>The normal of a plane along the eaves whose line in the profile runs at <paramref name="angle"/> (from inward, up).</summary>
+		private static Vector3 ProfileNormal(Vector3 inward, double angle)
+		{
+			return inward * -Math.Sin(angle) + Vector3.unitZ * Math.Cos(angle);
 		}
 
 		/// <summary>The template of the crease's rafters: their section, spacing and cuts.</summary>
