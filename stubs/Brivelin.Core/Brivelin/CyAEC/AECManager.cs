@@ -140,11 +140,8 @@ namespace Brivelin.CyAEC
 		/// <summary>The materials the user kept.</summary>
 		public static AECMaterialContainer UserMaterials { get; } = new AECMaterialContainer();
 
+		/// <summary>Joins the wall's layers with the walls it meets: the CAD engine's wall intersection, the stand-in's walls keep their outlines.</summary>
 		public static void UpdateOneWall(BaseWall wall, bool boolean)
-		{
-		}
-
-		public static void ChangeElement(BaseRoof baseRoofShape, bool boolean)
 		{
 		}
 

@@ -51,10 +51,12 @@ namespace Brivelin.CyAEC.Elements
 			return default(object);
 		}
 
+		/// <summary>Overridden by the parts' elements that hand the tree their rebuild delegates; the base element hands none.</summary>
 		public virtual void InitDelegates(TreeMutationReason reason)
 		{
 		}
 
+		/// <summary>Overridden by the elements whose solids depend on others; the base element's depend on none.</summary>
 		public virtual void OnReconstructSolidGeometry()
 		{
 		}
@@ -80,22 +82,27 @@ namespace Brivelin.CyAEC.Elements
 			return CreateVisualizationObject();
 		}
 
+		/// <summary>Overridden by the elements that keep their own geometry (and move it); the base element keeps none to move.</summary>
 		public override void Move(Vector3 translation, bool createUndoEntry)
 		{
 		}
 
+		/// <summary>Overridden by the elements that have solids; the base element builds none.</summary>
 		public override void ConstructSolidGeometry()
 		{
 		}
 
+		/// <summary>Overridden by the elements that answer their objects' notifications; the base element answers none.</summary>
 		protected virtual void OnBaseObjectNotification(BaseObjectEventArgs eventArgs)
 		{
 		}
 
+		/// <summary>Overridden by the parts' tree elements, which take a bough out of their tree; the base element holds no tree.</summary>
 		public virtual void RemoveBough(AECElement treeElement, Document.UndoMode undoMode)
 		{
 		}
 
+		/// <summary>Overridden by the elements that refer to others by id; the base element refers to none.</summary>
 		public override void OnReconstructReferences()
 		{
 		}
@@ -290,8 +297,10 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's 3D representation, as last built.</summary>
 		public virtual ISceneNode visualizationObject { get; set; }
 
+		/// <summary>Drops the element's 3D representation as last built, to be built anew.</summary>
 		public virtual void DisposeVisualizationObject(bool boolean)
 		{
+			visualizationObject = null;
 		}
 
 		/// <summary>Drops the element's solids before they are built again.</summary>
@@ -304,6 +313,7 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The materials of the element's 3D representation.</summary>
 		public virtual Brivelin.CyVisu.Collections.MaterialList visualizationMaterials { get; set; } = new Brivelin.CyVisu.Collections.MaterialList();
 
+		/// <summary>Frees what the renderer and the solid kernel hold for the element: the stand-in holds nothing there.</summary>
 		public virtual void Dispose()
 		{
 		}

@@ -23,10 +23,13 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>Asks the plug-ins for their pages of these properties (<see cref="BaseProperties.AddingDialogPages"/>).</summary>
 		public virtual void FireAddingDialogPages(AddDialogPagesEventArgs eventArgs)
 		{
+			AddDialogPages(eventArgs);
 		}
 
+		/// <summary>Tells that the pages were added: no plug-in listens for it, so there is no one to tell.</summary>
 		public virtual void FireAddedDialogPages(AddDialogPagesEventArgs eventArgs)
 		{
 		}

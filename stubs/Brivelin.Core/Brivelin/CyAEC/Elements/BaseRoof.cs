@@ -42,6 +42,7 @@ namespace Brivelin.CyAEC.Elements
 			return null;
 		}
 
+		/// <summary>Overridden by the parts' shapes, which rebuild their tree after a transform; the base roof has no tree of its own.</summary>
 		public virtual void TransformedTree()
 		{
 		}
@@ -65,16 +66,18 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
-		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no layer: null).</summary>
+		/// <summary>The roof's layer that the help element asks for: the roof's style at the element's distances, with its layer properties (null without an element).</summary>
 		public virtual CyRoofStyle CreateLayer(RoofSolidHelpElement helpEle)
 		{
-			return default(CyRoofStyle);
+			return helpEle == null ? null : CyRoofStyle.CreateLayer(Roof, helpEle.distance, helpEle.layerProps);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base roof keeps nothing that depends on its foil.</summary>
 		public virtual void OnFoilChangedObject(BFoil sourceFoil, BFoil destinationFoil)
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes, which know their outline; the base roof keeps every collar.</summary>
 		public virtual void ClearOutsideCollars(ref RayXYZArray collars)
 		{
 		}
@@ -85,14 +88,17 @@ namespace Brivelin.CyAEC.Elements
 			return default(Solid);
 		}
 
+		/// <summary>Overridden by the parts' shapes; the base roof holds no dormer references.</summary>
 		public virtual void OnReconstructDormerReferences()
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes, which have a timber list; the base roof has none to show.</summary>
 		public virtual void ShowTimberPartsList()
 		{
 		}
 
+		/// <summary>Sets up the roof's layer solids for a rebuild: the solid kernel's work, the stand-in keeps none.</summary>
 		protected virtual void InitRoofLayers()
 		{
 		}
@@ -103,10 +109,12 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes, which compute their cladding layers; the base roof has none.</summary>
 		protected virtual void ComputeRoofCladdingBottom()
 		{
 		}
 
+		/// <summary>Overridden by the parts' shapes, whose sections are elements; the base roof has none to pair.</summary>
 		protected virtual void SetOppositeSections()
 		{
 		}
@@ -123,6 +131,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes, whose sections are elements; the base roof has none to set.</summary>
 		public virtual void RoofsectionsSetParent()
 		{
 		}
@@ -161,14 +170,46 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>
+		/// Trims the purlins in plan to the roof's outline (the edges' start points in turn): each keeps the stretch
+		/// from its first to its last point inside; one with nothing inside stays as it is.
+		/// </summary>
 		public virtual void ClippPurlins(Line2List edges, RayXYZArray purlins)
 		{
-		}
-
-		/// <summary>The solid kernel's work: the stand-in makes no solid (null); callers log the failure and go on.</summary>
-		public virtual Solid CreateInverseRoofSolid(bool toTop, CyRoofStyle roofLayer, object eNoDormers, int matID, int matID2, int int32)
-		{
-			return default(Solid);
+			if (edges == null || purlins == null || edges.Count < 3)
+				return;
+			var outline = new Brivelin.CyMath.Geo2D.Poly2();
+			foreach (Brivelin.CyMath.Geo2D.Line2 edge in edges)
+				outline.Points.Add(new Vector2(edge.p1.x, edge.p1.y));
+			outline.Closed = true;
+			foreach (RayXYZ purlin in purlins)
+			{
+				Vector3 org = purlin.Org, dir = purlin.Dir;
+				var axis = new Brivelin.CyMath.Geo2D.Line2(new Vector2(org.x, org.y), new Vector2(org.x + dir.x, org.y + dir.y));
+				var cuts = new List<double> { 0.0, 1.0 };
+				foreach (Brivelin.CyMath.Geo2D.Line2 edge in edges)
+				{
+					Brivelin.CyMath.Geo2D.IntersectionResult hit = axis.Intersection(edge);
+					if (hit.IsIntersecting && hit.LambdaA > 0.0 && hit.LambdaA < 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						cuts.Add(hit.LambdaA);
+				}
+				cuts.Sort();
+				double first = -1.0, last = -1.0;
+				for (int i = 0; i + 1 < cuts.Count; i++)
+				{
+					double mid = 0.5 * (cuts[i] + cuts[i + 1]);
+					if (cuts[i + 1] - cuts[i] > 1e-9 && outline.IsPointInside(new Vector2(org.x + dir.x * mid, org.y + dir.y * mid)))
+					{
+						if (first < 0.0)
+							first = cuts[i];
+						last = cuts[i + 1];
+					}
+				}
+				if (first < 0.0)
+					continue;
+				purlin.Org = org + dir * first;
+				purlin.Dir = dir * (last - first);
+			}
 		}
 
 		protected CyRoofStyle roofDoubleLayer;

@@ -62,6 +62,7 @@ namespace Brivelin.CyAEC.Elements
 			return outline;
 		}
 
+		/// <summary>Called when the window was moved under another parent (the stand-in keeps its crease).</summary>
 		public virtual void OnParentChanged()
 		{
 		}

@@ -49,6 +49,7 @@ namespace Brivelin.CyAEC.Elements
         {
         }
 
+        /// <summary>Frees what the renderer and the solid kernel hold for the stair: the stand-in holds nothing there.</summary>
         public void Dispose()
         {
         }

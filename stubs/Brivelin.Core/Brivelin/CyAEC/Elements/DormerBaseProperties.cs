@@ -36,8 +36,10 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual RoofSection SecRight { get; set; }
 
+		/// <summary>Drops the template sections once the dormer's own sections are made from them, so they are not made twice.</summary>
 		public virtual void Clear()
 		{
+			TemplateRoofSections = null;
 		}
 
 		public virtual RoofSectionList RoofSections { get; set; }

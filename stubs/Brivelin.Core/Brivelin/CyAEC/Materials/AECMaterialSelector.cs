@@ -7,10 +7,12 @@ namespace Brivelin.CyAEC.Materials
     /// <summary>A combo box that picks a material.</summary>
     public class AECMaterialSelector : ComboBox, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>The designer starts setting the box up: nothing waits for the end.</summary>
         public void BeginInit()
         {
         }
 
+        /// <summary>The designer has set the box up: nothing waited for it.</summary>
         public void EndInit()
         {
         }

@@ -328,8 +328,11 @@ namespace Brivelin.CyAEC.Model
                 Brivelin.CyCore.Quantities.FormulaCreator.Format(Height), null, null);
         }
 
+		/// <summary>Makes the story the roof's story.</summary>
 		public virtual void AddRoof(BaseRoof newRoof)
 		{
+			if (newRoof != null)
+				newRoof.ParentStory = this;
 		}
 
         /// <summary>The story's bottom or top level at the plan position (the story is level throughout).</summary>

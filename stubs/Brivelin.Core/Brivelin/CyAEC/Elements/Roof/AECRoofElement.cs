@@ -25,7 +25,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		/// <summary>Hands the roof's data to the roof engine's style; the engine is the CAD system's, so nothing is handed.</summary>
-
 		public virtual void CopyValuesTo(CyRoofStyle destination)
 		{
 		}
@@ -115,6 +114,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return null;
 		}
 
+		/// <summary>Closes the gaps between the edges of a layer's surfaces: the roof engine's work, the stand-in's layers are left as they are.</summary>
 		public static void RemoveSpacesBetweenEdges(CyRoofStyle layerInfo)
 		{
 		}
@@ -144,6 +144,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual Brivelin.CyAEC.Materials.AECMaterial MatRidgePurlin { get; set; }
 
+		/// <summary>Overridden by the parts' shapes, which trim the purlins to their sections' outline; the base element has no outline.</summary>
 		public virtual void ClippPurlins(RayXYZArray rafterAxises)
 		{
 		}

@@ -16,6 +16,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 {
 	public class AECRoofSurface : AECRoofElement
 	{
+		/// <summary>Overridden by the parts' surface elements that change their shape; the base surface has none to change.</summary>
 		public virtual void DoMutation()
 		{
 		}
@@ -90,8 +91,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return CloneWithChildren(null, true, null, false);
 		}
 
+		/// <summary>Takes the openings (roof windows, panels, chimneys) out of the surface, before they are cut in again.</summary>
 		public virtual void ResetRoofSurface()
 		{
+			if (RoofSurface != null && RoofSurface.Holes != null)
+				RoofSurface.Holes.Clear();
 		}
 
 		public AECRoofSurface(AECRoofSurface src)

@@ -42,10 +42,12 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>Whether the element fits where the cursor is.</summary>
 		public bool ValidPosition { get; protected set; }
 
+		/// <summary>Draws the cursor in the view: the renderer's work, the stand-in draws nothing.</summary>
 		protected virtual void UpdateCursor(IViewMapGeo viewMap)
 		{
 		}
 
+		/// <summary>Draws the 3D cursor: the renderer's work, the stand-in draws nothing.</summary>
 		protected virtual void UpdateCursor3D()
 		{
 		}

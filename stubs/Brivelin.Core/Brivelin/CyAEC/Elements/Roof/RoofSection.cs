@@ -37,8 +37,11 @@ namespace Brivelin.CyAEC.Elements.Roof
 		{
 		}
 
+		/// <summary>Makes the section its creases' section.</summary>
 		public virtual void SetParents()
 		{
+			foreach (RoofCrease crease in RoofCreases)
+				crease.ParentSection = this;
 		}
 
 		public virtual WallInfo WallInfo { get; set; } = new WallInfo();

@@ -351,8 +351,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 			(end ? mountingResult.EndClampPositions : mountingResult.MidClampPositions).Add(position);
 		}
 
-		/// <summary>Keeps the overhang of the profiles past their anchors.</summary>
-
+		/// <summary>Overridden by the mounting systems, which keep the overhang of their profiles past the anchors; the base keeps none.</summary>
 		protected virtual void SetOverhangInfo(bool lowerLayer, List<double> anchorPositions, double firstPos, double lastPos, double offset)
 		{
 		}

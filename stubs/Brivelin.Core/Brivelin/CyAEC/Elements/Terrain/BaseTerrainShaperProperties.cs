@@ -30,9 +30,10 @@ namespace Brivelin.CyAEC.Elements.Terrain
             return TerrainDialogs.ReadRegistered(this);
         }
 
+        /// <summary>Gives the registered properties of the same type these values, where there are.</summary>
         public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            return false;
+            return TerrainDialogs.WriteRegistered(this);
         }
 
         public override void CopyValuesTo(CyDialogData destination)

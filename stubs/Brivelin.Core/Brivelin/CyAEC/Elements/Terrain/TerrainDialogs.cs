@@ -27,5 +27,15 @@ namespace Brivelin.CyAEC.Elements.Terrain
             registered.CopyValuesTo(props);
             return true;
         }
+
+        /// <summary>Gives the registered properties of the same type these values, where there are such.</summary>
+        internal static bool WriteRegistered(BaseProperties props)
+        {
+            BaseProperties registered = CyCore.Application.BaseProps.FindBaseProperties(props.ObjectType, 0);
+            if (registered == null || registered == props || registered.GetType() != props.GetType())
+                return false;
+            props.CopyValuesTo(registered);
+            return true;
+        }
     }
 }

@@ -28,9 +28,14 @@ namespace Brivelin.CyAEC.Elements.Terrain
             return true;
         }
 
+        /// <summary>Gives the registered properties of contour lines this line's height.</summary>
         public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            return false;
+            var registered = Application.BaseProps.FindBaseProperties(ObjectType, 0) as TerrainFormHeightLineProperties;
+            if (registered == null || registered == this)
+                return false;
+            registered.Height = Height;
+            return true;
         }
 
         public override void CopyValuesTo(CyDialogData destination)

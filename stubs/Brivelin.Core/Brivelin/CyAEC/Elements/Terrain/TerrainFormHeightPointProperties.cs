@@ -31,9 +31,14 @@ namespace Brivelin.CyAEC.Elements.Terrain
             return true;
         }
 
+        /// <summary>Gives the registered properties of height points this point's label properties.</summary>
         public bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
         {
-            return false;
+            var registered = Application.BaseProps.FindBaseProperties(ObjectType, 0) as TerrainFormHeightPointProperties;
+            if (registered == null || registered == this)
+                return false;
+            registered.TextProps.CopyValuesFrom(TextProps);
+            return true;
         }
 
         public override object Clone()

@@ -49,6 +49,7 @@ namespace Brivelin.CyAEC.Elements.Stair.StairMath
             return false;
         }
 
+        /// <summary>The steps <see cref="Compute"/> made; that needs the stair engine, so there are none.</summary>
         public StairStepBaseCollection GetSteps(StairStepBase template)
         {
             return null;
