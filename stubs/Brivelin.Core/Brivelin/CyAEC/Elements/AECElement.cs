@@ -281,14 +281,14 @@ namespace Brivelin.CyAEC.Elements
 		}
 
 		/// <summary>Takes the element, with its children, out of the document (its callers keep the undo entry).</summary>
-		public virtual void RemoveTreeFromDocument(object defaultTreeArgs)
+		public virtual void RemoveTreeFromDocument(TreeArgs defaultTreeArgs)
 		{
 			if (Document != null)
 				Document.Remove(this, Document.UndoMode.WithoutUndo);
 		}
 
 		/// <summary>Puts the element, with its children, into the foil (its callers keep the undo entry).</summary>
-		public virtual void InsertTreeToDocument(object defaultTreeArgs, BFoil foil, bool boolean)
+		public virtual void InsertTreeToDocument(TreeArgs defaultTreeArgs, BFoil foil, bool boolean)
 		{
 			if (Document != null && foil != null)
 				Document.Insert(this, foil, Document.UndoMode.WithoutUndo);

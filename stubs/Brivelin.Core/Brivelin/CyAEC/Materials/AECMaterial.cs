@@ -34,7 +34,7 @@ namespace Brivelin.CyAEC.Materials
 		public virtual string Name { get; set; }
 
 		/// <summary>Hands the renderer's material to an element's list: the stand-in's materials have none to hand.</summary>
-		public virtual void UpdateVisuMaterials(object visuMaterials)
+		public virtual void UpdateVisuMaterials(Brivelin.CyVisu.Collections.MaterialList visuMaterials)
 		{
 		}
 

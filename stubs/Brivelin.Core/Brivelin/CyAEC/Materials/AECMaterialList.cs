@@ -29,7 +29,7 @@ namespace Brivelin.CyAEC.Materials
 		}
 
 		/// <summary>Hands the renderer's materials to an element's list: the stand-in holds none to hand.</summary>
-		public virtual void UpdateVisuMaterials(object visuMaterials)
+		public virtual void UpdateVisuMaterials(Brivelin.CyVisu.Collections.MaterialList visuMaterials)
 		{
 		}
 	}

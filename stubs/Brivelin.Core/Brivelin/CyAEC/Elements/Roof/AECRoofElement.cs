@@ -54,7 +54,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
 		{
 			var polygons = new Poly3ExList();
-			foreach (Poly3 polygon in GetRoofPolygons(this))
+			foreach (Poly3 polygon in GetRoofPolygons(Roof))
 				polygons.Add(new Poly3Ex(polygon));
 			return new Brivelin.CyCore.Quantities.AreaResult(polygons);
 		}
@@ -78,7 +78,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return length;
 		}
 
-		public virtual Poly3List GetRoofPolygons(object roof)
+		public virtual Poly3List GetRoofPolygons(CyRoofStyle roof)
 		{
 			Poly3List polygons = new Poly3List();
 			CollectRoofPolygons(this, polygons);
