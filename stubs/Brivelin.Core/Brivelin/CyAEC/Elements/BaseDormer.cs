@@ -110,6 +110,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>The outline where the dormer's roof meets the roof under it: the roof engine's intersection, so none (an empty list).</summary>
 		public virtual Poly3List GetBasePolygon(CyRoofStyle roof, double height)
 		{
 			return new Poly3List();

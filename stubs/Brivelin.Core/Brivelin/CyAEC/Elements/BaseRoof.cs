@@ -28,6 +28,7 @@ namespace Brivelin.CyAEC.Elements
 			return default(bool);
 		}
 
+		/// <summary>Overridden by the parts' shapes, which pick their layers' surfaces by the flags; the base roof has no layers (none).</summary>
 		public virtual Poly3List GetSurfaces(RoofStyleBaseProperties.RoofSurfaceFlags surfaceFlags)
 		{
 			return new Poly3List();
