@@ -19,18 +19,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	{
 		protected BaseObjectCollList zj;
 
-		public static void RestoreSectionReferences(BaseRoofShape baseRoofShape, BaseRoofShape src)
-		{
-		}
-
-		public static void RestoreSectionReferences(BaseDormerShape dormerShape1, BaseDormerShape dormerShape2)
-		{
-		}
-
-		public virtual void RebuildTree(BaseRoofShape baseRoofShape, object value)
-		{
-		}
-
 		/// <summary>
 		/// Gives each crease of the roof (not of its dormers) one roof surface element per surface the roof engine computed
 		/// for it (a verge none), each holding its surface, as AssignSurfacesFromCreases(AECRoofElement) pairs them.
@@ -80,24 +68,34 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return found;
 		}
 
+		/// <summary>Adds the chimney to the roof's references, or removes it with remove.</summary>
 		public virtual void SetReferenceToChimney(BaseChimney ch, bool remove)
 		{
+			if (remove)
+				RemoveReferenceTo(ch);
+			else
+				AddReferenceTo(ch);
 		}
 
+		// Timber generation: the roof engine places obstacles for the free timber work; its stand-in places none.
 		public virtual void CreateObstacles(RoofStructureAutomatic roofStructureAutomatic)
 		{
 		}
 
+		// Rendering: the visual materials are the renderer's; the stand-in keeps none.
 		public virtual void CloneAndUpdateVisuMaterials()
 		{
 		}
 
+		// Rendering: the visual materials are the renderer's; the stand-in keeps none.
 		public virtual void InitMaterials()
 		{
 		}
 
+		/// <summary>The chimneys of the current building (CollectChimneys).</summary>
 		public virtual void FindChimneys(ref BaseObjectCollList chimneys)
 		{
+			CollectChimneys(ref chimneys);
 		}
 
 		/// <summary>The roof's document.</summary>
@@ -106,12 +104,17 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			get { return Document; }
 		}
 
+		/// <summary>Links an inserted section's data to the dormer, as the roof does for its own (SetSectionParent).</summary>
 		public static void OnInsert(IAECElement childElement, BaseDormerShape baseDormerShape)
 		{
+			SetSectionParent(childElement, baseDormerShape);
 		}
 
+		/// <summary>Points the clone's section data at the clone's own sections (their new guids), paired by index with the source's.</summary>
 		public static void SetNewGuids(BaseDormerShape shape1, BaseDormerShape baseDormerShape)
 		{
+			if (shape1 != null)
+				RestoreSectionReferences(shape1, baseDormerShape);
 		}
 
 		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
@@ -147,8 +150,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return IsHide;
 		}
 
+		/// <summary>The constructional element's solid outline (the base's, not the roof shape's own).</summary>
 		public virtual void BConstructionalElementInsertSolid2DRep(ViewMan2D viewMan, LineProperties lineProperties, HatchFillProperties fillProperties)
 		{
+			base.InsertSolid2DRep(viewMan, lineProperties, fillProperties);
 		}
 
 
@@ -178,33 +183,54 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		private List<Guid> chimneyReferences;
 
+		/// <summary>Collects the chimneys of the current building into the list (CollectChimneys).</summary>
 		public virtual void BQ(ref BaseObjectCollList zj)
 		{
+			CollectChimneys(ref zj);
 		}
 
 		/// <summary>The solids that clip the roof at chimneys while it is rebuilt; null when none are collected.</summary>
 		public virtual List<Brivelin.CySolid.Solid> TempChimneyClippSolidList { get; set; }
 
+		/// <summary>Makes sure the roof refers to the chimney again.</summary>
 		public virtual void ReAttachReferenceTo(BaseChimney item3)
 		{
+			AddReferenceTo(item3);
 		}
 
 		public virtual bool WithRoofStructure { get; set; }
 
+		/// <summary>The roof element's cladding solids (the base's CreateSolids, not the roof shape's own).</summary>
 		public virtual void AECRoofElementCreateSolids()
 		{
+			base.CreateSolids();
 		}
 
+		/// <summary>Ends a construction: the parent is told of the rebuild and the beams get their materials (FinishConstruction).</summary>
 		public virtual void BT()
 		{
+			FinishConstruction();
 		}
 
+		/// <summary>Moves the element's children (and theirs) from one foil to the other and back into the views.</summary>
 		public virtual void MoveChildrenToFoil(AECElement child, BFoil sourceFoil, BFoil destinationFoil)
 		{
+			foreach (AECElement grandChild in System.Linq.Enumerable.OfType<AECElement>((System.Collections.IEnumerable)child.Children))
+			{
+				Brivelin.CyCore.Application.ActiveDocument.ViewManRemove(grandChild, false);
+				sourceFoil.RemoveBaseObject(grandChild);
+				destinationFoil.AddBaseObject(grandChild);
+				Brivelin.CyCore.Application.ActiveDocument.ViewManInsert(grandChild, false);
+				if (grandChild.Children.Count > 0)
+					MoveChildrenToFoil(grandChild, sourceFoil, destinationFoil);
+			}
 		}
 
-		public virtual void FireBaseObjectModifiedEvent(object eDialog, object value, bool boolean)
+		/// <summary>Tells the document's listeners that the roof changed.</summary>
+		public virtual void FireBaseObjectModifiedEvent(BaseObjectEventDescription description, object data, bool reactive)
 		{
+			if (Document != null)
+				Document.OnBaseObjectModified(this, description, data);
 		}
 
 		// The roof engine generates the timber of the roof style; its stand-in generates none: an empty tree.
@@ -213,6 +239,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return new NcTree();
 		}
 
+		// Solid kernel: the roof engine sets up the roof's layer solids; its stand-in builds none.
 		public virtual void InitRoofSolids()
 		{
 		}
@@ -224,10 +251,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				return false;
 			AssignSurfacesFromCreases(this);
 			return true;
-		}
-
-		public virtual void UpdateBough(BaseRoofShape baseRoofShape, Document.UndoMode eNone)
-		{
 		}
 
 		/// <summary>Builds the roof's solids (timber details included), with a progress dialog.</summary>
