@@ -190,10 +190,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Matrix34 yy { get; set; }
 
-		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none.</summary>
+		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none; yz its inverse (model to crease).</summary>
 		public virtual void bv()
 		{
 			yy = CreaseBaseMatrix ?? new Matrix34();
+			yz = Matrix34.Invert(yy);
 		}
 
 		/// <summary>A rafter of this crease on the given axis frame and length.</summary>
@@ -206,14 +207,17 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual BaseRoofCreaseObj DoubleRoofObj { get; set; }
 
+		// Rendering: the material references are the renderer's; the stand-in keeps none.
 		public virtual void InitMatRefsFromSectData()
 		{
 		}
 
+		// Roof engine: it refreshes the crease's internal data; the stand-in's crease data computes its surfaces when asked.
 		public virtual void UpdateInternals()
 		{
 		}
 
+		// Roof engine: it computes the crease's corners; the stand-in's crease data computes its surfaces when asked.
 		public virtual void ComputeCorners()
 		{
 		}
@@ -229,37 +233,52 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual ISheetProfileData CachedSheetProfile { get; set; }
 
+		/// <summary>Drops the cached sheet profile, so that it is read anew.</summary>
 		public virtual void InvalidateSheetProfileData()
 		{
+			CachedSheetProfile = null;
 		}
 
+		/// <summary>Drops the geometry ConstructSolidGeometry made (the crease frame and its surfaces in it), so that it is made anew.</summary>
 		public virtual void UnloadGeoData()
 		{
+			yy = null;
+			yz = null;
+			axisSurfaceRays = null;
+			claddingSurfaces = null;
+			roofSurfaces = null;
 		}
 
+		// Timber generation: the roof engine takes out the purlins it placed and places them anew; the stand-in keeps those there.
 		public virtual void DeleteAllPurlins()
 		{
 		}
 
+		// Timber generation: the roof engine takes out its hall constructions; the stand-in places none.
 		public virtual void DeleteHallConstructions()
 		{
 		}
 
+		// Timber generation: the roof engine places the crease's purlins; the stand-in keeps those there.
 		public virtual void InsertAllPurlins()
 		{
 		}
 
 		public virtual Matrix34 yz { get; set; }
 
+		/// <summary>Makes the crease frame anew (yy and its inverse yz) from the current base matrix.</summary>
 		public virtual void bU()
 		{
+			bv();
 		}
 
+		// Timber structure: the roof engine gives the crease's edges as rays for its rafter cuts; the stand-in gives none.
 		public virtual RayXYZArray bV(bool boolean)
 		{
-			return null;
+			return new RayXYZArray();
 		}
 
+		// Timber structure: the roof engine clips the rafter rays at the surface; the stand-in gives none.
 		public virtual RayXYZArray bq(RayXYZArray rays, CyRoofSurface surface)
 		{
 			return new RayXYZArray();
@@ -283,12 +302,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual RayXYZArray yt { get; set; }
 
+		// Timber structure: the roof engine relinks the crease's beams after the rafters are placed; the stand-in has none to relink.
 		public virtual void UpdateCreaseRefs()
 		{
 		}
 
+		/// <summary>Makes the crease frame (yy, yz).</summary>
 		public virtual void InitCreasePlane()
 		{
+			bv();
 		}
 
 	}
