@@ -49,7 +49,16 @@ namespace FenviVan.MelvaTix.Elements
 		/// <summary>Whether the user set the flag's values of the beam by hand (its properties' ManuelStatus).</summary>
 		public override bool IsManuel(ComponentManuelFlags flag)
 		{
-			return BeamProperties != null && (BeamProperties.ManuelStatus & (int)flag) != 0;
+			return BeamProperties != null ? (BeamProperties.ManuelStatus & (int)flag) != 0 : base.IsManuel(flag);
+		}
+
+		/// <summary>Marks the flag's values of the beam as set by hand (in its beam properties' ManuelStatus, else its element properties').</summary>
+		public override void SetManuel(ComponentManuelFlags flag)
+		{
+			if (BeamProperties != null)
+				BeamProperties.ManuelStatus |= (int)flag;
+			else
+				base.SetManuel(flag);
 		}
 
 		public virtual BaseNcBeamProperties BeamProperties { get; set; }

@@ -8,14 +8,16 @@ namespace FenviVan.MelvaTix.Elements
 {
 	public class BaseNcJoint : AECNcNodeElement
 	{
+		// NC machining: the engine's joint knows the elements it joins; the stand-in's joins none.
 		public virtual BaseObjectCollList GetJointedElements()
 		{
 			return new BaseObjectCollList();
 		}
 
+		// NC machining: the engine's joint clips the element's solid; the stand-in clips none (false: no view to refresh).
 		public virtual bool OnClipElement(AECElement element)
 		{
-			return default(bool);
+			return false;
 		}
 	}
 }

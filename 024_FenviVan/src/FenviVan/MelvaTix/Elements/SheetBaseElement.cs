@@ -17,9 +17,5 @@ namespace FenviVan.MelvaTix.Elements
 
 		/// <summary>The profile's cross section, in the sheet's own x/y.</summary>
 		public Poly2 CrossSection { get; private set; }
-
-		public virtual void SetManuel(object roofAutoPlaced)
-		{
-		}
 	}
 }

@@ -96,16 +96,34 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
+		/// <summary>Refers the element to the joint (its Guid among the element's joint references).</summary>
 		public virtual void AddReferenceTo(BaseNcJoint iJoint)
 		{
+			if (iJoint != null && !jointReferences.Contains(iJoint.ObjectGuid))
+				jointReferences.Add(iJoint.ObjectGuid);
 		}
 
+		private readonly List<Guid> jointReferences = new List<Guid>();
+
+		/// <summary>Moves the element, and its node where that is a root of its tree, by the model matrix.</summary>
 		public virtual void TransformCoordinates(Matrix4 matrix)
 		{
+			Transformation.Matrix = Transformation.Matrix * matrix;
+			Brivelin.CyNcStruct.NcNode node = Bough;
+			if (node != null && node.Matrix != null && !(node.Parent is Brivelin.CyNcStruct.NcNode))
+				node.Matrix = node.Matrix * matrix.GetMatrix34();
 		}
 
 		/// <summary>Solids computed outside the NC tree, which then replace its result (none unless set).</summary>
 		protected Brivelin.CyNcStruct.SolidObjCollection mExternResultObjs;
+
+		/// <summary>Marks the flag's values of the element as set by hand (in its properties' ManuelStatus).</summary>
+		public virtual void SetManuel(ComponentManuelFlags flag)
+		{
+			AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
+			if (props != null)
+				props.ManuelStatus |= (int)flag;
+		}
 
 		/// <summary>Whether the user set the flag's values of the element by hand (its properties' ManuelStatus).</summary>
 		public virtual bool IsManuel(ComponentManuelFlags flag)

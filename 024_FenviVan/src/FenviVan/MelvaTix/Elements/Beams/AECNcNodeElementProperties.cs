@@ -6,6 +6,7 @@ using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
 using System;
 using Brivelin.CyCore;
+using Brivelin.CyUtil.Configuration;
 using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
@@ -37,6 +38,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		/// <summary>Properties for elements of the type, with the node their elements are named and built from.</summary>
 		public AECNcNodeElementProperties(Type baseObjectType, int int32, bool createDefaultMaterials)
+			: base(baseObjectType, int32)
 		{
 			Bough = new NcBough(null);
 			if (createDefaultMaterials)
@@ -69,14 +71,26 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
+		/// <summary>Reads the section (width, height) from the defaults' category; false without one.</summary>
 		public virtual bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
 		{
-			return false;
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			Width = category.GetValue("Width", Width);
+			Height = category.GetValue("Height", Height);
+			return true;
 		}
 
+		/// <summary>Writes the section (width, height) into the defaults' category and keeps it; false without one.</summary>
 		public virtual bool WriteDefaults(CyDialogDefaultsEventArgs eventArgs)
 		{
-			return false;
+			CyConfigCategory category = eventArgs.ConfigCategory;
+			if (category == null)
+				return false;
+			category.SetValue("Width", Width);
+			category.SetValue("Height", Height);
+			return category.Configuration != null && category.Configuration.PersistChanges();
 		}
 	}
 }

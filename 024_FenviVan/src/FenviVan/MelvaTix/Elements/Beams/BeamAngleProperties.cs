@@ -10,6 +10,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		public BeamAngleProperties(Type type, bool boolean)
+			: base(type, boolean)
 		{
 		}
 	}

@@ -14,10 +14,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 	{
 		public virtual Line3 EdgeCoords { get; set; }
 
-		public virtual void SetManuel(object geometrical)
-		{
-		}
-
 		/// <summary>
 		/// The board's node on the roof edge: its axis runs from the edge's start to its end (at level
 		/// zero), with the board's section and the edge's length; the board keeps the edge's line.
@@ -45,9 +41,44 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return node;
 		}
 
-		public static Vector3List GetNeighbourEdges(CyRoofEdge rfe, object parentSurface)
+		/// <summary>The other edges of the surface and of its neighbour across the edge that lie on the edge's line (its parts where the edge is split).</summary>
+		public static Vector3List GetNeighbourEdges(CyRoofEdge rfe, CyRoofSurface parentSurface)
 		{
-			return new Vector3List();
+			return EdgesOnLine(rfe, parentSurface);
+		}
+
+		/// <summary>The edges of the surface and of its neighbour across the edge, other than the edge itself, whose ends both lie on the edge's line.</summary>
+		private static Vector3List EdgesOnLine(CyRoofEdge rfe, CyRoofSurface surface)
+		{
+			Vector3List edges = new Vector3List();
+			Vector3 end = rfe == null ? null : rfe.P2 ?? rfe.NextEdge;
+			if (end == null)
+				return edges;
+			Vector3 dir = end - rfe;
+			if (dir.Length < 1e-9)
+				return edges;
+			dir = dir * (1.0 / dir.Length);
+			List<CyRoofSurface> surfaces = new List<CyRoofSurface> { surface };
+			if (rfe.Info != null)
+				surfaces.Add(rfe.Info.NeighbourSurface);
+			foreach (CyRoofSurface s in surfaces)
+			{
+				if (s == null)
+					continue;
+				foreach (CyRoofEdge edge in s.GetEdgeList(true))
+				{
+					Vector3 edgeEnd = edge.P2 ?? edge.NextEdge;
+					if (edge != rfe && edgeEnd != null && !edges.Contains(edge) && OnLine(rfe, dir, edge) && OnLine(rfe, dir, edgeEnd))
+						edges.Add(edge);
+				}
+			}
+			return edges;
+		}
+
+		private static bool OnLine(Vector3 org, Vector3 dir, Vector3 p)
+		{
+			Vector3 d = p - org;
+			return (d - dir * d.DotProduct(dir)).Length < 1e-3;
 		}
 
 		public BeamValleyBoard()
@@ -60,9 +91,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			objectProps.Add(dProps);
 		}
 
+		/// <summary>The valley's edges that refer to the board on the edge: those of the surface and its neighbour on the edge's line.</summary>
 		public static Vector3List GetRefValleyEdges(CyRoofEdge info, CyRoofSurface roofSurface)
 		{
-			return new Vector3List();
+			return EdgesOnLine(info, roofSurface);
 		}
 	}
 }

@@ -17,21 +17,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public CorrugatedProperties(Type baseObjectType, eNcBeamTypes subType, bool createDefaultMaterials)
-			: base(baseObjectType, subType, createDefaultMaterials)
-		{
-		}
-
-		public CorrugatedProperties(BaseNcBeamProperties source)
-			: base(source)
-		{
-		}
-
-		public CorrugatedProperties(BaseNcBeamProperties source, NcNode ncNode)
-			: base(source, ncNode)
-		{
-		}
-
 		protected CorrugatedProperties(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -17,21 +17,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public StandingSeamProperties(Type baseObjectType, eNcBeamTypes subType, bool createDefaultMaterials)
-			: base(baseObjectType, subType, createDefaultMaterials)
-		{
-		}
-
-		public StandingSeamProperties(BaseNcBeamProperties source)
-			: base(source)
-		{
-		}
-
-		public StandingSeamProperties(BaseNcBeamProperties source, NcNode ncNode)
-			: base(source, ncNode)
-		{
-		}
-
 		protected StandingSeamProperties(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

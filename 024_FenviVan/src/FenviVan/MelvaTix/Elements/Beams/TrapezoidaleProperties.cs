@@ -17,21 +17,6 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public TrapezoidaleProperties(Type baseObjectType, eNcBeamTypes subType, bool createDefaultMaterials)
-			: base(baseObjectType, subType, createDefaultMaterials)
-		{
-		}
-
-		public TrapezoidaleProperties(BaseNcBeamProperties source)
-			: base(source)
-		{
-		}
-
-		public TrapezoidaleProperties(BaseNcBeamProperties source, NcNode ncNode)
-			: base(source, ncNode)
-		{
-		}
-
 		protected TrapezoidaleProperties(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -68,6 +68,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 		/// <summary>The materials the wind zones are drawn with.</summary>
 		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();
 
+		// Rendering: the wind zones' draw materials are the renderer's; the stand-in makes none.
 		public virtual void CreateDefaultMaterials()
 		{
 		}

@@ -10,6 +10,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public RoofLivingSurfaceProperties(Type type, int int32)
+			: base(type, int32)
 		{
 		}
 	}

@@ -37,8 +37,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual BaseRoofShape TheRoofBuffer { get; set; }
 
+		/// <summary>Gives the roof the twelve materials its parts take by index (timber, cladding, ceiling …) where it has fewer.</summary>
 		public virtual void CreateDefaultMaterials()
 		{
+			if (Materials == null)
+				Materials = new AECMaterialList();
+			while (Materials.Count < 12)
+				Materials.Add(new AECMaterial());
 		}
 
 		public override RoofCrease DefaultCrease { get; set; } = new Crease();

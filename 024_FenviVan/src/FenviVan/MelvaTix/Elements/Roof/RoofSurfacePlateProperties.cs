@@ -5,5 +5,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
 {
 	public class RoofSurfacePlateProperties : RoofSurfaceProperties
 	{
+		public RoofSurfacePlateProperties()
+		{
+		}
+
+		public RoofSurfacePlateProperties(Type baseObjectType, int subType)
+			: base(baseObjectType, subType)
+		{
+		}
 	}
 }

@@ -19,10 +19,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public RoofSurfaceProperties(SheetCladdingAreaProperties source)
+			: base(source)
 		{
 		}
 
 		public RoofSurfaceProperties(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 
