@@ -5,6 +5,7 @@ using Brivelin.CyRoof;
 using Brivelin.CyNcStruct.Lib3D;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FenviVan.MelvaTix.GeoTools
 {
@@ -20,30 +21,49 @@ namespace FenviVan.MelvaTix.GeoTools
 		/// The pieces of each ray that lie over the roof surface and outside every clip polygon, seen from
 		/// the top (x and y), each tagged with its ray's tag, in the order of the rays.
 		/// </summary>
-		public static RayXYZArray ClippAxisList(RayXYZArray lattenRays, CyRoofSurface roofSurface, Poly3List axisClippPolies)
+		public static RayXYZArray ClippAxisList(RayXYZArray lattenRays, Poly3 roofSurface, Poly3List axisClippPolies)
+		{
+			List<Poly3> outlines = new List<Poly3> { roofSurface };
+			if (axisClippPolies != null)
+				outlines.AddRange(axisClippPolies);
+			return Clipp(lattenRays, outlines, mid =>
+			{
+				bool keep = IsInside(roofSurface, mid);
+				if (keep && axisClippPolies != null)
+				{
+					foreach (Poly3 clip in axisClippPolies)
+						keep = keep && !IsInside(clip, mid);
+				}
+				return keep;
+			});
+		}
+
+		/// <summary>
+		/// The pieces of each ray that lie inside one of the boundaries (with inside; outside all of them without it),
+		/// seen from the top, each tagged with its ray's tag, in the order of the rays.
+		/// </summary>
+		public static RayXYZArray ClippAxisList(RayXYZArray transposedRayList, Poly3List transposedBoundaries, bool inside)
+		{
+			List<Poly3> outlines = new List<Poly3>(transposedBoundaries);
+			return Clipp(transposedRayList, outlines, mid => outlines.Exists(b => IsInside(b, mid)) == inside);
+		}
+
+		/// <summary>The pieces of each ray between its crossings with the outlines whose middle the rule keeps.</summary>
+		private static RayXYZArray Clipp(RayXYZArray rays, List<Poly3> outlines, Func<Vector3, bool> rule)
 		{
 			RayXYZArray pieces = new RayXYZArray();
-			foreach (RayXYZ ray in lattenRays)
+			foreach (RayXYZ ray in rays)
 			{
 				// Every crossing with an outline splits the ray; each part is kept or dropped as a whole.
 				List<double> cuts = new List<double> { 0.0, 1.0 };
-				AddCrossings(ray, roofSurface, cuts);
-				if (axisClippPolies != null)
-				{
-					foreach (Poly3 clip in axisClippPolies)
-						AddCrossings(ray, clip, cuts);
-				}
+				foreach (Poly3 outline in outlines)
+					AddCrossings(ray, outline, cuts);
 				cuts.Sort();
 				double start = -1.0;
 				for (int i = 1; i < cuts.Count; i++)
 				{
 					Vector3 mid = ray.Org + ray.Dir * ((cuts[i - 1] + cuts[i]) * 0.5);
-					bool keep = cuts[i] - cuts[i - 1] > 1e-9 && IsInside(roofSurface, mid);
-					if (keep && axisClippPolies != null)
-					{
-						foreach (Poly3 clip in axisClippPolies)
-							keep = keep && !IsInside(clip, mid);
-					}
+					bool keep = cuts[i] - cuts[i - 1] > 1e-9 && rule(mid);
 					if (keep && start < 0.0)
 						start = cuts[i - 1];
 					if (!keep && start >= 0.0 && cuts[i] - cuts[i - 1] > 1e-9)
@@ -92,18 +112,22 @@ namespace FenviVan.MelvaTix.GeoTools
 			return inside;
 		}
 
+		/// <summary>
+		/// Orders the crossings along their axis (their z holds the distance along it) and keeps one of those that
+		/// coincide (within 0.0001), the first found.
+		/// </summary>
 		public static void AK(ref Vector3List xcrossList)
 		{
-		}
-
-		public static RayXYZArray ClippAxisList(RayXYZArray rayList, Poly3 surface, object value)
-		{
-			return new RayXYZArray();
-		}
-
-		public static RayXYZArray ClippAxisList(RayXYZArray transposedRayList, Poly3List transposedBoundaries, bool boolean)
-		{
-			return new RayXYZArray();
+			List<Vector3> points = new List<Vector3>();
+			foreach (Vector3 p in xcrossList)
+				points.Add(p);
+			Vector3List ordered = new Vector3List();
+			foreach (Vector3 p in points.Select((p, i) => new { p, i }).OrderBy(x => x.p.z).ThenBy(x => x.i).Select(x => x.p))
+			{
+				if (ordered.Count == 0 || p.z - ordered[ordered.Count - 1].z > 0.0001)
+					ordered.Add(p);
+			}
+			xcrossList = ordered;
 		}
 	}
 }

@@ -8,6 +8,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 	{
 		public virtual Roof.RoofCreaseProperties CreaseProperties { get; set; }
 
+		// Rendering: the material references are the renderer's; the stand-in keeps none.
 		public virtual void InitMatRefsFromSectData()
 		{
 		}

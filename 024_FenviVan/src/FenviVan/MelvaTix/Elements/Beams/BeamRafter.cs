@@ -30,6 +30,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		{
 		}
 
-		public virtual BaseNcBeamProperties NcBeamProperties { get; set; }
+		/// <summary>The beam's properties (BeamProperties under the name its callers use).</summary>
+		public virtual BaseNcBeamProperties NcBeamProperties
+		{
+			get { return BeamProperties; }
+			set { BeamProperties = value; }
+		}
 	}
 }

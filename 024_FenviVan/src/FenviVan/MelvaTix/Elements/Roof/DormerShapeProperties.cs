@@ -8,6 +8,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	[Serializable]
 	public class DormerShapeProperties : DormerBaseProperties
 	{
+		// The properties keep no data derived from their sections (the dormer's own buffers are the roof engine's): nothing to drop.
 		public virtual void ClearBuffer()
 		{
 		}
@@ -34,8 +35,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>Whether the properties belong to a dormer shown as the cursor of a tool.</summary>
 		public bool IsCursoring { get; set; }
 
-		public DormerShapeProperties(object dormerProperties, bool boolean)
+		/// <summary>The shape properties converted from a dormer's properties: its shape, place, width and sections.</summary>
+		public DormerShapeProperties(DormerBaseProperties dormerProperties, bool isCursoring) : base(dormerProperties)
 		{
+			Typ = dormerProperties.Typ;
+			LocalPosition = dormerProperties.LocalPosition;
+			Width = dormerProperties.Width;
+			RoofSections = dormerProperties.RoofSections;
+			IsCursoring = isCursoring;
 		}
 	}
 }

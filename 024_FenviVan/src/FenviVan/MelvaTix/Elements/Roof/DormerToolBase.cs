@@ -113,6 +113,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>The faces of the dormer placed on the section at the point.</summary>
+		// Rendering: the faces are only drawn by the cursor; the base tool's stand-in shows none (the wall-aware tool makes its own).
 		protected virtual Poly3List CreateTheCursor(RoofSection pickedSection, Vector3 interPt)
 		{
 			return new Poly3List();
