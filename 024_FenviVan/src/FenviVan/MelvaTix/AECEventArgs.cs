@@ -16,7 +16,7 @@ namespace FenviVan.MelvaTix
 		}
 
 		/// <summary>An event about <paramref name="element"/> of the kind <paramref name="description"/>.</summary>
-		public AECEventArgs(object element, object description)
+		public AECEventArgs(object element, eAECEventArgsDescription description)
 		{
 			Element = element;
 			Description = description;

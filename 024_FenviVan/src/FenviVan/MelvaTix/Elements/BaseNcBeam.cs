@@ -103,20 +103,19 @@ namespace FenviVan.MelvaTix.Elements
 		}
 
 		/// <summary>The beam stands for the replacement element <paramref name="parentAECElement"/> alone: its references become that element.</summary>
-		public virtual void SetReferenceToReplacement(object parentAECElement)
+		public virtual void SetReferenceToReplacement(AECElement parentAECElement)
 		{
-			AECElement ele = parentAECElement as AECElement;
-			if (ele == null)
+			if (parentAECElement == null)
 				return;
 			ReferencedGuids.Clear();
-			AddReferenceTo(ele);
+			AddReferenceTo(parentAECElement);
 		}
 
 		/// <summary>
 		/// The wood of a trimmer joint set into <paramref name="ele"/>: a copy of the beam properties the element
 		/// carries, else a free timber's defaults. Trimmers on every side (<paramref name="location"/>) take the same wood.
 		/// </summary>
-		public static BaseNcBeamProperties getBeamTrimmerJointWood(AECElement ele, object location)
+		public static BaseNcBeamProperties getBeamTrimmerJointWood(AECElement ele, eTrimmerLocation location)
 		{
 			BaseNcBeamProperties own = ele != null ? ele.Properties.GetTypedObject(typeof(BaseNcBeamProperties)) as BaseNcBeamProperties : null;
 			return own != null ? new BaseNcBeamProperties(own)

@@ -8,8 +8,8 @@ namespace FenviVan.MelvaTix.Tools
 {
 	public class ToolMulti3D : ToolNestable
 	{
-		protected ToolMulti3D(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, object nestedData)
-			: base(doc, foil, undoText, cursor, nestedData)
+		protected ToolMulti3D(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, Brivelin.CyCore.Collections.TypeList selTypeList)
+			: base(doc, foil, undoText, cursor, selTypeList)
 		{
 		}
 

@@ -13,11 +13,6 @@ namespace FenviVan.MelvaTix.Tools
 {
 	public class ToolNestable : Tool
 	{
-		protected ToolNestable(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, object nestedData)
-			: base(doc, foil, undoText, cursor)
-		{
-		}
-
 		public virtual int Step { get; set; }
 
 		/// <summary>Leaves the tool: the tool itself is the result, so the tool that called it can read its selection.</summary>

@@ -36,9 +36,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// this section's crease elements) into the crease elements: pitch, overhang, projection, height, verge and
 		/// double roof. False for data of no section.
 		/// </summary>
-		public virtual bool ChangeSectionShapeStructure(object data)
+		public virtual bool ChangeSectionShapeStructure(Section section)
 		{
-			Section section = data as Section;
 			if (section == null || section.RoofCreases == null)
 				return false;
 			BaseObjectCollList creases = FindChildren(typeof(BaseRoofCrease), false);
@@ -103,6 +102,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual BaseRoofSection OpposideSection { get; set; }
 
 		public BaseRoofSection(Document document, RoofSectionProperties prop)
+			: base(document)
 		{
 			SectionProperties = prop;
 		}
