@@ -10,8 +10,12 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
 		{
 		}
 
+		/// <summary>The beam as a target the cursor marks.</summary>
 		public TargetBeam(AECNcNodeElement beam)
 		{
+			Beam = beam;
 		}
+
+		public AECNcNodeElement Beam { get; private set; }
 	}
 }

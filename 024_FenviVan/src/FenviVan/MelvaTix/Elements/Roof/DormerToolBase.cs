@@ -85,12 +85,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>Collects the roof surfaces of the foil that a dormer may sit on.</summary>
 		protected abstract void CreateSufaceBuffer();
 
-		/// <summary>The roof surface that the ray hits first; the base only builds the surface buffer when it is empty.</summary>
+		/// <summary>The roof surface of the surface buffer (built when it is empty) that the ray hits first, with the point hit.</summary>
 		protected virtual AECRoofSurface PickRoofSurface(Ray viewRay, ref Vector3 outInterPt)
 		{
 			if (mSurfaces == null)
 				CreateSufaceBuffer();
-			return null;
+			return mSurfaces == null ? null : BaseRoofShape.PickRoofSurface(mSurfaces, viewRay, ref outInterPt);
 		}
 
 		/// <summary>

@@ -10,8 +10,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>The hole a chimney cuts into the crease's surface (the tag of that hole).</summary>
 		public ReplacementOpening(BaseChimney c, BaseRoofCrease parentCreaseElement)
 		{
+			Chimney = c;
+			ParentCreaseElement = parentCreaseElement;
 		}
+
+		public BaseChimney Chimney { get; private set; }
+
+		public BaseRoofCrease ParentCreaseElement { get; private set; }
 	}
 }

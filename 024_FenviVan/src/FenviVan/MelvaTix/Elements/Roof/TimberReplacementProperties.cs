@@ -13,6 +13,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		public TimberReplacementProperties(Type type, eReplacementTypes rafter, int int32)
+			: base(type, int32)
 		{
 			Type = rafter;
 		}
