@@ -25,7 +25,6 @@ namespace Brivelin.CyAEC.Elements.Roof
 		}
 
 		/// <summary>Hands the roof's data to the roof engine's style; the engine is the CAD system's, so nothing is handed.</summary>
-
 		public virtual void CopyValuesTo(CyRoofStyle destination)
 		{
 		}
@@ -55,7 +54,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
 		{
 			var polygons = new Poly3ExList();
-			foreach (Poly3 polygon in GetRoofPolygons(this))
+			foreach (Poly3 polygon in GetRoofPolygons(Roof))
 				polygons.Add(new Poly3Ex(polygon));
 			return new Brivelin.CyCore.Quantities.AreaResult(polygons);
 		}
@@ -79,7 +78,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return length;
 		}
 
-		public virtual Poly3List GetRoofPolygons(object roof)
+		public virtual Poly3List GetRoofPolygons(CyRoofStyle roof)
 		{
 			Poly3List polygons = new Poly3List();
 			CollectRoofPolygons(this, polygons);
@@ -115,6 +114,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return null;
 		}
 
+		/// <summary>Closes the gaps between the edges of a layer's surfaces: the roof engine's work, the stand-in's layers are left as they are.</summary>
 		public static void RemoveSpacesBetweenEdges(CyRoofStyle layerInfo)
 		{
 		}
@@ -144,6 +144,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 
 		public virtual Brivelin.CyAEC.Materials.AECMaterial MatRidgePurlin { get; set; }
 
+		/// <summary>Overridden by the parts' shapes, which trim the purlins to their sections' outline; the base element has no outline.</summary>
 		public virtual void ClippPurlins(RayXYZArray rafterAxises)
 		{
 		}
