@@ -52,6 +52,7 @@ namespace Brivelin.PlugIns.Quantities.Visibilities
         {
             get
             {
+                // A story's gross area and gross volume take no parameters.
                 return new object[0];
             }
         }

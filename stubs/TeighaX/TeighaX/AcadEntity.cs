@@ -98,6 +98,7 @@ namespace TeighaX
       }
     }
 
+    /// <summary>Reads a tag of the entity's own kind; the base entity has none, so it passes over the tag.</summary>
     internal virtual void ReadData(DxfTag tag)
     {
     }

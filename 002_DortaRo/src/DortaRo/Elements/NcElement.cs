@@ -51,8 +51,12 @@ namespace DortaRo.Elements
             return manuelFlags.Contains(flag);
         }
 
+        /// <summary>
+        /// Lets the element take over a change made in its dialog.
+        /// </summary>
         public virtual void CallUpdateModifiedObjectChanged()
         {
+            UpdateModified(new BaseObjectEventArgs(this, BaseObjectEventDescription.eDialog, null));
         }
 
         /// <summary>
@@ -63,8 +67,18 @@ namespace DortaRo.Elements
             diffElementGuids.RemoveAll(guid => doc.FindObject(guid) == null);
         }
 
+        /// <summary>
+        /// Takes the hand-set flags and the references of the element it was cloned from.
+        /// </summary>
         public virtual void OnInitClonedElement(BaseObject srcObj)
         {
+            NcElement src = srcObj as NcElement;
+            if (src == null || src == this)
+                return;
+            manuelFlags.Clear();
+            manuelFlags.AddRange(src.manuelFlags);
+            diffElementGuids = new GuidCollList();
+            diffElementGuids.AddRange(src.diffElementGuids);
         }
 
         /// <summary>

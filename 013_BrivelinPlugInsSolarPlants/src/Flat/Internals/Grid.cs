@@ -72,6 +72,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             info.AddValue("nodes", nodes);
         }
 
+        /// <summary>The base grid keeps nothing to restore after deserialization (its owner sets itself again).</summary>
         public virtual void OnDeserialization(object sender)
         {
         }
@@ -326,10 +327,12 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             return null;
         }
 
+        /// <summary>The base grid's fields are copied by <see cref="r"/>, which the kinds of grids call from their overrides.</summary>
         public virtual void CopyValuesTo(Grid destination)
         {
         }
 
+        /// <summary>The base grid's fields are copied by <see cref="r"/>, which the kinds of grids call from their overrides.</summary>
         public virtual void CopyValuesFrom(Grid source)
         {
         }

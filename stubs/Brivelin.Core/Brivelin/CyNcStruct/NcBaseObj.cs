@@ -101,6 +101,7 @@ namespace Brivelin.CyNcStruct
 
 		public virtual List<NcMovementTranslation> Movements { get; set; } = new List<NcMovementTranslation>();
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in leaves the node where it is and keeps its movements listed.</summary>
 		public virtual void ComputeMovementsAndParameter()
 		{
 		}

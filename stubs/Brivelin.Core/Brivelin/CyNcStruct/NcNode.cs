@@ -140,11 +140,13 @@ namespace Brivelin.CyNcStruct
 			return default(bool);
 		}
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in places no saw cut (null).</summary>
 		public virtual object BeamTrimOnPlane(Vector3 pt, PlanePN plane, object value, int int32, object none)
 		{
 			return null;
 		}
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in places no operation (null).</summary>
 		public virtual object CNC_PlaceMachineOperation(object value, object locPt)
 		{
 			return null;

@@ -39,8 +39,14 @@ namespace Brivelin.CyNcStruct
 			return clone;
 		}
 
+		/// <summary>Puts the parameter in place of the one of its name, or adds it where there is none.</summary>
 		public virtual void Set(NcPara ncPara)
 		{
+			int index = FindIndex(p => p.mName == ncPara.mName);
+			if (index < 0)
+				Add(ncPara);
+			else
+				this[index] = ncPara;
 		}
 	}
 }

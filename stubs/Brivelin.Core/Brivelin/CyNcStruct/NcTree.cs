@@ -6,6 +6,7 @@ namespace Brivelin.CyNcStruct
 {
 	public class NcTree
 	{
+		/// <summary>NC machining, the CAD engine's work: the stand-in keeps no generation level list.</summary>
 		public static void GenLevelListClear()
 		{
 		}
@@ -13,11 +14,13 @@ namespace Brivelin.CyNcStruct
 		/// <summary>The node the tree's boughs (its timber parts) hang from.</summary>
 		public virtual NcNode Root { get; set; } = new NcNode(null);
 
+		/// <summary>The solid kernel's work: the stand-in builds no solids (an empty collection).</summary>
 		public virtual SolidObjCollection CreateSolids(object value)
 		{
 			return new SolidObjCollection();
 		}
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in keeps no generation level list.</summary>
 		public static void GenLevelListAdd(int int32, NcGenLevelElement ele)
 		{
 		}

@@ -64,8 +64,20 @@ namespace Brivelin.CyRoof
 			return Points.OfType<CyRoofEdge>().FirstOrDefault(e => e.Info != null && e.Info.TypeID == int32);
 		}
 
-		public virtual void SetCoordinates(object value)
+		/// <summary>Gives the surface the polygon's points: its edges in order keep their information and take the new places, points beyond them become new edges.</summary>
+		public virtual void SetCoordinates(Poly3 poly)
 		{
+			List<CyRoofEdge> edges = Points.OfType<CyRoofEdge>().ToList();
+			Points.Clear();
+			for (int i = 0; i < poly.Points.Count; i++)
+			{
+				Vector3 p = poly.Points[i];
+				CyRoofEdge edge = i < edges.Count ? edges[i] : new CyRoofEdge();
+				edge.x = p.x;
+				edge.y = p.y;
+				edge.z = p.z;
+				Add(edge);
+			}
 		}
 
 		/// <summary>Appends the edge starting at <paramref name="roofEdge"/>; it runs to the first point, closing the surface.</summary>
@@ -88,10 +100,6 @@ namespace Brivelin.CyRoof
 				roofEdge.NextEdge = first;
 				first.PrevEdge = roofEdge;
 			}
-		}
-
-		public virtual void CopyValuesFrom(CyRoofSurface value)
-		{
 		}
 
 		/// <summary>The edge other than <paramref name="qEdge"/> of the type (<see cref="RoofEdgeInfoType"/> id; the stand-in's edges have no other kinds) that starts or ends within <paramref name="value"/> of the point, or null.</summary>
@@ -120,8 +128,18 @@ namespace Brivelin.CyRoof
 			return null;
 		}
 
-		public virtual CyRoofEdge FindEdge(Vector3 org, Vector3 dir, double value)
+		/// <summary>The edge that runs along <paramref name="dir"/> (either way) and passes within <paramref name="tolerance"/> of <paramref name="org"/>, or null.</summary>
+		public virtual CyRoofEdge FindEdge(Vector3 org, Vector3 dir, double tolerance)
 		{
+			foreach (CyRoofEdge edge in Points.OfType<CyRoofEdge>())
+			{
+				Vector3 end = edge.NextEdge ?? edge.P2;
+				if (end == null || dir.IsZero || (end - edge).IsZero)
+					continue;
+				bool along = Vector3.CrossProduct((end - edge).Normalized(), dir.Normalized()).Length < 1e-6;
+				if (along && new Line3(edge, end).GetDistanceTo(org) <= tolerance)
+					return edge;
+			}
 			return null;
 		}
 

@@ -51,8 +51,9 @@ namespace Brivelin.CyUtil
 				string.IsNullOrEmpty(method) ? string.Empty : "." + method, message));
 		}
 
-		public static void Log(object roofStaticalStructure, Exception e, LoggingType debug)
+		public static void Log(object sender, Exception exception, LoggingType type)
 		{
+			Write(sender, null, exception == null ? null : exception.ToString(), type);
 		}
 	}
 }

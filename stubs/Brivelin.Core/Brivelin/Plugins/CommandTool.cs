@@ -35,19 +35,15 @@ namespace Brivelin.Plugins
             return string.Empty;
         }
 
-        public virtual ToolbarTool GetToolbarTool(Document doc, int eventId)
-        {
-            return null;
-        }
+        /// <summary>The tool the command starts for the event.</summary>
+        public abstract ToolbarTool GetToolbarTool(Document doc, int eventId);
 
         public virtual BasePropertiesCollList GetProperties(string eventId, Document doc, bool hasToIterateThroughHistoryItems, int historyOffset, BaseProperties propsForActiveItem, string[] args)
         {
             return new BasePropertiesCollList();
         }
 
-        public virtual bool State(Document doc)
-        {
-            return true;
-        }
+        /// <summary>Whether the command can be used on the document.</summary>
+        public abstract bool State(Document doc);
     }
 }

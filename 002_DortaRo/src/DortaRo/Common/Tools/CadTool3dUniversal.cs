@@ -89,7 +89,7 @@ namespace DortaRo.Common.Tools
         }
 
         /// <summary>
-        /// Width of the cross section of the bars the tool draws.
+        /// Width of the cross section of the bars the tool draws; a tool that draws no bars has none (0).
         /// </summary>
         public virtual double CrossSectionWidth
         {
@@ -97,7 +97,7 @@ namespace DortaRo.Common.Tools
         }
 
         /// <summary>
-        /// Height of the cross section of the bars the tool draws.
+        /// Height of the cross section of the bars the tool draws; a tool that draws no bars has none (0).
         /// </summary>
         public virtual double CrossSectionHeight
         {

@@ -24,6 +24,22 @@ namespace DortaRo.Tools.BarElements
             restrictToWorkingPlane = false;
         }
 
+        /// <summary>
+        /// The width of the bars the tool inserts.
+        /// </summary>
+        public override double CrossSectionWidth
+        {
+            get { return barProperties.Width; }
+        }
+
+        /// <summary>
+        /// The height of the bars the tool inserts.
+        /// </summary>
+        public override double CrossSectionHeight
+        {
+            get { return barProperties.Height; }
+        }
+
         public override void OnDataReceived(Tool.Result result)
         {
             base.OnDataReceived(result);

@@ -55,6 +55,8 @@ namespace Brivelin.CyMath.Collections
 
 		public virtual void RemoveUnnecessaryPoints()
 		{
+			foreach (Poly2 poly in this)
+				poly.RemoveUnnecessaryPoints();
 		}
 
 		/// <summary>The convex hull of all points of the polygons, counter-clockwise.</summary>

@@ -19,13 +19,10 @@ namespace Brivelin.CyMath.Geo2D
 
 		public Poly2() { }
 
-		/// <summary>A polygon of <paramref name="count"/> points at the origin.</summary>
-		public Poly2(int count, bool closed)
+		/// <summary>An empty polygon with room for <paramref name="capacity"/> points (its callers then add them).</summary>
+		public Poly2(int capacity, bool closed)
 		{
-			for (int i = 0; i < count; i++)
-			{
-				points.Add(new Vector2());
-			}
+			points.Capacity = capacity;
 			this.closed = closed;
 		}
 
@@ -214,15 +211,20 @@ namespace Brivelin.CyMath.Geo2D
 		/// </summary>
 		public bool MoveEdgesParallel(double distance)
 		{
+			return MoveEdgesParallel(i => distance);
+		}
+
+		private bool MoveEdgesParallel(Func<int, double> distanceOfEdge)
+		{
 			if (points.Count < 2)
 				return false;
 			Line2List edges = GetEdges();
 			Line2List moved = new Line2List();
-			foreach (Line2 edge in edges)
+			for (int e = 0; e < edges.Count; e++)
 			{
-				if (edge.Length < Util.Epsilon)
+				if (edges[e].Length < Util.Epsilon)
 					return false;
-				moved.Add(edge.CreateParallel(distance));
+				moved.Add(edges[e].CreateParallel(distanceOfEdge(e)));
 			}
 			int n = points.Count;
 			Vector2[] result = new Vector2[n];
@@ -362,12 +364,32 @@ namespace Brivelin.CyMath.Geo2D
 			}
 		}
 
+		/// <summary>Removes each point that repeats the one before it (for a closed polygon the last that repeats the first too).</summary>
 		public virtual void RemoveDuplicates()
 		{
+			for (int i = points.Count - 1; i >= 0 && points.Count > 1; i--)
+			{
+				int next = (i + 1) % points.Count;
+				if ((closed || next != 0) && points[i].NearEqual(points[next]))
+					points.RemoveAt(i);
+			}
 		}
 
+		/// <summary>Removes repeated points and points on a straight line between their neighbours.</summary>
 		public virtual void RemoveUnnecessaryPoints()
 		{
+			RemoveDuplicates();
+			for (int i = points.Count - 1; i >= 0 && points.Count > 3; i--)
+			{
+				if (!closed && (i == 0 || i == points.Count - 1))
+					continue;
+				Vector2 prev = points[(i + points.Count - 1) % points.Count];
+				Vector2 next = points[(i + 1) % points.Count];
+				Vector2 a = points[i] - prev;
+				Vector2 b = next - points[i];
+				if (Math.Abs(a.x * b.y - a.y * b.x) < 1e-9)
+					points.RemoveAt(i);
+			}
 		}
 
 		/// <summary>Whether any point of <paramref name="poly"/> lies inside this polygon.</summary>
@@ -381,13 +403,45 @@ namespace Brivelin.CyMath.Geo2D
 			return false;
 		}
 
+		/// <summary>Moves each edge outwards by its own distance (edge i by overhangList[i], a missing entry 0); each point becomes the intersection of its two moved edges.</summary>
 		public virtual void MoveEdgesParallelEx(double[] overhangList)
 		{
+			double side = SignedArea > 0 ? 1.0 : -1.0;
+			MoveEdgesParallel(i => overhangList != null && i < overhangList.Length ? side * overhangList[i] : 0.0);
 		}
 
-		public virtual Line2List CreateClippedLines(Line2 line2, bool boolean)
+		/// <summary>The pieces of the line inside (or outside) the polygon.</summary>
+		public virtual Line2List CreateClippedLines(Line2 line2, bool inside)
 		{
-			return new Line2List();
+			Line2List lines = new Line2List();
+			lines.Add(line2);
+			return CreateClippedLines(lines, inside);
+		}
+
+		/// <summary>The pieces of the lines inside (or outside) the polygon.</summary>
+		public Line2List CreateClippedLines(Line2List lines, bool inside)
+		{
+			Line2List edges = GetEdges();
+			Line2List pieces = new Line2List();
+			foreach (Line2 line in lines)
+			{
+				List<double> cuts = new List<double> { 0.0, 1.0 };
+				foreach (Line2 edge in edges)
+				{
+					IntersectionResult hit = line.Intersection(edge);
+					if (hit.IsIntersecting && hit.LambdaA > 0.0 && hit.LambdaA < 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
+						cuts.Add(hit.LambdaA);
+				}
+				cuts.Sort();
+				for (int i = 0; i + 1 < cuts.Count; i++)
+				{
+					Vector2 a = line.p1 + (line.p2 - line.p1) * cuts[i];
+					Vector2 b = line.p1 + (line.p2 - line.p1) * cuts[i + 1];
+					if (a.GetDistanceTo(b) > 1e-9 && IsPointInside((a + b) * 0.5) == inside)
+						pieces.Add(new Line2(a, b));
+				}
+			}
+			return pieces;
 		}
 	}
 }

@@ -74,6 +74,8 @@ namespace Brivelin.CyMath.Geo2D
 
 		public virtual void RemoveUnnecessaryPoints()
 		{
+			foreach (Poly2 contour in contours)
+				contour.RemoveUnnecessaryPoints();
 		}
 
 		public Poly2Ex(Poly2List poly2d)

@@ -150,10 +150,6 @@ namespace Brivelin.CyMath.Geo3D
 			return lambda > -Util.Epsilon && lambda < Length + Util.Epsilon && PerpendicularPoint(viewPoint).GetDistanceTo(viewPoint) < Util.Epsilon;
 		}
 
-		public virtual void Translate(int int32, int int322, double zAbsolute)
-		{
-		}
-
 		public Line3(double x1, double y1, double z1, double x2, double y2, double z2)
 		{
 			p1 = new Vector3(x1, y1, z1);
@@ -180,8 +176,10 @@ namespace Brivelin.CyMath.Geo3D
 			return point.GetDistanceTo(CreateCollinearPoint(Math.Max(0.0, Math.Min(length, GetLambdaPerpendicular(point)))));
 		}
 
-		public virtual void Translate(double value, double value2, double roofHeight)
+		/// <summary>Moves both ends by (dx, dy, dz).</summary>
+		public virtual void Translate(double dx, double dy, double dz)
 		{
+			Translate(new Vector3(dx, dy, dz));
 		}
 
 		/// <summary>Moves both ends by the vector.</summary>

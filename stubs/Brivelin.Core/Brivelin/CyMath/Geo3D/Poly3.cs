@@ -269,14 +269,7 @@ namespace Brivelin.CyMath.Geo3D
 		/// <summary>Removes repeated points and points on a straight line between their neighbours.</summary>
 		public void RemoveUnnecessaryPoints()
 		{
-			for (int i = points.Count - 1; i >= 0 && points.Count > 1; i--)
-			{
-				int next = (i + 1) % points.Count;
-				if ((closed || next != 0) && points[i].NearEqual(points[next]))
-				{
-					points.RemoveAt(i);
-				}
-			}
+			RemoveDuplicates();
 			for (int i = points.Count - 1; i >= 0 && points.Count > 3; i--)
 			{
 				if (!closed && (i == 0 || i == points.Count - 1))
@@ -398,8 +391,15 @@ namespace Brivelin.CyMath.Geo3D
 				p.Transform(matrix);
 		}
 
+		/// <summary>Removes each point that repeats the one before it (for a closed polygon the last that repeats the first too).</summary>
 		public virtual void RemoveDuplicates()
 		{
+			for (int i = points.Count - 1; i >= 0 && points.Count > 1; i--)
+			{
+				int next = (i + 1) % points.Count;
+				if ((closed || next != 0) && points[i].NearEqual(points[next]))
+					points.RemoveAt(i);
+			}
 		}
 
 		/// <summary>The polygon projected along the axis (for Z: its x and y).</summary>
@@ -437,28 +437,7 @@ namespace Brivelin.CyMath.Geo3D
 		/// <summary>The pieces of the lines inside (or outside) the polygon seen from above.</summary>
 		public Line2List CreateClippedLines(Line2List lines, bool inside)
 		{
-			Poly2 outline = new Poly2(this, Util.AxisType.Z);
-			Line2List edges = outline.GetEdges();
-			Line2List pieces = new Line2List();
-			foreach (Line2 line in lines)
-			{
-				List<double> cuts = new List<double> { 0.0, 1.0 };
-				foreach (Line2 edge in edges)
-				{
-					IntersectionResult hit = line.Intersection(edge);
-					if (hit.IsIntersecting && hit.LambdaA > 0.0 && hit.LambdaA < 1.0 && hit.LambdaB >= 0.0 && hit.LambdaB <= 1.0)
-						cuts.Add(hit.LambdaA);
-				}
-				cuts.Sort();
-				for (int i = 0; i + 1 < cuts.Count; i++)
-				{
-					Vector2 a = line.p1 + (line.p2 - line.p1) * cuts[i];
-					Vector2 b = line.p1 + (line.p2 - line.p1) * cuts[i + 1];
-					if (a.GetDistanceTo(b) > 1e-9 && outline.IsPointInside((a + b) * 0.5) == inside)
-						pieces.Add(new Line2(a, b));
-				}
-			}
-			return pieces;
+			return new Poly2(this, Util.AxisType.Z).CreateClippedLines(lines, inside);
 		}
 
 		public virtual Poly2 Flatten(Util.AxisType z)

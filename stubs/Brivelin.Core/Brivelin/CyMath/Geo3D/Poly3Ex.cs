@@ -152,6 +152,8 @@ namespace Brivelin.CyMath.Geo3D
 
 		public virtual void Transform(Matrix4 t)
 		{
+			foreach (Poly3 contour in contours)
+				contour.Transform(t);
 		}
 
 		/// <summary>Whether the contour at <paramref name="i"/> is a hole: every contour after the outer one (Contours[0]).</summary>
@@ -160,8 +162,11 @@ namespace Brivelin.CyMath.Geo3D
 			return i > 0 && i < contours.Count;
 		}
 
+		/// <summary>Turns every contour's direction round.</summary>
 		public virtual void Revert()
 		{
+			foreach (Poly3 contour in contours)
+				contour.Revert();
 		}
 
 		public void AddPoly(Poly3 poly) { contours.Add(poly); }

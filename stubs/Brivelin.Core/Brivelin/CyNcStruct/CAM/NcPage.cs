@@ -15,7 +15,7 @@ namespace Brivelin.CyNcStruct.CAM
 		/// <summary>The page's extent along its axes.</summary>
 		public virtual double sizeX { get; set; }
 
-		public NcPage(object bough, object global, bool boolean)
+		public NcPage(NcNode bough, eRefPageTyp page, bool boolean)
 		{
 		}
 
@@ -33,7 +33,7 @@ namespace Brivelin.CyNcStruct.CAM
 		public virtual double sizeZ { get; set; }
 
 		/// <summary>NC machining, the CAD engine's work: the stand-in has no page geometry (null), as GetRay.</summary>
-		public virtual PlanePN GetPlaneXY(object sizeZ = null)
+		public virtual PlanePN GetPlaneXY(double sizeZ = 0.0)
 		{
 			return default(PlanePN);
 		}
@@ -48,7 +48,7 @@ namespace Brivelin.CyNcStruct.CAM
 			return default(PlanePN);
 		}
 
-		public NcPage(NcNode ncPage, object xyPlane)
+		public NcPage(NcNode ncPage, eRefPageTyp xyPlane)
 		{
 		}
 

@@ -167,6 +167,12 @@ namespace Brivelin.CyNcStruct.Lib3D
 		{
 		}
 
+		/// <summary>A copy of <paramref name="source"/> (origin, direction and tag).</summary>
+		public RayXYZ(RayXYZ source)
+			: this(false, source.org, source.dir, source.Tag)
+		{
+		}
+
 		public RayXYZ(object mBaseAxis)
 		{
 		}

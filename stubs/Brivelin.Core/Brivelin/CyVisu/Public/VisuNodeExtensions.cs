@@ -12,11 +12,6 @@ namespace Brivelin.CyVisu.Public
             node.AddVertex(point.x, point.y, point.z, uv.x, uv.y);
         }
 
-        /// <summary>Drops the node's vertices and faces (the stand-in's nodes are rebuilt by their owners, so nothing is kept to drop).</summary>
-        public static void ClearGeometry(this IGeometryNode node)
-        {
-        }
-
         public static void GetFace(this IDisplayList list, int index, out int i0, out int i1, out int i2)
         {
             i0 = i1 = i2 = 0;

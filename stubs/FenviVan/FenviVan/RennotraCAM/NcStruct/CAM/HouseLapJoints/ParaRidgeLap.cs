@@ -22,6 +22,7 @@ namespace FenviVan.RennotraCAM.NcStruct.CAM.HouseLapJoints
 
 		public virtual object refPage { get; set; }
 
+		/// <summary>NC machining, the CAD engine's work: the stand-in makes no machine operation (null).</summary>
 		public virtual object New_CNC()
 		{
 			return null;
