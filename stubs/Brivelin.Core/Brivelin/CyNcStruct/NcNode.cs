@@ -91,7 +91,7 @@ namespace Brivelin.CyNcStruct
 		/// A beam node hung under this one: its axis frame <paramref name="matrix"/>, its length along x and its
 		/// section (width, height) as parameters LX, WY, HZ. Its solid is the timber engine's work.
 		/// </summary>
-		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, object posture, double length, object width, object height, int int32)
+		public virtual NcNode CreateBeamNode(bool boolean, string strName, Matrix34 matrix, object posture, double length, double width, double height, int int32)
 		{
 			NcNode node = new NcNode(this);
 			node.Name = strName;
@@ -125,13 +125,13 @@ namespace Brivelin.CyNcStruct
 			return node;
 		}
 
-		public virtual void SetParaDouble(string value, object width)
+		public virtual void SetParaDouble(string value, double width)
 		{
 			NcPara para = Parameter.Find(value);
 			if (para == null)
-				Parameter.Add(new NcPara(value, Convert.ToDouble(width)));
+				Parameter.Add(new NcPara(value, width));
 			else
-				para.mVal.dVal = Convert.ToDouble(width);
+				para.mVal.dVal = width;
 		}
 
 		/// <summary>NC machining, the CAD engine's work: the stand-in has no cut nodes (false).</summary>

@@ -350,12 +350,15 @@ namespace Brivelin.CyMath.Geo2D
 			return IsPointInside(vector2);
 		}
 
-		/// <summary>Moves each point (taken at z 0) by the matrix (a Matrix4 or Matrix34); keeps x and y.</summary>
-		public virtual void Transform(object matrix)
+		/// <summary>Moves each point (taken at z 0) by the matrix; keeps x and y.</summary>
+		public virtual void Transform(Matrix4 matrix)
 		{
-			Matrix34 m = matrix is Matrix4 ? ((Matrix4)matrix).GetMatrix34() : matrix as Matrix34;
-			if (m == null)
-				return;
+			Transform(matrix.GetMatrix34());
+		}
+
+		/// <summary>Moves each point (taken at z 0) by the matrix; keeps x and y.</summary>
+		public virtual void Transform(Matrix34 m)
+		{
 			foreach (Vector2 p in Points)
 			{
 				Vector3 q = m.MultPoint(p.x, p.y, 0.0);
