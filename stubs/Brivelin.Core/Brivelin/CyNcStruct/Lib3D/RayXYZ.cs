@@ -173,10 +173,6 @@ namespace Brivelin.CyNcStruct.Lib3D
 		{
 		}
 
-		public RayXYZ(object mBaseAxis)
-		{
-		}
-
 		/// <summary>The point where the ray's line meets the plane; null when it runs parallel to it.</summary>
 		public virtual Vector3 InterSection(PlanePN pn1)
 		{
