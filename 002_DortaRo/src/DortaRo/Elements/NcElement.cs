@@ -44,14 +44,6 @@ namespace DortaRo.Elements
         }
 
         /// <summary>
-        /// Whether the flag was set by hand.
-        /// </summary>
-        public bool IsManuelFlag(ComponentManuelFlags flag)
-        {
-            return manuelFlags.Contains(flag);
-        }
-
-        /// <summary>
         /// Lets the element take over a change made in its dialog.
         /// </summary>
         public virtual void CallUpdateModifiedObjectChanged()

@@ -74,7 +74,6 @@ namespace Brivelin.CyMath
 
 		public static Matrix34 identityMatrix { get { return new Matrix34(); } }
 
-		public Vector3 XAxis { get { return new Vector3(m11, m12, m13); } }
 		public Vector3 YAxis { get { return new Vector3(m21, m22, m23); } }
 		public Vector3 ZAxis { get { return new Vector3(m31, m32, m33); } }
 		public Vector3 Origin { get { return new Vector3(m41, m42, m43); } }

@@ -142,8 +142,6 @@ namespace Brivelin.CyMath
 
 		public Vector3 AddedToPoint(Vector3 v) { return new Vector3(x + v.x, y + v.y, z + v.z); }
 
-		public void Subtract(Vector3 v) { x -= v.x; y -= v.y; z -= v.z; }
-
 		public Vector3 Subtracted(Vector3 v) { return new Vector3(x - v.x, y - v.y, z - v.z); }
 
 		/// <summary>The unit direction from <paramref name="v"/> to this point.</summary>
@@ -220,8 +218,6 @@ namespace Brivelin.CyMath
 		{
 			return (object)v != null && Math.Abs(x - v.x) < epsilon && Math.Abs(y - v.y) < epsilon && Math.Abs(z - v.z) < epsilon;
 		}
-
-		public Vector2 ToVector2() { return new Vector2(x, y); }
 
 		/// <summary>
 		/// The parameter of the foot of the perpendicular from <paramref name="point"/> onto the line

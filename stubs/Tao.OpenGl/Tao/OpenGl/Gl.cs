@@ -22,7 +22,6 @@ namespace Tao.OpenGl
         public const int GL_LEQUAL = 0x0203;
         public const int GL_SRC_ALPHA = 0x0302;
         public const int GL_ONE_MINUS_SRC_ALPHA = 0x0303;
-        public const int GL_FRONT = 0x0404;
         public const int GL_BACK = 0x0405;
         public const int GL_CULL_FACE = 0x0B44;
         public const int GL_DEPTH_TEST = 0x0B71;
@@ -39,7 +38,6 @@ namespace Tao.OpenGl
         public const int GL_RGBA8 = 0x8058;
         public const int GL_FLAT = 0x1D00;
         public const int GL_SMOOTH = 0x1D01;
-        public const int GL_RENDERER = 0x1F01;
         public const int GL_VERSION = 0x1F02;
         public const int GL_NEAREST = 0x2600;
         public const int GL_LINEAR = 0x2601;
