@@ -67,6 +67,23 @@ namespace Brivelin.CyGUI.Base
             return UpdateDialogData(true);
         }
 
+        /// <summary>Tells the page that its container shows it (before, then after).</summary>
+        internal void ActivatePage(CyDialogPageContainer container)
+        {
+            CyPageSelectionEventArgs args = new CyPageSelectionEventArgs { CurPageNode = this };
+            OnPageActivating(container, args);
+            OnPageActivated(container, args);
+        }
+
+        /// <summary>Tells the page that its dialog closes: finishing before the data are taken (it may cancel), finished after.</summary>
+        internal void FinishDialogPage(CyFinishDialogEventArgs e, bool finished)
+        {
+            if (finished)
+                OnFinishedDialogPage(this, e);
+            else
+                OnFinishingDialogPage(this, e);
+        }
+
         protected void OnDialogPageChanged(object sender, CyDialogChangeEventArgs e)
         {
             DialogPageChanged?.Invoke(sender, e);
@@ -83,7 +100,6 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
-        /// <summary>Called when the page is shown in its container.</summary>
         /// <summary>Called before the page is shown.</summary>
         public virtual void OnPageActivating(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
         {
@@ -94,6 +110,7 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
+        /// <summary>Called when the page is shown in its container.</summary>
         public virtual void OnPageActivated(CyDialogPageContainer sender, CyPageSelectionEventArgs psea)
         {
         }

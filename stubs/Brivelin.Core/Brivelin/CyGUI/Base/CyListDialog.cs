@@ -52,8 +52,10 @@ namespace Brivelin.CyGUI.Base
                 page.Controls.Add(new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, SelectedObject = properties });
                 pages.TabPages.Add(page);
             }
-            // Pages that the properties bring along show their data and write it back on OK.
-            foreach (CyDialogPage userPage in AllPages(container))
+            // Pages that the properties bring along show their data and write it back on OK; each is told when
+            // its tab is shown and when the dialog closes.
+            var userPages = new System.Collections.Generic.List<CyDialogPage>(AllPages(container));
+            foreach (CyDialogPage userPage in userPages)
             {
                 var page = new TabPage(userPage.Text);
                 userPage.Dock = DockStyle.Fill;
@@ -61,15 +63,44 @@ namespace Brivelin.CyGUI.Base
                 page.Controls.Add(userPage);
                 pages.TabPages.Add(page);
             }
-            DialogResult result = owner == null ? ShowDialog() : ShowDialog(owner);
+            TabControlEventHandler selected = (sender, e) => ActivatePageOf(e.TabPage, container);
+            System.EventHandler shown = (sender, e) => ActivatePageOf(pages.SelectedTab, container);
+            CyFinishDialogEventHandler finishing = (sender, e) =>
+            {
+                foreach (CyDialogPage userPage in userPages)
+                    userPage.FinishDialogPage(e, false);
+            };
+            pages.Selected += selected;
+            Shown += shown;
+            FinishingDialog += finishing;
+            DialogResult result;
+            try
+            {
+                result = owner == null ? ShowDialog() : ShowDialog(owner);
+            }
+            finally
+            {
+                pages.Selected -= selected;
+                Shown -= shown;
+                FinishingDialog -= finishing;
+            }
             if (result == DialogResult.OK)
             {
-                foreach (CyDialogPage userPage in AllPages(container))
+                foreach (CyDialogPage userPage in userPages)
                 {
                     userPage.ApplyDialogData();
                 }
             }
+            foreach (CyDialogPage userPage in userPages)
+                userPage.FinishDialogPage(new CyFinishDialogEventArgs(result), true);
             return result;
+        }
+
+        /// <summary>Tells the user page on the tab (if any) that it is shown.</summary>
+        private static void ActivatePageOf(TabPage tab, CyDialogPageContainer container)
+        {
+            if (tab != null && tab.Controls.Count > 0 && tab.Controls[0] is CyDialogPage)
+                ((CyDialogPage)tab.Controls[0]).ActivatePage(container);
         }
 
         /// <summary>The user pages under the top node, level by level.</summary>
