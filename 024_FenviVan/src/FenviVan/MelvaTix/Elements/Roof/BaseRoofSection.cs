@@ -36,9 +36,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// this section's crease elements) into the crease elements: pitch, overhang, projection, height, verge and
 		/// double roof. False for data of no section.
 		/// </summary>
-		public virtual bool ChangeSectionShapeStructure(object data)
+		public virtual bool ChangeSectionShapeStructure(Section section)
 		{
-			Section section = data as Section;
 			if (section == null || section.RoofCreases == null)
 				return false;
 			BaseObjectCollList creases = FindChildren(typeof(BaseRoofCrease), false);
@@ -51,8 +50,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return true;
 		}
 
+		/// <summary>
+		/// Fills the section data handed in (a copy of this section's where none is) from this section: its type and, where
+		/// the section has crease elements, their data in their order.
+		/// </summary>
 		public virtual void CreateAndFillSectionData(ref Section section2)
 		{
+			Section own = SectionProperties.Data;
+			if (section2 == null)
+				section2 = new Section(own);
+			section2.Type = own.Type;
+			List<RoofCrease> creases = FindChildren(typeof(BaseRoofCrease), false).Cast<BaseRoofCrease>().Select(c => (RoofCrease)c.CreaseProperties.Data).ToList();
+			if (creases.Count > 0)
+				section2.RoofCreases = creases;
 		}
 
 		/// <summary>Adds a crease element for the crease data to the section; the data refers to it by its guid.</summary>
@@ -92,6 +102,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual BaseRoofSection OpposideSection { get; set; }
 
 		public BaseRoofSection(Document document, RoofSectionProperties prop)
+			: base(document)
 		{
 			SectionProperties = prop;
 		}

@@ -85,12 +85,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>Collects the roof surfaces of the foil that a dormer may sit on.</summary>
 		protected abstract void CreateSufaceBuffer();
 
-		/// <summary>The roof surface that the ray hits first; the base only builds the surface buffer when it is empty.</summary>
+		/// <summary>The roof surface of the surface buffer (built when it is empty) that the ray hits first, with the point hit.</summary>
 		protected virtual AECRoofSurface PickRoofSurface(Ray viewRay, ref Vector3 outInterPt)
 		{
 			if (mSurfaces == null)
 				CreateSufaceBuffer();
-			return null;
+			return mSurfaces == null ? null : BaseRoofShape.PickRoofSurface(mSurfaces, viewRay, ref outInterPt);
 		}
 
 		/// <summary>
@@ -113,6 +113,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>The faces of the dormer placed on the section at the point.</summary>
+		// Rendering: the faces are only drawn by the cursor; the base tool's stand-in shows none (the wall-aware tool makes its own).
 		protected virtual Poly3List CreateTheCursor(RoofSection pickedSection, Vector3 interPt)
 		{
 			return new Poly3List();
