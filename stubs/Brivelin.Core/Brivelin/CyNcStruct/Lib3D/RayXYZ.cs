@@ -167,7 +167,9 @@ namespace Brivelin.CyNcStruct.Lib3D
 		{
 		}
 
-		public RayXYZ(object mBaseAxis)
+		/// <summary>A copy of <paramref name="source"/> (origin, direction and tag).</summary>
+		public RayXYZ(RayXYZ source)
+			: this(false, source.org, source.dir, source.Tag)
 		{
 		}
 
