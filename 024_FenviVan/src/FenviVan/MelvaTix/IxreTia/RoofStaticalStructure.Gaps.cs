@@ -144,10 +144,27 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		public class DataPair : RafterOrthoPair
 		{
-			// The chimney holes framed by tie pieces: a hole's tag (ReplacementOpening, Elements/Roof) keeps neither its chimney nor its crease, so none can be told; none is given.
+			/// <summary>
+			/// The outlines of the chimney openings in the two sections' surfaces, which the tie pieces
+			/// are clipped at: the holes the roof cut for chimneys (BaseRoofShape.CutChimneyHole records
+			/// them in the section, tagged with a ReplacementOpening) on a crease of either section.
+			/// </summary>
 			public virtual Poly3List GetChimneyReplacementHoles()
 			{
-				return new Poly3List();
+				Poly3List holes = new Poly3List();
+				foreach (BaseRoofSection section in new[] { mSec1, mSec2 })
+				{
+					if (section == null || section.HoleSurfaces == null)
+						continue;
+					foreach (Poly3 hole in section.HoleSurfaces)
+					{
+						ReplacementOpening opening = hole.Tag as ReplacementOpening;
+						if (opening != null && opening.Chimney != null && opening.ParentCreaseElement != null
+							&& opening.ParentCreaseElement.ParentSectionElement == section && !holes.Contains(hole))
+							holes.Add(hole);
+					}
+				}
+				return holes;
 			}
 
 			/// <summary>

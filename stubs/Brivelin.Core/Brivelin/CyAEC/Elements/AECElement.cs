@@ -82,9 +82,16 @@ namespace Brivelin.CyAEC.Elements
 			return CreateVisualizationObject();
 		}
 
-		/// <summary>Overridden by the elements that keep their own geometry (and move it); the base element keeps none to move.</summary>
+		/// <summary>
+		/// Moves the element's own frame (its transformation) by the translation, z included. Its
+		/// children are not moved: an element that keeps geometry of its own or in its children (a
+		/// roof's sections, an area's outlines) moves that in its override.
+		/// </summary>
 		public override void Move(Vector3 translation, bool createUndoEntry)
 		{
+			if (createUndoEntry && Document != null)
+				Document.DocUndoManager.AddElement(this);
+			Transformation.Move(translation);
 		}
 
 		/// <summary>Overridden by the elements that have solids; the base element builds none.</summary>

@@ -28,6 +28,13 @@ namespace Brivelin.CyAEC.Materials
 		{
 		}
 
+		/// <summary>Drops each material's link to its renderer's material (AECMaterial.ResetVisuMaterialIndex), so each gets a new one.</summary>
+		public virtual void ResetVisuMaterialIndices()
+		{
+			foreach (AECMaterial material in this)
+				material.ResetVisuMaterialIndex();
+		}
+
 		/// <summary>Hands the renderer's materials to an element's list: the stand-in holds none to hand.</summary>
 		public virtual void UpdateVisuMaterials(Brivelin.CyVisu.Collections.MaterialList visuMaterials)
 		{

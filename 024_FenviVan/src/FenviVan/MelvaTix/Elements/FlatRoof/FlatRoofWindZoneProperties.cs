@@ -65,9 +65,6 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 			return 0.0;
 		}
 
-		/// <summary>The materials the wind zones are drawn with.</summary>
-		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();
-
 		// Rendering: the wind zones' draw materials are the renderer's; the stand-in makes none.
 		public virtual void CreateDefaultMaterials()
 		{

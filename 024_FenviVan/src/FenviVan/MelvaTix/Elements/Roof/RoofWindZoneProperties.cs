@@ -50,8 +50,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			}
 		}
 
-		public new PropertiesMaterials Materials { get; } = new PropertiesMaterials();
-
 		// Rendering: the wind zones' draw materials are the renderer's; the stand-in makes none.
 		public virtual void CreateDefaultMaterials()
 		{
