@@ -58,7 +58,9 @@ namespace Brivelin.CyCore
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
-                    if (e.Result != DialogResult.OK)
+                    foreach (CyDialogPage page in pages)
+                        page.FinishDialogPage(e, false);
+                    if (e.Result != DialogResult.OK || e.Cancel)
                         return;
                     foreach (CyDialogPage page in pages)
                         page.ApplyDialogData();
@@ -71,8 +73,20 @@ namespace Brivelin.CyCore
                                 { ConfigCategory = CyDialogDefaultsEventArgs.DefaultsCategory(properties, true) });
                     }
                 };
-                return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+                // Each page is told when its tab is shown and when the dialog has closed.
+                tabs.Selected += (sender, e) => ActivatePageOf(e.TabPage, container);
+                dialog.Shown += (sender, e) => ActivatePageOf(tabs.SelectedTab, container);
+                DialogResult result = owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
+                foreach (CyDialogPage page in pages)
+                    page.FinishDialogPage(new CyFinishDialogEventArgs(result), true);
+                return result;
             }
+        }
+
+        private static void ActivatePageOf(TabPage tab, CyDialogPageContainer container)
+        {
+            if (tab != null && tab.Controls.Count > 0 && tab.Controls[0] is CyDialogPage)
+                ((CyDialogPage)tab.Controls[0]).ActivatePage(container);
         }
 
         private static void AddPages(TabControl tabs, CyDialogPageContainer container, CyPageNodeCollection nodes, System.Collections.Generic.List<CyDialogPage> pages)

@@ -23,10 +23,10 @@ namespace Brivelin.CyRoof
 
 		public virtual CyRoofEdge NextEdge { get; set; }
 
-		/// <summary>Whether the edge is of the type (<see cref="RoofEdgeInfoType"/> id); the stand-in's edges have no other kinds.</summary>
+		/// <summary>Whether the edge is of the type (<see cref="RoofEdgeInfoType"/> id, or an enum of those ids); the stand-in's edges have no other kinds.</summary>
 		public virtual bool IsTyp(object hip)
 		{
-			return hip is int && Info != null && Info.TypeID == (int)hip;
+			return (hip is int || hip is Enum) && Info != null && Info.TypeID == Convert.ToInt32(hip);
 		}
 
 		public virtual CyRoofEdge PrevEdge { get; set; }

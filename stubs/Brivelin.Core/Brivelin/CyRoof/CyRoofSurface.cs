@@ -102,7 +102,7 @@ namespace Brivelin.CyRoof
 			}
 		}
 
-		/// <summary>The edge other than <paramref name="qEdge"/> of the type (<see cref="RoofEdgeInfoType"/> id; the stand-in's edges have no other kinds) that starts or ends within <paramref name="value"/> of the point, or null.</summary>
+		/// <summary>The edge other than <paramref name="qEdge"/> of the type (<see cref="RoofEdgeInfoType"/> id or an enum of those ids; the stand-in's edges have no other kinds) that starts or ends within <paramref name="value"/> of the point, or null.</summary>
 		public virtual CyRoofEdge FindEdge(CyRoofEdge qEdge, object type, Vector3 qP2Line, double value)
 		{
 			return Points.OfType<CyRoofEdge>().FirstOrDefault(e => !ReferenceEquals(e, qEdge) && e.IsTyp(type) && Touches(e, qP2Line, value));

@@ -378,6 +378,14 @@ namespace Brivelin.CyAEC.Elements
 				CenterLine = new Line3(new Vector3(line.p1), new Vector3(line.p2));
 		}
 
+		/// <summary>Moves the wall's centre line, which its sides, outline and solid are built from, by the translation.</summary>
+		public override void Move(Vector3 translation, bool createUndoEntry)
+		{
+			if (createUndoEntry && Document != null)
+				Document.DocUndoManager.AddElement(this);
+			CenterLine = new Line3(CenterLine.p1 + translation, CenterLine.p2 + translation);
+		}
+
 		/// <summary>Takes back the outline's joints: the stand-in computes the outline from the axis each time, there are none.</summary>
 		public virtual void Reset()
 		{
