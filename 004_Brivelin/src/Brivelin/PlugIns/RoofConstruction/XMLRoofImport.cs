@@ -25,7 +25,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 		/// <summary>The roof (shape or merge group) read from the file, or null.</summary>
 		public object RoofObject { get; private set; }
 
-		/// <summary>Asks for the file and creates its objects; false when nothing was read.</summary>
+		/// <summary>Asks for the file and creates its objects; false when nothing was read. Its only caller, RoofConstruction.MenuEntry_XML_Import, is registered as no menu entry, so nothing reaches it: it reads nothing.</summary>
 		public bool OpenAndCreate()
 		{
 			return false;
