@@ -16,48 +16,16 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 {
     /// <summary>The flat-roof jobs: areas, their holes, module rows and the grid origin, from the plug-in's entries in the main window.</summary>
     [Collection("Program")]
-    public class SolarPlantsFlatTests : IDisposable
+    public class SolarPlantsFlatTests : SolarPlantsTest
     {
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
-
-        public SolarPlantsFlatTests(ProgramFixture program)
+        public SolarPlantsFlatTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_program.EnsureWindow();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            Application.DocManager.CloseDocument(m_document);
-        }
-
-        /// <summary>
-        /// Starts the how-tool whose handler has the name, from the entry of the plug-in in the roof category of the
-        /// main window: the window hands a how-tool the id of the tool it belongs to, as the plug-in expects.
-        /// </summary>
-        private void Start(string handler)
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            foreach (CategoryToolsData category in categories.Values.OfType<CategoryToolsData>())
-                foreach (ToolsData tool in category.CategoryTools)
-                    foreach (ToolsData how in new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()))
-                        if (how.ToolClickHandler != null && how.ToolClickHandler.Method.Name == handler)
-                        {
-                            how.ToolClickHandler(Application.ActiveView, tool.ToolID);
-                            System.Windows.Forms.Application.DoEvents();
-                            return;
-                        }
-            throw new InvalidOperationException("No entry " + handler);
         }
 
         /// <summary>Right-clicks the area tool's polygon entry: its distance dialog is answered with the distance.</summary>
         private void SetDistance(double distance)
         {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            ToolsData how = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList())
-                                      .First(t => t.ToolClickHandler != null && t.ToolClickHandler.Method.Name == "ToolAreaPolygonClick");
+            ToolsData how = Category.CategoryTools.SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolClickHandler != null && t.ToolClickHandler.Method.Name == "ToolAreaPolygonClick");
             Dialogs.Answer(() => how.ToolRightClickHandler(Application.ActiveView, Guid.Empty), f =>
             {
                 f.Controls.Find("txtValue", true)[0].Text = distance.ToString(System.Globalization.CultureInfo.CurrentCulture);
@@ -65,27 +33,9 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             });
         }
 
-        /// <summary>Clicks the points in the view; the dialogs shown are answered with OK.</summary>
-        private void Points(params double[] xy)
-        {
-            Dialogs.Answer(() =>
-            {
-                for (int i = 0; i + 1 < xy.Length; i += 2)
-                    m_program.HandPoint(xy[i], xy[i + 1]);
-            }, f => DialogResult.OK);
-        }
-
         private List<BaseSolarArea> Areas()
         {
-            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<BaseSolarArea>().Distinct().ToList();
-        }
-
-        /// <summary>A 10 x 6 area drawn by rectangle on the plane chosen by the first click.</summary>
-        private BaseSolarArea RectangleArea()
-        {
-            Start("ToolAreaRectangleClick");
-            Points(0, 0, 0, 0, 10, 6);
-            return Areas().Single();
+            return Objects<BaseSolarArea>().ToList();
         }
 
         [Fact]

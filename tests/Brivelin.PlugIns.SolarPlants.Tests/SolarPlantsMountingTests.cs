@@ -22,55 +22,10 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 {
     /// <summary>The mounting of a roof plant and the parts lists with their prices.</summary>
     [Collection("Program")]
-    public class SolarPlantsMountingTests : IDisposable
+    public class SolarPlantsMountingTests : SolarPlantsTest
     {
-        private static readonly Guid RoofCategory = new Guid("{BE556621-0999-4459-87D1-B2B834912D68}");
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
-
-        public SolarPlantsMountingTests(ProgramFixture program)
+        public SolarPlantsMountingTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_program.EnsureWindow();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            Application.DocManager.CloseDocument(m_document);
-        }
-
-        private CategoryToolsData Category
-        {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
-        }
-
-        private IEnumerable<T> Objects<T>()
-        {
-            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().Distinct();
-        }
-
-        /// <summary>A 10 x 6 rectangle roof at 30 degrees by 004's rectangle roof tool, clicked in the window.</summary>
-        private void Roof()
-        {
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = Math.PI / 6;
-            try
-            {
-                ToolsData parent = Category.CategoryTools[0].SubOrHowTools[0];
-                Dialogs.Answer(() =>
-                {
-                    foreach (Guid id in new[] { RoofCategory, Category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
-                        m_program.Click(id.ToString());
-                    m_program.HandPoint(0, 0);
-                    m_program.HandPoint(10, 6);
-                }, f => DialogResult.OK);
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
         }
 
         /// <summary>A plant of two modules side by side laid by the "on roof" how-tool on the south surface (both on its hip-narrowed surface), its dialogs answered.</summary>
@@ -82,14 +37,9 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             defaults.CountX = 2;
             try
             {
-                ToolsData tool = Category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick"));
-                Dialogs.Answer(() =>
-                {
-                    foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "NewSolarPlantClick").ToolID })
-                        m_program.Click(id.ToString());
-                }, f => DialogResult.OK);
+                Dialogs.Answer(() => Start("NewSolarPlantClick"), f => DialogResult.OK);
                 beforeClick?.Invoke(m_document.ToolStack.Peek().OptionsControl);
-                Dialogs.Answer(() => m_program.HandPoint(3, 1), f => DialogResult.OK);
+                Points(3, 1);
             }
             finally
             {
@@ -138,7 +88,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             BBox3 box = first.GetBBox();
             Dialogs.Answer(() =>
             {
-                SolarPlantsRoofTests.Start(m_program, "PlantHoleHowRectangle");
+                Start("PlantHoleHowRectangle");
                 m_program.HandPoint(box.min.x + 0.1, (box.min.y + box.max.y) / 2);
                 m_program.HandPoint(box.min.x - 0.2, box.min.y - 0.2);
                 m_program.HandPoint(box.min.x + 0.2, box.max.y + 0.2);
@@ -154,17 +104,11 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
             // Edit > Properties on the plant, confirmed: its list is built anew for the one module.
             m_document.Select(plant, false);
-            var manager = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
-            Dialogs.Answer(((ToolStripMenuItem)((ToolStripMenuItem)manager.Toolbars["MainMenubar"].ToolStrip.Items["EditMenu"]).DropDownItems["EditProperties"]).PerformClick, f => DialogResult.OK);
+            Menu("EditMenu", "EditProperties", f => DialogResult.OK);
             Dictionary<string, double> list = plant.PartsListProps.PartsList.ItemList.ToDictionary(i => i.ArticleNumber, i => i.Amount);
             Assert.Equal(1, list["5537"]);
             Assert.Equal(4, list["1536"]);
             Assert.False(list.ContainsKey("2536") && list["2536"] > 0);
-        }
-
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         [Fact]
@@ -194,29 +138,18 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Equal(items.Count, grid.Rows.Count);
             Assert.Equal(items.Sum(i => i.Price).ToString("C"), ((Label)ProgramFixture.Field(pane, "lblSumValue")).Text);
         }
-    
-        /// <summary>Starts the how-tool whose handler has the name from its entry (the window hands it the id of its tool).</summary>
-        private void Start(string handler, params double[] points)
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            ToolsData tool = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools)
-                .First(t => new[] { t }.Concat(t.SubOrHowTools ?? new ToolsDataList()).Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
-            new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()).First(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolClickHandler(Application.ActiveView, tool.ToolID);
-            Dialogs.Answer(() =>
-            {
-                for (int i = 0; i + 1 < points.Length; i += 2)
-                    m_program.HandPoint(points[i], points[i + 1]);
-            }, f => DialogResult.OK);
-        }
 
         [Fact]
         public void AFlatAreasListFollowsItsModuleRows()
         {
             // A 10 x 6 area, module rows laid into it, their origin set: the list is built anew from the rows.
-            Start("ToolAreaRectangleClick", 0, 0, 0, 0, 10, 6);
+            Start("ToolAreaRectangleClick");
+            Points(0, 0, 0, 0, 10, 6);
             BaseSolarArea area = Objects<BaseSolarArea>().Single();
-            Start("ToolModuleClick", 5, 3, 0, 0);
-            Start("PlantOriginSetIconClick", 5, 3, 2, 1);
+            Start("ToolModuleClick");
+            Points(5, 3, 0, 0);
+            Start("PlantOriginSetIconClick");
+            Points(5, 3, 2, 1);
 
             int modules = area.Props.Grid.ModuleCntCommon;
             Assert.True(modules > 0);

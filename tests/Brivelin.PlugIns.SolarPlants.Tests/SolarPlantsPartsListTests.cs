@@ -16,48 +16,19 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 {
     /// <summary>The parts lists of plants and areas in the plug-in's toolbox pane, their prices and their report.</summary>
     [Collection("Program")]
-    public class SolarPlantsPartsListTests : IDisposable
+    public class SolarPlantsPartsListTests : SolarPlantsTest
     {
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
         private readonly PartsListHandlingControl m_pane;
 
-        public SolarPlantsPartsListTests(ProgramFixture program)
+        public SolarPlantsPartsListTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_pane = All(m_program.EnsureWindow()).OfType<PartsListHandlingControl>().Single();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            Application.DocManager.CloseDocument(m_document);
-        }
-
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        /// <summary>A 10 x 6 flat-roof area drawn by rectangle from the plug-in's entry.</summary>
-        private void Area()
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            ToolsData tool = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools)
-                .Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == "ToolAreaRectangleClick"));
-            tool.SubOrHowTools.First(h => h.ToolClickHandler.Method.Name == "ToolAreaRectangleClick").ToolClickHandler(Application.ActiveView, tool.ToolID);
-            Dialogs.Answer(() =>
-            {
-                m_program.HandPoint(0, 0);
-                m_program.HandPoint(0, 0);
-                m_program.HandPoint(10, 6);
-            }, f => DialogResult.OK);
+            m_pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
         }
 
         [Fact]
         public void ReportIsPrintedToAFileWithTheYieldValuesAndThePlantsLists()
         {
-            Area();
+            RectangleArea();
             string file = Path.Combine(m_program.TempFolder, "partslist.csv");
             m_program.Window.ActivateToolboxItem(m_pane);
             var button = (Button)ProgramFixture.Field(m_pane, "btnStartReport");
@@ -81,7 +52,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         [Fact]
         public void ReportWithoutAFileIsNotWritten()
         {
-            Area();
+            RectangleArea();
             m_program.Window.ActivateToolboxItem(m_pane);
             var button = (Button)ProgramFixture.Field(m_pane, "btnStartReport");
             string[] before = Directory.GetFiles(m_program.TempFolder);

@@ -16,86 +16,10 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 {
     /// <summary>The roof jobs: a solar plant laid on a roof surface of a roof that 004's roof tool inserted.</summary>
     [Collection("Program")]
-    public class SolarPlantsRoofTests : IDisposable
+    public class SolarPlantsRoofTests : SolarPlantsTest
     {
-        private static readonly Guid RoofCategory = new Guid("{BE556621-0999-4459-87D1-B2B834912D68}");
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
-
-        public SolarPlantsRoofTests(ProgramFixture program)
+        public SolarPlantsRoofTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_program.EnsureWindow();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            Application.DocManager.CloseDocument(m_document);
-        }
-
-        private CategoryToolsData Category
-        {
-            get { return CategoryOf(m_program); }
-        }
-
-        private static CategoryToolsData CategoryOf(ProgramFixture program)
-        {
-            return ((System.Collections.IDictionary)ProgramFixture.Field(program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
-        }
-
-        private IEnumerable<T> Objects<T>()
-        {
-            return ObjectsOf<T>(m_document);
-        }
-
-        internal static IEnumerable<T> ObjectsOf<T>(Document document)
-        {
-            return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<T>().Distinct();
-        }
-
-        private BaseRoofShape Roof()
-        {
-            return Roof(m_program, m_document);
-        }
-
-        /// <summary>A 10 x 6 rectangle roof at 30 degrees by 004's rectangle roof tool, clicked in the window.</summary>
-        internal static BaseRoofShape Roof(ProgramFixture program, Document document)
-        {
-            var defaults = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0, typeof(RoofShapeProperties));
-            double pitch = defaults.DefaultCrease.Pitch;
-            defaults.DefaultCrease.Pitch = Math.PI / 6;
-            try
-            {
-                CategoryToolsData category = CategoryOf(program);
-                ToolsData parent = category.CategoryTools[0].SubOrHowTools[0];
-                Dialogs.Answer(() =>
-                {
-                    foreach (Guid id in new[] { RoofCategory, category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
-                        program.Click(id.ToString());
-                    program.HandPoint(0, 0);
-                    program.HandPoint(10, 6);
-                }, f => DialogResult.OK);
-            }
-            finally
-            {
-                defaults.DefaultCrease.Pitch = pitch;
-            }
-            return ObjectsOf<BaseRoofShape>(document).Single();
-        }
-
-        /// <summary>The plug-in's how-tool in the roof category whose handler is the named one, clicked with its entry.</summary>
-        private void Start(string handler)
-        {
-            Start(m_program, handler);
-        }
-
-        internal static void Start(ProgramFixture program, string handler)
-        {
-            CategoryToolsData category = CategoryOf(program);
-            ToolsData tool = category.CategoryTools.Single(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler));
-            foreach (Guid id in new[] { RoofCategory, tool.ToolID, tool.SubOrHowTools.Single(h => h.ToolClickHandler != null && h.ToolClickHandler.Method.Name == handler).ToolID })
-                program.Click(id.ToString());
         }
 
         /// <summary>A plant laid by the plug-in's "on roof" how-tool, clicked on the south surface, its dialogs answered.</summary>
@@ -203,11 +127,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Roof();
             Plant();
             double energy = 0;
-            Dialogs.Answer(() =>
-            {
-                m_program.Click(RoofCategory.ToString());
-                m_program.Click(Category.CategoryTools.Single(t => t.ToolClickHandler?.Method.Name == "EvaluationToolClick").ToolID.ToString());
-            }, form =>
+            Dialogs.Answer(() => Start("EvaluationToolClick"), form =>
             {
                 Control page = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(t => t.Controls[0]).First(c => c is SolarResultPropertiesPage);
                 energy = ((NumericEditor)page.Controls.Find("numEnergyPerYear", true).Single()).Value;

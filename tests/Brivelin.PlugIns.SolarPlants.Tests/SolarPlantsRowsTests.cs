@@ -17,83 +17,16 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 {
     /// <summary>The flat-roof jobs on an area's rows and grid: opposed rows, the grid's rotation, the area's level and the row's task.</summary>
     [Collection("Program")]
-    public class SolarPlantsRowsTests : IDisposable
+    public class SolarPlantsRowsTests : SolarPlantsTest
     {
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
-
-        public SolarPlantsRowsTests(ProgramFixture program)
+        public SolarPlantsRowsTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_program.EnsureWindow();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            Application.DocManager.CloseDocument(m_document);
-        }
-
-        /// <summary>Starts the how-tool whose handler has the name, from the plug-in's entry in the roof category of the main window.</summary>
-        private void Start(string handler)
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            foreach (CategoryToolsData category in categories.Values.OfType<CategoryToolsData>())
-                foreach (ToolsData tool in category.CategoryTools)
-                    foreach (ToolsData how in new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()))
-                        if (how.ToolClickHandler != null && how.ToolClickHandler.Method.Name == handler)
-                        {
-                            how.ToolClickHandler(Application.ActiveView, tool.ToolID);
-                            System.Windows.Forms.Application.DoEvents();
-                            return;
-                        }
-            throw new InvalidOperationException("No entry " + handler);
-        }
-
-        /// <summary>Clicks the points in the view; the dialogs shown get the answer (OK by default) and are listed.</summary>
-        private List<string> Points(Func<Form, DialogResult> answer, params double[] xy)
-        {
-            return Dialogs.Answer(() =>
-            {
-                for (int i = 0; i + 1 < xy.Length; i += 2)
-                    m_program.HandPoint(xy[i], xy[i + 1]);
-            }, answer ?? (f => DialogResult.OK));
-        }
-
-        private BaseSolarArea RectangleArea()
-        {
-            Start("ToolAreaRectangleClick");
-            Points(null, 0, 0, 0, 0, 10, 6);
-            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<BaseSolarArea>().Distinct().Single();
         }
 
         /// <summary>The names of the pages of a properties dialog (its tabs).</summary>
         private static List<string> Pages(Form dialog)
         {
-            return Descendants(dialog).OfType<TabPage>().SelectMany(t => t.Controls.Cast<Control>()).Select(c => c.GetType().Name).ToList();
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
-        }
-
-        /// <summary>Clicks the entry of the main window's menu.</summary>
-        private List<string> Menu(string menu, string key, Func<Form, DialogResult> answer)
-        {
-            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
-            var item = (ToolStripMenuItem)manager.Toolbars["MainMenubar"].ToolStrip.Items[menu];
-            return Dialogs.Answer(item.DropDownItems[key].PerformClick, answer);
-        }
-
-        private static T Find<T>(Control control, string name) where T : Control
-        {
-            return Descendants(control).OfType<T>().First(c => c.Name == name);
+            return All(dialog).OfType<TabPage>().SelectMany(t => t.Controls.Cast<Control>()).Select(c => c.GetType().Name).ToList();
         }
 
         [Fact]
@@ -147,7 +80,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         {
             BaseSolarArea area = RectangleArea();
             Start("PlantOriginSetIconClick");
-            Points(null, 5, 3, 2, 1);
+            Points(5, 3, 2, 1);
 
             // Rotate: the area, the origin, a point along the new x axis; the rotation dialog shows the angle to it.
             Start("PlantRotateOriginIconClick");
@@ -186,7 +119,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         {
             BaseSolarArea area = RectangleArea();
             Start("ToolModuleClick");
-            Points(null, 5, 3, 0, 0);
+            Points(5, 3, 0, 0);
             m_document.Select(area, false);
             Menu("EditMenu", "EditProperties", f => DialogResult.OK);
             var row = (SolarModulRowElement)area.FindChildren(typeof(SolarModulRowElement), false)[0];

@@ -29,47 +29,10 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
     /// hidden in a view, the plant builder; and the rules of the yield and the tariffs.
     /// </summary>
     [Collection("Program")]
-    public class SolarPlantsYieldTests : IDisposable
+    public class SolarPlantsYieldTests : SolarPlantsTest
     {
-        private readonly ProgramFixture m_program;
-        private readonly Document m_document;
-
-        public SolarPlantsYieldTests(ProgramFixture program)
+        public SolarPlantsYieldTests(ProgramFixture program) : base(program)
         {
-            m_program = program;
-            m_program.EnsureWindow();
-            m_document = m_program.NewDocument();
-        }
-
-        public void Dispose()
-        {
-            foreach (Document document in Application.DocList.ToArray())
-                Application.DocManager.CloseDocument(document);
-        }
-
-        /// <summary>Starts the entry of the plug-in in the main window's categories whose handler has the name (see SolarPlantsFlatTests).</summary>
-        private void Start(string handler)
-        {
-            var categories = (System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx");
-            ToolsData tool = categories.Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools)
-                                       .First(t => new[] { t }.Concat(t.SubOrHowTools ?? new ToolsDataList()).Any(h => h.ToolClickHandler?.Method.Name == handler));
-            ToolsData how = new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList()).First(h => h.ToolClickHandler?.Method.Name == handler);
-            how.ToolClickHandler(Application.ActiveView, tool.ToolID);
-            System.Windows.Forms.Application.DoEvents();
-        }
-
-        private void Points(params double[] xy)
-        {
-            Dialogs.Answer(() =>
-            {
-                for (int i = 0; i + 1 < xy.Length; i += 2)
-                    m_program.HandPoint(xy[i], xy[i + 1]);
-            }, f => DialogResult.OK);
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
         }
 
         [Fact]
@@ -113,9 +76,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         [Fact]
         public void AnAreasModulesYieldByTheirSlopeAndAzimuthLessThePerformanceRatiosLosses()
         {
-            Start("ToolAreaRectangleClick");
-            Points(0, 0, 0, 0, 10, 6);
-            BaseSolarArea area = m_document.GetAllObjects(m_document.DocumentGroup).OfType<BaseSolarArea>().Single();
+            BaseSolarArea area = RectangleArea();
             Start("ToolModuleClick");
             Points(5, 3, 0, 0);
             var result = new SolarResultProperties { RegionalSolarYields = 1.0e6 };
@@ -195,11 +156,11 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             BaseProperties[] saved = defaults.Select(p => (BaseProperties)p.Clone()).ToArray();
             try
             {
-                FenviVan.MelvaTix.Elements.Roof.BaseRoofShape roof = SolarPlantsRoofTests.Roof(m_program, m_document);
+                FenviVan.MelvaTix.Elements.Roof.BaseRoofShape roof = Roof();
                 Brivelin.CyAEC.Elements.Roof.RoofCrease crease = roof.GetRoofCreaseAtPos(new Vector3(5, 1, 0));
                 BaseSolarPlant.SolarPlantbuilder.BuildRoofPlant(m_document, crease, 3, 2, 1);
 
-                BaseSolarPlant plant = SolarPlantsRoofTests.ObjectsOf<BaseSolarPlant>(m_document).Single();
+                BaseSolarPlant plant = Objects<BaseSolarPlant>().Single();
                 Assert.Same(crease, plant.ParentRoofCrease);
                 Assert.Same(roof, Brivelin.CyAEC.Elements.Roof.AECRoofElement.TopRoofElement(plant.Parent as AECElement));
                 // 3 x 2 fields, the last of the first row left out; counted are the modules the plant lays on the crease.
@@ -217,9 +178,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         /// <summary>The yield widget's entry in the main window's view menu, as the user clicks it.</summary>
         private void ClickWidgetEntry()
         {
-            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
-            var viewMenu = (ToolStripMenuItem)manager.Toolbars["MainMenubar"].ToolStrip.Items["ViewMenu"];
-            viewMenu.DropDownItems[SolarPlants.SolarWidgetEntryKey].PerformClick();
+            Menu("ViewMenu", SolarPlants.SolarWidgetEntryKey, null);
         }
 
         [Fact]
