@@ -115,29 +115,12 @@ namespace FenviVan.MelvaTix.Tests
             return crease.FindChildren(typeof(BaseRoofSurface), false).Cast<BaseRoofSurface>().Single();
         }
 
+        /// <summary>RoofTimberTests' crease with hall purlins: 0.3 from the eaves, 0.2 from the ridge, fields of at most 2 m.</summary>
         private static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof, params double[] axisX)
         {
-            CyRoofSurface outline = new CyRoofSurface();
-            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
-                outline.Points.Add(p);
-            var rafter = new RafterProperties { Width = 0.1, Height = 0.2 };
-            RayXYZArray axes = new RayXYZArray();
-            foreach (double x in axisX.Length > 0 ? axisX : new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
-                axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
-            Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0,
-                HallPurlins = new HallPurlins { CreateHallPurlin = true, FirstPurlinDistance = 0.3, RidgePurlinDistance = 0.2,
-                    PurlinDistance = 2.0, PurlinWidth = 0.1, PurlinHeight = 0.12, TypVarValue = (int)HallPurlins.TypVar.Standard } };
-            data.SetComponentUsed(RoofComponentType.Rafter, true);
-            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = data };
-            BaseRoofSection section = new BaseRoofSection(doc, new Section());
-            roof.AddChildElement(section, false);
-            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps, CreaseBaseMatrix = new Matrix34(), CreaseCladdingMatrix = new Matrix34() };
-            section.AddChildElement(crease, false);
-            BaseRoofSurface surface = new BaseRoofSurface(doc, null, outline);
-            outline.Tag = surface;
-            crease.AddChildElement(surface, false);
-            crease.axisSurfaceRays = new List<Poly3> { outline };
-            crease.claddingSurfaces = new List<Poly3> { outline };
+            BaseRoofCrease crease = RoofTimberTests.AddCrease(doc, roof, axisX);
+            crease.CreaseProperties.Data.HallPurlins = new HallPurlins { CreateHallPurlin = true, FirstPurlinDistance = 0.3, RidgePurlinDistance = 0.2,
+                PurlinDistance = 2.0, PurlinWidth = 0.1, PurlinHeight = 0.12, TypVarValue = (int)HallPurlins.TypVar.Standard };
             return crease;
         }
     }

@@ -176,14 +176,15 @@ namespace FenviVan.MelvaTix.Tests
             return surface;
         }
 
-        internal static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof)
+        /// <summary>A crease of a 4 x 5 surface with rafters 0.1 x 0.2 on the axes at the x given (0.4 to 3.6, 0.8 apart, when none).</summary>
+        internal static BaseRoofCrease AddCrease(Document doc, BaseRoofShape roof, params double[] axisX)
         {
             CyRoofSurface outline = new CyRoofSurface();
             foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 5, 0), new Vector3(0, 5, 0) })
                 outline.Add(new CyRoofEdge(p.x, p.y, p.z, new CyRoofEdgeInfo { TypeID = 1 }));
             var rafter = new RafterProperties { Width = 0.1, Height = 0.2 };
             RayXYZArray axes = new RayXYZArray();
-            foreach (double x in new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
+            foreach (double x in axisX.Length > 0 ? axisX : new[] { 0.4, 1.2, 2.0, 2.8, 3.6 })
                 axes.Add(new RayXYZ(false, new Vector3(x, -1, 0), new Vector3(0, 7, 0)));
             Crease data = new Crease { Rafter = rafter, RafterAxisField = axes, Pitch = 0.5, Overhang = 0.0, HallPurlins = new HallPurlins() };
             data.SetComponentUsed(RoofComponentType.Rafter, true);
