@@ -21,14 +21,21 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
 
     /// <summary>The plug-in's tools from their entries in the main window, points, keys and double clicks handed through the view.</summary>
     [Collection("Constructional parts program")]
-    public class ConstructionalPartsToolTests
+    public class ConstructionalPartsToolTests : IDisposable
     {
         private readonly ProgramFixture m_program;
+        private readonly Document m_document;
 
         public ConstructionalPartsToolTests(ProgramFixture program)
         {
             m_program = program;
             m_program.EnsureWindow();
+            m_document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(m_document);
         }
 
         private ViewMap View
@@ -52,171 +59,149 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             }, f => DialogResult.OK);
         }
 
-        private static List<T> Elements<T>(Document document)
+        private List<T> Elements<T>()
         {
-            return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<T>().ToList();
+            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().ToList();
         }
 
         [Fact]
         public void ASupportIsPlacedAtTheClickAndTheToolStaysForTheNext()
         {
-            Document document = m_program.NewDocument();
             Use("SupportRectTool", 3, 3);
-            Assert.Single(Elements<BaseSupport>(document));
-            Assert.IsType<Support.SupportRectToolOnePoint>(document.ToolStack.Peek());
-            Application.DocManager.CloseDocument(document);
+            Assert.Single(Elements<BaseSupport>());
+            Assert.IsType<Support.SupportRectToolOnePoint>(m_document.ToolStack.Peek());
         }
 
         [Fact]
         public void ADivideRoomWallRunsBetweenItsTwoPoints()
         {
-            Document document = m_program.NewDocument();
             Use("WallDivideRoom", 0, 5, 6, 5);
-            Line3 axis = (Line3)Elements<DivideRoomWall>(document).Single().CenterLine;
+            Line3 axis = (Line3)Elements<DivideRoomWall>().Single().CenterLine;
             Assert.True(axis.p1.NearEqual(new Vector3(0, 5, 0)) && axis.p2.NearEqual(new Vector3(6, 5, 0)));
-            Application.DocManager.CloseDocument(document);
         }
 
         [Fact]
         public void LeftInputPutsThePickedLineOnAFaceOfTheOuterWall()
         {
-            Document document = m_program.NewDocument();
             Use("WallOuter");
             Use("WallHow2");
-            ((Wall.WallTool)document.ToolStack.Peek()).ToggleInputMode();
+            ((Wall.WallTool)m_document.ToolStack.Peek()).ToggleInputMode();
             Use(null, 0, 0, 4, 0);
-            BaseWall wall = Elements<BaseWall>(document).Single();
+            BaseWall wall = Elements<BaseWall>().Single();
             Line3 axis = (Line3)wall.CenterLine;
             // Half the default thickness of 0.24 to the side of the picked line.
             Assert.True(axis.p1.NearEqual(new Vector3(0, -0.12, 0)) && axis.p2.NearEqual(new Vector3(4, -0.12, 0)));
             Assert.Equal(WallType.WallOuter, ((Brivelin.CyAEC.Elements.Wall.BaseWallProperties)wall.Props).WallType);
-            Application.DocManager.CloseDocument(document);
         }
 
         [Fact]
         public void AWallIsSplitWhereItIsClicked()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 6, 0);
             Use("EditWallHow4", 3, 0);
-            Assert.Equal(new[] { 3.0, 3.0 }, Elements<BaseWall>(document).Select(w => Math.Round(w.Length, 6)));
-            Application.DocManager.CloseDocument(document);
+            Assert.Equal(new[] { 3.0, 3.0 }, Elements<BaseWall>().Select(w => Math.Round(w.Length, 6)));
         }
 
         [Fact]
         public void CeilingsAreDrawnByRectangleAndByAPolygonEndedWithADoubleClick()
         {
-            Document document = m_program.NewDocument();
             Use("CeilingHowRect", 0, 0, 6, 4);
             Use("CeilingHowPolygon", 0, 10, 4, 10, 4, 14);
             View.HandDoubleClick(new Vector3(0, 14, 0));
-            Assert.Equal(2, Elements<BaseCeiling>(document).Count);
-            Application.DocManager.CloseDocument(document);
+            Assert.Equal(2, Elements<BaseCeiling>().Count);
+        }
+
+        /// <summary>A square drawn with the rectangle entry and a triangle with the polygon entry, at x: two foundations.</summary>
+        private void DrawsTwoFoundations(string rectangle, string polygon, double x)
+        {
+            Use(rectangle, x, 0, x + 2, 2);
+            Use(polygon, x, 5, x + 2, 5, x + 2, 7, x, 5);
+            Assert.Equal(2, Elements<BaseFoundation>().Count);
         }
 
         [Fact]
         public void FoundationsAreDrawnByRectangleAndByPolygon()
         {
-            Document document = m_program.NewDocument();
-            Use("FoundationToolRect", 10, 0, 12, 2);
-            Use("FoundationToolPoly", 10, 5, 12, 5, 12, 7, 10, 5);
-            Assert.Equal(2, Elements<BaseFoundation>(document).Count);
-            Application.DocManager.CloseDocument(document);
+            DrawsTwoFoundations("FoundationToolRect", "FoundationToolPoly", 10);
         }
 
         [Fact]
         public void BasePlatesAreDrawnByRectangleAndByPolygon()
         {
-            Document document = m_program.NewDocument();
-            Use("FoundationToolPlateRect", 20, 0, 22, 2);
-            Use("FoundationToolPlatePoly", 20, 5, 22, 5, 22, 7, 20, 5);
-            Assert.Equal(2, Elements<BaseFoundation>(document).Count);
-            Application.DocManager.CloseDocument(document);
+            DrawsTwoFoundations("FoundationToolPlateRect", "FoundationToolPlatePoly", 20);
         }
 
         [Fact]
         public void AnOpeningToolFindsTheWallUnderThePointAndStaysWhenClickedBesideIt()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 6, 0);
             Use("DoorToolDefault", 2, 0);
-            var tool = (Openings.DoorTool)document.ToolStack.Peek();
-            Assert.Same(Elements<BaseWall>(document).Single(), tool.InsertionWall);
+            var tool = (Openings.DoorTool)m_document.ToolStack.Peek();
+            Assert.Same(Elements<BaseWall>().Single(), tool.InsertionWall);
             View.HandPoint(new Vector3(2, 3, 0));
             Assert.Null(tool.InsertionWall);
-            Assert.Same(tool, document.ToolStack.Peek());
-            Application.DocManager.CloseDocument(document);
+            Assert.Same(tool, m_document.ToolStack.Peek());
         }
 
         [Fact]
         public void ADoorAndAWindowArePlacedInAWallDrawnBefore()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 8, 0);
             Use("DoorToolDefault", 2, 0);
             Use("WindowToolConstruction", 6, 0);
-            List<IAECElement> openings = Elements<BaseWall>(document).Single().Children;
+            List<IAECElement> openings = Elements<BaseWall>().Single().Children;
             Assert.Single(openings.OfType<BaseDoor>());
             Assert.Single(openings.OfType<BaseWindowConstruction>());
-            Application.DocManager.CloseDocument(document);
         }
 
         [Fact]
         public void HolesArePlacedInAWallAndInACeiling()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 8, 0);
             Use("HoleHowFree", 4, 0);
             Use("CeilingHowRect", 0, 10, 6, 14);
             Use("HoleCeilingTool");
             Use("HoleHowFree", 3, 12);
-            Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseHole>());
-            Assert.Single(Elements<BaseCeiling>(document).Single().Children.OfType<BaseHole>());
-            Application.DocManager.CloseDocument(document);
+            Assert.Single(Elements<BaseWall>().Single().Children.OfType<BaseHole>());
+            Assert.Single(Elements<BaseCeiling>().Single().Children.OfType<BaseHole>());
         }
 
         [Fact]
         public void ACutOutIsPlacedInAWallDrawnBefore()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 8, 0);
             Use("CutOutTool");
             Use("CutOutHowFree", 4, 0);
-            Assert.Single(Elements<BaseWall>(document).Single().Children.OfType<BaseCutOut>());
-            Application.DocManager.CloseDocument(document);
+            Assert.Single(Elements<BaseWall>().Single().Children.OfType<BaseCutOut>());
         }
 
         [Fact]
         public void AWallIsExtendedToAPointAndTrimmedAtTheWallItMeets()
         {
-            Document document = m_program.NewDocument();
             Use("WallHow2", 0, 0, 4, 0);
             // Extend: the wall picked near its end, then the new end.
             Use("EditWallHow1", 3.9, 0, 6, 0);
-            BaseWall wall = Elements<BaseWall>(document).Single();
+            BaseWall wall = Elements<BaseWall>().Single();
             Assert.Equal(6.0, wall.Length, 9);
             // Trim: the wall picked on the part that stays, then the wall it meets.
             Use("WallHow2", 5, -2, 5, 2);
             Use("EditWallHow2", 1, 0, 5, 1);
             Assert.True(wall.CenterLine.p1.NearEqual(new Vector3(0, 0, 0)) && wall.CenterLine.p2.NearEqual(new Vector3(5, 0, 0)));
-            Application.DocManager.CloseDocument(document);
         }
 
         [Fact]
         public void TheCounterWallToolEndedThroughItsNumericInputKeepsItsWalls()
         {
-            Document document = m_program.NewDocument();
             Use("WallOuter");
             Use("WallHow3", 0, 0, 6, 0);
             View.HandDoubleClick(new Vector3(6, 4, 0));
             // The numeric input runs on top of the wall tool; a double click ends it and the wall tool runs again.
-            Assert.IsType<Wall.NumInputWallTool>(document.ToolStack.Peek());
+            Assert.IsType<Wall.NumInputWallTool>(m_document.ToolStack.Peek());
             View.HandDoubleClick(new Vector3(6, 4, 0));
-            Assert.IsType<Wall.WallTool>(document.ToolStack.Peek());
-            document.ToolStack.AbortAllTools();
-            Assert.Equal(0, document.ToolStack.Count);
-            Assert.Equal(2, Elements<BaseWall>(document).Count(w => !w.IsInterim));
-            Application.DocManager.CloseDocument(document);
+            Assert.IsType<Wall.WallTool>(m_document.ToolStack.Peek());
+            m_document.ToolStack.AbortAllTools();
+            Assert.Equal(0, m_document.ToolStack.Count);
+            Assert.Equal(2, Elements<BaseWall>().Count(w => !w.IsInterim));
         }
     }
 }
