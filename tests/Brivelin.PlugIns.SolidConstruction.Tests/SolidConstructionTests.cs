@@ -16,21 +16,8 @@ using Application = Brivelin.CyCore.Application;
 
 namespace Brivelin.PlugIns.SolidConstruction.Tests
 {
-    /// <summary>The program's fixture; when it is done the core no longer points at its closed main window.</summary>
-    public sealed class SolidProgramFixture : IDisposable
-    {
-        public ProgramFixture Program { get; } = new ProgramFixture();
-
-        public void Dispose()
-        {
-            Program.Dispose();
-            Application.MDIParent = null;
-            System.Windows.Forms.Application.DoEvents();
-        }
-    }
-
     [CollectionDefinition("Program")]
-    public class ProgramCollection : ICollectionFixture<SolidProgramFixture>
+    public class ProgramCollection : ICollectionFixture<ProgramFixture>
     {
     }
 
@@ -42,9 +29,9 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
 
         private readonly ProgramFixture program;
 
-        public SolidConstructionTests(SolidProgramFixture fixture)
+        public SolidConstructionTests(ProgramFixture fixture)
         {
-            program = fixture.Program;
+            program = fixture;
             program.EnsureWindow();
         }
 
