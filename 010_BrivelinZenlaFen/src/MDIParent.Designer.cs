@@ -52,6 +52,19 @@ namespace Brivelin.ZenlaFen
             new[] { "ShowLineWidth", "S" }, new[] { "ShowGuides", "S" }, new[] { "Select", "S" }, new[] { "SelectHow1", "S" }, new[] { "NewSectionView", "S" },
             new[] { "ViewOrtho", "S" }, new[] { "InternalLights", "S" },
             new[] { "DispWire", "S" }, new[] { "DispInklined", "S" }, new[] { "DispFullFeatured", "S" }, new[] { "DispGTex", "S" }, new[] { "DispHiddenLine", "S" },
+            // The guide, measuring, dimension and text families of the What bar (popups replay their checked family) and
+            // their How options, as the tool click switch names them; state buttons, so that the option chosen last starts again.
+            new[] { "Guides", "P", "GuideLine", "GuideRange", "GuideRect", "GuideCircle", "GuideEllipse", "GuideLine3D" },
+            new[] { "Measurement", "P", "SingleMeasurement", "MultiMeasurement", "MeasurementHeight1", "MeasurementHeight2", "CumulativeMeasurement", "AngleMeasurement" },
+            new[] { "Text", "P", "TextTool", "TextLabelTool" },
+            new[] { "GuideLine", "S" }, new[] { "GuideRange", "S" }, new[] { "GuideRect", "S" }, new[] { "GuideCircle", "S" }, new[] { "GuideEllipse", "S" }, new[] { "GuideLine3D", "S" },
+            new[] { "SingleMeasurement", "S" }, new[] { "MultiMeasurement", "S" }, new[] { "MeasurementHeight1", "S" }, new[] { "MeasurementHeight2", "S" },
+            new[] { "CumulativeMeasurement", "S" }, new[] { "AngleMeasurement", "S" }, new[] { "TextTool", "S" }, new[] { "TextLabelTool", "S" }, new[] { "Measuring", "S" },
+            new[] { "GuideHow1", "S" }, new[] { "GuideHow2", "S" }, new[] { "GuideHow3", "S" }, new[] { "GuideHow4", "S" }, new[] { "GuideHow5", "S" }, new[] { "GuideHow6", "S" }, new[] { "GuideHow7", "S" }, new[] { "GuideHow8", "S" },
+            new[] { "GuideCircleHow1", "S" }, new[] { "GuideCircleHow2", "S" }, new[] { "GuideCircleHow3", "S" }, new[] { "GuideCircleHow4", "S" }, new[] { "GuideCircleHow5", "S" }, new[] { "GuideCircleHow6", "S" }, new[] { "GuideEllipseHow1", "S" }, new[] { "GuideEllipseHow2", "S" }, new[] { "GuideEllipseHow3", "S" },
+            new[] { "Guide3DHow1", "S" }, new[] { "Guide3DHow2", "S" }, new[] { "Guide3DHow3", "S" }, new[] { "Guide3DHow4", "S" }, new[] { "Guide3DHow5", "S" }, new[] { "Guide3DHow6", "S" }, new[] { "Guide3DHow7", "S" }, new[] { "Guide3DHow8", "S" }, new[] { "Guide3DHow9", "S" }, new[] { "Guide3DHow10", "S" }, new[] { "Guide3DHow11", "S" }, new[] { "Guide3DHow12", "S" },
+            new[] { "MeasuringDistance", "S" }, new[] { "MeasuringLinePoint", "S" }, new[] { "MeasuringDistancePolygon", "S" }, new[] { "MeasuringAngle", "S" }, new[] { "MeasuringDistancePolygonText", "S" },
+            new[] { "SingleMeasurementHow1", "S" }, new[] { "SingleMeasurementHow2", "S" }, new[] { "SingleMeasurementHow3", "S" }, new[] { "SingleMeasurementHow4", "S" }, new[] { "SingleMeasurementHow5", "S" }, new[] { "MultiMeasurementHow1", "S" }, new[] { "MultiMeasurementHow2", "S" }, new[] { "MultiMeasurementHow3", "S" }, new[] { "CumulativeMeasurementHow1", "S" }, new[] { "CumulativeMeasurementHow2", "S" },
             new[] { "BackColor", "S" }, new[] { "BackPic", "S" }, new[] { "BackPicTile", "S" }, new[] { "BackPicCenter", "S" }, new[] { "BackPicEnvironment", "S" }, new[] { "BackGradient", "S" },
         };
 
@@ -61,8 +74,11 @@ namespace Brivelin.ZenlaFen
             new[] { "MainMenubar", "Menu", "FileMenu", "EditMenu", "ViewMenu", "Settings", "OutputMenu", "WindowMenu", "HelpMenu" },
             new[] { "Standard", "Standard", "New", "Open", "Save", "Print", "Undo", "Redo", "Cut", "Copy", "Paste", "Delete", "Grid", "Snap", "SnapOnObjects", "ShowLineWidth", "ShowGuides" },
             new[] { "Window", "Window", "New2DView", "New3DView", "NewSectionView", "TabbedMDI" },
-            new[] { "What", "What", "Select", "Tools" },
+            new[] { "What", "What", "Select", "Tools", "Guides", "Measuring", "Measurement", "Text" },
             new[] { "How", "How", "SelectHow1", "SectionViewHow1", "SectionViewHow2", "TextHow1", "TextLabelHowLine", "GuideRectHow1", "AngleMeasurementHow1", "MeasurementHeight1How1", "MeasurementHeight2How1",
+                    "GuideHow1", "GuideHow2", "GuideHow3", "GuideHow4", "GuideHow5", "GuideHow6", "GuideHow7", "GuideHow8", "GuideCircleHow1", "GuideCircleHow2", "GuideCircleHow3", "GuideCircleHow4", "GuideCircleHow5", "GuideCircleHow6", "GuideEllipseHow1", "GuideEllipseHow2", "GuideEllipseHow3",
+                    "Guide3DHow1", "Guide3DHow2", "Guide3DHow3", "Guide3DHow4", "Guide3DHow5", "Guide3DHow6", "Guide3DHow7", "Guide3DHow8", "Guide3DHow9", "Guide3DHow10", "Guide3DHow11", "Guide3DHow12",
+                    "MeasuringDistance", "MeasuringLinePoint", "MeasuringDistancePolygon", "MeasuringAngle", "MeasuringDistancePolygonText", "SingleMeasurementHow1", "SingleMeasurementHow2", "SingleMeasurementHow3", "SingleMeasurementHow4", "SingleMeasurementHow5", "MultiMeasurementHow1", "MultiMeasurementHow2", "MultiMeasurementHow3", "CumulativeMeasurementHow1", "CumulativeMeasurementHow2",
                     "MoveSelection", "MoveSelectionPoint", "MirrorAxis", "MirrorAtCenter", "MirrorCopyAxis", "MirrorCopyCenter",
                     "RotateSelectionViewPlane", "RotateSelectionZAxis", "RotateSelectionXAxis", "RotateSelectionYAxis",
                     "MultiCopySelection", "CopySelectionPoint", "DrawingPriorityUp", "DrawingPriorityDown", "AssignProperties" },

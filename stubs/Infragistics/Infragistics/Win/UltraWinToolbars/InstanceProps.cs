@@ -27,7 +27,21 @@ namespace Infragistics.Win.UltraWinToolbars
     public DefaultableBoolean Visible
     {
       get { return visible; }
-      set { visible = value; tool.SyncItems(); }
+      set
+      {
+        visible = value;
+        tool.SyncItems();
+        // A root tool is shown nowhere itself: its visibility reaches the instances made from it, as the
+        // main window's How families show and hide their options through the root tools.
+        if (tool.IsRoot)
+        {
+          foreach (ToolBase instance in tool.SharedProps.Users)
+          {
+            if (instance != tool)
+              instance.InstanceProps.Visible = value;
+          }
+        }
+      }
     }
 
     public bool IsFirstInGroup

@@ -115,12 +115,18 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>The control that a control container tool shows.</summary>
     public Control Control { get; set; }
 
+    /// <summary>Whether this is the manager's root tool of its key (not an instance placed in a toolbar, menu or group).</summary>
+    internal bool IsRoot
+    {
+      get { return owner is UltraToolbarsManager; }
+    }
+
     /// <summary>The root tool of this key in the manager, or this tool while it has none.</summary>
     internal ToolBase RootTool
     {
       get
       {
-        if (owner is UltraToolbarsManager)
+        if (IsRoot)
           return this;
         UltraToolbarsManager manager = ToolbarsManager;
         ToolBase root = manager != null ? manager.Tools.Find(Key) : null;
