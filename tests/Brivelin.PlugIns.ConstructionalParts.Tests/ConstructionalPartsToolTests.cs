@@ -203,5 +203,39 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Equal(0, m_document.ToolStack.Count);
             Assert.Equal(2, Elements<BaseWall>().Count(w => !w.IsInterim));
         }
+
+        /// <summary>The tool options windows open in the main window.</summary>
+        private static List<Control> OptionsWindowControls()
+        {
+            return System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().Where(w => w.Visible).SelectMany(w => w.Controls.Cast<Control>()).ToList();
+        }
+
+        [Fact]
+        public void TheWallToolStartedFromItsEntryShowsItsOptionsWindow()
+        {
+            Use("WallOuter");
+            Use("WallHow2");
+            Control options = OptionsWindowControls().Single();
+            Assert.Same(m_document.ToolStack.Peek(), ((Brivelin.CyCore.Tools.ToolOptionsControl)options).ParentTool);
+            Assert.IsType<Wall.WallTool>(m_document.ToolStack.Peek());
+        }
+
+        [Fact]
+        public void AWallLengthTypedInTheNumericInputIsTheWallsLength()
+        {
+            Use("WallOuter");
+            Use("WallHow3", 0, 0, 4, 0);
+            View.HandDoubleClick(new Vector3(4, 3, 0));
+            var input = OptionsWindowControls().OfType<Brivelin.CyCore.Controls.ToolNumericInputControl>().Single();
+            var length = input.Controls.OfType<TextBox>().Single(t => t.Name == "txtLength");
+            Assert.Equal(4.0, double.Parse(length.Text), 9);
+            length.Text = 6.5.ToString();
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(length, new object[] { new KeyEventArgs(Keys.Enter) });
+            View.HandDoubleClick(new Vector3(6.5, 3, 0));
+            m_document.ToolStack.AbortAllTools();
+            BaseWall first = Elements<BaseWall>().Single(w => ((Line3)w.CenterLine).p1.NearEqual(new Vector3(0, 0, 0)));
+            Assert.Equal(6.5, first.Length, 9);
+            Assert.True(((Line3)first.CenterLine).p2.NearEqual(new Vector3(6.5, 0, 0)));
+        }
     }
 }

@@ -84,6 +84,7 @@ namespace Brivelin.CyCore
                 previous.OnDeactivate();
             }
             m_tools.Add(tool);
+            tool.EnsureOptionsControl();
             tool.OnActivate();
             OnActiveToolChanged();
             return true;

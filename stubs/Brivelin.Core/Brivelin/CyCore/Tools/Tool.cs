@@ -263,10 +263,27 @@ namespace Brivelin.CyCore.Tools
         {
         }
 
-        /// <summary>Builds the tool's options control (the base builds an empty one).</summary>
+        /// <summary>Builds the tool's options control: the base one offers the properties the tool builds with (its
+        /// button opens their dialog, whose close reaches OnPropertiesChanged); empty when the tool has none.</summary>
         protected virtual void CreateOptionsControl()
         {
             optionsControl = new ToolOptionsControl(this);
+            if (Properties.Count > 0)
+            {
+                var button = new Button { Text = "Properties...", AutoSize = true, Location = new System.Drawing.Point(6, 6) };
+                button.Click += delegate { Menu_PropertiesClick(button, new Brivelin.CyUtil.Windows.Forms.DialogEventArgs()); };
+                optionsControl.Controls.Add(button);
+                optionsControl.Size = new System.Drawing.Size(160, 40);
+            }
+        }
+
+        /// <summary>The tool stack builds the options control of a tool that has none yet when it starts the tool.</summary>
+        internal void EnsureOptionsControl()
+        {
+            if (optionsControl == null)
+            {
+                CreateOptionsControl();
+            }
         }
 
         /// <summary>Shows the objects of the type in the view again where the view hides them (a tool that works on them needs them seen).</summary>
