@@ -108,6 +108,8 @@ namespace Brivelin.PlugIns.Terrain.Tests
             // Walls of 0.24 m along a closed chain of 10 m by 8 m: the building's outer faces 10.24 m by 8.24 m, from the
             // basement's foot (-2.5) up; the terrain's 2 m of it are cut.
             Use("WallHow1", 0, 0, 10, 0, 10, 8, 0, 8, 0, 0);
+            // The walls stand on the new basement story, at its level.
+            Assert.Equal(new[] { -2.5 }, document.GetAllObjects(document.DocumentGroup).OfType<Brivelin.CyAEC.Elements.BaseWall>().Select(w => Math.Round(w.Level, 6)).Distinct());
 
             double total;
             double cut = Excavation(out total)["strBuildingPlural"];
