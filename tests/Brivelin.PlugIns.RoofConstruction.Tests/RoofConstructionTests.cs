@@ -408,6 +408,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             ParamFieldDivider divider = rafters.DivideProperties.Divider;
             Assert.Equal(new[] { -0.05, 10.05, 0.8 }, new[] { divider.mStartPos, divider.mEndPos, divider.AxisMeasure }.Select(v => Math.Round(v, 6)));
             Assert.Equal(13, rafters.FindChildren(typeof(BeamRafter), true).Count);
+            // The roof holds the materials its beams take by index (up to the ninth, ridge purlins); each rafter has one.
+            Assert.InRange(roof.RoofProps.Materials.Count, 9, int.MaxValue);
+            Assert.All(rafters.FindChildren(typeof(BeamRafter), true).Cast<BeamRafter>(), r => Assert.NotNull(r.Material));
         }
 
         [Fact]

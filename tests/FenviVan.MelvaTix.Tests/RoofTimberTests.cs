@@ -96,6 +96,8 @@ namespace FenviVan.MelvaTix.Tests
         {
             Document doc = new Document();
             BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
+            // Its materials, as its other constructors and RebuildSurfaces give it.
+            roof.InitMaterials();
             // A gable 4 m long and 4 m deep, ridge 1 m up; rafters at x = 1 and 3 on both sides, a collar beam of
             // 0.1 on a support of 0.5 on the south side.
             TiePiece collarBeam = new TiePiece { Create = true, SupportHeight = 0.5, Width = 0.08, Height = 0.1 };
@@ -110,6 +112,8 @@ namespace FenviVan.MelvaTix.Tests
             Assert.All(tiePieces, t => Assert.Equal(new[] { 1.2, 0.6, 1.6 }, new[] { ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.y,
                 ((Matrix34)t.Transformation.Matrix.GetMatrix34()).Origin.z, ((NcNode)t.Bough).Parameter.Find("LX").mVal.dVal }.Select(v => System.Math.Round(v, 6))));
             Assert.Empty(north.Children.OfType<BeamTiePiece>());
+            // They take the roof's timber material (its eighth).
+            Assert.All(tiePieces, t => Assert.Same(roof.RoofProps.Materials[7], t.Material));
             // Only the template asked for is laid (not the first, unused one); the nodes record its place in the crease.
             int templateIndex = -1;
             Assert.True(((NcNode)tiePieces[0].Bough).Attributes.GetValue("TempIndex", ref templateIndex));

@@ -132,13 +132,13 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			return props != null && (props.ManuelStatus & (int)flag) != 0;
 		}
 
-		/// <summary>The element's material: the one copied in, else the first of its properties' materials.</summary>
+		/// <summary>The element's material: the one copied in, else its properties' material.</summary>
 		public virtual AECMaterial Material
 		{
 			get
 			{
 				AECNcNodeElementProperties props = GetAECProperties as AECNcNodeElementProperties;
-				return material ?? (props != null && props.Materials.Count > 0 ? props.Materials[0] as AECMaterial : null);
+				return material ?? (props != null ? props.Material : null);
 			}
 			set { material = value; }
 		}

@@ -87,9 +87,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		// Rendering: the visual materials are the renderer's; the stand-in keeps none.
+		/// <summary>Gives the roof's properties the default materials its beams take by index (UpdateBeamMaterial, tie pieces); the visual ones are the renderer's.</summary>
 		public virtual void InitMaterials()
 		{
+			if (ShapeProps != null)
+				ShapeProps.CreateDefaultMaterials();
 		}
 
 		/// <summary>The chimneys of the current building (CollectChimneys).</summary>
