@@ -101,6 +101,8 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Equal(2, result.ProfileAxesH.Count);
             Assert.Equal(4, result.EndClampPositions.Count);
             Assert.Empty(result.MidClampPositions);
+            // The hole tool's change has built the plant's list anew: one module.
+            Assert.Equal(1, plant.PartsListProps.PartsList.ItemList.Single(i => i.ArticleNumber == "5537").Amount);
 
             // Edit > Properties on the plant, confirmed: its list is built anew for the one module.
             m_document.Select(plant, false);
