@@ -14,6 +14,9 @@ namespace Brivelin.CyCore.Guides
         /// <summary>How far the guide reaches beyond its points.</summary>
         public GuideLineExtensionType ExtensionType { get; set; } = GuideLineExtensionType.Both;
 
+        /// <summary>The kind of guide the two points make (a line, or a rectangle, circle or ellipse of the tools derived from this one).</summary>
+        public GuideType Type { get; set; } = GuideType.Line;
+
         /// <summary>Whether the tool makes 3D guides (without a reference plane) instead of guides of the view.</summary>
         public bool In3D { get; set; }
 
@@ -28,7 +31,7 @@ namespace Brivelin.CyCore.Guides
                 Points.RemoveAt(1);
                 return Result.Continue;
             }
-            Document.Insert(In3D ? (BaseObject)new BGuide3D(Document, Points[0], point, null) : new BGuide(Document, false, GuideType.Line, ExtensionType, GuideLineType.eFRAMEWORK, GuideProperties.Current, Points[0], point), Foil, Document.UndoMode.Standard);
+            Document.Insert(In3D ? (BaseObject)new BGuide3D(Document, Points[0], point, null) : new BGuide(Document, false, Type, ExtensionType, GuideLineType.eFRAMEWORK, GuideProperties.Current, Points[0], point), Foil, Document.UndoMode.Standard);
             return Result.CompleteNew;
         }
     }
