@@ -1,6 +1,8 @@
 using FenviVan.MelvaTix.Elements.Common;
 using System.Runtime.Serialization;
 using Brivelin.CyMath;
+using Brivelin.CyMath.Geo3D;
+using Brivelin.CyRoof;
 using Brivelin.CyCore;
 using Brivelin.CyNcStruct;
 using Brivelin.CyAEC.Elements;
@@ -18,6 +20,33 @@ namespace FenviVan.MelvaTix.Elements
 		public virtual Matrix34 GetMatrixFromAxis(Vector3 org, Vector3 end)
 		{
 			return Matrix34.FromTwoPoints(org, end);
+		}
+
+		/// <summary>
+		/// A node on the roof edge: its axis runs from the edge's start to its end (at level zero), with the section
+		/// of <paramref name="props"/> and the edge's length; null for a missing or zero-length edge.
+		/// </summary>
+		protected static NcNode CreateEdgeNode(CyRoofEdge rfe, AECNcNodeElementProperties props, out Line3 edge)
+		{
+			edge = null;
+			if (rfe == null || rfe.P2 == null)
+				return null;
+			Vector3 p1 = new Vector3(rfe);
+			Vector3 p2 = new Vector3(rfe.P2);
+			double length = (p2 - p1).Length;
+			if (length < 1e-6)
+				return null;
+			NcNode node = new NcNode(null);
+			node.Name = props != null && props.Bough != null ? props.Bough.Name : null;
+			node.Matrix = Matrix34.FromTwoPoints(p1, p2);
+			node.SetParaDouble("LX", length);
+			if (props != null)
+			{
+				node.SetParaDouble("WY", props.Width);
+				node.SetParaDouble("HZ", props.Height);
+			}
+			edge = new Line3(p1, p2);
+			return node;
 		}
 
 		public BaseNcBeam()

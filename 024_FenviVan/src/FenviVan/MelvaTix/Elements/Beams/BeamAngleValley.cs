@@ -15,31 +15,17 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual CyRoofEdge roofEdgeReference { get; set; }
 
-		/// <summary>
-		/// The rafter's node on the roof edge: its axis runs from the edge's start to its end (at level
-		/// zero), with the rafter's section and the edge's length; the rafter keeps the edge's line.
-		/// </summary>
+		/// <summary>The rafter's node on the roof edge (<see cref="BaseNcBeam.CreateEdgeNode"/>); the rafter keeps the edge's line and length.</summary>
 		public virtual NcNode GetNcNode(CyRoofEdge rfe)
 		{
-			if (rfe == null || rfe.P2 == null)
-				return null;
-			Vector3 p1 = new Vector3(rfe);
-			Vector3 p2 = new Vector3(rfe.P2);
-			double length = (p2 - p1).Length;
-			if (length < 1e-6)
-				return null;
 			BeamAngleValleyProperties props = Properties.GetTypedObject(typeof(BeamAngleValleyProperties)) as BeamAngleValleyProperties;
-			NcNode node = new NcNode(null);
-			node.Name = props != null && props.Bough != null ? props.Bough.Name : null;
-			node.Matrix = Matrix34.FromTwoPoints(p1, p2);
-			node.SetParaDouble("LX", length);
+			Line3 edge;
+			NcNode node = CreateEdgeNode(rfe, props, out edge);
+			if (node == null)
+				return null;
 			if (props != null)
-			{
-				node.SetParaDouble("WY", props.Width);
-				node.SetParaDouble("HZ", props.Height);
-				props.Length = length;
-			}
-			EdgeCoords = new Line3(p1, p2);
+				props.Length = (edge.P2 - edge.P1).Length;
+			EdgeCoords = edge;
 			roofEdgeReference = rfe;
 			return node;
 		}
