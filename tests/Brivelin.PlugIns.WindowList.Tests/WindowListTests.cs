@@ -49,13 +49,9 @@ namespace Brivelin.PlugIns.WindowList.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "Windows" + Guid.NewGuid().ToString("N") + ".csv");
             Document document = m_program.NewDocument();
-            // A wall drawn by 016's wall tool, then two windows placed into it by its window tool, of the template a
-            // user sets: 1.2 m by 1.4 m, one casement.
+            // A wall drawn by 016's wall tool, then two windows placed into it by its window tool, of the default
+            // construction (one casement) in the size a user sets: 1.2 m by 1.4 m.
             var template = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
-            var casement = new CasementRectangle(template.Construction);
-            casement.NodeRightTop.NodeX = 1;
-            casement.NodeRightTop.NodeY = 1;
-            template.Construction.Casements.Add(casement);
             template.Width = 1.2;
             template.Height = 1.4;
             Dialogs.Answer(() =>
@@ -69,7 +65,6 @@ namespace Brivelin.PlugIns.WindowList.Tests
                 m_program.HandPoint(6, 0);
                 document.ToolStack.AbortAllTools();
             }, form => DialogResult.OK);
-            template.Construction.Casements.Clear();
             template.Width = template.Height = 0;
             // The dialog answered as a user does: the file typed into the report settings, OK.
             List<string> shown = Dialogs.Answer(() => WindowListItem().PerformClick(), dialog =>

@@ -10,6 +10,10 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
     {
     public WindowConstructionProperties() : base(typeof(BaseWindowConstruction), 0)
         {
+            // The default construction: one rectangular casement over the raster's one field.
+            var casement = new CasementRectangle(Construction);
+            casement.NodeRightTop.NodeX = casement.NodeRightTop.NodeY = 1;
+            Construction.Casements.Add(casement);
         }
 
         public WindowConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
