@@ -104,6 +104,40 @@ namespace Brivelin.PlugIns.Quantities.Tests
         }
 
         [Fact]
+        public void ViewerShowsTheDetailsOfTheWallsForEachAreaType()
+        {
+            _program.Click(Key("strMenuEntryViewer"));
+            QuantitiesViewer viewer = PlugIn.Viewer;
+            var visibilityTree = (QuantitiesVisibilityTree)viewer.Controls["quantitiesVisibilityTree"];
+            ((AECModelTree)viewer.Controls["aecModelTree"]).Nodes[0].Nodes[0].Checked = true;
+            // The walls' outside and inside structural areas (the first two wall nodes; the tree is built anew on a change).
+            string[] areaTypes = { "Brivelin.CyAEC.Elements.BaseWall:1", "Brivelin.CyAEC.Elements.BaseWall:3" };
+            Func<string, TreeNode> node = key => visibilityTree.Nodes.Find(key, true).Single();
+            Assert.Equal(new[] { "strContactArea", "strSurfaceArea" }, areaTypes.Select(key => node(key).Text));
+            string details = null;
+            try
+            {
+                foreach (string key in areaTypes)
+                    node(key).Checked = true;
+                Dialogs.Answer(() => ((Button)viewer.Controls["btnDetails"]).PerformClick(), form =>
+                {
+                    details = form.Controls.OfType<TextBox>().Single().Text;
+                    return DialogResult.OK;
+                });
+            }
+            finally
+            {
+                // The visualizer shares its visibilities with the defaults: the next viewer starts unchecked.
+                foreach (QuantitiesVisibility visibility in Quantities.DefaultVisualizerProperties.Visibilities)
+                    visibility.Visible = false;
+            }
+
+            // The first wall (0,0 to 10,0): its outside face whole, its inside face in the two rooms.
+            Assert.Contains("strContactArea\n==============\n\nStory 1:\n\n10.00 * 2.50\n= 25.00 m²", details.Replace("\r\n", "\n"));
+            Assert.Contains("strSurfaceArea\n==============\n\nStory 1:\n\n4.76 * 2.50 + 4.76 * 2.50\n= 23.80 m²", details.Replace("\r\n", "\n"));
+        }
+
+        [Fact]
         public void ViewerSettingsWithoutVisualizerEditTheDefaultsAndTheFormulaFollowsTheDissection()
         {
             _program.Click(Key("strMenuEntryViewer"));

@@ -327,10 +327,11 @@ namespace Brivelin.CyAEC.Elements
 			return new Brivelin.CyCore.Quantities.VolumeResult(string.Join(" * ", new[] { Length, Thickness, HeightValue }.Select(Brivelin.CyCore.Quantities.FormulaCreator.Format)), null, null);
 		}
 
-		/// <summary>The wall's side area: its outside face, openings cut out.</summary>
+		/// <summary>The wall's side area: its outside face (its inside face for <see cref="WallAreaType.InsideStru"/>), openings cut out.</summary>
 		public Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)
 		{
-			return new Brivelin.CyCore.Quantities.AreaResult(GetWallSideFacePolys(WallFaceLocation.External, 0, false, true));
+			bool inside = parameters != null && parameters.Length > 0 && Equals(parameters[0], WallAreaType.InsideStru);
+			return new Brivelin.CyCore.Quantities.AreaResult(GetWallSideFacePolys(inside ? WallFaceLocation.Internal : WallFaceLocation.External, 0, false, true));
 		}
 
 		public double GetArea(params object[] parameters)
