@@ -747,6 +747,8 @@ namespace Brivelin.ZenlaFen
 			IORegister ioRegisterCyc = IOManager.IORegistry[CyFileType.Cyc];
 			ioRegisterCyc.Loaders.Add(new DocumentLoader());
 			ioRegisterCyc.Writers.Add(new DocumentWriter());
+			// The sample projects (the start dialog's) are documents, read by the document loader.
+			IOManager.IORegistry[CyFileType.Project].Loaders.Add(new DocumentLoader());
 
 			IORegister ioRegisterCyy = IOManager.IORegistry[CyFileType.Cyy];
 			ioRegisterCyy.Loaders.Add(new SymbolLoader());

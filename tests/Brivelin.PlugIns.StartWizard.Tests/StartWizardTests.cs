@@ -62,27 +62,10 @@ namespace Brivelin.PlugIns.StartWizard.Tests
         [Fact]
         public void StartDialogOpensTheClickedSampleProjectAndKeepsTheShowAgainChoice()
         {
-            string appData = GlobalConfig.AppDataPath;
-            string folder = Path.Combine(_program.TempFolder, "AppData" + Guid.NewGuid().ToString("N"));
-            IORegister projects = IOManager.IORegistry[CyFileType.Project];
-            IFileLoader loader = IOManager.IORegistry[CyFileType.Cyc].Loaders[0];
+            // The sample the program ships in its project folder, read by the program's document loader.
+            string sample = Path.Combine(IOManager.IORegistry[CyFileType.Project].DefaultPaths.GetDefaultPath(), "Samples", "Sample.cyc");
             try
             {
-                GlobalConfig.AppDataPath = folder;
-                string projectFolder = projects.DefaultPaths.GetDefaultPath();
-                string sample = Path.Combine(projectFolder, "Houses", "sample");
-                Directory.CreateDirectory(Path.GetDirectoryName(sample));
-                using (var image = new Bitmap(8, 8))
-                {
-                    image.Save(sample + ".jpg");
-                }
-                File.WriteAllText(sample + ".cyp", string.Empty);
-                Application.DocManager.SaveDocument(Application.DocManager.NewDocument(), sample + ".cyc");
-                Application.DocManager.CloseDocument(Application.ActiveDocument);
-                // The sample projects are read by the program's document loader.
-                projects.Loaders.Add(loader);
-                typeof(StartWizard).GetField("images", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-
                 List<string> shown = Dialogs.Answer(() => ClickMenuEntry("PlugInMenuSelectProjects"), form =>
                 {
                     form.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<CheckBox>()).Single().Checked = false;
@@ -92,15 +75,13 @@ namespace Brivelin.PlugIns.StartWizard.Tests
                 });
 
                 Assert.StartsWith("StartWizardDialog: strStartWizard", shown.Single());
-                Assert.Equal(sample + ".cyc", Application.ActiveDocument.DocumentFileName);
+                Assert.Equal(Path.GetFullPath(sample), Application.ActiveDocument.DocumentFileName);
                 Assert.False(Application.Settings.Message.MessageStates[StartWizard.startWizardMessage]);
                 string category = Application.Settings.Message.GetCategoryName(Brivelin.CyUtil.Configuration.CyConfigCategoryType.Plugin);
                 Assert.False(GlobalConfig.Categories[category, true].GetValue(StartWizard.startWizardMessage, true));
             }
             finally
             {
-                projects.Loaders.Remove(loader);
-                GlobalConfig.AppDataPath = appData;
                 Application.Settings.Message.MessageStates[StartWizard.startWizardMessage] = true;
             }
         }
