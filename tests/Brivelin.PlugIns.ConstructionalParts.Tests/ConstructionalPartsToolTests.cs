@@ -204,6 +204,75 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Equal(2, Elements<BaseWall>().Count(w => !w.IsInterim));
         }
 
+        private static bool Runs(BaseWall wall, double x1, double y1, double x2, double y2)
+        {
+            return wall.CenterLine.p1.NearEqual(new Vector3(x1, y1, 0)) && wall.CenterLine.p2.NearEqual(new Vector3(x2, y2, 0));
+        }
+
+        [Fact]
+        public void AWallIsMovedAndRotatedByTheEditTools()
+        {
+            Use("WallHow2", 0, 0, 4, 0);
+            BaseWall wall = Elements<BaseWall>().Single();
+            m_program.Click("Select");
+            View.HandPoint(new Vector3(2, 0, 0));
+            m_program.Click("MoveSelection");
+            Use(null, 0, 0, 1, 2);
+            Assert.True(Runs(wall, 1, 2, 5, 2));
+            // A quarter turn about the wall's start.
+            m_program.Click("RotateSelectionViewPlane");
+            Use(null, 1, 2, 2, 2, 1, 3);
+            Assert.True(Runs(wall, 1, 2, 1, 6));
+        }
+
+        [Fact]
+        public void AParallelWallIsRefusedAndTwoWallsAreJoinedWhereTheirAxesMeet()
+        {
+            Use("WallHow2", 0, 0, 4, 0);
+            Use("WallHow2", 6, 1, 6, 5);
+            Use("WallHow2", 0, 3, 4, 3);
+            List<BaseWall> walls = Elements<BaseWall>();
+            List<string> shown = Use("EditWallHow5", 2, 0, 2, 3);
+            Assert.Equal(new[] { "MessageBoxForm: " + ResourceHelper.GetString("strWallFixedIntersection") + " OK" }, shown);
+            Use(null, 6, 3);
+            Assert.True(Runs(walls[0], 0, 0, 6, 0) && Runs(walls[1], 6, 0, 6, 5));
+            Assert.True(walls[0].HasFixedIntersection(walls[1]));
+        }
+
+        [Fact]
+        public void AWallsDirectionIsTurned()
+        {
+            Use("WallHow2", 0, 0, 4, 0);
+            Use("EditWallHow3", 1, 0);
+            Assert.True(Runs(Elements<BaseWall>().Single(), 4, 0, 0, 0));
+        }
+
+        [Fact]
+        public void ABuildingIsExtendedMovedCopiedRotatedAndMirrored()
+        {
+            Use("WallHow2", 0, 0, 4, 0);
+            Use("WallHow2", 4, 1, 4, 3);
+            List<BaseWall> walls = Elements<BaseWall>();
+            // The Modification bar's building category shows its tools.
+            m_program.Click(ResourceHelper.GetString("strEditBuildingToolName"));
+            // Extended: a rectangle round the second wall and the first one's end, then 2 to the right.
+            Use("EditBuildingHow1", 3, -1, 5, -1, 5, 4, 4, 0, 6, 0);
+            Assert.True(Runs(walls[0], 0, 0, 6, 0) && Runs(walls[1], 6, 1, 6, 3));
+            Use("EditBuildingHow7", 0, 0, 1, 1);
+            Assert.True(Runs(walls[0], 1, 1, 7, 1) && Runs(walls[1], 7, 2, 7, 4));
+            // Rotated a quarter turn about the first wall's start.
+            Use("EditBuildingHow5", 1, 1, 1, 5);
+            Assert.True(Runs(walls[0], 1, 1, 1, 7) && Runs(walls[1], 0, 7, -2, 7));
+            // Mirrored on the line x = 1.
+            Use("EditBuildingHow6", 1, 0, 1, 10);
+            Assert.True(Runs(walls[0], 1, 1, 1, 7) && Runs(walls[1], 2, 7, 4, 7));
+            // Copied from the centre of the building's bounds (2.44, 4.06: the walls are 0.24 thick) to the point, 10 to the right.
+            Use("EditBuildingHow8", 12.44, 4.06);
+            List<BaseWall> copies = Elements<BaseWall>().Distinct().Except(walls).ToList();
+            Assert.Equal(2, copies.Count);
+            Assert.True(Runs(copies[0], 11, 1, 11, 7) && Runs(copies[1], 12, 7, 14, 7));
+        }
+
         /// <summary>The tool options windows open in the main window.</summary>
         private static List<Control> OptionsWindowControls()
         {

@@ -41,7 +41,7 @@ namespace FenviVan.MelvaTix.Tests
             roof.Rotate(new Vector3(1, 2, 0), new Vector3(0, 0, 1), System.Math.PI / 2, false);
             Assert.Equal(new[] { "1,12", "-5,12", "-5,2", "1,2" }, Starts(roof));
 
-            roof.Mirror(new Vector3(0, 0, 0), new Vector3(0, 1, 0), false);
+            roof.Mirror(new Vector3(0, 0, 0), new Vector3(1, 0, 0), false);
             Assert.Equal(new[] { "-1,12", "-1,2", "5,2", "5,12" }, Starts(roof));
         }
 

@@ -2,6 +2,9 @@ using System;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.Collections;
+using Brivelin.CyCore.UndoRedo;
+using Brivelin.CyAEC;
+using Brivelin.CyAEC.Model;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Collections;
 using Cursor = Brivelin.CyCore.Cursors.Cursor;
@@ -37,6 +40,39 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 		/// The direction the angle is measured from.
 		/// </summary>
 		public Vector3 BaseAxis { get; private set; }
+
+		/// <summary>
+		/// The first point is the fix point; the second turns the buildings (the current one only, if so
+		/// started) about it by the angle from the base direction to it, as one undo step.
+		/// </summary>
+		protected override Result TransferPoint(Vector3 point)
+		{
+			Result result = base.TransferPoint(point);
+			if (result != Result.Finished)
+				return result;
+			double angle = CalculateAngle(point);
+			BEnvironment environment = AECManager.GetEnvironment(document);
+			document.DocUndoManager.OpenEntry(UndoManager.UndoType.ChangeElement, undoText, null);
+			try
+			{
+				foreach (BBuilding building in environment.Buildings)
+					if (!currentOnly || building == environment.CurrentBuilding)
+						foreach (BStory story in building.Stories)
+							foreach (BFoil storyFoil in story.Foils.BaseObjectList)
+								foreach (BaseObject element in new BaseObjectCollList(storyFoil.BaseObjectList))
+									if (element.IsMutableBy(Modifications.Rotate) && element.GetMutationParent(Modifications.Rotate) == null)
+									{
+										element.Rotate(StartPoint, Axis, angle, true);
+										document.OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
+									}
+			}
+			finally
+			{
+				document.DocUndoManager.CloseEntry();
+			}
+			UpdateAllViews(ViewUpdateReason.Update);
+			return result;
+		}
 
 		/// <summary>
 		/// The angle from the base direction to the direction from the fix point to the point, about the axis.

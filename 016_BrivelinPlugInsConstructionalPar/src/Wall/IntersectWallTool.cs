@@ -110,8 +110,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
 
             Brivelin.CyCore.Tools.Tool.Result result = base.TransferPoint(point);
 
-            // we do take only walls, check for double click and if a current wall is available
-            if ((Brivelin.CyCore.Tools.Tool.Result.DOUBLE_CLICKED == result) && (null != CurrentWall)) {
+            // we do take only walls, check for the chooser's pick and if a current wall is available
+            if ((Brivelin.CyCore.Tools.Tool.Result.Finished == result) && (null != CurrentWall)) {
 
                 // A double click near an end that has a fixed join asks whether to remove that
                 // join, and this takes priority over selecting the wall. The nearer center line

@@ -394,7 +394,7 @@ namespace Brivelin.CyCore
             Transform(Matrix4.Rotation(center, axis, angle), createUndoEntry);
         }
 
-        /// <summary>Mirrors the object at the vertical plane through the centre that holds the axis (the mirror line in plan).</summary>
+        /// <summary>Mirrors the object at the vertical plane through the centre whose normal is the axis (its callers hand the mirror line's normal).</summary>
         public virtual void Mirror(Vector3 center, Vector3 axis, bool createUndoEntry)
         {
             var mirror = new Matrix4();
@@ -617,10 +617,11 @@ namespace Brivelin.CyCore
             return m_name ?? GetType().Name;
         }
 
-        /// <summary>The object whose change of the kind carries this one along (its parent object), else null.</summary>
+        /// <summary>The object whose change of the kind carries this one along (its parent object, not the foil it lies on), else null.</summary>
         public virtual BaseObject GetMutationParent(Modifications modification)
         {
-            return Parent as BaseObject;
+            // A foil holds its objects; their changes are their own.
+            return Parent is BFoil ? null : Parent as BaseObject;
         }
 
         /// <summary>The object's outline in a plan view (null: it has none of its own).</summary>

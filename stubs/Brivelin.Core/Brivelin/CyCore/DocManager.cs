@@ -151,7 +151,7 @@ namespace Brivelin.CyCore
 
         private IView New2DView(Document document)
         {
-            return NewView(document, new ViewMan2D(document), false);
+            return NewView(document, new ViewManTopView(document, null), false);
         }
 
         private IView NewView(Document document, ViewMan viewMan, bool fullscreen)

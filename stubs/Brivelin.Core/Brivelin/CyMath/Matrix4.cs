@@ -224,10 +224,10 @@ namespace Brivelin.CyMath
 
 		public static explicit operator Matrix34(Matrix4 matrix) { return new Matrix34(matrix.m); }
 
-		/// <summary>Sets this matrix to the mirror at the vertical plane through <paramref name="center"/> that contains <paramref name="axis"/> (the mirror line in plan).</summary>
+		/// <summary>Sets this matrix to the mirror at the vertical plane through <paramref name="center"/> whose normal is <paramref name="axis"/> in plan (as Transform3D.Mirror reads it).</summary>
 		public virtual void InitMirrored(Vector3 center, Vector3 axis)
 		{
-			Vector3 n = Vector3.Normalize(new Vector3(axis.y, -axis.x, 0));
+			Vector3 n = Vector3.Normalize(new Vector3(axis.x, axis.y, 0));
 			Matrix34 r = new Matrix34(
 				1 - 2 * n.x * n.x, -2 * n.x * n.y, 0,
 				-2 * n.x * n.y, 1 - 2 * n.y * n.y, 0,

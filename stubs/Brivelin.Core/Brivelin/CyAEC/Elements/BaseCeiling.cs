@@ -27,6 +27,17 @@ namespace Brivelin.CyAEC.Elements
 
         public Poly3List Holes { get; set; }
 
+        /// <summary>Transforms the ceiling's contour and holes (and its children).</summary>
+        public override void Transform(Brivelin.CyMath.Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            if (Contour != null)
+                Contour.Transform(matrix);
+            if (Holes != null)
+                foreach (Poly3 hole in Holes)
+                    hole.Transform(matrix);
+        }
+
         public BaseCeiling()
         {
         }

@@ -59,6 +59,14 @@ namespace Brivelin.CyAEC.Elements
 
         public Vector3 Position { get; set; }
 
+        /// <summary>Transforms the support's position (and its children).</summary>
+        public override void Transform(Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            if (Position != null)
+                Position.Transform(matrix);
+        }
+
 
         /// <summary>The faces of the support's solids.</summary>
         public virtual Brivelin.CyMath.Collections.Poly3ExList FacesPolys

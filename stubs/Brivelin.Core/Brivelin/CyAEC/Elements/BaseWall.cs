@@ -15,7 +15,7 @@ using System.Runtime.Serialization;
 namespace Brivelin.CyAEC.Elements
 {
 	[Serializable]
-	public class BaseWall : AECElement, ISnapable, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
+	public class BaseWall : AECElement, ISnapable, IReshapeable, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.IVolumeProvider
 	{
 		public BaseWall()
 		{
@@ -165,11 +165,14 @@ namespace Brivelin.CyAEC.Elements
 			get { return Height; }
 		}
 
-		/// <summary>The wall's outline in plan.</summary>
+		/// <summary>The wall's outline in plan: kept while the wall keeps its sides (a tool may write a joined outline into it), else built from them.</summary>
 		public virtual Poly2 TopViewEdges
 		{
 			get
 			{
+				if (topViewEdges != null && topViewEdgesSides == WallSides)
+					return topViewEdges;
+				topViewEdgesSides = WallSides;
 				var points = new List<Vector2>();
 				foreach (WallSide side in WallSides)
 				{
@@ -178,8 +181,32 @@ namespace Brivelin.CyAEC.Elements
 				}
 				if (points.Count == 4)
 					points.Reverse(2, 2);
-				return new Poly2(points);
+				return topViewEdges = new Poly2(points);
 			}
+		}
+
+		[NonSerialized]
+		private Poly2 topViewEdges;
+
+		[NonSerialized]
+		private WallSideDictionary topViewEdgesSides;
+
+		/// <summary>The wall's plan outline.</summary>
+		public override Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			return new Poly2(TopViewEdges);
+		}
+
+		/// <summary>A wall may be reshaped in every way.</summary>
+		public virtual bool IsModifiableBy(ReshapeModifications modification)
+		{
+			return true;
+		}
+
+		/// <summary>What a reshape changes: the centre line.</summary>
+		public virtual IGeo3D GeometricData
+		{
+			get { return CenterLine; }
 		}
 
 		/// <summary>
@@ -386,9 +413,19 @@ namespace Brivelin.CyAEC.Elements
 			CenterLine = new Line3(CenterLine.p1 + translation, CenterLine.p2 + translation);
 		}
 
-		/// <summary>Takes back the outline's joints: the stand-in computes the outline from the axis each time, there are none.</summary>
+		/// <summary>Transforms the wall's centre line, which its sides, outline and solid are built from (and its children).</summary>
+		public override void Transform(Matrix4 matrix, bool createUndoEntry)
+		{
+			base.Transform(matrix, createUndoEntry);
+			var line = new Line3(new Vector3(CenterLine.p1), new Vector3(CenterLine.p2));
+			line.Transform(matrix);
+			CenterLine = line;
+		}
+
+		/// <summary>Takes back the outline's joints: the outline is built from the axis again.</summary>
 		public virtual void Reset()
 		{
+			topViewEdges = null;
 		}
 
 		/// <summary>Puts the wall's 3D cursor along the line into the node: rendering, the CAD engine's; none is made.</summary>

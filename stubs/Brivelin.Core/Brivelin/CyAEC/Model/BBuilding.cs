@@ -47,6 +47,11 @@ namespace Brivelin.CyAEC.Model
             set { m_props.ObjectName = value; }
         }
 
+        /// <summary>The building has no geometry of its own: the tools that move it hand its elements along with it.</summary>
+        public override void Transform(Brivelin.CyMath.Matrix4 matrix, bool createUndoEntry)
+        {
+        }
+
         public ChildObjectList<BStory> Stories
         {
             get { return new ChildObjectList<BStory>(this); }

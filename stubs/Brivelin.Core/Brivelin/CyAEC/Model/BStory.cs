@@ -39,7 +39,7 @@ namespace Brivelin.CyAEC.Model
             BaseObjectList.Add(m_foils);
             if (createFoil)
             {
-                m_batchFoil = new BFoil(document, m_props.ObjectName);
+                m_batchFoil = new BFoilAEC(document, this, m_props.ObjectName, null);
                 m_foils.BaseObjectList.Add(m_batchFoil);
             }
         }

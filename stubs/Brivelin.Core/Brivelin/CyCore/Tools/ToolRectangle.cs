@@ -27,9 +27,10 @@ namespace Brivelin.CyCore.Tools
         }
 
         /// <summary>A rectangle of the type, square to the axis (the parts pass 2 or the Z axis: a rectangle in plan);
-        /// it takes two corners, a directed one an edge and a point of the opposite edge.</summary>
+        /// it takes two corners, a directed one an edge and a point of the opposite edge, a polyline to rectangle the points the part
+        /// counts (the building extension's: an edge, a point of the opposite edge, a reference point and its target).</summary>
         protected ToolRectangle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int axis, RectType rectType)
-            : base(doc, foil, undoText, cursor, exclusiveMode, rectType == RectType.Directed ? 3 : 2)
+            : base(doc, foil, undoText, cursor, exclusiveMode, rectType == RectType.Directed ? 3 : rectType == RectType.PolylineToRectangle ? axis : 2)
         {
             Type = rectType;
         }

@@ -7,7 +7,7 @@ namespace Brivelin.CyMath.Geo3D
 	/// A line segment in 3D from p1 to p2.
 	/// </summary>
 	[Serializable]
-	public class Line3 : ICloneable
+	public class Line3 : ICloneable, IGeo3D
 	{
 		public Vector3 p1;
 		public Vector3 p2;

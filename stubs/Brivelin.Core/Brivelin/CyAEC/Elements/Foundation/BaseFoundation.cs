@@ -31,6 +31,14 @@ namespace Brivelin.CyAEC.Elements
 
         public Poly2 Contour { get; set; }
 
+        /// <summary>Transforms the foundation's contour (and its children).</summary>
+        public override void Transform(Brivelin.CyMath.Matrix4 matrix, bool createUndoEntry)
+        {
+            base.Transform(matrix, createUndoEntry);
+            if (Contour != null)
+                Contour.Transform(matrix);
+        }
+
         /// <summary>The foundation's plan area (the area of its contour); the story is the one it lies on, or null.</summary>
         public double GetArea(Brivelin.CyAEC.Model.BStory story)
         {

@@ -15,6 +15,7 @@ namespace Brivelin.CyAEC.Elements.Wall
             // A tool of its own (not a chooser stacked on another tool); it picks walls.
             exclusivityMode = ExclusiveMode.None;
             detectionArgs.IncludeTypes.Add(typeof(BaseWall));
+            cursor = new Brivelin.CyCore.Cursors.CursorChooseObject(this);
         }
 
         public ChooseType TheChooseType { get; set; }
@@ -32,7 +33,7 @@ namespace Brivelin.CyAEC.Elements.Wall
         /// <summary>The wall under the cursor, or null.</summary>
         public virtual BaseWall CurrentWall { get; set; }
 
-        /// <summary>The cursor moved: the wall under it becomes the current wall.</summary>
+        /// <summary>The cursor moved: the wall under it becomes the current wall; the cursor's lines are built anew.</summary>
         public override Result OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e, IViewMapGeo viewMap)
         {
             Result result = base.OnMouseMove(sender, e, viewMap);
@@ -41,6 +42,8 @@ namespace Brivelin.CyAEC.Elements.Wall
                 CurrentWall = currentObject as BaseWall;
                 OnCurrentObjectChanged();
             }
+            if (cursor != null)
+                CreateCursorLines3D(viewMap);
             return result;
         }
 

@@ -19,11 +19,11 @@ namespace Brivelin.CyAEC.Elements.Wall
 
 		/// <summary>
 		/// Where the first wall meets the second in plan: at its beginning (Front) or its end (Back) when that end of its
-		/// axis lies within the second wall's outline, inside it (Inner) when the second wall's axis ends on its axis, else None.
+		/// axis (the one of its outline) lies within the second wall's outline, inside it (Inner) when the second wall's axis ends on its axis, else None.
 		/// </summary>
 		public static IntersectionLocation GetIntersectionLocationW1W2(BaseWall wall1, BaseWall wall2, bool strict)
 		{
-			Brivelin.CyMath.Geo3D.Line3 axis1 = wall1.CenterLine, axis2 = wall2.CenterLine;
+			Brivelin.CyMath.Geo3D.Line3 axis1 = Axis(wall1), axis2 = Axis(wall2);
 			if (axis1 == null || axis2 == null)
 				return IntersectionLocation.None;
 			double reach = wall2.Thickness / 2 + 0.001;
@@ -33,6 +33,14 @@ namespace Brivelin.CyAEC.Elements.Wall
 				return IntersectionLocation.Back;
 			reach = wall1.Thickness / 2 + 0.001;
 			return Distance(axis2.p1, axis1) <= reach || Distance(axis2.p2, axis1) <= reach ? IntersectionLocation.Inner : IntersectionLocation.None;
+		}
+
+		/// <summary>The axis of the wall's outline in plan (which a tool may have joined), from the middle of its start to the middle of its end; null without one.</summary>
+		private static Brivelin.CyMath.Geo3D.Line3 Axis(BaseWall wall)
+		{
+			Brivelin.CyMath.Geo2D.Poly2 edges = wall.CenterLine == null ? null : wall.TopViewEdges;
+			return edges == null || edges.PointCount < 4 ? null
+				: new Brivelin.CyMath.Geo3D.Line3(new Brivelin.CyMath.Vector3(edges[0].MidPoint(edges[3])), new Brivelin.CyMath.Vector3(edges[1].MidPoint(edges[2])));
 		}
 
 		/// <summary>The distance in plan from the point to the axis (a segment).</summary>
