@@ -27,10 +27,5 @@ namespace Brivelin.CyCore
         }
 
         public Matrix4 ViewTransformation { get; set; }
-
-        public override IViewMap CreateViewMap(IView view)
-        {
-            return new ViewMap2D(view, this);
-        }
     }
 }
