@@ -39,9 +39,12 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void BankAndDrainByALineRaiseAndLowerTheTerrainAlongIt(string tool, double sign)
         {
             Start(tool);
-            Points(form => { Set("strWidth", 2)(form); Set(sign > 0 ? "strHeight" : "strDepth", 1)(form); }, 0, 0, 4, 0);
+            // Two in one run of the tool, each along its own two points.
+            Points(form => { Set("strWidth", 2)(form); Set(sign > 0 ? "strHeight" : "strDepth", 1)(form); }, 0, 0, 4, 0, 0, 5, 4, 5);
 
-            BaseTerrainShaper form = Assert.Single(InTerrain<BaseTerrainShaper>());
+            Assert.Equal(2, InTerrain<BaseTerrainShaper>().Count);
+            Assert.Equal(sign, HeightAt(2, 5), 9);
+            BaseTerrainShaper form = InTerrain<BaseTerrainShaper>()[0];
             Assert.Equal(sign, HeightAt(2, 0), 9);
             Assert.Equal(sign * 0.5, HeightAt(2, 0.5), 9);
             Assert.True(double.IsNaN(form.HeightAt(new Vector2(2, 1.5))));

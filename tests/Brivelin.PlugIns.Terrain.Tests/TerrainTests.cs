@@ -157,10 +157,11 @@ namespace Brivelin.PlugIns.Terrain.Tests
         public void HillByRectangleGoesInAsAFormThroughItsDialog()
         {
             Start("TerrainFormHillToolRect");
-            Points(Set("strHeight", 2), 0, 0, 4, 2);
+            // Two hills in one run of the tool, each on its own two corners.
+            Points(Set("strHeight", 2), 0, 0, 4, 2, 6, 0, 7, 3);
 
-            TerrainFormHill hill = Assert.Single(InTerrain<TerrainFormHill>());
-            Assert.Equal(new[] { 0.0, 0.0, 4.0, 2.0 }, new[] { hill.Props.Rect.origin.x, hill.Props.Rect.origin.y, hill.Props.Rect.width, hill.Props.Rect.height });
+            List<TerrainFormHill> hills = InTerrain<TerrainFormHill>();
+            Assert.Equal(new[] { 0.0, 0.0, 4.0, 2.0, 6.0, 0.0, 1.0, 3.0 }, hills.SelectMany(hill => new[] { hill.Props.Rect.origin.x, hill.Props.Rect.origin.y, hill.Props.Rect.width, hill.Props.Rect.height }));
             Assert.Equal(2.0, HeightAt(2, 1), 9);
             Assert.Equal(0.0, HeightAt(0, 1), 9);
         }

@@ -15,9 +15,15 @@ namespace Brivelin.CyCore.Tools
 
         public int NumberOfPoints { get; }
 
-        /// <summary>Counts the point; Finished once the object has all its points.</summary>
+        /// <summary>Counts the point; Finished once the object has all its points. A point after a complete set starts
+        /// the next object: the count and the points restart with it.</summary>
         protected override Result TransferPoint(Vector3 point)
         {
+            if (count >= NumberOfPoints)
+            {
+                count = 0;
+                Points.RemoveRange(0, System.Math.Max(0, Points.Count - 1));
+            }
             count++;
             return count >= NumberOfPoints ? Result.Finished : Result.Continue;
         }
