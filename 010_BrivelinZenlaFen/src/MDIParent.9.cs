@@ -223,6 +223,22 @@ namespace Brivelin.ZenlaFen
 
                         return;
                     }
+                    else if (togTool.OwningMenu != null && togTool.OwningMenu.OwningToolbar != null && togTool.OwningMenu.OwningToolbar.Key == "What")
+                    {
+                        // An entry of a What bar drop-down: one of the sub-tools of the drop-down's tool.
+                        foreach (DictionaryEntry item in this.cx)
+                        {
+                            ctData = item.Value as CategoryToolsData;
+                            tosData = ctData != null && ctData.CategoryTools != null && Guid.TryParse(togTool.OwningMenu.Key, out Guid menuId) ? ctData.CategoryTools[menuId] : null;
+                            subTosData = tosData != null && tosData.SubOrHowTools != null ? tosData.SubOrHowTools[toolId] : null;
+                            if (subTosData != null && subTosData.ToolRightClickHandler != null)
+                                this.InvokeToolClickHandler(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);
+                            else if (subTosData != null)
+                                this.InvokeDefaultRightClickHandler(subTosData, ctData);
+                            if (subTosData != null)
+                                return;
+                        }
+                    }
                     else if (owningToolbar != null && owningToolbar.Key == "What")
                     {
                         // 通常ツールバー　Ｗｈａｔ

@@ -9,6 +9,7 @@ using Brivelin.PlugIns.SolarPlants.Flat;
 using Brivelin.PlugIns.SolarPlants.Flat.Flex;
 using Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard;
 using Brivelin.ZenlaFen.Tests;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
@@ -22,11 +23,15 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         {
         }
 
-        /// <summary>Right-clicks the area tool's polygon entry: its distance dialog is answered with the distance.</summary>
+        /// <summary>Right-clicks the area tool's polygon entry in its drop-down of the What bar: its distance dialog is answered with the distance.</summary>
         private void SetDistance(double distance)
         {
-            ToolsData how = Category.CategoryTools.SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolClickHandler != null && t.ToolClickHandler.Method.Name == "ToolAreaPolygonClick");
-            Dialogs.Answer(() => how.ToolRightClickHandler(Application.ActiveView, Guid.Empty), f =>
+            Func<ToolsData, bool> polygon = t => t.ToolClickHandler != null && t.ToolClickHandler.Method.Name == "ToolAreaPolygonClick";
+            ToolsData area = Category.CategoryTools.First(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(polygon));
+            var bars = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var dropDown = (ToolStripDropDownItem)bars.Toolbars["What"].ToolStrip.Items[area.ToolID.ToString()];
+            ToolStripItem entry = dropDown.DropDownItems[area.SubOrHowTools.First(polygon).ToolID.ToString()];
+            Dialogs.Answer(() => ProgramFixture.Invoke(entry, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)), f =>
             {
                 f.Controls.Find("txtValue", true)[0].Text = distance.ToString(System.Globalization.CultureInfo.CurrentCulture);
                 return DialogResult.OK;

@@ -170,12 +170,28 @@ namespace Infragistics.Win.UltraWinToolbars
     }
 
     /// <summary>A right click on an item: the tool becomes the manager's active tool and the manager
-    /// raises BeforeToolbarListDropdown, as for the toolbar list menu.</summary>
+    /// raises BeforeToolbarListDropdown, as for the toolbar list menu; meanwhile, as during a click,
+    /// the tool's menu is the one the item was opened from.</summary>
     private void OnItemMouseUp(object sender, MouseEventArgs e)
     {
       UltraToolbarsManager manager = ToolbarsManager ?? RootTool.ToolbarsManager;
-      if (e.Button == MouseButtons.Right && manager != null)
+      if (e.Button != MouseButtons.Right || manager == null)
+        return;
+      menuOfClick = MenuOf(sender as ToolStripItem);
+      try
+      {
         manager.OnToolRightClick(this);
+      }
+      finally
+      {
+        menuOfClick = null;
+      }
+    }
+
+    /// <summary>The menu (instance) that the item was opened from, if any.</summary>
+    private static PopupMenuTool MenuOf(ToolStripItem item)
+    {
+      return item != null && item.OwnerItem != null ? item.OwnerItem.Tag as PopupMenuTool : null;
     }
 
     internal IEnumerable<ToolStripItem> Items
@@ -232,7 +248,7 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>A click on an item of this instance, in the menu that the item was opened from.</summary>
     internal void ItemClicked(ToolStripItem item, ListToolItem listToolItem)
     {
-      menuOfClick = item != null && item.OwnerItem != null ? item.OwnerItem.Tag as PopupMenuTool : null;
+      menuOfClick = MenuOf(item);
       try
       {
         OnItemClick(listToolItem);
