@@ -25,11 +25,9 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             m_pane = All(m_program.Window).OfType<PartsListHandlingControl>().Single();
         }
 
-        [Fact]
-        public void ReportIsPrintedToAFileWithTheYieldValuesAndThePlantsLists()
+        /// <summary>Clicks the pane's report button; its dialog is answered with the file, whose lines are read.</summary>
+        private string[] Report(string file)
         {
-            RectangleArea();
-            string file = Path.Combine(m_program.TempFolder, "partslist.csv");
             m_program.Window.ActivateToolboxItem(m_pane);
             var button = (Button)ProgramFixture.Field(m_pane, "btnStartReport");
             List<string> shown = Dialogs.Answer(() => button.PerformClick(), dialog =>
@@ -37,9 +35,16 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
                 All(dialog).OfType<ReportDataControl>().Single().Controls["fileName"].Text = file;
                 return DialogResult.OK;
             });
-
             Assert.True(File.Exists(file), string.Join(" | ", shown));
-            string[] lines = File.ReadAllLines(file);
+            return File.ReadAllLines(file);
+        }
+
+        [Fact]
+        public void ReportIsPrintedToAFileWithTheYieldValuesAndThePlantsLists()
+        {
+            RectangleArea();
+            string file = Path.Combine(m_program.TempFolder, "partslist.csv");
+            string[] lines = Report(file);
             // The yield values, the view's picture written beside the report, the area's (empty) list.
             Assert.Contains(lines, l => l.StartsWith("strReportEnergyPerYear;"));
             string picture = lines.Single(l => l.EndsWith(".png;")).Split(';')[1];
@@ -47,6 +52,20 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             File.Delete(picture);
             File.Delete(file);
             Assert.EndsWith(";strSolarPlantCounter;", lines.Last());
+        }
+
+        [Fact]
+        public void AFlatAreaFilledWithModuleRowsIsReportedWithItsModules()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolModuleClick");
+            Points(5, 3, 0, 0);
+            Start("PlantOriginSetIconClick");
+            Points(5, 3, 2, 1);
+
+            // The views' pictures show the rows (their stands and modules); the area's list names its modules.
+            string[] lines = Report(Path.Combine(m_program.TempFolder, "arealist.csv"));
+            Assert.Contains(lines, l => l.Trim().StartsWith(area.Props.Grid.ModuleCntCommon + ";") && l.Contains(";SV-235-2;5538;"));
         }
 
         [Fact]

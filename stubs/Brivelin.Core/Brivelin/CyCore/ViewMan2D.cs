@@ -245,7 +245,7 @@ namespace Brivelin.CyCore
                     return;
                 }
             }
-            ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(baseObject, new V2DObjectCollList { v2dObject }));
+            ObjectV2DDictionary.Add(new BaseObjectV2DObjectListPair(baseObject, new V2DObjectList { v2dObject }));
         }
 
         /// <summary>Inserts anew the 2D representation of each object that the view shows (not those of foils switched off or hidden in the view, nor of hidden types).</summary>

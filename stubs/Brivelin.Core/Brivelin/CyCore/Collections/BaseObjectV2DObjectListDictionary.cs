@@ -23,12 +23,12 @@ namespace Brivelin.CyCore.Collections
                 BaseObjectV2DObjectListPair pair = m_pairs.Find(p => p.Key == key);
                 if (pair == null)
                     throw new KeyNotFoundException();
-                return pair.Value;
+                return (V2DObjectList)pair.Value;
             }
             set
             {
                 m_pairs.RemoveAll(p => p.Key == key);
-                Add(new BaseObjectV2DObjectListPair(key, value as V2DObjectCollList ?? new V2DObjectCollList(value)));
+                Add(new BaseObjectV2DObjectListPair(key, value));
             }
         }
 

@@ -23,7 +23,7 @@ namespace Brivelin.CyCore.V2D
 			this.Invalidate();
 		}
 
-		public void Add(V2DObjectList list, bool zoomAll)
+		public void Add(V2DObjectCollList list, bool zoomAll)
 		{
 			if (list != null)
 				this.objects.AddRange(list);
