@@ -55,6 +55,19 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AFlatAreaFilledWithModuleRowsShowsItsListAtOnce()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolModuleClick");
+            Points(5, 3, 0, 0);
+
+            m_program.Window.ActivateToolboxItem(m_pane);
+            var listProps = (SolarPlantPartsListProperties)area.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties));
+            Assert.Equal(area.Props.Grid.ModuleCntCommon, listProps.PartsList.ItemList.Single(i => i.ArticleNumber == "5538").Amount);
+            Assert.Equal(listProps.PartsList.ItemList.Count(), ((DataGridView)ProgramFixture.Field(m_pane, "dataGridPartsList")).Rows.Count);
+        }
+
+        [Fact]
         public void AFlatAreaFilledWithModuleRowsIsReportedWithItsModules()
         {
             BaseSolarArea area = RectangleArea();

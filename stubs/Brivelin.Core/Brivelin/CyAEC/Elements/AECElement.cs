@@ -193,7 +193,8 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>
 		/// Ends a change of the element: the end of the update that opened it (InitializeUpdate answered true) builds the
 		/// element anew from its changed data (OnReconstructSolidGeometry), once; not again from within that rebuild, nor
-		/// where UpdateTree has just built its tree.
+		/// where UpdateTree has just built its tree; then it tells the document's listeners that the element changed
+		/// (ObjectModified: 013's parts lists are rebuilt on it).
 		/// </summary>
 		public override void FinalizeUpdate(bool initializeResult)
 		{
@@ -202,17 +203,20 @@ namespace Brivelin.CyAEC.Elements
 			if (!initializeResult || m_rebuilding)
 				return;
 			m_treeRebuilt = false;
-			if (treeRebuilt)
-				return;
-			m_rebuilding = true;
-			try
+			if (!treeRebuilt)
 			{
-				OnReconstructSolidGeometry();
+				m_rebuilding = true;
+				try
+				{
+					OnReconstructSolidGeometry();
+				}
+				finally
+				{
+					m_rebuilding = false;
+				}
 			}
-			finally
-			{
-				m_rebuilding = false;
-			}
+			if (Document != null)
+				Document.OnBaseObjectModified(this, BaseObjectEventDescription.ObjectModified, null);
 		}
 
 		/// <summary>Whether UpdateTree built the tree within the running update; whether the element is being rebuilt.</summary>

@@ -191,14 +191,6 @@ namespace Brivelin.CyAEC.Elements
 			UpdateSolarPlant(true, false, true, true);
 		}
 
-		/// <summary>Ends a change of the plant; the end of the update that opened it tells the document's listeners that it changed (ObjectModified).</summary>
-		public override void FinalizeUpdate(bool initializeResult)
-		{
-			base.FinalizeUpdate(initializeResult);
-			if (initializeResult && Document != null)
-				Document.OnBaseObjectModified(this, BaseObjectEventDescription.ObjectModified, null);
-		}
-
 		/// <summary>
 		/// Lays the plant's mounting: the crease's surface (in the plant's plane) is its mounting area; the crease's rafters
 		/// run up its fall line, evenly at most its rafter distance apart across the surface; those from the last one at or
