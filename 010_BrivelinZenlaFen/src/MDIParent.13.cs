@@ -370,9 +370,8 @@ namespace Brivelin.ZenlaFen
 			if (e.Button != System.Windows.Forms.MouseButtons.Left)
 				return;
 
-			// Undo is called once per selected row plus once more. With three rows selected, undo
-			// runs four times.
-			int	count	= _listBox1.SelectedIndices.Count + 1;
+			// Undo is called once per selected row: with three rows selected, undo runs three times.
+			int	count	= _listBox1.SelectedIndices.Count;
 			for (int i = 0; i < count; ++i)
 				Application.ActiveFoil.Document.DocUndoManager.Undo();
 
@@ -443,9 +442,8 @@ namespace Brivelin.ZenlaFen
 			if (e.Button != System.Windows.Forms.MouseButtons.Left)
 				return;
 
-			// Redo is called once per selected row plus once more. With three rows selected, redo
-			// runs four times.
-			int	count	= _listBox2.SelectedIndices.Count + 1;
+			// Redo is called once per selected row: with three rows selected, redo runs three times.
+			int	count	= _listBox2.SelectedIndices.Count;
 			for (int i = 0; i < count; ++i)
 				Application.ActiveFoil.Document.DocUndoManager.Redo();
 

@@ -46,9 +46,10 @@ namespace Brivelin.PlugIns.DxfExport.Tests
             Draw("LineHow1", 0, 0, 100, 50);
             Draw("RectHow1", 10, 10, 30, 20);
             Draw("CircleHow1", 50, 0, 55, 0);
-            // A drawing with a text, imported from its file and placed at (200, 0).
+            // A drawing with a text and a two-point line, imported from its file and placed at (200, 0).
             AcadDocument drawing = new AcadApplication().Documents.Add(null);
             drawing.ModelSpace.AddMText(new[] { 0.0, 0.0, 0.0 }, 10, "Kitchen");
+            drawing.ModelSpace.AddLine(new[] { 0.0, 0.0, 0.0 }, new[] { 0.0, 40.0, 0.0 });
             string imported = Path.Combine(_folder, "text.dxf");
             drawing.SaveAs(imported, AcSaveAsType.acR14_dxf, null);
             Dialogs.Answer(() => Run(Entry("_fileMenuPlugInEntries", e => e.PlugIn is DxfImport.DxfImport)),
@@ -63,8 +64,11 @@ namespace Brivelin.PlugIns.DxfExport.Tests
             data.Initialize();
             List<V2DObject> objects = data.CreateV2DObjectList(false);
             List<Poly2> contours = objects.OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).ToList();
-            Poly2 line = contours.Single(c => c.PointCount == 2);
-            Assert.True(line.Points[1].NearEqual(new Vector2(100, 50)));
+            Assert.Contains(contours, c => c.PointCount == 2 && !c.Closed && c.Points[1].NearEqual(new Vector2(100, 50)));
+            // The drawing's line comes back as the open line it was.
+            Poly2 line = contours.Single(c => c.PointCount == 2 && c.Points[0].x > 150);
+            Assert.False(line.Closed);
+            Assert.Equal(40, line.Points[0].GetDistanceTo(line.Points[1]), 6);
             Assert.Contains(contours, c => c.Closed && c.PointCount == 4 && c.Points.Any(p => p.NearEqual(new Vector2(30, 20))));
             Assert.Contains(contours, c => c.Closed && c.PointCount == 36 && c.Points.All(p => Math.Abs(p.GetDistanceTo(new Vector2(50, 0)) - 5) < 1e-6));
             V2DText text = objects.OfType<V2DText>().Single();

@@ -77,7 +77,7 @@ namespace Brivelin.PlugIns.DxfImport.Tests
         }
 
         [Fact]
-        public void AnImportedDrawingIsScaledByItsTaskToTheLengthTypedForTwoPickedPoints()
+        public void AnImportedDrawingIsPickedByAClickAndScaledByItsTaskToTheLengthTypedForTwoPickedPoints()
         {
             PlugInMenuEntry entry = Entry();
             _program.NewDocument();
@@ -87,18 +87,22 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             view.Document.ToolStack.Peek().HandlePoint(view.ViewMap, new Vector3(5, 5, 0));
             BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
             double scale = drawing.DrawingProps.ScaleX;
+            double width = PlanWidth(view, drawing);
 
-            // The drawing's task (its menu in the document tree) starts the scale tool.
-            var tasks = new CustomTaskList();
-            Assert.True(drawing.AddCustomTasks(tasks));
-            Assert.Single(tasks).OnClick(drawing, EventArgs.Empty);
+            // A click on its line (through (5, 5), where it was placed) selects it; a right click there gives its menu with the scale task.
+            _program.HandPoint(5, 5);
+            Assert.Same(drawing, view.Document.SelectedObjects.Cast<object>().Single());
+            var viewMap = (ViewMap2D)view.ViewMap;
+            Point pixel = viewMap.WCtoDC(new Vector3(5, 5, 0));
+            ProgramFixture.Invoke(viewMap.ViewControl, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, pixel.X, pixel.Y, 0));
+            viewMap.ViewControl.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == ResourceHelper.GetString("strScaleTitle")).PerformClick();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 if (System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal) is EditValueDialog dialog)
                 {
                     timer.Stop();
-                    dialog.Controls["txtValue"].Text = "100";
+                    dialog.Controls["txtValue"].Text = "50";
                     dialog.DialogResult = DialogResult.OK;
                 }
             };
@@ -108,9 +112,21 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             tool.HandlePoint(view.ViewMap, new Vector3(25, 0, 0));
             timer.Dispose();
 
-            // 25 picked, 100 typed: four times the scale.
-            Assert.Equal(4 * scale, drawing.DrawingProps.ScaleX, 9);
-            Assert.Equal(4 * scale, drawing.DrawingProps.ScaleY, 9);
+            // 25 picked, 50 typed: twice the scale, and twice the width in the plan.
+            Assert.Equal(2 * scale, drawing.DrawingProps.ScaleX, 9);
+            Assert.Equal(2 * scale, drawing.DrawingProps.ScaleY, 9);
+            Assert.Equal(2 * width, PlanWidth(view, drawing), 6);
+        }
+
+        /// <summary>The width of what the plan view shows of the drawing (after View > Zoom > All).</summary>
+        private double PlanWidth(IView view, BAcadDrawing drawing)
+        {
+            _program.Click("ZoomAll");
+            var viewMan = (ViewMan2D)view.ViewMap.ViewMan;
+            var bounds = new BBox2();
+            foreach (V2DPolygon polygon in viewMan.V2DObjects.Where(o => o.Item1 == drawing).Select(o => o.Item2).OfType<V2DPolygon>())
+                bounds.AddBounds(polygon.Poly.Contours[0].GetBBox());
+            return bounds.Width;
         }
 
         [Fact]

@@ -71,6 +71,48 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void ALibraryObjectIsSelectedByAClickOnItsPlanAndMoved()
+        {
+            Document document = m_program.NewDocument();
+            m_program.WriteCube("Box");
+            BMeshObject box = m_program.PlaceObject("Box", 2, 1);
+            document.ClearSelection();
+
+            // A click inside its outline (the cube covers 1.5 to 2.5, 0.5 to 1.5).
+            m_program.HandPoint(2.3, 1.2);
+            Assert.Same(box, document.SelectedObjects.Cast<object>().Single());
+            m_program.Click("MoveSelection");
+            m_program.HandPoint(2, 1);
+            m_program.HandPoint(5, 1);
+            Assert.Equal(5, Only(Application.ActiveView.ActiveFoil, "Box").Position.x, 6);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void AClickOnALineOfAGroupSelectsTheGroupWhichIsUngrouped()
+        {
+            Document document = m_program.NewDocument();
+            BFoil foil = Application.ActiveView.ActiveFoil;
+            foreach (double y in new[] { 0.0, 2.0 })
+            {
+                m_program.Click(Brivelin.PlugIns.Graphics2D.ResourceHelper.GetGuid("LineHow1").ToString());
+                m_program.HandPoint(0, y);
+                m_program.HandPoint(4, y);
+                document.ToolStack.AbortAllTools();
+            }
+            document.Select(foil.BaseObjectList[0], false);
+            document.Select(foil.BaseObjectList[1], true);
+            m_program.Click("GroupObjects");
+            document.ClearSelection();
+
+            m_program.HandPoint(2, 2);
+            Assert.IsType<BGroup>(document.SelectedObjects.Cast<object>().Single());
+            m_program.Click("UngroupObjects");
+            Assert.Equal(2, foil.BaseObjectList.OfType<Brivelin.CyCore.Graphics2D.BaseLine>().Count());
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void WithoutASelectionNoChangeToolStarts()
         {
             Document document = m_program.NewDocument();

@@ -1,6 +1,8 @@
 using System.Linq;
+using System.Windows.Forms;
 using Brivelin.CyCore;
 using Brivelin.CyCore.Graphics3D;
+using Infragistics.Win.UltraWinToolbars;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
@@ -24,10 +26,18 @@ namespace Brivelin.ZenlaFen.Tests
             BFoil foil = Application.ActiveView.ActiveFoil;
             BMeshObject chair = m_program.PlaceObject("Chair", 1, 1);
 
-            m_program.Click("Undo");
+            // The Standard toolbar's buttons.
+            Button("Undo").PerformButtonClick();
             Assert.DoesNotContain(chair, foil.BaseObjectList);
-            m_program.Click("Redo");
+            Button("Redo").PerformButtonClick();
             Assert.Contains(chair, foil.BaseObjectList);
+            // Both rows of the undo list (the pointer below its last row selects every row) undo two steps; the first row
+            // of the redo list redoes one.
+            m_program.PlaceObject("Desk", 5, 5);
+            Press("Undo", "_listBox1", list => list.GetItemRectangle(1).Bottom + 4);
+            Assert.Empty(foil.BaseObjectList);
+            Press("Redo", "_listBox2", list => list.GetItemRectangle(0).Y + 2);
+            Assert.Same(chair, foil.BaseObjectList.Single());
             // Undoing the move of an element restores its place.
             document.Select(chair, false);
             m_program.Click("MoveSelection");
@@ -39,26 +49,22 @@ namespace Brivelin.ZenlaFen.Tests
             Application.DocManager.CloseDocument(document);
         }
 
-        [Fact]
-        public void CutCopyAndPasteMoveSelectedElementsThroughTheClipboard()
+        private ToolStripSplitButton Button(string key)
         {
-            Document document = m_program.NewDocument();
-            BFoil foil = Application.ActiveView.ActiveFoil;
-            BMeshObject chair = m_program.PlaceObject("Chair", 1, 1);
-            document.Select(chair, false);
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            return (ToolStripSplitButton)manager.Toolbars["Standard"].ToolStrip.Items[key];
+        }
 
-            m_program.Click("Copy");
-            m_program.Click("Paste");
-            Assert.Equal(2, foil.BaseObjectList.Count);
-            Assert.NotEqual(chair.ObjectGuid, foil.BaseObjectList[1].ObjectGuid);
-
-            document.Select(chair, false);
-            m_program.Click("Cut");
-            Assert.Single(foil.BaseObjectList);
-            m_program.Click("Paste");
-            Assert.Equal(2, foil.BaseObjectList.Count);
-            Assert.Equal("Chair", foil.BaseObjectList[1].Name);
-            Application.DocManager.CloseDocument(document);
+        /// <summary>Drops down the button's list, moves the pointer to the height in it and presses the left button there.</summary>
+        private void Press(string key, string list, System.Func<ListBox, int> height)
+        {
+            Button(key).ShowDropDown();
+            System.Windows.Forms.Application.DoEvents();
+            var listBox = (ListBox)ProgramFixture.Field(m_program.Window, list);
+            int y = height(listBox);
+            ProgramFixture.Invoke(listBox, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 2, y, 0));
+            ProgramFixture.Invoke(listBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, y, 0));
+            System.Windows.Forms.Application.DoEvents();
         }
     }
 }

@@ -136,6 +136,21 @@ namespace Brivelin.ZenlaFen.Tests
             return mesh;
         }
 
+        /// <summary>Writes a library object's file (name.cyg in the temporary folder): a cube of side 1 around its origin.</summary>
+        public void WriteCube(string name)
+        {
+            IGeometryNode cube = SceneManager.CreateGeometryNode();
+            foreach (int[] face in new[] { new[] { 0, 2, 3, 1 }, new[] { 4, 5, 7, 6 }, new[] { 0, 1, 5, 4 }, new[] { 2, 6, 7, 3 }, new[] { 0, 4, 6, 2 }, new[] { 1, 3, 7, 5 } })
+            {
+                foreach (int corner in face)
+                {
+                    cube.AddVertex((corner & 1) - 0.5, (corner & 2) / 2 - 0.5, (corner & 4) / 4 - 0.5, 0, 0);
+                }
+                cube.AddFace();
+            }
+            SceneManager.WriteSceneNode(cube, Path.Combine(TempFolder, name + ".cyg"));
+        }
+
         public ToolBase Tool(string key)
         {
             return (ToolBase)Window.FindToolByID(key);

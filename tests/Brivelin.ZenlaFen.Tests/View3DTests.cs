@@ -70,17 +70,7 @@ namespace Brivelin.ZenlaFen.Tests
         [Fact]
         public void A3DViewDrawsTheDocumentsWallAndLibraryObject()
         {
-            // A library object's file: a cube of side 1 around its origin.
-            IGeometryNode cube = SceneManager.CreateGeometryNode();
-            foreach (int[] face in new[] { new[] { 0, 2, 3, 1 }, new[] { 4, 5, 7, 6 }, new[] { 0, 1, 5, 4 }, new[] { 2, 6, 7, 3 }, new[] { 0, 4, 6, 2 }, new[] { 1, 3, 7, 5 } })
-            {
-                foreach (int corner in face)
-                {
-                    cube.AddVertex((corner & 1) - 0.5, (corner & 2) / 2 - 0.5, (corner & 4) / 4 - 0.5, 0, 0);
-                }
-                cube.AddFace();
-            }
-            SceneManager.WriteSceneNode(cube, Path.Combine(m_program.TempFolder, "Cube.cyg"));
+            m_program.WriteCube("Cube");
             Document document = m_program.NewDocument();
             int count = SceneManager.SceneGraph.Objects.Count;
             // A wall drawn by two points with 016's outer wall and its two-point how-tool (What and How bars).

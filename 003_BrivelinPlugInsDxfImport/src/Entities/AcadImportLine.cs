@@ -31,7 +31,7 @@ namespace Brivelin.PlugIns.DxfImport.Entities
       : base(entity)
     {
       // The line is kept as an open polygon of its two points.
-      this.line = new Poly3(new[] { new Vector3(startPoint), new Vector3(endPoint) });
+      this.line = new Poly3(new[] { new Vector3(startPoint), new Vector3(endPoint) }) { Closed = false };
       this.lineProps = new LineProperties();
     }
 

@@ -87,6 +87,8 @@ namespace Brivelin.CyCore
                     return;
                 }
                 m_activeDocument = value;
+                // The window's undo and redo lists are those of the active document.
+                UndoRedo.UndoManager.ShowInWindow(value);
                 // Listeners (the document tree) are told of a document becoming active, not of none being active.
                 if (value != null)
                 {

@@ -65,7 +65,7 @@ namespace Brivelin.CyCore
             foreach (BFoil foil in foils)
                 foreach (IBaseObject candidate in document.GetAllObjects(foil))
                 {
-                    if (candidate is BFoil || !(candidate is BaseObject) || !seen.Add(candidate))
+                    if (candidate is BFoil && !(candidate is Graphics2D.BSymbol) || !(candidate is BaseObject) || !seen.Add(candidate))
                         continue;
                     double distance = GetPlanDistance(candidate, point);
                     if (distance <= tolerance)
@@ -106,7 +106,7 @@ namespace Brivelin.CyCore
 
         /// <summary>
         /// How far the object lies from the point in plan: 0 inside an element's outline, else the distance to it; a 2D
-        /// object's distance to its lines (a point's to its position); infinity for objects without a plan.
+        /// object's distance to its lines (a point's to its position), a symbol's to its placed objects; infinity for objects without a plan.
         /// </summary>
         public static double GetPlanDistance(IBaseObject baseObject, Vector2 point)
         {
@@ -146,7 +146,26 @@ namespace Brivelin.CyCore
             var position = baseObject as Brivelin.CyCore.Graphics2D.BasePoint;
             if (position != null)
                 return point.GetDistanceTo(new Vector2(position.Position));
+            var symbol = baseObject as Brivelin.CyCore.Graphics2D.BSymbol;
+            if (symbol != null)
+                return System.Linq.Enumerable.Aggregate(symbol.PlacedObjects(), double.PositiveInfinity, (distance, v2dObject) => Math.Min(distance, GetDistance(v2dObject, point)));
             return double.PositiveInfinity;
+        }
+
+        /// <summary>The distance of the point from a 2D object's lines (a point's or a text's from its position).</summary>
+        private static double GetDistance(V2D.V2DObject v2dObject, Vector2 point)
+        {
+            var polygon = v2dObject as V2D.V2DPolygon;
+            if (polygon != null)
+                return System.Linq.Enumerable.Aggregate(polygon.Poly.Contours, double.PositiveInfinity, (distance, contour) => Math.Min(distance, GetDistance(contour.Points, contour.Closed, point)));
+            var line = v2dObject as V2D.V2DLine;
+            if (line != null)
+                return GetDistance(new[] { line.Line.p1, line.Line.p2 }, false, point);
+            var text = v2dObject as V2D.V2DText;
+            if (text != null)
+                return point.GetDistanceTo(text.Position);
+            var marker = v2dObject as V2D.V2DPoint;
+            return marker != null ? point.GetDistanceTo(marker.Point) : double.PositiveInfinity;
         }
 
         /// <summary>The distance of the point from a polyline (closed: back to its first point).</summary>

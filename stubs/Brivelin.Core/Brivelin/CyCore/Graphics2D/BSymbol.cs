@@ -1,5 +1,6 @@
 // Stand-in for the program's missing core framework.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.V2D;
@@ -49,35 +50,43 @@ namespace Brivelin.CyCore.Graphics2D
 
         public event EventHandler AppliedData;
 
-        /// <summary>The symbol's 2D objects, moved to where it was placed.</summary>
+        /// <summary>The symbol's 2D objects, scaled by its scale and moved to where it was placed.</summary>
         public override void Insert2DRep(ViewMan2D viewMan)
         {
-            Vector2 offset = new Vector2(Position);
-            foreach (V2DObject v2dObject in V2DObjects)
-                viewMan.InsertV2DObject(this, Moved(v2dObject, offset));
+            foreach (V2DObject v2dObject in PlacedObjects())
+                viewMan.InsertV2DObject(this, v2dObject);
         }
 
-        /// <summary>A copy of the 2D object moved by the offset (kinds without points as they are).</summary>
-        private static V2DObject Moved(V2DObject v2dObject, Vector2 offset)
+        /// <summary>Copies of the symbol's 2D objects as placed: scaled (ScaleX, ScaleY) about its origin and moved to its position.</summary>
+        internal IEnumerable<V2DObject> PlacedObjects()
+        {
+            Vector2 offset = new Vector2(Position);
+            double scaleX = Props.ScaleX, scaleY = Props.ScaleY;
+            Func<Vector2, Vector2> place = p => new Vector2(p.x * scaleX, p.y * scaleY) + offset;
+            return V2DObjects.Select(v2dObject => Placed(v2dObject, place, scaleX, scaleY));
+        }
+
+        /// <summary>A copy of the 2D object with its points placed (a text's size scaled too; kinds without points as they are).</summary>
+        private static V2DObject Placed(V2DObject v2dObject, Func<Vector2, Vector2> place, double scaleX, double scaleY)
         {
             V2DPolygon polygon = v2dObject as V2DPolygon;
             if (polygon != null)
             {
                 Poly2Ex poly = new Poly2Ex();
                 foreach (Poly2 contour in polygon.Poly.Contours)
-                    poly.Contours.Add(new Poly2(contour.Points.Select(p => p + offset)) { Closed = contour.Closed });
+                    poly.Contours.Add(new Poly2(contour.Points.Select(place)) { Closed = contour.Closed });
                 return new V2DPolygon(poly, polygon.FillProps, polygon.LineProps) { Visible = polygon.Visible };
             }
             V2DLine line = v2dObject as V2DLine;
             if (line != null)
-                return new V2DLine(new Line2(line.Line.p1 + offset, line.Line.p2 + offset), line.LineProps) { Visible = line.Visible };
+                return new V2DLine(new Line2(place(line.Line.p1), place(line.Line.p2)), line.LineProps) { Visible = line.Visible };
             V2DText text = v2dObject as V2DText;
             if (text != null)
-                return new V2DText(text.Position + offset, text.Text, text.TheFont, text.WorldHeight, text.WorldWidth, text.Scaled, text.Angle, text.FontColor,
+                return new V2DText(place(text.Position), text.Text, text.TheFont, text.WorldHeight * scaleY, text.WorldWidth * scaleX, text.Scaled, text.Angle, text.FontColor,
                                    text.LineCount, text.HAlign, text.VAlign, text.Flags, 0) { TextModifier = text.TextModifier, Visible = text.Visible };
             V2DPoint point = v2dObject as V2DPoint;
             if (point != null)
-                return new V2DPoint(point.Point + offset, point.MarkerProps) { Visible = point.Visible };
+                return new V2DPoint(place(point.Point), point.MarkerProps) { Visible = point.Visible };
             return v2dObject;
         }
     }

@@ -53,6 +53,18 @@ namespace Brivelin.CyCore.Graphics3D
             return placed;
         }
 
+        /// <summary>The object's outline in plan: the rectangle its placed mesh covers; none without a mesh.</summary>
+        public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            CyVisu.Public.ISceneNode node = GetVisualizationObject();
+            var bounds = node == null ? null : node.WorldBounds as Brivelin.CyMath.Geo3D.BBox3;
+            if (bounds == null || bounds.IsEmpty)
+                return null;
+            var plan = new Brivelin.CyMath.Geo2D.BBox2();
+            plan.AddBounds(bounds);
+            return plan.CreatePolygon();
+        }
+
         public string FileName { get; }
 
         /// <summary>The object's mesh (null where it was placed by its file only).</summary>

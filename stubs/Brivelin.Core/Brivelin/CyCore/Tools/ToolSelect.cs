@@ -29,7 +29,7 @@ namespace Brivelin.CyCore.Tools
 
         /// <summary>
         /// Selects the object under the point, the nearest of those the view picks there (they are kept in
-        /// <see cref="FoundSelection"/>); with Ctrl it is added to the selection. A point on no object clears the selection.
+        /// <see cref="FoundSelection"/>, a group's member as its group); with Ctrl it is added to the selection. A point on no object clears the selection.
         /// </summary>
         protected override Result TransferPoint(Vector3 point)
         {
@@ -41,7 +41,14 @@ namespace Brivelin.CyCore.Tools
                 viewMap.SelectByPoint(point, picked);
             FoundSelection.Clear();
             foreach (Selection selection in picked)
-                FoundSelection.Add(selection.BaseObject);
+            {
+                // A member of a group is picked as its (outermost) group; a foil is no such group.
+                IBaseObject hit = selection.BaseObject;
+                while (hit.Parent is BGroup && !(hit.Parent is BFoil))
+                    hit = hit.Parent;
+                if (!FoundSelection.Contains(hit))
+                    FoundSelection.Add(hit);
+            }
             Index = 0;
             if (FoundSelection.Count > 0)
                 document.Select(FoundSelection[0], add);

@@ -239,6 +239,27 @@ namespace Brivelin.CyCore.UndoRedo
             mdiParent.EnableRedoButton(m_redoEntries.Count > 0);
         }
 
+        /// <summary>Shows the entries of the document (none without one) in the main window's undo and redo lists, newest on top.</summary>
+        internal static void ShowInWindow(Document document)
+        {
+            var mdiParent = Application.MDIParent;
+            if (mdiParent == null)
+            {
+                return;
+            }
+            mdiParent.ClearUndoListBox();
+            mdiParent.ClearRedoListBox();
+            if (document == null)
+            {
+                return;
+            }
+            UndoManager manager = document.DocUndoManager;
+            manager.m_undoEntries.ForEach(entry => mdiParent.AddToUndoListBox(entry.Text));
+            manager.m_redoEntries.ForEach(entry => mdiParent.AddToRedoListBox(entry.Text));
+            mdiParent.EnableUndoButton(manager.m_undoEntries.Count > 0);
+            mdiParent.EnableRedoButton(manager.m_redoEntries.Count > 0);
+        }
+
         /// <summary>Empties both stacks (a document was loaded or closed).</summary>
         public void Clear()
         {

@@ -3,11 +3,10 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>A tool that drops down a control (for example the undo list) instead of a menu.</summary>
+  /// <summary>A tool that drops down a control (for example the undo list) instead of a menu. On a toolbar
+  /// its button part raises the tool click and its arrow drops down the root tool's control.</summary>
   public class PopupControlContainerTool : PopupToolBase
   {
-    private ToolStripDropDown dropDown;
-
     public PopupControlContainerTool(string key) : base(key)
     {
     }
@@ -18,12 +17,22 @@ namespace Infragistics.Win.UltraWinToolbars
       if (inMenu)
         item = new ToolStripMenuItem();
       else
-        item = new ToolStripDropDownButton();
-      if (Control != null)
       {
-        dropDown = new ToolStripDropDown();
-        dropDown.Items.Add(new ToolStripControlHost(Control));
+        ToolStripSplitButton button = new ToolStripSplitButton();
+        button.ButtonClick += delegate { ItemClicked(button, null); };
+        item = button;
+      }
+      Control control = RootTool.Control;
+      if (control != null)
+      {
+        // One control, shown by each instance: it is handed to the drop-down that opens.
+        ToolStripDropDown dropDown = new ToolStripDropDown();
         item.DropDown = dropDown;
+        item.DropDownOpening += delegate
+        {
+          dropDown.Items.Clear();
+          dropDown.Items.Add(new ToolStripControlHost(control));
+        };
       }
       return item;
     }
@@ -31,6 +40,8 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>Closes the dropped-down control.</summary>
     public void ClosePopup()
     {
+      Control control = RootTool.Control;
+      ToolStripDropDown dropDown = control != null ? control.Parent as ToolStripDropDown : null;
       if (dropDown != null)
         dropDown.Close();
     }
