@@ -157,6 +157,11 @@ namespace Brivelin.ZenlaFen
                 }
             }
             utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools.AddTool("ToolStackMenu");
+            // The application menu holds the File, View and Settings menus (whose plug-in entries the click looks up there).
+            foreach (string key in new[] { "FileMenu", "ViewMenu", "Settings" })
+            {
+                utmMDIParentManagerBasis.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool(key);
+            }
             utmMDIParentManagerBasis.Ribbon.Visible = false;
             utmMDIParentManagerBasis.ToolClick += ultraToolbarsManager1_ToolClick;
             utmMDIParentManagerBasis.ToolValueChanged += ultraToolbarsManager1_ToolValueChanged;

@@ -62,12 +62,30 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.False(manager.Toolbars["Window"].Visible);
             Assert.Equal(2, manager.Toolbars["Standard"].DockedRow);
 
-            // Checking a state button clicks it.
-            ((StateButtonTool)m_program.Tool("UIRibbon")).Checked = true;
+            // View > User interface > Ribbon in the menu bar: the ribbon hides the toolbars and the menu bar.
+            MenuItem(manager.Toolbars["MainMenubar"].ToolStrip, "ViewMenu", "UserInterface", "UIRibbon").PerformClick();
             Assert.True(manager.Ribbon.Visible);
-            ((StateButtonTool)m_program.Tool("UIToolBars")).Checked = true;
+            Assert.False(manager.Toolbars["MainMenubar"].ToolStrip.Visible);
+            // The ribbon's application menu holds File and Settings, and the way back to the toolbars.
+            var applicationMenu = (ToolStrip)manager.Ribbon.Control.Controls["ApplicationMenu"];
+            Assert.True(applicationMenu.Visible);
+            Assert.NotNull(MenuItem(applicationMenu, "ApplicationMenuButton", "FileMenu", "New"));
+            Assert.NotNull(MenuItem(applicationMenu, "ApplicationMenuButton", "Settings", "AppSettings"));
+            MenuItem(applicationMenu, "ApplicationMenuButton", "ViewMenu", "UserInterface", "UIToolBars").PerformClick();
             Assert.False(manager.Ribbon.Visible);
+            Assert.True(manager.Toolbars["MainMenubar"].ToolStrip.Visible);
             manager.Toolbars["Window"].Visible = true;
+        }
+
+        /// <summary>The item of a strip reached through the keys of the menus down to it.</summary>
+        private static ToolStripItem MenuItem(ToolStrip strip, params string[] keys)
+        {
+            ToolStripItem item = strip.Items[keys[0]];
+            foreach (string key in keys.Skip(1))
+            {
+                item = ((ToolStripDropDownItem)item).DropDownItems[key];
+            }
+            return item;
         }
 
         [Fact]

@@ -10,8 +10,8 @@ using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-  /// <summary>The ribbon of the manager: a panel at the top of the container with the quick access toolbar
-  /// and a tab control that has a page for each ribbon tab.</summary>
+  /// <summary>The ribbon of the manager: a panel at the top of the container with the application menu's button,
+  /// the quick access toolbar and a tab control that has a page for each ribbon tab.</summary>
   public class Ribbon
   {
     private readonly UltraToolbarsManager manager;
@@ -26,7 +26,10 @@ namespace Infragistics.Win.UltraWinToolbars
       this.manager = manager;
       tabs = new RibbonTabsCollection(this);
       quickAccessToolbar = new QuickAccessToolbar(this);
+      ApplicationMenu = new ApplicationMenu(this);
     }
+
+    public ApplicationMenu ApplicationMenu { get; }
 
     internal UltraToolbarsManager Manager
     {
@@ -103,6 +106,16 @@ namespace Infragistics.Win.UltraWinToolbars
         quickAccessToolbar.strip.Dock = DockStyle.Top;
         panel.Controls.Add(quickAccessToolbar.strip);
         ToolsCollection.Fill(quickAccessToolbar.strip, quickAccessToolbar.Tools, false);
+        // The application menu's button, at the left above the quick access toolbar.
+        ApplicationMenuArea area = ApplicationMenu.ToolAreaLeft;
+        ToolStripDropDownMenu menu = new ToolStripDropDownMenu();
+        area.strip = menu;
+        ToolsCollection.Fill(menu, area.Tools, true);
+        ToolStrip applicationMenuStrip = new ToolStrip();
+        applicationMenuStrip.Name = "ApplicationMenu";
+        applicationMenuStrip.Dock = DockStyle.Top;
+        applicationMenuStrip.Items.Add(new ToolStripDropDownButton("File", ApplicationMenuButtonImage) { Name = "ApplicationMenuButton", DropDown = menu });
+        panel.Controls.Add(applicationMenuStrip);
         Arrange();
       }
       return panel;

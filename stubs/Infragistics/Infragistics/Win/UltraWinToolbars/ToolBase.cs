@@ -106,10 +106,10 @@ namespace Infragistics.Win.UltraWinToolbars
       get { return InstanceProps.Visible == DefaultableBoolean.Default ? SharedProps.Visible : InstanceProps.Visible == DefaultableBoolean.True; }
     }
 
-    /// <summary>False: the stand-in's ribbon has no application menu.</summary>
+    /// <summary>Whether this instance is placed in the ribbon's application menu.</summary>
     public bool OwnerIsApplicationMenuArea
     {
-      get { return false; }
+      get { return owner is ApplicationMenuArea; }
     }
 
     /// <summary>The control that a control container tool shows.</summary>
