@@ -87,10 +87,10 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             string[] lines = Report("Floor areas", Path.Combine(_folder, "floor.csv"), form => DialogResult.OK);
 
             // Height, area, (floor area,) volume of the building, its story and the two rooms (lengths in cm, areas in
-            // m², volumes in m³: the program's display units).
+            // m², volumes in m³: the program's display units), each room with its floor's layer (thickness, volume).
             Assert.Equal(new[] { "Building 1;250.0;73.88;184.688;", "  Story 1 (Building 1);250.0;73.88;184.688;",
-                                 "    Room 1 (Building 1 / Story 1);250.0;36.94;36.94;92.344;",
-                                 "    Room 2 (Building 1 / Story 1);250.0;36.94;36.94;92.344;" }, lines.Take(4));
+                                 "    Room 1 (Building 1 / Story 1);250.0;36.94;36.94;92.344;", "      ;;24.0;8.865;",
+                                 "    Room 2 (Building 1 / Story 1);250.0;36.94;36.94;92.344;", "      ;;24.0;8.865;" }, lines.Take(6));
         }
 
         [Fact]
@@ -104,7 +104,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;23.20;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
                                  ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
                                  ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;" },
-                         lines.Skip(4).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
+                         lines.Skip(6).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
         }
 
         [Fact]
@@ -114,6 +114,42 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
 
             Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;23.2;25;", "  East-Facade;", "    BaseWall;8;0;2.5;20;20;",
                                  "  North-Facade;", "    BaseWall;10;0;2.5;25;25;", "  West-Facade;", "    BaseWall;8;0;2.5;20;20;" }, lines);
+        }
+
+        [Fact]
+        public void ActionRoofsListsTheRoofOfTheAutomaticToolOnceWithItsArea()
+        {
+            // 004's automatic roof clicked inside the house: one roof over the walls' outer faces (10.24 m by 8.24 m).
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction.RoofConstruction);
+            ToolsData roofTool = category.CategoryTools[0].SubOrHowTools[0];
+            foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[0].ToolID, roofTool.ToolID, roofTool.SubOrHowTools[2].ToolID })
+                _program.Click(id.ToString());
+            Brivelin.ZenlaFen.Tests.Dialogs.Answer(() => _program.HandPoint(2.5, 4), form => DialogResult.OK);
+            _document.ToolStack.AbortAllTools();
+
+            string[] lines = Report("Action roofs", Path.Combine(_folder, "roofs.csv"), form => DialogResult.OK);
+
+            // One row (the stand-in's roof engine tells no edge lengths): its four surfaces at 35° (a new roof's pitch),
+            // not its wind zones too.
+            string[] row = lines.Skip(1).Single().Split(';');
+            Assert.Equal(10.24 * 8.24 / Math.Cos(35 * Math.PI / 180), double.Parse(row[5], System.Globalization.CultureInfo.InvariantCulture), 6);
+        }
+
+        [Fact]
+        public void QuantityTreeListsTheAreaOfARoomNodeClicked()
+        {
+            // The quantity pane of the main window, its tab clicked: its tree shows the rooms of the walls, a click on
+            // one lists its quantities.
+            var pane = (QuantitySelectionControl)ProgramFixture.Field(PlugIn, "mQuantitySelectionControl");
+            var tab = (TabPage)pane.Parent;
+            ((TabControl)tab.Parent).SelectedTab = tab;
+            var tree = (TreeView)ProgramFixture.Field(pane, "quantitiesTree");
+            BRoom room = _story.Rooms.First();
+            tree.SelectedNode = tree.Nodes.Find(room.ObjectGuid.ToString(), true).Single();
+
+            // The room of 4.76 m by 7.76 m with its floor's layer.
+            List<string> rows = ((ListView)ProgramFixture.Field(pane, "elementsList")).Items.Cast<ListViewItem>().Select(item => item.Text + "=" + item.SubItems[1].Text.Trim()).ToList();
+            Assert.Contains("Floor area=36.94 m²", rows);
         }
 
         /// <summary>The menu entries of the plug-in's menu on the plug-in menu bar.</summary>

@@ -195,16 +195,16 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The object of the given id in the model or among the foils, or null.</summary>
-        /// <summary>The objects of the model of type <typeparamref name="T"/> (at any depth).</summary>
+        /// <summary>The objects of the model of type <typeparamref name="T"/> itself, not of types derived from it (at any depth).</summary>
         public List<T> FindBaseObjectsByType<T>()
         {
-            return GetAllObjects(m_documentGroup).OfType<T>().ToList();
+            return GetAllObjects(m_documentGroup).Where(o => o.GetType() == typeof(T)).OfType<T>().ToList();
         }
 
-        /// <summary>The objects of type <typeparamref name="T"/> in the model and the foils, hidden ones only with <paramref name="includeHidden"/>.</summary>
+        /// <summary>The objects of type <typeparamref name="T"/> itself in the model and the foils, hidden ones only with <paramref name="includeHidden"/>.</summary>
         public List<T> FindBaseObjectsByType<T>(bool includeHidden)
         {
-            return GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)).OfType<T>()
+            return GetAllObjects(m_documentGroup).Concat(GetAllObjects(m_foilShell)).Where(o => o.GetType() == typeof(T)).OfType<T>()
                 .Where(o => includeHidden || !(o is BaseObject) || !((BaseObject)(object)o).IsHide).Distinct().ToList();
         }
 

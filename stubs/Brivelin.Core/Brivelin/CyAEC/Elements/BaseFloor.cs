@@ -19,6 +19,7 @@ namespace Brivelin.CyAEC.Elements
         /// <summary>The floor's properties (its materials ...).</summary>
         public AECProperties FloorProps { get; } = new AECProperties(typeof(BaseFloor), 0);
 
-        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
+        /// <summary>The floor's layers: one (a layout made with its layer) until another is set.</summary>
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties(typeof(BaseFloor), 0, true);
     }
 }

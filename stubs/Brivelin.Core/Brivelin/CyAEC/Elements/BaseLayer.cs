@@ -13,7 +13,7 @@ namespace Brivelin.CyAEC.Elements
 			Width = width;
 		}
 
-		public virtual string Name { get; set; }
+		public virtual string Name { get; set; } = string.Empty;
 
 		public virtual bool LoadBearing { get; set; }
 

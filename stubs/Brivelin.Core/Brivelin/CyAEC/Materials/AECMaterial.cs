@@ -31,7 +31,7 @@ namespace Brivelin.CyAEC.Materials
 			VisuMaterial = copy;
 		}
 
-		public virtual string Name { get; set; }
+		public virtual string Name { get; set; } = string.Empty;
 
 		/// <summary>Hands the renderer's material to an element's list: the stand-in's materials have none to hand.</summary>
 		public virtual void UpdateVisuMaterials(Brivelin.CyVisu.Collections.MaterialList visuMaterials)

@@ -81,20 +81,23 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual Poly3List GetRoofPolygons(CyRoofStyle roof)
 		{
 			Poly3List polygons = new Poly3List();
-			CollectRoofPolygons(this, polygons);
+			CollectRoofPolygons(this, roof, polygons);
 			return polygons;
 		}
 
-		// Surfaces are not searched for the finish plates below them, nor dormers for theirs.
-		private static void CollectRoofPolygons(IBaseObject parent, Poly3List polygons)
+		// Surfaces are not searched for the finish plates below them, nor dormers for theirs. A surface that lies on
+		// another style (a layer of the roof: a wind zone lies on the bottom cladding's) is not one of this style's.
+		private static void CollectRoofPolygons(IBaseObject parent, CyRoofStyle roof, Poly3List polygons)
 		{
 			foreach (IBaseObject child in parent.BaseObjectList)
 			{
 				AECRoofSurface surface = child as AECRoofSurface;
-				if (surface != null && surface.RoofSurface != null)
+				CyRoofStyle style = surface == null || surface.RoofSurface == null || surface.RoofSurface.Crease == null || surface.RoofSurface.Crease.ParentSection == null
+					? null : surface.RoofSurface.Crease.ParentSection.ParentRoof;
+				if (surface != null && surface.RoofSurface != null && (style == null || style == roof))
 					polygons.Add(surface.RoofSurface);
 				else if (surface == null && !(child is BaseDormer) && child.BaseObjectList != null)
-					CollectRoofPolygons(child, polygons);
+					CollectRoofPolygons(child, roof, polygons);
 			}
 		}
 
