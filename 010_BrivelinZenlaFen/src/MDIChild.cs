@@ -36,9 +36,10 @@ namespace Brivelin.ZenlaFen
 
         public Document Document { get; }
 
+        /// <summary>The view's map, or the one its hook gives in its place (a plan sheet's active child).</summary>
         public IViewMap ViewMap
         {
-            get { return m_viewMap; }
+            get { return ViewMapHook != null ? ViewMapHook() : m_viewMap; }
         }
 
         public Guid ViewGuid { get; }

@@ -150,6 +150,14 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
 
             IBounds bounds = Bounds(Assert.Single(Solids(document)));
             Assert.Equal(new[] { 0.0, 0.0, 0.0, 2.0, 1.0 }, new[] { bounds.BoxMin.x, bounds.BoxMin.y, bounds.BoxMin.z, bounds.BoxMax.x, bounds.BoxMax.y }.Select(v => Math.Round(v, 6)));
+
+            // A cone likewise: its base fills the square drawn, its tip 1 m (its height) above it.
+            StartHowTool("ToolSolidCone", "ToolSolidCone");
+            program.HandPoint(5, 5);
+            program.HandPoint(3, 0);
+            program.HandPoint(5, 2);
+            bounds = Bounds(Solids(document)[1]);
+            Assert.Equal(new[] { 3.0, 0.0, 0.0, 5.0, 2.0, 1.0 }, new[] { bounds.BoxMin.x, bounds.BoxMin.y, bounds.BoxMin.z, bounds.BoxMax.x, bounds.BoxMax.y, bounds.BoxMax.z }.Select(v => Math.Round(v, 6)));
         }
 
         [Fact]
@@ -173,6 +181,9 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
 
             Assert.Equal(new[] { typeof(CsgNodeExtrusion), typeof(CsgNodeRotation), typeof(CsgNodeSweep) }, Solids(document).Select(s => s.SolidProps.SolidTree.Root.GetType()));
             Assert.Equal(new[] { 1.0, 2.0 }, new[] { Bounds(Solids(document)[0]).BoxMin.x, Bounds(Solids(document)[0]).BoxMax.x }.Select(v => Math.Round(v, 6)));
+            // The rotation solid turns the triangle (1 to 2 m from the axis) round the axis, standing on the plane.
+            IBounds rotation = Bounds(Solids(document)[1]);
+            Assert.Equal(new[] { -2.0, 0.0, 2.0, 4.0 }, new[] { rotation.BoxMin.x, rotation.BoxMin.z, rotation.BoxMax.x, rotation.BoxMax.z }.Select(v => Math.Round(v, 6)));
         }
 
         [Fact]

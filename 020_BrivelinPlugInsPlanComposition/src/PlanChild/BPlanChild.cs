@@ -136,9 +136,11 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 			}
 		}
 
-		/// <summary>The frame as a polygon in the view manager's coordinates.</summary>
+		/// <summary>The frame as a polygon in the view manager's coordinates; none without one (the sheet hit-tests its children's frames itself).</summary>
 		public override Poly2 GetPoly2D(ViewMan2D viewMan)
 		{
+			if (viewMan == null)
+				return null;
 			Vector3 min = viewMan.WCtoViewManC(PCMin);
 			Vector3 max = viewMan.WCtoViewManC(PCMax);
 			return new Poly2(new[] { new Vector2(min.x, min.y), new Vector2(max.x, min.y), new Vector2(max.x, max.y), new Vector2(min.x, max.y) });

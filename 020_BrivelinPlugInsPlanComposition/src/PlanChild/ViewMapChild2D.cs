@@ -4,17 +4,14 @@ using Brivelin.CyCore;
 
 namespace Brivelin.PlugIns.PlanComposition.PlanChild
 {
-	/// <summary>The view map of a child view, drawn into the child's frame on the sheet.</summary>
-	public class ViewMapChild2D : ViewMap2D
+	/// <summary>The view map of a child view, drawn into the child's frame on the sheet (the sheet's view hands it its input while the child is active).</summary>
+	public class ViewMapChild2D : Plan.ViewMapPlanChildSetParent
 	{
 		public ViewMapChild2D(IView view, ViewMan2D viewMan, BPlanChild planChild, Rectangle mapRect)
-			: base(view, viewMan)
+			: base(view, viewMan, planChild)
 		{
-			PlanChild = planChild;
 			MapRect = mapRect;
 		}
-
-		public BPlanChild PlanChild { get; private set; }
 
 		/// <summary>The frame (device coordinates of the sheet window) the child is drawn in.</summary>
 		public Rectangle MapRect { get; private set; }

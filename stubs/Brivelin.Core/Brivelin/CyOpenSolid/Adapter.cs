@@ -222,8 +222,8 @@ namespace Brivelin.CyOpenSolid
 		}
 
 		/// <summary>
-		/// The profile turned once around the z axis in <paramref name="segments"/> steps; a point's x is
-		/// its distance from the axis, its z the height.
+		/// The profile (in the xy plane, along the x axis: a point's y is its distance from the axis) turned
+		/// once around the x axis in <paramref name="segments"/> steps.
 		/// </summary>
 		public static void SolidRotational(IntPtr handle, Poly3 basePolygon, int segments, int materialID)
 		{
@@ -233,12 +233,12 @@ namespace Brivelin.CyOpenSolid
 			int edges = basePolygon.Closed ? profile.Count : profile.Count - 1;
 			for (int s = 0; s < segments; s++)
 			{
-				Matrix34 r1 = Matrix34.RotationZ(-2.0 * Math.PI * s / segments);
-				Matrix34 r2 = Matrix34.RotationZ(-2.0 * Math.PI * (s + 1) / segments);
+				Matrix34 r1 = Matrix34.RotationX(2.0 * Math.PI * s / segments);
+				Matrix34 r2 = Matrix34.RotationX(2.0 * Math.PI * (s + 1) / segments);
 				for (int e = 0; e < edges; e++)
 				{
-					Vector3 a = new Vector3(profile[e].x, 0, profile[e].z);
-					Vector3 b = new Vector3(profile[(e + 1) % profile.Count].x, 0, profile[(e + 1) % profile.Count].z);
+					Vector3 a = new Vector3(profile[e].x, profile[e].y, 0);
+					Vector3 b = new Vector3(profile[(e + 1) % profile.Count].x, profile[(e + 1) % profile.Count].y, 0);
 					List<Vector3> quad = new List<Vector3> { r1.MultPoint(a), r1.MultPoint(b), r2.MultPoint(b), r2.MultPoint(a) };
 					RemoveDuplicates(quad);
 					if (quad.Count >= 3)
@@ -612,10 +612,11 @@ namespace Brivelin.CyOpenSolid
 			return sum * 0.5;
 		}
 
+		/// <summary>Adds a face of its own copies of the points (faces that meet at a point do not share it, so a transform moves it once).</summary>
 		private static void AddFace(KSolid solid, List<Vector3> loop, int material)
 		{
 			KFace face = new KFace();
-			face.Loops.Add(loop);
+			face.Loops.Add(loop.Select(p => new Vector3(p)).ToList());
 			face.Material = material;
 			solid.Faces.Add(face);
 		}
