@@ -224,6 +224,26 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void CladdingToggleHidesTheExtendedRoofAndItsVergesThenShowsThem()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strhowRoofVerges");
+            foreach (Vector3 p in new[] { new Vector3(3, 1, 0), new Vector3(1, 0.5, 0), new Vector3(4, 0.5, 0), new Vector3(4, -0.5, 0) })
+                Click(p);
+            Assert.Single(roof.FindChildren(typeof(BaseRoofDragg), true));
+            List<Type> hidden = Application.ActiveViewMap.ViewMan.ViewVisibilities.ExcludedBaseObjectTypes;
+            string toggle = Brivelin.PlugIns.RoofConstruction.ResourceHelper.GetGuid("CladdingOnOff").ToString();
+
+            // 002 registers the extended roof and the verges under their names (024's strings), so 004's toggle flips them.
+            m_program.Click(toggle);
+            Assert.Contains(roof.GetType(), hidden);
+            Assert.Contains(typeof(BaseRoofDragg), hidden);
+            m_program.Click(toggle);
+            Assert.DoesNotContain(roof.GetType(), hidden);
+            Assert.DoesNotContain(typeof(BaseRoofDragg), hidden);
+        }
+
+        [Fact]
         public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
         {
             InsertRoof(0, 6);

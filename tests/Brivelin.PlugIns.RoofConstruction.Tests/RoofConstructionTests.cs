@@ -279,6 +279,27 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void PanelMatrixFillsTheRectangleOfTwoCornersOnTheCreaseWithWholePanels()
+        {
+            PitchedRectangleRoof();
+            CategoryToolsData category = Category;
+            foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[3].ToolID, category.CategoryTools[3].SubOrHowTools[0].ToolID })
+                m_program.Click(id.ToString());
+            Assert.IsType<RoofPanels.PanelMatrixTool>(_document.ToolStack.Peek());
+
+            Click(new Vector3(2, 0.1, 0));
+            Click(new Vector3(6.5, 2.9, 0));
+
+            // 4.5 m along the eaves holds four panels 1 m wide; 2.8 m in plan up the slope two 1.6 m high (1.31 m in plan).
+            var panels = Objects<Brivelin.CyAEC.Elements.RoofPanels.BaseSolarPanel>().ToList();
+            Assert.Equal(8, panels.Count);
+            Assert.All(panels, p => Assert.Same(Objects<BaseRoofShape>().Single(), p.Parent));
+            List<Vector3> centres = panels.Select(p => p.Transformation.Matrix.MultPoint(new Vector3())).ToList();
+            Assert.Equal(new[] { 2.5, 3.5, 4.5, 5.5 }, centres.Select(c => Math.Round(c.x, 6)).Distinct().OrderBy(x => x));
+            Assert.Equal(new[] { 0.1 + 0.8 * Math.Cos(Pitch), 0.1 + 2.4 * Math.Cos(Pitch) }.Select(y => Math.Round(y, 6)), centres.Select(c => Math.Round(c.y, 6)).Distinct().OrderBy(y => y));
+        }
+
+        [Fact]
         public void RoofEdgeListOfARectangleRoofHasItsEavesRidgeAndHipLengthsOnce()
         {
             PitchedRectangleRoof();
@@ -286,8 +307,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             roofs.Add(Objects<BaseRoofShape>().Single());
             // No entry of the program writes the edge list (024's report is not registered): its elements are read as the report does.
             var values = new FenviVan.MelvaTix.IxreTia.RoofEdgeListElements(roofs).GetRoofEdgeList().Single().objects.Single();
-            // The eaves twice: each crease's wind zone (a roof surface of the crease, on its surface's bottom layer) is counted too.
-            Assert.Equal(2 * 32.0, values.eaves, 6);
+            // The eaves once: a crease's wind zone (a roof surface of the crease too) is not counted.
+            Assert.Equal(32.0, values.eaves, 6);
             Assert.Equal(4.0, values.ridge, 6);
             Assert.Equal(4 * Math.Sqrt(18 + 9 * Math.Tan(Pitch) * Math.Tan(Pitch)), values.angle, 6);
         }

@@ -46,8 +46,8 @@ namespace FenviVan.MelvaTix.IxreTia {
                 RoofValues roofDct = new RoofValues( ResourceHelper.GetString( "strRoof" ) + " " + cntRoofs.ToString( ), storyName );
                 foreach ( BaseRoofSurface brsf in roof.FindChildren( typeof( BaseRoofSurface ), true ) ) {
                     // Surfaces inside dormers are left out here so that their edges are counted
-                    // only in the dormer totals.
-                    if ( brsf.FindParent( typeof( BaseDormerShape ) ) == null ) {
+                    // only in the dormer totals; a crease's wind zone repeats its surface's edges.
+                    if ( brsf.FindParent( typeof( BaseDormerShape ) ) == null && !( brsf is RoofWindZoneElement ) ) {
                         if ( brsf.RoofSurface != null ) {
                             foreach ( RayXYZ ray in brsf.RoofSurface.GetEdges( true ).Rays )
                                 AddEdgeLength( ray, roofDct );
