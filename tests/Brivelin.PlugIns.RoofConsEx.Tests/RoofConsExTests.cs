@@ -156,6 +156,38 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void HallPurlinsForAllSurfacesGoOnEverySurfaceOfThePickedRoofOnlyAndKeepItOpenToBattens()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            BaseRoofShape other = InsertRoof(10, 16);
+            Start("strHallPurAllSurfaces");
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numWidth.Value = 0.1m;
+                form.numHeight.Value = 0.2m;
+                form.numFirstDistance.Value = 0.5m;
+                form.numDistance.Value = 1m;
+            });
+            Click(new Vector3(3, 0.5, 0));
+
+            Func<BaseRoofShape, List<BaseRoofSurface>> surfaces = r => r.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces(roof).Count);
+            Assert.All(surfaces(roof), s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
+            // The other roof's properties hold its own sections: its creases ask for no hall purlins.
+            Assert.All(other.ShapeProps.RoofSections.SelectMany(s => s.RoofCreases), c => Assert.False(((FenviVan.MelvaTix.IxreTia.Crease)c).HallPurlins.CreateHallPurlin));
+            Assert.Empty(other.FindChildren(typeof(BeamCouplingPurlin), true));
+
+            // Battens on the south surface: the roof, hall purlins and all, is buffered (copied) and rebuilt.
+            Start("strBattensSingleSurfaces");
+            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog).chkCreate.Checked = true);
+            Click(new Vector3(3, 0.5, 0));
+            Assert.Single(roof.FindChildren(typeof(BeamBattens), true));
+            Assert.All(surfaces(roof), s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
+        }
+
+        [Fact]
         public void BattensTickedInTheDialogGoToThePickedSurfacesCreaseOnly()
         {
             BaseRoofShape roof = InsertRoof(0, 6);

@@ -75,6 +75,12 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
                 purlins.CircaPurlinDistance = purlins.PurlinDistance = (double)form.numDistance.Value;
                 purlins.RidgePurlinDistance = (double)form.numRidgeDistance.Value;
                 purlins.RoofDistance = (double)form.numRoofDistance.Value;
+                // For all creases: the properties' copies of the roof's creases (but verges), which the rebuild hands to the creases, take them too.
+                if (sectionIndex < 0)
+                    foreach (Section roofSection in shapeProps.RoofSections)
+                        foreach (Crease crease in roofSection.RoofCreases)
+                            if (!crease.IsVerge)
+                                crease.HallPurlins.CopyValues(purlins);
                 return true;
             }
         }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamCouplingPurlin : BaseNcBeam
 	{
 		public BeamCouplingPurlin()
@@ -14,6 +15,12 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public BeamCouplingPurlin(Document document, Matrix34 beamMat, double length, BaseNcBeamProperties newBeamProps)
 			: base(document, beamMat, length, newBeamProps)
+		{
+		}
+
+		/// <summary>A coupling purlin read back (the copy of a buffered roof, the undo manager's copy).</summary>
+		protected BeamCouplingPurlin(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

@@ -92,6 +92,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			}
 		}
 
+		/// <summary>A copy with lists of sections of its own (each roof's InitSectionData fills its own), and its own default section.</summary>
+		public override object Clone()
+		{
+			RoofShapeProperties copy = (RoofShapeProperties)base.Clone();
+			copy.RoofSections = new List<RoofSection>(RoofSections);
+			copy.DefaultSection = new Section(DefaultSection);
+			return copy;
+		}
+
 		public virtual int IsMergeGroupElement { get; set; }
 
 		public virtual bool IsDialogActive { get; set; }
