@@ -132,15 +132,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         {
             BaseRoofShape roof = InsertRoof(0, 6);
             Start("strHallPurSingleSurfaces");
-            Answer(DialogResult.OK, dialog =>
-            {
-                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
-                form.chkCreate.Checked = true;
-                form.numWidth.Value = 0.1m;
-                form.numHeight.Value = 0.2m;
-                form.numFirstDistance.Value = 0.5m;
-                form.numDistance.Value = 1m;
-            });
+            AnswerHallPurlins();
 
             Click(new Vector3(3, 0.5, 0));
 
@@ -161,15 +153,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             BaseRoofShape roof = InsertRoof(0, 6);
             BaseRoofShape other = InsertRoof(10, 16);
             Start("strHallPurAllSurfaces");
-            Answer(DialogResult.OK, dialog =>
-            {
-                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
-                form.chkCreate.Checked = true;
-                form.numWidth.Value = 0.1m;
-                form.numHeight.Value = 0.2m;
-                form.numFirstDistance.Value = 0.5m;
-                form.numDistance.Value = 1m;
-            });
+            AnswerHallPurlins();
             Click(new Vector3(3, 0.5, 0));
 
             Func<BaseRoofShape, List<BaseRoofSurface>> surfaces = r => r.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
@@ -276,23 +260,24 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
-        public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
+        public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpToTheRoofPlane()
         {
             InsertRoof(0, 6);
             Start("howBarEle2P");
             Click(new Vector3(2, 2, 0));
             Click(new Vector3(1, 1, 0));
             Click(new Vector3(4, 1, 0.5));
+            // The south surface, the foot of the plumb bar, then the point up to whose roof plane it reaches (in plan).
             Start("howRafterPlumb");
-            Click(new Vector3(2, 2, 0));
-            Click(new Vector3(1, 4, 0));
-            Click(new Vector3(3, 2, 2.5));
+            Click(new Vector3(3, 1, 0));
+            Click(new Vector3(3, 0.5, 0));
+            Click(new Vector3(3, 1.5, 0));
 
             List<BarBaseElement> bars = Objects<BarBaseElement>().ToList();
             Assert.Equal(2, bars.Count);
             Assert.Equal(3.0, bars[0].Axis.p2.x - bars[0].Axis.p1.x, 9);
             Assert.Equal(0.5, bars[0].Axis.p2.z, 9);
-            Assert.Equal(new[] { 1.0, 4.0, 2.5 }, new[] { bars[1].Axis.p2.x, bars[1].Axis.p2.y, bars[1].Axis.p2.z });
+            Assert.True(bars[1].Axis.p2.NearEqual(new Vector3(3, 0.5, 1.5 * Math.Tan(35 * Math.PI / 180))));
             Assert.True(bars[0].CrossSectionWidth > 0 && bars[0].CrossSectionHeight > 0);
         }
 
@@ -383,6 +368,20 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         private IEnumerable<T> Objects<T>()
         {
             return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        /// <summary>Answers the hall-purlin dialog: purlins 10 x 20, the first 0.5 from the eaves, then about every metre.</summary>
+        private static void AnswerHallPurlins()
+        {
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numWidth.Value = 0.1m;
+                form.numHeight.Value = 0.2m;
+                form.numFirstDistance.Value = 0.5m;
+                form.numDistance.Value = 1m;
+            });
         }
 
         /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>

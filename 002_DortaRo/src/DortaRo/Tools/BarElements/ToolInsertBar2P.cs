@@ -45,7 +45,7 @@ namespace DortaRo.Tools.BarElements
             base.OnDataReceived(result);
             ToolSelectRoofSurfaces selection = resultingObject as ToolSelectRoofSurfaces;
             if (selection != null && selection.CurrRoofSurface != null)
-                SetReferencePlane(selection.CurrRoofSurface.Points[0]);
+                SetReferencePlane(selection.CurrRoofSurface.GetCenter());
         }
 
         /// <summary>

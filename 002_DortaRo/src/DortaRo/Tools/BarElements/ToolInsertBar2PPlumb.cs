@@ -8,7 +8,7 @@ namespace DortaRo.Tools.BarElements
 {
     /// <summary>
     /// Inserts a plumb (vertical) bar: it stands at the first point and reaches the height of the
-    /// second.
+    /// picked roof surface's plane above the second (a plan click has no height of its own).
     /// </summary>
     public class ToolInsertBar2PPlumb : ToolInsertBar2P
     {
@@ -20,7 +20,8 @@ namespace DortaRo.Tools.BarElements
 
         protected override Line3 GetAxis(Vector3 first, Vector3 second)
         {
-            return new Line3(first, new Vector3(first.x, first.y, second.z));
+            double top = referencePlane != null ? referencePlane.GetZHeightAt(second.x, second.y) : second.z;
+            return new Line3(first, new Vector3(first.x, first.y, top));
         }
     }
 }
