@@ -340,7 +340,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
-        public void TimberListIsNotShownForAnEmptyDocumentListsRoofsByTheirPlaceUnderTheirStoryAndLeavesOutBeamsOfARoof()
+        public void TimberListIsNotShownForAnEmptyDocumentAndListsARoofsRaftersUnderItsStoryWithTheirCountsAndLengths()
         {
             bool shown = false;
             Answer(DialogResult.OK, dialog => shown = true);
@@ -367,7 +367,15 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.True(shown);
             string[] lines = File.ReadAllLines(file);
             File.Delete(file);
-            Assert.Equal(new[] { story.DialogTitle + ";", "  Dachholzliste 1;" + story.DialogTitle + ";" }, lines);
+            Assert.Equal(new[] { story.DialogTitle + ";", "  Dachholzliste 1;" + story.DialogTitle + ";" }, lines.Take(2));
+            Assert.DoesNotContain("Allgemein;", lines);
+            // The rafters the roof's automatic structure laid are its rows: a row a length, with their count (the
+            // rafter added by hand hangs on no node of the roof's structure).
+            List<BeamRafter> rafters = roof.FindChildren(typeof(BeamRafter), true).Cast<BeamRafter>().Where(r => r.Bough != null).ToList();
+            List<string[]> rows = lines.Select(l => l.Trim().Split(';')).Where(f => f[0] == rafters[0].DialogTitle).ToList();
+            Assert.NotEmpty(rows);
+            Assert.Equal(rafters.Count, rows.Sum(f => int.Parse(f[2])));
+            Assert.All(rows, f => Assert.Equal(int.Parse(f[2]), rafters.Count(r => Math.Abs(r.BeamProperties.Length + 0.005 - double.Parse(f[5], System.Globalization.CultureInfo.InvariantCulture)) < 1e-6)));
         }
 
         [Fact]

@@ -14,8 +14,33 @@ using System.Collections.Generic;
 namespace FenviVan.MelvaTix.Elements
 {
 	[Serializable]
-	public class BaseNcBeam : AECNcNodeElement
+	public class BaseNcBeam : AECNcNodeElement, IBarNcBaseElement
 	{
+		/// <summary>The beam's node as its roof's structure tree takes it: named as the beam, with its length and section (LX, WY, HZ) and its material.</summary>
+		NcNode IBarNcBaseElement.Bough
+		{
+			get
+			{
+				NcNode node = Bough;
+				if (node != null && BeamProperties != null)
+				{
+					node.Name = DialogTitle;
+					node.SetParaDouble("LX", BeamProperties.Length);
+					node.SetParaDouble("WY", BeamProperties.Width);
+					node.SetParaDouble("HZ", BeamProperties.Height);
+					node.Attributes.Set(new NcAttribute("Material", Material != null ? Material.Name : string.Empty, false));
+				}
+				return node;
+			}
+			set { Bough = value; }
+		}
+
+		/// <summary>A roof's beam is laid by its roof, not by a 3D tool.</summary>
+		Brivelin.CyCore.Tools.Tool IBarNcBaseElement.Tool3D
+		{
+			get { return null; }
+		}
+
 		/// <summary>The beam's frame on the axis from <paramref name="org"/> to <paramref name="end"/> (x along the axis, y horizontal, z up).</summary>
 		public virtual Matrix34 GetMatrixFromAxis(Vector3 org, Vector3 end)
 		{
