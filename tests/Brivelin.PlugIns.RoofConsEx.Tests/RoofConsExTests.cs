@@ -282,6 +282,29 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
+        public void BarPickedInThePlanIsTrimmedOnThePickedRoofSurface()
+        {
+            InsertRoof(0, 6);
+            Start("howBarEle2P");
+            Click(new Vector3(3, 1, 0));
+            Click(new Vector3(3, 0.5, 0));
+            Click(new Vector3(3, 2, 3));
+            _document.ToolStack.AbortAllTools();
+
+            // The bar picked in the plan, the selection ended with Enter, then the south surface as the plane.
+            Start("strTrimOn1Plane");
+            Click(new Vector3(3, 1.5, 0));
+            ((ViewMap)Application.ActiveViewMap).HandKey(Keys.Enter);
+            Click(new Vector3(3, 1, 0));
+
+            // The bar ends where it pierces the surface's plane (z = y tan 35°), its start kept.
+            Line3 axis = Objects<BarBaseElement>().Single().Axis;
+            Assert.True(axis.p1.NearEqual(new Vector3(3, 0.5, 0)));
+            Assert.Equal(axis.p2.y * Math.Tan(35 * Math.PI / 180), axis.p2.z, 9);
+            Assert.InRange(axis.p2.z, 0.1, 2.9);
+        }
+
+        [Fact]
         public void RoofSelectionSkipsEmptyClicksAndTheSameRoofTwiceAndDifferentFoilsNeedAnotherFoil()
         {
             BaseRoofShape left = InsertRoof(0, 6);

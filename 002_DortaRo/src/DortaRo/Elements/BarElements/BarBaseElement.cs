@@ -20,6 +20,8 @@ namespace DortaRo.Elements.BarElements
             : base(doc, properties, true)
         {
             this.axis = new Line3(axis.p1, axis.p2);
+            // The bar's node holds its axis frame (x along the axis).
+            Bough.Matrix = Matrix34.FromTwoPoints(axis.p1, axis.p2);
         }
 
         public BarBaseElement(BarBaseElement src) : base(src)
@@ -47,6 +49,22 @@ namespace DortaRo.Elements.BarElements
         public override double CrossSectionWidth
         {
             get { return NcBaseProperties.Width; }
+        }
+
+        /// <summary>The bar in plan: its axis widened by the width of its cross section (about the foot of an upright bar).</summary>
+        public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            Vector2 start = new Vector2(axis.p1), end = new Vector2(axis.p2);
+            double half = CrossSectionWidth / 2.0;
+            bool upright = end.GetDistanceTo(start) < 1e-9;
+            Vector2 along = upright ? new Vector2(half, 0) : (end - start).Normalize() * half;
+            Vector2 across = along.Perpendiculared();
+            if (upright)
+            {
+                start = start - along;
+                end = end + along;
+            }
+            return new Brivelin.CyMath.Geo2D.Poly2(new[] { start + across, end + across, end - across, start - across }) { Closed = true };
         }
 
         public override object Clone()

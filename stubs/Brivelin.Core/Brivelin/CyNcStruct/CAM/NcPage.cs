@@ -15,9 +15,13 @@ namespace Brivelin.CyNcStruct.CAM
 		/// <summary>The page's extent along its axes.</summary>
 		public virtual double sizeX { get; set; }
 
+		/// <summary>The page of the node's body: its frame is the node's (the body's other pages are the NC engine's).</summary>
 		public NcPage(NcNode bough, eRefPageTyp page, bool boolean)
 		{
+			node = bough;
 		}
+
+		private readonly NcNode node;
 
 		/// <summary>The page of the node's solid it lies on; pages are the NC engine's, its stand-in gives the global one.</summary>
 		public static eRefPageTyp GetBottomPage(NcNode info)
@@ -54,10 +58,13 @@ namespace Brivelin.CyNcStruct.CAM
 
 		public virtual Matrix34 matrix { get; set; }
 
-		/// <summary>The ray through the page at (<paramref name="u"/>, <paramref name="v"/>); the stand-in has no page geometry.</summary>
+		/// <summary>The ray along the node's axis (its frame's x) through (<paramref name="u"/>, <paramref name="v"/>) across it (its y and z); null without a node frame.</summary>
 		public virtual RayXYZ GetRay(double u, double v)
 		{
-			return null;
+			if (node == null || node.Matrix == null)
+				return null;
+			Matrix34 frame = node.ComputeGlobalMatrix();
+			return new RayXYZ(false, frame.Origin + frame.YAxis * u + frame.ZAxis * v, new Vector3(frame.m11, frame.m12, frame.m13));
 		}
 	}
 }
