@@ -132,15 +132,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         {
             BaseRoofShape roof = InsertRoof(0, 6);
             Start("strHallPurSingleSurfaces");
-            Answer(DialogResult.OK, dialog =>
-            {
-                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
-                form.chkCreate.Checked = true;
-                form.numWidth.Value = 0.1m;
-                form.numHeight.Value = 0.2m;
-                form.numFirstDistance.Value = 0.5m;
-                form.numDistance.Value = 1m;
-            });
+            AnswerHallPurlins();
 
             Click(new Vector3(3, 0.5, 0));
 
@@ -153,6 +145,30 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Same(picked, area.FindParent(typeof(BaseRoofCrease)));
             // The south surface rises 2.5 / cos 35° = 3.05 up the slope: purlins 0.5 from the eaves, then three fields of 0.85.
             Assert.Equal(4, area.FindChildren(typeof(BeamCouplingPurlin), false).Count);
+        }
+
+        [Fact]
+        public void HallPurlinsForAllSurfacesGoOnEverySurfaceOfThePickedRoofOnlyAndKeepItOpenToBattens()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            BaseRoofShape other = InsertRoof(10, 16);
+            Start("strHallPurAllSurfaces");
+            AnswerHallPurlins();
+            Click(new Vector3(3, 0.5, 0));
+
+            Func<BaseRoofShape, List<BaseRoofSurface>> surfaces = r => r.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+            Assert.Equal(4, surfaces(roof).Count);
+            Assert.All(surfaces(roof), s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
+            // The other roof's properties hold its own sections: its creases ask for no hall purlins.
+            Assert.All(other.ShapeProps.RoofSections.SelectMany(s => s.RoofCreases), c => Assert.False(((FenviVan.MelvaTix.IxreTia.Crease)c).HallPurlins.CreateHallPurlin));
+            Assert.Empty(other.FindChildren(typeof(BeamCouplingPurlin), true));
+
+            // Battens on the south surface: the roof, hall purlins and all, is buffered (copied) and rebuilt.
+            Start("strBattensSingleSurfaces");
+            Answer(DialogResult.OK, dialog => ((Brivelin.PlugIns.RoofConsEx.RoofProfile.RoofBattensForm)dialog).chkCreate.Checked = true);
+            Click(new Vector3(3, 0.5, 0));
+            Assert.Single(roof.FindChildren(typeof(BeamBattens), true));
+            Assert.All(surfaces(roof), s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
         }
 
         [Fact]
@@ -224,24 +240,68 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
-        public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpright()
+        public void CladdingToggleHidesTheExtendedRoofAndItsVergesThenShowsThem()
+        {
+            BaseRoofShape roof = InsertRoof(0, 6);
+            Start("strhowRoofVerges");
+            foreach (Vector3 p in new[] { new Vector3(3, 1, 0), new Vector3(1, 0.5, 0), new Vector3(4, 0.5, 0), new Vector3(4, -0.5, 0) })
+                Click(p);
+            Assert.Single(roof.FindChildren(typeof(BaseRoofDragg), true));
+            List<Type> hidden = Application.ActiveViewMap.ViewMan.ViewVisibilities.ExcludedBaseObjectTypes;
+            string toggle = Brivelin.PlugIns.RoofConstruction.ResourceHelper.GetGuid("CladdingOnOff").ToString();
+
+            // 002 registers the extended roof and the verges under their names (024's strings), so 004's toggle flips them.
+            m_program.Click(toggle);
+            Assert.Contains(roof.GetType(), hidden);
+            Assert.Contains(typeof(BaseRoofDragg), hidden);
+            m_program.Click(toggle);
+            Assert.DoesNotContain(roof.GetType(), hidden);
+            Assert.DoesNotContain(typeof(BaseRoofDragg), hidden);
+        }
+
+        [Fact]
+        public void BarsAreInsertedBetweenTwoPointsAndPlumbBarsStandUpToTheRoofPlane()
         {
             InsertRoof(0, 6);
             Start("howBarEle2P");
             Click(new Vector3(2, 2, 0));
             Click(new Vector3(1, 1, 0));
             Click(new Vector3(4, 1, 0.5));
+            // The south surface, the foot of the plumb bar, then the point up to whose roof plane it reaches (in plan).
             Start("howRafterPlumb");
-            Click(new Vector3(2, 2, 0));
-            Click(new Vector3(1, 4, 0));
-            Click(new Vector3(3, 2, 2.5));
+            Click(new Vector3(3, 1, 0));
+            Click(new Vector3(3, 0.5, 0));
+            Click(new Vector3(3, 1.5, 0));
 
             List<BarBaseElement> bars = Objects<BarBaseElement>().ToList();
             Assert.Equal(2, bars.Count);
             Assert.Equal(3.0, bars[0].Axis.p2.x - bars[0].Axis.p1.x, 9);
             Assert.Equal(0.5, bars[0].Axis.p2.z, 9);
-            Assert.Equal(new[] { 1.0, 4.0, 2.5 }, new[] { bars[1].Axis.p2.x, bars[1].Axis.p2.y, bars[1].Axis.p2.z });
+            Assert.True(bars[1].Axis.p2.NearEqual(new Vector3(3, 0.5, 1.5 * Math.Tan(35 * Math.PI / 180))));
             Assert.True(bars[0].CrossSectionWidth > 0 && bars[0].CrossSectionHeight > 0);
+        }
+
+        [Fact]
+        public void BarPickedInThePlanIsTrimmedOnThePickedRoofSurface()
+        {
+            InsertRoof(0, 6);
+            Start("howBarEle2P");
+            Click(new Vector3(3, 1, 0));
+            Click(new Vector3(3, 0.5, 0));
+            Click(new Vector3(3, 2, 3));
+            _document.ToolStack.AbortAllTools();
+
+            // The bar picked in the plan, the selection ended with Enter, then the south surface as the plane.
+            Start("strTrimOn1Plane");
+            Click(new Vector3(3, 1.5, 0));
+            ((ViewMap)Application.ActiveViewMap).HandKey(Keys.Enter);
+            Click(new Vector3(3, 1, 0));
+
+            // The bar ends where it pierces the surface's plane (z = y tan 35°), its start kept.
+            Line3 axis = Objects<BarBaseElement>().Single().Axis;
+            Assert.True(axis.p1.NearEqual(new Vector3(3, 0.5, 0)));
+            Assert.Equal(axis.p2.y * Math.Tan(35 * Math.PI / 180), axis.p2.z, 9);
+            Assert.InRange(axis.p2.z, 0.1, 2.9);
         }
 
         [Fact]
@@ -331,6 +391,20 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         private IEnumerable<T> Objects<T>()
         {
             return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        /// <summary>Answers the hall-purlin dialog: purlins 10 x 20, the first 0.5 from the eaves, then about every metre.</summary>
+        private static void AnswerHallPurlins()
+        {
+            Answer(DialogResult.OK, dialog =>
+            {
+                var form = (Brivelin.PlugIns.RoofConsEx.RoofProfile.HallPurlinsForm)dialog;
+                form.chkCreate.Checked = true;
+                form.numWidth.Value = 0.1m;
+                form.numHeight.Value = 0.2m;
+                form.numFirstDistance.Value = 0.5m;
+                form.numDistance.Value = 1m;
+            });
         }
 
         /// <summary>Answers the next modal dialog with the result, after looking at it.</summary>
