@@ -155,6 +155,26 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
+        public void ImportedDoorsAndWindowsKeepTheirSizesAndTheDoorToolItsDefault()
+        {
+            double defaultWidth = ((Brivelin.CyAEC.Elements.Openings.BaseDoorProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDoor), 0, typeof(Brivelin.CyAEC.Elements.Openings.BaseDoorProperties))).Width;
+            string file = Write("openings.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 12, 0, 0.3f))),
+                Records(0x140000, Door(1, 1, 0, 0.9f, 2f), Door(1, 3, 0, 1.1f, 2.2f), Window(1, 5, 0, 1.2f, 1.4f, 0.9f), Window(1, 7, 0, 0.6f, 0.8f, 1f)));
+            Import(file, form => DialogResult.OK);
+
+            BaseWall wall = Building("House").Stories[0].CurrentFoil.BaseObjectList.OfType<BaseWall>().Single();
+            Func<IEnumerable<BaseOpening>, string> sizes = openings => string.Join(" ", openings.Select(o => o.OpeningObjectProps.Width + "x" + o.OpeningObjectProps.Height));
+            Assert.Equal("0.9x2 1.1x2.2", sizes(wall.BaseObjectList.OfType<BaseDoor>()));
+            Assert.Equal("1.2x1.4 0.6x0.8", sizes(wall.BaseObjectList.OfType<BaseWindow>()));
+            // The lone wall's sides are outside: the doors take the extended outside door's data.
+            Assert.All(wall.BaseObjectList.OfType<BaseDoor>(), d => Assert.EndsWith(ResourceHelper.GetString("filDefaultDoorOutside"), ((Brivelin.CyAEC.Elements.Openings.BaseDoorProperties)d.OpeningObjectProps).ObjectFile));
+
+            _program.Click(Brivelin.PlugIns.ConstructionalParts.ResourceHelper.GetGuid("DoorToolDefault").ToString());
+            _program.HandPoint(10, 0);
+            Assert.Equal(defaultWidth, wall.BaseObjectList.OfType<BaseDoor>().Last().OpeningObjectProps.Width);
+        }
+
+        [Fact]
         public void PostProcessingSetsTheNorthArrowFromTheCompass()
         {
             // The document's north arrow (a template brings it).

@@ -2149,7 +2149,7 @@ namespace AcpDialogs
             position.Translate(Origin);
 
             SkipFloatRecords(reader, 1);
-            var props = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(Brivelin.CyAEC.Elements.BaseDoor), 0);
+            var props = CopyOfDefaults(typeof(Brivelin.CyAEC.Elements.BaseDoor));
             if (props == null)
             {
                 return;
@@ -2318,7 +2318,7 @@ namespace AcpDialogs
                         var symbolName = ReadTrimmedString(reader, nameLength);
 
                         // Create a new roof window object
-                        var propsList = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(Brivelin.CyAEC.Elements.BaseRoofWindow), 0);
+                        var propsList = CopyOfDefaults(typeof(Brivelin.CyAEC.Elements.BaseRoofWindow));
                         if (propsList == null)
                         {
                             return null;
@@ -2396,7 +2396,7 @@ namespace AcpDialogs
                     }
                     else
                     {
-                        var propsList = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(Brivelin.CyAEC.Elements.BaseWindow), 0);
+                        var propsList = CopyOfDefaults(typeof(Brivelin.CyAEC.Elements.BaseWindow));
                         if (propsList == null)
                         {
                             return null;
@@ -3082,6 +3082,18 @@ namespace AcpDialogs
             }
 
             return null;
+        }
+
+        /// <summary>Copies of the default properties of the type: a record's values go into these, the defaults stay.</summary>
+        private static Brivelin.CyCore.Collections.BasePropertiesCollList CopyOfDefaults(Type objectType)
+        {
+            var copy = new Brivelin.CyCore.Collections.BasePropertiesCollList();
+            foreach (Brivelin.CyCore.BaseProperties properties in Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(objectType, 0))
+            {
+                copy.Add((Brivelin.CyCore.BaseProperties)properties.Clone());
+            }
+
+            return copy;
         }
 
         private static double AddFloorHeight(Brivelin.CyAEC.Model.BStory story, double height)

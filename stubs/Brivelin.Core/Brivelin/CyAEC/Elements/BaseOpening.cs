@@ -41,8 +41,10 @@ namespace Brivelin.CyAEC.Elements
 			if (transform != null)
 				Transformation = transform;
 			RefNormal = refNormal == null ? null : new Vector3(refNormal);
+			// The opening takes its own copies of the properties (they belong to it: their Parent).
 			if (properties != null)
-				objectProps = properties;
+				foreach (BaseProperties props in properties)
+					objectProps.Add((BaseProperties)props.Clone());
 			IsCursoring = cursoring;
 		}
 

@@ -19,7 +19,7 @@ namespace Brivelin.CyAEC.Elements
 			{
 				var props = item as Brivelin.CyCore.BaseProperties;
 				if (props != null)
-					objectProps.Add(props);
+					objectProps.Add((Brivelin.CyCore.BaseProperties)props.Clone());
 				var windowProps = item as Openings.BaseRoofWindowProperties;
 				if (windowProps != null)
 				{

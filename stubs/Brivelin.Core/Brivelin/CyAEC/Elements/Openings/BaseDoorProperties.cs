@@ -33,5 +33,14 @@ namespace Brivelin.CyAEC.Elements.Openings
         public virtual double DoorOverlap { get; set; }
 
         public virtual double RevealDepth { get; set; }
+
+        /// <summary>A copy with its own frame material and texture placement.</summary>
+        public override object Clone()
+        {
+            var copy = (BaseDoorProperties)base.Clone();
+            copy.FrameMaterial = new Brivelin.CyAEC.Materials.AECMaterial(FrameMaterial);
+            copy.FrameTexTransform = new Brivelin.CyMath.Transform3D(FrameTexTransform);
+            return copy;
+        }
     }
 }
