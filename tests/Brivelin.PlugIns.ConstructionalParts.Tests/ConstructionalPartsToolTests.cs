@@ -158,12 +158,124 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void HolesArePlacedInAWallAndInACeiling()
         {
             Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleWallTool");
             Use("HoleHowFree", 4, 0);
             Use("CeilingHowRect", 0, 10, 6, 14);
             Use("HoleCeilingTool");
             Use("HoleHowFree", 3, 12);
-            Assert.Single(Elements<BaseWall>().Single().Children.OfType<BaseHole>());
+            // Free holes take the default size: 1 m by 1 m.
+            BaseHole hole = Elements<BaseWall>().Single().Children.OfType<BaseHole>().Single();
+            Assert.Equal(new[] { 1.0, 1.0 }, new[] { hole.Width, hole.Height });
             Assert.Single(Elements<BaseCeiling>().Single().Children.OfType<BaseHole>());
+        }
+
+        [Fact]
+        public void AWallHoleTakesTheSizeSetInTheToolsOptions()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleWallTool");
+            Use("HoleHowFree");
+            SetInToolProperties("edtWidth", 0.8, "edtHeight", 0.6);
+            Use(null, 4, 0);
+            BaseHole hole = Elements<BaseWall>().Single().Children.OfType<BaseHole>().Single();
+            Assert.Equal(new[] { 0.8, 0.6 }, new[] { hole.Width, hole.Height });
+            // The tool's template is the program's: set back for the other tests.
+            SetInToolProperties("edtWidth", 1.0, "edtHeight", 1.0);
+        }
+
+        [Fact]
+        public void ARectangularWallHoleIsDrawnFromA3DView()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            m_program.Click("New3DView");
+            var view = (ViewMap3D)Application.ActiveView.ViewMap;
+            Use("HoleWallTool");
+            Use("HoleHowRect");
+            // Two corners clicked where the view shows them in the wall: 1 m wide and high, from 0.5 m up.
+            foreach (Vector3 corner in new[] { new Vector3(3, 0, 0.5), new Vector3(4, 0, 1.5) })
+            {
+                System.Drawing.Point pixel = view.WCtoDC(corner);
+                view.OnViewClick(view.ViewControl, new MouseEventArgs(MouseButtons.Left, 1, pixel.X, pixel.Y, 0));
+            }
+            BaseHole hole = Elements<BaseWall>().Single().Children.OfType<BaseHole>().Single();
+            Brivelin.CyMath.Geo2D.BBox2 size = hole.Contour.GetBBox();
+            Vector3 place = hole.Transformation.ExtractTranslate();
+            // Up to a pixel of the view.
+            Assert.Equal(new[] { 1.0, 1.0, 3.5, 0.0, 1.0 }, new[] { size.Width, size.Height, place.x, place.y, place.z }.Select(v => Math.Round(v, 1)));
+        }
+
+        [Fact]
+        public void CircleHolesAreDrawnInAWallAndInACeilingAndAFoundationCircleByItsRadius()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleWallTool");
+            Use("HoleHowCircle", 4, 0, 4.5, 0);
+            Use("CeilingHowRect", 0, 10, 6, 14);
+            Use("HoleCeilingTool");
+            Use("HoleHowCircle", 3, 12, 3.4, 12);
+            Use("FoundationCircleTwoPointsRadius", 20, 0, 21, 0);
+            Assert.Equal(1.0, Elements<BaseWall>().Single().Children.OfType<BaseHole>().Single().Contour.GetBBox().Width, 9);
+            Assert.Equal(0.8, Elements<BaseCeiling>().Single().Children.OfType<BaseHole>().Single().Contour.GetBBox().Width, 9);
+            Assert.Equal(Math.PI, Elements<BaseFoundation>().Single().Contour.Area, 1);
+        }
+
+        [Fact]
+        public void ADoorClickedInThePlanShowsItsPropertiesAndAWallItsPages()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("DoorToolDefault");
+            SetInToolProperties("edtWidth", 1.0, "edtHeight", 2.1);
+            Use(null, 2, 0);
+            m_document.ToolStack.AbortAllTools();
+            // A click on the door selects the door, one on the wall beside it the wall; Edit > Properties shows their pages.
+            View.HandPoint(new Vector3(2.2, 0.05, 0));
+            Assert.IsType<BaseDoor>(m_document.SelectedObjects.Cast<object>().Single());
+            Assert.Contains(typeof(Openings.DoorPropertiesPage), PagesOfEditProperties());
+            View.HandPoint(new Vector3(6, 0.05, 0));
+            Assert.IsType<BaseWall>(m_document.SelectedObjects.Cast<object>().Single());
+            Assert.Equal(new[] { typeof(Wall.WallPropertiesPage), typeof(Layer.LayoutPropertiesPage) }, PagesOfEditProperties().Intersect(new[] { typeof(Wall.WallPropertiesPage), typeof(Layer.LayoutPropertiesPage) }));
+        }
+
+        [Fact]
+        public void ABearerOfEachKindIsDrawn()
+        {
+            Use("BearerUnderBeam");
+            Use("BearerHow2", 0, 0, 4, 0);
+            Use("BearerUpstandBeam");
+            Use("BearerHow2", 0, 2, 4, 2);
+            Assert.Equal(new[] { "BearerUnderBeam", "BearerUpstandBeam" },
+                         Elements<BaseBearer>().Select(b => ((Brivelin.CyAEC.Elements.Wall.BaseWallProperties)b.Props).WallType.ToString()));
+        }
+
+        /// <summary>The types of the pages that Edit > Properties shows for the selection (answered with Cancel).</summary>
+        private List<Type> PagesOfEditProperties()
+        {
+            var pages = new List<Type>();
+            Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            {
+                pages.AddRange(All(form).OfType<Brivelin.CyGUI.Base.CyDialogPage>().Select(p => p.GetType()));
+                return DialogResult.Cancel;
+            });
+            return pages;
+        }
+
+        /// <summary>Clicks Properties in the running tool's options window and types the values (editor name, value) into the editors of those names on its pages; answers OK.</summary>
+        private void SetInToolProperties(params object[] values)
+        {
+            Button properties = OptionsWindowControls().OfType<Brivelin.CyCore.Tools.ToolOptionsControl>()
+                .Single(c => c.ParentTool == m_document.ToolStack.Peek()).Controls.OfType<Button>().Single();
+            Dialogs.Answer(properties.PerformClick, form =>
+            {
+                for (int i = 0; i + 1 < values.Length; i += 2)
+                    foreach (var editor in All(form).OfType<Brivelin.CyGUI.Controls.NumericEditor>().Where(e => e.Name == (string)values[i]))
+                        editor.Value = (double)values[i + 1];
+                return DialogResult.OK;
+            });
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         [Fact]

@@ -46,21 +46,44 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             _program.HandPoint(5, 0);
             _program.HandPoint(5, 8);
             _document.ToolStack.AbortAllTools();
-            // A window of 1.5 m by 1.2 m at 0.9 m (the template a user sets) placed by 016's window tool into the
-            // south wall in the first room.
-            _window = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
-            _window.Width = 1.5;
-            _window.Height = 1.2;
-            _window.ParapetHeight = 0.9;
-            Brivelin.ZenlaFen.Tests.Dialogs.Answer(() =>
-            {
-                _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction").ToString());
-                _program.HandPoint(2.5, 0);
-            }, form => DialogResult.OK);
+            // Two windows sized in the window tool's properties and placed into the south wall, one in each room: 1.5 m
+            // by 1.2 m at 0.9 m, then 1 m by 1 m at 1 m; a third placed into the east wall with the last size, then
+            // clicked in the plan and made 0.8 m by 2 m at 0 m through Edit > Properties.
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction").ToString());
+            SizeWindow(() => PropertiesButton().PerformClick(), 1.5, 1.2, 0.9);
+            _program.HandPoint(2.5, 0);
+            SizeWindow(() => PropertiesButton().PerformClick(), 1.0, 1.0, 1.0);
+            _program.HandPoint(7.5, 0);
+            _program.HandPoint(10, 4);
             _document.ToolStack.AbortAllTools();
+            _program.HandPoint(10.05, 4.2);
+            SizeWindow(() => _program.Click("EditProperties"), 0.8, 2.0, 0.0);
+            _window = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
         }
 
         private readonly WindowConstructionProperties _window;
+
+        /// <summary>The Properties button in the options window of the running tool.</summary>
+        private Button PropertiesButton()
+        {
+            return System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().SelectMany(w => All(w))
+                .OfType<Brivelin.CyCore.Tools.ToolOptionsControl>().Single(c => c.ParentTool == _document.ToolStack.Peek()).Controls.OfType<Button>().Single();
+        }
+
+        /// <summary>Types the window's width, height and parapet height on the page of the dialog that the action opens; answers OK.</summary>
+        private static void SizeWindow(Action action, double width, double height, double parapetHeight)
+        {
+            List<string> shown = Brivelin.ZenlaFen.Tests.Dialogs.Answer(action, form =>
+            {
+                var editors = All(form).OfType<ConstructionalParts.OpeningConstruction.WindowConstructionPropertiesPage>().SelectMany(All)
+                    .OfType<Brivelin.CyGUI.Controls.NumericEditor>().ToList();
+                editors.Where(e => e.Name == "edtWidth").ToList().ForEach(e => e.Value = width);
+                editors.Where(e => e.Name == "edtHeight").ToList().ForEach(e => e.Value = height);
+                editors.Where(e => e.Name == "edtParapetHeight").ToList().ForEach(e => e.Value = parapetHeight);
+                return editors.Count > 0 ? DialogResult.OK : DialogResult.Cancel;
+            });
+            Assert.Single(shown);
+        }
 
         public void Dispose()
         {
@@ -99,11 +122,13 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             string[] lines = Report("Wall and room areas", Path.Combine(_folder, "walls.csv"), form => DialogResult.OK);
 
             // Type, length, height, thickness, outside face and volume of each wall; the inner wall's face is the
-            // stretch between the outer walls (7.76 m); the window (1.8 m²) is cut out of the south wall's face and
-            // listed with its description (its type's name, as a wall gives its own), width, height, depth, area and volume.
-            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;23.20;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
+            // stretch between the outer walls (7.76 m); the windows (1.8 m² and 1 m² in the south wall, 1.6 m² in the
+            // east wall) are cut out of the walls' faces and listed with their description (their type's name, as a wall
+            // gives its own), width, height, depth, area and volume.
+            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;22.20;6.000;", ";WallOuter;800.0;250.0;24.0;18.40;4.800;",
                                  ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
-                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;" },
+                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;",
+                                 "BaseWindowConstruction;100.0;100.0;0.0;1.00;0.000;", "BaseWindowConstruction;80.0;200.0;0.0;1.60;0.000;" },
                          lines.Skip(4).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
         }
 
@@ -112,7 +137,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
         {
             string[] lines = Report("Facade areas", Path.Combine(_folder, "facade.csv"), form => DialogResult.OK);
 
-            Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;23.2;25;", "  East-Facade;", "    BaseWall;8;0;2.5;20;20;",
+            Assert.Equal(new[] { "Building 1;", "  South-Facade;", "    BaseWall;10;0;2.5;22.2;25;", "  East-Facade;", "    BaseWall;8;0;2.5;18.4;20;",
                                  "  North-Facade;", "    BaseWall;10;0;2.5;25;25;", "  West-Facade;", "    BaseWall;8;0;2.5;20;20;" }, lines);
         }
 

@@ -69,6 +69,16 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
         }
 
         /// <summary>
+        /// A bearer at the story's top: an under beam hangs below it by its height, an upstand beam stands on it.
+        /// </summary>
+        protected override BaseWall CreateWall(BStory story, CyMath.Vector3 p1, CyMath.Vector3 p2, BasePropertiesCollList inputList)
+        {
+            double top = story.Level + story.Height;
+            double bottom = this.wallProps.WallType == WallType.BearerUnderBeam ? top - this.wallProps.Height : top;
+            return new BaseBearer(this.document, story, p1, p2, bottom, bottom + this.wallProps.Height, inputList);
+        }
+
+        /// <summary>
         /// Bearers draw with the bearer cursor, with or without guide line.
         /// </summary>
         protected override void CreateCursor(bool guideLine)

@@ -567,8 +567,7 @@ using Brivelin.CyUtil.Windows.Forms;
                 foreach (var property in this.additionalWallProperties)
                     inputList.Add(property);
 
-                theWall = new BaseWall(this.document, story, new Vector3(startPoint2D, z), new Vector3(endPoint2D, z),
-                                       0, 0, inputList);
+                theWall = CreateWall(story, new Vector3(startPoint2D, z), new Vector3(endPoint2D, z), inputList);
 
                 // Only chains keep earlier walls in the list. Single walls replace it.
                 if (this.theCursorType != CursorType.TwoPointsSequenced)
@@ -633,6 +632,14 @@ using Brivelin.CyUtil.Windows.Forms;
             
             
             
+        }
+
+        /// <summary>
+        /// The wall from p1 to p2 in the story with the properties of the list.
+        /// </summary>
+        protected virtual BaseWall CreateWall(BStory story, Vector3 p1, Vector3 p2, BasePropertiesCollList inputList)
+        {
+            return new BaseWall(this.document, story, p1, p2, 0, 0, inputList);
         }
 
         private void StartNumInput()

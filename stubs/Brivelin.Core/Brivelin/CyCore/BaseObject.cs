@@ -345,7 +345,7 @@ namespace Brivelin.CyCore
             {
                 return System.Windows.Forms.DialogResult.Cancel;
             }
-            if (System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<CyGUI.Base.ICyDialogPageProvider>(data)))
+            if (ShowsPropertyPages || System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<CyGUI.Base.ICyDialogPageProvider>(data)))
             {
                 System.Windows.Forms.DialogResult pagesResult = PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.OfType<CyGUI.Base.CyDialogData>(data), ToString(), false);
                 if (pagesResult == System.Windows.Forms.DialogResult.OK)
@@ -363,6 +363,13 @@ namespace Brivelin.CyCore
                 }
                 return result;
             }
+        }
+
+        /// <summary>Whether the object's dialog shows the pages that the plug-ins add for its properties (the elements whose
+        /// pages are written: walls and openings); other objects' data is shown in a grid unless it brings its own pages.</summary>
+        protected virtual bool ShowsPropertyPages
+        {
+            get { return false; }
         }
 
         /// <summary>The data the object's properties dialog edits: copies of its properties.</summary>

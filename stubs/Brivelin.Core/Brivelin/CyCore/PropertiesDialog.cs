@@ -41,6 +41,8 @@ namespace Brivelin.CyCore
                 var all = new System.Collections.Generic.List<CyDialogData>(dataObjects);
                 foreach (CyDialogData properties in all)
                 {
+                    // Each page finds the other data of the dialog there.
+                    properties.DialogDataObjects = all;
                     if (properties is ICyDialogPageProvider)
                         ((ICyDialogPageProvider)properties).AddDialogPages(new CyDialogPageArgs(pageDialog, container, null));
                     if (properties is BaseProperties)

@@ -78,7 +78,7 @@ namespace Brivelin.CyCore
         /// <summary>The pixel position of the model's origin.</summary>
         public Point Origin { get; set; } = new Point(20, 300);
 
-        public Vector3 DCtoWC(Point devicePoint)
+        public virtual Vector3 DCtoWC(Point devicePoint)
         {
             double x = (devicePoint.X - Origin.X) / PixelsPerUnit;
             double y = (Origin.Y - devicePoint.Y) / PixelsPerUnit;
@@ -86,7 +86,7 @@ namespace Brivelin.CyCore
             return new Vector3(x, y, story != null ? story.Level : 0.0);
         }
 
-        public Point WCtoDC(Vector3 worldPoint)
+        public virtual Point WCtoDC(Vector3 worldPoint)
         {
             return new Point((int)Math.Round(Origin.X + worldPoint.x * PixelsPerUnit),
                              (int)Math.Round(Origin.Y - worldPoint.y * PixelsPerUnit));

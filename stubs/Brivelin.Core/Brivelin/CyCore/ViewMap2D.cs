@@ -72,7 +72,9 @@ namespace Brivelin.CyCore
                         hits.Add(new Selection((BaseObject)candidate, distance));
                 }
             var selections = new SelectionList();
-            selections.AddRange(System.Linq.Enumerable.OrderBy(hits, s => s.Distance));
+            // An element within another's outline (an opening in its wall) comes before it.
+            selections.AddRange(System.Linq.Enumerable.ThenBy(System.Linq.Enumerable.OrderBy(hits, s => s.Distance),
+                                                              s => hits.Exists(h => h.BaseObject.Parent == s.BaseObject)));
             return selections;
         }
 

@@ -1,4 +1,6 @@
 // Stand-in for the program's missing core framework.
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Brivelin.CyCore.Graphics3D;
 using Brivelin.CyMath;
@@ -51,6 +53,70 @@ namespace Brivelin.CyCore
         /// <summary>Draws the view into the window; the stand-in's 3D views are drawn by the renderer, not here.</summary>
         public void OnPaint(Form viewForm, PaintEventArgs e)
         {
+        }
+
+        /// <summary>The camera's frame (forward, right, up) and its scale: pixels per model unit at unit distance (perspective) or anywhere (orthographic).</summary>
+        private double GetFrame(out Vector3 forward, out Vector3 right, out Vector3 up)
+        {
+            forward = (Target - Eye).Normalized();
+            right = Vector3.CrossProduct(forward, Vector3.unitZ).Normalized();
+            up = Vector3.CrossProduct(right, forward);
+            double halfHeight = Math.Tan(Camera.FieldOfView / 2.0) * (IsOrtho ? Eye.GetDistanceTo(Target) : 1.0);
+            return Math.Max(ViewControl.ClientRectangle.Height, 1) / 2.0 / halfHeight;
+        }
+
+        /// <summary>The pixel where the camera shows the model point (the view's centre on its target).</summary>
+        public override Point WCtoDC(Vector3 worldPoint)
+        {
+            Vector3 forward, right, up;
+            double scale = GetFrame(out forward, out right, out up);
+            Vector3 d = worldPoint - Eye;
+            double depth = IsOrtho ? 1.0 : d.DotProduct(forward);
+            Rectangle client = ViewControl.ClientRectangle;
+            return new Point((int)Math.Round(Math.Max(client.Width, 1) / 2.0 + d.DotProduct(right) / depth * scale),
+                             (int)Math.Round(Math.Max(client.Height, 1) / 2.0 - d.DotProduct(up) / depth * scale));
+        }
+
+        /// <summary>The camera's ray through the pixel.</summary>
+        public override Ray GetViewRay(Point dp1)
+        {
+            Vector3 forward, right, up;
+            double scale = GetFrame(out forward, out right, out up);
+            Rectangle client = ViewControl.ClientRectangle;
+            Vector3 offset = right * ((dp1.X - Math.Max(client.Width, 1) / 2.0) / scale) + up * ((Math.Max(client.Height, 1) / 2.0 - dp1.Y) / scale);
+            return IsOrtho ? new Ray(Eye + offset, forward) : new Ray(Eye, forward + offset);
+        }
+
+        /// <summary>The model point of a pixel: where the camera's ray meets the level of the active foil's story (the target's distance along it where it does not).</summary>
+        public override Vector3 DCtoWC(Point devicePoint)
+        {
+            Ray ray = GetViewRay(devicePoint);
+            double level = base.DCtoWC(devicePoint).z;
+            double t = Math.Abs(ray.direction.z) < Util.Epsilon ? -1.0 : (level - ray.origin.z) / ray.direction.z;
+            return ray.GetPoint(t > 0 ? t : Eye.GetDistanceTo(Target));
+        }
+
+        /// <summary>The element of the searched types on the active foil whose solids' bounds the pixel's ray meets, nearest to the eye, or null.</summary>
+        public override object ObjectUnderCursor(Point pixel, ObjectDetectionArgs args)
+        {
+            Ray ray = GetViewRay(pixel);
+            object nearest = null;
+            double nearestDistance = double.MaxValue;
+            foreach (IBaseObject candidate in ViewMan.Document.GetAllObjects(ActiveFoil))
+            {
+                var element = candidate as Brivelin.CyAEC.Elements.AECElement;
+                Brivelin.CySolid.Collections.SolidCollList solids = element == null ? null : element.Solids;
+                if (solids == null || solids.Count == 0 || args != null && args.IncludeTypes.Count > 0 && !args.IncludeTypes.Exists(t => t.IsInstanceOfType(element)))
+                    continue;
+                IBounds bounds = solids.GetBounds();
+                double distance = Eye.GetDistanceTo(bounds.BoxMin.MidPoint(bounds.BoxMax));
+                if (distance < nearestDistance && bounds.IntersectsRay(ray))
+                {
+                    nearest = element;
+                    nearestDistance = distance;
+                }
+            }
+            return nearest;
         }
 
         public bool IsOrtho { get; set; }

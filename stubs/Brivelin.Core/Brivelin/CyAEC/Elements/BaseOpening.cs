@@ -78,6 +78,25 @@ namespace Brivelin.CyAEC.Elements
 			}
 		}
 
+		/// <summary>The opening's plan in its wall: its width along the wall by the wall's thickness about its place; none without both.</summary>
+		public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			var wall = Parent as BaseWall;
+			if (wall == null || Width <= 0)
+				return null;
+			Line3 axis = (Line3)wall.CenterLine;
+			Vector2 along = new Vector2(axis.p2 - axis.p1).Normalized() * (Width / 2);
+			Vector2 across = along.Perpendiculared().Normalized() * (wall.Thickness / 2);
+			Vector2 c = new Vector2(Transformation.ExtractTranslate());
+			return new Brivelin.CyMath.Geo2D.Poly2(new[] { c - along - across, c + along - across, c + along + across, c - along + across }) { Closed = true };
+		}
+
+		/// <summary>016's pages show the properties.</summary>
+		protected override bool ShowsPropertyPages
+		{
+			get { return true; }
+		}
+
 		/// <summary>The angle of the normal in plan, from the x axis (radians).</summary>
 		public static double GetNormalRotationZ(Vector3 normal)
 		{

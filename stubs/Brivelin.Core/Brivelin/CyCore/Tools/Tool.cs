@@ -441,8 +441,7 @@ namespace Brivelin.CyCore.Tools
         /// <summary>Shows the properties the tool builds with, for the user to change.</summary>
         public virtual void Menu_PropertiesClick(object sender, Brivelin.CyUtil.Windows.Forms.DialogEventArgs e)
         {
-            foreach (BaseProperties properties in Properties)
-                e.Result = PropertiesDialog.Show(properties, undoText);
+            e.Result = PropertiesDialog.ShowPages(Application.MDIForm, Properties, undoText, false);
             OnPropertiesChanged(0, e);
         }
 

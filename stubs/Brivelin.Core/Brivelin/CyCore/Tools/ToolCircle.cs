@@ -7,17 +7,18 @@ namespace Brivelin.CyCore.Tools
     /// <summary>A tool that draws a circle from its points.</summary>
     public abstract class ToolCircle : ToolPointsBase
     {
+        /// <summary>How the points give the circle; a centre and a point on the rim go by several names.</summary>
         public enum CircleType
         {
             CenterPoint,
             Ordinary = CenterPoint,
+            TwoPointsRadius = CenterPoint,
+            Center = CenterPoint,
+            CENTER_POINT_RADIUS_POINT = CenterPoint,
             Diameter,
             ThreePoints,
             ThreeRadius = ThreePoints,
-            TwoPointsRadius,
-            TwoPoints,
-            Center,
-            CENTER_POINT_RADIUS_POINT
+            TwoPoints
         }
 
         protected ToolCircle(Document doc, BFoil foil, string undoText, Cursor cursor, ExclusiveMode exclusiveMode, int nPoints, CircleType circleType, bool diameter)
@@ -27,6 +28,12 @@ namespace Brivelin.CyCore.Tools
         }
 
         public CircleType Type { get; }
+
+        /// <summary>Counts the point; once the circle has all its points it is complete (FinishedContinue).</summary>
+        protected override Result TransferPoint(Vector3 point)
+        {
+            return base.TransferPoint(point) == Result.Finished ? Result.FinishedContinue : Result.Continue;
+        }
 
         /// <summary>The centre of the circle through three points, or null when they lie on one line.</summary>
         public static Vector2 GetCenterFromThreePoints(Vector2 first, Vector2 second, Vector2 third)

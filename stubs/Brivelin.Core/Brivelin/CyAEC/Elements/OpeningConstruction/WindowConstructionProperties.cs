@@ -19,14 +19,24 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
         /// <summary>A copy of the properties, with a copy of their construction.</summary>
         public WindowConstructionProperties(WindowConstructionProperties source) : base(typeof(BaseWindowConstruction), 0)
         {
-            if (source == null)
+            if (source != null)
+                source.CopyValuesTo(this);
+        }
+
+        /// <summary>Copies the size, the construction file, a copy of the construction and the materials to other window properties.</summary>
+        public override void CopyValuesTo(Brivelin.CyGUI.Base.CyDialogData destination)
+        {
+            base.CopyValuesTo(destination);
+            var target = destination as WindowConstructionProperties;
+            if (target == null || target == this)
                 return;
-            Width = source.Width;
-            Height = source.Height;
-            ParapetHeight = source.ParapetHeight;
-            ConstructionFile = source.ConstructionFile;
-            Construction = source.Construction == null ? new Construction() : source.Construction.Copy();
-            WindowMaterials.AddRange(source.WindowMaterials);
+            target.Width = Width;
+            target.Height = Height;
+            target.ParapetHeight = ParapetHeight;
+            target.ConstructionFile = ConstructionFile;
+            target.Construction = Construction == null ? new Construction() : Construction.Copy();
+            target.WindowMaterials.Clear();
+            target.WindowMaterials.AddRange(WindowMaterials);
         }
 
         /// <summary>The materials of the window's parts.</summary>

@@ -16,9 +16,11 @@ namespace Brivelin.CyAEC.Elements.Openings
             Polygon
         }
 
+        /// <summary>A hole of the type, 1 m by 1 m until it is given its size.</summary>
         public BaseHoleProperties(HoleType holeType) : base(typeof(BaseHole), (int)holeType)
         {
             HoleType = holeType;
+            Width = Height = 1.0;
         }
 
         public HoleType HoleType { get; }

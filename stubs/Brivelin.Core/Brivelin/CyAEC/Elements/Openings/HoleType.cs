@@ -2,13 +2,13 @@
 
 namespace Brivelin.CyAEC.Elements.Openings
 {
-    /// <summary>The kinds of holes. A hole in a wall and one in a ceiling each go by two names.</summary>
+    /// <summary>The kinds of holes. A hole in a wall and one in a ceiling each go by several names.</summary>
     public enum HoleType
     {
         HoleWall,
         HoleCeiling,
-        OPENING,
-        SKYLIGHT,
+        OPENING = HoleWall,
+        SKYLIGHT = HoleCeiling,
         Wall = HoleWall,
         Ceiling = HoleCeiling,
         floor = HoleCeiling,

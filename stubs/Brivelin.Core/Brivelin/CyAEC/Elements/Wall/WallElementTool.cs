@@ -40,6 +40,12 @@ namespace Brivelin.CyAEC.Elements.Wall
         {
         }
 
+        /// <summary>The properties the element placed is built with: the cursor element's (its options window edits them).</summary>
+        public override Brivelin.CyCore.Collections.BasePropertiesCollList Properties
+        {
+            get { return cursoringObject == null ? base.Properties : cursoringObject.Properties; }
+        }
+
         /// <summary>The element shown at the cursor before it is placed.</summary>
         public virtual BaseOpening CursoringObject
         {
