@@ -266,7 +266,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Start("howBarEle2P");
             Click(new Vector3(2, 2, 0));
             Click(new Vector3(1, 1, 0));
-            Click(new Vector3(4, 1, 0.5));
+            Click(new Vector3(8, 1, 0.5));
             // The south surface, the foot of the plumb bar, then the point up to whose roof plane it reaches (in plan).
             Start("howRafterPlumb");
             Click(new Vector3(3, 1, 0));
@@ -275,10 +275,18 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
 
             List<BarBaseElement> bars = Objects<BarBaseElement>().ToList();
             Assert.Equal(2, bars.Count);
-            Assert.Equal(3.0, bars[0].Axis.p2.x - bars[0].Axis.p1.x, 9);
+            Assert.Equal(7.0, bars[0].Axis.p2.x - bars[0].Axis.p1.x, 9);
             Assert.Equal(0.5, bars[0].Axis.p2.z, 9);
             Assert.True(bars[1].Axis.p2.NearEqual(new Vector3(3, 0.5, 1.5 * Math.Tan(35 * Math.PI / 180))));
             Assert.True(bars[0].CrossSectionWidth > 0 && bars[0].CrossSectionHeight > 0);
+
+            // The first bar selected beside the roof, copied and pasted (through the clipboard's serialised copy): the copy keeps its axis.
+            _document.ToolStack.AbortAllTools();
+            m_program.Click("Select");
+            Click(new Vector3(7.5, 1, 0));
+            m_program.Click("Copy");
+            m_program.Click("Paste");
+            Assert.True(Objects<BarBaseElement>().Except(bars).Single().Axis.p2.NearEqual(bars[0].Axis.p2));
         }
 
         [Fact]

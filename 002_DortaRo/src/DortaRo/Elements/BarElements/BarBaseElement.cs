@@ -31,6 +31,13 @@ namespace DortaRo.Elements.BarElements
 
         public BarBaseElement(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            axis = (Line3)info.GetValue("Axis", typeof(Line3));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("Axis", axis);
         }
 
         /// <summary>

@@ -9,8 +9,15 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamAngleValley : BaseNcBeam
 	{
+		/// <summary>Read back (the copy of a buffered roof, the undo manager's copy).</summary>
+		protected BeamAngleValley(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public virtual Line3 EdgeCoords { get; set; }
 
 		public virtual CyRoofEdge roofEdgeReference { get; set; }

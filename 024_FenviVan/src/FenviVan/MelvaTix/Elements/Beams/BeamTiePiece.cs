@@ -6,8 +6,15 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamTiePiece : BaseNcBeam
 	{
+		/// <summary>Read back (the copy of a buffered roof, the undo manager's copy).</summary>
+		protected BeamTiePiece(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BeamTiePiece()
 		{
 		}

@@ -10,8 +10,15 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamValleyBoard : BaseNcBeam
 	{
+		/// <summary>Read back (the copy of a buffered roof, the undo manager's copy).</summary>
+		protected BeamValleyBoard(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public virtual Line3 EdgeCoords { get; set; }
 
 		/// <summary>The board's node on the roof edge (<see cref="BaseNcBeam.CreateEdgeNode"/>); the board keeps the edge's line.</summary>
