@@ -31,7 +31,7 @@ namespace DortaRo.Common.Tools.Roof
             if (selection != null && selection.CurrRoofSurface != null)
             {
                 selSurface = selection.CurrRoofSurface.Tag as BaseRoofSurface;
-                SetReferencePlane(selection.CurrRoofSurface.Points[0]);
+                SetReferencePlane(selection.CurrRoofSurface.GetCenter());
             }
         }
 

@@ -49,7 +49,7 @@ namespace DortaRo.Common.Tools.Roof
             foreach (IBaseObject obj in CadTool3dUniversal.AllObjects(document))
             {
                 BaseRoofSurface surface = obj as BaseRoofSurface;
-                if (surface == null || surface.RoofSurface == null || surface.RoofSurface.PointCount < 3)
+                if (surface == null || surface is RoofWindZoneElement || surface.RoofSurface == null || surface.RoofSurface.PointCount < 3)
                     continue;
                 if (surface.RoofSurface.IsPointInside(point))
                 {

@@ -28,7 +28,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			foreach (BaseRoofCrease crease in baseRoofShape.FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormerShape)))
 			{
 				Poly3List polies = crease.CreaseProperties.Data.IsVerge ? new Poly3List() : crease.CreaseProperties.Data.GetSurfaces();
-				BaseObjectCollList surfaces = crease.FindChildren(typeof(BaseRoofSurface), false);
+				BaseObjectCollList surfaces = CreaseSurfaces(crease);
 				for (int i = surfaces.Count - 1; i >= polies.Count; i--)
 					crease.RemoveChildElement((AECElement)surfaces[i], false);
 				for (int i = 0; i < polies.Count; i++)
@@ -40,6 +40,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					surface.ConstructSolidGeometry();
 				}
 			}
+		}
+
+		/// <summary>The crease's roof surfaces: its wind zones, which derive from BaseRoofSurface, left out.</summary>
+		internal static BaseObjectCollList CreaseSurfaces(BaseRoofCrease crease)
+		{
+			BaseObjectCollList surfaces = crease.FindChildren(typeof(BaseRoofSurface), false);
+			foreach (IBaseObject zone in crease.FindChildren(typeof(RoofWindZoneElement), false))
+				surfaces.Remove(zone);
+			return surfaces;
 		}
 
 		/// <summary>The section and crease links of the roof's data (SetSectionParents(AECRoofElement), which calls with the roof reach through this overload).</summary>

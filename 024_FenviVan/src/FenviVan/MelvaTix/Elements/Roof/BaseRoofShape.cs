@@ -2022,7 +2022,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             foreach (BaseRoofSurface s in a.FindChildren(typeof(BaseRoofSurface), true, typeof(AECRoofElement))) {
                 try {
                     BaseRoofCrease c = s.FindParent(typeof(BaseRoofCrease)) as BaseRoofCrease;
-                    if (c == null) {
+                    if (c == null || s is RoofWindZoneElement) {
                         continue;
                     }
 
@@ -2031,7 +2031,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                         s.RoofSurface = null;
                     }
                     else {
-                        BaseObjectCollList sL = c.FindChildren(typeof(BaseRoofSurface), false);
+                        BaseObjectCollList sL = CreaseSurfaces(c);
                         Poly3List polies = crease.GetSurfaces();
                         int index = sL.IndexOf(s);
                         if (index >= 0 && index < polies.Count) {
