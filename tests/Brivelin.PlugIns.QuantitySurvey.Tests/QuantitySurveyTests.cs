@@ -150,6 +150,10 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             // The room of 4.76 m by 7.76 m with its floor's layer.
             List<string> rows = ((ListView)ProgramFixture.Field(pane, "elementsList")).Items.Cast<ListViewItem>().Select(item => item.Text + "=" + item.SubItems[1].Text.Trim()).ToList();
             Assert.Contains("Floor area=36.94 m²", rows);
+            // Its four walls' faces towards it once each (2.5 m high), none of the other room's.
+            Assert.Equal(new[] { "Length 476.0 cm / Area 11.90 m²", "Length 476.0 cm / Area 11.90 m²", "Length 776.0 cm / Area 19.40 m²", "Length 776.0 cm / Area 19.40 m²" },
+                rows.Where(r => r.Contains("Length")).Select(r => r.Substring(r.IndexOf("Length"))).OrderBy(r => r));
+            Assert.Contains("=Total area 62.60 m²", rows);
         }
 
         /// <summary>The menu entries of the plug-in's menu on the plug-in menu bar.</summary>

@@ -90,28 +90,17 @@ namespace Brivelin.CyAEC.Model
             return Contour.Length;
         }
 
-        /// <summary>The walls of the room's story whose faces border the room's outline.</summary>
+        /// <summary>The walls of the room's story with a face segment that borders the room (references it, as the story's rooms set them).</summary>
         public Brivelin.CyCore.Collections.BaseObjectCollList GetWalls()
         {
             var walls = new Brivelin.CyCore.Collections.BaseObjectCollList();
             if (Story == null)
                 return walls;
-            Brivelin.CyMath.Geo2D.Poly2 outline = new Brivelin.CyMath.Geo2D.Poly2(Contour, Brivelin.CyMath.Util.AxisType.Z);
             foreach (IBaseObject child in FindAll(Story))
             {
                 var wall = child as BaseWall;
-                if (wall == null)
-                    continue;
-                foreach (Brivelin.CyAEC.Elements.Wall.WallSegment segment in wall.GetRoomSegments())
-                {
-                    Brivelin.CyMath.Vector2 middle = (segment.p1 + segment.p2) * 0.5;
-                    if (outline.IsPointInside(middle) || outline.GetEdges().Exists(e => e.GetDistanceTo(middle) < 1e-6))
-                    {
-                        segment.Reference = this;
-                        if (!walls.Contains(wall))
-                            walls.Add(wall);
-                    }
-                }
+                if (wall != null && !walls.Contains(wall) && wall.GetRoomSegments().Exists(segment => segment.Reference == this))
+                    walls.Add(wall);
             }
             return walls;
         }
