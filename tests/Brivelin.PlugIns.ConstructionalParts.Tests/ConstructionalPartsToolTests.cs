@@ -214,15 +214,21 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 4, 0);
             BaseWall wall = Elements<BaseWall>().Single();
+            // A door in it follows the wall.
+            Use("DoorToolDefault", 1, 0);
+            Transform3D door = wall.Children.OfType<BaseDoor>().Single().Transformation;
+            Vector3 at = door.ExtractTranslate();
             m_program.Click("Select");
-            View.HandPoint(new Vector3(2, 0, 0));
+            View.HandPoint(new Vector3(3, 0, 0));
             m_program.Click("MoveSelection");
             Use(null, 0, 0, 1, 2);
             Assert.True(Runs(wall, 1, 2, 5, 2));
+            Assert.True(door.ExtractTranslate().NearEqual(at + new Vector3(1, 2, 0)));
             // A quarter turn about the wall's start.
             m_program.Click("RotateSelectionViewPlane");
             Use(null, 1, 2, 2, 2, 1, 3);
             Assert.True(Runs(wall, 1, 2, 1, 6));
+            Assert.True(door.ExtractTranslate().NearEqual(new Vector3(1 - at.y, 2 + at.x, at.z)));
         }
 
         [Fact]

@@ -65,6 +65,13 @@ namespace Brivelin.CyAEC.Elements
 			InsertionParent = parent;
 		}
 
+		/// <summary>Transforms the opening's frame (and its children): it follows the wall or ceiling it sits in.</summary>
+		public override void Transform(Matrix4 matrix, bool createUndoEntry)
+		{
+			base.Transform(matrix, createUndoEntry);
+			Transformation.Transform(matrix);
+		}
+
 		/// <summary>The opening's solid: its width (x) by its depth (y) about its origin, raised by its height; empty while it has no size.</summary>
 		public virtual Brivelin.CySolid.Solid OpeningSolid
 		{
