@@ -274,7 +274,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.True(Runs(walls[0], 1, 1, 1, 7) && Runs(walls[1], 2, 7, 4, 7));
             // Copied from the centre of the building's bounds (2.44, 4.06: the walls are 0.24 thick) to the point, 10 to the right.
             Use("EditBuildingHow8", 12.44, 4.06);
-            List<BaseWall> copies = Elements<BaseWall>().Distinct().Except(walls).ToList();
+            List<BaseWall> copies = Elements<BaseWall>().Where(w => !walls.Contains(w)).ToList();
             Assert.Equal(2, copies.Count);
             Assert.True(Runs(copies[0], 11, 1, 11, 7) && Runs(copies[1], 12, 7, 14, 7));
         }

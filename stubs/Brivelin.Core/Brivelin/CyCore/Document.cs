@@ -364,14 +364,15 @@ namespace Brivelin.CyCore
             {
                 throw new ArgumentNullException("baseObject");
             }
-            IBaseObject container = foil ?? m_documentGroup;
+            // Without a foil, an object that its parent holds already (a story, a story's foil) stays there.
+            IBaseObject container = foil ?? baseObject.Parent ?? m_documentGroup;
             baseObject.Document = this;
-            // A tree element that its foil already holds beside its parent is not held twice.
-            if (!(container is BFoil) || !container.BaseObjectList.Contains(baseObject))
+            // A tree element that its foil already holds beside its parent is not held twice, nor a held object.
+            if (!(container is BFoil) && container != baseObject.Parent || !container.BaseObjectList.Contains(baseObject))
             {
                 container.BaseObjectList.Add(baseObject);
             }
-            if (container is BFoil)
+            if (container is BFoil && !(container is BFoilShell))
             {
                 ((BFoil)container).InsertTree(baseObject, false);
             }
