@@ -46,6 +46,13 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.Equal(3, ((BMeshObject)foil.BaseObjectList.Single()).Position.x, 6);
             m_program.Click("Undo");
             Assert.Equal(1, ((BMeshObject)foil.BaseObjectList.Single()).Position.x, 6);
+            // The object's insert, undone after the move, takes it out; redone, it is back in its place, then moved.
+            m_program.Click("Undo");
+            Assert.Empty(foil.BaseObjectList);
+            m_program.Click("Redo");
+            Assert.Equal(1, ((BMeshObject)foil.BaseObjectList.Single()).Position.x, 6);
+            m_program.Click("Redo");
+            Assert.Equal(3, ((BMeshObject)foil.BaseObjectList.Single()).Position.x, 6);
             Application.DocManager.CloseDocument(document);
         }
 

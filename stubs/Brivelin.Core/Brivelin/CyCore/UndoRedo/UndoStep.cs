@@ -58,8 +58,19 @@ namespace Brivelin.CyCore.UndoRedo
             return step;
         }
 
+        /// <summary>
+        /// Takes the list's object of the element's id for the element: undoing or redoing a change puts the kept copy
+        /// (CloneUndo keeps the id) in the element's place, and the steps before and after it go on with that copy.
+        /// </summary>
+        private void FindElement()
+        {
+            if (m_list != null && !m_list.Contains(m_element))
+                m_element = m_list.Find(o => o.ObjectGuid == m_element.ObjectGuid) ?? m_element;
+        }
+
         public void Undo()
         {
+            FindElement();
             switch (Kind)
             {
                 case StepKind.Inserted:
@@ -76,6 +87,7 @@ namespace Brivelin.CyCore.UndoRedo
 
         public void Redo()
         {
+            FindElement();
             switch (Kind)
             {
                 case StepKind.Inserted:
