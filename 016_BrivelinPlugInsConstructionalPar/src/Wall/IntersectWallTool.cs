@@ -102,9 +102,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
         /////////////////////////////////////////////////////////////////////////////
 		
         /// <summary>
-        ///  this tool uses a double click: this function is called on mouse double click
+        ///  this tool takes the chooser's finished answer: this function is called on each click, a wall picked is taken
         /// </summary>
-        /// <param name="point">double click location in model coordinates</param>
+        /// <param name="point">pick location in model coordinates</param>
         /// <returns>Brivelin.CyCore.Tool.Result</returns>
         protected override Brivelin.CyCore.Tools.Tool.Result TransferPoint(Vector3 point) {
 
@@ -113,7 +113,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
             // we do take only walls, check for the chooser's pick and if a current wall is available
             if ((Brivelin.CyCore.Tools.Tool.Result.Finished == result) && (null != CurrentWall)) {
 
-                // A double click near an end that has a fixed join asks whether to remove that
+                // A pick near an end that has a fixed join asks whether to remove that
                 // join, and this takes priority over selecting the wall. The nearer center line
                 // end decides Front or Back. At equal distances neither is chosen, and the click
                 // is handled as a selection.
@@ -172,7 +172,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                     }
                 }
 
-                // now we have to handle the new double click
+                // now we have to handle the new pick
                 if (wall1 == null) {
                     wall1 = CurrentWall;
                     return Brivelin.CyCore.Tools.Tool.Result.None;
