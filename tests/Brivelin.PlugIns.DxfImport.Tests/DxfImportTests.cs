@@ -107,15 +107,15 @@ namespace Brivelin.PlugIns.DxfImport.Tests
                 }
             };
             timer.Start();
-            Tool tool = view.Document.ToolStack.Peek();
-            tool.HandlePoint(view.ViewMap, new Vector3(0, 0, 0));
-            tool.HandlePoint(view.ViewMap, new Vector3(25, 0, 0));
+            _program.HandPoint(0, 0);
+            _program.HandPoint(25, 0);
             timer.Dispose();
 
-            // 25 picked, 50 typed: twice the scale, and twice the width in the plan.
-            Assert.Equal(2 * scale, drawing.DrawingProps.ScaleX, 9);
-            Assert.Equal(2 * scale, drawing.DrawingProps.ScaleY, 9);
-            Assert.Equal(2 * width, PlanWidth(view, drawing), 6);
+            // 25 picked (each point to a pixel of the view, about 0.4 after Zoom All), 50 typed: twice the scale, and twice the width in the plan.
+            double factor = drawing.DrawingProps.ScaleX / scale;
+            Assert.InRange(factor, 1.9, 2.1);
+            Assert.Equal(drawing.DrawingProps.ScaleX, drawing.DrawingProps.ScaleY, 9);
+            Assert.Equal(factor * width, PlanWidth(view, drawing), 6);
         }
 
         /// <summary>The width of what the plan view shows of the drawing (after View > Zoom > All).</summary>
