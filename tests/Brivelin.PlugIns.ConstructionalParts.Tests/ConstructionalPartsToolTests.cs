@@ -135,7 +135,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void AnOpeningToolFindsTheWallUnderThePointAndStaysWhenClickedBesideIt()
         {
             Use("WallHow2", 0, 0, 6, 0);
-            Use("DoorToolDefault", 2, 0);
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 2, 0);
             var tool = (Openings.DoorTool)m_document.ToolStack.Peek();
             Assert.Same(Elements<BaseWall>().Single(), tool.InsertionWall);
             View.HandPoint(new Vector3(2, 3, 0));
@@ -147,7 +148,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void ADoorAndAWindowArePlacedInAWallDrawnBefore()
         {
             Use("WallHow2", 0, 0, 8, 0);
-            Use("DoorToolDefault", 2, 0);
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 2, 0);
             Use("WindowToolConstruction", 6, 0);
             List<IAECElement> openings = Elements<BaseWall>().Single().Children;
             Assert.Single(openings.OfType<BaseDoor>());
@@ -214,8 +216,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 4, 0);
             BaseWall wall = Elements<BaseWall>().Single();
-            // A door in it follows the wall.
-            Use("DoorToolDefault", 1, 0);
+            // A door in it (the door tool, then its How entry, which the edit tools' How entries uncheck) follows the wall.
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 1, 0);
             Transform3D door = wall.Children.OfType<BaseDoor>().Single().Transformation;
             Vector3 at = door.ExtractTranslate();
             m_program.Click("Select");
