@@ -135,7 +135,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void AnOpeningToolFindsTheWallUnderThePointAndStaysWhenClickedBesideIt()
         {
             Use("WallHow2", 0, 0, 6, 0);
-            Use("DoorToolDefault", 2, 0);
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 2, 0);
             var tool = (Openings.DoorTool)m_document.ToolStack.Peek();
             Assert.Same(Elements<BaseWall>().Single(), tool.InsertionWall);
             View.HandPoint(new Vector3(2, 3, 0));
@@ -147,7 +148,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void ADoorAndAWindowArePlacedInAWallDrawnBefore()
         {
             Use("WallHow2", 0, 0, 8, 0);
-            Use("DoorToolDefault", 2, 0);
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 2, 0);
             Use("WindowToolConstruction", 6, 0);
             List<IAECElement> openings = Elements<BaseWall>().Single().Children;
             Assert.Single(openings.OfType<BaseDoor>());
@@ -326,15 +328,22 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 4, 0);
             BaseWall wall = Elements<BaseWall>().Single();
+            // A door in it (the door tool, then its How entry, which the edit tools' How entries uncheck) follows the wall.
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 1, 0);
+            Transform3D door = wall.Children.OfType<BaseDoor>().Single().Transformation;
+            Vector3 at = door.ExtractTranslate();
             m_program.Click("Select");
-            View.HandPoint(new Vector3(2, 0, 0));
+            View.HandPoint(new Vector3(3, 0, 0));
             m_program.Click("MoveSelection");
             Use(null, 0, 0, 1, 2);
             Assert.True(Runs(wall, 1, 2, 5, 2));
+            Assert.True(door.ExtractTranslate().NearEqual(at + new Vector3(1, 2, 0)));
             // A quarter turn about the wall's start.
             m_program.Click("RotateSelectionViewPlane");
             Use(null, 1, 2, 2, 2, 1, 3);
             Assert.True(Runs(wall, 1, 2, 1, 6));
+            Assert.True(door.ExtractTranslate().NearEqual(new Vector3(1 - at.y, 2 + at.x, at.z)));
         }
 
         [Fact]
@@ -380,7 +389,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.True(Runs(walls[0], 1, 1, 1, 7) && Runs(walls[1], 2, 7, 4, 7));
             // Copied from the centre of the building's bounds (2.44, 4.06: the walls are 0.24 thick) to the point, 10 to the right.
             Use("EditBuildingHow8", 12.44, 4.06);
-            List<BaseWall> copies = Elements<BaseWall>().Distinct().Except(walls).ToList();
+            List<BaseWall> copies = Elements<BaseWall>().Where(w => !walls.Contains(w)).ToList();
             Assert.Equal(2, copies.Count);
             Assert.True(Runs(copies[0], 11, 1, 11, 7) && Runs(copies[1], 12, 7, 14, 7));
         }
