@@ -222,7 +222,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
-        public void ADoorClickedInThePlanShowsItsPropertiesAndAWallItsPages()
+        public void ADoorClickedInThePlanShowsItsPropertiesAndAWallAndACeilingTheirPages()
         {
             Use("WallHow2", 0, 0, 8, 0);
             Use("DoorToolDefault");
@@ -236,6 +236,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             View.HandPoint(new Vector3(6, 0.05, 0));
             Assert.IsType<BaseWall>(m_document.SelectedObjects.Cast<object>().Single());
             Assert.Equal(new[] { typeof(Wall.WallPropertiesPage), typeof(Layer.LayoutPropertiesPage) }, PagesOfEditProperties().Intersect(new[] { typeof(Wall.WallPropertiesPage), typeof(Layer.LayoutPropertiesPage) }));
+            Use("CeilingHowRect", 0, 10, 6, 14);
+            m_document.ToolStack.AbortAllTools();
+            View.HandPoint(new Vector3(3, 12, 0));
+            Assert.IsType<BaseCeiling>(m_document.SelectedObjects.Cast<object>().Single());
+            Assert.Contains(typeof(Ceiling.CeilingPropertiesPage), PagesOfEditProperties());
         }
 
         [Fact]

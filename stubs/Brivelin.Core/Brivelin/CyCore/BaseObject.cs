@@ -366,7 +366,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Whether the object's dialog shows the pages that the plug-ins add for its properties (the elements whose
-        /// pages are written: walls and openings); other objects' data is shown in a grid unless it brings its own pages.</summary>
+        /// pages are written: walls, openings, ceilings, foundations and supports); other objects' data is shown in a grid unless it brings its own pages.</summary>
         protected virtual bool ShowsPropertyPages
         {
             get { return false; }
