@@ -157,6 +157,36 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         }
 
         [Fact]
+        public void ARightClickOnTheWindowToolsEntrySizesTheWindowsItPlaces()
+        {
+            // The window tool's entry in its drop-down of the What bar, right-clicked: the window template's pages, sized.
+            var bars = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var dropDown = (ToolStripDropDownItem)bars.Toolbars["What"].ToolStrip.Items[ResourceHelper.GetGuid("WindowTool").ToString()];
+            ToolStripItem entry = dropDown.DropDownItems[ResourceHelper.GetGuid("WindowToolConstruction").ToString()];
+            var template = (Brivelin.CyAEC.Elements.OpeningConstruction.WindowConstructionProperties)Application.BaseProps
+                .FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(Brivelin.CyAEC.Elements.OpeningConstruction.WindowConstructionProperties));
+            double[] kept = { template.Width, template.Height };
+            try
+            {
+                Dialogs.Answer(() => ProgramFixture.Invoke(entry, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)), form =>
+                {
+                    foreach (var editor in All(form).OfType<OpeningConstruction.WindowConstructionPropertiesPage>().SelectMany(All).OfType<Brivelin.CyGUI.Controls.NumericEditor>())
+                        editor.Value = editor.Name == "edtWidth" ? 1.25 : editor.Name == "edtHeight" ? 1.5 : editor.Value;
+                    return DialogResult.OK;
+                });
+                Use("WallHow2", 0, 0, 8, 0);
+                Use("WindowToolConstruction", 4, 0);
+                BaseWindowConstruction window = Elements<BaseWall>().Single().Children.OfType<BaseWindowConstruction>().Single();
+                Assert.Equal(new[] { 1.25, 1.5 }, new[] { window.Width, window.Height });
+            }
+            finally
+            {
+                template.Width = kept[0];
+                template.Height = kept[1];
+            }
+        }
+
+        [Fact]
         public void HolesArePlacedInAWallAndInACeiling()
         {
             Use("WallHow2", 0, 0, 8, 0);

@@ -124,8 +124,18 @@ namespace Brivelin.CyCore.PlugIn
             ToolRightClickHandler = source.ToolRightClickHandler;
         }
 
-        /// <summary>Handler run by a right click on a tool that has no right-click handler of its own.</summary>
-        public Action DefaultRightClickHandler { get; set; } = delegate { };
+        /// <summary>Run by a right click on a tool that has no right-click handler of its own: shows the template properties of the
+        /// object type (and sub type) the tool is attached to, which the elements it places are built from; nothing without one.</summary>
+        public void DefaultRightClickHandler()
+        {
+            if (AttachedBaseObjectTypes.Count == 0 && BaseObjectType == null)
+                return;
+            System.Collections.Generic.KeyValuePair<Type, int> attached = AttachedBaseObjectTypes.Count > 0 ? AttachedBaseObjectTypes[0]
+                : new System.Collections.Generic.KeyValuePair<Type, int>(BaseObjectType, 0);
+            Collections.BasePropertiesCollList templates = Application.BaseProps.FindBasePropertiesList(attached.Key, attached.Value);
+            if (templates.Count > 0)
+                PropertiesDialog.ShowPages(Application.MDIForm, templates, ToolName, false);
+        }
 
         /// <summary>The object type the tool builds; the host shows the tool with that type.</summary>
         public Type BaseObjectType { get; private set; }
