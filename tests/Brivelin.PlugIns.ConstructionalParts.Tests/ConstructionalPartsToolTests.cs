@@ -152,7 +152,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Use("DoorHowFree", 2, 0);
             Use("WindowToolConstruction", 6, 0);
             List<IAECElement> openings = Elements<BaseWall>().Single().Children;
-            Assert.Single(openings.OfType<BaseDoor>());
+            // The door takes the default size: 1 m by 2 m.
+            BaseDoor door = openings.OfType<BaseDoor>().Single();
+            Assert.Equal(new[] { 1.0, 2.0 }, new[] { door.Width, door.Height });
             Assert.Single(openings.OfType<BaseWindowConstruction>());
         }
 

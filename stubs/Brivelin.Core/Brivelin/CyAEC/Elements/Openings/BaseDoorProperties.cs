@@ -8,8 +8,11 @@ namespace Brivelin.CyAEC.Elements.Openings
     [Serializable]
     public class BaseDoorProperties : OpeningObjectProperties
     {
+        /// <summary>A door 1 m wide and 2 m high until it is given its size.</summary>
         public BaseDoorProperties() : base(typeof(BaseDoor), 0)
         {
+            Width = 1.0;
+            Height = 2.0;
         }
 
         public BaseDoorProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
