@@ -97,7 +97,7 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         [Fact]
         public void ImportBuildsTheElementsOfTheChosenStoriesAtTheProjectOrigin()
         {
-            string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f, 7), Wall(5, 0, 5, 4, 0.3f), Wall(5, 4, 0, 4, 0.3f), Wall(0, 4, 0, 0, 0.3f))),
+            string file = Write("model.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 5, 0, 0.3f, 7), Wall(5, 0, 5, 4, 0.3f), Wall(5, 4, 0, 4, 0.2f), Wall(0, 4, 0, 0, 0.3f))),
                 Origin(-10, -20), Chunk(0x1A0000, Bytes(w => { w.Write(new byte[8]); w.Write(1); w.Write(RoomLabel(1, 7, 2, 1, "Living")); })),
                 Records(0x60000, Guide(1, 1, 2, 1, 6)), Records(0x90000, Label(1, 2, 3, "Kitchen")),
                 Records(0x120000, Post(1, 4, 4, 0.25f)), Records(0x130000, Post(1, 1, 4, 0.5f)), Bearer(1, 0, 5, 4, 5.2f, 0.4f),
@@ -110,6 +110,8 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
             BaseWall wall = story.CurrentFoil.BaseObjectList.OfType<BaseWall>().First(w => !(w is BaseBearer));
             Assert.Equal("(-10, -20, 0) (-5, -20, 0)", Line(wall.CenterLine.p1, wall.CenterLine.p2));
             Assert.Equal(0.3, wall.Thickness, 6);
+            // Each wall keeps its own thickness in its properties.
+            Assert.Equal(new[] { 0.3, 0.3, 0.2, 0.3 }, story.CurrentFoil.BaseObjectList.OfType<BaseWall>().Where(w => !(w is BaseBearer)).Select(w => Math.Round(w.Props.Thickness, 6)));
             BaseDoor door = wall.BaseObjectList.OfType<BaseDoor>().Single();
             Assert.Equal("(-7.5, -20)", Line(new Brivelin.CyMath.Vector2(door.Transformation.ExtractTranslate())));
             Assert.Equal(0.9, door.OpeningObjectProps.Width, 6);

@@ -19,8 +19,9 @@ namespace Brivelin.CyAEC.Elements
             Contour = contour;
             Holes = holes;
             if (properties != null)
+                // The ceiling takes its own copies of the properties (they belong to it: their Parent).
                 foreach (BaseProperties property in properties)
-                    objectProps.Add(property);
+                    objectProps.Add((BaseProperties)property.Clone());
         }
 
         public virtual Poly2 Contour { get; set; }

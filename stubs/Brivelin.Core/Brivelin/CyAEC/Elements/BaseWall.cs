@@ -47,8 +47,9 @@ namespace Brivelin.CyAEC.Elements
 			// The wall keeps its own axis points (callers go on using theirs).
 			CenterLine = new Line3(new Vector3(p1), new Vector3(p2));
 			ParentStory = story;
+			// The wall takes its own copies of the properties (they belong to it: their Parent).
 			foreach (BaseProperties properties in props)
-				objectProps.Add(properties);
+				objectProps.Add((BaseProperties)properties.Clone());
 			Props = objectProps.GetTypedObject(typeof(BaseWallProperties)) as BaseWallProperties;
 			LayoutProps = objectProps.GetTypedObject(typeof(BaseLayoutProperties)) as BaseLayoutProperties;
 			if (Props != null)
