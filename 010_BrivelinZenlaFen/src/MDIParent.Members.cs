@@ -180,9 +180,10 @@ namespace Brivelin.ZenlaFen
 
         #region How modes
 
-        /// <summary>Hides the How tools of the mode chosen before.</summary>
+        /// <summary>Hides the How tools of the mode or plug-in tool chosen before.</summary>
         private void ResetModeTools()
         {
+            CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
             foreach (ToolBase tool in tempModeTools)
             {
                 tool.InstanceProps.Visible = DefaultableBoolean.False;

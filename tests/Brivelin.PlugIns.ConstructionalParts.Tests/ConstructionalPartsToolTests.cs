@@ -135,8 +135,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void AnOpeningToolFindsTheWallUnderThePointAndStaysWhenClickedBesideIt()
         {
             Use("WallHow2", 0, 0, 6, 0);
-            Use("DoorToolDefault");
-            Use("DoorHowFree", 2, 0);
+            Use("DoorToolDefault", 2, 0);
             var tool = (Openings.DoorTool)m_document.ToolStack.Peek();
             Assert.Same(Elements<BaseWall>().Single(), tool.InsertionWall);
             View.HandPoint(new Vector3(2, 3, 0));
@@ -148,8 +147,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void ADoorAndAWindowArePlacedInAWallDrawnBefore()
         {
             Use("WallHow2", 0, 0, 8, 0);
-            Use("DoorToolDefault");
-            Use("DoorHowFree", 2, 0);
+            Use("DoorToolDefault", 2, 0);
             Use("WindowToolConstruction", 6, 0);
             List<IAECElement> openings = Elements<BaseWall>().Single().Children;
             Assert.Single(openings.OfType<BaseDoor>());
@@ -328,9 +326,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 4, 0);
             BaseWall wall = Elements<BaseWall>().Single();
-            // A door in it (the door tool, then its How entry, which the edit tools' How entries uncheck) follows the wall.
-            Use("DoorToolDefault");
-            Use("DoorHowFree", 1, 0);
+            // A door in it follows the wall.
+            Use("DoorToolDefault", 1, 0);
             Transform3D door = wall.Children.OfType<BaseDoor>().Single().Transformation;
             Vector3 at = door.ExtractTranslate();
             m_program.Click("Select");
@@ -344,6 +341,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Use(null, 1, 2, 2, 2, 1, 3);
             Assert.True(Runs(wall, 1, 2, 1, 6));
             Assert.True(door.ExtractTranslate().NearEqual(new Vector3(1 - at.y, 2 + at.x, at.z)));
+            // Select hid the door tool's How entries, which the edit tools' then left ticked: the door tool places a second door.
+            Use("DoorToolDefault", 1, 5);
+            Assert.Equal(2, wall.Children.OfType<BaseDoor>().Count());
         }
 
         [Fact]
