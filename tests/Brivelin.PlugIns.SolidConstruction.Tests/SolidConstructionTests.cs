@@ -174,16 +174,17 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             program.HandPoint(1.5, 0);
             StartHowTool("ToolSolidRotation", "ToolSolidHowRotation");
             program.HandPoint(1.5, 0);
-            program.HandPoint(0, -1);
             program.HandPoint(0, 1);
+            program.HandPoint(0, -1);
             StartHowTool("ToolSolidSweep", "ToolSolidHowChoosePath");
             program.HandPoint(1.5, 0);
 
             Assert.Equal(new[] { typeof(CsgNodeExtrusion), typeof(CsgNodeRotation), typeof(CsgNodeSweep) }, Solids(document).Select(s => s.SolidProps.SolidTree.Root.GetType()));
             Assert.Equal(new[] { 1.0, 2.0 }, new[] { Bounds(Solids(document)[0]).BoxMin.x, Bounds(Solids(document)[0]).BoxMax.x }.Select(v => Math.Round(v, 6)));
-            // The rotation solid turns the triangle (1 to 2 m from the axis) round the axis, standing on the plane.
+            // The rotation solid turns the triangle (1 to 2 m from the axis, on its left) round the axis, along it where
+            // the triangle lies, standing on the plane.
             IBounds rotation = Bounds(Solids(document)[1]);
-            Assert.Equal(new[] { -2.0, 0.0, 2.0, 4.0 }, new[] { rotation.BoxMin.x, rotation.BoxMin.z, rotation.BoxMax.x, rotation.BoxMax.z }.Select(v => Math.Round(v, 6)));
+            Assert.Equal(new[] { -2.0, 0.0, 0.0, 2.0, 1.0, 4.0 }, new[] { rotation.BoxMin.x, rotation.BoxMin.y, rotation.BoxMin.z, rotation.BoxMax.x, rotation.BoxMax.y, rotation.BoxMax.z }.Select(v => Math.Round(v, 6)));
         }
 
         [Fact]

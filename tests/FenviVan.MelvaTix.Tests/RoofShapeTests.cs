@@ -38,7 +38,7 @@ namespace FenviVan.MelvaTix.Tests
             roof.Move(new Vector3(1, 2, 5), false);
             Assert.Equal(new[] { "11,2", "11,8", "1,8", "1,2" }, Starts(roof));
 
-            roof.Rotate(new Vector3(1, 2, 0), new Vector3(0, 0, 1), System.Math.PI / 2, false);
+            roof.Rotate(new Vector3(1, 2, 0), new Vector3(0, 0, 1), -System.Math.PI / 2, false);
             Assert.Equal(new[] { "1,12", "-5,12", "-5,2", "1,2" }, Starts(roof));
 
             roof.Mirror(new Vector3(0, 0, 0), new Vector3(1, 0, 0), false);

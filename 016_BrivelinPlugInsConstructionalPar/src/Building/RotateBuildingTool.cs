@@ -62,7 +62,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 								foreach (BaseObject element in new BaseObjectCollList(storyFoil.BaseObjectList))
 									if (element.IsMutableBy(Modifications.Rotate) && element.GetMutationParent(Modifications.Rotate) == null)
 									{
-										element.Rotate(StartPoint, Axis, angle, true);
+										element.Rotate(StartPoint, Axis, -angle, true);
 										document.OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
 									}
 			}

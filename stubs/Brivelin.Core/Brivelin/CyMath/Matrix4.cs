@@ -166,11 +166,15 @@ namespace Brivelin.CyMath
 		public static Matrix4 RotationY(double cos, double sin) { return new Matrix4(Matrix34.RotationY(cos, sin)); }
 		public static Matrix4 RotationZ(double angle) { return new Matrix4(Matrix34.RotationZ(angle)); }
 
-		/// <summary>Rotation by <paramref name="angle"/> (radians) about the axis through <paramref name="center"/>.</summary>
+		/// <summary>
+		/// Rotation by <paramref name="angle"/> (radians) about the axis through <paramref name="center"/>, in the sense of
+		/// RotationX/Y/Z (the frame turned, points clockwise looking down the axis), as its callers read it: 025's rotation
+		/// tool undoes Poly3.Rotate(angle) with RotationZ(-angle), CySolid's dissection turns an edge onto the x axis by its angle.
+		/// </summary>
 		public static Matrix4 Rotation(Vector3 center, Vector3 axis, double angle)
 		{
 			Vector3 a = Vector3.Normalize(axis);
-			double c = Math.Cos(angle), s = Math.Sin(angle), t = 1.0 - c;
+			double c = Math.Cos(angle), s = -Math.Sin(angle), t = 1.0 - c;
 			// Rows: images of the unit axes (Rodrigues' formula, transposed for row vectors).
 			Matrix34 r = new Matrix34(
 				t * a.x * a.x + c, t * a.x * a.y + s * a.z, t * a.x * a.z - s * a.y,

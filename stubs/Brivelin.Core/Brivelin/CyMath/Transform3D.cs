@@ -113,8 +113,7 @@ namespace Brivelin.CyMath
 			Set(m);
 		}
 
-		// The Rotate members turn points counter-clockwise, as Rotate(center, axis, angle) does (the opening tools turn
-		// an opening's outline that way and its transformation with RotateZ); Matrix4.RotationX/Y/Z turn the frame.
+		// RotateX/Y/Z turn points counter-clockwise; Matrix4.RotationX/Y/Z and Rotate(center, axis, angle) turn the frame.
 		public void RotateX(double angle) { Post(Matrix4.RotationX(-angle)); }
 		public void RotateY(double angle) { Post(Matrix4.RotationY(-angle)); }
 		public void RotateZ(double angle) { Post(Matrix4.RotationZ(-angle)); }

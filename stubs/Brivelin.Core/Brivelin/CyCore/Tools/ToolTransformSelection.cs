@@ -87,7 +87,7 @@ namespace Brivelin.CyCore.Tools
                         return null;
                     }
                     double angle = Math.Atan2(Dot(Cross(a, b), axis), Dot(a, b));
-                    return Matrix4.Rotation(p0, axis, angle);
+                    return Matrix4.Rotation(p0, axis, -angle);
                 }
                 default:
                 {
