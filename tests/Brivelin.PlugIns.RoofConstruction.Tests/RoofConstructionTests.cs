@@ -376,6 +376,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.NotEmpty(rows);
             Assert.Equal(rafters.Count, rows.Sum(f => int.Parse(f[2])));
             Assert.All(rows, f => Assert.Equal(int.Parse(f[2]), rafters.Count(r => Math.Abs(r.BeamProperties.Length + 0.005 - double.Parse(f[5], System.Globalization.CultureInfo.InvariantCulture)) < 1e-6)));
+            // Their section is the crease's rafter template (in cm).
+            var template = ((BaseRoofCrease)rafters[0].FindParent(typeof(BaseRoofCrease))).CreaseProperties.Data.Rafter;
+            Assert.All(rows, f => Assert.Equal(new[] { template.Width * 100, template.Height * 100 }, new[] { double.Parse(f[3], System.Globalization.CultureInfo.InvariantCulture), double.Parse(f[4], System.Globalization.CultureInfo.InvariantCulture) }));
         }
 
         [Fact]

@@ -56,8 +56,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
 					}
 				}
 			}
+			// Each axis's start point carries the beams' section (y the width, z the height), which the areas hand their beams.
 			for (double x = mStartPos + mBeamWidth * 0.5; x <= mEndPos - mBeamWidth * 0.5 + 1.0E-9; x += AxisMeasure)
-				axes.Add(new Line3(new Vector3(x, begin, 0.0), new Vector3(x, end, 0.0)));
+				axes.Add(new Line3(new Vector3(x, begin, 0.0) { Tag = new Vector3(x, mBeamWidth, mBeamHeight) }, new Vector3(x, end, 0.0)));
 			return axes;
 		}
 
