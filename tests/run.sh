@@ -18,10 +18,11 @@ rm -f bin/TestResults.xml
 # runs of other checkouts (and folders they remove) out of these tests.
 mkdir -p bin/home
 # libgdiplus may abort the runtime while fonts are freed (a known race in its font cache): then no results
-# file is written and the run is made once more. no-gdb-backtrace keeps the crash report from hanging.
+# file is written and the run is made once more. no-gdb-backtrace keeps the crash report from hanging; should it
+# hang all the same, the attempt is ended after 20 minutes (a whole run takes under 10).
 export MONO_DEBUG=no-gdb-backtrace
 for attempt in 1 2; do
-    HOME="$PWD/bin/home" xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
+    HOME="$PWD/bin/home" timeout -k 30 1200 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/*.Tests.dll -noshadow -parallel none -appdomains denied -xml bin/TestResults.xml
     status=$?
     [ -f bin/TestResults.xml ] && break
     echo "(the runtime aborted before writing the results; running the tests again)"
