@@ -50,10 +50,18 @@ namespace Brivelin.PlugIns.WindowList.Tests
             string file = Path.Combine(Path.GetTempPath(), "Windows" + Guid.NewGuid().ToString("N") + ".csv");
             Document document = m_program.NewDocument();
             // A wall drawn by 016's wall tool, then two windows placed into it by its window tool, of the default
-            // construction (one casement) in the size a user sets: 1.2 m by 1.4 m.
+            // construction (one casement) in the size a user sets by a right click on the tool's entry: 1.2 m by 1.4 m.
             var template = (WindowConstructionProperties)Application.BaseProps.FindBaseProperties(typeof(BaseWindowConstruction), 0, typeof(WindowConstructionProperties));
-            template.Width = 1.2;
-            template.Height = 1.4;
+            double[] kept = { template.Width, template.Height };
+            var bars = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            var dropDown = (ToolStripDropDownItem)bars.Toolbars["What"].ToolStrip.Items[ConstructionalParts.ResourceHelper.GetGuid("WindowTool").ToString()];
+            ToolStripItem entry = dropDown.DropDownItems[ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction").ToString()];
+            Dialogs.Answer(() => ProgramFixture.Invoke(entry, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)), form =>
+            {
+                foreach (var editor in All(form).OfType<ConstructionalParts.OpeningConstruction.WindowConstructionPropertiesPage>().SelectMany(All).OfType<Brivelin.CyGUI.Controls.NumericEditor>())
+                    editor.Value = editor.Name == "edtWidth" ? 1.2 : editor.Name == "edtHeight" ? 1.4 : editor.Value;
+                return DialogResult.OK;
+            });
             Dialogs.Answer(() =>
             {
                 m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("WallHow2").ToString());
@@ -65,7 +73,9 @@ namespace Brivelin.PlugIns.WindowList.Tests
                 m_program.HandPoint(6, 0);
                 document.ToolStack.AbortAllTools();
             }, form => DialogResult.OK);
-            template.Width = template.Height = 0;
+            // The template is the program's: set back for the other tests.
+            template.Width = kept[0];
+            template.Height = kept[1];
             // The dialog answered as a user does: the file typed into the report settings, OK.
             List<string> shown = Dialogs.Answer(() => WindowListItem().PerformClick(), dialog =>
             {
