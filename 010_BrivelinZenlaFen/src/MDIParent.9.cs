@@ -226,10 +226,11 @@ namespace Brivelin.ZenlaFen
                     else if (togTool.OwningMenu != null && togTool.OwningMenu.OwningToolbar != null && togTool.OwningMenu.OwningToolbar.Key == "What")
                     {
                         // An entry of a What bar drop-down: one of the sub-tools of the drop-down's tool.
+                        bool isToolMenu = Guid.TryParse(togTool.OwningMenu.Key, out Guid menuId);
                         foreach (DictionaryEntry item in this.cx)
                         {
                             ctData = item.Value as CategoryToolsData;
-                            tosData = ctData != null && ctData.CategoryTools != null && Guid.TryParse(togTool.OwningMenu.Key, out Guid menuId) ? ctData.CategoryTools[menuId] : null;
+                            tosData = isToolMenu && ctData != null && ctData.CategoryTools != null ? ctData.CategoryTools[menuId] : null;
                             subTosData = tosData != null && tosData.SubOrHowTools != null ? tosData.SubOrHowTools[toolId] : null;
                             if (subTosData != null && subTosData.ToolRightClickHandler != null)
                                 this.InvokeToolClickHandler(subTosData.ToolRightClickHandler, vw, Guid.Empty, ctData, subTosData);

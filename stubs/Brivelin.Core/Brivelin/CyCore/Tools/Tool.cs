@@ -304,6 +304,17 @@ namespace Brivelin.CyCore.Tools
             cursor = new Cursors.CursorStandard(this, Cursors.CursorStandard.CursorType.Standard) { DrawCrossWireAlways = drawCrossWireAlways };
         }
 
+        /// <summary>A point after a complete set of <paramref name="numberOfPoints"/> starts the next object: the count and
+        /// the points restart with it (the newest point, just taken, stays).</summary>
+        protected void RestartAfterCompleteSet(int numberOfPoints)
+        {
+            if (count >= numberOfPoints)
+            {
+                count = 0;
+                m_points.RemoveRange(0, Math.Max(0, m_points.Count - 1));
+            }
+        }
+
         /// <summary>The points taken so far.</summary>
         public List<Vector3> Points
         {

@@ -19,11 +19,7 @@ namespace Brivelin.CyCore.Tools
         /// the next object: the count and the points restart with it.</summary>
         protected override Result TransferPoint(Vector3 point)
         {
-            if (count >= NumberOfPoints)
-            {
-                count = 0;
-                Points.RemoveRange(0, System.Math.Max(0, Points.Count - 1));
-            }
+            RestartAfterCompleteSet(NumberOfPoints);
             count++;
             return count >= NumberOfPoints ? Result.Finished : Result.Continue;
         }

@@ -25,11 +25,7 @@ namespace Brivelin.CyCore.Tools
         /// <summary>Records the point (the first as start point) and counts it; a point after a complete pair starts the next.</summary>
         protected override Result TransferPoint(Vector3 point)
         {
-            if (count >= 2)
-            {
-                count = 0;
-                Points.RemoveRange(0, Math.Max(0, Points.Count - 1));
-            }
+            RestartAfterCompleteSet(2);
             if (count == 0)
                 startPoint = point;
             currentPoint = point;
