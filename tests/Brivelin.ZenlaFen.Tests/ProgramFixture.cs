@@ -244,5 +244,42 @@ namespace Brivelin.ZenlaFen.Tests
                 return DialogResult.OK;
             };
         }
+
+        /// <summary>
+        /// The places where a shown window's controls can't be read: a visible control outside its parent's client area,
+        /// of no size, or over a visible sibling (within group boxes, panels, pages and tabs). Each tab of a tab control
+        /// is shown in turn, as a user clicks it.
+        /// </summary>
+        public static List<string> LayoutFaults(Control parent)
+        {
+            var faults = new List<string>();
+            if (parent is TabControl)
+            {
+                foreach (TabPage page in ((TabControl)parent).TabPages)
+                {
+                    ((TabControl)parent).SelectedTab = page;
+                    System.Windows.Forms.Application.DoEvents();
+                    if (string.IsNullOrEmpty(page.Text) || page.Text.StartsWith("$"))
+                        faults.Add("tab without text: " + page.Text);
+                    faults.AddRange(LayoutFaults(page));
+                }
+                return faults;
+            }
+            List<Control> shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            foreach (Control control in shown)
+            {
+                string name = parent.Name + "/" + (control.Name.Length > 0 ? control.Name : control.GetType().Name);
+                if (control.Width <= 0 || control.Height <= 0)
+                    faults.Add(name + " has no size");
+                else if (!(parent is ScrollableControl && ((ScrollableControl)parent).AutoScroll) && !parent.ClientRectangle.Contains(control.Bounds))
+                    faults.Add(name + " " + control.Bounds + " outside " + parent.ClientRectangle);
+                foreach (Control other in shown.Skip(shown.IndexOf(control) + 1))
+                    if (control.Bounds.IntersectsWith(other.Bounds))
+                        faults.Add(name + " over " + other.Name);
+                if (control is GroupBox || control is Panel || control is TabControl || control is UserControl || control is SplitContainer)
+                    faults.AddRange(LayoutFaults(control));
+            }
+            return faults;
+        }
     }
 }

@@ -330,7 +330,7 @@ namespace Brivelin.CyCore
 
         /// <summary>
         /// Shows the object's properties dialog over the data that <see cref="PreparePageDialog"/> hands
-        /// out (no data: no dialog, Cancel): the pages that data bringing its own pages adds, else a property
+        /// out (no data: no dialog, Cancel): the pages that the data and the plug-ins add for it, else a property
         /// grid; on OK the edited data is applied to the object.
         /// </summary>
         public System.Windows.Forms.DialogResult ShowDialog()
@@ -345,7 +345,7 @@ namespace Brivelin.CyCore
             {
                 return System.Windows.Forms.DialogResult.Cancel;
             }
-            if (ShowsPropertyPages || System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<CyGUI.Base.ICyDialogPageProvider>(data)))
+            if (System.Linq.Enumerable.All(System.Linq.Enumerable.Cast<object>(data), item => item is CyGUI.Base.CyDialogData))
             {
                 System.Windows.Forms.DialogResult pagesResult = PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.OfType<CyGUI.Base.CyDialogData>(data), ToString(), false);
                 if (pagesResult == System.Windows.Forms.DialogResult.OK)
@@ -363,13 +363,6 @@ namespace Brivelin.CyCore
                 }
                 return result;
             }
-        }
-
-        /// <summary>Whether the object's dialog shows the pages that the plug-ins add for its properties (the elements whose
-        /// pages are written: walls, openings, ceilings, foundations and supports); other objects' data is shown in a grid unless it brings its own pages.</summary>
-        protected virtual bool ShowsPropertyPages
-        {
-            get { return false; }
         }
 
         /// <summary>The data the object's properties dialog edits: copies of its properties.</summary>

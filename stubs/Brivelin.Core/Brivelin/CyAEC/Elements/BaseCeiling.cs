@@ -39,12 +39,6 @@ namespace Brivelin.CyAEC.Elements
                     hole.Transform(matrix);
         }
 
-        /// <summary>016's pages show the properties.</summary>
-        protected override bool ShowsPropertyPages
-        {
-            get { return true; }
-        }
-
         public BaseCeiling()
         {
         }

@@ -100,12 +100,6 @@ namespace Brivelin.CyAEC.Elements
 			return new Brivelin.CyMath.Geo2D.Poly2(new[] { c - along - across, c + along - across, c + along + across, c - along + across }) { Closed = true };
 		}
 
-		/// <summary>016's pages show the properties.</summary>
-		protected override bool ShowsPropertyPages
-		{
-			get { return true; }
-		}
-
 		/// <summary>The angle of the normal in plan, from the x axis (radians).</summary>
 		public static double GetNormalRotationZ(Vector3 normal)
 		{

@@ -20,12 +20,6 @@ namespace Brivelin.CyAEC.Elements
 
         public virtual double Width { get; set; }
 
-        /// <summary>016's pages show the properties.</summary>
-        protected override bool ShowsPropertyPages
-        {
-            get { return true; }
-        }
-
         public virtual double Depth { get; set; }
 
         public virtual double Height { get; set; }

@@ -58,12 +58,6 @@ namespace Brivelin.CyAEC.Elements
 				Thickness = LayoutProps.Thickness;
 		}
 
-		/// <summary>016's pages show the properties.</summary>
-		protected override bool ShowsPropertyPages
-		{
-			get { return true; }
-		}
-
 		/// <summary>The wall's solid: its outline in plan raised from its story's level by its height.</summary>
 		public override void ConstructSolidGeometry()
 		{

@@ -31,12 +31,6 @@ namespace Brivelin.CyAEC.Elements
 
         public Poly2 Contour { get; set; }
 
-        /// <summary>016's pages show the properties.</summary>
-        protected override bool ShowsPropertyPages
-        {
-            get { return true; }
-        }
-
         /// <summary>Transforms the foundation's contour (and its children).</summary>
         public override void Transform(Brivelin.CyMath.Matrix4 matrix, bool createUndoEntry)
         {
