@@ -56,6 +56,15 @@ namespace Brivelin.CyCore
                     return ShowGrid(owner, all, title);
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
+                // The dialog grows to show its largest page whole (the pages' own size, from their resources).
+                System.Drawing.Rectangle shown = tabs.DisplayRectangle;
+                int width = 0, height = 0;
+                foreach (CyDialogPage page in pages)
+                {
+                    width = System.Math.Max(width, page.MinimumSize.Width - shown.Width);
+                    height = System.Math.Max(height, page.MinimumSize.Height - shown.Height);
+                }
+                dialog.ClientSize = new System.Drawing.Size(dialog.ClientSize.Width + width, dialog.ClientSize.Height + height);
                 foreach (CyDialogPage page in pages)
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
@@ -97,6 +106,7 @@ namespace Brivelin.CyCore
             {
                 node.DialogPageContainer = container;
                 var tab = new TabPage(node.Text);
+                node.MinimumSize = node.Size;
                 node.Dock = DockStyle.Fill;
                 tab.Controls.Add(node);
                 tabs.TabPages.Add(tab);
