@@ -44,14 +44,16 @@ namespace Brivelin.CyCore
         /// <summary>
         /// The objects of the foils the view shows (its own view foil and active foil with them) under the model point,
         /// nearest first: those whose plan (<see cref="GetPlanDistance"/>) lies within <see cref="PickRadius"/> pixels
-        /// of the point at the view's scale.
+        /// of the point at the view's scale; the terrain's foil (its forms and elements, outside the document's tree) with them.
         /// </summary>
         public SelectionList ObjectsAtPoint(Vector3 point)
         {
             var foils = new List<BFoil>();
             if (view != null)
                 foils.AddRange(view.FoilMap.ViewFoils);
-            foreach (BFoil foil in new[] { viewFoil, activeFoil })
+            Brivelin.CyAEC.Model.BEnvironment environment = Brivelin.CyAEC.AECManager.GetEnvironment(viewMan.Document);
+            BFoil terrainFoil = environment != null && !viewMan.ViewVisibilities.ExcludedFoils.Contains(environment.Foil) ? environment.Foil : null;
+            foreach (BFoil foil in new[] { viewFoil, activeFoil, terrainFoil })
                 if (foil != null && !foils.Contains(foil))
                     foils.Add(foil);
             return ObjectsAtPoint(viewMan.Document, foils, new Vector2(point), PickRadius / PixelsPerUnit);

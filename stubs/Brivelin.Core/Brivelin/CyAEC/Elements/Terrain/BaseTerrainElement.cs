@@ -81,6 +81,14 @@ namespace Brivelin.CyAEC.Elements.Terrain
             }
         }
 
+        /// <summary>The element's plan: its outline, closed (a click inside it picks the element).</summary>
+        public override Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            Poly2 outline = Outline;
+            outline.Closed = true;
+            return outline;
+        }
+
         /// <summary>The element's plan area.</summary>
         public double Area
         {

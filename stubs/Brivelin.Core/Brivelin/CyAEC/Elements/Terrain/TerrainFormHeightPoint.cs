@@ -26,6 +26,12 @@ namespace Brivelin.CyAEC.Elements.Terrain
             get { return (TerrainFormHeightPointProperties)objectProps.GetTypedObject(typeof(TerrainFormHeightPointProperties)); }
         }
 
+        /// <summary>The point's plan: its place (a click on it picks the point).</summary>
+        public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            return new Brivelin.CyMath.Geo2D.Poly2(new[] { new Brivelin.CyMath.Vector2(Props.Point.x, Props.Point.y) });
+        }
+
         /// <summary>The element's properties pages over a copy of its properties; OK takes the copy back.</summary>
         public override DialogResult ShowDialog(IWin32Window owner)
         {
