@@ -22,9 +22,11 @@ namespace Brivelin.PlugIns.Terrain.Tests
             string[] pages = null;
             string[][] rows = null;
             string copied = null;
+            List<string> faults = null;
 
             Dialogs.Answer(() => Start("TerrainVolume"), form =>
             {
+                faults = Dialogs.LayoutFaults(form);
                 pages = All(form).OfType<CyUserDialogPage>().Select(p => p.GetType().Name).ToArray();
                 DataGridView grid = All(form).OfType<DataGridView>().Single();
                 rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (c.Value ?? "").ToString()).ToArray()).ToArray();
@@ -38,6 +40,8 @@ namespace Brivelin.PlugIns.Terrain.Tests
             });
 
             Assert.Equal(new[] { nameof(ExcavationPropertiesPage), nameof(TerrainElementsPropertiesPage), nameof(ExcavationVolumesPage) }, pages);
+            // Each page's controls in place.
+            Assert.Empty(faults);
             // The bed digs its area (12) down to its depth (0.3): 3.6; the sum row repeats it.
             Assert.Contains(rows, r => r[1] == 12.ToString("#0.00") && r[3] == 3.6.ToString("#0.00") && r[0] != "strSum");
             Assert.Contains(rows, r => r[0] == "strSum" && r[3] == 3.6.ToString("#0.00"));
