@@ -22,7 +22,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
 {
     /// <summary>The quantity survey plug-in as the program loaded it, behind the licence check.</summary>
     [Collection("Program")]
-    public class QuantitySurveyTests : IDisposable
+    public partial class QuantitySurveyTests : IDisposable
     {
         private readonly ProgramFixture _program;
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "QuantitySurveyTests" + Guid.NewGuid().ToString("N"));
