@@ -13,6 +13,8 @@ namespace Brivelin.CyCore.Export
 
         public ReportDataControl()
         {
+            // Sized to hold the box and its button before they are anchored, so that they keep inside it as it grows.
+            Size = new System.Drawing.Size(256, 38);
             browse.Left = fileName.Right + 8;
             Controls.Add(fileName);
             Controls.Add(browse);
