@@ -19,7 +19,7 @@ using Application = Brivelin.CyCore.Application;
 namespace Brivelin.PlugIns.WindowList.Tests
 {
     [Collection("Program")]
-    public class WindowListTests
+    public partial class WindowListTests
     {
         private readonly ProgramFixture m_program;
 
