@@ -340,14 +340,16 @@ namespace Brivelin.CyCore
 
         public virtual System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window owner)
         {
-            System.Collections.IList data = PreparePageDialog(new CyGUI.Base.CyDialogPageArgs(null, null, null));
+            // The dialog the object's data is prepared for (it may give it its title).
+            var pageDialog = new CyGUI.Base.CyPageDialog { Text = ToString() };
+            System.Collections.IList data = PreparePageDialog(new CyGUI.Base.CyDialogPageArgs(pageDialog, pageDialog.PageContainer, null));
             if (data == null)
             {
                 return System.Windows.Forms.DialogResult.Cancel;
             }
             if (System.Linq.Enumerable.All(System.Linq.Enumerable.Cast<object>(data), item => item is CyGUI.Base.CyDialogData))
             {
-                System.Windows.Forms.DialogResult pagesResult = PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.OfType<CyGUI.Base.CyDialogData>(data), ToString(), false);
+                System.Windows.Forms.DialogResult pagesResult = PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.OfType<CyGUI.Base.CyDialogData>(data), pageDialog.Text, false);
                 if (pagesResult == System.Windows.Forms.DialogResult.OK)
                 {
                     ApplyDataToObject(data, new CyGUI.Base.CyDialogChangeEventArgs(CyGUI.Base.DialogChangeReason.DataChanged, null));

@@ -85,10 +85,39 @@ namespace Brivelin.CyCore
         /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
         public static event AddDialogPagesEventHandler AddingDialogPages;
 
-        /// <summary>Asks the plug-ins for the pages of these properties.</summary>
+        /// <summary>
+        /// Asks the plug-ins for the pages of these properties, in the order they subscribed; a plug-in that found no
+        /// pages to hang its own under (it added none to an empty dialog) is asked again once the others have added theirs.
+        /// </summary>
         public void AddDialogPages(AddDialogPagesEventArgs args)
         {
-            AddingDialogPages?.Invoke(this, args);
+            if (AddingDialogPages == null)
+                return;
+            var waiting = new List<AddDialogPagesEventHandler>();
+            foreach (AddDialogPagesEventHandler handler in AddingDialogPages.GetInvocationList())
+            {
+                int before = PageCount(args);
+                handler(this, args);
+                if (before == 0 && PageCount(args) == 0)
+                    waiting.Add(handler);
+            }
+            if (PageCount(args) > 0)
+                foreach (AddDialogPagesEventHandler handler in waiting)
+                    handler(this, args);
+        }
+
+        /// <summary>The pages of the dialog and under the page that new pages go under.</summary>
+        private static int PageCount(AddDialogPagesEventArgs args)
+        {
+            return (args.PageDialog == null ? 0 : PageCount(args.PageContainer.PageNodes)) + (args.ParentPageNode == null ? 0 : PageCount(args.ParentPageNode.PageNodes));
+        }
+
+        private static int PageCount(CyPageNodeCollection nodes)
+        {
+            int count = nodes.Count;
+            foreach (CyPageNode node in nodes)
+                count += PageCount(node.PageNodes);
+            return count;
         }
 
         public int ObjectSubType { get; private set; }

@@ -32,6 +32,17 @@ namespace DortaRo.Elements.BarElements
         public string Name { get; set; }
 
         /// <summary>
+        /// Copies the bar's name with the section and material.
+        /// </summary>
+        public override void CopyValuesTo(Brivelin.CyGUI.Base.CyDialogData destination)
+        {
+            base.CopyValuesTo(destination);
+            BarNcBaseProperties target = destination as BarNcBaseProperties;
+            if (target != null && target != this)
+                target.Name = Name;
+        }
+
+        /// <summary>
         /// Marks the value as set by hand.
         /// </summary>
         public void SetManuelFlag(ComponentManuelFlags flag)

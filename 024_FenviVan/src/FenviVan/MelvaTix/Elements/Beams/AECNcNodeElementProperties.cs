@@ -65,6 +65,21 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
 		public virtual NcNode Bough { get; set; }
 
+		/// <summary>Copies the section, material, posture and manual state (the node stays the destination's own).</summary>
+		public override void CopyValuesTo(CyDialogData destination)
+		{
+			base.CopyValuesTo(destination);
+			AECNcNodeElementProperties target = destination as AECNcNodeElementProperties;
+			if (target == null || target == this)
+				return;
+			target.Width = Width;
+			target.Height = Height;
+			target.Material = Material;
+			target.AxisPosture = AxisPosture;
+			target.ManuelStatus = ManuelStatus;
+			target.TextureTransform = TextureTransform;
+		}
+
 		public virtual Transform3D TextureTransform { get; set; }
 
 		public AECNcNodeElementProperties(SerializationInfo info, StreamingContext context)

@@ -26,6 +26,22 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
+		/// <summary>Copies the zone's widths, height and frame.</summary>
+		public override void CopyValuesTo(Brivelin.CyGUI.Base.CyDialogData destination)
+		{
+			base.CopyValuesTo(destination);
+			RoofWindZoneProperties target = destination as RoofWindZoneProperties;
+			if (target == null || target == this)
+				return;
+			target.Automatic = Automatic;
+			target.LocalCoordSys = LocalCoordSys;
+			target.Width_0 = Width_0;
+			target.Width_90 = Width_90;
+			target.EffectWidth_0 = EffectWidth_0;
+			target.EffectWidth_90 = EffectWidth_90;
+			target.MaxH = MaxH;
+		}
+
 		public RoofWindZoneProperties(Type type, int int32)
 			: base(type, int32)
 		{

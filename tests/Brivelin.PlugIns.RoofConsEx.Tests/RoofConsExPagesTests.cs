@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyMath;
+using Brivelin.PlugIns.RoofConsEx.Pages;
+using Brivelin.ZenlaFen.Tests;
+using DortaRo.Elements.BarElements;
+using FenviVan.MelvaTix.Elements.Roof;
+using FenviVan.MelvaTix.Elements.Roof.Cladding;
+using FenviVan.MelvaTix.IxreTia;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.RoofConsEx.Tests
+{
+    /// <summary>Edit > Properties on 002's objects (made by the tools): its pages show the values, and OK writes them back.</summary>
+    [Collection("Program")]
+    public class RoofConsExPagesTests : IDisposable
+    {
+        private static readonly Guid RoofCategory = new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}");
+        private readonly ProgramFixture m_program;
+        private readonly Document _document;
+
+        public RoofConsExPagesTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
+            InsertRoof();
+        }
+
+        public void Dispose()
+        {
+            _document.ToolStack.AbortAllTools();
+            Application.DocManager.CloseDocument(_document);
+        }
+
+        [Fact]
+        public void BarsSectionTypedOnItsSizePageReachesTheBar()
+        {
+            Start("howBarEle2P");
+            Click(new Vector3(2, 2, 0));
+            Click(new Vector3(1, 1, 0));
+            Click(new Vector3(8, 1, 0.5));
+            _document.ToolStack.AbortAllTools();
+            m_program.Click("Select");
+            Click(new Vector3(7.5, 1, 0));
+
+            var faults = new List<string>();
+            EditProperties(form =>
+            {
+                faults.AddRange(Dialogs.LayoutFaults(form));
+                Editor(form, "numWidth").Value = 0.12m;
+                Editor(form, "numHeight").Value = 0.24m;
+            });
+
+            BarBaseElement bar = Objects<BarBaseElement>().Single();
+            Assert.Empty(faults);
+            Assert.Equal(0.12, bar.CrossSectionWidth, 9);
+            Assert.Equal(0.24, bar.CrossSectionHeight, 9);
+        }
+
+        [Fact]
+        public void WindZonesWidthsAreShownAndWrittenBack()
+        {
+            // The plan picks the roof over its wind zones; the zone is selected as the document's selection.
+            RoofWindZoneElement zone = Objects<RoofWindZoneElement>().First();
+            _document.Select(zone, false);
+            double width90 = zone.WindProperties.Width_90;
+            Assert.True(width90 > 0);
+
+            var faults = new List<string>();
+            decimal shown = 0;
+            EditProperties(form =>
+            {
+                faults.AddRange(Dialogs.LayoutFaults(form));
+                shown = Editor(form, "numWidth90").Value;
+                All(form).OfType<CheckBox>().Single(c => c.Name == "chkAutomatic").Checked = false;
+                Editor(form, "numWidth0").Value = 7m;
+            });
+
+            Assert.Empty(faults);
+            Assert.Equal(width90, (double)shown, 3);
+            Assert.False(zone.WindProperties.Automatic);
+            Assert.Equal(7.0, zone.WindProperties.Width_0, 9);
+        }
+
+        [Fact]
+        public void CladdingTickedOnTheRoofCladsItAndItsAreaShowsTheProfile()
+        {
+            m_program.Click("Select");
+            Click(new Vector3(3, 4, 0));
+            var faults = new List<string>();
+            EditProperties(form =>
+            {
+                faults.AddRange(PageFaults(form));
+                TrapezProfileCladdingPage page = All(form).OfType<TrapezProfileCladdingPage>().Single();
+                page.Controls.OfType<CheckBox>().Single().Checked = true;
+                Editor(page, "numLedgeHeight").Value = 0.05m;
+            });
+            Assert.Empty(faults);
+
+            // The roof is clad with the profile ticked; Edit > Properties on a cladding area shows the roof's pages.
+            SheetCladdingAreaElement area = Objects<SheetCladdingAreaElement>().First();
+            Assert.Same(((Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease).TrapezCladding, ((Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease).CurrentSheetProfileData);
+            _document.Select(area, false);
+            bool ticked = false;
+            decimal height = 0;
+            EditProperties(form =>
+            {
+                TrapezProfileCladdingPage page = All(form).OfType<TrapezProfileCladdingPage>().Single();
+                ticked = page.Controls.OfType<CheckBox>().Single().Checked;
+                height = Editor(page, "numLedgeHeight").Value;
+            }, DialogResult.Cancel);
+            Assert.True(ticked);
+            Assert.Equal(0.05m, height);
+        }
+
+        /// <summary>Edit > Properties in the main window; the dialog is looked at, then answered.</summary>
+        private void EditProperties(Action<Form> look, DialogResult answer = DialogResult.OK)
+        {
+            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            {
+                try { look(form); } catch (Exception e) { System.IO.File.AppendAllText("/tmp/p002/dbg.txt", e + "\n"); }
+                return answer;
+            });
+            System.IO.File.AppendAllText("/tmp/p002/dbg.txt", string.Join("\n", shown) + "\n");
+        }
+
+        /// <summary>The layout faults of 002's pages in a dialog that shows other parts' pages too, each tab shown as a user clicks it.</summary>
+        private static List<string> PageFaults(Form form)
+        {
+            var faults = new List<string>();
+            foreach (CyDialogPage page in All(form).OfType<CyDialogPage>().Where(p => p.GetType().Assembly == typeof(RoofConsEx).Assembly))
+            {
+                var tab = (TabPage)page.Parent;
+                ((TabControl)tab.Parent).SelectedTab = tab;
+                System.Windows.Forms.Application.DoEvents();
+                if (string.IsNullOrEmpty(tab.Text) || tab.Text.StartsWith("$"))
+                    faults.Add("tab without text: " + tab.Text);
+                faults.AddRange(Dialogs.LayoutFaults(page));
+            }
+            return faults;
+        }
+
+        private static NumericUpDown Editor(Control parent, string name)
+        {
+            return All(parent).OfType<NumericUpDown>().Single(e => e.Name == name);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>A roof over (0,0)-(6,5) drawn by 004's rectangle tool, its dialog answered.</summary>
+        private void InsertRoof()
+        {
+            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            ToolsData tool = roofs.CategoryTools[0], rectangle = tool.SubOrHowTools[0];
+            Dialogs.Answer(() =>
+            {
+                foreach (Guid id in new[] { roofs.CategoryID, tool.ToolID, rectangle.ToolID, rectangle.SubOrHowTools[0].ToolID })
+                    m_program.Click(id.ToString());
+                Click(new Vector3(0, 0, 0));
+                Click(new Vector3(6, 5, 0));
+            }, form => DialogResult.OK);
+        }
+
+        /// <summary>Clicks the entry in the window: its category, then each tool down to it.</summary>
+        private void Start(string name)
+        {
+            m_program.Click(RoofCategory.ToString());
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
+            foreach (ToolsData tool in PathTo(category.CategoryTools, name))
+                m_program.Click(tool.ToolID.ToString());
+        }
+
+        /// <summary>The entries from the list down to the (last) tool of that name, or null.</summary>
+        private static List<ToolsData> PathTo(ToolsDataList tools, string name)
+        {
+            foreach (ToolsData tool in tools.Cast<ToolsData>().Reverse())
+            {
+                List<ToolsData> below = tool.ToolName == name ? new List<ToolsData>() : tool.SubOrHowTools == null ? null : PathTo(tool.SubOrHowTools, name);
+                if (below != null)
+                {
+                    below.Insert(0, tool);
+                    return below;
+                }
+            }
+            return null;
+        }
+
+        private static void Click(Vector3 point)
+        {
+            ((ViewMap)Application.ActiveViewMap).HandPoint(point);
+        }
+
+        private IEnumerable<T> Objects<T>()
+        {
+            return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<T>().Distinct();
+        }
+    }
+}
