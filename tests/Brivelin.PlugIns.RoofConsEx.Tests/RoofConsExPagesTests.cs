@@ -10,7 +10,6 @@ using Brivelin.PlugIns.RoofConsEx.Pages;
 using Brivelin.ZenlaFen.Tests;
 using DortaRo.Elements.BarElements;
 using FenviVan.MelvaTix.Elements.Roof;
-using FenviVan.MelvaTix.Elements.Roof.Cladding;
 using FenviVan.MelvaTix.IxreTia;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -90,7 +89,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         }
 
         [Fact]
-        public void CladdingTickedOnTheRoofCladsItAndItsAreaShowsTheProfile()
+        public void SheetCladdingTickedInTheRoofsDialogIsTheRoofsAndShownAgain()
         {
             m_program.Click("Select");
             Click(new Vector3(3, 4, 0));
@@ -104,10 +103,10 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             });
             Assert.Empty(faults);
 
-            // The roof is clad with the profile ticked; Edit > Properties on a cladding area shows the roof's pages.
-            SheetCladdingAreaElement area = Objects<SheetCladdingAreaElement>().First();
-            Assert.Same(((Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease).TrapezCladding, ((Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease).CurrentSheetProfileData);
-            _document.Select(area, false);
+            // The roof is clad with the profile ticked, and its dialog shows it again.
+            var crease = (Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease;
+            Assert.Same(crease.TrapezCladding, crease.CurrentSheetProfileData);
+            Assert.Equal(0.05, crease.TrapezCladding.LedgeHeight, 9);
             bool ticked = false;
             decimal height = 0;
             EditProperties(form =>
@@ -120,15 +119,28 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             Assert.Equal(0.05m, height);
         }
 
+        [Fact]
+        public void FlatRoofWarningShowsItsMessageBoxAndButtonEachInPlace()
+        {
+            // No part of the program opens the warning: it is shown as its callers would, with a message and caption.
+            var faults = new List<string> { "not shown" };
+            using (var warning = new FenviVan.MelvaTix.Elements.FlatRoof.FlatRoofWarning1055("The roof is steeper than the standard's wind zones cover.", "DIN 1055"))
+                Dialogs.Answer(() => warning.ShowDialog(m_program.Window), form =>
+                {
+                    faults = Dialogs.LayoutFaults(form);
+                    return DialogResult.OK;
+                });
+            Assert.Empty(faults);
+        }
+
         /// <summary>Edit > Properties in the main window; the dialog is looked at, then answered.</summary>
         private void EditProperties(Action<Form> look, DialogResult answer = DialogResult.OK)
         {
-            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
             {
-                try { look(form); } catch (Exception e) { System.IO.File.AppendAllText("/tmp/p002/dbg.txt", e + "\n"); }
+                look(form);
                 return answer;
             });
-            System.IO.File.AppendAllText("/tmp/p002/dbg.txt", string.Join("\n", shown) + "\n");
         }
 
         /// <summary>The layout faults of 002's pages in a dialog that shows other parts' pages too, each tab shown as a user clicks it.</summary>
