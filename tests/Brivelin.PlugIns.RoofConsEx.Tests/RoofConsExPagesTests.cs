@@ -136,11 +136,23 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         /// <summary>Edit > Properties in the main window; the dialog is looked at, then answered.</summary>
         private void EditProperties(Action<Form> look, DialogResult answer = DialogResult.OK)
         {
+            // A failed look cancels the dialog, so that it does not stay open for the tests that follow.
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo failed = null;
             Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
             {
-                look(form);
-                return answer;
+                try
+                {
+                    look(form);
+                    return answer;
+                }
+                catch (Exception e)
+                {
+                    failed = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e);
+                    return DialogResult.Cancel;
+                }
             });
+            if (failed != null)
+                failed.Throw();
         }
 
         /// <summary>The layout faults of 002's pages in a dialog that shows other parts' pages too, each tab shown as a user clicks it.</summary>

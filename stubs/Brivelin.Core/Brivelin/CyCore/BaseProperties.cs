@@ -88,13 +88,14 @@ namespace Brivelin.CyCore
         /// <summary>
         /// Asks the plug-ins for the pages of these properties, in the order they subscribed; a plug-in that found no
         /// pages to hang its own under (it added none to an empty dialog) is asked again once the others have added theirs.
+        /// A plug-in that subscribed again (when the core was started again) is asked once.
         /// </summary>
         public void AddDialogPages(AddDialogPagesEventArgs args)
         {
             if (AddingDialogPages == null)
                 return;
             var waiting = new List<AddDialogPagesEventHandler>();
-            foreach (AddDialogPagesEventHandler handler in AddingDialogPages.GetInvocationList())
+            foreach (AddDialogPagesEventHandler handler in System.Linq.Enumerable.Distinct(AddingDialogPages.GetInvocationList()))
             {
                 int before = PageCount(args);
                 handler(this, args);
