@@ -66,7 +66,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             BaseStair stair = Stairs().Single();
             Assert.Equal("StairConObjectHow1", title);
             // Another part's tests may have initialised the plug-ins before: each Initialize adds the pages once more.
-            Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "$this.Text" }, pages.Take(5));
+            Assert.Equal(new[] { "BaseStairPropertiesPage", "StairStructurePage", "StairHandrailPage", "StairHandrailPage", "StairAperturePage" }, pages.Take(5));
             Assert.Equal(5.0, ((BaseStairProperties)stair.Properties.GetTypedObject(typeof(BaseStairProperties))).StairLength, 9);
             Assert.Equal(1.0, stair.Transformation.Matrix.Origin.x, 9);
             Assert.IsType<BStairText>(stair.BaseObjectList.Single());
@@ -97,6 +97,29 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
             }
             Assert.Contains("strLandings", pages);
             Assert.Empty(Stairs());
+        }
+
+        [Fact]
+        public void AStairClickedInThePlanIsPickedAndItsPagesShowEachControlInPlace()
+        {
+            Start(0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(1, 2, 0));
+            Click(new Vector3(4, 6, 0));
+            _document.ToolStack.AbortAllTools();
+            // Beside the middle of its walking line, within its width of 1 m.
+            Click(new Vector3(2.26, 4.18, 0));
+            Assert.IsType<BaseStair>(_document.SelectedObjects.Cast<object>().Single());
+            var faults = new List<string>();
+            var pages = new List<string>();
+            Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            {
+                pages = Tabs(form);
+                faults = Dialogs.LayoutFaults(form);
+                return DialogResult.Cancel;
+            });
+            Assert.Contains("StairAperturePage", pages);
+            Assert.Empty(faults);
         }
 
         /// <summary>Clicks the stair category, its tool and the how-tool in the main window.</summary>

@@ -45,6 +45,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Support
 		private Brivelin.CyAEC.Materials.AECMaterialSelector aecMaterialSelector;
 		private System.ComponentModel.Container components = null;
 
+		public SupportPropertyPage()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && (components != null))

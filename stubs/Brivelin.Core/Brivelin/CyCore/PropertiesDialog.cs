@@ -54,8 +54,11 @@ namespace Brivelin.CyCore
                 AddPages(tabs, container, container.PageNodes, pages);
                 if (container.PageNodes.Count == 0)
                     return ShowGrid(owner, all, title);
+                // The dialog is made large enough for its largest page.
+                System.Drawing.Size largest = tabs.Size;
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
+                dialog.ClientSize += largest - tabs.DisplayRectangle.Size;
                 foreach (CyDialogPage page in pages)
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
@@ -96,7 +99,10 @@ namespace Brivelin.CyCore
             foreach (CyPageNode node in nodes)
             {
                 node.DialogPageContainer = container;
-                var tab = new TabPage(node.Text);
+                // A page without a title of its own is named by its type.
+                var tab = new TabPage(string.IsNullOrEmpty(node.Text) ? node.GetType().Name : node.Text);
+                System.Drawing.Size size = node is CyDialogPage ? ((CyDialogPage)node).LaidOutSize : node.Size;
+                tabs.Size = new System.Drawing.Size(System.Math.Max(tabs.Width, size.Width), System.Math.Max(tabs.Height, size.Height));
                 node.Dock = DockStyle.Fill;
                 tab.Controls.Add(node);
                 tabs.TabPages.Add(tab);

@@ -25,12 +25,40 @@ namespace Brivelin.CyAEC.Elements
 			get { return Elements.Roof.AECRoofElement.TopRoofElement(Parent as AECElement); }
 		}
 
-		public virtual double Width { get; set; }
+		/// <summary>The chimney's width: its properties', else its own.</summary>
+		public virtual double Width
+		{
+			get { Chimney.BaseChimneyProperties props = SizeProps; return props != null ? props.Width : width; }
+			set { Chimney.BaseChimneyProperties props = SizeProps; if (props != null) props.Width = value; else width = value; }
+		}
 
+		/// <summary>The chimney's depth: its properties', else its own.</summary>
+		public virtual double Depth
+		{
+			get { Chimney.BaseChimneyProperties props = SizeProps; return props != null ? props.Depth : depth; }
+			set { Chimney.BaseChimneyProperties props = SizeProps; if (props != null) props.Depth = value; else depth = value; }
+		}
 
-		public virtual double Depth { get; set; }
+		/// <summary>The chimney's height: its properties', else its own.</summary>
+		public virtual double Height
+		{
+			get { Chimney.BaseChimneyProperties props = SizeProps; return props != null ? props.Height : height; }
+			set { Chimney.BaseChimneyProperties props = SizeProps; if (props != null) props.Height = value; else height = value; }
+		}
 
-		public virtual double Height { get; set; }
+		private double width, depth, height;
+
+		/// <summary>The properties that hold the chimney's size, or null.</summary>
+		private Chimney.BaseChimneyProperties SizeProps
+		{
+			get { return objectProps.GetTypedObject(typeof(Chimney.BaseChimneyProperties)) as Chimney.BaseChimneyProperties; }
+		}
+
+		/// <summary>The chimney's plan: its width by its depth about its position.</summary>
+		public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			return BoxFaces.Plan(Position, Width, Depth);
+		}
 
 		/// <summary>The cross section (Outside, Inside, CrossSection) or the upright sides (LateralSurface).</summary>
 		public virtual Brivelin.CyCore.Quantities.AreaResult GetAreaResult(params object[] parameters)

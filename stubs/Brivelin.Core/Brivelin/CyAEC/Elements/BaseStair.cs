@@ -32,6 +32,29 @@ namespace Brivelin.CyAEC.Elements
             get { return objectProps.GetTypedObject(typeof(BaseStairProperties)) as BaseStairProperties; }
         }
 
+        /// <summary>The stair's plan: a band of its width about its walking line (its input polygon, placed by the stair's transformation).</summary>
+        public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            BaseStairProperties props = StairProps;
+            if (props == null || props.InputPolygon == null || props.InputPolygon.Points.Count < 2)
+                return null;
+            var line = new System.Collections.Generic.List<Vector2>();
+            foreach (Vector3 point in props.InputPolygon.Points)
+            {
+                Vector3 placed = point - props.InputPolygon.Points[0];
+                placed.Transform(Transformation.Matrix);
+                line.Add(new Vector2(placed));
+            }
+            var band = new System.Collections.Generic.List<Vector2>();
+            for (int i = 0; i < line.Count; i++)
+            {
+                Vector2 side = (line[Math.Min(i + 1, line.Count - 1)] - line[Math.Max(i - 1, 0)]).Normalized().Perpendiculared() * (props.StairWidth / 2);
+                band.Insert(i, line[i] + side);
+                band.Insert(i + 1, line[i] - side);
+            }
+            return new Brivelin.CyMath.Geo2D.Poly2(band) { Closed = true };
+        }
+
         /// <summary>The stair model of the properties (the walking line and the steps).</summary>
         public static StaircaseBase NewStairModel(BaseStairProperties properties)
         {

@@ -18,11 +18,40 @@ namespace Brivelin.CyAEC.Elements
             LateralArea
         }
 
-        public virtual double Width { get; set; }
+        /// <summary>The support's width: its properties', else its own.</summary>
+        public virtual double Width
+        {
+            get { Support.BaseSupportProperties props = SizeProps; return props != null ? props.Width : width; }
+            set { Support.BaseSupportProperties props = SizeProps; if (props != null) props.Width = value; else width = value; }
+        }
 
-        public virtual double Depth { get; set; }
+        /// <summary>The support's depth: its properties', else its own.</summary>
+        public virtual double Depth
+        {
+            get { Support.BaseSupportProperties props = SizeProps; return props != null ? props.Depth : depth; }
+            set { Support.BaseSupportProperties props = SizeProps; if (props != null) props.Depth = value; else depth = value; }
+        }
 
-        public virtual double Height { get; set; }
+        /// <summary>The support's height: its properties', else its own.</summary>
+        public virtual double Height
+        {
+            get { Support.BaseSupportProperties props = SizeProps; return props != null ? props.Height : height; }
+            set { Support.BaseSupportProperties props = SizeProps; if (props != null) props.Height = value; else height = value; }
+        }
+
+        private double width, depth, height;
+
+        /// <summary>The properties that hold the support's size, or null.</summary>
+        private Support.BaseSupportProperties SizeProps
+        {
+            get { return objectProps.GetTypedObject(typeof(Support.BaseSupportProperties)) as Support.BaseSupportProperties; }
+        }
+
+        /// <summary>The support's plan: its width by its depth about its position.</summary>
+        public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+        {
+            return BoxFaces.Plan(Position, Width, Depth);
+        }
 
         public virtual SupportProperties SupportProps { get; set; } = new SupportProperties();
 

@@ -16,6 +16,17 @@ namespace Brivelin.CyAEC.Elements
 			return faces;
 		}
 
+		/// <summary>The plan of the box standing centred at the position: a width by depth rectangle; null without a position or size.</summary>
+		internal static Brivelin.CyMath.Geo2D.Poly2 Plan(Vector3 position, double width, double depth)
+		{
+			if (position == null || width <= 0 || depth <= 0)
+				return null;
+			Brivelin.CyMath.Geo2D.Poly2 plan = Brivelin.CyMath.Geo2D.Poly2.CreateShapeRectangular(width, depth);
+			plan.Translate(position.x - width / 2, position.y - depth / 2);
+			plan.Closed = true;
+			return plan;
+		}
+
 		/// <summary>The four upright sides.</summary>
 		internal static Poly3ExList Sides(double width, double depth, double height)
 		{

@@ -20,6 +20,19 @@ namespace Brivelin.CyGUI.Base
         protected Size preInitSize;
         protected string preInitText;
 
+        /// <summary>The page's title: a page made with preInitialize has the one read from its resources until it is built.</summary>
+        public override string Text
+        {
+            get { return preInitialized ? preInitText : base.Text; }
+            set { base.Text = value; }
+        }
+
+        /// <summary>The size the page is laid out for: a page made with preInitialize has the one read from its resources.</summary>
+        internal Size LaidOutSize
+        {
+            get { return preInitialized ? preInitSize : Size; }
+        }
+
         public Image TreeImage { get; set; }
 
         public Image ListImage { get; set; }

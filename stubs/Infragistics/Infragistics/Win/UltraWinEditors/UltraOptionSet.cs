@@ -144,7 +144,8 @@ namespace Infragistics.Win.UltraWinEditors
         };
         buttons.Add(button);
         Controls.Add(button);
-        top += button.PreferredSize.Height + itemSpacingVertical;
+        // The button's height once it is placed (its preferred size before that is smaller).
+        top = button.Bottom + itemSpacingVertical;
       }
       if (checkedIndex >= items.Count)
         checkedIndex = -1;

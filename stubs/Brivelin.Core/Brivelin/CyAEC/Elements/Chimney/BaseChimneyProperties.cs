@@ -9,6 +9,8 @@ namespace Brivelin.CyAEC.Elements.Chimney
     {
         public BaseChimneyProperties(bool readDefaults) : base(typeof(BaseChimney), 0)
         {
+            // A new chimney's cross section.
+            Width = Depth = 0.5;
         }
 
         public BaseChimneyProperties() : this(false)

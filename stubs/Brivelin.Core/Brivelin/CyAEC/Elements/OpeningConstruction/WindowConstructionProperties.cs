@@ -14,6 +14,9 @@ namespace Brivelin.CyAEC.Elements.OpeningConstruction
             var casement = new CasementRectangle(Construction);
             casement.NodeRightTop.NodeX = casement.NodeRightTop.NodeY = 1;
             Construction.Casements.Add(casement);
+            // The window has the size of its construction.
+            Width = Construction.Width;
+            Height = Construction.Height;
         }
 
         public WindowConstructionProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)

@@ -14,6 +14,8 @@ namespace Brivelin.CyAEC.Elements.Support
         public BaseSupportProperties(SupportType supportType) : base(typeof(BaseSupport), (int)supportType)
         {
             SupportType = supportType;
+            // A new support's cross section.
+            Width = Depth = 0.3;
         }
 
         public SupportType SupportType { get; }
