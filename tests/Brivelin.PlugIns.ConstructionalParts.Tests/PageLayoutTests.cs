@@ -36,12 +36,16 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             get { return (ViewMap)Application.ActiveView.ViewMap; }
         }
 
-        /// <summary>Clicks the entry of the key in the main window and then the points in the view; the dialogs shown are answered with OK.</summary>
+        /// <summary>Ends the running tools (Escape), clicks the entry of the key in the main window and then the points in the view; the dialogs shown are answered with OK.</summary>
         private void Use(string key, params double[] xy)
         {
+            if (xy.Length > 0)
+                m_document.ToolStack.AbortAllTools();
             Dialogs.Answer(() =>
             {
-                if (key != null)
+                m_program.Click(ResourceHelper.GetGuid(key).ToString());
+                // An entry left ticked by an earlier job is unticked by the click: the user clicks it once more.
+                if (xy.Length > 0 && m_document.ToolStack.Count == 0)
                     m_program.Click(ResourceHelper.GetGuid(key).ToString());
                 for (int i = 0; i + 1 < xy.Length; i += 2)
                     View.HandPoint(new Vector3(xy[i], xy[i + 1], 0));
@@ -75,20 +79,24 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         [Fact]
         public void ThePagesOfThePartsDialogsShowEachControlInsideThemAndOverNoOther()
         {
+            // Each kind, then how it is placed (a click in the plan, selecting, unticks the how entries).
+            Use("SupportRectTool");
+            Use("SupportHowFree", 20, 0);
+            Use("WallDivideRoom");
+            Use("WallHow2", 20, 10, 26, 10);
+            Use("WallOuter");
             Use("WallHow2", 0, 0, 6, 0);
             Use("CeilingHowRect", 0, 10, 6, 14);
             Use("FoundationToolRect", 10, 0, 12, 2);
             Use("FoundationToolSingleStrip", 10, 10, 14, 10);
-            Use("SupportRectTool", 20, 0);
-            Use("WallDivideRoom", 20, 10, 26, 10);
             Use("WallHow2", 0, 20, 8, 20);
             Use("WindowToolConstruction", 4, 20);
             var pages = new List<Type>();
             var faults = new List<string>();
             // Each object picked in the plan, then Edit > Properties.
-            foreach (double[] at in new[] { new[] { 3, 0.05 }, new[] { 3.0, 12 }, new[] { 11.0, 1 }, new[] { 12, 10.05 }, new[] { 20.0, 0 }, new[] { 23, 10.0 }, new[] { 4, 20.05 } })
+            foreach (double[] at in new[] { new[] { 3.0, 0 }, new[] { 3.0, 12 }, new[] { 11.0, 1 }, new[] { 12.0, 10 }, new[] { 20.0, 0 }, new[] { 23.0, 10 }, new[] { 4.0, 20 } })
             {
-                Assert.NotNull(Picked(at[0], at[1]));
+                Assert.True(Picked(at[0], at[1]) != null, "nothing picked at " + at[0] + ", " + at[1]);
                 Look(() => m_program.Click("EditProperties"), pages, faults);
             }
             // The hole tool's options: its Properties button.
@@ -113,7 +121,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Use("WindowToolConstruction", 4, 10);
             Assert.IsAssignableFrom<BaseSupport>(Picked(3, 3));
             Assert.IsType<BaseChimney>(Picked(10, 3));
-            Assert.IsType<BaseWindowConstruction>(Picked(4, 10.05));
+            Assert.IsType<BaseWindowConstruction>(Picked(4, 10));
         }
     }
 }
