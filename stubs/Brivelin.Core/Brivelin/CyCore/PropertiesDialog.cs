@@ -54,11 +54,11 @@ namespace Brivelin.CyCore
                 AddPages(tabs, container, container.PageNodes, pages);
                 if (container.PageNodes.Count == 0)
                     return ShowGrid(owner, all, title);
-                // The dialog is made large enough for its largest page.
+                // The dialog grows to show its largest page whole.
                 System.Drawing.Size largest = tabs.Size;
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
-                dialog.ClientSize += largest - tabs.DisplayRectangle.Size;
+                dialog.ClientSize += new System.Drawing.Size(System.Math.Max(0, largest.Width - tabs.DisplayRectangle.Width), System.Math.Max(0, largest.Height - tabs.DisplayRectangle.Height));
                 foreach (CyDialogPage page in pages)
                     page.InitDialogPage();
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
