@@ -58,6 +58,7 @@ namespace Brivelin.CyCore
                 tabs.BringToFront();
                 foreach (CyDialogPage page in pages)
                     page.InitDialogPage();
+                dialog.Load += (sender, e) => FitPages(dialog, tabs, pages);
                 dialog.FinishingDialog += delegate(object sender, CyFinishDialogEventArgs e)
                 {
                     foreach (CyDialogPage page in pages)
@@ -83,6 +84,25 @@ namespace Brivelin.CyCore
                     page.FinishDialogPage(new CyFinishDialogEventArgs(result), true);
                 return result;
             }
+        }
+
+        /// <summary>
+        /// Each tab shows its page's title (a page made with preInitialize has it once it is built), and the dialog
+        /// is as large as its largest page's controls need.
+        /// </summary>
+        private static void FitPages(CyDialog dialog, TabControl tabs, System.Collections.Generic.List<CyDialogPage> pages)
+        {
+            var content = new System.Drawing.Size(300, 200);
+            foreach (CyDialogPage page in pages)
+            {
+                if (page.Parent != null && string.IsNullOrEmpty(page.Parent.Text))
+                    page.Parent.Text = page.Text;
+                foreach (Control control in page.Controls)
+                    content = new System.Drawing.Size(System.Math.Max(content.Width, control.Right + 8), System.Math.Max(content.Height, control.Bottom + 8));
+            }
+            // The shown tab's room as laid out, grown by what the content lacks.
+            System.Drawing.Size room = tabs.SelectedTab.ClientSize;
+            dialog.ClientSize += new System.Drawing.Size(System.Math.Max(0, content.Width - room.Width), System.Math.Max(0, content.Height - room.Height));
         }
 
         private static void ActivatePageOf(TabPage tab, CyDialogPageContainer container)

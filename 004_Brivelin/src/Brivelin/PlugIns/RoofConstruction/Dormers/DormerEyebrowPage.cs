@@ -1,12 +1,7 @@
-using Brivelin.CyGUI.Base;
-
 namespace Brivelin.PlugIns.RoofConstruction.Dormers
 {
 	/// <summary>The wings of an eyebrow dormer.</summary>
-	public class DormerEyebrowPage : CyUserDialogPage
+	public class DormerEyebrowPage : DormerWingsPage
 	{
-		public DormerEyebrowPage()
-		{
-		}
 	}
 }

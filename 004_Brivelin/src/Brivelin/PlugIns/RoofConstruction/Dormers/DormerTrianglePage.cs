@@ -1,12 +1,7 @@
-using Brivelin.CyGUI.Base;
-
 namespace Brivelin.PlugIns.RoofConstruction.Dormers
 {
 	/// <summary>The wings of a triangular dormer.</summary>
-	public class DormerTrianglePage : CyUserDialogPage
+	public class DormerTrianglePage : DormerWingsPage
 	{
-		public DormerTrianglePage()
-		{
-		}
 	}
 }

@@ -1,12 +1,48 @@
+using Brivelin.CyAEC.Elements.RoofPanels;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyGUI.Controls;
 
 namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 {
-	/// <summary>The properties of a solar panel.</summary>
+	/// <summary>The properties of a solar panel: its width, height, depth and peak power.</summary>
 	public class SolarPanelPropertiesPage : CyUserDialogPage
 	{
+		private readonly NumericEditor numWidth;
+		private readonly NumericEditor numHeight;
+		private readonly NumericEditor numDepth;
+		private readonly NumericEditor numPeakPower;
+
 		public SolarPanelPropertiesPage()
 		{
+			this.Text = ResourceHelper.GetString("strSolarPanel");
+			this.numWidth = PageRows.Number(this, "strWidth", NumericValueType.Distance);
+			this.numHeight = PageRows.Number(this, "pgHeight", NumericValueType.Distance);
+			this.numDepth = PageRows.Number(this, "strDepth", NumericValueType.Distance);
+			this.numPeakPower = PageRows.Number(this, "pgPeakPower", NumericValueType.Default);
+		}
+
+		protected override UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
+		{
+			BaseSolarPanelProperties panel = this.Data as BaseSolarPanelProperties;
+			if (this.updatingDialogData || panel == null)
+				return UpdateDialogDataResult.None;
+			this.updatingDialogData = true;
+			if (updateDialogData)
+			{
+				panel.Width = this.numWidth.Value;
+				panel.Height = this.numHeight.Value;
+				panel.Depth = this.numDepth.Value;
+				panel.PeakPower = this.numPeakPower.Value;
+			}
+			else
+			{
+				this.numWidth.Value = panel.Width;
+				this.numHeight.Value = panel.Height;
+				this.numDepth.Value = panel.Depth;
+				this.numPeakPower.Value = panel.PeakPower;
+			}
+			this.updatingDialogData = false;
+			return updateDialogData ? UpdateDialogDataResult.DialogToData : UpdateDialogDataResult.DataToDialog;
 		}
 	}
 }

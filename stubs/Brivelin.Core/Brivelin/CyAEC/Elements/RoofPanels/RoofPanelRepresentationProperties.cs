@@ -10,5 +10,9 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		public RoofPanelRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
 		{
 		}
+
+		public Brivelin.CyGUI.Drawing.LineProperties TopViewLineProps { get; set; } = new Brivelin.CyGUI.Drawing.LineProperties();
+
+		public Brivelin.CyGUI.Drawing.FillProperties TopViewFillProps { get; set; } = new Brivelin.CyGUI.Drawing.FillProperties();
 	}
 }
