@@ -446,31 +446,6 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
-        public void PitchChangedInTheRoofsPropertiesDialogRebuildsItsSurfaces()
-        {
-            PitchedRectangleRoof();
-            double steep = Math.PI / 4;
-
-            // The roof tool ended, a click on the roof selects it, then the document's properties command (the main
-            // window's Edit > Properties handler calls it; the window has no entry for it yet).
-            _document.ToolStack.AbortAllTools();
-            Click(new Vector3(5, 1, 0));
-            Answer(DialogResult.OK, dialog =>
-            {
-                var grid = dialog.Controls.OfType<PropertyGrid>().First();
-                foreach (RoofSection section in grid.SelectedObjects.OfType<RoofShapeProperties>().Single().RoofSections)
-                    section.RoofCreases[0].Pitch = steep;
-            });
-            Assert.IsAssignableFrom<BaseRoofShape>(_document.SelectedObjects.Cast<object>().Single());
-            _document.PropertiesDialog(Application.ActiveViewMap);
-
-            BaseRoofShape roof = Objects<BaseRoofShape>().Single();
-            List<BaseRoofSurface> surfaces = roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
-            Assert.Equal(4, surfaces.Count);
-            Assert.Equal(60.0 / Math.Cos(steep), surfaces.Sum(s => s.RoofSurface.Area), 6);
-        }
-
-        [Fact]
         public void PropertiesOfASelectedRoofSurfaceAreRoutedToItsRoofsDialog()
         {
             // 004 hooks every new document (also after a new start of the core, as each test project's fixture makes):
@@ -480,7 +455,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             BaseRoofShape roof = Objects<BaseRoofShape>().Single();
             _document.Select(roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().First(s => s.GetType() == typeof(BaseRoofSurface)), false);
             object shown = null;
-            Answer(DialogResult.Cancel, dialog => shown = dialog.Controls.OfType<PropertyGrid>().First().SelectedObjects.OfType<RoofShapeProperties>().SingleOrDefault());
+            Answer(DialogResult.Cancel, dialog => shown = RoofPage(dialog).Data);
             _document.PropertiesDialog(Application.ActiveViewMap);
             Assert.IsType<RoofShapeProperties>(shown);
         }
@@ -493,9 +468,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Click(new Vector3(5, 1, 0));
             Answer(DialogResult.OK, dialog =>
             {
-                var grid = dialog.Controls.OfType<PropertyGrid>().First();
-                // Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre.
-                foreach (RoofSection section in grid.SelectedObjects.OfType<RoofShapeProperties>().Single().RoofSections)
+                // Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre (the creases of the roof's
+                // properties that its pages edit; 002's hall construction page shows them).
+                foreach (RoofSection section in ((RoofShapeProperties)RoofPage(dialog).Data).RoofSections)
                 {
                     FenviVan.MelvaTix.IxreTia.HallPurlins purlins = ((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins;
                     purlins.CreateHallPurlin = true;
@@ -514,6 +489,20 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.All(roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>(), c => Assert.True(c.CreaseProperties.Data.HallPurlins.CreateHallPurlin));
             Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
             Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
+        }
+
+        /// <summary>The roof's common page in its properties dialog.</summary>
+        private static Brivelin.CyGUI.Base.CyDialogPage RoofPage(Control dialog)
+        {
+            foreach (Control control in dialog.Controls)
+            {
+                if (control is CommonPage)
+                    return (CommonPage)control;
+                Brivelin.CyGUI.Base.CyDialogPage page = RoofPage(control);
+                if (page != null)
+                    return page;
+            }
+            return null;
         }
 
         /// <summary>The pitch of a new roof's creases (radians).</summary>

@@ -39,6 +39,7 @@ namespace Brivelin.CyAEC.Elements
 			AutoValidateRoofCrease = source.AutoValidateRoofCrease;
 			RefNormalRotationXY = source.RefNormalRotationXY;
 			RefNormalRotationZ = source.RefNormalRotationZ;
+			ParentRoofCrease = source.ParentRoofCrease;
 		}
 
 		/// <summary>A copy of the window (<see cref="BaseRoofWindow(BaseRoofWindow)"/>), with its own id.</summary>

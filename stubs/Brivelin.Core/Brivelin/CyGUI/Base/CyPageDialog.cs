@@ -10,14 +10,10 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
-        /// <summary>Shows the object's properties (a page each) and writes them back on OK.</summary>
+        /// <summary>Shows the pages that the plug-ins add for the object's properties and writes them back on OK.</summary>
         public DialogResult ShowDialog(IWin32Window owner, Brivelin.CyCore.BaseObject baseObject)
         {
-            using (var dialog = new CyListDialog(DialogCreateFlags.Ok | DialogCreateFlags.Cancel))
-            {
-                dialog.CustomizedDialogTitle = Text;
-                return dialog.ShowDialog(owner, baseObject.Properties);
-            }
+            return Brivelin.CyCore.PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.Cast<CyDialogData>(baseObject.Properties), Text, false);
         }
     }
 }

@@ -33,8 +33,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		/// <summary>
 		/// Takes the shape of the section's edited data (as the roof's properties hand it: a copy whose creases refer to
-		/// this section's crease elements) into the crease elements: pitch, overhang, projection, height, verge and
-		/// double roof. False for data of no section.
+		/// this section's crease elements) into the crease elements: pitch, overhang, projection, height, verge,
+		/// double roof, rafter template and eaves board. False for data of no section.
 		/// </summary>
 		public virtual bool ChangeSectionShapeStructure(Section section)
 		{
@@ -45,7 +45,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BaseRoofCrease crease = creases.GetByKey(copy.BaseObjectReference) as BaseRoofCrease;
 				if (crease != null && crease.CreaseProperties.Data != copy)
+				{
 					crease.CreaseProperties.Data.CopyValuesFrom(copy);
+					crease.CreaseProperties.Data.Rafter = (RafterProperties)copy.Rafter.Clone();
+					crease.CreaseProperties.Data.EavesBoard.CopyValues(copy.EavesBoard);
+				}
 			}
 			return true;
 		}

@@ -65,7 +65,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>
 		/// Takes the data of the sections of the roof the properties belong to (Parent), in the roof's order: a copy
 		/// of each section's data referring to its section, with a copy of each of its crease elements' data
-		/// (hall purlins, battens and eaves board included) referring to its crease.
+		/// (hall purlins, battens, eaves board and rafter template included) referring to its crease.
 		/// </summary>
 		public virtual void InitSectionData()
 		{
@@ -85,6 +85,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					copy.HallPurlins.CopyValues(crease.CreaseProperties.Data.HallPurlins);
 					copy.Battens.CopyValues(crease.CreaseProperties.Data.Battens);
 					copy.EavesBoard.CopyValues(crease.CreaseProperties.Data.EavesBoard);
+					copy.Rafter = (RafterProperties)crease.CreaseProperties.Data.Rafter.Clone();
 					copy.BaseObjectReference = crease.ObjectGuid;
 					data.RoofCreases.Add(copy);
 				}
@@ -92,12 +93,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			}
 		}
 
-		/// <summary>A copy with lists of sections of its own (each roof's InitSectionData fills its own), and its own default section.</summary>
+		/// <summary>A copy with lists of sections of its own (each roof's InitSectionData fills its own), and its own default section and crease.</summary>
 		public override object Clone()
 		{
 			RoofShapeProperties copy = (RoofShapeProperties)base.Clone();
 			copy.RoofSections = new List<RoofSection>(RoofSections);
 			copy.DefaultSection = new Section(DefaultSection);
+			Crease crease = DefaultCrease as Crease;
+			if (crease != null)
+			{
+				Crease own = new Crease();
+				own.ParentSection = crease.ParentSection;
+				own.CopyValuesFrom(crease);
+				own.Rafter = (RafterProperties)crease.Rafter.Clone();
+				own.EavesBoard.CopyValues(crease.EavesBoard);
+				own.Battens.CopyValues(crease.Battens);
+				copy.DefaultCrease = own;
+			}
 			return copy;
 		}
 

@@ -88,14 +88,16 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return result;
 		}
 
-		/// <summary>Finds the crease under the point; the carried panel lies on it, the tool hears of leaving and entering creases.</summary>
+		/// <summary>Finds the crease under the point; the carried panel or window lies on it, the tool hears of leaving and entering creases.</summary>
 		private void FollowRoofCrease(Vector3 point)
 		{
 			RoofCrease lastCrease = InsertionRoofCrease;
 			FindRoofCrease(point);
-			// A roof panel the cursor carries lies on the crease under it; the tool hears of leaving and entering creases.
+			// A roof panel or window the cursor carries lies on the crease under it; the tool hears of leaving and entering creases.
 			if (InsertionRoofCrease != null && cursoringObject is BaseRoofPanel)
 				((BaseRoofPanel)cursoringObject).SetParentRoofCrease(InsertionRoofCrease);
+			if (InsertionRoofCrease != null && cursoringObject is BaseRoofWindow)
+				((BaseRoofWindow)cursoringObject).SetParentRoofCrease(InsertionRoofCrease);
 			if (lastCrease != null && lastCrease != InsertionRoofCrease)
 				OnLeavingRoofCrease(lastCrease);
 			if (InsertionRoofCrease != null && lastCrease != InsertionRoofCrease)

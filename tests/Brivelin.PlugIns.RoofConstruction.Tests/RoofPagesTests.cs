@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyGUI.Base;
+using Brivelin.CyGUI.Controls;
+using Brivelin.CyCore;
+using Brivelin.CyCore.PlugIn;
+using Brivelin.CyMath;
+using Brivelin.ZenlaFen.Tests;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.RoofConstruction.Tests
+{
+    [Collection("Program")]
+    public class RoofPagesTests : IDisposable
+    {
+        private readonly ProgramFixture m_program;
+        private readonly Document _document;
+
+        public RoofPagesTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            _document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(_document);
+        }
+
+        /// <summary>The pitch of a new roof's creases (radians).</summary>
+        private static readonly double Pitch = new FenviVan.MelvaTix.IxreTia.Crease().Pitch;
+
+        // Roofs
+
+        [Fact]
+        public void RoofToolsInsertDialogShowsTheRoofPagesAndThePitchTypedIsTheBuiltRoofs()
+        {
+            List<Type> pages = null;
+            List<string> faults = null;
+            RectangleRoof(form =>
+            {
+                pages = All(form).OfType<CyDialogPage>().Select(p => p.GetType()).ToList();
+                faults = Dialogs.LayoutFaults(form);
+                Editor<NumericEditor>(form, typeof(RoofConstructionPage), "edtpgPitch").Value = Math.PI / 4;
+                return DialogResult.OK;
+            });
+
+            Assert.Empty(faults);
+            Assert.Subset(new HashSet<Type>(pages), new HashSet<Type> { typeof(CommonPage), typeof(RoofMaterialsPropertiesPage), typeof(RoofCladdingPropertiesPage),
+                typeof(WoodConstructionPage), typeof(WoodDimensionsPage), typeof(RafterPage), typeof(EavesDetails), typeof(VergeDetailsPropertiesPage),
+                typeof(RoofConstructionPage), typeof(RoofSectionPage), typeof(JampSillPropertiesPage), typeof(JampSillInfPurlinPropertiesPage) });
+            BaseRoofShape roof = Roof();
+            Assert.All(Sections(roof), s => Assert.Equal(Math.PI / 4, s.SectionProperties.Data.RoofCreases[0].Pitch, 9));
+            Assert.Equal(60.0 / Math.Cos(Math.PI / 4), Surfaces(roof).Sum(s => s.RoofSurface.Area), 6);
+        }
+
+        [Fact]
+        public void ASectionsPitchChangedInEditPropertiesRebuildsTheRoofOnOkAndCancelLeavesIt()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            PickRoof();
+            // The first section's page: its pitch typed, the dialog cancelled.
+            EditProperties(form =>
+            {
+                Editor<NumericEditor>(form, typeof(RoofSectionPage), "edtpgPitch").Value = Math.PI / 4;
+                return DialogResult.Cancel;
+            });
+            Assert.Equal(60.0 / Math.Cos(Pitch), Surfaces(Roof()).Sum(s => s.RoofSurface.Area), 6);
+
+            List<string> faults = null;
+            EditProperties(form =>
+            {
+                faults = Dialogs.LayoutFaults(form);
+                Editor<NumericEditor>(form, typeof(RoofSectionPage), "edtpgPitch").Value = Math.PI / 4;
+                return DialogResult.OK;
+            });
+
+            Assert.Empty(faults);
+            BaseRoofShape roof = Roof();
+            List<double> pitches = Sections(roof).Select(s => s.SectionProperties.Data.RoofCreases[0].Pitch).ToList();
+            Assert.Equal(1, pitches.Count(p => Math.Abs(p - Math.PI / 4) < 1e-9));
+            Assert.Equal(3, pitches.Count(p => Math.Abs(p - Pitch) < 1e-9));
+            // The surfaces are built anew: the steeper one is larger, its rafters are laid on it.
+            Assert.True(Surfaces(roof).Sum(s => s.RoofSurface.Area) > 60.0 / Math.Cos(Pitch) + 0.1);
+            Assert.All(Surfaces(roof), s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
+        }
+
+        [Fact]
+        public void TheRafterPagesSecondCutTypedReachesTheRoofsRafters()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            PickRoof();
+            EditProperties(form =>
+            {
+                RafterPage page = All(form).OfType<RafterPage>().Single();
+                SelectTab(page);
+                Controls(page).OfType<RadioButton>().Single(r => r.Name == "optVertical").Checked = true;
+                Controls(page).OfType<CheckBox>().Single(c => c.Name == "chkSectionTwo").Checked = true;
+                Controls(page).OfType<RadioButton>().Single(r => r.Name == "optSectionAngle").Checked = true;
+                Controls(page).OfType<NumericEditor>().Single(e => e.Name == "numSectionAngle").Value = 0.3;
+                Controls(page).OfType<NumericEditor>().Single(e => e.Name == "numSectionLength").Value = 0.05;
+                return DialogResult.OK;
+            });
+
+            Assert.All(Roof().FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>(), c =>
+            {
+                RafterProperties rafter = c.CreaseProperties.Data.Rafter;
+                Assert.Equal(new object[] { eRafterCutType.Plumb, eRafterCutType.Angled, 0.3, 0.05 }, new object[] { rafter.CutType1, rafter.CutType2, rafter.CutAngle2, rafter.HeadDistance });
+            });
+        }
+
+        // Dormers
+
+        [Fact]
+        public void ADormerOfEachKindIsPlacedAfterItsPagesAndTheWidthTypedThereReachesIt()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            CategoryToolsData category = Category;
+            for (int i = 0; i < category.CategoryTools[1].SubOrHowTools.Count; i++)
+            {
+                _document.ToolStack.AbortAllTools();
+                StartHowTool(1, i, 0);
+                eDormerTypes kind = ((DormerToolBase)_document.ToolStack.Peek()).DormerProps.Typ;
+                List<Type> pages = null;
+                List<string> faults = null;
+                // The dormer's dialog when it is placed.
+                Dialogs.Answer(() => Click(new Vector3(5, 1, 0)), form =>
+                {
+                    pages = All(form).OfType<CyDialogPage>().Select(p => p.GetType()).ToList();
+                    faults = Dialogs.LayoutFaults(All(form).OfType<TabControl>().First()).Where(f => f.Contains("Dormer") || f.Contains("Roof") || f.Contains("Wood") || f.Contains("Eaves") || f.Contains("Verge") || f.Contains("Rafter")).ToList();
+                    Editor<NumericEditor>(form, typeof(Dormers.DormerMainPage), "edtstrWidth").Value = 1.5 + i * 0.1;
+                    return DialogResult.OK;
+                });
+                // Its sections' and wings' pages need its sections, which the dormer has once placed (not done).
+                Assert.Subset(new HashSet<Type>(pages), new HashSet<Type> { typeof(Dormers.DormerMainPage), typeof(Dormers.DormerWallPage), typeof(RafterPage), typeof(EavesDetails) });
+                Assert.Empty(faults);
+                BaseDormerShape dormer = Objects<BaseDormerShape>().Single(d => ((DormerBaseProperties)d.DormerProperties).Typ == kind);
+                Assert.Equal(1.5 + i * 0.1, dormer.DormerProperties.Width, 9);
+            }
+        }
+
+        // Roof windows and solar panels
+
+        [Fact]
+        public void ARoofWindowPlacedLogsNoException()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            var log = new System.IO.StringWriter();
+            var listener = new System.Diagnostics.TextWriterTraceListener(log);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            try
+            {
+                CategoryToolsData category = Category;
+                category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+                Click(new Vector3(5, 1, 0));
+            }
+            finally
+            {
+                System.Diagnostics.Trace.Listeners.Remove(listener);
+            }
+            Assert.Single(Objects<BaseRoofWindow>());
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        private void EditProperties(Func<Form, DialogResult> answer)
+        {
+            Dialogs.Answer(() => m_program.Click("EditProperties"), answer);
+        }
+
+        /// <summary>The roof tool ended, a click on the roof's surface picks the roof.</summary>
+        private void PickRoof()
+        {
+            _document.ToolStack.AbortAllTools();
+            Click(new Vector3(5, 1, 0));
+            Assert.IsAssignableFrom<BaseRoofShape>(_document.SelectedObjects.Cast<object>().Single());
+        }
+
+        /// <summary>The editor of that name on the first page of that type, its tab shown as a user clicks it.</summary>
+        private static T Editor<T>(Form form, Type pageType, string name) where T : Control
+        {
+            CyDialogPage page = All(form).OfType<CyDialogPage>().First(p => p.GetType() == pageType);
+            SelectTab(page);
+            return Controls(page).OfType<T>().Single(c => c.Name == name);
+        }
+
+        private static void SelectTab(Control page)
+        {
+            ((TabControl)page.Parent.Parent).SelectedTab = (TabPage)page.Parent;
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return All(parent);
+        }
+
+        private BaseRoofShape Roof()
+        {
+            return Objects<BaseRoofShape>().Single();
+        }
+
+        private static List<BaseRoofSection> Sections(BaseRoofShape roof)
+        {
+            return roof.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().ToList();
+        }
+
+        private static List<BaseRoofSurface> Surfaces(BaseRoofShape roof)
+        {
+            return roof.FindChildren(typeof(BaseRoofSurface), true).Cast<BaseRoofSurface>().Where(s => !(s is RoofWindZoneElement)).ToList();
+        }
+
+        private IEnumerable<T> Objects<T>()
+        {
+            return new IBaseObject[] { _document.DocumentGroup, _document.FoilShell }.SelectMany(_document.GetAllObjects).OfType<T>().Distinct();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
+        }
+
+        private CategoryToolsData Category
+        {
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction); }
+        }
+
+        /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its insert dialog answered by <paramref name="answer"/>.</summary>
+        private void RectangleRoof(Func<Form, DialogResult> answer)
+        {
+            CategoryToolsData category = Category;
+            ToolsData parent = category.CategoryTools[0].SubOrHowTools[0];
+            foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[0].ToolID, parent.ToolID, parent.SubOrHowTools[0].ToolID })
+                m_program.Click(id.ToString());
+            Click(new Vector3(0, 0, 0));
+            Dialogs.Answer(() => Click(new Vector3(10, 6, 0)), answer);
+        }
+
+        private void StartHowTool(int tool, int subTool, int howTool)
+        {
+            CategoryToolsData category = Category;
+            ToolsData parent = category.CategoryTools[tool].SubOrHowTools[subTool];
+            foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[tool].ToolID, parent.ToolID, parent.SubOrHowTools[howTool].ToolID })
+                m_program.Click(id.ToString());
+        }
+
+        private static void Click(Vector3 point)
+        {
+            ((ViewMap)Application.ActiveViewMap).HandPoint(point);
+        }
+    }
+}
