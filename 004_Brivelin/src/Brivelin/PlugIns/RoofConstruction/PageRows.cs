@@ -33,7 +33,14 @@ namespace Brivelin.PlugIns.RoofConstruction
 
 		public static NumericEditor Number(Control page, string key, NumericValueType type)
 		{
-			NumericEditor editor = Add(page, key, ResourceHelper.GetString(key), new NumericEditor { ValueType = type });
+			return Number(page, key, type, null);
+		}
+
+		/// <summary>A number's row; with a side (a resource key) its label names it first, its editor's name ends with it.</summary>
+		public static NumericEditor Number(Control page, string key, NumericValueType type, string side)
+		{
+			string text = side == null ? ResourceHelper.GetString(key) : ResourceHelper.GetString(side) + ": " + ResourceHelper.GetString(key);
+			NumericEditor editor = Add(page, key + side, text, new NumericEditor { ValueType = type });
 			editor.ValueChanged += delegate { editor.Tag = true; };
 			return editor;
 		}

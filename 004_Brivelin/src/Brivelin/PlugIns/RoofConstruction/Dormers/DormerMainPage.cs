@@ -26,13 +26,16 @@ namespace Brivelin.PlugIns.RoofConstruction.Dormers
 			this.updatingDialogData = true;
 			if (updateDialogData)
 			{
-				dormer.Width = this.numWidth.Value;
-				dormer.LocalPosition = new Vector2(this.numPosition.Value, dormer.LocalPosition.y);
+				if (PageRows.Changed(this.numWidth))
+					dormer.Width = this.numWidth.Value;
+				if (PageRows.Changed(this.numPosition))
+					dormer.LocalPosition = new Vector2(this.numPosition.Value, dormer.LocalPosition.y);
 			}
 			else
 			{
 				this.numWidth.Value = dormer.Width;
 				this.numPosition.Value = dormer.LocalPosition.x;
+				PageRows.Filled(this);
 			}
 			this.updatingDialogData = false;
 			return updateDialogData ? UpdateDialogDataResult.DialogToData : UpdateDialogDataResult.DataToDialog;

@@ -22,9 +22,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Dormers
 			string[] sides = { "DormerLeft", "DormerRight" };
 			for (int i = 0; i < 2; i++)
 			{
-				string side = ResourceHelper.GetString(sides[i]) + ": ";
-				this.numPitches[i] = PageRows.Add(this, "Pitch" + sides[i], side + ResourceHelper.GetString("pgPitch"), new NumericEditor { ValueType = NumericValueType.Angle });
-				this.numOverhangs[i] = PageRows.Add(this, "Overhang" + sides[i], side + ResourceHelper.GetString("pgOverhang"), new NumericEditor { ValueType = NumericValueType.Distance });
+				this.numPitches[i] = PageRows.Number(this, "pgPitch", NumericValueType.Angle, sides[i]);
+				this.numOverhangs[i] = PageRows.Number(this, "pgOverhang", NumericValueType.Distance, sides[i]);
 			}
 		}
 
@@ -42,8 +41,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Dormers
 					continue;
 				if (updateDialogData)
 				{
-					crease.Pitch = this.numPitches[i].Value;
-					crease.Overhang = this.numOverhangs[i].Value;
+					if (PageRows.Changed(this.numPitches[i]))
+						crease.Pitch = this.numPitches[i].Value;
+					if (PageRows.Changed(this.numOverhangs[i]))
+						crease.Overhang = this.numOverhangs[i].Value;
 				}
 				else
 				{
@@ -51,6 +52,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Dormers
 					this.numOverhangs[i].Value = crease.Overhang;
 				}
 			}
+			if (!updateDialogData)
+				PageRows.Filled(this);
 			this.updatingDialogData = false;
 			return updateDialogData ? UpdateDialogDataResult.DialogToData : UpdateDialogDataResult.DataToDialog;
 		}

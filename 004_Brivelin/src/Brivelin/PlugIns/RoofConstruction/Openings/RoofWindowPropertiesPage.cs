@@ -27,15 +27,19 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
 			this.updatingDialogData = true;
 			if (updateDialogData)
 			{
-				window.Width = this.numWidth.Value;
-				window.Height = this.numHeight.Value;
-				window.ParapetHeight = this.numParapetHeight.Value;
+				if (PageRows.Changed(this.numWidth))
+					window.Width = this.numWidth.Value;
+				if (PageRows.Changed(this.numHeight))
+					window.Height = this.numHeight.Value;
+				if (PageRows.Changed(this.numParapetHeight))
+					window.ParapetHeight = this.numParapetHeight.Value;
 			}
 			else
 			{
 				this.numWidth.Value = window.Width;
 				this.numHeight.Value = window.Height;
 				this.numParapetHeight.Value = window.ParapetHeight;
+				PageRows.Filled(this);
 			}
 			this.updatingDialogData = false;
 			return updateDialogData ? UpdateDialogDataResult.DialogToData : UpdateDialogDataResult.DataToDialog;

@@ -29,10 +29,14 @@ namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 			this.updatingDialogData = true;
 			if (updateDialogData)
 			{
-				panel.Width = this.numWidth.Value;
-				panel.Height = this.numHeight.Value;
-				panel.Depth = this.numDepth.Value;
-				panel.PeakPower = this.numPeakPower.Value;
+				if (PageRows.Changed(this.numWidth))
+					panel.Width = this.numWidth.Value;
+				if (PageRows.Changed(this.numHeight))
+					panel.Height = this.numHeight.Value;
+				if (PageRows.Changed(this.numDepth))
+					panel.Depth = this.numDepth.Value;
+				if (PageRows.Changed(this.numPeakPower))
+					panel.PeakPower = this.numPeakPower.Value;
 			}
 			else
 			{
@@ -40,6 +44,7 @@ namespace Brivelin.PlugIns.RoofConstruction.RoofPanels
 				this.numHeight.Value = panel.Height;
 				this.numDepth.Value = panel.Depth;
 				this.numPeakPower.Value = panel.PeakPower;
+				PageRows.Filled(this);
 			}
 			this.updatingDialogData = false;
 			return updateDialogData ? UpdateDialogDataResult.DialogToData : UpdateDialogDataResult.DataToDialog;
