@@ -100,7 +100,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             PickRoof();
             EditProperties(form =>
             {
-                RafterPage page = All(form).OfType<RafterPage>().First();
+                RafterPage page = All(form).OfType<RafterPage>().Single();
                 SelectTab(page);
                 Controls(page).OfType<RadioButton>().Single(r => r.Name == "optVertical").Checked = true;
                 Controls(page).OfType<CheckBox>().Single(c => c.Name == "chkSectionTwo").Checked = true;

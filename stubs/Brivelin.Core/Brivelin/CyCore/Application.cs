@@ -197,6 +197,7 @@ namespace Brivelin.CyCore
             s_plugInHost = new PlugInHost();
             // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
             Categories.Clear();
+            BaseProperties.ForgetPageHandlers();
             IsInitialized = true;
         }
 

@@ -85,6 +85,12 @@ namespace Brivelin.CyCore
         /// <summary>Raised when a properties dialog is built for properties: plug-ins add their pages for them.</summary>
         public static event AddDialogPagesEventHandler AddingDialogPages;
 
+        /// <summary>A fresh start of the core has no page handlers: the plug-ins' Initialize adds theirs.</summary>
+        internal static void ForgetPageHandlers()
+        {
+            AddingDialogPages = null;
+        }
+
         /// <summary>Asks the plug-ins for the pages of these properties.</summary>
         public void AddDialogPages(AddDialogPagesEventArgs args)
         {
