@@ -4,9 +4,9 @@ using Brivelin.CyGUI.Base;
 namespace Brivelin.PlugIns.ConstructionalParts.Bearer
 {
 	/// <summary>
-	/// Properties page: the properties of a bearer.
+	/// Properties page: the properties of a bearer, which are a wall's (its height, thickness and bearing depth).
 	/// </summary>
-	public class BearerPropertiesPage : CyUserDialogPage
+	public class BearerPropertiesPage : Wall.WallPropertiesPage
 	{
 		/// <summary>
 		/// Constructor for BearerPropertiesPage
@@ -19,10 +19,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
 		/// Constructor for BearerPropertiesPage
 		/// </summary>
 		/// <param name="preInitialize">With preInitialize the page has only its size and title until it is shown.</param>
-		public BearerPropertiesPage(bool preInitialize)
+		public BearerPropertiesPage(bool preInitialize) : base(preInitialize)
 		{
-			this.preInitialized = preInitialize;
-			this.Text = ResourceHelper.GetString("strBearerPropertiesPage");
+			this.Text = "Bearer";
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 		public OpeningObjectPage(bool preInitialize)
 		{
 			this.preInitialized = preInitialize;
-			this.Text = ResourceHelper.GetString("strOpeningObjectPage");
+			this.Text = "Size";
 			// One row a value: its label, then its editor.
 			foreach (NumericEditor editor in new[] { edtWidth, edtHeight, edtParapetHeight })
 			{

@@ -1,10 +1,13 @@
 using System;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements.Openings;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyGUI.Controls;
 
 namespace Brivelin.PlugIns.ConstructionalParts.Openings
 {
 	/// <summary>
-	/// Properties page: the properties of a window.
+	/// Properties page: the properties of a window: its object file and hinge (its size is on the opening object page).
 	/// </summary>
 	public class WindowPropertiesPage : CyUserDialogPage
 	{
@@ -22,7 +25,31 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 		public WindowPropertiesPage(bool preInitialize)
 		{
 			this.preInitialized = preInitialize;
-			this.Text = ResourceHelper.GetString("strWindowPropertiesPage");
+			this.Text = "Window";
+			txtObjectFile = PageRows.Add(this, "Object file", new TextBox { Name = "txtObjectFile" });
+			chkLeftHinge = PageRows.Check(this, "chkLeftHinge", "Hinged left");
+		}
+
+		readonly TextBox txtObjectFile;
+		readonly CheckBox chkLeftHinge;
+
+		/// <summary>
+		/// Copies the page's values into its <see cref="BaseWindowProperties"/>, or theirs into the page.
+		/// </summary>
+		protected override UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
+		{
+			BaseWindowProperties props = Data as BaseWindowProperties;
+			if (props == null)
+				return UpdateDialogDataResult.Error;
+			if (updateDialogData)
+			{
+				props.ObjectFile = txtObjectFile.Text;
+				props.LeftHinge = chkLeftHinge.Checked;
+				return UpdateDialogDataResult.DataWritten;
+			}
+			txtObjectFile.Text = props.ObjectFile;
+			chkLeftHinge.Checked = props.LeftHinge;
+			return UpdateDialogDataResult.DataRead;
 		}
 	}
 }

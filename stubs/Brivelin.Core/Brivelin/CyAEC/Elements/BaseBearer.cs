@@ -26,5 +26,15 @@ namespace Brivelin.CyAEC.Elements
         public double BottomLevel { get; set; }
 
         public double TopLevel { get; set; }
+
+        /// <summary>A bearer of a new height: an under beam keeps its top (it hangs from the story's top), an upstand beam its bottom.</summary>
+        protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
+        {
+            base.OnAppliedData(eventArgs);
+            if (Props != null && Props.WallType == WallType.BearerUnderBeam)
+                BottomLevel = TopLevel - Height;
+            else
+                TopLevel = BottomLevel + Height;
+        }
     }
 }

@@ -53,9 +53,25 @@ namespace Brivelin.CyAEC.Elements
 			: base(doc)
 		{
 			Position = position == null ? null : new Vector3(position);
+			// The chimney takes its own copies of the properties (they belong to it) and their size.
 			if (properties != null)
-				Properties.AddRange(properties);
+				foreach (BaseProperties props in properties)
+					Properties.Add((BaseProperties)props.Clone());
 			Story = story;
+			OnAppliedData(new AppliedDataEventArgs(Properties));
+		}
+
+		/// <summary>The chimney takes the size of its (edited) properties.</summary>
+		protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+			base.OnAppliedData(eventArgs);
+			var props = Properties.GetTypedObject(typeof(Chimney.BaseChimneyProperties)) as Chimney.BaseChimneyProperties;
+			if (props != null)
+			{
+				Width = props.Width;
+				Depth = props.Depth;
+				Height = props.Height;
+			}
 		}
 
 		public Vector3 Position { get; set; }

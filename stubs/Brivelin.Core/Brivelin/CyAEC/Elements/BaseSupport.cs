@@ -53,8 +53,23 @@ namespace Brivelin.CyAEC.Elements
             : base(doc)
         {
             Position = position == null ? null : new Vector3(position);
+            // The support takes its own copy of the properties (they belong to it) and their size.
             if (properties != null)
-                objectProps.Add(properties);
+                objectProps.Add((BaseProperties)properties.Clone());
+            OnAppliedData(new AppliedDataEventArgs(objectProps));
+        }
+
+        /// <summary>The support takes the size of its (edited) properties.</summary>
+        protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
+        {
+            base.OnAppliedData(eventArgs);
+            var props = objectProps.GetTypedObject(typeof(Support.BaseSupportProperties)) as Support.BaseSupportProperties;
+            if (props != null)
+            {
+                Width = props.Width;
+                Depth = props.Depth;
+                Height = props.Height;
+            }
         }
 
         public Vector3 Position { get; set; }

@@ -84,6 +84,16 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual BaseLayoutProperties LayoutProps { get; set; }
 
+		/// <summary>The wall takes its edited properties: its height, and its layers' thickness.</summary>
+		protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+			base.OnAppliedData(eventArgs);
+			if (Props != null)
+				Height = Props.Height;
+			if (LayoutProps != null)
+				Thickness = LayoutProps.Thickness;
+		}
+
 		public virtual Line3 CenterLine { get; set; }
 
 		public virtual BaseWallProperties Props { get; set; }

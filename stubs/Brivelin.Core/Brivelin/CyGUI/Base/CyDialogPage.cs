@@ -47,7 +47,15 @@ namespace Brivelin.CyGUI.Base
         {
             if (preInitialized)
                 PostInitialize();
+            if (Data != null)
+                Data.UpdateDialog += OnDataUpdateDialog;
             OnInitDialogPage(this, new CyInitDialogEventArgs());
+        }
+
+        /// <summary>The data changed underneath the dialog (another page changed it): the page shows it anew.</summary>
+        private void OnDataUpdateDialog(object sender, EventArgs e)
+        {
+            UpdateDialogData(false);
         }
 
         protected virtual void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
@@ -79,7 +87,11 @@ namespace Brivelin.CyGUI.Base
         internal void FinishDialogPage(CyFinishDialogEventArgs e, bool finished)
         {
             if (finished)
+            {
+                if (Data != null)
+                    Data.UpdateDialog -= OnDataUpdateDialog;
                 OnFinishedDialogPage(this, e);
+            }
             else
                 OnFinishingDialogPage(this, e);
         }

@@ -34,7 +34,15 @@ namespace Brivelin.CyAEC.Elements.Layer
 		}
 
 		/// <summary>The layers, from one side of the wall to the other.</summary>
-		public List<BaseLayer> Layers { get; } = new List<BaseLayer>();
+		public List<BaseLayer> Layers { get; private set; } = new List<BaseLayer>();
+
+		/// <summary>A copy with its own layers: the copy is edited without changing these.</summary>
+		public override object Clone()
+		{
+			var copy = (BaseLayoutProperties)base.Clone();
+			copy.Layers = Layers.ConvertAll(layer => new BaseLayer(layer.Width) { Name = layer.Name, LoadBearing = layer.LoadBearing, Separator = layer.Separator, Material = layer.Material });
+			return copy;
+		}
 
 		/// <summary>The layers' widths together.</summary>
 		public double Width
@@ -70,12 +78,11 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 			double width = Width;
 			if (Layers.Count == 0 || width <= 0)
-			{
 				this.thickness = thickness;
-				return;
-			}
-			foreach (BaseLayer layer in Layers)
-				layer.Width *= thickness / width;
+			else
+				foreach (BaseLayer layer in Layers)
+					layer.Width *= thickness / width;
+			UpdateLayoutChanges();
 		}
 
 		/// <summary>A layer was edited: the layout is changed, its thickness is that of its layers, its dialog shows it anew.</summary>

@@ -15,5 +15,8 @@ namespace Brivelin.CyAEC.Elements.Openings
         public CutOutRepresentationProperties(Type objectType, int objectSubType) : base(objectType, objectSubType)
         {
         }
+
+        /// <summary>In which views the cut-out is drawn.</summary>
+        public virtual OpeningRepresentationType RepresentationType { get; set; }
     }
 }

@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyAEC.Elements;
+using Brivelin.CyCore;
+using Brivelin.CyGUI.Controls;
+using Brivelin.CyMath;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.ConstructionalParts.Tests
+{
+    /// <summary>Edit > Properties on the elements that the plug-in's tools made: the values typed on their pages reach the element on OK.</summary>
+    [Collection("Constructional parts program")]
+    public class PropertiesPagesTests : IDisposable
+    {
+        private readonly ProgramFixture m_program;
+        private readonly Document m_document;
+        private readonly List<string> m_faults = new List<string>();
+
+        public PropertiesPagesTests(ProgramFixture program)
+        {
+            m_program = program;
+            m_program.EnsureWindow();
+            m_document = m_program.NewDocument();
+        }
+
+        public void Dispose()
+        {
+            Application.DocManager.CloseDocument(m_document);
+        }
+
+        private ViewMap View
+        {
+            get { return (ViewMap)Application.ActiveView.ViewMap; }
+        }
+
+        /// <summary>Clicks the entry of the key and then the points in the view; dialogs are answered with OK.</summary>
+        private void Use(string key, params double[] xy)
+        {
+            Dialogs.Answer(() =>
+            {
+                m_program.Click(ResourceHelper.GetGuid(key).ToString());
+                for (int i = 0; i + 1 < xy.Length; i += 2)
+                    View.HandPoint(new Vector3(xy[i], xy[i + 1], 0));
+            }, f => DialogResult.OK);
+        }
+
+        private T Single<T>()
+        {
+            return new IBaseObject[] { m_document.DocumentGroup, m_document.FoilShell }.SelectMany(m_document.GetAllObjects).OfType<T>().Single();
+        }
+
+        /// <summary>The opening of the type in the wall.</summary>
+        private T Opening<T>()
+        {
+            return Single<BaseWall>().Children.OfType<T>().Single();
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>
+        /// Answers the dialog that the action opens: types the values (editor name, value) into the editors of those
+        /// names, as a user does (the text, then Enter), and answers. The layout faults of the pages laid out in code
+        /// and their tabs' texts are kept (the resx-laid pages have a layout test of their own).
+        /// </summary>
+        private void Type(Action open, DialogResult answer, params object[] values)
+        {
+            Assert.NotEmpty(Dialogs.Answer(open, form =>
+            {
+                foreach (TabPage tab in All(form).OfType<TabControl>().Single().TabPages)
+                {
+                    ((TabControl)tab.Parent).SelectedTab = tab;
+                    System.Windows.Forms.Application.DoEvents();
+                    Type page = tab.Controls[0].GetType();
+                    if (page.Assembly.GetManifestResourceNames().Contains(page.FullName + ".resources"))
+                        continue;
+                    if (string.IsNullOrEmpty(tab.Text) || tab.Text.StartsWith("str") || tab.Text.StartsWith("$"))
+                        m_faults.Add("tab text " + tab.Text);
+                    m_faults.AddRange(Dialogs.LayoutFaults(tab.Controls[0]));
+                }
+                for (int i = 0; i + 1 < values.Length; i += 2)
+                {
+                    NumericEditor editor = All(form).OfType<NumericEditor>().First(e => e.Name == (string)values[i] && e.Enabled);
+                    TextBox text = editor.Controls.OfType<TextBox>().Single();
+                    text.Text = ((double)values[i + 1]).ToString();
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
+                }
+                return answer;
+            }));
+        }
+
+        /// <summary>Selects the element under the point (no tool running) and opens Edit > Properties: the values typed, answered.</summary>
+        private void EditProperties(double x, double y, DialogResult answer, params object[] values)
+        {
+            m_document.ToolStack.AbortAllTools();
+            View.HandPoint(new Vector3(x, y, 0));
+            Type(() => m_program.Click("EditProperties"), answer, values);
+        }
+
+        [Fact]
+        public void AWallsHeightAndThicknessTypedOnItsPageChangeItOnOkAndNotOnCancel()
+        {
+            Use("WallHow2", 0, 0, 6, 0);
+            BaseWall wall = Single<BaseWall>();
+            EditProperties(3, 0.05, DialogResult.Cancel, "edtHeight", 3.1, "edtThickness", 0.3);
+            Assert.Equal(new[] { 2.5, 0.24 }, new[] { wall.Height, wall.Thickness });
+            EditProperties(3, 0.05, DialogResult.OK, "edtHeight", 3.1, "edtThickness", 0.3);
+            Assert.Equal(new[] { 3.1, 0.3 }, new[] { wall.Height, Math.Round(wall.Thickness, 9) });
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void ABearersHeightAndThicknessTypedOnItsPageChangeIt()
+        {
+            Use("BearerUnderBeam");
+            Use("BearerHow2", 0, 0, 4, 0);
+            BaseBearer bearer = Single<BaseBearer>();
+            double top = bearer.TopLevel;
+            EditProperties(2, 0.05, DialogResult.OK, "edtHeight", 0.4, "edtThickness", 0.3);
+            // An under beam keeps its top.
+            Assert.Equal(new[] { 0.4, 0.3, top, top - 0.4 }, new[] { bearer.Height, bearer.Thickness, bearer.TopLevel, bearer.BottomLevel }.Select(v => Math.Round(v, 9)));
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void ADoorsSizeTypedOnItsPagesChangesIt()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("DoorToolDefault", 2, 0);
+            BaseDoor door = Opening<BaseDoor>();
+            EditProperties(2.2, 0.05, DialogResult.OK, "edtWidth", 0.9, "edtHeight", 2.1, "edtFrameWidth", 0.06);
+            Assert.Equal(new[] { 0.9, 2.1, 0.06 }, new[] { door.Width, door.Height, ((Brivelin.CyAEC.Elements.Openings.BaseDoorProperties)door.Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Openings.BaseDoorProperties))).FrameWidth });
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void AWindowsSizeTypedOnItsPagesChangesIt()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("WindowToolConstruction", 4, 0);
+            BaseWindowConstruction window = Opening<BaseWindowConstruction>();
+            EditProperties(4.2, 0.05, DialogResult.OK, "edtWidth", 1.2, "edtHeight", 1.4);
+            Assert.Equal(new[] { 1.2, 1.4 }, new[] { window.Width, window.Height });
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void AHolesSizeTypedOnItsPageChangesIt()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleWallTool");
+            Use("HoleHowFree", 4, 0);
+            BaseHole hole = Opening<BaseHole>();
+            EditProperties(4.2, 0.05, DialogResult.OK, "numElementWidth", 0.8, "numElementHeight", 0.6);
+            Assert.Equal(new[] { 0.8, 0.6 }, new[] { hole.Width, hole.Height });
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void ACeilingsThicknessTypedOnItsPageChangesIt()
+        {
+            Use("CeilingHowRect", 0, 0, 6, 4);
+            BaseCeiling ceiling = Single<BaseCeiling>();
+            EditProperties(3, 2, DialogResult.OK, "edtHeight", 0.3);
+            Assert.Equal(0.3, ceiling.Thickness, 9);
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void ASupportsSizeTypedOnItsPageChangesIt()
+        {
+            Use("SupportRectTool", 3, 3);
+            BaseSupport support = Single<BaseSupport>();
+            // Picked by a click on it.
+            EditProperties(3, 3, DialogResult.OK, "edtWidth", 0.3, "edtDepth", 0.4);
+            Assert.Equal(new[] { 0.3, 0.4 }, new[] { support.Width, support.Depth });
+            Assert.Empty(m_faults);
+        }
+
+        [Fact]
+        public void AChimneysSizeTypedOnItsPageChangesIt()
+        {
+            Use("ChimneyTool");
+            Use("Chimney1", 3, 3);
+            BaseChimney chimney = Single<BaseChimney>();
+            // Picked by a click on it.
+            EditProperties(3, 3, DialogResult.OK, "edtWidth", 0.5, "edtDepth", 0.6);
+            Assert.Equal(new[] { 0.5, 0.6 }, new[] { chimney.Width, chimney.Depth });
+            Assert.Empty(m_faults);
+        }
+
+        /// <summary>Clicks Properties in the running tool's options window; the values typed, OK.</summary>
+        private void TypeInToolProperties(params object[] values)
+        {
+            Button properties = System.Windows.Forms.Application.OpenForms.OfType<Brivelin.CyCore.Tools.ToolOptionsWindow>().Where(w => w.Visible)
+                .SelectMany(w => w.Controls.OfType<Brivelin.CyCore.Tools.ToolOptionsControl>()).Single(c => c.ParentTool == m_document.ToolStack.Peek())
+                .Controls.OfType<Button>().Single();
+            Type(properties.PerformClick, DialogResult.OK, values);
+        }
+
+        [Fact]
+        public void TheSizeTypedInTheDoorAndWindowToolsPropertiesIsTheNextOpeningsSize()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("DoorToolDefault");
+            TypeInToolProperties("edtWidth", 0.9, "edtHeight", 2.05);
+            View.HandPoint(new Vector3(2, 0, 0));
+            Use("WindowToolConstruction");
+            TypeInToolProperties("edtWidth", 1.1, "edtHeight", 1.3);
+            View.HandPoint(new Vector3(6, 0, 0));
+            BaseDoor door = Opening<BaseDoor>();
+            BaseWindowConstruction window = Opening<BaseWindowConstruction>();
+            Assert.Equal(new[] { 0.9, 2.05, 1.1, 1.3 }, new[] { door.Width, door.Height, window.Width, window.Height });
+            Assert.Empty(m_faults);
+        }
+    }
+}
