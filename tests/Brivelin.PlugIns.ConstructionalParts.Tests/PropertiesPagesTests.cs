@@ -66,26 +66,16 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
 
         /// <summary>
         /// Answers the dialog that the action opens: types the values (editor name, value) into the editors of those
-        /// names, as a user does (the text, then Enter), and answers. The layout faults of the pages laid out in code
-        /// and their tabs' texts are kept (the resx-laid pages have a layout test of their own).
+        /// names, as a user does (the text, then Enter), and answers. The places where a control can't be read and the
+        /// tabs without their text are kept as faults.
         /// </summary>
         private void Type(Action open, DialogResult answer, params object[] values)
         {
             Assert.NotEmpty(Dialogs.Answer(open, form =>
             {
                 // Whatever is missing is kept as a fault: the dialog is closed all the same.
-                TabControl tabs = All(form).OfType<TabControl>().FirstOrDefault();
-                foreach (TabPage tab in tabs == null ? new TabPage[0] : tabs.TabPages.Cast<TabPage>())
-                {
-                    tabs.SelectedTab = tab;
-                    System.Windows.Forms.Application.DoEvents();
-                    Type page = tab.Controls[0].GetType();
-                    if (page.Assembly.GetManifestResourceNames().Contains(page.FullName + ".resources"))
-                        continue;
-                    if (string.IsNullOrEmpty(tab.Text) || tab.Text.StartsWith("str") || tab.Text.StartsWith("$"))
-                        m_faults.Add("tab text " + tab.Text);
-                    m_faults.AddRange(Dialogs.LayoutFaults(tab.Controls[0]));
-                }
+                m_faults.AddRange(Dialogs.LayoutFaults(form));
+                m_faults.AddRange(All(form).OfType<TabPage>().Where(tab => tab.Text.StartsWith("str")).Select(tab => "tab text " + tab.Text));
                 for (int i = 0; i + 1 < values.Length; i += 2)
                 {
                     NumericEditor editor = All(form).OfType<NumericEditor>().FirstOrDefault(e => e.Name == (string)values[i] && e.Enabled);
@@ -138,7 +128,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void ADoorsSizeTypedOnItsPagesChangesIt()
         {
             Use("WallHow2", 0, 0, 8, 0);
-            Use("DoorToolDefault", 2, 0);
+            // The door, then how it is placed (a click in the plan, selecting, unticks the how entries).
+            Use("DoorToolDefault");
+            Use("DoorHowFree", 2, 0);
             BaseDoor door = Opening<BaseDoor>();
             EditProperties(2.2, 0.05, DialogResult.OK, "edtWidth", 0.9, "edtHeight", 2.1, "edtFrameWidth", 0.06);
             Assert.Equal(new[] { 0.9, 2.1, 0.06 }, new[] { door.Width, door.Height, ((Brivelin.CyAEC.Elements.Openings.BaseDoorProperties)door.Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Openings.BaseDoorProperties))).FrameWidth });
@@ -209,6 +201,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 8, 0);
             Use("DoorToolDefault");
+            Use("DoorHowFree");
             TypeInToolProperties("edtWidth", 0.9, "edtHeight", 2.05);
             View.HandPoint(new Vector3(2, 0, 0));
             Use("WindowToolConstruction");

@@ -208,14 +208,6 @@ namespace Brivelin.CyCore
             if (target != null && target != this)
             {
                 target.ObjectName = ObjectName;
-                // Properties of the same type take the values that make them (the fields a copy
-                // carries); what is not serialized and the handlers subscribed stay the target's.
-                if (target.GetType() != GetType())
-                    return;
-                for (Type type = GetType(); type != typeof(BaseProperties); type = type.BaseType)
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType))
-                            field.SetValue(target, field.GetValue(this));
             }
         }
 

@@ -34,6 +34,22 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
+		/// <summary>
+		/// Properties of the same type take the values that make them (the fields a copy carries):
+		/// an element's edited copy is written back so. What is not serialized and the handlers
+		/// subscribed stay the target's.
+		/// </summary>
+		public override void CopyValuesTo(CyDialogData destination)
+		{
+			base.CopyValuesTo(destination);
+			if (destination == this || destination == null || destination.GetType() != GetType())
+				return;
+			for (Type type = GetType(); type != typeof(BaseProperties); type = type.BaseType)
+				foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					if (!field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+						field.SetValue(destination, field.GetValue(this));
+		}
+
 		public virtual new Brivelin.CyAEC.Materials.AECMaterialList Materials { get; set; } = new Brivelin.CyAEC.Materials.AECMaterialList();
 
 		public AECProperties(SerializationInfo info, StreamingContext context)
