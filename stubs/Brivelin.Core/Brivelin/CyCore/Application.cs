@@ -195,8 +195,9 @@ namespace Brivelin.CyCore
                 s_previousDocManager = DocManager;
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
-            // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
+            // A fresh start of the core has no categories and no registered properties: the plug-ins' Initialize adds them.
             Categories.Clear();
+            s_baseProperties.Clear();
             IsInitialized = true;
         }
 
