@@ -195,9 +195,10 @@ namespace Brivelin.CyCore
                 s_previousDocManager = DocManager;
             DocManager = new DocManager();
             s_plugInHost = new PlugInHost();
-            // A fresh start of the core has no categories: the plug-ins' Initialize adds them.
+            // A fresh start of the core has no categories, page handlers or registered properties: the plug-ins' Initialize adds them.
             Categories.Clear();
             BaseProperties.ForgetPageHandlers();
+            s_baseProperties.Clear();
             IsInitialized = true;
         }
 

@@ -81,8 +81,10 @@ namespace Brivelin.CyAEC.Elements
 			: base(doc)
 		{
 			Position = position == null ? null : new Vector3(position);
+			// The chimney takes its own copies of the properties (they belong to it), whose size is its own.
 			if (properties != null)
-				Properties.AddRange(properties);
+				foreach (BaseProperties props in properties)
+					Properties.Add((BaseProperties)props.Clone());
 			Story = story;
 		}
 

@@ -82,8 +82,9 @@ namespace Brivelin.CyAEC.Elements
             : base(doc)
         {
             Position = position == null ? null : new Vector3(position);
+            // The support takes its own copy of the properties (they belong to it), whose size is its own.
             if (properties != null)
-                objectProps.Add(properties);
+                objectProps.Add((BaseProperties)properties.Clone());
         }
 
         public Vector3 Position { get; set; }
