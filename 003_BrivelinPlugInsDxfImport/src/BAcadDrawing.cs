@@ -13,6 +13,11 @@ namespace Brivelin.PlugIns.DxfImport
     [Serializable]
     public class BAcadDrawing : BSymbol, ICustomTaskProvider
     {
+        protected BAcadDrawing(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BAcadDrawing(Document document, V2DObjectList objectList, string fileName)
             : base(document, new V2DObjectCollList(objectList), fileName)
         {

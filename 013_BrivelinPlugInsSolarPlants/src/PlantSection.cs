@@ -13,6 +13,7 @@ namespace Brivelin.PlugIns.SolarPlants
    /// <summary>
    /// Describes a plant section
    /// </summary>
+   [System.Serializable]
    public class PlantSection
    {
       #region Declarations

@@ -9,6 +9,7 @@ namespace Brivelin.PlugIns.PlanComposition
 	/// The view manager of a plan sheet. The plug-in hands it the callback that creates the sheet's
 	/// view map, and the one told when the sheet is frozen or unfrozen.
 	/// </summary>
+	[Serializable]
 	public class ViewManPlan : ViewManTopView
 	{
 		public delegate IViewMap ViewMapCreationCallback(IView view, ViewMan viewMan);
@@ -20,8 +21,10 @@ namespace Brivelin.PlugIns.PlanComposition
 		{
 		}
 
+		[field: NonSerialized]
 		public ViewMapCreationCallback ViewMapCreator { get; set; }
 
+		[field: NonSerialized]
 		public FrozenStateChangeCallback FrozenStateChange { get; set; }
 
 		public override IViewMap CreateViewMap(IView view)

@@ -51,6 +51,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
     {
         private int m_DisplaySystemIndexOffset;
         private int m_DisplaySystemSetIndexOffset;
+        [NonSerialized]
         public EventHandler AreaRebuilded;
         private readonly V2DObjectList gridExtentSet = new V2DObjectList();
 

@@ -15,6 +15,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 	/// Catalogue filter whose valid module files and dimension lists are loaded from a per-template
 	/// configuration.
 	/// </summary>
+	[System.Serializable]
 	public class ModulesDisplayFilter : ICatalogFilter {
 
 		private readonly List<string> modules = new List<string>();

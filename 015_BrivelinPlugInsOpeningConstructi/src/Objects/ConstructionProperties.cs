@@ -9,6 +9,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
    /// The properties of a whole construction (its name, whether it is a door, its profiles) and
    /// the dialog that edits them on a copy.
    /// </summary>
+   [Serializable]
    public class ConstructionProperties : BaseProperties, ICyDialogPageProvider
    {
       private readonly Construction construction;

@@ -16,7 +16,9 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 	[Serializable]
 	public abstract class BPlanChild : BaseObject
 	{
+		[NonSerialized]
 		protected ViewMapPlan viewMapPlan;
+		[NonSerialized]
 		protected ViewMap2D viewMapChild;
 		protected V2DPlanChild v2dPlanChild;
 		protected string vpName;

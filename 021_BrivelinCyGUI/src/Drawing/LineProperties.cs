@@ -51,6 +51,7 @@ namespace Brivelin.CyGUI.Drawing
         /// <summary>
         /// Hold the last created pen
         /// </summary>
+        [NonSerialized]
         private Pen mb;
         /// <summary>
         /// Possible protected state data

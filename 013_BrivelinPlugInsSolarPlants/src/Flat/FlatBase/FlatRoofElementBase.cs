@@ -29,6 +29,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.FlatBase
     /// <summary>
     /// Elementklasse von Modulschienen in einer Zeile 
     /// </summary>
+    [Serializable]
     public class FlatRoofElementBase : SolarModulRowElement
     {
         #region Construction & Destruction

@@ -50,6 +50,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 		/// that shares a bit with it.
 		/// </summary>
 		private const int RowLockedModifications = 24575;
+		[NonSerialized]
 		public EventHandler RowRebuilded;
 		protected int displaySystemIndexOffset = 0;
 		protected int displaySystemSetIndexOffset = 0;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyCore
 {
+	[Serializable]
 	public class BConstructionalElement : BaseObject
 	{
 		public BConstructionalElement()

@@ -8,6 +8,11 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BVisuObject : BaseObject
     {
+        protected BVisuObject(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         [NonSerialized] private SceneNode m_node = new SceneNode();
 
         public BVisuObject(Document document) : base(document)

@@ -1,6 +1,7 @@
 // Stand-in for the program's missing core framework.
 using System.Collections.Generic;
 using System;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -19,6 +20,8 @@ namespace Brivelin.CyCore
         [NonSerialized] private Document m_document;
         [NonSerialized] private IBaseObject m_parent;
         [NonSerialized] private IBaseObject[] m_deserializedChildren;
+        [NonSerialized] private List<KeyValuePair<System.Reflection.FieldInfo, object>> m_deserializedFields;
+        [NonSerialized] private List<KeyValuePair<System.Reflection.FieldInfo, Guid>> m_references;
         protected Guid objectGuid = Guid.NewGuid();
         private string m_name;
         protected BaseObjectList baseObjectList;
@@ -40,6 +43,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>Any object a tool or handler attaches to this one (not saved).</summary>
+        [field: NonSerialized]
         public object Tag { get; set; }
 
         public BaseObject()
@@ -79,10 +83,79 @@ namespace Brivelin.CyCore
             objectProps = (Collections.BasePropertiesCollList)info.GetValue("Properties", typeof(Collections.BasePropertiesCollList));
             // The children are complete only when the whole graph is read: they join the list then.
             m_deserializedChildren = (IBaseObject[])info.GetValue("Children", typeof(IBaseObject[]));
+            // The fields of the object's classes, written by GetObjectData; set here and again once the graph is read
+            // (after the classes' own constructors, and with arrays and lists read after the object complete).
+            m_deserializedFields = new List<KeyValuePair<System.Reflection.FieldInfo, object>>();
+            var fields = SerializedFields(GetType()).ToDictionary(f => FieldKey(f));
+            foreach (SerializationEntry entry in info)
+            {
+                System.Reflection.FieldInfo field;
+                if (fields.TryGetValue(entry.Name, out field))
+                    m_deserializedFields.Add(new KeyValuePair<System.Reflection.FieldInfo, object>(field, entry.Value));
+            }
+            SetDeserializedFields();
+        }
+
+        /// <summary>The instance fields that the object's classes save (all but those marked NonSerialized and those written above).</summary>
+        private static IEnumerable<System.Reflection.FieldInfo> SerializedFields(Type type)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
+                                                         System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            for (; type != null && typeof(BaseObject).IsAssignableFrom(type); type = type.BaseType)
+                foreach (System.Reflection.FieldInfo field in type.GetFields(flags))
+                    if (!field.IsNotSerialized && (type != typeof(BaseObject) || field.Name.Contains("k__BackingField")))
+                        yield return field;
+        }
+
+        private static string FieldKey(System.Reflection.FieldInfo field)
+        {
+            return "Field:" + field.DeclaringType.FullName + "." + field.Name;
+        }
+
+        private void SetDeserializedFields()
+        {
+            foreach (var pair in m_deserializedFields)
+            {
+                var reference = pair.Value as ObjectReference;
+                if (reference == null)
+                    pair.Key.SetValue(this, pair.Value);
+                else
+                    (m_references = m_references ?? new List<KeyValuePair<System.Reflection.FieldInfo, Guid>>()).Add(
+                        new KeyValuePair<System.Reflection.FieldInfo, Guid>(pair.Key, reference.Guid));
+            }
+        }
+
+        /// <summary>
+        /// Stands for an object outside the objects copied (the story a wall stands on, a section's opposite one): the copy
+        /// finds it again by its id in the document it joins.
+        /// </summary>
+        [Serializable]
+        private sealed class ObjectReference
+        {
+            public Guid Guid;
+        }
+
+        /// <summary>Whether the object lies in one of the objects being copied (the streaming context's, an object or a list of them); true when none are named.</summary>
+        private static bool IsCopied(IBaseObject baseObject, object copied)
+        {
+            var roots = copied is IBaseObject ? new[] { copied } : copied as System.Collections.IEnumerable;
+            if (roots == null)
+                return true;
+            for (IBaseObject container = baseObject; container != null; container = ContainerOf(container))
+                foreach (object root in roots)
+                    if (root == container)
+                        return true;
+            return false;
         }
 
         void IDeserializationCallback.OnDeserialization(object sender)
         {
+            if (m_deserializedFields != null)
+            {
+                m_references = null;
+                SetDeserializedFields();
+                m_deserializedFields = null;
+            }
             // The properties read belong to the object read (their list's owner and parent are not written).
             if (objectProps != null && objectProps.Owner == null)
             {
@@ -140,6 +213,16 @@ namespace Brivelin.CyCore
             info.AddValue("Name", m_name);
             info.AddValue("Properties", objectProps);
             info.AddValue("Children", baseObjectList.ToArray());
+            foreach (System.Reflection.FieldInfo field in SerializedFields(GetType()))
+            {
+                object value = field.GetValue(this);
+                Guid reference = Guid.Empty;
+                if (value is BaseObject && !IsCopied((BaseObject)value, context.Context))
+                    reference = ((BaseObject)value).ObjectGuid;
+                else if (value == null && m_references != null)
+                    reference = m_references.Find(r => r.Key == field).Value;
+                info.AddValue(FieldKey(field), reference != Guid.Empty ? new ObjectReference { Guid = reference } : value);
+            }
         }
 
         public Guid ObjectGuid
@@ -239,6 +322,19 @@ namespace Brivelin.CyCore
             set
             {
                 m_document = value;
+                if (value != null && m_references != null)
+                {
+                    // The objects a copy refers to outside itself, found in the document it joins.
+                    foreach (var reference in m_references.ToArray())
+                    {
+                        BaseObject found = value.FindObject(reference.Value);
+                        if (found != null && reference.Key.FieldType.IsInstanceOfType(found))
+                        {
+                            reference.Key.SetValue(this, found);
+                            m_references.Remove(reference);
+                        }
+                    }
+                }
                 foreach (IBaseObject child in baseObjectList)
                 {
                     child.Document = value;
@@ -573,7 +669,7 @@ namespace Brivelin.CyCore
         {
             using (var stream = new MemoryStream())
             {
-                var formatter = new BinaryFormatter();
+                var formatter = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.Clone, this));
                 formatter.Serialize(stream, this);
                 stream.Position = 0;
                 var clone = (BaseObject)formatter.Deserialize(stream);

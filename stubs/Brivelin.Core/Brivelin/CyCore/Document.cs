@@ -649,7 +649,8 @@ namespace Brivelin.CyCore
             }
             using (var stream = new MemoryStream())
             {
-                new BinaryFormatter().Serialize(stream, copies.ToArray());
+                // What the copies refer to outside themselves is written as a reference, found again where they are pasted.
+                new BinaryFormatter(null, new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.Clone, copies)).Serialize(stream, copies.ToArray());
                 ModelClipboard.Data = stream.ToArray();
             }
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyNcStruct
 {
 	/// <summary>The named attributes of an NC node.</summary>
+	[System.Serializable]
 	public class NcAttributeList : List<NcAttribute>
 	{
 		/// <summary>The attribute of the name; null where there is none.</summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct
 {
+	[Serializable]
 	public class NcBough : NcNode
 	{
 		public NcBough(NcBaseNode parent)

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct
 {
+	[Serializable]
 	public class NcMovementTranslation
 	{
 		public NcMovementTranslation()

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct
 {
+	[Serializable]
 	public class NcNode : NcBaseNode
 	{
 		/// <summary>The node's solid as one object (null where the node works with its solid list).</summary>

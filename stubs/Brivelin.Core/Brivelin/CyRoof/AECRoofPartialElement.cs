@@ -8,6 +8,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
 {
+	[Serializable]
 	public class AECRoofPartialElement : AECRoofElement
 	{
 		public AECRoofPartialElement()

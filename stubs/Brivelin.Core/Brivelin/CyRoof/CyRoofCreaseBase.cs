@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
 {
+	[Serializable]
 	public class CyRoofCreaseBase
 	{
 		public virtual int GetSurfaceCount()

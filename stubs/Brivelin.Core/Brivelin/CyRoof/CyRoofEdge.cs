@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
 {
+	[Serializable]
 	public class CyRoofEdge : Vector3
 	{
 		public CyRoofEdge()

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyRoof
 {
+	[Serializable]
 	public class CyRoofEdgeInfo
 	{
 		public CyRoofEdgeInfo()

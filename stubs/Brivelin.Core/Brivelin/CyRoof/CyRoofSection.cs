@@ -6,6 +6,7 @@ using System.Collections.Generic;
 namespace Brivelin.CyRoof
 {
 	/// <summary>A section of a roof style: its reference (eaves) edge and its creases, the lowest first.</summary>
+	[Serializable]
 	public class CyRoofSection
 	{
 		private readonly List<CyRoofCreaseBase> m_creases = new List<CyRoofCreaseBase>();

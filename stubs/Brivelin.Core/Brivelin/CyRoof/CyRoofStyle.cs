@@ -15,6 +15,7 @@ namespace Brivelin.CyRoof
 	/// rising inward at the crease's pitch (a verge's plane is vertical and makes no surface); each surface is the part
 	/// of the outline where its plane lies lowest, lifted onto it. That is exact for convex outlines.
 	/// </summary>
+	[Serializable]
 	public class CyRoofStyle
 	{
 		private const double Tolerance = 1e-6;

@@ -11,6 +11,7 @@ using Brivelin.CyMath.Collections;
 
 namespace Brivelin.CyRoof
 {
+	[Serializable]
 	public class CyRoofSurface : Poly3W
 	{
 		public virtual Poly3List Holes { get; set; }

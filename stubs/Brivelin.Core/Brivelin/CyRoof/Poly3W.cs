@@ -12,6 +12,7 @@ namespace Brivelin.CyRoof
 	/// stand-in takes every operand as a convex polygon, which is what the roof library hands it
 	/// (triangles and pieces of them), and gives its results as disjoint convex pieces.
 	/// </summary>
+	[Serializable]
 	public class Poly3W : Poly3
 	{
 		private const double minArea = 1e-14;

@@ -35,12 +35,14 @@ namespace DortaRo.Elements.BarElements
     [Serializable()]
 	public abstract class BarNcBaseElement : NcElement, IAECTreeElement
     {
+		[NonSerialized]
 		public CadTool3dUniversal universalTool3D;
         public int viewTypeFlags;
 
         public override abstract object Clone();
         public override abstract object CloneUndo();
 
+		[NonSerialized]
 		protected SolidObjCollection mExternResultObjs;
 
 		internal bool aho;

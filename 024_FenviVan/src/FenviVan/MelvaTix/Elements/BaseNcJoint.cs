@@ -6,8 +6,18 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements
 {
+	[Serializable]
 	public class BaseNcJoint : AECNcNodeElement
 	{
+		public BaseNcJoint()
+		{
+		}
+
+		protected BaseNcJoint(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		// NC machining: the engine's joint knows the elements it joins; the stand-in's joins none.
 		public virtual BaseObjectCollList GetJointedElements()
 		{

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	[Serializable]
 	public class Crease : RoofCrease
 	{
 		public virtual ISheetProfileData CurrentSheetProfileData { get; set; }

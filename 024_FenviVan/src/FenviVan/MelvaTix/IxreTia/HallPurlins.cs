@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	[Serializable]
 	public class HallPurlins
 	{
 		public virtual double FirstPurlinDistance { get; set; }

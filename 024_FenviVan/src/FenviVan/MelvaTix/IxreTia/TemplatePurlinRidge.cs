@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	[Serializable]
 	public class TemplatePurlinRidge : TemplatePurlin
 	{
 		public TemplatePurlinRidge()

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Collections
 {
+	[Serializable]
 	public class AECElementList : BaseObjectCollList
 	{
 		public AECElementList()

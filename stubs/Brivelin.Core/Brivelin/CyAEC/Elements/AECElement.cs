@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class AECElement : BConstructionalElement, IAECElement
 	{
 		public AECElement CloneWithChildren(TypeList types, bool recursive, Type recursiveStop)
@@ -282,6 +283,7 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The element's solids, built by its ConstructSolidGeometry.</summary>
 		protected Brivelin.CySolid.Collections.SolidCollList solids = new Brivelin.CySolid.Collections.SolidCollList();
 
+		[NonSerialized]
 		private AECElementTree tree;
 
 		/// <summary>The element tree the element belongs to (made for the element when first asked for).</summary>

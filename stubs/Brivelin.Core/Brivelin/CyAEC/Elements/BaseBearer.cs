@@ -8,8 +8,14 @@ using Brivelin.CyMath;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A bearer (under beam or upstand beam): a wall-like beam.</summary>
+    [Serializable]
     public class BaseBearer : BaseWall
     {
+        protected BaseBearer(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseBearer()
         {
         }

@@ -8,8 +8,14 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class BaseChimney : AECElement
 	{
+		protected BaseChimney(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		/// <summary>Which area of a chimney is measured.</summary>
 		public enum AreaType
 		{

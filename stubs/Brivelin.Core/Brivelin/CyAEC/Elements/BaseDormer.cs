@@ -22,6 +22,7 @@ using System.Linq;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class BaseDormer : AECRoofElement
 	{
 		/// <summary>Opens the undo entry of a change of the dormer, holding the dormer as it is.</summary>

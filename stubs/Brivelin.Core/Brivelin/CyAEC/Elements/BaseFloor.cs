@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Elements
     [Serializable]
     public class BaseFloor : BaseObject
     {
+        protected BaseFloor(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseFloor(Document document, BRoom room) : base(document)
         {
             Room = room;

@@ -4,7 +4,17 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
 	/// <summary>A column of a grid of axes.</summary>
+	[System.Serializable]
 	public class BaseGridColumnElement : AECElement
 	{
+		public BaseGridColumnElement()
+		{
+		}
+
+		protected BaseGridColumnElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 	}
 }

@@ -4,7 +4,17 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
 	/// <summary>A row of a grid of axes.</summary>
+	[System.Serializable]
 	public class BaseGridRowElement : AECElement
 	{
+		public BaseGridRowElement()
+		{
+		}
+
+		protected BaseGridRowElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 	}
 }

@@ -17,6 +17,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class BaseRoof : AECRoofElement
 	{
 		/// <summary>Raised when a document with roofs of an older kind has been loaded, for the plug-ins to convert them.</summary>

@@ -5,8 +5,14 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements
 {
+	[Serializable]
 	public class BaseRoofWindow : BaseOpening
 	{
+		protected BaseRoofWindow(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BaseRoofWindow()
 		{
 		}

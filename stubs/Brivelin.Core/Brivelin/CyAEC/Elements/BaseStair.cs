@@ -16,6 +16,11 @@ namespace Brivelin.CyAEC.Elements
     [Serializable]
     public class BaseStair : BaseObject, IDisposable
     {
+        protected BaseStair(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BaseStair(Document document, BStory story, BaseStairProperties properties) : base(document)
         {
             Story = story;

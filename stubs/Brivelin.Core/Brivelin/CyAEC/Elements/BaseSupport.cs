@@ -8,8 +8,14 @@ using Brivelin.CyMath;using System;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A support (column) of a story.</summary>
+    [Serializable]
     public class BaseSupport : AECElement, IAreaProvider
     {
+        protected BaseSupport(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>Which area of a support is measured.</summary>
         public enum SupportAreaType
         {

@@ -4,7 +4,17 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
 	/// <summary>A wooden beam.</summary>
+	[System.Serializable]
 	public class BaseWoodenBeam : AECElement
 	{
+		public BaseWoodenBeam()
+		{
+		}
+
+		protected BaseWoodenBeam(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 	}
 }

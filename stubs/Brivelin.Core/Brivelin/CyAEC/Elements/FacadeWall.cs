@@ -8,8 +8,14 @@ using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A facade wall (a curtain wall with a grid of posts and transoms).</summary>
+    [Serializable]
     public class FacadeWall : BaseWall
     {
+        protected FacadeWall(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public FacadeWall()
         {
         }

@@ -4,6 +4,7 @@ using Brivelin.CyAEC.Elements.Support;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>The properties of a support: its type.</summary>
+    [System.Serializable]
     public class SupportProperties
     {
         public SupportType SupportType { get; set; }

@@ -6,6 +6,7 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>A node of the building model (building, story) with a level.</summary>
+    [Serializable]
     public abstract class AECModelNode : BaseObject
     {
         protected AECModelNode(Document document) : base(document)

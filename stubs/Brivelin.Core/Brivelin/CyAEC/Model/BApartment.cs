@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Model
     [Serializable]
     public class BApartment : BaseObject
     {
+        protected BApartment(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         private ApartmentProperties props;
 
         public BApartment(Document document, BBuilding building, ApartmentProperties props) : base(document)

@@ -11,6 +11,11 @@ namespace Brivelin.CyCore
     [Serializable]
     public class BNorthArrow : BVisuObject
     {
+        protected BNorthArrow(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BNorthArrow(Document document) : base(document)
         {
             objectProps.Add(new NorthArrowProperties());

@@ -16,6 +16,11 @@ namespace Brivelin.CyAEC.Model
     [Serializable]
     public class BRoom : BaseObject, IAreaProvider, IVolumeProvider
     {
+        protected BRoom(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>Which area of a room is measured.</summary>
         public enum AreaType
         {

@@ -5,6 +5,7 @@ using System;
 namespace Brivelin.CyAEC.Model
 {
     /// <summary>What a room label shows.</summary>
+    [Serializable]
     public class RoomLabelProperties
     {
         /// <summary>The values the label shows.</summary>

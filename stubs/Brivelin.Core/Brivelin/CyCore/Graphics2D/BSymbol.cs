@@ -14,6 +14,11 @@ namespace Brivelin.CyCore.Graphics2D
     [Serializable]
     public class BSymbol : BFoil
     {
+        protected BSymbol(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BSymbol()
         {
             Props = new SymbolProperties();
@@ -48,6 +53,7 @@ namespace Brivelin.CyCore.Graphics2D
                 AppliedData(sender ?? this, EventArgs.Empty);
         }
 
+        [field: NonSerialized]
         public event EventHandler AppliedData;
 
         /// <summary>The symbol's 2D objects, scaled by its scale and moved to where it was placed.</summary>

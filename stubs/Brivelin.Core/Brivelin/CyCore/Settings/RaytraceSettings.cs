@@ -4,6 +4,7 @@ using System.Windows.Forms;
 namespace Brivelin.CyCore.Settings
 {
     /// <summary>The settings of the ray tracer (rendering needs the CAD engine).</summary>
+    [System.Serializable]
     public class RaytraceSettings : BaseProperties
     {
         public int Width { get; set; } = 800;

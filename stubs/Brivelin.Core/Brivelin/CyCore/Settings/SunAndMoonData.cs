@@ -5,6 +5,7 @@ using System.Windows.Forms;
 namespace Brivelin.CyCore.Settings
 {
     /// <summary>The sun's position (date, time, place) for the shadows of a 3D view (shading needs the CAD engine).</summary>
+    [Serializable]
     public class SunAndMoonData : BaseProperties
     {
         public DateTime Time { get; set; } = new DateTime(2000, 6, 21, 12, 0, 0);

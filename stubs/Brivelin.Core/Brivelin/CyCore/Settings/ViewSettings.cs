@@ -5,6 +5,7 @@ using Brivelin.CyVisu.Public;
 namespace Brivelin.CyCore.Settings
 {
     /// <summary>The display settings of a 3D view: display mode and background.</summary>
+    [System.Serializable]
     public class ViewSettings : BaseProperties
     {
         public DisplayMode DisplayMode { get; set; } = DisplayMode.FullFeatured;

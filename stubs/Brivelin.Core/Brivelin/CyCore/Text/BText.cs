@@ -8,6 +8,11 @@ namespace Brivelin.CyCore.Text
 	[Serializable]
 	public class BText : BaseObject
 	{
+		protected BText(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BText()
 		{
 		}

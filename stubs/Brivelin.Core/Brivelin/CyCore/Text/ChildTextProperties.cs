@@ -3,6 +3,7 @@
 namespace Brivelin.CyCore.Text
 {
     /// <summary>How a label text follows the object it belongs to.</summary>
+    [System.Serializable]
     public class ChildTextProperties
     {
         /// <summary>Whether the text places itself (else it stays where it was put).</summary>

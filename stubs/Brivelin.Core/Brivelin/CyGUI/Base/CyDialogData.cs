@@ -69,6 +69,7 @@ namespace Brivelin.CyGUI.Base
 		}
 
 		/// <summary>Raised when the data changed underneath its dialog, which shows it anew.</summary>
+		[field: NonSerialized]
 		public event EventHandler UpdateDialog;
 
 		protected void FireUpdateDialog(object sender)
@@ -79,6 +80,7 @@ namespace Brivelin.CyGUI.Base
 
 		/// <summary>Raised when the data's dialog applied it (OK).</summary>
 
+		[field: NonSerialized]
 		public event CyUpdateDialogEventHandler AppliedToObject;
 
 		/// <summary>Raises <see cref="AppliedToObject"/> for the object the data was applied to.</summary>

@@ -4,6 +4,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyNcStruct.Solids
 {
 	/// <summary>A box-shaped CNC solid (a beam's raw body).</summary>
+	[System.Serializable]
 	public class SolidBrick : NcBaseSolid
 	{
 		public SolidBrick(NcBaseNode parent) : base(parent)

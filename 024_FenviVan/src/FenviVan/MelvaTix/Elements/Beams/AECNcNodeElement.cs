@@ -115,6 +115,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 		}
 
 		/// <summary>Solids computed outside the NC tree, which then replace its result (none unless set).</summary>
+		[NonSerialized]
 		protected Brivelin.CyNcStruct.SolidObjCollection mExternResultObjs;
 
 		/// <summary>Marks the flag's values of the element as set by hand (in its properties' ManuelStatus).</summary>

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class AECNcNodeElementProperties : AECProperties
 	{
 		public virtual double Width { get; set; }

@@ -37,6 +37,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
     [Serializable()]
     public class BaseBeamArea : AECElement, ISerializable
     {
+        [NonSerialized]
         public ToolMulti3D multiTool3D = null;
         public Poly3 frontPoly = null;
         public Poly3List borderPolyList = new Poly3List();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BaseSteelGirderProperties : AECNcNodeElementProperties
 	{
 		public virtual string Series { get; set; }

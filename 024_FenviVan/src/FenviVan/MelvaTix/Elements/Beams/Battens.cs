@@ -8,6 +8,7 @@ using System.Collections.Generic;
 namespace FenviVan.MelvaTix.Elements.Beams
 {
 	/// <summary>The battens of a crease: the laths laid along the slope, from the eaves up to the crease's length.</summary>
+	[Serializable]
 	public class Battens
 	{
 		public virtual bool CreateBattens { get; set; }

@@ -42,6 +42,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
     public class BeamCouplingPurlinArea : AECElement, IAECTreeElement
     {
         #region FIELDS
+        [NonSerialized]
         public ToolMulti3D multiTool3D;
         public Poly3List borderPolyList = new Poly3List();
         public Poly3 frontPoly = null;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamDivideProperties : AECProperties
 	{
 		public BeamDivideProperties()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class BeamValleyProperties : BeamAngleValleyProperties
 	{
 		public BeamValleyProperties()

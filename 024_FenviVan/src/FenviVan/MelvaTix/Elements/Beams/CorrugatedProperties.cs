@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class CorrugatedProperties : BaseNcBeamProperties
 	{
 		public CorrugatedProperties()

@@ -7,8 +7,14 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class CorrugatedSheetElement : SheetBaseElement
 	{
+		protected CorrugatedSheetElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public CorrugatedSheetElement(Document doc, Matrix34 matrix, double length, CorrugatedProperties corrugatedProperties, Poly2 crossSectionPoly)
 			: base(doc, matrix, length, corrugatedProperties, crossSectionPoly)
 		{

@@ -4,8 +4,18 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class EavesBoard : BaseNcBeam
 	{
+		public EavesBoard()
+		{
+		}
+
+		protected EavesBoard(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public virtual double Width { get; set; }
 
 		public virtual bool WithCreateEavesBoard { get; set; }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class ParamFieldDivider
 	{
 		public virtual double mBeamWidthLeft { get; set; }

@@ -7,8 +7,14 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class StandingSeamElement : SheetBaseElement
 	{
+		protected StandingSeamElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public StandingSeamElement(Document doc, Matrix34 matrix, double length, StandingSeamProperties standingSeamProperties, Poly2 crossSectionPoly)
 			: base(doc, matrix, length, standingSeamProperties, crossSectionPoly)
 		{

@@ -7,8 +7,14 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Beams
 {
+	[Serializable]
 	public class TrapezoidaleElement : SheetBaseElement
 	{
+		protected TrapezoidaleElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public TrapezoidaleElement(Document doc, Matrix34 matrix, double length, TrapezoidaleProperties trapezoidaleProperties, Poly2 crossSectionPoly)
 			: base(doc, matrix, length, trapezoidaleProperties, crossSectionPoly)
 		{

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.FlatRoof
 {
+	[Serializable]
 	public class FlatRoofElement : BaseRoofSurface
 	{
 		public FlatRoofElement(Document doc, RoofSurfaceProperties props, CyRoofSurface surPoly)

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.FlatRoof
 {
+	[Serializable]
 	public class FlatRoofWindZoneProperties : RoofSurfaceProperties
 	{
 		/// <summary>The wind-zone widths of the edge at <paramref name="index"/>; null past the last edge.</summary>

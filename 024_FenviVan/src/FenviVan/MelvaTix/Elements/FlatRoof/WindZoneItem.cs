@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.FlatRoof
 {
+	[Serializable]
 	public class WindZoneItem
 	{
 		public virtual double Width_0 { get; set; }

@@ -16,8 +16,14 @@ using System.Linq;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofCrease : AECRoofElement
 	{
+		protected BaseRoofCrease(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BaseRoofCrease()
 		{
 		}

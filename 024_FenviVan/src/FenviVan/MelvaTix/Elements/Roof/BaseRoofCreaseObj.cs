@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofCreaseObj
 	{
 		public virtual Poly3List roofSurfaces { get; set; }

@@ -13,8 +13,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 	/// A verge overhang of a crease (the verge tool makes it): the stretch of its eaves from P1 to P2, reaching out to P3
 	/// beside P1, as its properties hold them. It hangs under its crease, whose battens keep clear of its contour.
 	/// </summary>
+	[Serializable]
 	public class BaseRoofDragg : AECRoofElement
 	{
+		protected BaseRoofDragg(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BaseRoofDragg()
 		{
 		}

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofLivingSurface : BaseRoofSurfacePlate
 	{
 		public BaseRoofLivingSurface(Document doc, RoofSurfacePlateProperties props, CyRoofSurface surPoly)

@@ -40,9 +40,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
   {
     private BStory parentStory;
+    [NonSerialized]
     private List<RoofSurfaceMergeGroupData> surfaceSolids;
+    [NonSerialized]
     private List<RoofSurfaceMergeGroupData> surfaceSolidsForDiff;
     private List<RoofSolidHelpElement> roofStyleDataCont;
+    [NonSerialized]
     private CyGUI.CyProgressDialog progressDlg;
     private Brivelin.CyCore.Collections.BaseObjectCollList myTemporarChildren;
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofOuterSurface : BaseRoofSurfacePlate
 	{
 		public BaseRoofOuterSurface(Document document, RoofOuterSurfaceProperties roofOuterSurfaceProperties, CyRoofSurface surface)

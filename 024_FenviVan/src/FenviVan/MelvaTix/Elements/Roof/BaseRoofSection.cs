@@ -10,8 +10,14 @@ using System.Linq;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofSection : AECRoofElement
 	{
+		protected BaseRoofSection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public virtual RoofSectionProperties SectionProperties { get; set; }
 
 		/// <summary>Constructs the section's creases (their frames, surfaces and rafter axes).</summary>

@@ -42,8 +42,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         : BaseRoof, IAECTreeElement, IReshapeable {
 
         internal BaseObjectCollList chimneyList;
+        [NonSerialized]
         internal CyRoofStyle layerBuffer;
         protected CyRoofStyle roofDoubleLayerBottom;
+        [NonSerialized]
         protected CyProgressDialog progressDialog;
         protected Poly2List tempOutLineConturs;
         private static List<BaseRoof> roofsToConvert;

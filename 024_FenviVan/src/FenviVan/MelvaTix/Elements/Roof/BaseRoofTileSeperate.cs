@@ -4,8 +4,18 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class BaseRoofTileSeperate : AECRoofElement
 	{
+		public BaseRoofTileSeperate()
+		{
+		}
+
+		protected BaseRoofTileSeperate(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public virtual RoofTileSeperateProperties TileProperties { get; set; } = new RoofTileSeperateProperties();
 	}
 }

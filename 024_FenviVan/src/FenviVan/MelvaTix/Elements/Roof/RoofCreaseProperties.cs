@@ -5,6 +5,7 @@ using System;
 namespace FenviVan.MelvaTix.Elements.Roof
 {
 	/// <summary>The properties of a crease element: its crease data.</summary>
+	[Serializable]
 	public class RoofCreaseProperties : AECProperties
 	{
 		public RoofCreaseProperties()

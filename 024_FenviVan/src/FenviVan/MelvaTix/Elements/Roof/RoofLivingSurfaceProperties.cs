@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofLivingSurfaceProperties : RoofSurfacePlateProperties
 	{
 		public RoofLivingSurfaceProperties()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofOuterSurfaceProperties : RoofSurfacePlateProperties
 	{
 		public RoofOuterSurfaceProperties()

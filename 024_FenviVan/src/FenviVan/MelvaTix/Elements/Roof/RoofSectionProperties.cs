@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofSectionProperties : AECProperties
 	{
 		public RoofSectionProperties()

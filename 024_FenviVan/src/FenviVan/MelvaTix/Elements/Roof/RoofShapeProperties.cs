@@ -9,6 +9,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofShapeProperties : RoofStyleBaseProperties
 	{
 		/// <summary>The properties of roof shapes (BaseRoofShape).</summary>

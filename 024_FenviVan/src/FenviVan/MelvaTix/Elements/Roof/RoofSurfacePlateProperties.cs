@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofSurfacePlateProperties : RoofSurfaceProperties
 	{
 		public RoofSurfacePlateProperties()

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofSurfaceProperties : AECProperties
 	{
 		public RoofSurfaceProperties()

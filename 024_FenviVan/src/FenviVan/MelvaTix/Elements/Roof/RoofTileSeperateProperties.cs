@@ -3,6 +3,7 @@ using Brivelin.CyAEC.Elements;
 namespace FenviVan.MelvaTix.Elements.Roof
 {
 	/// <summary>The properties of a separately laid tile area of a roof.</summary>
+	[System.Serializable]
 	public class RoofTileSeperateProperties : AECProperties
 	{
 		/// <summary>

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class RoofWindZoneProperties : RoofSurfaceProperties
 	{
 		/// <summary>Whether the zone's widths follow its roof surface (as a zone does until it is edited by hand).</summary>

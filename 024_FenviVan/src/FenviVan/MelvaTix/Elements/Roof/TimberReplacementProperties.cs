@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
+	[Serializable]
 	public class TimberReplacementProperties : AECProperties
 	{
 		public virtual eReplacementTypes Type { get; set; }

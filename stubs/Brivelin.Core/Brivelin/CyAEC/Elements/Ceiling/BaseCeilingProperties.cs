@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Ceiling
 {
     /// <summary>The properties of a ceiling.</summary>
+    [Serializable]
     public class BaseCeilingProperties : AECProperties
     {
         public BaseCeilingProperties(bool readDefaults) : this(typeof(BaseCeiling), readDefaults)

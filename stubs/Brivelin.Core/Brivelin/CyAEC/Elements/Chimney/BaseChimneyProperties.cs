@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Chimney
 {
     /// <summary>The properties of a chimney.</summary>
+    [Serializable]
     public class BaseChimneyProperties : AECProperties
     {
         public BaseChimneyProperties(bool readDefaults) : base(typeof(BaseChimney), 0)

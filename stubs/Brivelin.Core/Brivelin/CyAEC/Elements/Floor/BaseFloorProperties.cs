@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Floor
 {
     /// <summary>The properties of a floor.</summary>
+    [Serializable]
     public class BaseFloorProperties : AECProperties
     {
         public BaseFloorProperties() : base(typeof(BaseFloor), 0)

@@ -9,8 +9,14 @@ using Brivelin.CyCore;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A foundation slab: its outline, openings, thickness and layers.</summary>
+    [Serializable]
     public class BaseFoundation : AECElement
     {
+        protected BaseFoundation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
 
         public BaseFoundation()
         {

@@ -8,6 +8,7 @@ using Brivelin.CyGUI.Drawing;
 namespace Brivelin.CyAEC.Elements.Foundation
 {
     /// <summary>The properties of a foundation of one type.</summary>
+    [Serializable]
     public class BaseFoundationProperties : AECProperties
     {
         public BaseFoundationProperties(FoundationType type, bool readDefaults) : base(typeof(BaseFoundation), (int)type)

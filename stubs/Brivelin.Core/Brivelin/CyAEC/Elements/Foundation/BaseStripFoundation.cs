@@ -9,8 +9,14 @@ using Brivelin.CyAEC.Model;
 namespace Brivelin.CyAEC.Elements
 {
     /// <summary>A strip foundation under walls: laid out and measured like a wall.</summary>
+    [Serializable]
     public class BaseStripFoundation : BaseWall
     {
+        protected BaseStripFoundation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
 
         public BaseStripFoundation()
         {

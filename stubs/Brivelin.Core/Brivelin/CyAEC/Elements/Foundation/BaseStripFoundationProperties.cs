@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Foundation
 {
     /// <summary>The properties of a strip foundation.</summary>
+    [Serializable]
     public class BaseStripFoundationProperties : Brivelin.CyAEC.Elements.Wall.BaseWallProperties
     {
     /// <summary>Strip properties: their texture lies by one placement (the one their page shows).</summary>

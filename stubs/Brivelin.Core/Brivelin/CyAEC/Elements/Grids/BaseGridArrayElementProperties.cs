@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Grids
 {
     /// <summary>The properties of an element of a grid array (row or column).</summary>
+    [Serializable]
     public class BaseGridArrayElementProperties : AECProperties
     {
 

@@ -4,6 +4,7 @@ using System;
 namespace Brivelin.CyAEC.Elements.Grids
 {
     /// <summary>The properties of a row of a grid.</summary>
+    [Serializable]
     public class BaseGridRowElementProperties : BaseGridArrayElementProperties
     {
 

@@ -63,6 +63,7 @@ namespace Brivelin.CyAEC.Elements.Layer
 			return false;
 		}
 
+		[field: NonSerialized]
 		public event EventHandler ThicknessChanged;
 
 		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it).</summary>

@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Elements.Openings
 	[Serializable]
 	public class BSillText : BaseObject
 	{
+		protected BSillText(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		/// <summary>A sill text of the opening (added to its children), in the text properties given.</summary>
 		public BSillText(Document doc, BaseOpening opening, IView view, TextProperties textProps) : base(doc)
 		{

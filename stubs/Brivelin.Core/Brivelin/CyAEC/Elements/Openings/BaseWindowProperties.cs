@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Openings
 {
     /// <summary>The properties of a window.</summary>
+    [Serializable]
     public class BaseWindowProperties : OpeningObjectProperties
     {
         public BaseWindowProperties() : base(typeof(BaseWindow), 0)

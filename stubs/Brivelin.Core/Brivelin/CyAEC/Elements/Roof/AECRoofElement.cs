@@ -13,6 +13,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class AECRoofElement : AECElement, Brivelin.CyCore.Quantities.IAreaProvider, Brivelin.CyCore.Quantities.ILengthProvider
 	{
 		/// <summary>The topmost roof element at or above the element (a section's roof), or null when it is none.</summary>

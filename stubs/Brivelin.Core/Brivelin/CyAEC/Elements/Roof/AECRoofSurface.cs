@@ -14,6 +14,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class AECRoofSurface : AECRoofElement
 	{
 		/// <summary>Overridden by the parts' surface elements that change their shape; the base surface has none to change.</summary>

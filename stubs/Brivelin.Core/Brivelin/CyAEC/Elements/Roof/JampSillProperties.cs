@@ -2,6 +2,7 @@
 namespace Brivelin.CyAEC.Elements.Roof
 {
 	/// <summary>The jamb wall and sill under a roof section's eaves.</summary>
+	[System.Serializable]
 	public class JampSillProperties
 	{
 		/// <summary>The distance of the jamb wall from the eaves line.</summary>

@@ -2,6 +2,7 @@
 namespace Brivelin.CyAEC.Elements.Roof
 {
 	/// <summary>The cladding of a roof: its thickness above the rafters.</summary>
+	[System.Serializable]
 	public class RoofCladdingProperties
 	{
 		public virtual double CladdingThickness { get; set; }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class RoofCrease
 	{
 		/// <summary>Adds the outline's points to the hole surface as its edges, each bordering an element.</summary>

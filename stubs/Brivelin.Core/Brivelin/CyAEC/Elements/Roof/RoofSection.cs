@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class RoofSection
 	{
 		public virtual Line3 ReferenceEdge { get; set; }

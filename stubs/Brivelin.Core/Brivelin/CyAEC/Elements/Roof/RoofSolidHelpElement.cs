@@ -7,8 +7,18 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class RoofSolidHelpElement : AECElement
 	{
+		public RoofSolidHelpElement()
+		{
+		}
+
+		protected RoofSolidHelpElement(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		/// <summary>Whether the two ask for different layers: other layer properties or other distances (value, crease, projection).</summary>
 		public static bool TestCreate(RoofSolidHelpElement helpEle, RoofSolidHelpElement data)
 		{

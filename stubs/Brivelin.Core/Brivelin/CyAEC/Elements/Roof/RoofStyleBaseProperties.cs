@@ -7,6 +7,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyAEC.Elements.Roof
 {
+	[Serializable]
 	public class RoofStyleBaseProperties : AECProperties
 	{
 		public RoofStyleBaseProperties()

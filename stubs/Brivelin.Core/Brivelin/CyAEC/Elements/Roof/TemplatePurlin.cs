@@ -4,6 +4,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyAEC.Elements.Roof
 {
 	/// <summary>The template of a purlin of a roof section or crease: its place, section and alignment.</summary>
+	[System.Serializable]
 	public class TemplatePurlin
 	{
 		/// <summary>Whether the purlin is built.</summary>

@@ -7,6 +7,11 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 	[Serializable]
 	public class BaseSolarPanel : BaseRoofPanel
 	{
+		protected BaseSolarPanel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BaseSolarPanel()
 		{
 		}

@@ -89,6 +89,7 @@ namespace Brivelin.CyAEC.Elements.RoofPanels
 		public string MidClampFile { get; set; }
 
 		/// <summary>Raised when the data have been changed, so that the plant lays its mounting again.</summary>
+		[field: NonSerialized]
 		public event EventHandler SystemUpdated;
 
 		/// <summary>Tells the plant that the data have changed.</summary>

@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Elements.Stair
     [Serializable]
     public class BStairText : BaseObject
     {
+        protected BStairText(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BStairText(Document document, BaseStair stair, IView view, TextProperties properties) : base(document)
         {
             Stair = stair;

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Support
 {
     /// <summary>The properties of a support of one cross section.</summary>
+    [Serializable]
     public class BaseSupportProperties : AECProperties
     {
     public BaseSupportProperties(SupportType supportType, bool readDefaults) : this(supportType)

@@ -9,6 +9,11 @@ namespace Brivelin.CyAEC.Elements.Terrain
     [Serializable]
     public class BHeightPointText : BText
     {
+        protected BHeightPointText(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public BHeightPointText(Document document, TerrainFormHeightPoint heightPoint, IView view, TextProperties textProps)
         {
             Document = document;

@@ -4,6 +4,7 @@ using System;
 namespace Brivelin.CyAEC.Elements.Wall
 {
     /// <summary>A wall that another wall meets, and where.</summary>
+    [Serializable]
     public class IntersectionWall
     {
         public IntersectionWall(BaseWall wall, IntersectionLocation location)

@@ -8,6 +8,11 @@ namespace FenviVan.MelvaTix.Elements.Roof.Cladding
 	[Serializable]
 	public class BaseInternalCladding : AECElement
 	{
+		protected BaseInternalCladding(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public BaseInternalCladding()
 		{
 		}

@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements;
 namespace Brivelin.CyAEC.Elements.Wall.FacadeGrid
 {
     /// <summary>The grid (posts and transoms) of a facade wall.</summary>
+    [Serializable]
     public class FacadeWallGridProperties : AECProperties
     {
     public FacadeWallGridProperties()
