@@ -516,6 +516,52 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
         }
 
+        [Fact]
+        public void ARoofWithItsDormerRoofWindowSolarPanelAndWallsIsSavedAndOpenedAgainWhole()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+            CategoryToolsData category = Category;
+            category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+            Click(new Vector3(2, 5, 0));
+            category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
+            Click(new Vector3(7, 5, 0));
+            ToolsData outer = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, outer.ToolID);
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 0, 0));
+            _document.ToolStack.AbortAllTools();
+            List<string> saved = Contents(_document);
+            Assert.Contains(saved, c => c.StartsWith("BaseDormerShape")); 
+            Assert.Contains(saved, c => c.StartsWith("BaseRoofWindow"));
+            Assert.Contains(saved, c => c.StartsWith("BaseSolarPanel"));
+
+            string fileName = Path.Combine(Path.GetTempPath(), "Roof" + Guid.NewGuid().ToString("N") + ".cyc");
+            List<string> shown = Dialogs.Answer(() => m_program.Click("SaveAs"), Dialogs.FileName(fileName));
+            Assert.True(File.Exists(fileName), string.Join(";", shown));
+            m_program.Click("Close");
+            Dialogs.Answer(() => m_program.Click("Open"), Dialogs.FileName(fileName));
+            Document opened = Application.DocList.Single(d => d.DocumentFileName == fileName);
+            Assert.Equal(saved, Contents(opened));
+            Application.DocManager.CloseDocument(opened);
+        }
+
+        /// <summary>Each object of the document (its type, its place, its properties' values), in a fixed order.</summary>
+        private static List<string> Contents(Document document)
+        {
+            return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).Distinct().OfType<BaseObject>()
+                .Where(o => !(o is BView)).Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
+                .OrderBy(c => c).ToList();
+        }
+
+        private static IEnumerable<string> Values(object data)
+        {
+            return data.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && (p.PropertyType.IsPrimitive || p.PropertyType == typeof(string)))
+                .Select(p => p.Name + "=" + p.GetValue(data));
+        }
+
         /// <summary>The pitch of a new roof's creases (radians).</summary>
         private static double Pitch
         {

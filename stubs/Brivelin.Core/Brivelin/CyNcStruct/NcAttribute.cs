@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct
 {
+	[Serializable]
 	public class NcAttribute
 	{
 		public virtual string mName { get; set; }

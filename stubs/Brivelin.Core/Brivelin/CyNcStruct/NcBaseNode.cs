@@ -22,6 +22,7 @@ namespace Brivelin.CyNcStruct
 		{
 			solids = (List<NcBaseSolid>)info.GetValue("solids", typeof(List<NcBaseSolid>));
 			clients = (List<NcBaseNode>)info.GetValue("clients", typeof(List<NcBaseNode>));
+			Attributes = (NcAttributeList)info.GetValue("attributes", typeof(NcAttributeList));
 		}
 
 		public List<NcBaseSolid> Solids { get { return solids; } }
@@ -33,6 +34,7 @@ namespace Brivelin.CyNcStruct
 			base.GetObjectData(info, context);
 			info.AddValue("solids", solids);
 			info.AddValue("clients", clients);
+			info.AddValue("attributes", Attributes);
 		}
 
 		public override NcBaseObj Clone(object parentObj)

@@ -7,6 +7,11 @@ namespace Brivelin.CyNcStruct
 	[Serializable]
 	public class NcBough : NcNode
 	{
+		protected NcBough(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public NcBough(NcBaseNode parent)
 			: base(parent)
 		{

@@ -38,6 +38,20 @@ namespace Brivelin.CyNcStruct
 		{
 		}
 
+		protected NcNode(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+			Typ = info.GetInt32("typ");
+			Matrix = (Matrix34)info.GetValue("matrix", typeof(Matrix34));
+		}
+
+		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("typ", Typ);
+			info.AddValue("matrix", Matrix);
+		}
+
 		public virtual int Typ { get; set; }
 
 		/// <summary>Hangs the bough under this node; returns it.</summary>

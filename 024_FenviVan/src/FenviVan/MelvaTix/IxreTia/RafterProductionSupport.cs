@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace FenviVan.MelvaTix.IxreTia
 {
+	[Serializable]
 	public class RafterProductionSupport
 	{
 		public virtual BaseNcBeam parentBeam { get; set; }

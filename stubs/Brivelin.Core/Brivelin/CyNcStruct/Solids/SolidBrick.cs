@@ -7,6 +7,11 @@ namespace Brivelin.CyNcStruct.Solids
 	[System.Serializable]
 	public class SolidBrick : NcBaseSolid
 	{
+		protected SolidBrick(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public SolidBrick(NcBaseNode parent) : base(parent)
 		{
 		}

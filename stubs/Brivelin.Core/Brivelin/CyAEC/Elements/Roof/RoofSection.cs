@@ -48,6 +48,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		public virtual WallInfo WallInfo { get; set; } = new WallInfo();
 
 		/// <summary>The dialog page that shows the section.</summary>
+		[field: NonSerialized]
 		public object DialogPage { get; set; }
 
 		/// <summary>The properties of the purlin under the section's jamb.</summary>
