@@ -259,8 +259,14 @@ namespace Brivelin.ZenlaFen
             _groupBox2.Controls.Add(_textBox2);
             _listBox2.MouseDown += redoListBox_MouseDown;
             _listBox2.MouseMove += redoListBox_MouseMove;
-            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Undo"]).Control = _groupBox1;
-            ((PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Redo"]).Control = _groupBox2;
+            var undo = (PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Undo"];
+            undo.Control = _groupBox1;
+            undo.Opened += UndoPopup_Opened;
+            undo.Closing += UndoPopup_Closing;
+            var redo = (PopupControlContainerTool)utmMDIParentManagerBasis.Tools["Redo"];
+            redo.Control = _groupBox2;
+            redo.Opened += RedoPopup_Opened;
+            redo.Closing += RedoPopup_Closing;
         }
 
         /// <summary>The user interface after the plug-ins registered their tools: status panels, tabbed views, menus built from the tools, version resources.</summary>

@@ -10,6 +10,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyAEC.Elements.Stair;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
@@ -548,12 +549,75 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Application.DocManager.CloseDocument(opened);
         }
 
+        [Fact]
+        public void ARoofASupportAndAStairAreCopiedWholeAndTheirMoveIsUndoneAndRedone()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+            Dialogs.Answer(() =>
+            {
+                m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("SupportRectTool").ToString());
+                Click(new Vector3(20, 3, 0));
+                m_program.Click(StairConstruction.ResourceHelper.GetGuid("StairConObjectHow2").ToString());
+                Click(new Vector3(30, 0, 0));
+                ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(33, 0, 0));
+            }, f => DialogResult.OK);
+            _document.ToolStack.AbortAllTools();
+            var originals = new BaseObject[] { Objects<BaseRoofShape>().Single(), Objects<BaseSupport>().Single(), Objects<BaseStair>().Single() };
+
+            // Copy and Paste (in place), then Move with its copy option: each copy is whole, with its own properties.
+            foreach (BaseObject original in originals)
+                _document.Select(original, original != originals[0]);
+            m_program.Click("Copy");
+            m_program.Click("Paste");
+            Assert.Equal(Contents(originals), Contents(_document.SelectedObjects.Cast<BaseObject>()));
+            _document.Select(Objects<BaseSupport>().First(), false);
+            m_program.Click("MultiCopySelection");
+            Click(new Vector3(20, 3, 0));
+            Click(new Vector3(20, 8, 0));
+            _document.ToolStack.AbortAllTools();
+            List<BaseSupport> supports = Objects<BaseSupport>().ToList();
+            Assert.Equal(new[] { 3.0, 3.0, 8.0 }, supports.Select(p => Math.Round(p.Position.y, 6)).OrderBy(y => y));
+            Assert.Equal(3, supports.Select(p => p.Properties.Cast<BaseProperties>().First()).Distinct().Count());
+            List<BaseRoofShape> roofs = Objects<BaseRoofShape>().ToList();
+            Assert.NotSame(roofs[0].RoofProps, roofs[1].RoofProps);
+            Assert.Empty(roofs[0].FindChildren(typeof(IBaseObject), true).Intersect(roofs[1].FindChildren(typeof(IBaseObject), true)));
+
+            // A roof (with its dormer) and a support moved 10 m, then Undo and Redo (the undo steps put kept copies in their place).
+            var ids = new[] { roofs[0].ObjectGuid, supports[0].ObjectGuid };
+            Func<List<string>> place = () => Contents(ids.Select(_document.FindObject));
+            List<string> before = place();
+            _document.Select(roofs[0], false);
+            _document.Select(supports[0], true);
+            m_program.Click("MoveSelection");
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(0, 10, 0));
+            List<string> moved = place();
+            Assert.NotEqual(before, moved);
+            m_program.Click("Undo");
+            Assert.Equal(before, place());
+            m_program.Click("Redo");
+            Assert.Equal(moved, place());
+        }
+
         /// <summary>Each object of the document (its type, its place, its properties' values), in a fixed order.</summary>
         private static List<string> Contents(Document document)
         {
-            return new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).Distinct().OfType<BaseObject>()
-                .Where(o => !(o is BView)).Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
+            return Contents(new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<BaseObject>().Where(o => !(o is BView)));
+        }
+
+        /// <summary>The objects and their children (type, place, properties' values), in a fixed order.</summary>
+        private static List<string> Contents(IEnumerable<BaseObject> objects)
+        {
+            return objects.SelectMany(Tree).Distinct().Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
                 .OrderBy(c => c).ToList();
+        }
+
+        private static IEnumerable<BaseObject> Tree(BaseObject baseObject)
+        {
+            return new[] { baseObject }.Concat(baseObject.BaseObjectList.OfType<BaseObject>().SelectMany(Tree));
         }
 
         private static IEnumerable<string> Values(object data)

@@ -56,6 +56,28 @@ namespace Brivelin.ZenlaFen.Tests
             Application.DocManager.CloseDocument(document);
         }
 
+        [Fact]
+        public void OpeningTheUndoAndRedoListsPreselectsTheirNewestRow()
+        {
+            Document document = m_program.NewDocument();
+            m_program.PlaceObject("Chair", 1, 1);
+            m_program.PlaceObject("Desk", 5, 5);
+            m_program.Click("Undo");
+            Button("Undo").ShowDropDown();
+            System.Windows.Forms.Application.DoEvents();
+            Assert.Equal(new[] { 0 }, ((ListBox)ProgramFixture.Field(m_program.Window, "_listBox1")).SelectedIndices.Cast<int>());
+            Assert.NotEmpty(((TextBox)ProgramFixture.Field(m_program.Window, "_textBox1")).Text);
+            Button("Undo").HideDropDown();
+            System.Windows.Forms.Application.DoEvents();
+            Assert.Empty(((ListBox)ProgramFixture.Field(m_program.Window, "_listBox1")).SelectedIndices);
+            Button("Redo").ShowDropDown();
+            System.Windows.Forms.Application.DoEvents();
+            Assert.Equal(new[] { 0 }, ((ListBox)ProgramFixture.Field(m_program.Window, "_listBox2")).SelectedIndices.Cast<int>());
+            Assert.NotEmpty(((TextBox)ProgramFixture.Field(m_program.Window, "_textBox2")).Text);
+            Button("Redo").HideDropDown();
+            Application.DocManager.CloseDocument(document);
+        }
+
         private ToolStripSplitButton Button(string key)
         {
             var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");

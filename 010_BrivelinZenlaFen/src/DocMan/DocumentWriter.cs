@@ -35,10 +35,19 @@ namespace Brivelin.ZenlaFen.DocMan
             }
             // The file is written to a temporary name first, so a failed write leaves the old file intact.
             string tempName = fileName + ".tmp";
-            using (var stream = File.Create(tempName))
+            try
             {
-                new BinaryWriter(stream).Write(FileSignature);
-                new BinaryFormatter().Serialize(stream, document.GetDocumentData());
+                using (var stream = File.Create(tempName))
+                {
+                    new BinaryWriter(stream).Write(FileSignature);
+                    new BinaryFormatter().Serialize(stream, document.GetDocumentData());
+                }
+            }
+            catch
+            {
+                // A failed write leaves no temporary file behind either.
+                File.Delete(tempName);
+                throw;
             }
             if (File.Exists(fileName))
             {

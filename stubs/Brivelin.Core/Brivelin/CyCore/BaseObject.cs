@@ -61,6 +61,7 @@ namespace Brivelin.CyCore
         public BaseObject(BaseObject source) : this(source.Document)
         {
             m_name = source.m_name;
+            Transformation = new Transform3D(source.Transformation);
             foreach (BaseProperties properties in source.objectProps)
             {
                 objectProps.Add((BaseProperties)properties.Clone());

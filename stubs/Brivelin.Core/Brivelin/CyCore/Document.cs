@@ -761,6 +761,8 @@ namespace Brivelin.CyCore
                     }
                     else
                     {
+                        // The element's state before the move is kept whether or not its Transform records it (a roof's rebuilds its tree).
+                        DocUndoManager.AddElement(element);
                         element.Transform(matrix, true);
                         OnBaseObjectModified(element, BaseObjectEventDescription.Set, null);
                     }

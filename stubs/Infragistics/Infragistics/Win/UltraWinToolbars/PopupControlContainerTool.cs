@@ -11,6 +11,12 @@ namespace Infragistics.Win.UltraWinToolbars
     {
     }
 
+    /// <summary>Raised (by the root tool) when its control has dropped down.</summary>
+    public event System.EventHandler Opened;
+
+    /// <summary>Raised (by the root tool) when its dropped-down control closes.</summary>
+    public event System.EventHandler Closing;
+
     internal override ToolStripItem CreateItemCore(bool inMenu)
     {
       ToolStripDropDownItem item;
@@ -33,6 +39,9 @@ namespace Infragistics.Win.UltraWinToolbars
           dropDown.Items.Clear();
           dropDown.Items.Add(new ToolStripControlHost(control));
         };
+        PopupControlContainerTool root = (PopupControlContainerTool)RootTool;
+        dropDown.Opened += delegate { if (root.Opened != null) root.Opened(root, System.EventArgs.Empty); };
+        dropDown.Closing += delegate { if (root.Closing != null) root.Closing(root, System.EventArgs.Empty); };
       }
       return item;
     }
