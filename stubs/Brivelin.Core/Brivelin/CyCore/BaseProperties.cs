@@ -129,8 +129,8 @@ namespace Brivelin.CyCore
             // Properties are written field by field: their classes' constructors that read them read only some of their values.
             MemberInfo[] members = FormatterServices.GetSerializableMembers(GetType());
             info.SetType(typeof(FieldSerializedProperties));
-            info.AddValue("FieldSerialized.Type", GetType());
-            info.AddValue("FieldSerialized.Values", FormatterServices.GetObjectData(this, members));
+            info.AddValue("Type", GetType());
+            info.AddValue("Values", FormatterServices.GetObjectData(this, members));
         }
 
         /// <summary>Reads properties written field by field back into an object of their type.</summary>
@@ -143,8 +143,8 @@ namespace Brivelin.CyCore
 
             private FieldSerializedProperties(SerializationInfo info, StreamingContext context)
             {
-                type = (Type)info.GetValue("FieldSerialized.Type", typeof(Type));
-                values = (object[])info.GetValue("FieldSerialized.Values", typeof(object[]));
+                type = (Type)info.GetValue("Type", typeof(Type));
+                values = (object[])info.GetValue("Values", typeof(object[]));
             }
 
             public void GetObjectData(SerializationInfo info, StreamingContext context)
