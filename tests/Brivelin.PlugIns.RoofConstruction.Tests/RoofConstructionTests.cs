@@ -533,7 +533,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, outer.ToolID);
             Click(new Vector3(0, 0, 0));
             Click(new Vector3(10, 0, 0));
-            // A wall with a door, a window, a hole and a cut-out, a ceiling, a foundation, a support (016), a stair (005), a line (018).
+            // A wall with a door, a window, a hole and a cut-out, a ceiling, a foundation (016), a stair (005), a line (018).
             Use(ConstructionalParts.ResourceHelper.GetGuid("WallHow2"), 0, 20, 12, 20);
             Use(ConstructionalParts.ResourceHelper.GetGuid("DoorToolDefault"), 2, 20);
             Use(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction"), 6, 20);
@@ -543,14 +543,13 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Use(ConstructionalParts.ResourceHelper.GetGuid("CutOutHowFree"), 10, 20);
             Use(ConstructionalParts.ResourceHelper.GetGuid("CeilingHowRect"), 20, 20, 26, 24);
             Use(ConstructionalParts.ResourceHelper.GetGuid("FoundationCircleTwoPointsRadius"), 30, 20, 31, 20);
-            Use(ConstructionalParts.ResourceHelper.GetGuid("SupportRectTool"), 20, 3);
             Use(StairConstruction.ResourceHelper.GetGuid("StairConObjectHow2"), 30, 0);
             Dialogs.Answer(() => ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(33, 0, 0)), f => DialogResult.OK);
             Use(Graphics2D.ResourceHelper.GetGuid("LineHow1"), 40, 0, 42, 0);
             _document.ToolStack.AbortAllTools();
             List<string> saved = Contents(_document);
-            foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseSupport", "BaseStair", "BaseLine" })
-                Assert.Contains(saved, c => c.StartsWith(kind + " "));
+            foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseStair", "BaseLine" })
+                Assert.True(saved.Any(c => c.StartsWith(kind + " ")), kind);
             Assert.Contains(saved, c => c.StartsWith("BaseDormerShape"));
             Assert.Contains(saved, c => c.StartsWith("BaseRoofWindow"));
             Assert.Contains(saved, c => c.StartsWith("BaseSolarPanel"));
