@@ -10,6 +10,7 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Tools;
+using Brivelin.CyAEC.Elements.Stair;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
 using Brivelin.CyUtil;
@@ -503,6 +504,141 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                     return page;
             }
             return null;
+        }
+
+        [Fact]
+        public void ARoofWithItsDormerRoofWindowSolarPanelAndWallsIsSavedAndOpenedAgainWhole()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+            CategoryToolsData category = Category;
+            category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+            Click(new Vector3(2, 5, 0));
+            category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
+            Click(new Vector3(7, 5, 0));
+            ToolsData outer = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, outer.ToolID);
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(10, 0, 0));
+            // A wall with a door, a window, a hole and a cut-out, a ceiling, a foundation (016), a stair (005), a line (018).
+            Use(ConstructionalParts.ResourceHelper.GetGuid("WallHow2"), 0, 20, 12, 20);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("DoorToolDefault"), 2, 20);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("WindowToolConstruction"), 6, 20);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("HoleWallTool"));
+            Use(ConstructionalParts.ResourceHelper.GetGuid("HoleHowCircle"), 4, 20, 4.5, 20);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("CutOutTool"));
+            Use(ConstructionalParts.ResourceHelper.GetGuid("CutOutHowFree"), 10, 20);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("CeilingHowRect"), 20, 20, 26, 24);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("FoundationCircleTwoPointsRadius"), 30, 20, 31, 20);
+            Use(StairConstruction.ResourceHelper.GetGuid("StairConObjectHow2"), 30, 0);
+            Dialogs.Answer(() => ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(33, 0, 0)), f => DialogResult.OK);
+            Use(Graphics2D.ResourceHelper.GetGuid("LineHow1"), 40, 0, 42, 0);
+            _document.ToolStack.AbortAllTools();
+            List<string> saved = Contents(_document);
+            foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseStair", "BaseLine" })
+                Assert.True(saved.Any(c => c.StartsWith(kind + " ")), kind);
+            Assert.Contains(saved, c => c.StartsWith("BaseDormerShape"));
+            Assert.Contains(saved, c => c.StartsWith("BaseRoofWindow"));
+            Assert.Contains(saved, c => c.StartsWith("BaseSolarPanel"));
+
+            string fileName = Path.Combine(Path.GetTempPath(), "Roof" + Guid.NewGuid().ToString("N") + ".cyc");
+            List<string> shown = Dialogs.Answer(() => m_program.Click("SaveAs"), Dialogs.FileName(fileName));
+            Assert.True(File.Exists(fileName), string.Join(";", shown));
+            m_program.Click("Close");
+            Dialogs.Answer(() => m_program.Click("Open"), Dialogs.FileName(fileName));
+            Document opened = Application.DocList.Single(d => d.DocumentFileName == fileName);
+            Assert.Equal(saved, Contents(opened));
+            Application.DocManager.CloseDocument(opened);
+        }
+
+        [Fact]
+        public void ARoofASupportAndAStairAreCopiedWholeAndTheirMoveIsUndoneAndRedone()
+        {
+            PitchedRectangleRoof();
+            StartHowTool(1, 0, 0);
+            Answer(DialogResult.OK, dialog => { });
+            Click(new Vector3(5, 1, 0));
+            Dialogs.Answer(() =>
+            {
+                m_program.Click(ConstructionalParts.ResourceHelper.GetGuid("SupportRectTool").ToString());
+                Click(new Vector3(20, 3, 0));
+                m_program.Click(StairConstruction.ResourceHelper.GetGuid("StairConObjectHow2").ToString());
+                Click(new Vector3(30, 0, 0));
+                ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(33, 0, 0));
+            }, f => DialogResult.OK);
+            _document.ToolStack.AbortAllTools();
+            var originals = new BaseObject[] { Objects<BaseRoofShape>().Single(), Objects<BaseSupport>().Single(), Objects<BaseStair>().Single() };
+
+            // Copy and Paste (in place), then Move with its copy option: each copy is whole, with its own properties.
+            foreach (BaseObject original in originals)
+                _document.Select(original, original != originals[0]);
+            m_program.Click("Copy");
+            m_program.Click("Paste");
+            Assert.Equal(Contents(originals), Contents(_document.SelectedObjects.Cast<BaseObject>()));
+            _document.Select(Objects<BaseSupport>().First(), false);
+            m_program.Click("MultiCopySelection");
+            Click(new Vector3(20, 3, 0));
+            Click(new Vector3(20, 8, 0));
+            _document.ToolStack.AbortAllTools();
+            List<BaseSupport> supports = Objects<BaseSupport>().ToList();
+            Assert.Equal(new[] { 3.0, 3.0, 8.0 }, supports.Select(p => Math.Round(p.Position.y, 6)).OrderBy(y => y));
+            Assert.Equal(3, supports.Select(p => p.Properties.Cast<BaseProperties>().First()).Distinct().Count());
+            List<BaseRoofShape> roofs = Objects<BaseRoofShape>().ToList();
+            Assert.NotSame(roofs[0].RoofProps, roofs[1].RoofProps);
+            Assert.Empty(roofs[0].FindChildren(typeof(IBaseObject), true).Intersect(roofs[1].FindChildren(typeof(IBaseObject), true)));
+
+            // A roof (with its dormer) and a support moved 10 m, then Undo and Redo (the undo steps put kept copies in their place).
+            var ids = new[] { roofs[0].ObjectGuid, supports[0].ObjectGuid };
+            Func<List<string>> place = () => Contents(ids.Select(_document.FindObject));
+            List<string> before = place();
+            _document.Select(roofs[0], false);
+            _document.Select(supports[0], true);
+            m_program.Click("MoveSelection");
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(0, 10, 0));
+            List<string> moved = place();
+            Assert.NotEqual(before, moved);
+            m_program.Click("Undo");
+            Assert.Equal(before, place());
+            m_program.Click("Redo");
+            Assert.Equal(moved, place());
+        }
+
+        /// <summary>Clicks a tool's entry and hands the points to the view; dialogs are answered with OK.</summary>
+        private void Use(Guid tool, params double[] xy)
+        {
+            Dialogs.Answer(() =>
+            {
+                m_program.Click(tool.ToString());
+                for (int i = 0; i + 1 < xy.Length; i += 2)
+                    Click(new Vector3(xy[i], xy[i + 1], 0));
+            }, f => DialogResult.OK);
+        }
+
+        /// <summary>Each object of the document (its type, its place, its properties' values), in a fixed order.</summary>
+        private static List<string> Contents(Document document)
+        {
+            return Contents(new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<BaseObject>().Where(o => !(o is BView)));
+        }
+
+        /// <summary>The objects and their children (type, place, properties' values), in a fixed order.</summary>
+        private static List<string> Contents(IEnumerable<BaseObject> objects)
+        {
+            return objects.SelectMany(Tree).Distinct().Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
+                .OrderBy(c => c).ToList();
+        }
+
+        private static IEnumerable<BaseObject> Tree(BaseObject baseObject)
+        {
+            return new[] { baseObject }.Concat(baseObject.BaseObjectList.OfType<BaseObject>().SelectMany(Tree));
+        }
+
+        private static IEnumerable<string> Values(object data)
+        {
+            return data.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && (p.PropertyType.IsPrimitive || p.PropertyType == typeof(string)))
+                .Select(p => p.Name + "=" + p.GetValue(data));
         }
 
         /// <summary>The pitch of a new roof's creases (radians).</summary>

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 namespace Brivelin.CyNcStruct
 {
+	[Serializable]
 	public class NcNode : NcBaseNode
 	{
 		/// <summary>The node's solid as one object (null where the node works with its solid list).</summary>
@@ -35,6 +36,20 @@ namespace Brivelin.CyNcStruct
 		public NcNode(NcBaseNode parent)
 			: base(parent)
 		{
+		}
+
+		protected NcNode(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+			Typ = info.GetInt32("typ");
+			Matrix = (Matrix34)info.GetValue("matrix", typeof(Matrix34));
+		}
+
+		public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("typ", Typ);
+			info.AddValue("matrix", Matrix);
 		}
 
 		public virtual int Typ { get; set; }

@@ -4,8 +4,14 @@ using Brivelin.CyMath;
 namespace Brivelin.CyNcStruct.Solids
 {
 	/// <summary>A box-shaped CNC solid (a beam's raw body).</summary>
+	[System.Serializable]
 	public class SolidBrick : NcBaseSolid
 	{
+		protected SolidBrick(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		public SolidBrick(NcBaseNode parent) : base(parent)
 		{
 		}
