@@ -133,7 +133,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			ParentSection = data;
 		}
 
-		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge, double roof and hall purlins.</summary>
+		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge, double roof, hall purlins and sheet claddings (copies of its own, the current one among them).</summary>
 		public override void CopyValuesFrom(RoofCrease source)
 		{
 			base.CopyValuesFrom(source);
@@ -149,6 +149,18 @@ namespace FenviVan.MelvaTix.IxreTia
 					HallPurlins = new HallPurlins(this);
 				HallPurlins.CopyValues(crData.HallPurlins);
 			}
+			if (crData.TrapezCladding != null)
+				TrapezCladding = (TrapezProfileData)crData.TrapezCladding.Clone();
+			if (crData.CorrugatedSheetCladding != null)
+				CorrugatedSheetCladding = (CorrugatedSheetCladdingData)crData.CorrugatedSheetCladding.Clone();
+			if (crData.StandingSeamCladding != null)
+				StandingSeamCladding = (StandingSeamData)crData.StandingSeamCladding.Clone();
+			ISheetProfileData current = crData.CurrentSheetProfileData;
+			CurrentSheetProfileData = current == null ? null
+				: current == crData.TrapezCladding ? TrapezCladding
+				: current == crData.CorrugatedSheetCladding ? CorrugatedSheetCladding
+				: current == crData.StandingSeamCladding ? (ISheetProfileData)StandingSeamCladding
+				: current;
 		}
 
 		/// <summary>Points the crease's purlin templates at this crease (those of a copied crease still point at its source).</summary>
