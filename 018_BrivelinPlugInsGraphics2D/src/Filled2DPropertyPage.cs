@@ -34,6 +34,10 @@ namespace Brivelin.PlugIns.Graphics2D {
 
 		//#### Constructor & Destructor ##################################################
 
+		public Filled2DPropertyPage() {
+			InitializeComponent();
+		}
+
 		#region Dispose
 
 		protected override void Dispose(bool disposing) {

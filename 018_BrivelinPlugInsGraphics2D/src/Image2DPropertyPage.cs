@@ -24,6 +24,11 @@ namespace Brivelin.PlugIns.Graphics2D
     private System.Windows.Forms.CheckBox chkKeepAspectRatio;
     private System.Windows.Forms.RadioButton optKeepHeight;
 
+    public Image2DPropertyPage()
+    {
+      InitializeComponent();
+    }
+
     /// <summary>
     /// Control cleanup.
     /// </summary>

@@ -78,6 +78,11 @@ namespace Brivelin.PlugIns.Graphics2D
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
 
+		public Line2DPropertyPage()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && (components != null))

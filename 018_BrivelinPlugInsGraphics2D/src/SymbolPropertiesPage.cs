@@ -16,6 +16,11 @@ namespace Brivelin.PlugIns.Graphics2D
     /// </summary>
     public class SymbolPropertiesPage : CyUserDialogPage
     {
+        public SymbolPropertiesPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>Clean up any resources being used.</summary>
         protected override void Dispose( bool disposing )
         {

@@ -51,9 +51,16 @@ namespace Brivelin.CyCore
                 dialog.Text = pageDialog.Text;
                 var pages = new System.Collections.Generic.List<CyDialogPage>();
                 var tabs = new TabControl { Dock = DockStyle.Fill };
+                System.Drawing.Size largest = LargestPage(container.PageNodes);
                 AddPages(tabs, container, container.PageNodes, pages);
                 if (container.PageNodes.Count == 0)
                     return ShowGrid(owner, all, title);
+                // The dialog grows to hold the largest page at the size it was laid out for.
+                dialog.Load += delegate
+                {
+                    System.Drawing.Size shown = tabs.SelectedTab.ClientSize;
+                    dialog.ClientSize += new System.Drawing.Size(System.Math.Max(0, largest.Width - shown.Width), System.Math.Max(0, largest.Height - shown.Height));
+                };
                 dialog.Controls.Add(tabs);
                 tabs.BringToFront();
                 foreach (CyDialogPage page in pages)
@@ -89,6 +96,18 @@ namespace Brivelin.CyCore
         {
             if (tab != null && tab.Controls.Count > 0 && tab.Controls[0] is CyDialogPage)
                 ((CyDialogPage)tab.Controls[0]).ActivatePage(container);
+        }
+
+        /// <summary>The width of the widest and the height of the highest of the pages, as they were laid out.</summary>
+        private static System.Drawing.Size LargestPage(CyPageNodeCollection nodes)
+        {
+            var largest = new System.Drawing.Size();
+            foreach (CyPageNode node in nodes)
+            {
+                System.Drawing.Size size = LargestPage(node.PageNodes);
+                largest = new System.Drawing.Size(System.Math.Max(largest.Width, System.Math.Max(node.Width, size.Width)), System.Math.Max(largest.Height, System.Math.Max(node.Height, size.Height)));
+            }
+            return largest;
         }
 
         private static void AddPages(TabControl tabs, CyDialogPageContainer container, CyPageNodeCollection nodes, System.Collections.Generic.List<CyDialogPage> pages)

@@ -48,6 +48,29 @@ namespace Brivelin.CyCore.Graphics2D
             get { return Props2D != null ? Props2D.LineProps : null; }
         }
 
+        /// <summary>The data of the object's dialog: its own 2D properties (first, a copy where asked) and the others.</summary>
+        public override System.Collections.IList GetDataFromObject(bool deepCopyDataObjects)
+        {
+            System.Collections.IList data = base.GetDataFromObject(deepCopyDataObjects);
+            if (Props2D != null)
+            {
+                data.Insert(0, deepCopyDataObjects ? (Base2DProperties)Props2D.Clone() : Props2D);
+                var dataObjects = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<CyGUI.Base.CyDialogData>(data));
+                foreach (BaseProperties properties in data)
+                    properties.DialogDataObjects = dataObjects;
+            }
+            return data;
+        }
+
+        /// <summary>Takes the edited 2D properties of the object's kind as its own, the others as any object does.</summary>
+        public override bool ApplyDataToObject(System.Collections.IList dataObjects, CyGUI.Base.CyDialogChangeEventArgs eventArgs)
+        {
+            foreach (object edited in dataObjects)
+                if (Props2D != null && edited != Props2D && edited.GetType() == Props2D.GetType())
+                    Props2D = (Base2DProperties)edited;
+            return base.ApplyDataToObject(dataObjects, eventArgs);
+        }
+
         /// <summary>Inserts the object's outline in plan into the view: closed, with the fill of its properties.</summary>
         protected void InsertOutline(ViewMan2D viewMan, Poly3 outline)
         {

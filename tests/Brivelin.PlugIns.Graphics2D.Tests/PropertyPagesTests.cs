@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Brivelin.CyCore;
+using Brivelin.CyCore.Graphics2D;
+using Brivelin.CyGUI.Controls;
+using Brivelin.ZenlaFen.Tests;
+using Xunit;
+using Application = Brivelin.CyCore.Application;
+
+namespace Brivelin.PlugIns.Graphics2D.Tests
+{
+    /// <summary>Edit > Properties on objects drawn with the plug-in's tools: its pages, laid out, write back on OK only.</summary>
+    [Collection("Graphics2D")]
+    public class PropertyPagesTests
+    {
+        private readonly ProgramFixture m_program;
+
+        public PropertyPagesTests(Graphics2DFixture fixture)
+        {
+            m_program = fixture.Program;
+            m_program.EnsureWindow();
+        }
+
+        private void Draw(string howTool, params double[] xy)
+        {
+            m_program.Click(ResourceHelper.GetGuid(howTool).ToString());
+            for (int i = 0; i + 1 < xy.Length; i += 2)
+                m_program.HandPoint(xy[i], xy[i + 1]);
+        }
+
+        /// <summary>Selects the object under the point (What > Select, a click) and opens Edit > Properties; the page of type T is
+        /// handed to the change, whose answer closes the dialog. Returns the layout faults of the dialog.</summary>
+        private List<string> EditProperties<T>(double x, double y, Action<T> change, DialogResult answer) where T : Control
+        {
+            m_program.Click("Select");
+            m_program.HandPoint(x, y);
+            Assert.Single(Application.ActiveDocument.SelectedObjects);
+            var faults = new List<string>();
+            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            {
+                faults.AddRange(Dialogs.LayoutFaults(form));
+                change(All(form).OfType<T>().Single());
+                return answer;
+            });
+            Assert.Single(shown);
+            return faults;
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        private static T Get<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void ALineAFilledAreaAndAnImageShowTheirPagesWhoseValuesReachTheObjectOnOkOnly()
+        {
+            Document document = m_program.NewDocument();
+            BFoil foil = Application.ActiveView.ActiveFoil;
+
+            Draw("LineHow1", 0, 0, 4, 0);
+            BaseLine line = foil.BaseObjectList.OfType<BaseLine>().Single();
+            Assert.Empty(EditProperties<Line2DPropertyPage>(2, 0, page => Get<PenWidthComboBox>(page, "cboPenWidth").PenWidth = 3, DialogResult.OK));
+            Assert.Equal(3f, line.LineProps.LineProps.Width);
+            EditProperties<Line2DPropertyPage>(2, 0, page => Get<PenWidthComboBox>(page, "cboPenWidth").PenWidth = 5, DialogResult.Cancel);
+            Assert.Equal(3f, line.LineProps.LineProps.Width);
+
+            Draw("RectHow1", 0, 2, 3, 4);
+            BaseRect rect = foil.BaseObjectList.OfType<BaseRect>().Single();
+            Assert.Empty(EditProperties<Filled2DPropertyPage>(0, 3, page => Get<NumericEditor>(page, "numSegments").Value = 12, DialogResult.OK));
+            Assert.Equal(12, rect.Props2D.NumSegments);
+            EditProperties<Filled2DPropertyPage>(0, 3, page => Get<NumericEditor>(page, "numSegments").Value = 20, DialogResult.Cancel);
+            Assert.Equal(12, rect.Props2D.NumSegments);
+
+            string image = Path.Combine(m_program.TempFolder, "photo.png");
+            using (var bitmap = new Bitmap(4, 2))
+                bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            Dialogs.Answer(() => m_program.Click(ResourceHelper.GetGuid("ImageHow1").ToString()), Dialogs.FileName(image));
+            m_program.HandPoint(10, 0);
+            m_program.HandPoint(14, 2);
+            BaseImage placed = foil.BaseObjectList.OfType<BaseImage>().Single();
+            Assert.Empty(EditProperties<Image2DPropertyPage>(10, 1, page => Get<NumericEditor>(page, "numWidth").Value = 8, DialogResult.OK));
+            Assert.Equal(8, placed.Props2D.Width);
+            EditProperties<Image2DPropertyPage>(10, 1, page => Get<NumericEditor>(page, "numWidth").Value = 6, DialogResult.Cancel);
+            Assert.Equal(8, placed.Props2D.Width);
+            Application.DocManager.CloseDocument(document);
+        }
+    }
+}
