@@ -96,6 +96,30 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         }
 
         [Fact]
+        public void EditPropertiesOnAUnionShowsItsOperationPageLaidOut()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            PlaceSolid(document, "ToolSolidBox", 0, 0);
+            PlaceSolid(document, "ToolSolidCylinder", 0.5, 0);
+            ClickEditTool("EditObjectsUnion");
+            program.HandPoint(-0.4, 0);
+            program.HandPoint(0.9, 0);
+            Assert.Single(Solids(document));
+
+            program.Click("Select");
+            program.HandPoint(0, 0);
+            var faults = new System.Collections.Generic.List<string>();
+            Assert.Single(Dialogs.Answer(() => program.Click("EditProperties"), form =>
+            {
+                TabPage tab = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BooleanOperationPropertiesPage);
+                faults.AddRange(Dialogs.LayoutFaults(form));
+                Assert.Equal(BooleanOperation.Union.ToString(), tab.Controls.Find("cboOperation", true).Single().Text);
+                return DialogResult.Cancel;
+            }));
+            Assert.Empty(faults);
+        }
+
+        [Fact]
         public void SplitFromTheContextMenuCutsTheSelectedSolidAtTheDrawnLine()
         {
             Document document = NewDocumentBehindHostCheck();
