@@ -156,6 +156,17 @@ namespace Brivelin.PlugIns.Converter.Tests
         }
 
         [Fact]
+        public void TheSceneTreeFillsItsPageAboveItsPropertyGrid()
+        {
+            SceneManager.WriteSceneNode(SceneManager.CreateGroupNode(), Path.Combine(_objects, "empty.cyg"));
+            ShortcutConverterTab tab = Tab();
+            Select(Get<ListView>(tab, "fileView"), "empty.cyg");
+            Control page = Get<TreeView>(tab, "sceneTree").Parent.Parent.Parent;
+            Assert.Empty(Dialogs.LayoutFaults(page));
+            Assert.True(Get<TreeView>(tab, "sceneTree").Height > 0 && Get<PropertyGrid>(tab, "propertyObjProps").Height > 0);
+        }
+
+        [Fact]
         public void ImagesOfAFolderBecomeTexturedObjectsInTheChosenFolder()
         {
             using (var bitmap = new Bitmap(40, 20))
