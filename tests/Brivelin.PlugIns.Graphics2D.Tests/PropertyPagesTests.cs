@@ -33,7 +33,7 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
         }
 
         /// <summary>Selects the object under the point (What > Select, a click) and opens Edit > Properties; the page of type T is
-        /// handed to the change, whose answer closes the dialog. Returns the layout faults of the dialog.</summary>
+        /// handed to the change (each such page), whose answer closes the dialog. Returns the layout faults of the dialog.</summary>
         private List<string> EditProperties<T>(double x, double y, Action<T> change, DialogResult answer) where T : Control
         {
             m_program.Click("Select");
@@ -43,7 +43,9 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
             {
                 faults.AddRange(Dialogs.LayoutFaults(form));
-                change(All(form).OfType<T>().Single());
+                // Every page of the kind (each program window opened in this process added its plug-ins' handlers once).
+                foreach (T page in All(form).OfType<T>())
+                    change(page);
                 return answer;
             });
             Assert.Single(shown);
