@@ -90,7 +90,7 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>
-        /// Each tab shows its page's title (a page made with preInitialize has it once it is built), and the dialog
+        /// Each tab named by its page's type while the page had no title shows the title the built page has, and the dialog
         /// is as large as its largest page's controls need.
         /// </summary>
         private static void FitPages(CyDialog dialog, TabControl tabs, System.Collections.Generic.List<CyDialogPage> pages)
@@ -98,7 +98,7 @@ namespace Brivelin.CyCore
             var content = new System.Drawing.Size(300, 200);
             foreach (CyDialogPage page in pages)
             {
-                if (page.Parent != null && string.IsNullOrEmpty(page.Parent.Text))
+                if (page.Parent != null && page.Parent.Text == page.GetType().Name && !string.IsNullOrEmpty(page.Text))
                     page.Parent.Text = page.Text;
                 foreach (Control control in page.Controls)
                     content = new System.Drawing.Size(System.Math.Max(content.Width, control.Right + 8), System.Math.Max(content.Height, control.Bottom + 8));
