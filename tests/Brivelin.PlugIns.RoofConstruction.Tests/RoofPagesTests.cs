@@ -8,6 +8,10 @@ using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyCore;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyCore.Tools;
+using Brivelin.CyAEC.Elements.RoofPanels;
+using Brivelin.PlugIns.RoofConstruction.Openings;
+using Brivelin.PlugIns.RoofConstruction.RoofPanels;
 using Brivelin.CyMath;
 using Brivelin.ZenlaFen.Tests;
 using FenviVan.MelvaTix.Elements.Beams;
@@ -139,35 +143,115 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                     Editor<NumericEditor>(form, typeof(Dormers.DormerMainPage), "edtstrWidth").Value = 1.5 + i * 0.1;
                     return DialogResult.OK;
                 });
-                // Its sections' and wings' pages need its sections, which the dormer has once placed (not done).
-                Assert.Subset(new HashSet<Type>(pages), new HashSet<Type> { typeof(Dormers.DormerMainPage), typeof(Dormers.DormerWallPage), typeof(RafterPage), typeof(EavesDetails) });
+                Assert.Subset(new HashSet<Type>(pages), new HashSet<Type> { typeof(Dormers.DormerMainPage), typeof(Dormers.DormerWallPage), typeof(RafterPage), typeof(EavesDetails), typeof(RoofSectionPage) });
                 Assert.Empty(faults);
                 BaseDormerShape dormer = Objects<BaseDormerShape>().Single(d => ((DormerBaseProperties)d.DormerProperties).Typ == kind);
                 Assert.Equal(1.5 + i * 0.1, dormer.DormerProperties.Width, 9);
             }
         }
 
+        [Fact]
+        public void EditPropertiesOnADormerOfEachKindPickedByClickingAgainShowsItsPagesAndTheWidthTypedReachesIt()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            string log = Logged(() =>
+            {
+                for (int i = 0; i < Category.CategoryTools[1].SubOrHowTools.Count; i++)
+                {
+                    _document.ToolStack.AbortAllTools();
+                    StartHowTool(1, i, 0);
+                    Dialogs.Answer(() => Click(new Vector3(5, 1, 0)), form => DialogResult.OK);
+                }
+            });
+            Assert.DoesNotContain("Exception", log);
+            var wings = new Dictionary<eDormerTypes, Type> { { eDormerTypes.Triangular, typeof(Dormers.DormerTrianglePage) }, { eDormerTypes.Trapezoidal, typeof(Dormers.DormerTrapezPage) },
+                { eDormerTypes.Arc, typeof(Dormers.DormerArcPage) }, { eDormerTypes.Eyebrow, typeof(Dormers.DormerEyebrowPage) } };
+
+            foreach (BaseDormerShape dormer in Objects<BaseDormerShape>().ToList())
+            {
+                Pick(new Vector3(5, 1, 0), dormer);
+                List<Type> pages = null;
+                List<string> faults = null;
+                EditProperties(form =>
+                {
+                    pages = All(form).OfType<CyDialogPage>().Select(p => p.GetType()).ToList();
+                    faults = Dialogs.LayoutFaults(form);
+                    Editor<NumericEditor>(form, typeof(Dormers.DormerMainPage), "edtstrWidth").Value = 2.5;
+                    return DialogResult.OK;
+                });
+                Assert.Empty(faults);
+                Assert.Subset(new HashSet<Type>(pages), new HashSet<Type> { typeof(Dormers.DormerMainPage), typeof(Dormers.DormerWallPage), typeof(RafterPage) });
+                // Its kind's pages: a section page for the front, left and right (a wing page beside the front's for the rounded and pointed kinds).
+                Type wing;
+                eDormerTypes kind = dormer.DormerProperties.Typ;
+                Assert.Equal(wings.TryGetValue(kind, out wing) ? 1 : 3, pages.Count(p => p == typeof(RoofSectionPage)));
+                if (wing != null)
+                    Assert.Contains(wing, pages);
+                // The dormer is rebuilt: its front section runs along its new width.
+                Assert.Equal(2.5, dormer.DormerProperties.Width, 9);
+                Assert.Equal(2.5, ((BaseRoofSection)dormer.FindChildren(typeof(BaseRoofSection), false)[0]).SectionProperties.Data.ReferenceEdge.Length, 9);
+            }
+        }
+
         // Roof windows and solar panels
+
+        [Theory]
+        [InlineData(2, 0, 2.0, typeof(RoofWindowPropertiesPage))]
+        [InlineData(3, 1, 7.0, typeof(SolarPanelPropertiesPage))]
+        public void EditPropertiesOnARoofWindowAndOnASolarPanelPickedByClickingAgainChangesItsWidthAndHeight(int tool, int howTool, double x, Type pageType)
+        {
+            RectangleRoof(form => DialogResult.OK);
+            ToolsData entry = Category.CategoryTools[tool];
+            entry.SubOrHowTools[howTool].ToolClickHandler(Application.ActiveView, entry.ToolID);
+            Click(new Vector3(x, 5, 0));
+            AECElement element = Objects<AECElement>().Single(e => e is BaseRoofWindow || e is BaseSolarPanel);
+
+            Vector3 centre = element.Transformation.Matrix.MultPoint(new Vector3());
+            Pick(new Vector3(centre.x, centre.y, 0), element);
+            List<string> faults = null;
+            EditProperties(form =>
+            {
+                faults = Dialogs.LayoutFaults(form);
+                Editor<NumericEditor>(form, pageType, "edtstrWidth").Value = 0.9;
+                Editor<NumericEditor>(form, pageType, "edtpgHeight").Value = 1.4;
+                return DialogResult.OK;
+            });
+
+            Assert.Empty(faults);
+            var window = element as BaseRoofWindow;
+            var panel = element as BaseSolarPanel;
+            Assert.Equal(new[] { 0.9, 1.4 }, window != null ? new[] { window.Width, window.Height } : new[] { panel.SolarPanelProps.Width, panel.SolarPanelProps.Height });
+        }
 
         [Fact]
         public void ARoofWindowPlacedLogsNoException()
         {
             RectangleRoof(form => DialogResult.OK);
+            string log = Logged(() =>
+            {
+                CategoryToolsData category = Category;
+                category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
+                Click(new Vector3(5, 1, 0));
+            });
+            Assert.Single(Objects<BaseRoofWindow>());
+            Assert.DoesNotContain("Exception", log);
+        }
+
+        /// <summary>What the core logs (its trace) while the action runs.</summary>
+        private static string Logged(Action action)
+        {
             var log = new System.IO.StringWriter();
             var listener = new System.Diagnostics.TextWriterTraceListener(log);
             System.Diagnostics.Trace.Listeners.Add(listener);
             try
             {
-                CategoryToolsData category = Category;
-                category.CategoryTools[2].SubOrHowTools[0].ToolClickHandler(Application.ActiveView, category.CategoryTools[2].ToolID);
-                Click(new Vector3(5, 1, 0));
+                action();
             }
             finally
             {
                 System.Diagnostics.Trace.Listeners.Remove(listener);
             }
-            Assert.Single(Objects<BaseRoofWindow>());
-            Assert.DoesNotContain("Exception", log.ToString());
+            return log.ToString();
         }
 
         private void EditProperties(Func<Form, DialogResult> answer)
@@ -181,6 +265,16 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             _document.ToolStack.AbortAllTools();
             Click(new Vector3(5, 1, 0));
             Assert.IsAssignableFrom<BaseRoofShape>(_document.SelectedObjects.Cast<object>().Single());
+        }
+
+        /// <summary>The tools ended, a click at the point, and again there (each click on the same objects selects the next) until the element is selected.</summary>
+        private void Pick(Vector3 point, IBaseObject element)
+        {
+            _document.ToolStack.AbortAllTools();
+            Click(point);
+            for (int i = 0; i < ToolSelect.FoundSelection.Count && !_document.SelectedObjects.Contains(element); i++)
+                Click(point);
+            Assert.Same(element, _document.SelectedObjects.Cast<object>().Single());
         }
 
         /// <summary>The editor of that name on the first page of that type, its tab shown as a user clicks it.</summary>

@@ -133,6 +133,20 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual RoofSection ParentSection { get; set; }
 
+		/// <summary>
+		/// The dormer's plan: its front edge, its width along its section's reference edge from its local position (the
+		/// frame of its front section's edge); none without a section.
+		/// </summary>
+		public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(ViewMan2D viewMan)
+		{
+			RoofSection section = ParentSection ?? (DormerProperties == null ? null : DormerProperties.ParentSection);
+			if (section == null || section.ReferenceEdge == null)
+				return null;
+			Line3 edge = section.ReferenceEdge;
+			Matrix34 frame = Matrix34.Translation(DormerProperties.LocalPosition.x, DormerProperties.LocalPosition.y, 0.0) * Matrix34.RotationZ(-Brivelin.CyMath.Util.Atan2(edge.p2.y - edge.p1.y, edge.p2.x - edge.p1.x)) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
+			return new Brivelin.CyMath.Geo2D.Poly2(new[] { new Vector2(frame.MultPoint(new Vector3())), new Vector2(frame.MultPoint(new Vector3(DormerProperties.Width, 0.0, 0.0))) });
+		}
+
 		public BaseDormer(BaseDormer source)
 			: base(source)
 		{

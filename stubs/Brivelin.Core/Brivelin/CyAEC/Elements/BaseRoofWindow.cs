@@ -77,9 +77,11 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The crease the window lies in.</summary>
 		public virtual Roof.RoofCrease ParentRoofCrease { get; set; }
 
-		public override double Width { get; set; }
-
-		public override double Height { get; set; }
+		/// <summary>The window's plan: its opening outline in the roof seen from above.</summary>
+		public override Brivelin.CyMath.Geo2D.Poly2 GetPoly2D(Brivelin.CyCore.ViewMan2D viewMan)
+		{
+			return new Brivelin.CyMath.Geo2D.Poly2(GetOpeningPoly3(OpeningContourType.Simple), Brivelin.CyMath.Util.AxisType.Z);
+		}
 
 		public virtual void SetParentRoofCrease(Roof.RoofCrease data)
 		{

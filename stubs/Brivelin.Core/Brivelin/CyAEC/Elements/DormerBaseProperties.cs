@@ -24,8 +24,8 @@ namespace Brivelin.CyAEC.Elements
 			Materials = source.Materials;
 		}
 
-		/// <summary>The sections a new dormer of this shape is built from.</summary>
-		public virtual RoofSectionList TemplateRoofSections { get; set; }
+		/// <summary>The sections a new dormer of this shape is built from (none once it is built).</summary>
+		public virtual RoofSectionList TemplateRoofSections { get; set; } = new RoofSectionList();
 
 		public virtual RoofSection ParentSection { get; set; }
 
@@ -36,10 +36,15 @@ namespace Brivelin.CyAEC.Elements
 
 		public virtual RoofSection SecRight { get; set; }
 
-		/// <summary>Drops the template sections once the dormer's own sections are made from them, so they are not made twice.</summary>
+		/// <summary>
+		/// The dormer's own sections are made from the template sections: those are its sections' data from then on
+		/// (<see cref="RoofSections"/>), and the templates are dropped, so that they are not made twice.
+		/// </summary>
 		public virtual void Clear()
 		{
-			TemplateRoofSections = null;
+			if (TemplateRoofSections != null && TemplateRoofSections.Count > 0)
+				RoofSections = TemplateRoofSections;
+			TemplateRoofSections = new RoofSectionList();
 		}
 
 		public virtual RoofSectionList RoofSections { get; set; }

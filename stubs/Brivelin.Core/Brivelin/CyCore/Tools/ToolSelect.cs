@@ -29,7 +29,8 @@ namespace Brivelin.CyCore.Tools
 
         /// <summary>
         /// Selects the object under the point, the nearest of those the view picks there (they are kept in
-        /// <see cref="FoundSelection"/>, a group's member as its group); with Ctrl it is added to the selection. A point on no object clears the selection.
+        /// <see cref="FoundSelection"/>, a group's member as its group; a click on the same ones again selects the next); with Ctrl it is
+        /// added to the selection. A point on no object clears the selection.
         /// </summary>
         protected override Result TransferPoint(Vector3 point)
         {
@@ -39,19 +40,22 @@ namespace Brivelin.CyCore.Tools
             var viewMap = currentViewMap as ViewMap2D;
             if (viewMap != null)
                 viewMap.SelectByPoint(point, picked);
-            FoundSelection.Clear();
+            var found = new System.Collections.Generic.List<IBaseObject>();
             foreach (Selection selection in picked)
             {
                 // A member of a group is picked as its (outermost) group; a foil is no such group.
                 IBaseObject hit = selection.BaseObject;
                 while (hit.Parent is BGroup && !(hit.Parent is BFoil))
                     hit = hit.Parent;
-                if (!FoundSelection.Contains(hit))
-                    FoundSelection.Add(hit);
+                if (!found.Contains(hit))
+                    found.Add(hit);
             }
-            Index = 0;
+            // A pick of the same objects again (a click where the last was) selects the next of them.
+            Index = !add && found.Count > 0 && System.Linq.Enumerable.SequenceEqual(found, FoundSelection) ? (Index + 1) % found.Count : 0;
+            FoundSelection.Clear();
+            FoundSelection.AddRange(found);
             if (FoundSelection.Count > 0)
-                document.Select(FoundSelection[0], add);
+                document.Select(FoundSelection[Index], add);
             else if (!add)
                 document.ClearSelection();
             return Result.CompleteNew;

@@ -10,10 +10,10 @@ namespace Brivelin.CyGUI.Base
         {
         }
 
-        /// <summary>Shows the pages that the plug-ins add for the object's properties and writes them back on OK.</summary>
+        /// <summary>Shows the pages that the plug-ins add for the data the object prepares for its dialog and applies them to it on OK (<see cref="Brivelin.CyCore.BaseObject.ShowDialog(IWin32Window)"/>).</summary>
         public DialogResult ShowDialog(IWin32Window owner, Brivelin.CyCore.BaseObject baseObject)
         {
-            return Brivelin.CyCore.PropertiesDialog.ShowPages(owner, System.Linq.Enumerable.Cast<CyDialogData>(baseObject.Properties), Text, false);
+            return baseObject.ShowDialog(owner);
         }
     }
 }

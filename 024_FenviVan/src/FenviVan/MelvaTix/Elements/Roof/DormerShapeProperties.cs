@@ -2,6 +2,7 @@ using System;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
 using System.Collections.Generic;
+using Brivelin.CyMath.Geo3D;
 
 namespace FenviVan.MelvaTix.Elements.Roof
 {
@@ -21,6 +22,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public DormerShapeProperties(eDormerTypes typ) : base(typeof(BaseDormerShape), (int)typ)
 		{
 			Typ = typ;
+			TemplateRoofSections = ShapeSections();
 		}
 
 		public DormerShapeProperties(DormerShapeProperties source) : base(source)
@@ -30,6 +32,24 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			Width = source.Width;
 			IsCursoring = source.IsCursoring;
 			RoofSections = source.RoofSections;
+			if (source.TemplateRoofSections != null && source.TemplateRoofSections.Count > 0)
+				TemplateRoofSections = ShapeSections();
+		}
+
+		/// <summary>
+		/// The sections a new dormer is built from: its front (along its width), left and right side, on the edges of
+		/// its frame that the dormer puts in place (SetSectionCoordinates), each with a crease of the default pitch.
+		/// </summary>
+		private static RoofSectionList ShapeSections()
+		{
+			var sections = new RoofSectionList();
+			foreach (Line3 edge in new[] { new Line3(0.0, 0.0, 0.0, 1.0, 0.0, 0.0), new Line3(0.0, 1.0, 0.0, 0.0, 0.0, 0.0), new Line3(1.0, 0.0, 0.0, 1.0, 1.0, 0.0) })
+			{
+				var section = new IxreTia.Section { ReferenceEdge = edge };
+				section.CalcCreases();
+				sections.Add(section);
+			}
+			return sections;
 		}
 
 		/// <summary>Whether the properties belong to a dormer shown as the cursor of a tool.</summary>

@@ -22,8 +22,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 			if (this.cursor == null)
 				this.cursor = new CursorDormer(this);
-			dormerProps = Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)dormerType, typeof(DormerShapeProperties)) as DormerBaseProperties
-				?? new DormerShapeProperties(dormerType);
+			// The dormer placed takes a copy of the registered properties (the sections it is built from are its own).
+			DormerShapeProperties registered = Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)dormerType, typeof(DormerShapeProperties)) as DormerShapeProperties;
+			dormerProps = registered != null ? new DormerShapeProperties(registered) : new DormerShapeProperties(dormerType);
 		}
 
 		public override BasePropertiesCollList Properties
