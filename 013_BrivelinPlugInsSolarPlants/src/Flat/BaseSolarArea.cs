@@ -53,6 +53,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         private int m_DisplaySystemSetIndexOffset;
         [NonSerialized]
         public EventHandler AreaRebuilded;
+        [NonSerialized]
         private readonly V2DObjectList gridExtentSet = new V2DObjectList();
 
         #region ' constructor '
@@ -761,6 +762,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         public override void OnDeserializationFinished()
         {
             base.OnDeserializationFinished();
+            // The grid does not save its area: it takes it again before the parts list reads the grid.
+            Props.Grid.Nb(this);
             var partsProps = Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (partsProps != null)
                 PartsListCreator.GenerateList(this, partsProps);

@@ -54,6 +54,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 		public EventHandler RowRebuilded;
 		protected int displaySystemIndexOffset = 0;
 		protected int displaySystemSetIndexOffset = 0;
+		[NonSerialized]
 		protected readonly V2DObjectList replacement2D = new V2DObjectList();
 		#endregion
 

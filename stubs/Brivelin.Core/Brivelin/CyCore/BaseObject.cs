@@ -97,14 +97,14 @@ namespace Brivelin.CyCore
             SetDeserializedFields();
         }
 
-        /// <summary>The instance fields that the object's classes save (all but those marked NonSerialized and those written above).</summary>
+        /// <summary>The instance fields that the object's classes save (all but those marked NonSerialized and those written above; of the base its drawing priority).</summary>
         private static IEnumerable<System.Reflection.FieldInfo> SerializedFields(Type type)
         {
             const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
                                                          System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
             for (; type != null && typeof(BaseObject).IsAssignableFrom(type); type = type.BaseType)
                 foreach (System.Reflection.FieldInfo field in type.GetFields(flags))
-                    if (!field.IsNotSerialized && (type != typeof(BaseObject) || field.Name.Contains("k__BackingField")))
+                    if (!field.IsNotSerialized && (type != typeof(BaseObject) || field.Name.Contains("k__BackingField") || field.Name == "drawingPriority"))
                         yield return field;
         }
 

@@ -12,7 +12,6 @@ namespace Brivelin.CyAEC.Elements
 	[Serializable]
 	public class BaseRoofPanel : AECElement
 	{
-		[NonSerialized]
 		private RoofCrease parentRoofCrease;
 
 		public BaseRoofPanel()

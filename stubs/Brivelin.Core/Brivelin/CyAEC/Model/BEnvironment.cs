@@ -34,11 +34,17 @@ namespace Brivelin.CyAEC.Model
         }
 
         /// <summary>The building new elements go into: the chosen one, else the first.</summary>
-        [NonSerialized] private Terrain m_terrain;
+        private Terrain m_terrain;
 
+        /// <summary>The terrain, made on first use; read from a file its foil (outside the document's foils) takes the document.</summary>
         public Terrain Terrain
         {
-            get { return m_terrain ?? (m_terrain = new Terrain(Document)); }
+            get
+            {
+                if (m_terrain != null && m_terrain.Foil.Document == null)
+                    m_terrain.Foil.Document = Document;
+                return m_terrain ?? (m_terrain = new Terrain(Document));
+            }
         }
 
         /// <summary>The foil new buildings are inserted into before they join the environment.</summary>

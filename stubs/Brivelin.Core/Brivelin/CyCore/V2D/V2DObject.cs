@@ -6,6 +6,7 @@ namespace Brivelin.CyCore.V2D
 	/// <summary>
 	/// A 2D drawing object.
 	/// </summary>
+	[System.Serializable]
 	public abstract class V2DObject
 	{
 		/// <summary>How the object's lines are drawn.</summary>
