@@ -472,14 +472,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                 // Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre (the creases of the roof's
                 // properties that its pages edit; 002's hall construction page shows them).
                 foreach (RoofSection section in ((RoofShapeProperties)RoofPage(dialog).Data).RoofSections)
-                {
-                    FenviVan.MelvaTix.IxreTia.HallPurlins purlins = ((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins;
-                    purlins.CreateHallPurlin = true;
-                    purlins.PurlinWidth = 0.1;
-                    purlins.PurlinHeight = 0.2;
-                    purlins.FirstPurlinDistance = 0.5;
-                    purlins.PurlinDistance = 1.0;
-                }
+                    HallPurlins(((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins);
             });
             _document.PropertiesDialog(Application.ActiveViewMap);
 
@@ -490,6 +483,16 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.All(roof.FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>(), c => Assert.True(c.CreaseProperties.Data.HallPurlins.CreateHallPurlin));
             Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamCouplingPurlin), true)));
             Assert.All(surfaces, s => Assert.NotEmpty(s.FindChildren(typeof(BeamRafter), true)));
+        }
+
+        /// <summary>Hall purlins 10 x 20, the first 0.5 from the eaves, then about every metre.</summary>
+        private static void HallPurlins(FenviVan.MelvaTix.IxreTia.HallPurlins purlins)
+        {
+            purlins.CreateHallPurlin = true;
+            purlins.PurlinWidth = 0.1;
+            purlins.PurlinHeight = 0.2;
+            purlins.FirstPurlinDistance = 0.5;
+            purlins.PurlinDistance = 1.0;
         }
 
         /// <summary>The roof's common page in its properties dialog.</summary>
@@ -510,6 +513,23 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         public void ARoofWithItsDormerRoofWindowSolarPanelAndWallsIsSavedAndOpenedAgainWhole()
         {
             PitchedRectangleRoof();
+            // Its creases clad with trapezoidal sheets (002's page) and given hall purlins in its dialog, battens and a bar (002).
+            _document.ToolStack.AbortAllTools();
+            Click(new Vector3(5, 1, 0));
+            Answer(DialogResult.OK, dialog =>
+            {
+                All(dialog).OfType<RoofConsEx.Pages.TrapezProfileCladdingPage>().Single().Controls.OfType<CheckBox>().Single().Checked = true;
+                foreach (RoofSection section in ((RoofShapeProperties)RoofPage(dialog).Data).RoofSections)
+                    HallPurlins(((FenviVan.MelvaTix.IxreTia.Crease)section.RoofCreases[0]).HallPurlins);
+            });
+            _document.PropertiesDialog(Application.ActiveViewMap);
+            StartRoofConsEx("strBattensAllSurfaces");
+            Answer(DialogResult.OK, dialog => ((RoofConsEx.RoofProfile.RoofBattensForm)dialog).chkCreate.Checked = true);
+            Click(new Vector3(3, 0.5, 0));
+            StartRoofConsEx("howBarEle2P");
+            Click(new Vector3(2, 2, 0));
+            Click(new Vector3(1, 1, 0));
+            Click(new Vector3(8, 1, 0.5));
             StartHowTool(1, 0, 0);
             Answer(DialogResult.OK, dialog => { });
             Click(new Vector3(5, 1, 0));
@@ -536,13 +556,30 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Dialogs.Answer(() => ((ViewMap)Application.ActiveViewMap).HandDoubleClick(new Vector3(33, 0, 0)), f => DialogResult.OK);
             Use(Graphics2D.ResourceHelper.GetGuid("LineHow1"), 40, 0, 42, 0);
             _document.ToolStack.AbortAllTools();
+            // Walls round a room (with its floor), a strip foundation, a chimney and a bearer (016).
+            Use(ConstructionalParts.ResourceHelper.GetGuid("WallHow1"), 50, 0, 56, 0, 56, 4, 50, 4, 50, 0);
+            _document.ToolStack.AbortAllTools();
+            Use(ConstructionalParts.ResourceHelper.GetGuid("FoundationToolSingleStrip"), 60, 0, 64, 0);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("Chimney1"), 62, 10);
+            Use(ConstructionalParts.ResourceHelper.GetGuid("BearerUnderBeam"));
+            Use(ConstructionalParts.ResourceHelper.GetGuid("BearerHow2"), 70, 0, 74, 0);
+            _document.ToolStack.AbortAllTools();
+            // The timber list, the window list (006) and the room book's quantities (007) as their entries write them (the
+            // room book gives each room its area properties: the contents after it).
+            var outputs = (Brivelin.CyCore.Collections.StringObjectDictionary)ProgramFixture.Field(m_program.Window, "_outputMenuPlugInEntries");
+            var roomBook = outputs.Select(p => p.Value).OfType<PlugInMenuEntry>().Single(e => e.PlugIn.GetType().Name == "Quantities" && e.PlugInIndex == 1);
+            Action[] entries = { TimberListItem().PerformClick, PlugInMenuItem("Model").PerformClick, () => roomBook.EventHandler(Application.ActiveView, roomBook.Key) };
+            List<string> lists = entries.Select(Report).ToList();
+            Assert.All(lists, Assert.NotEmpty);
             List<string> saved = Contents(_document);
-            foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseStair", "BaseLine" })
+            foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseStair", "BaseLine", "BaseDormerShape", "BaseRoofWindow", "BaseSolarPanel",
+                "BeamCouplingPurlin", "BeamBattens", "SheetCladdingAreaElement", "BarBaseElement", "BRoom", "BaseFloor", "BaseStripFoundation", "BaseChimney", "BaseBearer" })
                 Assert.True(saved.Any(c => c.StartsWith(kind + " ")), kind);
-            Assert.Contains(saved, c => c.StartsWith("BaseDormerShape"));
-            Assert.Contains(saved, c => c.StartsWith("BaseRoofWindow"));
-            Assert.Contains(saved, c => c.StartsWith("BaseSolarPanel"));
 
+            // Its views (a plan view and a 3D view) and their foils.
+            m_program.Click("New3DView");
+            Func<Document, string> views = d => string.Join(",", d.Views.Cast<object>().Concat(d.FoilShell.BaseObjectList.OfType<BView>()).Select(v => v.GetType().Name));
+            string viewsSaved = views(_document);
             string fileName = Path.Combine(Path.GetTempPath(), "Roof" + Guid.NewGuid().ToString("N") + ".cyc");
             List<string> shown = Dialogs.Answer(() => m_program.Click("SaveAs"), Dialogs.FileName(fileName));
             Assert.True(File.Exists(fileName), string.Join(";", shown));
@@ -550,6 +587,8 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Dialogs.Answer(() => m_program.Click("Open"), Dialogs.FileName(fileName));
             Document opened = Application.DocList.Single(d => d.DocumentFileName == fileName);
             Assert.Equal(saved, Contents(opened));
+            Assert.Equal(viewsSaved, views(opened));
+            Assert.Equal(lists, entries.Select(Report));
             Application.DocManager.CloseDocument(opened);
         }
 
@@ -617,6 +656,46 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             }, f => DialogResult.OK);
         }
 
+        /// <summary>What a list's entry writes for the active document: its dialog answered with a file, each row of its tree ticked.</summary>
+        private static string Report(Action entry)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "List" + Guid.NewGuid().ToString("N") + ".csv");
+            Dialogs.Answer(entry, form =>
+            {
+                foreach (TreeView tree in All(form).OfType<TreeView>())
+                    Nodes(tree.Nodes).ForEach(n => n.Checked = true);
+                foreach (Brivelin.CyCore.Export.ReportDataControl control in All(form).OfType<Brivelin.CyCore.Export.ReportDataControl>())
+                    control.Controls["fileName"].Text = file;
+                return DialogResult.OK;
+            });
+            string text = File.ReadAllText(file);
+            File.Delete(file);
+            return text;
+        }
+
+        private static List<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes))).ToList();
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Starts 002's tool of that name in the roof construction category, as its entry does.</summary>
+        private void StartRoofConsEx(string name)
+        {
+            var category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}"));
+            ToolsData parent = Flat(category.CategoryTools).Last(t => t.SubOrHowTools != null && t.SubOrHowTools.Cast<ToolsData>().Any(s => s.ToolName == name));
+            parent.SubOrHowTools.Cast<ToolsData>().Last(s => s.ToolName == name).ToolClickHandler(Application.ActiveView, parent.ToolID);
+        }
+
+        private static IEnumerable<ToolsData> Flat(ToolsDataList tools)
+        {
+            return tools.Cast<ToolsData>().SelectMany(t => new[] { t }.Concat(t.SubOrHowTools == null ? new ToolsData[0] : Flat(t.SubOrHowTools)));
+        }
+
         /// <summary>Each object of the document (its type, its place, its properties' values), in a fixed order.</summary>
         private static List<string> Contents(Document document)
         {
@@ -632,7 +711,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
 
         private static IEnumerable<BaseObject> Tree(BaseObject baseObject)
         {
-            return new[] { baseObject }.Concat(baseObject.BaseObjectList.OfType<BaseObject>().SelectMany(Tree));
+            // A room's floor is its own object, not among its children.
+            BaseObject floor = baseObject is BRoom ? ((BRoom)baseObject).Floor : null;
+            return new[] { baseObject, floor }.Where(o => o != null).Concat(baseObject.BaseObjectList.OfType<BaseObject>().SelectMany(Tree));
         }
 
         private static IEnumerable<string> Values(object data)
@@ -686,8 +767,14 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         /// <summary>The timber list's entry: the Statistics menu of the plug-in menu bar.</summary>
         private ToolStripItem TimberListItem()
         {
+            return PlugInMenuItem("Statistics");
+        }
+
+        /// <summary>The one entry of that menu of the plug-in menu bar.</summary>
+        private ToolStripItem PlugInMenuItem(string name)
+        {
             var manager = (Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
-            var menu = (ToolStripDropDownItem)manager.Toolbars["PlugInMenubar"].ToolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Statistics");
+            var menu = (ToolStripDropDownItem)manager.Toolbars["PlugInMenubar"].ToolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == name);
             return menu.DropDownItems.Cast<ToolStripItem>().Single();
         }
 

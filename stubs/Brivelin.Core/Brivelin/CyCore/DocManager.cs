@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC;
 using Brivelin.CyAEC.Model;
@@ -248,9 +249,15 @@ namespace Brivelin.CyCore
             document.Modified = false;
             m_documents.Add(document);
             document.Scene.Update(null);
-            // The first view makes the document active, so that the document is shown with its view;
-            // the loaded document is announced with its view.
-            New2DView(document);
+            // The document is shown in the plan and 3D views it was saved with, each in a new window with a foil of its
+            // own (that of the saved view goes), a plan view where it had none; the first view makes the document active,
+            // and the loaded document is announced with its views.
+            List<BView> views = document.FoilShell.BaseObjectList.OfType<BView>().Where(v => v.GetType() == typeof(BView2D) || v.GetType() == typeof(BView3D)).ToList();
+            document.FoilShell.BaseObjectList.RemoveAll(o => views.Contains(o as BView));
+            foreach (BView view in views)
+                NewView(document, view is BView3D ? new ViewMan3D(document) : (ViewMan)new ViewManTopView(document, null), false);
+            if (views.Count == 0)
+                New2DView(document);
             ActiveDocument = document;
             Raise(DocumentLoaded, document);
             return document;

@@ -36,7 +36,14 @@ namespace Brivelin.CyAEC.Elements.Roof
 			return new Brivelin.CyNcStruct.NcTree();
 		}
 
-		public virtual RoofStyleBaseProperties RoofProps { get; set; }
+		private RoofStyleBaseProperties roofProps;
+
+		/// <summary>The roof's properties; a part of a roof (a section, a crease) without its own has its roof's.</summary>
+		public virtual RoofStyleBaseProperties RoofProps
+		{
+			get { return roofProps ?? (Parent is AECRoofElement ? ((AECRoofElement)Parent).RoofProps : null); }
+			set { roofProps = value; }
+		}
 
 		/// <summary>The level of the story the element stands on (that of its roof, or the story it is inserted in).</summary>
 		public virtual double GetLevelZ()
