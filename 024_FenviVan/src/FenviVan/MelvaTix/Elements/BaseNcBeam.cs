@@ -95,9 +95,12 @@ namespace FenviVan.MelvaTix.Elements
 		{
 		}
 
+		/// <summary>A copy of the beam: its properties are the copy of the source's among the copied properties.</summary>
 		public BaseNcBeam(BeamTrimmerJoint src)
 			: base(src)
 		{
+			int index = src.Properties.IndexOf(src.BeamProperties);
+			BeamProperties = index >= 0 ? (BaseNcBeamProperties)Properties[index] : src.BeamProperties;
 		}
 
 		/// <summary>Whether the user set the flag's values of the beam by hand (its properties' ManuelStatus).</summary>

@@ -86,9 +86,16 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			objectProps.Add(properties);
 		}
 
+		/// <summary>A copy of the element: its section, drawing, texture, material and node.</summary>
 		public AECNcNodeElement(AECNcNodeElement src)
 			: base(src)
 		{
+			BeamDrawingType = src.BeamDrawingType;
+			CrossSectionHeight = src.CrossSectionHeight;
+			CrossSectionWidth = src.CrossSectionWidth;
+			TextureTransform = src.TextureTransform;
+			Bough = src.Bough;
+			material = src.material;
 		}
 
 		public AECNcNodeElement(SerializationInfo info, StreamingContext context)

@@ -1828,6 +1828,9 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
         public override void Transform(Matrix4 matrix, bool createUndoEntry) {
+            if (createUndoEntry) {
+                Document.DocUndoManager.AddElement(this);
+            }
             BFoil foil = Foil;
             RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
             TransformSections(matrix);
