@@ -306,7 +306,13 @@ namespace Brivelin.ZenlaFen
         private void AttachDocViewerEvents()
         {
             DocManager docManager = Brivelin.CyCore.Application.DocManager;
-            DocumentEventHandler updateUI = e => UpdateUI();
+            // The tools' states that the update sets are not clicks (a plug-in tool unticked would run again on the view left).
+            DocumentEventHandler updateUI = e =>
+            {
+                bool changeEvent = triggerChangeEvent();
+                try { UpdateUI(); }
+                finally { setChangeEvent(changeEvent); }
+            };
             DocumentEventHandler updateTitle = e => UpdateTitleBar();
             docManager.DocumentCreated += updateUI;
             docManager.DocumentClosed += updateUI;

@@ -96,7 +96,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         }
 
         [Fact]
-        public void EditPropertiesOnAUnionShowsItsOperationPageLaidOut()
+        public void EditPropertiesOnAUnionShowsItsOperationPageLaidOutAndOkTakesTheChosenOperation()
         {
             Document document = NewDocumentBehindHostCheck();
             PlaceSolid(document, "ToolSolidBox", 0, 0);
@@ -104,7 +104,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             ClickEditTool("EditObjectsUnion");
             program.HandPoint(-0.4, 0);
             program.HandPoint(0.9, 0);
-            Assert.Single(Solids(document));
+            BaseSolidConstruction solid = Assert.Single(Solids(document));
 
             program.Click("Select");
             program.HandPoint(0, 0);
@@ -113,10 +113,13 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             {
                 TabPage tab = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BooleanOperationPropertiesPage);
                 faults.AddRange(Dialogs.LayoutFaults(form));
-                Assert.Equal(BooleanOperation.Union.ToString(), tab.Controls.Find("cboOperation", true).Single().Text);
-                return DialogResult.Cancel;
+                var operation = (ComboBox)tab.Controls.Find("cboOperation", true).Single();
+                Assert.Equal(BooleanOperation.Union.ToString(), operation.Text);
+                operation.SelectedItem = BooleanOperation.Intersection.ToString();
+                return DialogResult.OK;
             }));
             Assert.Empty(faults);
+            Assert.Equal(BooleanOperation.Intersection, ((CsgNodeOperation)solid.SolidProps.SolidTree.Root).Operation);
         }
 
         [Fact]

@@ -58,6 +58,15 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 			return clone;
 		}
 
+		/// <summary>Properties of a solid take the edited copy's name and a copy of its construction tree.</summary>
+		public override void CopyValuesTo(Brivelin.CyGUI.Base.CyDialogData destination)
+		{
+			base.CopyValuesTo(destination);
+			SolidProperties target = destination as SolidProperties;
+			if (target != null && target != this)
+				target.solidTree = (CsgTree)solidTree.Clone();
+		}
+
 		/// <summary>The default primitive of the type, one metre in each direction.</summary>
 		private static CsgTreeNode CreateRoot(PrimitiveType primitiveType)
 		{
