@@ -88,6 +88,7 @@ namespace Brivelin.PlugIns.WindowList.Export
             // 
             // ItemListReportDataPage
             // 
+            this.Controls.Add(this.ultraGroupBoxItems);
             this.Controls.Add(this.reportSettings);
             resources.ApplyResources(this, "$this");
             this.Name = "ItemListReportDataPage";
