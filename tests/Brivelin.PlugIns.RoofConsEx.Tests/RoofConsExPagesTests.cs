@@ -7,8 +7,13 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyMath;
 using Brivelin.PlugIns.RoofConsEx.Pages;
+using Brivelin.PlugIns.RoofConsEx.RoofProfile;
 using Brivelin.ZenlaFen.Tests;
 using DortaRo.Elements.BarElements;
+using DortaRo.Elements.Pages;
+using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.Roof.Cladding;
+using Brivelin.CyAEC.Elements.Roof;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
 using Xunit;
@@ -53,6 +58,8 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             EditProperties(form =>
             {
                 faults.AddRange(Dialogs.LayoutFaults(form));
+                // The bar placed by the two-point tool keeps it as its 3D tool: its position page is shown.
+                Assert.Single(All(form).OfType<BarElePositionPage>());
                 Editor(form, "numWidth").Value = 0.12m;
                 Editor(form, "numHeight").Value = 0.24m;
             });
@@ -66,9 +73,8 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         [Fact]
         public void WindZonesWidthsAreShownAndWrittenBack()
         {
-            // The plan picks the roof over its wind zones; the zone is selected as the document's selection.
-            RoofWindZoneElement zone = Objects<RoofWindZoneElement>().First();
-            _document.Select(zone, false);
+            // The plan picks the roof first; clicking again where it lies steps through what lies there, to the wind zone.
+            RoofWindZoneElement zone = ClickUntilSelected<RoofWindZoneElement>(new Vector3(3, 4, 0));
             double width90 = zone.WindProperties.Width_90;
             Assert.True(width90 > 0);
 
@@ -103,10 +109,16 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
             });
             Assert.Empty(faults);
 
-            // The roof is clad with the profile ticked, and its dialog shows it again.
+            // Each roof surface (none of the wind zones laid over them) gets a cladding area of trapezoidal sheets.
+            Assert.Equal(4, Objects<SheetCladdingAreaElement>().Count(a => a.Parent.GetType() == typeof(BaseRoofSurface) && a.FindChildren(typeof(TrapezoidaleElement), false).Count > 0));
+            Assert.Equal(4, Objects<SheetCladdingAreaElement>().Count());
+
+            // The roof is clad with the profile ticked; a cladding area clicked in the plan (clicking again where it lies)
+            // shows it again in its Edit > Properties (its roof's dialog), and a value changed there is the roof's.
             var crease = (Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease;
             Assert.Same(crease.TrapezCladding, crease.CurrentSheetProfileData);
             Assert.Equal(0.05, crease.TrapezCladding.LedgeHeight, 9);
+            ClickUntilSelected<SheetCladdingAreaElement>(new Vector3(3, 4, 0));
             bool ticked = false;
             decimal height = 0;
             EditProperties(form =>
@@ -114,9 +126,35 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
                 TrapezProfileCladdingPage page = All(form).OfType<TrapezProfileCladdingPage>().Single();
                 ticked = page.Controls.OfType<CheckBox>().Single().Checked;
                 height = Editor(page, "numLedgeHeight").Value;
-            }, DialogResult.Cancel);
+                Editor(page, "numLedgeHeight").Value = 0.06m;
+            });
             Assert.True(ticked);
             Assert.Equal(0.05m, height);
+            Assert.Equal(0.06, ((Crease)Objects<BaseRoofShape>().Single().ShapeProps.DefaultCrease).TrapezCladding.LedgeHeight, 9);
+        }
+
+        [Fact]
+        public void ProfilePairOfEachSectionIsShownUnderItsSectionAndWrittenBack()
+        {
+            m_program.Click("Select");
+            Click(new Vector3(3, 4, 0));
+            var shown = new List<decimal>();
+            EditProperties(form =>
+            {
+                List<RoofProfilePairPage> pairs = All(form).OfType<RoofProfilePairPage>().ToList();
+                Assert.Equal(new[] { 0, 1, 2, 3 }, pairs.Select(p => p.Index));
+                foreach (RoofProfilePairPage pair in pairs)
+                {
+                    ((TabControl)pair.Parent.Parent).SelectedTab = (TabPage)pair.Parent;
+                    shown.Add(Editor(pair, "numOppositeSection").Value);
+                }
+                Editor(pairs[0], "numOppositeSection").Value = 2m;
+            });
+
+            // No section of the new roof has an opposite one yet; the one typed is the first section's.
+            List<RoofSection> sections = Objects<BaseRoofShape>().Single().ShapeProps.RoofSections;
+            Assert.Equal(new decimal[4], shown);
+            Assert.Same(sections[1], sections[0].OppositeSection);
         }
 
         [Fact]
@@ -217,6 +255,15 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
                 }
             }
             return null;
+        }
+
+        /// <summary>The select tool clicked at the point until it selects an object of the kind (a click again steps to the next object there).</summary>
+        private T ClickUntilSelected<T>(Vector3 point)
+        {
+            m_program.Click("Select");
+            for (int i = 0; i < 8 && !(_document.SelectedObjects.SingleOrDefault() is T); i++)
+                Click(point);
+            return Assert.IsType<T>(_document.SelectedObjects.Single());
         }
 
         private static void Click(Vector3 point)

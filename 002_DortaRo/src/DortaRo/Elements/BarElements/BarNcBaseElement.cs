@@ -33,7 +33,7 @@ using DortaRo.Common.Tools;
 namespace DortaRo.Elements.BarElements
 {
     [Serializable()]
-	public abstract class BarNcBaseElement : NcElement, IAECTreeElement
+	public abstract class BarNcBaseElement : NcElement, IAECTreeElement, FenviVan.MelvaTix.Elements.IBarNcBaseElement
     {
 		[NonSerialized]
 		public CadTool3dUniversal universalTool3D;

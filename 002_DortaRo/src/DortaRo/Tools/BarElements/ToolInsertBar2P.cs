@@ -70,6 +70,8 @@ namespace DortaRo.Tools.BarElements
             if (axis.p1.GetDistanceTo(axis.p2) < 0.001)
                 return Tool.Result.NONE;
             BarBaseElement bar = new BarBaseElement(document, new BarBaseProperties(barProperties), axis);
+            // The bar keeps the 3D tool it was placed with: its position page is shown for bars that have one.
+            bar.universalTool3D = this;
             bar.AddUndoEntry(Document.UndoMode.Add, Brivelin.CyCore.UndoRedo.UndoManager.UndoType.Insert);
             document.Insert(bar, foil);
             return Tool.Result.NONE;

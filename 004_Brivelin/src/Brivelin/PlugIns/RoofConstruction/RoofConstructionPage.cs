@@ -19,7 +19,9 @@ namespace Brivelin.PlugIns.RoofConstruction
 		public RoofConstructionPage(bool preInitialize)
 		{
 			this.preInitialized = preInitialize;
-			this.Text = ResourceHelper.GetString("strRoofStructure");
+			// The title of the roof construction dialog page (also before it is built), by which 002 finds it to hang its profile
+			// pairs under its sections.
+			this.Text = this.preInitText = FenviVan.MelvaTix.ResourceHelper.GetString("strRoofConstDlg");
 			this.numPitch = PageRows.Number(this, "pgPitch", NumericValueType.Angle);
 			this.numOverhang = PageRows.Number(this, "pgOverhang", NumericValueType.Distance);
 			this.numHeight = PageRows.Number(this, "pgEavesHeight", NumericValueType.Distance);

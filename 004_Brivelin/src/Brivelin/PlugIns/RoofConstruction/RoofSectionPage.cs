@@ -36,6 +36,8 @@ namespace Brivelin.PlugIns.RoofConstruction
 
 		private void InitializePage()
 		{
+			// The page's number is its section's (the pages hung under it, 002's profile pair, take it).
+			this.Index = this.sectionIndex;
 			this.Text = ResourceHelper.GetString("pgRoofSection") + " " + (this.sectionIndex + 1);
 			if (this.Shows(RoofSectionType.RoofSection) || this.Shows(RoofSectionType.roofType))
 				this.numPitch = PageRows.Number(this, "pgPitch", NumericValueType.Angle);

@@ -7,7 +7,7 @@ namespace FenviVan.MelvaTix.Elements
 	{
 		Brivelin.CyNcStruct.NcNode Bough { get; set; }
 
-		/// <summary>The 3D tool that placed the element; null once placed.</summary>
+		/// <summary>The 3D tool that placed the element (none for elements that no such tool placed).</summary>
 		Brivelin.CyCore.Tools.Tool Tool3D { get; }
 	}
 }

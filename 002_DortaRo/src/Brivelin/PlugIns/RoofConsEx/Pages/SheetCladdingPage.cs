@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyGUI.Base;
 using DortaRo.Elements.Pages;
@@ -35,12 +36,17 @@ namespace Brivelin.PlugIns.RoofConsEx.Pages
                 return UpdateDialogDataResult.Failed;
             if (updateDialogData)
             {
-                profile.Create = chkCreate.Checked;
-                UpdateProfile(profile, true);
-                if (profile.Create)
-                    crease.CurrentSheetProfileData = profile;
-                else if (crease.CurrentSheetProfileData == profile)
-                    crease.CurrentSheetProfileData = null;
+                // The default crease (new sections take it) and the creases of the sections, whose cladding is built.
+                foreach (Crease each in new[] { crease }.Concat(data.RoofSections.SelectMany(s => s.RoofCreases).OfType<Crease>()))
+                {
+                    profile = GetProfile(each);
+                    profile.Create = chkCreate.Checked;
+                    UpdateProfile(profile, true);
+                    if (profile.Create)
+                        each.CurrentSheetProfileData = profile;
+                    else if (each.CurrentSheetProfileData == profile)
+                        each.CurrentSheetProfileData = null;
+                }
                 return UpdateDialogDataResult.Updated;
             }
             chkCreate.Checked = profile.Create;

@@ -22,5 +22,16 @@ namespace FenviVan.MelvaTix.Elements.Beams
 			: base(info, context)
 		{
 		}
+
+		public TrapezoidaleProperties(TrapezoidaleProperties source)
+			: base(source)
+		{
+		}
+
+		/// <summary>A copy of the same kind (a sheet's profile takes it from these defaults).</summary>
+		public override object Clone()
+		{
+			return new TrapezoidaleProperties(this);
+		}
 	}
 }

@@ -93,18 +93,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> claddingSurfaces { get; set; }
 
-		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
+		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down); its wind zones, laid over them, are none.</summary>
 		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
 		{
-			return FindChildren(typeof(BaseRoofSurface), boolean);
+			return new BaseObjectCollList(FindChildren(typeof(BaseRoofSurface), boolean).Where(s => !(s is RoofWindZoneElement)));
 		}
 
 		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
 
 		/// <summary>
 		/// The crease's part of its roof's construction, as the timber structure reads it: its frame (on its section's
-		/// eaves, x along them, y up the slope), its roof surfaces in that frame (axisSurfaceRays, claddingSurfaces, each
-		/// tagged with its surface element; roofSurfaces, which its battens are laid on), and, while it has none, the axes its rafters
+		/// eaves, x along them, y up the slope), its roof surfaces in that frame (axisSurfaceRays, each tagged with its surface
+		/// element; roofSurfaces, which its battens are laid on), the surfaces its cladding areas lie on (claddingSurfaces: the
+		/// roof surfaces themselves, which CreaseCladdingMatrix takes into the frame), and, while it has none, the axes its rafters
 		/// are laid on: up the slope every rafter distance across the surfaces' width, the first half a distance in.
 		/// </summary>
 		public override void ConstructSolidGeometry()
@@ -115,9 +116,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			Matrix34 frame = data.GetMatrix();
 			Matrix34 toCrease = Matrix34.Invert(frame);
 			CreaseBaseMatrix = frame;
-			CreaseCladdingMatrix = frame;
+			CreaseCladdingMatrix = toCrease;
 			yy = null;
 			List<Poly3> surfaces = new List<Poly3>();
+			List<Poly3> cladding = new List<Poly3>();
 			roofSurfaces = new Poly3List();
 			foreach (BaseRoofSurface surface in FindChildren(typeof(BaseRoofSurface), false))
 			{
@@ -127,9 +129,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				inCrease.Tag = surface;
 				surfaces.Add(inCrease);
 				roofSurfaces.Add(inCrease);
+				cladding.Add(surface.RoofSurface);
 			}
 			axisSurfaceRays = surfaces;
-			claddingSurfaces = new List<Poly3>(surfaces);
+			claddingSurfaces = cladding;
 			ConstructBattens(data);
 			if (data.RafterAxisField != null && data.RafterAxisField.Count > 0)
 				return;
