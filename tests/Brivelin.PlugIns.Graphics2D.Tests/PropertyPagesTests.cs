@@ -5,9 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyCore;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
+using Brivelin.CyCore.PlugIn;
 using Brivelin.CyGUI.Controls;
+using Brivelin.PlugIns.DxfImport;
 using Brivelin.ZenlaFen.Tests;
+using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
@@ -93,6 +97,28 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Equal(8, placed.Props2D.Width);
             EditProperties<Image2DPropertyPage>(10, 1, page => Get<NumericEditor>(page, "numWidth").Value = 6, DialogResult.Cancel);
             Assert.Equal(8, placed.Props2D.Width);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void ASymbolImportedFromADrawingShowsItsPageWhoseSizeReachesTheSymbolOnOkOnly()
+        {
+            Document document = m_program.NewDocument();
+            AcadDocument drawing = new AcadApplication().Documents.Add(null);
+            drawing.ModelSpace.AddLine(new[] { 0.0, 0.0, 0.0 }, new[] { 4.0, 2.0, 0.0 });
+            string file = Path.Combine(m_program.TempFolder, "symbol.dxf");
+            drawing.SaveAs(file, AcSaveAsType.acR14_dxf, null);
+            // File > Import (the drawing's file, its options), then the point where it is placed.
+            PlugInMenuEntry entry = ((StringObjectDictionary)ProgramFixture.Field(m_program.Window, "_fileMenuPlugInEntries")).Select(p => p.Value)
+                                    .OfType<PlugInMenuEntry>().Single(e => e.PlugIn is DxfImport.DxfImport);
+            Dialogs.Answer(() => entry.EventHandler(Application.ActiveView, entry.Key), f => f is AcadImportDialog ? DialogResult.OK : Dialogs.FileName(file)(f));
+            m_program.HandPoint(0, 0);
+            BSymbol symbol = Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BSymbol>().Single();
+
+            Assert.Empty(EditProperties<SymbolPropertiesPage>(0, 0, page => Get<NumericEditor>(page, "numWidth").Value = 8, DialogResult.OK));
+            Assert.Equal(8, symbol.Props.Width);
+            EditProperties<SymbolPropertiesPage>(0, 0, page => Get<NumericEditor>(page, "numWidth").Value = 6, DialogResult.Cancel);
+            Assert.Equal(8, symbol.Props.Width);
             Application.DocManager.CloseDocument(document);
         }
     }

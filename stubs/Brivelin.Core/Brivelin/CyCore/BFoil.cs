@@ -128,9 +128,11 @@ namespace Brivelin.CyCore
                 view.ViewMap.ActiveFoil = this;
         }
 
-        /// <summary>The foil's own settings in a property grid.</summary>
+        /// <summary>The foil's own settings in a property grid; a foil with properties (a symbol's) shows their pages as any object does.</summary>
         public override DialogResult ShowDialog(IWin32Window owner)
         {
+            if (objectProps.Count > 0)
+                return base.ShowDialog(owner);
             using (var dialog = new PropertiesDialog(this, Name))
                 return owner == null ? dialog.ShowDialog() : dialog.ShowDialog(owner);
         }

@@ -36,5 +36,20 @@ namespace Brivelin.CyCore.Graphics2D
         {
             return Width > 0 && Height > 0 ? Height / Width : 1.0;
         }
+
+        /// <summary>Gives another symbol's properties these values (what the symbol's page edits).</summary>
+        public override void CopyValuesTo(Brivelin.CyGUI.Base.CyDialogData destination)
+        {
+            base.CopyValuesTo(destination);
+            SymbolProperties target = destination as SymbolProperties;
+            if (target == null || target == this)
+                return;
+            target.Width = Width;
+            target.Height = Height;
+            target.KeepAspectRatio = KeepAspectRatio;
+            target.KeepWidth = KeepWidth;
+            target.LineProps = LineProps;
+            target.FillProps = FillProps;
+        }
     }
 }

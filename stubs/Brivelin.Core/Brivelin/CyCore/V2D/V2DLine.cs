@@ -7,6 +7,7 @@ using Brivelin.CyMath.Geo2D;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>A line of a 2D view.</summary>
+    [System.Serializable]
     public class V2DLine : V2DObject
     {
         public V2DLine(Line2 line, LineProperties lineProps)

@@ -6,6 +6,7 @@ namespace Brivelin.CyCore.V2D
 	/// <summary>
 	/// A 2D drawing object.
 	/// </summary>
+	[System.Serializable]
 	public abstract class V2DObject
 	{
 		/// <summary>How the object's lines are drawn.</summary>
@@ -29,9 +30,11 @@ namespace Brivelin.CyCore.V2D
 		public bool DrawSelectedOnly { get; set; }
 
 		/// <summary>The base object this 2D object shows.</summary>
+		[field: System.NonSerialized]
 		public BaseObject Owner { get; set; }
 
 		/// <summary>Free slot of the creator (a view, where one made it).</summary>
+		[field: System.NonSerialized]
 		public object Tag { get; set; }
 
 		/// <summary>A copy of the object whose points can be moved without moving this one's.</summary>

@@ -5,6 +5,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>The 2D objects of a base object.</summary>
+    [System.Serializable]
     public class V2DObjectCollList : List<V2DObject>
     {
         public V2DObjectCollList()

@@ -5,6 +5,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>A marked point of a 2D view.</summary>
+    [System.Serializable]
     public class V2DPoint : V2DObject
     {
         public V2DPoint(Vector2 point, MarkerProperties markerProps)

@@ -6,6 +6,7 @@ using Brivelin.CyMath.Geo2D;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>A polygon (with holes) of a 2D view: its outline and its fill.</summary>
+    [System.Serializable]
     public class V2DPolygon : V2DObject
     {
         public V2DPolygon(Poly2Ex poly, FillProperties fillProps, LineProperties lineProps)

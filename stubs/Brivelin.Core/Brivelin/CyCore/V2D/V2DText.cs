@@ -5,6 +5,7 @@ using Brivelin.CyMath;
 namespace Brivelin.CyCore.V2D
 {
     /// <summary>A text of a 2D view: its position, alignment, angle (radians), font and size in the world.</summary>
+    [System.Serializable]
     public class V2DText : V2DObject
     {
         public V2DText(string text, Vector2 position, Font font)
