@@ -9,6 +9,7 @@ using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyGUI.Controls;
+using Brivelin.CyGUI.Drawing;
 using Brivelin.PlugIns.DxfImport;
 using Brivelin.ZenlaFen.Tests;
 using TeighaX;
@@ -119,6 +120,34 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Equal(8, symbol.Props.Width);
             EditProperties<SymbolPropertiesPage>(0, 0, page => Get<NumericEditor>(page, "numWidth").Value = 6, DialogResult.Cancel);
             Assert.Equal(8, symbol.Props.Width);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void ALineTypeMadeFromTheLinePageTakesTheTypedNameAndSegmentAndIsTheLinesOnOk()
+        {
+            Document document = m_program.NewDocument();
+            Draw("LineHow1", 0, 0, 4, 0);
+            BaseLine line = Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseLine>().Single();
+            var faults = new List<string>();
+            faults.AddRange(EditProperties<Line2DPropertyPage>(2, 0, page => Dialogs.Answer(() => Get<Button>(page, "btnNewLineType").PerformClick(), editor =>
+            {
+                faults.AddRange(Dialogs.LayoutFaults(editor));
+                Get<TextBox>(editor, "txtName").Text = "Dash 3-1";
+                Dialogs.Answer(() => Get<Button>(editor, "btnNewSegment").PerformClick(), segment =>
+                {
+                    Get<NumericUpDown>(segment, "numLength").Value = 3;
+                    Get<NumericUpDown>(segment, "numDistance").Value = 1;
+                    return DialogResult.OK;
+                });
+                return DialogResult.OK;
+            }), DialogResult.OK));
+
+            Assert.Empty(faults);
+            LineData type = line.LineProps.LineProps.UserPenstyle;
+            Assert.Equal("Dash 3-1", type.Name);
+            Assert.Equal(new float[] { 3, 1 }, type.UserLinePattern);
+            Assert.Contains(LineProperties.UserLines, t => t.Name == "Dash 3-1");
             Application.DocManager.CloseDocument(document);
         }
     }
