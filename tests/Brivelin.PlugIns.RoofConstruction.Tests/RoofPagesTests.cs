@@ -193,6 +193,30 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             }
         }
 
+        [Fact]
+        public void ADormerPickedAndMovedThroughTheMoveEntryIsBuiltAnewThereAndItsMoveIsUndoneAndRedone()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            StartHowTool(1, 0, 0);
+            Dialogs.Answer(() => Click(new Vector3(5, 1, 0)), form => DialogResult.OK);
+            Pick(new Vector3(5, 1, 0), Objects<BaseDormerShape>().Single());
+            // The dormers: where each stands along its eaves, and its sections.
+            Func<string> place = () => string.Join(";", Objects<BaseDormerShape>().Select(d => Math.Round(d.DormerProperties.LocalPosition.x, 6) + " " + d.FindChildren(typeof(BaseRoofSection), false).Count));
+            Assert.Equal("5 3", place());
+
+            // Its move (the tool of its pivot) takes the point where it goes; its dialog is answered.
+            Dialogs.Answer(() =>
+            {
+                m_program.Click("MoveSelection");
+                Click(new Vector3(3, 1, 0));
+            }, form => DialogResult.OK);
+            Assert.Equal("3 3", place());
+            m_program.Click("Undo");
+            Assert.Equal("5 3", place());
+            m_program.Click("Redo");
+            Assert.Equal("3 3", place());
+        }
+
         // Roof windows and solar panels
 
         [Theory]

@@ -220,11 +220,14 @@ namespace DormerShapeTools
                                 // The new dormer is inserted before the old one is removed, so in
                                 // a move the old dormer is removed only after the new one is in
                                 // the document.
+                                // One undo step: Undo takes the new dormer out and puts the old one back.
+                                document.DocUndoManager.OpenEntry(Brivelin.CyCore.UndoRedo.UndoManager.UndoType.Insert, UndoText);
                                 document.Insert(lNewDormer, Foil, UndoText);
                                 if (mIsMoveAction)
                                 {
                                     document.Remove(mBaseOldDormer);
                                 }
+                                document.DocUndoManager.CloseEntry();
 
                                 CreateSufaceBuffer();
                             }
@@ -323,8 +326,8 @@ namespace DormerShapeTools
             for (int i = 0; i < 3; i++)
             {
                 //3 sections' dormer. should not consider if more dormer need to create
-                RoofSection newSection = ((AECRoofElement)newDormer).RoofProps.RoofSections[i];
-                RoofSection origSection = ((AECRoofElement)this.mBaseOldDormer).RoofProps.RoofSections[i];
+                RoofSection newSection = newDormer.DormerProperties.RoofSections[i];
+                RoofSection origSection = this.mBaseOldDormer.DormerProperties.RoofSections[i];
 
                 // The whole section and its collar beam height move by the same amount, so the
                 // first crease ends up at the original height. A new crease at 2.4 and an old one

@@ -411,6 +411,12 @@ namespace Brivelin.CyCore
             return true;
         }
 
+        /// <summary>The tool that makes the change on the object (a move of its pivot handle), or null: the core changes it itself.</summary>
+        public virtual Tools.Tool GetMutationTool(Modifications modification)
+        {
+            return null;
+        }
+
         public BaseObjectList BaseObjectList
         {
             get { return baseObjectList; }

@@ -706,6 +706,14 @@ namespace Brivelin.CyCore
         /// <summary>Starts the tool that moves the selection by two points (base and target; byPoint is the variant that picks them on objects).</summary>
         public void MoveSelection(IView view, bool byPoint)
         {
+            // An object that allows no move of its own is moved by the tool it gives for its pivot handle (a dormer's is rebuilt where the point falls).
+            var element = m_selectedObjects.Count == 1 ? m_selectedObjects[0] as BaseObject : null;
+            Tool tool = element != null && !element.IsMutableBy(Modifications.Move) ? element.GetMutationTool(Modifications.PIVOT) : null;
+            if (tool != null)
+            {
+                ToolStack.Push(tool, true);
+                return;
+            }
             StartTransformTool(ToolTransformSelection.TransformKind.Move, AxisType.Z, false, "Move");
         }
 

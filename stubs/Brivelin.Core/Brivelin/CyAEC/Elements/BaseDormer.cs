@@ -34,12 +34,6 @@ namespace Brivelin.CyAEC.Elements
 			objectDocument.DocUndoManager.AddElement(this);
 		}
 
-		/// <summary>Overridden by the parts' shapes; the base element has none of its own (no mutation tool: null).</summary>
-		public virtual Tool GetMutationTool(Modifications modification)
-		{
-			return default(Tool);
-		}
-
 		/// <summary>The crease whose roof surface (of the roof engine) holds the point in plan, or null.</summary>
 		public virtual RoofCrease GetRoofCreaseAtPos(Vector3 pos)
 		{

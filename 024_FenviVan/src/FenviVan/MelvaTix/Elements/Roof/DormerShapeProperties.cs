@@ -34,6 +34,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			RoofSections = source.RoofSections;
 			if (source.TemplateRoofSections != null && source.TemplateRoofSections.Count > 0)
 				TemplateRoofSections = ShapeSections();
+			// A built dormer's copy (pasted, or moved: built anew where it goes) is built from copies of its sections.
+			else if (source.RoofSections != null)
+			{
+				RoofSections = new RoofSectionList();
+				foreach (IxreTia.Section section in source.RoofSections)
+					RoofSections.Add(new IxreTia.Section(section));
+				TemplateRoofSections = RoofSections;
+			}
 		}
 
 		/// <summary>
