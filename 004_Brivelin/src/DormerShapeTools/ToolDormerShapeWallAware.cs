@@ -187,7 +187,7 @@ namespace DormerShapeTools
                                                 Vector3 identicalPoint = walls[roofSectionSideIndex].CenterLine.CreateCollinearPoint(distance);
                                                 //need to adjust the height,  
                                                 //the openning heights may be different between new element and old element
-                                                double height = ((AECRoofElement)mBaseOldDormer).RoofProps.RoofSections[1].RoofCreases[0].Height - ((AECRoofElement)lNewDormer).RoofProps.RoofSections[1].RoofCreases[0].Height;
+                                                double height = mBaseOldDormer.DormerProperties.RoofSections[1].RoofCreases[0].Height - lNewDormer.DormerProperties.RoofSections[1].RoofCreases[0].Height;
                                                 // The height is shifted by the difference between
                                                 // the old and new crease heights of section 1. If
                                                 // the old crease is 3.0 and the new one is 2.5, an

@@ -1755,6 +1755,9 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
         public override void Rotate(Vector3 center, Vector3 axis, double angle, bool createUndoEntry) {
+            if (createUndoEntry) {
+                Document.DocUndoManager.AddElement(this);
+            }
             Matrix4 matrix = Matrix4.Rotation(center, axis, angle);
             BFoil foil = Foil;
             RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
