@@ -538,10 +538,14 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Click(new Vector3(2, 5, 0));
             category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
             Click(new Vector3(7, 5, 0));
-            ToolsData outer = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
-            outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, outer.ToolID);
-            Click(new Vector3(0, 0, 0));
-            Click(new Vector3(10, 0, 0));
+            // A wall of each type (outer, inner carrying, not carrying, light weight, moveable, dividing a room) by two points.
+            ToolsData walls = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).First(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(s => s.ToolName == "strWallOuter"));
+            for (int i = 0; i < walls.SubOrHowTools.Count; i++)
+            {
+                walls.SubOrHowTools[i].SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, walls.SubOrHowTools[i].ToolID);
+                Click(new Vector3(0, -3 * i, 0));
+                Click(new Vector3(10, -3 * i, 0));
+            }
             // A wall with a door, a window, a hole and a cut-out, a ceiling, a foundation (016), a stair (005), a line (018).
             Use(ConstructionalParts.ResourceHelper.GetGuid("WallHow2"), 0, 20, 12, 20);
             Use(ConstructionalParts.ResourceHelper.GetGuid("DoorToolDefault"), 2, 20);
@@ -573,7 +577,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.All(lists, Assert.NotEmpty);
             List<string> saved = Contents(_document);
             foreach (string kind in new[] { "BaseDoor", "BaseWindowConstruction", "BaseHole", "BaseCutOut", "BaseCeiling", "BaseFoundation", "BaseStair", "BaseLine", "BaseDormerShape", "BaseRoofWindow", "BaseSolarPanel",
-                "BeamCouplingPurlin", "BeamBattens", "SheetCladdingAreaElement", "BarBaseElement", "BRoom", "BaseFloor", "BaseStripFoundation", "BaseChimney", "BaseBearer" })
+                "BeamCouplingPurlin", "BeamBattens", "SheetCladdingAreaElement", "BarBaseElement", "BRoom", "BaseFloor", "BaseStripFoundation", "BaseChimney", "BaseBearer", "DivideRoomWall" })
                 Assert.True(saved.Any(c => c.StartsWith(kind + " ")), kind);
 
             // Its views (a plan view and a 3D view) and their foils.
