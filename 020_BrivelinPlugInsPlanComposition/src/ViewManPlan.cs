@@ -7,7 +7,7 @@ namespace Brivelin.PlugIns.PlanComposition
 {
 	/// <summary>
 	/// The view manager of a plan sheet. The plug-in hands it the callback that creates the sheet's
-	/// view map, and the one told when the sheet is frozen or unfrozen.
+	/// view map, and the one told when the sheet is frozen or unfrozen (static methods: a document keeps them).
 	/// </summary>
 	[Serializable]
 	public class ViewManPlan : ViewManTopView
@@ -21,10 +21,8 @@ namespace Brivelin.PlugIns.PlanComposition
 		{
 		}
 
-		[field: NonSerialized]
 		public ViewMapCreationCallback ViewMapCreator { get; set; }
 
-		[field: NonSerialized]
 		public FrozenStateChangeCallback FrozenStateChange { get; set; }
 
 		public override IViewMap CreateViewMap(IView view)

@@ -60,17 +60,25 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			base.GetObjectData(info, context);
+			// The ids are taken before the base writes the fields, so that they are written with them.
 			if (viewMapChild != null)
 			{
 				viewManPlanChildGuid = viewMapChild.ViewMan.ViewManGuid;
 				viewFoilGuid = viewMapChild.ViewFoil != null ? viewMapChild.ViewFoil.ObjectGuid : Guid.Empty;
 				activeFoilGuid = viewMapChild.ActiveFoil != null ? viewMapChild.ActiveFoil.ObjectGuid : Guid.Empty;
 			}
+			base.GetObjectData(info, context);
 			info.AddValue("ViewPortName", vpName);
 			info.AddValue("ViewManGuid", viewManPlanChildGuid);
 			info.AddValue("ViewFoilGuid", viewFoilGuid);
 			info.AddValue("ActiveFoilGuid", activeFoilGuid);
+		}
+
+		/// <summary>A child read from a file is placed on its sheet's view again (a document read shows its views before their objects finish reading).</summary>
+		public override void OnDeserializationFinished()
+		{
+			base.OnDeserializationFinished();
+			viewMapPlan = ((BView)Foil).View.ViewMap as ViewMapPlan;
 		}
 
 		public PlanChildProperties PlanChildProps

@@ -174,9 +174,17 @@ namespace Brivelin.CyCore
                 baseObjectList.Add(child);
             }
             m_deserializedChildren = null;
-            OnDeserializationFinished();
+            // A view's foil and its objects, of a document being opened, finish once the document is complete, shown in its views.
+            if (ReadObjects != null && (this is BView || Container is BView))
+                ReadObjects.Add(this);
+            else
+                OnDeserializationFinished();
             OnDeserialization(sender);
         }
+
+        /// <summary>While a document is opened (DocManager.OpenDocument): the views' foils and objects read, in the order they were read.</summary>
+        [ThreadStatic]
+        internal static List<BaseObject> ReadObjects;
 
         /// <summary>Called once the object and its children are read.</summary>
         public virtual void OnDeserialization(object sender)

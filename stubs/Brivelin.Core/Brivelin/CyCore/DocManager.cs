@@ -163,7 +163,12 @@ namespace Brivelin.CyCore
             {
                 return null;
             }
-            IView view = Application.MDIParent.CreateView(document, viewMan, GetActiveFoil(document), fullscreen);
+            return Shown(Application.MDIParent.CreateView(document, viewMan, GetActiveFoil(document), fullscreen));
+        }
+
+        /// <summary>Announces a new view and makes it the active one.</summary>
+        private IView Shown(IView view)
+        {
             if (view != null)
             {
                 var handler = ViewCreated;
@@ -235,7 +240,17 @@ namespace Brivelin.CyCore
             {
                 throw new BaseArgumentException(string.Format("No loader reads {0}.", fullName), "fileName");
             }
-            var document = loader.Load(fullName) as Document;
+            // The views' foils and objects read finish reading (OnDeserializationFinished) once the document is shown in its views.
+            List<BaseObject> read = BaseObject.ReadObjects = new List<BaseObject>();
+            Document document;
+            try
+            {
+                document = loader.Load(fullName) as Document;
+            }
+            finally
+            {
+                BaseObject.ReadObjects = null;
+            }
             if (document == null)
             {
                 return null;
@@ -248,15 +263,18 @@ namespace Brivelin.CyCore
             document.Name = Path.GetFileName(fullName);
             document.Modified = false;
             m_documents.Add(document);
+            // The document is shown in the views it was saved with (their view managers, foils and ids), a plan view where it
+            // had none; the first view makes the document active, and the loaded document is announced with its views.
+            foreach (Guid[] view in document.LoadedViews)
+            {
+                var viewFoil = (BView)document.FindBaseObjectByGuid(view[2]);
+                viewFoil.View = Shown(Application.MDIParent.RecreateView(document, document.ViewManContainer[view[1]], view[0], null, view[3], viewFoil));
+            }
+            read.ForEach(o => o.OnDeserializationFinished());
+            foreach (IView view in document.Views)
+                view.ViewMap.ViewMan.InsertAllObjects();
             document.Scene.Update(null);
-            // The document is shown in the plan and 3D views it was saved with, each in a new window with a foil of its
-            // own (that of the saved view goes), a plan view where it had none; the first view makes the document active,
-            // and the loaded document is announced with its views.
-            List<BView> views = document.FoilShell.BaseObjectList.OfType<BView>().Where(v => v.GetType() == typeof(BView2D) || v.GetType() == typeof(BView3D)).ToList();
-            document.FoilShell.BaseObjectList.RemoveAll(o => views.Contains(o as BView));
-            foreach (BView view in views)
-                NewView(document, view is BView3D ? new ViewMan3D(document) : (ViewMan)new ViewManTopView(document, null), false);
-            if (views.Count == 0)
+            if (document.Views.Count == 0)
                 New2DView(document);
             ActiveDocument = document;
             Raise(DocumentLoaded, document);

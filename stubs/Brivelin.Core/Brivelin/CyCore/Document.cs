@@ -964,8 +964,14 @@ namespace Brivelin.CyCore
                 Objects = m_documentGroup.BaseObjectList.Where(o => !IsListedFoil(m_documentGroup, o)).ToArray(),
                 Foils = m_foilShell.BaseObjectList.ToArray(),
                 Properties = new Dictionary<string, string>(m_properties),
+                ViewMans = m_viewMans.ToArray(),
+                Views = m_views.Where(v => v.ViewMap.ViewFoil != null).Select(v => new[] { v.ViewGuid, v.ViewMap.ViewMan.ViewManGuid, v.ViewMap.ViewFoil.ObjectGuid,
+                                                                                          v.ActiveFoil != null ? v.ActiveFoil.ObjectGuid : Guid.Empty }).ToList(),
             };
         }
+
+        /// <summary>Of each view the document was read with: its id and those of its view manager, view foil and active foil.</summary>
+        internal List<Guid[]> LoadedViews { get; private set; } = new List<Guid[]>();
 
         /// <summary>Takes over the objects read from a document file.</summary>
         public void SetDocumentData(DocumentData data)
@@ -983,6 +989,10 @@ namespace Brivelin.CyCore
             }
             m_documentGroup.Document = this;
             m_foilShell.Document = this;
+            m_viewMans.Clear();
+            m_viewMans.AddRange(data.ViewMans ?? new ViewMan[0]);
+            m_viewMans.ForEach(viewMan => viewMan.Document = this);
+            LoadedViews = data.Views ?? new List<Guid[]>();
             ListFoils();
             m_properties.Clear();
             if (data.Properties != null)

@@ -12,5 +12,10 @@ namespace Brivelin.CyCore
         public IBaseObject[] Objects;
         public IBaseObject[] Foils;
         public Dictionary<string, string> Properties = new Dictionary<string, string>();
+        /// <summary>The document's view managers; of each view: its id and those of its view manager, view foil and active foil (files written before hold none).</summary>
+        [System.Runtime.Serialization.OptionalField]
+        public ViewMan[] ViewMans;
+        [System.Runtime.Serialization.OptionalField]
+        public List<Guid[]> Views;
     }
 }

@@ -15,6 +15,8 @@ namespace Brivelin.CyCore
         string StatusCoord { get; set; }
 
         IView CreateView(Document document, ViewMan viewMan, BFoil activeFoil, bool fullscreen);
+        /// <summary>Shows a view of a document read from a file again: its view manager, id and foils (the document holds them).</summary>
+        IView RecreateView(Document document, ViewMan viewMan, Guid viewGuid, Brivelin.CyGUI.Base.CyFormProps formProps, Guid activeFoilGuid, BView viewFoil);
         void CloseView(IView view);
         void UpdateUI();
         void UpdateTitleBar();

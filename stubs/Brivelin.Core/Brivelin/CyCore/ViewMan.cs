@@ -5,7 +5,8 @@ using Brivelin.CyCore.ViewVisibilities;
 
 namespace Brivelin.CyCore
 {
-    /// <summary>What a view shows of its document; the 2D and 3D kinds create their view maps.</summary>
+    /// <summary>What a view shows of its document; the 2D and 3D kinds create their view maps. A document keeps its view managers (not their view maps).</summary>
+    [Serializable]
     public abstract class ViewMan
     {
         /// <summary>What a tool switches off in the view managers while it changes the document.</summary>
@@ -19,7 +20,8 @@ namespace Brivelin.CyCore
             Document = document;
         }
 
-        public Document Document { get; }
+        [field: NonSerialized]
+        public Document Document { get; internal set; }
 
         /// <summary>The document, under the name the document tree uses.</summary>
         public Document ViewManDoc
@@ -74,9 +76,11 @@ namespace Brivelin.CyCore
         public ViewVisibility ViewVisibilities { get; } = new ViewVisibility();
 
         /// <summary>The window of the view map being created (for view maps built by CreateViewMap(IView)).</summary>
+        [field: NonSerialized]
         internal System.Windows.Forms.Form PendingViewForm { get; private set; }
 
         /// <summary>The view map of the view that shows this view manager; set when the view creates it.</summary>
+        [field: NonSerialized]
         public IViewMap ViewMap { get; private set; }
 
         /// <summary>Creates the view map (the panel and its mapping) for a view window.</summary>

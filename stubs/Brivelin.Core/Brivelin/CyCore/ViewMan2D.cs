@@ -14,9 +14,11 @@ using Brivelin.CyMath.Geo2D;
 namespace Brivelin.CyCore
 {
     /// <summary>A plan (2D) view manager.</summary>
+    [Serializable]
     public class ViewMan2D : ViewManGeo, IEnumerable<IViewMap>
     {
-        private readonly List<IViewMap> m_viewMaps = new List<IViewMap>();
+        [NonSerialized]
+        private List<IViewMap> m_viewMaps = new List<IViewMap>();
 
         public ViewMan2D(Document document) : base(document)
         {
@@ -126,7 +128,8 @@ namespace Brivelin.CyCore
 
         /// <summary>The drawing objects that represent each object of the model in this view.</summary>
         /// <summary>The 2D objects of each base object, as the view inserted them (drawing them is the engine's work).</summary>
-        public BaseObjectV2DObjectListDictionary ObjectV2DDictionary { get; } = new BaseObjectV2DObjectListDictionary();
+        [field: NonSerialized]
+        public BaseObjectV2DObjectListDictionary ObjectV2DDictionary { get; private set; } = new BaseObjectV2DObjectListDictionary();
 
         public IViewMap this[int index]
         {
@@ -223,7 +226,17 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>The 2D representations inserted into the view, with the objects they show.</summary>
-        public System.Collections.Generic.List<Tuple<BaseObject, V2DObject>> V2DObjects { get; } = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
+        [field: NonSerialized]
+        public System.Collections.Generic.List<Tuple<BaseObject, V2DObject>> V2DObjects { get; private set; } = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
+
+        /// <summary>A view manager read from a file has no view maps nor 2D representations yet.</summary>
+        [System.Runtime.Serialization.OnDeserialized]
+        private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            m_viewMaps = new List<IViewMap>();
+            ObjectV2DDictionary = new BaseObjectV2DObjectListDictionary();
+            V2DObjects = new System.Collections.Generic.List<Tuple<BaseObject, V2DObject>>();
+        }
 
         /// <summary>Inserts each object of the list for the base object.</summary>
         public void InsertV2DObjectList(BaseObject baseObject, V2DObjectList v2dObjects)

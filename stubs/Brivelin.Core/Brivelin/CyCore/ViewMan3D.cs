@@ -5,6 +5,7 @@ using Brivelin.CyAEC.Elements.Roof;using System;
 namespace Brivelin.CyCore
 {
     /// <summary>A 3D view manager.</summary>
+    [System.Serializable]
     public class ViewMan3D : ViewManGeo
     {
         public ViewMan3D(Document document) : base(document)

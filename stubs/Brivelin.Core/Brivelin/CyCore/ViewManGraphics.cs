@@ -2,6 +2,7 @@
 namespace Brivelin.CyCore
 {
     /// <summary>The view manager of a pure 2D drawing view.</summary>
+    [System.Serializable]
     public class ViewManGraphics : ViewMan2D
     {
         public ViewManGraphics(Document document) : base(document)

@@ -7,6 +7,7 @@ using Brivelin.CyGUI.Drawing;
 namespace Brivelin.CyCore
 {
     /// <summary>A section view manager: a 2D view of the model cut by a plane (cutting needs the CAD engine).</summary>
+    [System.Serializable]
     public class ViewManSection : ViewMan2D
     {
         public ViewManSection(Document document) : base(document)
