@@ -79,7 +79,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         [Fact]
         public void ThePagesOfThePartsDialogsShowEachControlInsideThemAndOverNoOther()
         {
-            // Each kind, then how it is placed (a click in the plan, selecting, unticks the how entries).
+            // Each kind, then how it is placed, as a user clicks them (a how entry clicked unticks the how entries of the other kinds).
             Use("SupportRectTool");
             Use("SupportHowFree", 20, 0);
             Use("WallDivideRoom");

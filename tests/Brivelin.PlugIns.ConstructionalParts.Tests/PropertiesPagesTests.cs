@@ -128,7 +128,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         public void ADoorsSizeTypedOnItsPagesChangesIt()
         {
             Use("WallHow2", 0, 0, 8, 0);
-            // The door, then how it is placed (a click in the plan, selecting, unticks the how entries).
+            // The door, then how it is placed, as a user clicks them (a how entry clicked unticks the how entries of the other kinds).
             Use("DoorToolDefault");
             Use("DoorHowFree", 2, 0);
             BaseDoor door = Opening<BaseDoor>();
