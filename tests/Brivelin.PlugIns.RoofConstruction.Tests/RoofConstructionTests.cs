@@ -706,10 +706,10 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             return Contents(new IBaseObject[] { document.DocumentGroup, document.FoilShell }.SelectMany(document.GetAllObjects).OfType<BaseObject>().Where(o => !(o is BView)));
         }
 
-        /// <summary>The objects and their children (type, place, properties' values), in a fixed order.</summary>
+        /// <summary>The objects and their children (type, place, distance in plan from a point, properties' values), in a fixed order.</summary>
         private static List<string> Contents(IEnumerable<BaseObject> objects)
         {
-            return objects.SelectMany(Tree).Distinct().Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
+            return objects.SelectMany(Tree).Distinct().Select(o => o.GetType().Name + " " + o.Transformation.Matrix.MultPoint(new Vector3()) + " " + Math.Round(ViewMap2D.GetPlanDistance(o, new Vector2(-7, 3)), 6) + " " + string.Join(",", o.Properties.Cast<BaseProperties>().SelectMany(Values)))
                 .OrderBy(c => c).ToList();
         }
 
