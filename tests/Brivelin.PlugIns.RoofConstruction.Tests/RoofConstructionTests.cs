@@ -632,16 +632,17 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.NotSame(roofs[0].RoofProps, roofs[1].RoofProps);
             Assert.Empty(roofs[0].FindChildren(typeof(IBaseObject), true).Intersect(roofs[1].FindChildren(typeof(IBaseObject), true)));
 
-            // A roof (with its dormer) and a support moved 10 m, then Undo and Redo (the undo steps put kept copies in their place).
-            var ids = new[] { roofs[0].ObjectGuid, supports[0].ObjectGuid };
+            // The pasted roof (with its dormer) and a support moved 10 m, a click at the roof's new place picks it; then Undo and Redo (the undo steps put kept copies in their place).
+            var ids = new[] { roofs[1].ObjectGuid, supports[0].ObjectGuid };
             Func<List<string>> place = () => Contents(ids.Select(_document.FindObject));
             List<string> before = place();
-            _document.Select(roofs[0], false);
+            _document.Select(roofs[1], false);
             _document.Select(supports[0], true);
             m_program.Click("MoveSelection");
             Click(new Vector3(0, 0, 0));
             Click(new Vector3(0, 10, 0));
             List<string> moved = place();
+            Assert.Contains(((ViewMap2D)Application.ActiveViewMap).ObjectsAtPoint(new Vector3(5, 13, 0)), s => s.BaseObject.ObjectGuid == ids[0]);
             Assert.NotEqual(before, moved);
             m_program.Click("Undo");
             Assert.Equal(before, place());

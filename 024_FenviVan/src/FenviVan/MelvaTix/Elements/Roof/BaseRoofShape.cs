@@ -116,8 +116,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
+        /// <summary>A copy whose properties take its own sections' data (the outline moves with them), not the source's.</summary>
         public BaseRoofShape(BaseRoofShape source)
-            : base(source) { }
+            : base(source) {
+            ShapeProps?.InitSectionData();
+        }
 
 
         public BaseRoofShape(RoofShapeProperties properties,
@@ -1303,6 +1306,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             // valid.
             RestoreSectionReferences(roof, this);
             CopyDormerDataTo(roof);
+            // The clone's properties take its own sections' data (under the ids it keeps), not the original's.
+            roof.ShapeProps?.InitSectionData();
 
             return roof;
         }
