@@ -151,10 +151,22 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
                 Editor(pairs[0], "numOppositeSection").Value = 2m;
             });
 
-            // No section of the new roof has an opposite one yet; the one typed is the first section's.
-            List<RoofSection> sections = Objects<BaseRoofShape>().Single().ShapeProps.RoofSections;
+            // No section of the new roof has an opposite one yet; the one typed is the first section's. The roof keeps it and is
+            // picked where it is: after OK, moved 10 m (its outline on the sections its dialog gave it) and back by Undo.
+            Action<double> pairedAt = y =>
+            {
+                List<RoofSection> sections = Objects<BaseRoofShape>().Single().ShapeProps.RoofSections;
+                Assert.Same(sections[1], sections[0].OppositeSection);
+                Assert.Contains(((ViewMap2D)Application.ActiveViewMap).ObjectsAtPoint(new Vector3(3, y, 0)), s => s.BaseObject is BaseRoofShape);
+            };
             Assert.Equal(new decimal[4], shown);
-            Assert.Same(sections[1], sections[0].OppositeSection);
+            pairedAt(4);
+            m_program.Click("MoveSelection");
+            Click(new Vector3(0, 0, 0));
+            Click(new Vector3(0, 10, 0));
+            pairedAt(14);
+            m_program.Click("Undo");
+            pairedAt(4);
         }
 
         [Fact]

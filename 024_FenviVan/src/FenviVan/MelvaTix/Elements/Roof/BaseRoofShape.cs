@@ -116,10 +116,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
-        /// <summary>A copy whose properties take its own sections' data (the outline moves with them), not the source's.</summary>
+        /// <summary>A copy whose properties' section data (copies of the source's, their values kept) are on its own sections (the outline moves with them).</summary>
         public BaseRoofShape(BaseRoofShape source)
             : base(source) {
-            ShapeProps?.InitSectionData();
+            ShapeProps?.InitSectionData(true);
         }
 
 
@@ -581,6 +581,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     RestoreSectionReferences(this, src);
 
                     src.CopyDormerDataTo(this);
+                    // The properties' section data (their values kept) go onto the new sections, so the outline moves with them.
+                    ShapeProps?.InitSectionData(true);
 
                     if (compute) {
                         bool b = RebuildRoofSurfaces();
@@ -1306,8 +1308,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             // valid.
             RestoreSectionReferences(roof, this);
             CopyDormerDataTo(roof);
-            // The clone's properties take its own sections' data (under the ids it keeps), not the original's.
-            roof.ShapeProps?.InitSectionData();
+            // The clone's properties' section data (copies, their values kept) are on its own sections (under the ids it keeps).
+            roof.ShapeProps?.InitSectionData(true);
 
             return roof;
         }

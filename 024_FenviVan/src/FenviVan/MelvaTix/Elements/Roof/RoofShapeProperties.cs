@@ -4,6 +4,7 @@ using Brivelin.CyAEC.Materials;
 using Brivelin.CyVisu.Collections;
 using System;
 using Brivelin.CyGUI.Base;
+using Brivelin.CyCore.Collections;
 using Brivelin.CyUtil.Configuration;
 using System.Collections.Generic;
 
@@ -66,17 +67,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>
 		/// Takes the data of the sections of the roof the properties belong to (Parent), in the roof's order: a copy
 		/// of each section's data referring to its section, with a copy of each of its crease elements' data
-		/// (hall purlins, battens, eaves board and rafter template included) referring to its crease.
+		/// (hall purlins, battens, eaves board and rafter template included) referring to its crease. With keepOwn, where
+		/// the properties hold data for each section (a copy's, or after the roof's sections were replaced), each section's
+		/// data is a copy of their own (what only they hold kept) on its section's edge.
 		/// </summary>
-		public virtual void InitSectionData()
+		public virtual void InitSectionData(bool keepOwn = false)
 		{
+			List<RoofSection> own = new List<RoofSection>(RoofSections);
 			RoofSections.Clear();
 			BaseRoofShape roof = Parent as BaseRoofShape;
 			if (roof == null)
 				return;
-			foreach (BaseRoofSection section in roof.FindChildren(typeof(BaseRoofSection), false))
+			BaseObjectCollList sections = roof.FindChildren(typeof(BaseRoofSection), false);
+			keepOwn &= own.Count == sections.Count;
+			foreach (BaseRoofSection section in sections)
 			{
-				Section data = new Section((Section)section.SectionProperties.Data);
+				Section data = new Section(keepOwn ? (Section)own[RoofSections.Count] : (Section)section.SectionProperties.Data);
+				data.ReferenceEdge = section.SectionProperties.Data.ReferenceEdge;
 				data.BaseObjectReference = section.ObjectGuid;
 				data.RoofCreases.Clear();
 				foreach (BaseRoofCrease crease in section.FindChildren(typeof(BaseRoofCrease), false))
@@ -91,6 +98,17 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					data.RoofCreases.Add(copy);
 				}
 				RoofSections.Add(data);
+			}
+			// Kept as well: the opposite section (the copy of their own), ridge cut, jamb and sill and wall (copies).
+			for (int i = 0; keepOwn && i < own.Count; i++)
+			{
+				int opposite = own.IndexOf(own[i].OppositeSection);
+				RoofSections[i].OppositeSection = opposite < 0 ? null : RoofSections[opposite];
+				RoofSections[i].RafterRidgeCutProjection = own[i].RafterRidgeCutProjection;
+				JampSillProperties jampSill = own[i].JampSillProps;
+				RoofSections[i].JampSillProps = jampSill == null ? null : new JampSillProperties { JambWallDistance = jampSill.JambWallDistance, EavesHeightTopCladding = jampSill.EavesHeightTopCladding };
+				WallInfo wall = own[i].WallInfo;
+				RoofSections[i].WallInfo = wall == null ? null : new WallInfo { Create = wall.Create, WallGuid = wall.WallGuid };
 			}
 		}
 
