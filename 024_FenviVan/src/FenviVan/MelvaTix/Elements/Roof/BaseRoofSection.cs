@@ -20,13 +20,6 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual RoofSectionProperties SectionProperties { get; set; }
 
-		/// <summary>The properties of the roof the section belongs to (a section has none of its own).</summary>
-		public override RoofStyleBaseProperties RoofProps
-		{
-			get { return base.RoofProps ?? (Parent is AECRoofElement ? ((AECRoofElement)Parent).RoofProps : null); }
-			set { base.RoofProps = value; }
-		}
-
 		/// <summary>Constructs the section's creases (their frames, surfaces and rafter axes).</summary>
 		public override void ConstructSolidGeometry()
 		{
