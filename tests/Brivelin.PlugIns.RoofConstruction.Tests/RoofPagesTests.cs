@@ -121,6 +121,30 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             });
         }
 
+        [Fact]
+        public void TheTrussTypedOnTheHallPageAndTheConstructionThicknessStayOnTheRoofAfterTheDialogsNextOk()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            PickRoof();
+            EditProperties(form =>
+            {
+                Editor<NumericUpDown>(form, typeof(RoofConsEx.Pages.RoofHallConsPage), "numTrussWidth").Value = 0.3m;
+                Editor<NumericEditor>(form, typeof(WoodConstructionPage), "edtpgConstructionThickness").Value = 0.2;
+                return DialogResult.OK;
+            });
+            // Opened again: another value typed.
+            EditProperties(form =>
+            {
+                Editor<NumericEditor>(form, typeof(WoodConstructionPage), "edtpgCollarBeamHeight").Value = 1.8;
+                return DialogResult.OK;
+            });
+
+            RoofShapeProperties props = Roof().ShapeProps;
+            Assert.Equal(0.3, props.TrussWith, 9);
+            Assert.All(new[] { props.DefaultCrease }.Concat(Roof().FindChildren(typeof(BaseRoofCrease), true).Cast<BaseRoofCrease>().Select(c => c.CreaseProperties.Data)),
+                c => Assert.Equal(new[] { 0.2, 1.8 }, new[] { c.ConstructionThickness, c.CollarBeamHeightBE }));
+        }
+
         // Dormers
 
         [Fact]

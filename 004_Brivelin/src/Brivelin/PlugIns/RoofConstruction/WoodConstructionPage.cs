@@ -9,19 +9,13 @@ namespace Brivelin.PlugIns.RoofConstruction
 {
 	/// <summary>
 	/// The timber construction of a roof or dormer: the construction's thickness and collar beam height of its creases;
-	/// of a roof also free timber work, hall construction and its truss.
+	/// of a roof also free timber work (the hall construction and its truss are on the hall construction page).
 	/// </summary>
 	public class WoodConstructionPage : CyUserDialogPage
 	{
 		private readonly NumericEditor numConstructionThickness;
 		private readonly NumericEditor numCollarBeamHeight;
 		private readonly CheckBox chkFreeTimberWork;
-		private readonly CheckBox chkHallConstruction;
-		private readonly NumericEditor numTrussWidth;
-		private readonly NumericEditor numTrussHeight;
-		private readonly NumericEditor numTrussPitch;
-		private readonly NumericEditor numTrussE;
-		private readonly NumericEditor numTrussE1;
 
 		/// <summary>With preInitialize set the page is built when it is shown.</summary>
 		public WoodConstructionPage(bool preInitialize)
@@ -31,12 +25,6 @@ namespace Brivelin.PlugIns.RoofConstruction
 			this.numConstructionThickness = PageRows.Number(this, "pgConstructionThickness", NumericValueType.Distance);
 			this.numCollarBeamHeight = PageRows.Number(this, "pgCollarBeamHeight", NumericValueType.Distance);
 			this.chkFreeTimberWork = PageRows.Check(this, "pgFreeTimberWork");
-			this.chkHallConstruction = PageRows.Check(this, "pgHallConstruction");
-			this.numTrussWidth = PageRows.Number(this, "pgTrussWidth", NumericValueType.Distance);
-			this.numTrussHeight = PageRows.Number(this, "pgTrussHeight", NumericValueType.Distance);
-			this.numTrussPitch = PageRows.Number(this, "pgTrussPitchTopEdge", NumericValueType.Angle);
-			this.numTrussE = PageRows.Number(this, "pgTrussE", NumericValueType.Distance);
-			this.numTrussE1 = PageRows.Number(this, "pgTrussE1", NumericValueType.Distance);
 		}
 
 		protected override UpdateDialogDataResult UpdateDialogData(bool updateDialogData)
@@ -61,12 +49,6 @@ namespace Brivelin.PlugIns.RoofConstruction
 				if (roof != null)
 				{
 					roof.IsFreeTimberWork = this.chkFreeTimberWork.Checked;
-					roof.IsHallConstruction = this.chkHallConstruction.Checked;
-					roof.TrussWith = this.numTrussWidth.Value;
-					roof.TrussHeight = this.numTrussHeight.Value;
-					roof.TrussPitchTopEdge = this.numTrussPitch.Value;
-					roof.TrussE = this.numTrussE.Value;
-					roof.TrussE1 = this.numTrussE1.Value;
 				}
 			}
 			else
@@ -76,12 +58,6 @@ namespace Brivelin.PlugIns.RoofConstruction
 				if (roof != null)
 				{
 					this.chkFreeTimberWork.Checked = roof.IsFreeTimberWork;
-					this.chkHallConstruction.Checked = roof.IsHallConstruction;
-					this.numTrussWidth.Value = roof.TrussWith;
-					this.numTrussHeight.Value = roof.TrussHeight;
-					this.numTrussPitch.Value = roof.TrussPitchTopEdge;
-					this.numTrussE.Value = roof.TrussE;
-					this.numTrussE1.Value = roof.TrussE1;
 				}
 				PageRows.Filled(this);
 			}

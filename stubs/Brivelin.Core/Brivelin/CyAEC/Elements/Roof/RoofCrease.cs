@@ -92,7 +92,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The thickness of the crease's roof cladding.</summary>
 		public virtual double RoofCladdingThickness { get; set; }
 
-		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height and verge.</summary>
+		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height, verge, construction thickness and collar beam height.</summary>
 		public virtual void CopyValuesFrom(RoofCrease source)
 		{
 			if (source == null)
@@ -102,6 +102,8 @@ namespace Brivelin.CyAEC.Elements.Roof
 			Projection = source.Projection;
 			Height = source.Height;
 			IsVerge = source.IsVerge;
+			ConstructionThickness = source.ConstructionThickness;
+			CollarBeamHeightBE = source.CollarBeamHeightBE;
 		}
 
 		public virtual void CopyValuesTo(RoofCrease destination)
