@@ -217,6 +217,32 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Equal("3 3", place());
         }
 
+        [Fact]
+        public void TheOnePointDormersRafterCutAngleTypedReachesItAndItsMaterialsAreListed()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            StartHowTool(1, 0, 0);
+            Dialogs.Answer(() => Click(new Vector3(5, 1, 0)), form => DialogResult.OK);
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Pick(new Vector3(5, 1, 0), dormer);
+            int materials = 0;
+            EditProperties(form =>
+            {
+                RoofMaterialsPropertiesPage materialsPage = All(form).OfType<RoofMaterialsPropertiesPage>().Single();
+                SelectTab(materialsPage);
+                materials = Controls(materialsPage).OfType<TextBox>().Count();
+                Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
+                Editor<NumericEditor>(form, typeof(RafterPage), "numAngle").Value = 0.3;
+                return DialogResult.OK;
+            });
+
+            Assert.NotEqual(0, materials);
+            // The creases of its front, left and right sections.
+            List<RoofCrease> creases = dormer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().SelectMany(s => s.SectionProperties.Data.RoofCreases).ToList();
+            Assert.Equal(3, creases.Count);
+            Assert.All(creases, c => Assert.Equal(new object[] { eRafterCutType.Vee, 0.3 }, new object[] { c.Rafter.CutType1, c.Rafter.CutAngle1 }));
+        }
+
         // Roof windows and solar panels
 
         [Theory]

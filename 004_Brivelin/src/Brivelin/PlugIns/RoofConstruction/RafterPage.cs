@@ -8,6 +8,7 @@ using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.IxreTia;
 using Infragistics.Win.Misc;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -118,8 +119,9 @@ namespace Brivelin.PlugIns.RoofConstruction
 				return UpdateDialogDataResult.Unchanged;
 			}
 			this.updatingDialogData = true;
-			RoofStyleBaseProperties roofStyle = base.Data as RoofStyleBaseProperties;
-			if (roofStyle == null)
+			// A roof's default crease first, then its (or a dormer's) sections' creases.
+			List<RoofCrease> creases = PageRows.Creases(base.Data);
+			if (creases.Count == 0)
 			{
 				// The flag must be cleared on every exit, or later updates would always return
 				// Unchanged.
@@ -132,7 +134,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 			// the roof style.
 			if (!updateDialogData)
 			{
-				RafterProperties rafter = roofStyle.DefaultCrease.Rafter;
+				RafterProperties rafter = creases[0].Rafter;
 				
 				// Work on a clone so that editing the controls leaves the crease untouched until
 				// the values are written back.
@@ -182,23 +184,18 @@ namespace Brivelin.PlugIns.RoofConstruction
 
 				// Each crease gets its own clone, so a later edit to one crease never reaches the
 				// others or this page's copy.
-				roofStyle.DefaultCrease.Rafter = (RafterProperties)data.Clone();
-				
-				this.UpdateDetailsPictures(roofStyle.DefaultCrease, roofStyle.DefaultCrease.Rafter);
-				picturesUpdated = true;
-				foreach (RoofSection roofSection in roofStyle.RoofSections)
+				foreach (RoofCrease roofCrease in creases)
 				{
-					foreach (RoofCrease roofCrease in roofSection.RoofCreases)
-					{
-						roofCrease.Rafter = (RafterProperties)data.Clone();
-					}
+					roofCrease.Rafter = (RafterProperties)data.Clone();
 				}
+				this.UpdateDetailsPictures(creases[0], creases[0].Rafter);
+				picturesUpdated = true;
 				// The sketch is redrawn here already, so the shared redraw below is skipped.
 				updateDialogDataResult = UpdateDialogDataResult.ModifiedByCyGraph;
 			}
 			if (!picturesUpdated)
 			{
-				this.UpdateDetailsPictures(roofStyle.DefaultCrease, roofStyle.DefaultCrease.Rafter);
+				this.UpdateDetailsPictures(creases[0], creases[0].Rafter);
 			}
 			this.updatingDialogData = false;
 			return updateDialogDataResult;

@@ -54,11 +54,13 @@ namespace Brivelin.CyAEC.Elements
 		{
 		}
 
-		/// <summary>Gives the dormer its default materials when it has none.</summary>
+		/// <summary>Gives the dormer the twelve materials that its roof's parts take by index (as a roof's) where it has fewer.</summary>
 		public virtual void CreateDefaultMaterials()
 		{
 			if (Materials == null)
 				Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+			while (Materials.Count < 12)
+				Materials.Add(new Brivelin.CyAEC.Materials.AECMaterial());
 		}
 
 		/// <summary>The dormer's shape.</summary>

@@ -25,6 +25,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			// The dormer placed takes a copy of the registered properties (the sections it is built from are its own).
 			DormerShapeProperties registered = Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)dormerType, typeof(DormerShapeProperties)) as DormerShapeProperties;
 			dormerProps = registered != null ? new DormerShapeProperties(registered) : new DormerShapeProperties(dormerType);
+			// As the two-point tool does, so there are always materials.
+			if (dormerProps.Materials.Count == 0)
+				dormerProps.CreateDefaultMaterials();
 		}
 
 		public override BasePropertiesCollList Properties
