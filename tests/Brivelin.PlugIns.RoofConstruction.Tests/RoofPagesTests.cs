@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyCore;
@@ -215,6 +216,39 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Assert.Equal("5 3", place());
             m_program.Click("Redo");
             Assert.Equal("3 3", place());
+        }
+
+        [Fact]
+        public void DormerValuesStayOnTheDormerAfterTheDialogsNextOk()
+        {
+            RectangleRoof(form => DialogResult.OK);
+            StartHowTool(1, 0, 0);
+            Dialogs.Answer(() => Click(new Vector3(5, 1, 0)), form => DialogResult.OK);
+            Pick(new Vector3(5, 1, 0), Objects<BaseDormerShape>().Single());
+            // The left wall's page: its height typed, OK; the dialog again, the wall's thickness typed, OK.
+            EditProperties(form =>
+            {
+                WallEditor(form, WallLocation.Left, "edtHeight").Value = 2.8;
+                return DialogResult.OK;
+            });
+            EditProperties(form =>
+            {
+                WallEditor(form, WallLocation.Left, "edtThickness").Value = 0.3;
+                return DialogResult.OK;
+            });
+
+            BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
+            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height });
+            // The next dormer's left wall (the registered one) is as it was.
+            Assert.Equal(2.5, ((BaseWallProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.Left), typeof(BaseWallProperties))).Height);
+        }
+
+        /// <summary>The editor of that name on the dormer's wall page of the side, its tab shown.</summary>
+        private static NumericEditor WallEditor(Form form, WallLocation side, string name)
+        {
+            CyDialogPage page = All(form).OfType<ConstructionalParts.Wall.WallPropertiesPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
+            SelectTab(page);
+            return Controls(page).OfType<NumericEditor>().Single(c => c.Name == name);
         }
 
         // Roof windows and solar panels

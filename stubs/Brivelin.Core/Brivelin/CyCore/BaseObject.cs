@@ -570,8 +570,9 @@ namespace Brivelin.CyCore
                 return;
             foreach (BaseProperties edited in data)
             {
-                BaseProperties own = objectProps.GetTypedObject(edited.GetType());
-                if (own != null && own != edited && own.GetType() == edited.GetType())
+                // An object may hold several properties of a type (a dormer's walls): each goes back to its own sub type's.
+                BaseProperties own = objectProps.Find(p => p != null && p.GetType() == edited.GetType() && p.ObjectSubType == edited.ObjectSubType);
+                if (own != null && own != edited)
                 {
                     edited.CopyValuesTo(own);
                 }

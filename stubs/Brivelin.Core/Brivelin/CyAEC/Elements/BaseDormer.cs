@@ -53,11 +53,18 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The roof a dormer shown as a tool's cursor is laid in for the moment (not inserted), or null.</summary>
 		public virtual AECRoofElement ParentRoofTemporary { get; set; }
 
-		public virtual BaseWallProperties FrontWallProps { get; set; }
+		/// <summary>The properties of the dormer's front wall: those of its properties under the front's wall sub type, or null.</summary>
+		public virtual BaseWallProperties FrontWallProps { get { return SideWallProps(WallLocation.FRONT); } }
 
-		public virtual BaseWallProperties LeftWallProps { get; set; }
+		public virtual BaseWallProperties LeftWallProps { get { return SideWallProps(WallLocation.LEFT); } }
 
-		public virtual BaseWallProperties RightWallProps { get; set; }
+		public virtual BaseWallProperties RightWallProps { get { return SideWallProps(WallLocation.RIGHT); } }
+
+		/// <summary>The dormer's wall properties of the side (its properties under the side's <see cref="WallSubType"/>), or null.</summary>
+		private BaseWallProperties SideWallProps(WallLocation location)
+		{
+			return objectProps.OfType<BaseWallProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
+		}
 
 		public virtual BaseLayoutProperties FrontWallLayoutProps { get; set; }
 
@@ -275,14 +282,11 @@ namespace Brivelin.CyAEC.Elements
 			section.WallInfo.WallGuid = wall.ObjectGuid;
 		}
 
-		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: its walls' properties and layouts and whether it has a roof structure.</summary>
+		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: its walls' layouts and whether it has a roof structure (its walls' properties are among its properties, which a copy brings).</summary>
 		public virtual void CopyDormerDataFrom(BaseDormer dormer)
 		{
 			if (dormer == null)
 				return;
-			FrontWallProps = dormer.FrontWallProps;
-			LeftWallProps = dormer.LeftWallProps;
-			RightWallProps = dormer.RightWallProps;
 			FrontWallLayoutProps = dormer.FrontWallLayoutProps;
 			LeftWallLayoutProps = dormer.LeftWallLayoutProps;
 			RightWallLayoutProps = dormer.RightWallLayoutProps;

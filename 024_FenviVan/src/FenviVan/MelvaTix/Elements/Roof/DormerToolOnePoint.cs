@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
@@ -33,8 +34,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BasePropertiesCollList list = new BasePropertiesCollList();
 				list.Add(DormerProps);
-				list.AddRange(WallProps);
-				list.AddRange(LayoutProps);
+				// Clones, as the two-point tool's: the dormer's dialog does not change the registered defaults (nor another dormer's walls).
+				foreach (BaseProperties p in WallProps.Concat(LayoutProps))
+					list.Add((BaseProperties)p.Clone());
 				return list;
 			}
 		}
