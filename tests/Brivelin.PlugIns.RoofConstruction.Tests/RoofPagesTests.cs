@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
+using Brivelin.CyAEC.Elements.Wall;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyCore;
@@ -242,7 +243,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
-        public void TheOnePointDormersRafterCutAngleTypedReachesItAndItsMaterialsAreListed()
+        public void TheOnePointDormersWallRafterAndMaterialValuesStayAfterTheDialogsNextOk()
         {
             RectangleRoof(form => DialogResult.OK);
             StartHowTool(1, 0, 0);
@@ -250,21 +251,43 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             BaseDormerShape dormer = Objects<BaseDormerShape>().Single();
             Pick(new Vector3(5, 1, 0), dormer);
             int materials = 0;
+            bool angleEnabled = false;
+            // The left wall's height and the rafters' cut angle typed, OK; the dialog again, the wall's thickness typed, OK.
             EditProperties(form =>
             {
                 RoofMaterialsPropertiesPage materialsPage = All(form).OfType<RoofMaterialsPropertiesPage>().Single();
                 SelectTab(materialsPage);
                 materials = Controls(materialsPage).OfType<TextBox>().Count();
+                WallEditor(form, WallLocation.Left, "edtHeight").Value = 2.8;
                 Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
-                Editor<NumericEditor>(form, typeof(RafterPage), "numAngle").Value = 0.3;
+                NumericEditor angle = Editor<NumericEditor>(form, typeof(RafterPage), "numAngle");
+                angleEnabled = angle.Enabled;
+                angle.Value = 0.3;
+                return DialogResult.OK;
+            });
+            EditProperties(form =>
+            {
+                WallEditor(form, WallLocation.Left, "edtThickness").Value = 0.3;
                 return DialogResult.OK;
             });
 
             Assert.NotEqual(0, materials);
+            Assert.True(angleEnabled);
+            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height });
+            // The next dormer's left wall (the registered one) is as it was.
+            Assert.Equal(2.5, ((BaseWallProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.Left), typeof(BaseWallProperties))).Height);
             // The creases of its front, left and right sections.
             List<RoofCrease> creases = dormer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().SelectMany(s => s.SectionProperties.Data.RoofCreases).ToList();
             Assert.Equal(3, creases.Count);
             Assert.All(creases, c => Assert.Equal(new object[] { eRafterCutType.Vee, 0.3 }, new object[] { c.Rafter.CutType1, c.Rafter.CutAngle1 }));
+        }
+
+        /// <summary>The editor of that name on the dormer's wall page of the side, its tab shown.</summary>
+        private static NumericEditor WallEditor(Form form, WallLocation side, string name)
+        {
+            CyDialogPage page = All(form).OfType<ConstructionalParts.Wall.WallPropertiesPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
+            SelectTab(page);
+            return Controls(page).OfType<NumericEditor>().Single(c => c.Name == name);
         }
 
         // Roof windows and solar panels

@@ -213,6 +213,12 @@ namespace Brivelin.PlugIns.RoofConstruction
 			this.grpSectionTwo.Enabled = (this.chkSectionTwo.Enabled && this.chkSectionTwo.Checked);
 		}
 
+		/// <summary>A cut option was chosen: its editors follow it.</summary>
+		private void OnCutOptionChanged(object sender, EventArgs e)
+		{
+			UpdateFields();
+		}
+
 		/// <summary>
 		/// Maps the checked head cut option to a cut type. If no option is checked, returns None.
 		/// </summary>
@@ -296,6 +302,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 			this.numAngle.ValueType = Brivelin.CyGUI.Controls.NumericValueType.Angle;
 			resources.ApplyResources(this.optAngle, "optAngle");
 			this.optAngle.Name = "optAngle";
+			this.optAngle.CheckedChanged += new System.EventHandler(this.OnCutOptionChanged);
 			this.optHorizontal.Checked = true;
 			resources.ApplyResources(this.optHorizontal, "optHorizontal");
 			this.optHorizontal.Name = "optHorizontal";
@@ -308,6 +315,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 			this.chkSectionTwo.CheckState = System.Windows.Forms.CheckState.Checked;
 			resources.ApplyResources(this.chkSectionTwo, "chkSectionTwo");
 			this.chkSectionTwo.Name = "chkSectionTwo";
+			this.chkSectionTwo.CheckedChanged += new System.EventHandler(this.OnCutOptionChanged);
 			this.grpSectionTwo.BorderStyle = Infragistics.Win.Misc.GroupBoxBorderStyle.Etched;
 			this.grpSectionTwo.Controls.Add(this.label2);
 			this.grpSectionTwo.Controls.Add(this.numSectionLength);
@@ -340,6 +348,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 			this.numSectionAngle.ValueType = Brivelin.CyGUI.Controls.NumericValueType.Angle;
 			resources.ApplyResources(this.optSectionAngle, "optSectionAngle");
 			this.optSectionAngle.Name = "optSectionAngle";
+			this.optSectionAngle.CheckedChanged += new System.EventHandler(this.OnCutOptionChanged);
 			this.optsectTwoHoriz.Checked = true;
 			resources.ApplyResources(this.optsectTwoHoriz, "optsectTwoHoriz");
 			this.optsectTwoHoriz.Name = "optsectTwoHoriz";
