@@ -84,13 +84,19 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
                         m_faults.Add("no editor " + values[i] + " in " + form.Text);
                         continue;
                     }
-                    TextBox text = editor.Controls.OfType<TextBox>().Single();
-                    text.Text = ((double)values[i + 1]).ToString();
-                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
+                    TypeInto(editor, (double)values[i + 1]);
                 }
                 return m_faults.Count == 0 ? answer : DialogResult.Cancel;
             }));
             Assert.Empty(m_faults);
+        }
+
+        /// <summary>Types the value into the editor as a user does: the text, then Enter.</summary>
+        private static void TypeInto(NumericEditor editor, double value)
+        {
+            TextBox text = editor.Controls.OfType<TextBox>().Single();
+            text.Text = value.ToString();
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
         }
 
         /// <summary>Selects the element under the point (no tool running) and opens Edit > Properties: the values typed, answered.</summary>
@@ -164,6 +170,83 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             BaseCeiling ceiling = Single<BaseCeiling>();
             EditProperties(3, 2, DialogResult.OK, "edtHeight", 0.3);
             Assert.Equal(0.3, ceiling.Thickness, 9);
+        }
+
+        /// <summary>The control of that name on the page.</summary>
+        private static T Get<T>(Control page, string name) where T : Control
+        {
+            return All(page).OfType<T>().Single(c => c.Name == name);
+        }
+
+        /// <summary>
+        /// Selects the element under the point, opens Edit > Properties, shows the tab of the layout page as a user clicks
+        /// it and does there what the action does (it returns what the page showed); answered with OK.
+        /// </summary>
+        private T EditLayout<T>(double x, double y, Func<Control, T> onPage)
+        {
+            m_document.ToolStack.AbortAllTools();
+            View.HandPoint(new Vector3(x, y, 0));
+            T shown = default(T);
+            Assert.NotEmpty(Dialogs.Answer(() => m_program.Click("EditProperties"), form =>
+            {
+                Control page = All(form).Single(c => c.Name == "LayoutPropertiesPage");
+                ((TabControl)page.Parent.Parent).SelectedTab = (TabPage)page.Parent;
+                shown = onPage(page);
+                return DialogResult.OK;
+            }));
+            return shown;
+        }
+
+        [Fact]
+        public void AWallsLayersAddedTypedMovedAndDeletedOnItsLayoutPageAreItsLayersOnOk()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            BaseWall wall = Single<BaseWall>();
+            // Its layer listed; a new one above it, its width typed.
+            int listed = EditLayout(4, 0.05, page =>
+            {
+                int count = Get<ComboBox>(page, "cboLayer").Items.Count;
+                Get<Button>(page, "btnNewTop").PerformClick();
+                TypeInto(Get<NumericEditor>(page, "numWidth"), 0.1);
+                return count;
+            });
+            Assert.Equal(1, listed);
+            Assert.Equal(new[] { 0.1, 0.24 }, wall.LayoutProps.Layers.Select(layer => Math.Round(layer.Width, 9)));
+            Assert.Equal(0.34, wall.Thickness, 9);
+            // The first moved below the second; the first (now the wall's old layer) picked and deleted: the last can't be.
+            bool lastDeletable = EditLayout(4, 0.05, page =>
+            {
+                Get<Button>(page, "btnDown").PerformClick();
+                Get<ComboBox>(page, "cboLayer").SelectedIndex = 0;
+                Get<Button>(page, "btnDelete").PerformClick();
+                return Get<Button>(page, "btnDelete").Enabled;
+            });
+            Assert.False(lastDeletable);
+            Assert.Equal(new[] { 0.1 }, wall.LayoutProps.Layers.Select(layer => Math.Round(layer.Width, 9)));
+            Assert.Equal(0.1, wall.Thickness, 9);
+        }
+
+        [Fact]
+        public void ACeilingsAndAnUpstandBeamsLayerWidthTypedOnTheirLayoutPageIsTheirs()
+        {
+            Use("CeilingHowRect", 0, 0, 6, 4);
+            BaseCeiling ceiling = Single<BaseCeiling>();
+            int listed = EditLayout(3, 2, page =>
+            {
+                TypeInto(Get<NumericEditor>(page, "numWidth"), 0.22);
+                return Get<ComboBox>(page, "cboLayer").Items.Count;
+            });
+            var layout = (Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties)ceiling.Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties));
+            Assert.Equal(new[] { 1, 0.22, 0.22 }, new[] { listed, layout.Layers.Single().Width, ceiling.Thickness }.Select(v => Math.Round(v, 9)));
+            Use("BearerUpstandBeam");
+            Use("BearerHow2", 10, 0, 14, 0);
+            BaseBearer bearer = Single<BaseBearer>();
+            listed = EditLayout(12, 0.05, page =>
+            {
+                TypeInto(Get<NumericEditor>(page, "numWidth"), 0.2);
+                return Get<ComboBox>(page, "cboLayer").Items.Count;
+            });
+            Assert.Equal(new[] { 1, 0.2, 0.2 }, new[] { listed, bearer.LayoutProps.Layers.Single().Width, bearer.Thickness }.Select(v => Math.Round(v, 9)));
         }
 
         [Fact]

@@ -124,10 +124,11 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
             // Type, length, height, thickness, outside face and volume of each wall; the inner wall's face is the
             // stretch between the outer walls (7.76 m); the windows (1.8 m² and 1 m² in the south wall, 1.6 m² in the
             // east wall) are cut out of the walls' faces and listed with their description (their type's name, as a wall
-            // gives its own), width, height, depth, area and volume.
-            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;22.20;6.000;", ";WallOuter;800.0;250.0;24.0;18.40;4.800;",
-                                 ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;",
-                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;",
+            // gives its own), width, height, depth, area and volume. Each wall's row is followed by that of its layer (the
+            // one a drawn wall holds): its width and volume.
+            Assert.Equal(new[] { ";WallOuter;1000.0;250.0;24.0;22.20;6.000;", ";;24.0;6.000;", ";WallOuter;800.0;250.0;24.0;18.40;4.800;", ";;24.0;4.800;",
+                                 ";WallOuter;1000.0;250.0;24.0;25.00;6.000;", ";;24.0;6.000;", ";WallOuter;800.0;250.0;24.0;20.00;4.800;", ";;24.0;4.800;",
+                                 ";WallOuter;800.0;250.0;24.0;19.40;4.800;", ";;24.0;4.800;", "BaseWindowConstruction;150.0;120.0;0.0;1.80;0.000;",
                                  "BaseWindowConstruction;100.0;100.0;0.0;1.00;0.000;", "BaseWindowConstruction;80.0;200.0;0.0;1.60;0.000;" },
                          lines.Skip(6).Select(l => l.Contains("WallOuter") ? l.Substring(l.IndexOf(';')) : l.Trim()));
         }

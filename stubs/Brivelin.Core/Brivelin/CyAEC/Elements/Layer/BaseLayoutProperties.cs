@@ -9,21 +9,23 @@ namespace Brivelin.CyAEC.Elements.Layer
 	[Serializable]
 	public class BaseLayoutProperties : AECProperties
 	{
+		/// <summary>A layout of one layer, of the thickness.</summary>
 		public BaseLayoutProperties()
 		{
+			Layers.Add(new BaseLayer(thickness));
 		}
 
+		/// <summary>A layout of one layer, of the thickness, for objects of the type.</summary>
 		public BaseLayoutProperties(Type objectType, int objectSubType)
 			: base(objectType, objectSubType)
 		{
+			Layers.Add(new BaseLayer(thickness));
 		}
 
-		/// <summary>A layout of one layer for objects of the type; createLayers says whether the layer is made.</summary>
+		/// <summary>A layout of one layer for objects of the type: a layout holds at least one layer, with createLayers or without.</summary>
 		public BaseLayoutProperties(Type type, int subType, bool createLayers)
-			: base(type, subType)
+			: this(type, subType)
 		{
-			if (createLayers)
-				Layers.Add(new BaseLayer(0.24));
 		}
 
 		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
@@ -31,6 +33,8 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 			if (source != null)
 				Layers.AddRange(source.Layers);
+			else
+				Layers.Add(new BaseLayer(thickness));
 		}
 
 		/// <summary>The layers, from one side of the wall to the other.</summary>
@@ -74,10 +78,12 @@ namespace Brivelin.CyAEC.Elements.Layer
 		[field: NonSerialized]
 		public event EventHandler ThicknessChanged;
 
-		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it).</summary>
+		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it); layers of that thickness stay as they are.</summary>
 		public virtual void AdjustLayout(double thickness)
 		{
 			double width = Width;
+			if (Layers.Count > 0 && width == thickness)
+				return;
 			if (Layers.Count == 0 || width <= 0)
 				this.thickness = thickness;
 			else
