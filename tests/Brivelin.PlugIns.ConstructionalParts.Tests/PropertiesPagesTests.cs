@@ -236,8 +236,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
                 TypeInto(Get<NumericEditor>(page, "numWidth"), 0.22);
                 return Get<ComboBox>(page, "cboLayer").Items.Count;
             });
-            var layout = (Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties)ceiling.Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties));
-            Assert.Equal(new[] { 1, 0.22, 0.22 }, new[] { listed, layout.Layers.Single().Width, ceiling.Thickness }.Select(v => Math.Round(v, 9)));
+            // The layers that its quantities read.
+            Assert.Equal(new[] { 1, 0.22, 0.22 }, new[] { listed, ceiling.Layout.Layers.Single().Width, ceiling.Thickness }.Select(v => Math.Round(v, 9)));
             Use("BearerUpstandBeam");
             Use("BearerHow2", 10, 0, 14, 0);
             BaseBearer bearer = Single<BaseBearer>();

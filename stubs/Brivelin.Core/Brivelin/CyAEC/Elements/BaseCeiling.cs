@@ -68,6 +68,12 @@ namespace Brivelin.CyAEC.Elements
 
         public System.Collections.Generic.List<BaseOpening> Openings { get; } = new System.Collections.Generic.List<BaseOpening>();
 
-        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout { get; set; } = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
+        private readonly Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties ownLayout = new Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties();
+
+        /// <summary>The ceiling's layers: the layout among its properties (the one its layout page edits), else one of its own.</summary>
+        public Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties Layout
+        {
+            get { return (Properties == null ? null : Properties.GetTypedObject(typeof(Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties)) as Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties) ?? ownLayout; }
+        }
     }
 }

@@ -60,7 +60,13 @@ namespace Brivelin.CyAEC.Elements
             get { return Properties != null ? Properties.GetTypedObject(typeof(BaseFoundationProperties)) as BaseFoundationProperties : null; }
         }
 
-        public virtual BaseLayoutProperties Layout { get; set; } = new BaseLayoutProperties();
+        private readonly BaseLayoutProperties ownLayout = new BaseLayoutProperties();
+
+        /// <summary>The foundation's layers: the layout among its properties (the one its layout page edits), else one of its own.</summary>
+        public virtual BaseLayoutProperties Layout
+        {
+            get { return (Properties != null ? Properties.GetTypedObject(typeof(BaseLayoutProperties)) as BaseLayoutProperties : null) ?? ownLayout; }
+        }
 
         /// <summary>The foundation's body, built anew from its contour and properties.</summary>
         public override Brivelin.CySolid.Collections.SolidCollList Solids
