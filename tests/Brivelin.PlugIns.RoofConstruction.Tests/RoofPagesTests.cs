@@ -228,6 +228,16 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             // The dormers: where each stands along its eaves, and its sections.
             Func<string> place = () => string.Join(";", Objects<BaseDormerShape>().Select(d => Math.Round(d.DormerProperties.LocalPosition.x, 6) + " " + d.FindChildren(typeof(BaseRoofSection), false).Count));
             Assert.Equal("5 3", place());
+            // Values typed on its wall, cladding, rafter and eaves pages go with it.
+            EditProperties(form =>
+            {
+                WallEditor(form, WallLocation.Left, "edtThickness").Value = 0.3;
+                Editor<NumericEditor>(form, typeof(RoofCladdingPropertiesPage), "edtpgCladdingThickness").Value = 0.04;
+                Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
+                Editor<NumericEditor>(form, typeof(RafterPage), "numAngle").Value = 0.3;
+                Editor<NumericEditor>(form, typeof(EavesDetails), "edtpgEavesBoardWidth").Value = 0.2;
+                return DialogResult.OK;
+            });
 
             // Its move (the tool of its pivot) takes the point where it goes; its dialog is answered.
             Dialogs.Answer(() =>
@@ -236,6 +246,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                 Click(new Vector3(3, 1, 0));
             }, form => DialogResult.OK);
             Assert.Equal("3 3", place());
+            BaseDormerShape moved = Objects<BaseDormerShape>().Single();
+            var crease = (FenviVan.MelvaTix.IxreTia.Crease)((BaseRoofSection)moved.FindChildren(typeof(BaseRoofSection), false)[0]).SectionProperties.Data.RoofCreases[0];
+            Assert.Equal(new[] { 0.3, 0.04, 0.3, 0.2 }, new[] { moved.LeftWallProps.Thickness, crease.RoofCladdingThickness, crease.Rafter.CutAngle1, crease.EavesBoard.Width });
             m_program.Click("Undo");
             Assert.Equal("5 3", place());
             m_program.Click("Redo");
@@ -258,7 +271,9 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                 RoofMaterialsPropertiesPage materialsPage = All(form).OfType<RoofMaterialsPropertiesPage>().Single();
                 SelectTab(materialsPage);
                 materials = Controls(materialsPage).OfType<TextBox>().Count();
+                Controls(materialsPage).OfType<TextBox>().First().Text = "Eiche";
                 WallEditor(form, WallLocation.Left, "edtHeight").Value = 2.8;
+                Editor<NumericEditor>(form, typeof(WoodDimensionsPage), "edtpgRafterWidth").Value = 0.12;
                 Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
                 NumericEditor angle = Editor<NumericEditor>(form, typeof(RafterPage), "numAngle");
                 angleEnabled = angle.Enabled;
@@ -270,16 +285,24 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                 WallEditor(form, WallLocation.Left, "edtThickness").Value = 0.3;
                 return DialogResult.OK;
             });
+            // Opened again: the front wall shows its own thickness.
+            double frontThickness = 0;
+            EditProperties(form =>
+            {
+                frontThickness = WallEditor(form, WallLocation.Front, "edtThickness").Value;
+                return DialogResult.Cancel;
+            });
 
             Assert.NotEqual(0, materials);
             Assert.True(angleEnabled);
-            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height });
-            // The next dormer's left wall (the registered one) is as it was.
+            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5, 0.24 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height, frontThickness });
+            // The next dormer's left wall and materials (the registered ones) are as they were.
             Assert.Equal(2.5, ((BaseWallProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.Left), typeof(BaseWallProperties))).Height);
+            Assert.DoesNotContain(((DormerBaseProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)dormer.DormerProperties.Typ, typeof(DormerShapeProperties))).Materials, m => m.Name == "Eiche");
             // The creases of its front, left and right sections.
             List<RoofCrease> creases = dormer.FindChildren(typeof(BaseRoofSection), false).Cast<BaseRoofSection>().SelectMany(s => s.SectionProperties.Data.RoofCreases).ToList();
             Assert.Equal(3, creases.Count);
-            Assert.All(creases, c => Assert.Equal(new object[] { eRafterCutType.Vee, 0.3 }, new object[] { c.Rafter.CutType1, c.Rafter.CutAngle1 }));
+            Assert.All(creases, c => Assert.Equal(new object[] { eRafterCutType.Vee, 0.3, 0.12 }, new object[] { c.Rafter.CutType1, c.Rafter.CutAngle1, c.Rafter.Width }));
         }
 
         /// <summary>The editor of that name on the dormer's wall page of the side, its tab shown.</summary>

@@ -38,11 +38,12 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
 		readonly NumericEditor edtBearingDepth;
 
 		/// <summary>
-		/// The layout of the wall that the dialog edits with it: its layers make the wall's thickness.
+		/// The layout of the wall that the dialog edits with it (of the wall's sub type where the dialog edits several walls,
+		/// as a dormer's): its layers make the wall's thickness.
 		/// </summary>
 		BaseLayoutProperties Layout
 		{
-			get { return Data.DialogDataObjects == null ? null : Data.DialogDataObjects.OfType<BaseLayoutProperties>().FirstOrDefault(); }
+			get { return Data.DialogDataObjects == null ? null : Data.DialogDataObjects.OfType<BaseLayoutProperties>().OrderBy(l => l.ObjectSubType != ((BaseWallProperties)Data).ObjectSubType).FirstOrDefault(); }
 		}
 
 		/// <summary>

@@ -184,9 +184,15 @@ namespace Brivelin.PlugIns.RoofConstruction
 
 				// Each crease gets its own clone, so a later edit to one crease never reaches the
 				// others or this page's copy.
+				// The rafters' section and spacing are not this page's (the timber sections page sets
+				// them): each crease keeps its own.
 				foreach (RoofCrease roofCrease in creases)
 				{
-					roofCrease.Rafter = (RafterProperties)data.Clone();
+					RafterProperties rafter = (RafterProperties)data.Clone();
+					rafter.Width = roofCrease.Rafter.Width;
+					rafter.Height = roofCrease.Rafter.Height;
+					rafter.MaxDistance = roofCrease.Rafter.MaxDistance;
+					roofCrease.Rafter = rafter;
 				}
 				this.UpdateDetailsPictures(creases[0], creases[0].Rafter);
 				picturesUpdated = true;

@@ -66,11 +66,21 @@ namespace Brivelin.CyAEC.Elements
 			return objectProps.OfType<BaseWallProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
 		}
 
-		public virtual BaseLayoutProperties FrontWallLayoutProps { get; set; }
+		private BaseLayoutProperties frontWallLayoutProps;
+		private BaseLayoutProperties leftWallLayoutProps;
+		private BaseLayoutProperties rightWallLayoutProps;
 
-		public virtual BaseLayoutProperties LeftWallLayoutProps { get; set; }
+		/// <summary>The layout of the dormer's front wall: the one set, else that of its properties under the front's wall sub type (the one its dialog edits), or null.</summary>
+		public virtual BaseLayoutProperties FrontWallLayoutProps { get { return frontWallLayoutProps ?? SideLayoutProps(WallLocation.FRONT); } set { frontWallLayoutProps = value; } }
 
-		public virtual BaseLayoutProperties RightWallLayoutProps { get; set; }
+		public virtual BaseLayoutProperties LeftWallLayoutProps { get { return leftWallLayoutProps ?? SideLayoutProps(WallLocation.LEFT); } set { leftWallLayoutProps = value; } }
+
+		public virtual BaseLayoutProperties RightWallLayoutProps { get { return rightWallLayoutProps ?? SideLayoutProps(WallLocation.RIGHT); } set { rightWallLayoutProps = value; } }
+
+		private BaseLayoutProperties SideLayoutProps(WallLocation location)
+		{
+			return objectProps.OfType<BaseLayoutProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
+		}
 
 		/// <summary>Hands the dormer's data to the roof engine's style: the engine is the CAD system's, so nothing is handed.</summary>
 		public virtual void CopyValuesToCyRoof(CyRoofSection parentSection, CyRoofStyle destination, int dormerIndex)

@@ -19,9 +19,11 @@ namespace Brivelin.CyAEC.Elements
 			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
 		}
 
+		/// <summary>A copy of the source with copies of its materials (a material named on the copy is not renamed on the source).</summary>
 		public DormerBaseProperties(DormerBaseProperties source) : base(source)
 		{
-			Materials = source.Materials;
+			Materials = new Brivelin.CyAEC.Materials.AECMaterialList();
+			Materials.AddRange(source.Materials.ConvertAll(material => material == null ? null : new Brivelin.CyAEC.Materials.AECMaterial(material)));
 		}
 
 		/// <summary>The sections a new dormer of this shape is built from (none once it is built).</summary>

@@ -26,11 +26,14 @@ namespace Brivelin.CyAEC.Elements.Layer
 				Layers.Add(new BaseLayer(0.24));
 		}
 
-		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
+		/// <summary>A copy of the source (its layers, its thickness set); without a source (a dormer not built yet) the defaults.</summary>
 		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
 		{
 			if (source != null)
+			{
 				Layers.AddRange(source.Layers);
+				thickness = source.thickness;
+			}
 		}
 
 		/// <summary>The layers, from one side of the wall to the other.</summary>

@@ -92,7 +92,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The thickness of the crease's roof cladding.</summary>
 		public virtual double RoofCladdingThickness { get; set; }
 
-		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height, verge, construction thickness and collar beam height.</summary>
+		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height, verge, construction thickness, collar beam height and cladding thickness.</summary>
 		public virtual void CopyValuesFrom(RoofCrease source)
 		{
 			if (source == null)
@@ -104,6 +104,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			IsVerge = source.IsVerge;
 			ConstructionThickness = source.ConstructionThickness;
 			CollarBeamHeightBE = source.CollarBeamHeightBE;
+			RoofCladdingThickness = source.RoofCladdingThickness;
 		}
 
 		public virtual void CopyValuesTo(RoofCrease destination)

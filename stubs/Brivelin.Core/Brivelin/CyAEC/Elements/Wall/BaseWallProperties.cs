@@ -68,6 +68,9 @@ namespace Brivelin.CyAEC.Elements.Wall
 			if (source != null)
 			{
 				Height = source.Height;
+				Thickness = source.Thickness;
+				AutoHeight = source.AutoHeight;
+				WallType = source.WallType;
 				BearingDepth = source.BearingDepth;
 				Length = source.Length;
 				WallFaceLineProps.Clear();
