@@ -28,11 +28,14 @@ namespace Brivelin.CyAEC.Elements.Layer
 		{
 		}
 
-		/// <summary>A copy of the source (its layers); without a source (a dormer not built yet) the defaults.</summary>
+		/// <summary>A copy of the source (its layers, its thickness set); without a source (a dormer not built yet) the defaults.</summary>
 		public BaseLayoutProperties(BaseLayoutProperties source) : base(source ?? new BaseLayoutProperties())
 		{
 			if (source != null)
+			{
 				Layers.AddRange(source.Layers);
+				thickness = source.thickness;
+			}
 			else
 				Layers.Add(new BaseLayer(thickness));
 		}
