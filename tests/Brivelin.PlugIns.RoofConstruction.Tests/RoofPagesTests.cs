@@ -252,13 +252,14 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Pick(new Vector3(5, 1, 0), dormer);
             int materials = 0;
             bool angleEnabled = false;
-            // The left wall's height and the rafters' cut angle typed, OK; the dialog again, the wall's thickness typed, OK.
+            // The left wall's height, the front wall's layer width and the rafters' cut angle typed, OK; the dialog again, the left wall's thickness typed, OK.
             EditProperties(form =>
             {
                 RoofMaterialsPropertiesPage materialsPage = All(form).OfType<RoofMaterialsPropertiesPage>().Single();
                 SelectTab(materialsPage);
                 materials = Controls(materialsPage).OfType<TextBox>().Count();
                 WallEditor(form, WallLocation.Left, "edtHeight").Value = 2.8;
+                WallEditor<ConstructionalParts.Layer.LayoutPropertiesPage>(form, WallLocation.Front, "numWidth").Value = 0.2;
                 Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
                 NumericEditor angle = Editor<NumericEditor>(form, typeof(RafterPage), "numAngle");
                 angleEnabled = angle.Enabled;
@@ -273,7 +274,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
 
             Assert.NotEqual(0, materials);
             Assert.True(angleEnabled);
-            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height });
+            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5, 0.2 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height, dormer.FrontWallLayoutProps.Thickness });
             // The next dormer's left wall (the registered one) is as it was.
             Assert.Equal(2.5, ((BaseWallProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.Left), typeof(BaseWallProperties))).Height);
             // The creases of its front, left and right sections.
@@ -285,7 +286,13 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         /// <summary>The editor of that name on the dormer's wall page of the side, its tab shown.</summary>
         private static NumericEditor WallEditor(Form form, WallLocation side, string name)
         {
-            CyDialogPage page = All(form).OfType<ConstructionalParts.Wall.WallPropertiesPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
+            return WallEditor<ConstructionalParts.Wall.WallPropertiesPage>(form, side, name);
+        }
+
+        /// <summary>The editor of that name on the dormer's wall page of that kind (wall or layout) of the side, its tab shown.</summary>
+        private static NumericEditor WallEditor<TPage>(Form form, WallLocation side, string name) where TPage : CyDialogPage
+        {
+            CyDialogPage page = All(form).OfType<TPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
             SelectTab(page);
             return Controls(page).OfType<NumericEditor>().Single(c => c.Name == name);
         }

@@ -38,11 +38,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
 		readonly NumericEditor edtBearingDepth;
 
 		/// <summary>
-		/// The layout of the wall that the dialog edits with it: its layers make the wall's thickness.
+		/// The layout of the wall that the dialog edits with it (of the wall's sub type: a dormer's dialog holds one a side): its layers make the wall's thickness.
 		/// </summary>
 		BaseLayoutProperties Layout
 		{
-			get { return Data.DialogDataObjects == null ? null : Data.DialogDataObjects.OfType<BaseLayoutProperties>().FirstOrDefault(); }
+			get { return Data.DialogDataObjects == null ? null : Data.DialogDataObjects.OfType<BaseLayoutProperties>().FirstOrDefault(l => l.ObjectSubType == ((BaseWallProperties)Data).ObjectSubType); }
 		}
 
 		/// <summary>

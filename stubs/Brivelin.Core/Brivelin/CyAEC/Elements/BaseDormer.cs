@@ -63,14 +63,23 @@ namespace Brivelin.CyAEC.Elements
 		/// <summary>The dormer's wall properties of the side (its properties under the side's <see cref="WallSubType"/>), or null.</summary>
 		private BaseWallProperties SideWallProps(WallLocation location)
 		{
-			return objectProps.OfType<BaseWallProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
+			return SideProps<BaseWallProperties>(location);
 		}
 
-		public virtual BaseLayoutProperties FrontWallLayoutProps { get; set; }
+		/// <summary>The dormer's properties of that kind under the side's <see cref="WallSubType"/>, or null.</summary>
+		private T SideProps<T>(WallLocation location) where T : BaseProperties
+		{
+			return objectProps.OfType<T>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
+		}
 
-		public virtual BaseLayoutProperties LeftWallLayoutProps { get; set; }
+		private BaseLayoutProperties frontWallLayout, leftWallLayout, rightWallLayout;
 
-		public virtual BaseLayoutProperties RightWallLayoutProps { get; set; }
+		/// <summary>The layout of the dormer's front wall: the one set (a wall's), else its layout among its properties under the front's wall sub type, or null.</summary>
+		public virtual BaseLayoutProperties FrontWallLayoutProps { get { return frontWallLayout ?? SideProps<BaseLayoutProperties>(WallLocation.FRONT); } set { frontWallLayout = value; } }
+
+		public virtual BaseLayoutProperties LeftWallLayoutProps { get { return leftWallLayout ?? SideProps<BaseLayoutProperties>(WallLocation.LEFT); } set { leftWallLayout = value; } }
+
+		public virtual BaseLayoutProperties RightWallLayoutProps { get { return rightWallLayout ?? SideProps<BaseLayoutProperties>(WallLocation.RIGHT); } set { rightWallLayout = value; } }
 
 		/// <summary>Hands the dormer's data to the roof engine's style: the engine is the CAD system's, so nothing is handed.</summary>
 		public virtual void CopyValuesToCyRoof(CyRoofSection parentSection, CyRoofStyle destination, int dormerIndex)
@@ -282,14 +291,14 @@ namespace Brivelin.CyAEC.Elements
 			section.WallInfo.WallGuid = wall.ObjectGuid;
 		}
 
-		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: its walls' layouts and whether it has a roof structure (its walls' properties are among its properties, which a copy brings).</summary>
+		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: the walls' layouts set from its walls and whether it has a roof structure (its walls' properties and layouts are among its properties, which a copy brings).</summary>
 		public virtual void CopyDormerDataFrom(BaseDormer dormer)
 		{
 			if (dormer == null)
 				return;
-			FrontWallLayoutProps = dormer.FrontWallLayoutProps;
-			LeftWallLayoutProps = dormer.LeftWallLayoutProps;
-			RightWallLayoutProps = dormer.RightWallLayoutProps;
+			frontWallLayout = dormer.frontWallLayout;
+			leftWallLayout = dormer.leftWallLayout;
+			rightWallLayout = dormer.rightWallLayout;
 			WithRoofStructure = dormer.WithRoofStructure;
 		}
 
