@@ -265,7 +265,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             Pick(new Vector3(5, 1, 0), dormer);
             int materials = 0;
             bool angleEnabled = false;
-            // The left wall's height and the rafters' cut angle typed, OK; the dialog again, the wall's thickness typed, OK.
+            // The left wall's height, the front wall's layer width and the rafters' cut angle typed, OK; the dialog again, the left wall's thickness typed, OK.
             EditProperties(form =>
             {
                 RoofMaterialsPropertiesPage materialsPage = All(form).OfType<RoofMaterialsPropertiesPage>().Single();
@@ -274,6 +274,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
                 Controls(materialsPage).OfType<TextBox>().First().Text = "Eiche";
                 WallEditor(form, WallLocation.Left, "edtHeight").Value = 2.8;
                 Editor<NumericEditor>(form, typeof(WoodDimensionsPage), "edtpgRafterWidth").Value = 0.12;
+                WallEditor<ConstructionalParts.Layer.LayoutPropertiesPage>(form, WallLocation.Front, "numWidth").Value = 0.2;
                 Controls(All(form).OfType<RafterPage>().Single()).OfType<RadioButton>().Single(r => r.Name == "optAngle").Checked = true;
                 NumericEditor angle = Editor<NumericEditor>(form, typeof(RafterPage), "numAngle");
                 angleEnabled = angle.Enabled;
@@ -295,7 +296,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
 
             Assert.NotEqual(0, materials);
             Assert.True(angleEnabled);
-            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5, 0.24 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height, frontThickness });
+            Assert.Equal(new[] { 2.5, 2.8, 0.3, 2.5, 0.2, 0.2 }, new[] { dormer.FrontWallProps.Height, dormer.LeftWallProps.Height, dormer.LeftWallProps.Thickness, dormer.RightWallProps.Height, dormer.FrontWallLayoutProps.Thickness, frontThickness });
             // The next dormer's left wall and materials (the registered ones) are as they were.
             Assert.Equal(2.5, ((BaseWallProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.Left), typeof(BaseWallProperties))).Height);
             Assert.DoesNotContain(((DormerBaseProperties)Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), (int)dormer.DormerProperties.Typ, typeof(DormerShapeProperties))).Materials, m => m.Name == "Eiche");
@@ -308,7 +309,13 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         /// <summary>The editor of that name on the dormer's wall page of the side, its tab shown.</summary>
         private static NumericEditor WallEditor(Form form, WallLocation side, string name)
         {
-            CyDialogPage page = All(form).OfType<ConstructionalParts.Wall.WallPropertiesPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
+            return WallEditor<ConstructionalParts.Wall.WallPropertiesPage>(form, side, name);
+        }
+
+        /// <summary>The editor of that name on the dormer's wall page of that kind (wall or layout) of the side, its tab shown.</summary>
+        private static NumericEditor WallEditor<TPage>(Form form, WallLocation side, string name) where TPage : CyDialogPage
+        {
+            CyDialogPage page = All(form).OfType<TPage>().Single(p => ((BaseProperties)p.Data).ObjectSubType == BaseDormer.WallSubType(side));
             SelectTab(page);
             return Controls(page).OfType<NumericEditor>().Single(c => c.Name == name);
         }

@@ -292,14 +292,14 @@ namespace Brivelin.CyAEC.Elements
 			section.WallInfo.WallGuid = wall.ObjectGuid;
 		}
 
-		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: its walls' layouts and whether it has a roof structure (its walls' properties are among its properties, which a copy brings).</summary>
+		/// <summary>Takes the dormer data of <paramref name="dormer"/> that a copy does not bring along: the walls' layouts set from its walls and whether it has a roof structure (its walls' properties and layouts are among its properties, which a copy brings).</summary>
 		public virtual void CopyDormerDataFrom(BaseDormer dormer)
 		{
 			if (dormer == null)
 				return;
-			FrontWallLayoutProps = dormer.FrontWallLayoutProps;
-			LeftWallLayoutProps = dormer.LeftWallLayoutProps;
-			RightWallLayoutProps = dormer.RightWallLayoutProps;
+			frontWallLayoutProps = dormer.frontWallLayoutProps;
+			leftWallLayoutProps = dormer.leftWallLayoutProps;
+			rightWallLayoutProps = dormer.rightWallLayoutProps;
 			WithRoofStructure = dormer.WithRoofStructure;
 		}
 
