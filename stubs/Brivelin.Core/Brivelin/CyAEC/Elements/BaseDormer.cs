@@ -137,8 +137,9 @@ namespace Brivelin.CyAEC.Elements
 		{
 			if (propsList != null)
 			{
+				// The dormer takes its own copies of the properties (the tool that made it goes on using its own for its cursor and the next dormer).
 				foreach (object props in propsList)
-					objectProps.Add((BaseProperties)props);
+					objectProps.Add((BaseProperties)((BaseProperties)props).Clone());
 			}
 		}
 
