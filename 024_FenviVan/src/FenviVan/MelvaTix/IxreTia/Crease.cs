@@ -133,7 +133,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			ParentSection = data;
 		}
 
-		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge, double roof, hall purlins and sheet claddings (copies of its own, the current one among them).</summary>
+		/// <summary>Takes the crease values of <paramref name="crData"/> (none without one): pitch, overhang, projection, height, verge, rafters, eaves board, double roof, hall purlins and sheet claddings (copies of its own, the current one among them).</summary>
 		public override void CopyValuesFrom(RoofCrease source)
 		{
 			base.CopyValuesFrom(source);
@@ -143,6 +143,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			WithDoubleRoof = crData.WithDoubleRoof;
 			DoubleRoofHeight = crData.DoubleRoofHeight;
 			DoubleRoofDistance = crData.DoubleRoofDistance;
+			EavesBoard.CopyValues(crData.EavesBoard);
 			if (crData.HallPurlins != null && crData.HallPurlins != HallPurlins)
 			{
 				if (HallPurlins == null)

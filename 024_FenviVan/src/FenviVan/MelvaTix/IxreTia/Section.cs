@@ -12,7 +12,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			InferiorPurlin = new TemplatePurlin();
 		}
 
-		/// <summary>A copy of the section's data: its creases (their rafters and eaves boards) and eaves purlin are copies of the source's.</summary>
+		/// <summary>A copy of the section's data: its creases and eaves purlin are copies of the source's.</summary>
 		public Section(Section source)
 		{
 			ReferenceEdge = source.ReferenceEdge;
@@ -21,9 +21,6 @@ namespace FenviVan.MelvaTix.IxreTia
 			{
 				Crease copy = new Crease(this);
 				copy.CopyValuesFrom(crease as Crease);
-				copy.Rafter = (RafterProperties)crease.Rafter.Clone();
-				if (crease is Crease)
-					copy.EavesBoard.CopyValues(((Crease)crease).EavesBoard);
 				RoofCreases.Add(copy);
 			}
 			InferiorPurlin = source.InferiorPurlin == null ? null : source.InferiorPurlin.Copy();

@@ -54,16 +54,16 @@ namespace Brivelin.CyAEC.Elements
 		public virtual AECRoofElement ParentRoofTemporary { get; set; }
 
 		/// <summary>The properties of the dormer's front wall: those of its properties under the front's wall sub type, or null.</summary>
-		public virtual BaseWallProperties FrontWallProps { get { return SideWallProps(WallLocation.FRONT); } }
+		public virtual BaseWallProperties FrontWallProps { get { return SideProps<BaseWallProperties>(WallLocation.FRONT); } }
 
-		public virtual BaseWallProperties LeftWallProps { get { return SideWallProps(WallLocation.LEFT); } }
+		public virtual BaseWallProperties LeftWallProps { get { return SideProps<BaseWallProperties>(WallLocation.LEFT); } }
 
-		public virtual BaseWallProperties RightWallProps { get { return SideWallProps(WallLocation.RIGHT); } }
+		public virtual BaseWallProperties RightWallProps { get { return SideProps<BaseWallProperties>(WallLocation.RIGHT); } }
 
-		/// <summary>The dormer's wall properties of the side (its properties under the side's <see cref="WallSubType"/>), or null.</summary>
-		private BaseWallProperties SideWallProps(WallLocation location)
+		/// <summary>The dormer's properties of that kind under the side's <see cref="WallSubType"/>, or null.</summary>
+		private T SideProps<T>(WallLocation location) where T : BaseProperties
 		{
-			return objectProps.OfType<BaseWallProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
+			return objectProps.OfType<T>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
 		}
 
 		private BaseLayoutProperties frontWallLayoutProps;
@@ -71,16 +71,11 @@ namespace Brivelin.CyAEC.Elements
 		private BaseLayoutProperties rightWallLayoutProps;
 
 		/// <summary>The layout of the dormer's front wall: the one set, else that of its properties under the front's wall sub type (the one its dialog edits), or null.</summary>
-		public virtual BaseLayoutProperties FrontWallLayoutProps { get { return frontWallLayoutProps ?? SideLayoutProps(WallLocation.FRONT); } set { frontWallLayoutProps = value; } }
+		public virtual BaseLayoutProperties FrontWallLayoutProps { get { return frontWallLayoutProps ?? SideProps<BaseLayoutProperties>(WallLocation.FRONT); } set { frontWallLayoutProps = value; } }
 
-		public virtual BaseLayoutProperties LeftWallLayoutProps { get { return leftWallLayoutProps ?? SideLayoutProps(WallLocation.LEFT); } set { leftWallLayoutProps = value; } }
+		public virtual BaseLayoutProperties LeftWallLayoutProps { get { return leftWallLayoutProps ?? SideProps<BaseLayoutProperties>(WallLocation.LEFT); } set { leftWallLayoutProps = value; } }
 
-		public virtual BaseLayoutProperties RightWallLayoutProps { get { return rightWallLayoutProps ?? SideLayoutProps(WallLocation.RIGHT); } set { rightWallLayoutProps = value; } }
-
-		private BaseLayoutProperties SideLayoutProps(WallLocation location)
-		{
-			return objectProps.OfType<BaseLayoutProperties>().FirstOrDefault(p => p.ObjectSubType == WallSubType(location));
-		}
+		public virtual BaseLayoutProperties RightWallLayoutProps { get { return rightWallLayoutProps ?? SideProps<BaseLayoutProperties>(WallLocation.RIGHT); } set { rightWallLayoutProps = value; } }
 
 		/// <summary>Hands the dormer's data to the roof engine's style: the engine is the CAD system's, so nothing is handed.</summary>
 		public virtual void CopyValuesToCyRoof(CyRoofSection parentSection, CyRoofStyle destination, int dormerIndex)

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using Brivelin.CyAEC.Elements;
 using Brivelin.CyAEC.Elements.Roof;
@@ -37,9 +36,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BasePropertiesCollList list = new BasePropertiesCollList();
 				list.Add(DormerProps);
-				// Clones, as the two-point tool's: the dormer's dialog does not change the registered defaults (nor another dormer's walls).
-				foreach (BaseProperties p in WallProps.Concat(LayoutProps))
-					list.Add((BaseProperties)p.Clone());
+				list.AddRange(WallProps);
+				list.AddRange(LayoutProps);
 				return list;
 			}
 		}

@@ -81,12 +81,12 @@ namespace Brivelin.CyAEC.Elements.Layer
 		[field: NonSerialized]
 		public event EventHandler ThicknessChanged;
 
-		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it); layers of that thickness stay as they are.</summary>
+		/// <summary>Scales the layers' widths in proportion so that they add up to the thickness (without layers, sets it); a layout of that thickness stays as it is.</summary>
 		public virtual void AdjustLayout(double thickness)
 		{
-			double width = Width;
-			if (Layers.Count > 0 && width == thickness)
+			if (thickness == Thickness)
 				return;
+			double width = Width;
 			if (Layers.Count == 0 || width <= 0)
 				this.thickness = thickness;
 			else

@@ -92,7 +92,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 		/// <summary>The thickness of the crease's roof cladding.</summary>
 		public virtual double RoofCladdingThickness { get; set; }
 
-		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height, verge, construction thickness, collar beam height and cladding thickness.</summary>
+		/// <summary>Takes the crease values of <paramref name="source"/> (none without one): pitch, overhang, projection, height, verge, construction thickness, collar beam height, cladding thickness and (a copy of) its rafters.</summary>
 		public virtual void CopyValuesFrom(RoofCrease source)
 		{
 			if (source == null)
@@ -105,6 +105,7 @@ namespace Brivelin.CyAEC.Elements.Roof
 			ConstructionThickness = source.ConstructionThickness;
 			CollarBeamHeightBE = source.CollarBeamHeightBE;
 			RoofCladdingThickness = source.RoofCladdingThickness;
+			Rafter = (RafterProperties)source.Rafter.Clone();
 		}
 
 		public virtual void CopyValuesTo(RoofCrease destination)
