@@ -202,16 +202,21 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
         {
             Use("WallHow2", 0, 0, 8, 0);
             BaseWall wall = Single<BaseWall>();
-            // Its layer listed; a new one above it, its width typed.
+            // Its layer listed; a new one above it, a name typed (typing leaves no item selected), the renamed layer picked, its width typed.
             int listed = EditLayout(4, 0.05, page =>
             {
-                int count = Get<ComboBox>(page, "cboLayer").Items.Count;
+                ComboBox layers = Get<ComboBox>(page, "cboLayer");
+                int count = layers.Items.Count;
                 Get<Button>(page, "btnNewTop").PerformClick();
+                layers.SelectedIndex = -1;
+                layers.Text = "Brick";
+                layers.SelectedIndex = layers.Items.IndexOf("Brick");
                 TypeInto(Get<NumericEditor>(page, "numWidth"), 0.1);
                 return count;
             });
             Assert.Equal(1, listed);
             Assert.Equal(new[] { 0.1, 0.24 }, wall.LayoutProps.Layers.Select(layer => Math.Round(layer.Width, 9)));
+            Assert.Equal(new[] { "Brick", "" }, wall.LayoutProps.Layers.Select(layer => layer.Name));
             Assert.Equal(0.34, wall.Thickness, 9);
             // The first moved below the second; the first (now the wall's old layer) picked and deleted: the last can't be.
             bool lastDeletable = EditLayout(4, 0.05, page =>

@@ -367,6 +367,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Layer {
       resources.ApplyResources(this.cboLayer, "cboLayer");
       this.cboLayer.Name = "cboLayer";
       this.cboLayer.SelectedIndexChanged += new System.EventHandler(this.cboLayer_SelectedIndexChanged);
+      this.cboLayer.TextChanged += new System.EventHandler(this.cboLayer_TextChanged);
       // 
       // chkLoadBearing
       // 
