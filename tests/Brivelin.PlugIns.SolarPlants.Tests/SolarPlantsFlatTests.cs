@@ -141,18 +141,43 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             BaseSolarArea area = RectangleArea();
 
             Start("ToolModuleClick");
-            Points(5, 3, 0, 0);
+            // The fill tool's own dialog: vertical mounting chosen, stands between the modules ticked.
+            Points(f =>
+            {
+                Find<ComboBox>(f, "cboMounting").SelectedIndex = 1;
+                Find<CheckBox>(f, "cBStandBetweenModul").Checked = true;
+                return DialogResult.OK;
+            }, 5, 3, 0, 0);
 
-            // The fill tool's own dialog confirmed: the rows are laid.
+            // Confirmed: the rows are laid, vertical modules on the vertical stand, stands on the ends.
+            var props = area.Properties.OfType<GenericFlatProperties>().Single();
+            Assert.Equal("vertical", ProgramFixture.Field(props, "moduleOrientation").ToString());
+            Assert.Equal("VerticalPedestal.cyg", props.StandFile);
+            Assert.True(props.StandOnTheEnds);
             Assert.IsType<GenericFlatGrid>(area.Props.Grid);
-            Assert.True(area.Props.Grid.ModuleCntCommon > 0);
-            Assert.NotEmpty(area.FindChildren(typeof(SolarModulRowElement), false));
+            int modules = area.Props.Grid.ModuleCntCommon;
+            Assert.True(modules > 0);
 
-            // Its properties open from Edit > Properties and keep the rows.
+            // Its properties from Edit > Properties: a row distance typed switches the automatic shadow distance off; ticked
+            // again, it stays on and the rows are laid again at 3 x the modules' projection height.
             m_document.Select(area, false);
-            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), f => DialogResult.OK);
+            Dialogs.Answer(() => m_program.Click("EditProperties"), f =>
+            {
+                Find<Brivelin.CyGUI.Controls.NumericEditor>(f, "numRowDistance").Value = 0.5;
+                return DialogResult.OK;
+            });
+            Assert.False(props.ShadowDistAuto);
+            Assert.True(area.Props.Grid.ModuleCntCommon > modules);
+            List<string> shown = Dialogs.Answer(() => m_program.Click("EditProperties"), f =>
+            {
+                Find<CheckBox>(f, "cbShaddowDistAuto").Checked = true;
+                return DialogResult.OK;
+            });
             Assert.Single(shown);
-            Assert.NotEmpty(area.FindChildren(typeof(SolarModulRowElement), false));
+            Assert.True(props.ShadowDistAuto);
+            Assert.All(area.FindChildren(typeof(SolarModulRowElement), false).Cast<SolarModulRowElement>(),
+                r => Assert.Equal(3 * props.ModulProjectionHeight, r.RowProps.DistanceToNext, 6));
+            Assert.Equal(modules, area.Props.Grid.ModuleCntCommon);
         }
 
         [Fact]

@@ -36,10 +36,21 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             var pages = new List<string>();
 
             Start("ToolModuleOppositeClick");
-            List<string> shown = Points(f => { pages.AddRange(Pages(f)); return DialogResult.OK; }, 5, 3, 0, 0);
+            // Its dialog: vertical mounting chosen, stands between the modules ticked.
+            List<string> shown = Points(f =>
+            {
+                pages.AddRange(Pages(f));
+                Find<ComboBox>(f, "cboMounting").SelectedIndex = 1;
+                Find<CheckBox>(f, "cBStandBetweenModul").Checked = true;
+                return DialogResult.OK;
+            }, 5, 3, 0, 0);
 
             Assert.Single(shown);
             Assert.Contains("GenericFlatOpposedPropertiesPage", pages);
+            var props = area.Properties.OfType<GenericFlatOpposedProperties>().Single();
+            Assert.Equal("vertical", ProgramFixture.Field(props, "moduleOrientation").ToString());
+            Assert.Equal("259_587_20.cyg", props.StandFile);
+            Assert.True(props.StandOnTheEnds);
             Assert.IsType<GenericFlatOpposedGrid>(area.Props.Grid);
             // The fill tool's own dialog confirmed: the rows are laid.
             Assert.True(area.Props.Grid.ModuleCntCommon > 0);
@@ -57,7 +68,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
             Assert.Single(shown);
             Assert.Contains("SolarModulRowPropertiesPage", pages);
-            Assert.Equal(15.0, area.Properties.OfType<GenericFlatOpposedProperties>().Single().ModuleSlope, 6);
+            Assert.Equal(15.0, props.ModuleSlope, 6);
             Assert.True(area.Props.Grid.ModuleCntCommon > 0);
             Assert.NotEmpty(area.FindChildren(typeof(GenericFlatOpposedElement), false));
         }

@@ -53,6 +53,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 		/// <param name="e">The <see cref="Brivelin.CyGUI.Base.CyInitDialogEventArgs"/> instance containing the event data.</param>
 		protected override void OnInitDialogPage(object sender, CyInitDialogEventArgs e)
 		{
+			SolarModulRowProperties.RowDistanceChanged += new EventHandler(OnRowDistanceChanged);
 			// The previous flag value is kept so the finally block restores it instead of always
 			// clearing it.
 			var bUpdating = this.updatingDialogData;

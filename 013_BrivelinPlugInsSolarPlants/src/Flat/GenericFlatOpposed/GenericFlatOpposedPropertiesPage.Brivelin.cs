@@ -283,6 +283,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
             resources.GetString("cboMounting.Items1")});
             resources.ApplyResources(this.cboMounting, "cboMounting");
             this.cboMounting.Name = "cboMounting";
+            this.cboMounting.SelectedIndexChanged += new System.EventHandler(this.OnCboOrientationSelectedIndexChanged);
             // 
             // label1
             // 
@@ -304,6 +305,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
             resources.GetString("cboStand.Items2")});
             resources.ApplyResources(this.cboStand, "cboStand");
             this.cboStand.Name = "cboStand";
+            this.cboStand.SelectedIndexChanged += new System.EventHandler(this.OnCboStandSelectedIndexChanged);
             // 
             // lblProfileH
             // 
@@ -336,6 +338,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
             resources.ApplyResources(this.cBStandBetweenModul, "cBStandBetweenModul");
             this.cBStandBetweenModul.Name = "cBStandBetweenModul";
             this.cBStandBetweenModul.UseVisualStyleBackColor = true;
+            this.cBStandBetweenModul.CheckedChanged += new System.EventHandler(this.OnCBStandBetweenModulCheckedChanged);
             // 
             // numStandDistance
             // 

@@ -214,6 +214,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
             resources.GetString("cboMounting.Items1")});
             resources.ApplyResources(this.cboMounting, "cboMounting");
             this.cboMounting.Name = "cboMounting";
+            this.cboMounting.SelectedIndexChanged += new System.EventHandler(this.ComboBoxChanged_UpdatingDialog);
             // 
             // label1
             // 
@@ -235,6 +236,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
             resources.GetString("cboStand.Items2")});
             resources.ApplyResources(this.cboStand, "cboStand");
             this.cboStand.Name = "cboStand";
+            this.cboStand.SelectedIndexChanged += new System.EventHandler(this.ComboBoxRightSide_SelectedIndexChanged);
             // 
             // lblProfileH
             // 
@@ -267,6 +269,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
             resources.ApplyResources(this.cBStandBetweenModul, "cBStandBetweenModul");
             this.cBStandBetweenModul.Name = "cBStandBetweenModul";
             this.cBStandBetweenModul.UseVisualStyleBackColor = true;
+            this.cBStandBetweenModul.CheckedChanged += new System.EventHandler(this.CbCheckBoxLRS_CheckedChanged);
             // 
             // numStandDistance
             // 

@@ -322,11 +322,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 
             if (properties.ShadowDistAuto)
             {
-                // The row distance is three times the projection height, rounded to a whole number
-                // with Math.Round's default to-even rule. For example, 0.45 gives 1.35 and is sent
-                // as 1, and 0.5 gives 1.5 and is sent as 2. The other handlers send the unrounded
-                // product.
-                Flat.Flex.SolarModulRowProperties.FireRowDistanceChanged(Math.Round(properties.ModulProjectionHeight * 3), new EventArgs());
+                Flat.Flex.SolarModulRowProperties.FireRowDistanceChanged(properties.ModulProjectionHeight * 3, new EventArgs());
             }
 
             // Cleared unconditionally, which ends the guard set above.
