@@ -655,6 +655,7 @@ namespace Brivelin.PlugIns.Graphics2D
 			this.numSymbolHeight.MinValue = 0.001D;
 			this.numSymbolHeight.Name = "numSymbolHeight";
 			this.numSymbolHeight.ValueType = Brivelin.CyGUI.Controls.NumericValueType.DistanceOrLength;
+			this.numSymbolHeight.ValueChanged += new System.EventHandler(this.numSymbol_ValueChanged);
 			// 
 			// numSymbolWidth
 			// 
@@ -664,6 +665,7 @@ namespace Brivelin.PlugIns.Graphics2D
 			this.numSymbolWidth.MinValue = 0.001D;
 			this.numSymbolWidth.Name = "numSymbolWidth";
 			this.numSymbolWidth.ValueType = Brivelin.CyGUI.Controls.NumericValueType.DistanceOrLength;
+			this.numSymbolWidth.ValueChanged += new System.EventHandler(this.numSymbol_ValueChanged);
 			// 
 			// label2
 			// 

@@ -79,6 +79,17 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Assert.Equal(3f, line.LineProps.LineProps.Width);
             EditProperties<Line2DPropertyPage>(2, 0, page => Get<PenWidthComboBox>(page, "cboPenWidth").PenWidth = 5, DialogResult.Cancel);
             Assert.Equal(3f, line.LineProps.LineProps.Width);
+            // Use symbol ticked, OK, and the page again: the symbol's width typed, its height follows by the symbol's aspect ratio
+            // (1 here: the stand-in reads no symbol's drawing); OK keeps both, Cancel neither.
+            EditProperties<Line2DPropertyPage>(2, 0, page => Get<CheckBox>(page, "chkUseSymbol").Checked = true, DialogResult.OK);
+            Assert.Empty(EditProperties<Line2DPropertyPage>(2, 0, page =>
+            {
+                Assert.True(Get<NumericEditor>(page, "numSymbolWidth").Enabled);
+                Get<NumericEditor>(page, "numSymbolWidth").Value = 6;
+            }, DialogResult.OK));
+            Assert.Equal(new[] { 6.0, 6.0 }, new[] { ((Line2DProperties)line.Props2D).SymbolDimensions.x, ((Line2DProperties)line.Props2D).SymbolDimensions.y });
+            EditProperties<Line2DPropertyPage>(2, 0, page => Get<NumericEditor>(page, "numSymbolHeight").Value = 2, DialogResult.Cancel);
+            Assert.Equal(6.0, ((Line2DProperties)line.Props2D).SymbolDimensions.x);
 
             Draw("RectHow1", 0, 2, 3, 4);
             BaseRect rect = foil.BaseObjectList.OfType<BaseRect>().Single();

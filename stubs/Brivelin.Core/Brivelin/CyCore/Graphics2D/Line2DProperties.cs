@@ -27,6 +27,14 @@ namespace Brivelin.CyCore.Graphics2D
         /// <summary>Width (x) and height (y) of the symbol on the line.</summary>
         public Vector2 SymbolDimensions { get; set; } = new Vector2();
 
+        /// <summary>A copy with its own line properties and symbol dimensions.</summary>
+        public override object Clone()
+        {
+            Line2DProperties clone = (Line2DProperties)base.Clone();
+            clone.SymbolDimensions = new Vector2(SymbolDimensions);
+            return clone;
+        }
+
         /// <summary>Height to width of the symbol; 1 without a symbol of some size.</summary>
         public double GetSymbolAspectRatio()
         {
