@@ -35,10 +35,10 @@ namespace Brivelin.CyCore.Graphics2D
             return clone;
         }
 
-        /// <summary>Height to width of the symbol; 1 without a symbol of some size.</summary>
+        /// <summary>Width to height of the symbol; 1 without a symbol of some size.</summary>
         public double GetSymbolAspectRatio()
         {
-            return SymbolDimensions.x > 0 && SymbolDimensions.y > 0 ? SymbolDimensions.y / SymbolDimensions.x : 1.0;
+            return SymbolDimensions.x > 0 && SymbolDimensions.y > 0 ? SymbolDimensions.x / SymbolDimensions.y : 1.0;
         }
     }
 }

@@ -20,7 +20,6 @@ namespace Brivelin.CyCore.Graphics2D
         /// <summary>Indices of the symbol's objects that have no fill of their own.</summary>
         public List<int> EmptyFillPropsIndizies { get; } = new List<int>();
 
-        /// <summary>Height to width of the symbol; 1 without a size.</summary>
         /// <summary>The scale in x and y the symbol is drawn with.</summary>
         public double ScaleX { get; private set; } = 1.0;
 
@@ -32,9 +31,10 @@ namespace Brivelin.CyCore.Graphics2D
             ScaleY = scaleY;
         }
 
+        /// <summary>Width to height of the symbol; 1 without a size.</summary>
         public double GetSymbolAspectRatio()
         {
-            return Width > 0 && Height > 0 ? Height / Width : 1.0;
+            return Width > 0 && Height > 0 ? Width / Height : 1.0;
         }
 
         /// <summary>Gives another symbol's properties these values (what the symbol's page edits).</summary>
