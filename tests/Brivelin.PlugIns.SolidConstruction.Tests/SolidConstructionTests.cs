@@ -96,7 +96,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         }
 
         [Fact]
-        public void EditPropertiesOnAUnionShowsItsOperationPageLaidOutAndOkTakesTheChosenOperation()
+        public void EditPropertiesOnAUnionShowsItsOperationPageLaidOutAndOkTakesTheChosenOperationAndTypedBounds()
         {
             Document document = NewDocumentBehindHostCheck();
             PlaceSolid(document, "ToolSolidBox", 0, 0);
@@ -105,10 +105,27 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             program.HandPoint(-0.4, 0);
             program.HandPoint(0.9, 0);
             BaseSolidConstruction solid = Assert.Single(Solids(document));
+            Func<double[]> extent = () => new[] { Bounds(solid).BoxMin.x, Bounds(solid).BoxMax.x }.Select(v => Math.Round(v, 6)).ToArray();
 
             program.Click("Select");
             program.HandPoint(0, 0);
+            // The box's bounds moved 1 m along X (it was -0.5 to 0.5): the box moves; a width typed for the union
+            // and cancelled changes nothing. Then the union's width typed twice the old: its solid is twice as wide.
             var faults = new System.Collections.Generic.List<string>();
+            Assert.Single(Dialogs.Answer(() => program.Click("EditProperties"), form =>
+            {
+                faults.AddRange(TypeBounds<SolidBoxPropertiesPage>(form, "numX", 0.5m, DialogResult.OK));
+                TypeBounds<BooleanOperationPropertiesPage>(form, "numWidth", 9, DialogResult.Cancel);
+                return DialogResult.OK;
+            }));
+            Assert.Equal(new[] { 0.0, 1.5 }, extent());
+            Dialogs.Answer(() => program.Click("EditProperties"), form =>
+            {
+                TypeBounds<BooleanOperationPropertiesPage>(form, "numWidth", 3, DialogResult.OK);
+                return DialogResult.OK;
+            });
+            Assert.Equal(new[] { 0.0, 3.0 }, extent());
+
             Assert.Single(Dialogs.Answer(() => program.Click("EditProperties"), form =>
             {
                 TabPage tab = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BooleanOperationPropertiesPage);
@@ -222,6 +239,22 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             program.HandPoint(1, 1);
 
             Assert.IsType<BaseSolidSubtraction>(Assert.Single(Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BConstructionalElement>()));
+        }
+
+        /// <summary>Clicks the tab of the page and its bounds button; the bounds dialog answered with the editor typed and OK or Cancel clicked; its layout faults.</summary>
+        private static System.Collections.Generic.List<string> TypeBounds<TPage>(Form form, string editor, decimal value, DialogResult answer)
+        {
+            TabControl tabs = form.Controls.OfType<TabControl>().Single();
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Controls[0] is TPage);
+            var faults = new System.Collections.Generic.List<string>();
+            Dialogs.Answer(tabs.SelectedTab.Controls[0].Controls[0].Controls.OfType<Brivelin.CyGUI.Controls.BoundsSelector>().Single().PerformClick, dialog =>
+            {
+                faults.AddRange(Dialogs.LayoutFaults(dialog));
+                ((NumericUpDown)dialog.Controls.Find(editor, true).Single()).Value = value;
+                ((Button)(answer == DialogResult.OK ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
+                return answer;
+            });
+            return faults;
         }
 
         /// <summary>Starts a how-tool of a tool of the category as the host does (with the tool's id).</summary>

@@ -260,6 +260,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Solids
             this.boundsSelector.Name = "boundsSelector";
             this.boundsSelector.SplitButton = false;
             this.boundsSelector.UseVisualStyleBackColor = true;
+            this.boundsSelector.ClickApply += new System.EventHandler(this.boundsSelector_ClickApply);
             // 
             // transformSelector
             // 

@@ -117,6 +117,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Solids
             this.numWidth.ValueChanged += OnVisualParamChanged;
             this.numDepth.ValueChanged += OnVisualParamChanged;
             this.numHeight.ValueChanged += OnVisualParamChanged;
+            this.boundsSelector.BoundsChanged += OnBoundsChanged;
             this.Controls.Add(table);
             this.Size = new Size(320, 200);
         }

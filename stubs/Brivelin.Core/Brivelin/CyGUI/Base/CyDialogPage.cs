@@ -109,15 +109,10 @@ namespace Brivelin.CyGUI.Base
                 OnFinishingDialogPage(this, e);
         }
 
-        protected void OnDialogPageChanged(object sender, CyDialogChangeEventArgs e)
-        {
-            DialogPageChanged?.Invoke(sender, e);
-        }
-
-        /// <summary>A control of the page changed the data.</summary>
+        /// <summary>The page's data changed (a control changed it, or the page tells why in <see cref="CyDialogChangeEventArgs"/>).</summary>
         protected virtual void OnDialogPageChanged(object sender, EventArgs e)
         {
-            OnDialogPageChanged(sender, new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
+            DialogPageChanged?.Invoke(sender, e as CyDialogChangeEventArgs ?? new CyDialogChangeEventArgs(DialogChangeReason.DataChanged, e));
         }
 
         /// <summary>Called when the dialog that shows the page is closed.</summary>

@@ -83,6 +83,13 @@ namespace Brivelin.CyAEC.Elements.SolidConstruction
 			Solids = solids;
 		}
 
+		/// <summary>The properties edited in its dialog taken: the solid is built anew from the changed tree.</summary>
+		protected override void OnAppliedData(AppliedDataEventArgs eventArgs)
+		{
+			base.OnAppliedData(eventArgs);
+			ConstructSolidGeometry();
+		}
+
 		public override void Transform(Matrix4 matrix, bool createUndoEntry)
 		{
 			base.Transform(matrix, createUndoEntry);
