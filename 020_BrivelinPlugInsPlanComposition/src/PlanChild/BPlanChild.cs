@@ -146,11 +146,11 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 			}
 		}
 
-		/// <summary>The frame as a polygon in the view manager's coordinates; none without one (the sheet hit-tests its children's frames itself).</summary>
+		/// <summary>The frame as a polygon in the view manager's coordinates; without one, the frame's lines on the sheet (open: the core's detection finds the child on them, a click inside goes to the sheet).</summary>
 		public override Poly2 GetPoly2D(ViewMan2D viewMan)
 		{
 			if (viewMan == null)
-				return null;
+				return new Poly2(new[] { new Vector2(PCMin.x, PCMin.y), new Vector2(PCMax.x, PCMin.y), new Vector2(PCMax.x, PCMax.y), new Vector2(PCMin.x, PCMax.y), new Vector2(PCMin.x, PCMin.y) }) { Closed = false };
 			Vector3 min = viewMan.WCtoViewManC(PCMin);
 			Vector3 max = viewMan.WCtoViewManC(PCMax);
 			return new Poly2(new[] { new Vector2(min.x, min.y), new Vector2(max.x, min.y), new Vector2(max.x, max.y), new Vector2(min.x, max.y) });

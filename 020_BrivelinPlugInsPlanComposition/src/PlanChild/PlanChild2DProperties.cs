@@ -89,6 +89,9 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  public class PlanChild2DPropertiesPage: CyUserDialogPage
  {private double[]scaleValues=new double[]{Brivelin.CyMath.Constant.DoubleZero
  ,0.0001,0.001,0.005,0.01,0.02};private Infragistics.Win.Misc.UltraGroupBox grpScale;private System.Windows.Forms.Label lblScale;private UltraCheckEditor chkScaleEdit;private System.Windows.Forms.ComboBox cboScale;private Brivelin.CyGUI.Controls.NumericEditor numScale;private Infragistics.Win.Misc.UltraGroupBox grpSectionOptions;private UltraCheckEditor chkSectionHiddenLine;private Infragistics.Win.Misc.UltraGroupBox grpMeshRepr;private UltraCheckEditor chkExactRepr;private System.Windows.Forms.RadioButton rbtnContour;private System.Windows.Forms.RadioButton rbtnMesh;private UltraCheckEditor chkFixedScale;
+ public PlanChild2DPropertiesPage()
+ {this.InitializeComponent();
+ }
  #region Component Designer generated code
  private System.ComponentModel.IContainer components=null;
  protected override void Dispose(bool disposing)

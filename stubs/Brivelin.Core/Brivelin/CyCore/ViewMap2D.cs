@@ -109,14 +109,14 @@ namespace Brivelin.CyCore
         }
 
         /// <summary>
-        /// How far the object lies from the point in plan: 0 inside an element's outline, else the distance to it; a 2D
+        /// How far the object lies from the point in plan: 0 inside an element's outline, else the distance to it (an open one's: to its lines); a 2D
         /// object's distance to its lines (a point's to its position), a symbol's to its placed objects; infinity for objects without a plan.
         /// </summary>
         public static double GetPlanDistance(IBaseObject baseObject, Vector2 point)
         {
             Poly2 outline = GetPlanOutline(baseObject);
             if (outline != null && outline.PointCount > 0)
-                return outline.PointCount >= 3 && outline.IsPointInside(point) ? 0.0 : GetDistance(outline.Points, true, point);
+                return outline.Closed && outline.PointCount >= 3 && outline.IsPointInside(point) ? 0.0 : GetDistance(outline.Points, outline.Closed, point);
             var line = baseObject as Brivelin.CyCore.Graphics2D.BaseLine;
             if (line != null)
                 return Math.Abs(new Line2(new Vector2(line.StartPoint), new Vector2(line.EndPoint)).GetDistanceTo(point));
