@@ -62,9 +62,10 @@ namespace Brivelin.CyCore
             set { activeFoil = value; }
         }
 
+        /// <summary>The view's window (also for a map made later for the view, such as a plan sheet's child).</summary>
         public Form ViewForm
         {
-            get { return viewForm; }
+            get { return viewForm ?? view as Form; }
         }
 
         public Control ViewControl
