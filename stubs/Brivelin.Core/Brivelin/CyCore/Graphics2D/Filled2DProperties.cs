@@ -27,5 +27,13 @@ namespace Brivelin.CyCore.Graphics2D
 
         /// <summary>Segments a round shape is drawn with.</summary>
         public int NumSegments { get; set; } = 36;
+
+        /// <summary>A copy with its own line and fill properties.</summary>
+        public override object Clone()
+        {
+            Filled2DProperties clone = (Filled2DProperties)base.Clone();
+            clone.FillProps = FillProps != null ? (HatchFillProperties)FillProps.Clone() : null;
+            return clone;
+        }
     }
 }

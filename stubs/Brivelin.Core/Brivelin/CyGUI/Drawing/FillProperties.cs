@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using Brivelin.CyGUI.Base;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
+using Brivelin.CyUtil.IO;
 
 namespace Brivelin.CyGUI.Drawing
 {
@@ -74,15 +75,17 @@ namespace Brivelin.CyGUI.Drawing
 		/// <summary>The file of the image the area is filled with, or null.</summary>
 		public string ImagePath { get; set; }
 
-		/// <summary>Height to width of the fill's image (of ImagePath, else Image); 1 without an image.</summary>
+		/// <summary>Width to height of the fill's image (the file of ImagePath, relative to the image default paths, else as given; else Image); 1 without an image.</summary>
 		public double GetImageAspectRatio()
 		{
-			if (!string.IsNullOrEmpty(ImagePath) && System.IO.File.Exists(ImagePath))
+			DefaultPathList paths = IOManager.IORegistry[CyFileType.Image].DefaultPaths;
+			string path = string.IsNullOrEmpty(ImagePath) ? null : System.IO.Path.Combine(paths.GetDefaultPath(), paths.GetAbsolutePath(ImagePath));
+			if (path != null && System.IO.File.Exists(path))
 			{
-				using (Image file = Image.FromFile(ImagePath))
-					return file.Width > 0 ? (double)file.Height / file.Width : 1.0;
+				using (Image file = Image.FromFile(path))
+					return file.Height > 0 ? (double)file.Width / file.Height : 1.0;
 			}
-			return image != null && image.Width > 0 ? (double)image.Height / image.Width : 1.0;
+			return image != null && image.Height > 0 ? (double)image.Width / image.Height : 1.0;
 		}
 
 		/// <summary>An image drawn instead of the fill (not serialized).</summary>
@@ -130,6 +133,7 @@ namespace Brivelin.CyGUI.Drawing
 			fill.backColor = backColor;
 			fill.hatchStyle = hatchStyle;
 			fill.image = image;
+			fill.ImagePath = ImagePath;
 		}
 
 		public override object Clone()
