@@ -10,6 +10,7 @@ using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.PlugIn;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyGUI.Drawing;
+using Brivelin.CyUtil.IO;
 using Brivelin.PlugIns.DxfImport;
 using Brivelin.ZenlaFen.Tests;
 using TeighaX;
@@ -98,17 +99,31 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             EditProperties<Filled2DPropertyPage>(0, 3, page => Get<NumericEditor>(page, "numSegments").Value = 20, DialogResult.Cancel);
             Assert.Equal(12, rect.Props2D.NumSegments);
 
-            string image = Path.Combine(m_program.TempFolder, "photo.png");
-            using (var bitmap = new Bitmap(4, 2))
+            // A picture of 8 x 4 pixels in the image folder (the tool stores its path relative to it), placed 4 x 2; the tool ended
+            // (Escape), the image keeps its file.
+            string folder = IOManager.IORegistry[CyFileType.Image].DefaultPaths.GetDefaultPath();
+            Directory.CreateDirectory(folder);
+            string image = Path.Combine(folder, "photo.png");
+            using (var bitmap = new Bitmap(8, 4))
                 bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
             Dialogs.Answer(() => m_program.Click(ResourceHelper.GetGuid("ImageHow1").ToString()), Dialogs.FileName(image));
             m_program.HandPoint(10, 0);
             m_program.HandPoint(14, 2);
+            ((ViewMap)Application.ActiveView.ViewMap).HandKey(Keys.Escape);
             BaseImage placed = foil.BaseObjectList.OfType<BaseImage>().Single();
+            Assert.NotNull(placed.Props2D.FillProps.ImagePath);
             Assert.Empty(EditProperties<Image2DPropertyPage>(10, 1, page => Get<NumericEditor>(page, "numWidth").Value = 8, DialogResult.OK));
             Assert.Equal(8, placed.Props2D.Width);
             EditProperties<Image2DPropertyPage>(10, 1, page => Get<NumericEditor>(page, "numWidth").Value = 6, DialogResult.Cancel);
             Assert.Equal(8, placed.Props2D.Width);
+            // Aspect ratio and width kept, OK: the height follows the picture's 2 : 1.
+            EditProperties<Image2DPropertyPage>(10, 1, page =>
+            {
+                Get<CheckBox>(page, "chkKeepAspectRatio").Checked = true;
+                Get<RadioButton>(page, "optKeepWidth").Checked = true;
+            }, DialogResult.OK);
+            Assert.Equal(4, placed.Props2D.Height, 6);
+            File.Delete(image);
             Application.DocManager.CloseDocument(document);
         }
 
