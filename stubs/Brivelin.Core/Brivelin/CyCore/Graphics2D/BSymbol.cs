@@ -21,7 +21,7 @@ namespace Brivelin.CyCore.Graphics2D
 
         public BSymbol()
         {
-            Props = new SymbolProperties();
+            Props = new SymbolProperties { V2DObjects = V2DObjects };
             objectProps.Add(Props);
         }
 
@@ -31,7 +31,7 @@ namespace Brivelin.CyCore.Graphics2D
         {
             V2DObjects.AddRange(v2dObjects);
             FileName = fileName;
-            Props = new SymbolProperties();
+            Props = new SymbolProperties { V2DObjects = V2DObjects };
             objectProps.Add(Props);
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Brivelin.CyCore.Hatchures;
+using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI.Drawing;
 
 namespace Brivelin.CyCore.Graphics2D
@@ -10,8 +11,28 @@ namespace Brivelin.CyCore.Graphics2D
     [Serializable]
     public class SymbolProperties : BaseProperties
     {
-        public double Width { get; set; }
-        public double Height { get; set; }
+        /// <summary>The symbol's own 2D objects (set by the symbol; a copy of the properties shares them).</summary>
+        public V2DObjectCollList V2DObjects { get; set; }
+
+        /// <summary>The size the symbol is drawn with: the extent of its own 2D objects times the scale; setting it sets the scale.</summary>
+        public double Width
+        {
+            get { return Extent().Width * ScaleX; }
+            set { ScaleX = Extent().Width > 0 ? value / Extent().Width : ScaleX; }
+        }
+
+        public double Height
+        {
+            get { return Extent().Height * ScaleY; }
+            set { ScaleY = Extent().Height > 0 ? value / Extent().Height : ScaleY; }
+        }
+
+        /// <summary>The unscaled extent of the symbol's own 2D objects; empty without them.</summary>
+        private V2DBoundingBox Extent()
+        {
+            return (V2DObjects == null ? null : V2DObjects.GetBoundingBox()) ?? new V2DBoundingBox(0, 0, 0, 0);
+        }
+
         public bool KeepAspectRatio { get; set; }
         public bool KeepWidth { get; set; }
         public LineProperties LineProps { get; set; }
@@ -31,10 +52,11 @@ namespace Brivelin.CyCore.Graphics2D
             ScaleY = scaleY;
         }
 
-        /// <summary>Width to height of the symbol; 1 without a size.</summary>
+        /// <summary>Width to height of the symbol's own drawing (unscaled); 1 without an extent.</summary>
         public double GetSymbolAspectRatio()
         {
-            return Width > 0 && Height > 0 ? Width / Height : 1.0;
+            V2DBoundingBox extent = Extent();
+            return extent.Width > 0 && extent.Height > 0 ? extent.Width / extent.Height : 1.0;
         }
 
         /// <summary>Gives another symbol's properties these values (what the symbol's page edits).</summary>
