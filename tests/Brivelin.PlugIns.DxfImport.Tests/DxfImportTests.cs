@@ -10,11 +10,13 @@ using Brivelin.CyCore.PlugIn;
 using Brivelin.CyCore.Tools;
 using Brivelin.CyCore.V2D;
 using Brivelin.CyGUI;
+using Brivelin.CyGUI.Controls;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo2D;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
+using Brivelin.PlugIns.Graphics2D;
 using Brivelin.ZenlaFen.Tests;
 using TeighaX;
 using Xunit;
@@ -87,7 +89,7 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             view.Document.ToolStack.Peek().HandlePoint(view.ViewMap, new Vector3(5, 5, 0));
             BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
             double scale = drawing.DrawingProps.ScaleX;
-            double width = PlanWidth(view, drawing);
+            double width = PlanBounds(view, drawing).Width;
 
             // A click on its line (through (5, 5), where it was placed) selects it; a right click there gives its menu with the scale task.
             _program.HandPoint(5, 5);
@@ -115,18 +117,53 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             double factor = drawing.DrawingProps.ScaleX / scale;
             Assert.InRange(factor, 1.9, 2.1);
             Assert.Equal(drawing.DrawingProps.ScaleX, drawing.DrawingProps.ScaleY, 9);
-            Assert.Equal(factor * width, PlanWidth(view, drawing), 6);
+            Assert.Equal(factor * width, PlanBounds(view, drawing).Width, 6);
+
+            // Its symbol page shows the size the plan shows; the ratio kept, twice the width typed, OK: the height follows, the plan shows it twice as large.
+            BBox2 bounds = PlanBounds(view, drawing);
+            double[] shown = EditSymbolSize(page =>
+            {
+                Get<CheckBox>(page, "chkKeepAspectRatio").Checked = true;
+                Get<RadioButton>(page, "optKeepWidth").Checked = true;
+                Get<NumericEditor>(page, "numWidth").Value = 2 * bounds.Width;
+            }, DialogResult.OK);
+            Assert.Equal(bounds.Width, shown[0], 6);
+            Assert.Equal(bounds.Height, shown[1], 6);
+            Assert.Equal(2 * bounds.Width, PlanBounds(view, drawing).Width, 6);
+            Assert.Equal(2 * bounds.Height, PlanBounds(view, drawing).Height, 6);
+            // Cancel changes nothing.
+            EditSymbolSize(page => Get<NumericEditor>(page, "numWidth").Value = bounds.Width, DialogResult.Cancel);
+            Assert.Equal(2 * bounds.Width, PlanBounds(view, drawing).Width, 6);
+            Assert.Equal(2 * bounds.Height, drawing.Props.Height, 6);
         }
 
-        /// <summary>The width of what the plan view shows of the drawing (after View > Zoom > All).</summary>
-        private double PlanWidth(IView view, BAcadDrawing drawing)
+        /// <summary>The select tool on the drawing's line, Edit > Properties: the change made on its symbol page, answered; the size the page showed.</summary>
+        private double[] EditSymbolSize(Action<SymbolPropertiesPage> change, DialogResult answer)
+        {
+            _program.Click("Select");
+            _program.HandPoint(5, 5);
+            double[] shown = null;
+            Assert.Single(Dialogs.Answer(() => _program.Click("EditProperties"), form =>
+            {
+                foreach (SymbolPropertiesPage page in Descendants(form).OfType<SymbolPropertiesPage>())
+                {
+                    shown = shown ?? new[] { Get<NumericEditor>(page, "numWidth").Value, Get<NumericEditor>(page, "numHeight").Value };
+                    change(page);
+                }
+                return answer;
+            }));
+            return shown;
+        }
+
+        /// <summary>What the plan view shows of the drawing (after View > Zoom > All).</summary>
+        private BBox2 PlanBounds(IView view, BAcadDrawing drawing)
         {
             _program.Click("ZoomAll");
             var viewMan = (ViewMan2D)view.ViewMap.ViewMan;
             var bounds = new BBox2();
             foreach (V2DPolygon polygon in viewMan.V2DObjects.Where(o => o.Item1 == drawing).Select(o => o.Item2).OfType<V2DPolygon>())
                 bounds.AddBounds(polygon.Poly.Contours[0].GetBBox());
-            return bounds.Width;
+            return bounds;
         }
 
         [Fact]
@@ -187,6 +224,11 @@ namespace Brivelin.PlugIns.DxfImport.Tests
                 }
             };
             timer.Start();
+        }
+
+        private static T Get<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
         }
 
         private static IEnumerable<Control> Descendants(Control control)
