@@ -78,8 +78,7 @@ namespace Brivelin.CyGUI.Drawing
 		/// <summary>Width to height of the fill's image (the file of ImagePath, relative to the image default paths, else as given; else Image); 1 without an image.</summary>
 		public double GetImageAspectRatio()
 		{
-			DefaultPathList paths = IOManager.IORegistry[CyFileType.Image].DefaultPaths;
-			string path = string.IsNullOrEmpty(ImagePath) ? null : System.IO.Path.Combine(paths.GetDefaultPath(), paths.GetAbsolutePath(ImagePath));
+			string path = string.IsNullOrEmpty(ImagePath) ? null : IOManager.IORegistry[CyFileType.Image].DefaultPaths.GetAbsolutePath(ImagePath);
 			if (path != null && System.IO.File.Exists(path))
 			{
 				using (Image file = Image.FromFile(path))

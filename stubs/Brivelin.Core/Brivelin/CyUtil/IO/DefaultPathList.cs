@@ -23,11 +23,11 @@ namespace Brivelin.CyUtil.IO
             return GetDefaultPathListItem().GetSubPath(GlobalConfig.AppDataPath);
         }
 
-        /// <summary>The path relative to the default folder when it lies below it, else the path itself.</summary>
+        /// <summary>The path marked relative ("*\\file") when it lies below the default folder, else null.</summary>
         public string GetRelativePath(string path)
         {
             string folder = GetDefaultPath().TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            return path != null && path.StartsWith(folder) ? path.Substring(folder.Length) : path;
+            return path != null && path.StartsWith(folder) ? GlobalConfig.RelativePathAsteriskChar + @"\" + path.Substring(folder.Length) : null;
         }
 
         /// <summary>A path marked relative ("*\\file") below the default folder; any other path as it is.</summary>
