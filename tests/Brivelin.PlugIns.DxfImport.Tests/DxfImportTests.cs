@@ -18,6 +18,7 @@ using Brivelin.CyUtil;
 using Brivelin.CyUtil.IO;
 using Brivelin.PlugIns.Graphics2D;
 using Brivelin.ZenlaFen.Tests;
+using static Brivelin.ZenlaFen.Tests.Dialogs;
 using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -224,11 +225,6 @@ namespace Brivelin.PlugIns.DxfImport.Tests
                 }
             };
             timer.Start();
-        }
-
-        private static T Get<T>(Control page, string name) where T : Control
-        {
-            return (T)page.Controls.Find(name, true).Single();
         }
 
         private static IEnumerable<Control> Descendants(Control control)

@@ -13,6 +13,7 @@ using Brivelin.CyGUI.Drawing;
 using Brivelin.CyUtil.IO;
 using Brivelin.PlugIns.DxfImport;
 using Brivelin.ZenlaFen.Tests;
+using static Brivelin.ZenlaFen.Tests.Dialogs;
 using TeighaX;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
@@ -61,11 +62,6 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
         private static IEnumerable<Control> All(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        private static T Get<T>(Control page, string name) where T : Control
-        {
-            return (T)page.Controls.Find(name, true).Single();
         }
 
         [Fact]

@@ -234,6 +234,12 @@ namespace Brivelin.ZenlaFen.Tests
             return shown;
         }
 
+        /// <summary>The control of that name on a page or window.</summary>
+        public static T Get<T>(Control page, string name) where T : Control
+        {
+            return (T)page.Controls.Find(name, true).Single();
+        }
+
         /// <summary>Answers a file dialog as a user does: types the file name and accepts.</summary>
         public static Func<Form, DialogResult> FileName(string fileName)
         {
