@@ -43,6 +43,10 @@ namespace Brivelin.CyGUI.Drawing
 			fillColor = (Color)info.GetValue("FillColor", typeof(Color));
 			backColor = (Color)info.GetValue("BackColor", typeof(Color));
 			hatchStyle = (HatchStyle)info.GetValue("HatchStyle", typeof(HatchStyle));
+			// Absent from files saved before it was written (the sample project): no picture then.
+			foreach (SerializationEntry entry in info)
+				if (entry.Name == "ImagePath")
+					ImagePath = (string)entry.Value;
 		}
 
 		/// <summary>The direction of a gradient fill.</summary>
@@ -147,6 +151,7 @@ namespace Brivelin.CyGUI.Drawing
 			info.AddValue("FillColor", fillColor);
 			info.AddValue("BackColor", backColor);
 			info.AddValue("HatchStyle", hatchStyle);
+			info.AddValue("ImagePath", ImagePath);
 		}
 
 		public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
