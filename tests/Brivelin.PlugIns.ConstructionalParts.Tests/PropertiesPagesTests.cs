@@ -7,6 +7,7 @@ using Brivelin.CyCore;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyMath;
 using Brivelin.ZenlaFen.Tests;
+using static Brivelin.ZenlaFen.Tests.Dialogs;
 using Xunit;
 using Application = Brivelin.CyCore.Application;
 
@@ -170,12 +171,6 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             BaseCeiling ceiling = Single<BaseCeiling>();
             EditProperties(3, 2, DialogResult.OK, "edtHeight", 0.3);
             Assert.Equal(0.3, ceiling.Thickness, 9);
-        }
-
-        /// <summary>The control of that name on the page.</summary>
-        private static T Get<T>(Control page, string name) where T : Control
-        {
-            return All(page).OfType<T>().Single(c => c.Name == name);
         }
 
         /// <summary>

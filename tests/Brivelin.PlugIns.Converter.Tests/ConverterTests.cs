@@ -14,6 +14,7 @@ using Brivelin.CyVisu.Public;
 using Brivelin.CyVisu.SceneGraph;
 using Brivelin.Preview;
 using Brivelin.ZenlaFen.Tests;
+using static Brivelin.ZenlaFen.Tests.Dialogs;
 using ImageExport;
 using Xunit;
 
@@ -268,11 +269,6 @@ namespace Brivelin.PlugIns.Converter.Tests
         private static ToolStrip ToolStrip(ShortcutConverterTab tab)
         {
             return tab.Controls.OfType<ToolStrip>().Single();
-        }
-
-        private static T Get<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
         }
 
         private static IEnumerable<Control> All(Control control)

@@ -130,7 +130,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             {
                 TabPage tab = form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BooleanOperationPropertiesPage);
                 faults.AddRange(Dialogs.LayoutFaults(form));
-                var operation = (ComboBox)tab.Controls.Find("cboOperation", true).Single();
+                var operation = Dialogs.Get<ComboBox>(tab, "cboOperation");
                 Assert.Equal(BooleanOperation.Union.ToString(), operation.Text);
                 operation.SelectedItem = BooleanOperation.Intersection.ToString();
                 return DialogResult.OK;
@@ -250,7 +250,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
             Dialogs.Answer(tabs.SelectedTab.Controls[0].Controls[0].Controls.OfType<Brivelin.CyGUI.Controls.BoundsSelector>().Single().PerformClick, dialog =>
             {
                 faults.AddRange(Dialogs.LayoutFaults(dialog));
-                ((NumericUpDown)dialog.Controls.Find(editor, true).Single()).Value = value;
+                Dialogs.Get<NumericUpDown>(dialog, editor).Value = value;
                 ((Button)(answer == DialogResult.OK ? dialog.AcceptButton : dialog.CancelButton)).PerformClick();
                 return answer;
             });
