@@ -303,14 +303,13 @@ namespace App.Scene
         }
 
         /// <summary>
-        /// Every change ends here, so renderers always hear about it; null is passed instead of the
-        /// changed node.
+        /// Every change ends here, so renderers always hear about it; the changed node is passed.
         /// </summary>
         private void NotifyTransformed()
         {
             foreach (IRenderer ren in SceneManager.Renderers)
             {
-                ren.ObjectTransformed(null);
+                ren.ObjectTransformed(target);
             }
         }
     }
