@@ -547,6 +547,8 @@ namespace App.Scene
         /// <summary>シーングラフの全ての SceneNode を削除します。</summary>
         public void ClearScene()
         {
+            SceneManager.GetRenderLock(); // レンダーロック
+
             // The list is walked backwards so RemoveAt does not shift the indexes still to be
             // visited; null entries are only dropped.
             for (int i = sceneObjects.Count - 1; i >= 0; i--)
@@ -587,13 +589,18 @@ namespace App.Scene
                 mtmp.ShowSimpleAngleMeasurement = false;
             }
             sceneMeasures.Clear();
-            sceneLines3D.Clear();
+            lock (sceneLines3D)
+            {
+                sceneLines3D.Clear();
+            }
             
             snapTargets.Clear();
             snapPointObjects.Clear();
             displayListList.Clear();
             
             boundsDirty = true;
+
+            SceneManager.ReleaseRenderLock(); // レンダーロック解除
         }
         /// <summary>現在のビュー位置から指定した方向へ伸ばした LineSegment を考え、その中で登録されている SceneNode と 交差するか否か計算します。</summary>
         /// <param name="r">交点の計算に使用される線分を表す Ray オブジェクトを指定します。</param>
