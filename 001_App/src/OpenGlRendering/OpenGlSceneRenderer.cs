@@ -896,6 +896,7 @@ namespace OpenGlRendering
                         F9(shader_prog, "transparency", opacity * 0.5);
 
                         Gl.glDrawArrays(Gl.GL_TRIANGLES, 0, glist.FaceCount * 3);
+                        dirty = true;
                     }
 
                     Gl.glPopMatrix();
