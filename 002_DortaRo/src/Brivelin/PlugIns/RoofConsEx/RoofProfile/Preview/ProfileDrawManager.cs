@@ -231,7 +231,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile.Preview
             }
 
             ceilingThickness = source.ceilingThickness;
-            horizontalOffset = source.horizontalOffset.Clone() as Vector2;
+            horizontalOffset = source.horizontalOffset == null ? null : source.horizontalOffset.Clone() as Vector2;
            setStandards = source.setStandards;
            floatingDisplay = source.floatingDisplay;
 
@@ -712,10 +712,10 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile.Preview
                 rafterDrills2 = new Poly2List();
                 purlinDrills = new Poly2List();
                 tiePiecePoly = tiePiece.CreateTiePiecePoly(section.MirrorPosition, section.Mirroring, rafterDrills1, rafterDrills2, purlinDrills);
-                // The && binds tighter than the ||, so a verge tie piece is always clipped, while
-                // a purlin-verge tie piece is clipped only when it has a purlin index.
-                if (tiePiece.Location == eTiePieceLocation.verge ||
-                tiePiece.Location == eTiePieceLocation.purlinVerge && tiePiece.PurlinIndex > -1)
+                // Verge and purlin-verge tie pieces are clipped only when they have a purlin
+                // index.
+                if ((tiePiece.Location == eTiePieceLocation.verge ||
+                tiePiece.Location == eTiePieceLocation.purlinVerge) && tiePiece.PurlinIndex > -1)
                 {
 
 
@@ -723,8 +723,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile.Preview
                     TemplatePurlin purlin2 = null;
                     Poly2Ex p2ex = null;
                     Poly2 tpln = null;
-                    // A plain verge tie piece with PurlinIndex −1 would index out of range here;
-                    // this code relies on such tie pieces carrying a valid index.
+                    // Only tie pieces with a valid purlin index reach this point.
                     purlin = crease.Purlins[tiePiece.PurlinIndex];
                     
                     Poly2 purlinPoly = crease.GetPurlinPoly(purlin, crease, false);
