@@ -50,7 +50,10 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                 theProp_.CreateDefaultMaterials();
             }
 
-            theProp_.Materials.InstantiateVisuMaterials(true);
+            if (theProp_.Materials != null)
+            {
+                theProp_.Materials.InstantiateVisuMaterials(true);
+            }
 
             if (cursor == null)
             {
