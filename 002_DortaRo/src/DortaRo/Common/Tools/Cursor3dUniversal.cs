@@ -201,14 +201,15 @@ namespace DortaRo.Common.Tools
                 {
                     BaseRoofShape roofShape = roofSurface.FindParent(typeof(BaseRoofShape)) as BaseRoofShape;
 
-                    if (roofShape != null)
+                    if (roofShape != null && theTool.GlobalRoofSurfacesRep != null)
                     {
                         // Outlines every cached surface that belongs to the same roof shape as the
                         // surface under the cursor.
                         foreach (RepRoofSurface r in theTool.GlobalRoofSurfacesRep)
                         {
                             BaseRoofSurface brs1 = (r.roofSurface.Tag as BaseRoofSurface);
-                            // This assumes every cached surface Tag is a BaseRoofSurface.
+                            // Cached surfaces whose Tag is not a BaseRoofSurface are skipped.
+                            if (brs1 == null) continue;
                             BaseRoofShape roofShapeFromTag = brs1.FindParent(typeof(BaseRoofShape)) as BaseRoofShape;
                             if (roofShape == roofShapeFromTag)
                             {
@@ -751,10 +752,11 @@ namespace DortaRo.Common.Tools
                         height = vBar.z;
                     }
 
-                    if (listForBarAsSolid != null)
+                    if (listForBarAsSolid != null || FlagSet.AnyFlagsSet(cursorFlags, Cursor3dUniversalFlags.barEleWireframe))
                     {
                         Matrix34 ma = Matrix34.Scaling(length, width, height) * Matrix34.Translation(0, -0.5 * width, -1 * height) * basisMat;
 
+                        if (listForBarAsSolid != null)
                         foreach (Triangle3 t in listForBarAsSolid)
                         {
                             Triangle3 tt = new Triangle3(
@@ -791,7 +793,7 @@ namespace DortaRo.Common.Tools
                             }
                         }
 
-                        if (FlagSet.AnyFlagsSet(cursorFlags, Cursor3dUniversalFlags.barEleArrowOnEnd))
+                        if (listForBarAsSolid != null && FlagSet.AnyFlagsSet(cursorFlags, Cursor3dUniversalFlags.barEleArrowOnEnd))
                         {// small arrow from start to end of bar
                             // d is not reset for each axis, so once shortened for a short bar it
                             // stays short for every later axis in the list.
