@@ -258,8 +258,10 @@ namespace DortaRo.Common.Tools.Roof
                         else
                         {
                             // A surface with no crease parent cannot give a reference edge, so the
-                            // tool goes back to surface picking.
+                            // tool goes back to surface picking; the plane is cleared so the next
+                            // click picks a surface again.
                             _clickStep = 0;
+                            referencePlane = null;
                             return Tool.Result.Evaluate;
                         }
                     }
