@@ -983,7 +983,7 @@ namespace DortaRo.Elements.BarTools
             foreach (object obj2 in theObjects)
             {
                 Type type2 = obj2.GetType();
-                if ((type2.Equals(type) || type2.IsSubclassOf(type)))
+                if ((type2.Equals(type) || type.IsAssignableFrom(type2)))
                     dels.Add(obj2);
             }
             foreach (var del in dels)
