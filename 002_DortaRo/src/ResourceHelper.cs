@@ -32,7 +32,7 @@ internal static class ResourceHelper
 		string returnVal = key;
 		try
 		{
-			returnVal = SR.ResMan.GetString(key);
+			returnVal = SR.ResMan.GetString(key, cultureLs);
 		}
 		catch (Exception exc)
 		{
