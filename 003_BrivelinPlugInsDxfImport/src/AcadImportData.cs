@@ -480,7 +480,7 @@ namespace Brivelin.PlugIns.DxfImport
         private void ImportAcadFile(IWin32Window parentDialog)
         {
             // Old lists are dropped before reading. If the file fails to open or read, both lists
-            // stay null (or partly filled) and callers that index them must expect that.
+            // are left empty (or partly filled) and callers that index them must expect that.
             if(mBlockList != null)
             {
                 mBlockList.Dispose();
@@ -748,7 +748,7 @@ namespace Brivelin.PlugIns.DxfImport
             }
             catch(Exception ex)
             {
-                Logging.Log(this, "ImportAcadFile",ex.Message, LoggingType.Debug);
+                Logging.Log(this, "ImportAcadFile",ex.Message, LoggingType.Error);
             }
             finally
             {
@@ -760,6 +760,14 @@ namespace Brivelin.PlugIns.DxfImport
                 }
 
                 progressDlg.Close();
+                if (mLayerList == null)
+                {
+                    mLayerList = new AcadImportLayerList();
+                }
+                if (mBlockList == null)
+                {
+                    mBlockList = new AcadImportBlockList();
+                }
             }
         }
         private Color GetMappedARGB(IAcadAcCmColor color)
@@ -920,11 +928,11 @@ namespace Brivelin.PlugIns.DxfImport
                     continue;
                 }
                 Matrix4 trans = blockRef.GetTransformation();
-                // Each nested reference combines its own insert transform with the parent's, then
-                // shifts by the referenced block's origin, so nested blocks land in the outer
-                // block's frame. The first level clones the matrix so the reference's own
-                // transformation object is not shared.
-                Matrix4 transformation = (parentTrans == null ? (Matrix4)trans.Clone() : trans * parentTrans) * Matrix4.Translation(-block.Origin);
+                // The referenced block's geometry is first shifted by its own origin, then placed
+                // by the reference's insert transform into the outer block, and then moved as the
+                // outer block is (the root block by its origin), so nested blocks land in the
+                // outer block's frame.
+                Matrix4 transformation = Matrix4.Translation(-block.Origin) * trans * (parentTrans == null ? Matrix4.Translation(-origin) : parentTrans);
 
                 foreach (AcadImportEntity entity in block.Entities)
                 {
