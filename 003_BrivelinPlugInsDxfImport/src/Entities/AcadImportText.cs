@@ -301,9 +301,8 @@ namespace Brivelin.PlugIns.DxfImport.Entities
 		/// </summary>
 		public void UpdatePosition()
 		{
-			// Returns early for any horizontally non-left alignment that is vertically Top.
-			// Top-left continues, but it is not moved.
-			if(m_td == null || (m_td.HAlign != HAlignment.Left 
+			// Returns early for top-left alignment, which needs no move.
+			if(m_td == null || (m_td.HAlign == HAlignment.Left 
 				&& m_td.VAlign == VAlignment.Top))
 			{
 				return;
