@@ -442,15 +442,18 @@ namespace Brivelin.PlugIns.RoofConstruction
 			case eRafterCutType.Birdsmouth:
 				// A horizontal head cut already carries its length measure, so section two adds
 				// none.
-				if (rp.CutType1 != eRafterCutType.Birdsmouth)
+				if (rp.CutType1 != eRafterCutType.Birdsmouth && poly.PointCount > 2)
 				{
 					lengthMeasure = new SketchMeasureLength(this.sketchDynamic, new Line2(poly[1], poly[2]), 25);
 					this.sketchDynamic.AddPrimitive(lengthMeasure, this.sketchDynamic);
 				}
 				break;
 			case eRafterCutType.Angled:
-				lengthMeasure = new SketchMeasureLength(this.sketchDynamic, new Line2(poly[1], poly[2]), 25);
-				this.sketchDynamic.AddPrimitive(lengthMeasure, this.sketchDynamic);
+				if (poly.PointCount > 2)
+				{
+					lengthMeasure = new SketchMeasureLength(this.sketchDynamic, new Line2(poly[1], poly[2]), 25);
+					this.sketchDynamic.AddPrimitive(lengthMeasure, this.sketchDynamic);
+				}
 				break;
 			}
 			this.sketchDynamic.ZoomAll(50.0);
