@@ -1167,11 +1167,16 @@ namespace Brivelin.PlugIns.RoofConstruction
                 // With no roofs and no standalone beams, no dialog is shown.
                 if (oRoofCollectionOld.Count > 0 || listRoofs.Count > 0 || listPieces.Count > 0 || listRafters.Count > 0 || listValleys.Count > 0)
                 {
-                    // An existing timber list stored in the document is reused, and the new
-                    // objects are appended to it. Repeated calls can therefore list the same
-                    // objects more than once.
+                    // An existing timber list stored in the document is reused; its object lists
+                    // are emptied before the current objects are added.
                     var oTimberList = in_oActiveView.Document.DataObjects.GetTypedObject(typeof(TimberListData)) as TimberListData;
                     if (oTimberList == null) oTimberList = new TimberListData();
+
+                    oTimberList.RoofCollection.Clear();
+                    oTimberList.BeamPurlins.Clear();
+                    oTimberList.BeamTiePieces.Clear();
+                    oTimberList.BeamRafters.Clear();
+                    oTimberList.BeamAngleValleys.Clear();
 
                     if (oRoofCollectionOld.Count > 0) oTimberList.RoofCollection.AddRange(oRoofCollectionOld);
                     if (listRoofs.Count > 0) oTimberList.BeamPurlins.AddRange(listRoofs);
