@@ -43,6 +43,10 @@ namespace DormerShapeTools
             }
 
             genericExportList = this.GetTimberList(exportData);
+            if (genericExportList == null)
+            {
+                return ExportError.Error_Invalid_Data;
+            }
 
 
             // Only the default mode asks the user for an output file; cancelling there stops the
