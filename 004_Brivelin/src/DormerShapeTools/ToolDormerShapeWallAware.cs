@@ -285,6 +285,8 @@ namespace DormerShapeTools
             }
 
             BaseDormer lNewDormer = NewDormer(PickedPoint, pickedSection, lPropCollList, true);
+            if (lNewDormer == null)
+                return null;
 
             //adjust z-axis value to keep same with original dormer roof
             this.AdujustDormerHeight(lNewDormer);
