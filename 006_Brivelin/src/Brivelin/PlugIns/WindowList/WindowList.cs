@@ -167,10 +167,16 @@ namespace Brivelin.PlugIns.WindowList
                     // EqualWindows.
                     existWindow.Quantity++;
                     existWindow.EqualWindows.Add(window.FirstGuid);
+                    window.Picture.Dispose();
                 }
                 else
                 {
-                    returnList.Add(new OutputWindows(window));
+                    OutputWindows copy = new OutputWindows(window);
+                    returnList.Add(copy);
+                    if (!ReferenceEquals(copy.Picture, window.Picture))
+                    {
+                        window.Picture.Dispose();
+                    }
                 }
             }
             return returnList;
