@@ -496,7 +496,8 @@ namespace Brivelin.PlugIns.Quantities
                       {
                         // try this visualizer
                         solidObj = volumeResult.Solid.VisualizationObject(null);
-                        solidObj.Material.BaseColor.CopyValuesFrom(outputSolidColor);
+                        if (solidObj != null)
+                          solidObj.Material.BaseColor.CopyValuesFrom(outputSolidColor);
                       }
 
                     }
