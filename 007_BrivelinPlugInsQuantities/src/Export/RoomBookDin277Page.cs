@@ -42,7 +42,7 @@ namespace Brivelin.PlugIns.Quantities.Export
 			if(preInitialize)
 			{
 				this.preInitialized = true;
-				ResourceManager manager = new ResourceManager(typeof(RoomBookDataPage));
+				ResourceManager manager = new ResourceManager(typeof(RoomBookDin277Page));
 				this.preInitSize = (System.Drawing.Size)manager.GetObject("$this.Size");
 				this.preInitText = manager.GetString("$this.Text");
 			}
