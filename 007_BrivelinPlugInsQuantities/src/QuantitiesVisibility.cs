@@ -147,18 +147,20 @@ namespace Brivelin.PlugIns.Quantities
 
       // check for explicit QUAFOIL serialization
       SerializationContext context2 = context.Context as SerializationContext;
-      if (context2 != null &&
-        context2.CurrentLoader is DocumentLoader)
+      if (context2 == null ||
+        !(context2.CurrentLoader is DocumentLoader) ||
+        context2.FileVersionHigh > 0 ||
+        context2.FileVersionLow >= 2)
       {
-        if (context2.FileVersionHigh > 0 ||
-          context2.FileVersionLow >= 2)
-        {
-          // get data version
-          dataVersion = info.GetInt32("DataVersion");
+        // get data version
+        dataVersion = info.GetInt32("DataVersion");
 
-          // get Do ftures draw visibility
-          drawingFlags = (DrawingFlags)info.GetValue("DrawingFlags", typeof(DrawingFlags));
-        }
+        // get Do ftures draw visibility
+        drawingFlags = (DrawingFlags)info.GetValue("DrawingFlags", typeof(DrawingFlags));
+      }
+      else
+      {
+        drawingFlags = DrawingFlags.DrawInTopViews | DrawingFlags.DrawInSections | DrawingFlags.DrawIn3DViews;
       }
     }
 
@@ -335,8 +337,7 @@ namespace Brivelin.PlugIns.Quantities
         // fields that identify a QuantitiesVisibility
         this.baseObjectType == castObj.baseObjectType &&
         this.subTypeIndex == castObj.subTypeIndex &&
-        this.visible == castObj.visible &&
-        castObj.visible);
+        this.visible == castObj.visible);
     }
 
 
