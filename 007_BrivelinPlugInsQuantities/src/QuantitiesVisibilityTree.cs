@@ -206,7 +206,7 @@ namespace Brivelin.PlugIns.Quantities
             {
                 // A subgroup is reused only when both its text and its type match, so equal names
                 // with different types become separate nodes.
-                if (string.Compare(treeNode.Text, name) == 0 && (Type)treeNode.Tag == type)
+                if (string.Compare(treeNode.Text, name) == 0 && !(treeNode.Tag is QuantitiesVisibility) && (Type)treeNode.Tag == type)
                 {
                     return treeNode;
                 }
@@ -259,6 +259,8 @@ namespace Brivelin.PlugIns.Quantities
         {
             foreach (TreeNode childNode in nodes)
             {
+                CheckNodeStates(childNode.Nodes);
+
                 QuantitiesVisibility visibility = childNode.Tag as QuantitiesVisibility;
                 if (visibility != null)
                 {
@@ -270,8 +272,6 @@ namespace Brivelin.PlugIns.Quantities
                     // descendants.
                     childNode.Checked = DetectChildChecked(childNode.Nodes);
                 }
-
-                CheckNodeStates(childNode.Nodes);
             }
         }
 
