@@ -168,6 +168,13 @@ namespace Brivelin.PlugIns.Quantities
                     areaFormulaTextData.VAlign = VAlignment.Center;
                 }
             }
+            else
+            {
+                areaFormulaTextData = new TextData();
+                areaFormulaTextData.WorldHeight = 2.5d;
+                areaFormulaTextData.HAlign = HAlignment.Center;
+                areaFormulaTextData.VAlign = VAlignment.Center;
+            }
 
             // Data older than version 2 leaves the flag at its default of false.
             if (DataVersion >= 2)
