@@ -202,6 +202,7 @@ namespace Brivelin.PlugIns.QuantitySurvey
             BindColumnHeaderCaptions(ultraGridRoof);
             BindColumnHeaderCaptions(ultraGridStripFoundation);
             BindColumnHeaderCaptions(ultraGridFoundation);
+            ultraGridFoundation.DisplayLayout.Bands[0].Columns["FoundationLayerInfoList"].Hidden = true;
 
             // Assigning a plain list replaces the designer binding source as the grid's data
             // source.
@@ -447,8 +448,8 @@ namespace Brivelin.PlugIns.QuantitySurvey
                     GetCeilHeader(headerCaptions);
                     break;
 
-                // The foundation case leaves the layer captions in the list, so the band zero step
-                // below labels the foundation rows with the layer captions too.
+                // The foundation case refills the list with the foundation captions for the band
+                // zero step below.
                 case "ultraGridFoundation":
                     GetFoundationLayerHeader(headerCaptions);
 
@@ -468,6 +469,9 @@ namespace Brivelin.PlugIns.QuantitySurvey
                     {
                         grid.DisplayLayout.Bands[1].Columns[i].Hidden = true;
                     }
+
+                    headerCaptions = new List<string>();
+                    GetFoundationHeader(headerCaptions);
                     break;
 
                 // Grids without child bands only fill the list for band zero.
@@ -550,6 +554,18 @@ namespace Brivelin.PlugIns.QuantitySurvey
             header.Add(Strings.strFoundationType);
             header.Add(ResourceHelper.GetString("strLength") + " (" + UnitTokens.LengthUnitToken + ")");
             header.Add(ResourceHelper.GetString("strHeight") + " (" + UnitTokens.LengthUnitToken + ")");
+            header.Add(ResourceHelper.GetString("strThickness") + " (" + UnitTokens.LengthUnitToken + ")");
+            header.Add(ResourceHelper.GetString("strArea") + " (" + UnitTokens.AreaUnitToken + ")");
+            header.Add(ResourceHelper.GetString("strVolume") + " (" + UnitTokens.VolumeUnitToken + ")");
+        }
+
+        /// <summary>
+        /// Band zero order: identifier, layer list (no caption, hidden), thickness, area, volume.
+        /// </summary>
+        private void GetFoundationHeader(List<string> header)
+        {
+            header.Add(ResourceHelper.GetString("strIdentifier"));
+            header.Add(string.Empty);
             header.Add(ResourceHelper.GetString("strThickness") + " (" + UnitTokens.LengthUnitToken + ")");
             header.Add(ResourceHelper.GetString("strArea") + " (" + UnitTokens.AreaUnitToken + ")");
             header.Add(ResourceHelper.GetString("strVolume") + " (" + UnitTokens.VolumeUnitToken + ")");
