@@ -333,6 +333,9 @@ namespace Brivelin.PlugIns.QuantitySurvey {
         protected override void Dispose (bool disposing) {
             // components owns the popup container and the image list, which are created with it
             // and disposed here.
+            if (disposing) {
+                Document.SelectedObjectsChanging -= Document_SelectedObjectsChanged;
+            }
             if (disposing && (components != null)) {
                 components.Dispose ();
             }
