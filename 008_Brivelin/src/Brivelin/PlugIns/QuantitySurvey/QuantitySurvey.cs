@@ -433,7 +433,7 @@ namespace Brivelin.PlugIns.QuantitySurvey
             // buildings multiplied by roof objects.
             foreach (var baseRoofShape in Application.ActiveDocument.FindBaseObjectsByType<FenviVan.MelvaTix.Elements.Roof.BaseRoofShape>())
               {
-              if (chosenBuilding.Contains(baseRoofShape.ParentStory.Building.Props.ObjectName))
+              if (chosenBuilding == baseRoofShape.ParentStory.Building.Props.ObjectName)
                 {
                 var roofInformationItem = new RoofInformationItem(baseRoofShape);
                 roofInformationItems.RoofInformationItems.Add(roofInformationItem);
@@ -442,7 +442,7 @@ namespace Brivelin.PlugIns.QuantitySurvey
 
             foreach(var baseRoofShapeEx in Application.ActiveDocument.FindBaseObjectsByType<FenviVan.MelvaTix.Elements.Roof.BaseRoofShapeEx>())
               {
-              if (chosenBuilding.Contains(baseRoofShapeEx.ParentStory.Building.Props.ObjectName))
+              if (chosenBuilding == baseRoofShapeEx.ParentStory.Building.Props.ObjectName)
                 {
                 var roofInformationItem = new RoofInformationItem(baseRoofShapeEx);
                 roofInformationItems.RoofInformationItems.Add(roofInformationItem);
@@ -451,7 +451,7 @@ namespace Brivelin.PlugIns.QuantitySurvey
 
             foreach (var baseDormerShape in Application.ActiveDocument.FindBaseObjectsByType<FenviVan.MelvaTix.Elements.Roof.BaseDormerShape>())
               {
-              if (chosenBuilding.Contains(baseDormerShape.ParentStory.Building.Props.ObjectName))
+              if (chosenBuilding == baseDormerShape.ParentStory.Building.Props.ObjectName)
                 {
                 var roofInformationItem = new RoofInformationItem(baseDormerShape);
                 roofInformationItems.RoofInformationItems.Add(roofInformationItem);
