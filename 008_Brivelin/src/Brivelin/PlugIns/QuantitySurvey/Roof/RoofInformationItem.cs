@@ -100,6 +100,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Roof
 			// The bitmap and the form share the same 480x480 size, so the client area fills the
 			// whole bitmap.
 			fvf.DrawToBitmap(roofBitmap, fvf.ClientRectangle);
+			fvf.Dispose();
 
 			return roofBitmap;
 		}
