@@ -75,7 +75,7 @@ namespace Foundation
                     tip += ResourceHelper.GetString("strVolume") + " = ";
                     tip += CreateUnitFromValue(layerArea, UnitType.Volume, AddUnit) + ")";
                     AppendElementInfo("", tip);
-                    formula += CreateUnitFromValue(layerThickness, UnitType.Area, AddUnit);
+                    formula += CreateUnitFromValue(layerThickness, UnitType.Length, AddUnit);
                     // One layer gives "t x "; several give "(t1 + t2) x ", so the bracket opened
                     // above is closed after the last layer.
                     formula += layerCount == 1 ? " x " : i < layerCount - 1 ? " + " : ") x ";
