@@ -109,7 +109,7 @@ namespace Foundation
 
 					AppendElementInfo("", info);
 
-					volumeFormula += CreateUnitFromValue(LayerWidth, UnitType.Area, AddUnit);
+					volumeFormula += CreateUnitFromValue(LayerWidth, UnitType.Length, AddUnit);
 					// Layers 0.1 and 0.2 give "(0.1 + 0.2) x ", and then "(" + areaFormula + ")"
 					// is appended. A single layer gives "0.1 x " with no brackets.
 					volumeFormula += (layerCount == 1 ? " x " : (i < layerCount - 1 ? " + " : ") x "));
