@@ -77,7 +77,7 @@ namespace Foundation
             var stoCeiling = baseRoom.Story.GetCeiling();
             if (stoCeiling != null)
             {
-                Poly2Ex ceilingPolygon = null;
+                var ceilingPolygons = new List<Poly2Ex>();
                 var solids = stoCeiling.Solids;
                 foreach (Brivelin.CySolid.Solid solid in solids)
                 {
@@ -86,13 +86,13 @@ namespace Foundation
                     {
                         var plane = facesPoly.GetPolygonPlane();
                         // Only faces whose normal points straight down count as the ceiling
-                        // underside. The last such face found wins, so with several solids only
-                        // one underside is used.
+                        // underside. Every such face found is kept, so with several solids each
+                        // underside is used.
                         if (plane.Normal.NearEqual(Vector3.unitZ.Inverted()))
-                            ceilingPolygon = facesPoly.Flatten(Brivelin.CyMath.Util.PlaneType.XY);
+                            ceilingPolygons.Add(facesPoly.Flatten(Brivelin.CyMath.Util.PlaneType.XY));
                     }
                 }
-                if (ceilingPolygon != null)
+                foreach (var ceilingPolygon in ceilingPolygons)
                 {
                     if (ceilingPolygon.ContourCount > 1)
                     {
@@ -113,10 +113,11 @@ namespace Foundation
                                 var clippedLines = baseRoom.Contour.CreateClippedLines(line2List, true);
                                 var polygons = clippedLines.CreatePolygons(true, WindingRule.NonZero);
 
-                                // Only the first resulting polygon is subtracted, so an opening
-                                // that the clip splits into several pieces reduces the area by one
-                                // piece only.
-                                ceilingArea -= polygons[0].Area;
+                                // Every resulting polygon is subtracted, so an opening that the
+                                // clip splits into several pieces reduces the area by all pieces,
+                                // and a clip that yields none subtracts nothing.
+                                foreach (var polygon in polygons)
+                                    ceilingArea -= polygon.Area;
                             }
                         }
                     }
@@ -132,8 +133,9 @@ namespace Foundation
             //Is room has floor
             int layerCount = baseRoom.Floor.Layout.Layers.Count;
             // With no floor layers the method returns before any element info, floor rows or wall
-            // rows are appended. roomFeatures is also not cleared, so it keeps whatever an earlier
-            // call left.
+            // rows are appended. roomFeatures is cleared first, so nothing an earlier call left
+            // remains.
+            roomFeatures.FeatureList.Clear();
             if (layerCount <= 0)
                 return;
 
