@@ -190,10 +190,9 @@ namespace Foundation
 								sideOnlyArea = sideWidth * height - sideOpeningArea;
 								AppendElementInfo("", "    " + QuantitySurvey.Resources.Strings.strArea + " " + CreateUnitFromValue(sideArea, UnitType.Area, AddUnit));
 								AppendElementInfo("", "    " + QuantitySurvey.ResourceHelper.GetString("strHeight") + " " + CreateUnitFromValue(height, UnitType.Length, AddUnit));
-								// Only in this fallback is the computed face area added to
-								// sideArea, so that side counts both the polygons and width*height
-								// minus openings.
-								sideArea += sideOnlyArea;
+								// Only in this fallback does the computed face area replace
+								// sideArea, so that side counts width*height minus openings.
+								sideArea = sideOnlyArea;
 							}
 							else
 							{
@@ -256,17 +255,15 @@ namespace Foundation
 
 			List<double> vols = new List<double>();
 			// vols is filled as inside/outside pairs per layer, so layer i sits at 2*i and 2*i+1;
-			// a null face breaks this pairing and the later indexing.
+			// a null face counts as 0 so the pairing holds.
 			for (int i = 0; i < numLayers; ++i)
 			{
 				// inner wall
 				Poly3ExList sidePolys = wall.GetWallSideFacePolys(WallFaceLocation.Inside, i, false, false);
-				if (null != sidePolys)
-					vols.Add(sidePolys.Area);
+				vols.Add(null != sidePolys ? sidePolys.Area : 0);
 				// outer wall
 				sidePolys = wall.GetWallSideFacePolys(WallFaceLocation.Outside, i, false, false);
-				if (null != sidePolys)
-					vols.Add(sidePolys.Area);
+				vols.Add(null != sidePolys ? sidePolys.Area : 0);
 			}
 
 			AppendElementInfo(QuantitySurvey.ResourceHelper.GetString("strMaterial"), "");
@@ -288,7 +285,7 @@ namespace Foundation
 				{
 					int i0 = 2 * i;
 					int i1 = i0 + 1;
-					volume = vols[i0] + vols[i1];
+					volume = (vols[i0] + vols[i1]) * 0.5 * width;
 					if (0 == volume)
 					{
 						// 투영으로는 대칭비율을 알수 없으므로, polygon의 크기로 곱함.
@@ -336,12 +333,10 @@ namespace Foundation
 			{
 				// inner wall
 				Poly3ExList sidePolys = wall.GetWallSideFacePolys(WallFaceLocation.Inside, i, false, false);
-				if (null != sidePolys)
-					vols.Add(sidePolys.Area);
+				vols.Add(null != sidePolys ? sidePolys.Area : 0);
 				// outer wall
 				sidePolys = wall.GetWallSideFacePolys(WallFaceLocation.Outside, i, false, false);
-				if (null != sidePolys)
-					vols.Add(sidePolys.Area);
+				vols.Add(null != sidePolys ? sidePolys.Area : 0);
 			}
 			for (int i = 0; i < numLayers; ++i)
 			{
@@ -352,7 +347,7 @@ namespace Foundation
 				{
 					int i0 = 2 * i;
 					int i1 = i0 + 1;
-					volume = vols[i0] + vols[i1];
+					volume = (vols[i0] + vols[i1]) * 0.5 * width;
 					if (0 == volume)
 					{
 						// 투영으로는 대칭비율을 알수 없으므로, polygon의 크기로 곱함.
