@@ -174,14 +174,17 @@ namespace Foundation
                         double realSumOpeningArea = sideLineLength * areaSumMaxHeight - sumOpeningArea;
 
                         // A non-positive result, including the case with no room-facing faces,
-                        // falls back to the wall height, and that net area is added on top of the
-                        // face area already summed.
+                        // falls back to the wall height, and that net area is used only when no
+                        // face area was summed.
                         if (realSumOpeningArea <= 0)
                         {
                             realSumOpeningArea = sideLineLength * height - sumOpeningArea;
                             AppendElementInfo("", "    " + Strings.strArea + " " + CreateUnitFromValue(sumSurface, UnitType.Area, AddUnit));
                             AppendElementInfo("", "    " + ResourceHelper.GetString("strHeight") + " " + CreateUnitFromValue(height, UnitType.Length, AddUnit));
-                            sumSurface += realSumOpeningArea;
+                            if (sumSurface <= 0)
+                            {
+                                sumSurface = realSumOpeningArea;
+                            }
                         }
                         else
                         {
@@ -241,7 +244,7 @@ namespace Foundation
             }
 
             // Areas are stored as external then internal per layer, so layer i sits at indices 2i
-            // and 2i+1; a null face list shifts that pairing.
+            // and 2i+1; a null face list counts as zero area.
             List<double> wallSidesAreaList = new List<double>();
             for (int i = 0; i < numberOfLayers; i++)
             {
@@ -250,11 +253,19 @@ namespace Foundation
                 {
                     wallSidesAreaList.Add(externalPolyList.Area);
                 }
+                else
+                {
+                    wallSidesAreaList.Add(0);
+                }
 
                 Poly3ExList internalPolyList = wall.GetWallSideFacePolys(WallFaceLocation.Internal, i, false, false);
                 if (internalPolyList != null)
                 {
                     wallSidesAreaList.Add(internalPolyList.Area);
+                }
+                else
+                {
+                    wallSidesAreaList.Add(0);
                 }
             }
 
@@ -276,7 +287,7 @@ namespace Foundation
                 {
                     int extIndex = 2 * i;
                     int intIndex = extIndex + 1;
-                    layerVolume = wallSidesAreaList[extIndex] + wallSidesAreaList[intIndex];
+                    layerVolume = (wallSidesAreaList[extIndex] + wallSidesAreaList[intIndex]) * 0.5 * (layerWidth);
 
                     // When a layer has no face area, half of the first layer's two face areas
                     // times this layer's width is used, e.g. (10 + 10) times 0.5 times 0.2 gives
@@ -333,11 +344,19 @@ namespace Foundation
                 {
                     wallSidesAreaList.Add(polyExList1.Area);
                 }
+                else
+                {
+                    wallSidesAreaList.Add(0);
+                }
 
                 Poly3ExList polyExList2 = wall.GetWallSideFacePolys(WallFaceLocation.Internal, i, false, false);
                 if (polyExList2 != null)
                 {
                     wallSidesAreaList.Add(polyExList2.Area);
+                }
+                else
+                {
+                    wallSidesAreaList.Add(0);
                 }
             }
 
@@ -350,7 +369,7 @@ namespace Foundation
                 {
                     int extIndex = 2 * i;
                     int intIndex = extIndex + 1;
-                    layerSurface = wallSidesAreaList[extIndex] + wallSidesAreaList[intIndex];
+                    layerSurface = (wallSidesAreaList[extIndex] + wallSidesAreaList[intIndex]) * 0.5 * (layerWidth);
 
                     if (layerSurface == 0)
                     {
