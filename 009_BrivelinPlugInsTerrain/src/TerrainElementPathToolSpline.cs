@@ -51,11 +51,16 @@ namespace Brivelin.Plugins.Terrain
         
         /// <summary>
         /// Smooths the drawn points into a curve before placing it. Needs at least two distinct
-        /// points after duplicates are removed, or the index access below throws.
+        /// points after duplicates are removed; with fewer the drawn points are discarded.
         /// </summary>
         private void PlacePath()
         {
 			Poly.RemoveDuplicates();
+			if (Poly.Points.Count < 2)
+			{
+				Poly.Points.Clear();
+				return;
+			}
 
 			Poly3 polyCpy = new Poly3();
 			Poly3 polySpl = new Poly3();
