@@ -73,10 +73,11 @@ namespace Brivelin.Plugins.Terrain
         {
             Tool.Result res = base.Finish(aborted);
             
-            // Any finish that is not aborted places the river and ends the iteration.
+            // Any finish that is not aborted places the river if points remain and ends the iteration.
             if (!aborted)
             {
-                PlacePath();
+                if (Poly.Points.Count > 0)
+                    PlacePath();
                 return Tool.Result.IterationFinished;
             }
 
