@@ -71,13 +71,19 @@ namespace Brivelin.Plugins.Terrain
 
         /// <summary>
         /// Builds a Catmull-Rom spline through the clicked points and inserts it as a water element
-        /// on the terrain foil. Needs at least two distinct points after duplicates are removed, or
-        /// the index accesses below fail.
+        /// on the terrain foil. Needs at least two distinct points after duplicates are removed,
+        /// otherwise nothing is inserted and the drawn points are discarded.
         /// </summary>
         private void InsertRiver()
         {
             // remove duplicate and used points
             Poly.RemoveDuplicates();
+
+            if (Poly.Points.Count < 2)
+            {
+                Poly.Points.Clear();
+                return;
+            }
 
             // Clicked points plus one mirrored guide point at each end, so the first and last
             // segments have four control points.
