@@ -96,11 +96,12 @@ namespace Brivelin.Plugins.Terrain
         {
             Result result = base.Finish(aborted);
 
-            // Any non-aborted finish inserts, including one that follows an insert from
-            // TransferPoint or OnKeyDown.
+            // A non-aborted finish inserts only when points remain, since an insert from
+            // TransferPoint or OnKeyDown has already emptied the point list.
             if (aborted == false)
             {
-                InsertTerrace();
+                if (Poly.Points.Count > 0)
+                    InsertTerrace();
 
                 return Result.Complete;
             }
