@@ -112,7 +112,7 @@ namespace Brivelin.Plugins.Terrain
         }
 
         /// <summary>
-        /// X is limited to -1000..1000. Y and height set only a minimum of -100.
+        /// X is not limited. Y and height set only a minimum of -100.
         /// </summary>
         private void InitializeComponent()
         {
@@ -151,8 +151,8 @@ namespace Brivelin.Plugins.Terrain
             // 
             this.numX.BackColor = System.Drawing.Color.Transparent;
             resources.ApplyResources(this.numX, "numX");
-            this.numX.MaxValue = 1000D;
-            this.numX.MinValue = -1000D;
+            this.numX.MaxValue = double.MaxValue;
+            this.numX.MinValue = -double.MaxValue;
             this.numX.Name = "numX";            
             this.numX.ValueType = NumericValueType.Length;
             // 
