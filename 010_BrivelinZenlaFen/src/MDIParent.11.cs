@@ -590,8 +590,9 @@ private void HandleToolClick(
 				{
 					if (mouseButton == MouseButtons.Left)
 					{
-						// "GuideRange" jumps to the "GuideLine" section, but sHowPrefix is then
-						// set from clickedTool.Key, which is "Guides", not from the child key.
+						// The family sections keep the child key set here as sHowPrefix instead of
+						// the popup key "Guides"; "GuideRange" jumps to the "GuideLine" section.
+						sHowPrefix = item4.Key;
 						if (item4.Key == "GuideLine")
 							goto case "GuideLine";
 						else if (item4.Key == "GuideRange")
@@ -618,7 +619,8 @@ private void HandleToolClick(
 			// sHowPrefix is a field, not a local. It carries the family key ("GuideLine" or
 			// "GuideRange") to the later GuideHow cases, which may run in a later click. Both keys
 			// share the same eight GuideHow tools, and only the prefix tells them apart.
-			sHowPrefix = clickedTool.Key;
+			if (clickedTool.Key != "Guides")
+				sHowPrefix = clickedTool.Key;
 			if (mouseButton == MouseButtons.Left)
 			{
 				// The starting value true is passed to ResumeUpdate if SuspendUpdate itself throws
@@ -772,7 +774,8 @@ private void HandleToolClick(
 			break;
 
 		case "GuideRect":
-			sHowPrefix = clickedTool.Key;
+			if (clickedTool.Key != "Guides")
+				sHowPrefix = clickedTool.Key;
 			if (mouseButton == MouseButtons.Left)
 			{
 				bool suspendUpdate = true;
@@ -811,7 +814,8 @@ private void HandleToolClick(
 			break;
 
 		case "GuideCircle":
-			sHowPrefix = clickedTool.Key;
+			if (clickedTool.Key != "Guides")
+				sHowPrefix = clickedTool.Key;
 			if (mouseButton == MouseButtons.Left)
 			{
 				bool suspendUpdate = true;
@@ -902,7 +906,8 @@ private void HandleToolClick(
 			break;
 
 		case "GuideEllipse":
-			sHowPrefix = clickedTool.Key;
+			if (clickedTool.Key != "Guides")
+				sHowPrefix = clickedTool.Key;
 			if (mouseButton == MouseButtons.Left)
 			{
 				bool suspendUpdate = true;
@@ -966,7 +971,8 @@ private void HandleToolClick(
 			break;
 
 		case "GuideLine3D":
-			sHowPrefix = clickedTool.Key;
+			if (clickedTool.Key != "Guides")
+				sHowPrefix = clickedTool.Key;
 			if (mouseButton == MouseButtons.Left)
 			{
 				bool suspendUpdate = true;
@@ -1259,7 +1265,7 @@ private void HandleToolClick(
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
-				Brivelin.CyCore.Measurement.Measures.OnMeasureRightClick(view, "MeasurementHeight1");
+				Brivelin.CyCore.Measurement.Measures.OnMeasureRightClick(view, "AngleMeasurement");
 			}
 			break;
 
