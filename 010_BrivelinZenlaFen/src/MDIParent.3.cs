@@ -212,6 +212,7 @@ namespace Brivelin.ZenlaFen
               if (cData != null && cData.DocumentRelated == false)
               {
                 toolRemoveList.Add(cData.CategoryID.ToString());
+                if (cData.CategoryTools != null)
                 foreach (ToolsData tData in cData.CategoryTools)
                 {
                   toolRemoveList.Add(tData.ToolID.ToString());
@@ -575,7 +576,7 @@ namespace Brivelin.ZenlaFen
       foreach (object tdata in cx.Values)
       {
         CategoryToolsData cdata = tdata as CategoryToolsData;
-        if (cdata != null)
+        if (cdata != null && cdata.CategoryTools != null)
         {
           foreach (ToolsData cattool in cdata.CategoryTools)
           {
