@@ -79,9 +79,8 @@ namespace Brivelin.ZenlaFen
                     // them from index 1 in the same order.
                     List<Image> toolImages = new List<Image>();
 
-                    if (toolbarToolsData.ToolbarToolsImageList != null)
-                        if (td.ToolImageIndex >= 0 && td.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count)
-                            toolImages.Add(toolbarToolsData.ToolbarToolsImageList.Images[td.ToolImageIndex]);
+                    toolImages.Add(toolbarToolsData.ToolbarToolsImageList != null && td.ToolImageIndex >= 0 && td.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count
+                        ? toolbarToolsData.ToolbarToolsImageList.Images[td.ToolImageIndex] : null);
 
                     // Sub-tool images are gathered only for popups and only when an image list
                     // exists; otherwise the list holds at most the tool's own image.
@@ -89,21 +88,20 @@ namespace Brivelin.ZenlaFen
                         toolbarToolsData.ToolbarToolsImageList != null)
                         foreach (ToolsData tdSub in td.SubOrHowTools)
                         {
-                            // The range check tests the parent's ToolImageIndex, not tdSub's, so
-                            // an out-of-range sub index is not caught here; a throw lands in the
-                            // catch below and stops the remaining tools of this batch.
-                            if (td.ToolImageIndex >= 0 && td.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count)
-                                toolImages.Add(toolbarToolsData.ToolbarToolsImageList.Images[tdSub.ToolImageIndex]);
+                            // Each sub index is range-checked on its own; an out-of-range index
+                            // adds a null placeholder so the depth-first order stays aligned.
+                            toolImages.Add(tdSub.ToolImageIndex >= 0 && tdSub.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count
+                                ? toolbarToolsData.ToolbarToolsImageList.Images[tdSub.ToolImageIndex] : null);
                             if (tdSub.SubOrHowTools != null)
                                 foreach (ToolsData tdSubSub in tdSub.SubOrHowTools)
                                 {
-                                    if (td.ToolImageIndex >= 0 && td.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count)
-                                        toolImages.Add(toolbarToolsData.ToolbarToolsImageList.Images[tdSubSub.ToolImageIndex]);
+                                    toolImages.Add(tdSubSub.ToolImageIndex >= 0 && tdSubSub.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count
+                                        ? toolbarToolsData.ToolbarToolsImageList.Images[tdSubSub.ToolImageIndex] : null);
                                     if (tdSubSub.SubOrHowTools != null)
                                         foreach (ToolsData tdSubSubSub in tdSubSub.SubOrHowTools)
                                         {
-                                            if (td.ToolImageIndex >= 0 && td.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count)
-                                                toolImages.Add(toolbarToolsData.ToolbarToolsImageList.Images[tdSubSubSub.ToolImageIndex]);
+                                            toolImages.Add(tdSubSubSub.ToolImageIndex >= 0 && tdSubSubSub.ToolImageIndex < toolbarToolsData.ToolbarToolsImageList.Images.Count
+                                                ? toolbarToolsData.ToolbarToolsImageList.Images[tdSubSubSub.ToolImageIndex] : null);
                                         }
                                 }
                         }
@@ -596,8 +594,8 @@ namespace Brivelin.ZenlaFen
             ToolBase existingTool = utmMDIParentManagerBasis.Tools[key.ToString()];
             if (existingTool != null) 
             {
-                // With an empty quick-access bar the index is -1, which makes the Insert throw.
-                utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools.Insert(index - 1, existingTool);
+                // With an empty quick-access bar the tool is inserted at index 0.
+                utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools.Insert(Math.Max(index - 1, 0), existingTool);
             }
         }
 
