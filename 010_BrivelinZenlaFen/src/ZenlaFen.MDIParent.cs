@@ -150,7 +150,7 @@ namespace Brivelin.ZenlaFen {
                         newSubTool.SharedProps.CustomizerCaption = toolData.ToolName;
 
                         //// Check a state tool that is the first of its sub tools
-                        if (toolData.SubOrHowTools != null && toolData == toolData.SubOrHowTools[0] && newSubTool is StateButtonTool) {
+                        if (toolData == parentDesc.SubOrHowTools[0] && newSubTool is StateButtonTool) {
                             ((StateButtonTool) newSubTool).Checked = true;
                         }
 
