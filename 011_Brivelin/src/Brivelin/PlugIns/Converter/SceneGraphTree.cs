@@ -567,7 +567,7 @@ namespace Brivelin.PlugIns.Converter
 			bool bFound=false;
 
 			// Multiselection with the shift key
-			if(Control.ModifierKeys == Keys.Shift && !(sceneTree.SelectedNode is IMaterial))
+			if(Control.ModifierKeys == Keys.Shift && !(sceneTree.SelectedNode.Tag is IMaterial))
 			{
 				arrSelSceneStack.Add(e.Node);
 			}
@@ -585,7 +585,7 @@ namespace Brivelin.PlugIns.Converter
 			// Multiselection with the ctrl key
 			if(Control.ModifierKeys == Keys.Control)
 			{
-				if(!(sceneTree.SelectedNode is IMaterial))
+				if(!(sceneTree.SelectedNode.Tag is IMaterial))
 				{
 					foreach(TreeNode node in arrSelSceneStack)
 					{
@@ -605,7 +605,7 @@ namespace Brivelin.PlugIns.Converter
 			}
 
 			// Anatomic detail, only parent node may be selected
-			if(sceneTree.SelectedNode is IMaterial)
+			if(sceneTree.SelectedNode.Tag is IMaterial)
 			{
 				bool exists=false;
 				foreach(object o in arrSelSceneStack)
@@ -621,7 +621,7 @@ namespace Brivelin.PlugIns.Converter
 					arrSelSceneStack.Add(sceneTree.SelectedNode.Parent);
 			}
 			
-			if(!bFound && !(sceneTree.SelectedNode is IMaterial))
+			if(!bFound && !(sceneTree.SelectedNode.Tag is IMaterial) && !arrSelSceneStack.Contains(e.Node))
 			{
 				arrSelSceneStack.Add(e.Node);
 			}
@@ -728,7 +728,7 @@ namespace Brivelin.PlugIns.Converter
 		/// </summary>
 		private void SceneGraphTree_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if(Control.ModifierKeys == Keys.Control && e.KeyChar==1 && sceneTree.SelectedNode!=null)
+			if(Control.ModifierKeys == Keys.Control && e.KeyChar==1 && sceneTree.SelectedNode!=null && sceneTree.SelectedNode.Parent!=null)
 			{
 				arrSelSceneStack.Clear();
 				foreach(TreeNode node in sceneTree.SelectedNode.Parent.Nodes)
