@@ -211,7 +211,7 @@ namespace Brivelin.DalbeNia
 
 						// Updates the views
 						int indexView = doc.Views.IndexOf(view),
-							indexViewAfter = doc.Views.IndexOf(node.Parent.Nodes[currIndex - 1].Tag as IView);
+							indexViewAfter = doc.Views.IndexOf(node.Parent.Nodes[currIndex].Tag as IView);
 
 						var tmp = doc.Views[indexView];
 
@@ -259,7 +259,7 @@ namespace Brivelin.DalbeNia
 
 						// Updata Views
 						int indexView = doc.Views.IndexOf(view),
-							indexViewAfter = doc.Views.IndexOf(node.Parent.Nodes[currIndex + 1].Tag as IView);
+							indexViewAfter = doc.Views.IndexOf(node.Parent.Nodes[currIndex].Tag as IView);
 
 						var tmp = doc.Views[indexViewAfter];
 
