@@ -691,7 +691,7 @@ namespace Brivelin.DalbeNia
                 // With no Document on the tag, no node is created and nothing else happens.
                 if (document != null)
                 {
-                    ultraTreeNode = parentNode.Nodes.Add(text, document.DocumentName + Document.docNameViewNameSeperator + viewFoil.ViewName);
+                    ultraTreeNode = parentNode.Nodes.Add(text, document.DocumentName + Document.docNameViewNameSeperator + (viewFoil != null ? viewFoil.ViewName : ((Form)view.ViewMap.ViewForm).Text));
                 }
             }
             catch (Exception ex)
