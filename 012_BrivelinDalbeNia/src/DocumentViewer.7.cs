@@ -711,13 +711,13 @@ namespace Brivelin.DalbeNia
 							building.Document, view.ActiveFoil
 					);
 				}
-				else if ( building.Stories.Count > 0 )
+				if ( building.CurrentStory is null && building.Stories.Count > 0 )
 				{
 					building.CurrentStory = building.Stories[ 0 ];
 				}
 			}
 
-			if ( view is not null )
+			if ( view is not null && building.CurrentStory is not null )
 			{
 				view.ViewMap.ActiveFoil = building.CurrentStory.CurrentFoil;
 			}
