@@ -30,7 +30,7 @@ namespace Brivelin.DalbeNia.ViewCategories
 
     protected override void OnClosing(CancelEventArgs e) {
       // An empty name closes the dialog without adding anything.
-      if (txtCategoryName.Text != String.Empty) {
+      if (DialogResult == DialogResult.OK && txtCategoryName.Text != String.Empty) {
         // Comparison is exact and case-sensitive, so names differing only in case are both
         // accepted.
         if (_document.ViewCategories.Find(x => x.ViewCategoryName == txtCategoryName.Text) == null)
