@@ -498,23 +498,23 @@ namespace Brivelin.PlugIns.SolarPlants
         }
 
         /// <summary>
-        /// Gets or sets the maximum anchor distance hori.
+        /// Gets or sets the real anchor distance hori.
         /// </summary>
-        /// <value>The maximum anchor distance hori.</value>
+        /// <value>The real anchor distance hori.</value>
         public double RealAnchorDistanceLower
         {
-            get { return m_MaxAnchorDistanceHori; }
-            set { m_MaxAnchorDistanceHori = value; }
+            get { return m_realAnchorDistanceHori; }
+            set { m_realAnchorDistanceHori = value; }
         }
 
         /// <summary>
-        /// Gets or sets the maximum anchor distance vert.
+        /// Gets or sets the real anchor distance vert.
         /// </summary>
-        /// <value>The maximum anchor distance vert.</value>
+        /// <value>The real anchor distance vert.</value>
         public double RealAnchorDistanceUpper
         {
-            get { return m_MaxAnchorDistanceVert; }
-            set { m_MaxAnchorDistanceVert = value; }
+            get { return m_realAnchorDistanceVert; }
+            set { m_realAnchorDistanceVert = value; }
         }
 
         /// <summary>
