@@ -208,7 +208,6 @@ namespace Brivelin.PlugIns.SolarPlants.Export
                     lvItem.Tag = item.ID;
                     lvItem.Checked = reportData.PlantsToExport.Contains(item.ID);
                     lvItem.Text = item.Name;
-                    lvItem.Checked = true;
                     this.listViewPlants.Items.Add(lvItem);
                 }
 
