@@ -989,7 +989,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
 
             if (props.Grid.GetVariableRowDistsInWC() != null || (xAxisCount == 0 || yAxisCount == 0))
             {
-                visualizationObject.AddChild(CreateBlock(props));
+                var block = CreateBlock(props);
+                if (block != null)
+                    visualizationObject.AddChild(block);
                 return;
             }
 
@@ -1104,7 +1106,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                     {
                         mainSolid = ConstructPrismoid(props.Contour[i], 0, isoTrans);
                         // The 0.001 lift keeps the surface from z-fighting with the roof.
-                        mainSolid.Translate(0.0, 0.0, 0.001);
+                        mainSolid?.Translate(0.0, 0.0, 0.001);
                     }
                     else
                     {
@@ -1152,6 +1154,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             if (Is2DPoly(props.Contour[0].Points))
             {
                 contourSolid = ConstructPrismoid(props.Contour[0], 0);
+                if (contourSolid == null)
+                    return null;
                 contourSolid.Translate(0.0, 0.0, 0.001);
             }
             else
@@ -1322,7 +1326,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
                 return null;
             var retval = ConstructPrismoid(props.Contour[0], 0);
             // The 0.002 lift keeps this solid above the 0.001 surface used for display.
-            retval.Translate(0.0, 0.0, 0.002);
+            retval?.Translate(0.0, 0.0, 0.002);
             return retval;
         }
 
