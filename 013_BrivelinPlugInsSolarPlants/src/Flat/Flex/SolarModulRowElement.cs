@@ -583,7 +583,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 			{
 				int flexRoofGridFieldCountX = flexRoofGrid.FieldCountX;
 				int flexRoofGridFieldCountY = flexRoofGrid.FieldCountY;
-				if (flexRoofGridFieldCountX > 0 && flexRoofGridFieldCountY > 0)
+				if (flexRoofGridFieldCountX > 0 && flexRoofGridFieldCountY > 0 && rowProps.RowIndex < flexRoofGridFieldCountY)
 				{
 					for (int i = 0; i < flexRoofGridFieldCountX; i++)
 					{
