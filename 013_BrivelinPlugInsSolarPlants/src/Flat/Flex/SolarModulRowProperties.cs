@@ -76,8 +76,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
             this.distanceToNext = info.GetDouble("distanceToNext");
 #pragma warning restore 0612
             this.rowIndex = info.GetInt32("rowIndex");
-            // Contour is serialized but not copied by CopyValuesTo, so a copy made through the
-            // copy constructor or Clone has no outline.
+            // Contour is serialized, and CopyValuesTo copies it only for a full copy made through
+            // the copy constructor or Clone.
             this.contour = (Poly3Ex)info.GetValue("Contour", typeof(Poly3Ex));
 			this.useCommonRowDistance = info.GetBoolean("useCommonRowDistance");
 		}
@@ -144,6 +144,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Flex
 			destination.distanceToNext = this.distanceToNext;
 			destination.rowIndex = this.rowIndex;
 			destination.useCommonRowDistance = this.useCommonRowDistance;
+			if (full)
+				destination.contour = this.contour == null ? null : new Poly3Ex(this.contour);
 			// The dictionary is shared by reference, not copied, so source and destination see the
 			// same entries afterwards.
 			destination.dialogDistanceList = this.dialogDistanceList;
