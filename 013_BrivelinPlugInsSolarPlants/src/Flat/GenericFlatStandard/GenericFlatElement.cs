@@ -119,7 +119,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 				Vector3 vector = new Vector3(0.0, plantProps.ProfileHeightH / 2.0, plantProps.ProfileWidthH / 2.0);
 				// The second profile lies AxisDistance further along the tilted plane than the
 				// first.
-				Vector3 vector2 = new Vector3(0.0, vector.y + plantProps.AxisDistance, 0.0);
+				Vector3 vector2 = new Vector3(0.0, plantProps.AxisDistance, 0.0);
 				vector = matrix.MultNormalNotNormalize(vector);
 				vector2 = matrix.MultNormalNotNormalize(vector2);
 				SolidCollList solidCollList = new SolidCollList();
