@@ -361,7 +361,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         /// <summary>
         /// Despite its name, source is the target here: this grid's spacing and row data are
-        /// written into it. All arrays are passed by reference, not cloned.
+        /// written into it. The spacing array is cloned; the other arrays are passed by reference.
         /// </summary>
         internal override void r(Grid source, bool dataOnly)
         {
@@ -370,7 +370,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             (source as GridFlex).useCommonRowDistance = this.useCommonRowDistance;
             (source as GridFlex).theCommonRowDistance = this.theCommonRowDistance;
 
-            (source as GridFlex).rowDistances = this.rowDistances;
+            (source as GridFlex).rowDistances = this.rowDistances == null ? null : (double[])this.rowDistances.Clone();
             (source as GridFlex).gridRows = this.gridRows;
             (source as GridFlex).rowPositionsY = this.rowPositionsY;
             (source as GridFlex).parentArea = this.parentArea;
