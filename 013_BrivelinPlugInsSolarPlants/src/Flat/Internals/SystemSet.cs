@@ -17,7 +17,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
       #region Constructors
       public SystemSet() : base() { }
       public SystemSet(int capacity) : base(capacity) { }
-      public SystemSet(SystemSet source) : base(source) { }
+      public SystemSet(SystemSet source) : base(source) { if (source != null) supposedGeneratorType = source.supposedGeneratorType; }
       #endregion // Constructors
       #region DeserializationConstructors
       /// <summary>
@@ -42,6 +42,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
       {
          SystemSet newSet = new SystemSet(this.Count);
          this.DeepCopyFieldsTo(newSet);
+         newSet.supposedGeneratorType = this.supposedGeneratorType;
          return newSet;
       }
       #endregion // Copy
