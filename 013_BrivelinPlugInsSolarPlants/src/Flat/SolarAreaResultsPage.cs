@@ -444,13 +444,13 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
 				var results = this.m_ResultArea.Props.Grid.IMountingInfo;
 				double totalLinearLengths = 0;
 				// Sums the horizontal profile axis lengths; for example, axes of 4.2 and 3.8 give
-				// 8.0, which numNbStands shows.
+				// 8.0, which numStands shows.
 				foreach (double length in results.GetProfileAxisLengths(eProfileMountingType.horizontal))
 					totalLinearLengths += length;
 
 				numModulCount.Value = results.ModuleCntCommon;
-				numStands.Value = results.StandsCnt;
-				numNbStands.Value = totalLinearLengths;
+				numNbStands.Value = results.StandsCnt;
+				numStands.Value = totalLinearLengths;
 
 				// The parts list is built from the copy with the edited prices, so its Sum
 				// includes values not yet saved.
