@@ -94,6 +94,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 
 		private void btnDefault_Click(object sender, EventArgs e)
 		{
+			if (ParentPolyAreaTool == null)
+				return;
 
 			// The category is chosen from the parent tool's AreaProps, and the current editor
 			// value is stored as its Distance option.
