@@ -216,6 +216,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
             resources.ApplyResources(this.chkRemoveExistingSystems, "chkRemoveExistingSystems");
             this.chkRemoveExistingSystems.Name = "chkRemoveExistingSystems";
             this.chkRemoveExistingSystems.UseVisualStyleBackColor = true;
+            this.chkRemoveExistingSystems.CheckedChanged += new EventHandler(this.OnAutoDetectCheckedChanged);
             // 
             // SetGridOptionsControl
             // 
