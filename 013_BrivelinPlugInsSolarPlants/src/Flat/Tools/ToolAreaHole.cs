@@ -490,6 +490,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
         /// </summary>
         void AddAreaFence()
         {
+            if (!Poly.IsValid) return;
             if (referencePlane == null)
             {
                 referencePlane = Poly.GetPolygonPlane();
@@ -499,6 +500,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
             Poly3 polygon = new Poly3(Poly);
             polygon.RemoveUnnecessaryPoints();
             polygon.MoveEdgesParallel(_distance, referencePlane);
+            if (!polygon.IsValid) return;
             props.Contour.Contours.Clear();
             props.Contour.Contours.Add(polygon);
             PartsList.SolarPlantPartsListProperties partsProps = _propsSolarArea.GetTypedObject(typeof(PartsList.SolarPlantPartsListProperties)) as PartsList.SolarPlantPartsListProperties;
