@@ -36,12 +36,12 @@ namespace Brivelin.PlugIns.SolarPlants
         /// <summary>
         /// The snow load profile.
         /// </summary>
-        SnowLoadProfile = 22,
+        SnowLoadProfile = 16,
 
         /// <summary>
         /// The wind load profile.
         /// </summary>
-        WindLoadProfile = 50,
+        WindLoadProfile = 32,
 
         /// <summary>
         /// The anchors are further apart than the rafters allow.
