@@ -201,6 +201,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 //  andere Module:
                 else
                 {
+                    this.objectFile = System.IO.Path.Combine(@"Solar\Flat\Solar_vertikal", ArticleName.Replace(" ", "_") + ".cyg");
                     this.objectFile = System.IO.Path.Combine(GlobalConfig.AECPaths.GetDefaultPath(), this.objectFile);
                 }
             }
