@@ -98,8 +98,8 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         private void OnDocumentLoaded(DocumentEventArgs a)
         {
             a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            this.RefreshPlantList(true);
             this.activeDocument = a.Document;
+            this.RefreshPlantList(true);
         }
 
         private void OnActiveDocumentChanged(DocumentEventArgs a)
@@ -239,7 +239,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         {
             a.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
             a.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            plantList.Clear();
+            if (a.Document == this.activeDocument)
+            {
+                plantList.Clear();
+            }
         }
 
         /// <summary>
@@ -394,7 +397,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             if (!(obj2 is BaseSolarArea))
                 return list;
             BaseSolarArea solarArea = (BaseSolarArea) obj2;
-            list = (solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties).PartsList;
+            SolarPlantPartsListProperties areaPartsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+            if (areaPartsListProps != null)
+            {
+                list = areaPartsListProps.PartsList;
+            }
             list.Name = solarArea.Props.ObjectName;
             return list;
         }
@@ -453,29 +460,41 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                         case BaseObjectEventDescription.ObjectCreated:
                         case BaseObjectEventDescription.ObjectModified:
                         {
-                            // Both creation and modification append a new entry named from the
-                            // counter. The name is then written back to the object from that last
-                            // entry.
-                            plantList.Add(new PlantListItem(b.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
+                            // An object not yet listed gets a new entry named from the counter.
+                            // The name is then written back to the object from that last entry.
+                            bool listed = plantList.Exists(e => (e.Guid == b.Sender.ObjectGuid));
+                            if (!listed)
+                            {
+                                plantList.Add(new PlantListItem(b.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
+                            }
                             if (b.Sender is BaseSolarPlant)
                             {
                                 BaseSolarPlant sender = (BaseSolarPlant) b.Sender;
-                                sender.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
-                                sender.PlantProps.ObjectName = plantList[plantList.Count - 1].Name;
+                                if (!listed)
+                                {
+                                    sender.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
+                                    sender.PlantProps.ObjectName = plantList[plantList.Count - 1].Name;
+                                }
                                 this.RebuildPartsList(sender, true);
                             }
                             else
                             {
                                 BaseSolarArea area = (BaseSolarArea) b.Sender;
-                                area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                                if (!listed)
+                                {
+                                    area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                                    area.Props.ObjectName = plantList[plantList.Count - 1].Name;
+                                }
+                                // Rows laid after the area was listed are hooked here too; detaching first keeps
+                                // each row's handler single.
                                 foreach (IAECElement element in area.Children)
                                 {
                                     if (element is SolarModulRowElement)
                                     {
+                                        ((SolarModulRowElement)element).RowRebuilded -= new EventHandler(this.OnPlantOrAreaChanged);
                                         ((SolarModulRowElement)element).RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
                                     }
                                 }
-                                area.Props.ObjectName = plantList[plantList.Count - 1].Name;
                                 this.RebuildAreaPartsList(area);
                             }
                             break;
