@@ -33,6 +33,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
     {
         private BindingSource _bindingSource;
         private bool _isInitializing;
+        private bool[] _columnReadOnly;
         private readonly PartsListHandler _partsListHandler;
 
         internal event EventHandler PartsListExportClick;
@@ -69,6 +70,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             dataGridPartsList.Columns[2].DefaultCellStyle.Format = "C";
             dataGridPartsList.Columns[2].DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
             dataGridPartsList.Columns[4].Visible = false;
+            _columnReadOnly = new bool[dataGridPartsList.Columns.Count];
+            for (int i = 0; i < _columnReadOnly.Length; i++)
+            {
+                _columnReadOnly[i] = dataGridPartsList.Columns[i].ReadOnly;
+            }
             // Every document switch, close, create and load clears the grid and the combo box so
             // no parts list of another document stays on screen.
             Application.DocManager.ActiveDocumentChanged += ApplicationDocManagerActiveDocumentChanged;
@@ -178,6 +184,13 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     for (int i = 1; i < dataGridPartsList.Columns.Count; i++)
                     {
                         dataGridPartsList.Columns[i].ReadOnly = true;
+                    }
+                }
+                else
+                {
+                    for (int i = 1; i < dataGridPartsList.Columns.Count && i < _columnReadOnly.Length; i++)
+                    {
+                        dataGridPartsList.Columns[i].ReadOnly = _columnReadOnly[i];
                     }
                 }
             }
