@@ -33,10 +33,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         }
 
         /// <summary>
-        /// Nothing is read here and the base constructor taking serialization data is not called,
-        /// so values written by the base GetObjectData are not restored.
+        /// Nothing is read here; the base constructor taking serialization data restores
+        /// the values written by the base GetObjectData.
         /// </summary>
         protected PlantPartsList(SerializationInfo  info, StreamingContext context)
+            : base(info, context)
         {
         }
         public override void GetObjectData(SerializationInfo  info, StreamingContext context)
