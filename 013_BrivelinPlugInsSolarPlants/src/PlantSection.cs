@@ -104,7 +104,7 @@ namespace Brivelin.PlugIns.SolarPlants
             //Test if HalfCrease is a ceiling, ...
             if (refNormalInverted.z.NearEqual(1) || refNormalInverted.z.NearEqual(-1))
             {
-               this.slope = Util.HalfPI;
+               this.slope = 0.0;
             }
             //... or parallel to xy plane
             else if (refNormalInverted.z.NearZero())
@@ -237,9 +237,9 @@ namespace Brivelin.PlugIns.SolarPlants
             }
             if (isFlatOpposed)
             {
-               // The opposite-facing modules are turned by 180°. Their effectivity lookup clamps
-               // anything past 180° to the last table column.
-               this.azimuthOpposed = this.azimuth + Util.PI;
+               // The opposite-facing modules are turned by 180°. Their unsigned angle to south is
+               // therefore 180° minus the azimuth.
+               this.azimuthOpposed = Util.PI - this.azimuth;
             }
          }
 
