@@ -72,7 +72,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 
 		/// <summary>
 		/// Any missing entry stops reading at that point and is only logged, so later fields stay
-		/// at their defaults, and a list that was not read stays null.
+		/// at their defaults, and a list that was not read is created empty.
 		/// </summary>
 		protected BaseRoofMountingSystem(SerializationInfo info, StreamingContext context)
 			: base(info, context) {
@@ -91,6 +91,9 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			} catch (Exception ex) {
 				Logging.Log(this, ex);
 			}
+			m_anchors = m_anchors ?? new BaseList<MountingSystemItem>();
+			m_singleProfiles = m_singleProfiles ?? new BaseList<MountingProfileItem>();
+			m_connectors = m_connectors ?? new BaseList<MountingSystemItem>();
 		}
 
 		public override object Clone() {
