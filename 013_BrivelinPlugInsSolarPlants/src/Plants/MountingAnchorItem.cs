@@ -42,18 +42,20 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 		protected MountingAnchorItem(SerializationInfo info, StreamingContext context)
 			: base(info, context) {
 
-			// The version checked here is that of the current class, not the one stored in the
-			// stream; reading a field missing from older data is caught and only logged.
+			// The version checked here is that of the current class, so each field is also read
+			// only when it is present in the stream; older data keeps the defaults below.
 			int serialVersion = Util.GetCurrentClassVersion(this.GetType().FullName);
 
+			m_mountingDirections = MountingDirection.Vertical | MountingDirection.Horizontal;
+
 			try {
-				if (serialVersion > 1) {
+				if (serialVersion > 1 && HasEntry(info, "mountingDirections")) {
 					m_mountingDirections = (MountingDirection)info.GetInt32("mountingDirections");
 				}
 
-				// maxDistance is read only from class version 5 on; for older versions it stays
+				// maxDistance is read only when it is stored; for older data it stays
 				// zero.
-				if (serialVersion > 4) {
+				if (serialVersion > 4 && HasEntry(info, "maxDistance")) {
 					m_maxDistance = info.GetDouble("maxDistance");
 				}
 			} catch (Exception ex) {
@@ -115,6 +117,15 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 
 		public override object Clone() {
 			return new MountingAnchorItem(this);
+		}
+
+		private static bool HasEntry(SerializationInfo info, string name) {
+			foreach (SerializationEntry entry in info) {
+				if (entry.Name == name) {
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private void CopyAnchorValuesTo(MountingAnchorItem destination) {
