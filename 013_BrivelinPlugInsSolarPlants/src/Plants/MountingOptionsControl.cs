@@ -121,7 +121,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             if (mountingProps.ProfileDirection == MountingDirection.Horizontal)
             {
                 chkVerticalTopLayer.Checked = mountingProps.CrossProfileDirection == MountingDirection.Vertical;
-                optLayerType.CheckedIndex = 0;
+                optLayerType.CheckedIndex = chkVerticalTopLayer.Checked ? 1 : 0;
                 numMaxAnchorDistanceBottom.Value = plantProps.MountingData.MaxAnchorDistanceHori;
                 numMaxAnchorDistanceTop.Value = plantProps.MountingData.MaxAnchorDistanceVert;
                 numMaxOverHangBottom.Value = plantProps.MountingData.MaxExtensionHori;
