@@ -88,9 +88,9 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			try {
 				maxSnowLoad = info.GetDouble("maxSnowLoad");
 				maxWindload = info.GetDouble("maxWindload");
-				// The version comes from the type's registered current version, not from a value
-				// in the stream, so the branches below follow that number.
-				int currentClassVersion = Util.GetCurrentClassVersion(GetType().FullName);
+				// The version is inferred from the entries present in the stream, so the branches
+				// below follow the version that wrote it.
+				int currentClassVersion = HasEntry(info, "maxWindloadNGP") ? 5 : HasEntry(info, "connectorsChangeStatics") ? 4 : HasEntry(info, "mountingDirection") ? 3 : HasEntry(info, "hasAnchors") ? 2 : 1;
 				if (currentClassVersion > 1) {
 					hasAnchors = info.GetBoolean("hasAnchors");
 				}
@@ -110,6 +110,18 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			} catch (Exception ex) {
 				Logging.Log(this, ex.Message);
 			}
+		}
+
+		/// <summary>
+		/// 指定した名前のエントリが存在するかどうか
+		/// </summary>
+		private static bool HasEntry(SerializationInfo info, string name) {
+			foreach (SerializationEntry entry in info) {
+				if (entry.Name == name) {
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>
