@@ -207,7 +207,6 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             destination.supportHeight = supportHeight;
             destination.roofCladdingTypes = roofCladdingTypes;
             destination.roofTypes = roofTypes;
-            destination.offset = offset;
             destination.supportHeight = supportHeight;
             destination.article = article;
         }
