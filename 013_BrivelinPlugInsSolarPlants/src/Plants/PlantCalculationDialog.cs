@@ -271,9 +271,9 @@ namespace Brivelin.PlugIns.SolarPlants.Plants {
 			// The second index argument is passed as true when looking up the custom category
 			// built for these parts-list properties.
 			args.ConfigCategory = GlobalConfig.Categories[GlobalConfig.GetCategoryName(Brivelin.CyUtil.Configuration.CyConfigCategoryType.Custom, partsListProperties), true];
-			// Only the stored defaults are written here; the editors are not refreshed by this
-			// method.
-			partsListProperties.WriteDefaults(args);
+			// The stored defaults are read back here and the editors and total are refreshed.
+			partsListProperties.ReadDefaults(args);
+			UpdateView();
 		}
 
 		/// <summary>
