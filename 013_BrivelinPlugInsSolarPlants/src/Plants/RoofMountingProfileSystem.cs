@@ -63,11 +63,11 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
         {
             try
             {
-                horizontalProfilesList = (BaseList<MountingProfileItem>)info.GetValue("lowerProfiles", typeof(BaseList<MountingProfileItem>));
-                verticalProfilesList = (BaseList<MountingProfileItem>)info.GetValue("upperProfiles", typeof(BaseList<MountingProfileItem>));
-                clampsList = (BaseList<MountingClampItem>)info.GetValue("clamps", typeof(BaseList<MountingClampItem>));
-                midClampsList = (BaseList<MountingClampItem>)info.GetValue("midClamps", typeof(BaseList<MountingClampItem>));
-                railClamps = (BaseList<MountingSystemItem>)info.GetValue("railClamps", typeof(BaseList<MountingSystemItem>));
+                horizontalProfilesList = HasValue(info, "lowerProfiles") ? (BaseList<MountingProfileItem>)info.GetValue("lowerProfiles", typeof(BaseList<MountingProfileItem>)) : new BaseList<MountingProfileItem>();
+                verticalProfilesList = HasValue(info, "upperProfiles") ? (BaseList<MountingProfileItem>)info.GetValue("upperProfiles", typeof(BaseList<MountingProfileItem>)) : new BaseList<MountingProfileItem>();
+                clampsList = HasValue(info, "clamps") ? (BaseList<MountingClampItem>)info.GetValue("clamps", typeof(BaseList<MountingClampItem>)) : new BaseList<MountingClampItem>();
+                midClampsList = HasValue(info, "midClamps") ? (BaseList<MountingClampItem>)info.GetValue("midClamps", typeof(BaseList<MountingClampItem>)) : new BaseList<MountingClampItem>();
+                railClamps = HasValue(info, "railClamps") ? (BaseList<MountingSystemItem>)info.GetValue("railClamps", typeof(BaseList<MountingSystemItem>)) : new BaseList<MountingSystemItem>();
                 // MinPitch and MaxPitch are read here but are not written by this class's
                 // GetObjectData, so the base class must store them under these keys.
                 MinPitch = info.GetDouble("minPitch");
@@ -102,10 +102,22 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             }
             catch (Exception ex)
             {
-                // Any read failure is logged and swallowed. Fields that were not read stay null,
-                // including lists, so later use can fail.
+                // Any read failure is logged and swallowed. A list missing from the data is read as
+                // empty; fields after the failure keep their defaults.
                 Logging.Log(this, ex);
             }
+        }
+
+        private static bool HasValue(SerializationInfo info, string name)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public override object Clone()
