@@ -161,7 +161,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 			ISceneNode newObject = SceneManager.LoadSceneNode(e.FileName);
 			Vector3 newObjectSize = new Vector3();
 			// The editors take the object's extents only when the event asks for the object size.
-			// newObjectSize stays zero otherwise.
+			// Otherwise newObjectSize is filled from the editors where a new module is created.
 			if (e.UseObjectSize && newObject != null)
 			{
 				newObjectSize.CopyValuesFrom(newObject.GetWorldExtends());
@@ -228,6 +228,12 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 							else
 							{
 								baseRoofSolarPlant.SystemSettings.Module = new ModuleArticle(this.edtWidth.Value, this.edtHeight.Value, 100, false, e.FileName);
+								if (!e.UseObjectSize)
+								{
+									newObjectSize.x = this.edtWidth.Value;
+									newObjectSize.y = this.edtHeight.Value;
+									newObjectSize.z = this.edtDepth.Value;
+								}
 								// Else create a new module from the dimensions of the object
 								baseRoofSolarPlant.SystemSettings.Module = new ModuleArticle(newObjectSize.x, newObjectSize.y, 100.0, false, e.FileName);
 								baseRoofSolarPlant.SystemSettings.Module.Depth = newObjectSize.z;
