@@ -40,6 +40,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 				if (currentPlant != null)
 				{
 					Vector3 panelsTranslate = new Vector3();
+					Vector3 normalLift = new Vector3();
 					BaseSolarPanelProperties panelProps = currentPlant.PanelProps;
 					BaseRoofSolarPlantProperties roofPlantProps = currentPlant.ExtendedProps as BaseRoofSolarPlantProperties;
 					if( roofPlantProps != null )
@@ -68,6 +69,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 							visuObject.TransformControl.Reset();
 
 							Vector3 translate = currentPlant.RefNormal * xOffset;
+							normalLift = translate;
 							visuObject.TransformControl.MoveBy(translate);
 						}
 					}
@@ -76,7 +78,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 					visuObject.TransformControl.RotateZ(currentPlant.RefNormalRotationZ);
 					// Rotations come first so the move to the cursor point is not rotated with
 					// them.
-					visuObject.TransformControl.MoveTo(point + tool.ToggleOffset + panelsTranslate);
+					visuObject.TransformControl.MoveTo(point + tool.ToggleOffset + panelsTranslate + normalLift);
 				}
 
 				viewMap3D.AddVisuObject(visuObject);
