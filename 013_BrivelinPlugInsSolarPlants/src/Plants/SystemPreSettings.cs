@@ -75,6 +75,8 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 					clearWidth = info.GetDouble("clearWidth");
 					ledgeWidth = info.GetDouble("ledgeWidth");
 				}
+
+				anchorsOnTile = info.GetBoolean("AnchorsOnTile");
 			}
 			catch (Exception ex)
 			{
@@ -132,8 +134,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 			info.AddValue("ModuleData", moduleData);
 			info.AddValue("RafterDistance", rafterDistance);
 			info.AddValue("RoofAttachementType", (int)roofAttachementType);
-			// AnchorsOnTile is written but not read back on deserialization, so it is false after
-			// loading.
+			// AnchorsOnTile is read back last on deserialization.
 			info.AddValue("AnchorsOnTile", anchorsOnTile);
 			info.AddValue("roofCladdingType", (int)roofCladdingType);
 			info.AddValue("RoofType", (int)roofType);
