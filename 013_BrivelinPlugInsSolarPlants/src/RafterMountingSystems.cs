@@ -547,7 +547,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 }
                 i2 += vertAnchorRaster;
             }
-            if (profileVPositions.Contains(CyMath.Util.Round(rafterPositions[rafterPositions.Count - 1])))
+            if (!profileVPositions.Contains(CyMath.Util.Round(rafterPositions[rafterPositions.Count - 1])))
             {
                 profileVPositions.Add(CyMath.Util.Round(rafterPositions[rafterPositions.Count - 1]));
             }
@@ -631,7 +631,7 @@ namespace Brivelin.PlugIns.SolarPlants
             foreach (Line3 profile in profileAxesH)
             {
                 profile.p1.x -= mountingData.MinExtensionHori;
-                profile.p1.x += mountingData.MinExtensionHori;
+                profile.p2.x += mountingData.MinExtensionHori;
                 mountingResult.ProfileAxesH.Add(profile);
             }
             // For each horizontal rail, the x values of the vertical profiles that cross it and
