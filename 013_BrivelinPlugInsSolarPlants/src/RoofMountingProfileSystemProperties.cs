@@ -338,7 +338,7 @@ namespace Brivelin.PlugIns.SolarPlants
 				// Always true at this point, because a null module has already returned.
 				AllowVerticalStandard = SystemSettings.Module != null;
 
-				if (AllowVerticalStandard)
+				if (AllowVerticalStandard && panelProps != null)
 				{
 					double max = SystemSettings.Module.Length / 5d * 3d;
 
@@ -414,9 +414,8 @@ namespace Brivelin.PlugIns.SolarPlants
 			}
 
 			// Keeps the existing mounting data when the identifiers match and replaces it only
-			// when the system changed. This dereferences mountingSystem before the null check
-			// below.
-			if (plantProps.MountingData.Identifier != this.mountingSystem.Identifier)
+			// when the system changed.
+			if (this.mountingSystem != null && plantProps.MountingData.Identifier != this.mountingSystem.Identifier)
 				plantProps.MountingData = new RoofMountingData(this.mountingSystem.Identifier);
 
 			// Reset offset
@@ -458,7 +457,7 @@ namespace Brivelin.PlugIns.SolarPlants
 							}
 							// A profile is valid only if its anchor span covers at least one full
 							// rafter distance.
-							if ((int)System.Math.Floor(plantProps.MountingData.MaxAnchorDistanceHori/rafterDistance)>0)
+							if (System.Math.Abs(rafterDistance) < 1e-5 || (int)System.Math.Floor(plantProps.MountingData.MaxAnchorDistanceHori/rafterDistance)>0)
 							{
 								this.ValidProfiles.Add(profileItem);
 							}
