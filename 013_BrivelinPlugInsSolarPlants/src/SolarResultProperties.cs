@@ -539,7 +539,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 // The destination's sections are replaced, not merged.
                 destination.plantSections.Clear();
                 foreach (var section in this.plantSections)
-                    destination.plantSections.Add(new PlantSection(this, section));
+                    destination.plantSections.Add(new PlantSection(destination, section));
             }
 
             // settings
