@@ -578,8 +578,8 @@ namespace Brivelin.PlugIns.SolarPlants.Tools
 				}
 
 				// The roof is taken out of the views while the plant is added, and put back after
-				// the undo entry is closed. If an exception is thrown before that, it is not put
-				// back.
+				// the undo entry is closed. If an exception is thrown before the undo entry is
+				// opened, it is not put back.
 				document.ViewManRemove(InsertionRoofCrease.ParentRoofElement, false);
 
 				BaseSolarPlant inserting= cursoringObject.Clone() as BaseSolarPlant;
@@ -602,9 +602,12 @@ namespace Brivelin.PlugIns.SolarPlants.Tools
 				// Insertion is wrapped in one undo entry, so undo removes the whole plant in one
 				// step.
 				document.DocUndoManager.OpenEntry(UndoManager.UndoType.Single, undoText);
-				document.Insert(inserting, InsertionRoofCrease.ParentRoofElement.Foil, undoText);
-				document.DocUndoManager.CloseEntry();
-				document.ViewManInsert(InsertionRoofCrease.ParentRoofElement, false);
+				try {
+					document.Insert(inserting, InsertionRoofCrease.ParentRoofElement.Foil, undoText);
+				} finally {
+					document.DocUndoManager.CloseEntry();
+					document.ViewManInsert(InsertionRoofCrease.ParentRoofElement, false);
+				}
 			} catch (BaseUserException ex) {
 				// User exceptions are shown and any others are logged; either way the result is
 				// Done and the views are turned back on if they were turned off.
