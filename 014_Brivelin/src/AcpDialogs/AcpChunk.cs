@@ -162,7 +162,7 @@ namespace AcpDialogs
     {
       // Only id and data are carried over; sub-chunks, file offset and the stored checksum are
       // not, so the clone's CheckSum is computed from its data.
-      return new AcpChunk(chunkID, chunkData);
+      return (chunkData == null) ? new AcpChunk(chunkID) : new AcpChunk(chunkID, chunkData);
     }   //eo Clone
     #endregion
     #region Properties
