@@ -277,24 +277,24 @@ namespace AcpDialogs {
 				if (firstImageLength > 0) {
 					MemoryStream imageStream = new MemoryStream(br.ReadBytes((int)firstImageLength), 0, (int)firstImageLength, false, true);
 					firstImage = new Bitmap(imageStream);
-					imageStream.Close();
 					if (firstImage.PixelFormat == PixelFormat.Format8bppIndexed) {
 						Bitmap converted = ConvertTo24bpp(firstImage);
 						if (converted != null) {
 							firstImage.Dispose();
 							firstImage = converted;
+							imageStream.Close();
 						}
 					}
 				}
 				if (secondImageLength > 0) {
 					MemoryStream imageStream = new MemoryStream(br.ReadBytes((int)secondImageLength), 0, (int)secondImageLength, false, true);
 					secondImage = new Bitmap(imageStream);
-					imageStream.Close();
 					if (secondImage.PixelFormat == PixelFormat.Format8bppIndexed) {
 						Bitmap converted = ConvertTo24bpp(secondImage);
 						if (converted != null) {
 							secondImage.Dispose();
 							secondImage = converted;
+							imageStream.Close();
 						}
 					}
 				}
@@ -623,6 +623,9 @@ namespace AcpDialogs {
 					recSize = reader.ReadInt32();
 					found = IsValidRecordSize(recSize, recLengths);
 				} while (!found && offset < seekLimit);
+				if (!found) {
+					return -1;
+				}
 			} catch (Exception x) {
 				Logging.Log(null, x);
 				return -1;
