@@ -1194,6 +1194,12 @@ namespace AcpDialogs
                     }
 
                     var story = Brivelin.CyAEC.AECManager.GetStoryFromFoil(document, foil);
+                    if (story == null)
+                    {
+                        reader.BaseStream.Position = startPos + recordSize;
+                        continue;
+                    }
+
                     var points = new Vector2[4];
 
                     for (var j = 0; j < 4; j++)
@@ -2206,6 +2212,7 @@ namespace AcpDialogs
             var wall = env.GetObjectAtPos(Brivelin.CyAEC.Model.ObjectSearchScope.eAll, refFoil, typeof(Brivelin.CyAEC.Elements.BaseWall), new Vector2(position)) as Brivelin.CyAEC.Elements.BaseWall;
             if (wall == null)
             {
+                reader.BaseStream.Position = startPos + recordSize + extraSize;
                 return;
             }
 
