@@ -107,12 +107,12 @@ namespace Brivelin.PlugIns.AcpLoader
             {
                 return false;
             }
-            // These fallbacks are not the construction defaults. A missing key gives the outside
-            // file, no frame, width 0.08, depth 0.06 and reveal 0.02, whichever leaf this is.
-            objectFile = configCategory.GetValue("objectFile", DefaultObjectFileOutside);
-            doorOverlap = configCategory.GetValue("doorOverlap", 0.0);
-            doorRebate = configCategory.GetValue("doorRebate", 0.0);
-            frameType = configCategory.GetValue("frameType", DoorFrameType.NoFrame);
+            // A missing key gives the side-specific file, frame, overlap and rebate, and width
+            // 0.08, depth 0.06 and reveal 0.02 for either leaf.
+            objectFile = configCategory.GetValue("objectFile", isInside ? DefaultObjectFileInside : DefaultObjectFileOutside);
+            doorOverlap = configCategory.GetValue("doorOverlap", isInside ? 0.02 : 0.0);
+            doorRebate = configCategory.GetValue("doorRebate", isInside ? -0.01 : 0.0);
+            frameType = configCategory.GetValue("frameType", isInside ? DoorFrameType.EnclosingFrame : DoorFrameType.NoFrame);
             frameWidth = configCategory.GetValue("frameWidth", 0.08);
             frameDepth = configCategory.GetValue("frameDepth", 0.06);
             revealDepth = configCategory.GetValue("revealDepth", 0.02);
@@ -123,14 +123,12 @@ namespace Brivelin.PlugIns.AcpLoader
             {
                 frameMaterial.CopyValuesFrom(eCMaterial);
             }
-            // This reads option "TexTransform", but WriteDefaults stores "frameTexTransform", so
-            // whatever is read here may not round-trip with what is written. If the option is
-            // missing, the transform resets to identity.
-            CyConfigOption cyConfigOption = configCategory.Options["TexTransform"];
-            if (cyConfigOption != null && cyConfigOption.Value != null)
+            // This reads option "frameTexTransform", the transform that WriteDefaults stores. If
+            // the option is missing, the transform resets to identity.
+            CyConfigOption cyConfigOption = configCategory.Options["frameTexTransform"];
+            if (cyConfigOption != null && cyConfigOption.Value is Transform3D)
             {
-                Matrix4 value = (Matrix4)cyConfigOption.Value;
-                frameTexTransform.Matrix = value;
+                frameTexTransform.Matrix = ((Transform3D)cyConfigOption.Value).Matrix;
             }
             else
             {
