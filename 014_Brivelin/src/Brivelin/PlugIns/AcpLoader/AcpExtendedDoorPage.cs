@@ -104,7 +104,7 @@ namespace Brivelin.PlugIns.AcpLoader
                 numFrameWidth.Value = acpExtendedDoorData.FrameWidth;
                 numFrameDepth.Value = acpExtendedDoorData.FrameDepth;
                 numRevealDepth.Value = acpExtendedDoorData.RevealDepth;
-                result = UpdateDialogDataResult.Missing;
+                result = UpdateDialogDataResult.Updated;
             }
             // The labels and enabled states are refreshed after both directions, so they follow
             // the chosen frame type.
