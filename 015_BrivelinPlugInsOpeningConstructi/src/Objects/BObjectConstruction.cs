@@ -61,7 +61,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
 		/// Der Konstruktor der Klasse <see cref="ParameterProperties"/>.
 		/// </summary>
 		internal ParameterProperties(Construction construction, int subType)
-			: base(typeof(ElementObject), subType)
+			: base(typeof(ParameterObject), subType)
 		{
 			// subType selects the kind of dimension to create, and uses the same numbering as
 			// ParameterSubType: 0 and 1 are raster dimensions, 2 is a frame dimension.
