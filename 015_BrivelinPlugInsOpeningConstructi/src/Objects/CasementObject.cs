@@ -276,7 +276,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
         {
             bool wasDisabled = InitializeUpdate();
             // Reached only through the task added in AddCustomTasks, which requires m_oCasementRef
-            // to be set. The dialog edits the referenced casement's bar arrangement.
+            // and its filling to be set. The dialog edits the referenced casement's bar arrangement.
             BarArrangementData barArrangementData = new BarArrangementData(m_oCasementRef.Filling.BarArrangement);
 
             BarEditorDialog barEditorDialog = new BarEditorDialog();
@@ -299,7 +299,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
             if (customTasks == null)
                 throw new BaseArgumentNullException("customTasks");
 
-            if (m_oCasementRef != null)
+            if (m_oCasementRef != null && m_oCasementRef.Filling != null)
             {
                 customTasks.Add(new CustomTask(ResourceHelper.GetString("mnuEditBars"), new EventHandler(OnBarArrangementPropertiesInitialized), Shortcut.None));
                 return true;
