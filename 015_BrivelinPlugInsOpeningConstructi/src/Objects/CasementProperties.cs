@@ -530,9 +530,9 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
             }
 
             // A profile that is not found, or a missing parent, selects the first item; with an
-            // empty list this sets index 0 on a combo that has no items.
+            // empty list no item is selected.
             if (index < 0 || index >= this.cboCasementProfile.Items.Count)
-               index = 0;
+               index = this.cboCasementProfile.Items.Count > 0 ? 0 : -1;
             this.cboCasementProfile.SelectedIndex = index;
 
             this.numDepthOffset.Value = data.Casement.DepthOffset;
@@ -552,7 +552,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
       private void btnEditBars_Click(object sender, EventArgs e) 
       {
          CasementProperties data = this.Data as CasementProperties;
-         if (data == null || data.Casement == null)
+         if (data == null || data.Casement == null || data.Casement.Filling == null)
             return;
 
          // The bar editor gets a new BarArrangementData built from the casement's filling, and its
