@@ -79,7 +79,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
          if (source == null)
             throw new BaseArgumentNullException("source", "Trying to initialize a 'ElementProperties' object using a null reference.");
 
-         this.element = (ElementBase)source.element.Clone();
+         this.element = source.element == null ? null : (ElementBase)source.element.Clone();
       }
 
       /// <summary>
@@ -101,7 +101,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
          {
             Logging.Log(this, "Deserialization constructor.", ex, LoggingType.Error);
             // A failed read leaves the element null instead of throwing, so users of Element must
-            // handle null.
+            // handle null; copying and saving pass the null on.
             this.element = null;
          }
       }
@@ -163,7 +163,8 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
 
          // Values are copied into the destination's existing element, so the two never share one
          // instance.
-         this.element.CopyValuesTo(dest.element);
+         if (this.element != null && dest.element != null)
+            this.element.CopyValuesTo(dest.element);
       }
 
       #region ICyDialogPageProvider Members
@@ -250,7 +251,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
          // We want the base class as well, so we call the base method
          base.GetObjectData(info, context);
 
-         info.AddValue("elementType", Util.GetSmartTypeDescription(element.GetType()));
+         info.AddValue("elementType", element == null ? string.Empty : Util.GetSmartTypeDescription(element.GetType()));
          info.AddValue("element", element);
       }
 
