@@ -28,10 +28,9 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 				RasterObject rasterObject = baseObject as RasterObject;
 				if (rasterObject == null)
 				{
-					// The loop stops at the first object that is not a RasterObject. Only a raster
-					// listed first is used; otherwise rasterPoints stays null and no snapping
-					// happens.
-					break;
+					// Objects that are not a RasterObject are skipped; the first raster found in
+					// the list is used.
+					continue;
 				}
 
 				int n3 = rasterObject.RasterReference.FieldsX.Count;
