@@ -79,7 +79,11 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
             // After finishing or aborting with no points left, the crosshair comes back in place
             // of the pick-frame or place-parameter cursor.
             if (Count == 0)
+            {
                 cursor = m_oDefaultCursor;
+                ToolConstraintStack.Clear();
+                ToolConstraintStack.Push(m_oRasterToolConstraint);
+            }
             return result;
         }
 
@@ -190,7 +194,11 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
             // Keys such as Escape can reset the point count, so the crosshair is restored the same
             // way as in Finish.
             if (Count == 0)
+            {
                 cursor = m_oDefaultCursor;
+                ToolConstraintStack.Clear();
+                ToolConstraintStack.Push(m_oRasterToolConstraint);
+            }
             return result;
         }
 
