@@ -112,14 +112,17 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 
                 // These are the offsets from the anchor to the eight box corners, bottom four
                 // first and then top four, so the user can cycle which corner follows the cursor.
-                toggleOffsets.Add(m_startPoint - new Vector3(min.x, min.y, min.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(max.x, min.y, min.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(max.x, max.y, min.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(min.x, max.y, min.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(min.x, min.y, max.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(max.x, min.y, max.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(max.x, max.y, max.z));
-                toggleOffsets.Add(m_startPoint - new Vector3(min.x, max.y, max.z));
+                if (m_startPoint != null)
+                {
+                    toggleOffsets.Add(m_startPoint - new Vector3(min.x, min.y, min.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(max.x, min.y, min.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(max.x, max.y, min.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(min.x, max.y, min.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(min.x, min.y, max.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(max.x, min.y, max.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(max.x, max.y, max.z));
+                    toggleOffsets.Add(m_startPoint - new Vector3(min.x, max.y, max.z));
+                }
 
                 if (!withReferencePoint)
                 {
