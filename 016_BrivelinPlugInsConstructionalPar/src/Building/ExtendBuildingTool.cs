@@ -349,9 +349,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 								foreach (IBaseObject iobj in foil.BaseObjectList)
 								{
 									BaseObject obj = (BaseObject)iobj;
-									// Exact type match: subclasses of the listed types are not
-									// selected.
-									if (validTypes.Contains(obj.GetType()))
+									// Type match: subclasses of the listed types are
+									// selected too.
+									if (IsValidType(obj.GetType()))
 									{
 										IReshapeable reshapeable = obj as IReshapeable;
 										if (reshapeable != null)
@@ -405,6 +405,18 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
 					}
 				}
 			}
+		}
+
+		private bool IsValidType(Type type)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				if (validTypes.Contains(t))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private void ToogleObjetsTransparency(bool transparency)
