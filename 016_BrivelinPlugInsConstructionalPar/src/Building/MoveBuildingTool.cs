@@ -53,7 +53,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
                 currentBuilding = BEnvironment.CurrentBuilding;
                 CollectObjects();
                 InitToolManager();
-                if (!withReferencePoint && contour != null)
+                if (!withReferencePoint && contour != null && contour.Count > 0)
                 {
                     Poly2List poly2List = new Poly2List();
                     foreach (Poly3 p3i in contour)
@@ -91,7 +91,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
         {
             base.TransferPoint(point);
 
-            if (contour is null)
+            if (contour is null || contour.Count == 0)
             {
                 return Result.Repeat;
             }
@@ -117,6 +117,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
             }
             else
             {
+                CalculateTranslation(currentPoint);
                 MoveObjects();
                 UpdateAllViews(ViewUpdateReason.Update);
                 return Result.Standard;
