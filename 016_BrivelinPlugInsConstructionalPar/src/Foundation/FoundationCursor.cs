@@ -342,7 +342,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
                     _lastStart.NearEqual(start3) && _lastEnd.NearEqual(end3))
                 {
                     var p = Cursor3D.GetWorldPosition();
-                    p.z = point.z;
+                    var props = (t.WallProps as BaseStripFoundationProperties);
+                    p.z = point.z - (props.Height) + props.Level + t.StoryHeight;
 
                     base.Draw3D(viewMap, p);
                 }
