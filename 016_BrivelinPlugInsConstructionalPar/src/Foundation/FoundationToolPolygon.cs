@@ -45,7 +45,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
                 _addProps.Add(new BaseLayoutProperties(typeof(BaseFoundation), ID.Common, true));
             }
 
-            var typedObject = _addProps.GetTypedObject(typeof(BaseFoundation));
+            var typedObject = _addProps.GetTypedObject(typeof(BaseFoundationProperties));
             (typedObject as BaseFoundationProperties)?.InitType(type);
 
             foreach (BaseProperties prop in _addProps)
