@@ -48,7 +48,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 			// filled from the stored configuration defaults.
 			if (wallProps == null)
 			{
-				wallProps = new BaseStripFoundationProperties(typeof(BaseStripFoundationProperties), 10, true);
+				wallProps = new BaseStripFoundationProperties(typeof(BaseStripFoundation), 10, true);
 				CyDialogDefaultsEventArgs args = new CyDialogDefaultsEventArgs();
 				args.ConfigCategory = GlobalConfig.Categories[GlobalConfig.GetCategoryName(default(CyConfigCategoryType), wallProps)] as CyConfigCategory;
 				wallProps.ReadDefaults(args);
