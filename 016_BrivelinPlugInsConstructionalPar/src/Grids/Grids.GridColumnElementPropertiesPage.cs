@@ -88,7 +88,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Grids {
           this.chbResize.Checked = (properties.ResizeOptions == GridResizeOptions.Grid);
           this.chbIgnoreOpenings.Checked = properties.IgnoreOpenings;
 
-          result = UpdateDialogDataResult.Closed;
+          result = UpdateDialogDataResult.Updated;
         }
       }
       catch (Exception ex) {
