@@ -138,7 +138,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Layer {
             SelectedLayerIndex = cboLayer.Items.Count - 1;
           // This fires cboLayer_SelectedIndexChanged while updatingDialogData is still true.
           this.cboLayer.SelectedIndex = SelectedLayerIndex;
-          res = UpdateDialogDataResult.Closed;
+          res = UpdateDialogDataResult.Updated;
         }
 
         Internal_UpdateEnableStates();
