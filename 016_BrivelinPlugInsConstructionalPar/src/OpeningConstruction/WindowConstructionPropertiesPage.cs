@@ -120,8 +120,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.OpeningConstruction
         // Width and height are derived again from the element editors, which overwrites the values
         // set just above when the opening has rabbets.
         BaseOpeningProperties openingProps = GetCorrespondingOpeningProps();
-        InitWidthParam(openingProps);
-        InitHeightParam(openingProps);
+        if (openingProps != null)
+        {
+          InitWidthParam(openingProps);
+          InitHeightParam(openingProps);
+        }
         catalogFileSelector.File = props.ConstructionFile;
         constructionControl.InitializeContent(props);
         result = UpdateDialogDataResult.DataRead;
@@ -162,7 +165,6 @@ namespace Brivelin.PlugIns.ConstructionalParts.OpeningConstruction
             WindowConstructionProperties windowControlProps = Data as WindowConstructionProperties;
             if (windowControlProps != null)
             {
-              windowControlProps.Construction.CopyValuesFrom(construction);
               windowControlProps.ConstructionFile = e.FileName;
               // UseObjectSize takes the catalog design's own size and, if it has one, its parapet
               // height; otherwise the loaded design is resized to the current window.
@@ -178,6 +180,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.OpeningConstruction
                 construction.Width = windowControlProps.Width;
                 construction.Height = windowControlProps.Height;
               }
+              windowControlProps.Construction.CopyValuesFrom(construction);
               ((CyDialogData)windowControlProps).InvokeEvent(DialogDataEventType.DialogDataChanged, null, null);
             }
           }
