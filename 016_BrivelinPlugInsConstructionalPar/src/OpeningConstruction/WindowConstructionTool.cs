@@ -141,7 +141,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.OpeningConstruction
         return;
       FormCursor = System.Windows.Forms.Cursors.Default;
       Poly3ExList edges = window.GetOpeningPolys();
-      if (arrowEdges != null)
+      if ((edges != null) && (arrowEdges != null))
         edges.AddRange(arrowEdges.Copy());
       if (edges != null)
       {
