@@ -130,7 +130,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
             Poly3ExList hatches = door.GetOpeningPolys();
             // The arrow edges are copied so the rotation that follows does not turn the shared
             // arrow geometry.
-            if (arrowEdges != null) hatches.AddRange(arrowEdges.Copy());
+            if (arrowEdges != null && hatches != null) hatches.AddRange(arrowEdges.Copy());
             // The outlines are rotated about Z to line up with the wall direction the door faces.
             if (hatches != null) hatches.Rotate(Vector3.zeroVector, Vector3.unitZ, door.RefNormalRotationZ);
             cursor3D.TypeOfCursor = CursorStandard.CursorType.standard;
@@ -153,6 +153,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
             //建具を違う建具や壁に置き換え
             //オブジェクトのパラメータをコピーし、壁に追加
             bool enabled = document.DisableAllViewMans(ViewManEnableToggleFlags.enableCursor);
+            bool wallRemoved = false;
             try
             {
                 // A clone is inserted so the cursor door stays available for further clicks.
@@ -162,6 +163,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
                 door.SetInsertionParent(null);
                 // 壁のキャッシュ時間を節約するためにビューマンから最初に削除
                 document.ViewManRemove(InsertionWall, false);
+                wallRemoved = true;
                 // 手動で配置された建具要素は挿入要素は存在しないので 回転をリセット
                 door.Transformation.Reset();
                 // Rotation is applied before the move so the door turns about its own origin and
@@ -186,13 +188,16 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
                 // the wall is redrawn with its opening.
                 InsertionWall.AddChildElement(door, false);
                 document.ViewManInsert(InsertionWall, false);
+                wallRemoved = false;
                 document.ViewManRemove(door, false);
                 document.ViewManInsert(door, false);
             }
             catch (Exception e)// 例外発生 ログを保存
             {
-                // A failure is only logged and the click still reports success.
+                // A failure is logged, the wall is put back into the views and the click reports failure.
                 Logging.Log(this, e);
+                if (wallRemoved) document.ViewManInsert(InsertionWall, false);
+                return Tool.Result.failed;
             }
             finally
             {
