@@ -210,7 +210,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings {
       bool oldUpdatingDialogData = updatingDialogData;
       updatingDialogData = true;
 
-      if (openingProps.RabbetType != RabbetType.NONE) {
+      if (openingProps != null && openingProps.RabbetType != RabbetType.NONE) {
         edtWidth.Value = numElementWidth.Value - openingProps.RabbetLeft - openingProps.RabbetRight;
       }
       else {
@@ -224,7 +224,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings {
       bool oldUpdatingDialogData = updatingDialogData;
       updatingDialogData = true;
 
-      if (openingProps.RabbetType != RabbetType.NONE) {
+      if (openingProps != null && openingProps.RabbetType != RabbetType.NONE) {
         edtHeight.Value = numElementHeight.Value - openingProps.RabbetTop - openingProps.RabbetBottom;
       }
       else {
