@@ -207,9 +207,12 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 					MessageBoxIcon.Error);
 				return Tool.Result.Continue;
 			}
-			// The element is captured on every accepted point, so a later point taken over a
-			// different element, or none, replaces it.
-			insertionObject = currentInsertionObject;
+			// The element is captured on the first accepted point, so a later point taken over a
+			// different element, or none, keeps it.
+			if (Count == 0)
+			{
+				insertionObject = currentInsertionObject;
+			}
 
 			Tool.Result rslt;
 
