@@ -170,7 +170,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 					MessageBoxIcon.Error);
 				return Tool.Result.Continue;
 			}
-			this.insertionObject = currentInsertionObject;
+			if (this.Count == 0)
+			{
+				this.insertionObject = currentInsertionObject;
+			}
 
 			Tool.Result rslt;
 
@@ -178,8 +181,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 
 			if (rslt == Tool.Result.Finished)
 			{
-				// The captured element can be null when the second corner was not over an element,
-				// because each accepted point overwrites it.
+				// The captured element is taken from the first corner only. It is checked once more
+				// before the hole is created.
 				if (this.insertionObject == null)
 				{
 					MessageBox.Show(Application.MDIWindow, ResourceHelper.GetString("msgHoleWithoutInsertionObject"),
