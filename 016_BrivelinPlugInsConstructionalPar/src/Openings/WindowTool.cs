@@ -141,7 +141,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 			}
 			base.FormCursor = Cursors.Default;
 			Poly3ExList openingPolys = baseWindow.GetOpeningPolys();
-			if (arrowEdges != null)
+			if (arrowEdges != null && openingPolys != null)
 			{
 				openingPolys.AddRange(arrowEdges.Copy());
 			}
