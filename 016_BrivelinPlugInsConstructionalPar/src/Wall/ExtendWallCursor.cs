@@ -134,7 +134,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
     {
       var extendWallTool = this.Tool as ExtendWallTool;
 
-      if (extendWallTool != null)
+      if (extendWallTool != null && extendWallTool.Wall != null)
       {
         Vector2 hull_p1 = new Vector2(currentWallPoint1);
         Vector2 hull_p2 = new Vector2(currentWallPoint2);
@@ -187,6 +187,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
       var line = new Line3(this.currentWallPoint1, currentWallPoint2);
       base.Lines3D.Clear();
       Poly3ExList list = extendWallTool.Wall.CursorPolys(line, viewMap);
+
+      if (list == null)
+      {
+        return null;
+      }
 
       // Need 2D polygons to calculate the hull
       Poly2ExList list2 = new Poly2ExList();
