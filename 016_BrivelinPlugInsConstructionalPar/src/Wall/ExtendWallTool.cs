@@ -447,8 +447,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
     /// </summary>
     private void InsertAKPart()
     {
-      // Nothing is reshaped until an end point exists.
-      if (this.WallPoint2 == null)
+      // Nothing is reshaped until a wall and an end point exist.
+      if (this.wall == null || this.WallPoint2 == null)
       {
         return;
       }
