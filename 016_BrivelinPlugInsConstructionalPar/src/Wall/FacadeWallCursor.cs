@@ -200,6 +200,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                             this.DrawSnapLine(graphics, oPoint);
                             return;
                         }
+
+                        return;
                     }
 
                     this.startPoint = new Vector3(facadeWallTool.StartPoint);
@@ -223,7 +225,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 }
 
                 // Zero length has no direction, so nothing is drawn.
-                if (this.startPoint.NearEqual(this.endPoint))
+                if (this.startPoint == null || this.startPoint.NearEqual(this.endPoint))
                 {
                     // nothing to do
                     return;
