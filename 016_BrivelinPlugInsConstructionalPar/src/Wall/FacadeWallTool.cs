@@ -176,6 +176,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                     9, false));
                 propsList.Add(new CyAEC.Elements.Layer.BaseLayoutProperties(typeof(FacadeWall),
                     9, false));
+            }
+            if (propsList.GetTypedObject(typeof(CyAEC.Elements.Wall.FacadeGrid.FacadeWallGridProperties)) == null)
+            {
                 propsList.Add(new CyAEC.Elements.Wall.FacadeGrid.FacadeWallGridProperties(typeof(FacadeWall),
                     9));
             }
