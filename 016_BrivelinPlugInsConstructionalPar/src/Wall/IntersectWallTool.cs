@@ -205,11 +205,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                     document.DocUndoManager.OpenEntry(UndoManager.UndoType.ChangeElement, ResourceHelper.GetString("strFixedIntersectionInserted"), null, false);
                     document.DocUndoManager.AddElement(wall1);
                     document.DocUndoManager.AddElement(wall2);
-                    document.DocUndoManager.CloseEntry();
 
                     // Choosing a pair that is already joined removes the join instead, so a second
                     // pick of the same two walls toggles the join.
                     if (wall1.HasFixedIntersection(wall2)) {
+                        document.DocUndoManager.CloseEntry();
                         wall1.DisconnectFixedIntersection(wall2);
                         AECManager.ChangeElement(wall1, false);
                     }
@@ -228,6 +228,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                         // starts from the previewed shape.
                         if (wall1.HasFixedIntersection(w1wall2Loc == IntersectionLocation.Front)) {
                             BaseWall wall1ToDisconnect = w1wall2Loc == IntersectionLocation.Front ? wall1.FixedIntersectedWallBeginning : wall1.FixedIntersectedWallEnd;
+                            if (wall1ToDisconnect != null) {
+                                document.DocUndoManager.AddElement(wall1ToDisconnect);
+                            }
                             wall1.DisconnectFixedIntersection(w1wall2Loc);
                             wall1.Reset();
                             disconnectedWalls.Add(wall1ToDisconnect);
@@ -235,11 +238,15 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                         }
                         if (wall2.HasFixedIntersection(w2wall1Loc == IntersectionLocation.Front)) {
                             BaseWall wall2ToDisconnect = w2wall1Loc == IntersectionLocation.Front ? wall2.FixedIntersectedWallBeginning : wall2.FixedIntersectedWallEnd;
+                            if (wall2ToDisconnect != null && disconnectedWalls.IndexOf(wall2ToDisconnect) < 0) {
+                                document.DocUndoManager.AddElement(wall2ToDisconnect);
+                            }
                             wall2.DisconnectFixedIntersection(w2wall1Loc);
                             wall2.Reset();
                             disconnectedWalls.Add(wall2ToDisconnect);
                             wall2.TopViewEdges.CopyValuesFrom(w2Edges);
                         }
+                        document.DocUndoManager.CloseEntry();
                         wall1.ConnectFixedIntersection(w1wall2Loc, wall2, w2wall1Loc);
                         // The center line is rebuilt from the joined outline: p1 is the midpoint
                         // of corners 0 and 3, and p2 is the midpoint of corners 1 and 2. Height is
@@ -252,6 +259,12 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                         wall2.CenterLine.p2.CopyValuesFrom(new Vector3(wall2.TopViewEdges[1].MidPoint(wall2.TopViewEdges[2]), wall2.CenterLine.p2.z));
                         wall2.AdjustLength();
                         AECManager.ChangeElement(wall1, false);
+                        foreach (IBaseObject obj in disconnectedWalls) {
+                            BaseWall disconnected = obj as BaseWall;
+                            if (disconnected != null) {
+                                AECManager.ChangeElement(disconnected, false);
+                            }
+                        }
                     }
 
                     // The selection is cleared only when no exception occurs. After a logged
@@ -261,6 +274,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall {
                 }
                 catch (Exception ex) {
                     Logging.Log(this, ex);
+                    // A failure while the entry is still open closes it here.
+                    if (document.DocUndoManager.CurrentEntry != null)
+                        document.DocUndoManager.CloseEntry();
                 }
                 finally {	
                     // Views are enabled again only if this call is the one that disabled them.
