@@ -277,9 +277,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
         /// </summary>
         public void ConnectLastWithFirst()
         {
-            // Only allowed while the first or the last wall is selected; any other index does
-            // nothing.
-            if (currentIndex != 0 && currentIndex != OwnerTool.Walls.Count - 1)
+            // Only allowed with at least two walls while the first or the last wall is selected;
+            // otherwise does nothing.
+            if (OwnerTool.Walls.Count < 2 || (currentIndex != 0 && currentIndex != OwnerTool.Walls.Count - 1))
                 return;
 
             var first_wall = OwnerTool.Walls[0];
@@ -335,8 +335,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                             }
                     }
 
-                    // Walls[1] loses its start intersection, so a chain of one wall would fail
-                    // here with an index error.
+                    // Walls[1] loses its start intersection.
                     first_wall.intersectAtBeginning = true;
                     OwnerTool.Walls[1].intersectAtBeginning = false;
                 }
