@@ -49,7 +49,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
          updatingDialogData = true;
          UpdateDialogDataResult result;
          // true copies the control value into the tool data. false loads the data into the
-         // control, and that path returns InvalidDialogData.
+         // control.
          if(updateDialogData)
          {
             data.ParallelDistance = edtDistance.Value;
@@ -58,7 +58,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
          else
          {
             edtDistance.Value = data.ParallelDistance;
-            result = UpdateDialogDataResult.InvalidDialogData;
+            result = UpdateDialogDataResult.Successful;
          }
          updatingDialogData = false;
          return result;
