@@ -103,7 +103,6 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
 		{
 			base.OnActivate();
 
-			this.startViewMap = Application.ActiveViewMap;
 			this.currentViewMap = this.startViewMap;
 
 			this.viewMan = this.startViewMap.ViewMan as ViewMan2D;
