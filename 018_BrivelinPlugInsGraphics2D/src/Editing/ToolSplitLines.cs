@@ -54,11 +54,19 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
     /// </summary>
     public override void OnActivate() {
       base.OnActivate();
-      // The active view map is taken again on activation, and the tool keeps working in the 2D
-      // view current at that moment.
-      this.startViewMap = Application.ActiveViewMap;
-      this.currentViewMap = this.startViewMap;
-      vm = this.startViewMap.ViewMan as ViewMan2D;
+      // The active view map is taken again on activation when it is a 2D view, and the pieces are
+      // rebuilt in that view's coordinates.
+      ViewMan2D newVm = Application.ActiveViewMap.ViewMan as ViewMan2D;
+      if (newVm != null) {
+        this.startViewMap = Application.ActiveViewMap;
+        this.currentViewMap = this.startViewMap;
+        if (newVm != vm) {
+          vm = newVm;
+          if (outline != null) {
+            SetupTool();
+          }
+        }
+      }
 
       // Force update
       UpdateAllViews(ViewUpdateReason.ToolToggled);
