@@ -112,12 +112,15 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
 		{
 			base.OnActivate();
 
-			// The start view is reset to the view active at activation, so coordinate conversions
-			// follow the view the user works in.
-			this.startViewMap = Application.ActiveViewMap;
-			this.currentViewMap = this.startViewMap;
+			// The start view is reset to the view active at activation when it is a 2D view, so
+			// coordinate conversions follow the view the user works in.
+			if (Application.ActiveViewMap.ViewMan is ViewMan2D activeViewMan)
+			{
+				this.startViewMap = Application.ActiveViewMap;
+				this.currentViewMap = this.startViewMap;
 
-			this.viewMan = this.startViewMap.ViewMan as ViewMan2D;
+				this.viewMan = activeViewMan;
+			}
 
 			this.UpdateAllViews(ViewUpdateReason.ToolActivation);
 		}
