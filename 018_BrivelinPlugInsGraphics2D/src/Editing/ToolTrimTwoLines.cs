@@ -63,9 +63,13 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
         {
             base.OnActivate();
 
-            this.startViewMap = Application.ActiveViewMap;
-            this.currentViewMap = this.startViewMap;
-            this.viewMan2D = this.startViewMap.ViewMan as ViewMan2D;
+            ViewMan2D activeViewMan2D = Application.ActiveViewMap.ViewMan as ViewMan2D;
+            if (activeViewMan2D != null)
+            {
+                this.startViewMap = Application.ActiveViewMap;
+                this.currentViewMap = this.startViewMap;
+                this.viewMan2D = activeViewMan2D;
+            }
 
             // The flag makes the second pick start only on the first activation, when the tool was
             // created with a preselected line; later reactivations skip it.
@@ -132,7 +136,8 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
             // A point is only applied once both lines are chosen and a preview has built line2.
             if (this.foreObject == null ||
                 this.backObject == null ||
-                this.line2 == null)
+                this.line2 == null ||
+                this.trimResult == TrimResultState.NoIntersection)
             {
                 return Result.Cancelled;   
             }
