@@ -112,9 +112,11 @@ namespace Brivelin.PlugIns.Graphics2D
 						Vector3 center = primePoint.MidPoint(secondPoint);
 						// get radii
 						double xRad = (secondPoint - center).Length;
-						// The minor radius is the third point's distance from the centre, not its
-						// perpendicular distance to the axis.
-						double yRad = (thirdPoint - center).Length;
+						// The minor radius is the third point's perpendicular distance to the
+						// major axis.
+						Vector3 majorAxis = secondPoint - center;
+						Vector3 thirdOffset = thirdPoint - center;
+						double yRad = Util.Abs(majorAxis.x * thirdOffset.y - majorAxis.y * thirdOffset.x) / xRad;
 						// add ellipse
 						Ellipse3 ellipse = new Ellipse3(Points[0].MidPoint(Points[1]), xRad, yRad, viewMan.Transform.ZAxis, rotation);
 						BaseEllipse item = new BaseEllipse(document, viewMan.PrefersViewSpecific, ellipse, _props, true);
