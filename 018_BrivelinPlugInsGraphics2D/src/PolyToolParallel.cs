@@ -77,6 +77,7 @@ namespace Brivelin.PlugIns.Graphics2D
       {
         AddPolygon();
         optionsControl = null;
+        Poly.Points.Clear();
         result = Result.Continue;
       }
       return result;
