@@ -293,10 +293,11 @@ namespace Brivelin.PlugIns.Graphics2D
                 symbolProperties.LineProps = chkChangeLineProps.Checked ? prvLineProperties.LineProperties : null;
 
                 // if the user indicated not to change fill props, we have to make sure that every item without its own fill props have no fill props at all, too
-                if (symbolProperties.FillProps == null)
+                if (symbolProperties.FillProps == null && symbolTemp != null)
                 {
                     foreach (int index in symbolProperties.EmptyFillPropsIndizies)
-                        symbolTemp.V2DObjects[index].FillProps.FillStyle = FillStyle.None;
+                        if (symbolTemp.V2DObjects[index].FillProps != null)
+                            symbolTemp.V2DObjects[index].FillProps.FillStyle = FillStyle.None;
                 }
 
                 symbolProperties.Width = numWidth.Value;
