@@ -71,6 +71,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  }this.view=view;
  }private void CopyViewSpecificObjects(BView viewFoil)
  {if(viewFoil==null)return;
+ System.Collections.Hashtable copies=new System.Collections.Hashtable();
  // First pass clones each view-specific object in source order. A failed clone is logged and
  // skipped.
  foreach(Brivelin.CyCore.IBaseObject baseFoil in viewFoil.BaseObjectList)
@@ -80,6 +81,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  {BaseObject baseChild=(BaseObject)bo.Clone();
  if(baseChild!=null)
  {AddBaseObject(baseChild);
+ copies[bo]=baseChild;
  BChildText childText=baseChild as BChildText;
  // Keeps the source's parent for now; the second loop moves it to the matching copy.
  if(childText!=null)childText.Parent=((BChildText)bo).Parent;
@@ -87,31 +89,28 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  {Brivelin.CyUtil.Logging.Log(this,"CopyViewspecificObjects",e.Message,Brivelin.CyUtil.LoggingType.Warning);
  }}}foreach(Brivelin.CyCore.IBaseObject boChild in baseObjectList)
  {BaseObject bo=(BaseObject)boChild;
- // Second pass: parents still point into the reference foil. They are remapped by list index, and
- // a parent not found there is kept.
+ // Second pass: parents still point into the reference foil. They are remapped to their copies, and
+ // a parent without a copy is kept.
  BSectionText sectText=bo as BSectionText;
  if(sectText!=null)
  {BaseObject parent=((BChildText)sectText).Parent;
- // Assumes each copy sits at the same index in this list as its source does in the reference foil.
- int pos=viewFoil.BaseObjectList.IndexOf(parent);
- if(pos>=0)
- {((BChildText)sectText).Parent=(BaseObject)this.BaseObjectList[pos];
+ // Each copy is found through the source-to-copy map filled in the first pass.
+ if(parent!=null&&copies.ContainsKey(parent))
+ {((BChildText)sectText).Parent=(BaseObject)copies[parent];
  }}else
  {BMeasureLine measLine=bo as BMeasureLine;
  if(measLine!=null)
  {BaseObject parent=measLine.Parent as BaseObject;
- int pos=viewFoil.BaseObjectList.IndexOf(parent);
- if(pos>=0)
- {BMeasure measure=this.BaseObjectList[pos]as BMeasure;
+ if(parent!=null&&copies.ContainsKey(parent))
+ {BMeasure measure=copies[parent]as BMeasure;
  if(measure!=null)
  {measLine.SetParent(measure);measure.Lines.Add(measLine);
  }}}else
  {BMeasureText textMeas=bo as BMeasureText;
  if(textMeas!=null)
  {BaseObject parent=((BChildText)textMeas).Parent;
- int pos=viewFoil.BaseObjectList.IndexOf(parent);
- if(pos>=0)
- {((BChildText)textMeas).Parent=(BaseObject)this.BaseObjectList[pos];
+ if(parent!=null&&copies.ContainsKey(parent))
+ {((BChildText)textMeas).Parent=(BaseObject)copies[parent];
  }}}}}}public Brivelin.CyMath.Plane ChildViewPlane
  {get
  {if(this.PlanChild!=null)
