@@ -102,22 +102,22 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  {System.ComponentModel.ComponentResourceManager resources=new System.ComponentModel.ComponentResourceManager(typeof(PlanChild2DPropertiesPage));this.grpScale=new Infragistics.Win.Misc.UltraGroupBox();this.chkFixedScale=new Infragistics.Win.UltraWinEditors.UltraCheckEditor();this.chkScaleEdit=new Infragistics.Win.UltraWinEditors.UltraCheckEditor();this.cboScale=new System.Windows.Forms.ComboBox();this.lblScale=new System.Windows.Forms.Label();this.numScale=new Brivelin.CyGUI.Controls.NumericEditor();this.grpSectionOptions=new Infragistics.Win.Misc.UltraGroupBox();this.chkSectionHiddenLine=new Infragistics.Win.UltraWinEditors.UltraCheckEditor();this.grpMeshRepr=new Infragistics.Win.Misc.UltraGroupBox();this.chkExactRepr=new Infragistics.Win.UltraWinEditors.UltraCheckEditor();this.rbtnContour=new System.Windows.Forms.RadioButton();this.rbtnMesh=new System.Windows.Forms.RadioButton();((System.ComponentModel.ISupportInitialize)(this.grpScale)).BeginInit();this.grpScale.SuspendLayout();((System.ComponentModel.ISupportInitialize)(this.numScale)).BeginInit();((System.ComponentModel.ISupportInitialize)(this.grpSectionOptions)).BeginInit();this.grpSectionOptions.SuspendLayout();((System.ComponentModel.ISupportInitialize)(this.grpMeshRepr)).BeginInit();this.grpMeshRepr.SuspendLayout();((System.ComponentModel.ISupportInitialize)(this)).BeginInit();this.SuspendLayout();
  this.grpScale.Controls.Add(this.chkFixedScale);this.grpScale.Controls.Add(this.chkScaleEdit);this.grpScale.Controls.Add(this.cboScale);this.grpScale.Controls.Add(this.lblScale);this.grpScale.Controls.Add(this.numScale);resources.ApplyResources(this.grpScale,"grpScale");this.grpScale.Name="grpScale";
  resources.ApplyResources(this.chkFixedScale,"chkFixedScale");this.chkFixedScale.Name="chkFixedScale";this.chkFixedScale.CheckedChanged+=new System.EventHandler(this.chkFixedScale_CheckedChanged);
- resources.ApplyResources(this.chkScaleEdit,"chkScaleEdit");this.chkScaleEdit.Name="chkScaleEdit";
+ resources.ApplyResources(this.chkScaleEdit,"chkScaleEdit");this.chkScaleEdit.Name="chkScaleEdit";this.chkScaleEdit.CheckedChanged+=new System.EventHandler(this.chkScaleEdit_CheckedChanged);
  this.cboScale.DropDownStyle=System.Windows.Forms.ComboBoxStyle.DropDownList;resources.ApplyResources(this.cboScale,"cboScale");this.cboScale.Items.AddRange(new object[]{
  resources.GetString("cboScale.Items"),
  resources.GetString("cboScale.Items1"),
  resources.GetString("cboScale.Items2"),
  resources.GetString("cboScale.Items3"),
  resources.GetString("cboScale.Items4"),
- resources.GetString("cboScale.Items5")});this.cboScale.Name="cboScale";
+ resources.GetString("cboScale.Items5")});this.cboScale.Name="cboScale";this.cboScale.SelectedIndexChanged+=new System.EventHandler(this.OnControlChanged);
  resources.ApplyResources(this.lblScale,"lblScale");this.lblScale.Name="lblScale";
- this.numScale.BackColor=System.Drawing.Color.Transparent;resources.ApplyResources(this.numScale,"numScale");this.numScale.MaxValue=10000;this.numScale.MinValue=1.0;this.numScale.Name="numScale";
+ this.numScale.BackColor=System.Drawing.Color.Transparent;resources.ApplyResources(this.numScale,"numScale");this.numScale.MaxValue=10000;this.numScale.MinValue=1.0;this.numScale.Name="numScale";this.numScale.Validated+=new System.EventHandler(this.OnControlChanged);
  this.grpSectionOptions.Controls.Add(this.chkSectionHiddenLine);resources.ApplyResources(this.grpSectionOptions,"grpSectionOptions");this.grpSectionOptions.Name="grpSectionOptions";
  resources.ApplyResources(this.chkSectionHiddenLine,"chkSectionHiddenLine");this.chkSectionHiddenLine.Name="chkSectionHiddenLine";this.chkSectionHiddenLine.CheckedChanged+=new System.EventHandler(this.chkSectionHiddenLine_CheckedChanged);
  this.grpMeshRepr.Controls.Add(this.chkExactRepr);this.grpMeshRepr.Controls.Add(this.rbtnContour);this.grpMeshRepr.Controls.Add(this.rbtnMesh);resources.ApplyResources(this.grpMeshRepr,"grpMeshRepr");this.grpMeshRepr.Name="grpMeshRepr";
  resources.ApplyResources(this.chkExactRepr,"chkExactRepr");this.chkExactRepr.Name="chkExactRepr";this.chkExactRepr.CheckedChanged+=new System.EventHandler(this.chkExactRepr_CheckedChanged);
- resources.ApplyResources(this.rbtnContour,"rbtnContour");this.rbtnContour.Name="rbtnContour";
- resources.ApplyResources(this.rbtnMesh,"rbtnMesh");this.rbtnMesh.Name="rbtnMesh";this.rbtnMesh.TabStop=true;
+ resources.ApplyResources(this.rbtnContour,"rbtnContour");this.rbtnContour.Name="rbtnContour";this.rbtnContour.CheckedChanged+=new System.EventHandler(this.OnControlChanged);
+ resources.ApplyResources(this.rbtnMesh,"rbtnMesh");this.rbtnMesh.Name="rbtnMesh";this.rbtnMesh.TabStop=true;this.rbtnMesh.CheckedChanged+=new System.EventHandler(this.OnControlChanged);
  this.Controls.Add(this.grpSectionOptions);this.Controls.Add(this.grpMeshRepr);this.Controls.Add(this.grpScale);this.Name="PlanChild2DPropertiesPage";resources.ApplyResources(this,"$this");((System.ComponentModel.ISupportInitialize)(this.grpScale)).EndInit();this.grpScale.ResumeLayout(false);this.grpScale.PerformLayout();((System.ComponentModel.ISupportInitialize)(this.numScale)).EndInit();((System.ComponentModel.ISupportInitialize)(this.grpSectionOptions)).EndInit();this.grpSectionOptions.ResumeLayout(false);((System.ComponentModel.ISupportInitialize)(this.grpMeshRepr)).EndInit();this.grpMeshRepr.ResumeLayout(false);((System.ComponentModel.ISupportInitialize)(this)).EndInit();this.ResumeLayout(false);
 
 }
@@ -176,5 +176,8 @@ this.updatingDialogData=false;return returnValue;
  {this.OnDialogPageChanged(sender,e);
  }private void chkFixedScale_CheckedChanged(object sender,System.EventArgs e)
  {this.OnDialogPageChanged(sender,e);
+ }private void chkScaleEdit_CheckedChanged(object sender,System.EventArgs e)
+ {this.cboScale.Enabled=(!this.chkScaleEdit.Checked);this.numScale.Enabled=this.chkScaleEdit.Checked;
+ this.OnDialogPageChanged(sender,e);
  }}
 }
