@@ -19,7 +19,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  public class PlanChildProperties: BaseProperties,ICyDialogPageProvider,ICyDialogDefaultsProvider
  {private string planChildName="";private bool showFrame=false;private LineProperties lineProps;protected Vector3 p1;protected Vector3 p2;public PlanChildProperties(): base(typeof(BPlanChild))
  {lineProps=new LineProperties();}public PlanChildProperties(PlanChildProperties source): base(source)
- {lineProps=new LineProperties(source.lineProps);showFrame=source.showFrame;planChildName=string.Copy(source.planChildName);
+ {lineProps=new LineProperties(source.lineProps);showFrame=source.showFrame;planChildName=string.Copy(source.planChildName);this.p1=source.p1;this.p2=source.p2;
  }protected PlanChildProperties(SerializationInfo info,StreamingContext context): base(info,context)
  {this.p1=(Vector3)info.GetValue("P1",typeof(Vector3));this.p2=(Vector3)info.GetValue("P2",typeof(Vector3));
  // Values are looked up by key, so only the names must match GetObjectData, not the order.
