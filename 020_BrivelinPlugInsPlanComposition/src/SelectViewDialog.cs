@@ -167,7 +167,7 @@ namespace Brivelin.PlugIns.PlanComposition
 							if (pvPort.Height > thw)
 							{
 								pvPort.Height = thw;
-								pvPort.Width = (int)((float)thw / vvh);
+								pvPort.Width = (int)((float)thw * vvh);
 							}
 						}
 						else if (vvh < 1)
@@ -176,7 +176,7 @@ namespace Brivelin.PlugIns.PlanComposition
 							if (pvPort.Width > tww)
 							{
 								pvPort.Width = tww;
-								pvPort.Height = (int)((float)tww * vvh);
+								pvPort.Height = (int)((float)tww / vvh);
 							}
 						}
 						else
