@@ -334,7 +334,7 @@ namespace Brivelin.PlugIns.PlanComposition
 			/// <summary>
 			/// Gets or sets the <see cref="IViewMap">ViewMap</see> for this view.
 			/// </summary>
-			public IViewMap ViewMap { get { return host.curViewMap; } set { host.curViewMap = value as ViewMap2D; } }
+			public IViewMap ViewMap { get { return host.curViewMap; } set { host.ViewMap = value; } }
 
 			/// <summary>
 			/// Gets or sets the name of the view.
