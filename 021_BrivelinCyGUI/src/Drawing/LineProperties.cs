@@ -612,7 +612,7 @@ namespace Brivelin.CyGUI.Drawing
                     return this.LineStyle.GetHashCode() ^
                         this.Width.GetHashCode() ^
                         this.PenStyle.GetHashCode() ^
-                        this.FillProperties.GetHashCode();
+                        (this.FillProperties != null ? this.FillProperties.GetHashCode() : 0);
             }
             return this.LineStyle.GetHashCode();
         }
