@@ -70,10 +70,10 @@ namespace Brivelin.CyGUI.Drawing
 			e.Graphics.PageUnit = GraphicsUnit.Millimeter;
 			e.Graphics.PageScale = 1.0F;
 
-			// Converts the clip size from pixels to millimetres to match PageUnit; 100 px at 96
+			// Converts the client size from pixels to millimetres to match PageUnit; 100 px at 96
 			// dpi gives 100 / 96 * 25.4 ≈ 26.46 mm.
-			float clipWidth = e.ClipRectangle.Width / e.Graphics.DpiX * 25.4F;
-			float clipHeight = e.ClipRectangle.Height / e.Graphics.DpiY * 25.4F;
+			float clipWidth = this.ClientRectangle.Width / e.Graphics.DpiX * 25.4F;
+			float clipHeight = this.ClientRectangle.Height / e.Graphics.DpiY * 25.4F;
 
 			// Without data, a 1 mm black pen is used. CreatePen may return null, and then nothing
 			// is drawn.
