@@ -83,7 +83,8 @@ namespace Brivelin.CyGUI.Drawing
             int iHeight = this.ItemHeight * this.Items.Count;
             // The list is as tall as its items but no taller than that space: 12 items of 16 px
             // give 192, and with 150 px free the height becomes 150.
-            this.DropDownHeight = iHeight < fHeight ? iHeight : fHeight;          
+            // With no space left below, the list takes the full height of its items.
+            this.DropDownHeight = (iHeight < fHeight || fHeight < 1) ? iHeight : fHeight;          
         }
         /// <summary>
         /// Returns the number of default pen styles
