@@ -118,6 +118,7 @@ namespace Brivelin.CyGUI.Sketches
 			// scaling is applied a second time.
 			SketchMeasureLength clone = new	SketchMeasureLength(parent, line, distance);
 			CopyValues(clone);
+			clone.direction = direction;
 			return clone;
 		}
 
@@ -370,8 +371,8 @@ namespace Brivelin.CyGUI.Sketches
 			SketchMeasureLength myClone = clone as SketchMeasureLength;
 			if (myClone == null)
 				return;
-			// Text, font, brush, direction and the label flags are not copied here; direction
-			// survives a clone only through the sign the constructor is given.
+			// Text, font, brush, direction and the label flags are not copied here; Clone sets
+			// direction on the clone itself.
 			myClone.borderLength	= borderLength;
 			myClone.resizeText		= resizeText;
 			myClone.adjustDistance	= adjustDistance;
