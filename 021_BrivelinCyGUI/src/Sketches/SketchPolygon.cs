@@ -251,10 +251,20 @@ namespace Brivelin.CyGUI.Sketches
 
 					while (startX < box.max.x + mulWidth) 
 					{
-						g.DrawImage(filling.Image, new Point(startX, newY));
+						// Without tiling only one image is drawn, centred in the box.
+						if (!imageTiled)
+						{
+							using (Matrix inv = mat.Clone())
+							{
+								inv.Invert();
+								PointF[] center = { new PointF((float)((box.min.x + box.max.x) / 2), (float)((box.min.y + box.max.y) / 2)) };
+								inv.TransformPoints(center);
+								g.DrawImage(filling.Image, center[0].X - filling.Image.Width / 2f, center[0].Y - filling.Image.Height / 2f);
+							}
+							break;
+						}
 
-						// Without tiling only one image is drawn, at the first column.
-						if (!imageTiled) break;
+						g.DrawImage(filling.Image, new Point(startX, newY));
 
 						newY = startY;
 
