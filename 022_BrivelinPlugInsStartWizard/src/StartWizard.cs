@@ -512,13 +512,17 @@ namespace Brivelin.PlugIns.StartWizard {
     /// <param name="newRoofData">Data about roof</param>
     /// <param name="specialCladdingData">Special cladding, if applicable</param>
     internal static void CreateShapeStructureWithWalls(Vector3 origin, Poly2 footprint, NewPlanData newPlanData, NewStoryData newStoryData, NewRoofData newRoofData, SpecialCladdingData specialCladdingData) {
+      Brivelin.CyCore.Document document = null;
+      bool toggle = false;
+      bool entryOpen = false;
       try {
         // prepare
-        Brivelin.CyCore.Document document = Application.ActiveDocument;
-        // Everything up to CloseEntry is recorded as one undo step. An exception skips CloseEntry
-        // and EnableAllViewMans, and the catch only logs it.
+        document = Application.ActiveDocument;
+        // Everything up to CloseEntry is recorded as one undo step. On an exception the catch
+        // closes the entry and enables the view managers again.
         document.DocUndoManager.OpenEntry(UndoManager.UndoType.UserEntry, ResourceHelper.GetString("strUndoInsertPlan"));
-        var toggle = document.DisableAllViewMans(ViewManEnableToggleFlags.Pick);
+        entryOpen = true;
+        toggle = document.DisableAllViewMans(ViewManEnableToggleFlags.Pick);
         var env = AECManager.GetEnvironment(document);
         BStory story;
         BaseObjectCollList allWalls, newWalls;
@@ -633,9 +637,8 @@ namespace Brivelin.PlugIns.StartWizard {
               BStory bS = env.CurrentBuilding.Stories[env.CurrentBuilding.Stories.Count - 1];
               if (bS.Props.Level + bS.Height < newRoofData.RidgeHeight) {
                 // The top story is stretched so that it reaches up to the ridge height. The new
-                // height is measured from the level of the first story, not from the top story's
-                // own level.
-                bS.Height = newRoofData.RidgeHeight - story.Props.Level;
+                // height is measured from the top story's own level.
+                bS.Height = newRoofData.RidgeHeight - bS.Props.Level;
               }
             }
           }
@@ -681,6 +684,7 @@ namespace Brivelin.PlugIns.StartWizard {
         if (toggle) {
           document.EnableAllViewMans(true);
         }
+        entryOpen = false;
 
         // Align north arrow
         northArrow = BNorthArrow.FindNorthArrow(document);
@@ -694,6 +698,12 @@ namespace Brivelin.PlugIns.StartWizard {
       }
       catch (Exception ex) {
         Logging.Log(null, ex);
+        if (entryOpen) {
+          document.DocUndoManager.CloseEntry();
+          if (toggle) {
+            document.EnableAllViewMans(true);
+          }
+        }
       }
       // This flag is also reset when creation fails, because it sits after the catch.
       showWizardOnWizardMenu = false;
