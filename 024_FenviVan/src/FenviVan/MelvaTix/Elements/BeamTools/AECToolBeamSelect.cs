@@ -282,12 +282,14 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
         }
         public void Menu_BeamSelectionEnd(object sender, EventArgs e)
         {
-            // Unlike the Return path, this path does not set isDone and does not require two
-            // points, so an unset triangle can produce a plane.
+            // Like the Return path, this path requires two points and sets isDone.
+            if (Step < 2)
+                return;
             inputPlane = new PlanePN(tri.p1, tri.Normal);
             Triangle3List tl = new Triangle3List();
             tl.Add(tri);
             inputPlane.Point.Tag = tl;
+            isDone = true;
             ToolStack ts = this.document.ToolStack;
             if (ts != null)
             {
