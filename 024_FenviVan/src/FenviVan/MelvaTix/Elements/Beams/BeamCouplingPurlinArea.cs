@@ -1238,7 +1238,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
             }
             RayXYZArray
                 vertikal = payAxis0.Tag as RayXYZArray;
-            if (vertikal == null || vertikal.Rays.Count == 1)//1 ist treppe
+            if (vertikal == null || vertikal.Rays.Count <= 1)//1 ist treppe
             {
                 d3.AddRange(d2);
             }
