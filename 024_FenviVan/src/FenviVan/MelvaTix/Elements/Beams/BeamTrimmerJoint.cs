@@ -351,9 +351,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
           else
           {
             // Chimneys can carry several replacement settings, one per timber type. A tie-piece
-            // trimmer only takes the TiePiece entry. Any other trimmer takes the first Rafter,
-            // Undefined or TiePiece entry in collection order, so a TiePiece listed before a
-            // Rafter wins here.
+            // trimmer only takes the TiePiece entry. Any other trimmer takes the first Rafter or
+            // Undefined entry in collection order, and falls back to a TiePiece entry only when
+            // neither is present.
             foreach (AECProperties p in rep.Properties)
             {
               TimberReplacementProperties rp = p as TimberReplacementProperties;
@@ -380,8 +380,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                   }
                   else if (rp.Type == eReplacementTypes.TiePiece)
                   {
-                    prop = rp;
-                    break;
+                    if (prop == null) prop = rp;
                   }
                 }
               }
