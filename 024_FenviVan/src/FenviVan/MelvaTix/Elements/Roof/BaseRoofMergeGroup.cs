@@ -403,6 +403,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
         return false;
 
       CyGUI.CyProgressDialog progress = null;
+      bool disableViewMan = false;
+      bool treeRemoved = false;
+      CyCore.BFoil foil = null;
       try
       {
         BaseRoofShape oldRoof = null;
@@ -423,13 +426,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
         progress.OverallMaximum = maxProgress;
 
         // Disable all Viewers to avoid updates during progress
-        bool disableViewMan = BatiUtils.GetDisableAllViewMans(Document);
+        disableViewMan = BatiUtils.GetDisableAllViewMans(Document);
         // Update document
         progress.OverallValue++;
         // The foil is saved before removal so that the tree goes back into the same foil.
-        CyCore.BFoil foil = Foil;
+        foil = Foil;
 
         RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
+        treeRemoved = true;
 
         progress.OverallValue++;
         if (oldRoof != null)
@@ -460,6 +464,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
         progress.OverallText = ResourceHelper.GetString("strProgressRoofInsertComponents");
         progress.OverallValue++;
         InsertTreeToDocument(TreeArgs.defaultTreeArgs, foil, true);
+        treeRemoved = false;
         progress.OverallValue++;
 
         progress.OverallText = ResourceHelper.GetString("strProgressRoofUpdateDormerWalls");
@@ -467,20 +472,30 @@ namespace FenviVan.MelvaTix.Elements.Roof
         UpdateDormerWalls();
         progress.OverallValue++;
 
-        // The viewers are enabled again only on success. If an exception happens, they stay as
-        // GetDisableAllViewMans left them.
-        if (disableViewMan)
-          Document.EnableAllViewMans(true);
         progress.OverallValue++;
         return true;
       }
       catch (System.Exception e)
       {
         CyUtil.Logging.Log(this, e.StackTrace, CyUtil.LoggingType.Exception);
+        if (treeRemoved)
+        {
+          try
+          {
+            InsertTreeToDocument(TreeArgs.defaultTreeArgs, foil, true);
+          }
+          catch (System.Exception e2)
+          {
+            CyUtil.Logging.Log(this, e2.StackTrace, CyUtil.LoggingType.Exception);
+          }
+        }
         return false;
       }
       finally
       {
+        // The viewers are enabled again here, also when an exception happens.
+        if (disableViewMan)
+          Document.EnableAllViewMans(true);
         if (progress != null)
         {
           progress.Close();
@@ -1436,8 +1451,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
       try
       {
         CyRoofEdge tmpOppEdge, tmpQuadEdge;
-        quadEdge = DiffTestAlespateri2(edgeQuad.edge, out tmpOppEdge);
-        oppEdge = DiffTestAlespateri2(edgeQuad.edge.Info.NeighbourEdge, out tmpQuadEdge);
+        quadEdge = DiffTestAlespateri2(edgeQuad.edge, out tmpQuadEdge);
+        oppEdge = DiffTestAlespateri2(edgeQuad.edge.Info.NeighbourEdge, out tmpOppEdge);
         if (quadEdge == null || oppEdge == null)
         {
           return false;
@@ -1507,7 +1522,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
             }
             else
             {
-              curEdge = surface.FindEdge(qEdge, 1, (Vector3)qEdge, 0.0001);
+              curEdge = surface.FindEdge(qEdge, 1, qP2Line, 0.0001);
             }
           }
           else
