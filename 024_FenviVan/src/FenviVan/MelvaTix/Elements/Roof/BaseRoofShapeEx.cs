@@ -287,9 +287,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BFoil foil = Foil;
 				RoofShapeProperties roofShapeProperties = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0) ?? new RoofShapeProperties();
-				// Default materials are created only when the list exists but is empty. A null
-				// Materials list still reaches InstantiateVisuMaterials.
-				if (roofShapeProperties.Materials != null && roofShapeProperties.Materials.Count <= 0)
+				// Default materials are created when the list is missing or empty.
+				if (roofShapeProperties.Materials == null || roofShapeProperties.Materials.Count <= 0)
 				{
 					roofShapeProperties.CreateDefaultMaterials();
 				}
@@ -781,7 +780,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			GetVisualizationObject();
 			foreach (IBaseObject item in FindChildren(null, true))
 			{
-				IBarNcBaseElement barNcBaseElement = (IBarNcBaseElement)item;
+				IBarNcBaseElement barNcBaseElement = item as IBarNcBaseElement;
 			}
 			return visualizationObject;
 		}
