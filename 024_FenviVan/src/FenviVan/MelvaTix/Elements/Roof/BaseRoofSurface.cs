@@ -154,9 +154,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						
 						CyRoofSurface p1r=p1 as CyRoofSurface;
 						
-						// p1r is null when the hole is not a CyRoofSurface, and reading Tag then
-						// throws; the catch below only logs it.
-						BaseRoofWindow w=p1r.Tag as BaseRoofWindow;
+						// p1r is null when the hole is not a CyRoofSurface; such a hole is not
+						// drawn.
+						BaseRoofWindow w=p1r!=null ? p1r.Tag as BaseRoofWindow : null;
 						if(w!=null){
 							Poly3 ows=w.GetOpeningPoly3(BaseOpening.OpeningContourType.Fitting);
 							if(ows!=null && ows.Points.Count >2)
@@ -362,8 +362,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				intArea = new Poly2();
 				intArea.AddPoint(orgB);
 				intArea.AddPoint(orgA);
-				intArea.AddPoint(orgB-rayNormalDelt);
 				intArea.AddPoint(orgA-rayNormalDelt);
+				intArea.AddPoint(orgB-rayNormalDelt);
 				GetRidOfOtherWindows(outsideParts,me,a,intArea);
 				return  true;
 			}
@@ -762,7 +762,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			if(RoofSurface.Holes==null)return ret;
 			foreach(Poly3 v in RoofSurface.Holes){
 				CyRoofSurface csf=v as CyRoofSurface;
-				// csf is null for holes that are not CyRoofSurface, and reading Tag then throws.
+				// csf is null for holes that are not CyRoofSurface, and those are skipped.
+				if(csf==null)
+					continue;
 				if(csf.Tag is ReplacementOpening){
 					ret.Add(csf);
 				}
