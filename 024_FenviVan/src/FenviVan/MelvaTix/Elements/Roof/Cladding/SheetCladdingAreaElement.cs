@@ -238,9 +238,8 @@ namespace FenviVan.MelvaTix.Elements.Roof.Cladding
             }
             else if (profData.GetType() == typeof(StandingSeamData))
             {
-                // The lookup is keyed on the properties type, not the element type as in the other
-                // branches.
-                StandingSeamProperties props = (StandingSeamProperties)Application.BaseProps.FindBaseProperties(typeof(StandingSeamProperties), 0, typeof(StandingSeamProperties));
+                // The lookup is keyed on the element type, as in the other branches.
+                StandingSeamProperties props = (StandingSeamProperties)Application.BaseProps.FindBaseProperties(typeof(StandingSeamElement), 0, typeof(StandingSeamProperties));
                 if (props == null)
                     props = new StandingSeamProperties(typeof(StandingSeamElement), true);
                 subType = 15;
@@ -296,7 +295,7 @@ namespace FenviVan.MelvaTix.Elements.Roof.Cladding
                     return eles;
 
                 //-- Platte in Aufrissansicht
-                CyRoofSurface surPoly = getSheetPolygon(parent, mCyRoofSurface, mtxInvSpace);
+                CyRoofSurface surPoly = getSheetPolygon(parent, RoofSurface, mtxInvSpace);
                 BBox3 bb3 = surPoly.GetBBox();
 
                 //-- Ausdehung in x Richtung ermitteln  maxx |     | | | | |min x----------------
