@@ -169,7 +169,7 @@ namespace FenviVan.MelvaTix.IxreTia
                                 {
                                     rafterHeight = (crease.CreaseDataReference as RoofCrease).Rafter.Height;
                                 }
-                                if (prevCrease.CreaseReference is CyDormerCreaseShed)
+                                if ((prevCrease.CreaseReference is CyDormerCreaseShed) && (crease.CreaseDataReference != null))
                                 {
                                     rafterHeight = (crease.CreaseDataReference as RoofCrease).Rafter.Height;
                                 }
@@ -287,9 +287,12 @@ namespace FenviVan.MelvaTix.IxreTia
                                 }
                                 if (sectionPlane != null)
                                 {
-                                    // The roof level is removed here because Dt raises the plane
-                                    // again by Offset.
-                                    sectionPlane.Point.z -= roof.GetLevelZ();
+                                    // The roof level is removed here, unless type 10024 already
+                                    // removed it, because Dt raises the plane again by Offset.
+                                    if (info.Typ != 10024)
+                                    {
+                                        sectionPlane.Point.z -= roof.GetLevelZ();
+                                    }
                                     this.Dt(rayEdge, ncNodes, sectionPlane, null, 0.0, Offset);
                                 }
                             }
