@@ -596,6 +596,9 @@ namespace FenviVan.MelvaTix.IxreTia {
                if(rfs.RoofSurface != null) {
                   foreach(RayXYZ rr in rfs.RoofSurface.GetEdges(true).Rays) {
                      CyRoofEdge rfe = rr.Tag as CyRoofEdge;
+                     if((rfe == null) || (rfe.Info == null)) {
+                        continue;
+                     }
 
                      CyRoofEdgeInfo rfeInfo = rfe.Info;
 
