@@ -357,6 +357,7 @@ namespace FenviVan.MelvaTix.IxreTia
 												continue;
 											}
 											inters[i].Tag = null;
+											inters[j].Tag = null;
 											pur2 = supports[j];
 											pur3 = null;
 										}
