@@ -59,7 +59,7 @@ namespace FenviVan.MelvaTix.IxreTia
             {
                 BaseRoofSurface roofSurface = poly.Tag as BaseRoofSurface;
 
-                roofCrease.axisSurfaceRayList = new RayXYZArray();
+                roofCrease.axisSurfaceRayList = roofCrease.axisSurfaceRayList ?? new RayXYZArray();
 
                 //--- compute beam area
 
@@ -340,7 +340,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 {
                     //------------------------------------
                     //--- Third step create new area
-                    return CreateAutomaticRafterPlacement(paralAxes, roofCrease, poly, 0x40);
+                    return CreateAutomaticRafterPlacement(roofAxisProdProd, roofCrease, poly, 0x40);
                 }
                 else
                 {
@@ -1028,7 +1028,7 @@ namespace FenviVan.MelvaTix.IxreTia
                         {
                             ((BaseRoofShape)roof).ShapeProps.IsFreeTimberWork = true;
                             crs.ConstructSolidGeometry();
-                            ((BaseRoofShape)roof).ShapeProps.IsFreeTimberWork = oldIsFreeTimber;
+                            ((BaseRoofShape)roof).ShapeProps.IsFreeTimberWork = false;
                         }
                     }
 
