@@ -274,10 +274,10 @@ namespace FenviVan.MelvaTix.IxreTia
 						foreach (Poly2 hole in holePolyList)
 						{
 							// Each hole is stored as the part of the clipped polygon that lies
-							// outside that hole, not as the hole outline itself.
-							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, temp, hole);
+							// inside that hole.
+							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
 
-							if (temp2 == null)
+							if (temp2 == null || temp2.Count == 0)
 							{
 								n++;
 								continue;
@@ -294,8 +294,8 @@ namespace FenviVan.MelvaTix.IxreTia
 								}
 							}
 
-							// This throws if the clip returned an empty list; the exception aborts
-							// the whole surface, so the method returns null.
+							// A hole that misses this part of the surface gives an empty clip and
+							// is skipped above.
 							hdp.Points[0].Tag = n;
 
 							if (hdp != null)
@@ -391,9 +391,9 @@ namespace FenviVan.MelvaTix.IxreTia
 						int n = 0;
 						foreach (Poly2 hole in holePolyList)
 						{
-							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, temp, hole);
+							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
 
-							if (temp2 == null)
+							if (temp2 == null || temp2.Count == 0)
 							{
 								n++;
 								continue;
