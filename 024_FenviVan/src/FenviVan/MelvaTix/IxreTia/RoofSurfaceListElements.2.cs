@@ -132,9 +132,11 @@ namespace FenviVan.MelvaTix.IxreTia
                 //roofElementes
                 //=============
                 int iD3 = 0;
+                int iP = -1;
                 // The cladding list is the first and only entry ListAll returns for claddingArea.
                 foreach (Brivelin.CyMath.Geo3D.Poly3 poly3 in (Brivelin.CyMath.Collections.Poly3List)coll[0])
                 {
+                    iP++;
                     CyRoofSurface roofSur = (CyRoofSurface)poly3;
                     // Verge surfaces get no entry, so surface numbers in the names skip over them.
                     if (!roofSur.Crease.IsVerge)
@@ -160,11 +162,10 @@ namespace FenviVan.MelvaTix.IxreTia
 
                         common.valCompArea = roofSur.Area;
                         // lvList and ouList hold one Poly3List per polygon returned by
-                        // GetRoofPolygons, verges included, but iD3 only counts non-verge
-                        // surfaces, so the index matches the current surface only while no verge
-                        // comes before it in the list.
-                        common.valInnrArea = GetAreaSum((Poly3List)lvList[iD3]);
-                        common.valOutrArea = GetAreaSum((Poly3List)ouList[iD3]);
+                        // GetRoofPolygons, verges included, so they are indexed by iP, the
+                        // position of the current surface in that list.
+                        common.valInnrArea = GetAreaSum((Poly3List)lvList[iP]);
+                        common.valOutrArea = GetAreaSum((Poly3List)ouList[iP]);
                         common.parent = roofName;
                         Poly2List drawList = DrawPoly_Attributes(GetPolyList((Poly3List)coll[0]),
                             Color.LightGray, Color.Gray);
@@ -182,8 +183,8 @@ namespace FenviVan.MelvaTix.IxreTia
                         Bitmap compAreaBitmp = RoofSurfaceListData.DrawIt(finishArea
                             , Color.Red, 64, 64);
                         common.BitmapCompArea(compAreaBitmp);
-                        Poly2List i = GetPolyList((Poly3List)lvList[iD3]);
-                        Poly2List o = GetPolyList((Poly3List)ouList[iD3]);
+                        Poly2List i = GetPolyList((Poly3List)lvList[iP]);
+                        Poly2List o = GetPolyList((Poly3List)ouList[iP]);
                         Poly2List inactInnr = DrawPoly_Attributes(i, Color.White, Color.DarkGray);
                         // The outside-area preview shows the inside parts greyed out and the
                         // outside parts highlighted, so the bitmap passed to BitmapOutrArea is
@@ -214,9 +215,9 @@ namespace FenviVan.MelvaTix.IxreTia
                                 //surfaceHole
                                 holeVal.valCompArea = holeSur.Area;
                                 holeVal.valInnrArea = GetDormerAreaSum(
-                                    (Poly3List)lvList[iD3], j);
+                                    (Poly3List)lvList[iP], j);
                                 holeVal.valOutrArea = GetDormerAreaSum(
-                                    (Poly3List)ouList[iD3], j);
+                                    (Poly3List)ouList[iP], j);
                                 holeVal.parent = surfName;
 
                                 Poly2List poly2d = new Poly2List();
@@ -532,23 +533,22 @@ namespace FenviVan.MelvaTix.IxreTia
                                 i++;
                                 continue;
                             }
-                            CyRoofSurface holeSur = new CyRoofSurface();
-                            // All pieces of the clipped hole are joined into one point list, so a
-                            // hole split by the outline becomes a single polygon whose area may
-                            // not equal the sum of its pieces.
+                            // Each piece of the clipped hole becomes its own hole polygon with the
+                            // same index, so the pieces' areas are summed by GetDormerAreaSum.
                             foreach (Poly2 k in cutHoles)
                             {
+                                CyRoofSurface holeSur = new CyRoofSurface();
                                 foreach (Vector2 item in k.Points)
                                 {
                                     holeSur.Points.Add(Vector3.PiercingVertialWidthPlane(new Vector3(item),
                                    planeViewMatrix.Point, planeViewMatrix.Normal));
                                 }
+                                // The tag is the position in listeHoles, counted before clipping, so
+                                // it still matches the j counter in GetValsSurRoof as long as no hole
+                                // was dropped for having fewer than three points.
+                                holeSur[0].Tag = i;
+                                v.AddHole(holeSur);
                             }
-                            // The tag is the position in listeHoles, counted before clipping, so
-                            // it still matches the j counter in GetValsSurRoof as long as no hole
-                            // was dropped for having fewer than three points.
-                            holeSur[0].Tag = i;
-                            v.AddHole(holeSur);
                             i++;
                         }
                     }
@@ -609,17 +609,17 @@ namespace FenviVan.MelvaTix.IxreTia
                                 i++;
                                 continue;
                             }
-                            CyRoofSurface holeSur = new CyRoofSurface();
                             foreach (Poly2 k in cutHoles)
                             {
+                                CyRoofSurface holeSur = new CyRoofSurface();
                                 foreach (Vector2 item in k.Points)
                                 {
                                     holeSur.Points.Add(Vector3.PiercingVertialWidthPlane(new Vector3(item),
                                    planeViewMatrix.Point, planeViewMatrix.Normal));
                                 }
+                                holeSur[0].Tag = i;
+                                v.AddHole(holeSur);
                             }
-                            holeSur[0].Tag = i;
-                            v.AddHole(holeSur);
                             i++;
                         }
                     }
