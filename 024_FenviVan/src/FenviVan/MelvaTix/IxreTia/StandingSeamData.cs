@@ -92,8 +92,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 poly.Closed = true;
                 return poly;
             } catch {
-                // The rectangle built here is not returned; callers receive an empty polygon
-                // whenever building the profile fails.
+                // Callers receive the rectangle built here whenever building the profile fails.
                 Poly2 poly = new Poly2( );
 
                 double h = Math.Max( 0.001, LedgeHeight );
@@ -104,9 +103,9 @@ namespace FenviVan.MelvaTix.IxreTia
                 poly.AddPoint( new Vector2( w, h ) );
                 poly.AddPoint( new Vector2( 0, h ) );
 
-                poly.Translate( 0.5 * w, 0.5 * h );
+                poly.Translate( 0.5 * -w, 0.5 * -h );
 
-                return new Poly2( );
+                return poly;
             }
         }
     }
