@@ -230,9 +230,9 @@ namespace FenviVan.MelvaTix.IxreTia {
                 poly.AddPoint( new Vector2( w, h ) );
                 poly.AddPoint( new Vector2( 0, h ) );
 
-                poly.Translate( 0.5 * w, 0.5 * h );
+                poly.Translate( 0.5 * -w, 0.5 * -h );
 
-                return new Poly2( );
+                return poly;
             }
         }
 
