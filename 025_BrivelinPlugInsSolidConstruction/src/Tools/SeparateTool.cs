@@ -66,12 +66,14 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         return Tool.Result.Error;
       }
 
-      // The operand is kept afterwards, so later points act on the same element again.
+      // The operand is cleared afterwards, so later points start a new pick.
+      BaseSolidConstruction operand = this._operand;
+      this._operand = null;
       this.CurrentObject = null;
 
       if (this._dissolve
-        ? DoDissolving(this._operand)
-        : DoSeparation(this._operand))
+        ? DoDissolving(operand)
+        : DoSeparation(operand))
       {
         return Tool.Result.Success;
       }
