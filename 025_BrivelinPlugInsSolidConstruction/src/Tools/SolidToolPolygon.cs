@@ -87,7 +87,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
             // The base Finish runs first so the polygon is closed before FinishTool reads it. An
             // aborted finish creates no solid.
             Tool.Result baseResult = base.Finish(aborted);
-            if (!aborted)
+            if (!aborted && this.Poly.IsValid)
             {
                 FinishTool();
                 return Tool.Result.Finish;
@@ -168,7 +168,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         public override Tool.Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap)
         {
             Tool.Result result = base.OnKeyDown(sender, e, viewMap);
-            if (result == Tool.Result.Finish)
+            if (result == Tool.Result.Finish && this.Poly.IsValid)
             {
                 FinishTool();
                 return Tool.Result.Finish;
