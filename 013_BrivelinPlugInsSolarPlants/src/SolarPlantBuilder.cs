@@ -112,14 +112,20 @@ namespace Brivelin.PlugIns.SolarPlants
                 // The insert is wrapped in one undo entry, so a single undo removes the whole
                 // array.
                 doc.DocUndoManager.OpenEntry(UndoManager.UndoType.Create, ResourceHelper.GetString("strSolarPanelPlural"));
-                doc.Insert(baseSolarPlant, roofCrease.ParentRoofElement.Foil, ResourceHelper.GetString("strSolarPanelPlural"));
-                doc.DocUndoManager.CloseEntry();
-                doc.ViewManInsert(roofCrease.ParentRoofElement);
+                try
+                {
+                    doc.Insert(baseSolarPlant, roofCrease.ParentRoofElement.Foil, ResourceHelper.GetString("strSolarPanelPlural"));
+                }
+                finally
+                {
+                    doc.DocUndoManager.CloseEntry();
+                    doc.ViewManInsert(roofCrease.ParentRoofElement);
+                }
             }
             catch (Exception exception)
             {
                 // Failures are logged and not rethrown, so the caller sees no error. If the insert
-                // throws, the undo entry stays open and the roof stays out of the view managers.
+                // throws, the undo entry is still closed and the roof put back into the views.
                 Logging.Log("SolarPlantBuilder.BuildRoofPlant", exception);
             }
             finally
