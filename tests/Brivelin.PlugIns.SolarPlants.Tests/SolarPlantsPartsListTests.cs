@@ -82,6 +82,18 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AnAreaChangedByItsRowsKeepsItsOneEntryInThePane()
+        {
+            RectangleArea();
+            Start("ToolModuleClick");
+            Points(5, 3, 0, 0);
+
+            // Laying the rows changes the area: the pane lists all plants and the area, once.
+            m_program.Window.ActivateToolboxItem(m_pane);
+            Assert.Equal(2, ((ComboBox)ProgramFixture.Field(m_pane, "cboPlantList")).Items.Count);
+        }
+
+        [Fact]
         public void ReportWithoutAFileIsNotWritten()
         {
             RectangleArea();

@@ -93,6 +93,19 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AnEastWestAreasModulesYieldAsTheirTwoFacesDo()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolModuleOppositeClick");
+            Points(5, 3, 0, 0);
+
+            // The opposed rows at 10 degrees facing east and west, both 90 degrees off south: 86 % each.
+            var section = new PlantSection(new SolarResultProperties { RegionalSolarYields = 1.0e6 }, area, new Vector3(1, 0, 0));
+            Assert.True(section.IsFlatOpposed);
+            Assert.Equal(0.86, section.Effectivity, 6);
+        }
+
+        [Fact]
         public void EachCountrysTariffPaysEachTierForItsShareOfThePeakPower()
         {
             Assert.Equal(new[] { "DE", "AT", "GB" }, SolarReimbursementData.LocalDataTypes.Keys);
