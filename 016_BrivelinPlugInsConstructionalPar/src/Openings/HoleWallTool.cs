@@ -182,7 +182,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 
 			FormCursor = Cursors.Default;
 			Poly3ExList polys = hole.GetOpeningPolys ();
-			if (arrowEdges != null)
+			if (arrowEdges != null && polys != null)
 			{
 				polys.AddRange (arrowEdges.Copy ());
 			}
