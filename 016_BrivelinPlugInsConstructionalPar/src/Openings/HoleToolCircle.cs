@@ -72,9 +72,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings {
         System.Windows.Forms.MessageBox.Show(Application.MDIWindow, ResourceHelper.GetString("msgHoleWithoutInsertionObject"), ResourceHelper.GetString("strHoleHowCircle"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
         return Result.CONTINUE;
       }
-      // Each point takes the insertion object current at that moment, so the hole goes into the
-      // object active at the second point.
-      insertionObject = currentInsertionObject;
+      // The insertion object is taken at the first point (the centre), so a rim point beside the
+      // element keeps it.
+      if (Count == 0) {
+        insertionObject = currentInsertionObject;
+      }
 
       Result result = base.TransferPoint(point);
 
