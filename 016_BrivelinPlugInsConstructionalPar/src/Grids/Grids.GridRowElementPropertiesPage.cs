@@ -116,7 +116,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Grids {
           this.numExtraHeight.Value = properties.BorderTop;
           this.chbIgnoreOpenings.Checked = properties.IgnoreOpenings;
 
-          result = UpdateDialogDataResult.Closed;
+          result = UpdateDialogDataResult.Updated;
         }
       }
       catch (Exception ex) {
