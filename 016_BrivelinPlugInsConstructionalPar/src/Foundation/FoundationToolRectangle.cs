@@ -41,7 +41,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
                 _addProps.Add(new BaseLayoutProperties(typeof(BaseFoundation), ID.Common, true));
             }
 
-            var typedObject = _addProps.GetTypedObject(typeof(BaseFoundation));
+            var typedObject = _addProps.GetTypedObject(typeof(BaseFoundationProperties));
             (typedObject as BaseFoundationProperties)?.InitType(type, isConus);
 
             foreach (BaseProperties prop in _addProps)
