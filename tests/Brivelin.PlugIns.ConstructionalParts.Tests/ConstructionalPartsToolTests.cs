@@ -431,6 +431,34 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.True(Runs(copies[0], 11, 1, 11, 7) && Runs(copies[1], 12, 7, 14, 7));
         }
 
+        [Fact]
+        public void TheMoveAndCopyToolsStartOnAnEmptyBuildingAndTheExtensionStretchesADivideRoomWall()
+        {
+            m_program.Click(ResourceHelper.GetString("strEditBuildingToolName"));
+            Use("EditBuildingHow7", 1, 1);
+            Assert.IsType<Building.MoveBuildingTool>(m_document.ToolStack.Peek());
+            Use("EditBuildingHow8");
+            Assert.IsType<Building.CopyBuildingTool>(m_document.ToolStack.Peek());
+            m_document.ToolStack.AbortAllTools();
+            // A divide-room wall is a kind of wall: its end in the rectangle goes 2 to the right.
+            Use("WallDivideRoom", 0, 0, 4, 0);
+            Use("EditBuildingHow1", 3, -1, 5, -1, 5, 1, 4, 0, 6, 0);
+            Assert.True(Runs(Elements<DivideRoomWall>().Single(), 0, 0, 6, 0));
+        }
+
+        [Fact]
+        public void AHoleKeepsTheElementOfItsFirstPointWhenALaterPointIsBesideIt()
+        {
+            Use("WallHow2", 0, 0, 8, 0);
+            Use("HoleWallTool");
+            Use("HoleHowCircle", 4, 0, 4, 0.5);
+            Use("CeilingHowRect", 0, 10, 6, 14);
+            Use("HoleCeilingTool");
+            Assert.Empty(Use("HoleHowRect", 5, 13, 7, 15));
+            Assert.Equal(1.0, Elements<BaseWall>().Single().Children.OfType<BaseHole>().Single().Contour.GetBBox().Width, 9);
+            Assert.Single(Elements<BaseCeiling>().Single().Children.OfType<BaseHole>());
+        }
+
         /// <summary>The tool options windows open in the main window.</summary>
         private static List<Control> OptionsWindowControls()
         {
