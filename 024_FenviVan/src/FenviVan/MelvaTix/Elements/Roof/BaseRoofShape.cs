@@ -665,6 +665,9 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             DormerToolBase.ClearRoofSurfaceBuffer();
             CyProgressDialog progress = null;
             bool disClip = AECManager.DisableClipping();
+            bool isActivated = false;
+            bool treeRemoved = false;
+            BFoil foi = null;
             try {
 
                 BaseRoofMergeGroup group = Parent as BaseRoofMergeGroup;
@@ -676,7 +679,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 }
                 else {
 
-                    BFoil foi = foil ?? (Document.FindBaseObjectByGuid(FoilGuid) as BFoil);
+                    foi = foil ?? (Document.FindBaseObjectByGuid(FoilGuid) as BFoil);
                     progress = new CyProgressDialog();
                     progress.Text = ResourceHelper.GetString("strRoofStructureProgressTitle");
                     progress.OverallText = ResourceHelper.GetString("strRoofStructureProgressInitializing");
@@ -692,9 +695,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     progress.OverallMaximum = count;
 
                     // Views are re-enabled only when this call disabled them.
-                    bool isActivated = BatiUtils.GetDisableAllViewMans(Document);
+                    isActivated = BatiUtils.GetDisableAllViewMans(Document);
                     progress.OverallValue++;
                     RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
+                    treeRemoved = true;
                     progress.OverallValue++;
                     if (computeRoofsurfaces) {
                         progress.OverallText = ResourceHelper.GetString("strProgressComputeRoofstyle");
@@ -711,6 +715,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     progress.OverallText = ResourceHelper.GetString("strProgressRoofInsertComponents");
                     progress.OverallValue++;
                     InsertTreeToDocument(TreeArgs.defaultTreeArgs, foi, true);
+                    treeRemoved = false;
 
                     progress.OverallValue++;
                     progress.OverallText = ResourceHelper.GetString("strProgressRoofUpdateDormerWalls");
@@ -719,9 +724,6 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     UpdateWalls();
                     progress.OverallValue++;
 
-                    if (isActivated) {
-                        Document.EnableAllViewMans(true);
-                    }
                     progress.OverallValue++;
 
                     return true;
@@ -729,8 +731,20 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             }
             catch (Exception e) {
                 Logging.Log(this, e);
+                if (treeRemoved) {
+                    try {
+                        InsertTreeToDocument(TreeArgs.defaultTreeArgs, foi, true);
+                    }
+                    catch (Exception e2) {
+                        Logging.Log(this, e2);
+                    }
+                }
             }
             finally {
+                // The views are enabled again here, also when an exception happens.
+                if (isActivated) {
+                    Document.EnableAllViewMans(true);
+                }
                 if (progress != null) {
                     progress.Close();
                     progress = null;
@@ -1860,7 +1874,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             if (GetType() == typeof(BaseRoofShape) && newPoly != null && oldPoly != null && newPoly.PointCount != oldPoly.PointCount) {
                 BFoil foil = Foil;
                 RoofShapeProperties props = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0) ?? new RoofShapeProperties();
-                if (props.Materials != null && props.Materials.Count <= 0) {
+                if (props.Materials == null || props.Materials.Count <= 0) {
                     props.CreateDefaultMaterials();
                 }
                 props.Materials.InstantiateVisuMaterials(true);
