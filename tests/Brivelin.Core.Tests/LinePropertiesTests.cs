@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
@@ -69,6 +70,14 @@ namespace Brivelin.Core.Tests
 				}
 				Assert.Null(new LineProperties(LineStyle.Empty).CreatePen(g));
 			}
+		}
+
+		[Fact]
+		public void FilledLineWithoutFillKeysASet()
+		{
+			// The Filled constructor leaves the fill unset; such lines still hash and match.
+			HashSet<LineProperties> lines = new HashSet<LineProperties> { new LineProperties(LineStyle.Filled) };
+			Assert.Contains(new LineProperties(LineStyle.Filled), lines);
 		}
 
 		[Fact]

@@ -141,5 +141,20 @@ namespace Brivelin.Core.Tests
 				Assert.Equal(8, combo.Items.Count);
 			}
 		}
+
+		[Fact]
+		public void ComboBoxAtTheBottomOfItsPanelFillsItsList()
+		{
+			UserPenStyleComboBox combo = new UserPenStyleComboBox();
+			using (Panel panel = new Panel())
+			{
+				panel.Controls.Add(combo);
+				combo.Top = panel.Height - combo.Height;
+				// No room below: the list is as tall as its entries.
+				combo.EndInit();
+				Assert.Equal(6, combo.DefaultPenStylesCount);
+				Assert.Equal(combo.ItemHeight * combo.Items.Count, combo.DropDownHeight);
+			}
+		}
 	}
 }

@@ -130,6 +130,20 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void CopiedDimensionLineStaysOnTheLeft()
+		{
+			SketchDynamic sketch = new SketchDynamic();
+			using (Ui.Host(sketch, 200, 100))
+			{
+				sketch.AddPrimitive(new SketchPolygon(sketch, new Rect2(0, 0, 2, 1).CreatePolygon()));
+				// A negative distance puts the dimension line on the left of the measured line.
+				Measure measure = new Measure(sketch, new Line2(0, 0, 2, 0), -10);
+				SketchMeasureLength copy = (SketchMeasureLength)measure.Clone();
+				Assert.Equal(MoveDirection.Left, copy.Direction);
+			}
+		}
+
+		[Fact]
 		public void ClickOnAProfileHotSpotRaisesHotSpotClicked()
 		{
 			Profile profile = new Profile();
