@@ -48,5 +48,30 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(new[] { "0.05,-0.5", "0.85,0", "0.85,3.18", "1.65,0", "1.65,3.18", "2.45,-0.5",
                 "0.1,3.13", "0.1,1.87", "0.82,1.92", "1.68,1.92" }, origins);
         }
+
+        [Fact]
+        public void CouplingPurlinsWithoutOpeningsRunTheWholeArea()
+        {
+            Document doc = new Document();
+            CyRoofSurface outline = new CyRoofSurface();
+            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 5, 0), new Vector3(0, 5, 0) })
+                outline.Points.Add(p);
+            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } } };
+            BaseRoofSection section = new BaseRoofSection();
+            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
+            section.AddChildElement(crease, false);
+            crease.AddChildElement(new BaseRoofSurface(doc, null, outline), false);
+            BeamDivideProperties divide = new BeamDivideProperties();
+            divide.Divider = new ParamFieldDivider { mStartPos = 0.0, mEndPos = 3.0, mBeamWidth = 0.1, AxisMeasure = 0.8, mAreaLen = 5.0, mOverhang1 = 0.5, mOverhang2 = 0.2 };
+            BeamCouplingPurlinArea area = new BeamCouplingPurlinArea(doc, divide, new Matrix34());
+            crease.AddChildElement(area, false);
+
+            area.RebuildTree(null, null);
+
+            string[] origins = area.Children.OfType<BeamCouplingPurlin>().Select(b => (Vector3)b.Transformation.Matrix.GetMatrix34().Origin)
+                .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
+            // Without an opening every purlin runs whole, from the overhang at the eaves.
+            Assert.Equal(new[] { "0.05,-0.5", "0.85,-0.5", "1.65,-0.5", "2.45,-0.5" }, origins);
+        }
     }
 }

@@ -42,14 +42,19 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
-        public void TooNarrowSegmentsGiveAnEmptyCrossSection()
+        public void TooNarrowSegmentsGiveARectangularCrossSection()
         {
-            // The flat parts of the wave would be negative: the profile is not built.
+            // The flat parts of the wave would be negative: a plain rectangle of the segment width and
+            // ledge height, centred, stands in for the profile.
             TrapezProfileData trapez = new TrapezProfileData { SegmentWidth = 0.1 };
-            Assert.Equal(0, trapez.CreateCrossSectionPoly().PointCount);
+            Poly2 trapezPoly = trapez.CreateCrossSectionPoly();
+            Assert.Equal(4, trapezPoly.PointCount);
+            AssertBounds(trapezPoly, -0.05, 0.05, -0.06, 0.06);
 
             StandingSeamData seam = new StandingSeamData { SegmentWidth = 0.005 };
-            Assert.Equal(0, seam.CreateCrossSectionPoly().PointCount);
+            Poly2 seamPoly = seam.CreateCrossSectionPoly();
+            Assert.Equal(4, seamPoly.PointCount);
+            AssertBounds(seamPoly, -0.0025, 0.0025, -0.06, 0.06);
         }
 
         [Fact]
