@@ -195,6 +195,28 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             Assert.True(new AcadImportData(Path.Combine(_folder, "missing.dxf"), view).IsEmpty);
         }
 
+        [Fact]
+        public void NestedRotatedBlockReferencesLandInTheirOuterBlocksFrame()
+        {
+            _program.NewDocument();
+            AcadDocument dxf = new AcadApplication().Documents.Add(null);
+            // Each block's geometry is first moved off its base point, then turned and placed by its insert.
+            dxf.Blocks.Add(new[] { 1.0, 0.0, 0.0 }, "Inner").AddLine(new[] { 1.0, 0.0, 0.0 }, new[] { 2.0, 0.0, 0.0 });
+            IAcadBlock outer = dxf.Blocks.Add(new[] { 0.0, 1.0, 0.0 }, "Outer");
+            outer.AddLine(new[] { 0.0, 1.0, 0.0 }, new[] { 0.0, 2.0, 0.0 });
+            outer.InsertBlock(new[] { 0.0, 2.0, 0.0 }, "Inner", 1, 1, 1, Math.PI / 2, null);
+            dxf.ModelSpace.InsertBlock(new[] { 10.0, 0.0, 0.0 }, "Outer", 1, 1, 1, Math.PI / 2, null);
+            string file = Path.Combine(_folder, "nested.dxf");
+            dxf.SaveAs(file, AcSaveAsType.acR14_dxf, null);
+
+            var data = new AcadImportData(file, Application.ActiveView);
+            data.Initialize();
+            List<Poly2> lines = data.CreateV2DObjectList(false).OfType<V2DPolygon>().Select(p => p.Poly.Contours[0]).ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.Single(lines, l => l.Points[0].NearEqual(new Vector2(10, 0)) && l.Points[1].NearEqual(new Vector2(9, 0)));
+            Assert.Single(lines, l => l.Points[0].NearEqual(new Vector2(9, 0)) && l.Points[1].NearEqual(new Vector2(8, 0)));
+        }
+
         /// <summary>Writes a DXF file of a line and a closed square.</summary>
         private string Export()
         {
