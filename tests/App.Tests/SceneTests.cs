@@ -15,10 +15,11 @@ namespace App.Tests
         public readonly List<IDisplayList> Added = new List<IDisplayList>();
         public readonly List<IDisplayList> Removed = new List<IDisplayList>();
         public int Transformed;
+        public ISceneNode LastTransformed;
 
         public void ObjectAddedToSceneGraph(IDisplayListList displayLists) { Added.AddRange(displayLists); }
         public void ObjectRemovedFromSceneGraph(IDisplayListList displayLists) { Removed.AddRange(displayLists); }
-        public void ObjectTransformed(ISceneNode node) { Transformed++; }
+        public void ObjectTransformed(ISceneNode node) { Transformed++; LastTransformed = node; }
     }
 
     [Collection("Scene")]
@@ -169,6 +170,14 @@ namespace App.Tests
             control.SetTransform(copy);
             Assert.Equal(5.0, Corner(box)[2], 9);
             Assert.True(box.LocalTransform.Dirty);
+        }
+
+        [Fact]
+        public void RenderersAreToldWhichNodeWasTransformed()
+        {
+            IGeometryNode box = Box(new Vector3(0, 0, 0), new Vector3(1, 1, 1));
+            box.TransformControl.MoveBy(1, 0, 0);
+            Assert.Same(box, renderer.LastTransformed);
         }
 
         /// <summary>The world position of the box's corner (1, 1, 1).</summary>
