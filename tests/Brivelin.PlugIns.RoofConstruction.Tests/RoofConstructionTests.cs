@@ -341,6 +341,27 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         }
 
         [Fact]
+        public void TimberListMadeAgainListsEachBeamOnce()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Timber" + Guid.NewGuid().ToString("N") + ".csv");
+            _document.DataObjects.Add(new TimberListData { FileName = file });
+            BStory story = StoryOfActiveView();
+            Insert(new BeamPurlin(), 4.2, 0.1, 0.2, story);
+            Insert(new BeamPurlin(), 4.2, 0.1, 0.2, story);
+            // The document keeps its timber list: the second run lists the same two purlins, not four.
+            for (int i = 0; i < 2; i++)
+            {
+                Answer(DialogResult.OK, dialog => { });
+                TimberListItem().PerformClick();
+            }
+
+            string[] lines = File.ReadAllLines(file);
+            File.Delete(file);
+            string purlin = Application.GetRegisteredBaseObjectName(typeof(FenviVan.MelvaTix.Elements.Beams.BeamPurlin)) ?? "BeamPurlin";
+            Assert.Contains(lines, l => l.Trim().StartsWith(purlin + ";1;2;10;20;4.205;8.41;"));
+        }
+
+        [Fact]
         public void TimberListIsNotShownForAnEmptyDocumentAndListsARoofsRaftersUnderItsStoryWithTheirCountsAndLengths()
         {
             bool shown = false;
