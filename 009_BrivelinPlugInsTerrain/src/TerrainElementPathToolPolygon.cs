@@ -78,8 +78,8 @@ namespace Brivelin.Plugins.Terrain
         }
         
         /// <summary>
-        /// A finish that is not aborted always places the path and reports the iteration as
-        /// finished, whatever the base class returned.
+        /// A finish that is not aborted places the path if points remain and reports the
+        /// iteration as finished, whatever the base class returned.
         /// </summary>
         public override Tool.Result Finish(bool aborted)
         {
@@ -87,7 +87,8 @@ namespace Brivelin.Plugins.Terrain
             
             if (!aborted)
             {
-                PlacePath();
+                if (Poly.Points.Count > 0)
+                    PlacePath();
                 return Tool.Result.IterationFinished;
             }
 
