@@ -119,8 +119,9 @@ namespace Brivelin.Plugins.Terrain
       // Not aborted?
       if ( !aborted )
       {
-        // Insert water.
-        InsertWater();
+        // Insert water, unless a point or key has already inserted it and cleared the points.
+        if ( Poly.Points.Count > 0 )
+          InsertWater();
 
         // Ok.
         return Result.Ok;
