@@ -79,7 +79,9 @@ namespace Brivelin.Plugins.Terrain
             var res = base.Finish(aborted);
             if (!aborted)
             {
-                InsertHill();
+                // A point or key that completed the line has inserted it and cleared the points.
+                if (Poly.Points.Count > 0)
+                    InsertHill();
                 return Result.OK;
             }
             return res;
