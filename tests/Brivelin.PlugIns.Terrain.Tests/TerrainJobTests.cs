@@ -106,6 +106,24 @@ namespace Brivelin.PlugIns.Terrain.Tests
             Assert.Equal(Enumerable.Range(0, 16).Select(i => i * 0.125), path.Props.Poly.Points.Select(p => System.Math.Round(p.x, 9)));
         }
 
+        [Theory]
+        [InlineData("TerrainElementPathToolPolygon")]
+        [InlineData("TerrainElementPathToolSpline")]
+        [InlineData("TerrainElementRiverToolPolygon")]
+        [InlineData("TerrainElementRiverToolSpline")]
+        [InlineData("TerrainElementTerraceToolPolygon")]
+        [InlineData("TerrainElementWaterToolPolygon")]
+        [InlineData("TerrainContoursHow2")]
+        public void OutlineClosedByADoubleClickGoesInOnce(string tool)
+        {
+            Start(tool);
+            Points(null, 0, 0, 4, 0, 4, 4);
+            // The double click's first click closes the outline (it goes in), then the tool's input ends.
+            Dialogs.Answer(() => DoubleClick(0, 0), f => DialogResult.OK);
+
+            Assert.Single(InTerrain<BaseObject>());
+        }
+
         [Fact]
         public void StillWaterByPolygonEndedByEnter()
         {

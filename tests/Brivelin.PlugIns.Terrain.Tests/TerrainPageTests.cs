@@ -74,6 +74,16 @@ namespace Brivelin.PlugIns.Terrain.Tests
             Assert.NotEqual(before, Values(props));
         }
 
+        [Fact]
+        public void HeightPointPageKeepsAnXBeyond1000()
+        {
+            var props = new TerrainFormHeightPointProperties(new Vector3(1500, 3, 1));
+
+            Dialogs.Answer(() => PropertiesDialog.ShowPages(program.Window, props, "Properties"), form => DialogResult.OK);
+
+            Assert.Equal(1500.0, props.Point.x, 9);
+        }
+
         /// <summary>The lengths of the properties (the values the pages edit).</summary>
         private static string Values(BaseProperties props)
         {
