@@ -134,6 +134,19 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
         }
 
         [Fact]
+        public void WallAndRoomAreasGivesALaterLayerTheMeanOfItsFacesTimesItsWidth()
+        {
+            BaseWall south = _document.FindBaseObjectsByType<BaseWall>().First(w => w.CenterLine.p1.y == 0 && w.CenterLine.p2.y == 0);
+            south.LayoutProps.Layers.Add(new BaseLayer(0.1));
+
+            string[] lines = Report("Wall and room areas", Path.Combine(_folder, "walls.csv"), form => DialogResult.OK);
+
+            // The south wall's first layer keeps the wall's volume; the second holds the mean of its outside face (10 m by
+            // 2.5 m) and inside face (9.52 m between the side walls), 24.4 m², times its width of 0.1 m.
+            Assert.Equal(new[] { ";;24.0;6.000;", ";;10.0;2.440;" }, lines.Skip(7).Take(2).Select(l => l.Trim()));
+        }
+
+        [Fact]
         public void FacadeAreasWritesTheOutsideWallsOfTheBuilding()
         {
             string[] lines = Report("Facade areas", Path.Combine(_folder, "facade.csv"), form => DialogResult.OK);
