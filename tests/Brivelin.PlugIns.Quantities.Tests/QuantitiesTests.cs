@@ -104,6 +104,44 @@ namespace Brivelin.PlugIns.Quantities.Tests
         }
 
         [Fact]
+        public void ViewerBackOnTheDocumentChecksTheGroupsOfItsCheckedQuantity()
+        {
+            _program.Click(Key("strMenuEntryViewer"));
+            QuantitiesViewer viewer = PlugIn.Viewer;
+            var visibilityTree = (QuantitiesVisibilityTree)viewer.Controls["quantitiesVisibilityTree"];
+            ((AECModelTree)viewer.Controls["aecModelTree"]).Nodes[0].Nodes[0].Checked = true;
+            visibilityTree.Nodes.Find("Brivelin.CyAEC.Model.BRoom:0", true).Single().Checked = true;
+
+            // Away from the document and back: the tree is built from the visualizer's visibilities.
+            viewer.Document = null;
+            viewer.Document = _document;
+            TreeNode room = visibilityTree.Nodes.Find("Brivelin.CyAEC.Model.BRoom:0", true).Single();
+            bool[] shown = { room.Checked, room.Parent.Checked };
+            room.Checked = false;
+
+            Assert.Equal(new[] { true, true }, shown);
+        }
+
+        /// <summary>The visibilities copied through serialization (a clone) keep their drawing flags and equal the originals.</summary>
+        [Fact]
+        public void VisibilitiesCopiedThroughSerializationKeepTheirFlags()
+        {
+            QuantitiesVisibilityCollList visibilities = Quantities.DefaultVisualizerProperties.Visibilities;
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter(null,
+                new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.Clone));
+            QuantitiesVisibilityCollList copy;
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, visibilities);
+                stream.Position = 0;
+                copy = (QuantitiesVisibilityCollList)formatter.Deserialize(stream);
+            }
+
+            Assert.Equal(visibilities.Select(v => v.DrawFlags), copy.Select(v => v.DrawFlags));
+            Assert.Equal(visibilities, copy);
+        }
+
+        [Fact]
         public void ViewerShowsTheDetailsOfTheWallsForEachAreaType()
         {
             _program.Click(Key("strMenuEntryViewer"));
