@@ -138,6 +138,31 @@ namespace Brivelin.DalbeNia.Tests
         }
 
         [Fact]
+        public void MovingAViewUpOrDownReordersTheDocumentsViews()
+        {
+            Document document = Application.DocManager.NewDocument();
+            Application.DocManager.New2DView();
+            IView first = document.Views[0], second = document.Views[1];
+
+            Command(Node(second), "ViewMoveUp");
+            Assert.Equal(new[] { second, first }, document.Views);
+            Command(Node(second), "ViewMoveDown");
+            Assert.Equal(new[] { first, second }, document.Views);
+        }
+
+        [Fact]
+        public void ACancelledNewCategoryAddsNoCategory()
+        {
+            Document document = Application.DocManager.NewDocument();
+            Command(Children(_tree.Nodes[0]).Single(n => n.Tag is ViewCollList), "NewCategory", dialog =>
+            {
+                dialog.Controls.OfType<Control>().Single(c => c.Name == "txtCategoryName").Text = "Plans";
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Empty(document.ViewCategories);
+        }
+
+        [Fact]
         public void ApartmentPlanViewColoursTheApartmentsRooms()
         {
             Document document = Application.DocManager.NewDocument();
