@@ -177,6 +177,21 @@ namespace Brivelin.PlugIns.AcpLoader.Tests
         }
 
         [Fact]
+        public void ADoorOffEveryWallIsSkippedAndTheNextOpeningIsStillRead()
+        {
+            // The door carries 100 bytes of additional data after its record (their size is the int at 94).
+            byte[] door = Door(1, 5, 6, 0.9f, 2f).Concat(new byte[100]).ToArray();
+            BitConverter.GetBytes(100).CopyTo(door, 94);
+            string file = Write("offwall.acp", Levels("House"), Stories(0, Story(1, "Ground", 0, 2.5f, Wall(0, 0, 12, 0, 0.3f))),
+                Records(0x140000, door, Window(1, 5, 0, 1.2f, 1.4f, 0.9f)));
+            Import(file, form => DialogResult.OK);
+
+            BaseWall wall = Building("House").Stories[0].CurrentFoil.BaseObjectList.OfType<BaseWall>().Single();
+            Assert.Empty(wall.BaseObjectList.OfType<BaseDoor>());
+            Assert.Equal(1.2, wall.BaseObjectList.OfType<BaseWindow>().Single().OpeningObjectProps.Width, 6);
+        }
+
+        [Fact]
         public void PostProcessingSetsTheNorthArrowFromTheCompass()
         {
             // The document's north arrow (a template brings it).
