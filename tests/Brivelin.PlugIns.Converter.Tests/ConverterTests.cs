@@ -157,6 +157,23 @@ namespace Brivelin.PlugIns.Converter.Tests
         }
 
         [Fact]
+        public void ClickingAMaterialInTheSceneTreeSelectsItsObject()
+        {
+            IGroupNode house = SceneManager.CreateGroupNode();
+            IGeometryNode wall = SceneManager.CreateGeometryNode();
+            wall.Material = SceneManager.CreateBaseMaterial();
+            wall.Parent = house;
+            SceneManager.WriteSceneNode(house, Path.Combine(_objects, "wall.cyg"));
+            ShortcutConverterTab tab = Tab();
+            Select(Get<ListView>(tab, "fileView"), "wall.cyg");
+            TreeView scene = Get<TreeView>(tab, "sceneTree");
+
+            Raise(scene, "OnClick", EventArgs.Empty);
+            scene.SelectedNode = scene.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+            Assert.True(Get<BrivelinPreview>(tab, "preview").CurrentObject.GetChild(0).Selected);
+        }
+
+        [Fact]
         public void TheSceneTreeFillsItsPageAboveItsPropertyGrid()
         {
             SceneManager.WriteSceneNode(SceneManager.CreateGroupNode(), Path.Combine(_objects, "empty.cyg"));
