@@ -44,6 +44,20 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void TheGuidesMenuReplaysAGuideRangeAsARange()
+        {
+            Document document = m_program.NewDocument();
+
+            m_program.Click("GuideRange");
+            m_program.Click("GuideHow1");
+            document.ToolStack.AbortAllTools();
+            m_program.Click("Guides");
+
+            Assert.Equal(GuideLineExtensionType.None, Assert.IsType<GuideLineTool>(document.ToolStack.Peek()).ExtensionType);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
         public void TheMeasuringFamilysDistanceOptionShowsTheMeasuredDistance()
         {
             Document document = m_program.NewDocument();
