@@ -160,6 +160,32 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Application.DocManager.CloseDocument(document);
         }
 
+        [Fact]
+        public void TheThreePointEllipseTakesItsMinorRadiusAcrossTheMajorAxis()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            Draw("EllipseHow3", new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(3, 1, 0));
+            BaseEllipse ellipse = view.ActiveFoil.BaseObjectList.OfType<BaseEllipse>().Single();
+            Assert.Equal(new[] { 2.0, 1.0 }, new[] { ellipse.Ellipse.RadiusX, ellipse.Ellipse.RadiusY }.Select(r => Math.Round(r, 6)));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TheParallelPolygonToolStartsItsNextPolygonWithoutTheLastOnesPoints()
+        {
+            Document document = Application.DocManager.NewDocument();
+            IView view = Application.DocManager.ActiveView;
+            var viewMap = (ViewMap)view.ViewMap;
+            Draw("PolygonHow3", new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+            viewMap.HandDoubleClick(new Vector3(4, 3, 0));
+            viewMap.HandPoint(new Vector3(10, 0, 0));
+            viewMap.HandPoint(new Vector3(14, 0, 0));
+            viewMap.HandDoubleClick(new Vector3(14, 3, 0));
+            Assert.Equal(new[] { 3, 3 }, view.ActiveFoil.BaseObjectList.OfType<BasePoly>().Select(p => p.Polygon.PointCount));
+            Application.DocManager.CloseDocument(document);
+        }
+
         /// <summary>Two lines crossing at (2, 0): from (0, 0) to (4, 0) and from (2, -2) to (2, 2).</summary>
         private ViewMap TwoCrossingLines()
         {
@@ -216,6 +242,21 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             viewMap.HandPoint(new Vector3(2, 1, 0));
             viewMap.HandPoint(new Vector3(1, 1, 0));
             Assert.Equal(new[] { "2,0-4,0", "2,-2-2,0" }, Lines(Application.DocManager.ActiveView));
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TrimTwoLinesLeavesTwoParallelLinesAsTheyAre()
+        {
+            Document document = Application.DocManager.NewDocument();
+            Draw("LineHow1", new Vector3(0, 0, 0), new Vector3(4, 0, 0));
+            Draw("LineHow1", new Vector3(0, 1, 0), new Vector3(4, 1, 0));
+            ViewMap viewMap = (ViewMap)Application.DocManager.ActiveView.ViewMap;
+            StartEditTool("ToolTrimTwoLines");
+            viewMap.HandPoint(new Vector3(1, 0, 0));
+            viewMap.HandPoint(new Vector3(1, 1, 0));
+            viewMap.HandPoint(new Vector3(2, 0.5, 0));
+            Assert.Equal(new[] { "0,0-4,0", "0,1-4,1" }, Lines(Application.DocManager.ActiveView));
             Application.DocManager.CloseDocument(document);
         }
 
