@@ -163,6 +163,33 @@ namespace Brivelin.PlugIns.StartWizard.Tests
         }
 
         [Fact]
+        public void TheTopStoryIsRaisedToTheRidgeHeightFromItsOwnLevel()
+        {
+            Dialogs.Answer(() => ClickMenuEntry("PlugInMenuLoadProject"), form => Wizard(form, page =>
+            {
+                var stories = page as NewStoryData;
+                if (stories != null)
+                {
+                    stories.StoryData = new List<StoryInfo> { new StoryInfo("Ground", 2.75), new StoryInfo("Upper", 2.5) };
+                }
+                var roof = page as NewRoofData;
+                if (roof != null)
+                {
+                    roof.RoofType = RoofWizardType.Flat;
+                    roof.RidgeHeight = 6;
+                }
+            }, DialogResult.OK));
+            Document document = Application.ActiveDocument;
+            document.Insert(new BNorthArrow(document), AECManager.GetEnvironment(document), Document.UndoMode.WithoutUndo);
+
+            _program.HandPoint(2, 3);
+
+            BBuilding building = AECManager.GetEnvironment(document).CurrentBuilding;
+            Assert.Equal(new[] { 0.0, 2.75 }, building.Stories.Select(s => s.Level));
+            Assert.Equal(new[] { 2.75, 3.25 }, building.Stories.Select(s => Math.Round(s.Height, 6)));
+        }
+
+        [Fact]
         public void CancelledWizardClosesTheDocumentItOpenedAndRestoresTheUnits()
         {
             UnitFlags flags = Application.Settings.Unit.Flags;
