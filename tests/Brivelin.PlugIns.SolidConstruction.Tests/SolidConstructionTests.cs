@@ -96,6 +96,35 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         }
 
         [Fact]
+        public void SeparateSplitsTheUnionOnceAndAClickBesideItAfterwardsChangesNothing()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            PlaceSolid(document, "ToolSolidBox", 0, 0);
+            PlaceSolid(document, "ToolSolidCylinder", 0.5, 0);
+            ClickEditTool("EditObjectsUnion");
+            program.HandPoint(-0.4, 0);
+            program.HandPoint(0.9, 0);
+
+            ClickEditTool("EditObjectsSeparate");
+            program.HandPoint(0, 0);
+            program.HandPoint(5, 5);
+
+            Assert.Equal(2, Solids(document).Count);
+        }
+
+        [Fact]
+        public void APolygonOfTwoPointsMakesNoExtrusion()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            StartHowTool("ToolSolidExtrusion", "ToolSolidHowPolygon");
+            program.HandPoint(5, 5);
+            program.HandPoint(0, 0);
+            ((ViewMap)Application.ActiveView.ViewMap).HandDoubleClick(new Vector3(2, 0, 0));
+
+            Assert.Empty(Solids(document));
+        }
+
+        [Fact]
         public void EditPropertiesOnAUnionShowsItsOperationPageLaidOutAndOkTakesTheChosenOperationAndTypedBounds()
         {
             Document document = NewDocumentBehindHostCheck();
