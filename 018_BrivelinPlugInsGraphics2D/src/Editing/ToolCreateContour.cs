@@ -62,10 +62,14 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
       // call base-class method
       base.OnActivate();
 
-      // save tool's current view-map as the one in use by the active view-man
-      startViewMap = Application.ActiveViewMap; // set both start and current to be same
-      currentViewMap = startViewMap;
-      viewMan2d = startViewMap.ViewMan as ViewMan2D;
+      // save tool's current view-map as the one in use by the active view-man, if it is a 2D one
+      ViewMan2D activeViewMan2d = Application.ActiveViewMap.ViewMan as ViewMan2D;
+      if (activeViewMan2d != null)
+      {
+        startViewMap = Application.ActiveViewMap; // set both start and current to be same
+        currentViewMap = startViewMap;
+        viewMan2d = activeViewMan2d;
+      }
     }
 
     public override void OnDataReceived(Result result)
