@@ -53,9 +53,13 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         this._first = picked;
         return Tool.Result.Continue;
       }
-      return DoOperation(this._operation, this._first, picked)
-        ? Tool.Result.Success
-        : Tool.Result.Error;
+      if (!DoOperation(this._operation, this._first, picked))
+      {
+        return Tool.Result.Error;
+      }
+      // The first operand is gone with the operation, so the next points pick a new pair.
+      this._first = null;
+      return Tool.Result.Success;
     }
 
     public override void SetStatusbarText()
