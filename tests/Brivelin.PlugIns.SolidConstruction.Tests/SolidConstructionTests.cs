@@ -91,25 +91,10 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
 
             ClickEditTool("EditObjectsSeparate");
             program.HandPoint(0, 0);
-
-            Assert.Equal(new[] { -0.5, 0.0 }, Solids(document).Select(s => Math.Round(Bounds(s).BoxMin.x, 6)).OrderBy(x => x));
-        }
-
-        [Fact]
-        public void SeparateSplitsTheUnionOnceAndAClickBesideItAfterwardsChangesNothing()
-        {
-            Document document = NewDocumentBehindHostCheck();
-            PlaceSolid(document, "ToolSolidBox", 0, 0);
-            PlaceSolid(document, "ToolSolidCylinder", 0.5, 0);
-            ClickEditTool("EditObjectsUnion");
-            program.HandPoint(-0.4, 0);
-            program.HandPoint(0.9, 0);
-
-            ClickEditTool("EditObjectsSeparate");
-            program.HandPoint(0, 0);
+            // A click beside the parts afterwards separates nothing again.
             program.HandPoint(5, 5);
 
-            Assert.Equal(2, Solids(document).Count);
+            Assert.Equal(new[] { -0.5, 0.0 }, Solids(document).Select(s => Math.Round(Bounds(s).BoxMin.x, 6)).OrderBy(x => x));
         }
 
         [Fact]

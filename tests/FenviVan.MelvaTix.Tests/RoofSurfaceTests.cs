@@ -190,28 +190,11 @@ namespace FenviVan.MelvaTix.Tests
         [Fact]
         public void CouplingPurlinsAreCutAtTheChimneyHoleOfTheirSection()
         {
-            Document doc = new Document();
-            CyRoofSurface outline = new CyRoofSurface();
-            foreach (Vector3 p in new[] { new Vector3(0, 0, 0), new Vector3(3, 0, 0), new Vector3(3, 5, 0), new Vector3(0, 5, 0) })
-                outline.Points.Add(p);
-            RoofCreaseProperties creaseProps = new RoofCreaseProperties { Data = new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } } };
-            BaseRoofSection section = new BaseRoofSection();
             Poly3 chimneyHole = new Poly3();
             foreach (Vector3 p in new[] { new Vector3(0.82, 1.87, 0), new Vector3(1.68, 1.87, 0), new Vector3(1.68, 3.13, 0), new Vector3(0.82, 3.13, 0) })
                 chimneyHole.Points.Add(p);
-            section.HoleSurfaces.Add(chimneyHole);
-            BaseRoofCrease crease = new BaseRoofCrease { CreaseProperties = creaseProps };
-            section.AddChildElement(crease, false);
-            crease.AddChildElement(new BaseRoofSurface(doc, null, outline), false);
-            BeamDivideProperties divide = new BeamDivideProperties();
-            divide.Divider = new ParamFieldDivider { mStartPos = 0.0, mEndPos = 3.0, mBeamWidth = 0.1, AxisMeasure = 0.8, mAreaLen = 5.0, mOverhang1 = 0.5, mOverhang2 = 0.2 };
-            BeamCouplingPurlinArea area = new BeamCouplingPurlinArea(doc, divide, new Matrix34());
-            crease.AddChildElement(area, false);
 
-            area.RebuildTree(null, null);
-
-            string[] origins = area.Children.OfType<BeamCouplingPurlin>().Select(b => (Vector3)b.Transformation.Matrix.GetMatrix34().Origin)
-                .Select(p => System.Math.Round(p.x, 6) + "," + System.Math.Round(p.y, 6)).ToArray();
+            string[] origins = CouplingPurlinAreaTests.PurlinOrigins(new Crease { HallPurlins = new HallPurlins { PurlinWidth = 0.1, PurlinHeight = 0.2, TypVarValue = (int)HallPurlins.TypVar.PurlinToPurlin } }, chimneyHole);
             // The hole (0.82 to 1.68 by 1.87 to 3.13) is kept 0.05 clear and widened by half a purlin to 1.77
             // and 3.23: the purlins at x 0.85 and 1.65 are cut there, the trimmers lie along the clearance and
             // up the hole's sides (x 0.82 and 1.68, a purlin width in from 1.77).
