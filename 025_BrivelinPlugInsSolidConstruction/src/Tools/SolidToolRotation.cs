@@ -83,8 +83,8 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
     #region Methods (5)
 
     /// <summary>
-    /// Builds the solid on every successful point; _reverted must already be set by OnDataReceived,
-    /// or CreateRotation dereferences null.
+    /// Builds the solid on every successful point; nothing is built until OnDataReceived has set
+    /// _reverted.
     /// </summary>
     protected override Tool.Result TransferPoint(Vector3 point)
     {
@@ -119,6 +119,10 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
 
     private void CreateRotation()
     {
+      if (this._reverted == null)
+      {
+        return;
+      }
       if (this._relativeToPlane != null)
       {
         Plane polyPlane = this._reverted.GetPolygonPlane();
