@@ -17,19 +17,21 @@ using Application = Brivelin.CyCore.Application;
 namespace Brivelin.PlugIns.SolidConstruction.Tools
 {
   /// <summary>
-  /// Draws a sweep path point by point and builds a swept solid from the shared sweep properties,
-  /// rebuilding it after each accepted point, key or received polygon.
+  /// Draws a sweep path point by point and builds a swept solid from the shared sweep properties
+  /// once the path is complete (a closing point, Enter, finishing or a received polygon); a path's
+  /// solid is inserted once.
   /// </summary>
   public class SolidToolSweep : ToolPolygon
   {
-    #region Fields (4)
+    #region Fields (5)
 
     private readonly BasePropertiesCollList _props;
     private Plane _relativeToPlane;
     private Poly3 _reverted;
     private readonly List<Plane> _planes;
+    private bool _inserted;
 
-    #endregion Fields (4)
+    #endregion Fields (5)
 
     #region Constructors (1)
 
@@ -113,6 +115,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
           // Each path point gets the received polygon's Tag plane, so the plane list ends up
           // exactly as long as the path.
           this._planes.Clear();
+          this._inserted = false;
           for (
             int i = this._planes.Count;
             i < this.Poly.PointCount;
@@ -129,6 +132,11 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
     protected override Tool.Result TransferPoint(Vector3 point)
     {
       Tool.Result result = base.TransferPoint(point);
+      // The first point begins a new path, whose solid is not inserted yet.
+      if (this.Poly.PointCount == 1)
+      {
+        this._inserted = false;
+      }
       // If points were removed, the whole list is cleared and then refilled below with the current
       // plane, so earlier per-point planes are lost.
       for (int i = this._planes.Count; i > this.Poly.PointCount; --i)
@@ -210,12 +218,16 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
       {
         return;
       }
-      // The path and planes are copied into the shared template node, and a new element is built
-      // from it each time, so every call inserts another solid.
+      // The path and planes are copied into the shared template node on every call; a new element
+      // is built from it and inserted once per path.
       sweepNode.Path.CopyValuesFrom(this.Poly);
       sweepNode.ValidatePath();
       sweepNode.Planes.Clear();
       sweepNode.Planes.AddRange(this._planes);
+      if (this._inserted)
+      {
+        return;
+      }
       BaseSolidConstruction sweepElement =
         new BaseSolidConstruction(
           this.document,
@@ -226,6 +238,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tools
         sweepElement,
         this.foil,
         this.undoText);
+      this._inserted = true;
     }
 
     #endregion Methods
