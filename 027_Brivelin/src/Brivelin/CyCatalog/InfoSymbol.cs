@@ -181,19 +181,23 @@ namespace Brivelin.CyCatalog
 							symbolData = symbolLoader.LoadSymbol(this.fileName);
 						}
 
-						// The view is cleared and the size is updated only when the symbol has
-						// drawing objects; otherwise the preview and the sizes from the previous
-						// symbol stay on screen while the path label still changes.
+						// The view is always cleared; the size is taken from the symbol when it has
+						// drawing objects, and otherwise reset to zero.
+						this.initView.ClearView();
+
 						if (symbolData != null && symbolData.V2DObjects != null && symbolData.V2DObjects.Count > 0)
 						{
-							this.initView.ClearView();
-
 							V2DBoundingBox bbox = symbolData.V2DObjects.GetBoundingBox();
 
 							this.numWidth.Value = bbox.Width;
 							this.numHeight.Value = bbox.Height;
 
 							this.initView.Add(symbolData.V2DObjects, true);
+						}
+						else
+						{
+							this.numWidth.Value = 0;
+							this.numHeight.Value = 0;
 						}
 
 						this.pathValueLbl.Text = this.fileName;
