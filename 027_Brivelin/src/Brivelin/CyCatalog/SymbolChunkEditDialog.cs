@@ -139,6 +139,7 @@ namespace Brivelin.CyCatalog
             if (e.Result != DialogResult.OK)
                 return;
 
+            List<ChunkDataOperationType> operations = new List<ChunkDataOperationType>();
             foreach (ChunkDataComboBoxItem item in this.cboChunkType.Items)
             {
                 ChunkDataOperationType operation = item.Operation;
@@ -154,8 +155,8 @@ namespace Brivelin.CyCatalog
                         MessageBoxButtons.YesNoCancel);
                     if (confirmResult == DialogResult.Cancel)
                     {
-                        // Cancel keeps the dialog open; items handled earlier in this loop have
-                        // already been applied to the in-memory object.
+                        // Cancel keeps the dialog open; nothing has been applied to the in-memory
+                        // object yet.
                         e.Cancel = true;
                         return;
                     }
@@ -166,7 +167,13 @@ namespace Brivelin.CyCatalog
                         operation = ChunkDataOperationType.AddReplace;
                     }
                 }
+                operations.Add(operation);
+            }
 
+            int itemIndex = 0;
+            foreach (ChunkDataComboBoxItem item in this.cboChunkType.Items)
+            {
+                ChunkDataOperationType operation = operations[itemIndex++];
                 FileChunk newChunk = null;
 
                 // first get all user defined data from all Chunk Data Pages (but only if the operation is not 'None' or 'Remove')
