@@ -579,11 +579,11 @@ namespace ProducerCatalogSupport
 						}
 
 						//add node to hit list
-						if( (productOrCategory != null) && (theFilter != null) )
+						if( productOrCategory != null )
 						{
 							// For a text phrase only nodes whose name contains the search string,
-							// ignoring case, are kept; nothing is added when theFilter is null.
-							if ( (theFilter.Type != CatalogFilterEnum.Textphrase) || (productOrCategory.PreviewDescription.ToLower().Contains(theFilter.SearchString.ToLower())) )
+							// ignoring case, are kept; all nodes are kept when theFilter is null.
+							if ( (theFilter == null) || (theFilter.Type != CatalogFilterEnum.Textphrase) || (productOrCategory.PreviewDescription.ToLower().Contains(theFilter.SearchString.ToLower())) )
 							{
 								selectNode.Add(productOrCategory);
 							}
@@ -700,9 +700,9 @@ namespace ProducerCatalogSupport
 						}
 
 						//add node to hit list
-						if( (productOrCategory != null) && (theFilter != null) )
+						if( productOrCategory != null )
 						{
-							if ( (theFilter.Type != CatalogFilterEnum.Textphrase) || (productOrCategory.PreviewDescription.ToLower().Contains(theFilter.SearchString.ToLower())) )
+							if ( (theFilter == null) || (theFilter.Type != CatalogFilterEnum.Textphrase) || (productOrCategory.PreviewDescription.ToLower().Contains(theFilter.SearchString.ToLower())) )
 							{
 								selectNode.Add(productOrCategory);
 							}
@@ -978,7 +978,7 @@ namespace ProducerCatalogSupport
                 }
                 finally
                 {
-                    if (mStr != null)
+                    if (mStr != null && nordenorCompany.LargeIcon == null)
                         mStr.Close();
                 }
 
@@ -987,6 +987,8 @@ namespace ProducerCatalogSupport
                 navigator.MoveToNext();
                 navigator.MoveToFirstChild();
                 string logoString = navigator.Value;
+                // The icon's stream may still be open for LargeIcon; it must not be closed below.
+                mStr = null;
                 try
                 {
                     mStr = new MemoryStream(Convert.FromBase64String(logoString));
@@ -999,7 +1001,7 @@ namespace ProducerCatalogSupport
                 }
                 finally
                 {
-                    if (mStr != null)
+                    if (mStr != null && nordenorCompany.Logo == null)
                         mStr.Close();
                 }
             }
@@ -1088,9 +1090,10 @@ namespace ProducerCatalogSupport
 				newProduct.AssemblyDrawingPath = Path.Combine(rootDirectory, currentRecordSet.Current.GetAttribute(this.m_AttributeProductReference, "").Replace("/" , "\\"));
 
 				XPathNavigator tempNavigator = currentRecordSet.Current.Clone();
-                // Each pass descends one level: after a match tempNavigator stands on PRODUCT_INFO
-                // and, if found, on its MEDIA child, so the next test starts from there.
-                while (tempNavigator.MoveToChild("PRODUCT_INFO", ""))
+                // Each pass handles one PRODUCT_INFO child of the product and, if present, its
+                // MEDIA child.
+                bool hasProductInfo = tempNavigator.MoveToChild("PRODUCT_INFO", "");
+                while (hasProductInfo)
                 {
 					if (tempNavigator.MoveToChild("MEDIA", ""))
 					{
@@ -1113,13 +1116,11 @@ namespace ProducerCatalogSupport
 							binReader.Read(newProduct.PdfData, 0, (int) memStr.Length);
 							memStr.Close();
 						}
+						tempNavigator.MoveToParent();
 					}
 
-					// Moves the iterator's own current node, not tempNavigator, so the loop
-					// condition keeps testing the same clone; after the first PRODUCT_INFO the
-					// clone sits inside it and the next MoveToChild looks for a nested
-					// PRODUCT_INFO.
-					currentRecordSet.Current.MoveToNext();
+					// Moves the clone on to the next PRODUCT_INFO sibling.
+					hasProductInfo = tempNavigator.MoveToNext("PRODUCT_INFO", "");
                 }
 
                 //Add Producer Data
