@@ -507,7 +507,8 @@ namespace Brivelin.CyCatalog.Addresses
             }
             finally
             {
-                if (stream != null)
+                // GDI+ needs the stream open for the image's life; it is kept when a logo was made.
+                if (stream != null && new_address.Logo == null)
                     stream.Close();
             }
 
