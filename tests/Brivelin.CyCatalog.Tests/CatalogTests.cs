@@ -117,7 +117,7 @@ namespace Brivelin.CyCatalog.Tests
 
             ArrayList hits = handler.GetItemsForProducer(producer, new ProducerCatalogFilterProduct("", "win", CatalogFilterEnum.Textphrase, false));
             Assert.Equal(new[] { "Window" }, hits.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
-            Assert.Empty(handler.GetItemsForProducer(producer, null));
+            Assert.Equal(new[] { "Doors", "Window" }, handler.GetItemsForProducer(producer, null).Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
         }
 
         [Fact]
