@@ -132,6 +132,16 @@ namespace Brivelin.CyCatalog.Tests
         }
 
         [Fact]
+        public void PdfSheetIsReadFromALaterProductInfoBlock()
+        {
+            string acme = Producer("Acme", "<ASSEMBLY id='A1' name='Door' synonyms='C1;'><PRODUCT_INFO><MEDIA src='media/door.jpg'/></PRODUCT_INFO><PRODUCT_INFO><MEDIA src='media/door.pdf'/></PRODUCT_INFO></ASSEMBLY>");
+            File.WriteAllBytes(Path.Combine(acme, "media", "door.pdf"), new byte[] { 1, 2 });
+            ProducerCatalogHandler handler = new ProducerCatalogHandler(db);
+            ArrayList items = handler.GetItemsForProducer((CatalogTreeNodeProducerInfo)handler.GetProducerAscending()[0], new ProducerCatalogFilterProduct("", "", CatalogFilterEnum.Category, false));
+            Assert.Equal(new byte[] { 1, 2 }, ((CatalogTreeNodeProduct)items[0]).PdfData);
+        }
+
+        [Fact]
         public void PreferredCompaniesAreWrittenAndRead()
         {
             Producer("Acme", AcmeProducts);
