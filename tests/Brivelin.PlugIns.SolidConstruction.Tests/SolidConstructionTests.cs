@@ -246,6 +246,34 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         }
 
         [Fact]
+        public void ADrawnSweepPathCompletedByEnterMakesItsSolidOnceFinishingAddsNone()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            StartHowTool("ToolSolidSweep", "ToolSolidHowSweepPolyline");
+            program.HandPoint(5, 5);
+            program.HandPoint(0, 0);
+            program.HandPoint(2, 0);
+            program.HandPoint(2, 2);
+            ((ViewMap)Application.ActiveView.ViewMap).HandKey(Keys.Enter);
+            Assert.Single(Solids(document));
+            ((ViewMap)Application.ActiveView.ViewMap).HandDoubleClick(new Vector3(2, 2, 0));
+
+            Assert.IsType<CsgNodeSweep>(Assert.Single(Solids(document)).SolidProps.SolidTree.Root);
+        }
+
+        [Fact]
+        public void ARotationAxisDrawnBeforeAProfileMakesNoSolid()
+        {
+            Document document = NewDocumentBehindHostCheck();
+            StartHowTool("ToolSolidRotation", "ToolSolidHowRotation");
+            ((ViewMap)Application.ActiveView.ViewMap).HandKey(Keys.Escape);
+            program.HandPoint(0, 1);
+            program.HandPoint(0, -1);
+
+            Assert.Empty(Solids(document));
+        }
+
+        [Fact]
         public void ASubtractionPlaneIsPlacedOnTheChosenPlane()
         {
             Document document = NewDocumentBehindHostCheck();
