@@ -117,7 +117,7 @@ namespace Brivelin.CyCatalog.Tests
 
             ArrayList hits = handler.GetItemsForProducer(producer, new ProducerCatalogFilterProduct("", "win", CatalogFilterEnum.Textphrase, false));
             Assert.Equal(new[] { "Window" }, hits.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
-            Assert.Empty(handler.GetItemsForProducer(producer, null));
+            Assert.Equal(new[] { "Doors", "Window" }, handler.GetItemsForProducer(producer, null).Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
         }
 
         [Fact]
@@ -128,6 +128,16 @@ namespace Brivelin.CyCatalog.Tests
             ProducerCatalogHandler handler = new ProducerCatalogHandler(db);
             ArrayList items = handler.GetItemsForProducer((CatalogTreeNodeProducerInfo)handler.GetProducerAscending()[0], new ProducerCatalogFilterProduct("", "", CatalogFilterEnum.Category, false));
             Assert.Equal(new[] { "Door", "Gate", "Hatch" }, items.Cast<CatalogTreeNode>().Select(n => n.PreviewDescription));
+            Assert.Equal(new byte[] { 1, 2 }, ((CatalogTreeNodeProduct)items[0]).PdfData);
+        }
+
+        [Fact]
+        public void PdfSheetIsReadFromALaterProductInfoBlock()
+        {
+            string acme = Producer("Acme", "<ASSEMBLY id='A1' name='Door' synonyms='C1;'><PRODUCT_INFO><MEDIA src='media/door.jpg'/></PRODUCT_INFO><PRODUCT_INFO><MEDIA src='media/door.pdf'/></PRODUCT_INFO></ASSEMBLY>");
+            File.WriteAllBytes(Path.Combine(acme, "media", "door.pdf"), new byte[] { 1, 2 });
+            ProducerCatalogHandler handler = new ProducerCatalogHandler(db);
+            ArrayList items = handler.GetItemsForProducer((CatalogTreeNodeProducerInfo)handler.GetProducerAscending()[0], new ProducerCatalogFilterProduct("", "", CatalogFilterEnum.Category, false));
             Assert.Equal(new byte[] { 1, 2 }, ((CatalogTreeNodeProduct)items[0]).PdfData);
         }
 
