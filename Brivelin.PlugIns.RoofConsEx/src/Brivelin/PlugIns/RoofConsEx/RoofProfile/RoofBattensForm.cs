@@ -43,7 +43,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
         /// or the roof's default section's first crease for section -1); on OK its battens are made as ticked, with the laths' size and spacing typed. True when the user
         /// confirmed it.
         /// </summary>
-        public static bool hz(BaseRoofSurface surface, object shapeProps, int sectionIndex, int creaseIndex)
+        public static bool CallRoofBattensDialog(BaseRoofSurface surface, object shapeProps, int sectionIndex, int creaseIndex)
         {
             RoofShapeProperties roofProps = shapeProps as RoofShapeProperties;
             RoofSection section = sectionIndex < 0 ? roofProps.DefaultSection

@@ -66,7 +66,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
 
                                 // The picked surface is passed along with the properties so the
                                 // dialog works on that surface's crease.
-                                if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.hz(brs, theshape.ShapeProps, sectionIndex, creaseIndex))
+                                if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.CallRoofBattensDialog(brs, theshape.ShapeProps, sectionIndex, creaseIndex))
                                 {
                                     var crs = theshape.ShapeProps.RoofSections[sectionIndex].RoofCreases[creaseIndex] as FenviVan.MelvaTix.IxreTia.Crease;
                                     brc1.CreaseProperties.Data.Battens.CopyValues(crs.Battens);
@@ -95,7 +95,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                                     // DormerProperties, not the roof's ShapeProps.
                                     var dshapeProp = theDormer.DormerProperties as FenviVan.MelvaTix.Elements.Roof.DormerShapeProperties;
 
-                                    if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.hz(brs, dshapeProp, sectionIndex, creaseIndex))
+                                    if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.CallRoofBattensDialog(brs, dshapeProp, sectionIndex, creaseIndex))
                                     {
 
                                         var crs = dshapeProp.RoofSections[sectionIndex].RoofCreases[creaseIndex] as FenviVan.MelvaTix.IxreTia.Crease;
@@ -119,7 +119,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                                 theshapeAll.ShapeProps.TheRoofBuffer = null;
                                 // Section -1 with crease 0 makes the dialog edit the default
                                 // section; its first crease supplies the values for all.
-                                if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.hz(brsall, theshapeAll.ShapeProps, -1, 0))
+                                if (PlugIns.RoofConsEx.RoofProfile.RoofBattensForm.CallRoofBattensDialog(brsall, theshapeAll.ShapeProps, -1, 0))
                                 {
                                     var crs = theshapeAll.ShapeProps.DefaultSection.RoofCreases[0] as FenviVan.MelvaTix.IxreTia.Crease;
                                     foreach (var crease in theshapeAll.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease), true))
