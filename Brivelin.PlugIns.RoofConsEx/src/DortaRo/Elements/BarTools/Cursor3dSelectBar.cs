@@ -38,7 +38,7 @@ namespace DortaRo.Elements.BarTools
         private Cursor3dSelectBarFlags flags = Cursor3dSelectBarFlags.boxed;
         private Solid unitBox = new Solid();
         /// <summary>
-        /// Holds a mix of types: bars, h.H and h.i objects, Triangle3List planes, Line3 lines,
+        /// Holds a mix of types: bars, TargetBar and SubBar objects, Triangle3List planes, Line3 lines,
         /// RayXYZ axes and Vector3 nodes. Entries of any other type are ignored by every drawing
         /// step.
         /// </summary>
@@ -66,7 +66,7 @@ namespace DortaRo.Elements.BarTools
             planeNode.Material = SceneManager.CreateBaseMaterial();
             targetBarNode.Material = SceneManager.CreateBaseMaterial();
             subBarNode.Material = SceneManager.CreateBaseMaterial();
-            // Chosen bars are red, target bars blue, and h.i objects white, all at 0.75
+            // Chosen bars are red, target bars blue, and SubBar objects white, all at 0.75
             // transparency. Planes and arrows are opaque blue and the surface under the cursor is
             // opaque green.
             barNode.Material.BaseColor = new Color4(1, 0, 0);
@@ -404,33 +404,33 @@ namespace DortaRo.Elements.BarTools
             foreach (object obj2 in theObjects)
             {
                 IBarNcBaseElement bar = null;
-                h.H bar2 = null;
-                h.i bar3 = null;
+                TargetBar bar2 = null;
+                SubBar bar3 = null;
                 if ((obj2 is IBarNcBaseElement))
                 {
                     bar = obj2 as IBarNcBaseElement;
                 }
-                else if ((obj2 is h.H))
+                else if ((obj2 is TargetBar))
                 {
-                    bar2 =  obj2 as h.H;
+                    bar2 =  obj2 as TargetBar;
                     if (bar2 != null)
-                        bar = bar2.agx;
+                        bar = bar2.Bar;
                 }
                 else
                 {
-                    if (!(obj2 is h.i))
+                    if (!(obj2 is SubBar))
                         continue;
 
-                    bar3 = obj2 as h.i;
+                    bar3 = obj2 as SubBar;
 
                     if (bar3 != null)
                     {
-                        bar = bar3.agy;
+                        bar = bar3.Bar;
                     }
                 }
                 if (bar != null)
                 {
-                    // Only h.H entries are passed with target set to true.
+                    // Only TargetBar entries are passed with target set to true.
                     DrawBarSelect(bar, lis, (bar2 != null));
                 }
             }
@@ -660,7 +660,7 @@ namespace DortaRo.Elements.BarTools
         }
 
         /// <summary>
-        /// Fills the shaded boxes: h.H entries go to targetBarNode, h.i entries to subBarNode, and
+        /// Fills the shaded boxes: TargetBar entries go to targetBarNode, SubBar entries to subBarNode, and
         /// all other bars to barNode. Every box also gets black edges.
         /// </summary>
         private void DrawTargetBar3D(CadToolNestable tool)
@@ -685,28 +685,28 @@ namespace DortaRo.Elements.BarTools
                 foreach (object obj2 in theObjects)
                 {
                     IBarNcBaseElement bar = null;
-                    h.H bar2 = null;
-                    h.i bar3 = null;
+                    TargetBar bar2 = null;
+                    SubBar bar3 = null;
                     if ((obj2 is IBarNcBaseElement))
                     {
                         bar = obj2 as IBarNcBaseElement;
                     }
-                    else if ((obj2 is h.H))
+                    else if ((obj2 is TargetBar))
                     {
-                        bar2 = obj2 as h.H;
+                        bar2 = obj2 as TargetBar;
                         if (bar2 != null)
-                            bar = bar2.agx;
+                            bar = bar2.Bar;
                     }
                     else
                     {
-                        if (!(obj2 is h.i))
+                        if (!(obj2 is SubBar))
                             continue;
 
-                        bar3 = obj2 as h.i;
+                        bar3 = obj2 as SubBar;
 
                         if (bar3 != null)
                         {
-                            bar = bar3.agy;
+                            bar = bar3.Bar;
                             // From this entry on, num stays 0 for the rest of the loop.
                             num = 0;
                         }
@@ -994,7 +994,7 @@ namespace DortaRo.Elements.BarTools
 
         public void ClearTargetBars()
         {
-            ClearType(typeof (h.H));
+            ClearType(typeof (TargetBar));
         }
 
         public void ClearBars()
@@ -1027,7 +1027,7 @@ namespace DortaRo.Elements.BarTools
             theObjects.Add(Bar);
         }
 
-        internal void AddTargetBar(h.H bar)
+        internal void AddTargetBar(TargetBar bar)
         {
             theObjects.Add(bar);
         }
