@@ -37,7 +37,7 @@ namespace Brivelin.PlugIns.StairConstruction
 		private static int iHowTool2Icon;	// gerader Teppich abgewickelt
 		private static int iHowTool3Icon;	// rund
 		private static int iHowTool4Icon;
-		private static ImageList il = new ImageList();
+		private static ImageList imageList = new ImageList();
 		private readonly string strPlugInName = ResourceHelper.GetString("PlugInName");
 		private readonly string strPlugInDesc = ResourceHelper.GetString("PlugInDescription");
 		private readonly string strPlugInAuthor = ResourceHelper.GetString("PlugInAuthor");
@@ -59,24 +59,24 @@ namespace Brivelin.PlugIns.StairConstruction
 		{
 			// The ImageList is static, so every new instance clears it and adds the images again,
 			// and the icon indices are set once more from 0 to 5.
-			il.TransparentColor = Color.Magenta;
-			il.Images.Clear();
+			imageList.TransparentColor = Color.Magenta;
+			imageList.Images.Clear();
 			// The bitmaps are embedded resources found by namespace plus name next to this type; a
 			// renamed or missing resource makes the Bitmap constructor throw.
 			Bitmap bmp = new Bitmap(typeof(StairConstruction), "Images.germassi.bmp");
 			// Indices depend on the order of the adds: the category, the tool and the first sub
 			// tool each get their own copy of the same bitmap.
-			iCategoryIcon = il.Images.Add(bmp, il.TransparentColor);
+			iCategoryIcon = imageList.Images.Add(bmp, imageList.TransparentColor);
 			bmp = new Bitmap(typeof(StairConstruction), "Images.germassi.bmp");
-			iToolIcon = il.Images.Add(bmp, il.TransparentColor);
+			iToolIcon = imageList.Images.Add(bmp, imageList.TransparentColor);
 			bmp = new Bitmap(typeof(StairConstruction), "Images.germassi.bmp");
-			iHowTool1Icon = il.Images.Add(bmp, il.TransparentColor);
+			iHowTool1Icon = imageList.Images.Add(bmp, imageList.TransparentColor);
 			bmp = new Bitmap(typeof(StairConstruction), "Images.polyho.bmp");
-			iHowTool2Icon = il.Images.Add(bmp, il.TransparentColor);
+			iHowTool2Icon = imageList.Images.Add(bmp, imageList.TransparentColor);
 			bmp = new Bitmap(typeof(StairConstruction), "Images.lpodmass.bmp");
-			iHowTool3Icon = il.Images.Add(bmp, il.TransparentColor);
+			iHowTool3Icon = imageList.Images.Add(bmp, imageList.TransparentColor);
 			bmp = new Bitmap(typeof(StairConstruction), "Images.upodmass.bmp");
-			iHowTool4Icon = il.Images.Add(bmp, il.TransparentColor);
+			iHowTool4Icon = imageList.Images.Add(bmp, imageList.TransparentColor);
 		}
 
 		/// <summary>
@@ -107,7 +107,7 @@ namespace Brivelin.PlugIns.StairConstruction
 			// Kategorie erzeugen
 			CategoryToolsData data = new CategoryToolsData(ResourceHelper.GetGuid("StairConstruction"));
 			data.CategoryPlugIn = this;
-			data.CategoryAndToolsImageList = il;
+			data.CategoryAndToolsImageList = imageList;
 			data.CategoryImageIndex = iCategoryIcon;
 			data.CategoryName = ResourceHelper.GetString("CategoryName");
 			data.CategoryToolTipText = data.CategoryName;
