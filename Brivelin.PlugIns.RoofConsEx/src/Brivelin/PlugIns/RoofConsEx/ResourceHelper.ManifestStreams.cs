@@ -65,8 +65,8 @@ namespace Brivelin.PlugIns.RoofConsEx
 					// aspect. For example, 48x24 asked at 16 gives ratios 0.333 and 0.667; using
 					// 0.333 yields 16x8. 20x30 asked at 16 gives 0.533, so the result is 10x16
 					// after truncation.
-					widthRatio = (double)((double)bitmapSize / (double)size.Width); 
-					heightRatio = (double)((double)bitmapSize / (double)size.Height); 
+					widthRatio = (double)bitmapSize / size.Width; 
+					heightRatio = (double)bitmapSize / size.Height; 
 					if(widthRatio != heightRatio)
 					{
 						if(widthRatio > heightRatio)
@@ -79,8 +79,7 @@ namespace Brivelin.PlugIns.RoofConsEx
 					// A very wide or tall source can truncate one side to 0, which the Bitmap
 					// constructor rejects with ArgumentException. That exception is not caught
 					// here.
-					System.Drawing.Bitmap newBitmap = new System.Drawing.Bitmap(bitmap, (int)((double)size.Width * ratio), (int)((double)size.Height * ratio));
-					return newBitmap;
+					return new System.Drawing.Bitmap(bitmap, (int)(size.Width * ratio), (int)(size.Height * ratio));
 				}
 			}
 			// Null when the resource is missing or cannot be decoded. Otherwise the original image
