@@ -205,13 +205,13 @@ namespace Brivelin.PlugIns.DxfImport
             // writes all three values.
             option = category.Options["IgnoreColors", true];
             if (option != null)
-                option.Value = (object)m_bIgnoreColors;
+                option.Value = m_bIgnoreColors;
             option = category.Options["Scaling", true];
             if (option != null)
-                option.Value = (object)m_dScaling;
+                option.Value = m_dScaling;
             option = category.Options["SwapBlackWhite", true];
             if (option != null)
-                option.Value = (object)m_bSwapBlackWhite;
+                option.Value = m_bSwapBlackWhite;
 
             // All right.
             return category.Configuration.PersistChanges();

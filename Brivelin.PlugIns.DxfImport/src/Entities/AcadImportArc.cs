@@ -181,8 +181,8 @@ namespace Brivelin.PlugIns.DxfImport.Entities
             Poly2 poly = new(m_arc.Discretize(false), AxisType.Z);
 
             // Prepare polygon.
-            V2DPolygon polygon = new(poly, HatchFillProperties.Empty, m_properties, (V2DObjectBehaviorFlags)(V2DObjectBehaviorFlags.AutoSnappable |
-                V2DObjectBehaviorFlags.Selectable | V2DObjectBehaviorFlags.PropertiesAccessible));
+            V2DPolygon polygon = new(poly, HatchFillProperties.Empty, m_properties, V2DObjectBehaviorFlags.AutoSnappable |
+                V2DObjectBehaviorFlags.Selectable | V2DObjectBehaviorFlags.PropertiesAccessible);
 
             // ... and return to caller.
             return polygon;
