@@ -244,7 +244,7 @@ namespace DormerShapeTools
                     {
                         // Takes angle properties first and falls back to valley properties; beams
                         // with neither are skipped without a list entry.
-                        BeamAngleProperties beamProp = (BeamAngleProperties)(beamAngleValley.Properties.OfType<BeamAngleProperties>().FirstOrDefault() ?? beamAngleValley.Properties.OfType<BeamAngleValleyProperties>().FirstOrDefault() as BeamAngleProperties);
+                        BeamAngleProperties beamProp = beamAngleValley.Properties.OfType<BeamAngleProperties>().FirstOrDefault() ?? beamAngleValley.Properties.OfType<BeamAngleValleyProperties>().FirstOrDefault() as BeamAngleProperties;
                         if (beamProp != null)
                         {
                             WoodenListBeam beam = new WoodenListBeam(beamAngleValley.DialogTitle);
