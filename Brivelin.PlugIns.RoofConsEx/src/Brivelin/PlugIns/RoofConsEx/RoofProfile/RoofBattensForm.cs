@@ -47,7 +47,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile
         {
             RoofShapeProperties roofProps = shapeProps as RoofShapeProperties;
             RoofSection section = sectionIndex < 0 ? roofProps.DefaultSection
-                : roofProps != null ? (RoofSection)roofProps.RoofSections[sectionIndex] : ((DormerShapeProperties)shapeProps).RoofSections[sectionIndex];
+                : roofProps != null ? roofProps.RoofSections[sectionIndex] : ((DormerShapeProperties)shapeProps).RoofSections[sectionIndex];
             Battens battens = ((Crease)section.RoofCreases[creaseIndex]).Battens;
             using (RoofBattensForm form = new RoofBattensForm())
             {
