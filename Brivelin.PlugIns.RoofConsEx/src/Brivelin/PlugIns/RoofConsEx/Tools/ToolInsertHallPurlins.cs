@@ -137,13 +137,13 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                 // Views are frozen during the rebuild and only re-enabled if this call actually
                 // disabled them, so an outer disable is not undone here.
                 enab = document.DisableAllViewMans(Brivelin.CyCore.ViewManEnableToggleFlags.UpdateViewsOnEnable);
-                var tes = baseObj as FenviVan.MelvaTix.Elements.Roof.BaseRoofShape;
-                if (tes != null)
+                var roofShape = baseObj as FenviVan.MelvaTix.Elements.Roof.BaseRoofShape;
+                if (roofShape != null)
                 {
-                    tes.ShapeProps.ClearBuffer();
+                    roofShape.ShapeProps.ClearBuffer();
                     // Element crease data is pushed into the shape structure before UpdateTree so
                     // the rebuilt geometry uses the edited values.
-                    tes.CopySectionPropertiesToTheRoofShapeStructure(tes.ShapeProps);
+                    roofShape.CopySectionPropertiesToTheRoofShapeStructure(roofShape.ShapeProps);
                 }
                 // NoUndo: this change is not recorded for undo.
                 baseObj.UpdateTree(Brivelin.CyCore.Document.UndoMode.NoUndo, null, false, true, false);

@@ -163,13 +163,13 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
             {
                 // Re-enable views only if this call disabled them.
                 enab = document.DisableAllViewMans(Brivelin.CyCore.ViewManEnableToggleFlags.UpdateViewsOnEnable);
-                var tes = baseObj as FenviVan.MelvaTix.Elements.Roof.BaseRoofShape;
-                if (tes != null)
+                var roofShape = baseObj as FenviVan.MelvaTix.Elements.Roof.BaseRoofShape;
+                if (roofShape != null)
                 {
-                    tes.ShapeProps.ClearBuffer();
+                    roofShape.ShapeProps.ClearBuffer();
                     // Edited crease data goes into the shape structure before UpdateTree rebuilds
                     // geometry.
-                    tes.CopySectionPropertiesToTheRoofShapeStructure(tes.ShapeProps);
+                    roofShape.CopySectionPropertiesToTheRoofShapeStructure(roofShape.ShapeProps);
                 }
                 // NoUndo: the edit is not recorded for undo.
                 baseObj.UpdateTree(Brivelin.CyCore.Document.UndoMode.NoUndo, null, false, true, false);
