@@ -529,28 +529,28 @@ namespace Brivelin.PlugIns.RoofConstruction
         /// <summary>
 		/// Called after a new document has been loaded.
 		/// </summary>
-		/// <param name="a">the document event args</param>
-        private void Document_Loaded(DocumentEventArgs a)
+		/// <param name="e">the document event args</param>
+        private void Document_Loaded(DocumentEventArgs e)
 		{
             // Removing the handler before adding it keeps one subscription per document even if
             // both events fire for the same document.
-            a.Document.ReroutePropertiesDialog -= Document_ReroutePropertiesDialog_OnReroute;
-            a.Document.ReroutePropertiesDialog += Document_ReroutePropertiesDialog_OnReroute;
+            e.Document.ReroutePropertiesDialog -= Document_ReroutePropertiesDialog_OnReroute;
+            e.Document.ReroutePropertiesDialog += Document_ReroutePropertiesDialog_OnReroute;
 		}
 
         /// <summary>
 		/// Called after a new document has been created.
 		/// </summary>
-		/// <param name="a">the document event args</param>
-        private void Document_Created(DocumentEventArgs a)
+		/// <param name="e">the document event args</param>
+        private void Document_Created(DocumentEventArgs e)
 		{
-            a.Document.ReroutePropertiesDialog -= Document_ReroutePropertiesDialog_OnReroute;
-            a.Document.ReroutePropertiesDialog += Document_ReroutePropertiesDialog_OnReroute;
+            e.Document.ReroutePropertiesDialog -= Document_ReroutePropertiesDialog_OnReroute;
+            e.Document.ReroutePropertiesDialog += Document_ReroutePropertiesDialog_OnReroute;
 		}
 
-		private void Document_ReroutePropertiesDialog_OnReroute(object a, ReroutePropertiesDialogEventArgs b)
+		private void Document_ReroutePropertiesDialog_OnReroute(object sender, ReroutePropertiesDialogEventArgs e)
 		{
-			BaseRoofShape.ReroutePropertiesDialog(b);
+			BaseRoofShape.ReroutePropertiesDialog(e);
 		}
 
 		#endregion
@@ -559,78 +559,78 @@ namespace Brivelin.PlugIns.RoofConstruction
 
 		#region Insert Roof
 
-		private static void RoofRectangle_OnClick(IView a, Guid b)
+		private static void RoofRectangle_OnClick(IView view, Guid toolID)
 		{
 			// Tools are started only in a graphic view that has a document.
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
-			Tool tool = new RoofToolRect(a.Document, a.ActiveFoil,
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
+			Tool tool = new RoofToolRect(view.Document, view.ActiveFoil,
                                          ResourceHelper.GetString("strRoofUndoText"),
                                          null,
                                          Tool.ExclusiveMode.Solo);
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
-		private static void RoofPolygon_OnClick(IView a, Guid b)
+		private static void RoofPolygon_OnClick(IView view, Guid toolID)
 		{
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
-			Tool tool = new RoofToolPoly(a.Document, a.ActiveFoil,
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
+			Tool tool = new RoofToolPoly(view.Document, view.ActiveFoil,
                                          ResourceHelper.GetString("strRoofUndoText"),
                                          null,
                                          Tool.ExclusiveMode.Solo);
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
-		private static void RoofOnePoint_OnClick(IView a, Guid b)
+		private static void RoofOnePoint_OnClick(IView view, Guid toolID)
 		{
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
-			Tool tool = new RoofToolOnePoint(a.Document, a.ActiveFoil,
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
+			Tool tool = new RoofToolOnePoint(view.Document, view.ActiveFoil,
                                          ResourceHelper.GetString("strRoofUndoText"));
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
         #endregion
 
 		#region Dormer
 
-		private static void DormerShapeOnePoint_OnClick(IView a, Guid b)
+		private static void DormerShapeOnePoint_OnClick(IView view, Guid toolID)
 		{
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
 			var dormerType = eDormerTypes.Gable;
             // The guid received here picks the shape. Any guid not listed in GetDormerType keeps
             // Gable.
-            dormerType = GetDormerType(b, dormerType);
-			Tool tool = new ToolDormerShapeOnePoint(a.Document, a.ActiveFoil,
+            dormerType = GetDormerType(toolID, dormerType);
+			Tool tool = new ToolDormerShapeOnePoint(view.Document, view.ActiveFoil,
                                                     ResourceHelper.GetString("DormerHow1"),
                                                     null,
                                                     Tool.ExclusiveMode.Solo,
                                                     dormerType);
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
-		private static void DormerShapeTwoPoints_OnClick(IView a, Guid b)
+		private static void DormerShapeTwoPoints_OnClick(IView view, Guid toolID)
 		{
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
 			var dormerType = eDormerTypes.Gable;
-            dormerType = GetDormerType(b, dormerType);
-			Tool tool = new DormerToolTwoPoint(a.Document, a.ActiveFoil,
+            dormerType = GetDormerType(toolID, dormerType);
+			Tool tool = new DormerToolTwoPoint(view.Document, view.ActiveFoil,
                                                ResourceHelper.GetString("DormerHow2Points"),
                                                null,
                                                Tool.ExclusiveMode.Solo,
                                                dormerType);
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
-		private static void DormerShapeRelative_OnClick(IView a, Guid b)
+		private static void DormerShapeRelative_OnClick(IView view, Guid toolID)
 		{
-			if (a == null || !a.IsGraphicView || a.Document == null) return;
+			if (view == null || !view.IsGraphicView || view.Document == null) return;
 			var dormerType = eDormerTypes.Gable;
-            dormerType = GetDormerType(b, dormerType);
-			Tool tool = new ToolDormerShapeRelative(a.Document, a.ActiveFoil,
+            dormerType = GetDormerType(toolID, dormerType);
+			Tool tool = new ToolDormerShapeRelative(view.Document, view.ActiveFoil,
                                                     ResourceHelper.GetString("strHowPlaceReference"),
                                                     null,
                                                     Tool.ExclusiveMode.Solo,
                                                     dormerType);
-			a.Document.ToolStack.Push(tool, true);
+			view.Document.ToolStack.Push(tool, true);
 		}
 
 		#endregion
