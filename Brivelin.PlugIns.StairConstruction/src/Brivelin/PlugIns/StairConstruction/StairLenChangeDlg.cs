@@ -18,7 +18,7 @@ namespace Brivelin.PlugIns.StairConstruction
 
 		public StairLenChangeDlg() => InitializeComponent();
 
-		private void BtnOK_Click(object e, System.EventArgs s) => DialogResult = System.Windows.Forms.DialogResult.OK;
+		private void BtnOK_Click(object sender, System.EventArgs e) => DialogResult = System.Windows.Forms.DialogResult.OK;
 
 		protected override void Dispose(bool disposing)
 		{
