@@ -149,9 +149,9 @@ namespace DortaRo.Common.Tools
         /// <summary>
         /// Forwards a call to the attached function
         /// </summary>
-        /// <param name="b"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnFinishForward(System.Object b, ToolEventSenderArgs e)
+        void OnFinishForward(System.Object sender, ToolEventSenderArgs e)
         {
             // A missing handler is logged as an error rather than thrown, so the tool goes on
             // without a listener.
@@ -164,15 +164,15 @@ namespace DortaRo.Common.Tools
             }
             // The handler runs on the caller's thread, and any exception from it reaches the base
             // tool method that raised it.
-            onFinish(b, e);
+            onFinish(sender, e);
         }
 
         /// <summary>
         /// Forwards a call to the attached function
         /// </summary>
-        /// <param name="b"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnActivateForward(System.Object b, ToolEventSenderArgs e)
+        void OnActivateForward(System.Object sender, ToolEventSenderArgs e)
         {
             // Same rule as OnFinishForward: with no subscriber the call logs an error and returns.
             if (onActivate == null)
@@ -182,16 +182,16 @@ namespace DortaRo.Common.Tools
                                         Brivelin.CyUtil.LoggingType.Error);
                 return;
             }
-            onActivate(b, e);
+            onActivate(sender, e);
         }
 
 
         /// <summary>
         ///  Forwards a call to the attached function
         /// </summary>
-        /// <param name="b"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnDeactivateForward(System.Object b, ToolEventSenderArgs e)
+        void OnDeactivateForward(System.Object sender, ToolEventSenderArgs e)
         {
             // Same rule as OnFinishForward: with no subscriber the call logs an error and returns.
             if (onDeactivate == null)
@@ -201,15 +201,15 @@ namespace DortaRo.Common.Tools
                                         Brivelin.CyUtil.LoggingType.Error);
                 return;
             }
-            onDeactivate(b, e);
+            onDeactivate(sender, e);
         }
 
         /// <summary>
         /// Forwards a call to the attached function
         /// </summary>
-        /// <param name="b"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnDatareceivedForward(System.Object b, ToolEventSenderArgs e)
+        void OnDatareceivedForward(System.Object sender, ToolEventSenderArgs e)
         {
             // Same rule as OnFinishForward: with no subscriber the call logs an error and returns.
             if (onDataReceived == null)
@@ -219,7 +219,7 @@ namespace DortaRo.Common.Tools
                                         Brivelin.CyUtil.LoggingType.Error);
                 return;
             }
-            onDataReceived(b, e);
+            onDataReceived(sender, e);
         }
         #endregion
         /// <summary>
