@@ -894,7 +894,7 @@ namespace Brivelin.PlugIns.RoofConsEx.RoofProfile.Preview
                     Vector2 direction = p2 - p1;
                     // The arrow is turned a quarter turn from the rafter direction and placed at
                     // the rafter's midpoint, 1.2 rafter heights long.
-                    double angle = System.Math.Atan2(direction.y, direction.x) - 1.5707963267948966;
+                    double angle = System.Math.Atan2(direction.y, direction.x) - Util.HalfPI;
                     Poly2 polyArrrow = ProfileUtil.CreateArrow(p3, angle, cr.Rafter.Height * 1.2, 0.5);
 
                     DrawPoly(polyArrrow, Color.Blue, true, PriorityRafter);
