@@ -83,7 +83,7 @@ namespace Brivelin.PlugIns.WindowList
             window.Materials = String.Empty;
             data.WindowList.Add(window);
 
-            WindowListReportWriter dialog = new WindowListReportWriter(data);
+            WindowListReportWriter writer = new WindowListReportWriter(data);
             // The search runs only after the user confirms, so it uses the search option chosen in
             // the dialog.
             if (data.ShowDialog() == DialogResult.OK)
