@@ -82,10 +82,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 
 		#region Internal Methods
 		/// <summary>
-		/// Internal method to handle interpolated points
+		/// Inserts a strip foundation from the start point to the new point
 		/// </summary>
 		/// <param name="newPoint">New point</param>
-		private void IP(Vector3 newPoint)
+		private void InsertStripFoundation(Vector3 newPoint)
 		{
 			// Cursor-controlled view managers are switched off while inserting and switched back
 			// on in finally only if this call disabled them.
@@ -181,7 +181,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 			// mode continues from the end point.
 			if (Count == 2)
 			{
-				IP(point);
+				InsertStripFoundation(point);
 				if (theCursorType == CursorType.TwoPoints)
 					Count = 0;
 				if (theCursorType == CursorType.TwoPointsSequenced)

@@ -33,7 +33,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
             }
             else
             {
-                this.T();
+                this.InitializeControls();
             }
         }
 
@@ -60,7 +60,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
         {
             base.PostInitialize();
 
-            this.T();
+            this.InitializeControls();
         }
 
 

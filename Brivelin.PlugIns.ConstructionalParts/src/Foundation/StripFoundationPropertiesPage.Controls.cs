@@ -10,7 +10,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
     public partial class StripFoundationPropertiesPage
     {
         /// <summary>Builds the page's controls: the designer's (<see cref="InitializeUI"/>), placed from the page's resources.</summary>
-        private void T()
+        private void InitializeControls()
         {
             this.InitializeUI();
         }
