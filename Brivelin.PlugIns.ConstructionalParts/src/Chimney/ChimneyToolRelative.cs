@@ -137,20 +137,20 @@ namespace Brivelin.PlugIns.ConstructionalParts.Chimney
 						{
 							// Code for intersection:
 							Triangle3List returnedList = new Triangle3List();
-							foreach (Poly3 yu in brc.TempGlobalTopCladdingSurfaceList)
+							foreach (Poly3 surface in brc.TempGlobalTopCladdingSurfaceList)
 							{
-								CyRoofSurface pol = yu as CyRoofSurface;
-								Plane yp = pol.GetPolygonPlane();
+								CyRoofSurface pol = surface as CyRoofSurface;
+								Plane surfacePlane = pol.GetPolygonPlane();
 								// The plane passes through the surface's first point, with the
 								// same normal, so window points can be projected onto it.
-								PlanePN pln = new PlanePN(pol.Points[0], yp.Normal);
+								PlanePN pln = new PlanePN(pol.Points[0], surfacePlane.Normal);
 								Poly3Ex poliWithHoles = new Poly3Ex();
 								poliWithHoles.AddPoly(pol.Clone() as Poly3);
 								if (pol.Holes != null)
 								{
-									foreach (Poly3 yd in pol.Holes)
+									foreach (Poly3 hole in pol.Holes)
 									{
-										poliWithHoles.AddHole(yd.Clone() as Poly3);
+										poliWithHoles.AddHole(hole.Clone() as Poly3);
 									}
 								}
 								if (((RoofCrease)brc.CreaseProperties.Data).RoofWindowList != null)
@@ -165,11 +165,11 @@ namespace Brivelin.PlugIns.ConstructionalParts.Chimney
 											// before projection, matching the cladding surfaces.
 											tpg.Transform(bw.Transformation.Matrix);
 											Poly3 inter = new Poly3();
-											foreach (Vector3 yg in tpg.Points)
+											foreach (Vector3 windowPoint in tpg.Points)
 											{
 												// Each window point is projected along the plane
 												// normal, so the hole lies in the surface plane.
-												Vector3 pt = pln.Intersection(yg, yg + pln.Normal);
+												Vector3 pt = pln.Intersection(windowPoint, windowPoint + pln.Normal);
 												inter.Points.Add(pt);
 											}
 											poliWithHoles.AddHole(inter);
