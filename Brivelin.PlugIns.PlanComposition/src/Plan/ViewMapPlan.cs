@@ -46,7 +46,7 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
         private bool m_fMouseLeftPlanChildSizeChange;
         /// <summary>
         /// Index of the frame handle last reported by FrameHitTest. It is -1 or negative when the
-        /// frame body was hit, not a handle. OnViewClick reads it to pick which corner of gu/gv
+        /// frame body was hit, not a handle. OnViewClick reads it to pick which corner of frameCorner1/frameCorner2
         /// becomes the resize target.
         /// </summary>
         private int m_playerSizeHit = -1;
@@ -131,10 +131,10 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
                     {
                         m_activePlanChild.IsSelected = false;
 
-                        Geom2D gt = m_activePlanChild.gt;
-                        if (gt != null) // 2D Geometry object child
+                        Geom2D geometry2D = m_activePlanChild.geometry2D;
+                        if (geometry2D != null) // 2D Geometry object child
                         {
-                            BBox2 exRect = gt.GetDrawingRect(ViewMan2D, this);
+                            BBox2 exRect = geometry2D.GetDrawingRect(ViewMan2D, this);
 
                             Point min2 = this.ViewManCtoDC(exRect.min);
                             Point max2 = this.ViewManCtoDC(exRect.max);
@@ -162,10 +162,10 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
                     {
                         m_activePlanChild.IsSelected = true;
 
-                        Geom2D gt = m_activePlanChild.gt;
-                        if (gt != null) // 2D Geometry object child
+                        Geom2D geometry2D = m_activePlanChild.geometry2D;
+                        if (geometry2D != null) // 2D Geometry object child
                         {
-                            BBox2 exRect = gt.GetDrawingRect(ViewMan2D, this);
+                            BBox2 exRect = geometry2D.GetDrawingRect(ViewMan2D, this);
 
                             Point min2 = this.ViewManCtoDC(exRect.min);
                             Point max2 = this.ViewManCtoDC(exRect.max);
@@ -565,9 +565,9 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
             {
                 Point mousePosition = new Point(e.X, e.Y);
 
-                if (ToolStack.IsEmpty && m_activePlanChild.gt != null) // Move or size the plan child
+                if (ToolStack.IsEmpty && m_activePlanChild.geometry2D != null) // Move or size the plan child
                 {
-                    if (m_activePlanChild.gt.FrameHitTest(this, mousePosition, ref m_playerSizeHit))
+                    if (m_activePlanChild.geometry2D.FrameHitTest(this, mousePosition, ref m_playerSizeHit))
                     {
                         if (m_playerSizeHit >= 0) // Size handle hit
                         {
@@ -658,30 +658,30 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
                 ActivePlanChild = null; // Deselect active plan child to layout coordinates
 
                 Vector3 size = new Vector3();
-                size.z = activePlanChild.gu.z;
+                size.z = activePlanChild.frameCorner1.z;
 
-                // Each handle index picks one corner from the gu/gv extremes. The opposite corner
+                // Each handle index picks one corner from the frameCorner1/frameCorner2 extremes. The opposite corner
                 // stays fixed, so handle 0 drags the max-x/max-y corner and handle 2 drags the
                 // min-x/min-y corner.
                 if (m_playerSizeHit == 0)
                 {
-                    size.x = Math.Max(activePlanChild.gu.x, activePlanChild.gv.x);
-                    size.y = Math.Max(activePlanChild.gu.y, activePlanChild.gv.y);
+                    size.x = Math.Max(activePlanChild.frameCorner1.x, activePlanChild.frameCorner2.x);
+                    size.y = Math.Max(activePlanChild.frameCorner1.y, activePlanChild.frameCorner2.y);
                 }
                 else if (m_playerSizeHit == 1)
                 {
-                    size.x = Math.Max(activePlanChild.gu.x, activePlanChild.gv.x);
-                    size.y = Math.Min(activePlanChild.gu.y, activePlanChild.gv.y);
+                    size.x = Math.Max(activePlanChild.frameCorner1.x, activePlanChild.frameCorner2.x);
+                    size.y = Math.Min(activePlanChild.frameCorner1.y, activePlanChild.frameCorner2.y);
                 }
                 else if (m_playerSizeHit == 2)
                 {
-                    size.x = Math.Min(activePlanChild.gu.x, activePlanChild.gv.x);
-                    size.y = Math.Min(activePlanChild.gu.y, activePlanChild.gv.y);
+                    size.x = Math.Min(activePlanChild.frameCorner1.x, activePlanChild.frameCorner2.x);
+                    size.y = Math.Min(activePlanChild.frameCorner1.y, activePlanChild.frameCorner2.y);
                 }
                 else
                 {
-                    size.x = Math.Min(activePlanChild.gu.x, activePlanChild.gv.x);
-                    size.y = Math.Max(activePlanChild.gu.y, activePlanChild.gv.y);
+                    size.x = Math.Min(activePlanChild.frameCorner1.x, activePlanChild.frameCorner2.x);
+                    size.y = Math.Max(activePlanChild.frameCorner1.y, activePlanChild.frameCorner2.y);
                 }
 
                 // Execute plan child size tool
@@ -857,10 +857,10 @@ namespace Brivelin.PlugIns.PlanComposition.Plan
             if (m_activePlanChild != null) // Deselect active plan child
             {
                 Rectangle invalidateRect;
-                Geom2D gt = m_activePlanChild.gt;
-                if (gt != null) // 2D Geometry object child
+                Geom2D geometry2D = m_activePlanChild.geometry2D;
+                if (geometry2D != null) // 2D Geometry object child
                 {
-                    BBox2 exRect = gt.GetDrawingRect(ViewMan2D, this);
+                    BBox2 exRect = geometry2D.GetDrawingRect(ViewMan2D, this);
 
                     Point min2 = this.ViewManCtoDC(exRect.min);
                     Point max2 = this.ViewManCtoDC(exRect.max);

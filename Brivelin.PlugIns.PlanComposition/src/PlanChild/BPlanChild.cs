@@ -26,11 +26,11 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 		protected Guid viewFoilGuid;
 		protected Guid activeFoilGuid;
 
-		public Geom2D gt;
-		public Vector3 gu;
-		public Vector3 gv;
-		public BView gw;
-		public ViewMan gy;
+		public Geom2D geometry2D;
+		public Vector3 frameCorner1;
+		public Vector3 frameCorner2;
+		public BView childFoil;
+		public ViewMan childViewManager;
 
 		protected BPlanChild(Document doc, Vector3 p1, Vector3 p2, ViewMapPlan viewMapPlan)
 			: base(doc)

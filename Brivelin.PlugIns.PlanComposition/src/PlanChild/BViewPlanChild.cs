@@ -58,7 +58,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  if(viewFoil!=null)
  {foreach(Brivelin.CyCore.IBaseObject bo in viewFoil.BaseObjectList)
  {BPlanChild plc=bo as BPlanChild;
- if(plc!=null&&plc.gw==this)return viewMan.Contains(plc.ViewMapChild);
+ if(plc!=null&&plc.childFoil==this)return viewMan.Contains(plc.ViewMapChild);
  }}return false;
  }return false;
  }public override System.Drawing.Image CreateTreeImage()
@@ -114,7 +114,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  }}}}}}public Brivelin.CyMath.Plane ChildViewPlane
  {get
  {if(this.PlanChild!=null)
- {ViewMan2D man2D=this.PlanChild.gy as ViewMan2D;if(man2D==null)return new Brivelin.CyMath.Plane();return man2D.ViewPlane;
+ {ViewMan2D man2D=this.PlanChild.childViewManager as ViewMan2D;if(man2D==null)return new Brivelin.CyMath.Plane();return man2D.ViewPlane;
  }return new Brivelin.CyMath.Plane();
  }}}
 }
