@@ -51,7 +51,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  if(this.PlanChild!=null&&this.PlanChild.ViewMapChild!=null)
  {if(this.PlanChild.ViewMapChild.ViewMan==viewMan)return true;return false;
  }if(this.View==null)return false;
- if(this.View.ViewMap is b.d)return viewMan.Contains(view.ViewMap);
+ if(this.View.ViewMap is ChildFoilViewMap)return viewMan.Contains(view.ViewMap);
  // For a plan map, the foil is visible only through a matching plan child found in the plan foil.
  if(this.View.ViewMap is Brivelin.PlugIns.PlanComposition.Plan.ViewMapPlan)
  {Brivelin.PlugIns.PlanComposition.Plan.BViewPlan viewFoil=this.View.ViewMap.ViewFoil as Brivelin.PlugIns.PlanComposition.Plan.BViewPlan;
