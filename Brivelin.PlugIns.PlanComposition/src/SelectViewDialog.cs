@@ -28,11 +28,11 @@ namespace Brivelin.PlugIns.PlanComposition
 		private IViewMap selViewMap;
 
 		/// <summary>
-		/// thw and tww hold the preview's client height and width, captured once in InitDialog.
+		/// previewHeight and previewWidth hold the preview's client height and width, captured once in InitDialog.
 		/// They stay the fitting bounds even after the preview is later resized to a smaller port.
 		/// </summary>
-		private int thw;
-		private int tww;
+		private int previewHeight;
+		private int previewWidth;
 
 		#region Constructors
 
@@ -103,8 +103,8 @@ namespace Brivelin.PlugIns.PlanComposition
 				viewMaps = new IViewMap[lbxViews.Items.Count];
 			}
 
-			thw = viewPreview.ClientRectangle.Height;
-			tww = viewPreview.ClientRectangle.Width;
+			previewHeight = viewPreview.ClientRectangle.Height;
+			previewWidth = viewPreview.ClientRectangle.Width;
 		}
 
 		private void SelectViewDialog_FinishedDialog(object sender, CyFinishDialogEventArgs e)
@@ -154,34 +154,34 @@ namespace Brivelin.PlugIns.PlanComposition
 						viewMap.ActiveFoil = vw.ViewMap.ActiveFoil;
 					}
 
-					Rectangle pvPort = new Rectangle(0, 0, tww, thw);
+					Rectangle pvPort = new Rectangle(0, 0, previewWidth, previewHeight);
 					if (vw.ViewMap.ViewForm != null)
 					{
 						// This is the width/height ratio of the source view. For example, 400x200
-						// gives 2, so with tww = 142 the port becomes 142x71. A ratio of 0.5 with
-						// thw = 142 gives a width of 71.
-						float vvh = (float)vw.ViewMap.ViewForm.ClientRectangle.Width / (float)vw.ViewMap.ViewForm.ClientRectangle.Height;
-						if (vvh > 1)
+						// gives 2, so with previewWidth = 142 the port becomes 142x71. A ratio of 0.5 with
+						// previewHeight = 142 gives a width of 71.
+						float viewAspectRatio = (float)vw.ViewMap.ViewForm.ClientRectangle.Width / (float)vw.ViewMap.ViewForm.ClientRectangle.Height;
+						if (viewAspectRatio > 1)
 						{
-							pvPort.Height = (int)((float)tww / vvh);
-							if (pvPort.Height > thw)
+							pvPort.Height = (int)((float)previewWidth / viewAspectRatio);
+							if (pvPort.Height > previewHeight)
 							{
-								pvPort.Height = thw;
-								pvPort.Width = (int)((float)thw * vvh);
+								pvPort.Height = previewHeight;
+								pvPort.Width = (int)((float)previewHeight * viewAspectRatio);
 							}
 						}
-						else if (vvh < 1)
+						else if (viewAspectRatio < 1)
 						{
-							pvPort.Width = (int)((float)thw * vvh);
-							if (pvPort.Width > tww)
+							pvPort.Width = (int)((float)previewHeight * viewAspectRatio);
+							if (pvPort.Width > previewWidth)
 							{
-								pvPort.Width = tww;
-								pvPort.Height = (int)((float)tww / vvh);
+								pvPort.Width = previewWidth;
+								pvPort.Height = (int)((float)previewWidth / viewAspectRatio);
 							}
 						}
 						else
 						{
-							pvPort.Width = pvPort.Height = Math.Min(tww, thw);
+							pvPort.Width = pvPort.Height = Math.Min(previewWidth, previewHeight);
 						}
 					}
 
