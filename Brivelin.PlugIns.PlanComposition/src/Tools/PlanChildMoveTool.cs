@@ -21,12 +21,12 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 		/// <summary>
 		/// Width of plan-child.
 		/// </summary>
-		readonly double w;
+		readonly double width;
 
 		/// <summary>
 		/// Height of plan-child.
 		/// </summary>
-		readonly double h;
+		readonly double height;
 
 		/// <summary>
 		/// Center of the plan-child.
@@ -50,18 +50,18 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 			Vector3 pcMin = planChild.PCMin;
 			Vector3 pcMax = planChild.PCMax;
 			// Abs keeps the size positive even if PCMin and PCMax are not ordered. For example,
-			// PCMin (2,1) and PCMax (10,5) give w = 8, h = 4 and center (6,3).
-			w = Util.Abs(pcMax.x - pcMin.x);
-			h = Util.Abs(pcMax.y - pcMin.y);
-			center = new Vector3(pcMin.x + w * .5, pcMin.y + h * .5, pcMin.z);
+			// PCMin (2,1) and PCMax (10,5) give width = 8, height = 4 and center (6,3).
+			width = Util.Abs(pcMax.x - pcMin.x);
+			height = Util.Abs(pcMax.y - pcMin.y);
+			center = new Vector3(pcMin.x + width * .5, pcMin.y + height * .5, pcMin.z);
 
 			// create a cursor box
-			Vector3 ll = new Vector3(-w * .5, -h * .5, pcMin.z);
+			Vector3 ll = new Vector3(-width * .5, -height * .5, pcMin.z);
 			// The corners are relative to the center, so the cursor box is centered on the pointer
 			// at the plan-child's base height.
-			Vector3 lr = new Vector3(w * .5, -h * .5, pcMin.z);
-			Vector3 ur = new Vector3(w * .5, h * .5, pcMin.z);
-			Vector3 ul = new Vector3(-w * .5, h * .5, pcMin.z);
+			Vector3 lr = new Vector3(width * .5, -height * .5, pcMin.z);
+			Vector3 ur = new Vector3(width * .5, height * .5, pcMin.z);
+			Vector3 ul = new Vector3(-width * .5, height * .5, pcMin.z);
 			Cursor.Lines3DAddLine(new Line3(ll, lr));
 			Cursor.Lines3DAddLine(new Line3(lr, ur));
 			Cursor.Lines3DAddLine(new Line3(ur, ul));

@@ -25,12 +25,12 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 		/// <summary>
 		/// Width of plan-child to be created.
 		/// </summary>
-		readonly double w;
+		readonly double width;
 
 		/// <summary>
 		/// Height of plan-child to be created.
 		/// </summary>
-		readonly double h;
+		readonly double height;
 
 		/// <summary>
 		/// Constructor.
@@ -48,22 +48,22 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 			// Cursor is a box with the extensions of the whole plan-child
 			Vector2 vpMin, vpMax;
 			viewMap.ViewPortViewManC(out vpMin, out vpMax);
-			this.w = Util.Abs(vpMax.x - vpMin.x);
-			this.h = Util.Abs(vpMax.y - vpMin.y);
+			this.width = Util.Abs(vpMax.x - vpMin.x);
+			this.height = Util.Abs(vpMax.y - vpMin.y);
 
 			double zoom = viewMap.ViewMan2D.Scale;
 			double initZoom = ((ViewMan2D)this.StartViewMap.ViewMan).Scale;
 			// The frame size is converted from the shown view's scale to the plan's scale. For
-			// example, a viewport width of 10 at Scale 100 placed into a plan at Scale 50 gives w
+			// example, a viewport width of 10 at Scale 100 placed into a plan at Scale 50 gives width
 			// = 5.
-			w = w / zoom * initZoom;
-			h = h / zoom * initZoom;
+			width = width / zoom * initZoom;
+			height = height / zoom * initZoom;
 
 			// create a cursor box
-			Vector3 ll = new Vector3(-w * .5, -h * .5, 0);
-			Vector3 lr = new Vector3(w * .5, -h * .5, 0);
-			Vector3 ur = new Vector3(w * .5, h * .5, 0);
-			Vector3 ul = new Vector3(-w * .5, h * .5, 0);
+			Vector3 ll = new Vector3(-width * .5, -height * .5, 0);
+			Vector3 lr = new Vector3(width * .5, -height * .5, 0);
+			Vector3 ur = new Vector3(width * .5, height * .5, 0);
+			Vector3 ul = new Vector3(-width * .5, height * .5, 0);
 			Cursor.Lines3DAddLine(new Line3(ll, lr));
 			Cursor.Lines3DAddLine(new Line3(lr, ur));
 			Cursor.Lines3DAddLine(new Line3(ur, ul));
@@ -112,10 +112,10 @@ namespace Brivelin.PlugIns.PlanComposition.Tools
 			base.TransferPoint(point);
 
 			Vector3 pos = point + ToggleOffset;
-			// p1 and p2 are the lower-left and upper-right corners of a w by h box centered on the
+			// p1 and p2 are the lower-left and upper-right corners of a width by height box centered on the
 			// placed point.
-			Vector3 p1 = new Vector3(pos.x - w * .5, pos.y - h * .5, pos.z);
-			Vector3 p2 = new Vector3(pos.x + w * .5, pos.y + h * .5, pos.z);
+			Vector3 p1 = new Vector3(pos.x - width * .5, pos.y - height * .5, pos.z);
+			Vector3 p2 = new Vector3(pos.x + width * .5, pos.y + height * .5, pos.z);
 
 			// Add new plan child
 			BPlanChild2D plnchl = new BPlanChild2D(Document, p1, p2, viewMap, this.startViewMap as ViewMapPlan);
