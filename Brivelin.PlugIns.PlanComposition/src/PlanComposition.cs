@@ -292,16 +292,16 @@ namespace Brivelin.PlugIns.PlanComposition
 				// the name becomes "<strPlan> 3".
 				if (string.IsNullOrEmpty(viewName))
 				{
-					int num = 1;
+					int planNumber = 1;
 					foreach (ViewMan viewMan in document.ViewManContainer)
 					{
 						if (viewMan is ViewManPlan)
 						{
-							num++;
+							planNumber++;
 						}
 					}
 					viewName = ResourceHelper.GetString("strPlan");
-					viewName = viewName + " " + num;
+					viewName = viewName + " " + planNumber;
 				}
 				BasePropertiesCollList basePropertiesCollList = new BasePropertiesCollList(null, 2);
 				ViewPlanProperties viewPlanProperties = new ViewPlanProperties();
@@ -477,10 +477,10 @@ namespace Brivelin.PlugIns.PlanComposition
 		/// </summary>
 		private static void OnActivePlanChildChanged(ViewMapPlan sender, BPlanChild activePlanChild)
 		{
-			bool flag = activePlanChild != null;
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, !flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, !flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, flag);
+			bool hasActiveChild = activePlanChild != null;
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, !hasActiveChild);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, !hasActiveChild);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, hasActiveChild);
 		}
 		private static void OnActiveViewChanged(ViewEventArgs e)
 		{
@@ -492,18 +492,18 @@ namespace Brivelin.PlugIns.PlanComposition
 		/// </summary>
 		private static void UpdateToolStates(IView view)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool canPlace = false;
+			bool canDelete = false;
 			if (view != null)
 			{
 				ViewMapPlan viewMapPlan = view.ViewMap as ViewMapPlan;
 				ViewMapPlanChildSetParent viewMapPlanChildSetParent = view.ViewMap as ViewMapPlanChildSetParent;
-				flag = (viewMapPlan != null);
-				flag2 = ((viewMapPlan != null && viewMapPlan.ActivePlanChild != null) || viewMapPlanChildSetParent != null);
+				canPlace = (viewMapPlan != null);
+				canDelete = ((viewMapPlan != null && viewMapPlan.ActivePlanChild != null) || viewMapPlanChildSetParent != null);
 			}
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, flag2);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, canPlace);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, canPlace);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, canDelete);
 		}
 		private void OnHelpMenuEntry(IView activeView, string menuEntry)
 		{
