@@ -127,14 +127,14 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 
 			// Redraws are held while inserting and turned back on only if they were on before. The
 			// finally block restores them even when the insert throws.
-			bool flag = document.DisableAllViewMans(ViewManEnableToggleFlags.CallRedraw);
+			bool toggleViewMans = document.DisableAllViewMans(ViewManEnableToggleFlags.CallRedraw);
 			try
 			{
 				document.InsertExclusively(casementObject, currentViewMap, undoText);
 			}
 			finally
 			{
-				if (flag)
+				if (toggleViewMans)
 				{
 					document.EnableAllViewMans(true);
 				}

@@ -33,38 +33,38 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 					continue;
 				}
 
-				int n3 = rasterObject.RasterReference.FieldsX.Count;
-				int n4 = rasterObject.RasterReference.FieldsY.Count;
+				int fieldCountX = rasterObject.RasterReference.FieldsX.Count;
+				int fieldCountY = rasterObject.RasterReference.FieldsY.Count;
 
 				// With n fields on an axis there are n+1 boundaries. For example, 2 by 3 fields
 				// give 12 nodes: the origin, the X axis, the Y axis, then the interior grid.
-				rasterPoints = new Vector3List((n3 + 1)*(n4 + 1));
+				rasterPoints = new Vector3List((fieldCountX + 1)*(fieldCountY + 1));
 				rasterPoints.Add(new Vector3(0.0, 0.0, 0.0));
 
-				double num3 = 0.0;
-				double num4 = 0.0;
+				double x = 0.0;
+				double y = 0.0;
 
-				for (int i = 0; i < n3; i++)
+				for (int i = 0; i < fieldCountX; i++)
 				{
-					num3 += rasterObject.RasterReference.FieldsX[i];
-					rasterPoints.Add(new Vector3(num3, 0.0, 0.0));
+					x += rasterObject.RasterReference.FieldsX[i];
+					rasterPoints.Add(new Vector3(x, 0.0, 0.0));
 				}
 
-				for (int i = 0; i < n4; i++)
+				for (int i = 0; i < fieldCountY; i++)
 				{
-					num4 += rasterObject.RasterReference.FieldsY[i];
-					rasterPoints.Add(new Vector3(0.0, num4, 0.0));
+					y += rasterObject.RasterReference.FieldsY[i];
+					rasterPoints.Add(new Vector3(0.0, y, 0.0));
 				}
 
-				num3 = 0.0;
-				for (int i = 0; i < n3; i++)
+				x = 0.0;
+				for (int i = 0; i < fieldCountX; i++)
 				{
-					num3 += rasterObject.RasterReference.FieldsX[i];
-					num4 = 0.0;
-					for (int j = 0; j < n4; j++)
+					x += rasterObject.RasterReference.FieldsX[i];
+					y = 0.0;
+					for (int j = 0; j < fieldCountY; j++)
 					{
-						num4 += rasterObject.RasterReference.FieldsY[j];
-						rasterPoints.Add(new Vector3(num3, num4, 0.0));
+						y += rasterObject.RasterReference.FieldsY[j];
+						rasterPoints.Add(new Vector3(x, y, 0.0));
 					}
 				}
 

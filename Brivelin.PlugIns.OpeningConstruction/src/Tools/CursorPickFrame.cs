@@ -64,32 +64,32 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 
 				// Here, unlike the parallel cursor, the point is not converted with WCtoViewManC.
 				// World and view-manager coordinates are assumed to match in this view.
-				Vector2 vector21 = new Vector2(parameterTool.Points[0]);
+				Vector2 startPoint = new Vector2(parameterTool.Points[0]);
 
-				foreach (Vector2 vector22 in viewConstruction.Construction.Frame.Shape.Contour.Points)
+				foreach (Vector2 contourPoint in viewConstruction.Construction.Frame.Shape.Contour.Points)
 				{
-					if (!vector22.NearEqual(vector21))
+					if (!contourPoint.NearEqual(startPoint))
 					{
-						gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(vector22 + crossOffsetTopLeft), viewMap2D.ViewManCtoDC(vector22 + crossOffsetBottomRight));
-						gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(vector22 + crossOffsetBottomLeft), viewMap2D.ViewManCtoDC(vector22 + crossOffsetTopRight));
+						gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(contourPoint + crossOffsetTopLeft), viewMap2D.ViewManCtoDC(contourPoint + crossOffsetBottomRight));
+						gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(contourPoint + crossOffsetBottomLeft), viewMap2D.ViewManCtoDC(contourPoint + crossOffsetTopRight));
 					}
 				}
 
-				Vector2 vector23 = new Vector2(point);
-				Vector2 vector24 = vector23 - vector21;
+				Vector2 endPoint = new Vector2(point);
+				Vector2 delta = endPoint - startPoint;
 
 				// The larger displacement picks the axis. On a tie, for example dx = dy = 1, the
 				// line is locked vertically.
-				if (Brivelin.CyMath.Util.Abs(vector24.x) > Brivelin.CyMath.Util.Abs(vector24.y))
+				if (Brivelin.CyMath.Util.Abs(delta.x) > Brivelin.CyMath.Util.Abs(delta.y))
 				{
-					vector23.y = vector21.y;
+					endPoint.y = startPoint.y;
 				}
 				else
 				{
-					vector23.x = vector21.x;
+					endPoint.x = startPoint.x;
 				}
 
-				gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(vector21), viewMap2D.ViewManCtoDC(vector23));
+				gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(startPoint), viewMap2D.ViewManCtoDC(endPoint));
 			}
 		}
 

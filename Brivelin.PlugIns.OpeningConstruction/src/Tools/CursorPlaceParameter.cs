@@ -51,18 +51,18 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 
 				// This needs at least two points in the tool; the cursor is expected only after
 				// the second pick.
-				Vector2 vector2 = new Vector2(viewMan2D.WCtoViewManC(parameterTool.Points[0]));
-				Vector2 vector3 = new Vector2(viewMan2D.WCtoViewManC(parameterTool.Points[1]));
-				Vector2 vector4 = vector3.SubtractNormalized(vector2);
-				Vector2 vector5 = new Vector2(viewMan2D.WCtoViewManC(point));
-				Vector2 vector6 = vector4.Perpendiculared();
-				vector6.Normalize();
+				Vector2 start = new Vector2(viewMan2D.WCtoViewManC(parameterTool.Points[0]));
+				Vector2 end = new Vector2(viewMan2D.WCtoViewManC(parameterTool.Points[1]));
+				Vector2 direction = end.SubtractNormalized(start);
+				Vector2 cursorPoint = new Vector2(viewMan2D.WCtoViewManC(point));
+				Vector2 normal = direction.Perpendiculared();
+				normal.Normalize();
 
-				Line2 line = new Line2(vector2, vector3);
+				Line2 line = new Line2(start, end);
 				// The distance has no sign. The guide is always shifted along one fixed
 				// perpendicular, so it can land on the side opposite the cursor.
-				double num = line.GetDistanceTo(vector5);
-				line.Translate(vector6*num);
+				double distance = line.GetDistanceTo(cursorPoint);
+				line.Translate(normal*distance);
 
 				gdiXorDrawing.DrawLine(viewMap2D.ViewManCtoDC(line.p1), viewMap2D.ViewManCtoDC(line.p2));
 			}

@@ -135,14 +135,14 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tools
 
 			// Redraws are held while inserting and turned back on only if they were on before,
 			// even on failure.
-			bool flag = document.DisableAllViewMans(ViewManEnableToggleFlags.CallRedraw);
+			bool toggleViewMans = document.DisableAllViewMans(ViewManEnableToggleFlags.CallRedraw);
 			try
 			{
 				document.InsertExclusively(elementObject, currentViewMap, undoText);
 			}
 			finally
 			{
-				if (flag)
+				if (toggleViewMans)
 				{
 					document.EnableAllViewMans(true);
 				}
