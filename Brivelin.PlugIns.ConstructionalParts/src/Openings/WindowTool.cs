@@ -192,7 +192,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 			// View updates are suspended for the whole insertion, and the finally block re-enables
 			// them only if this call disabled them, so an outer caller's suspension is left in
 			// place.
-			bool flag = base.document.DisableAllViewMans((ViewManEnableToggleFlags)3);
+			bool toggleViewMans = base.document.DisableAllViewMans((ViewManEnableToggleFlags)3);
 			try
 			{
 				base.document.DocUndoManager.OpenEntry(UndoManager.UndoType.Undo, undoText);
@@ -206,15 +206,15 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 				baseWindow.Transformation.RotateZ(baseWindow.RefNormalRotationZ);
 				baseWindow.Transformation.Move(currentPoint + base.ToggleOffset);
 				baseWindow.ValidateMeasureText(false);
-				bool flag2 = false;
+				bool hasSillText = false;
 				if (sillText != null)
 				{
-					flag2 = true;
+					hasSillText = true;
 				}
 				TextProperties textProperties;
 				// A sill text passed in from an existing window supplies the style, text and
 				// auto-text; without one, the stored defaults for BSillText are used.
-				if (flag2)
+				if (hasSillText)
 				{
 					textProperties = new Brivelin.CyCore.Text.TextProperties(sillText.TextProps);
 				}
@@ -230,7 +230,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 				if (windowRepresentationProps != null && windowRepresentationProps.ShowSillText)
 				{
 					bSillText = new BSillText(base.document, baseWindow, base.currentViewMap.View, textProperties);
-					if (flag2)
+					if (hasSillText)
 					{
 						bSillText.TextProps.Text = sillText.TextProps.Text;
 						bSillText.ChildTextProps.AutoText = sillText.ChildTextProps.AutoText;
@@ -263,7 +263,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 			}
 			finally
 			{
-				if (flag)
+				if (toggleViewMans)
 				{
 					base.document.EnableAllViewMans(true);
 				}

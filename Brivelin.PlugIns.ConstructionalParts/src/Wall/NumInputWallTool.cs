@@ -117,7 +117,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
 
             // All walls are taken out of the views, edited and reinserted with redrawing disabled;
             // the finally block re-enables views only if this call was the one that disabled them.
-            bool flag = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
+            bool toggleViewMans = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
             try
             {
                 for (int i = 0; i < this.ownerTool.Walls.Count; i++)
@@ -127,9 +127,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 // The change is applied as a delta along the wall direction, e.g. 4.0 to 5.5 moves
                 // p2 forward by 1.5 and shifts every later wall by the same 1.5, so the chain
                 // stays connected.
-                double num = newLength - this.GetCurrentLength();
+                double lengthChange = newLength - this.GetCurrentLength();
 
-                this.currentWall.CenterLine.p2 = this.currentWall.CenterLine.p2 + num * this.currentWall.Direction;
+                this.currentWall.CenterLine.p2 = this.currentWall.CenterLine.p2 + lengthChange * this.currentWall.Direction;
                 // Length is recomputed from the moved end points instead of being set to
                 // newLength, because for Left or Right the typed value measures a side, not the
                 // centre line.
@@ -142,7 +142,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 {
                     if (this.ownerTool.Walls[j] != this.currentWall)
                     {
-                        this.ownerTool.Walls[j].Move(this.currentWall.Direction * num, false);
+                        this.ownerTool.Walls[j].Move(this.currentWall.Direction * lengthChange, false);
                     }
                 }
                 BaseObjectCollList baseObjectCollList = new BaseObjectCollList();
@@ -158,7 +158,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             }
             finally
             {
-                if (flag)
+                if (toggleViewMans)
                 {
                     base.Document.EnableAllViewMans(true);
                 }
@@ -170,7 +170,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
         /// </summary>
         public void SetCurrentAngle(double angle)
         {
-            bool flag = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
+            bool toggleViewMans = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
             try
             {
                 for (int i = 0; i < this.ownerTool.Walls.Count; i++)
@@ -265,7 +265,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             }
             finally
             {
-                if ( flag )
+                if ( toggleViewMans )
                 {
                     base.Document.EnableAllViewMans(true);
                 }
@@ -284,7 +284,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
 
             var first_wall = OwnerTool.Walls[0];
             var last_wall = OwnerTool.Walls[OwnerTool.Walls.Count - 1];
-            bool flag = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
+            bool toggleViewMans = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
             try
             {
                 for ( int i = 0; i < this.ownerTool.Walls.Count; i++ )
@@ -426,7 +426,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             }
             finally
             {
-                if ( flag )
+                if ( toggleViewMans )
                 {
                     base.Document.EnableAllViewMans(true);
                 }
@@ -498,7 +498,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             }
             if (this.ownerTool.Walls.Count > 0)
             {
-                bool flag = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
+                bool toggleViewMans = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
                 this.currentWall.AddWallSideLine(WallSideNumInput.Inactive, true);
                 try
                 {
@@ -523,7 +523,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 }
                 finally
                 {
-                    if ( flag )
+                    if ( toggleViewMans )
                     {
                         base.Document.EnableAllViewMans(true);
                     }

@@ -53,8 +53,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             {
                 return Tool.Result.Successful;
             }
-            bool flag = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
-            bool flag2 = CyAEC.AECManager.DisableClipping();
+            bool toggleViewMans = base.Document.DisableAllViewMans(ViewManEnableToggleFlags.Redrawing);
+            bool toggleClipping = CyAEC.AECManager.DisableClipping();
             try
             {
                 // Children are cloned before the wall is removed, because removal takes the
@@ -87,21 +87,21 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 this.document.Insert(baseWall2,foil,Document.UndoMode.EntireGlobalAction);
                 foreach (IAECElement aecelement in aecelementList)
                 {
-                    AECElement aecelement2 = aecelement as AECElement;
-                    if ( aecelement2 != null )
+                    AECElement childElement = aecelement as AECElement;
+                    if ( childElement != null )
                     {
                         // An opening goes to the first piece only if its origin lies on that
                         // piece's centre line; all others, including any off both lines, go to the
                         // second piece.
-                        if ( baseWall.CenterLine.OnLineSegment(aecelement2.Transformation.Matrix.Origin) )
+                        if ( baseWall.CenterLine.OnLineSegment(childElement.Transformation.Matrix.Origin) )
                         {
-                            baseWall.AddChildElement(aecelement2, false);
+                            baseWall.AddChildElement(childElement, false);
                         }
                         else
                         {
-                            baseWall2.AddChildElement(aecelement2, false);
+                            baseWall2.AddChildElement(childElement, false);
                         }
-                        this.document.Insert(aecelement2,foil,Document.UndoMode.EntireGlobalAction);
+                        this.document.Insert(childElement,foil,Document.UndoMode.EntireGlobalAction);
                     }
                 }
                 this.document.DocUndoManager.CloseEntry();
@@ -110,7 +110,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             {
                 // Clipping is re-enabled and recomputed only if this call disabled it; failures
                 // are logged, not thrown, so the view re-enable below still runs.
-                if ( flag2 )
+                if ( toggleClipping )
                 {
                     try
                     {
@@ -122,7 +122,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                         Logging.Log(this,e);
                     }
                 }
-                if ( flag )
+                if ( toggleViewMans )
                 {
                     this.document.EnableAllViewMans(true);
                 }
