@@ -39,7 +39,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 		public FoundationToolPolygon(Document doc, BFoil foil, String undoText, FoundationType type, Tool.ExclusiveMode exclusiveMode) : base(doc, foil, undoText, null, exclusiveMode, PolyType.ClosedPolygon)
 		{
 			// Using base properties
-			props = (BasePropertiesCollList)Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
+			props = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
 			// An empty registry means no defaults exist. The fallback builds a foundation and
 			// layout property set of the requested type and logs a warning.
 			if (props.Count == 0)

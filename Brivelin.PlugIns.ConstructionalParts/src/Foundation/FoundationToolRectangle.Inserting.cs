@@ -38,7 +38,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 		{
 			// Using base properties
 			adjustAtObjectFlags = SnapOnObjectFlags.PlanningObjects | SnapOnObjectFlags.Sketch;
-			props = (BasePropertiesCollList)Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
+			props = Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
 			if (props.Count == 0)
 			{
 				Logging.Log(this, "FoundationToolRectangle", "No base properties registered!", LoggingType.Warning);

@@ -117,7 +117,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Layer {
           if (layer != null) {
             // Only width and load bearing are written back here. numWidth is limited to 0.001–10,
             // so a stored width is never zero or negative.
-            layer.Width = (double)numWidth.Value;
+            layer.Width = numWidth.Value;
             layer.LoadBearing = chkLoadBearing.Checked;
             LayoutProperties.UpdateLayoutChanges();
           }
