@@ -339,7 +339,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Objects
          }
          if (casement is CasementArch)
          {
-            if (((CasementArch)(casement as CasementArch)).ArchType == ArchType.Pointed)
+            if ((casement as CasementArch).ArchType == ArchType.Pointed)
                return 5;
             else
                return 3;
