@@ -34,8 +34,7 @@ namespace Brivelin.PlugIns.ConstructionalParts
             }
 
             // The caller gets its own new Bitmap and may dispose it without touching the resource.
-            var copy = new Bitmap(image);
-            return copy;
+            return new Bitmap(image);
         }
 
         public static string GetString(string name)

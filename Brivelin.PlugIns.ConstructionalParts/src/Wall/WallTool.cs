@@ -138,8 +138,7 @@ using Brivelin.CyUtil.Windows.Forms;
         {
             if (!numericRefinish)
             {
-                Tool.Result result = base.Finish(aborted);
-                return result;
+                return base.Finish(aborted);
             }
             // Numeric input starts only on a normal finish, when finishResult is still
             // CompleteNew, and with exactly one pending point. CancelAll sets AbortDeleted, which
