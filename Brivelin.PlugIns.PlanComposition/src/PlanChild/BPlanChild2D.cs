@@ -165,8 +165,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
 
         public override object CloneUndo()
         {
-            BPlanChild2D planChild2DClone = new BPlanChild2D(this);
-            return planChild2DClone;
+            return new BPlanChild2D(this);
         }
 
         public override string GetTypeName(TypeNameCase nameCase)
