@@ -691,7 +691,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
       plugInHost.RegisterBasePropertiesObject(new BaseCeilingProperties(typeof(BaseCeiling), false));
 
       // Register the proeprties page object for ceilings
-      plugInHost.RegisterBasePropertiesObject(new BaseLayoutProperties(typeof(BaseCeiling), 0, false));
+      plugInHost.RegisterBasePropertiesObject(new BaseLayoutProperties(typeof(BaseCeiling), ID.Common, false));
 
       // If the Plugin supports toolbars we add them now
       // ************************************************
@@ -1317,7 +1317,7 @@ namespace Brivelin.PlugIns.ConstructionalParts {
       // from GetTypeName of the object.
       plugInHost.RegisterBasePropertiesObject(new CyAEC.Elements.Foundation.BaseFoundationProperties(CyAEC.Elements.Foundation.FoundationType.Plate, false));
       // Foundation layout is registered for sub type 0 only.
-      plugInHost.RegisterBasePropertiesObject(new BaseLayoutProperties(typeof(BaseFoundation), 0, false));
+      plugInHost.RegisterBasePropertiesObject(new BaseLayoutProperties(typeof(BaseFoundation), ID.Common, false));
 
       // The plugin provides a dialog page containing general edge data
       plugInHost.RegisterBasePropertiesObject(new CyAEC.Elements.Foundation.BaseStripFoundationProperties(typeof(BaseStripFoundation), 10, false));

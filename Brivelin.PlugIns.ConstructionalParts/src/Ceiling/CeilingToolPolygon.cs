@@ -38,7 +38,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Ceiling
         public CeilingToolPolygon(Document doc, BFoil foil, String undoText, Cursor cursor,
             Tool.ExclusiveMode exclusiveMode) : base(doc, foil, undoText, cursor, exclusiveMode, PolyType.Polygon)
         {
-            m_propsList = Application.BaseProps.FindBasePropertiesList(typeof(BaseCeiling), 0);
+            m_propsList = Application.BaseProps.FindBasePropertiesList(typeof(BaseCeiling), ID.Common);
             // When nothing is registered, a ceiling and a layout properties object are added so
             // the tool always has something to build the ceiling from.
             if (m_propsList.Count == 0)
@@ -46,7 +46,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Ceiling
                 Logging.Log(this, "CeilingToolPolygon", "No base properties registered!",
                     LoggingType.Warning);
                 m_propsList.Add(new BaseCeilingProperties(true));
-                m_propsList.Add(new BaseLayoutProperties(typeof(BaseCeiling), 0, true));
+                m_propsList.Add(new BaseLayoutProperties(typeof(BaseCeiling), ID.Common, true));
             }
 
             // Every entry is cast to AECProperties, so anything added to this list must derive

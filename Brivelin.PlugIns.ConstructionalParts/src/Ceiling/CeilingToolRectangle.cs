@@ -32,13 +32,13 @@ namespace Brivelin.PlugIns.ConstructionalParts.Ceiling
         {
             // Snapping to objects stays enabled, and IgnoreBefore is set along with it.
             adjustAtObjectFlags = SnapOnObjectFlags.Enabled | SnapOnObjectFlags.IgnoreBefore;
-            m_propsList = Application.BaseProps.FindBasePropertiesList(typeof(BaseCeiling), 0);
+            m_propsList = Application.BaseProps.FindBasePropertiesList(typeof(BaseCeiling), ID.Common);
             if (m_propsList.Count == 0)
             {
                 Logging.Log(this, "CeilingToolRectangle", "No base properties registered!",
                     LoggingType.Warning);
                 m_propsList.Add(new BaseCeilingProperties(true));
-                m_propsList.Add(new BaseLayoutProperties(typeof(BaseCeiling), 0, true));
+                m_propsList.Add(new BaseLayoutProperties(typeof(BaseCeiling), ID.Common, true));
             }
 
             foreach (var baseProperties in m_propsList)

@@ -39,14 +39,14 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 		public FoundationToolPolygon(Document doc, BFoil foil, String undoText, FoundationType type, Tool.ExclusiveMode exclusiveMode) : base(doc, foil, undoText, null, exclusiveMode, PolyType.ClosedPolygon)
 		{
 			// Using base properties
-			props = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
+			props = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), ID.Common);
 			// An empty registry means no defaults exist. The fallback builds a foundation and
 			// layout property set of the requested type and logs a warning.
 			if (props.Count == 0)
 			{
 				Logging.Log(this, "FoundationToolPolygon", "No base properties registered!", LoggingType.Warning);
 				props.Add(new BaseFoundationProperties(type, true));
-				props.Add(new BaseLayoutProperties(typeof(BaseFoundation), 0, true));
+				props.Add(new BaseLayoutProperties(typeof(BaseFoundation), ID.Common, true));
 			}
 			BaseFoundationProperties fProps = props.GetTypedObject(typeof(BaseFoundationProperties)) as BaseFoundationProperties;
 			// The type is applied to the registered properties too, not only to freshly created

@@ -38,12 +38,12 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 		{
 			// Using base properties
 			adjustAtObjectFlags = SnapOnObjectFlags.PlanningObjects | SnapOnObjectFlags.Sketch;
-			props = Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), 0);
+			props = Application.BaseProps.FindBasePropertiesList(typeof(BaseFoundation), ID.Common);
 			if (props.Count == 0)
 			{
 				Logging.Log(this, "FoundationToolRectangle", "No base properties registered!", LoggingType.Warning);
 				props.Add(new BaseFoundationProperties(type, true));
-				props.Add(new BaseLayoutProperties(typeof(BaseFoundation), 0, true));
+				props.Add(new BaseLayoutProperties(typeof(BaseFoundation), ID.Common, true));
 			}
 			BaseFoundationProperties fProps = props.GetTypedObject(typeof(BaseFoundationProperties)) as BaseFoundationProperties;
 			fProps?.InitType(type, false);
