@@ -22,7 +22,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
     {
         #region Private Vars
         private Vector3 _point;
-        private Vector3 _v0;
+        private Vector3 _endPoint;
         private Guid Guid;
         #endregion
 
@@ -34,7 +34,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
         public BearerCursor(Tool Tool) : base(Tool)
         {
             _point = null;
-            _v0 = null;
+            _endPoint = null;
             Guid = System.Guid.NewGuid();
         }
         #endregion
@@ -175,7 +175,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
                 Vector3 v1 = point;
 
                 // Check if acceleratorframe is valid
-                if (Cursor3D != null && _point != null && _v0 != null && _point.NearEqual(v0) && _v0.NearEqual(v1))
+                if (Cursor3D != null && _point != null && _endPoint != null && _point.NearEqual(v0) && _endPoint.NearEqual(v1))
                 {
                     // The node keeps its world x and y; only z is replaced, so the box follows the
                     // cursor height.
@@ -223,7 +223,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Bearer
                     // These two points become the key for the reuse check above; they must be
                     // stored only after the geometry was rebuilt for them.
                     _point = tool.StartPoint;
-                    _v0 = point;
+                    _endPoint = point;
                     Vector3 rv = Cursor3D.GetWorldPosition();
                     rv.z = point.z;
 
