@@ -246,13 +246,13 @@ namespace Brivelin.PlugIns.ConstructionalParts.Openings
 				}
 				// Both measure texts are re-registered with the views so that they show the
 				// window's final position.
-				BOpeningMeasureText[] array = baseWindow.FindOpeningMeasureText();
-				if (array != null)
+				BOpeningMeasureText[] measureTexts = baseWindow.FindOpeningMeasureText();
+				if (measureTexts != null)
 				{
-					base.document.ViewManRemove(array[0], false);
-					base.document.ViewManInsert(array[0], false);
-					base.document.ViewManRemove(array[1], false);
-					base.document.ViewManInsert(array[1], false);
+					base.document.ViewManRemove(measureTexts[0], false);
+					base.document.ViewManInsert(measureTexts[0], false);
+					base.document.ViewManRemove(measureTexts[1], false);
+					base.document.ViewManInsert(measureTexts[1], false);
 				}
 				base.document.ViewManInsert(base.InsertionWall, false);
 				// The window is re-registered after the wall is, so it is drawn over the updated
