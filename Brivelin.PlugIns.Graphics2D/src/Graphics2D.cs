@@ -397,7 +397,7 @@ namespace Brivelin.PlugIns.Graphics2D
             // Only the line and polygon tools register an options control.
             Brivelin.CyCore.Application.RegisterOptionsControlTool(typeof(LineTool), ResourceHelper.GetString("strToolLineDescription"));
             Brivelin.CyCore.Application.RegisterOptionsControlTool(typeof(PolyTool), ResourceHelper.GetString("strToolPolyDescription"));
-            string str = ResourceHelper.GetString("strEditTools");
+            string editToolsName = ResourceHelper.GetString("strEditTools");
             EditToolsData copyParallelEntry = new EditToolsData(ResourceHelper.GetGuid("ToolCopyParallel"));
             copyParallelEntry.ToolType = ToolsData.TypeOfTool.Button;
             copyParallelEntry.ToolName = ResourceHelper.GetString("strToolCopyParallel");
@@ -406,7 +406,7 @@ namespace Brivelin.PlugIns.Graphics2D
             copyParallelEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CopyParallelToolClick);
             // All edit tools share the "strEditTools" group name and category icon, and go into
             // the Arrange group of the Edit ribbon tab.
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, copyParallelEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, copyParallelEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             EditToolsData trimLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolTrimLines"));
             trimLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
             trimLinesEntry.ToolName = ResourceHelper.GetString("strToolTrimLines");
@@ -415,7 +415,7 @@ namespace Brivelin.PlugIns.Graphics2D
             // Trimming is limited to 2D views. Split, contour and parallel copy set no such flag.
             trimLinesEntry.SupportView2DOnly = true;
             trimLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             EditToolsData trimTwoLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolTrimTwoLines"));
             trimTwoLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
             trimTwoLinesEntry.ToolName = ResourceHelper.GetString("strToolTrimTwoLines");
@@ -423,21 +423,21 @@ namespace Brivelin.PlugIns.Graphics2D
             trimTwoLinesEntry.ToolImageIndex = Graphics2D.trimTwoLinesImageIndex;
             trimTwoLinesEntry.SupportView2DOnly = true;
             trimTwoLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimTwoLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimTwoLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimTwoLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             EditToolsData splitLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolSplitLines"));
             splitLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
             splitLinesEntry.ToolName = ResourceHelper.GetString("strToolSplitLines");
             splitLinesEntry.ToolTipText = splitLinesEntry.ToolName;
             splitLinesEntry.ToolImageIndex = Graphics2D.splitLinesImageIndex;
             splitLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.SplitLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, splitLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, splitLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             EditToolsData createContourEntry = new EditToolsData(ResourceHelper.GetGuid("ToolCreateContour"));
             createContourEntry.ToolType = ToolsData.TypeOfTool.Button;
             createContourEntry.ToolName = ResourceHelper.GetString("strToolCreateContour");
             createContourEntry.ToolTipText = createContourEntry.ToolName;
             createContourEntry.ToolImageIndex = Graphics2D.createContourImageIndex;
             createContourEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CreateContourToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, createContourEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, createContourEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             // Each edit tool's type filter is filled from its SupportedObjectTypes before the tool
             // is registered with the application. Registering first could expose an empty filter.
             Type[] supportedObjectTypes = ToolCopyParallel.SupportedObjectTypes;
