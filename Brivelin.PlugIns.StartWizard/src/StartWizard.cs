@@ -329,13 +329,13 @@ namespace Brivelin.PlugIns.StartWizard {
       bool fit = false;
       // create the image and the project name list from the images
       for (int i = 0; i < imageNames.Length; i++) {
-        string cyn = string.Empty;
+        string projectFile = string.Empty;
         foreach (IFileTypeDescription fileType in IOManager.IORegistry[CyFileType.Project].LoadableFileTypes) {
           foreach (string extention in fileType.Extensions) {
             // The first occurrence of the extension text in the whole path is replaced, not only
             // the suffix.
-            cyn = imageNames[i].Replace(System.IO.Path.GetExtension(imageNames[i]), extention);
-            if (System.IO.File.Exists(cyn)) {
+            projectFile = imageNames[i].Replace(System.IO.Path.GetExtension(imageNames[i]), extention);
+            if (System.IO.File.Exists(projectFile)) {
               fit = true;
               break;
             }
@@ -349,7 +349,7 @@ namespace Brivelin.PlugIns.StartWizard {
           Image img = Image.FromFile(imageNames[i]);
           // The Image object is the key, so equal file names cannot collide; a duplicate key would
           // throw and end the build.
-          images.Add(img, cyn);
+          images.Add(img, projectFile);
         }
       }
     }
