@@ -149,242 +149,242 @@ namespace Brivelin.PlugIns.Graphics2D
             };
             categoryToolsDatum.CategoryToolTipText = categoryToolsDatum.CategoryName;
             categoryToolsDatum.CategoryTools = new ToolsDataList();
-            ToolsData toolsDatum = new ToolsData(ResourceHelper.GetGuid("Point1"))
+            ToolsData pointEntry = new ToolsData(ResourceHelper.GetGuid("Point1"))
             {
                 ToolName = ResourceHelper.GetString("Point1")
             };
-            toolsDatum.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum.ToolImageIndex = Graphics2D.point1ImageIndex;
-            toolsDatum.ToolTipText = toolsDatum.ToolName;
-            toolsDatum.SubOrHowTools = new ToolsDataList();
-            categoryToolsDatum.CategoryTools.Add(toolsDatum);
-            ToolsData toolsDatum1 = new ToolsData(ResourceHelper.GetGuid("PointHow1"));
-            toolsDatum1.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum1.ToolName = ResourceHelper.GetString("PointHow1");
-            toolsDatum1.ToolTipText = toolsDatum1.ToolName;
-            toolsDatum1.ToolImageIndex = Graphics2D.pointHow1ImageIndex;
-            toolsDatum1.ToolClickHandler = new ToolClickEventHandler(Graphics2D.PointToolClick);
-            toolsDatum.AttachToBaseObjectType(typeof(BasePoint), 0);
-            toolsDatum.SubOrHowTools.Add(toolsDatum1);
+            pointEntry.ToolType = ToolsData.TypeOfTool.Button;
+            pointEntry.ToolImageIndex = Graphics2D.point1ImageIndex;
+            pointEntry.ToolTipText = pointEntry.ToolName;
+            pointEntry.SubOrHowTools = new ToolsDataList();
+            categoryToolsDatum.CategoryTools.Add(pointEntry);
+            ToolsData pointHowEntry = new ToolsData(ResourceHelper.GetGuid("PointHow1"));
+            pointHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            pointHowEntry.ToolName = ResourceHelper.GetString("PointHow1");
+            pointHowEntry.ToolTipText = pointHowEntry.ToolName;
+            pointHowEntry.ToolImageIndex = Graphics2D.pointHow1ImageIndex;
+            pointHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.PointToolClick);
+            pointEntry.AttachToBaseObjectType(typeof(BasePoint), 0);
+            pointEntry.SubOrHowTools.Add(pointHowEntry);
             Point2DProperties point2DProperty = new Point2DProperties(typeof(BasePoint), 0);
             plugInHost.RegisterBasePropertiesObject(point2DProperty);
-            ToolsData toolsDatum2 = new ToolsData(ResourceHelper.GetGuid("Line1"))
+            ToolsData lineEntry = new ToolsData(ResourceHelper.GetGuid("Line1"))
             {
                 ToolName = ResourceHelper.GetString("Line1")
             };
-            toolsDatum2.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum2.ToolImageIndex = Graphics2D.line1ImageIndex;
-            toolsDatum2.ToolTipText = toolsDatum2.ToolName;
-            toolsDatum2.SubOrHowTools = new ToolsDataList();
-            toolsDatum2.AttachToBaseObjectType(typeof(BaseLine), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum2);
-            ToolsData toolsDatum3 = new ToolsData(ResourceHelper.GetGuid("LineHow1"));
-            toolsDatum3.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum3.ToolName = ResourceHelper.GetString("LineHow1");
-            toolsDatum3.ToolTipText = toolsDatum3.ToolName;
-            toolsDatum3.ToolImageIndex = Graphics2D.lineHow1ImageIndex;
-            toolsDatum3.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LineToolClick);
-            toolsDatum2.SubOrHowTools.Add(toolsDatum3);
-            ToolsData toolsDatum4 = new ToolsData(ResourceHelper.GetGuid("LineHow3"));
-            toolsDatum4.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum4.ToolName = ResourceHelper.GetString("LineHow3");
-            toolsDatum4.ToolTipText = toolsDatum4.ToolName;
+            lineEntry.ToolType = ToolsData.TypeOfTool.Button;
+            lineEntry.ToolImageIndex = Graphics2D.line1ImageIndex;
+            lineEntry.ToolTipText = lineEntry.ToolName;
+            lineEntry.SubOrHowTools = new ToolsDataList();
+            lineEntry.AttachToBaseObjectType(typeof(BaseLine), 0);
+            categoryToolsDatum.CategoryTools.Add(lineEntry);
+            ToolsData lineHowEntry = new ToolsData(ResourceHelper.GetGuid("LineHow1"));
+            lineHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            lineHowEntry.ToolName = ResourceHelper.GetString("LineHow1");
+            lineHowEntry.ToolTipText = lineHowEntry.ToolName;
+            lineHowEntry.ToolImageIndex = Graphics2D.lineHow1ImageIndex;
+            lineHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LineToolClick);
+            lineEntry.SubOrHowTools.Add(lineHowEntry);
+            ToolsData linePathHowEntry = new ToolsData(ResourceHelper.GetGuid("LineHow3"));
+            linePathHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            linePathHowEntry.ToolName = ResourceHelper.GetString("LineHow3");
+            linePathHowEntry.ToolTipText = linePathHowEntry.ToolName;
             // The line-path tool reuses the open-polygon icon, and no separate bitmap is loaded
             // for it.
-            toolsDatum4.ToolImageIndex = Graphics2D.polygonHow2ImageIndex;
-            toolsDatum4.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LinePathToolClick);
-            toolsDatum2.SubOrHowTools.Add(toolsDatum4);
-            ToolsData toolsDatum5 = new ToolsData(ResourceHelper.GetGuid("LineHow2"));
-            toolsDatum5.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum5.ToolName = ResourceHelper.GetString("LineHow2");
-            toolsDatum5.ToolTipText = toolsDatum5.ToolName;
-            toolsDatum5.ToolImageIndex = Graphics2D.lineHow2ImageIndex;
-            toolsDatum5.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LineParallelToolClick);
-            toolsDatum2.SubOrHowTools.Add(toolsDatum5);
+            linePathHowEntry.ToolImageIndex = Graphics2D.polygonHow2ImageIndex;
+            linePathHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LinePathToolClick);
+            lineEntry.SubOrHowTools.Add(linePathHowEntry);
+            ToolsData lineParallelHowEntry = new ToolsData(ResourceHelper.GetGuid("LineHow2"));
+            lineParallelHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            lineParallelHowEntry.ToolName = ResourceHelper.GetString("LineHow2");
+            lineParallelHowEntry.ToolTipText = lineParallelHowEntry.ToolName;
+            lineParallelHowEntry.ToolImageIndex = Graphics2D.lineHow2ImageIndex;
+            lineParallelHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.LineParallelToolClick);
+            lineEntry.SubOrHowTools.Add(lineParallelHowEntry);
             Line2DProperties line2DProperty = new Line2DProperties(typeof(BaseLine), 0);
             plugInHost.RegisterBasePropertiesObject(line2DProperty);
             // Line paths share the line property page through a second registration keyed on
             // BaseLinePath.
-            Line2DProperties line2DProperty1 = new Line2DProperties(typeof(BaseLinePath), 0);
-            plugInHost.RegisterBasePropertiesObject(line2DProperty1);
+            Line2DProperties linePathProperty = new Line2DProperties(typeof(BaseLinePath), 0);
+            plugInHost.RegisterBasePropertiesObject(linePathProperty);
             // Runs after both Line2DProperties registrations, next to the other line setup.
             LineProperties.LoadUserTypes();
-            ToolsData toolsDatum6 = new ToolsData(ResourceHelper.GetGuid("Circle1"))
+            ToolsData circleEntry = new ToolsData(ResourceHelper.GetGuid("Circle1"))
             {
                 ToolName = ResourceHelper.GetString("Circle1")
             };
-            toolsDatum6.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum6.ToolImageIndex = Graphics2D.circle1ImageIndex;
-            toolsDatum6.ToolTipText = toolsDatum6.ToolName;
-            toolsDatum6.SubOrHowTools = new ToolsDataList();
-            toolsDatum6.AttachToBaseObjectType(typeof(BaseCircle), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum6);
-            ToolsData toolsDatum7 = new ToolsData(ResourceHelper.GetGuid("CircleHow1"));
-            toolsDatum7.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum7.ToolName = ResourceHelper.GetString("CircleHow1");
-            toolsDatum7.ToolTipText = toolsDatum7.ToolName;
-            toolsDatum7.ToolImageIndex = Graphics2D.circleHow1ImageIndex;
-            toolsDatum7.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleToolClick);
-            toolsDatum6.SubOrHowTools.Add(toolsDatum7);
-            toolsDatum7 = new ToolsData(ResourceHelper.GetGuid("CircleHow2"));
-            toolsDatum7.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum7.ToolName = ResourceHelper.GetString("CircleHow2");
-            toolsDatum7.ToolTipText = toolsDatum7.ToolName;
-            toolsDatum7.ToolImageIndex = Graphics2D.circleHow2ImageIndex;
-            toolsDatum7.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleDiameterToolClick);
-            toolsDatum6.SubOrHowTools.Add(toolsDatum7);
-            toolsDatum7 = new ToolsData(ResourceHelper.GetGuid("CircleHow3"));
-            toolsDatum7.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum7.ToolName = ResourceHelper.GetString("CircleHow3");
-            toolsDatum7.ToolTipText = toolsDatum7.ToolName;
-            toolsDatum7.ToolImageIndex = Graphics2D.circleHow3ImageIndex;
-            toolsDatum7.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleThreeRadiusToolClick);
-            toolsDatum6.SubOrHowTools.Add(toolsDatum7);
-            Filled2DProperties filled2DProperty = new Filled2DProperties(typeof(BaseCircle), 0, Filled2DType.Circle);
-            plugInHost.RegisterBasePropertiesObject(filled2DProperty);
-            ToolsData toolsDatum8 = new ToolsData(ResourceHelper.GetGuid("Rect1"))
+            circleEntry.ToolType = ToolsData.TypeOfTool.Button;
+            circleEntry.ToolImageIndex = Graphics2D.circle1ImageIndex;
+            circleEntry.ToolTipText = circleEntry.ToolName;
+            circleEntry.SubOrHowTools = new ToolsDataList();
+            circleEntry.AttachToBaseObjectType(typeof(BaseCircle), 0);
+            categoryToolsDatum.CategoryTools.Add(circleEntry);
+            ToolsData circleHowEntry = new ToolsData(ResourceHelper.GetGuid("CircleHow1"));
+            circleHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            circleHowEntry.ToolName = ResourceHelper.GetString("CircleHow1");
+            circleHowEntry.ToolTipText = circleHowEntry.ToolName;
+            circleHowEntry.ToolImageIndex = Graphics2D.circleHow1ImageIndex;
+            circleHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleToolClick);
+            circleEntry.SubOrHowTools.Add(circleHowEntry);
+            circleHowEntry = new ToolsData(ResourceHelper.GetGuid("CircleHow2"));
+            circleHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            circleHowEntry.ToolName = ResourceHelper.GetString("CircleHow2");
+            circleHowEntry.ToolTipText = circleHowEntry.ToolName;
+            circleHowEntry.ToolImageIndex = Graphics2D.circleHow2ImageIndex;
+            circleHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleDiameterToolClick);
+            circleEntry.SubOrHowTools.Add(circleHowEntry);
+            circleHowEntry = new ToolsData(ResourceHelper.GetGuid("CircleHow3"));
+            circleHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            circleHowEntry.ToolName = ResourceHelper.GetString("CircleHow3");
+            circleHowEntry.ToolTipText = circleHowEntry.ToolName;
+            circleHowEntry.ToolImageIndex = Graphics2D.circleHow3ImageIndex;
+            circleHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CircleThreeRadiusToolClick);
+            circleEntry.SubOrHowTools.Add(circleHowEntry);
+            Filled2DProperties circleProperty = new Filled2DProperties(typeof(BaseCircle), 0, Filled2DType.Circle);
+            plugInHost.RegisterBasePropertiesObject(circleProperty);
+            ToolsData rectEntry = new ToolsData(ResourceHelper.GetGuid("Rect1"))
             {
                 ToolName = ResourceHelper.GetString("Rect1")
             };
-            toolsDatum8.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum8.ToolImageIndex = Graphics2D.rect1ImageIndex;
-            toolsDatum8.ToolTipText = toolsDatum8.ToolName;
-            toolsDatum8.SubOrHowTools = new ToolsDataList();
-            toolsDatum8.AttachToBaseObjectType(typeof(BaseRect), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum8);
-            ToolsData toolsDatum9 = new ToolsData(ResourceHelper.GetGuid("RectHow1"));
-            toolsDatum9.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum9.ToolName = ResourceHelper.GetString("RectHow1");
-            toolsDatum9.ToolTipText = toolsDatum9.ToolName;
-            toolsDatum9.ToolImageIndex = Graphics2D.rectHow1ImageIndex;
-            toolsDatum9.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RectToolClick);
-            toolsDatum8.SubOrHowTools.Add(toolsDatum9);
-            toolsDatum9 = new ToolsData(ResourceHelper.GetGuid("RectHow2"));
-            toolsDatum9.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum9.ToolName = ResourceHelper.GetString("RectHow2");
-            toolsDatum9.ToolTipText = toolsDatum9.ToolName;
-            toolsDatum9.ToolImageIndex = Graphics2D.rectHow2ImageIndex;
-            toolsDatum9.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RoundedRectToolClick);
-            toolsDatum8.SubOrHowTools.Add(toolsDatum9);
-            Filled2DProperties filled2DProperty1 = new Filled2DProperties(typeof(BaseRect), 0, Filled2DType.Rect);
-            plugInHost.RegisterBasePropertiesObject(filled2DProperty1);
-            ToolsData toolsDatum10 = new ToolsData(ResourceHelper.GetGuid("Ellipse1"))
+            rectEntry.ToolType = ToolsData.TypeOfTool.Button;
+            rectEntry.ToolImageIndex = Graphics2D.rect1ImageIndex;
+            rectEntry.ToolTipText = rectEntry.ToolName;
+            rectEntry.SubOrHowTools = new ToolsDataList();
+            rectEntry.AttachToBaseObjectType(typeof(BaseRect), 0);
+            categoryToolsDatum.CategoryTools.Add(rectEntry);
+            ToolsData rectHowEntry = new ToolsData(ResourceHelper.GetGuid("RectHow1"));
+            rectHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            rectHowEntry.ToolName = ResourceHelper.GetString("RectHow1");
+            rectHowEntry.ToolTipText = rectHowEntry.ToolName;
+            rectHowEntry.ToolImageIndex = Graphics2D.rectHow1ImageIndex;
+            rectHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RectToolClick);
+            rectEntry.SubOrHowTools.Add(rectHowEntry);
+            rectHowEntry = new ToolsData(ResourceHelper.GetGuid("RectHow2"));
+            rectHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            rectHowEntry.ToolName = ResourceHelper.GetString("RectHow2");
+            rectHowEntry.ToolTipText = rectHowEntry.ToolName;
+            rectHowEntry.ToolImageIndex = Graphics2D.rectHow2ImageIndex;
+            rectHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RoundedRectToolClick);
+            rectEntry.SubOrHowTools.Add(rectHowEntry);
+            Filled2DProperties rectProperty = new Filled2DProperties(typeof(BaseRect), 0, Filled2DType.Rect);
+            plugInHost.RegisterBasePropertiesObject(rectProperty);
+            ToolsData ellipseEntry = new ToolsData(ResourceHelper.GetGuid("Ellipse1"))
             {
                 ToolName = ResourceHelper.GetString("Ellipse1")
             };
-            toolsDatum10.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum10.ToolImageIndex = Graphics2D.ellipse1ImageIndex;
-            toolsDatum10.ToolTipText = toolsDatum10.ToolName;
-            toolsDatum10.SubOrHowTools = new ToolsDataList();
-            toolsDatum10.AttachToBaseObjectType(typeof(BaseEllipse), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum10);
-            ToolsData toolsDatum11 = new ToolsData(ResourceHelper.GetGuid("EllipseHow1"));
-            toolsDatum11.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum11.ToolName = ResourceHelper.GetString("EllipseHow1");
-            toolsDatum11.ToolTipText = toolsDatum11.ToolName;
-            toolsDatum11.ToolImageIndex = Graphics2D.ellipseHow1ImageIndex;
-            toolsDatum11.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseToolClick);
-            toolsDatum10.SubOrHowTools.Add(toolsDatum11);
-            toolsDatum11 = new ToolsData(ResourceHelper.GetGuid("EllipseHow2"));
-            toolsDatum11.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum11.ToolName = ResourceHelper.GetString("EllipseHow2");
-            toolsDatum11.ToolTipText = toolsDatum11.ToolName;
-            toolsDatum11.ToolImageIndex = Graphics2D.ellipseHow2ImageIndex;
-            toolsDatum11.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseDiameterToolClick);
-            toolsDatum10.SubOrHowTools.Add(toolsDatum11);
-            toolsDatum11 = new ToolsData(ResourceHelper.GetGuid("EllipseHow3"));
-            toolsDatum11.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum11.ToolName = ResourceHelper.GetString("EllipseHow3");
-            toolsDatum11.ToolTipText = toolsDatum11.ToolName;
-            toolsDatum11.ToolImageIndex = Graphics2D.ellipseHow3ImageIndex;
-            toolsDatum11.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseThreeRadiusToolClick);
-            toolsDatum10.SubOrHowTools.Add(toolsDatum11);
-            Filled2DProperties filled2DProperty2 = new Filled2DProperties(typeof(BaseEllipse), 0, Filled2DType.Ellipse);
-            plugInHost.RegisterBasePropertiesObject(filled2DProperty2);
-            ToolsData toolsDatum12 = new ToolsData(ResourceHelper.GetGuid("Arc1"));
-            toolsDatum12.ToolName = ResourceHelper.GetString("Arc1");
-            toolsDatum12.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum12.ToolImageIndex = Graphics2D.arc1ImageIndex;
-            toolsDatum12.ToolTipText = toolsDatum12.ToolName;
-            toolsDatum12.SubOrHowTools = new ToolsDataList();
-            toolsDatum12.AttachToBaseObjectType(typeof(BaseArc), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum12);
-            ToolsData toolsDatum13 = new ToolsData(ResourceHelper.GetGuid("ArcHow1"));
-            toolsDatum13.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum13.ToolName = ResourceHelper.GetString("ArcHow1");
-            toolsDatum13.ToolTipText = toolsDatum13.ToolName;
-            toolsDatum13.ToolImageIndex = Graphics2D.arcHow1ImageIndex;
-            toolsDatum13.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcThreePointToolClick);
-            toolsDatum12.SubOrHowTools.Add(toolsDatum13);
-            toolsDatum13 = new ToolsData(ResourceHelper.GetGuid("ArcHow2"));
-            toolsDatum13.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum13.ToolName = ResourceHelper.GetString("ArcHow2");
-            toolsDatum13.ToolTipText = toolsDatum13.ToolName;
-            toolsDatum13.ToolImageIndex = Graphics2D.arcHow2ImageIndex;
-            toolsDatum13.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcTangentToolClick);
-            toolsDatum12.SubOrHowTools.Add(toolsDatum13);
-            toolsDatum13 = new ToolsData(ResourceHelper.GetGuid("ArcHow3"));
-            toolsDatum13.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum13.ToolName = ResourceHelper.GetString("ArcHow3");
-            toolsDatum13.ToolTipText = toolsDatum13.ToolName;
-            toolsDatum13.ToolImageIndex = Graphics2D.arcHow3ImageIndex;
-            toolsDatum13.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcBulgePointToolClick);
-            toolsDatum12.SubOrHowTools.Add(toolsDatum13);
-            Filled2DProperties filled2DProperty3 = new Filled2DProperties(typeof(BaseArc), 0, Filled2DType.Arc);
-            plugInHost.RegisterBasePropertiesObject(filled2DProperty3);
-            ToolsData toolsDatum14 = new ToolsData(ResourceHelper.GetGuid("Polygon1"));
-            toolsDatum14.ToolName = ResourceHelper.GetString("Polygon1");
-            toolsDatum14.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum14.ToolImageIndex = Graphics2D.polygon1ImageIndex;
-            toolsDatum14.ToolTipText = toolsDatum14.ToolName;
-            toolsDatum14.SubOrHowTools = new ToolsDataList();
-            toolsDatum14.AttachToBaseObjectType(typeof(BasePoly), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum14);
-            ToolsData toolsDatum15 = new ToolsData(ResourceHelper.GetGuid("PolygonHow1"));
-            toolsDatum15.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum15.ToolName = ResourceHelper.GetString("PolygonHow1");
-            toolsDatum15.ToolTipText = toolsDatum15.ToolName;
-            toolsDatum15.ToolImageIndex = Graphics2D.polygonHow1ImageIndex;
-            toolsDatum15.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ClosedPolyToolClick);
-            toolsDatum14.SubOrHowTools.Add(toolsDatum15);
-            toolsDatum15 = new ToolsData(ResourceHelper.GetGuid("PolygonHow2"));
-            toolsDatum15.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum15.ToolName = ResourceHelper.GetString("PolygonHow2");
-            toolsDatum15.ToolTipText = toolsDatum15.ToolName;
-            toolsDatum15.ToolImageIndex = Graphics2D.polygonHow2ImageIndex;
-            toolsDatum15.ToolClickHandler = new ToolClickEventHandler(Graphics2D.OpenPolyToolClick);
-            toolsDatum14.SubOrHowTools.Add(toolsDatum15);
-            toolsDatum15 = new ToolsData(ResourceHelper.GetGuid("PolygonHow3"));
-            toolsDatum15.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum15.ToolName = ResourceHelper.GetString("PolygonHow3");
-            toolsDatum15.ToolTipText = toolsDatum15.ToolName;
-            toolsDatum15.ToolImageIndex = Graphics2D.polygonHow3ImageIndex;
-            toolsDatum15.ToolClickHandler = new ToolClickEventHandler(Graphics2D.PolyParallelToolClick);
-            toolsDatum14.SubOrHowTools.Add(toolsDatum15);
-            Filled2DProperties filled2DProperty4 = new Filled2DProperties(typeof(BasePoly), 0, Filled2DType.Poly);
-            plugInHost.RegisterBasePropertiesObject(filled2DProperty4);
-            ToolsData toolsDatum16 = new ToolsData(ResourceHelper.GetGuid("Image1"));
-            toolsDatum16.ToolName = ResourceHelper.GetString("Image1");
-            toolsDatum16.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum16.ToolImageIndex = Graphics2D.image1ImageIndex;
-            toolsDatum16.ToolTipText = toolsDatum16.ToolName;
-            toolsDatum16.SubOrHowTools = new ToolsDataList();
-            toolsDatum16.AttachToBaseObjectType(typeof(BaseImage), 0);
-            categoryToolsDatum.CategoryTools.Add(toolsDatum16);
-            ToolsData toolsDatum17 = new ToolsData(ResourceHelper.GetGuid("ImageHow1"));
-            toolsDatum17.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum17.ToolName = ResourceHelper.GetString("ImageHow1");
-            toolsDatum17.ToolTipText = toolsDatum17.ToolName;
-            toolsDatum17.ToolImageIndex = Graphics2D.imageHow1ImageIndex;
-            toolsDatum17.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ImageToolClick);
-            toolsDatum16.SubOrHowTools.Add(toolsDatum17);
-            toolsDatum17 = new ToolsData(ResourceHelper.GetGuid("ImageHow2"));
-            toolsDatum17.ToolType = ToolsData.TypeOfTool.Button;
-            toolsDatum17.ToolName = ResourceHelper.GetString("ImageHow2");
-            toolsDatum17.ToolTipText = toolsDatum17.ToolName;
-            toolsDatum17.ToolImageIndex = Graphics2D.imageHow2ImageIndex;
-            toolsDatum17.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RoundedImageToolClick);
-            toolsDatum16.SubOrHowTools.Add(toolsDatum17);
+            ellipseEntry.ToolType = ToolsData.TypeOfTool.Button;
+            ellipseEntry.ToolImageIndex = Graphics2D.ellipse1ImageIndex;
+            ellipseEntry.ToolTipText = ellipseEntry.ToolName;
+            ellipseEntry.SubOrHowTools = new ToolsDataList();
+            ellipseEntry.AttachToBaseObjectType(typeof(BaseEllipse), 0);
+            categoryToolsDatum.CategoryTools.Add(ellipseEntry);
+            ToolsData ellipseHowEntry = new ToolsData(ResourceHelper.GetGuid("EllipseHow1"));
+            ellipseHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            ellipseHowEntry.ToolName = ResourceHelper.GetString("EllipseHow1");
+            ellipseHowEntry.ToolTipText = ellipseHowEntry.ToolName;
+            ellipseHowEntry.ToolImageIndex = Graphics2D.ellipseHow1ImageIndex;
+            ellipseHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseToolClick);
+            ellipseEntry.SubOrHowTools.Add(ellipseHowEntry);
+            ellipseHowEntry = new ToolsData(ResourceHelper.GetGuid("EllipseHow2"));
+            ellipseHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            ellipseHowEntry.ToolName = ResourceHelper.GetString("EllipseHow2");
+            ellipseHowEntry.ToolTipText = ellipseHowEntry.ToolName;
+            ellipseHowEntry.ToolImageIndex = Graphics2D.ellipseHow2ImageIndex;
+            ellipseHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseDiameterToolClick);
+            ellipseEntry.SubOrHowTools.Add(ellipseHowEntry);
+            ellipseHowEntry = new ToolsData(ResourceHelper.GetGuid("EllipseHow3"));
+            ellipseHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            ellipseHowEntry.ToolName = ResourceHelper.GetString("EllipseHow3");
+            ellipseHowEntry.ToolTipText = ellipseHowEntry.ToolName;
+            ellipseHowEntry.ToolImageIndex = Graphics2D.ellipseHow3ImageIndex;
+            ellipseHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.EllipseThreeRadiusToolClick);
+            ellipseEntry.SubOrHowTools.Add(ellipseHowEntry);
+            Filled2DProperties ellipseProperty = new Filled2DProperties(typeof(BaseEllipse), 0, Filled2DType.Ellipse);
+            plugInHost.RegisterBasePropertiesObject(ellipseProperty);
+            ToolsData arcEntry = new ToolsData(ResourceHelper.GetGuid("Arc1"));
+            arcEntry.ToolName = ResourceHelper.GetString("Arc1");
+            arcEntry.ToolType = ToolsData.TypeOfTool.Button;
+            arcEntry.ToolImageIndex = Graphics2D.arc1ImageIndex;
+            arcEntry.ToolTipText = arcEntry.ToolName;
+            arcEntry.SubOrHowTools = new ToolsDataList();
+            arcEntry.AttachToBaseObjectType(typeof(BaseArc), 0);
+            categoryToolsDatum.CategoryTools.Add(arcEntry);
+            ToolsData arcHowEntry = new ToolsData(ResourceHelper.GetGuid("ArcHow1"));
+            arcHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            arcHowEntry.ToolName = ResourceHelper.GetString("ArcHow1");
+            arcHowEntry.ToolTipText = arcHowEntry.ToolName;
+            arcHowEntry.ToolImageIndex = Graphics2D.arcHow1ImageIndex;
+            arcHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcThreePointToolClick);
+            arcEntry.SubOrHowTools.Add(arcHowEntry);
+            arcHowEntry = new ToolsData(ResourceHelper.GetGuid("ArcHow2"));
+            arcHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            arcHowEntry.ToolName = ResourceHelper.GetString("ArcHow2");
+            arcHowEntry.ToolTipText = arcHowEntry.ToolName;
+            arcHowEntry.ToolImageIndex = Graphics2D.arcHow2ImageIndex;
+            arcHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcTangentToolClick);
+            arcEntry.SubOrHowTools.Add(arcHowEntry);
+            arcHowEntry = new ToolsData(ResourceHelper.GetGuid("ArcHow3"));
+            arcHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            arcHowEntry.ToolName = ResourceHelper.GetString("ArcHow3");
+            arcHowEntry.ToolTipText = arcHowEntry.ToolName;
+            arcHowEntry.ToolImageIndex = Graphics2D.arcHow3ImageIndex;
+            arcHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ArcBulgePointToolClick);
+            arcEntry.SubOrHowTools.Add(arcHowEntry);
+            Filled2DProperties arcProperty = new Filled2DProperties(typeof(BaseArc), 0, Filled2DType.Arc);
+            plugInHost.RegisterBasePropertiesObject(arcProperty);
+            ToolsData polygonEntry = new ToolsData(ResourceHelper.GetGuid("Polygon1"));
+            polygonEntry.ToolName = ResourceHelper.GetString("Polygon1");
+            polygonEntry.ToolType = ToolsData.TypeOfTool.Button;
+            polygonEntry.ToolImageIndex = Graphics2D.polygon1ImageIndex;
+            polygonEntry.ToolTipText = polygonEntry.ToolName;
+            polygonEntry.SubOrHowTools = new ToolsDataList();
+            polygonEntry.AttachToBaseObjectType(typeof(BasePoly), 0);
+            categoryToolsDatum.CategoryTools.Add(polygonEntry);
+            ToolsData polygonHowEntry = new ToolsData(ResourceHelper.GetGuid("PolygonHow1"));
+            polygonHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            polygonHowEntry.ToolName = ResourceHelper.GetString("PolygonHow1");
+            polygonHowEntry.ToolTipText = polygonHowEntry.ToolName;
+            polygonHowEntry.ToolImageIndex = Graphics2D.polygonHow1ImageIndex;
+            polygonHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ClosedPolyToolClick);
+            polygonEntry.SubOrHowTools.Add(polygonHowEntry);
+            polygonHowEntry = new ToolsData(ResourceHelper.GetGuid("PolygonHow2"));
+            polygonHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            polygonHowEntry.ToolName = ResourceHelper.GetString("PolygonHow2");
+            polygonHowEntry.ToolTipText = polygonHowEntry.ToolName;
+            polygonHowEntry.ToolImageIndex = Graphics2D.polygonHow2ImageIndex;
+            polygonHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.OpenPolyToolClick);
+            polygonEntry.SubOrHowTools.Add(polygonHowEntry);
+            polygonHowEntry = new ToolsData(ResourceHelper.GetGuid("PolygonHow3"));
+            polygonHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            polygonHowEntry.ToolName = ResourceHelper.GetString("PolygonHow3");
+            polygonHowEntry.ToolTipText = polygonHowEntry.ToolName;
+            polygonHowEntry.ToolImageIndex = Graphics2D.polygonHow3ImageIndex;
+            polygonHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.PolyParallelToolClick);
+            polygonEntry.SubOrHowTools.Add(polygonHowEntry);
+            Filled2DProperties polyProperty = new Filled2DProperties(typeof(BasePoly), 0, Filled2DType.Poly);
+            plugInHost.RegisterBasePropertiesObject(polyProperty);
+            ToolsData imageEntry = new ToolsData(ResourceHelper.GetGuid("Image1"));
+            imageEntry.ToolName = ResourceHelper.GetString("Image1");
+            imageEntry.ToolType = ToolsData.TypeOfTool.Button;
+            imageEntry.ToolImageIndex = Graphics2D.image1ImageIndex;
+            imageEntry.ToolTipText = imageEntry.ToolName;
+            imageEntry.SubOrHowTools = new ToolsDataList();
+            imageEntry.AttachToBaseObjectType(typeof(BaseImage), 0);
+            categoryToolsDatum.CategoryTools.Add(imageEntry);
+            ToolsData imageHowEntry = new ToolsData(ResourceHelper.GetGuid("ImageHow1"));
+            imageHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            imageHowEntry.ToolName = ResourceHelper.GetString("ImageHow1");
+            imageHowEntry.ToolTipText = imageHowEntry.ToolName;
+            imageHowEntry.ToolImageIndex = Graphics2D.imageHow1ImageIndex;
+            imageHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.ImageToolClick);
+            imageEntry.SubOrHowTools.Add(imageHowEntry);
+            imageHowEntry = new ToolsData(ResourceHelper.GetGuid("ImageHow2"));
+            imageHowEntry.ToolType = ToolsData.TypeOfTool.Button;
+            imageHowEntry.ToolName = ResourceHelper.GetString("ImageHow2");
+            imageHowEntry.ToolTipText = imageHowEntry.ToolName;
+            imageHowEntry.ToolImageIndex = Graphics2D.imageHow2ImageIndex;
+            imageHowEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.RoundedImageToolClick);
+            imageEntry.SubOrHowTools.Add(imageHowEntry);
             // Images use the image property page, with the rectangle fill type.
             Image2DProperties image2DProperty = new Image2DProperties(typeof(BaseImage), 0, Filled2DType.Rect);
             plugInHost.RegisterBasePropertiesObject(image2DProperty);
@@ -397,90 +397,90 @@ namespace Brivelin.PlugIns.Graphics2D
             // Only the line and polygon tools register an options control.
             Brivelin.CyCore.Application.RegisterOptionsControlTool(typeof(LineTool), ResourceHelper.GetString("strToolLineDescription"));
             Brivelin.CyCore.Application.RegisterOptionsControlTool(typeof(PolyTool), ResourceHelper.GetString("strToolPolyDescription"));
-            string str = ResourceHelper.GetString("strEditTools");
-            EditToolsData editToolsDatum = new EditToolsData(ResourceHelper.GetGuid("ToolCopyParallel"));
-            editToolsDatum.ToolType = ToolsData.TypeOfTool.Button;
-            editToolsDatum.ToolName = ResourceHelper.GetString("strToolCopyParallel");
-            editToolsDatum.ToolTipText = editToolsDatum.ToolName;
-            editToolsDatum.ToolImageIndex = Graphics2D.copyParallelImageIndex;
-            editToolsDatum.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CopyParallelToolClick);
+            string editToolsName = ResourceHelper.GetString("strEditTools");
+            EditToolsData copyParallelEntry = new EditToolsData(ResourceHelper.GetGuid("ToolCopyParallel"));
+            copyParallelEntry.ToolType = ToolsData.TypeOfTool.Button;
+            copyParallelEntry.ToolName = ResourceHelper.GetString("strToolCopyParallel");
+            copyParallelEntry.ToolTipText = copyParallelEntry.ToolName;
+            copyParallelEntry.ToolImageIndex = Graphics2D.copyParallelImageIndex;
+            copyParallelEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CopyParallelToolClick);
             // All edit tools share the "strEditTools" group name and category icon, and go into
             // the Arrange group of the Edit ribbon tab.
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, editToolsDatum, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
-            EditToolsData editToolsDatum1 = new EditToolsData(ResourceHelper.GetGuid("ToolTrimLines"));
-            editToolsDatum1.ToolType = ToolsData.TypeOfTool.Button;
-            editToolsDatum1.ToolName = ResourceHelper.GetString("strToolTrimLines");
-            editToolsDatum1.ToolTipText = editToolsDatum1.ToolName;
-            editToolsDatum1.ToolImageIndex = Graphics2D.trimLinesImageIndex;
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, copyParallelEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            EditToolsData trimLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolTrimLines"));
+            trimLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
+            trimLinesEntry.ToolName = ResourceHelper.GetString("strToolTrimLines");
+            trimLinesEntry.ToolTipText = trimLinesEntry.ToolName;
+            trimLinesEntry.ToolImageIndex = Graphics2D.trimLinesImageIndex;
             // Trimming is limited to 2D views. Split, contour and parallel copy set no such flag.
-            editToolsDatum1.SupportView2DOnly = true;
-            editToolsDatum1.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, editToolsDatum1, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
-            EditToolsData editToolsDatum2 = new EditToolsData(ResourceHelper.GetGuid("ToolTrimTwoLines"));
-            editToolsDatum2.ToolType = ToolsData.TypeOfTool.Button;
-            editToolsDatum2.ToolName = ResourceHelper.GetString("strToolTrimTwoLines");
-            editToolsDatum2.ToolTipText = editToolsDatum2.ToolName;
-            editToolsDatum2.ToolImageIndex = Graphics2D.trimTwoLinesImageIndex;
-            editToolsDatum2.SupportView2DOnly = true;
-            editToolsDatum2.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimTwoLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, editToolsDatum2, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
-            EditToolsData editToolsDatum3 = new EditToolsData(ResourceHelper.GetGuid("ToolSplitLines"));
-            editToolsDatum3.ToolType = ToolsData.TypeOfTool.Button;
-            editToolsDatum3.ToolName = ResourceHelper.GetString("strToolSplitLines");
-            editToolsDatum3.ToolTipText = editToolsDatum3.ToolName;
-            editToolsDatum3.ToolImageIndex = Graphics2D.splitLinesImageIndex;
-            editToolsDatum3.ToolClickHandler = new ToolClickEventHandler(Graphics2D.SplitLinesToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, editToolsDatum3, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
-            EditToolsData editToolsDatum4 = new EditToolsData(ResourceHelper.GetGuid("ToolCreateContour"));
-            editToolsDatum4.ToolType = ToolsData.TypeOfTool.Button;
-            editToolsDatum4.ToolName = ResourceHelper.GetString("strToolCreateContour");
-            editToolsDatum4.ToolTipText = editToolsDatum4.ToolName;
-            editToolsDatum4.ToolImageIndex = Graphics2D.createContourImageIndex;
-            editToolsDatum4.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CreateContourToolClick);
-            plugInHost.ModificationToolbarAddTool(str, Graphics2D.categoryImageIndex, Graphics2D.imageList, editToolsDatum4, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            trimLinesEntry.SupportView2DOnly = true;
+            trimLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimLinesToolClick);
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            EditToolsData trimTwoLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolTrimTwoLines"));
+            trimTwoLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
+            trimTwoLinesEntry.ToolName = ResourceHelper.GetString("strToolTrimTwoLines");
+            trimTwoLinesEntry.ToolTipText = trimTwoLinesEntry.ToolName;
+            trimTwoLinesEntry.ToolImageIndex = Graphics2D.trimTwoLinesImageIndex;
+            trimTwoLinesEntry.SupportView2DOnly = true;
+            trimTwoLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.TrimTwoLinesToolClick);
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, trimTwoLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            EditToolsData splitLinesEntry = new EditToolsData(ResourceHelper.GetGuid("ToolSplitLines"));
+            splitLinesEntry.ToolType = ToolsData.TypeOfTool.Button;
+            splitLinesEntry.ToolName = ResourceHelper.GetString("strToolSplitLines");
+            splitLinesEntry.ToolTipText = splitLinesEntry.ToolName;
+            splitLinesEntry.ToolImageIndex = Graphics2D.splitLinesImageIndex;
+            splitLinesEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.SplitLinesToolClick);
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, splitLinesEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
+            EditToolsData createContourEntry = new EditToolsData(ResourceHelper.GetGuid("ToolCreateContour"));
+            createContourEntry.ToolType = ToolsData.TypeOfTool.Button;
+            createContourEntry.ToolName = ResourceHelper.GetString("strToolCreateContour");
+            createContourEntry.ToolTipText = createContourEntry.ToolName;
+            createContourEntry.ToolImageIndex = Graphics2D.createContourImageIndex;
+            createContourEntry.ToolClickHandler = new ToolClickEventHandler(Graphics2D.CreateContourToolClick);
+            plugInHost.ModificationToolbarAddTool(editToolsName, Graphics2D.categoryImageIndex, Graphics2D.imageList, createContourEntry, ApplicationRibbonTabs.Edit, EditRibbonGroups.Arrange.ToString());
             // Each edit tool's type filter is filled from its SupportedObjectTypes before the tool
             // is registered with the application. Registering first could expose an empty filter.
             Type[] supportedObjectTypes = ToolCopyParallel.SupportedObjectTypes;
             for (int i = 0; i < supportedObjectTypes.Length; i++)
             {
                 Type type = supportedObjectTypes[i];
-                editToolsDatum.TypeFilter.IncludeTypes.Add(type);
+                copyParallelEntry.TypeFilter.IncludeTypes.Add(type);
             }
-            Brivelin.CyCore.Application.RegisterEditToolsData(editToolsDatum);
-            Type[] typeArray = ToolTrimLines.SupportedObjectTypes;
-            for (int j = 0; j < typeArray.Length; j++)
+            Brivelin.CyCore.Application.RegisterEditToolsData(copyParallelEntry);
+            Type[] trimLinesTypes = ToolTrimLines.SupportedObjectTypes;
+            for (int j = 0; j < trimLinesTypes.Length; j++)
             {
-                Type type1 = typeArray[j];
-                editToolsDatum1.TypeFilter.IncludeTypes.Add(type1);
+                Type type = trimLinesTypes[j];
+                trimLinesEntry.TypeFilter.IncludeTypes.Add(type);
             }
-            Brivelin.CyCore.Application.RegisterEditToolsData(editToolsDatum1);
+            Brivelin.CyCore.Application.RegisterEditToolsData(trimLinesEntry);
             // T opens the trim tool through the view's shortcut table. TrimLinesToolClick then
             // takes a single selected object when called with RegisteredShortcutMenuID.
-            ViewMapGeo.RegisteredShortcuts.Add(System.Windows.Forms.Keys.T, editToolsDatum1);
-            Type[] supportedObjectTypes1 = ToolTrimTwoLines.SupportedObjectTypes;
-            for (int k = 0; k < supportedObjectTypes1.Length; k++)
+            ViewMapGeo.RegisteredShortcuts.Add(System.Windows.Forms.Keys.T, trimLinesEntry);
+            Type[] trimTwoLinesTypes = ToolTrimTwoLines.SupportedObjectTypes;
+            for (int k = 0; k < trimTwoLinesTypes.Length; k++)
             {
-                Type type2 = supportedObjectTypes1[k];
-                editToolsDatum2.TypeFilter.IncludeTypes.Add(type2);
+                Type type = trimTwoLinesTypes[k];
+                trimTwoLinesEntry.TypeFilter.IncludeTypes.Add(type);
             }
-            Brivelin.CyCore.Application.RegisterEditToolsData(editToolsDatum2);
+            Brivelin.CyCore.Application.RegisterEditToolsData(trimTwoLinesEntry);
             // Z opens the trim-two-lines tool. Adding the same key twice to RegisteredShortcuts
             // may throw if it is a dictionary, so Initialize must run only once per process.
-            ViewMapGeo.RegisteredShortcuts.Add(System.Windows.Forms.Keys.Z, editToolsDatum2);
-            Type[] typeArray1 = ToolSplitLines.SupportedObjectTypes;
-            for (int l = 0; l < typeArray1.Length; l++)
+            ViewMapGeo.RegisteredShortcuts.Add(System.Windows.Forms.Keys.Z, trimTwoLinesEntry);
+            Type[] splitLinesTypes = ToolSplitLines.SupportedObjectTypes;
+            for (int l = 0; l < splitLinesTypes.Length; l++)
             {
-                Type type3 = typeArray1[l];
-                editToolsDatum3.TypeFilter.IncludeTypes.Add(type3);
+                Type type = splitLinesTypes[l];
+                splitLinesEntry.TypeFilter.IncludeTypes.Add(type);
             }
-            Brivelin.CyCore.Application.RegisterEditToolsData(editToolsDatum3);
-            Type[] supportedObjectTypes2 = ToolCreateContour.SupportedObjectTypes;
-            for (int m = 0; m < supportedObjectTypes2.Length; m++)
+            Brivelin.CyCore.Application.RegisterEditToolsData(splitLinesEntry);
+            Type[] createContourTypes = ToolCreateContour.SupportedObjectTypes;
+            for (int m = 0; m < createContourTypes.Length; m++)
             {
-                Type type4 = supportedObjectTypes2[m];
-                editToolsDatum4.TypeFilter.IncludeTypes.Add(type4);
+                Type type = createContourTypes[m];
+                createContourEntry.TypeFilter.IncludeTypes.Add(type);
             }
-            Brivelin.CyCore.Application.RegisterEditToolsData(editToolsDatum4);
+            Brivelin.CyCore.Application.RegisterEditToolsData(createContourEntry);
         }
 
         /// <summary>

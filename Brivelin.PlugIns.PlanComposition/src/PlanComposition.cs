@@ -98,33 +98,33 @@ namespace Brivelin.PlugIns.PlanComposition
 			toolsData.SubOrHowTools = new ToolsDataList();
 			toolsData.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(toolsData.ToolClickHandler, new ToolClickEventHandler(OnPlanTool));
 			this.categoryToolsData.CategoryTools.Add(toolsData);
-			ToolsData toolsData2 = new ToolsData(planChild2DToolGuid);
-			toolsData2.ToolName = ResourceHelper.GetString("strPlanChild2DTool");
-			toolsData2.ToolType = ToolsData.TypeOfTool.boolCheck;
-			toolsData2.RibbonToolType = ToolsData.TypeOfTool.boolCheck;
-			toolsData2.ToolImageIndex = planChild2DToolImageIndex;
-			toolsData2.ToolTipText = toolsData2.ToolName;
-			toolsData2.SubOrHowTools = new ToolsDataList();
-			toolsData2.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(toolsData2.ToolClickHandler, new ToolClickEventHandler(OnPlanChild2DTool));
-			this.categoryToolsData.CategoryTools.Add(toolsData2);
-			toolsData2 = new ToolsData(planChildSelectToolGuid);
-			toolsData2.ToolName = ResourceHelper.GetString("strPlanChildSelectTool");
-			toolsData2.ToolType = ToolsData.TypeOfTool.boolCheck;
-			toolsData2.RibbonToolType = ToolsData.TypeOfTool.boolCheck;
-			toolsData2.ToolImageIndex = planChildSelectToolImageIndex;
-			toolsData2.ToolTipText = toolsData2.ToolName;
-			toolsData2.SubOrHowTools = new ToolsDataList();
-			toolsData2.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(toolsData2.ToolClickHandler, new ToolClickEventHandler(OnPlanChildSelectTool));
-			this.categoryToolsData.CategoryTools.Add(toolsData2);
-			toolsData2 = new ToolsData(planChildDeleteToolGuid);
-			toolsData2.ToolName = ResourceHelper.GetString("strPlanChildDeleteTool");
-			toolsData2.ToolType = ToolsData.TypeOfTool.clickDontSave;
-			toolsData2.RibbonToolType = ToolsData.TypeOfTool.clickDontSave;
-			toolsData2.ToolImageIndex = planChildDeleteToolImageIndex;
-			toolsData2.ToolTipText = toolsData2.ToolName;
-			toolsData2.SubOrHowTools = new ToolsDataList();
-			toolsData2.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(toolsData2.ToolClickHandler, new ToolClickEventHandler(OnPlanChildDeleteTool));
-			this.categoryToolsData.CategoryTools.Add(toolsData2);
+			ToolsData planChildTool = new ToolsData(planChild2DToolGuid);
+			planChildTool.ToolName = ResourceHelper.GetString("strPlanChild2DTool");
+			planChildTool.ToolType = ToolsData.TypeOfTool.boolCheck;
+			planChildTool.RibbonToolType = ToolsData.TypeOfTool.boolCheck;
+			planChildTool.ToolImageIndex = planChild2DToolImageIndex;
+			planChildTool.ToolTipText = planChildTool.ToolName;
+			planChildTool.SubOrHowTools = new ToolsDataList();
+			planChildTool.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(planChildTool.ToolClickHandler, new ToolClickEventHandler(OnPlanChild2DTool));
+			this.categoryToolsData.CategoryTools.Add(planChildTool);
+			planChildTool = new ToolsData(planChildSelectToolGuid);
+			planChildTool.ToolName = ResourceHelper.GetString("strPlanChildSelectTool");
+			planChildTool.ToolType = ToolsData.TypeOfTool.boolCheck;
+			planChildTool.RibbonToolType = ToolsData.TypeOfTool.boolCheck;
+			planChildTool.ToolImageIndex = planChildSelectToolImageIndex;
+			planChildTool.ToolTipText = planChildTool.ToolName;
+			planChildTool.SubOrHowTools = new ToolsDataList();
+			planChildTool.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(planChildTool.ToolClickHandler, new ToolClickEventHandler(OnPlanChildSelectTool));
+			this.categoryToolsData.CategoryTools.Add(planChildTool);
+			planChildTool = new ToolsData(planChildDeleteToolGuid);
+			planChildTool.ToolName = ResourceHelper.GetString("strPlanChildDeleteTool");
+			planChildTool.ToolType = ToolsData.TypeOfTool.clickDontSave;
+			planChildTool.RibbonToolType = ToolsData.TypeOfTool.clickDontSave;
+			planChildTool.ToolImageIndex = planChildDeleteToolImageIndex;
+			planChildTool.ToolTipText = planChildTool.ToolName;
+			planChildTool.SubOrHowTools = new ToolsDataList();
+			planChildTool.ToolClickHandler = (ToolClickEventHandler)Delegate.Combine(planChildTool.ToolClickHandler, new ToolClickEventHandler(OnPlanChildDeleteTool));
+			this.categoryToolsData.CategoryTools.Add(planChildTool);
 			// Tools are added to the host only after all four tool entries are in the list.
 			plugInHost.CategoryAddTools(this.categoryToolsData, ApplicationRibbonTabs.Layout, LayoutRibbonGroups.Categories.ToString());
 			this.helpFilePath = plugInHost.GetHelpFilePath(ResourceHelper.GetString("strHelpFile"));
@@ -292,16 +292,16 @@ namespace Brivelin.PlugIns.PlanComposition
 				// the name becomes "<strPlan> 3".
 				if (string.IsNullOrEmpty(viewName))
 				{
-					int num = 1;
+					int planNumber = 1;
 					foreach (ViewMan viewMan in document.ViewManContainer)
 					{
 						if (viewMan is ViewManPlan)
 						{
-							num++;
+							planNumber++;
 						}
 					}
 					viewName = ResourceHelper.GetString("strPlan");
-					viewName = viewName + " " + num;
+					viewName = viewName + " " + planNumber;
 				}
 				BasePropertiesCollList basePropertiesCollList = new BasePropertiesCollList(null, 2);
 				ViewPlanProperties viewPlanProperties = new ViewPlanProperties();
@@ -477,10 +477,10 @@ namespace Brivelin.PlugIns.PlanComposition
 		/// </summary>
 		private static void OnActivePlanChildChanged(ViewMapPlan sender, BPlanChild activePlanChild)
 		{
-			bool flag = activePlanChild != null;
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, !flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, !flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, flag);
+			bool hasActiveChild = activePlanChild != null;
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, !hasActiveChild);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, !hasActiveChild);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, hasActiveChild);
 		}
 		private static void OnActiveViewChanged(ViewEventArgs e)
 		{
@@ -492,18 +492,18 @@ namespace Brivelin.PlugIns.PlanComposition
 		/// </summary>
 		private static void UpdateToolStates(IView view)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool canPlace = false;
+			bool canDelete = false;
 			if (view != null)
 			{
 				ViewMapPlan viewMapPlan = view.ViewMap as ViewMapPlan;
 				ViewMapPlanChildSetParent viewMapPlanChildSetParent = view.ViewMap as ViewMapPlanChildSetParent;
-				flag = (viewMapPlan != null);
-				flag2 = ((viewMapPlan != null && viewMapPlan.ActivePlanChild != null) || viewMapPlanChildSetParent != null);
+				canPlace = (viewMapPlan != null);
+				canDelete = ((viewMapPlan != null && viewMapPlan.ActivePlanChild != null) || viewMapPlanChildSetParent != null);
 			}
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, flag);
-			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, flag2);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChild2DToolGuid, canPlace);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildSelectToolGuid, canPlace);
+			Application.MDIParent.CategoryEnableTool(PlanComposition.planChildDeleteToolGuid, canDelete);
 		}
 		private void OnHelpMenuEntry(IView activeView, string menuEntry)
 		{

@@ -51,14 +51,14 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  if(this.PlanChild!=null&&this.PlanChild.ViewMapChild!=null)
  {if(this.PlanChild.ViewMapChild.ViewMan==viewMan)return true;return false;
  }if(this.View==null)return false;
- if(this.View.ViewMap is b.d)return viewMan.Contains(view.ViewMap);
+ if(this.View.ViewMap is ChildFoilViewMap)return viewMan.Contains(view.ViewMap);
  // For a plan map, the foil is visible only through a matching plan child found in the plan foil.
  if(this.View.ViewMap is Brivelin.PlugIns.PlanComposition.Plan.ViewMapPlan)
  {Brivelin.PlugIns.PlanComposition.Plan.BViewPlan viewFoil=this.View.ViewMap.ViewFoil as Brivelin.PlugIns.PlanComposition.Plan.BViewPlan;
  if(viewFoil!=null)
  {foreach(Brivelin.CyCore.IBaseObject bo in viewFoil.BaseObjectList)
  {BPlanChild plc=bo as BPlanChild;
- if(plc!=null&&plc.gw==this)return viewMan.Contains(plc.ViewMapChild);
+ if(plc!=null&&plc.childFoil==this)return viewMan.Contains(plc.ViewMapChild);
  }}return false;
  }return false;
  }public override System.Drawing.Image CreateTreeImage()
@@ -114,7 +114,7 @@ namespace Brivelin.PlugIns.PlanComposition.PlanChild
  }}}}}}public Brivelin.CyMath.Plane ChildViewPlane
  {get
  {if(this.PlanChild!=null)
- {ViewMan2D man2D=this.PlanChild.gy as ViewMan2D;if(man2D==null)return new Brivelin.CyMath.Plane();return man2D.ViewPlane;
+ {ViewMan2D man2D=this.PlanChild.childViewManager as ViewMan2D;if(man2D==null)return new Brivelin.CyMath.Plane();return man2D.ViewPlane;
  }return new Brivelin.CyMath.Plane();
  }}}
 }
