@@ -55,7 +55,7 @@ namespace Brivelin.PlugIns.SolarPlants
 			base.ShowDropDown();
 		}
 
-		private void OnSolarYieldPicked(object sender, A e)
+		private void OnSolarYieldPicked(object sender, SolarYieldEventArgs e)
 		{
 			// Stores the midpoint of the picked range. A near-zero midpoint leaves the popup open
 			// and raises no change event, though the stored value is still overwritten.

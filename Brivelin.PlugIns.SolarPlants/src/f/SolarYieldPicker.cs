@@ -18,7 +18,7 @@ namespace f
 	/// </summary>
 	internal class SolarYieldPicker : Control
 	{
-		public delegate void SolarYieldPickedEventHandler(object sender, A eventArgs);
+		public delegate void SolarYieldPickedEventHandler(object sender, SolarYieldEventArgs eventArgs);
 		private const int IconMargin = 4;
 
 		private const float ZoomStep = 0.1f;
@@ -208,7 +208,7 @@ namespace f
 			}
 			else
 			{
-				RaiseSolarYieldPicked(new A(solarYield));
+				RaiseSolarYieldPicked(new SolarYieldEventArgs(solarYield));
 			}
 		}
 
@@ -458,7 +458,7 @@ namespace f
 			return result;
 		}
 
-		private void RaiseSolarYieldPicked(A e)
+		private void RaiseSolarYieldPicked(SolarYieldEventArgs e)
 		{
 			if (this.SolarYieldPicked != null)
 			{
