@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyMath;
-using f;
 
 namespace Brivelin.PlugIns.SolarPlants
 {

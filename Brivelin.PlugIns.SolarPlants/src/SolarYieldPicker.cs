@@ -3,14 +3,13 @@ using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using Brivelin.CyUtil.Win32;
-using Brivelin.PlugIns.SolarPlants;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace f
+namespace Brivelin.PlugIns.SolarPlants
 {
 	/// <summary>
 	/// Map view shown in the drop-down. Yields are looked up by the colour drawn on screen under
