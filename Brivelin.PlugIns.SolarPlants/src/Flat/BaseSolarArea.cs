@@ -706,7 +706,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             var clone = CloneWithChildren(null, true, null, true) as BaseSolarArea;
             if (clone != null)
             {
-                clone.Props.Grid.Nb(clone);
+                clone.Props.Grid.RebuildForArea(clone);
                 clone.Props.Grid.Rebuild();
             }
             return clone;
@@ -750,7 +750,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             base.OnReconstructReferences();
             UpdateDisplayIndexOffsets(false);
-            Props.Grid.Nb(this);
+            Props.Grid.RebuildForArea(this);
         }
 
         public override void OnReconstructSolidGeometry()
@@ -763,7 +763,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         {
             base.OnDeserializationFinished();
             // The grid does not save its area: it takes it again before the parts list reads the grid.
-            Props.Grid.Nb(this);
+            Props.Grid.RebuildForArea(this);
             var partsProps = Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (partsProps != null)
                 PartsListCreator.GenerateList(this, partsProps);

@@ -210,7 +210,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
 
 					// The grid step and the tree rebuild must run before the results are read,
 					// because the mounting info is taken from this rebuilt copy.
-					this.m_ResultArea.Props.Grid.Nb(this.m_ResultArea);
+					this.m_ResultArea.Props.Grid.RebuildForArea(this.m_ResultArea);
 					this.m_ResultArea.RebuildTree(null, null);
 					RecalcAutoArrangeResults();
 				}

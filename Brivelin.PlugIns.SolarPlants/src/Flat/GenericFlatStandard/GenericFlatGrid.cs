@@ -69,7 +69,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 			}
 			if (source != this)
 			{
-				source.r(this, false);
+				source.CopyGridTo(this, false);
 			}
 		}
 

@@ -38,7 +38,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         protected Grid(Grid source)
         {
-            source.r(this, false);
+            source.CopyGridTo(this, false);
         }
 
         protected Grid(SerializationInfo info, StreamingContext context)
@@ -185,7 +185,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         /// <summary>The distances after each row (null: the rows lie at the field size).</summary>
         public double[] GetVariableRowDistsInWC()
         {
-            return N7();
+            return GetRowDistances();
         }
 
         /// <summary>Where a field's label goes: in the upper or the lower half of the field.</summary>
@@ -322,17 +322,17 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         }
 
         /// <summary>The extra distances after each row (none by default).</summary>
-        internal virtual double[] N7()
+        internal virtual double[] GetRowDistances()
         {
             return null;
         }
 
-        /// <summary>The base grid's fields are copied by <see cref="r"/>, which the kinds of grids call from their overrides.</summary>
+        /// <summary>The base grid's fields are copied by <see cref="CopyGridTo"/>, which the kinds of grids call from their overrides.</summary>
         public virtual void CopyValuesTo(Grid destination)
         {
         }
 
-        /// <summary>The base grid's fields are copied by <see cref="r"/>, which the kinds of grids call from their overrides.</summary>
+        /// <summary>The base grid's fields are copied by <see cref="CopyGridTo"/>, which the kinds of grids call from their overrides.</summary>
         public virtual void CopyValuesFrom(Grid source)
         {
         }
@@ -343,7 +343,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         }
 
         /// <summary>Writes this grid's layout into the destination (arrays by reference); dataOnly leaves its owner.</summary>
-        internal virtual void r(Grid destination, bool dataOnly)
+        internal virtual void CopyGridTo(Grid destination, bool dataOnly)
         {
             if (!dataOnly)
                 destination.parent = parent;
@@ -361,7 +361,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         }
 
         /// <summary>Takes its owner (the area) and builds the grid again.</summary>
-        internal virtual void Nb(object owner)
+        internal virtual void RebuildForArea(object owner)
         {
             Rebuild();
         }

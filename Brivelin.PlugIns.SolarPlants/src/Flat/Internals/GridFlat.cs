@@ -183,7 +183,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
 
         /// <summary>
         /// Only the base copy runs here; the GridFlex fields are passed on through CopyValuesFrom
-        /// and r.
+        /// and CopyGridTo.
         /// </summary>
         public GridFlex(GridFlex srcGrid)
             : base(srcGrid)
@@ -261,7 +261,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             if (source == this)
                 return;
             // Werte des Original-Objek- tes:
-            source.r(this, false);
+            source.CopyGridTo(this, false);
         }
 
 		/// <summary>
@@ -341,7 +341,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
             this.fieldSizeY = yy;
         }
 
-        internal override void Nb(object owner)
+        internal override void RebuildForArea(object owner)
         {
             this.parentArea = owner as BaseSolarArea;
 
@@ -363,9 +363,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         /// Despite its name, source is the target here: this grid's spacing and row data are
         /// written into it. The spacing array is cloned; the other arrays are passed by reference.
         /// </summary>
-        internal override void r(Grid source, bool dataOnly)
+        internal override void CopyGridTo(Grid source, bool dataOnly)
         {
-            base.r(source, dataOnly);
+            base.CopyGridTo(source, dataOnly);
 
             (source as GridFlex).useCommonRowDistance = this.useCommonRowDistance;
             (source as GridFlex).theCommonRowDistance = this.theCommonRowDistance;
@@ -710,7 +710,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         }
 
 
-        internal override double[] N7()
+        internal override double[] GetRowDistances()
         {
             return rowDistances;
         }
