@@ -360,20 +360,20 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
         }
 
         /// <summary>
-        /// Despite its name, source is the target here: this grid's spacing and row data are
-        /// written into it. The spacing array is cloned; the other arrays are passed by reference.
+        /// This grid's spacing and row data are written into destination. The spacing array is
+        /// cloned; the other arrays are passed by reference.
         /// </summary>
-        internal override void CopyGridTo(Grid source, bool dataOnly)
+        internal override void CopyGridTo(Grid destination, bool dataOnly)
         {
-            base.CopyGridTo(source, dataOnly);
+            base.CopyGridTo(destination, dataOnly);
 
-            (source as GridFlex).useCommonRowDistance = this.useCommonRowDistance;
-            (source as GridFlex).theCommonRowDistance = this.theCommonRowDistance;
+            (destination as GridFlex).useCommonRowDistance = this.useCommonRowDistance;
+            (destination as GridFlex).theCommonRowDistance = this.theCommonRowDistance;
 
-            (source as GridFlex).rowDistances = this.rowDistances == null ? null : (double[])this.rowDistances.Clone();
-            (source as GridFlex).gridRows = this.gridRows;
-            (source as GridFlex).rowPositionsY = this.rowPositionsY;
-            (source as GridFlex).parentArea = this.parentArea;
+            (destination as GridFlex).rowDistances = this.rowDistances == null ? null : (double[])this.rowDistances.Clone();
+            (destination as GridFlex).gridRows = this.gridRows;
+            (destination as GridFlex).rowPositionsY = this.rowPositionsY;
+            (destination as GridFlex).parentArea = this.parentArea;
         }
 
         /// <summary>
