@@ -23,7 +23,7 @@ namespace Brivelin.Plugins.Terrain
 	/// </summary>
 	public class TerrainFormHollowToolRect : ToolRectangle
 	{				
-		private TerrainFormHollowProperties rm;				
+		private TerrainFormHollowProperties hollowProperties;				
 		public TerrainFormHollowToolRect(Document doc,BFoil foil,string undoText,Brivelin.CyCore.Cursors.Cursor cursor,Tool.ExclusiveMode exclusiveMode)
 			: base(doc,foil,undoText,cursor,exclusiveMode,2,RectType.COUNT_2) 
 		{			
@@ -31,11 +31,11 @@ namespace Brivelin.Plugins.Terrain
 			
 			// Reuses the shared properties for TerrainFormHollow so the dialog starts from the
 			// last values; falls back to fresh defaults when none are registered.
-			rm = (TerrainFormHollowProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormHollow),0);
-			if(rm==null)
+			hollowProperties = (TerrainFormHollowProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormHollow),0);
+			if(hollowProperties==null)
 			{
-				rm = new TerrainFormHollowProperties();
-				rm.ReadDefaults(new CyDialogDefaultsEventArgs(rm,false));
+				hollowProperties = new TerrainFormHollowProperties();
+				hollowProperties.ReadDefaults(new CyDialogDefaultsEventArgs(hollowProperties,false));
 			}
 
 		}
@@ -51,9 +51,9 @@ namespace Brivelin.Plugins.Terrain
 				double width = Math.Abs(Points[1].x-Points[0].x);
 				double height = Math.Abs(Points[1].y-Points[0].y);
 
-				rm.Rect = new CyMath.Geo2D.Rect2(p1X,p1Y,width,height);
-				rm.EditInDialog = true;
-				TerrainFormHollow tfh = new TerrainFormHollow(document,rm);
+				hollowProperties.Rect = new CyMath.Geo2D.Rect2(p1X,p1Y,width,height);
+				hollowProperties.EditInDialog = true;
+				TerrainFormHollow tfh = new TerrainFormHollow(document,hollowProperties);
 				
 				if(tfh.ShowDialog()==DialogResult.OK)
 				{					
@@ -114,7 +114,7 @@ namespace Brivelin.Plugins.Terrain
 			get
 			{								
 				BasePropertiesCollList bpcl = new BasePropertiesCollList();
-				bpcl.Add(rm);
+				bpcl.Add(hollowProperties);
 				return bpcl;
 			}
 		}

@@ -19,7 +19,7 @@ namespace Brivelin.Plugins.Terrain {
     /// </summary>
     public class TerrainFormPlateauToolRect : ToolRectangle {
 
-        private TerrainFormPlateauProperties sf;
+        private TerrainFormPlateauProperties plateauProperties;
 
         public TerrainFormPlateauToolRect(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, Tool.ExclusiveMode exclusiveMode)
             : base(doc, foil, undoText, cursor, exclusiveMode, 2, RectType.Normal)
@@ -30,11 +30,11 @@ namespace Brivelin.Plugins.Terrain {
 
             // Reuses the shared plateau properties when registered, so dialog edits carry over
             // between uses; otherwise a fresh set is loaded from defaults.
-            this.sf = (TerrainFormPlateauProperties)CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormPlateau), 0);
+            this.plateauProperties = (TerrainFormPlateauProperties)CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormPlateau), 0);
 
-            if (this.sf == null) {
-                this.sf = new TerrainFormPlateauProperties();
-                this.sf.ReadDefaults(new CyDialogDefaultsEventArgs(this.sf, false));
+            if (this.plateauProperties == null) {
+                this.plateauProperties = new TerrainFormPlateauProperties();
+                this.plateauProperties.ReadDefaults(new CyDialogDefaultsEventArgs(this.plateauProperties, false));
             }
         }
 
@@ -49,10 +49,10 @@ namespace Brivelin.Plugins.Terrain {
                 var minY = Math.Min(Points[0].y, Points[1].y);
                 var sizeX = Math.Abs(Points[1].x - Points[0].x);
                 var sizeY = Math.Abs(Points[1].y - Points[0].y);
-                sf.Rect = new Rect2(minX, minY, sizeX, sizeY);
+                plateauProperties.Rect = new Rect2(minX, minY, sizeX, sizeY);
 
-                sf.EditInDialog = true;
-                var form = new TerrainFormPlateau(document, sf);
+                plateauProperties.EditInDialog = true;
+                var form = new TerrainFormPlateau(document, plateauProperties);
                 if (form.ShowDialog() == DialogResult.OK) {
 
                     // Cleared only after OK, so the inserted object is not treated as still being
@@ -107,7 +107,7 @@ namespace Brivelin.Plugins.Terrain {
         public override BasePropertiesCollList Properties {
             get {
                 var props = new BasePropertiesCollList();
-                props.Add(sf);
+                props.Add(plateauProperties);
 
                 return props;
             }

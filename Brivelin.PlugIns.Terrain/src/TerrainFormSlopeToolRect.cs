@@ -22,7 +22,7 @@ namespace Brivelin.Plugins.Terrain
   /// </summary>
   public class TerrainFormSlopeToolRect : ToolNPoints
   {
-    private TerrainFormSlopeProperties sw = null;
+    private TerrainFormSlopeProperties slopeProperties = null;
     
     public TerrainFormSlopeToolRect(Document doc, BFoil foil, string undoText, Brivelin.CyCore.Cursors.Cursor cursor, ExclusiveMode exclusiveMode)
       : base(doc, foil, undoText, cursor, exclusiveMode, 3)
@@ -36,11 +36,11 @@ namespace Brivelin.Plugins.Terrain
 
       // Reuses the properties already kept for this type, so repeated runs keep the user's last
       // values; defaults are read only when none are kept.
-      sw = (TerrainFormSlopeProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormSlope), 0);
-      if (sw == null)
+      slopeProperties = (TerrainFormSlopeProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainFormSlope), 0);
+      if (slopeProperties == null)
       {
-        sw = new TerrainFormSlopeProperties();
-        sw.ReadDefaults(new CyDialogDefaultsEventArgs(sw, false));
+        slopeProperties = new TerrainFormSlopeProperties();
+        slopeProperties.ReadDefaults(new CyDialogDefaultsEventArgs(slopeProperties, false));
       }
     }
 
@@ -81,7 +81,7 @@ namespace Brivelin.Plugins.Terrain
         double bottom = Math.Min(Points[0].y, Points[1].y);
         double width = Math.Abs(Points[1].x - Points[0].x);
         double height = Math.Abs(Points[1].y - Points[0].y);
-        sw.Rect = new Rect2(left, bottom, width, height);
+        slopeProperties.Rect = new Rect2(left, bottom, width, height);
         Vector3 ptCenter = new Vector3(left + width / 2, bottom + height / 2, 0);
         Vector3 ptDir = new Vector3(); ;
         // The third point picks the rectangle edge it is farthest toward; on a tie the top or
@@ -99,10 +99,10 @@ namespace Brivelin.Plugins.Terrain
         }
         // The direction points from the picked edge midpoint toward the centre, so the slope runs
         // from the side nearest the third point across the rectangle.
-        sw.Direction = new Vector2(ptCenter - ptDir);
-        sw.Direction.Normalize();
-        sw.EditInDialog = true;
-        TerrainFormSlope ts = new TerrainFormSlope(document, sw);
+        slopeProperties.Direction = new Vector2(ptCenter - ptDir);
+        slopeProperties.Direction.Normalize();
+        slopeProperties.EditInDialog = true;
+        TerrainFormSlope ts = new TerrainFormSlope(document, slopeProperties);
         if (((BaseObject)ts).ShowDialog() == DialogResult.OK)
         {
           ts.Props.EditInDialog = false;
@@ -161,7 +161,7 @@ namespace Brivelin.Plugins.Terrain
       get
       {
         BasePropertiesCollList bp = new BasePropertiesCollList();
-        bp.Add(sw);
+        bp.Add(slopeProperties);
         return bp;
       }
     }
