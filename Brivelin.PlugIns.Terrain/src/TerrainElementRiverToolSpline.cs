@@ -28,10 +28,10 @@ namespace Brivelin.Plugins.Terrain
     public class TerrainElementRiverToolSpline : ToolPolygon
     {
         /// <summary>
-        /// Shared tool properties: the width drives the cursor and the whole lp object becomes the
+        /// Shared tool properties: the width drives the cursor and the whole waterProperties object becomes the
         /// river's properties on insert.
         /// </summary>
-        TerrainElementWaterProperties lp;
+        TerrainElementWaterProperties waterProperties;
 
         /// <summary>
         /// Creates a new TerrainElementRiverToolSpline.
@@ -46,25 +46,25 @@ namespace Brivelin.Plugins.Terrain
             : base(doc, foil, undoText, cursor, exclusiveMode, PolyType.Spline)
         {
             // Find out if there is already some props for the TerrainElementWater
-            lp = (TerrainElementWaterProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainElementWater), 0);
+            waterProperties = (TerrainElementWaterProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainElementWater), 0);
 
             // If not then create a new props and initialize it with default values
-            if (lp == null)
+            if (waterProperties == null)
             {
                 // No stored properties exist for water elements yet, so fresh ones are built and
                 // filled from the saved defaults.
-                lp = new TerrainElementWaterProperties(false);
-                lp.ReadDefaults(new CyDialogDefaultsEventArgs(lp, false));
+                waterProperties = new TerrainElementWaterProperties(false);
+                waterProperties.ReadDefaults(new CyDialogDefaultsEventArgs(waterProperties, false));
             }
 
             // river is spline object
-            lp.Style = TerrainElementWater.Style.Spline;
+            waterProperties.Style = TerrainElementWater.Style.Spline;
 
             // A caller-supplied cursor is kept as is; only the default path cursor follows
-            // lp.Width.
+            // waterProperties.Width.
             if (cursor == null)
             {
-                this.cursor = new CursorPathSpline(this, lp.Width);
+                this.cursor = new CursorPathSpline(this, waterProperties.Width);
             }
         }
 
@@ -126,10 +126,10 @@ namespace Brivelin.Plugins.Terrain
                 }
             }
 
-            // Style is set again because lp is shared and may have been edited since construction.
-            lp.Poly = polySpline3;
-            lp.Style = TerrainElementWater.Style.Spline;
-            TerrainElementWater tew = new TerrainElementWater(document, lp);
+            // Style is set again because waterProperties is shared and may have been edited since construction.
+            waterProperties.Poly = polySpline3;
+            waterProperties.Style = TerrainElementWater.Style.Spline;
+            TerrainElementWater tew = new TerrainElementWater(document, waterProperties);
 
             BEnvironment env = AECManager.GetEnvironment(document);
             document.Insert(tew, env.Terrain.TerrainObject.Foil, ResourceHelper.GetString("strInsertWater"));
@@ -210,7 +210,7 @@ namespace Brivelin.Plugins.Terrain
 
                 if (cps != null)
                 {
-                    cps.PathWidth = lp.Width;
+                    cps.PathWidth = waterProperties.Width;
                 }
             }
 
@@ -223,12 +223,12 @@ namespace Brivelin.Plugins.Terrain
         /// </summary>
         public override Brivelin.CyCore.Collections.BasePropertiesCollList Properties
         {
-            // A new list each time, but it always holds the same lp instance, so edits made
+            // A new list each time, but it always holds the same waterProperties instance, so edits made
             // through it change the tool's properties.
             get
             {
                 Brivelin.CyCore.Collections.BasePropertiesCollList bpc = new Brivelin.CyCore.Collections.BasePropertiesCollList();
-                bpc.Add(lp);
+                bpc.Add(waterProperties);
                 return bpc;
             }
         }

@@ -30,7 +30,7 @@ namespace Brivelin.Plugins.Terrain
         /// Shared terrace properties; on insert they are handed to the new element together with
         /// the drawn outline.
         /// </summary>
-        TerrainElementTerraceProperties lp;
+        TerrainElementTerraceProperties terraceProperties;
 
         /// <summary>
         /// Creates a new TerrainElementTerraceToolPolygon.
@@ -51,15 +51,15 @@ namespace Brivelin.Plugins.Terrain
             }
 
             // Find out if there is already some props for the TerrainElementTerrace
-            lp = (TerrainElementTerraceProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainElementTerrace), 0);
+            terraceProperties = (TerrainElementTerraceProperties)Brivelin.CyCore.Application.BaseProps.FindBaseProperties(typeof(TerrainElementTerrace), 0);
 
             // If not then create a new props and initialize it with default values
-            if (lp == null)
+            if (terraceProperties == null)
             {
                 // No stored terrace properties exist yet, so new ones are built from the saved
                 // defaults.
-                lp = new TerrainElementTerraceProperties(false);
-                lp.ReadDefaults(new CyDialogDefaultsEventArgs(lp, false));
+                terraceProperties = new TerrainElementTerraceProperties(false);
+                terraceProperties.ReadDefaults(new CyDialogDefaultsEventArgs(terraceProperties, false));
             }
         }
 
@@ -72,11 +72,11 @@ namespace Brivelin.Plugins.Terrain
         {
             Poly.RemoveDuplicates();
 
-            // lp.Poly is set to the tool's own Poly object, and Points.Clear below runs on that
+            // terraceProperties.Poly is set to the tool's own Poly object, and Points.Clear below runs on that
             // same object.
-            lp.Poly = Poly;
+            terraceProperties.Poly = Poly;
 
-            TerrainElementTerrace te = new TerrainElementTerrace(document, lp);
+            TerrainElementTerrace te = new TerrainElementTerrace(document, terraceProperties);
             BEnvironment env = AECManager.GetEnvironment(document);
             document.Insert(te, env.Terrain.TerrainObject.Foil, ResourceHelper.GetString("strInsertTerrace"));
 
@@ -150,12 +150,12 @@ namespace Brivelin.Plugins.Terrain
         /// </summary>
         public override Brivelin.CyCore.Collections.BasePropertiesCollList Properties
         {
-            // Always exposes the one shared lp, so the properties dialog edits what the next
+            // Always exposes the one shared terraceProperties, so the properties dialog edits what the next
             // insert will use.
             get
             {
                 Brivelin.CyCore.Collections.BasePropertiesCollList bpc = new Brivelin.CyCore.Collections.BasePropertiesCollList();
-                bpc.Add(lp);
+                bpc.Add(terraceProperties);
                 return bpc;
             }
         }
