@@ -87,20 +87,20 @@ namespace Brivelin.PlugIns.SolarPlants
 			zoomImage = Brivelin.PlugIns.SolarPlants.Resources.Images.imgZoom;
 			// Icons are stacked down the left edge with a 4 px gap. A missing image leaves its
 			// rectangle empty and takes up no space.
-			int num = 4;
+			int num = IconMargin;
 			if (selectImage != null)
 			{
-				selectRect = new Rectangle(4, num, selectImage.Width, selectImage.Height);
-				num += selectImage.Height + 4;
+				selectRect = new Rectangle(IconMargin, num, selectImage.Width, selectImage.Height);
+				num += selectImage.Height + IconMargin;
 			}
 			if (panImage != null)
 			{
-				panRect = new Rectangle(4, num, panImage.Width, panImage.Height);
-				num += panImage.Height + 4;
+				panRect = new Rectangle(IconMargin, num, panImage.Width, panImage.Height);
+				num += panImage.Height + IconMargin;
 			}
 			if (zoomImage != null)
 			{
-				zoomRect = new Rectangle(4, num, zoomImage.Width, zoomImage.Height);
+				zoomRect = new Rectangle(IconMargin, num, zoomImage.Width, zoomImage.Height);
 			}
 			DoubleClick += OnMapDoubleClick;
 			MouseDown += OnMapMouseDown;
@@ -383,11 +383,11 @@ namespace Brivelin.PlugIns.SolarPlants
 				// positive delta zooms in, down to 0.1.
 				if (e.Delta < 0)
 				{
-					zoomFactor = Brivelin.CyMath.Util.Min(zoomFactor + 0.1f, maxZoomFactor);
+					zoomFactor = Brivelin.CyMath.Util.Min(zoomFactor + ZoomStep, maxZoomFactor);
 				}
 				if (e.Delta > 0)
 				{
-					zoomFactor = Brivelin.CyMath.Util.Max(zoomFactor - 0.1f, 0.1f);
+					zoomFactor = Brivelin.CyMath.Util.Max(zoomFactor - ZoomStep, MinZoomFactor);
 				}
 				OnMapResize(null, EventArgs.Empty);
 			}
