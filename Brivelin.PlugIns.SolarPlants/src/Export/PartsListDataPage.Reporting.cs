@@ -187,8 +187,7 @@ namespace Brivelin.PlugIns.SolarPlants.Export
         /// </returns>
         public override object Clone()
         {
-            PartsListData reportData = new PartsListData(this);
-            return reportData;
+            return new PartsListData(this);
         }
         #endregion
 

@@ -683,8 +683,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
         public override object Clone()
         {
             // The copy gets a new identity so it never shares a GUID with its source.
-            var clone = new BaseSolarArea(this) {objectGuid = Guid.NewGuid()};
-            return clone;
+            return new BaseSolarArea(this) {objectGuid = Guid.NewGuid()};
         }
 
         public virtual void RebuildTree(AECElement sender, object data)

@@ -68,8 +68,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
         /// <returns>Objektkopie</returns>
         public override object Clone()
         {
-            GenericFlatOpposedRoof res = new GenericFlatOpposedRoof(this);
-            return res;
+            return new GenericFlatOpposedRoof(this);
         }
         #endregion
 
