@@ -241,8 +241,7 @@ namespace Foundation
 
 		public double GetArea(WallAreaType areaType)
 		{
-			double result = 0;
-			return result;
+			return 0;
 		}
 
 		internal void AppendLayerInfo(BaseWall wall)
