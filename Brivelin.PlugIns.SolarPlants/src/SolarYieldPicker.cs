@@ -423,8 +423,8 @@ namespace Brivelin.PlugIns.SolarPlants
 		{
 			// Reads the colour as painted on screen, so icons, the border and the scaling
 			// interpolation all affect the result. Color.Empty means the read failed.
-			Color empty = GetPixelColor(x, y);
-			if (empty == Color.Empty)
+			Color pixelColor = GetPixelColor(x, y);
+			if (pixelColor == Color.Empty)
 			{
 				return SolarYield.Empty;
 			}
@@ -432,7 +432,7 @@ namespace Brivelin.PlugIns.SolarPlants
 			// result follows dictionary order.
 			foreach (KeyValuePair<Color, SolarYield> item in colorYields)
 			{
-				if (ColorsMatch(empty, item.Key))
+				if (ColorsMatch(pixelColor, item.Key))
 				{
 					return item.Value;
 				}
