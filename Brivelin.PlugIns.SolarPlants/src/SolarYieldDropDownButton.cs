@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyMath;
-using f;
 
 namespace Brivelin.PlugIns.SolarPlants
 {
@@ -55,7 +54,7 @@ namespace Brivelin.PlugIns.SolarPlants
 			base.ShowDropDown();
 		}
 
-		private void OnSolarYieldPicked(object sender, A e)
+		private void OnSolarYieldPicked(object sender, SolarYieldEventArgs e)
 		{
 			// Stores the midpoint of the picked range. A near-zero midpoint leaves the popup open
 			// and raises no change event, though the stored value is still overwritten.

@@ -3,14 +3,13 @@ using Brivelin.CyMath;
 using Brivelin.CyUtil;
 using Brivelin.CyUtil.Configuration;
 using Brivelin.CyUtil.Win32;
-using Brivelin.PlugIns.SolarPlants;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace f
+namespace Brivelin.PlugIns.SolarPlants
 {
 	/// <summary>
 	/// Map view shown in the drop-down. Yields are looked up by the colour drawn on screen under
@@ -18,7 +17,7 @@ namespace f
 	/// </summary>
 	internal class SolarYieldPicker : Control
 	{
-		public delegate void SolarYieldPickedEventHandler(object sender, A eventArgs);
+		public delegate void SolarYieldPickedEventHandler(object sender, SolarYieldEventArgs eventArgs);
 		private const int IconMargin = 4;
 
 		private const float ZoomStep = 0.1f;
@@ -88,20 +87,20 @@ namespace f
 			zoomImage = Brivelin.PlugIns.SolarPlants.Resources.Images.imgZoom;
 			// Icons are stacked down the left edge with a 4 px gap. A missing image leaves its
 			// rectangle empty and takes up no space.
-			int num = 4;
+			int num = IconMargin;
 			if (selectImage != null)
 			{
-				selectRect = new Rectangle(4, num, selectImage.Width, selectImage.Height);
-				num += selectImage.Height + 4;
+				selectRect = new Rectangle(IconMargin, num, selectImage.Width, selectImage.Height);
+				num += selectImage.Height + IconMargin;
 			}
 			if (panImage != null)
 			{
-				panRect = new Rectangle(4, num, panImage.Width, panImage.Height);
-				num += panImage.Height + 4;
+				panRect = new Rectangle(IconMargin, num, panImage.Width, panImage.Height);
+				num += panImage.Height + IconMargin;
 			}
 			if (zoomImage != null)
 			{
-				zoomRect = new Rectangle(4, num, zoomImage.Width, zoomImage.Height);
+				zoomRect = new Rectangle(IconMargin, num, zoomImage.Width, zoomImage.Height);
 			}
 			DoubleClick += OnMapDoubleClick;
 			MouseDown += OnMapMouseDown;
@@ -208,7 +207,7 @@ namespace f
 			}
 			else
 			{
-				RaiseSolarYieldPicked(new A(solarYield));
+				RaiseSolarYieldPicked(new SolarYieldEventArgs(solarYield));
 			}
 		}
 
@@ -384,11 +383,11 @@ namespace f
 				// positive delta zooms in, down to 0.1.
 				if (e.Delta < 0)
 				{
-					zoomFactor = Brivelin.CyMath.Util.Min(zoomFactor + 0.1f, maxZoomFactor);
+					zoomFactor = Brivelin.CyMath.Util.Min(zoomFactor + ZoomStep, maxZoomFactor);
 				}
 				if (e.Delta > 0)
 				{
-					zoomFactor = Brivelin.CyMath.Util.Max(zoomFactor - 0.1f, 0.1f);
+					zoomFactor = Brivelin.CyMath.Util.Max(zoomFactor - ZoomStep, MinZoomFactor);
 				}
 				OnMapResize(null, EventArgs.Empty);
 			}
@@ -424,8 +423,8 @@ namespace f
 		{
 			// Reads the colour as painted on screen, so icons, the border and the scaling
 			// interpolation all affect the result. Color.Empty means the read failed.
-			Color empty = GetPixelColor(x, y);
-			if (empty == Color.Empty)
+			Color pixelColor = GetPixelColor(x, y);
+			if (pixelColor == Color.Empty)
 			{
 				return SolarYield.Empty;
 			}
@@ -433,7 +432,7 @@ namespace f
 			// result follows dictionary order.
 			foreach (KeyValuePair<Color, SolarYield> item in colorYields)
 			{
-				if (ColorsMatch(empty, item.Key))
+				if (ColorsMatch(pixelColor, item.Key))
 				{
 					return item.Value;
 				}
@@ -458,7 +457,7 @@ namespace f
 			return result;
 		}
 
-		private void RaiseSolarYieldPicked(A e)
+		private void RaiseSolarYieldPicked(SolarYieldEventArgs e)
 		{
 			if (this.SolarYieldPicked != null)
 			{
