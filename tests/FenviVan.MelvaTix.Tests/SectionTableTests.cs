@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Xml;
+using FenviVan.MelvaTix.Sections;
 using Xunit;
 
 namespace FenviVan.MelvaTix.Tests
@@ -15,7 +16,7 @@ namespace FenviVan.MelvaTix.Tests
         [Fact]
         public void SteelSectionTablesAreBuiltAndLookedUp()
         {
-            f.q sections = new f.q();
+            SectionTables sections = new SectionTables();
 
             Assert.Equal(new[] { "GL", "UGL", "HK", "wHQ", "kHQ", "wHR", "kHR" }, Series(sections.XmlTable));
             XmlNode khr = sections.XmlTable.SelectSingleNode("/Stuctural-Steel-Sections/Table[@series=\"kHR\"]");
@@ -28,7 +29,7 @@ namespace FenviVan.MelvaTix.Tests
         [Fact]
         public void FindEntryReturnsNullWhenNoneOrSeveralRowsMatch()
         {
-            f.q sections = new f.q();
+            SectionTables sections = new SectionTables();
 
             Assert.Null(sections.FindEntry("kHR", "100"));
             Assert.Null(sections.FindEntry("IPE", ""));

@@ -2,6 +2,7 @@ using System.Xml;
 
 using Brivelin.CyMath.Collections;
 using Brivelin.CyUtil;
+using FenviVan.MelvaTix.Sections;
 
 namespace FenviVan.MelvaTix.SteelWork
 {
@@ -10,7 +11,7 @@ namespace FenviVan.MelvaTix.SteelWork
 	/// </summary>
 	public static class SectionalGirder
 	{
-		private static readonly f.q sectionTables = new f.q();
+		private static readonly SectionTables sectionTables = new SectionTables();
 
 		/// <summary>
 		/// The cross-section polygons of the row of <paramref name="size"/> in the table of

@@ -7,11 +7,11 @@ using Brivelin.CyNcStruct;
 using Brivelin.CyAEC;
 using Brivelin.CyUtil;
 
-namespace f
+namespace FenviVan.MelvaTix.Sections
 {
-    internal partial class q
+    internal partial class SectionTables
     {
-        private void kk()
+        private void AddKhrTable()
         {
             XmlNode _node = jg.CreateElement("Table");
             jm(_node, "series", "kHR");

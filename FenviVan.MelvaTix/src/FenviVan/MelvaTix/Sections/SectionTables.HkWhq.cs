@@ -1,10 +1,10 @@
 using System.Xml;
 using System.Text;
-namespace f
+namespace FenviVan.MelvaTix.Sections
 {
-	internal partial class q
+	internal partial class SectionTables
 	{
-		private void kg()
+		private void AddHkTable()
 		{
 			XmlNode table = jg.CreateElement("Table");
 			jm(table, "series", "HK");
@@ -99,7 +99,7 @@ namespace f
             jh.AppendChild(table);
 		}
 
-		private void kh()
+		private void AddWhqTable()
 		{
 			XmlNode table = jg.CreateElement("Table");
 			jm(table, "series", "wHQ");

@@ -1,10 +1,10 @@
 using System.Xml;
 
-namespace f
+namespace FenviVan.MelvaTix.Sections
 {
-    internal partial class q
+    internal partial class SectionTables
     {
-        private void ke()
+        private void AddGlTable()
         {
             XmlNode table = jg.CreateElement("Table");
             jm(table, "series", "GL");
@@ -56,7 +56,7 @@ namespace f
             jh.AppendChild(table);
         }
 
-        private void kf()
+        private void AddUglTable()
         {
             XmlNode table = jg.CreateElement("Table");
             jm(table, "series", "UGL");

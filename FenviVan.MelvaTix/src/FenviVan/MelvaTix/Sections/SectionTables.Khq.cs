@@ -1,9 +1,9 @@
 using System.Xml;
 using FenviVan.MelvaTix;
 
-namespace f
+namespace FenviVan.MelvaTix.Sections
 {
-    partial class q
+    partial class SectionTables
     {
         void AddKhqTable()
         {

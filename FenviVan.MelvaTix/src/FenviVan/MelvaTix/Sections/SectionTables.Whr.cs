@@ -1,9 +1,9 @@
 using System.Xml;
 using FenviVan.MelvaTix;
 
-namespace f
+namespace FenviVan.MelvaTix.Sections
 {
-	internal partial class q
+	internal partial class SectionTables
 	{
 		private void AppendSectionalWhrTable()
 		{
