@@ -2,7 +2,7 @@ namespace FenviVan.MelvaTix {
     using Brivelin.CyUtil;
     using System.Windows.Forms;
 
-    internal partial class q {
+    internal partial class HeIpeSectionTables {
         private void AddHeaTable() {
             System.Xml.XmlNode el = this.jg.CreateElement("Table");
             this.jm(el, "series", "HEA");

@@ -1,11 +1,11 @@
 namespace FenviVan.MelvaTix {
     using FenviVan.MelvaTix.Sections;
 
-    internal partial class q : SteelSectionTable {
+    internal partial class HeIpeSectionTables : SteelSectionTable {
         /// <summary>
         /// Builds the tables of the series HEA, HEB, HEM, 1/2 IPE and 1/2 IPEo.
         /// </summary>
-        public q() {
+        public HeIpeSectionTables() {
             this.AddHeaTable();
             this.AddHebTable();
             this.AddHemTable();
