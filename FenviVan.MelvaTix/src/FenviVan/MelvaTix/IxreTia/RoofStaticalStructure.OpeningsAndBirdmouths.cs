@@ -67,7 +67,7 @@ namespace FenviVan.MelvaTix.IxreTia
 								po2.Add(new Poly2(cre.GetReplacementPoly(null, mParent, bRW), Util.AxisType.Z));
 								po2[po2.Count - 1].Tag = pw.Tag;
 							}
-							if (pw.Tag is o.A)
+							if (pw.Tag is OpeningHoleTag)
 							{
 								Poly2 po = new Poly2(csurPh, Util.AxisType.Z);
 								if (cre.dm(csurPh, ps))
@@ -81,7 +81,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						}
 					}
 				}
-				// False tells the caller that no hole belonged to a roof window or to the o.A
+				// False tells the caller that no hole belonged to a roof window or to the OpeningHoleTag
 				// type.
 				if (pol2.Count < 1)
 				{

@@ -530,9 +530,9 @@ namespace FenviVan.MelvaTix.IxreTia
             try
             {
                 bool doubleRoof = false;
-                // The crease type j.s never gets the double-roof cut, even when the properties ask
+                // The crease type CreaseWithoutDoubleRoofCut never gets the double-roof cut, even when the properties ask
                 // for one.
-                if (creaseElement.CreaseProperties.Data.WithDoubleRoof && !(creaseElement is j.s))
+                if (creaseElement.CreaseProperties.Data.WithDoubleRoof && !(creaseElement is CreaseWithoutDoubleRoofCut))
                 {
                     doubleRoof = true;
                 }
