@@ -1,4 +1,3 @@
-using pyramis;
 using System;
 using System.Collections.Generic;
 using System.Linq;
