@@ -555,7 +555,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// above, po2[i]): a ray running through it is replaced by its pieces outside; the rays so cut
 		/// are kept in <paramref name="psv"/> where given. True when a ray was cut.
 		/// </summary>
-		public virtual bool Cp(BaseRoofCrease bR, RayXYZArray ps, int i, Poly3List pol2, Poly2List po2, Poly2List po1, RayXYZArray r1, BaseObjectCollList bLi, RayXYZArray psv)
+		public virtual bool CutRafterRaysAtOpenings(BaseRoofCrease bR, RayXYZArray ps, int i, Poly3List pol2, Poly2List po2, Poly2List po1, RayXYZArray r1, BaseObjectCollList bLi, RayXYZArray psv)
 		{
 			Brivelin.CyMath.Geo2D.Poly2 hole = po2[i];
 			bool cut = false;
@@ -837,9 +837,9 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>
 		/// Cuts the rafter nodes that begin or end on the edge at the plane (and the second plane where
 		/// given), both raised by <paramref name="offset"/> as the nodes are; the saw stands ten units
-		/// beyond the rafter's end, as DU places it.
+		/// beyond the rafter's end, as CutRaftersAtEdge places it.
 		/// </summary>
-		public virtual void Dt(CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, PlanePN section, PlanePN section2, double projection, double offset)
+		public virtual void CutRafterNodesAtPlane(CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, PlanePN section, PlanePN section2, double projection, double offset)
 		{
 			foreach (NcNode ncNode in ncNodes)
 			{
@@ -871,29 +871,29 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		/// <summary>The exact ridge cut: the rafters end plumb in the upright plane through the ridge edge, without projection.</summary>
-		public virtual void Du(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double offset)
+		public virtual void CutRafterNodesAtExactRidge(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double offset)
 		{
 			Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
-			Dt(rayEdge, ncNodes, new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0))), null, 0.0, offset);
+			CutRafterNodesAtPlane(rayEdge, ncNodes, new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0))), null, 0.0, offset);
 		}
 
 		/// <summary>The node of the beam (hip, valley, valley board) that runs along the edge, or null.</summary>
-		public virtual NcNode DT(CyRoofEdge rayEdge)
+		public virtual NcNode GetEdgeBeamNode(CyRoofEdge rayEdge)
 		{
 			return rayEdge.Info == null ? null : rayEdge.Info.NcComponent;
 		}
 
 		/// <summary>The ray of the list that is the same as <paramref name="ray"/> (same start and end), or null.</summary>
-		public virtual RayXYZ Dq(RayXYZ ray, RayXYZArray welt)
+		public virtual RayXYZ FindSameRay(RayXYZ ray, RayXYZArray welt)
 		{
-			return Dq(ray, welt, false, 1e-9);
+			return FindSameRay(ray, welt, false, 1e-9);
 		}
 
 		/// <summary>
 		/// The ray of the list whose start and end lie within <paramref name="value"/> of those of
 		/// <paramref name="ray"/> (with <paramref name="boolean"/>, also the other way round), or null.
 		/// </summary>
-		public virtual RayXYZ Dq(RayXYZ ray, RayXYZArray schnittStrahlen, bool boolean, double value)
+		public virtual RayXYZ FindSameRay(RayXYZ ray, RayXYZArray schnittStrahlen, bool boolean, double value)
 		{
 			foreach (RayXYZ r in schnittStrahlen.Rays)
 			{
@@ -909,7 +909,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// Gives each rafter ray its node: a beam node along the ray with its rafter's section, typed a
 		/// rafter and tagged with the ray; rays without their rafter's data get none.
 		/// </summary>
-		public virtual void DR(BaseRoofCrease roofPart, RayXYZArray rays)
+		public virtual void CreateRafterNodes(BaseRoofCrease roofPart, RayXYZArray rays)
 		{
 			foreach (RayXYZ ray in rays.Rays)
 			{
@@ -928,10 +928,10 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		/// <summary>The rafters of a curved crease: bending them along the curve is the timber engine's; the stand-in lays them straight as DR does.</summary>
-		public virtual void DS(BaseRoofCrease roofPart, RayXYZArray rays)
+		/// <summary>The rafters of a curved crease: bending them along the curve is the timber engine's; the stand-in lays them straight as CreateRafterNodes does.</summary>
+		public virtual void CreateCurvedRafterNodes(BaseRoofCrease roofPart, RayXYZArray rays)
 		{
-			DR(roofPart, rays);
+			CreateRafterNodes(roofPart, rays);
 		}
 
 		/// <summary>
@@ -966,7 +966,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// <summary>The axis of the list that is the same as <paramref name="r"/>, or null.</summary>
 		public virtual RayXYZ FindAxis(RayXYZ r, RayXYZArray filtered)
 		{
-			return Dq(r, filtered);
+			return FindSameRay(r, filtered);
 		}
 
 		/// <summary>

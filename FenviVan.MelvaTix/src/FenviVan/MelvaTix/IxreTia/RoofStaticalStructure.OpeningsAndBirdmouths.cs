@@ -23,7 +23,7 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public partial class RoofStaticalStructure
 	{
-		private bool Cp(BaseRoofCrease bR, RayXYZArray ps, BaseObjectCollList bLi, RayXYZArray psv)
+		private bool CutRafterRaysAtOpenings(BaseRoofCrease bR, RayXYZArray ps, BaseObjectCollList bLi, RayXYZArray psv)
 		{
 			try
 			{
@@ -99,7 +99,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				// surface edges and their plan outlines.
 				for (int i = 0; i < pol2.Count; i++)
 				{
-					Cp(bR, ps, i, pol2, po2, Po1, r1, bLi, psv);
+					CutRafterRaysAtOpenings(bR, ps, i, pol2, po2, Po1, r1, bLi, psv);
 				}
 				return true;
 			}

@@ -39,7 +39,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="Offset">An offset (height).</param>
         /// <param name="doubleRoof">1 if the roof has a double roof.</param>
         /// <returns>True on success.</returns>
-        private bool DU(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double Offset, bool doubleRoof)
+        private bool CutRaftersAtEdge(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double Offset, bool doubleRoof)
         {
             CyRoofEdgeInfo eInfo;
 
@@ -111,7 +111,7 @@ namespace FenviVan.MelvaTix.IxreTia
                                             sawPlane = new PlanePN(edgePoint, prevCrease.GetRafterDoubleRoofCut());
                                             // The plane point and the saw point are both raised by
                                             // Offset. CutRafters passes the roof level Z, the same
-                                            // height Dy adds to every rafter node, so plane and
+                                            // height RaiseRafterNodesToRoofLevel adds to every rafter node, so plane and
                                             // node stay at the same height.
                                             sawPlane.Point.z += Offset;
                                             sawPoint.z += Offset;
@@ -177,7 +177,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // The section plane is the neighbour surface's own plane through its
                             // first point, so the rafter is cut flush against that face.
                             PlanePN section = new PlanePN(neighbourSurface.Points[0].Clone() as Vector3, neighbourSurface.GetPolygonPlane().Normal, null);
-                            this.Dt(rayEdge, ncNodes, section, null, rafterHeight, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, rafterHeight, Offset);
                             break;
                         }
 
@@ -192,14 +192,14 @@ namespace FenviVan.MelvaTix.IxreTia
                                 // counter-clockwise, which gives a vertical plane through the
                                 // edge. Example: edge (3,4,0) gives normal (-0.8,0.6,0).
                                 ridgePlane = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                                this.Dt(rayEdge, ncNodes, ridgePlane, null, projection, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, ridgePlane, null, projection, Offset);
                             }
                             else if (prevCrease.RafterRidgeType == eRafterRidgeType.EXACT)
                             {
                                 // An exact ridge cut is delegated together with the crease data.
                                 // Only the birdsmouth case uses the section's ridge cut
                                 // projection.
-                                this.Du(prevCrease, rayEdge, ncNodes, Offset);
+                                this.CutRafterNodesAtExactRidge(prevCrease, rayEdge, ncNodes, Offset);
                             }
                             break;
                         }
@@ -210,7 +210,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // Same vertical plane through the edge as for the ridge, with no extra
                             // projection.
                             PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                            this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             break;
                         }
 
@@ -222,7 +222,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // If a node is found for this edge, the cut plane is taken from that
                             // node's geometry. Otherwise the code falls back to the vertical plane
                             // through the edge.
-                            NcNode info = this.DT(rayEdge);
+                            NcNode info = this.GetEdgeBeamNode(rayEdge);
                             if (info != null)
                             {
                                 PlanePN sectionPlane = null;
@@ -288,19 +288,19 @@ namespace FenviVan.MelvaTix.IxreTia
                                 if (sectionPlane != null)
                                 {
                                     // The roof level is removed here, unless type 10024 already
-                                    // removed it, because Dt raises the plane again by Offset.
+                                    // removed it, because CutRafterNodesAtPlane raises the plane again by Offset.
                                     if (info.Typ != 10024)
                                     {
                                         sectionPlane.Point.z -= roof.GetLevelZ();
                                     }
-                                    this.Dt(rayEdge, ncNodes, sectionPlane, null, 0.0, Offset);
+                                    this.CutRafterNodesAtPlane(rayEdge, ncNodes, sectionPlane, null, 0.0, Offset);
                                 }
                             }
                             else
                             {
                                 Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
                                 PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                                this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             }
                             break;
                         }
@@ -317,7 +317,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             if (sectionNormal.Length > 0.00001)
                             {
                                 PlanePN section = new PlanePN(new Vector3(rayEdge), sectionNormal);
-                                this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             }
                             break;
                         }
@@ -326,7 +326,7 @@ namespace FenviVan.MelvaTix.IxreTia
                         {
                             Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
                             PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                            this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             break;
                         }
                 }
@@ -353,7 +353,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <returns>
         /// Alle Sparren eines Dachs inclusive deren Projektionsrichtung.
         /// </returns>
-        internal RayXYZArray Dv(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray GetRafterPlanDirections(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             RayXYZArray array = new RayXYZArray();
             if (rafters == null)
@@ -408,7 +408,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> to transform.</param>
         /// <returns>Alle Sparren eines Dachs inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene.</returns>
-        internal RayXYZArray DV(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray ProjectRaftersToPlan(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             RayXYZArray array = new RayXYZArray();
             if (rafters == null)
@@ -466,28 +466,28 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>
         /// <para>Ermittelt die Sparren aus <paramref name="raftersOld" />, die in <paramref name="rafters" /> nicht mehr vorkommen, und schneidet diese über
-        /// <see cref="M:FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.DY(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyNcStruct.Lib3D.RayXYZArray)" /> zu.</para>
+        /// <see cref="M:FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.ComputeRafterCuts(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyNcStruct.Lib3D.RayXYZArray)" /> zu.</para>
         /// </remarks>
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> to transform (already cuted).</param>
         /// <param name="raftersOld">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> (already cuted).</param>
         /// <param name="rays">A Ray coll. with some rafter info.</param>
         /// <returns>Alle Sparren eines Dachs inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene.</returns>
-        internal RayXYZArray Dw(BaseRoofCrease creaseElement, BaseObjectCollList rafters, BaseObjectCollList raftersOld, RayXYZArray rays)
+        internal RayXYZArray ComputeRemovedRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList rafters, BaseObjectCollList raftersOld, RayXYZArray rays)
         {
             // Both crease preparations run unconditionally, so the matrices reflect the current
             // state even if they were built before.
             creaseElement.bv();
             creaseElement.bU();
             BaseObjectCollList list = new BaseObjectCollList();
-            RayXYZArray welt = this.DV(creaseElement, rafters);
-            RayXYZArray oldRays = this.DV(creaseElement, raftersOld);
+            RayXYZArray welt = this.ProjectRaftersToPlan(creaseElement, rafters);
+            RayXYZArray oldRays = this.ProjectRaftersToPlan(creaseElement, raftersOld);
             RayXYZArray removedRays = new RayXYZArray();
             foreach (RayXYZ ray in oldRays.Rays)
             {
                 // An old rafter is treated as removed only if no new rafter ray matches it and it
                 // has not been collected already.
-                if ((this.Dq(ray, welt) == null) && (this.Dq(ray, removedRays) == null))
+                if ((this.FindSameRay(ray, welt) == null) && (this.FindSameRay(ray, removedRays) == null))
                 {
                     bool flag = false;
                     D tag = ray.Tag as D;
@@ -513,9 +513,9 @@ namespace FenviVan.MelvaTix.IxreTia
                 D removedTag = removedRay.Tag as D;
                 list.Add(removedTag.parentBeam);
             }
-            // Only the removed rafters are recut. The null old list makes DV return an empty
+            // Only the removed rafters are recut. The null old list makes ProjectRaftersToPlan return an empty
             // array, so nothing is filtered out as already cut.
-            return this.DY(creaseElement, list, null, null, rays);
+            return this.ComputeRafterCuts(creaseElement, list, null, null, rays);
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace FenviVan.MelvaTix.IxreTia
                     return;
                 }
                 // Each crease edge gathers every rafter node that begins or ends on it, and all of
-                // them are cut together in one call to DU.
+                // them are cut together in one call to CutRaftersAtEdge.
                 foreach (RayXYZ edgeRay in creaseElement.bV(true).Rays)
                 {
                     CyRoofEdge edge = edgeRay.Tag as CyRoofEdge;
@@ -583,7 +583,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             }
                         }
                     }
-                    this.DU(creaseElement.CreaseProperties.Data, edge, ncNodes, levelZ, doubleRoof);
+                    this.CutRaftersAtEdge(creaseElement.CreaseProperties.Data, edge, ncNodes, levelZ, doubleRoof);
                 }
                 foreach (RayXYZ rafterRay in rays.Rays)
                 {
@@ -623,7 +623,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Ermittelt alle Sparren eines Dachs die von 2 Flächen gleichzeitig geschnitten werden.
         /// </summary>
         /// <remarks>
-        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode DV) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
+        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode ProjectRaftersToPlan) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
         /// werden hinsichtlich des Schnitts an Dachflächen/Serien-Dachflächen betrachtet. Es werden jeweils die Sparrenstücke im Grundriss ermittelt,
         /// die von den Dachflächen/Serien-Dachflächen geeschnitten werden. Die ausgewählten Sparrenstücken liegen zweimal im Grundriss vor, von der jeweils 
         /// entsprechenden Fläche, die geschnitten wird. Anhand der ID des Schnittstrahl wird aber ermittelt, ob es sich hier ein und dasselben Stück vom Sparren handelt 
@@ -631,7 +631,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Gleichheit der resultierenden Vektoren folgt. Also werden die ausgewählten Sparrenstücke anhand ihrer ID hinsichtlich der transformierten und der ursprünglichen 
         /// Lage der Strahls verglichen (Objekt1.Typ und Objekt2.Typ). So lässt sich die Ausdehnung der Schnittstrahlen ermitteln, die die ursprünglichen Sparrenlänge darstellen.</para>
         /// <para>Range of use:</para>
-        /// <para><list><item>MelvaTix.Roof.RoofStaticalStructure.DY</item></list></para>
+        /// <para><list><item>MelvaTix.Roof.RoofStaticalStructure.ComputeRafterCuts</item></list></para>
         /// </remarks>
         /// <param name="roofPart">The current element.</param>
         /// <param name="rays">A Ray coll. with rafters.</param>
@@ -639,7 +639,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="Poly3FlaechenListe">A sequential coll. with <see cref="T:Brivelin.CyMath.Geo3D.Poly3" /> to check.</param>
         /// <param name="addAnyway">True to assign the edges of the roof surfaces to the rays.</param>
         /// <returns>The rays with a node, or null if there are none.</returns>
-        internal RayXYZArray DW(BaseRoofCrease roofPart, RayXYZArray rays, RayXYZArray schnittStrahlen, Poly3List Poly3FlaechenListe, bool addAnyway)
+        internal RayXYZArray IntersectRaftersWithSurfaces(BaseRoofCrease roofPart, RayXYZArray rays, RayXYZArray schnittStrahlen, Poly3List Poly3FlaechenListe, bool addAnyway)
         {
             try
             {
@@ -658,7 +658,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             {
                                 // Rays within 0.005 of a known intersection are skipped, so
                                 // rafters that were already cut are not added again.
-                                if (this.Dq(ray, schnittStrahlen, true, 0.005) == null)
+                                if (this.FindSameRay(ray, schnittStrahlen, true, 0.005) == null)
                                 {
                                     // The surface ray is moved from crease-node coordinates into
                                     // world coordinates. It gets a fresh tag that keeps only the
@@ -702,15 +702,15 @@ namespace FenviVan.MelvaTix.IxreTia
                         }
                     }
                 }
-                // Creases without curve points go through DR, and curved creases go through DS.
+                // Creases without curve points go through CreateRafterNodes, and curved creases go through CreateCurvedRafterNodes.
                 // Both are expected to attach the rafter nodes.
                 if (roofPart.CreaseProperties.Data.CreaseReference.CurvePoints == null)
                 {
-                    this.DR(roofPart, rays);
+                    this.CreateRafterNodes(roofPart, rays);
                 }
                 else
                 {
-                    this.DS(roofPart, rays);
+                    this.CreateCurvedRafterNodes(roofPart, rays);
                 }
                 RayXYZArray nodeRays = new RayXYZArray();
                 // Only rays that received a node are returned, so the callers can use tag.ncNode
@@ -737,7 +737,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>Nur in DLL benutzte Funktion, sortiert in aufsteigender Folge!</remarks>
         /// <param name="rays">Array with Rays, that item to be of type RayXYZ.</param>
-        internal static void Dx(RayXYZArray rays)
+        internal static void SortRaysByX(RayXYZArray rays)
         {
             int count = rays.Count;
             int gap = 0;
@@ -773,7 +773,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>Nur in DLL benutzte Funktion, sortiert in aufsteigender Folge!</remarks>
         /// <param name="rays">Array with Rays, that item to be of type RayXYZ.</param>
-        internal static void DX(RayXYZArray rays)
+        internal static void SortRaysByY(RayXYZArray rays)
         {
             int count = rays.Count;
             int gap = 0;
@@ -811,7 +811,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <para>Die Nodes der Sparren werden um die Höhe des Dachniveaus in Z-Richtung verschoben.</para>
         /// </remarks>
         /// <param name="Sparren">The <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZArray" /> with legacy data.</param>
-        internal void Dy(RayXYZArray Sparren)
+        internal void RaiseRafterNodesToRoofLevel(RayXYZArray Sparren)
         {
             // Each call appends one more translation by the level Z. Calling it twice on the same
             // nodes raises them twice.
@@ -833,7 +833,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Ermittelt alle Sparren eines Dachs die von 2 Flächen gleichzeitig geschnitten werden.
         /// </summary>
         /// <remarks>
-        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode DV) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
+        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode ProjectRaftersToPlan) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
         /// werden hinsichtlich des Schnitts an Dachflächen/Serien-Dachflächen betrachtet. Es werden jeweils die Sparrenstücke im Grundriss ermittelt,
         /// die von den Dachflächen/Serien-Dachflächen geeschnitten werden. Die ausgewählten Sparrenstücken liegen zweimal im Grundriss vor, von der jeweils 
         /// entsprechenden Fläche, die geschnitten wird. Anhand der ID des Schnittstrahl wird aber ermittelt, ob es sich hier ein und dasselben Stück vom Sparren handelt 
@@ -847,7 +847,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="rafterCorrections">A coll. with rafter corrections.</param>
         /// <param name="uniqueRays">A Ray coll. with some rafter info.</param>
         /// <returns>A <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZArray" /> with all intersection information.</returns>
-        internal RayXYZArray DY(BaseRoofCrease creaseElement, BaseObjectCollList raftersList, BaseObjectCollList oldRafters, BaseObjectCollList rafterCorrections, RayXYZArray uniqueRays)
+        internal RayXYZArray ComputeRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList raftersList, BaseObjectCollList oldRafters, BaseObjectCollList rafterCorrections, RayXYZArray uniqueRays)
         {
             try
             {
@@ -856,36 +856,36 @@ namespace FenviVan.MelvaTix.IxreTia
                 {
                     return null;
                 }
-                RayXYZArray welt = this.DV(creaseElement, raftersList);
-                RayXYZArray oldRays = this.DV(creaseElement, oldRafters);
+                RayXYZArray welt = this.ProjectRaftersToPlan(creaseElement, raftersList);
+                RayXYZArray oldRays = this.ProjectRaftersToPlan(creaseElement, oldRafters);
                 RayXYZArray sparrenStrahlen = new RayXYZArray();
                 foreach (RayXYZ ray in welt.Rays)
                 {
                     // Rays are deduplicated exactly among themselves, and within 0.005 against
                     // rafters that were already cut.
-                    if ((this.Dq(ray, sparrenStrahlen) == null) && (this.Dq(ray, oldRays, true, 0.005) == null))
+                    if ((this.FindSameRay(ray, sparrenStrahlen) == null) && (this.FindSameRay(ray, oldRays, true, 0.005) == null))
                     {
                         sparrenStrahlen.Add(ray);
                     }
                 }
                 // Rays are sorted by plan x before corrections and surface cuts are applied.
-                Dx(sparrenStrahlen);
+                SortRaysByX(sparrenStrahlen);
                 BaseRoofShape roof = this.roof as BaseRoofShape;
                 // Corrections are applied unless the roof is a hall construction.
                 if (this.roof == null)
                 {
-                    this.Cp(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
+                    this.CutRafterRaysAtOpenings(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
                 }
                 else if (!roof.ShapeProps.IsHallConstruction)
                 {
-                    this.Cp(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
+                    this.CutRafterRaysAtOpenings(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
                 }
                 // Surface edges are always attached to the rays here (addAnyway true), because
                 // CutRafters relies on them to find the edges.
-                welt = this.DW(creaseElement, sparrenStrahlen, oldRays, creaseElement.yu, true);
+                welt = this.IntersectRaftersWithSurfaces(creaseElement, sparrenStrahlen, oldRays, creaseElement.yu, true);
                 // The nodes are raised to the roof level last, after all plan-level work on them
                 // is done.
-                this.Dy(welt);
+                this.RaiseRafterNodesToRoofLevel(welt);
 
                 return welt;
             }
@@ -905,11 +905,11 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" />.</param>
         /// <returns>An array of <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZ" />.</returns>
-        internal RayXYZArray Dw(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray ComputeRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             // Cuts all given rafters with no already-cut list, no corrections and no reference
             // rays.
-            return this.DY(creaseElement, rafters, null, null, null);
+            return this.ComputeRafterCuts(creaseElement, rafters, null, null, null);
         }
     }
 }

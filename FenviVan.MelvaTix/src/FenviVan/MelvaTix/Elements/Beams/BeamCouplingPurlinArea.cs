@@ -800,7 +800,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 // Die Achsenliste wird entsprechend der Stirngiebel und der StatStatik angepasst
                 try
                 {
-                    // The crease's ys rays are moved into the beam system and passed through DX;
+                    // The crease's ys rays are moved into the beam system and passed through SortRaysByY;
                     // then, depending on purlin type, the axes are either clipped at those rays,
                     // split into overlapping segments, or broken up along their vertical sub-rays.
                     // Any error here keeps the unadjusted axes.
@@ -818,7 +818,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
                             }
                                 
-                            RoofStaticalStructure.DX(ys_BC_glob);
+                            RoofStaticalStructure.SortRaysByY(ys_BC_glob);
                             switch (hp.TypVarValue)
                             {
                                 case (int)HallPurlins.TypVar.PurlinToPurlin:
@@ -1359,11 +1359,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
         /// <summary>
         /// Keeps only the parts of each purlin that run along a vertical sub-ray. A purlin inside a
         /// ray's y span is kept whole. Otherwise the part projected onto the ray, or the piece of
-        /// the purlin overlapping it, is added. DX is applied to vertikal first.
+        /// the purlin overlapping it, is added. SortRaysByY is applied to vertikal first.
         /// </summary>
         private static void ClipToVerticals(Line3 payAxis0, Line3List d3, Line3List d2, RayXYZArray vertikal)
         {
-            RoofStaticalStructure.DX(vertikal);
+            RoofStaticalStructure.SortRaysByY(vertikal);
             double
                 tolerance = 0.00001;
             foreach (Line3 purl in d2)
