@@ -14,8 +14,6 @@ namespace FenviVan.MelvaTix.IxreTia
     using Brivelin.CyUtil;
     using FenviVan.MelvaTix.Elements.Beams;
     using FenviVan.MelvaTix.Elements.Roof;
-    using D = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps;
-    using fj = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.CreasePairConnInfo;
 
     /// <summary>
     /// Fasst alle Funktionalität zusammen, die man benötigt um die Sparren und Formbalken eines Daches voll zuschneiden zu können.
@@ -61,7 +59,7 @@ namespace FenviVan.MelvaTix.IxreTia
                     case 1:
                         {
                             RayXYZ ray = null;
-                            fj axis = null;
+                            CreasePairConnInfo axis = null;
                             Vector3 planeNormal = null;
                             Vector3 Norm2Plane = null;
                             Vector3 Norm1Plane = null;
@@ -75,7 +73,7 @@ namespace FenviVan.MelvaTix.IxreTia
                                 }
                                 foreach (NcNode ncNode in ncNodes)
                                 {
-                                    if (fj.FromNode(ncNode, out ray, out axis))
+                                    if (CreasePairConnInfo.FromNode(ncNode, out ray, out axis))
                                     {
                                         Vector3 sawPoint = null;
                                         Vector3 edgePoint = null;
@@ -374,7 +372,7 @@ namespace FenviVan.MelvaTix.IxreTia
             foreach (IBaseObject baseObject in rafters)
             {
                 BeamRafter rafter = (BeamRafter)baseObject;
-                D data = new D();
+                RafterAxisProps data = new RafterAxisProps();
                 data.parentBeam = rafter;
                 Matrix34 matrix = rafter.Bough.ComputeGlobalMatrix() * creaseElement.yz;
                 RayXYZ item = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(xAxis), data);
@@ -427,7 +425,7 @@ namespace FenviVan.MelvaTix.IxreTia
             foreach (IBaseObject baseObject in rafters)
             {
                 BeamRafter rafter = (BeamRafter)baseObject;
-                D data = new D();
+                RafterAxisProps data = new RafterAxisProps();
                 data.parentBeam = rafter;
                 Matrix34 matrix = rafter.Bough.ComputeGlobalMatrix() * creaseElement.yz;
                 // The rafter length comes from its first parameter and is clamped to at least
@@ -490,10 +488,10 @@ namespace FenviVan.MelvaTix.IxreTia
                 if ((this.FindSameRay(ray, welt) == null) && (this.FindSameRay(ray, removedRays) == null))
                 {
                     bool flag = false;
-                    D tag = ray.Tag as D;
+                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
                     foreach (RayXYZ removedRay in removedRays.Rays)
                     {
-                        D removedTag = removedRay.Tag as D;
+                        RafterAxisProps removedTag = removedRay.Tag as RafterAxisProps;
                         // A rafter is taken only once even if it yields several rays. Tags with no
                         // parent beam are never treated as duplicates.
                         if ((tag.parentBeam != null) && tag.parentBeam.Equals(removedTag.parentBeam))
@@ -510,7 +508,7 @@ namespace FenviVan.MelvaTix.IxreTia
             }
             foreach (RayXYZ removedRay in removedRays.Rays)
             {
-                D removedTag = removedRay.Tag as D;
+                RafterAxisProps removedTag = removedRay.Tag as RafterAxisProps;
                 list.Add(removedTag.parentBeam);
             }
             // Only the removed rafters are recut. The null old list makes ProjectRaftersToPlan return an empty
@@ -555,12 +553,12 @@ namespace FenviVan.MelvaTix.IxreTia
                     NcBaseObjCollection ncNodes = new NcBaseObjCollection();
                     foreach (RayXYZ rafterRay in rays.Rays)
                     {
-                        fj axis = fj.FromAxis(rafterRay);
+                        CreasePairConnInfo axis = CreasePairConnInfo.FromAxis(rafterRay);
                         if (axis != null)
                         {
                             if ((edge == axis.mEdgeOnBegin) || (edge == axis.mEdgeOnEnd))
                             {
-                                D tag = rafterRay.Tag as D;
+                                RafterAxisProps tag = rafterRay.Tag as RafterAxisProps;
                                 ncNodes.Add(tag.ncNode);
                                 if (edge.Info != null)
                                 {
@@ -587,7 +585,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 }
                 foreach (RayXYZ rafterRay in rays.Rays)
                 {
-                    D tag = rafterRay.Tag as D;
+                    RafterAxisProps tag = rafterRay.Tag as RafterAxisProps;
                     if ((tag != null) && (tag.parentBeam != null))
                     {
                         // The variant name depends on the flags: both flags give apz, hip only
@@ -664,8 +662,8 @@ namespace FenviVan.MelvaTix.IxreTia
                                     // world coordinates. It gets a fresh tag that keeps only the
                                     // parent beam and records the surface.
                                     RayXYZ item = RayXYZ.TransCoordinates(ray, matrixCreaseNodeToWorld);
-                                    D tag = ray.Tag as D;
-                                    D data = new D();
+                                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
+                                    RafterAxisProps data = new RafterAxisProps();
                                     data.parentBeam = tag.parentBeam;
                                     data.parentSurface = surface;
                                     item.Tag = data;
@@ -697,7 +695,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             CyRoofEdge edgeAtEnd = surface.FindEdge(ray.Org + ray.Dir, ray.Dir, 0.001);
                             if ((edge != null) || (edgeAtEnd != null))
                             {
-                                (ray.Tag as D).axisEdgeRefs = new fj(edge, edgeAtEnd);
+                                (ray.Tag as RafterAxisProps).axisEdgeRefs = new CreasePairConnInfo(edge, edgeAtEnd);
                             }
                         }
                     }
@@ -717,7 +715,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 // without a null check.
                 foreach (RayXYZ ray in rays.Rays)
                 {
-                    if ((ray.Tag as D).ncNode != null)
+                    if ((ray.Tag as RafterAxisProps).ncNode != null)
                     {
                         nodeRays.Add(ray);
                     }
@@ -820,7 +818,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 double z = this.roof.GetLevelZ();
                 foreach (RayXYZ ray in Sparren.Rays)
                 {
-                    D tag = ray.Tag as D;
+                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
                     // Every ray must carry a node here. The movements are applied at once so later
                     // cuts see the raised position.
                     tag.ncNode.Movements.Add(new NcMovementTranslation(new Vector3(0.0, 0.0, z)));
