@@ -46,7 +46,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			return node;
 		}
 
-		private static string apz, apy, aqa;
+		private static string hipAndValleyRafterName, hipRafterName, valleyRafterName;
 
 		public class ForSettingRafter : ForSetting
 		{

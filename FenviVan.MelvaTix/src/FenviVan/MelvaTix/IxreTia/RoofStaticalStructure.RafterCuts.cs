@@ -588,20 +588,20 @@ namespace FenviVan.MelvaTix.IxreTia
                     RafterAxisProps tag = rafterRay.Tag as RafterAxisProps;
                     if ((tag != null) && (tag.parentBeam != null))
                     {
-                        // The variant name depends on the flags: both flags give apz, hip only
-                        // gives apy, valley only gives aqa. A rafter with neither flag keeps its
+                        // The variant name depends on the flags: both flags give hipAndValleyRafterName, hip only
+                        // gives hipRafterName, valley only gives valleyRafterName. A rafter with neither flag keeps its
                         // name.
                         if (tag.isCutedOnHipEdge && tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = apz;
+                            tag.parentBeam.Bough.Name = hipAndValleyRafterName;
                         }
                         else if (tag.isCutedOnHipEdge && !tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = apy;
+                            tag.parentBeam.Bough.Name = hipRafterName;
                         }
                         else if (!tag.isCutedOnHipEdge && tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = aqa;
+                            tag.parentBeam.Bough.Name = valleyRafterName;
                         }
                         // The solid is rebuilt for every tagged rafter, even when its name did not
                         // change, so the saw cuts take effect.
