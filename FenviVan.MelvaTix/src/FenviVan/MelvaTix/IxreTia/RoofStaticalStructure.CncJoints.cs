@@ -358,8 +358,8 @@ foreach ( BaseObject child in  roof.FindChildren(null, true) ) {
 if ( child is FenviVan.MelvaTix.Elements.Beams.AECNcNodeElement ) {
 FenviVan.MelvaTix.Elements.Beams.AECNcNodeElement element = child as FenviVan.MelvaTix.Elements.Beams.AECNcNodeElement;
 Brivelin.CyNcStruct.NcNode node = element.Bough;
-// Only manually shaped elements that keep their CNC and pass eM are returned.
-if ( element.IsManuel ( ComponentManuelFlags.geometrical ) && !element.IsManuel ( ComponentManuelFlags.removed_CNC ) && eM ( node, null ) == true ) {
+// Only manually shaped elements that keep their CNC and had automatic CNC clients removed are returned.
+if ( element.IsManuel ( ComponentManuelFlags.geometrical ) && !element.IsManuel ( ComponentManuelFlags.removed_CNC ) && RemoveAutoCncClients ( node, null ) == true ) {
  elements.Add ( element );
 }
 }
@@ -377,8 +377,8 @@ foreach ( Brivelin.CyCore.BConstructionalElement element in  this.FindManualGeom
  element.ConstructSolidGeometry();
 }
  purlins = roof.FindChildren(typeof (BeamPurlin), true);
-en ( purlins );
-eN ( purlins );
+PlaceAllRafterBirdmouths ( purlins );
+PlaceAllHipValleyBirdmouths ( purlins );
 PlaceTiePieceJoints ( purlins );
 // Every queued element is cast to BConstructionalElement, so only such elements may be added to
 // this list.

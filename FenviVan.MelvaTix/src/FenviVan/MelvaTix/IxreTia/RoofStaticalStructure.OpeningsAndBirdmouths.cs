@@ -115,7 +115,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// filter accepts when one is given. Matches are collected first so the client list is not
 		/// changed while it is enumerated. Returns true only if something was removed.
 		/// </summary>
-		internal static bool eM(NcNode nN, NcNodeFilterCollection fil)
+		internal static bool RemoveAutoCncClients(NcNode nN, NcNodeFilterCollection fil)
 		{
 			try
 			{
@@ -241,7 +241,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void en(BaseObjectCollList fC)
+		private void PlaceAllRafterBirdmouths(BaseObjectCollList fC)
 		{
 			try
 			{
@@ -378,7 +378,7 @@ namespace FenviVan.MelvaTix.IxreTia
 					}
 				}
 				// Saw joints against adjoining valleys are placed only when a candidate list is
-				// given, which eN does only for the birdmouth node type.
+				// given, which PlaceAllHipValleyBirdmouths does only for the birdmouth node type.
 				if (bJ != null)
 				{
 					PlaceValleyJointSaw(a as BeamAngleValley, bJ, ref placeBM);
@@ -566,7 +566,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void eN(BaseObjectCollList fC)
+		private void PlaceAllHipValleyBirdmouths(BaseObjectCollList fC)
 		{
 			try
 			{
