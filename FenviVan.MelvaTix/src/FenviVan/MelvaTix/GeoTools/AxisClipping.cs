@@ -116,7 +116,7 @@ namespace FenviVan.MelvaTix.GeoTools
 		/// Orders the crossings along their axis (their z holds the distance along it) and keeps one of those that
 		/// coincide (within 0.0001), the first found.
 		/// </summary>
-		public static void AK(ref Vector3List xcrossList)
+		public static void SortAndMergeCrossings(ref Vector3List xcrossList)
 		{
 			List<Vector3> points = new List<Vector3>();
 			foreach (Vector3 p in xcrossList)

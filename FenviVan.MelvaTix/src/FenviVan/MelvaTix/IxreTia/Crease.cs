@@ -282,7 +282,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		/// <summary>Whether one of the rafter axes <paramref name="ps"/> runs through the hole <paramref name="csurPh"/>, seen from above.</summary>
-		public virtual bool dm(CyRoofSurface csurPh, RayXYZArray ps)
+		public virtual bool IsCrossedByRafterAxes(CyRoofSurface csurPh, RayXYZArray ps)
 		{
 			if (csurPh == null || ps == null)
 				return false;

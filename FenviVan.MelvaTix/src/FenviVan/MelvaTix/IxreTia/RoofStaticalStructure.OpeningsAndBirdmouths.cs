@@ -70,7 +70,7 @@ namespace FenviVan.MelvaTix.IxreTia
 							if (pw.Tag is OpeningHoleTag)
 							{
 								Poly2 po = new Poly2(csurPh, Util.AxisType.Z);
-								if (cre.dm(csurPh, ps))
+								if (cre.IsCrossedByRafterAxes(csurPh, ps))
 								{
 									pol2.Add(csurPh);
 									pol2[pol2.Count - 1].Tag = pw.Tag;

@@ -260,8 +260,8 @@ namespace FenviVan.MelvaTix.IxreTia
           }
         }
 
-        // AxisClipping.AK reworks the crossing list in place before it becomes poly.
-        AxisClipping.AK(ref tempList);
+        // AxisClipping.SortAndMergeCrossings reworks the crossing list in place before it becomes poly.
+        AxisClipping.SortAndMergeCrossings(ref tempList);
 
         foreach (Vector3 pt in tempList)
         {

@@ -1122,7 +1122,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
         /// <summary>
         /// Collects the axis start, every crossing that lies within both the ray and the axis (with
-        /// a tolerance of 0.0001), and the axis end. It then passes them to AK. A crossing's z
+        /// a tolerance of 0.0001), and the axis end. It then passes them to SortAndMergeCrossings. A crossing's z
         /// holds its distance along the axis, not a height.
         /// </summary>
         private static void GetCrossPoints(
@@ -1162,7 +1162,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 }
             }
             xcrossList.Add(new Vector3(axis.p2.x, axis.p2.y, axis.Length));
-            AxisClipping.AK(ref xcrossList);
+            AxisClipping.SortAndMergeCrossings(ref xcrossList);
         }
         /// <summary>
         /// Moves p1 forward by negDist and p2 back by posDist. For a length of 4, with 0.1 and 0.1,

@@ -158,7 +158,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
       : base(doc, props, surPoly)
     {
       CreateVisuMaterials();
-      WindProperties.AV(surPoly.Points.Count);
+      WindProperties.SetEdgeCount(surPoly.Points.Count);
     }
 
     /// <summary>
@@ -651,10 +651,10 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 
               var prevLine = new Line2(prevPoint, edgeStart);
               int prevIndex = roof.Points.IndexOf(prev_CyRoofEdge);
-              double prevOffset = list.bD(prev_CyRoofEdge.Info.TypeID, prevIndex);
+              double prevOffset = list.GetEdgeZoneWidth(prev_CyRoofEdge.Info.TypeID, prevIndex);
               var base_CyRoofEdge = origin.Tag as CyRoofEdge;
               int baseIndex = roof.Points.IndexOf(base_CyRoofEdge);
-              double baseOffset = list.bD(base_CyRoofEdge.Info.TypeID, baseIndex);
+              double baseOffset = list.GetEdgeZoneWidth(base_CyRoofEdge.Info.TypeID, baseIndex);
 
               Poly2 corner = calcWidth2(prevLine, prevOffset, edgeLine, baseOffset, maxWidth, false);
               Poly2List cut = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, area, corner);
@@ -684,10 +684,10 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 
               var base_CyRoofEdge = origin.Tag as CyRoofEdge;
               int baseIndex = roof.Points.IndexOf(base_CyRoofEdge);
-              double baseOffset = list.bD(base_CyRoofEdge.Info.TypeID, baseIndex);
+              double baseOffset = list.GetEdgeZoneWidth(base_CyRoofEdge.Info.TypeID, baseIndex);
               var nextLine = new Line2(edgeEnd, nextPoint);
               int endIndex = roof.Points.IndexOf(end_CyRoofEdge);
-              double endOffset = list.bD(end_CyRoofEdge.Info.TypeID, endIndex);
+              double endOffset = list.GetEdgeZoneWidth(end_CyRoofEdge.Info.TypeID, endIndex);
 
               Poly2 corner = calcWidth2(edgeLine, baseOffset, nextLine, endOffset, maxWidth, true);
               Poly2List cut = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, area, corner);

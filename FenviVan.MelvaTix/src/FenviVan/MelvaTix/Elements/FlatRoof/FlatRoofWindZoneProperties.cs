@@ -15,7 +15,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 		}
 
 		/// <summary>Sizes the list to one wind-zone item per edge of the surface.</summary>
-		public virtual void AV(int count)
+		public virtual void SetEdgeCount(int count)
 		{
 			if (Items == null)
 				Items = new List<WindZoneItem>();
@@ -50,7 +50,7 @@ namespace FenviVan.MelvaTix.Elements.FlatRoof
 		/// the zones are laid: by DIN 1055 a tenth of the edge's effect width across (eaves) or along it (verges, creases),
 		/// for a solar plant by Ruscheweyh 1.5 times the plant's height (eaves, verges, creases); other edges have none.
 		/// </summary>
-		public virtual double bD(int typeID, int index)
+		public virtual double GetEdgeZoneWidth(int typeID, int index)
 		{
 			WindZoneItem item = this[index];
 			if (item == null)
