@@ -81,7 +81,7 @@ namespace FenviVan.MelvaTix.Tests
 
             // The engine hands no surface for the right crease any more.
             ((HandedCladding)roof.RoofCladdingBottom).Surfaces.Remove(creases[0].yw[0]);
-            roof.Am(roof.FindChildren(typeof(BaseRoofCrease), true));
+            roof.AssignCladdingSurfacesToCreases(roof.FindChildren(typeof(BaseRoofCrease), true));
             roof.CreateWindZoneElements();
 
             Assert.Empty(Zones(creases[0]));
@@ -139,7 +139,7 @@ namespace FenviVan.MelvaTix.Tests
             foreach (CyRoofSurface s in new[] { right, back, left, front })
                 cladding.Surfaces.Add(s);
             roof.RoofCladdingBottom = cladding;
-            roof.Am(roof.FindChildren(typeof(BaseRoofCrease), true));
+            roof.AssignCladdingSurfacesToCreases(roof.FindChildren(typeof(BaseRoofCrease), true));
             return roof;
         }
 

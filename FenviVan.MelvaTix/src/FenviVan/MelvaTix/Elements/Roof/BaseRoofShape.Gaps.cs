@@ -195,9 +195,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		private List<Guid> chimneyReferences;
 
 		/// <summary>Collects the chimneys of the current building into the list (CollectChimneys).</summary>
-		public virtual void BQ(ref BaseObjectCollList zj)
+		public virtual void CollectBuildingChimneys(ref BaseObjectCollList chimneys)
 		{
-			CollectChimneys(ref zj);
+			CollectChimneys(ref chimneys);
 		}
 
 		/// <summary>The solids that clip the roof at chimneys while it is rebuilt; null when none are collected.</summary>
@@ -218,7 +218,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>Ends a construction: the parent is told of the rebuild and the beams get their materials (FinishConstruction).</summary>
-		public virtual void BT()
+		public virtual void CompleteConstruction()
 		{
 			FinishConstruction();
 		}

@@ -108,7 +108,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// are cleared first, so creases with no matching surface end up empty rather than stale.
 		/// Every item must be a BaseRoofCrease, or the cast throws.
 		/// </summary>
-		internal void Am(BaseObjectCollList a)
+		internal void AssignCladdingSurfacesToCreases(BaseObjectCollList a)
 		{
 			foreach (IBaseObject item in a)
 			{
@@ -222,7 +222,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		/// <summary>
 		/// Creates or updates wind zones for every crease, including those inside dormers, and then
-		/// builds their geometry. This assumes Am has already filled the yw lists. A missing bottom
+		/// builds their geometry. This assumes AssignCladdingSurfacesToCreases has already filled the yw lists. A missing bottom
 		/// cladding throws here, and the empty catch swallows it, so no zones are made.
 		/// </summary>
 		public void CreateWindZoneElements()
@@ -545,7 +545,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				{
 					// The chimney list is rebuilt when it has not been built yet or when newAssign
 					// is set.
-					BQ(ref zj);
+					CollectBuildingChimneys(ref zj);
 				}
 				if (zj == null)
 				{
@@ -644,7 +644,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>
-		/// The order matters. Am fills the surface lists before the structure, solids and wind
+		/// The order matters. AssignCladdingSurfacesToCreases fills the surface lists before the structure, solids and wind
 		/// zones use them. The finally block always clears the NC level list and closes the
 		/// progress dialog, even after an exception.
 		/// </summary>
@@ -653,7 +653,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			try
 			{
 				BaseObjectCollList baseObjectCollList = FindChildren(typeof(BaseRoofCrease), searchRec: true);
-				Am(baseObjectCollList);
+				AssignCladdingSurfacesToCreases(baseObjectCollList);
 				PrepareConstruction(calcTimberDetails, showProgress, out var maximum, out var baseObjectCollList2);
 				base.WithRoofStructure = false;
 				RoofStructureAutomatic roofStructureAutomatic = new RoofStructureAutomatic(this);
@@ -697,7 +697,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					}
 				}
 				CreateWindZoneElements();
-				BT();
+				CompleteConstruction();
 			}
 			catch (Exception ex)
 			{
@@ -791,7 +791,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				throw new BaseArgumentNullException("customTasks");
 			}
-			customTasks.Add(new CustomTask(ResourceHelper.GetString("strDissolveConflatedRoofs"), An, System.Windows.Forms.Shortcut.None));
+			customTasks.Add(new CustomTask(ResourceHelper.GetString("strDissolveConflatedRoofs"), DissolveMergeGroup, System.Windows.Forms.Shortcut.None));
 			return true;
 		}
 
@@ -800,7 +800,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// roof windows are rebuilt. The view managers are re-enabled only if this call disabled
 		/// them. An exception would skip that.
 		/// </summary>
-		private void An(object a, EventArgs b)
+		private void DissolveMergeGroup(object sender, EventArgs e)
 		{
 			BaseRoofMergeGroup baseRoofMergeGroup = FindParent(typeof(BaseRoofMergeGroup)) as BaseRoofMergeGroup;
 			if (baseRoofMergeGroup == null)
