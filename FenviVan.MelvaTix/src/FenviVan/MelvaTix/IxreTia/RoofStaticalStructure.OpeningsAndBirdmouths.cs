@@ -42,7 +42,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						return true;
 					}
 				}
-				BaseObjectCollList fc = bR.AS(false);
+				BaseObjectCollList fc = bR.FindAllRoofSurfaces(false);
 				Matrix34 mParent = bR.yz;
 				Poly3List pol = bR.yu;
 				// Coordinates are moved before the holes are read, so the replacement polygons

@@ -365,7 +365,7 @@ namespace FenviVan.MelvaTix.IxreTia
             // The crease transformation data is built on demand before its matrix yz is used.
             if (creaseElement.yy == null)
             {
-                creaseElement.bv();
+                creaseElement.ComputeCreaseFrame();
             }
             PlanePN section = new PlanePN(new Vector3(), new Vector3(0.0, 0.0, 1.0));
             Vector3 xAxis = new Vector3(1.0, 0.0, 0.0);
@@ -419,7 +419,7 @@ namespace FenviVan.MelvaTix.IxreTia
             }
             if (creaseElement.yy == null)
             {
-                creaseElement.bv();
+                creaseElement.ComputeCreaseFrame();
             }
             PlanePN section = new PlanePN(new Vector3(), new Vector3(0.0, 0.0, 1.0));
             foreach (IBaseObject baseObject in rafters)
@@ -475,8 +475,8 @@ namespace FenviVan.MelvaTix.IxreTia
         {
             // Both crease preparations run unconditionally, so the matrices reflect the current
             // state even if they were built before.
-            creaseElement.bv();
-            creaseElement.bU();
+            creaseElement.ComputeCreaseFrame();
+            creaseElement.RefreshCreaseFrame();
             BaseObjectCollList list = new BaseObjectCollList();
             RayXYZArray welt = this.ProjectRaftersToPlan(creaseElement, rafters);
             RayXYZArray oldRays = this.ProjectRaftersToPlan(creaseElement, raftersOld);
@@ -547,7 +547,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 }
                 // Each crease edge gathers every rafter node that begins or ends on it, and all of
                 // them are cut together in one call to CutRaftersAtEdge.
-                foreach (RayXYZ edgeRay in creaseElement.bV(true).Rays)
+                foreach (RayXYZ edgeRay in creaseElement.GetEdgeRays(true).Rays)
                 {
                     CyRoofEdge edge = edgeRay.Tag as CyRoofEdge;
                     NcBaseObjCollection ncNodes = new NcBaseObjCollection();
@@ -649,7 +649,7 @@ namespace FenviVan.MelvaTix.IxreTia
                     foreach (Poly3 poly in Poly3FlaechenListe)
                     {
                         CyRoofSurface surface = (CyRoofSurface)poly;
-                        RayXYZArray surfaceRays = roofPart.bq(rays, surface);
+                        RayXYZArray surfaceRays = roofPart.ClipRaysAtSurface(rays, surface);
                         if (surfaceRays != null)
                         {
                             foreach (RayXYZ ray in surfaceRays.Rays)

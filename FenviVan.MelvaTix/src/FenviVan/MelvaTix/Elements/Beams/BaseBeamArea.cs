@@ -346,7 +346,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 if (crease != null)
                 {
                     Matrix34 entInvTrans = Matrix34.Invert(trans);
-                    BaseObjectCollList list = crease.AS(false);
+                    BaseObjectCollList list = crease.FindAllRoofSurfaces(false);
                     foreach (BaseRoofSurface surface in list)
                     {
                         CyRoofSurface clippSurface = surface.GetRoofSurface(entInvTrans);
@@ -358,7 +358,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                     valid = list.Count > 0;
 
                     if (crease.yy == null)
-                        crease.bv();
+                        crease.ComputeCreaseFrame();
                     Vector3 creaseNormal = crease.yy.MultNormalNotNormalize(new Vector3(0, 1, 0));
                     Vector3 creaseDir = crease.yy.MultNormalNotNormalize(new Vector3(1, 0, 0));
 
@@ -408,7 +408,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         if (crease == null)
                             beam = new BeamRafter(this.Document, beamTrans, beamLine.Length, beamProp);
                         else
-                            beam = crease.bO(this.Document, beamTrans, beamLine.Length, beamProp);
+                            beam = crease.CreateRafterOnAxis(this.Document, beamTrans, beamLine.Length, beamProp);
                     }
                     else
                         beam = new BaseNcBeam(this.Document, beamTrans, beamLine.Length, beamProp);
@@ -625,7 +625,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                     // frame.
                     minPosZ = 0.0;
                     Matrix34 creaseTrans = crease.GetGlobalMatrix();
-                    BaseObjectCollList list = crease.AS(false);
+                    BaseObjectCollList list = crease.FindAllRoofSurfaces(false);
                     if (list != null)
                     {
                         Matrix34 entInvTrans = Matrix34.Invert(creaseTrans);

@@ -1020,7 +1020,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
             if (baseRoofCrease != null) // falls dies eine Fläche in einem Gaubendach ist!
             {
                 roofToBeam = Matrix34.Invert(beamWorld);
-                foreach (IBaseObject o in baseRoofCrease.AS(false))
+                foreach (IBaseObject o in baseRoofCrease.FindAllRoofSurfaces(false))
                 {
                     CyRoofSurface
                          poly = ((BaseRoofSurface)o).GetRoofSurface(roofToBeam);
@@ -1029,10 +1029,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         reflectivePolyList.Add(poly);
                     }
                 }
-                // A crease whose yy is null is refreshed through bv before its data is read.
+                // A crease whose yy is null is refreshed through ComputeCreaseFrame before its data is read.
                 if (baseRoofCrease.yy == null)
                 { // falls gaube aktualisieren
-                    baseRoofCrease.bv();
+                    baseRoofCrease.ComputeCreaseFrame();
                 }
             }
             compAxisList1 = fdvdr.GetBeamAxisList(AbsInvers, reflectivePolyList);
@@ -1624,7 +1624,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                     // The rotation Z(0, -1) turns the crease frame by a quarter turn before it is
                     // used as the area frame.
                     var absoluteCreaseModelTransformation =  Matrix34.RotationZ(0.0, -1.0) * creaseParent.GetGlobalMatrix();
-                    var surfaceList = creaseParent.AS(false);
+                    var surfaceList = creaseParent.FindAllRoofSurfaces(false);
                     if(surfaceList!=null)
                     {
                         Matrix34

@@ -83,11 +83,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual Matrix34 InverseSpaceMatrix { get; set; }
 
-		/// <summary>The crease frame in the model (yy, made by bv where it is missing).</summary>
+		/// <summary>The crease frame in the model (yy, made by ComputeCreaseFrame where it is missing).</summary>
 		public virtual Matrix34 GetGlobalMatrix()
 		{
 			if (yy == null)
-				bv();
+				ComputeCreaseFrame();
 			return yy;
 		}
 
@@ -192,7 +192,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
-		public virtual BaseObjectCollList AS(bool boolean)
+		public virtual BaseObjectCollList FindAllRoofSurfaces(bool boolean)
 		{
 			return FindChildren(typeof(BaseRoofSurface), boolean);
 		}
@@ -200,14 +200,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual Matrix34 yy { get; set; }
 
 		/// <summary>The crease frame (yy) taken from the crease's base matrix, the model frame where it has none; yz its inverse (model to crease).</summary>
-		public virtual void bv()
+		public virtual void ComputeCreaseFrame()
 		{
 			yy = CreaseBaseMatrix ?? new Matrix34();
 			yz = Matrix34.Invert(yy);
 		}
 
 		/// <summary>A rafter of this crease on the given axis frame and length.</summary>
-		public virtual BaseNcBeam bO(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
+		public virtual BaseNcBeam CreateRafterOnAxis(Document document, Matrix34 beamTrans, double length, BaseNcBeamProperties beamProp)
 		{
 			return new BeamRafter(document, beamTrans, length, beamProp);
 		}
@@ -276,19 +276,19 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual Matrix34 yz { get; set; }
 
 		/// <summary>Makes the crease frame anew (yy and its inverse yz) from the current base matrix.</summary>
-		public virtual void bU()
+		public virtual void RefreshCreaseFrame()
 		{
-			bv();
+			ComputeCreaseFrame();
 		}
 
 		// Timber structure: the roof engine gives the crease's edges as rays for its rafter cuts; the stand-in gives none.
-		public virtual RayXYZArray bV(bool boolean)
+		public virtual RayXYZArray GetEdgeRays(bool boolean)
 		{
 			return new RayXYZArray();
 		}
 
 		// Timber structure: the roof engine clips the rafter rays at the surface; the stand-in gives none.
-		public virtual RayXYZArray bq(RayXYZArray rays, CyRoofSurface surface)
+		public virtual RayXYZArray ClipRaysAtSurface(RayXYZArray rays, CyRoofSurface surface)
 		{
 			return new RayXYZArray();
 		}
@@ -319,7 +319,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>Makes the crease frame (yy, yz).</summary>
 		public virtual void InitCreasePlane()
 		{
-			bv();
+			ComputeCreaseFrame();
 		}
 
 	}
