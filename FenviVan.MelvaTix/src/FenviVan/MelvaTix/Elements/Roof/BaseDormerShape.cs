@@ -141,7 +141,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
                         if (properties != null)
                         {
                             RoofReplacementDraw drawData = new RoofReplacementDraw(this);
-                            drawData.At(viewMan, properties);
+                            drawData.Draw(viewMan, properties);
                         }
                         else
                         {

@@ -31,7 +31,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>Draws the outline and the hatch.</summary>
-		public virtual void At(ViewMan2D viewMan, ViewAECProperties properties)
+		public virtual void Draw(ViewMan2D viewMan, ViewAECProperties properties)
 		{
 			DrawOutline(viewMan, properties);
 			DrawHatch(viewMan, properties);
