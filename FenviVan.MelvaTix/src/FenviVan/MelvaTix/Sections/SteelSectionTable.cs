@@ -9,22 +9,22 @@ namespace FenviVan.MelvaTix.Sections
     /// </summary>
     internal abstract class SteelSectionTable
     {
-        protected readonly XmlDocument jg;
-        protected readonly XmlNode jh;
+        protected readonly XmlDocument xmlDocument;
+        protected readonly XmlNode rootNode;
 
         protected SteelSectionTable()
         {
-            jg = new XmlDocument();
-            jh = jg.CreateElement("Stuctural-Steel-Sections");
-            jg.AppendChild(jh);
+            xmlDocument = new XmlDocument();
+            rootNode = xmlDocument.CreateElement("Stuctural-Steel-Sections");
+            xmlDocument.AppendChild(rootNode);
         }
 
         /// <summary>
         /// Sets the attribute <paramref name="name"/> of the node.
         /// </summary>
-        protected void jm(XmlNode node, string name, string value)
+        protected void SetAttribute(XmlNode node, string name, string value)
         {
-            XmlAttribute attribute = jg.CreateAttribute(name);
+            XmlAttribute attribute = xmlDocument.CreateAttribute(name);
             attribute.Value = value;
             node.Attributes.Append(attribute);
         }
@@ -34,10 +34,10 @@ namespace FenviVan.MelvaTix.Sections
         /// first of them the size by which FindEntry looks the row up; the row text is kept as the
         /// element's text.
         /// </summary>
-        protected void jl(XmlNode table, string row)
+        protected void AddRow(XmlNode table, string row)
         {
-            XmlNode type = jg.CreateElement("Type");
-            jm(type, "size", row.Split(';')[0].Trim());
+            XmlNode type = xmlDocument.CreateElement("Type");
+            SetAttribute(type, "size", row.Split(';')[0].Trim());
             type.InnerText = row;
             table.AppendChild(type);
         }
