@@ -248,7 +248,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				BaseObjectCollList bol = new BaseObjectCollList();
 				foreach (BeamPurlin item in fC)
 				{
-					BeamPurlin dr = (BeamPurlin)item;
+					BeamPurlin dr = item;
 					NcAttribute ncAtr = dr.Bough.Attributes.Find("Purlin");
 					// Ridge purlins are added to the purlin list of every section so rafters can
 					// be notched onto them even when they lie in another section.

@@ -635,7 +635,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				// later build or update the BeamTrimmerJoint from it.
 				foreach( NcNode node in nodes )
 				{
-					RayXYZ xr = ( ( (NcNode)node).Tag as RayXYZ );
+					RayXYZ xr = ( node.Tag as RayXYZ );
 					(xr.Tag as JointTag).ncNode = node;
 					if ( checkRays != null ) checkRays.Add( xr );
 				}

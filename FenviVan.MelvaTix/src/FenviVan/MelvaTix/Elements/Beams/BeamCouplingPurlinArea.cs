@@ -338,7 +338,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         vLi[j + h] = line1;
                     }
                 }
-                h = (int)(h / 2);
+                h = h / 2;
             }
 
         }
@@ -365,7 +365,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         vLi[j + h] = line1;
                     }
                 }
-                h = (int)(h / 2);
+                h = h / 2;
             }
 
         }
