@@ -130,8 +130,7 @@ namespace FenviVan.MelvaTix.IxreTia {
         /// </summary>
         protected Vector2 Inter2Lines(Line2 l1, Line2 l2)
         {
-            Vector2 a2 = l1.Intersection(l2).Intersection2;
-            return a2;
+            return l1.Intersection(l2).Intersection2;
         }
 
         /// <summary>

@@ -95,8 +95,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
         public override object CloneUndo()
         {
-            object result = CloneWithChildren((TypeList)null, true, (Type)null, true) as BaseBeamArea;
-            return result;
+            return CloneWithChildren((TypeList)null, true, (Type)null, true) as BaseBeamArea;
         }
 
         /// <summary>

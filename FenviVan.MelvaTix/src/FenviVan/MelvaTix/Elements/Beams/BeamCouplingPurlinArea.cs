@@ -112,8 +112,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
         /// </summary>
         public override object CloneUndo()
         {
-            BeamCouplingPurlinArea copy = this.CloneWithChildren(null, true, null, true) as BeamCouplingPurlinArea;
-            return copy;
+            return this.CloneWithChildren(null, true, null, true) as BeamCouplingPurlinArea;
         }
         /// <summary>
         /// LockDispose is cleared before the node is handed to SceneManager; this runs only when

@@ -86,8 +86,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override object CloneUndo()
         {
-			BRoofSectionText clonedObject = new BRoofSectionText(this);
-			return clonedObject;
+			return new BRoofSectionText(this);
         }
 
 		public override string GetTypeName(TypeNameCase nameCase)

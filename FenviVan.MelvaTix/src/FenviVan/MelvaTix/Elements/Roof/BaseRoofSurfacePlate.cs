@@ -92,8 +92,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override object CloneUndo()
         {
-            BaseRoofSurfacePlate clonedObject = new BaseRoofSurfacePlate(this);
-            return clonedObject;
+            return new BaseRoofSurfacePlate(this);
         }
 
         public override void Insert3DRep(Brivelin.CyCore.ViewMan3D viewMan)
