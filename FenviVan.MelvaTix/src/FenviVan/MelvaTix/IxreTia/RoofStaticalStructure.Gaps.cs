@@ -890,16 +890,16 @@ namespace FenviVan.MelvaTix.IxreTia
 		}
 
 		/// <summary>
-		/// The ray of the list whose start and end lie within <paramref name="value"/> of those of
-		/// <paramref name="ray"/> (with <paramref name="boolean"/>, also the other way round), or null.
+		/// The ray of the list whose start and end lie within <paramref name="tolerance"/> of those of
+		/// <paramref name="ray"/> (with <paramref name="bothDirections"/>, also the other way round), or null.
 		/// </summary>
-		public virtual RayXYZ FindSameRay(RayXYZ ray, RayXYZArray schnittStrahlen, bool boolean, double value)
+		public virtual RayXYZ FindSameRay(RayXYZ ray, RayXYZArray schnittStrahlen, bool bothDirections, double tolerance)
 		{
 			foreach (RayXYZ r in schnittStrahlen.Rays)
 			{
-				if (r.Org.GetDistanceTo(ray.Org) <= value && r.End.GetDistanceTo(ray.End) <= value)
+				if (r.Org.GetDistanceTo(ray.Org) <= tolerance && r.End.GetDistanceTo(ray.End) <= tolerance)
 					return r;
-				if (boolean && r.Org.GetDistanceTo(ray.End) <= value && r.End.GetDistanceTo(ray.Org) <= value)
+				if (bothDirections && r.Org.GetDistanceTo(ray.End) <= tolerance && r.End.GetDistanceTo(ray.Org) <= tolerance)
 					return r;
 			}
 			return null;

@@ -93,10 +93,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public virtual List<Poly3> claddingSurfaces { get; set; }
 
-		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down); its wind zones, laid over them, are none.</summary>
-		public virtual BaseObjectCollList FindRoofSurfaces(bool boolean)
+		/// <summary>The roof surfaces that hang under this crease (with searchRec, also those further down); its wind zones, laid over them, are none.</summary>
+		public virtual BaseObjectCollList FindRoofSurfaces(bool searchRec)
 		{
-			return new BaseObjectCollList(FindChildren(typeof(BaseRoofSurface), boolean).Where(s => !(s is RoofWindZoneElement)));
+			return new BaseObjectCollList(FindChildren(typeof(BaseRoofSurface), searchRec).Where(s => !(s is RoofWindZoneElement)));
 		}
 
 		public virtual Matrix34 CreaseCladdingMatrix { get; set; }
@@ -191,10 +191,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			base.AddChildElement(roofWindZoneElement2, onlyParent);
 		}
 
-		/// <summary>The roof surfaces that hang under this crease (with boolean, also those further down).</summary>
-		public virtual BaseObjectCollList FindAllRoofSurfaces(bool boolean)
+		/// <summary>The roof surfaces that hang under this crease (with searchRec, also those further down).</summary>
+		public virtual BaseObjectCollList FindAllRoofSurfaces(bool searchRec)
 		{
-			return FindChildren(typeof(BaseRoofSurface), boolean);
+			return FindChildren(typeof(BaseRoofSurface), searchRec);
 		}
 
 		public virtual Matrix34 yy { get; set; }
