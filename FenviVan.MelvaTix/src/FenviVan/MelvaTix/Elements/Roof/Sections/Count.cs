@@ -1,9 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace FenviVan.MelvaTix.Elements.Roof.Sections
-{
-	public class Count
-	{
-	}
-}

@@ -1,9 +1,0 @@
-namespace FenviVan.MelvaTix.Elements.Roof.Sections
-{
-	/// <summary>
-	/// Marks a namespace that files import without naming one of its types.
-	/// </summary>
-	internal static class NamespaceDoc
-	{
-	}
-}
