@@ -112,8 +112,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
         /// </summary>
         public override object CloneUndo()
         {
-            BeamCouplingPurlinArea copy = this.CloneWithChildren(null, true, null, true) as BeamCouplingPurlinArea;
-            return copy;
+            return this.CloneWithChildren(null, true, null, true) as BeamCouplingPurlinArea;
         }
         /// <summary>
         /// LockDispose is cleared before the node is handed to SceneManager; this runs only when
@@ -338,7 +337,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         vLi[j + h] = line1;
                     }
                 }
-                h = (int)(h / 2);
+                h = h / 2;
             }
 
         }
@@ -365,7 +364,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         vLi[j + h] = line1;
                     }
                 }
-                h = (int)(h / 2);
+                h = h / 2;
             }
 
         }
@@ -800,7 +799,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 // Die Achsenliste wird entsprechend der Stirngiebel und der StatStatik angepasst
                 try
                 {
-                    // The crease's ys rays are moved into the beam system and passed through DX;
+                    // The crease's ys rays are moved into the beam system and passed through SortRaysByY;
                     // then, depending on purlin type, the axes are either clipped at those rays,
                     // split into overlapping segments, or broken up along their vertical sub-rays.
                     // Any error here keeps the unadjusted axes.
@@ -818,7 +817,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
                             }
                                 
-                            RoofStaticalStructure.DX(ys_BC_glob);
+                            RoofStaticalStructure.SortRaysByY(ys_BC_glob);
                             switch (hp.TypVarValue)
                             {
                                 case (int)HallPurlins.TypVar.PurlinToPurlin:
@@ -1020,7 +1019,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
             if (baseRoofCrease != null) // falls dies eine Fläche in einem Gaubendach ist!
             {
                 roofToBeam = Matrix34.Invert(beamWorld);
-                foreach (IBaseObject o in baseRoofCrease.AS(false))
+                foreach (IBaseObject o in baseRoofCrease.FindAllRoofSurfaces(false))
                 {
                     CyRoofSurface
                          poly = ((BaseRoofSurface)o).GetRoofSurface(roofToBeam);
@@ -1029,10 +1028,10 @@ namespace FenviVan.MelvaTix.Elements.Beams
                         reflectivePolyList.Add(poly);
                     }
                 }
-                // A crease whose yy is null is refreshed through bv before its data is read.
+                // A crease whose yy is null is refreshed through ComputeCreaseFrame before its data is read.
                 if (baseRoofCrease.yy == null)
                 { // falls gaube aktualisieren
-                    baseRoofCrease.bv();
+                    baseRoofCrease.ComputeCreaseFrame();
                 }
             }
             compAxisList1 = fdvdr.GetBeamAxisList(AbsInvers, reflectivePolyList);
@@ -1122,7 +1121,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
 
         /// <summary>
         /// Collects the axis start, every crossing that lies within both the ray and the axis (with
-        /// a tolerance of 0.0001), and the axis end. It then passes them to AK. A crossing's z
+        /// a tolerance of 0.0001), and the axis end. It then passes them to SortAndMergeCrossings. A crossing's z
         /// holds its distance along the axis, not a height.
         /// </summary>
         private static void GetCrossPoints(
@@ -1162,7 +1161,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                 }
             }
             xcrossList.Add(new Vector3(axis.p2.x, axis.p2.y, axis.Length));
-            AxisClipping.AK(ref xcrossList);
+            AxisClipping.SortAndMergeCrossings(ref xcrossList);
         }
         /// <summary>
         /// Moves p1 forward by negDist and p2 back by posDist. For a length of 4, with 0.1 and 0.1,
@@ -1359,11 +1358,11 @@ namespace FenviVan.MelvaTix.Elements.Beams
         /// <summary>
         /// Keeps only the parts of each purlin that run along a vertical sub-ray. A purlin inside a
         /// ray's y span is kept whole. Otherwise the part projected onto the ray, or the piece of
-        /// the purlin overlapping it, is added. DX is applied to vertikal first.
+        /// the purlin overlapping it, is added. SortRaysByY is applied to vertikal first.
         /// </summary>
         private static void ClipToVerticals(Line3 payAxis0, Line3List d3, Line3List d2, RayXYZArray vertikal)
         {
-            RoofStaticalStructure.DX(vertikal);
+            RoofStaticalStructure.SortRaysByY(vertikal);
             double
                 tolerance = 0.00001;
             foreach (Line3 purl in d2)
@@ -1624,7 +1623,7 @@ namespace FenviVan.MelvaTix.Elements.Beams
                     // The rotation Z(0, -1) turns the crease frame by a quarter turn before it is
                     // used as the area frame.
                     var absoluteCreaseModelTransformation =  Matrix34.RotationZ(0.0, -1.0) * creaseParent.GetGlobalMatrix();
-                    var surfaceList = creaseParent.AS(false);
+                    var surfaceList = creaseParent.FindAllRoofSurfaces(false);
                     if(surfaceList!=null)
                     {
                         Matrix34

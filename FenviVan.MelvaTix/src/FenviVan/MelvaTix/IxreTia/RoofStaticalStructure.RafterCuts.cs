@@ -14,8 +14,6 @@ namespace FenviVan.MelvaTix.IxreTia
     using Brivelin.CyUtil;
     using FenviVan.MelvaTix.Elements.Beams;
     using FenviVan.MelvaTix.Elements.Roof;
-    using D = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.RafterAxisProps;
-    using fj = FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.CreasePairConnInfo;
 
     /// <summary>
     /// Fasst alle Funktionalität zusammen, die man benötigt um die Sparren und Formbalken eines Daches voll zuschneiden zu können.
@@ -39,7 +37,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="Offset">An offset (height).</param>
         /// <param name="doubleRoof">1 if the roof has a double roof.</param>
         /// <returns>True on success.</returns>
-        private bool DU(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double Offset, bool doubleRoof)
+        private bool CutRaftersAtEdge(Crease prevCrease, CyRoofEdge rayEdge, NcBaseObjCollection ncNodes, double Offset, bool doubleRoof)
         {
             CyRoofEdgeInfo eInfo;
 
@@ -61,7 +59,7 @@ namespace FenviVan.MelvaTix.IxreTia
                     case 1:
                         {
                             RayXYZ ray = null;
-                            fj axis = null;
+                            CreasePairConnInfo axis = null;
                             Vector3 planeNormal = null;
                             Vector3 Norm2Plane = null;
                             Vector3 Norm1Plane = null;
@@ -75,7 +73,7 @@ namespace FenviVan.MelvaTix.IxreTia
                                 }
                                 foreach (NcNode ncNode in ncNodes)
                                 {
-                                    if (fj.FromNode(ncNode, out ray, out axis))
+                                    if (CreasePairConnInfo.FromNode(ncNode, out ray, out axis))
                                     {
                                         Vector3 sawPoint = null;
                                         Vector3 edgePoint = null;
@@ -111,7 +109,7 @@ namespace FenviVan.MelvaTix.IxreTia
                                             sawPlane = new PlanePN(edgePoint, prevCrease.GetRafterDoubleRoofCut());
                                             // The plane point and the saw point are both raised by
                                             // Offset. CutRafters passes the roof level Z, the same
-                                            // height Dy adds to every rafter node, so plane and
+                                            // height RaiseRafterNodesToRoofLevel adds to every rafter node, so plane and
                                             // node stay at the same height.
                                             sawPlane.Point.z += Offset;
                                             sawPoint.z += Offset;
@@ -177,7 +175,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // The section plane is the neighbour surface's own plane through its
                             // first point, so the rafter is cut flush against that face.
                             PlanePN section = new PlanePN(neighbourSurface.Points[0].Clone() as Vector3, neighbourSurface.GetPolygonPlane().Normal, null);
-                            this.Dt(rayEdge, ncNodes, section, null, rafterHeight, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, rafterHeight, Offset);
                             break;
                         }
 
@@ -192,14 +190,14 @@ namespace FenviVan.MelvaTix.IxreTia
                                 // counter-clockwise, which gives a vertical plane through the
                                 // edge. Example: edge (3,4,0) gives normal (-0.8,0.6,0).
                                 ridgePlane = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                                this.Dt(rayEdge, ncNodes, ridgePlane, null, projection, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, ridgePlane, null, projection, Offset);
                             }
                             else if (prevCrease.RafterRidgeType == eRafterRidgeType.EXACT)
                             {
                                 // An exact ridge cut is delegated together with the crease data.
                                 // Only the birdsmouth case uses the section's ridge cut
                                 // projection.
-                                this.Du(prevCrease, rayEdge, ncNodes, Offset);
+                                this.CutRafterNodesAtExactRidge(prevCrease, rayEdge, ncNodes, Offset);
                             }
                             break;
                         }
@@ -210,7 +208,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // Same vertical plane through the edge as for the ridge, with no extra
                             // projection.
                             PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                            this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             break;
                         }
 
@@ -222,7 +220,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             // If a node is found for this edge, the cut plane is taken from that
                             // node's geometry. Otherwise the code falls back to the vertical plane
                             // through the edge.
-                            NcNode info = this.DT(rayEdge);
+                            NcNode info = this.GetEdgeBeamNode(rayEdge);
                             if (info != null)
                             {
                                 PlanePN sectionPlane = null;
@@ -288,19 +286,19 @@ namespace FenviVan.MelvaTix.IxreTia
                                 if (sectionPlane != null)
                                 {
                                     // The roof level is removed here, unless type 10024 already
-                                    // removed it, because Dt raises the plane again by Offset.
+                                    // removed it, because CutRafterNodesAtPlane raises the plane again by Offset.
                                     if (info.Typ != 10024)
                                     {
                                         sectionPlane.Point.z -= roof.GetLevelZ();
                                     }
-                                    this.Dt(rayEdge, ncNodes, sectionPlane, null, 0.0, Offset);
+                                    this.CutRafterNodesAtPlane(rayEdge, ncNodes, sectionPlane, null, 0.0, Offset);
                                 }
                             }
                             else
                             {
                                 Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
                                 PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                                this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             }
                             break;
                         }
@@ -317,7 +315,7 @@ namespace FenviVan.MelvaTix.IxreTia
                             if (sectionNormal.Length > 0.00001)
                             {
                                 PlanePN section = new PlanePN(new Vector3(rayEdge), sectionNormal);
-                                this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                                this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             }
                             break;
                         }
@@ -326,7 +324,7 @@ namespace FenviVan.MelvaTix.IxreTia
                         {
                             Vector3 edgeVector = new Vector3(rayEdge.P2 - rayEdge);
                             PlanePN section = new PlanePN(new Vector3(rayEdge), Vector3.Normalize(new Vector3(-edgeVector.y, edgeVector.x, 0.0)));
-                            this.Dt(rayEdge, ncNodes, section, null, 0.0, Offset);
+                            this.CutRafterNodesAtPlane(rayEdge, ncNodes, section, null, 0.0, Offset);
                             break;
                         }
                 }
@@ -353,7 +351,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <returns>
         /// Alle Sparren eines Dachs inclusive deren Projektionsrichtung.
         /// </returns>
-        internal RayXYZArray Dv(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray GetRafterPlanDirections(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             RayXYZArray array = new RayXYZArray();
             if (rafters == null)
@@ -367,14 +365,14 @@ namespace FenviVan.MelvaTix.IxreTia
             // The crease transformation data is built on demand before its matrix yz is used.
             if (creaseElement.yy == null)
             {
-                creaseElement.bv();
+                creaseElement.ComputeCreaseFrame();
             }
             PlanePN section = new PlanePN(new Vector3(), new Vector3(0.0, 0.0, 1.0));
             Vector3 xAxis = new Vector3(1.0, 0.0, 0.0);
             foreach (IBaseObject baseObject in rafters)
             {
                 BeamRafter rafter = (BeamRafter)baseObject;
-                D data = new D();
+                RafterAxisProps data = new RafterAxisProps();
                 data.parentBeam = rafter;
                 Matrix34 matrix = rafter.Bough.ComputeGlobalMatrix() * creaseElement.yz;
                 RayXYZ item = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(xAxis), data);
@@ -408,7 +406,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> to transform.</param>
         /// <returns>Alle Sparren eines Dachs inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene.</returns>
-        internal RayXYZArray DV(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray ProjectRaftersToPlan(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             RayXYZArray array = new RayXYZArray();
             if (rafters == null)
@@ -421,13 +419,13 @@ namespace FenviVan.MelvaTix.IxreTia
             }
             if (creaseElement.yy == null)
             {
-                creaseElement.bv();
+                creaseElement.ComputeCreaseFrame();
             }
             PlanePN section = new PlanePN(new Vector3(), new Vector3(0.0, 0.0, 1.0));
             foreach (IBaseObject baseObject in rafters)
             {
                 BeamRafter rafter = (BeamRafter)baseObject;
-                D data = new D();
+                RafterAxisProps data = new RafterAxisProps();
                 data.parentBeam = rafter;
                 Matrix34 matrix = rafter.Bough.ComputeGlobalMatrix() * creaseElement.yz;
                 // The rafter length comes from its first parameter and is clamped to at least
@@ -466,34 +464,34 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>
         /// <para>Ermittelt die Sparren aus <paramref name="raftersOld" />, die in <paramref name="rafters" /> nicht mehr vorkommen, und schneidet diese über
-        /// <see cref="M:FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.DY(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyNcStruct.Lib3D.RayXYZArray)" /> zu.</para>
+        /// <see cref="M:FenviVan.MelvaTix.IxreTia.RoofStaticalStructure.ComputeRafterCuts(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyCore.Collections.BaseObjectCollList,Brivelin.CyNcStruct.Lib3D.RayXYZArray)" /> zu.</para>
         /// </remarks>
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> to transform (already cuted).</param>
         /// <param name="raftersOld">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" /> (already cuted).</param>
         /// <param name="rays">A Ray coll. with some rafter info.</param>
         /// <returns>Alle Sparren eines Dachs inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene.</returns>
-        internal RayXYZArray Dw(BaseRoofCrease creaseElement, BaseObjectCollList rafters, BaseObjectCollList raftersOld, RayXYZArray rays)
+        internal RayXYZArray ComputeRemovedRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList rafters, BaseObjectCollList raftersOld, RayXYZArray rays)
         {
             // Both crease preparations run unconditionally, so the matrices reflect the current
             // state even if they were built before.
-            creaseElement.bv();
-            creaseElement.bU();
+            creaseElement.ComputeCreaseFrame();
+            creaseElement.RefreshCreaseFrame();
             BaseObjectCollList list = new BaseObjectCollList();
-            RayXYZArray welt = this.DV(creaseElement, rafters);
-            RayXYZArray oldRays = this.DV(creaseElement, raftersOld);
+            RayXYZArray welt = this.ProjectRaftersToPlan(creaseElement, rafters);
+            RayXYZArray oldRays = this.ProjectRaftersToPlan(creaseElement, raftersOld);
             RayXYZArray removedRays = new RayXYZArray();
             foreach (RayXYZ ray in oldRays.Rays)
             {
                 // An old rafter is treated as removed only if no new rafter ray matches it and it
                 // has not been collected already.
-                if ((this.Dq(ray, welt) == null) && (this.Dq(ray, removedRays) == null))
+                if ((this.FindSameRay(ray, welt) == null) && (this.FindSameRay(ray, removedRays) == null))
                 {
                     bool flag = false;
-                    D tag = ray.Tag as D;
+                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
                     foreach (RayXYZ removedRay in removedRays.Rays)
                     {
-                        D removedTag = removedRay.Tag as D;
+                        RafterAxisProps removedTag = removedRay.Tag as RafterAxisProps;
                         // A rafter is taken only once even if it yields several rays. Tags with no
                         // parent beam are never treated as duplicates.
                         if ((tag.parentBeam != null) && tag.parentBeam.Equals(removedTag.parentBeam))
@@ -510,12 +508,12 @@ namespace FenviVan.MelvaTix.IxreTia
             }
             foreach (RayXYZ removedRay in removedRays.Rays)
             {
-                D removedTag = removedRay.Tag as D;
+                RafterAxisProps removedTag = removedRay.Tag as RafterAxisProps;
                 list.Add(removedTag.parentBeam);
             }
-            // Only the removed rafters are recut. The null old list makes DV return an empty
+            // Only the removed rafters are recut. The null old list makes ProjectRaftersToPlan return an empty
             // array, so nothing is filtered out as already cut.
-            return this.DY(creaseElement, list, null, null, rays);
+            return this.ComputeRafterCuts(creaseElement, list, null, null, rays);
         }
 
         /// <summary>
@@ -530,9 +528,9 @@ namespace FenviVan.MelvaTix.IxreTia
             try
             {
                 bool doubleRoof = false;
-                // The crease type j.s never gets the double-roof cut, even when the properties ask
+                // The crease type CreaseWithoutDoubleRoofCut never gets the double-roof cut, even when the properties ask
                 // for one.
-                if (creaseElement.CreaseProperties.Data.WithDoubleRoof && !(creaseElement is j.s))
+                if (creaseElement.CreaseProperties.Data.WithDoubleRoof && !(creaseElement is CreaseWithoutDoubleRoofCut))
                 {
                     doubleRoof = true;
                 }
@@ -548,19 +546,19 @@ namespace FenviVan.MelvaTix.IxreTia
                     return;
                 }
                 // Each crease edge gathers every rafter node that begins or ends on it, and all of
-                // them are cut together in one call to DU.
-                foreach (RayXYZ edgeRay in creaseElement.bV(true).Rays)
+                // them are cut together in one call to CutRaftersAtEdge.
+                foreach (RayXYZ edgeRay in creaseElement.GetEdgeRays(true).Rays)
                 {
                     CyRoofEdge edge = edgeRay.Tag as CyRoofEdge;
                     NcBaseObjCollection ncNodes = new NcBaseObjCollection();
                     foreach (RayXYZ rafterRay in rays.Rays)
                     {
-                        fj axis = fj.FromAxis(rafterRay);
+                        CreasePairConnInfo axis = CreasePairConnInfo.FromAxis(rafterRay);
                         if (axis != null)
                         {
                             if ((edge == axis.mEdgeOnBegin) || (edge == axis.mEdgeOnEnd))
                             {
-                                D tag = rafterRay.Tag as D;
+                                RafterAxisProps tag = rafterRay.Tag as RafterAxisProps;
                                 ncNodes.Add(tag.ncNode);
                                 if (edge.Info != null)
                                 {
@@ -583,27 +581,27 @@ namespace FenviVan.MelvaTix.IxreTia
                             }
                         }
                     }
-                    this.DU(creaseElement.CreaseProperties.Data, edge, ncNodes, levelZ, doubleRoof);
+                    this.CutRaftersAtEdge(creaseElement.CreaseProperties.Data, edge, ncNodes, levelZ, doubleRoof);
                 }
                 foreach (RayXYZ rafterRay in rays.Rays)
                 {
-                    D tag = rafterRay.Tag as D;
+                    RafterAxisProps tag = rafterRay.Tag as RafterAxisProps;
                     if ((tag != null) && (tag.parentBeam != null))
                     {
-                        // The variant name depends on the flags: both flags give apz, hip only
-                        // gives apy, valley only gives aqa. A rafter with neither flag keeps its
+                        // The variant name depends on the flags: both flags give hipAndValleyRafterName, hip only
+                        // gives hipRafterName, valley only gives valleyRafterName. A rafter with neither flag keeps its
                         // name.
                         if (tag.isCutedOnHipEdge && tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = apz;
+                            tag.parentBeam.Bough.Name = hipAndValleyRafterName;
                         }
                         else if (tag.isCutedOnHipEdge && !tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = apy;
+                            tag.parentBeam.Bough.Name = hipRafterName;
                         }
                         else if (!tag.isCutedOnHipEdge && tag.isCutedOnValleyEdge)
                         {
-                            tag.parentBeam.Bough.Name = aqa;
+                            tag.parentBeam.Bough.Name = valleyRafterName;
                         }
                         // The solid is rebuilt for every tagged rafter, even when its name did not
                         // change, so the saw cuts take effect.
@@ -623,7 +621,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Ermittelt alle Sparren eines Dachs die von 2 Flächen gleichzeitig geschnitten werden.
         /// </summary>
         /// <remarks>
-        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode DV) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
+        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode ProjectRaftersToPlan) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
         /// werden hinsichtlich des Schnitts an Dachflächen/Serien-Dachflächen betrachtet. Es werden jeweils die Sparrenstücke im Grundriss ermittelt,
         /// die von den Dachflächen/Serien-Dachflächen geeschnitten werden. Die ausgewählten Sparrenstücken liegen zweimal im Grundriss vor, von der jeweils 
         /// entsprechenden Fläche, die geschnitten wird. Anhand der ID des Schnittstrahl wird aber ermittelt, ob es sich hier ein und dasselben Stück vom Sparren handelt 
@@ -631,7 +629,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Gleichheit der resultierenden Vektoren folgt. Also werden die ausgewählten Sparrenstücke anhand ihrer ID hinsichtlich der transformierten und der ursprünglichen 
         /// Lage der Strahls verglichen (Objekt1.Typ und Objekt2.Typ). So lässt sich die Ausdehnung der Schnittstrahlen ermitteln, die die ursprünglichen Sparrenlänge darstellen.</para>
         /// <para>Range of use:</para>
-        /// <para><list><item>MelvaTix.Roof.RoofStaticalStructure.DY</item></list></para>
+        /// <para><list><item>MelvaTix.Roof.RoofStaticalStructure.ComputeRafterCuts</item></list></para>
         /// </remarks>
         /// <param name="roofPart">The current element.</param>
         /// <param name="rays">A Ray coll. with rafters.</param>
@@ -639,7 +637,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="Poly3FlaechenListe">A sequential coll. with <see cref="T:Brivelin.CyMath.Geo3D.Poly3" /> to check.</param>
         /// <param name="addAnyway">True to assign the edges of the roof surfaces to the rays.</param>
         /// <returns>The rays with a node, or null if there are none.</returns>
-        internal RayXYZArray DW(BaseRoofCrease roofPart, RayXYZArray rays, RayXYZArray schnittStrahlen, Poly3List Poly3FlaechenListe, bool addAnyway)
+        internal RayXYZArray IntersectRaftersWithSurfaces(BaseRoofCrease roofPart, RayXYZArray rays, RayXYZArray schnittStrahlen, Poly3List Poly3FlaechenListe, bool addAnyway)
         {
             try
             {
@@ -651,21 +649,21 @@ namespace FenviVan.MelvaTix.IxreTia
                     foreach (Poly3 poly in Poly3FlaechenListe)
                     {
                         CyRoofSurface surface = (CyRoofSurface)poly;
-                        RayXYZArray surfaceRays = roofPart.bq(rays, surface);
+                        RayXYZArray surfaceRays = roofPart.ClipRaysAtSurface(rays, surface);
                         if (surfaceRays != null)
                         {
                             foreach (RayXYZ ray in surfaceRays.Rays)
                             {
                                 // Rays within 0.005 of a known intersection are skipped, so
                                 // rafters that were already cut are not added again.
-                                if (this.Dq(ray, schnittStrahlen, true, 0.005) == null)
+                                if (this.FindSameRay(ray, schnittStrahlen, true, 0.005) == null)
                                 {
                                     // The surface ray is moved from crease-node coordinates into
                                     // world coordinates. It gets a fresh tag that keeps only the
                                     // parent beam and records the surface.
                                     RayXYZ item = RayXYZ.TransCoordinates(ray, matrixCreaseNodeToWorld);
-                                    D tag = ray.Tag as D;
-                                    D data = new D();
+                                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
+                                    RafterAxisProps data = new RafterAxisProps();
                                     data.parentBeam = tag.parentBeam;
                                     data.parentSurface = surface;
                                     item.Tag = data;
@@ -697,27 +695,27 @@ namespace FenviVan.MelvaTix.IxreTia
                             CyRoofEdge edgeAtEnd = surface.FindEdge(ray.Org + ray.Dir, ray.Dir, 0.001);
                             if ((edge != null) || (edgeAtEnd != null))
                             {
-                                (ray.Tag as D).axisEdgeRefs = new fj(edge, edgeAtEnd);
+                                (ray.Tag as RafterAxisProps).axisEdgeRefs = new CreasePairConnInfo(edge, edgeAtEnd);
                             }
                         }
                     }
                 }
-                // Creases without curve points go through DR, and curved creases go through DS.
+                // Creases without curve points go through CreateRafterNodes, and curved creases go through CreateCurvedRafterNodes.
                 // Both are expected to attach the rafter nodes.
                 if (roofPart.CreaseProperties.Data.CreaseReference.CurvePoints == null)
                 {
-                    this.DR(roofPart, rays);
+                    this.CreateRafterNodes(roofPart, rays);
                 }
                 else
                 {
-                    this.DS(roofPart, rays);
+                    this.CreateCurvedRafterNodes(roofPart, rays);
                 }
                 RayXYZArray nodeRays = new RayXYZArray();
                 // Only rays that received a node are returned, so the callers can use tag.ncNode
                 // without a null check.
                 foreach (RayXYZ ray in rays.Rays)
                 {
-                    if ((ray.Tag as D).ncNode != null)
+                    if ((ray.Tag as RafterAxisProps).ncNode != null)
                     {
                         nodeRays.Add(ray);
                     }
@@ -737,7 +735,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>Nur in DLL benutzte Funktion, sortiert in aufsteigender Folge!</remarks>
         /// <param name="rays">Array with Rays, that item to be of type RayXYZ.</param>
-        internal static void Dx(RayXYZArray rays)
+        internal static void SortRaysByX(RayXYZArray rays)
         {
             int count = rays.Count;
             int gap = 0;
@@ -773,7 +771,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </summary>
         /// <remarks>Nur in DLL benutzte Funktion, sortiert in aufsteigender Folge!</remarks>
         /// <param name="rays">Array with Rays, that item to be of type RayXYZ.</param>
-        internal static void DX(RayXYZArray rays)
+        internal static void SortRaysByY(RayXYZArray rays)
         {
             int count = rays.Count;
             int gap = 0;
@@ -811,7 +809,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <para>Die Nodes der Sparren werden um die Höhe des Dachniveaus in Z-Richtung verschoben.</para>
         /// </remarks>
         /// <param name="Sparren">The <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZArray" /> with legacy data.</param>
-        internal void Dy(RayXYZArray Sparren)
+        internal void RaiseRafterNodesToRoofLevel(RayXYZArray Sparren)
         {
             // Each call appends one more translation by the level Z. Calling it twice on the same
             // nodes raises them twice.
@@ -820,7 +818,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 double z = this.roof.GetLevelZ();
                 foreach (RayXYZ ray in Sparren.Rays)
                 {
-                    D tag = ray.Tag as D;
+                    RafterAxisProps tag = ray.Tag as RafterAxisProps;
                     // Every ray must carry a node here. The movements are applied at once so later
                     // cuts see the raised position.
                     tag.ncNode.Movements.Add(new NcMovementTranslation(new Vector3(0.0, 0.0, z)));
@@ -833,7 +831,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// Ermittelt alle Sparren eines Dachs die von 2 Flächen gleichzeitig geschnitten werden.
         /// </summary>
         /// <remarks>
-        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode DV) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
+        /// <para>Alle Sparren eines Dachs (transformiert auf die XY-Ebene in der Methode ProjectRaftersToPlan) inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene
         /// werden hinsichtlich des Schnitts an Dachflächen/Serien-Dachflächen betrachtet. Es werden jeweils die Sparrenstücke im Grundriss ermittelt,
         /// die von den Dachflächen/Serien-Dachflächen geeschnitten werden. Die ausgewählten Sparrenstücken liegen zweimal im Grundriss vor, von der jeweils 
         /// entsprechenden Fläche, die geschnitten wird. Anhand der ID des Schnittstrahl wird aber ermittelt, ob es sich hier ein und dasselben Stück vom Sparren handelt 
@@ -847,7 +845,7 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="rafterCorrections">A coll. with rafter corrections.</param>
         /// <param name="uniqueRays">A Ray coll. with some rafter info.</param>
         /// <returns>A <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZArray" /> with all intersection information.</returns>
-        internal RayXYZArray DY(BaseRoofCrease creaseElement, BaseObjectCollList raftersList, BaseObjectCollList oldRafters, BaseObjectCollList rafterCorrections, RayXYZArray uniqueRays)
+        internal RayXYZArray ComputeRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList raftersList, BaseObjectCollList oldRafters, BaseObjectCollList rafterCorrections, RayXYZArray uniqueRays)
         {
             try
             {
@@ -856,36 +854,36 @@ namespace FenviVan.MelvaTix.IxreTia
                 {
                     return null;
                 }
-                RayXYZArray welt = this.DV(creaseElement, raftersList);
-                RayXYZArray oldRays = this.DV(creaseElement, oldRafters);
+                RayXYZArray welt = this.ProjectRaftersToPlan(creaseElement, raftersList);
+                RayXYZArray oldRays = this.ProjectRaftersToPlan(creaseElement, oldRafters);
                 RayXYZArray sparrenStrahlen = new RayXYZArray();
                 foreach (RayXYZ ray in welt.Rays)
                 {
                     // Rays are deduplicated exactly among themselves, and within 0.005 against
                     // rafters that were already cut.
-                    if ((this.Dq(ray, sparrenStrahlen) == null) && (this.Dq(ray, oldRays, true, 0.005) == null))
+                    if ((this.FindSameRay(ray, sparrenStrahlen) == null) && (this.FindSameRay(ray, oldRays, true, 0.005) == null))
                     {
                         sparrenStrahlen.Add(ray);
                     }
                 }
                 // Rays are sorted by plan x before corrections and surface cuts are applied.
-                Dx(sparrenStrahlen);
+                SortRaysByX(sparrenStrahlen);
                 BaseRoofShape roof = this.roof as BaseRoofShape;
                 // Corrections are applied unless the roof is a hall construction.
                 if (this.roof == null)
                 {
-                    this.Cp(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
+                    this.CutRafterRaysAtOpenings(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
                 }
                 else if (!roof.ShapeProps.IsHallConstruction)
                 {
-                    this.Cp(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
+                    this.CutRafterRaysAtOpenings(creaseElement, sparrenStrahlen, rafterCorrections, uniqueRays);
                 }
                 // Surface edges are always attached to the rays here (addAnyway true), because
                 // CutRafters relies on them to find the edges.
-                welt = this.DW(creaseElement, sparrenStrahlen, oldRays, creaseElement.yu, true);
+                welt = this.IntersectRaftersWithSurfaces(creaseElement, sparrenStrahlen, oldRays, creaseElement.yu, true);
                 // The nodes are raised to the roof level last, after all plan-level work on them
                 // is done.
-                this.Dy(welt);
+                this.RaiseRafterNodesToRoofLevel(welt);
 
                 return welt;
             }
@@ -905,11 +903,11 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <param name="creaseElement">The current element.</param>
         /// <param name="rafters">A coll. with <see cref="T:FenviVan.MelvaTix.Elements.Beams.BeamRafter" />.</param>
         /// <returns>An array of <see cref="T:Brivelin.CyNcStruct.Lib3D.RayXYZ" />.</returns>
-        internal RayXYZArray Dw(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
+        internal RayXYZArray ComputeRafterCuts(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
             // Cuts all given rafters with no already-cut list, no corrections and no reference
             // rays.
-            return this.DY(creaseElement, rafters, null, null, null);
+            return this.ComputeRafterCuts(creaseElement, rafters, null, null, null);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace FenviVan.MelvaTix.IxreTia
 {
 	public partial class RoofStaticalStructure
 	{
-		private bool Cp(BaseRoofCrease bR, RayXYZArray ps, BaseObjectCollList bLi, RayXYZArray psv)
+		private bool CutRafterRaysAtOpenings(BaseRoofCrease bR, RayXYZArray ps, BaseObjectCollList bLi, RayXYZArray psv)
 		{
 			try
 			{
@@ -42,7 +42,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						return true;
 					}
 				}
-				BaseObjectCollList fc = bR.AS(false);
+				BaseObjectCollList fc = bR.FindAllRoofSurfaces(false);
 				Matrix34 mParent = bR.yz;
 				Poly3List pol = bR.yu;
 				// Coordinates are moved before the holes are read, so the replacement polygons
@@ -67,10 +67,10 @@ namespace FenviVan.MelvaTix.IxreTia
 								po2.Add(new Poly2(cre.GetReplacementPoly(null, mParent, bRW), Util.AxisType.Z));
 								po2[po2.Count - 1].Tag = pw.Tag;
 							}
-							if (pw.Tag is o.A)
+							if (pw.Tag is OpeningHoleTag)
 							{
 								Poly2 po = new Poly2(csurPh, Util.AxisType.Z);
-								if (cre.dm(csurPh, ps))
+								if (cre.IsCrossedByRafterAxes(csurPh, ps))
 								{
 									pol2.Add(csurPh);
 									pol2[pol2.Count - 1].Tag = pw.Tag;
@@ -81,7 +81,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						}
 					}
 				}
-				// False tells the caller that no hole belonged to a roof window or to the o.A
+				// False tells the caller that no hole belonged to a roof window or to the OpeningHoleTag
 				// type.
 				if (pol2.Count < 1)
 				{
@@ -99,7 +99,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				// surface edges and their plan outlines.
 				for (int i = 0; i < pol2.Count; i++)
 				{
-					Cp(bR, ps, i, pol2, po2, Po1, r1, bLi, psv);
+					CutRafterRaysAtOpenings(bR, ps, i, pol2, po2, Po1, r1, bLi, psv);
 				}
 				return true;
 			}
@@ -115,7 +115,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// filter accepts when one is given. Matches are collected first so the client list is not
 		/// changed while it is enumerated. Returns true only if something was removed.
 		/// </summary>
-		internal static bool eM(NcNode nN, NcNodeFilterCollection fil)
+		internal static bool RemoveAutoCncClients(NcNode nN, NcNodeFilterCollection fil)
 		{
 			try
 			{
@@ -241,14 +241,14 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void en(BaseObjectCollList fC)
+		private void PlaceAllRafterBirdmouths(BaseObjectCollList fC)
 		{
 			try
 			{
 				BaseObjectCollList bol = new BaseObjectCollList();
 				foreach (BeamPurlin item in fC)
 				{
-					BeamPurlin dr = (BeamPurlin)item;
+					BeamPurlin dr = item;
 					NcAttribute ncAtr = dr.Bough.Attributes.Find("Purlin");
 					// Ridge purlins are added to the purlin list of every section so rafters can
 					// be notched onto them even when they lie in another section.
@@ -378,7 +378,7 @@ namespace FenviVan.MelvaTix.IxreTia
 					}
 				}
 				// Saw joints against adjoining valleys are placed only when a candidate list is
-				// given, which eN does only for the birdmouth node type.
+				// given, which PlaceAllHipValleyBirdmouths does only for the birdmouth node type.
 				if (bJ != null)
 				{
 					PlaceValleyJointSaw(a as BeamAngleValley, bJ, ref placeBM);
@@ -566,7 +566,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void eN(BaseObjectCollList fC)
+		private void PlaceAllHipValleyBirdmouths(BaseObjectCollList fC)
 		{
 			try
 			{
