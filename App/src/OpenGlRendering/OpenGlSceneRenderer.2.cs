@@ -26,35 +26,35 @@ namespace OpenGlRendering
         private const string VersionLine = "#version 120\n";
 
         /// <summary>Fixed color: normal lines and snap-point discs.</summary>
-        private static readonly string lf = VersionLine +
+        private static readonly string fixedColorVertex = VersionLine +
             "void main() { gl_Position = ftransform(); }\n";
-        private static readonly string ms = VersionLine +
+        private static readonly string fixedColorFragment = VersionLine +
             "uniform vec4 fixedColor;\n" +
             "void main() { gl_FragColor = fixedColor; }\n";
 
         /// <summary>Ambient and emissive pass.</summary>
-        private static readonly string mi = VersionLine +
+        private static readonly string ambientVertex = VersionLine +
             "varying vec2 uv;\n" +
             "void main() {\n" +
             "  uv = (gl_TextureMatrix[0] * gl_MultiTexCoord0).xy;\n" +
             "  gl_Position = ftransform();\n" +
             "}\n";
-        private static readonly string my = AmbientFragment(false);
-        private static readonly string na = AmbientFragment(true);
+        private static readonly string ambientFragment = AmbientFragment(false);
+        private static readonly string ambientAlphaFragment = AmbientFragment(true);
 
         /// <summary>Light passes: spot (position and direction), directional, point.</summary>
-        private static readonly string ma = LightVertex(false, false), nt = LightFragment("SPOT", false, false);
-        private static readonly string mc = LightVertex(true, false), oa = LightFragment("SPOT", true, false);
-        private static readonly string me = LightVertex(false, true), oc = LightFragment("SPOT", false, true);
-        private static readonly string mg = LightVertex(true, true), oe = LightFragment("SPOT", true, true);
-        private static readonly string lj = LightVertex(false, false), nc = LightFragment("DIRECTIONAL", false, false);
-        private static readonly string ll = LightVertex(true, false), nf = LightFragment("DIRECTIONAL", true, false);
-        private static readonly string ln = LightVertex(false, true), nh = LightFragment("DIRECTIONAL", false, true);
-        private static readonly string lp = LightVertex(true, true), nj = LightFragment("DIRECTIONAL", true, true);
-        private static readonly string lr = LightVertex(false, false), nl = LightFragment("POINT", false, false);
-        private static readonly string lu = LightVertex(true, false), nn = LightFragment("POINT", true, false);
-        private static readonly string lw = LightVertex(false, true), np = LightFragment("POINT", false, true);
-        private static readonly string ly = LightVertex(true, true), nr = LightFragment("POINT", true, true);
+        private static readonly string spotVertex = LightVertex(false, false), spotFragment = LightFragment("SPOT", false, false);
+        private static readonly string spotShadowVertex = LightVertex(true, false), spotShadowFragment = LightFragment("SPOT", true, false);
+        private static readonly string spotNormalMapVertex = LightVertex(false, true), spotNormalMapFragment = LightFragment("SPOT", false, true);
+        private static readonly string spotShadowNormalMapVertex = LightVertex(true, true), spotShadowNormalMapFragment = LightFragment("SPOT", true, true);
+        private static readonly string directionalVertex = LightVertex(false, false), directionalFragment = LightFragment("DIRECTIONAL", false, false);
+        private static readonly string directionalShadowVertex = LightVertex(true, false), directionalShadowFragment = LightFragment("DIRECTIONAL", true, false);
+        private static readonly string directionalNormalMapVertex = LightVertex(false, true), directionalNormalMapFragment = LightFragment("DIRECTIONAL", false, true);
+        private static readonly string directionalShadowNormalMapVertex = LightVertex(true, true), directionalShadowNormalMapFragment = LightFragment("DIRECTIONAL", true, true);
+        private static readonly string pointVertex = LightVertex(false, false), pointFragment = LightFragment("POINT", false, false);
+        private static readonly string pointShadowVertex = LightVertex(true, false), pointShadowFragment = LightFragment("POINT", true, false);
+        private static readonly string pointNormalMapVertex = LightVertex(false, true), pointNormalMapFragment = LightFragment("POINT", false, true);
+        private static readonly string pointShadowNormalMapVertex = LightVertex(true, true), pointShadowNormalMapFragment = LightFragment("POINT", true, true);
 
         /// <summary>Distance from a point light, over the far plane, for its cube shadow map.</summary>
         private static readonly string distanceVertex = VersionLine +
@@ -192,32 +192,32 @@ namespace OpenGlRendering
         #endregion
 
         #region Programs and shaders (0: not built yet, -1: failed)
-        private int os, le, mr;
-        private int pg, ph, mh, mx, mz;
-        private int pc, lz, ns, pd, mb, nw, pe, md, ob, pf, mf, od;
-        private int ou, li, nb, ov, lk, ne, ox, lm, ng, ow, lo, ni;
-        private int oy, lq, nk, pa, ls, nm, oz, lv, no, pb, lx, nq;
+        private int fixedColorProgram, fixedColorVertexShader, fixedColorFragmentShader;
+        private int ambientProgram, ambientAlphaProgram, ambientVertexShader, ambientFragmentShader, ambientAlphaFragmentShader;
+        private int spotProgram, spotVertexShader, spotFragmentShader, spotShadowProgram, spotShadowVertexShader, spotShadowFragmentShader, spotNormalMapProgram, spotNormalMapVertexShader, spotNormalMapFragmentShader, spotShadowNormalMapProgram, spotShadowNormalMapVertexShader, spotShadowNormalMapFragmentShader;
+        private int directionalProgram, directionalVertexShader, directionalFragmentShader, directionalShadowProgram, directionalShadowVertexShader, directionalShadowFragmentShader, directionalNormalMapProgram, directionalNormalMapVertexShader, directionalNormalMapFragmentShader, directionalShadowNormalMapProgram, directionalShadowNormalMapVertexShader, directionalShadowNormalMapFragmentShader;
+        private int pointProgram, pointVertexShader, pointFragmentShader, pointShadowProgram, pointShadowVertexShader, pointShadowFragmentShader, pointNormalMapProgram, pointNormalMapVertexShader, pointNormalMapFragmentShader, pointShadowNormalMapProgram, pointShadowNormalMapVertexShader, pointShadowNormalMapFragmentShader;
         private int distanceProgram, distanceVertexShader, distanceFragmentShader;
         #endregion
 
         /// <summary>The display lists of every object added to a scene, in the order added.</summary>
-        private readonly DisplayListList ku = new DisplayListList();
+        private readonly DisplayListList sceneDisplayLists = new DisplayListList();
         /// <summary>Base color of a textured material that does not modulate its texture.</summary>
-        private readonly Color4 kx = new Color4(1.0, 1.0, 1.0);
+        private readonly Color4 unmodulatedBaseColor = new Color4(1.0, 1.0, 1.0);
         /// <summary>Size of a shadow map in texels.</summary>
-        private readonly int lc = 1024;
+        private readonly int shadowMapSize = 1024;
         /// <summary>What the GL context can do, read on the first frame.</summary>
-        private GlCapabilities pm = new GlCapabilities();
+        private GlCapabilities capabilities = new GlCapabilities();
         /// <summary>The GL textures of the scene's textures and normal maps.</summary>
-        private readonly GlTextureCache pn = new GlTextureCache();
+        private readonly GlTextureCache textureCache = new GlTextureCache();
         /// <summary>A white texture, bound when texturing is off or a material has no texture.</summary>
-        private readonly ITexture agl = new Texture(WhiteImage());
+        private readonly ITexture whiteTexture = new Texture(WhiteImage());
         /// <summary>Matrix values handed to OpenGL.</summary>
-        private double[] qi;
+        private double[] matrixValues;
         /// <summary>The snap points of the frame in clip coordinates.</summary>
-        private readonly List<Vector4> qj = new List<Vector4>();
-        /// <summary>Index of the highlighted snap point in qj, or -1.</summary>
-        private int qk = -1;
+        private readonly List<Vector4> clipSnapPoints = new List<Vector4>();
+        /// <summary>Index of the highlighted snap point in clipSnapPoints, or -1.</summary>
+        private int hilitedSnapPointIndex = -1;
 
         /// <summary>Vertex, normal, texture coordinate and flat normal buffers of each display list, and its face count.</summary>
         private readonly Dictionary<IDisplayList, int[]> buffers = new Dictionary<IDisplayList, int[]>();
@@ -238,14 +238,14 @@ namespace OpenGlRendering
         public override void ObjectAddedToSceneGraph(IDisplayListList displayLists)
         {
             foreach (IDisplayList glist in displayLists)
-                ku.Add(glist);
+                sceneDisplayLists.Add(glist);
         }
 
         public override void ObjectRemovedFromSceneGraph(IDisplayListList displayLists)
         {
             foreach (IDisplayList glist in displayLists)
             {
-                ku.Remove(glist);
+                sceneDisplayLists.Remove(glist);
                 int[] ids;
                 if (buffers.TryGetValue(glist, out ids))
                 {
@@ -263,8 +263,8 @@ namespace OpenGlRendering
 
         protected override void RenderScene(ISceneGraph scene, ICameraNode camera)
         {
-            if (!pm.Read)
-                pm.ReadFromContext();
+            if (!capabilities.Read)
+                capabilities.ReadFromContext();
 
             Gl.glViewport(0, 0, Width, Height);
             Gl.glClearColor(BackgroundColor.R / 255f, BackgroundColor.G / 255f, BackgroundColor.B / 255f, 1f);
@@ -343,7 +343,7 @@ namespace OpenGlRendering
         /// handles are shared by programs that use the same source. 0 (fixed function) where the
         /// sources do not compile, logged once.
         /// </summary>
-        private int F8(ref int program, string vertexSource, string fragmentSource, ref int vertexShader, ref int fragmentShader)
+        private int GetProgram(ref int program, string vertexSource, string fragmentSource, ref int vertexShader, ref int fragmentShader)
         {
             if (program > 0)
                 return program;
@@ -371,7 +371,7 @@ namespace OpenGlRendering
                 StringBuilder log = new StringBuilder(4096);
                 int length;
                 Gl.glGetProgramInfoLog(linked, log.Capacity, out length, log);
-                Logging.Log(this, "F8", "Shader program does not link: " + log, LoggingType.Error);
+                Logging.Log(this, "GetProgram", "Shader program does not link: " + log, LoggingType.Error);
                 program = -1;
                 return 0;
             }
@@ -391,27 +391,27 @@ namespace OpenGlRendering
             StringBuilder log = new StringBuilder(4096);
             int length;
             Gl.glGetShaderInfoLog(shader, log.Capacity, out length, log);
-            Logging.Log(this, "F8", "Shader does not compile: " + log, LoggingType.Error);
+            Logging.Log(this, "GetProgram", "Shader does not compile: " + log, LoggingType.Error);
             return -1;
         }
 
         /// <summary>Sets a uniform of the program; a name the program does not use is ignored.</summary>
-        private void F9(int program, string name, Color4 value)
+        private void SetUniform(int program, string name, Color4 value)
         {
             Gl.glUniform4f(Gl.glGetUniformLocation(program, name), (float)value.r, (float)value.g, (float)value.b, (float)value.a);
         }
 
-        private void F9(int program, string name, Vector3 value)
+        private void SetUniform(int program, string name, Vector3 value)
         {
             Gl.glUniform3f(Gl.glGetUniformLocation(program, name), (float)value.x, (float)value.y, (float)value.z);
         }
 
-        private void F9(int program, string name, double value)
+        private void SetUniform(int program, string name, double value)
         {
             Gl.glUniform1f(Gl.glGetUniformLocation(program, name), (float)value);
         }
 
-        private void F9(int program, string name, int value)
+        private void SetUniform(int program, string name, int value)
         {
             Gl.glUniform1i(Gl.glGetUniformLocation(program, name), value);
         }
@@ -420,10 +420,10 @@ namespace OpenGlRendering
         /// Draws the display list's triangles from its buffers; the arrays stay bound, so a ghost
         /// copy can be drawn again with glDrawArrays.
         /// </summary>
-        private void Fa(IDisplayList glist, bool flat)
+        private void DrawDisplayList(IDisplayList glist, bool flat)
         {
             int vertexBuffer, normalBuffer, texcoordBuffer, flatNormalBuffer;
-            if (!fy(glist, out vertexBuffer, out normalBuffer, out texcoordBuffer, out flatNormalBuffer))
+            if (!GetBuffers(glist, out vertexBuffer, out normalBuffer, out texcoordBuffer, out flatNormalBuffer))
                 return;
             Gl.glBindBufferARB(Gl.GL_ARRAY_BUFFER_ARB, vertexBuffer);
             Gl.glVertexPointer(3, Gl.GL_FLOAT, 0, IntPtr.Zero);
@@ -438,7 +438,7 @@ namespace OpenGlRendering
         /// The buffers of the display list, three vertices a face (built again when its face count
         /// changes); false when it has no faces.
         /// </summary>
-        private bool fy(IDisplayList glist, out int vertexBuffer, out int normalBuffer, out int texcoordBuffer, out int flatNormalBuffer)
+        private bool GetBuffers(IDisplayList glist, out int vertexBuffer, out int normalBuffer, out int texcoordBuffer, out int flatNormalBuffer)
         {
             vertexBuffer = normalBuffer = texcoordBuffer = flatNormalBuffer = 0;
             int faces = glist.FaceCount;
@@ -496,7 +496,7 @@ namespace OpenGlRendering
         /// The tangent of each face vertex (the direction of growing u on the face), for normal
         /// maps; null when the display list has no faces.
         /// </summary>
-        private float[] fw(IDisplayList glist)
+        private float[] ComputeTangents(IDisplayList glist)
         {
             int faces = glist.FaceCount;
             if (faces == 0)
@@ -530,7 +530,7 @@ namespace OpenGlRendering
         /// Transforms the view-space point in place by the projection to clip x, y, z and returns
         /// the clip w.
         /// </summary>
-        private double fI(Vector3 point, Matrix4 projection)
+        private double ProjectToClip(Vector3 point, Matrix4 projection)
         {
             double[] m = projection.AsArray;
             double x = point.x * m[0] + point.y * m[4] + point.z * m[8] + m[12];
@@ -547,7 +547,7 @@ namespace OpenGlRendering
         /// -1 when the scene is empty or the frame buffer cannot be used. The frame's frame buffer,
         /// viewport, matrices and depth state are restored for the light pass.
         /// </summary>
-        private int FE(ILightNode light, ISceneGraph rSceneGraph, ref Matrix4 shadowProjection, ref Matrix4 shadowView, ref float zFar)
+        private int RenderShadowMap(ILightNode light, ISceneGraph rSceneGraph, ref Matrix4 shadowProjection, ref Matrix4 shadowView, ref float zFar)
         {
             IBounds bounds = rSceneGraph.WorldBounds;
             if (bounds.BoxMin.x > bounds.BoxMax.x)
@@ -575,7 +575,7 @@ namespace OpenGlRendering
                 Gl.glGenRenderbuffersEXT(1, ids);
                 shadowDepthBuffer = ids[0];
                 Gl.glBindRenderbufferEXT(Gl.GL_RENDERBUFFER_EXT, shadowDepthBuffer);
-                Gl.glRenderbufferStorageEXT(Gl.GL_RENDERBUFFER_EXT, Gl.GL_DEPTH_COMPONENT24, lc, lc);
+                Gl.glRenderbufferStorageEXT(Gl.GL_RENDERBUFFER_EXT, Gl.GL_DEPTH_COMPONENT24, shadowMapSize, shadowMapSize);
             }
 
             int texture;
@@ -591,10 +591,10 @@ namespace OpenGlRendering
                 if (cube)
                 {
                     for (int face = 0; face < 6; face++)
-                        Gl.glTexImage2D(Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X + face, 0, Gl.GL_RGBA32F_ARB, lc, lc, 0, Gl.GL_RGBA, Gl.GL_FLOAT, null);
+                        Gl.glTexImage2D(Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X + face, 0, Gl.GL_RGBA32F_ARB, shadowMapSize, shadowMapSize, 0, Gl.GL_RGBA, Gl.GL_FLOAT, null);
                 }
                 else
-                    Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, Gl.GL_DEPTH_COMPONENT24, lc, lc, 0, Gl.GL_DEPTH_COMPONENT, Gl.GL_FLOAT, null);
+                    Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, Gl.GL_DEPTH_COMPONENT24, shadowMapSize, shadowMapSize, 0, Gl.GL_DEPTH_COMPONENT, Gl.GL_FLOAT, null);
                 Gl.glTexParameteri(target, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_NEAREST);
                 Gl.glTexParameteri(target, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_NEAREST);
                 Gl.glTexParameteri(target, Gl.GL_TEXTURE_WRAP_S, Gl.GL_CLAMP_TO_EDGE);
@@ -612,7 +612,7 @@ namespace OpenGlRendering
             Gl.glMatrixMode(Gl.GL_MODELVIEW);
             Gl.glPushMatrix();
             Gl.glBindFramebufferEXT(Gl.GL_FRAMEBUFFER_EXT, shadowFramebuffer);
-            Gl.glViewport(0, 0, lc, lc);
+            Gl.glViewport(0, 0, shadowMapSize, shadowMapSize);
             Gl.glDisable(Gl.GL_BLEND);
             Gl.glDepthMask(Gl.GL_TRUE);
             Gl.glDepthFunc(Gl.GL_LESS);
@@ -624,9 +624,9 @@ namespace OpenGlRendering
                 zFar = (float)reach;
                 shadowView = Matrix4.Translation(-position.x, -position.y, -position.z);
                 shadowProjection = Matrix4.Perspective(Math.PI / 2, 1.0, reach / 1000.0, reach);
-                int program = F8(ref distanceProgram, distanceVertex, distanceFragment, ref distanceVertexShader, ref distanceFragmentShader);
+                int program = GetProgram(ref distanceProgram, distanceVertex, distanceFragment, ref distanceVertexShader, ref distanceFragmentShader);
                 Gl.glUseProgram(program);
-                F9(program, "zFar", zFar);
+                SetUniform(program, "zFar", zFar);
                 Vector3[] axes = { Vector3.unitX, Vector3.negativeUnitX, Vector3.unitY, Vector3.negativeUnitY, Vector3.unitZ, Vector3.negativeUnitZ };
                 Vector3[] ups = { Vector3.negativeUnitY, Vector3.negativeUnitY, Vector3.unitZ, Vector3.negativeUnitZ, Vector3.negativeUnitY, Vector3.negativeUnitY };
                 Gl.glFramebufferRenderbufferEXT(Gl.GL_FRAMEBUFFER_EXT, Gl.GL_DEPTH_ATTACHMENT_EXT, Gl.GL_RENDERBUFFER_EXT, shadowDepthBuffer);
@@ -684,7 +684,7 @@ namespace OpenGlRendering
             Gl.glPopMatrix();
 
             if (!complete)
-                Logging.Log(this, "FE", "The shadow map's frame buffer is not complete: no shadow.", LoggingType.Warning);
+                Logging.Log(this, "RenderShadowMap", "The shadow map's frame buffer is not complete: no shadow.", LoggingType.Warning);
             return complete ? texture : -1;
         }
 
@@ -696,11 +696,11 @@ namespace OpenGlRendering
             Gl.glLoadMatrixd(projection.AsArray);
             Gl.glMatrixMode(Gl.GL_MODELVIEW);
             Gl.glLoadMatrixd(view.AsArray);
-            foreach (IDisplayList glist in ku)
+            foreach (IDisplayList glist in sceneDisplayLists)
             {
                 Gl.glPushMatrix();
                 Gl.glMultMatrixd(glist.SceneNode.WorldTransform.Matrix.AsArray);
-                Fa(glist, false);
+                DrawDisplayList(glist, false);
                 Gl.glPopMatrix();
             }
         }

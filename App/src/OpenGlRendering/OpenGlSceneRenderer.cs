@@ -11,18 +11,18 @@ namespace OpenGlRendering
     {
         private void DrawNormals(Boolean vertexNormals, Boolean faceNormals, ref bool rReady)
         {
-            // The current program in os is reused when rReady is already true, so callers sharing
+            // The current program in fixedColorProgram is reused when rReady is already true, so callers sharing
             // rReady bind the fixed-color program only once per frame.
-            int prog = os;
+            int prog = fixedColorProgram;
 
             if (!rReady)
             {
-                prog = F8(ref os, lf, ms, ref le, ref mr);
+                prog = GetProgram(ref fixedColorProgram, fixedColorVertex, fixedColorFragment, ref fixedColorVertexShader, ref fixedColorFragmentShader);
                 Gl.glUseProgram(prog);
                 rReady = true;
             }
 
-            foreach (IDisplayList glist in ku)
+            foreach (IDisplayList glist in sceneDisplayLists)
             {
                 IBounds bounds = glist.SceneNode.WorldBounds;
                 // Line length is one sixtieth of the world bounding-box diagonal, e.g. a box from
@@ -68,7 +68,7 @@ namespace OpenGlRendering
 
                 if (faceNormals)
                 {
-                    F9(prog, "fixedColor", new Color4(1.0, 0.0, 0.0));
+                    SetUniform(prog, "fixedColor", new Color4(1.0, 0.0, 0.0));
                     Gl.glBegin(Gl.GL_LINES);
                     for (int f = 0; f < glist.FaceCount; f++)
                     {
@@ -103,7 +103,7 @@ namespace OpenGlRendering
 
         private void PassVertexNormals(int prog)
         {
-            F9(prog, "fixedColor", new Color4(0.0, 1.0, 0.0));
+            SetUniform(prog, "fixedColor", new Color4(0.0, 1.0, 0.0));
         }
 
         /// <summary>
@@ -120,57 +120,57 @@ namespace OpenGlRendering
             Matrix4 world_to_npc =
                 GetVrc2Npc();
 
-            qj.Clear();
-            qk = -1;
+            clipSnapPoints.Clear();
+            hilitedSnapPointIndex = -1;
             int id = 0;
 
             foreach (ISceneNode node in rSceneGraph.ObjectsWithSnapPoints)
             {
                 foreach (Vector3 v in node.SnapPoints)
                 {
-                    // qk stores the running index of the highlighted point across all nodes,
-                    // matching the order in which points are later drawn from qj; it stays -1 when
+                    // hilitedSnapPointIndex stores the running index of the highlighted point across all nodes,
+                    // matching the order in which points are later drawn from clipSnapPoints; it stays -1 when
                     // none matches.
                     if (v == HilitedSnapPoint)
-                        qk = id;
+                        hilitedSnapPointIndex = id;
                     ++id;
                     Vector3 transformed_point =
                          new Vector3(v);
                     transformed_point.Transform(node.WorldTransform.Matrix);
                     transformed_point.Transform(GetWc2Vrc());
-                    // The fourth component carries the value from fI as w, and each disc is drawn
+                    // The fourth component carries the value from ProjectToClip as w, and each disc is drawn
                     // with glVertex4d, so the radius offsets scaled by w survive the perspective
                     // divide with constant size in normalized coordinates.
-                    double depth = fI(transformed_point, world_to_npc);
+                    double depth = ProjectToClip(transformed_point, world_to_npc);
                     Vector4 v4 =
                         new Vector4(transformed_point.x, transformed_point.y,
                                     transformed_point.z, depth);
-                    qj.Add(v4);
+                    clipSnapPoints.Add(v4);
                 }
             }
 
-            if (qj.Count == 0)
+            if (clipSnapPoints.Count == 0)
                 return;
 
-            int prog = os;
+            int prog = fixedColorProgram;
 
             if (!rReady)
             {
-                prog = F8(ref os, lf, ms, ref le, ref mr);
+                prog = GetProgram(ref fixedColorProgram, fixedColorVertex, fixedColorFragment, ref fixedColorVertexShader, ref fixedColorFragmentShader);
                 Gl.glUseProgram(prog);
                 rReady = true;
             }
 
             // The starting color is chosen only by whether the first point is highlighted; later
             // points switch color in the loop below.
-            if (qk == 0)
+            if (hilitedSnapPointIndex == 0)
             {
                 Brivelin.CyVisu.Color4 c =
                     new Brivelin.CyVisu.Color4(SnapPointHiliteColor);
                 // NB: We flip the color of the snap points since we are
                 //     blending them with the drawing in progress!
                 c.a = 1 - c.a;
-                F9(prog, "fixedColor", c);
+                SetUniform(prog, "fixedColor", c);
             }
             else
             {
@@ -179,7 +179,7 @@ namespace OpenGlRendering
                 // NB: We flip the color of the snap points since we are
                 //     blending them with the drawing in progress!
                 c.a = 1 - c.a;
-                F9(prog, "fixedColor", c);
+                SetUniform(prog, "fixedColor", c);
             }
 
             // Both modelview and projection are set to identity because the points are already in
@@ -207,19 +207,19 @@ namespace OpenGlRendering
             double xratio = yratio * ((double)Height / (double)Width); // NB: In NPC
             int id2 = 0;
             Boolean inverted = false;
-            foreach (Vector4 v in qj)
+            foreach (Vector4 v in clipSnapPoints)
             {
                 // Once the highlighted disc has set its color, the next disc restores the normal
                 // color; after that inverted stays true, so the normal color is resent for every
                 // later disc.
-                if (id2 == qk)
+                if (id2 == hilitedSnapPointIndex)
                 {
                     Brivelin.CyVisu.Color4 c =
                         new Brivelin.CyVisu.Color4(SnapPointHiliteColor);
                     // NB: We flip the color of the snap points since we are
                     //     blending them with the drawing in progress!
                     c.a = 1 - c.a;
-                    F9(prog, "fixedColor", c);
+                    SetUniform(prog, "fixedColor", c);
                     inverted = true;
                 }
                 else if (inverted)
@@ -229,7 +229,7 @@ namespace OpenGlRendering
                     // NB: We flip the color of the snap points since we are
                     //     blending them with the drawing in progress!
                     c.a = 1 - c.a;
-                    F9(prog, "fixedColor", c);
+                    SetUniform(prog, "fixedColor", c);
                 }
                 ++id2;
 
@@ -314,7 +314,7 @@ namespace OpenGlRendering
             Color4 diffuse_color = null;
 
             // Ambient and emissive pass for the opaque objects
-            foreach (IDisplayList glist in ku)
+            foreach (IDisplayList glist in sceneDisplayLists)
             {
                 IMaterial mat = glist.Material;
                 if (mat == null)
@@ -350,10 +350,10 @@ namespace OpenGlRendering
                     if (!ReferenceEquals(current_material, mat))
                     {
                         Color4 c = mat.BaseColor;
-                        // A textured material without modulation uses kx as its base color instead
+                        // A textured material without modulation uses unmodulatedBaseColor as its base color instead
                         // of its own.
                         if (mat.HasTexture && !mat.TextureModulation)
-                            c = kx;
+                            c = unmodulatedBaseColor;
 
                         diffuse_color = c * mat.DiffuseIntensity;
 
@@ -373,15 +373,15 @@ namespace OpenGlRendering
 
                         // Handle texture, defaulting to debug texture as necessary
                         ITexture tex_to_use = mat.BaseTexture;
-                        // When texturing is off or the material has no texture, agl is bound so
+                        // When texturing is off or the material has no texture, whiteTexture is bound so
                         // the shader always has a texture to sample.
                         if (!tex || tex_to_use == null)
-                            tex_to_use = agl;
+                            tex_to_use = whiteTexture;
 
                         if (!ReferenceEquals(tex_to_use,
                                              current_color_texture))
                         {
-                            int texID = pn.TextureToGL(tex_to_use);
+                            int texID = textureCache.TextureToGL(tex_to_use);
                             // current_color_texture changes only when the bind succeeds, so a
                             // failed upload is retried for the next object that uses it.
                             if (texID >= 0)
@@ -395,26 +395,26 @@ namespace OpenGlRendering
                         int shader_prog = -1;
 
                         // Textures with an alpha channel use a separate shader program; the
-                        // program is created or fetched lazily by F8.
+                        // program is created or fetched lazily by GetProgram.
                         if (tex_to_use.AlphaChannel)
-                            shader_prog = F8(ref ph, mi, na, ref mh, ref mz);
+                            shader_prog = GetProgram(ref ambientAlphaProgram, ambientVertex, ambientAlphaFragment, ref ambientVertexShader, ref ambientAlphaFragmentShader);
                         else
-                            shader_prog = F8(ref pg, mi, my, ref mh, ref mx);
+                            shader_prog = GetProgram(ref ambientProgram, ambientVertex, ambientFragment, ref ambientVertexShader, ref ambientFragmentShader);
 
                         // tex and lt_color depend only on the program and the summed ambient, so
                         // they are set only when the program changes.
                         if (shader_prog != current_shader_prog)
                         {
                             Gl.glUseProgram(shader_prog);
-                            F9(shader_prog, "tex", 0);
-                            F9(shader_prog, "lt_color", l_ambient);
+                            SetUniform(shader_prog, "tex", 0);
+                            SetUniform(shader_prog, "lt_color", l_ambient);
                             current_shader_prog = shader_prog;
                         }
 
                         // Ambient color is the diffuse-scaled base color, multiplied in the shader
                         // by the summed ambient light.
-                        F9(shader_prog, "ambient_color", diffuse_color);
-                        F9(shader_prog, "emissive_color", mat.EmissiveColor * mat.EmissiveIntensity);
+                        SetUniform(shader_prog, "ambient_color", diffuse_color);
+                        SetUniform(shader_prog, "emissive_color", mat.EmissiveColor * mat.EmissiveIntensity);
 
                         current_material = mat;
                     }
@@ -424,15 +424,15 @@ namespace OpenGlRendering
                     // objects.
                     Gl.glMatrixMode(Gl.GL_TEXTURE);
                     Gl.glLoadIdentity();
-                    qi = glist.SceneNode.TextureTransform.Matrix.AsArray;
-                    Gl.glLoadMatrixd(qi);
+                    matrixValues = glist.SceneNode.TextureTransform.Matrix.AsArray;
+                    Gl.glLoadMatrixd(matrixValues);
 
                     Gl.glMatrixMode(Gl.GL_MODELVIEW);
                     Gl.glPushMatrix();
-                    qi = glist.SceneNode.WorldTransform.Matrix.AsArray;
-                    Gl.glMultMatrixd(qi);
+                    matrixValues = glist.SceneNode.WorldTransform.Matrix.AsArray;
+                    Gl.glMultMatrixd(matrixValues);
 
-                    Fa(glist, flat);
+                    DrawDisplayList(glist, flat);
 
                     Gl.glPopMatrix();
                 }
@@ -485,11 +485,11 @@ namespace OpenGlRendering
                 float z_far = -1f;
                 current_shader_prog = -1;
 
-                if (shadows && pm.CanDoShadowMapping && light.CastsShadows)
+                if (shadows && capabilities.CanDoShadowMapping && light.CastsShadows)
                 {
                     Matrix4 shadow_projection = null;
                     Matrix4 shadow_view = null;
-                    shadow_map = FE(light, rSceneGraph, ref shadow_projection, ref shadow_view, ref z_far);
+                    shadow_map = RenderShadowMap(light, rSceneGraph, ref shadow_projection, ref shadow_view, ref z_far);
                     if (shadow_map >= 0)
                     {
                         Gl.glActiveTextureARB(Gl.GL_TEXTURE2_ARB);
@@ -504,13 +504,13 @@ namespace OpenGlRendering
                             // 0..1 texture range; for example, -1 maps to 0 and 1 maps to 1.
                             Gl.glTranslated(0.5, 0.5, 0.5);
                             Gl.glScaled(0.5, 0.5, 0.5);
-                            qi = shadow_projection.AsArray;
-                            Gl.glMultMatrixd(qi);
+                            matrixValues = shadow_projection.AsArray;
+                            Gl.glMultMatrixd(matrixValues);
                         }
-                        qi = shadow_view.AsArray;
-                        Gl.glMultMatrixd(qi);
-                        qi = vrc_to_wc.AsArray;
-                        Gl.glMultMatrixd(qi);
+                        matrixValues = shadow_view.AsArray;
+                        Gl.glMultMatrixd(matrixValues);
+                        matrixValues = vrc_to_wc.AsArray;
+                        Gl.glMultMatrixd(matrixValues);
                         Gl.glActiveTextureARB(Gl.GL_TEXTURE0_ARB);
                         Gl.glMatrixMode(Gl.GL_MODELVIEW);
                         shadowed = true;
@@ -563,7 +563,7 @@ namespace OpenGlRendering
                                          light.LightColor.g * light.Intensity,
                                          light.LightColor.b * light.Intensity);
 
-                foreach (IDisplayList glist in ku)
+                foreach (IDisplayList glist in sceneDisplayLists)
                 {
                     IMaterial mat = glist.Material;
                     if (mat == null)
@@ -592,7 +592,7 @@ namespace OpenGlRendering
                     {
                         Color4 c = mat.BaseColor;
                         if (mat.HasTexture && !mat.TextureModulation)
-                            c = kx;
+                            c = unmodulatedBaseColor;
 
                         diffuse = c * mat.DiffuseIntensity;
                         // Shininess in 0..1 is scaled to a 0..128 exponent, and specular intensity
@@ -603,12 +603,12 @@ namespace OpenGlRendering
                         // Handle texture, defaulting to debug texture as necessary
                         color_texture = mat.BaseTexture;
                         if (!tex || color_texture == null)
-                            color_texture = agl;
+                            color_texture = whiteTexture;
 
                         if (!ReferenceEquals(color_texture,
                                              current_color_texture))
                         {
-                            int texID = pn.TextureToGL(color_texture);
+                            int texID = textureCache.TextureToGL(color_texture);
                             if (texID >= 0)
                             {
                                 Gl.glActiveTextureARB(Gl.GL_TEXTURE0_ARB);
@@ -627,7 +627,7 @@ namespace OpenGlRendering
                                 !ReferenceEquals(normal_map, current_normal_map))
                             {
                                 Gl.glActiveTextureARB(Gl.GL_TEXTURE1_ARB);
-                                int normalID = pn.NormalMapToGL(normal_map);
+                                int normalID = textureCache.NormalMapToGL(normal_map);
                                 if (normalID >= 0)
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE1_ARB);
@@ -685,40 +685,40 @@ namespace OpenGlRendering
                         if (shadowed)
                         {
                             if (normal_map != null)
-                                shader_prog = F8(ref pf, mg, oe, ref mf, ref od);
+                                shader_prog = GetProgram(ref spotShadowNormalMapProgram, spotShadowNormalMapVertex, spotShadowNormalMapFragment, ref spotShadowNormalMapVertexShader, ref spotShadowNormalMapFragmentShader);
                             else
-                                shader_prog = F8(ref pd, mc, oa, ref mb, ref nw);
+                                shader_prog = GetProgram(ref spotShadowProgram, spotShadowVertex, spotShadowFragment, ref spotShadowVertexShader, ref spotShadowFragmentShader);
                         }
                         else if (normal_map != null)
-                            shader_prog = F8(ref pe, me, oc, ref md, ref ob);
+                            shader_prog = GetProgram(ref spotNormalMapProgram, spotNormalMapVertex, spotNormalMapFragment, ref spotNormalMapVertexShader, ref spotNormalMapFragmentShader);
                         else
-                            shader_prog = F8(ref pc, ma, nt, ref lz, ref ns);
+                            shader_prog = GetProgram(ref spotProgram, spotVertex, spotFragment, ref spotVertexShader, ref spotFragmentShader);
                     }
                     else if (light_dir != null)
                     {
                         if (shadowed)
                         {
                             if (normal_map != null)
-                                shader_prog = F8(ref ow, lp, nj, ref lo, ref ni);
+                                shader_prog = GetProgram(ref directionalShadowNormalMapProgram, directionalShadowNormalMapVertex, directionalShadowNormalMapFragment, ref directionalShadowNormalMapVertexShader, ref directionalShadowNormalMapFragmentShader);
                             else
-                                shader_prog = F8(ref ov, ll, nf, ref lk, ref ne);
+                                shader_prog = GetProgram(ref directionalShadowProgram, directionalShadowVertex, directionalShadowFragment, ref directionalShadowVertexShader, ref directionalShadowFragmentShader);
                         }
                         else if (normal_map != null)
-                            shader_prog = F8(ref ox, ln, nh, ref lm, ref ng);
+                            shader_prog = GetProgram(ref directionalNormalMapProgram, directionalNormalMapVertex, directionalNormalMapFragment, ref directionalNormalMapVertexShader, ref directionalNormalMapFragmentShader);
                         else
-                            shader_prog = F8(ref ou, lj, nc, ref li, ref nb);
+                            shader_prog = GetProgram(ref directionalProgram, directionalVertex, directionalFragment, ref directionalVertexShader, ref directionalFragmentShader);
                     }
                     else if (shadowed)
                     {
                         if (normal_map != null)
-                            shader_prog = F8(ref pb, ly, nr, ref lx, ref nq);
+                            shader_prog = GetProgram(ref pointShadowNormalMapProgram, pointShadowNormalMapVertex, pointShadowNormalMapFragment, ref pointShadowNormalMapVertexShader, ref pointShadowNormalMapFragmentShader);
                         else
-                            shader_prog = F8(ref pa, lu, nn, ref ls, ref nm);
+                            shader_prog = GetProgram(ref pointShadowProgram, pointShadowVertex, pointShadowFragment, ref pointShadowVertexShader, ref pointShadowFragmentShader);
                     }
                     else if (normal_map != null)
-                        shader_prog = F8(ref oz, lw, np, ref lv, ref no);
+                        shader_prog = GetProgram(ref pointNormalMapProgram, pointNormalMapVertex, pointNormalMapFragment, ref pointNormalMapVertexShader, ref pointNormalMapFragmentShader);
                     else
-                        shader_prog = F8(ref oy, lr, nl, ref lq, ref nk);
+                        shader_prog = GetProgram(ref pointProgram, pointVertex, pointFragment, ref pointVertexShader, ref pointFragmentShader);
 
                     if (current_shader_prog != shader_prog)
                     {
@@ -726,13 +726,13 @@ namespace OpenGlRendering
 
                         if (light_dir != null && light_pos != null)
                         {
-                            F9(shader_prog, "beam_dir", light_dir);
-                            F9(shader_prog, "lt_pos", light_pos);
-                            F9(shader_prog, "c_att", light.ConstantAttenuation);
-                            F9(shader_prog, "l_att", light.LinearAttenuation);
-                            F9(shader_prog, "q_att", light.QuadraticAttenuation);
-                            F9(shader_prog, "a_min", a_min);
-                            F9(shader_prog, "a_max", a_max);
+                            SetUniform(shader_prog, "beam_dir", light_dir);
+                            SetUniform(shader_prog, "lt_pos", light_pos);
+                            SetUniform(shader_prog, "c_att", light.ConstantAttenuation);
+                            SetUniform(shader_prog, "l_att", light.LinearAttenuation);
+                            SetUniform(shader_prog, "q_att", light.QuadraticAttenuation);
+                            SetUniform(shader_prog, "a_min", a_min);
+                            SetUniform(shader_prog, "a_max", a_max);
                             if (shadowed)
                             {
                                 if (normal_map != null)
@@ -741,47 +741,47 @@ namespace OpenGlRendering
                                     // shadow map moves to unit 2; otherwise it uses unit 1.
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE2_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_2D, shadow_map);
-                                    F9(shader_prog, "shadowMap", 2);
+                                    SetUniform(shader_prog, "shadowMap", 2);
                                 }
                                 else
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE1_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_2D, shadow_map);
-                                    F9(shader_prog, "shadowMap", 1);
+                                    SetUniform(shader_prog, "shadowMap", 1);
                                 }
                                 Gl.glActiveTextureARB(Gl.GL_TEXTURE0_ARB);
                                 // PCF bias is half a texel of the shadow map, e.g. 0.5/1024 when
-                                // lc is 1024.
-                                F9(shader_prog, "pcfBias", 0.5 / lc);
+                                // shadowMapSize is 1024.
+                                SetUniform(shader_prog, "pcfBias", 0.5 / shadowMapSize);
                             }
                         }
                         else if (light_dir != null)
                         {
-                            F9(shader_prog, "lt_dir", light_dir);
+                            SetUniform(shader_prog, "lt_dir", light_dir);
                             if (shadowed)
                             {
                                 if (normal_map != null)
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE2_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_2D, shadow_map);
-                                    F9(shader_prog, "shadowMap", 2);
+                                    SetUniform(shader_prog, "shadowMap", 2);
                                 }
                                 else
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE1_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_2D, shadow_map);
-                                    F9(shader_prog, "shadowMap", 1);
+                                    SetUniform(shader_prog, "shadowMap", 1);
                                 }
                                 Gl.glActiveTextureARB(Gl.GL_TEXTURE0_ARB);
-                                F9(shader_prog, "pcfBias", 0.5 / lc);
+                                SetUniform(shader_prog, "pcfBias", 0.5 / shadowMapSize);
                             }
                         }
                         else
                         {
-                            F9(shader_prog, "lt_pos", light_pos);
-                            F9(shader_prog, "c_att", light.ConstantAttenuation);
-                            F9(shader_prog, "l_att", light.LinearAttenuation);
-                            F9(shader_prog, "q_att", light.QuadraticAttenuation);
+                            SetUniform(shader_prog, "lt_pos", light_pos);
+                            SetUniform(shader_prog, "c_att", light.ConstantAttenuation);
+                            SetUniform(shader_prog, "l_att", light.LinearAttenuation);
+                            SetUniform(shader_prog, "q_att", light.QuadraticAttenuation);
                             if (shadowed)
                             {
                                 Gl.glEnable(Gl.GL_TEXTURE_CUBE_MAP);
@@ -789,20 +789,20 @@ namespace OpenGlRendering
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE2_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP, shadow_map);
-                                    F9(shader_prog, "shadowMap", 2);
+                                    SetUniform(shader_prog, "shadowMap", 2);
                                 }
                                 else
                                 {
                                     Gl.glActiveTextureARB(Gl.GL_TEXTURE1_ARB);
                                     Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP, shadow_map);
-                                    F9(shader_prog, "shadowMap", 1);
+                                    SetUniform(shader_prog, "shadowMap", 1);
                                 }
                                 Gl.glActiveTextureARB(Gl.GL_TEXTURE0_ARB);
-                                F9(shader_prog, "zFar", z_far);
+                                SetUniform(shader_prog, "zFar", z_far);
                             }
                         }
 
-                        F9(shader_prog, "lt_color", light_color);
+                        SetUniform(shader_prog, "lt_color", light_color);
 
                         // Uniform locations are looked up once per program change and reused for
                         // every object drawn with it.
@@ -838,20 +838,20 @@ namespace OpenGlRendering
                     }
 
                     Gl.glMatrixMode(Gl.GL_TEXTURE);
-                    qi = glist.SceneNode.TextureTransform.Matrix.AsArray;
-                    Gl.glLoadMatrixd(qi);
+                    matrixValues = glist.SceneNode.TextureTransform.Matrix.AsArray;
+                    Gl.glLoadMatrixd(matrixValues);
 
                     Gl.glMatrixMode(Gl.GL_MODELVIEW);
                     Gl.glPushMatrix();
-                    qi = glist.SceneNode.WorldTransform.Matrix.AsArray;
-                    Gl.glMultMatrixd(qi);
+                    matrixValues = glist.SceneNode.WorldTransform.Matrix.AsArray;
+                    Gl.glMultMatrixd(matrixValues);
 
                     if (normals && normal_map != null)
                     {
                         int vertex_buffer, normal_buffer, texcoord_buffer, flat_normal_buffer;
-                        // The normal-mapped path draws from the buffers returned by fy plus
-                        // tangents from fw, and it draws nothing when fy fails.
-                        if (fy(glist, out vertex_buffer, out normal_buffer, out texcoord_buffer, out flat_normal_buffer))
+                        // The normal-mapped path draws from the buffers returned by GetBuffers plus
+                        // tangents from ComputeTangents, and it draws nothing when GetBuffers fails.
+                        if (GetBuffers(glist, out vertex_buffer, out normal_buffer, out texcoord_buffer, out flat_normal_buffer))
                         {
                             Gl.glBindBufferARB(Gl.GL_ARRAY_BUFFER_ARB, vertex_buffer);
                             Gl.glVertexPointer(3, Gl.GL_FLOAT, 0, IntPtr.Zero);
@@ -860,7 +860,7 @@ namespace OpenGlRendering
                             Gl.glBindBufferARB(Gl.GL_ARRAY_BUFFER_ARB, flat ? flat_normal_buffer : normal_buffer);
                             Gl.glNormalPointer(Gl.GL_FLOAT, 0, IntPtr.Zero);
 
-                            float[] tangents = fw(glist);
+                            float[] tangents = ComputeTangents(glist);
                             if (tangents != null)
                             {
                                 Gl.glEnableVertexAttribArray(loc_tangent);
@@ -878,7 +878,7 @@ namespace OpenGlRendering
                     }
                     else
                     {
-                        Fa(glist, flat);
+                        DrawDisplayList(glist, flat);
                     }
 
                     if (glist.SceneNode.HasGhost)
@@ -893,7 +893,7 @@ namespace OpenGlRendering
                         Gl.glTranslated(-off.x, -off.y, -off.z);
                         // The ghost draws at half the object's opacity and reuses the currently
                         // bound arrays.
-                        F9(shader_prog, "transparency", opacity * 0.5);
+                        SetUniform(shader_prog, "transparency", opacity * 0.5);
 
                         Gl.glDrawArrays(Gl.GL_TRIANGLES, 0, glist.FaceCount * 3);
                         dirty = true;
