@@ -27,54 +27,54 @@ namespace Brivelin.CyGUI.Drawing
         /// <summary>
         /// Holds the predefined and user defined line data
         /// </summary>
-        private static List<LineData> lv;
+        private static List<LineData> userLines;
         /// <summary>
         /// Holds the line style of this object
         /// </summary>
-        private LineStyle lw;
+        private LineStyle lineStyle;
         /// <summary>
         /// Holds the pen style of this object
         /// </summary>
-        private PenStyle lx;
+        private PenStyle penStyle;
         /// <summary>
         /// Holds the line color of this object
         /// </summary>
-        private Color ly;
+        private Color lineColor;
         /// <summary>
         /// Holds the line width (mm) of this object.
         /// </summary>
-        private float lz;
+        private float width;
         /// <summary>
         /// Holds the filling of this object
         /// </summary>
-        private FillProperties ma;
+        private FillProperties fillProperties;
         /// <summary>
         /// Hold the last created pen
         /// </summary>
         [NonSerialized]
-        private Pen mb;
+        private Pen lastCreatedPen;
         /// <summary>
         /// Possible protected state data
         /// </summary>
-        private bool mc;
+        private bool disposed;
         /// <summary>
         /// Holds the actual line data that describes the look of the selected line style
         /// </summary>
-        private LineData me;
+        private LineData userPenstyle;
         /// <summary>
         /// Indicator for overriding the ViewModell line properties by line data properties loaded from MetaModel symbol library 
         /// </summary>
-        private bool mf;
+        private bool useSymbol;
         /// <summary>
         /// Current data version
         /// </summary>
-        private const int mg = 10;
+        private const int CurrentDataVersion = 10;
         /// <summary>
         /// Gets the predefined and user defined line pen-styles.
         /// </summary>
         public static List<LineData> UserLines
         {
-            get { return lv; }
+            get { return userLines; }
         }
         /// <summary>
         /// Constant for minmum line width
@@ -116,7 +116,7 @@ namespace Brivelin.CyGUI.Drawing
         {
         }
 
-        private System.Drawing.Drawing2D.LineCap md = System.Drawing.Drawing2D.LineCap.Round;
+        private System.Drawing.Drawing2D.LineCap endCap = System.Drawing.Drawing2D.LineCap.Round;
 
         /// <summary>
         /// Constructs a LineProperties object with all given attributes.
@@ -126,11 +126,11 @@ namespace Brivelin.CyGUI.Drawing
         /// <param name="lineColor"></param>
         public LineProperties(LineStyle lineStyle, float lineWidth, Color lineColor)
         {
-            this.lw = lineStyle;
-            this.lx = PenStyle.Solid;
-            this.ly = lineColor;
-            this.lz = lineWidth;
-            this.ma = null;
+            this.lineStyle = lineStyle;
+            this.penStyle = PenStyle.Solid;
+            this.lineColor = lineColor;
+            this.width = lineWidth;
+            this.fillProperties = null;
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Brivelin.CyGUI.Drawing
             {
                 throw new BaseArgumentNullException("lineProps");
             }
-            lineProps.r(this);
+            lineProps.CopyLineValuesTo(this);
         }
 
         /// <summary>
@@ -165,33 +165,33 @@ namespace Brivelin.CyGUI.Drawing
                     switch (enumerator.Name)
                     {
                         case "LineStyle":
-                            this.lw = (LineStyle)info.GetValue("LineStyle", typeof(LineStyle));
+                            this.lineStyle = (LineStyle)info.GetValue("LineStyle", typeof(LineStyle));
                             break;
                         case "PenStyle":
-                            this.lx = (PenStyle)info.GetValue("PenStyle", typeof(PenStyle));
+                            this.penStyle = (PenStyle)info.GetValue("PenStyle", typeof(PenStyle));
                             break;
                         case "LineColor":
-                            this.ly = (Color)info.GetValue("LineColor", typeof(Color));
+                            this.lineColor = (Color)info.GetValue("LineColor", typeof(Color));
                             break;
                         case "Width":
-                            this.lz = (float)info.GetValue("Width", typeof(float));
+                            this.width = (float)info.GetValue("Width", typeof(float));
                             break;
                         case "FillProperties":
-                            this.ma = (FillProperties)info.GetValue("FillProperties", typeof(FillProperties));
+                            this.fillProperties = (FillProperties)info.GetValue("FillProperties", typeof(FillProperties));
                             break;
                         case "userPenstyle":
                             // A dash pattern that cannot be read leaves the pattern null instead
                             // of failing the whole object.
                             try
                             {
-                                me = info.GetValue("userPenstyle", typeof(LineData)) as LineData;
+                                userPenstyle = info.GetValue("userPenstyle", typeof(LineData)) as LineData;
                             }
                             catch
                             {
                             }
                             break;
                         case "useSymbol":
-                            this.mf = info.GetBoolean("useSymbol");
+                            this.useSymbol = info.GetBoolean("useSymbol");
                             break;
                         default:
                             break;
@@ -205,22 +205,22 @@ namespace Brivelin.CyGUI.Drawing
             // takes its current values from there. If the pattern is no longer in the list, it is
             // dropped and the pen style falls back to Solid. LoadUserTypes must already have run,
             // or UserLines is null and the loop throws outside the try block.
-            if (me != null)
+            if (userPenstyle != null)
             {
                 bool found=false;
                 foreach (LineData line in LineProperties.UserLines)
                 {
-                    if (line.LineGuid == this.me.LineGuid)
+                    if (line.LineGuid == this.userPenstyle.LineGuid)
                     {
-                        this.me.CopyValuesFrom(line); 
+                        this.userPenstyle.CopyValuesFrom(line); 
                         found = true;
                         break;
                     }
                 }
                 if (found == false)
                 {
-                    this.me = null;
-                    this.lx = PenStyle.Solid;
+                    this.userPenstyle = null;
+                    this.penStyle = PenStyle.Solid;
                 }
             }
         }
@@ -232,15 +232,15 @@ namespace Brivelin.CyGUI.Drawing
         [AssignableProperty(typeof(ResourceHelper), "strLineStyle", AssignablePropertyType.Export | AssignablePropertyType.Import)]
         public LineStyle LineStyle
         {
-            get { return this.lw; }
+            get { return this.lineStyle; }
             set
             {
-                this.lw = value;
+                this.lineStyle = value;
                 // Switching to Filled creates a fill at once, so the Filled branches of pen
                 // creation, Equals and GetHashCode have fill data to use.
-                if (this.lw == LineStyle.Filled && this.ma == null)
+                if (this.lineStyle == LineStyle.Filled && this.fillProperties == null)
                 {
-                    this.ma = new FillProperties();
+                    this.fillProperties = new FillProperties();
                 }
             }
         }
@@ -251,10 +251,10 @@ namespace Brivelin.CyGUI.Drawing
         [AssignableProperty(typeof(ResourceHelper), "strPenStyle", AssignablePropertyType.Export | AssignablePropertyType.Import)]
         public PenStyle PenStyle
         {
-            get { return this.lx; }
+            get { return this.penStyle; }
             set
             {
-                this.lx = value;
+                this.penStyle = value;
             }
         }
 
@@ -264,8 +264,8 @@ namespace Brivelin.CyGUI.Drawing
         [AssignableProperty(typeof(ResourceHelper), "strColor", AssignablePropertyType.Export | AssignablePropertyType.Import)]
         public Color LineColor
         {
-            get { return this.ly; }
-            set { this.ly = value; }
+            get { return this.lineColor; }
+            set { this.lineColor = value; }
         }
 
         /// <summary>
@@ -274,15 +274,15 @@ namespace Brivelin.CyGUI.Drawing
         [AssignableProperty(typeof(ResourceHelper), "strLineWidth", AssignablePropertyType.Export | AssignablePropertyType.Import)]
         public float Width
         {
-            get { return this.lz; }
+            get { return this.width; }
             set
             {
-                this.lz = value;
+                this.width = value;
                 // Widths under 0.01 mm, including zero and negative values, are stored as 0.01 mm.
                 // The constructors and deserialization do not apply this limit.
-                if (this.lz < MinPenWidth)
+                if (this.width < MinPenWidth)
                 {
-                    this.lz = MinPenWidth;
+                    this.width = MinPenWidth;
                 }
             }
         }
@@ -293,26 +293,26 @@ namespace Brivelin.CyGUI.Drawing
         [AssignableProperty(typeof(ResourceHelper), "strFillProperties", default(AssignablePropertyType))]
         public FillProperties FillProperties
         {
-            get { return this.ma; }
+            get { return this.fillProperties; }
             set
             {
                 // Setting null disposes the owned fill. A non-null value is copied, never stored
                 // by reference, so this object always owns its fill.
                 if (value == null)
                 {
-                    if (this.ma != null)
+                    if (this.fillProperties != null)
                     {
-                        this.ma.Dispose();
-                        this.ma = null;
+                        this.fillProperties.Dispose();
+                        this.fillProperties = null;
                     }
                 }
-                else if (this.ma != null)
+                else if (this.fillProperties != null)
                 {
-                    this.ma.CopyValuesFrom(value);
+                    this.fillProperties.CopyValuesFrom(value);
                 }
                 else
                 {
-                    this.ma = new FillProperties(value);
+                    this.fillProperties = new FillProperties(value);
                 }
             }
         }
@@ -322,7 +322,7 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         public Pen LastCreatedPen
         {
-            get { return this.mb; }
+            get { return this.lastCreatedPen; }
         }
 
         /// <summary>
@@ -330,8 +330,8 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         public bool UseSymbol
         {
-            get { return this.mf;  }
-            set{  this.mf = value; }
+            get { return this.useSymbol;  }
+            set{  this.useSymbol = value; }
         }
 
         #endregion
@@ -348,10 +348,10 @@ namespace Brivelin.CyGUI.Drawing
             {
                 throw new BaseArgumentNullException("graphics");
             }
-            float penWidth = this.pn(graphics);
-            Pen pen = this.pN(penWidth);
+            float penWidth = this.ToDeviceWidth(graphics);
+            Pen pen = this.MakePen(penWidth);
             // Every created pen is kept as LastCreatedPen; for Empty that is null.
-            this.mb = pen;
+            this.lastCreatedPen = pen;
             return pen;
         }
 
@@ -363,8 +363,8 @@ namespace Brivelin.CyGUI.Drawing
         public Pen CreateHairlinePen(Color curLineColor)
         {
             // A width of 0 makes GDI+ draw a one-pixel line whatever the page unit or transform.
-            Pen pen = this.pN(0F, curLineColor);
-            this.mb = pen;
+            Pen pen = this.MakePen(0F, curLineColor);
+            this.lastCreatedPen = pen;
             return pen;
         }
 
@@ -380,9 +380,9 @@ namespace Brivelin.CyGUI.Drawing
             {
                 throw new BaseArgumentNullException("graphics");
             }
-            float penWidth = this.pn(graphics);
-            Pen pen = this.pN(penWidth);
-            this.mb = pen;
+            float penWidth = this.ToDeviceWidth(graphics);
+            Pen pen = this.MakePen(penWidth);
+            this.lastCreatedPen = pen;
             return pen;
         }
 
@@ -400,9 +400,9 @@ namespace Brivelin.CyGUI.Drawing
             {
                 throw new BaseArgumentNullException("graphics");
             }
-            float penWidth = pn(graphics, curLineWidth);
-            Pen pen = this.pN(penWidth, curLineColor);
-            this.mb = pen;
+            float penWidth = ToDeviceWidth(graphics, curLineWidth);
+            Pen pen = this.MakePen(penWidth, curLineColor);
+            this.lastCreatedPen = pen;
             return pen;
         }
         /// <summary>
@@ -418,7 +418,7 @@ namespace Brivelin.CyGUI.Drawing
             // The user dash pattern is used only when it has at least two entries; otherwise the
             // pen gets the dash style of PenStyle. A pattern marked FixedLength leaves the pen's
             // dash style unchanged.
-            if ((me == null) || (me.UserLinePattern == null) || (me.UserLinePattern.Length<2))
+            if ((userPenstyle == null) || (userPenstyle.UserLinePattern == null) || (userPenstyle.UserLinePattern.Length<2))
             {
                 switch (this.PenStyle)
                 {
@@ -442,18 +442,18 @@ namespace Brivelin.CyGUI.Drawing
                         break;
                 }
             }
-            else if ((me != null) && (!me.FixedLength))
+            else if ((userPenstyle != null) && (!userPenstyle.FixedLength))
             {
                 // A GDI+ dash pattern is given in multiples of the pen width, so the dashes scale
                 // with the line width.
-                pen.DashPattern = me.UserLinePattern; 
+                pen.DashPattern = userPenstyle.UserLinePattern; 
             }
         }
         public static void LoadUserTypes()
         {
             // The predefined types load first, then the user types, so predefined entries come
             // first in UserLines. A missing file adds no entries.
-            lv = new List<LineData>();
+            userLines = new List<LineData>();
             LoadTypesFromFile(System.IO.Path.Combine(GlobalConfig.AppCulturePath, Strings.filLineTypes), true);
             LoadTypesFromFile(System.IO.Path.Combine(GlobalConfig.GetLocalStoragePath(CyConfigStorageType.AppCultureConfigFile, true), Strings.filUserLineTypes), false);
         }
@@ -468,7 +468,7 @@ namespace Brivelin.CyGUI.Drawing
             for (int i = 0; i < root.Categories.Count; i++)
             {
                 LineData lineData = new LineData(root.Categories[i], preDefinedLines);
-                lv.Add(lineData);
+                userLines.Add(lineData);
             }
         }
 
@@ -507,28 +507,28 @@ namespace Brivelin.CyGUI.Drawing
                 // The category is rebuilt from UserLines, keeping only entries whose IsPreDefined
                 // matches the file being written.
                 root.Categories.Clear();
-                for (int i = 0; i < LineProperties.lv.Count; i++)
+                for (int i = 0; i < LineProperties.userLines.Count; i++)
                 {
-                    if (LineProperties.lv[i].IsPreDefined == preDefinedLines)
+                    if (LineProperties.userLines[i].IsPreDefined == preDefinedLines)
                     {
-                        LineProperties.lv[i].Write(root);
+                        LineProperties.userLines[i].Write(root);
                     }
                 }
             config.PersistChanges();
         }
         public static void AddUserLinePen(LineData lineData)
         {
-            LineProperties.lv.Add(lineData);
+            LineProperties.userLines.Add(lineData);
             LineProperties.WriteUserTypes(false);
         }
         public static void RemoveUserLinePen(int index)
         {
             // An index at or past the end is ignored; a negative index throws from RemoveAt.
-            if (index >= lv.Count)
+            if (index >= userLines.Count)
             {
                 return;
             }
-            LineProperties.lv.RemoveAt(index);
+            LineProperties.userLines.RemoveAt(index);
             LineProperties.WriteUserTypes(false);
         }
         #endregion
@@ -556,24 +556,24 @@ namespace Brivelin.CyGUI.Drawing
             LineProperties lineProp = obj as LineProperties;
             if (lineProp != null)
             {
-                if (lw != lineProp.lw)
+                if (lineStyle != lineProp.lineStyle)
                 {
                     return false;
                 }
                 // Two objects differ if only one has a user dash pattern, or if both have one with
                 // different LineGuid values. Pattern contents are not compared.
-                if ((me != null && lineProp.me == null) || (me == null && lineProp.me != null))
+                if ((userPenstyle != null && lineProp.userPenstyle == null) || (userPenstyle == null && lineProp.userPenstyle != null))
                 {
                     return false;
                 }
-                if(me != null && lineProp.me != null && me.LineGuid != lineProp.me.LineGuid)
+                if(userPenstyle != null && lineProp.userPenstyle != null && userPenstyle.LineGuid != lineProp.userPenstyle.LineGuid)
                 {
                     return false;
                 }
                 // Which fields count depends on the line style: Empty compares no further fields,
                 // Solid compares width, colour and pen style, and Filled compares width, pen style
                 // and fill but not colour. EndCap and UseSymbol never take part.
-                switch (lineProp.lw)
+                switch (lineProp.lineStyle)
                 {
                     case LineStyle.Empty:
                         return true;
@@ -581,14 +581,14 @@ namespace Brivelin.CyGUI.Drawing
                     case LineStyle.Solid:
                         // Widths are compared with NearEqual, so float rounding after unit
                         // conversion or deserialization does not make equal widths differ.
-                        return Util.NearEqual(lz, lineProp.lz) &&
-                            ly == lineProp.ly &&
-                            lx == lineProp.lx;
+                        return Util.NearEqual(width, lineProp.width) &&
+                            lineColor == lineProp.lineColor &&
+                            penStyle == lineProp.penStyle;
 
                     case LineStyle.Filled:
-                        return Util.NearEqual(lz, lineProp.lz) &&
-                            lx == lineProp.lx &&
-                            ma == lineProp.ma;
+                        return Util.NearEqual(width, lineProp.width) &&
+                            penStyle == lineProp.penStyle &&
+                            fillProperties == lineProp.fillProperties;
                 }
             }
             return false;
@@ -627,11 +627,11 @@ namespace Brivelin.CyGUI.Drawing
         {
             get
             {
-                return this.md;
+                return this.endCap;
             }
             set
             {
-                this.md = value;
+                this.endCap = value;
             }
         }
         /// <summary>
@@ -639,8 +639,8 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         public LineData UserPenstyle
         {
-            get { return me; }
-            set { me=value; }
+            get { return userPenstyle; }
+            set { userPenstyle=value; }
         }
 
         public override void CopyValuesTo(CyDialogData destination)
@@ -658,7 +658,7 @@ namespace Brivelin.CyGUI.Drawing
             {
                 throw new BaseArgumentException("Parameter has not type 'LineProperties'.", "destination");
             }
-            this.r(destinationLineProps);
+            this.CopyLineValuesTo(destinationLineProps);
         }
 
         public bool ReadDefaults(CyDialogDefaultsEventArgs eventArgs)
@@ -675,44 +675,44 @@ namespace Brivelin.CyGUI.Drawing
             CyConfigOption option = category.Options["LineStyle"];
             if ((option != null) && (option.Value != null))
             {
-                this.lw = (LineStyle)option.Value;
+                this.lineStyle = (LineStyle)option.Value;
             }
             else
             {
-                this.lw = LineStyle.Solid;
+                this.lineStyle = LineStyle.Solid;
             }
             option = category.Options["PenStyle"];
             if ((option != null) && (option.Value != null))
             {
-                this.lx = (PenStyle)option.Value;
+                this.penStyle = (PenStyle)option.Value;
             }
             else
             {
-                this.lx = PenStyle.Solid;
+                this.penStyle = PenStyle.Solid;
             }
             option = category.Options["LineColor"];
             if ((option != null) && (option.Value != null))
             {
-                this.ly = (Color)option.Value;
+                this.lineColor = (Color)option.Value;
             }
             else
             {
-                this.ly = Color.Black;
+                this.lineColor = Color.Black;
             }
             option = category.Options["Width"];
             if ((option != null) && (option.Value != null))
             {
-                this.lz = (float)option.Value;
+                this.width = (float)option.Value;
             }
             else
             {
-                this.lz = .25f;
+                this.width = .25f;
             }
-            if (this.lw == LineStyle.Filled)
+            if (this.lineStyle == LineStyle.Filled)
             {
-                if (this.ma == null)
+                if (this.fillProperties == null)
                 {
-                    this.ma = new FillProperties();
+                    this.fillProperties = new FillProperties();
                 }
                 // The fill reads its defaults from this object's category with no prefix; the
                 // caller's category and prefix index are restored afterwards so later readers see
@@ -721,7 +721,7 @@ namespace Brivelin.CyGUI.Drawing
                 int previousPrefixIndex = eventArgs.PrefixIndex;
                 eventArgs.ConfigCategory = category;
                 eventArgs.PrefixIndex = -1;
-                this.ma.ReadDefaults(eventArgs);
+                this.fillProperties.ReadDefaults(eventArgs);
                 eventArgs.ConfigCategory = cachePrevCat;
                 eventArgs.PrefixIndex = previousPrefixIndex;
             }
@@ -742,28 +742,28 @@ namespace Brivelin.CyGUI.Drawing
             CyConfigOption option = category.Options["LineStyle", true];
             if (option != null)
             {
-                option.Value = this.lw;
+                option.Value = this.lineStyle;
             }
             option = category.Options["PenStyle", true];
             if (option != null)
             {
-                option.Value = this.lx;
+                option.Value = this.penStyle;
             }
             option = category.Options["LineColor", true];
             if (option != null)
             {
-                option.Value = this.ly;
+                option.Value = this.lineColor;
             }
             option = category.Options["Width", true];
             if (option != null)
             {
-                option.Value = this.lz;
+                option.Value = this.width;
             }
-            if (this.lw == LineStyle.Filled)
+            if (this.lineStyle == LineStyle.Filled)
             {
-                if (this.ma == null)
+                if (this.fillProperties == null)
                 {
-                    this.ma = new FillProperties();
+                    this.fillProperties = new FillProperties();
                 }
                 // Same save and restore of the caller's category and prefix index as in
                 // ReadDefaults.
@@ -771,7 +771,7 @@ namespace Brivelin.CyGUI.Drawing
                 int previousPrefixIndex = eventArgs.PrefixIndex;
                 eventArgs.ConfigCategory = category;
                 eventArgs.PrefixIndex = -1;
-                this.ma.WriteDefaults(eventArgs);
+                this.fillProperties.WriteDefaults(eventArgs);
                 eventArgs.ConfigCategory = cachePrevCat;
                 eventArgs.PrefixIndex = previousPrefixIndex;
             }
@@ -790,19 +790,19 @@ namespace Brivelin.CyGUI.Drawing
         {
             try
             {
-                // mc ensures the fill is disposed at most once, even if Dispose is called again;
+                // disposed ensures the fill is disposed at most once, even if Dispose is called again;
                 // the base is still disposed every time.
-                if (!this.mc)
+                if (!this.disposed)
                 {
                     if (disposing)
                     {
-                        if (this.ma != null)
+                        if (this.fillProperties != null)
                         {
-                            this.ma.Dispose();
+                            this.fillProperties.Dispose();
                         }
                     }
                 }
-                this.mc = true;
+                this.disposed = true;
             }
             finally
             {
@@ -822,21 +822,21 @@ namespace Brivelin.CyGUI.Drawing
             DataVersion = 10;
             base.GetObjectData(info, context);
 
-            info.AddValue("LineStyle", this.lw);
-            info.AddValue("PenStyle", this.lx);
-            info.AddValue("LineColor", this.ly);
-            info.AddValue("Width", this.lz);
-            info.AddValue("FillProperties", this.ma);
-            info.AddValue("userPenstyle", this.me);
-            info.AddValue("useSymbol", this.mf);
+            info.AddValue("LineStyle", this.lineStyle);
+            info.AddValue("PenStyle", this.penStyle);
+            info.AddValue("LineColor", this.lineColor);
+            info.AddValue("Width", this.width);
+            info.AddValue("FillProperties", this.fillProperties);
+            info.AddValue("userPenstyle", this.userPenstyle);
+            info.AddValue("useSymbol", this.useSymbol);
         }
         #endregion
 
-        private void r(LineProperties destinationLineProps)
+        private void CopyLineValuesTo(LineProperties destinationLineProps)
         {
             // The shared Empty and Default instances are never written to, so copying into them
             // does nothing and they keep their values.
-            if (LineProperties.pO(destinationLineProps))
+            if (LineProperties.IsConstant(destinationLineProps))
             {
                 return;
             }
@@ -864,23 +864,23 @@ namespace Brivelin.CyGUI.Drawing
                 destinationLineProps.FillProperties.CopyValuesFrom(this.FillProperties);
             }
             destinationLineProps.EndCap = this.EndCap;
-            if (this.me != null)
+            if (this.userPenstyle != null)
             {
-                if (destinationLineProps.me == null)
+                if (destinationLineProps.userPenstyle == null)
                 {
-                    destinationLineProps.me = new LineData(this.me);
+                    destinationLineProps.userPenstyle = new LineData(this.userPenstyle);
                 }
                 else
                 {
-                    destinationLineProps.me.CopyValuesFrom(this.me);
+                    destinationLineProps.userPenstyle.CopyValuesFrom(this.userPenstyle);
                 }
                 // The GUID is copied separately so both objects refer to the same entry in
                 // UserLines for Equals and for matching after deserialization.
-                destinationLineProps.me.LineGuid = me.LineGuid;
+                destinationLineProps.userPenstyle.LineGuid = userPenstyle.LineGuid;
             }
             else
             {
-                destinationLineProps.me = null;
+                destinationLineProps.userPenstyle = null;
             }
             destinationLineProps.UseSymbol = this.UseSymbol;
         }
@@ -891,9 +891,9 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         /// <param name="graphics"></param>
         /// <returns></returns>
-        private float pn(System.Drawing.Graphics graphics)
+        private float ToDeviceWidth(System.Drawing.Graphics graphics)
         {
-            return pn(graphics, this.Width);
+            return ToDeviceWidth(graphics, this.Width);
         }
 
         /// <summary>
@@ -901,9 +901,9 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         /// <param name="curLineWidth"></param>
         /// <returns></returns>
-        private Pen pN(float curLineWidth)
+        private Pen MakePen(float curLineWidth)
         {
-            return this.pN(curLineWidth, this.ly);
+            return this.MakePen(curLineWidth, this.lineColor);
         }
 
         /// <summary>
@@ -912,9 +912,9 @@ namespace Brivelin.CyGUI.Drawing
         /// <param name="curLineWidth"></param>
         /// <param name="curLineColor"></param>
         /// <returns></returns>
-        private Pen pN(float curLineWidth, Color curLineColor)
+        private Pen MakePen(float curLineWidth, Color curLineColor)
         {
-            LineStyle ls = this.lw;
+            LineStyle ls = this.lineStyle;
             switch (ls)
             {
                 // Empty returns null instead of a pen, so callers must check for null before
@@ -926,7 +926,7 @@ namespace Brivelin.CyGUI.Drawing
                     Pen pen = new Pen(curLineColor, curLineWidth);
                     this.SetPenStyle(pen);
                     pen.StartCap =
-                        pen.EndCap = this.md;
+                        pen.EndCap = this.endCap;
                     return pen;
 
                 case LineStyle.Filled:
@@ -934,9 +934,9 @@ namespace Brivelin.CyGUI.Drawing
                     Brush brush = null;
                     // A fill style other than Empty paints the line with the fill brush; without a
                     // brush the given colour is used.
-                    if (this.ma != null && this.ma.FillStyle != FillStyle.Empty)
+                    if (this.fillProperties != null && this.fillProperties.FillStyle != FillStyle.Empty)
                     {
-                        brush = this.ma.CreateBrush();
+                        brush = this.fillProperties.CreateBrush();
                     }
                     if (brush != null)
                     {
@@ -947,7 +947,7 @@ namespace Brivelin.CyGUI.Drawing
                         fillPen = new Pen(curLineColor, curLineWidth);
                     }
                     this.SetPenStyle(fillPen);
-                    fillPen.StartCap = fillPen.EndCap = this.md;
+                    fillPen.StartCap = fillPen.EndCap = this.endCap;
                     return fillPen;
 
                 default:
@@ -961,30 +961,30 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         /// <param name="curLineWidth"></param>
         /// <returns></returns>
-        private Pen po(float curLineWidth)
+        private Pen MakeCachedPen(float curLineWidth)
         {
-            LineStyle ls = this.lw;
+            LineStyle ls = this.lineStyle;
             switch (ls)
             {
                 case LineStyle.Empty:
-                    this.mb = null;
+                    this.lastCreatedPen = null;
                     return null;
 
                 case LineStyle.Solid:
                     // The pen comes from a shared cache and is changed in place, so its width and
                     // dash style affect every other user of the same cached pen.
-                    Pen pen = Singleton<GdiCache>.Instance.GetPen(this.ly);
+                    Pen pen = Singleton<GdiCache>.Instance.GetPen(this.lineColor);
                     pen.Width = curLineWidth;
                     this.SetPenStyle(pen);
-                    this.mb = null;
+                    this.lastCreatedPen = null;
                     return pen;
 
                 case LineStyle.Filled:
                     Pen fillPen;
                     Brush brush = null;
-                    if (this.ma != null && this.ma.FillStyle != FillStyle.Empty)
+                    if (this.fillProperties != null && this.fillProperties.FillStyle != FillStyle.Empty)
                     {
-                        brush = this.ma.CreateBrush();
+                        brush = this.fillProperties.CreateBrush();
                     }
                     if (brush != null)
                     {
@@ -996,11 +996,11 @@ namespace Brivelin.CyGUI.Drawing
                     }
                     this.SetPenStyle(fillPen);
                     fillPen.StartCap = fillPen.EndCap = System.Drawing.Drawing2D.LineCap.Round;
-                    this.mb = fillPen;
+                    this.lastCreatedPen = fillPen;
                     return fillPen;
 
                 default:
-                    this.mb = null;
+                    this.lastCreatedPen = null;
                     return Pens.Transparent;
             }
         }
@@ -1010,7 +1010,7 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         /// <param name="destinationLineProps"></param>
         /// <returns></returns>
-        private static bool pO(LineProperties destinationLineProps)
+        private static bool IsConstant(LineProperties destinationLineProps)
         {
             return (ReferenceEquals(destinationLineProps, LineProperties.Empty) || ReferenceEquals(destinationLineProps, LineProperties.Default));
         }
@@ -1020,7 +1020,7 @@ namespace Brivelin.CyGUI.Drawing
         /// </summary>
         /// <param name="curLineWidth"></param>
         /// <returns></returns>
-        private static float pn(System.Drawing.Graphics graphics, float curLineWidth)
+        private static float ToDeviceWidth(System.Drawing.Graphics graphics, float curLineWidth)
         {
             float lineWidth;
             switch (graphics.PageUnit)
@@ -1071,22 +1071,22 @@ namespace Brivelin.CyGUI.Drawing
                     // but never turned off.
                     if (source.UserPenstyle == null)
                     {
-                        this.me = null;
+                        this.userPenstyle = null;
                     }
                     else
                     {
-                        if (this.me == null)
+                        if (this.userPenstyle == null)
                         {
-                            this.me = new LineData(source.UserPenstyle);
+                            this.userPenstyle = new LineData(source.UserPenstyle);
                         }
                         else
                         {
-                            this.me.CopyValuesFrom(source.UserPenstyle);
+                            this.userPenstyle.CopyValuesFrom(source.UserPenstyle);
                         }
                     }
                     if (source.UseSymbol==true)
                     {
-                        this.mf = true;
+                        this.useSymbol = true;
                     }
                 }
             }
