@@ -59,9 +59,9 @@ namespace Brivelin.CyNcStruct.Solids
 		/// </summary>
 		/// <param name="tolerance">  Linear accuracy in [m] used to check values for equality.</param>
 		/// <returns>bool value.</returns>
-		internal override bool __nbeed30030705ea8d7cf3fd64(NcBaseObj obj, double tolerance)
+		internal override bool IsEqual(NcBaseObj obj, double tolerance)
 		{
-			if (!base.__nbeed30030705ea8d7cf3fd64(obj, tolerance))
+			if (!base.IsEqual(obj, tolerance))
 			{
 				return false;
 			}
@@ -453,7 +453,7 @@ namespace Brivelin.CyNcStruct.Solids
 		/// new end plane at ±newLen/2. Example: LX = 100, len = 10, end = true gives a shift of -5
 		/// and a plane at x = 55. Needs at least two points.
 		/// </summary>
-		internal override bool __n0b11ca015456e85e4a21de2d(bool end, double len)
+		internal override bool ChangeLength(bool end, double len)
 		{
 			double halfLen = 0.5 * len;
 			foreach (Vector3 splinePoint in mSpline)

@@ -59,7 +59,7 @@ namespace Brivelin.CyNcStruct.Solids
 		/// </summary>
 		/// <param name="tolerance">   Linear accuracy in [m] used to check values for equality.</param>
 		/// <returns>bool value.</returns>
-		internal override bool __nbeed30030705ea8d7cf3fd64(NcBaseObj obj, double tolerance)
+		internal override bool IsEqual(NcBaseObj obj, double tolerance)
 		{
 			SolidPolyCrossSection other = obj as SolidPolyCrossSection;
 			if (other == null)
@@ -69,7 +69,7 @@ namespace Brivelin.CyNcStruct.Solids
 
 			// Type is checked first, so objects of a different kind never reach the base
 			// comparison.
-			if (!base.__nbeed30030705ea8d7cf3fd64(obj, tolerance))
+			if (!base.IsEqual(obj, tolerance))
 			{
 				return false;
 			}
@@ -107,12 +107,12 @@ namespace Brivelin.CyNcStruct.Solids
 		/// After the base step, evaluates every Y and Z coordinate parameter against the parent's
 		/// parameters. Any exception gives false.
 		/// </summary>
-		internal override bool __nf47e2242c4492d73b6cccf02()
+		internal override bool ComputeParameters()
 		{
 			try
 			{
-				base.__nf47e2242c4492d73b6cccf02();
-				NcBaseObj parentObj = ax as NcBaseObj;
+				base.ComputeParameters();
+				NcBaseObj parentObj = mParent as NcBaseObj;
 				NcParaCollection parentParameter = null;
 				if (parentObj != null)
 				{

@@ -15,11 +15,11 @@ namespace Brivelin.CyNcStruct
 		protected string mName;
 		protected NcParaCollection mParameter = new NcParaCollection();
 		// The parent node.
-		internal object ax;
+		internal object mParent;
 
 		protected NcBaseObj(NcBaseNode parent)
 		{
-			ax = parent;
+			mParent = parent;
 		}
 
 		protected NcBaseObj(SerializationInfo info, StreamingContext context)
@@ -36,7 +36,7 @@ namespace Brivelin.CyNcStruct
 
 		public NcParaCollection Parameter { get { return mParameter; } }
 
-		public NcBaseNode Parent { get { return ax as NcBaseNode; } }
+		public NcBaseNode Parent { get { return mParent as NcBaseNode; } }
 
 		public object Tag { get; set; }
 
@@ -69,7 +69,7 @@ namespace Brivelin.CyNcStruct
 		}
 
 		/// <summary>Same type and name, and parameter values equal within <paramref name="tolerance"/>.</summary>
-		internal virtual bool __nbeed30030705ea8d7cf3fd64(NcBaseObj obj, double tolerance)
+		internal virtual bool IsEqual(NcBaseObj obj, double tolerance)
 		{
 			if (obj == null || obj.GetType() != GetType() || obj.mName != mName || obj.mParameter.Count != mParameter.Count)
 			{
@@ -86,9 +86,9 @@ namespace Brivelin.CyNcStruct
 		}
 
 		/// <summary>Evaluates the parameters against the parent's.</summary>
-		internal virtual bool __nf47e2242c4492d73b6cccf02()
+		internal virtual bool ComputeParameters()
 		{
-			NcBaseObj parentObj = ax as NcBaseObj;
+			NcBaseObj parentObj = mParent as NcBaseObj;
 			NcParaCollection parentParameter = parentObj == null ? null : parentObj.Parameter;
 			foreach (NcPara para in mParameter)
 			{

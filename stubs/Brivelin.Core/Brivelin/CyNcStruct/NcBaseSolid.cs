@@ -53,7 +53,7 @@ namespace Brivelin.CyNcStruct
 		public abstract bool CreateSolid(Matrix34 globMatrix);
 
 		/// <summary>Changes the length at one end by <paramref name="len"/>; not supported by this solid.</summary>
-		internal virtual bool __n0b11ca015456e85e4a21de2d(bool end, double len)
+		internal virtual bool ChangeLength(bool end, double len)
 		{
 			return false;
 		}

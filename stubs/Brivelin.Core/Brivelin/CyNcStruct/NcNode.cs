@@ -60,7 +60,7 @@ namespace Brivelin.CyNcStruct
 		{
 			if (node != null)
 			{
-				node.ax = this;
+				node.mParent = this;
 				Clients.Add(node);
 			}
 			return node;
