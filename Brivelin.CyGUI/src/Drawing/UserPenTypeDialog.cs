@@ -132,7 +132,7 @@ namespace Brivelin.CyGUI.Drawing
             bool colorBlack = true;
             // Running x position in the bitmap, carried across repeats. colorBlack carries over as
             // well, so with an even-length pattern each repeat starts with a dash.
-            int JackCounter = 0;
+            int bitmapX = 0;
             int total_height = m_previewHeight * total_length;
             // The sketch keeps one square per unit and shrinks to fit the captured width: height
             // 30, width 328 and 20 units give 600 > 328, so height becomes round(30 · 328 / 600) =
@@ -159,14 +159,14 @@ namespace Brivelin.CyGUI.Drawing
                         {
                             // Columns past the bitmap's right edge are skipped; the break only
                             // leaves the row loop.
-                            if ((JackCounter + c) >= this.m_bitmap.Width)
+                            if ((bitmapX + c) >= this.m_bitmap.Width)
                             {
                                 break;
                             }
-                            this.m_bitmap.SetPixel(JackCounter + c, r, colorBlack ? Color.Black : Color.White);
+                            this.m_bitmap.SetPixel(bitmapX + c, r, colorBlack ? Color.Black : Color.White);
                         }
                     }
-                    JackCounter += bitcount * this.m_bitmap.Height;
+                    bitmapX += bitcount * this.m_bitmap.Height;
                     colorBlack = !colorBlack;
                 }
             }
@@ -249,7 +249,7 @@ namespace Brivelin.CyGUI.Drawing
             this.sketchSegment.WorldWidth = this.sketchSegment.Width;
             this.sketchSegment.AutoScroll = false;
             this.sketchSegment.Clear(true);
-            int JackCounter = 0;
+            int bitmapX = 0;
             {
                 // The bitmap shows six repeats, and each segment takes its share of the sketch
                 // width divided by six: with width 320, 0.002 of 0.005 gives 128 / 6 = 21 px.
@@ -262,7 +262,7 @@ namespace Brivelin.CyGUI.Drawing
                     {
                         int bitcount = (int)(this.m_lineData.UserFixedLinePattern[i] / overall_height *
                                              sketchSegment.Width) / iterations;
-                        for (int c = JackCounter; c < JackCounter + bitcount; ++c)
+                        for (int c = bitmapX; c < bitmapX + bitcount; ++c)
                         {
                             for (int r = 0; r < this.m_bitmap.Height; ++r)
                             {
@@ -274,7 +274,7 @@ namespace Brivelin.CyGUI.Drawing
                             }
                         }
                         colorBlack = !colorBlack;
-                        JackCounter += bitcount;
+                        bitmapX += bitcount;
                     }
                 }
             }
@@ -286,19 +286,19 @@ namespace Brivelin.CyGUI.Drawing
                 // Dash width as its share of the sketch width, truncated to whole pixels.
                 int pixelToPaintForBlack = (int)(m_lineData.UserFixedLinePattern[i] / overall_height *
                                                  this.sketchSegment.Width);
-                double realSigWounds = m_lineData.UserFixedLinePattern[i];
-                double realSigWounds2 = m_lineData.UserFixedLinePattern[i + 1];
+                double dashLength = m_lineData.UserFixedLinePattern[i];
+                double gapLength = m_lineData.UserFixedLinePattern[i + 1];
 
                 ListViewItem info = new ListViewItem(
                     Brivelin.CyMath.ResourceHelper.GetString("strSegment") + (i / 2 + 1));
                 ListViewItem.ListViewSubItem value1 =
-                    new ListViewItem.ListViewSubItem(info, (1000 * realSigWounds) + " mm");
+                    new ListViewItem.ListViewSubItem(info, (1000 * dashLength) + " mm");
                 // Name keeps the bare millimetre number. Edit and delete read Name, not the "mm"
                 // text, and divide by 1000 to get metres back.
-                value1.Name = (1000 * realSigWounds).ToString();
+                value1.Name = (1000 * dashLength).ToString();
                 info.SubItems.Add(value1);
-                value1 = new ListViewItem.ListViewSubItem(info, (1000 * realSigWounds2) + "mm");
-                value1.Name = (1000 * realSigWounds2).ToString();
+                value1 = new ListViewItem.ListViewSubItem(info, (1000 * gapLength) + "mm");
+                value1.Name = (1000 * gapLength).ToString();
                 info.SubItems.Add(value1);
                 this.listViewSegments.Items.Add(info);   
 
@@ -419,15 +419,15 @@ namespace Brivelin.CyGUI.Drawing
             if (m_lineData.FixedLength)
             {
                 // Name holds fractional millimetres such as "3.5", so it is read as a double.
-                double wound;
-                double wound2;
-                double.TryParse(lst.SubItems[1].Name, out wound);
-                double.TryParse(lst.SubItems[2].Name, out wound2);
+                double dashLength;
+                double gapLength;
+                double.TryParse(lst.SubItems[1].Name, out dashLength);
+                double.TryParse(lst.SubItems[2].Name, out gapLength);
                 SegmentDistanceDialog sh = new SegmentDistanceDialog();
                 // Name holds millimetres, and dividing by 1000 gives metres as stored in the
                 // pattern.
-                sh.LineLength = wound / 1000d;
-                sh.LineDistance = (wound2) / 1000d;
+                sh.LineLength = dashLength / 1000d;
+                sh.LineDistance = (gapLength) / 1000d;
                 if (sh.ShowDialog(this) == DialogResult.OK)
                 {
                     m_lineData.UserFixedLinePattern[this.listViewSegments.CheckedItems[0].Index * 2] = sh.LineLength;
@@ -437,11 +437,11 @@ namespace Brivelin.CyGUI.Drawing
             }
             else
             {
-                int.TryParse(lst.SubItems[1].Text, out int wound);
-                int.TryParse(lst.SubItems[2].Text, out int wound2);
+                int.TryParse(lst.SubItems[1].Text, out int dashLength);
+                int.TryParse(lst.SubItems[2].Text, out int gapLength);
                 SegmentDialog sh = new SegmentDialog();
-                sh.LineLength = wound;
-                sh.LineDistance = wound2;
+                sh.LineLength = dashLength;
+                sh.LineDistance = gapLength;
                 sh.Text = this.listViewSegments.CheckedItems[0].Text;
                 if (sh.ShowDialog(this) == DialogResult.OK)
                 {
