@@ -182,11 +182,11 @@ namespace Brivelin.CyGUI.Drawing
                 }
                 // Every sample uses the same thin black solid pen; only its dash settings differ
                 // per entry.
-                LineProperties i = new LineProperties();
-                i.LineColor = System.Drawing.Color.Black;
-                i.LineStyle = LineStyle.Solid;
-                i.Width = 0.5f;
-                using (Pen pen = i.CreatePen(e.Graphics))
+                LineProperties lineProps = new LineProperties();
+                lineProps.LineColor = System.Drawing.Color.Black;
+                lineProps.LineStyle = LineStyle.Solid;
+                lineProps.Width = 0.5f;
+                using (Pen pen = lineProps.CreatePen(e.Graphics))
                 {
                     if (this.Items[e.Index] is LineData)
                     {
@@ -196,8 +196,8 @@ namespace Brivelin.CyGUI.Drawing
                     }
                     else
                     {
-                        i.PenStyle = (PenStyle)this.Items[e.Index];
-                        i.SetPenStyle(pen);
+                        lineProps.PenStyle = (PenStyle)this.Items[e.Index];
+                        lineProps.SetPenStyle(pen);
                     }
                     if (pen != null)
                     {
