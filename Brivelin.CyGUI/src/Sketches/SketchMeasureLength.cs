@@ -236,7 +236,7 @@ namespace Brivelin.CyGUI.Sketches
 
 			// Division by zero for a vertical line yields infinity or NaN in doubles, not an
 			// exception; only the sign test below reads this value.
-			double x2 = (line.p2.y - line.p1.y) / (line.p2.x - line.p1.x);
+			double slope = (line.p2.y - line.p1.y) / (line.p2.x - line.p1.x);
 			double x3 = Util.Abs(line.p2.x - line.p1.x);
 			double y3 = Util.Abs(line.p2.y - line.p1.y);
 			double d = Util.Sqrt(x3 * x3 + y3 * y3);
@@ -245,7 +245,7 @@ namespace Brivelin.CyGUI.Sketches
 			// 360 by the steps below.
 			double angle = 270 + sinTheta * 180 / Math.PI;
 
-			if (x2 < 0) angle =  90 - sinTheta * 180 / Math.PI;
+			if (slope < 0) angle =  90 - sinTheta * 180 / Math.PI;
 
 			if (line.p1.x > line.p2.x) angle += 180;
 
@@ -262,14 +262,14 @@ namespace Brivelin.CyGUI.Sketches
 			x0 += x[0].X > x[1].X ? x[1].X : x[0].X;
 			int y0;
 
-			double x1 = angle;
+			double labelAngle = angle;
 
 			// Between 90 and 270 degrees the bar would be upside down, so the label goes below it
 			// and is turned a further 180 degrees to stay readable.
 			if (angle < 270 && angle > 90)
 			{
 				y0 = (int)(yDown[1].Y + 2 + sizeF.Height);
-				x1 = angle - 180;
+				labelAngle = angle - 180;
 			}
 			else y0 = (int)(yDown[1].Y - 2 - sizeF.Height);
 
@@ -323,9 +323,9 @@ namespace Brivelin.CyGUI.Sketches
 				// further away so it does not overlap the ticks.
 				var a = 	y0 + 0.5f * sizeF.Height;
 
-				if (sizeF.Width > Util.Abs(x[0].X - x[1].X)) a += angle != x1 ? borderLength : -borderLength;
+				if (sizeF.Width > Util.Abs(x[0].X - x[1].X)) a += angle != labelAngle ? borderLength : -borderLength;
 
-				Vector2 r2 = new Vector2((angle != x1) ? x0 + sizeF.Width : x0, a);
+				Vector2 r2 = new Vector2((angle != labelAngle) ? x0 + sizeF.Width : x0, a);
 
 				// The label anchor is rotated like the bar, then the text is rotated about its own
 				// anchor by the readable angle.
@@ -336,7 +336,7 @@ namespace Brivelin.CyGUI.Sketches
 
 				matNew = new Matrix();
 				matNew.Translate(-x0, -y0, MatrixOrder.Append);
-				matNew.Rotate((float)x1, MatrixOrder.Append);
+				matNew.Rotate((float)labelAngle, MatrixOrder.Append);
 				matNew.Translate(x0, y0, MatrixOrder.Append);
 				g.Transform	= matNew;
 
