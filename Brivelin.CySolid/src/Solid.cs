@@ -2737,11 +2737,11 @@ namespace Brivelin.CySolid
 				this.FacesPolys		= solid.FacesPolys();
 				this.Bounds			= FacesPolys.GetBBox();
 
-				foreach (Poly3Ex pel in FacesPolys)
+				foreach (Poly3Ex facePoly in FacesPolys)
 				{
-					Plane tag	= pel.GetPolygonPlane();
+					Plane tag	= facePoly.GetPolygonPlane();
 					tag.Tag		= tag.Normal.Inverted();
-					pel.Tag		= tag; 
+					facePoly.Tag		= tag; 
 				}
 
 				this.GeometryType	= solid.IsPrimitveAndGetType(FacesPolys);
@@ -2753,9 +2753,9 @@ namespace Brivelin.CySolid
 			{
 				if (null != facePoly)
 				{
-					Plane kam = facePoly.Tag as Plane;
-					if (null != kam)
-						return kam.Normal;
+					Plane plane = facePoly.Tag as Plane;
+					if (null != plane)
+						return plane.Normal;
 				}
 
 				return null;
@@ -2764,9 +2764,9 @@ namespace Brivelin.CySolid
 			{
 				if (null != facePoly)
 				{
-					Plane kam = facePoly.Tag as Plane;
-					if (null != kam)
-							return kam.Tag as Vector3;
+					Plane plane = facePoly.Tag as Plane;
+					if (null != plane)
+							return plane.Tag as Vector3;
 				}
 
 				return null;
@@ -3228,13 +3228,13 @@ namespace Brivelin.CySolid
 
 			foreach (Solid child in solids)
 			{
-				PrimitiveInfo cbo = child.tag as PrimitiveInfo;
-				if (null != cbo)
+				PrimitiveInfo childInfo = child.tag as PrimitiveInfo;
+				if (null != childInfo)
 				{
 					// Only prisms are merged. A candidate must be of the same type and share a
 					// face with this piece, with the same points and opposite normals.
-					if (SolidGeometryType.TriangularPrism == cbo.GeometryType ||
-						SolidGeometryType.RectangularPrism == cbo.GeometryType)
+					if (SolidGeometryType.TriangularPrism == childInfo.GeometryType ||
+						SolidGeometryType.RectangularPrism == childInfo.GeometryType)
 					{
 						// Find accommodations
 						foreach (Solid candidate in solids)
@@ -3242,17 +3242,17 @@ namespace Brivelin.CySolid
 							if (child == candidate)
 								continue;
 
-							PrimitiveInfo cao = candidate.tag as PrimitiveInfo;
-							if (null == cao)
+							PrimitiveInfo candidateInfo = candidate.tag as PrimitiveInfo;
+							if (null == candidateInfo)
 								continue;
 
-							if (cbo.GeometryType != cao.GeometryType)
+							if (childInfo.GeometryType != candidateInfo.GeometryType)
 								continue;
 
 							bool foundSomething = false;
-							foreach (Poly3Ex childPoly in cbo.FacesPolys)
+							foreach (Poly3Ex childPoly in childInfo.FacesPolys)
 							{
-								foreach (Poly3Ex candidatePoly in cao.FacesPolys)
+								foreach (Poly3Ex candidatePoly in candidateInfo.FacesPolys)
 								{
 									if (!PrimitiveInfo.FacePolyNormal(childPoly).NearEqual(PrimitiveInfo.FacePolyNormalInverted(candidatePoly)))
 										continue;
@@ -3262,7 +3262,7 @@ namespace Brivelin.CySolid
 									// A partner starting at the same bottom height is listed as
 									// filling on top. Any other partner is listed as filling at
 									// the bottom, and both lists are then tried in that order.
-									if (Util.NearEqual(cbo.Bounds.min.z, cao.Bounds.min.z))
+									if (Util.NearEqual(childInfo.Bounds.min.z, candidateInfo.Bounds.min.z))
 									{
 										if (null == fillingOnTop)
 											fillingOnTop = new SolidCollList();
@@ -3320,7 +3320,7 @@ namespace Brivelin.CySolid
 								// The merge is kept only if the union, after coplanar faces are
 								// joined, is still a primitive of the same type. Otherwise the
 								// union is discarded.
-								if (testSolidStuff.GeometryType != cbo.GeometryType)
+								if (testSolidStuff.GeometryType != childInfo.GeometryType)
 								{
 									testSolid.Dispose();
 									continue;
@@ -3372,15 +3372,15 @@ namespace Brivelin.CySolid
 		/// </summary>
 		private static void OptimizeSolid(ref Solid solid)
 		{
-			Solid.PrimitiveInfo cbo = new Solid.PrimitiveInfo(solid);
+			Solid.PrimitiveInfo solidInfo = new Solid.PrimitiveInfo(solid);
 
 			Poly3ExList toDelete = null;
 			Poly3List optimizedOutline = null;
 
 			// Find partner polygons
-			foreach (Poly3Ex childPoly in cbo.FacesPolys)
+			foreach (Poly3Ex childPoly in solidInfo.FacesPolys)
 			{
-				foreach (Poly3Ex candidatePoly in cbo.FacesPolys)
+				foreach (Poly3Ex candidatePoly in solidInfo.FacesPolys)
 				{
 					if (childPoly == candidatePoly)
 						continue;
@@ -3468,7 +3468,7 @@ namespace Brivelin.CySolid
 
 			if (null != toDelete && null != optimizedOutline)
 			{
-				foreach (Poly3Ex facePoly in cbo.FacesPolys)
+				foreach (Poly3Ex facePoly in solidInfo.FacesPolys)
 				{
 					if (!toDelete.Contains(facePoly))
 					{
