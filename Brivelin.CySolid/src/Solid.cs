@@ -3083,74 +3083,74 @@ namespace Brivelin.CySolid
 			// This makes the first pass produce more, smaller pieces.
 			if (dat.SwapXY || yPlanes.Count > xPlanes.Count)
 			{
-				SolidCollList yc1 = new SolidCollList();
+				SolidCollList firstCut = new SolidCollList();
 				if (yPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(result, yPlanes, Util.AxisType.Y, yc1);
+					ChopSolidsAlongAxis(result, yPlanes, Util.AxisType.Y, firstCut);
 					result.ClearAndDispose();
 				}
 				else
 				{
-					yc1.AddRange(result);
+					firstCut.AddRange(result);
 					result.Clear();
 				}
 
-				SolidCollList yc2 = new SolidCollList();
+				SolidCollList secondCut = new SolidCollList();
 				if (xPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(yc1, xPlanes, Util.AxisType.X, yc2);
-					yc1.ClearAndDispose();
+					ChopSolidsAlongAxis(firstCut, xPlanes, Util.AxisType.X, secondCut);
+					firstCut.ClearAndDispose();
 				}
 				else
 				{
-					yc2.AddRange(yc1);
-					yc1.Clear();
+					secondCut.AddRange(firstCut);
+					firstCut.Clear();
 				}
 
-				chopped = yc2;
+				chopped = secondCut;
 			}
 			else
 			{
-				SolidCollList yc1 = new SolidCollList();
+				SolidCollList firstCut = new SolidCollList();
 				if (xPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(result, xPlanes, Util.AxisType.X, yc1);
+					ChopSolidsAlongAxis(result, xPlanes, Util.AxisType.X, firstCut);
 					result.ClearAndDispose();
 				}
 				else
 				{
-					yc1.AddRange(result);
+					firstCut.AddRange(result);
 					result.Clear();
 				}
 
-				SolidCollList yc2 = new SolidCollList();
+				SolidCollList secondCut = new SolidCollList();
 				if (yPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(yc1, yPlanes, Util.AxisType.Y, yc2);
-					yc1.ClearAndDispose();
+					ChopSolidsAlongAxis(firstCut, yPlanes, Util.AxisType.Y, secondCut);
+					firstCut.ClearAndDispose();
 				}
 				else
 				{
-					yc2.AddRange(yc1);
-					yc1.Clear();
+					secondCut.AddRange(firstCut);
+					firstCut.Clear();
 				}
 
-				chopped = yc2;
+				chopped = secondCut;
 			}
 
-			SolidCollList zc = new SolidCollList();
+			SolidCollList zCut = new SolidCollList();
 			if (zPlanes.Count > 0)
 			{
-				ChopSolidsAlongAxis(chopped, zPlanes, Util.AxisType.Z, zc);
+				ChopSolidsAlongAxis(chopped, zPlanes, Util.AxisType.Z, zCut);
 				chopped.ClearAndDispose();
 			}
 			else
 			{
-				zc.AddRange(chopped);
+				zCut.AddRange(chopped);
 				chopped.Clear();
 			}
 
-			foreach (Solid potential in zc)
+			foreach (Solid potential in zCut)
 			{
 				// If the replacement object is primitve insert it into solid
 				// otherwise try to dissect it again
@@ -3163,7 +3163,7 @@ namespace Brivelin.CySolid
 					// If the cut produced only one non-primitive piece, the next level is retried
 					// once with the other X/Y order. If that is also exhausted, recursion stops so
 					// the same piece is not cut forever.
-					if (1 == zc.Count)
+					if (1 == zCut.Count)
 					{
 						if (!dat.SwapXY)
 							dat.SwapXY = true;
@@ -3181,8 +3181,8 @@ namespace Brivelin.CySolid
 						result.Add(potential);
 				}
 			}
-			// Clear, not ClearAndDispose. The pieces in zc now live in result.
-			zc.Clear();
+			// Clear, not ClearAndDispose. The pieces in zCut now live in result.
+			zCut.Clear();
 
 			// Optimize result
 			OptimizeDissectionResult(result, set);
