@@ -102,22 +102,19 @@ namespace Brivelin.CyNcStruct.Solids
 		/// </summary>
 		internal PlanePN ComputeCutPlane(int index, int prevIndex, out Vector3 outX, out Vector3 outY, out Vector3 outZ)
 		{
-			Vector3 noVector = null;
 			outZ = null;
-			outX = outY = noVector;
+			outX = outY = null;
 			try
 			{
 				if (index == 0 || prevIndex < 0)
 				{
-					PlanePN startPlane = new PlanePN(mSpline[0], Vector3.Normalize(mSpline[0] - mSpline[1]));
-					return startPlane;
+					return new PlanePN(mSpline[0], Vector3.Normalize(mSpline[0] - mSpline[1]));
 				}
 
 				int lastIndex = mSpline.Count - 1;
 				if (index >= lastIndex)
 				{
-					PlanePN endPlane = new PlanePN(mSpline[lastIndex], Vector3.Normalize(mSpline[lastIndex] - mSpline[lastIndex - 1]));
-					return endPlane;
+					return new PlanePN(mSpline[lastIndex], Vector3.Normalize(mSpline[lastIndex] - mSpline[lastIndex - 1]));
 				}
 
 				double rayParam = 0;
@@ -134,8 +131,7 @@ namespace Brivelin.CyNcStruct.Solids
 				// to the incoming segment.
 				if (bendNormal.Length < 1e-8)
 				{
-					PlanePN straightPlane = new PlanePN(point, dirIn);
-					return straightPlane;
+					return new PlanePN(point, dirIn);
 				}
 
 				// Each segment is offset by one unit to the outside of the bend; the offset lines
@@ -165,8 +161,7 @@ namespace Brivelin.CyNcStruct.Solids
 				// Y points to the inside of the bend and Z along the bend axis.
 				outY = bisector * -1;
 				outZ = bendNormal;
-				PlanePN cutPlane = new PlanePN(point, planeNormal);
-				return cutPlane;
+				return new PlanePN(point, planeNormal);
 			}
 			catch (Exception ex)
 			{
@@ -194,8 +189,7 @@ namespace Brivelin.CyNcStruct.Solids
 				Vector3 bendNormal = Vector3.Normalize(Vector3.CrossProduct(dirIn, dirOut));
 				if (bendNormal.Length < 1e-8)
 				{
-					PlanePN straightPlane = new PlanePN(point, dirIn);
-					return straightPlane;
+					return new PlanePN(point, dirIn);
 				}
 
 				Vector3 offsetIn = Vector3.Normalize(Vector3.CrossProduct(dirIn, bendNormal));
@@ -217,8 +211,7 @@ namespace Brivelin.CyNcStruct.Solids
 					return null;
 				}
 
-				PlanePN cutPlane = new PlanePN(point, planeNormal);
-				return cutPlane;
+				return new PlanePN(point, planeNormal);
 			}
 			catch (Exception ex)
 			{

@@ -914,8 +914,7 @@ namespace Brivelin.CyGUI.Drawing
         /// <returns></returns>
         private Pen MakePen(float curLineWidth, Color curLineColor)
         {
-            LineStyle ls = this.lineStyle;
-            switch (ls)
+            switch (this.lineStyle)
             {
                 // Empty returns null instead of a pen, so callers must check for null before
                 // drawing.
@@ -963,8 +962,7 @@ namespace Brivelin.CyGUI.Drawing
         /// <returns></returns>
         private Pen MakeCachedPen(float curLineWidth)
         {
-            LineStyle ls = this.lineStyle;
-            switch (ls)
+            switch (this.lineStyle)
             {
                 case LineStyle.Empty:
                     this.lastCreatedPen = null;

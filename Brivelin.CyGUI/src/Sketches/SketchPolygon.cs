@@ -132,8 +132,7 @@ namespace Brivelin.CyGUI.Sketches
 			{
 				// The 3D box is flattened to x and y; z is dropped.
 				BBox3	b		= poly3.GetBBox();
-				BBox2	bb2		= new BBox2(b.min.x, b.min.y, b.max.x, b.max.y);
-				return bb2;
+				return new BBox2(b.min.x, b.min.y, b.max.x, b.max.y);
 			}
 			catch (Exception ex)
 			{
