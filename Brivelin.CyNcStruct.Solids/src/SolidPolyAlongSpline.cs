@@ -40,7 +40,7 @@ namespace Brivelin.CyNcStruct.Solids
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
-			info.AddValue("spline", (object)mSpline);
+			info.AddValue("spline", mSpline);
 		} // no-public-members/
 
 		public override NcBaseObj Clone(object parentObj)

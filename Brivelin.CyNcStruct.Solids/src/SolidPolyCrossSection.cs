@@ -41,8 +41,8 @@ namespace Brivelin.CyNcStruct.Solids
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			base.GetObjectData(info, context);
-			info.AddValue("polyYKoords", (object)mPolyYKoords);
-			info.AddValue("polyZKoords", (object)mPolyZKoords);
+			info.AddValue("polyYKoords", mPolyYKoords);
+			info.AddValue("polyZKoords", mPolyZKoords);
 		} // no-public-members/
 
 		public override NcBaseObj Clone(object parentObj)

@@ -234,7 +234,7 @@ namespace Brivelin.CyGUI.Sketches
 						double dr3	= (int)(Util.Abs(startY) + box.min.y);
 						double dr		= dr3 / filling.Image.Height;
 						int		c3		= (int)Math.Ceiling(dr);
-						int		ce		= (int)((int)startY / dr * c3);
+						int		ce		= (int)(startY / dr * c3);
 
 						startY = ce;
 					}
