@@ -819,7 +819,7 @@ namespace Brivelin.CyGUI.Drawing
         /// <param name="context"></param>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            DataVersion = 10;
+            DataVersion = CurrentDataVersion;
             base.GetObjectData(info, context);
 
             info.AddValue("LineStyle", this.lineStyle);

@@ -350,10 +350,10 @@ namespace Brivelin.CyGUI.Sketches
 			font2.Dispose();
 
 			selectPoly.Points.Clear();
-			selectPoly.Points.Add(new Vector2(yDown[0].X, yDown[0].Y + 3));
-			selectPoly.Points.Add(new Vector2(yDown[1].X, yDown[1].Y - 3));
-			selectPoly.Points.Add(new Vector2(yUp[0].X, yUp[0].Y + 3));
-			selectPoly.Points.Add(new Vector2(yUp[1].X, yUp[1].Y - 3));
+			selectPoly.Points.Add(new Vector2(yDown[0].X, yDown[0].Y + DEF_SELECT_MARGIN));
+			selectPoly.Points.Add(new Vector2(yDown[1].X, yDown[1].Y - DEF_SELECT_MARGIN));
+			selectPoly.Points.Add(new Vector2(yUp[0].X, yUp[0].Y + DEF_SELECT_MARGIN));
+			selectPoly.Points.Add(new Vector2(yUp[1].X, yUp[1].Y - DEF_SELECT_MARGIN));
 			// The four tick ends, widened by 3 pixels, are rotated like the bar so hit testing
 			// follows the drawn dimension.
 			selectPoly.Rotate(p2, Util.DegreesToRadians(angle));
