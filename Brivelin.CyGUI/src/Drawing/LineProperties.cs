@@ -54,7 +54,7 @@ namespace Brivelin.CyGUI.Drawing
         [NonSerialized]
         private Pen lastCreatedPen;
         /// <summary>
-        /// Possible protected state data
+        /// Whether the object has been disposed
         /// </summary>
         private bool disposed;
         /// <summary>
