@@ -2737,11 +2737,11 @@ namespace Brivelin.CySolid
 				this.FacesPolys		= solid.FacesPolys();
 				this.Bounds			= FacesPolys.GetBBox();
 
-				foreach (Poly3Ex pel in FacesPolys)
+				foreach (Poly3Ex facePoly in FacesPolys)
 				{
-					Plane tag	= pel.GetPolygonPlane();
+					Plane tag	= facePoly.GetPolygonPlane();
 					tag.Tag		= tag.Normal.Inverted();
-					pel.Tag		= tag; 
+					facePoly.Tag		= tag; 
 				}
 
 				this.GeometryType	= solid.IsPrimitveAndGetType(FacesPolys);
@@ -2753,9 +2753,9 @@ namespace Brivelin.CySolid
 			{
 				if (null != facePoly)
 				{
-					Plane kam = facePoly.Tag as Plane;
-					if (null != kam)
-						return kam.Normal;
+					Plane plane = facePoly.Tag as Plane;
+					if (null != plane)
+						return plane.Normal;
 				}
 
 				return null;
@@ -2764,9 +2764,9 @@ namespace Brivelin.CySolid
 			{
 				if (null != facePoly)
 				{
-					Plane kam = facePoly.Tag as Plane;
-					if (null != kam)
-							return kam.Tag as Vector3;
+					Plane plane = facePoly.Tag as Plane;
+					if (null != plane)
+							return plane.Tag as Vector3;
 				}
 
 				return null;
@@ -3083,74 +3083,74 @@ namespace Brivelin.CySolid
 			// This makes the first pass produce more, smaller pieces.
 			if (dat.SwapXY || yPlanes.Count > xPlanes.Count)
 			{
-				SolidCollList yc1 = new SolidCollList();
+				SolidCollList firstCut = new SolidCollList();
 				if (yPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(result, yPlanes, Util.AxisType.Y, yc1);
+					ChopSolidsAlongAxis(result, yPlanes, Util.AxisType.Y, firstCut);
 					result.ClearAndDispose();
 				}
 				else
 				{
-					yc1.AddRange(result);
+					firstCut.AddRange(result);
 					result.Clear();
 				}
 
-				SolidCollList yc2 = new SolidCollList();
+				SolidCollList secondCut = new SolidCollList();
 				if (xPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(yc1, xPlanes, Util.AxisType.X, yc2);
-					yc1.ClearAndDispose();
+					ChopSolidsAlongAxis(firstCut, xPlanes, Util.AxisType.X, secondCut);
+					firstCut.ClearAndDispose();
 				}
 				else
 				{
-					yc2.AddRange(yc1);
-					yc1.Clear();
+					secondCut.AddRange(firstCut);
+					firstCut.Clear();
 				}
 
-				chopped = yc2;
+				chopped = secondCut;
 			}
 			else
 			{
-				SolidCollList yc1 = new SolidCollList();
+				SolidCollList firstCut = new SolidCollList();
 				if (xPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(result, xPlanes, Util.AxisType.X, yc1);
+					ChopSolidsAlongAxis(result, xPlanes, Util.AxisType.X, firstCut);
 					result.ClearAndDispose();
 				}
 				else
 				{
-					yc1.AddRange(result);
+					firstCut.AddRange(result);
 					result.Clear();
 				}
 
-				SolidCollList yc2 = new SolidCollList();
+				SolidCollList secondCut = new SolidCollList();
 				if (yPlanes.Count > 0)
 				{
-					ChopSolidsAlongAxis(yc1, yPlanes, Util.AxisType.Y, yc2);
-					yc1.ClearAndDispose();
+					ChopSolidsAlongAxis(firstCut, yPlanes, Util.AxisType.Y, secondCut);
+					firstCut.ClearAndDispose();
 				}
 				else
 				{
-					yc2.AddRange(yc1);
-					yc1.Clear();
+					secondCut.AddRange(firstCut);
+					firstCut.Clear();
 				}
 
-				chopped = yc2;
+				chopped = secondCut;
 			}
 
-			SolidCollList zc = new SolidCollList();
+			SolidCollList zCut = new SolidCollList();
 			if (zPlanes.Count > 0)
 			{
-				ChopSolidsAlongAxis(chopped, zPlanes, Util.AxisType.Z, zc);
+				ChopSolidsAlongAxis(chopped, zPlanes, Util.AxisType.Z, zCut);
 				chopped.ClearAndDispose();
 			}
 			else
 			{
-				zc.AddRange(chopped);
+				zCut.AddRange(chopped);
 				chopped.Clear();
 			}
 
-			foreach (Solid potential in zc)
+			foreach (Solid potential in zCut)
 			{
 				// If the replacement object is primitve insert it into solid
 				// otherwise try to dissect it again
@@ -3163,7 +3163,7 @@ namespace Brivelin.CySolid
 					// If the cut produced only one non-primitive piece, the next level is retried
 					// once with the other X/Y order. If that is also exhausted, recursion stops so
 					// the same piece is not cut forever.
-					if (1 == zc.Count)
+					if (1 == zCut.Count)
 					{
 						if (!dat.SwapXY)
 							dat.SwapXY = true;
@@ -3181,8 +3181,8 @@ namespace Brivelin.CySolid
 						result.Add(potential);
 				}
 			}
-			// Clear, not ClearAndDispose. The pieces in zc now live in result.
-			zc.Clear();
+			// Clear, not ClearAndDispose. The pieces in zCut now live in result.
+			zCut.Clear();
 
 			// Optimize result
 			OptimizeDissectionResult(result, set);
@@ -3228,13 +3228,13 @@ namespace Brivelin.CySolid
 
 			foreach (Solid child in solids)
 			{
-				PrimitiveInfo cbo = child.tag as PrimitiveInfo;
-				if (null != cbo)
+				PrimitiveInfo childInfo = child.tag as PrimitiveInfo;
+				if (null != childInfo)
 				{
 					// Only prisms are merged. A candidate must be of the same type and share a
 					// face with this piece, with the same points and opposite normals.
-					if (SolidGeometryType.TriangularPrism == cbo.GeometryType ||
-						SolidGeometryType.RectangularPrism == cbo.GeometryType)
+					if (SolidGeometryType.TriangularPrism == childInfo.GeometryType ||
+						SolidGeometryType.RectangularPrism == childInfo.GeometryType)
 					{
 						// Find accommodations
 						foreach (Solid candidate in solids)
@@ -3242,17 +3242,17 @@ namespace Brivelin.CySolid
 							if (child == candidate)
 								continue;
 
-							PrimitiveInfo cao = candidate.tag as PrimitiveInfo;
-							if (null == cao)
+							PrimitiveInfo candidateInfo = candidate.tag as PrimitiveInfo;
+							if (null == candidateInfo)
 								continue;
 
-							if (cbo.GeometryType != cao.GeometryType)
+							if (childInfo.GeometryType != candidateInfo.GeometryType)
 								continue;
 
 							bool foundSomething = false;
-							foreach (Poly3Ex childPoly in cbo.FacesPolys)
+							foreach (Poly3Ex childPoly in childInfo.FacesPolys)
 							{
-								foreach (Poly3Ex candidatePoly in cao.FacesPolys)
+								foreach (Poly3Ex candidatePoly in candidateInfo.FacesPolys)
 								{
 									if (!PrimitiveInfo.FacePolyNormal(childPoly).NearEqual(PrimitiveInfo.FacePolyNormalInverted(candidatePoly)))
 										continue;
@@ -3262,7 +3262,7 @@ namespace Brivelin.CySolid
 									// A partner starting at the same bottom height is listed as
 									// filling on top. Any other partner is listed as filling at
 									// the bottom, and both lists are then tried in that order.
-									if (Util.NearEqual(cbo.Bounds.min.z, cao.Bounds.min.z))
+									if (Util.NearEqual(childInfo.Bounds.min.z, candidateInfo.Bounds.min.z))
 									{
 										if (null == fillingOnTop)
 											fillingOnTop = new SolidCollList();
@@ -3320,7 +3320,7 @@ namespace Brivelin.CySolid
 								// The merge is kept only if the union, after coplanar faces are
 								// joined, is still a primitive of the same type. Otherwise the
 								// union is discarded.
-								if (testSolidStuff.GeometryType != cbo.GeometryType)
+								if (testSolidStuff.GeometryType != childInfo.GeometryType)
 								{
 									testSolid.Dispose();
 									continue;
@@ -3372,15 +3372,15 @@ namespace Brivelin.CySolid
 		/// </summary>
 		private static void OptimizeSolid(ref Solid solid)
 		{
-			Solid.PrimitiveInfo cbo = new Solid.PrimitiveInfo(solid);
+			Solid.PrimitiveInfo solidInfo = new Solid.PrimitiveInfo(solid);
 
 			Poly3ExList toDelete = null;
 			Poly3List optimizedOutline = null;
 
 			// Find partner polygons
-			foreach (Poly3Ex childPoly in cbo.FacesPolys)
+			foreach (Poly3Ex childPoly in solidInfo.FacesPolys)
 			{
-				foreach (Poly3Ex candidatePoly in cbo.FacesPolys)
+				foreach (Poly3Ex candidatePoly in solidInfo.FacesPolys)
 				{
 					if (childPoly == candidatePoly)
 						continue;
@@ -3468,7 +3468,7 @@ namespace Brivelin.CySolid
 
 			if (null != toDelete && null != optimizedOutline)
 			{
-				foreach (Poly3Ex facePoly in cbo.FacesPolys)
+				foreach (Poly3Ex facePoly in solidInfo.FacesPolys)
 				{
 					if (!toDelete.Contains(facePoly))
 					{

@@ -132,8 +132,7 @@ namespace Brivelin.CyGUI.Sketches
 			{
 				// The 3D box is flattened to x and y; z is dropped.
 				BBox3	b		= poly3.GetBBox();
-				BBox2	bb2		= new BBox2(b.min.x, b.min.y, b.max.x, b.max.y);
-				return bb2;
+				return new BBox2(b.min.x, b.min.y, b.max.x, b.max.y);
 			}
 			catch (Exception ex)
 			{
@@ -235,7 +234,7 @@ namespace Brivelin.CyGUI.Sketches
 						double dr3	= (int)(Util.Abs(startY) + box.min.y);
 						double dr		= dr3 / filling.Image.Height;
 						int		c3		= (int)Math.Ceiling(dr);
-						int		ce		= (int)((int)startY / dr * c3);
+						int		ce		= (int)(startY / dr * c3);
 
 						startY = ce;
 					}
