@@ -33,7 +33,7 @@ namespace Brivelin.ZenlaFen
         /// <param name="mouseButtons">マウスボタン</param>
         private void fx(ToolBase tool, MouseButtons mouseButtons)
         {
-            if (tool == null || this.dq)
+            if (tool == null || this.m_isLoading)
             {
                 return;
             }
@@ -107,7 +107,7 @@ namespace Brivelin.ZenlaFen
                 // ========================================================================
 
                 // 右メニューのトルーを判定する
-                ctData = cx[toolId] as CategoryToolsData;
+                ctData = m_categories[toolId] as CategoryToolsData;
                 if (ctData != null)
                 {
                     if (ctData.CategoryToolRightClickHandler != null)
@@ -135,7 +135,7 @@ namespace Brivelin.ZenlaFen
                         }
 
                         // リボンモード,toolIDはMenuTool.IDによる
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -227,7 +227,7 @@ namespace Brivelin.ZenlaFen
                     {
                         // An entry of a What bar drop-down: one of the sub-tools of the drop-down's tool.
                         bool isToolMenu = Guid.TryParse(togTool.OwningMenu.Key, out Guid menuId);
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             tosData = isToolMenu && ctData != null && ctData.CategoryTools != null ? ctData.CategoryTools[menuId] : null;
@@ -243,7 +243,7 @@ namespace Brivelin.ZenlaFen
                     else if (owningToolbar != null && owningToolbar.Key == "What")
                     {
                         // 通常ツールバー　Ｗｈａｔ
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -321,7 +321,7 @@ namespace Brivelin.ZenlaFen
                     else if (owningToolbar != null && owningToolbar.Key == "How")
                     {
                         // 通常ツールバー　ハウ
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -390,7 +390,7 @@ namespace Brivelin.ZenlaFen
             }
 
             // カテゴリーツールの処理
-            ctData = cx[toolId] as CategoryToolsData;
+            ctData = m_categories[toolId] as CategoryToolsData;
             if (ctData != null)
             {
                 bool state = true;
@@ -400,7 +400,7 @@ namespace Brivelin.ZenlaFen
                     state = this.BeginUpdateAndDisableToolClickEvent();
 
                     // 前画面を表示消去する
-                    foreach (var item in this.cu)
+                    foreach (var item in this.m_shownWhatTools)
                     {
                         ToolBase tItem = item as ToolBase;
                         if (tItem != null)
@@ -409,7 +409,7 @@ namespace Brivelin.ZenlaFen
                         }
                     }
 
-                    this.cu.Clear();
+                    this.m_shownWhatTools.Clear();
 
                     // 新規に表示する
                     foreach (ToolsData td in ctData.CategoryTools)
@@ -424,7 +424,7 @@ namespace Brivelin.ZenlaFen
                             tool1.SharedProps.Enabled = true;
                             // Each tool that is shown is recorded so that the next category click
                             // can hide it again.
-                            this.cu.Add(tool1);
+                            this.m_shownWhatTools.Add(tool1);
                         }
                     }
                 }
@@ -455,7 +455,7 @@ namespace Brivelin.ZenlaFen
                 // 通常のツールクリック呼出し
 
                 // 通常トルー內容をチェックを呼び出す
-                foreach (DictionaryEntry item in cx)
+                foreach (DictionaryEntry item in m_categories)
                 {
                     ctData = item.Value as CategoryToolsData;
                     if (ctData != null && ctData.CategoryTools != null)
@@ -609,9 +609,9 @@ namespace Brivelin.ZenlaFen
                                     {
                                         tool1.InstanceProps.Visible = DefaultableBoolean.True;
                                         tool1.SharedProps.Enabled = true;
-                                        // ct collects the children shown, which parallels how cu
+                                        // m_shownHowTools collects the children shown, which parallels how m_shownWhatTools
                                         // holds the category tools.
-                                        this.ct.Add(tool1);
+                                        this.m_shownHowTools.Add(tool1);
                                     }
                                 }
                             }
@@ -729,7 +729,7 @@ namespace Brivelin.ZenlaFen
                                             {
                                                 tool1.InstanceProps.Visible = DefaultableBoolean.True;
                                                 tool1.SharedProps.Enabled = true;
-                                                this.ct.Add(tool1);
+                                                this.m_shownHowTools.Add(tool1);
                                             }
                                         }
                                     }
@@ -827,7 +827,7 @@ namespace Brivelin.ZenlaFen
                                         {
                                             tool1.InstanceProps.Visible = DefaultableBoolean.True;
                                             tool1.SharedProps.Enabled = true;
-                                            this.ct.Add(tool1);
+                                            this.m_shownHowTools.Add(tool1);
                                         }
                                     }
                                 }

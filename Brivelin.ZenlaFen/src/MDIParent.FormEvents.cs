@@ -54,10 +54,10 @@ namespace Brivelin.ZenlaFen
 		private void MDIParent_Load(object sender, EventArgs e)
 		{
 			string	strFileInCmdLine	= null;
-			// The dq flag makes MDIParent_LayoutChanged return early while startup runs. The
+			// The m_isLoading flag makes MDIParent_LayoutChanged return early while startup runs. The
 			// finally block at the end of this method clears it, so a failure partway through
 			// cannot leave it set.
-			dq = true;
+			m_isLoading = true;
 
 			// Initialize all the static things that need to be done when an instance of CyFoil Designer is started for the first time.
 			SystemConfig.Initialize(this);
@@ -183,7 +183,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{			
-				dq = false;
+				m_isLoading = false;
 			}
 		}
 		#endregion // MDIParent_Load
@@ -194,11 +194,11 @@ namespace Brivelin.ZenlaFen
 		private void MDIParent_LayoutChanged(object sender, LayoutEventArgs e)
 		{
 			// Layout events raised while MDIParent_Load is still running are ignored.
-			if (dq)
+			if (m_isLoading)
 				return;
 
 			// This code should only get called once.
-			if (ds == false && e.AffectedProperty == "Visible")
+			if (m_startupDone == false && e.AffectedProperty == "Visible")
 			{
 				try
 				{
@@ -235,7 +235,7 @@ namespace Brivelin.ZenlaFen
 					// This is set in a finally block, so the startup block (splash close, plug-in
 					// error reports, news, startup plug-ins) runs at most once, even if one of its
 					// steps throws.
-					ds = true;
+					m_startupDone = true;
 				}
 			}
 		}
@@ -302,7 +302,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{
-				dv	= String.IsNullOrEmpty(file) ? null : file;
+				m_draggedFile	= String.IsNullOrEmpty(file) ? null : file;
 			}
 		}
 		#endregion // MDIParent_DragEnter
@@ -312,12 +312,12 @@ namespace Brivelin.ZenlaFen
 		/// </summary>
 		private void MDIParent_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			if (String.IsNullOrEmpty(dv))
-				dv	= null;
+			if (String.IsNullOrEmpty(m_draggedFile))
+				m_draggedFile	= null;
 			try
 			{
 				// A null or empty name is passed on as null.
-				Application.DocManager.OpenDocument(dv);
+				Application.DocManager.OpenDocument(m_draggedFile);
 			}
 			catch (Exception ex)
 			{
@@ -326,7 +326,7 @@ namespace Brivelin.ZenlaFen
 			finally
 			{
 				// The name is cleared after every drop, so a later drop cannot reuse it.
-				dv	= null;
+				m_draggedFile	= null;
 			}
 		}
 		#endregion // MDIParent_DragDrop

@@ -20,25 +20,25 @@ namespace Brivelin.ZenlaFen
         #region State flags
 
         /// <summary>True while MDIParent_Load runs.</summary>
-        private bool dq;
+        private bool m_isLoading;
 
         /// <summary>True once the start-up work after the first show is done.</summary>
-        private bool ds;
+        private bool m_startupDone;
 
         /// <summary>True while showRibbonToolbars switches the layout.</summary>
-        private bool dw;
+        private bool m_isSwitchingLayout;
 
         /// <summary>True in ribbon mode, false with the classic toolbars.</summary>
-        private bool dy;
+        private bool m_ribbonMode;
 
         /// <summary>True while toolbar visibility is changed from code.</summary>
         private bool m_InEvents;
 
         /// <summary>The file being dragged over the window.</summary>
-        private string dv;
+        private string m_draggedFile;
 
         /// <summary>The id of the last plug-in tool whose handler ran.</summary>
-        private string dz = string.Empty;
+        private string m_lastPlugInToolId = string.Empty;
 
         /// <summary>The family key ("GuideLine", "GuideRange", ...) of the guide How tools.</summary>
         private string sHowPrefix = string.Empty;
@@ -47,32 +47,32 @@ namespace Brivelin.ZenlaFen
         private string sLastUsedTool = string.Empty;
 
         /// <summary>The id of the document-related ribbon group.</summary>
-        private static readonly Guid eb = new Guid("{3C1D9A4E-7B25-4F0C-9E61-2A8D5B47C0F3}");
+        private static readonly Guid m_documentRibbonGroupId = new Guid("{3C1D9A4E-7B25-4F0C-9E61-2A8D5B47C0F3}");
 
         #endregion
 
         #region Registered tools and menus
 
         /// <summary>Plug-in tool categories by id.</summary>
-        private readonly Hashtable cx = new Hashtable();
+        private readonly Hashtable m_categories = new Hashtable();
 
         /// <summary>Custom (non-document) views shown as children.</summary>
-        private readonly ArrayList cy = new ArrayList();
+        private readonly ArrayList m_customViews = new ArrayList();
 
         /// <summary>Form properties of the views by view id, kept while the tabbed layout changes.</summary>
-        private readonly Hashtable cw = new Hashtable();
+        private readonly Hashtable m_viewFormProps = new Hashtable();
 
         /// <summary>Temporary How buttons of the running tool.</summary>
-        private readonly ArrayList cv = new ArrayList();
+        private readonly ArrayList m_temporaryHowButtons = new ArrayList();
 
         /// <summary>The How tools shown for the tool chosen last.</summary>
-        private readonly ArrayList ct = new ArrayList();
+        private readonly ArrayList m_shownHowTools = new ArrayList();
 
         /// <summary>The What tools shown for the category chosen last.</summary>
-        private readonly ArrayList cu = new ArrayList();
+        private readonly ArrayList m_shownWhatTools = new ArrayList();
 
         /// <summary>The ribbon tab that was selected before the selection tab was shown.</summary>
-        private string ea;
+        private string m_tabBeforeSelection;
 
         /// <summary>The How tools shown for the mode chosen last.</summary>
         private readonly ArrayList tempModeTools = new ArrayList();
@@ -224,9 +224,9 @@ namespace Brivelin.ZenlaFen
             }
             var stateButton = clickedTool as StateButtonTool;
             bool ribbon = clickedTool.Key == "UIRibbon" ? stateButton == null || stateButton.Checked : stateButton != null && !stateButton.Checked;
-            if (ribbon != dy)
+            if (ribbon != m_ribbonMode)
             {
-                dy = ribbon;
+                m_ribbonMode = ribbon;
                 showRibbonToolbars(true);
             }
             return true;

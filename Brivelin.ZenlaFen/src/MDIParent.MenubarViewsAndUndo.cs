@@ -590,7 +590,7 @@ namespace Brivelin.ZenlaFen
 		{
 			// A view that is already known is made visible and brought to front rather than added
 			// twice.
-			foreach (CyBaseChild view in cy)
+			foreach (CyBaseChild view in m_customViews)
 			{
 				if (view == childView)
 				{
@@ -600,7 +600,7 @@ namespace Brivelin.ZenlaFen
 				}
 			}
 
-			cy.Add(childView);
+			m_customViews.Add(childView);
 			childView.Show();
 		}
 
@@ -610,8 +610,8 @@ namespace Brivelin.ZenlaFen
 		/// <param name="childView">CyBaseChild-Instanz.</param>
 		public void RemoveCustomView(CyBaseChild childView)
 		{
-			// The view is closed but stays in cy.
-			foreach (CyBaseChild view in cy)
+			// The view is closed but stays in m_customViews.
+			foreach (CyBaseChild view in m_customViews)
 			{
 				if (view == childView)
 				{
@@ -983,9 +983,9 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentNullException("clickHandler");
 			}
 
-			// dz holds the tool id before the handler runs, and it is kept even if the handler
+			// m_lastPlugInToolId holds the tool id before the handler runs, and it is kept even if the handler
 			// throws.
-			dz = toolguid.ToString();
+			m_lastPlugInToolId = toolguid.ToString();
 			try
 			{
 				// Only a left-click handler gets EnsureObjectVisibility first. Handlers of any

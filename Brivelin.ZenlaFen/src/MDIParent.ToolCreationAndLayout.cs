@@ -402,23 +402,23 @@ namespace Brivelin.ZenlaFen
 		}
 		
 		/// <summary>
-		/// Hides every tool that EnableOrDisableTool made visible, then forgets them, so ct only
+		/// Hides every tool that EnableOrDisableTool made visible, then forgets them, so m_shownHowTools only
 		/// ever lists currently shown tools.
 		/// </summary>
 		private void CELSIUSToolsThatAreVisibleBasedOnTheUserLevel()
 		{
-			if (this.ct != null)
+			if (this.m_shownHowTools != null)
 			{
-				for (int i = 0; i < this.ct.Count; i++)
+				for (int i = 0; i < this.m_shownHowTools.Count; i++)
 				{
-					ToolBase item = this.ct[i] as ToolBase;
+					ToolBase item = this.m_shownHowTools[i] as ToolBase;
 					if (item == null)
 					{
 						continue;
 					}
 					item.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
 				}
-				this.ct.Clear();
+				this.m_shownHowTools.Clear();
 			}
 		}
 
@@ -475,17 +475,17 @@ namespace Brivelin.ZenlaFen
 			{
 				return;
 			}
-			// Enabled tools are also shown and tracked in ct so
+			// Enabled tools are also shown and tracked in m_shownHowTools so
 			// CELSIUSToolsThatAreVisibleBasedOnTheUserLevel can hide them again later.
 			tool.SharedProps.Enabled = enable;
 			if (enable)
 			{
 				tool.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.True;
-				this.ct.Add(tool);
+				this.m_shownHowTools.Add(tool);
 				return;
 			}
 			tool.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
-			this.ct.Remove(tool);
+			this.m_shownHowTools.Remove(tool);
 		}
 
 		/// <summary>
@@ -499,8 +499,8 @@ namespace Brivelin.ZenlaFen
 			if (categories == null)
 			{
 				this.setTabbedMdiManagerState(GlobalConfig.DefaultTabbedMdiManagerState);
-				this.dy = GlobalConfig.DefaultRibbonState;
-				if (this.dy)
+				this.m_ribbonMode = GlobalConfig.DefaultRibbonState;
+				if (this.m_ribbonMode)
 				{
 					this.saveToolbarsConfig(GlobalConfig.Categories[this.MDIParentPath, true]);
 					GlobalConfig.UserConfig.PersistChanges();
@@ -534,9 +534,9 @@ namespace Brivelin.ZenlaFen
 			this.setTabbedMdiManagerState(categories.GetValue<bool>("TabbedMdiManager", GlobalConfig.DefaultTabbedMdiManagerState));
 			IOManager.LoadMRUPaths(categories);
 			IOManager.LoadFavPaths(categories);
-			this.dy = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
-			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.dy;
-			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = this.dy;
+			this.m_ribbonMode = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.m_ribbonMode;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = this.m_ribbonMode;
 		}
 
 		private void doTheMenusFromAConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)
@@ -578,7 +578,7 @@ namespace Brivelin.ZenlaFen
 		private void getToolbarConfigInternal(Infragistics.Win.UltraWinToolbars.UltraToolbar ultraToolbar, Brivelin.CyUtil.Configuration.CyConfigCategory cc, bool forceUse)
 		{
 			// In ribbon mode the toolbar layout is not applied.
-			if (this.dy || ultraToolbar == null)
+			if (this.m_ribbonMode || ultraToolbar == null)
 			{
 				return;
 			}
@@ -749,12 +749,12 @@ namespace Brivelin.ZenlaFen
 			}
 			// Toolbar layout is saved only outside ribbon mode, matching getToolbarConfigInternal,
 			// which ignores it in ribbon mode.
-			if (!this.dy)
+			if (!this.m_ribbonMode)
 			{
 				this.saveToolbarsConfig(item);
 			}
 			item.SetValue("TabbedMdiManager", this._tabbedMdiManager.Enabled);
-			item.SetValue("Ribbon", this.dy);
+			item.SetValue("Ribbon", this.m_ribbonMode);
 			// The paths are written after PersistChanges, so they are saved only on a later
 			// persist.
 			GlobalConfig.UserConfig.PersistChanges();

@@ -27,11 +27,11 @@ namespace Brivelin.ZenlaFen
 	{
 		/// <summary>
 		/// Pushes the clicked tool onto the top of the quick-access recent-commands menu. Nothing
-		/// is recorded while ds is false.
+		/// is recorded while m_startupDone is false.
 		/// </summary>
 		private void fastToolbarToolsRefresh(ToolBase tb)
 		{
-			if (ds == false)
+			if (m_startupDone == false)
 				return;
 
 			PopupMenuTool   pmt = (PopupMenuTool)this.utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
@@ -58,8 +58,8 @@ namespace Brivelin.ZenlaFen
 			List<string> lts = new List<string>();
 			lts.Add(tb.Key);
 
-			if (dz != string.Empty)
-				lts.Add(dz);
+			if (m_lastPlugInToolId != string.Empty)
+				lts.Add(m_lastPlugInToolId);
 
 			int             i;
 			ButtonTool      bt;
@@ -127,13 +127,13 @@ namespace Brivelin.ZenlaFen
 
 			if (e.Tool.Key == "UIRibbon")
 			{
-				// The ribbon/toolbar switch is ignored while dq or dw is set. showRibbonToolbars
-				// sets dw itself, so this stops re-entry while it changes the checked state of
+				// The ribbon/toolbar switch is ignored while m_isLoading or m_isSwitchingLayout is set. showRibbonToolbars
+				// sets m_isSwitchingLayout itself, so this stops re-entry while it changes the checked state of
 				// these buttons.
-				if (dq == false && dw == false)
+				if (m_isLoading == false && m_isSwitchingLayout == false)
 				{
-					if (((StateButtonTool)e.Tool).Checked && dy == false)
-						dy = !dy;
+					if (((StateButtonTool)e.Tool).Checked && m_ribbonMode == false)
+						m_ribbonMode = !m_ribbonMode;
 
 					showRibbonToolbars(true);
 				}
@@ -142,10 +142,10 @@ namespace Brivelin.ZenlaFen
 
 			if (e.Tool.Key == "UIToolBars")
 			{
-				if (dq == false && dw == false)
+				if (m_isLoading == false && m_isSwitchingLayout == false)
 				{
-					if (((StateButtonTool)e.Tool).Checked && dy == true)
-						dy = !dy;
+					if (((StateButtonTool)e.Tool).Checked && m_ribbonMode == true)
+						m_ribbonMode = !m_ribbonMode;
 
 					showRibbonToolbars(true);
 				}
@@ -238,7 +238,7 @@ namespace Brivelin.ZenlaFen
 							// For "How" tools the matching ButtonDescriptor is the one whose
 							// ButtonGuid text equals the tool key. If several match, the last one
 							// wins.
-							foreach (object o in cv)
+							foreach (object o in m_temporaryHowButtons)
 							{
 								ButtonDescriptor bd = o as ButtonDescriptor;
 								if (bd != null)
@@ -310,19 +310,19 @@ namespace Brivelin.ZenlaFen
 
 		private void showRibbonToolbars(bool bFlag)
 		{
-			// dw marks a layout switch in progress. ToolbarModified ignores the events raised
+			// m_isSwitchingLayout marks a layout switch in progress. ToolbarModified ignores the events raised
 			// here, so the switch is not saved as a user change.
-			dw = true;
+			m_isSwitchingLayout = true;
 
 			// If the ribbon is already showing when switching to ribbon mode, bFlag is cleared so
 			// the saved toolbar layout is kept and not cleared.
-			if (dy == true && utmMDIParentManagerBasis.Ribbon.Visible == true)
+			if (m_ribbonMode == true && utmMDIParentManagerBasis.Ribbon.Visible == true)
 			{ bFlag = false;	}
 			else
-			{	utmMDIParentManagerBasis.Ribbon.Visible = dy;	}
+			{	utmMDIParentManagerBasis.Ribbon.Visible = m_ribbonMode;	}
 
-			utmMDIParentManagerBasis.HideToolbars = dy;
-			utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = !dy;
+			utmMDIParentManagerBasis.HideToolbars = m_ribbonMode;
+			utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = !m_ribbonMode;
 
 			CyConfigCategory category = GlobalConfig.Categories[MDIParentPath, true];
 
@@ -330,12 +330,12 @@ namespace Brivelin.ZenlaFen
 			// InitializeChecked sets the state without raising a ToolClick, unlike the Checked
 			// assignment used for "UIToolbars" below.
 			if (SBT != null)
-				SBT.InitializeChecked(dy);
+				SBT.InitializeChecked(m_ribbonMode);
 			SBT = utmMDIParentManagerBasis.Tools["UIToolbars"] as StateButtonTool;
 			if (SBT != null)
-				SBT.Checked = !dy;
+				SBT.Checked = !m_ribbonMode;
 
-			if (dy == false)
+			if (m_ribbonMode == false)
 			{
 				// Every toolbar that has tools is shown before the saved layout is loaded, so the
 				// loaded settings can hide or place them. Empty toolbars stay hidden afterwards.
@@ -352,7 +352,7 @@ namespace Brivelin.ZenlaFen
 					clearCategoryToolbars(category);
 			}
 
-			if (dy == true)
+			if (m_ribbonMode == true)
 			{
 				foreach (UltraToolbar tb in utmMDIParentManagerBasis.Toolbars)
 				{
@@ -369,7 +369,7 @@ namespace Brivelin.ZenlaFen
 				}
 			}
 
-			dw = false;
+			m_isSwitchingLayout = false;
 		}
 
 		private void ultraToolbarsManager1_ToolKeyUpAction(object sender, ToolEventArgs e)
@@ -381,8 +381,8 @@ namespace Brivelin.ZenlaFen
 		{
 			UltraToolbarsManager UTM = sender as UltraToolbarsManager;
 
-			e.ShowToolbarMenuItems = !dy;
-			e.ShowLockToolbarsMenuItem = !dy;
+			e.ShowToolbarMenuItems = !m_ribbonMode;
+			e.ShowLockToolbarsMenuItem = !m_ribbonMode;
 
 			if (UTM == null || UTM.ActiveTool == null) 
 				return;
@@ -412,7 +412,7 @@ namespace Brivelin.ZenlaFen
 								// Tool keys that are not GUIDs are logged and skipped.
 								try { g = new Guid(SBT.Key); }
 								catch (Exception ex) { Logging.Log(this, ex); continue; }
-								CategoryToolsData c = cx[g] as CategoryToolsData;
+								CategoryToolsData c = m_categories[g] as CategoryToolsData;
 								if (c != null)
 								{
 									// The first checked category decides: if it has no right-click
@@ -475,7 +475,7 @@ namespace Brivelin.ZenlaFen
 		private void ultraToolbarsManager1_ToolbarModified(object sender, ToolbarModifiedEventArgs e)
 		{
 			// Layout changes are not saved in ribbon mode or during showRibbonToolbars.
-			if (dy || dw)
+			if (m_ribbonMode || m_isSwitchingLayout)
 				return;
 
 			StateButtonTool SBT = null;
@@ -616,7 +616,7 @@ namespace Brivelin.ZenlaFen
 					{
 						MDIChild mdiv = child as MDIChild;
 						if (mdiv != null)
-						{ cw.Add(mdiv.ViewGuid, mdiv.FormProps.FormProps); }
+						{ m_viewFormProps.Add(mdiv.ViewGuid, mdiv.FormProps.FormProps); }
 					}
 
 					this._tabbedMdiManager.Enabled = _bViewMargin;
@@ -651,7 +651,7 @@ namespace Brivelin.ZenlaFen
 							if (mdiv != null)
 							{
 								ICyPersistFormProps cvp = mdiv.FormProps;
-								object cp = cw[mdiv.ViewGuid];
+								object cp = m_viewFormProps[mdiv.ViewGuid];
 								if (cp != null)
 								{ cvp.FormProps = (CyFormProps)cp; }
 							}
@@ -672,7 +672,7 @@ namespace Brivelin.ZenlaFen
 					{
 						// The stored properties are cleared even if restoring fails, so the next
 						// switch starts with an empty store.
-						cw.Clear();
+						m_viewFormProps.Clear();
 					}
 				}
 			}

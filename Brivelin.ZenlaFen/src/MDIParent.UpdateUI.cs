@@ -165,8 +165,8 @@ namespace Brivelin.ZenlaFen
           {
             SetToolState(tool, true, isDocumentAvailable, false, true, null);
           }
-          // ct is cleared on every call in which _howBar exists.
-          this.ct.Clear();
+          // m_shownHowTools is cleared on every call in which _howBar exists.
+          this.m_shownHowTools.Clear();
         }
         // _selectButton is checked only when exactly one document is open and that document has exactly one
         // view. With no document it was unchecked above.
@@ -206,7 +206,7 @@ namespace Brivelin.ZenlaFen
           // document is open. With a document open this list stays empty.
           if (!isDocumentAvailable)
           {
-            foreach (object obj in this.cx.Values)
+            foreach (object obj in this.m_categories.Values)
             {
               CategoryToolsData cData = obj as CategoryToolsData;
               if (cData != null && cData.DocumentRelated == false)
@@ -523,8 +523,8 @@ namespace Brivelin.ZenlaFen
       {
         isVisible = getStatusBar();
         // The category is registered before its button is built, so an image or toolbar failure
-        // below leaves it in cx.
-        this.cx.Add(categoryToolData.CategoryID, categoryToolData);
+        // below leaves it in m_categories.
+        this.m_categories.Add(categoryToolData.CategoryID, categoryToolData);
         StateButtonTool categoryTool = new StateButtonTool(categoryToolData.CategoryID.ToString());
         Infragistics.Win.Appearance a = new Infragistics.Win.Appearance();
         a.Image = categoryToolData.CategoryAndToolsImageList.Images[categoryToolData.CategoryImageIndex];
@@ -573,7 +573,7 @@ namespace Brivelin.ZenlaFen
         return;
       }
       ToolsDataList list = null;
-      foreach (object tdata in cx.Values)
+      foreach (object tdata in m_categories.Values)
       {
         CategoryToolsData cdata = tdata as CategoryToolsData;
         if (cdata != null && cdata.CategoryTools != null)

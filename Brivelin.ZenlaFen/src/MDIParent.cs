@@ -235,7 +235,7 @@ namespace Brivelin.ZenlaFen
 
             // The document menu ids that should be shown.
             m_ribbonDescriptorIds = new List<RibbonGroupData>();
-            m_ribbonDescriptorIds.Add(new RibbonGroupData(eb.ToString()));
+            m_ribbonDescriptorIds.Add(new RibbonGroupData(m_documentRibbonGroupId.ToString()));
 
             // Toolbar fields are bound by key; a key missing from the designer leaves its field
             // null, and later uses such as _howBar below would throw.

@@ -36,7 +36,7 @@ namespace Brivelin.ZenlaFen {
                 previousUpdateEnabled = BeginUpdateAndDisableToolClickEvent();
 
                 // Retrieve the category object based on the categoryID
-                if (!(this.cx[categoryID] is CategoryToolsData categoryDesc)) {
+                if (!(this.m_categories[categoryID] is CategoryToolsData categoryDesc)) {
                     return;
                 }
 
@@ -431,7 +431,7 @@ namespace Brivelin.ZenlaFen {
                     // The currently selected tab is remembered, unless it is the edit tab itself,
                     // so that it can be restored when the selection no longer allows edits.
                     if (this.utmMDIParentManagerBasis.Ribbon.SelectedTab.Key != "RibbonEditSelection") {
-                        this.ea = this.utmMDIParentManagerBasis.Ribbon.SelectedTab.Key;
+                        this.m_tabBeforeSelection = this.utmMDIParentManagerBasis.Ribbon.SelectedTab.Key;
                     }
 
                     // A selection with any modification flag shows the edit tab. With no flags the
@@ -441,9 +441,9 @@ namespace Brivelin.ZenlaFen {
                     if (allModificationFlags > 0) {
                         this.utmMDIParentManagerBasis.Ribbon.SelectedTab = this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonEditSelection"];
                     } else {
-                        // This assumes this.ea already holds a valid tab key. It is set above
+                        // This assumes this.m_tabBeforeSelection already holds a valid tab key. It is set above
                         // whenever another tab was selected.
-                        this.utmMDIParentManagerBasis.Ribbon.SelectedTab = this.utmMDIParentManagerBasis.Ribbon.Tabs[this.ea];
+                        this.utmMDIParentManagerBasis.Ribbon.SelectedTab = this.utmMDIParentManagerBasis.Ribbon.Tabs[this.m_tabBeforeSelection];
                     }
                 }
             }
@@ -473,11 +473,11 @@ namespace Brivelin.ZenlaFen {
 
                 foreach (var tool1 in this._howBar.Tools) {
                     // Only the first tool keyed "SelectHow1" is shown, checked and added to
-                    // this.ct. The cast assumes it is a StateButtonTool.
+                    // this.m_shownHowTools. The cast assumes it is a StateButtonTool.
                     if (tool1.Key == "SelectHow1") {
                         tool1.InstanceProps.Visible = DefaultableBoolean.True;
                         tool1.SharedProps.Enabled = true;
-                        this.ct.Add(tool1);
+                        this.m_shownHowTools.Add(tool1);
                         ((StateButtonTool) tool1).Checked = true;
                         break;
                     }

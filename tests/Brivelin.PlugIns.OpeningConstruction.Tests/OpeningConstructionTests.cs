@@ -125,7 +125,7 @@ namespace Brivelin.PlugIns.OpeningConstruction.Tests
         /// <summary>The plug-in's category in the main window.</summary>
         private CategoryToolsData Category()
         {
-            return ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is OpeningConstruction);
+            return ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is OpeningConstruction);
         }
 
         private ToolsData Tool(string name)

@@ -159,7 +159,7 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
         public void ActionRoofsListsTheRoofOfTheAutomaticToolOnceWithItsArea()
         {
             // 004's automatic roof clicked inside the house: one roof over the walls' outer faces (10.24 m by 8.24 m).
-            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction.RoofConstruction);
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction.RoofConstruction);
             ToolsData roofTool = category.CategoryTools[0].SubOrHowTools[0];
             foreach (Guid id in new[] { category.CategoryID, category.CategoryTools[0].ToolID, roofTool.ToolID, roofTool.SubOrHowTools[2].ToolID })
                 _program.Click(id.ToString());

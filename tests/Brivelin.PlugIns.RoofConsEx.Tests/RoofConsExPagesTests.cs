@@ -234,7 +234,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         /// <summary>A roof over (0,0)-(6,5) drawn by 004's rectangle tool, its dialog answered.</summary>
         private void InsertRoof()
         {
-            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
             ToolsData tool = roofs.CategoryTools[0], rectangle = tool.SubOrHowTools[0];
             Dialogs.Answer(() =>
             {
@@ -249,7 +249,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         private void Start(string name)
         {
             m_program.Click(RoofCategory.ToString());
-            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
             foreach (ToolsData tool in PathTo(category.CategoryTools, name))
                 m_program.Click(tool.ToolID.ToString());
         }

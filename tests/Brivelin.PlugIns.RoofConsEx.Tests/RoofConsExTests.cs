@@ -349,7 +349,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         /// <summary>A roof over (x1,0)-(x2,5) drawn by 004's rectangle tool, its dialog answered.</summary>
         private BaseRoofShape InsertRoof(double x1, double x2)
         {
-            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
+            CategoryToolsData roofs = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
             ToolsData tool = roofs.CategoryTools[0], rectangle = tool.SubOrHowTools[0];
             foreach (Guid id in new[] { roofs.CategoryID, tool.ToolID, rectangle.ToolID, rectangle.SubOrHowTools[0].ToolID })
                 m_program.Click(id.ToString());
@@ -362,7 +362,7 @@ namespace Brivelin.PlugIns.RoofConsEx.Tests
         /// <summary>The entries from the category down to the (last) tool of that name, or null.</summary>
         private List<ToolsData> PathTo(string name)
         {
-            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
+            CategoryToolsData category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory);
             return PathTo(category.CategoryTools, name);
         }
 

@@ -43,7 +43,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         {
             get
             {
-                return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction);
+                return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction);
             }
         }
 
@@ -114,7 +114,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         public void AutomaticRoofIsBuiltOverTheOuterFacesOfTheWallsRoundTheClick()
         {
             // Four outer walls drawn by 016's wall tool along their centre lines (0.24 thick, their layout's default).
-            ToolsData outer = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
+            ToolsData outer = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
             ToolsData twoPoints = outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints");
             var corners = new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 6, 0), new Vector3(0, 6, 0) };
             for (int i = 0; i < 4; i++)
@@ -560,7 +560,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
             category.CategoryTools[3].SubOrHowTools[1].ToolClickHandler(Application.ActiveView, category.CategoryTools[3].ToolID);
             Click(new Vector3(7, 5, 0));
             // A wall of each type (outer, inner carrying, not carrying, light weight, moveable, dividing a room) by two points.
-            ToolsData walls = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).First(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(s => s.ToolName == "strWallOuter"));
+            ToolsData walls = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().SelectMany(c => c.CategoryTools).First(t => t.SubOrHowTools != null && t.SubOrHowTools.Any(s => s.ToolName == "strWallOuter"));
             for (int i = 0; i < walls.SubOrHowTools.Count; i++)
             {
                 walls.SubOrHowTools[i].SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolClickHandler(Application.ActiveView, walls.SubOrHowTools[i].ToolID);
@@ -712,7 +712,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
         /// <summary>Starts 002's tool of that name in the roof construction category, as its entry does.</summary>
         private void StartRoofConsEx(string name)
         {
-            var category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}"));
+            var category = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == new Guid("{3f85afbc-7ff9-45c3-8b01-71a14d08c6e4}"));
             ToolsData parent = Flat(category.CategoryTools).Last(t => t.SubOrHowTools != null && t.SubOrHowTools.Cast<ToolsData>().Any(s => s.ToolName == name));
             parent.SubOrHowTools.Cast<ToolsData>().Last(s => s.ToolName == name).ToolClickHandler(Application.ActiveView, parent.ToolID);
         }

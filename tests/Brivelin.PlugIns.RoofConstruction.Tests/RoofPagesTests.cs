@@ -455,7 +455,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Tests
 
         private CategoryToolsData Category
         {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction); }
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is RoofConstruction); }
         }
 
         /// <summary>A roof over (0,0)-(10,6) by 004's rectangle tool, its insert dialog answered by <paramref name="answer"/>.</summary>

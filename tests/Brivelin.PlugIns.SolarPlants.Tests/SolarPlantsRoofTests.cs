@@ -42,7 +42,7 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
 
         protected CategoryToolsData Category
         {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryID == RoofCategory); }
         }
 
         protected IEnumerable<T> Objects<T>()

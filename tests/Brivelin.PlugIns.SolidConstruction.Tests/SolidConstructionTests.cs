@@ -355,7 +355,7 @@ namespace Brivelin.PlugIns.SolidConstruction.Tests
         {
             get
             {
-                var categories = (System.Collections.IDictionary)ProgramFixture.Field(program.Window, "cx");
+                var categories = (System.Collections.IDictionary)ProgramFixture.Field(program.Window, "m_categories");
                 return categories.Values.OfType<CategoryToolsData>().SingleOrDefault(c => c.CategoryPlugIn is SolidConstruction);
             }
         }

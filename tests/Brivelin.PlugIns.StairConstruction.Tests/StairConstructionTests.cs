@@ -32,7 +32,7 @@ namespace Brivelin.PlugIns.StairConstruction.Tests
         /// <summary>The plug-in's category in the main window.</summary>
         private CategoryToolsData Category
         {
-            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is StairConstruction); }
+            get { return ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>().Single(c => c.CategoryPlugIn is StairConstruction); }
         }
 
         public void Dispose()

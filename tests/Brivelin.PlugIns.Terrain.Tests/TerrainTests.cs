@@ -60,7 +60,7 @@ namespace Brivelin.PlugIns.Terrain.Tests
         /// <summary>The terrain's category as the main window registered it.</summary>
         private CategoryToolsData Category()
         {
-            return ((IDictionary)ProgramFixture.Field(program.Window, "cx")).Values.OfType<CategoryToolsData>()
+            return ((IDictionary)ProgramFixture.Field(program.Window, "m_categories")).Values.OfType<CategoryToolsData>()
                 .Single(c => c.CategoryPlugIn is Brivelin.Plugins.Terrain.Terrain);
         }
 

@@ -121,7 +121,7 @@ namespace Brivelin.ZenlaFen.Tests
         /// <summary>A roof over two corners, from the roof category's rectangle how-tool (the third level: roof insert, insert roof, rectangle).</summary>
         private void DrawRoof()
         {
-            CategoryToolsData category = ((IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.OfType<CategoryToolsData>()
+            CategoryToolsData category = ((IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.OfType<CategoryToolsData>()
                 .Single(c => c.CategoryPlugIn != null && c.CategoryPlugIn.GetType().Name == "RoofConstruction");
             ToolsData insert = category.CategoryTools[0];
             m_program.Click(category.CategoryID.ToString());
@@ -191,7 +191,7 @@ namespace Brivelin.ZenlaFen.Tests
                 }
                 (tool.SubOrHowTools ?? new ToolsDataList()).ForEach(AddTool);
             }
-            foreach (CategoryToolsData category in ((IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values)
+            foreach (CategoryToolsData category in ((IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values)
             {
                 entries.Add(new KeyValuePair<string, bool>(category.CategoryID.ToString(), false));
                 category.CategoryTools.ForEach(AddTool);

@@ -74,7 +74,7 @@ namespace Brivelin.ZenlaFen.Tests
             Document document = m_program.NewDocument();
             int count = SceneManager.SceneGraph.Objects.Count;
             // A wall drawn by two points with 016's outer wall and its two-point how-tool (What and How bars).
-            ToolsData outerWall = ((IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.Cast<CategoryToolsData>()
+            ToolsData outerWall = ((IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.Cast<CategoryToolsData>()
                                   .SelectMany(c => c.CategoryTools).SelectMany(t => t.SubOrHowTools ?? new ToolsDataList()).First(t => t.ToolName == "strWallOuter");
             m_program.Click(outerWall.ToolID.ToString());
             m_program.Click(outerWall.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolID.ToString());

@@ -57,7 +57,7 @@ namespace Brivelin.ZenlaFen.Tests
             Document document = m_program.NewDocument();
             var viewMap = (ViewMap2D)Application.ActiveView.ViewMap;
             // An outer wall drawn by 016's two-point tool from its entry in the window (0.24 thick).
-            var categories = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "cx")).Values.Cast<Brivelin.CyCore.PlugIn.CategoryToolsData>();
+            var categories = ((System.Collections.IDictionary)ProgramFixture.Field(m_program.Window, "m_categories")).Values.Cast<Brivelin.CyCore.PlugIn.CategoryToolsData>();
             Brivelin.CyCore.PlugIn.ToolsData outer = categories.SelectMany(c => c.CategoryTools)
                 .SelectMany(t => t.SubOrHowTools ?? new Brivelin.CyCore.PlugIn.ToolsDataList()).First(t => t.ToolName == "strWallOuter");
             m_program.Click(outer.SubOrHowTools.Single(t => t.ToolName == "strTwoPoints").ToolID.ToString());
