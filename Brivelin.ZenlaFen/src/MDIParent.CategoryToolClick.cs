@@ -31,7 +31,7 @@ namespace Brivelin.ZenlaFen
         /// </summary>
         /// <param name="tool">ツール</param>
         /// <param name="mouseButtons">マウスボタン</param>
-        private void fx(ToolBase tool, MouseButtons mouseButtons)
+        private void CategoryToolClick(ToolBase tool, MouseButtons mouseButtons)
         {
             if (tool == null || this.m_isLoading)
             {

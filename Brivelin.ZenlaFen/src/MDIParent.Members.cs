@@ -134,7 +134,7 @@ namespace Brivelin.ZenlaFen
                 return;
             }
             HandleToolClick(tool, mouseButtons);
-            fx(tool, mouseButtons);
+            CategoryToolClick(tool, mouseButtons);
         }
 
         #region Event switches

@@ -115,7 +115,7 @@ namespace Brivelin.ZenlaFen
 				{
 					var toolName = toolsData.ToolID.ToString();
 
-					// A missing tool is created through fx and then fetched by key like an
+					// A missing tool is created through buildPopupSubToolbar and then fetched by key like an
 					// existing one.
 					if (!utmMDIParentManagerBasis.Tools.Exists(toolName))
 					{
