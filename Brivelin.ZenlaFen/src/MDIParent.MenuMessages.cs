@@ -22,9 +22,9 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handles the Menu Item Message 
     /// </summary>
-    bool OnMenuItem_MessageEditWizards(ToolBase d, MouseButtons e)
+    bool OnMenuItem_MessageEditWizards(ToolBase tool, MouseButtons e)
     {
-      if (d == null)
+      if (tool == null)
         return false;
 
       UltraToolbar fwToolbar = null;
@@ -32,11 +32,11 @@ namespace Brivelin.ZenlaFen
 
       IView activeMDIContainerType = ActiveMdiChild as IView;
       
-      if (d.OwnerIsToolbar == true)
-        fwToolbar = d.Owner as UltraToolbar;
-      else if (d.OwnerIsMenu == true)
+      if (tool.OwnerIsToolbar == true)
+        fwToolbar = tool.Owner as UltraToolbar;
+      else if (tool.OwnerIsMenu == true)
       {
-        ToolBase menu = d;
+        ToolBase menu = tool;
 
         // Climbs nested popup menus up to the outermost menu tool. Its owner is the toolbar or
         // ribbon group that hosts the whole chain.
@@ -50,9 +50,9 @@ namespace Brivelin.ZenlaFen
             rg = menu.Owner as RibbonGroup;
         }
       }
-      else if (d.OwnerIsRibbonGroup == true)
+      else if (tool.OwnerIsRibbonGroup == true)
       {
-        ToolBase menu = d;
+        ToolBase menu = tool;
 
         while (menu != null && menu.Owner != null && menu.OwnerIsMenu == true)
           menu = menu.Owner as ToolBase;
@@ -71,22 +71,22 @@ namespace Brivelin.ZenlaFen
 
       // Clicking the category menu itself on the toolbar only opens it. It returns true so no
       // other handler acts on it.
-      if (rg == null && d.Key == "ModificationCategories")
+      if (rg == null && tool.Key == "ModificationCategories")
         return true;
 
       // Only direct children of the "ModificationCategories" menu reach here. The picked
       // category's icon and caption are copied onto _modificationCategoriesButton, and that category's tools in _modificationBar are made
       // visible. Tools shown for an earlier category are not hidden here.
-      if (d.OwnerIsMenu == true && ((ToolBase)d.Owner).Key == "ModificationCategories")
+      if (tool.OwnerIsMenu == true && ((ToolBase)tool.Owner).Key == "ModificationCategories")
       {
         //Set the values
-        _modificationCategoriesButton.SharedProps.AppearancesSmall.Appearance.Image = d.SharedProps.AppearancesSmall.Appearance.Image;
-        _modificationCategoriesButton.SharedProps.Caption = d.SharedProps.Caption;
+        _modificationCategoriesButton.SharedProps.AppearancesSmall.Appearance.Image = tool.SharedProps.AppearancesSmall.Appearance.Image;
+        _modificationCategoriesButton.SharedProps.Caption = tool.SharedProps.Caption;
 
         IEnumerable<KeyValuePair<ToolBase, CyCore.PlugIn.ToolsData>> tbsPerCategory = null;
         foreach (var item in _toolsMap)
         {
-          if (item.Key.Key == d.Key)
+          if (item.Key.Key == tool.Key)
           {
             tbsPerCategory = item.Value;
             break;
@@ -125,7 +125,7 @@ namespace Brivelin.ZenlaFen
       }
       else
       {
-        ToolBase omb = d.Owner as ToolBase;
+        ToolBase omb = tool.Owner as ToolBase;
         if (omb != null)
         {
           foreach (ToolBase popupTool in this._modificationCategoriesButton.Tools)
@@ -148,7 +148,7 @@ namespace Brivelin.ZenlaFen
         {
           // Only reached for ribbon-owned tools, since toolbar owners were taken above. rgroup is
           // used without a null check, so the owner must be a RibbonGroup here.
-          RibbonGroup rgroup = d.Owner as RibbonGroup;
+          RibbonGroup rgroup = tool.Owner as RibbonGroup;
           // we need to find the toolbars popup tool based on the context tab
           foreach (ToolBase popupTool in this._modificationCategoriesButton.Tools)
           {
@@ -195,7 +195,7 @@ namespace Brivelin.ZenlaFen
 
       foreach (var item in tbs)
       {
-        if (item.Key.Key == d.Key)
+        if (item.Key.Key == tool.Key)
         {
           PITBSelected = item.Value;
           break;
@@ -220,8 +220,8 @@ namespace Brivelin.ZenlaFen
         }
         // Ribbon state buttons are unchecked after running, so they act like push buttons. The
         // method still returns false after a tool has run.
-        if (d.OwnerIsRibbonGroup == true && d is StateButtonTool)
-          ((StateButtonTool)d).InitializeChecked(false);
+        if (tool.OwnerIsRibbonGroup == true && tool is StateButtonTool)
+          ((StateButtonTool)tool).InitializeChecked(false);
       }
 
       return false;
@@ -230,15 +230,15 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handles the menu item message of the application
     /// </summary>
-    bool OnMenuItem_Message(ToolBase d)
+    bool OnMenuItem_Message(ToolBase tool)
     {
-      if (d == null)
+      if (tool == null)
         return false;
       
       UltraToolbar fwToolbar = null;
-      if (d.OwnerIsToolbar == true)
+      if (tool.OwnerIsToolbar == true)
       {
-        fwToolbar = d.Owner as UltraToolbar;
+        fwToolbar = tool.Owner as UltraToolbar;
         // Every tool placed directly on toolbar _plugInMenuBar counts as handled, and nothing is run for it.
         if (fwToolbar == this._plugInMenuBar)
         {
@@ -246,19 +246,19 @@ namespace Brivelin.ZenlaFen
         }
         else return false;
       }
-      else if (d.OwnerIsRibbonGroup == true)
+      else if (tool.OwnerIsRibbonGroup == true)
       {
         // The first ribbon group holding a matching entry with a handler wins. Menu entries are
         // checked before plug-in entries in each group.
         foreach (var ribbonGroup in m_ribbonDescriptorIds)
         {
-          MenuEntry menuEntry = ribbonGroup.FindMenuEntry(d.Key);
+          MenuEntry menuEntry = ribbonGroup.FindMenuEntry(tool.Key);
           if (menuEntry != null && menuEntry.ClickHandler != null)
           {
             IView activeMDIContainerType = ActiveMdiChild as IView;
             bool isChecked = false;
 
-            StateButtonTool sbTool = d as StateButtonTool;
+            StateButtonTool sbTool = tool as StateButtonTool;
             if (sbTool != null)
               isChecked = sbTool.Checked;
 
@@ -267,7 +267,7 @@ namespace Brivelin.ZenlaFen
           }
           else
           {
-            PlugInMenuEntry pe = ribbonGroup.FindPlugInMenuEntry(d.Key);
+            PlugInMenuEntry pe = ribbonGroup.FindPlugInMenuEntry(tool.Key);
             if (pe != null && pe.EventHandler != null)
             {
               IView activeMDIContainerType = ActiveMdiChild as IView;
@@ -277,9 +277,9 @@ namespace Brivelin.ZenlaFen
           }
         }
       }
-      else if (d.OwnerIsMenu == true || d.OwnerIsRibbonGroup == true)
+      else if (tool.OwnerIsMenu == true || tool.OwnerIsRibbonGroup == true)
       {
-        ToolBase menu = d;
+        ToolBase menu = tool;
 
         while (menu != null && menu.Owner != null && menu.OwnerIsMenu == true)
           menu = menu.Owner as ToolBase;
@@ -300,13 +300,13 @@ namespace Brivelin.ZenlaFen
           // popup menu.
           if (cmdict != null && cmdict.menuID.ToString() == pmToolBar.Key)
           {
-            MenuEntry item = cmdict.FindTool(d);
+            MenuEntry item = cmdict.FindTool(tool);
             if (item != null && item.ClickHandler != null)
             {
               IView activeMDIContainerType = ActiveMdiChild as IView;
               bool isChecked = false;
 
-              StateButtonTool sbTool = d as StateButtonTool;
+              StateButtonTool sbTool = tool as StateButtonTool;
               if (sbTool != null)
                 isChecked = sbTool.Checked;
 
@@ -323,18 +323,18 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handles the message of the toolbars menu
     /// </summary>
-    bool OnToolbarMenu_Message(ToolBase d)
+    bool OnToolbarMenu_Message(ToolBase tool)
     {
       // Showing or hiding all toolbars skips the main menu bar so the menu can never be hidden.
       // Each change is saved.
-      if (d.Key == "ShowAllToolbars" || d.Key == "HideAllToolbars")
+      if (tool.Key == "ShowAllToolbars" || tool.Key == "HideAllToolbars")
       {
         foreach (UltraToolbar tb in this.utmMDIParentManagerBasis.Toolbars)
         {
           if (tb.Key == "MainMenubar")
             continue;
 
-          if (d.Key == "ShowAllToolbars")
+          if (tool.Key == "ShowAllToolbars")
             tb.Visible = true;
           else
             tb.Visible = false;
@@ -344,9 +344,9 @@ namespace Brivelin.ZenlaFen
         }
         return true;
       }
-      else if (d.Key.StartsWith("ToolbarMenu"))
+      else if (tool.Key.StartsWith("ToolbarMenu"))
       {
-        StateButtonTool sbTool = d as StateButtonTool;
+        StateButtonTool sbTool = tool as StateButtonTool;
         if (sbTool == null)
           return false;
 
@@ -372,21 +372,21 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handles the return of toolbar menu items
     /// </summary>
-    bool OnPlugInMenuItem_Message(ToolBase d)
+    bool OnPlugInMenuItem_Message(ToolBase tool)
     {
-      if (d == null)
+      if (tool == null)
         return false;
 
-      string key = d.Key;
+      string key = tool.Key;
       if (string.IsNullOrEmpty(key))
         return false;
 
       PlugInMenuEntry cmiFound = null;
 
-      PopupMenuTool owningPopuptool = d.OwningMenu;
+      PopupMenuTool owningPopuptool = tool.OwningMenu;
       if (owningPopuptool == null)
       {
-        RibbonGroup rg = d.OwningRibbonGroup;
+        RibbonGroup rg = tool.OwningRibbonGroup;
         if (rg == null)
           return false;
 
@@ -499,16 +499,16 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handles the Message of the Language StateButton Toolbar
     /// </summary>
-    bool OnLanguageTool_Message(StateButtonTool d)
+    bool OnLanguageTool_Message(StateButtonTool tool)
     {
       // Only state buttons inside the "Language" popup are treated as languages. The key must be a
       // valid culture name, or the CultureInfo constructor throws.
-      if (d != null)
+      if (tool != null)
       {
         PopupMenuTool PmLanguage = utmMDIParentManagerBasis.Tools["Language"] as PopupMenuTool;
-        if (PmLanguage != null && PmLanguage.Tools.Exists(d.Key))
+        if (PmLanguage != null && PmLanguage.Tools.Exists(tool.Key))
         {
-          System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(d.Key);
+          System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(tool.Key);
           RegistryAccess.SetStringRegistryValue("Language", ci.Name);
 
           // PmLanguage.Tag must hold the key of the currently checked language. A null Tag throws
@@ -516,16 +516,16 @@ namespace Brivelin.ZenlaFen
           StateButtonTool prevelantItem = PmLanguage.Tools[PmLanguage.Tag.ToString()] as StateButtonTool;
           if (prevelantItem != null)
             prevelantItem.Checked = false;
-          d.Checked = true;
+          tool.Checked = true;
 
-          PmLanguage.Tag = d.Key;
+          PmLanguage.Tag = tool.Key;
 
           // A restart notice is shown only when the language really changes. The new culture is
           // also applied to this thread right away.
-          if (prevelantItem != null && d.Key != prevelantItem.Key)
+          if (prevelantItem != null && tool.Key != prevelantItem.Key)
             MessageBox.Show(ResourceHelper.GetString("strRestartNeeded"), Brivelin.CyUtil.VersionResources.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
-          System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(d.Key);
+          System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(tool.Key);
 
           return true;
         }
@@ -536,17 +536,17 @@ namespace Brivelin.ZenlaFen
     /// <summary>
     /// Handels the PlugIn Toolbars visiblity return
     /// </summary>
-    bool OnToolbarVisibilityChange(ToolBase d)
+    bool OnToolbarVisibilityChange(ToolBase tool)
     {
       // Only tools keyed by a GUID can be view visibility template items. Other keys fall through
       // to other handlers.
       Guid toolGuid;
-      if (!Guid.TryParse(d.Key, out toolGuid))
+      if (!Guid.TryParse(tool.Key, out toolGuid))
         return false;
       
       if (ViewVisibilityTemplateSettings.IsActiveTool(toolGuid))
       {
-        ViewVisibilityTemplateSettings.OnVisibilityItemClicked(d);
+        ViewVisibilityTemplateSettings.OnVisibilityItemClicked(tool);
         return true;
       }
       return false;
@@ -556,14 +556,14 @@ namespace Brivelin.ZenlaFen
     /// Runs a menu bar plug-in tool from m_ToolStateToolCollection with an empty category id. The click is reported as
     /// handled even when no handler exists for that mouse button.
     /// </summary>
-    bool OnMenuBar_MessageClickTool(ToolBase d, MouseButtons e)
+    bool OnMenuBar_MessageClickTool(ToolBase tool, MouseButtons e)
     {
-      if (d == null)
+      if (tool == null)
         return false;
       CyCore.PlugIn.ToolsData selected = null;
       foreach (var item in m_ToolStateToolCollection)
       {
-        if (item.Key != null && item.Key == d.Key)
+        if (item.Key != null && item.Key == tool.Key)
         {
           selected = item.Value;
           break;
@@ -573,7 +573,7 @@ namespace Brivelin.ZenlaFen
       if (selected != null)
       {
         // Runs the tool only when the clicked key also equals the tool's ToolID text.
-        if (d.Key == selected.ToolID.ToString())
+        if (tool.Key == selected.ToolID.ToString())
         {
           IView activeMDIContainerType = ActiveMdiChild as IView;
           if (e == MouseButtons.Left && selected.ToolClickHandler != null)
