@@ -198,7 +198,7 @@ namespace Brivelin.ZenlaFen
 				{
 					// A checkable entry is always a state button, so any sub-entries it has would
 					// fail the PopupMenuTool cast below.
-					var bTool = ((StateButtonTool)new StateButtonTool(menuEntry.Key));
+					var bTool = new StateButtonTool(menuEntry.Key);
 					bTool.MenuDisplayStyle = StateButtonMenuDisplayStyle.DisplayCheckmark;
 					tool = bTool;
 				}

@@ -568,7 +568,7 @@ namespace Brivelin.ZenlaFen
 				}
 				catch (Exception exception)
 				{
-					Logging.Log((object)this, exception);
+					Logging.Log(this, exception);
 				}
 				num++;
 			}
@@ -595,7 +595,7 @@ namespace Brivelin.ZenlaFen
 			}
 			catch (Exception exception)
 			{
-				Logging.Log((object)null, exception);
+				Logging.Log(null, exception);
 			}
 		}
 
@@ -617,7 +617,7 @@ namespace Brivelin.ZenlaFen
 				}
 				catch (Exception exception)
 				{
-					Logging.Log((object)this, exception);
+					Logging.Log(this, exception);
 				}
 				finally
 				{
@@ -647,7 +647,7 @@ namespace Brivelin.ZenlaFen
 			}
 			catch (Exception exception)
 			{
-				Logging.Log((object)this, exception);
+				Logging.Log(this, exception);
 			}
 		}
 
@@ -691,7 +691,7 @@ namespace Brivelin.ZenlaFen
 			}
 			catch (Exception exception)
 			{
-				Logging.Log((object)this, exception);
+				Logging.Log(this, exception);
 				return null;
 			}
 			return categories;

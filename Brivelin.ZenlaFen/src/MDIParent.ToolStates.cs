@@ -299,7 +299,7 @@ namespace Brivelin.ZenlaFen
 						{
 							// Buttons are matched by instance, not by key. If tool is not on this
 							// toolbar, every state button on it ends up unchecked.
-							stateButtonTool.Checked = ((object)stateButtonTool == (object)tool);
+							stateButtonTool.Checked = (stateButtonTool == tool);
 						}
 					}
 				}
@@ -328,7 +328,7 @@ namespace Brivelin.ZenlaFen
 								Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = current2 as Infragistics.Win.UltraWinToolbars.StateButtonTool;
 								if (stateButtonTool2 != null)
 								{
-									stateButtonTool2.Checked = ((object)stateButtonTool2 == (object)tool);
+									stateButtonTool2.Checked = (stateButtonTool2 == tool);
 								}
 							}
 						}

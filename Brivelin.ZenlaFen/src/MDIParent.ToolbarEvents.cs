@@ -243,7 +243,7 @@ namespace Brivelin.ZenlaFen
 								ButtonDescriptor bd = o as ButtonDescriptor;
 								if (bd != null)
 								{
-									Guid g = (Guid)bd.ButtonGuid;
+									Guid g = bd.ButtonGuid;
 									if (g.ToString() == tool.Key)
 										button = bd;
 								}

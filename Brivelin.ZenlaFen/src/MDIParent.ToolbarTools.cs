@@ -244,7 +244,7 @@ namespace Brivelin.ZenlaFen
                     tool.SharedProps.DisplayStyle = ToolDisplayStyle.TextOnlyInMenus;
 
                 // PlugIn Tool vorerst merken, um ToolState-Eigenschaft für dieses Tool beim Klick übergeben zu können
-                m_ToolStateToolCollection.Add(new KeyValuePair<string, ToolsData>((string)tool.Key, toolDescriptor));
+                m_ToolStateToolCollection.Add(new KeyValuePair<string, ToolsData>(tool.Key, toolDescriptor));
                 // A second call with the same ToolID typically fails here in the toolbars manager;
                 // the entry already added to m_ToolStateToolCollection then remains, and the
                 // exception is only logged at debug level.
@@ -257,7 +257,7 @@ namespace Brivelin.ZenlaFen
                     ptc = targetToolbar.Tools.InsertTool(position, tool.Key);
                 else
                     ptc = targetToolbar.Tools.AddTool(tool.Key);
-                if ((object)ptc != null)
+                if (ptc != null)
                 {
                     if (toolDescriptor.FirstInGroup)
                         ptc.InstanceProps.IsFirstInGroup = true;
@@ -400,7 +400,7 @@ namespace Brivelin.ZenlaFen
             }
 
             // Unmapped enum values yield null, which callers treat as "no ribbon tab".
-            return !string.IsNullOrEmpty(strRibbonTab) ? utmMDIParentManagerBasis.Ribbon.Tabs[strRibbonTab] as RibbonTab : null;
+            return !string.IsNullOrEmpty(strRibbonTab) ? utmMDIParentManagerBasis.Ribbon.Tabs[strRibbonTab] : null;
         }
 
 
@@ -511,12 +511,12 @@ namespace Brivelin.ZenlaFen
                     // und die PlugInToolCollection für das ToolClick-Event berichtigen
                     foreach (KeyValuePair<string, ToolsData> kvp in m_ToolStateToolCollection)
                     {
-                        if (kvp.Key != null && kvp.Key == (string)tool.Key)
+                        if (kvp.Key != null && kvp.Key == tool.Key)
                         {
                             ToolsData tDataTemp = kvp.Value;
                             if (tDataTemp != null)
                             {
-                                if (tDataTemp.ToolID.ToString() == (string)tool.Key)
+                                if (tDataTemp.ToolID.ToString() == tool.Key)
                                 {
                                     // The loop breaks right after Remove because modifying the
                                     // collection invalidates the enumeration.
