@@ -62,9 +62,9 @@ namespace Brivelin.PlugIns.Converter
 		internal Image GetIcon(int index,IconUtils.IconSize size)
 		{
 			if(size == IconUtils.IconSize.Small)
-				return myDarkImages[(int)index];
+				return myDarkImages[index];
 
-			return myLiteImages[(int)index];
+			return myLiteImages[index];
 		}
 
 		
