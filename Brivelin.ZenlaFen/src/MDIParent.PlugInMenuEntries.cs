@@ -523,10 +523,7 @@ namespace Brivelin.ZenlaFen
 			else
 				ribbonTab = new PopupMenuTool(tool.ToolID.ToString());
 
-			var categoryAppearance = new Appearance();
-			categoryAppearance.Image = categoryImages.Images[categoryImageIndex];
-
-			ribbonTab.SharedProps.AppearancesSmall.Appearance.Image = categoryAppearance.Image;
+			ribbonTab.SharedProps.AppearancesSmall.Appearance.Image = categoryImages.Images[categoryImageIndex];
 			ribbonTab.SharedProps.Caption = tool.ToolName;
 			ribbonTab.SharedProps.ToolTipText = tool.ToolTipText;
 
@@ -544,9 +541,7 @@ namespace Brivelin.ZenlaFen
 							if (tool.SubOrHowTools[i].RibbonToolType == ToolsData.TypeOfTool.SubMenu)
 							{
 								PopupMenuTool submenu = new PopupMenuTool(tool.SubOrHowTools[i].ToolID.ToString());
-								Appearance cAppearance = new Appearance();
-								cAppearance.Image = categoryImages.Images[tool.SubOrHowTools[i].ToolImageIndex];
-								submenu.SharedProps.AppearancesSmall.Appearance.Image = cAppearance.Image;
+								submenu.SharedProps.AppearancesSmall.Appearance.Image = categoryImages.Images[tool.SubOrHowTools[i].ToolImageIndex];
 								submenu.SharedProps.Caption = tool.SubOrHowTools[i].ToolName;
 
 								submenu.SharedProps.ToolTipText = tool.SubOrHowTools[i].ToolTipText;
@@ -618,9 +613,7 @@ namespace Brivelin.ZenlaFen
 				return;
 
 			PopupMenuTool submenu = new PopupMenuTool(tool.ToolID.ToString());
-			Appearance cAppearance = new Appearance();
-			cAppearance.Image = imageList.Images[tool.ToolImageIndex];
-			submenu.SharedProps.AppearancesSmall.Appearance.Image = cAppearance.Image;
+			submenu.SharedProps.AppearancesSmall.Appearance.Image = imageList.Images[tool.ToolImageIndex];
 			submenu.SharedProps.Caption = tool.ToolName;
 			
 			submenu.SharedProps.ToolTipText = tool.ToolTipText;

@@ -243,8 +243,7 @@ namespace Brivelin.ZenlaFen
 								ButtonDescriptor bd = o as ButtonDescriptor;
 								if (bd != null)
 								{
-									Guid g = bd.ButtonGuid;
-									if (g.ToString() == tool.Key)
+									if (bd.ButtonGuid.ToString() == tool.Key)
 										button = bd;
 								}
 							}

@@ -526,9 +526,7 @@ namespace Brivelin.ZenlaFen
         // below leaves it in m_categories.
         this.m_categories.Add(categoryToolData.CategoryID, categoryToolData);
         StateButtonTool categoryTool = new StateButtonTool(categoryToolData.CategoryID.ToString());
-        Infragistics.Win.Appearance a = new Infragistics.Win.Appearance();
-        a.Image = categoryToolData.CategoryAndToolsImageList.Images[categoryToolData.CategoryImageIndex];
-        categoryTool.SharedProps.AppearancesSmall.Appearance.Image = a.Image;
+        categoryTool.SharedProps.AppearancesSmall.Appearance.Image = categoryToolData.CategoryAndToolsImageList.Images[categoryToolData.CategoryImageIndex];
         categoryTool.SharedProps.Caption = categoryToolData.CategoryName;
         categoryTool.SharedProps.CustomizerCaption = categoryToolData.CategoryName;
         this.utmMDIParentManagerBasis.Tools.Add(categoryTool);
