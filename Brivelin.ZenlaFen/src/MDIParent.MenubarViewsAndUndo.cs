@@ -242,18 +242,18 @@ namespace Brivelin.ZenlaFen
 			{
 				if (itemName == data.tool.Key)
 				{
-					string s3 = menuEntryID.ToString();
+					string entryKey = menuEntryID.ToString();
 					foreach (KeyValuePair<ToolBase, MenuEntry> pair in data.toolMenuEntryMap)
 					{
 						ToolBase itool = pair.Key;
-						if (itool.Key == s3)
+						if (itool.Key == entryKey)
 						{
-							var itool2 = itool.Owner as PopupMenuTool;
-							if (null != itool2)
+							var owningMenu = itool.Owner as PopupMenuTool;
+							if (null != owningMenu)
 							{
 								// The instance is taken out of its owning popup before the tool is
 								// removed from the manager.
-								itool2.Tools.Remove(itool);
+								owningMenu.Tools.Remove(itool);
 							}
 							utmMDIParentManagerBasis.Tools.Remove(itool);
 							// The map is changed inside the foreach, and the method returns
@@ -287,11 +287,11 @@ namespace Brivelin.ZenlaFen
 			{
 				if (itemName == data.tool.Key)
 				{
-					string s3 = menuEntryID.ToString();
+					string entryKey = menuEntryID.ToString();
 					foreach (KeyValuePair<ToolBase, MenuEntry> pair in data.toolMenuEntryMap)
 					{
 						ToolBase itool = pair.Key;
-						if (itool.Key == s3)
+						if (itool.Key == entryKey)
 						{
 							// SharedProps affects every instance of the tool, not only the one in
 							// this menu.

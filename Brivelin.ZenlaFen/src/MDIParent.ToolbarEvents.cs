@@ -55,11 +55,11 @@ namespace Brivelin.ZenlaFen
 
 			// Element 0 is always the clicked tool's key; the ToolStackMenu handler in ToolClick
 			// replays the command from that element.
-			List<string> lts = new List<string>();
-			lts.Add(tb.Key);
+			List<string> toolKeys = new List<string>();
+			toolKeys.Add(tb.Key);
 
 			if (m_lastPlugInToolId != string.Empty)
-				lts.Add(m_lastPlugInToolId);
+				toolKeys.Add(m_lastPlugInToolId);
 
 			int             i;
 			ButtonTool      bt;
@@ -87,7 +87,7 @@ namespace Brivelin.ZenlaFen
 				Infragistics.Win.Appearance ap = new Infragistics.Win.Appearance();
 				ap.Image = tb.SharedProps.AppearancesSmall.Appearance.Image;
 				rtb.SharedProps.AppearancesSmall.Appearance = ap;
-				rtb.SharedProps.Tag = lts;
+				rtb.SharedProps.Tag = toolKeys;
 				rtb.SharedProps.Caption = str;
 
 				// The "Recent" + key tool may already exist in the manager from an earlier use, so
@@ -104,7 +104,7 @@ namespace Brivelin.ZenlaFen
 				ButtonTool rtb = (ButtonTool)pmt.Tools[pmt.Tools.Count - 1];
 				pmt.Tools.Remove(rtb);
 
-				rtb.SharedProps.Tag = lts;
+				rtb.SharedProps.Tag = toolKeys;
 				rtb.SharedProps.AppearancesSmall.Appearance.Image = tb.SharedProps.AppearancesSmall.Appearance.Image;
 				rtb.SharedProps.Caption = str;
 
@@ -156,11 +156,11 @@ namespace Brivelin.ZenlaFen
 			// key; they are not routed through the normal handling below.
 			if (e.Tool.OwningMenu == utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"])
 			{
-				List<string> lts = e.Tool.SharedProps.Tag as List<string>;
+				List<string> toolKeys = e.Tool.SharedProps.Tag as List<string>;
 
-				if (lts != null && lts.Count > 0)
+				if (toolKeys != null && toolKeys.Count > 0)
 				{
-					ButtonClick(utmMDIParentManagerBasis.Tools[lts[0].ToString()], MouseButtons.Left);
+					ButtonClick(utmMDIParentManagerBasis.Tools[toolKeys[0].ToString()], MouseButtons.Left);
 				}
 				return;
 			}
@@ -201,11 +201,11 @@ namespace Brivelin.ZenlaFen
 				}
 
 				ToolBase tool = e.Tool;
-				UltraToolbar t = tool.OwningToolbar;
+				UltraToolbar toolbar = tool.OwningToolbar;
 				// Tools inside nested menus have no OwningToolbar of their own. The owner chain is
 				// walked up to the top menu, and that menu's toolbar decides which case below
 				// applies.
-				if (t == null && tool.OwnerIsMenu)
+				if (toolbar == null && tool.OwnerIsMenu)
 				{
 					ToolBase tb = tool;
 					do
@@ -214,12 +214,12 @@ namespace Brivelin.ZenlaFen
 					} while (tb != null && tb.OwnerIsMenu);
 
 					if (tb != null)
-						t = tb.OwningToolbar;
+						toolbar = tb.OwningToolbar;
 				}
 
-				if (t != null)
+				if (toolbar != null)
 				{
-					string sKeyName = t.Key;
+					string sKeyName = toolbar.Key;
 
 					switch (sKeyName)
 					{
@@ -230,11 +230,11 @@ namespace Brivelin.ZenlaFen
 						case "Window":
 							break;
 						case "What":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _modificationBar, false);
 							break;
 						case "How":
-							CheckExclusiveTool(tool, t, true);
+							CheckExclusiveTool(tool, toolbar, true);
 							// For "How" tools the matching ButtonDescriptor is the one whose
 							// ButtonGuid text equals the tool key. If several match, the last one
 							// wins.
@@ -249,7 +249,7 @@ namespace Brivelin.ZenlaFen
 							}
 							break;
 						case "PlugIn":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _whatBar, false);
 
 							_toolsMenuButton.SharedProps.AppearancesSmall.Appearance.Image
@@ -258,7 +258,7 @@ namespace Brivelin.ZenlaFen
 								= tool.SharedProps.Caption;
 							break;
 						case "Modification":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _whatBar, false);
 
 							if (tool.OwnerIsMenu && tool.Owner == _modificationCategoriesButton)
@@ -273,10 +273,10 @@ namespace Brivelin.ZenlaFen
 				else
 				{
 					ToolBase tmp = tool; 
-					PopupMenuTool t2 = tmp.OwningMenu;
-					if (t2 != null && t2.Key.StartsWith("Ribbon"))
+					PopupMenuTool owningMenu = tmp.OwningMenu;
+					if (owningMenu != null && owningMenu.Key.StartsWith("Ribbon"))
 					{
-						foreach (ToolBase tb in t2.Tools)
+						foreach (ToolBase tb in owningMenu.Tools)
 						{
 							StateButtonTool SBT = tb as StateButtonTool;
 							if(SBT != null)
