@@ -272,8 +272,7 @@ namespace Brivelin.ZenlaFen
 				}
 				else
 				{
-					ToolBase tmp = tool; 
-					PopupMenuTool owningMenu = tmp.OwningMenu;
+					PopupMenuTool owningMenu = tool.OwningMenu;
 					if (owningMenu != null && owningMenu.Key.StartsWith("Ribbon"))
 					{
 						foreach (ToolBase tb in owningMenu.Tools)
