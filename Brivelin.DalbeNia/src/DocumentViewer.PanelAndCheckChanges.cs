@@ -69,9 +69,9 @@ namespace Brivelin.DalbeNia
                         // Remove any earlier "RemoveFromCategory" so it is added again only when
                         // this view sits under a category; otherwise it would stay on views
                         // outside any category.
-                        int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
-                        if (q >= 0)
-                            _documentToolbarsManager.Tools.RemoveAt(q);
+                        int index = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
+                        if (index >= 0)
+                            _documentToolbarsManager.Tools.RemoveAt(index);
                         if (node.Parent.Tag is ViewCategory)
                         {
 
@@ -114,9 +114,9 @@ namespace Brivelin.DalbeNia
                                     // re-adding a button with the same key would clash.
                                     if (_documentToolbarsManager.Tools.Exists(item))
                                     {
-                                        q = _documentToolbarsManager.Tools.IndexOf(item);
-                                        if (q >= 0)
-                                            _documentToolbarsManager.Tools.RemoveAt(q);
+                                        index = _documentToolbarsManager.Tools.IndexOf(item);
+                                        if (index >= 0)
+                                            _documentToolbarsManager.Tools.RemoveAt(index);
                                     }
                                 }
                             }
@@ -141,11 +141,11 @@ namespace Brivelin.DalbeNia
             }
             else if (_documentToolbarsManager.Tools["ultraContextView"] is PopupMenuTool)
             {
-                int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
-                if (q >= 0)
-                    _documentToolbarsManager.Tools.RemoveAt(q);
-                q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
-                if (q >= 0)
+                int index = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
+                if (index >= 0)
+                    _documentToolbarsManager.Tools.RemoveAt(index);
+                index = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
+                if (index >= 0)
                 {
                     var sub = _documentToolbarsManager.Tools["MoveToCategory"] as PopupMenuTool;
                     if (sub != null)
@@ -156,17 +156,17 @@ namespace Brivelin.DalbeNia
                             {
                                 if (_documentToolbarsManager.Tools.Exists(item))
                                 {
-                                    q = _documentToolbarsManager.Tools.IndexOf(item);
-                                    if (q >= 0)
-                                        _documentToolbarsManager.Tools.RemoveAt(q);
+                                    index = _documentToolbarsManager.Tools.IndexOf(item);
+                                    if (index >= 0)
+                                        _documentToolbarsManager.Tools.RemoveAt(index);
                                 }
                             }
                         }
                     }
                     // The index is looked up again because removing the child buttons above can
                     // shift positions in the collection.
-                    q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
-                    _documentToolbarsManager.Tools.RemoveAt(q);
+                    index = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
+                    _documentToolbarsManager.Tools.RemoveAt(index);
                 }
             }
             // Attach the context menu last, after its tools have been rebuilt.

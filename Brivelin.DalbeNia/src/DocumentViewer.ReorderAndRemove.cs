@@ -40,15 +40,15 @@ namespace Brivelin.DalbeNia
 				var story = node.Tag as BStory;
 				var plane = new WorkingPlane(story.CurrentFoil.WorkingPlane);
 
-				var fm = new BFoilAEC(story.Document, story, ResourceHelper.GetString("strNewFoil"), plane);
-				if (fm.ShowDialog() != DialogResult.OK)
+				var foil = new BFoilAEC(story.Document, story, ResourceHelper.GetString("strNewFoil"), plane);
+				if (foil.ShowDialog() != DialogResult.OK)
 					return;
 
 				// The foil is inserted into the document with standard undo before it is added to
 				// the story.
-				story.Document.Insert(fm, null, Document.UndoMode.Standard);
+				story.Document.Insert(foil, null, Document.UndoMode.Standard);
 
-				story.AddFoil(fm);
+				story.AddFoil(foil);
 
                 var bld = story.Parent as BBuilding;
                 if (bld != null)
@@ -60,7 +60,7 @@ namespace Brivelin.DalbeNia
 
                 // Every view of the document switches to the new foil as its active foil.
                 foreach (var view in story.Document.Views)
-                    view.ViewMap.ActiveFoil = fm;
+                    view.ViewMap.ActiveFoil = foil;
 
 				UpdateDocumentNode(story.Document);
 			}
@@ -541,16 +541,16 @@ namespace Brivelin.DalbeNia
 				// A story's only foil is never removed.
 				if (parent.Nodes.Count == 1)
 					return;
-				var sto = parent.Tag as BStory;
+				var story = parent.Tag as BStory;
 				
-				if (sto == null)
+				if (story == null)
 					return;
 
 				parent.Nodes.Remove(node); // remove the foil node
-				sto.RemoveFoil(foil, false, Document.UndoMode.Standard);
-				sto.Document.Remove(foil);
+				story.RemoveFoil(foil, false, Document.UndoMode.Standard);
+				story.Document.Remove(foil);
 
-				UpdateDocumentNode(sto.Document);
+				UpdateDocumentNode(story.Document);
 				
 			}
 
@@ -567,9 +567,9 @@ namespace Brivelin.DalbeNia
 					UpdateDocumentNode(doc);
 					// Removing a folder changes the view model, so it is rebuilt and the view
 					// panel is refreshed with the result.
-					var sto = FindDocumentNode(doc);
+					var documentNode = FindDocumentNode(doc);
 
-					UpdateCheckStates(null, sto);
+					UpdateCheckStates(null, documentNode);
 				}
 			}
 		}

@@ -296,15 +296,15 @@ namespace Brivelin.DalbeNia
 		/// views. Categories come first, then views that belong to no category. The flag isPopulatingDocument is held
 		/// true for the whole rebuild and cleared before EndUpdate.
 		/// </summary>
-		private void UpdateDocumentNode( Document doc, UltraTreeNode t )
+		private void UpdateDocumentNode( Document doc, UltraTreeNode documentNode )
 		{
 			if ( isUpdatingVisiblity || doc is null )
 				return;
 
-			if ( t is null )
-				t = FindDocumentNode( doc );
+			if ( documentNode is null )
+				documentNode = FindDocumentNode( doc );
 
-			if ( t is null )
+			if ( documentNode is null )
 				return;
 
 			BEnvironment env = AECManager.GetEnvironment( doc );
@@ -315,32 +315,32 @@ namespace Brivelin.DalbeNia
 			_documentTree.BeginUpdate(  );
 			// The old child nodes are cleared before rebuilding, because category node keys are
 			// added with Add and would collide with the previous set.
-			t.Nodes.Clear(  );
+			documentNode.Nodes.Clear(  );
 
 			isPopulatingDocument = true;
 
 			foreach ( var node in env.Buildings )
 			{
-				InsertBuildingNode( t, node );
+				InsertBuildingNode( documentNode, node );
 			}
 
 			// A document's FoilShell, when present, takes the place of the terrain layer as the
 			// top-level layer tree.
 			if ( doc.FoilShell is not null )
 			{
-				InsertFoilNode( t, t, doc.FoilShell );
+				InsertFoilNode( documentNode, documentNode, doc.FoilShell );
 			}
 			else
 			{
-				InsertFoilNode( t, t, env.Terrain.Foil );
+				InsertFoilNode( documentNode, documentNode, env.Terrain.Foil );
 			}
 
-			t.Expanded = true;
+			documentNode.Expanded = true;
 
-			UltraTreeNode tn = t.Nodes.Add( doc.DocumentGuid.ToString(  ) + ", Views",
+			UltraTreeNode viewsNode = documentNode.Nodes.Add( doc.DocumentGuid.ToString(  ) + ", Views",
 				ResourceHelper.GetString( "strViews" ) );
 
-			tn.Tag = doc.Views;
+			viewsNode.Tag = doc.Views;
 
 			foreach ( var c in doc.ViewCategories )
 			{
@@ -367,7 +367,7 @@ namespace Brivelin.DalbeNia
 
 				c.ViewGuidList.ForEach( g_list.Add );
 
-				InsertViewCategoryNode( t, tn, c );
+				InsertViewCategoryNode( documentNode, viewsNode, c );
 			}
 
 			// Views referenced by any category are skipped here so each view appears only once,
@@ -376,15 +376,15 @@ namespace Brivelin.DalbeNia
 			{
 				if ( !g_list.Contains( v.ViewGuid ) )
 				{
-					InsertViewNode( t, tn, v );
+					InsertViewNode( documentNode, viewsNode, v );
 				}
 			}
 
-			tn.Expanded = true;
+			viewsNode.Expanded = true;
 
-			UpdateCheckStates( null, t );
-			ExpandActiveFoilNodes( doc, t );
-			HighlightActiveItems( null, t );
+			UpdateCheckStates( null, documentNode );
+			ExpandActiveFoilNodes( doc, documentNode );
+			HighlightActiveItems( null, documentNode );
 
 			isPopulatingDocument = false;
 			_documentTree.EndUpdate( true );
@@ -451,28 +451,28 @@ namespace Brivelin.DalbeNia
 		/// Searches only the direct children unless recursive is set. A node without children
 		/// returns null even when its own Tag matches.
 		/// </summary>
-		private static UltraTreeNode FindNode( UltraTreeNode t, BaseObject obj )
+		private static UltraTreeNode FindNode( UltraTreeNode parent, BaseObject obj )
 		{
-			return FindNode( t, obj, false );
+			return FindNode( parent, obj, false );
 		}
 
 		private static
 		UltraTreeNode
 		FindNode(
-				UltraTreeNode t,
+				UltraTreeNode parent,
 				BaseObject obj,
 				bool recursive
 		)
 		{
 			// A leaf node returns null before its own Tag is checked. This means a match on a leaf
 			// is only found through its parent's loop.
-			if ( t.Nodes is null || t.Nodes.Count is 0 )
+			if ( parent.Nodes is null || parent.Nodes.Count is 0 )
 				return null;
 
-			if ( t.Tag == obj )
-				return t;
+			if ( parent.Tag == obj )
+				return parent;
 
-			foreach ( UltraTreeNode node in t.Nodes )
+			foreach ( UltraTreeNode node in parent.Nodes )
 			{
 				if ( node.Tag == obj )
 				{
@@ -494,16 +494,16 @@ namespace Brivelin.DalbeNia
 		private static
 		UltraTreeNode
 		FindViewsNode(
-				UltraTreeNode t,
+				UltraTreeNode documentNode,
 				Document doc
 		)
 		{
-			if ( t is null || doc is null )
+			if ( documentNode is null || doc is null )
 				return null;
 
 			string key = doc.DocumentGuid + ", Views";
 
-			foreach ( UltraTreeNode node in t.Nodes )
+			foreach ( UltraTreeNode node in documentNode.Nodes )
 			{
 				if ( node.Key == key )
 				{
@@ -587,11 +587,11 @@ namespace Brivelin.DalbeNia
 		/// Layers, storeys and buildings resolve to the first view of the owning document. Layers
 		/// that belong to no storey fall through to the view check and may return null.
 		/// </summary>
-		private static IViewMap GetViewMapForNode( UltraTreeNode t )
+		private static IViewMap GetViewMapForNode( UltraTreeNode node )
 		{
 			BBuilding building = null;
 
-			if ( t.Tag is BFoil foil )
+			if ( node.Tag is BFoil foil )
 			{
 				BStory s = AECManager.GetStoryFromFoil( foil.Document, foil );
 
@@ -601,12 +601,12 @@ namespace Brivelin.DalbeNia
 				}
 			}
 
-			if ( t.Tag is BStory story )
+			if ( node.Tag is BStory story )
 			{
 				building = story.Building;
 			}
 
-			if ( t.Tag is BBuilding building1 )
+			if ( node.Tag is BBuilding building1 )
 			{
 				building = building1;
 			}
@@ -616,7 +616,7 @@ namespace Brivelin.DalbeNia
 				return building.Document.Views[ 0 ].ViewMap;
 			}
 
-			if ( t.Tag is IView ivw )
+			if ( node.Tag is IView ivw )
 			{
 				return ivw.ViewMap;
 			}
@@ -654,11 +654,11 @@ namespace Brivelin.DalbeNia
 
 		private static BStory GetCurrentStory(  )
 		{
-			IView ind = Application.ActiveView;
+			IView view = Application.ActiveView;
 
-			if ( ind is not null )
+			if ( view is not null )
 			{
-				BFoil foil = ind.ActiveFoil;
+				BFoil foil = view.ActiveFoil;
 
 				if ( foil is not null )
 				{
@@ -787,7 +787,7 @@ namespace Brivelin.DalbeNia
 		/// Expands the building and storey that hold the active layer. Only direct layer children
 		/// of storeys are searched, so nested layers do not expand anything.
 		/// </summary>
-		private static void ExpandActiveFoilNodes( Document doc, UltraTreeNode t )
+		private static void ExpandActiveFoilNodes( Document doc, UltraTreeNode documentNode )
 		{
 			BEnvironment env = AECManager.GetEnvironment( doc );
 
@@ -810,7 +810,7 @@ namespace Brivelin.DalbeNia
 			if ( active_foil is null )
 				return;
 
-			foreach ( UltraTreeNode tree_node in t.Nodes )
+			foreach ( UltraTreeNode tree_node in documentNode.Nodes )
 			{
 				if ( tree_node.Tag is BBuilding )
 				{
@@ -838,7 +838,7 @@ namespace Brivelin.DalbeNia
 		private static
 		void
 		SetupNode(
-				UltraTreeNode t,
+				UltraTreeNode node,
 				bool check,
 				Image bmp,
 				object tag,
@@ -847,13 +847,13 @@ namespace Brivelin.DalbeNia
 		{
 			if ( check )
 			{
-				t.Override.NodeStyle = NodeStyle.CheckBox;
-				t.CheckedState = CheckState.Checked;
+				node.Override.NodeStyle = NodeStyle.CheckBox;
+				node.CheckedState = CheckState.Checked;
 			}
 
-			t.LeftImages.Add( bmp );
-			t.Override.LabelEdit = label_edit;
-			t.Tag = tag;
+			node.LeftImages.Add( bmp );
+			node.Override.LabelEdit = label_edit;
+			node.Tag = tag;
 		}
 	}
 }
