@@ -155,23 +155,22 @@ namespace Brivelin.DalbeNia
 		/// </summary>
 		private void cmdLowerRaiseViewModelHandle(UltraTreeNode node, bool raise)
 		{
-			var st = new {node};
-			var view = st.node.Tag as IView;
+			var view = node.Tag as IView;
 			if (view != null)
 			{
 				var doc = view.Document;
-				var parent = st.node.Parent;
+				var parent = node.Parent;
 				if (parent.Tag is ViewCollList)
 				{
 					//Counts folders
 					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
-					int currIndex = node.Parent.Nodes.IndexOf(st.node);
+					int currIndex = node.Parent.Nodes.IndexOf(node);
 
 					if (raise && currIndex > folderCount)
 					{
 						//Updates the tree
 						parent.Nodes.RemoveAt(currIndex);
-						parent.Nodes.Insert(currIndex - 1, st.node);
+						parent.Nodes.Insert(currIndex - 1, node);
 
 						parent.Nodes[currIndex - 1].Selected = true;
 						_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
@@ -223,7 +222,7 @@ namespace Brivelin.DalbeNia
 					{
 						// Updates tree
 						parent.Nodes.RemoveAt(currIndex);
-						parent.Nodes.Insert(currIndex + 1, st.node);
+						parent.Nodes.Insert(currIndex + 1, node);
 
 						parent.Nodes[currIndex + 1].Selected = true;
 						_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
@@ -272,7 +271,7 @@ namespace Brivelin.DalbeNia
 				{
 					//Working with view model
 					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewCategory)parent.Tag).CategoryGuid);
-					var currIndex = node.Parent.Nodes.IndexOf(st.node);
+					var currIndex = node.Parent.Nodes.IndexOf(node);
 
 					if (raise && currIndex > 0)
 					{

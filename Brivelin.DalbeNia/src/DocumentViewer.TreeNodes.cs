@@ -662,9 +662,7 @@ namespace Brivelin.DalbeNia
 
 				if ( foil is not null )
 				{
-					BStory story = AECManager.GetStoryFromFoil( foil.Document, foil );
-
-					return story;
+					return AECManager.GetStoryFromFoil( foil.Document, foil );
 				}
 			}
 
