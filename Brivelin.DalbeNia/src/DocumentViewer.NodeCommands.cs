@@ -270,9 +270,9 @@ namespace Brivelin.DalbeNia
 				{
 					// View managers are disabled around the refresh and then returned to their
 					// earlier state, using the flag that Disable returned.
-					bool number = bApartment.Document.DisableAllViewMans(ViewManEnableToggleFlags.ConstructibleOnly);
+					bool viewMansEnabled = bApartment.Document.DisableAllViewMans(ViewManEnableToggleFlags.ConstructibleOnly);
 					bApartment.Document.UpdateAllViews(ViewUpdateReason.Property, Application.ActiveViewMap);
-					bApartment.Document.EnableAllViewMans(number);
+					bApartment.Document.EnableAllViewMans(viewMansEnabled);
 				}
 				node.Text = ((bApartment.Props.ObjectName != node.Text) ? bApartment.Props.ObjectName : node.Text);
 			}
