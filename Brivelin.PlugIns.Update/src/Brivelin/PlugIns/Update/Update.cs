@@ -177,22 +177,22 @@ namespace Brivelin.PlugIns.Update
             plugInHost.AddRibbonTabWithGroupsAndTools(ribbonTabData);
         }
 
-        private static void OnSearchUpdates(IView v, Guid w, bool x)
+        private static void OnSearchUpdates(IView view, Guid entryID, bool isChecked)
         {
             Updater.SearchAndShowUpdates();
         }
 
-        private static void OnSearchAddOns(IView v, Guid w, bool x)
+        private static void OnSearchAddOns(IView view, Guid entryID, bool isChecked)
         {
             Updater.SearchAndShowAddOns();
         }
 
-        private static void OnSearchPlugIns(IView v, Guid w, bool x)
+        private static void OnSearchPlugIns(IView view, Guid entryID, bool isChecked)
         {
             Updater.SearchAndShowPlugIns();
         }
 
-        private static void OnShowStatus(IView v, Guid w, bool x)
+        private static void OnShowStatus(IView view, Guid entryID, bool isChecked)
         {
             Updater.ShowUpdateStatus();
         }
@@ -200,7 +200,7 @@ namespace Brivelin.PlugIns.Update
         /// <summary>
         /// The false argument is passed through to Updater.ShowNews unchanged.
         /// </summary>
-        private static void OnShowNews(IView v, Guid w, bool x)
+        private static void OnShowNews(IView view, Guid entryID, bool isChecked)
         {
             Updater.ShowNews(false);
         }
@@ -209,22 +209,22 @@ namespace Brivelin.PlugIns.Update
         /// Each link handler uses the URL stored in Initialize. The entry exists only when that URL
         /// was non-empty.
         /// </summary>
-        private void OnHomepage(IView v, Guid w, bool x)
+        private void OnHomepage(IView view, Guid entryID, bool isChecked)
         {
             OpenUrl(this._homepageUrl);
         }
 
-        private void OnProducts(IView v, Guid w, bool x)
+        private void OnProducts(IView view, Guid entryID, bool isChecked)
         {
             OpenUrl(this._productsUrl);
         }
 
-        private void OnSupport(IView v, Guid w, bool x)
+        private void OnSupport(IView view, Guid entryID, bool isChecked)
         {
             OpenUrl(this._supportUrl);
         }
 
-        private void OnNewsletter(IView v, Guid w, bool x)
+        private void OnNewsletter(IView view, Guid entryID, bool isChecked)
         {
             OpenUrl(this._newsletterUrl);
         }
@@ -234,12 +234,12 @@ namespace Brivelin.PlugIns.Update
         /// the shell opens the URL in the default browser. Failures are only logged, and the user
         /// sees nothing.
         /// </summary>
-        private static void OpenUrl(string v)
+        private static void OpenUrl(string url)
         {
             try
             {
                 ProcessStartInfo startInfo = new ProcessStartInfo();
-                startInfo.FileName = v;
+                startInfo.FileName = url;
                 new Process { StartInfo = startInfo }.Start();
             }
             catch (Exception exception)
