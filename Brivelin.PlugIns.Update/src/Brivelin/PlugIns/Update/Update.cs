@@ -47,8 +47,8 @@ namespace Brivelin.PlugIns.Update
             // returned by Images.Add, so images must be added in step with their entries.
             RibbonTabData ribbonTabData = new RibbonTabData("RibbonHelp", icons);
             ribbonTabData.RibbonText = ResourceHelper.GetString("strUpdate");
-            RibbonGroupData data2 = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupUpdate").ToString());
-            data2.GroupText = ResourceHelper.GetString("strRibbonGroupUpdate");
+            RibbonGroupData updateGroup = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupUpdate").ToString());
+            updateGroup.GroupText = ResourceHelper.GetString("strRibbonGroupUpdate");
             MenuEntry entry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchUpdates"));
             entry.DocumentRelated = false;
             // Starts a new visual group. The status entry below does the same to split it from the
@@ -58,7 +58,7 @@ namespace Brivelin.PlugIns.Update
             entry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
             entry.ClickHandler = new MenuEntryClickEventHandler(OnSearchUpdates);
             menuEntries.Add(entry);
-            data2.MenuEntries.Add(entry);
+            updateGroup.MenuEntries.Add(entry);
             MenuEntry entry2 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchAddOns"));
             entry2.DocumentRelated = false;
             entry2.FirstInGroup = false;
@@ -66,7 +66,7 @@ namespace Brivelin.PlugIns.Update
             entry2.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgAddOn16"), Color.Transparent);
             entry2.ClickHandler = new MenuEntryClickEventHandler(OnSearchAddOns);
             menuEntries.Add(entry2);
-            data2.MenuEntries.Add(entry2);
+            updateGroup.MenuEntries.Add(entry2);
             MenuEntry entry3 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchPlugIns"));
             entry3.DocumentRelated = false;
             entry3.FirstInGroup = false;
@@ -74,7 +74,7 @@ namespace Brivelin.PlugIns.Update
             entry3.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgPlugIn16"), Color.Transparent);
             entry3.ClickHandler = new MenuEntryClickEventHandler(OnSearchPlugIns);
             menuEntries.Add(entry3);
-            data2.MenuEntries.Add(entry3);
+            updateGroup.MenuEntries.Add(entry3);
             MenuEntry entry4 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuStatus"));
             entry4.DocumentRelated = false;
             entry4.FirstInGroup = true;
@@ -82,10 +82,10 @@ namespace Brivelin.PlugIns.Update
             entry4.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
             entry4.ClickHandler = new MenuEntryClickEventHandler(OnShowStatus);
             menuEntries.Add(entry4);
-            data2.MenuEntries.Add(entry4);
-            ribbonTabData.Groups.Add(data2);
-            RibbonGroupData data3 = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupMisc").ToString());
-            data3.GroupText = ResourceHelper.GetString("strRibbonGroupMisc");
+            updateGroup.MenuEntries.Add(entry4);
+            ribbonTabData.Groups.Add(updateGroup);
+            RibbonGroupData miscGroup = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupMisc").ToString());
+            miscGroup.GroupText = ResourceHelper.GetString("strRibbonGroupMisc");
             MenuEntry entry5 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuNews"));
             entry5.DocumentRelated = false;
             entry5.FirstInGroup = false;
@@ -93,7 +93,7 @@ namespace Brivelin.PlugIns.Update
             entry5.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgNews"), Color.Transparent);
             entry5.ClickHandler = new MenuEntryClickEventHandler(OnShowNews);
             menuEntries.Add(entry5);
-            data3.MenuEntries.Add(entry5);
+            miscGroup.MenuEntries.Add(entry5);
             // The link entries are optional. Each is added only when both its label and its URL
             // read as non-empty. An exception is logged and skipped, so any entries added before
             // it stay in the group.
@@ -104,33 +104,33 @@ namespace Brivelin.PlugIns.Update
                 // first open a new group, even when earlier links are missing.
                 bool firstInGroup = true;
                 this._homepageUrl = VersionResources.ReadValue<string>("strUpdateMenuHomepageURL", string.Empty);
-                string str = VersionResources.ReadValue<string>("strUpdateMenuHomepage", string.Empty);
-                if (!string.IsNullOrEmpty(str) && !string.IsNullOrEmpty(this._homepageUrl))
+                string homepageText = VersionResources.ReadValue<string>("strUpdateMenuHomepage", string.Empty);
+                if (!string.IsNullOrEmpty(homepageText) && !string.IsNullOrEmpty(this._homepageUrl))
                 {
                     MenuEntry entry6 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuHomepage"));
                     entry6.DocumentRelated = false;
                     // The homepage is always first when present, so it can set this directly.
                     entry6.FirstInGroup = true;
-                    entry6.Text = str;
+                    entry6.Text = homepageText;
                     entry6.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgHomepage"), Color.Transparent);
                     entry6.ClickHandler = new MenuEntryClickEventHandler(this.OnHomepage);
                     menuEntries.Add(entry6);
                     firstInGroup = false;
-                    data3.MenuEntries.Add(entry6);
+                    miscGroup.MenuEntries.Add(entry6);
                 }
                 this._productsUrl = VersionResources.ReadValue<string>("strUpdateMenuProductsURL", string.Empty);
-                string str2 = VersionResources.ReadValue<string>("strUpdateMenuProducts", string.Empty);
-                if (!string.IsNullOrEmpty(str2) && !string.IsNullOrEmpty(this._productsUrl))
+                string productsText = VersionResources.ReadValue<string>("strUpdateMenuProducts", string.Empty);
+                if (!string.IsNullOrEmpty(productsText) && !string.IsNullOrEmpty(this._productsUrl))
                 {
                     MenuEntry entry7 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuProducts"));
                     entry7.DocumentRelated = false;
                     entry7.FirstInGroup = firstInGroup;
-                    entry7.Text = str2;
+                    entry7.Text = productsText;
                     entry7.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgProducts"), Color.Transparent);
                     entry7.ClickHandler = new MenuEntryClickEventHandler(this.OnProducts);
                     menuEntries.Add(entry7);
                     firstInGroup = false;
-                    data3.MenuEntries.Add(entry7);
+                    miscGroup.MenuEntries.Add(entry7);
                 }
                 this._supportUrl = VersionResources.ReadValue<string>("strUpdateMenuSupportURL", string.Empty);
                 if (!string.IsNullOrEmpty(VersionResources.ReadValue<string>("strUpdateMenuSupport", string.Empty)) && !string.IsNullOrEmpty(this._supportUrl))
@@ -145,7 +145,7 @@ namespace Brivelin.PlugIns.Update
                     entry8.ClickHandler = new MenuEntryClickEventHandler(this.OnSupport);
                     menuEntries.Add(entry8);
                     firstInGroup = false;
-                    data3.MenuEntries.Add(entry8);
+                    miscGroup.MenuEntries.Add(entry8);
                 }
                 this._newsletterUrl = VersionResources.ReadValue<string>("strUpdateMenuNewsletterURL", string.Empty);
                 if (!string.IsNullOrEmpty(VersionResources.ReadValue<string>("strUpdateMenuNewsletter", string.Empty)) && !string.IsNullOrEmpty(this._newsletterUrl))
@@ -158,7 +158,7 @@ namespace Brivelin.PlugIns.Update
                     entry9.ClickHandler = new MenuEntryClickEventHandler(this.OnNewsletter);
                     menuEntries.Add(entry9);
                     // firstInGroup is not reset here because this is the last link entry.
-                    data3.MenuEntries.Add(entry9);
+                    miscGroup.MenuEntries.Add(entry9);
                 }
             }
             catch (Exception exception)
@@ -172,7 +172,7 @@ namespace Brivelin.PlugIns.Update
             }
             // Added after the optional links so the group holds whatever succeeded. With no links
             // it still holds the news entry.
-            ribbonTabData.Groups.Add(data3);
+            ribbonTabData.Groups.Add(miscGroup);
             plugInHost.PlugInMenubarAddMenuEntries(ResourceHelper.GetGuid("PlugInMenu"), icons, menuEntries);
             plugInHost.AddRibbonTabWithGroupsAndTools(ribbonTabData);
         }
