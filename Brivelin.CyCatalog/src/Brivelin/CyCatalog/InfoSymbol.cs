@@ -320,12 +320,12 @@ namespace Brivelin.CyCatalog
 		private void SetGroupbox()
 		{
 			this.tabPageDetails.SuspendLayout();
-			Rectangle f = this.tabPageDetails.ClientRectangle;
+			Rectangle bounds = this.tabPageDetails.ClientRectangle;
 			// Keeps the group box 8 pixels inside the tab page and spans its width. The box keeps
 			// its own height, and the suspended layout stops this from triggering the Layout
 			// handler again.
-			f.Inflate(-8, -8);
-			this.grpData.SetBounds(f.Location.X, f.Location.Y, f.Size.Width, this.grpData.Size.Height);
+			bounds.Inflate(-8, -8);
+			this.grpData.SetBounds(bounds.Location.X, bounds.Location.Y, bounds.Size.Width, this.grpData.Size.Height);
 			this.tabPageDetails.ResumeLayout();
 		}
 		#endregion
