@@ -195,7 +195,7 @@ namespace ProducerCatalogSupport
 				if (theFilter.Type == CatalogFilterEnum.Textphrase)
 				{
 					//filter for search string without category
-					string s = theFilter.SearchString.ToLower().ToString();
+					string s = theFilter.SearchString.ToLower();
 					// The lower-cased search string is placed into the XPath literal unchanged; a
 					// single quote in it breaks the expression, the Select throws and the producer
 					// ends up with no hits.
@@ -209,7 +209,7 @@ namespace ProducerCatalogSupport
 					if (theFilter.SearchString.Length > 0)
 					{
 						//filter result with additional search string
-						string s = theFilter.SearchString.ToLower().ToString();
+						string s = theFilter.SearchString.ToLower();
 						// The ID goes into the synonyms test and the lower-cased text into the
 						// name test, matched against the name after translate lowers only A-Z.
 						filter = m_ProductAndSynonymSearchQuery.Replace("$",theFilter.ID).Replace("§",s);
