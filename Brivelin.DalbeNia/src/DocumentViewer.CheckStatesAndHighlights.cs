@@ -205,7 +205,7 @@ namespace Brivelin.DalbeNia
                     }
                 }
             }
-            bool flag = false;
+            bool shellHighlighted = false;
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
                 BFoilShell foilShell = ultraTreeNode.Tag as BFoilShell;
@@ -218,33 +218,33 @@ namespace Brivelin.DalbeNia
                     {
                         ultraTreeNode.CheckedState = CheckState.Checked;
                     }
-                    // A checked foil shell whose fore color equals _selectionForeColor sets flag. The loop stops at
-                    // the first such shell. While flag is true, no building, story or layer below
+                    // A checked foil shell whose fore color equals _selectionForeColor sets shellHighlighted. The loop stops at
+                    // the first such shell. While shellHighlighted is true, no building, story or layer below
                     // gets EnableNode(..., true) in the main loop.
                     if (ultraTreeNode.CheckedState == CheckState.Checked && ultraTreeNode.Override.NodeAppearance.ForeColor == DocumentViewer._selectionForeColor)
                     {
-                        flag = true;
+                        shellHighlighted = true;
                         break;
                     }
                 }
             }
-            bool flag2 = false;
+            bool anyBuildingChecked = false;
             BBuilding building = GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
-                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
-                if (building2 != null)
+                BBuilding nodeBuilding = ultraTreeNode.Tag as BBuilding;
+                if (nodeBuilding != null)
                 {
-                    bool flag3 = building2 == building;
-                    bool flag4 = this.checkIfFoilsAreSelected(viewMan, building2);
+                    bool isCurrentBuilding = nodeBuilding == building;
+                    bool buildingHasSelectedFoils = this.checkIfFoilsAreSelected(viewMan, nodeBuilding);
                     ultraTreeNode.CheckedState = CheckState.Unchecked;
-                    if (flag4)
+                    if (buildingHasSelectedFoils)
                     {
-                        flag2 = true;
+                        anyBuildingChecked = true;
                         ultraTreeNode.CheckedState = CheckState.Checked;
-                        if (flag3)
+                        if (isCurrentBuilding)
                         {
-                            EnableNode(ultraTreeNode, !flag);
+                            EnableNode(ultraTreeNode, !shellHighlighted);
                         }
                     }
                     else
@@ -253,19 +253,19 @@ namespace Brivelin.DalbeNia
                     }
                     
                     BStory story = GetCurrentStory();
-                    if (flag3 && story == null)
+                    if (isCurrentBuilding && story == null)
                     {
-                        story = building2.CurrentStory;
+                        story = nodeBuilding.CurrentStory;
                     }
-                    bool flag5 = false;
+                    bool anyStoryChecked = false;
                     foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
                     {
-                        BStory story2 = ultraTreeNode3.Tag as BStory;
-                        if (story2 != null)
+                        BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                        if (nodeStory != null)
                         {
-                            bool flag6 = story2 == story;
-                            bool flag7 = this.checkIfFoilsAreSelected(viewMan, story2);
-                            if (!flag4)
+                            bool isCurrentStory = nodeStory == story;
+                            bool storyHasSelectedFoils = this.checkIfFoilsAreSelected(viewMan, nodeStory);
+                            if (!buildingHasSelectedFoils)
                             {
                                 DisableNode(ultraTreeNode3);
                             }
@@ -275,50 +275,50 @@ namespace Brivelin.DalbeNia
                                 // found, its building is the current one, and the story is the
                                 // chosen one. The chosen story is GetCurrentStory when that is non-null,
                                 // otherwise the building's CurrentStory.
-                                EnableNode(ultraTreeNode3, !flag && flag3 && flag6);
+                                EnableNode(ultraTreeNode3, !shellHighlighted && isCurrentBuilding && isCurrentStory);
                                 ultraTreeNode3.CheckedState = CheckState.Unchecked;
-                                if (flag7)
+                                if (storyHasSelectedFoils)
                                 {
-                                    flag5 = true;
+                                    anyStoryChecked = true;
                                     ultraTreeNode3.CheckedState = CheckState.Checked;
                                 }
                             }
-                            bool flag8 = false;
-                            bool flag9 = false;
+                            bool anyFoilChecked = false;
+                            bool currentFoilHidden = false;
                             foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
                             {
                                 BFoil foil = ultraTreeNode4.Tag as BFoil;
                                 if (foil != null)
                                 {
                                     // Outside the isUpdatingVisiblity state, a layer that IsFoilVisible reports as not shown is
-                                    // unchecked. If that layer is its story's current layer, flag9
+                                    // unchecked. If that layer is its story's current layer, currentFoilHidden
                                     // is set so the replacement search below runs.
-                                    bool flag10 = foil == story2.CurrentFoil;
-                                    bool flag11 = IsFoilVisible(viewMan, foil);
-                                    if (!this.isUpdatingVisiblity && !flag11)
+                                    bool isCurrentFoil = foil == nodeStory.CurrentFoil;
+                                    bool foilVisible = IsFoilVisible(viewMan, foil);
+                                    if (!this.isUpdatingVisiblity && !foilVisible)
                                     {
-                                        if (flag10)
+                                        if (isCurrentFoil)
                                         {
                                             EnableNode(ultraTreeNode4, false);
-                                            flag9 = true;
+                                            currentFoilHidden = true;
                                         }
                                         ultraTreeNode4.CheckedState = CheckState.Unchecked;
                                     }
-                                    if (!flag7)
+                                    if (!storyHasSelectedFoils)
                                     {
                                         DisableNode(ultraTreeNode4);
                                     }
                                     else
                                     {
                                         // A layer is highlighted only when all of these hold: no
-                                        // flag from the foil shells, the current building, the
+                                        // highlighted foil shell, the current building, the
                                         // current story, the current layer, and the current layer
                                         // was not just hidden.
-                                        EnableNode(ultraTreeNode4, !flag && flag3 && flag6 && flag10 && !flag9);
+                                        EnableNode(ultraTreeNode4, !shellHighlighted && isCurrentBuilding && isCurrentStory && isCurrentFoil && !currentFoilHidden);
                                         ultraTreeNode4.CheckedState = CheckState.Unchecked;
-                                        if (flag11)
+                                        if (foilVisible)
                                         {
-                                            flag8 = true;
+                                            anyFoilChecked = true;
                                             ultraTreeNode4.CheckedState = CheckState.Checked;
                                         }
                                     }
@@ -328,12 +328,12 @@ namespace Brivelin.DalbeNia
                             // this story that is still checked is passed to ActivateFoil and highlighted.
                             // The continue then skips the fallback below, which would otherwise
                             // highlight the hidden current layer again.
-                            if (flag9)
+                            if (currentFoilHidden)
                             {
                                 foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
                                 {
                                     BFoil foil = ultraTreeNode4.Tag as BFoil;
-                                    if (foil != story2.CurrentFoil && ultraTreeNode4.CheckedState == CheckState.Checked)
+                                    if (foil != nodeStory.CurrentFoil && ultraTreeNode4.CheckedState == CheckState.Checked)
                                     {
                                         this.ActivateFoil(foil);
                                         EnableNode(ultraTreeNode4, true);
@@ -345,12 +345,12 @@ namespace Brivelin.DalbeNia
                             // When no layer in the story ended up checked, the current layer of
                             // the chosen story is still highlighted. This keeps the active layer
                             // marked even while it is hidden.
-                            if (!flag8)
+                            if (!anyFoilChecked)
                             {
                                 foreach (UltraTreeNode treeNode in ultraTreeNode3.Nodes)
                                 {
                                     var foil = treeNode.Tag as BFoil;
-                                    if (foil != null && flag6 && foil == story2.CurrentFoil)
+                                    if (foil != null && isCurrentStory && foil == nodeStory.CurrentFoil)
                                     {
                                         EnableNode(treeNode, true);
                                         break;
@@ -362,14 +362,14 @@ namespace Brivelin.DalbeNia
                     // When no story of this building is checked, the story equal to GetCurrentStory is
                     // highlighted and then passed to DisableNode. This happens only for the current
                     // building.
-                    if (!flag5)
+                    if (!anyStoryChecked)
                     {
                         foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
                         {
-                            BStory story2 = ultraTreeNode3.Tag as BStory;
-                            if (story2 != null)
+                            BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                            if (nodeStory != null)
                             {
-                                if (flag3 && story2 == GetCurrentStory())
+                                if (isCurrentBuilding && nodeStory == GetCurrentStory())
                                 {
                                     EnableNode(ultraTreeNode3, true);
                                     DisableNode(ultraTreeNode3);
@@ -382,7 +382,7 @@ namespace Brivelin.DalbeNia
             }
             // When no building is checked, unchecked foil shells have their highlight cleared.
             // Checked shells keep whatever they had.
-            if (!flag2)
+            if (!anyBuildingChecked)
             {
                 foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
                 {
@@ -493,12 +493,12 @@ namespace Brivelin.DalbeNia
                     return;
                 }
             }
-            bool flag = false;
+            bool anyBuildingChecked = false;
             BBuilding building = GetCurrentBuilding(environment);
             foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
             {
-                BBuilding building2 = ultraTreeNode2.Tag as BBuilding;
-                if (building2 == null)
+                BBuilding nodeBuilding = ultraTreeNode2.Tag as BBuilding;
+                if (nodeBuilding == null)
                 {
                     BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
                     if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
@@ -511,24 +511,24 @@ namespace Brivelin.DalbeNia
                 else
                 {
                     BStory story = GetCurrentStory();
-                    bool flag2 = false;
+                    bool buildingChecked = false;
                     bool @checked = ultraTreeNode2.CheckedState == CheckState.Checked;
-                    bool flag3 = building2 == building;
+                    bool isCurrentBuilding = nodeBuilding == building;
                     if (@checked)
                     {
-                        if (flag3)
+                        if (isCurrentBuilding)
                         {
                             if (story != null)
                             {
                                 // When the current building is checked, its CurrentStory is
                                 // overwritten with GetCurrentStory when GetCurrentStory is non-null, before ActivateBuilding runs.
-                                building2.CurrentStory = story;
+                                nodeBuilding.CurrentStory = story;
                             }
-                            this.ActivateBuilding(building2);
+                            this.ActivateBuilding(nodeBuilding);
                         }
-                        flag2 = true;
-                        flag = true;
-                        EnableNode(ultraTreeNode2, flag3);
+                        buildingChecked = true;
+                        anyBuildingChecked = true;
+                        EnableNode(ultraTreeNode2, isCurrentBuilding);
                     }
                     else
                     {
@@ -536,51 +536,51 @@ namespace Brivelin.DalbeNia
                     }
                     // The chosen story falls back to the building's CurrentStory only for the
                     // current building. Other buildings keep GetCurrentStory, which may be null.
-                    if (flag3 && story == null)
+                    if (isCurrentBuilding && story == null)
                     {
-                        story = building2.CurrentStory;
+                        story = nodeBuilding.CurrentStory;
                     }
-                    bool flag4 = false;
+                    bool anyStoryChecked = false;
                     foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
                     {
-                        BStory story2 = ultraTreeNode3.Tag as BStory;
-                        if (story2 != null)
+                        BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                        if (nodeStory != null)
                         {
-                            bool flag5 = ultraTreeNode3.CheckedState == CheckState.Checked;
-                            bool flag6 = story2 == story;
-                            // flag7 always equals flag2. A story's children are highlighted only
+                            bool storyChecked = ultraTreeNode3.CheckedState == CheckState.Checked;
+                            bool isCurrentStory = nodeStory == story;
+                            // enableChildren always equals buildingChecked. A story's children are highlighted only
                             // when their building node is checked; otherwise they go to DisableNode.
-                            bool flag7 = flag2;
-                            if (flag2)
+                            bool enableChildren = buildingChecked;
+                            if (buildingChecked)
                             {
-                                if (flag3 && @checked && flag6 && flag5)
+                                if (isCurrentBuilding && @checked && isCurrentStory && storyChecked)
                                 {
                                     EnableNode(ultraTreeNode3, true);
                                 }
                             }
                             else
                             {
-                                flag7 = false;
+                                enableChildren = false;
                             }
-                            if (flag5)
+                            if (storyChecked)
                             {
-                                flag4 = true;
+                                anyStoryChecked = true;
                             }
-                            bool flag8 = false;
+                            bool anyFoilChecked = false;
                             foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
                             {
                                 BFoil foil = ultraTreeNode4.Tag as BFoil;
                                 if (foil != null)
                                 {
-                                    bool flag9 = ultraTreeNode4.CheckedState == CheckState.Checked;
-                                    bool flag10 = foil == story2.CurrentFoil;
-                                    if (flag7)
+                                    bool foilChecked = ultraTreeNode4.CheckedState == CheckState.Checked;
+                                    bool isCurrentFoil = foil == nodeStory.CurrentFoil;
+                                    if (enableChildren)
                                     {
                                         EnableNode(ultraTreeNode4, false);
                                         // The highlight is cleared first and then set again only
                                         // when all six conditions hold. The HighlightActiveFoil
                                         // call below can still mark nested layers.
-                                        if (flag3 && @checked && flag6 && flag5 && flag9 && flag10)
+                                        if (isCurrentBuilding && @checked && isCurrentStory && storyChecked && foilChecked && isCurrentFoil)
                                         {
                                             EnableNode(ultraTreeNode4, true);
                                         }
@@ -590,15 +590,15 @@ namespace Brivelin.DalbeNia
                                     {
                                         DisableNode(ultraTreeNode4);
                                     }
-                                    if (flag9)
+                                    if (foilChecked)
                                     {
-                                        flag8 = true;
+                                        anyFoilChecked = true;
                                     }
                                 }
                             }
-                            if (flag7)
+                            if (enableChildren)
                             {
-                                EnableNode(ultraTreeNode3, flag6);
+                                EnableNode(ultraTreeNode3, isCurrentStory);
                             }
                             else
                             {
@@ -608,31 +608,31 @@ namespace Brivelin.DalbeNia
                             // current layer of the building's current story checked and passed to
                             // ChangedCheckFoil. This runs for each such story node and always targets the
                             // current story, not the story being visited.
-                            if (this.isUpdatingVisiblity && !flag8)
+                            if (this.isUpdatingVisiblity && !anyFoilChecked)
                             {
-                                UltraTreeNode ultraTreeNode5 = FindNode(FindNode(ultraTreeNode2, building2.CurrentStory), building2.CurrentStory.CurrentFoil);
+                                UltraTreeNode ultraTreeNode5 = FindNode(FindNode(ultraTreeNode2, nodeBuilding.CurrentStory), nodeBuilding.CurrentStory.CurrentFoil);
                                 EnableNode(ultraTreeNode5, false);
                                 ultraTreeNode5.CheckedState = CheckState.Checked;
                                 EnableNode(ultraTreeNode5, true);
-                                this.ChangedCheckFoil(building2.CurrentStory.CurrentFoil, viewMan, true);
-                                flag8 = true;
+                                this.ChangedCheckFoil(nodeBuilding.CurrentStory.CurrentFoil, viewMan, true);
+                                anyFoilChecked = true;
                             }
                         }
                     }
                     // In the isUpdatingVisiblity state, a building with no checked story gets its current story node
                     // checked. EnableNode is called with false before the check and with true after it.
-                    if (this.isUpdatingVisiblity && !flag4)
+                    if (this.isUpdatingVisiblity && !anyStoryChecked)
                     {
-                        UltraTreeNode ultraTreeNode5 = FindNode(ultraTreeNode2, building2.CurrentStory);
+                        UltraTreeNode ultraTreeNode5 = FindNode(ultraTreeNode2, nodeBuilding.CurrentStory);
                         EnableNode(ultraTreeNode5, false);
                         ultraTreeNode5.CheckedState = CheckState.Checked;
                         EnableNode(ultraTreeNode5, true);
-                        flag4 = true;
+                        anyStoryChecked = true;
                     }
                 }
             }
             // When no building is checked, every checked foil shell is highlighted instead.
-            if (!flag)
+            if (!anyBuildingChecked)
             {
                 foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
                 {
@@ -646,8 +646,8 @@ namespace Brivelin.DalbeNia
         }
         private static void HighlightActiveFoil(UltraTreeNode node)
         {
-            bool flag = false;
-            // The flag is tested inside the loop, so once a match is found the parent is
+            bool activeFoilFound = false;
+            // activeFoilFound is tested inside the loop, so once a match is found the parent is
             // highlighted again on every later pass. Only BFoil children are searched further;
             // other child nodes stop the descent.
             foreach (UltraTreeNode childNode in node.Nodes)
@@ -658,14 +658,14 @@ namespace Brivelin.DalbeNia
                     if (foil == Brivelin.CyCore.Application.ActiveFoil)
                     {
                         DocumentViewer.EnableNode(childNode, true);
-                        flag = true;
+                        activeFoilFound = true;
                     }
                     else
                     {
                         DocumentViewer.HighlightActiveFoil(childNode);
                     }
                 }
-                if (flag)
+                if (activeFoilFound)
                 {
                     DocumentViewer.EnableNode(node, true);
                 }
