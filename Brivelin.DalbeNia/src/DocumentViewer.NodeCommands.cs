@@ -52,8 +52,8 @@ namespace Brivelin.DalbeNia
 			if (node.Tag is IView)
 			{
 				IView view = node.Tag as IView;
-				bool flag = false;
-				UltraTreeNode ultraTreeNode = null;
+				bool otherViewFound = false;
+				UltraTreeNode otherViewNode = null;
 				// Looks for another checked view of the same document, first inside category
 				// nodes, then among direct view nodes. The break leaves only the inner loop, so a
 				// match inside a category does not stop the outer scan, and a later direct match
@@ -62,20 +62,20 @@ namespace Brivelin.DalbeNia
 				{
 					if (current.Tag is ViewCategory)
 					{
-						foreach (UltraTreeNode current2 in current.Nodes)
+						foreach (UltraTreeNode categoryChild in current.Nodes)
 						{
-							if (current2.Tag is IView && current2 != node && current2.CheckedState == CheckState.Checked)
+							if (categoryChild.Tag is IView && categoryChild != node && categoryChild.CheckedState == CheckState.Checked)
 							{
-								flag = true;
-								ultraTreeNode = current2;
+								otherViewFound = true;
+								otherViewNode = categoryChild;
 								break;
 							}
 						}
 					}
 					if (current.Tag is IView && current != node && current.CheckedState == CheckState.Checked)
 					{
-						flag = true;
-						ultraTreeNode = current;
+						otherViewFound = true;
+						otherViewNode = current;
 						break;
 					}
 				}
@@ -98,10 +98,10 @@ namespace Brivelin.DalbeNia
 				// When the active view is hidden, another checked view is activated first, so the
 				// active view never remains a hidden one. With no other checked view, the hidden
 				// view stays active.
-				if (view == Application.ActiveView && flag)
+				if (view == Application.ActiveView && otherViewFound)
 				{
-					EnableNode(ultraTreeNode, true);
-					Application.ActivateView(ultraTreeNode.Tag as IView);
+					EnableNode(otherViewNode, true);
+					Application.ActivateView(otherViewNode.Tag as IView);
 				}
 				view.ViewMap.ViewForm.Visible = false;
 				view.ViewMap.ViewForm.Hide();
@@ -245,8 +245,8 @@ namespace Brivelin.DalbeNia
 						// colon onward is kept and the new document name is put in front, so
 						// "Old:Plan" becomes "New:Plan". A name without a colon gives IndexOf -1,
 						// which makes Remove throw.
-						int num = view.ViewName.IndexOf(':');
-						string text = view.ViewName.Remove(0, num);
+						int colonIndex = view.ViewName.IndexOf(':');
+						string text = view.ViewName.Remove(0, colonIndex);
 						view.ViewName = document.DocumentName + text;
 					}
 					return;
@@ -359,31 +359,31 @@ namespace Brivelin.DalbeNia
 			}
 			if (up)
 			{
-				int num = parent.Nodes.IndexOf(node);
-				if (num > 0 && parent.Nodes[num - 1].Tag is BBuilding)
+				int index = parent.Nodes.IndexOf(node);
+				if (index > 0 && parent.Nodes[index - 1].Tag is BBuilding)
 				{
-					parent.Nodes.RemoveAt(num);
-					parent.Nodes.Insert(num - 1, node);
-					parent.Nodes[num - 1].Selected = true;
-					_documentTree.ActiveNode = parent.Nodes[num - 1];
+					parent.Nodes.RemoveAt(index);
+					parent.Nodes.Insert(index - 1, node);
+					parent.Nodes[index - 1].Selected = true;
+					_documentTree.ActiveNode = parent.Nodes[index - 1];
 					// The environment list is moved with the same indices as the tree nodes. This
 					// only works if building nodes come first under the document node, in the same
 					// order as bEnvironment.Buildings.
-					bEnvironment.Buildings.RemoveAt(num);
-					bEnvironment.Buildings.Insert(num - 1, node.Tag as BBuilding);
+					bEnvironment.Buildings.RemoveAt(index);
+					bEnvironment.Buildings.Insert(index - 1, node.Tag as BBuilding);
 				}
 			}
 			else
 			{
-				int num2 = parent.Nodes.IndexOf(node);
-				if (num2 < parent.Nodes.Count - 1 && parent.Nodes[num2 + 1].Tag is BBuilding)
+				int index = parent.Nodes.IndexOf(node);
+				if (index < parent.Nodes.Count - 1 && parent.Nodes[index + 1].Tag is BBuilding)
 				{
-					parent.Nodes.RemoveAt(num2);
-					parent.Nodes.Insert(num2 + 1, node);
-					parent.Nodes[num2 + 1].Selected = true;
-					_documentTree.ActiveNode = parent.Nodes[num2 + 1];
-					bEnvironment.Buildings.RemoveAt(num2);
-					bEnvironment.Buildings.Insert(num2 + 1, node.Tag as BBuilding);
+					parent.Nodes.RemoveAt(index);
+					parent.Nodes.Insert(index + 1, node);
+					parent.Nodes[index + 1].Selected = true;
+					_documentTree.ActiveNode = parent.Nodes[index + 1];
+					bEnvironment.Buildings.RemoveAt(index);
+					bEnvironment.Buildings.Insert(index + 1, node.Tag as BBuilding);
 				}
 			}
 			UpdatePanel();
@@ -549,7 +549,7 @@ namespace Brivelin.DalbeNia
 			}
 			ApartmentViewManTopView apartmentViewManTopView = new ApartmentViewManTopView(bApartment.Document, Matrix4.identityMatrix);
 			apartmentViewManTopView.ViewVisibilities.SetNoFoilsVisible(bApartment.Document);
-			bool flag = false;
+			bool differentStories = false;
 			List<BaseFloor> list = (from r in bApartment.Props.Rooms.Cast<BRoom>()
 				select r.Floor).ToList();
 			BStory story = list[0].Room.Story;
@@ -559,7 +559,7 @@ namespace Brivelin.DalbeNia
 				// stories" label instead of a single story name.
 				if (item.Room.Story != story)
 				{
-					flag = true;
+					differentStories = true;
 				}
 				if (apartmentViewManTopView.ViewVisibilities.ExcludedFoils.Contains(item.Foil))
 				{
@@ -570,7 +570,7 @@ namespace Brivelin.DalbeNia
 			{
 				ApartmentGuid = bApartment.ObjectGuid
 			};
-			apartmentView2DProperties.ObjectName = bApartment.Props.ObjectName + " - " + bApartment.Props.Rooms[0].Building.Props.ObjectName + " - " + (flag ? Strings.strDifferentStories : bApartment.Props.Rooms[0].Story.Props.ObjectName);
+			apartmentView2DProperties.ObjectName = bApartment.Props.ObjectName + " - " + bApartment.Props.Rooms[0].Building.Props.ObjectName + " - " + (differentStories ? Strings.strDifferentStories : bApartment.Props.Rooms[0].Story.Props.ObjectName);
 			ApartmentView2D apartmentView2D = new ApartmentView2D(null, bApartment.Document, "ApartmentViewForm", new WorkingPlane("dummy"));
 			apartmentView2D.Properties.Add(apartmentView2DProperties);
 			Application.DocManager.NewCustomView(bApartment.Document, apartmentViewManTopView, apartmentView2D, Icon.FromHandle(ResourceHelper.LoadBitmap("Apartment_16x16.bmp").GetHicon()), null);
