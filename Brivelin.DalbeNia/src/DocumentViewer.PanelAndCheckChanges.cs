@@ -244,13 +244,13 @@ namespace Brivelin.DalbeNia
             if (node.Tag is BFoil)
             {
                 BFoil foil = node.Tag as BFoil;
-                BStory dstory1;
+                BStory parentStory;
                 // Hiding a layer: if it was the story's current layer, the first still-checked
                 // sibling becomes current. If none is checked, the current layer stays unchanged.
                 if (!newState)
                 {
-                    dstory1 = node.Parent.Tag as BStory;
-                    if (dstory1 != null && foil == dstory1.CurrentFoil)
+                    parentStory = node.Parent.Tag as BStory;
+                    if (parentStory != null && foil == parentStory.CurrentFoil)
                     {
                         foreach (UltraTreeNode item in node.Parent.Nodes)
                         {
@@ -326,28 +326,28 @@ namespace Brivelin.DalbeNia
                     {
                         // Showing an ordinary layer makes it current only when the story's current
                         // layer is hidden, so a visible current layer is never replaced.
-                        bool checkBuilding = false;
-                        dstory1 = node.Parent.Tag as BStory;
-                        if (dstory1 != null)
+                        bool currentFoilHidden = false;
+                        parentStory = node.Parent.Tag as BStory;
+                        if (parentStory != null)
                         {
                             foreach (UltraTreeNode item in node.Parent.Nodes)
                             {
 
                                 if (item != node)
                                 {
-                                    BFoil tmpDoc = item.Tag as BFoil;
-                                if (tmpDoc != null && tmpDoc == dstory1.CurrentFoil)
+                                    BFoil siblingFoil = item.Tag as BFoil;
+                                if (siblingFoil != null && siblingFoil == parentStory.CurrentFoil)
                                 {
                                         if (item.CheckedState == CheckState.Unchecked)
                                         {
-                                            checkBuilding = true;
+                                            currentFoilHidden = true;
                                             break;
                                         }
                                     }
                                 }
                             }
                         }
-                        if (checkBuilding)
+                        if (currentFoilHidden)
                             ActivateFoil(foil);
                     }
                 }
