@@ -55,14 +55,14 @@ namespace Brivelin.ZenlaFen
 			// placed on a menu or toolbar by key.
 			this.utmMDIParentManagerBasis.Tools.Add(toolbase);
 			this._whatBar.Tools.AddTool(toolbase.Key);
-			ToolBase length = this._whatBar.Tools[toolbase.Key];
+			ToolBase whatBarTool = this._whatBar.Tools[toolbase.Key];
 			// The menu-bar instance starts hidden; visibility is granted later through
 			// EnableOrDisableTool.
-			length.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
-			length.InstanceProps.IsFirstInGroup = tool.FirstInGroup;
+			whatBarTool.InstanceProps.Visible = Infragistics.Win.DefaultableBoolean.False;
+			whatBarTool.InstanceProps.IsFirstInGroup = tool.FirstInGroup;
 			if (needFirstInGroup)
 			{
-				length.InstanceProps.IsFirstInGroup = true;
+				whatBarTool.InstanceProps.IsFirstInGroup = true;
 				needFirstInGroup = false;
 			}
 			RibbonTab ribbonTab = this.getRibbonTabFromApplicationRibbonTab(ribbonTabToUse);
@@ -231,13 +231,13 @@ namespace Brivelin.ZenlaFen
 			ToolBase toolBase1 = null;
 			Infragistics.Win.Appearance appearance = new Infragistics.Win.Appearance();
 			// Document-related entries start enabled only when at least one document is open.
-			bool count = Brivelin.CyCore.Application.DocList.Count > 0;
+			bool documentOpen = Brivelin.CyCore.Application.DocList.Count > 0;
 			if (me.MenuEntryType == MenuEntry.EntryType.Button)
 			{
 				ButtonTool buttonTool = new ButtonTool(me.EntryID.ToString());
 				if (me.DocumentRelated)
 				{
-					buttonTool.SharedProps.Enabled = count;
+					buttonTool.SharedProps.Enabled = documentOpen;
 				}
 				toolBase1 = buttonTool;
 				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
@@ -249,7 +249,7 @@ namespace Brivelin.ZenlaFen
 				StateButtonTool stateButtonTool = new StateButtonTool(me.EntryID.ToString());
 				if (me.DocumentRelated)
 				{
-					stateButtonTool.SharedProps.Enabled = count;
+					stateButtonTool.SharedProps.Enabled = documentOpen;
 				}
 				// With no image, a state button must show a checkmark, otherwise its checked state
 				// would be invisible in the menu.
