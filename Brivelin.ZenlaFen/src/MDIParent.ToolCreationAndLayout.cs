@@ -66,9 +66,9 @@ namespace Brivelin.ZenlaFen
 				needFirstInGroup = false;
 			}
 			RibbonTab ribbonTab = this.getRibbonTabFromApplicationRibbonTab(ribbonTabToUse);
-			Infragistics.Win.UltraWinToolbars.RibbonGroup item;
-			ToolBase toolBase = null;
-			ToolBase toolBase1 = null;
+			Infragistics.Win.UltraWinToolbars.RibbonGroup ribbonGroup;
+			ToolBase subRibbonPopup = null;
+			ToolBase ribbonPopup = null;
 			if (!tool.IgnoreRibbonOnAddingTool)
 			{
 				// A ribbon popup is only built when the tab already has the group named
@@ -79,22 +79,22 @@ namespace Brivelin.ZenlaFen
 					{
 						// When the tool names its own ribbon group, that group must exist on the
 						// tab or the indexer fails.
-						item = ribbonTab.Groups[tool.RibbonGroup.ToString()];
+						ribbonGroup = ribbonTab.Groups[tool.RibbonGroup.ToString()];
 					}
 					else
 					{
-						item = ribbonTab.Groups[groupToSearchFirst];
+						ribbonGroup = ribbonTab.Groups[groupToSearchFirst];
 					}
 					if (tool.RibbonToolType == Brivelin.CyCore.PlugIn.ToolsData.TypeOfTool.PopupMenu)
 					{
 						// The ribbon copy is keyed by tab key plus tool key, so the same tool can
 						// appear on several tabs without a key clash.
-						toolBase1 = new PopupMenuTool(string.Concat(ribbonTab.Key, toolbase.Key));
-						toolBase1.SharedProps.AppearancesSmall.Appearance = appearance;
-						toolBase1.SharedProps.Caption = tool.ToolName;
-						toolBase1.SharedProps.CustomizerCaption = tool.ToolName;
-						this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
-						item.Tools.Add(toolBase1);
+						ribbonPopup = new PopupMenuTool(string.Concat(ribbonTab.Key, toolbase.Key));
+						ribbonPopup.SharedProps.AppearancesSmall.Appearance = appearance;
+						ribbonPopup.SharedProps.Caption = tool.ToolName;
+						ribbonPopup.SharedProps.CustomizerCaption = tool.ToolName;
+						this.utmMDIParentManagerBasis.Tools.Add(ribbonPopup);
+						ribbonGroup.Tools.Add(ribbonPopup);
 					}
 					else if (tool.RibbonGroup != null)
 					{
@@ -107,22 +107,22 @@ namespace Brivelin.ZenlaFen
 				{
 					foreach (Brivelin.CyCore.PlugIn.ToolsData subOrHowTool in tool.SubOrHowTools)
 					{
-						Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+						Infragistics.Win.Appearance subToolAppearance = new Infragistics.Win.Appearance();
 						// A sub-tool with its own children gets a nested ribbon popup, which is
-						// added to toolBase1. That only works when toolBase1 was created above,
+						// added to ribbonPopup. That only works when ribbonPopup was created above,
 						// i.e. the tool's ribbon type is PopupMenu.
 						if (ribbonTab != null && subOrHowTool.SubOrHowTools != null && subOrHowTool.SubOrHowTools.Count > 0)
 						{
-							toolBase = new PopupMenuTool(string.Concat(ribbonTab.Key, subOrHowTool.ToolID.ToString()));
-							appearance1.Image = imageList16.Images[subOrHowTool.ToolImageIndex];
-							toolBase.SharedProps.AppearancesSmall.Appearance = appearance1;
-							toolBase.SharedProps.Caption = subOrHowTool.ToolName;
-							toolBase.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
-							toolBase.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager1_ToolClick);
-							this.utmMDIParentManagerBasis.Tools.Add(toolBase);
-							((PopupMenuTool)toolBase1).Tools.Add(toolBase);
+							subRibbonPopup = new PopupMenuTool(string.Concat(ribbonTab.Key, subOrHowTool.ToolID.ToString()));
+							subToolAppearance.Image = imageList16.Images[subOrHowTool.ToolImageIndex];
+							subRibbonPopup.SharedProps.AppearancesSmall.Appearance = subToolAppearance;
+							subRibbonPopup.SharedProps.Caption = subOrHowTool.ToolName;
+							subRibbonPopup.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
+							subRibbonPopup.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager1_ToolClick);
+							this.utmMDIParentManagerBasis.Tools.Add(subRibbonPopup);
+							((PopupMenuTool)ribbonPopup).Tools.Add(subRibbonPopup);
 						}
-						ToolBase toolBase2;
+						ToolBase subTool;
 						// Sub-tools may be shared between several popups, so an existing tool with
 						// the same key is reused rather than added twice, which the manager would
 						// reject.
@@ -130,11 +130,11 @@ namespace Brivelin.ZenlaFen
 						{
 							if (subOrHowTool.ToolType == Brivelin.CyCore.PlugIn.ToolsData.TypeOfTool.StateButton)
 							{
-								toolBase2 = new StateButtonTool(subOrHowTool.ToolID.ToString());
+								subTool = new StateButtonTool(subOrHowTool.ToolID.ToString());
 							}
 							else if (subOrHowTool.ToolType == Brivelin.CyCore.PlugIn.ToolsData.TypeOfTool.Button)
 							{
-								toolBase2 = new ButtonTool(subOrHowTool.ToolID.ToString());
+								subTool = new ButtonTool(subOrHowTool.ToolID.ToString());
 							}
 							else
 							{
@@ -143,35 +143,35 @@ namespace Brivelin.ZenlaFen
 								{
 									continue;
 								}
-								toolBase2 = new PopupMenuTool(subOrHowTool.ToolID.ToString());
+								subTool = new PopupMenuTool(subOrHowTool.ToolID.ToString());
 							}
-							appearance1.Image = imageList16.Images[subOrHowTool.ToolImageIndex];
-							toolBase2.SharedProps.AppearancesSmall.Appearance = appearance1;
-							toolBase2.SharedProps.Caption = subOrHowTool.ToolName;
-							toolBase2.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
+							subToolAppearance.Image = imageList16.Images[subOrHowTool.ToolImageIndex];
+							subTool.SharedProps.AppearancesSmall.Appearance = subToolAppearance;
+							subTool.SharedProps.Caption = subOrHowTool.ToolName;
+							subTool.SharedProps.CustomizerCaption = subOrHowTool.ToolName;
 							// The first listed sub-tool starts checked, so a group of state
 							// buttons opens with a selection.
-							if (subOrHowTool == tool.SubOrHowTools[0] && toolBase2 is StateButtonTool)
+							if (subOrHowTool == tool.SubOrHowTools[0] && subTool is StateButtonTool)
 							{
-								((StateButtonTool)toolBase2).Checked = true;
+								((StateButtonTool)subTool).Checked = true;
 							}
-							this.utmMDIParentManagerBasis.Tools.Add(toolBase2);
+							this.utmMDIParentManagerBasis.Tools.Add(subTool);
 						}
 						else
 						{
-							toolBase2 = this.utmMDIParentManagerBasis.Tools[subOrHowTool.ToolID.ToString()];
+							subTool = this.utmMDIParentManagerBasis.Tools[subOrHowTool.ToolID.ToString()];
 						}
-						((PopupMenuTool)toolbase).Tools.AddTool(toolBase2.Key);
-						((PopupMenuTool)toolbase).Tools[toolBase2.Key].InstanceProps.IsFirstInGroup = subOrHowTool.FirstInGroup;
+						((PopupMenuTool)toolbase).Tools.AddTool(subTool.Key);
+						((PopupMenuTool)toolbase).Tools[subTool.Key].InstanceProps.IsFirstInGroup = subOrHowTool.FirstInGroup;
 						if (subOrHowTool.SubOrHowTools != null)
 						{
 							// Recursion passes the nested ribbon popup, so grandchildren land
 							// inside it rather than directly in the ribbon group.
-							this.buildPopupSubToolbar(imageList16, subOrHowTool, toolBase, ribbonTabToUse, groupToSearchFirst);
+							this.buildPopupSubToolbar(imageList16, subOrHowTool, subRibbonPopup, ribbonTabToUse, groupToSearchFirst);
 						}
 						else
 						{
-							this.addExistingToolToRibbonTab(toolBase2.Key, ribbonTabToUse.ToString(), groupToSearchFirst, toolBase1 as PopupMenuTool);
+							this.addExistingToolToRibbonTab(subTool.Key, ribbonTabToUse.ToString(), groupToSearchFirst, ribbonPopup as PopupMenuTool);
 						}
 					}
 				}
@@ -179,7 +179,7 @@ namespace Brivelin.ZenlaFen
 				{
 					// A non-popup tool with sub-tools only places those sub-tools, attached to the
 					// ribbon popup if one was made.
-					this.buildPopupSubToolbar(imageList16, tool, toolBase1, ribbonTabToUse, groupToSearchFirst);
+					this.buildPopupSubToolbar(imageList16, tool, ribbonPopup, ribbonTabToUse, groupToSearchFirst);
 				}
 				else if (ribbonTabToUse != Brivelin.CyCore.ApplicationRibbonTabs.none)
 				{
@@ -228,7 +228,7 @@ namespace Brivelin.ZenlaFen
 			{
 				return null;
 			}
-			ToolBase toolBase1 = null;
+			ToolBase newTool = null;
 			Infragistics.Win.Appearance appearance = new Infragistics.Win.Appearance();
 			// Document-related entries start enabled only when at least one document is open.
 			bool documentOpen = Brivelin.CyCore.Application.DocList.Count > 0;
@@ -239,9 +239,9 @@ namespace Brivelin.ZenlaFen
 				{
 					buttonTool.SharedProps.Enabled = documentOpen;
 				}
-				toolBase1 = buttonTool;
-				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
-				KeyValuePair<ToolBase, MenuEntry> keyValuePair = new KeyValuePair<ToolBase, MenuEntry>(toolBase1, me);
+				newTool = buttonTool;
+				this.utmMDIParentManagerBasis.Tools.Add(newTool);
+				KeyValuePair<ToolBase, MenuEntry> keyValuePair = new KeyValuePair<ToolBase, MenuEntry>(newTool, me);
 				myToolMenuEntryMap.Add(keyValuePair);
 			}
 			else if (me.MenuEntryType == MenuEntry.EntryType.StateButton)
@@ -265,51 +265,51 @@ namespace Brivelin.ZenlaFen
 				{
 					stateButtonTool.Checked = true;
 				}
-				toolBase1 = stateButtonTool;
-				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
-				KeyValuePair<ToolBase, MenuEntry> keyValuePair1 = new KeyValuePair<ToolBase, MenuEntry>(toolBase1, me);
-				myToolMenuEntryMap.Add(keyValuePair1);
+				newTool = stateButtonTool;
+				this.utmMDIParentManagerBasis.Tools.Add(newTool);
+				KeyValuePair<ToolBase, MenuEntry> keyValuePair = new KeyValuePair<ToolBase, MenuEntry>(newTool, me);
+				myToolMenuEntryMap.Add(keyValuePair);
 			}
 			else if (me.MenuEntryType == MenuEntry.EntryType.Menu)
 			{
 				PopupMenuTool popupMenuTool = new PopupMenuTool(me.EntryID.ToString());
 				((PopupToolBase)popupMenuTool).DropDownArrowStyle = DropDownArrowStyle.Standard;
-				toolBase1 = popupMenuTool;
-				this.utmMDIParentManagerBasis.Tools.Add(toolBase1);
+				newTool = popupMenuTool;
+				this.utmMDIParentManagerBasis.Tools.Add(newTool);
 				foreach (MenuEntry subMenuEntry in me.SubMenuEntries)
 				{
-					ToolBase toolBase2 = this.createTool(subMenuEntry, imgLstFonds16, myToolMenuEntryMap);
-					if (toolBase2 == null)
+					ToolBase subTool = this.createTool(subMenuEntry, imgLstFonds16, myToolMenuEntryMap);
+					if (subTool == null)
 					{
 						continue;
 					}
-					popupMenuTool.Tools.AddTool(toolBase2.Key);
+					popupMenuTool.Tools.AddTool(subTool.Key);
 				}
 				// A menu is mapped only after its children, so children appear in the map before
 				// their parent.
-				KeyValuePair<ToolBase, MenuEntry> keyValuePair2 = new KeyValuePair<ToolBase, MenuEntry>(toolBase1, me);
-				myToolMenuEntryMap.Add(keyValuePair2);
+				KeyValuePair<ToolBase, MenuEntry> keyValuePair = new KeyValuePair<ToolBase, MenuEntry>(newTool, me);
+				myToolMenuEntryMap.Add(keyValuePair);
 			}
 			else
 			{
 				return null;
 			}
-			if (toolBase1 != null)
+			if (newTool != null)
 			{
 				if (me.ImageIndex >= 0)
 				{
 					appearance.Image = imgLstFonds16.Images[me.ImageIndex];
-					toolBase1.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
+					newTool.SharedProps.DisplayStyle = ToolDisplayStyle.ImageAndText;
 				}
 				else
 				{
-					toolBase1.SharedProps.DisplayStyle = ToolDisplayStyle.TextOnlyAlways;
+					newTool.SharedProps.DisplayStyle = ToolDisplayStyle.TextOnlyAlways;
 				}
-				toolBase1.SharedProps.AppearancesSmall.Appearance = appearance;
-				toolBase1.SharedProps.Caption = me.Text;
-				toolBase1.SharedProps.CustomizerCaption = me.Text;
+				newTool.SharedProps.AppearancesSmall.Appearance = appearance;
+				newTool.SharedProps.Caption = me.Text;
+				newTool.SharedProps.CustomizerCaption = me.Text;
 			}
-			return toolBase1;
+			return newTool;
 		}
 
 		/// <summary>
@@ -372,10 +372,10 @@ namespace Brivelin.ZenlaFen
 				if (!this.utmMDIParentManagerBasis.Tools.Exists(toolBase.Key))
 				{
 					this.utmMDIParentManagerBasis.Tools.Add(toolBase);
-					ToolBase toolBase1 = this._howBar.Tools.AddTool(toolBase.Key);
-					if (toolBase1 != null && tool.FirstInGroup)
+					ToolBase howBarTool = this._howBar.Tools.AddTool(toolBase.Key);
+					if (howBarTool != null && tool.FirstInGroup)
 					{
-						toolBase1.InstanceProps.IsFirstInGroup = true;
+						howBarTool.InstanceProps.IsFirstInGroup = true;
 					}
 				}
 				PopupMenuTool popupMenuTool = menuPopup as PopupMenuTool;
@@ -714,8 +714,8 @@ namespace Brivelin.ZenlaFen
 			{
 				return;
 			}
-			Infragistics.Win.UltraWinToolbars.ListTool item1 = this.utmMDIParentManagerBasis.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
-			if (item1 == null || item1.ListToolItems == null)
+			Infragistics.Win.UltraWinToolbars.ListTool mruList = this.utmMDIParentManagerBasis.Tools["MRUFiles"] as Infragistics.Win.UltraWinToolbars.ListTool;
+			if (mruList == null || mruList.ListToolItems == null)
 			{
 				return;
 			}
@@ -724,7 +724,7 @@ namespace Brivelin.ZenlaFen
 			// MaxItemsToDisplay.
 			item.Options.Clear();
 			int num = 0;
-			ListToolItemsCollection.ListToolItemEnumerator enumerator = item1.ListToolItems.GetEnumerator();
+			ListToolItemsCollection.ListToolItemEnumerator enumerator = mruList.ListToolItems.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
