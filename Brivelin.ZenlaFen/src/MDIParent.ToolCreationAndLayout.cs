@@ -273,7 +273,7 @@ namespace Brivelin.ZenlaFen
 			else if (me.MenuEntryType == MenuEntry.EntryType.Menu)
 			{
 				PopupMenuTool popupMenuTool = new PopupMenuTool(me.EntryID.ToString());
-				((PopupToolBase)popupMenuTool).DropDownArrowStyle = DropDownArrowStyle.Standard;
+				popupMenuTool.DropDownArrowStyle = DropDownArrowStyle.Standard;
 				newTool = popupMenuTool;
 				this.utmMDIParentManagerBasis.Tools.Add(newTool);
 				foreach (MenuEntry subMenuEntry in me.SubMenuEntries)
