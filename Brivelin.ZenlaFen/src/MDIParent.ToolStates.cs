@@ -229,10 +229,10 @@ namespace Brivelin.ZenlaFen
 		{
 			// This remembers whether ToolClick was on. It is turned off and back on only in that
 			// case, so a caller that already suppressed events gets them back still suppressed.
-			bool flag = this.utmMDIParentManagerBasis.EventManager.IsEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick);
+			bool toolClickEnabled = this.utmMDIParentManagerBasis.EventManager.IsEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick);
 			try
 			{
-				if (flag)
+				if (toolClickEnabled)
 				{
 					this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, false);
 				}
@@ -269,7 +269,7 @@ namespace Brivelin.ZenlaFen
 			}
 			finally
 			{
-				if (flag)
+				if (toolClickEnabled)
 				{
 					this.utmMDIParentManagerBasis.EventManager.SetEnabled(Infragistics.Win.UltraWinToolbars.ToolbarEventIds.ToolClick, true);
 				}
@@ -432,16 +432,16 @@ namespace Brivelin.ZenlaFen
 				// visited.
 				if (tool is Infragistics.Win.UltraWinToolbars.PopupMenuTool)
 				{
-					bool flag = !includeMenus;
-					if (!flag)
+					bool setMenuItself = !includeMenus;
+					if (!setMenuItself)
 					{
-						bool flag2 = tool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.False;
+						bool isHidden = tool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.False;
 						// The keepHidden rule applies to a menu only when includeMenus is true.
 						// With includeMenus false, the menu itself is always set, even when
 						// hidden. Its children are visited in both cases.
-						flag = !(flag2 & keepHidden);
+						setMenuItself = !(isHidden & keepHidden);
 					}
-					if (flag)
+					if (setMenuItself)
 					{
 						tool.SharedProps.Enabled = enabled;
 						tool.InstanceProps.Visible = (visible ? Infragistics.Win.DefaultableBoolean.True : Infragistics.Win.DefaultableBoolean.False);
