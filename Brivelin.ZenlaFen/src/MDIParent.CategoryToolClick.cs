@@ -417,14 +417,14 @@ namespace Brivelin.ZenlaFen
                         // Tools are looked up by the Guid's default string form, so keys in _whatBar
                         // must be written in that same form. Ids with no matching tool are
                         // skipped.
-                        ToolBase tool1 = this._whatBar.Tools[td.ToolID.ToString()];
-                        if (tool1 != null)
+                        ToolBase whatBarTool = this._whatBar.Tools[td.ToolID.ToString()];
+                        if (whatBarTool != null)
                         {
-                            tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                            tool1.SharedProps.Enabled = true;
+                            whatBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                            whatBarTool.SharedProps.Enabled = true;
                             // Each tool that is shown is recorded so that the next category click
                             // can hide it again.
-                            this.m_shownWhatTools.Add(tool1);
+                            this.m_shownWhatTools.Add(whatBarTool);
                         }
                     }
                 }
@@ -604,14 +604,14 @@ namespace Brivelin.ZenlaFen
                             {
                                 if (td != null && !td.IsHiddenByDefault)
                                 {
-                                    ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                    if (tool1 != null)
+                                    ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                    if (howBarTool != null)
                                     {
-                                        tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                        tool1.SharedProps.Enabled = true;
+                                        howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                        howBarTool.SharedProps.Enabled = true;
                                         // m_shownHowTools collects the children shown, which parallels how m_shownWhatTools
                                         // holds the category tools.
-                                        this.m_shownHowTools.Add(tool1);
+                                        this.m_shownHowTools.Add(howBarTool);
                                     }
                                 }
                             }
@@ -724,12 +724,12 @@ namespace Brivelin.ZenlaFen
                                     {
                                         if (td != null && !td.IsHiddenByDefault)
                                         {
-                                            ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                            if (tool1 != null)
+                                            ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                            if (howBarTool != null)
                                             {
-                                                tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                                tool1.SharedProps.Enabled = true;
-                                                this.m_shownHowTools.Add(tool1);
+                                                howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                                howBarTool.SharedProps.Enabled = true;
+                                                this.m_shownHowTools.Add(howBarTool);
                                             }
                                         }
                                     }
@@ -822,12 +822,12 @@ namespace Brivelin.ZenlaFen
                                     // _howBar are skipped.
                                     if (this._howBar.Tools.Exists(td.ToolID.ToString()))
                                     {
-                                        ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                        if (tool1 != null)
+                                        ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                        if (howBarTool != null)
                                         {
-                                            tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                            tool1.SharedProps.Enabled = true;
-                                            this.m_shownHowTools.Add(tool1);
+                                            howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                            howBarTool.SharedProps.Enabled = true;
+                                            this.m_shownHowTools.Add(howBarTool);
                                         }
                                     }
                                 }

@@ -471,14 +471,14 @@ namespace Brivelin.ZenlaFen {
                 // reset all modification How buttons
                 this.CELSIUSToolsThatAreVisibleBasedOnTheUserLevel();
 
-                foreach (var tool1 in this._howBar.Tools) {
+                foreach (var howBarTool in this._howBar.Tools) {
                     // Only the first tool keyed "SelectHow1" is shown, checked and added to
                     // this.m_shownHowTools. The cast assumes it is a StateButtonTool.
-                    if (tool1.Key == "SelectHow1") {
-                        tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                        tool1.SharedProps.Enabled = true;
-                        this.m_shownHowTools.Add(tool1);
-                        ((StateButtonTool) tool1).Checked = true;
+                    if (howBarTool.Key == "SelectHow1") {
+                        howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                        howBarTool.SharedProps.Enabled = true;
+                        this.m_shownHowTools.Add(howBarTool);
+                        ((StateButtonTool) howBarTool).Checked = true;
                         break;
                     }
                 }
