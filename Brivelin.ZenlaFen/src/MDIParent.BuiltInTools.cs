@@ -225,18 +225,18 @@ private void HandleToolClick(
 		case "StatusBar":
 			// The status bar follows the tool's Checked state, which the toolbar has already
 			// switched.
-			StateButtonTool tool2 = item as StateButtonTool;
-			if (tool2 == null) break;
+			StateButtonTool statusBarButton = item as StateButtonTool;
+			if (statusBarButton == null) break;
 			if (mouseButton == MouseButtons.Left)
-				_statusBar.Visible = tool2.Checked;
+				_statusBar.Visible = statusBarButton.Checked;
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "ToolTips":
-			StateButtonTool tool3 = item as StateButtonTool;
-			if (tool3 == null) break;
+			StateButtonTool toolTipsButton = item as StateButtonTool;
+			if (toolTipsButton == null) break;
 			if (mouseButton == MouseButtons.Left)
-				m_tooltipsEnabled = tool3.Checked;
+				m_tooltipsEnabled = toolTipsButton.Checked;
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
@@ -244,42 +244,42 @@ private void HandleToolClick(
 			// Zooming to a rectangle needs both a view and a document. The tool is pushed onto the
 			// document's tool stack.
 			if (mouseButton != MouseButtons.Left || view == null || document == null) break;
-			ToolRectZoom tool4 = new ToolRectZoom(document, view.ActiveFoil);
-			document.ToolStack.Push(tool4, true);
+			ToolRectZoom rectZoomTool = new ToolRectZoom(document, view.ActiveFoil);
+			document.ToolStack.Push(rectZoomTool, true);
 			break;
 
 		case "ZoomIn":
 			if (view == null) break;
-			Brivelin.CyCore.IViewMapGeo viewMap2 = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
-			if (viewMap2 == null) break;
+			Brivelin.CyCore.IViewMapGeo zoomInMap = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
+			if (zoomInMap == null) break;
 			if (mouseButton == MouseButtons.Left)
-				viewMap2.ZoomIn();
+				zoomInMap.ZoomIn();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "ZoomOut":
 			if (view == null) break;
-			Brivelin.CyCore.IViewMapGeo viewMap3 = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
-			if (viewMap3 == null) break;
+			Brivelin.CyCore.IViewMapGeo zoomOutMap = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
+			if (zoomOutMap == null) break;
 			if (mouseButton == MouseButtons.Left)
-				viewMap3.ZoomOut();
+				zoomOutMap.ZoomOut();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		case "ZoomAll":
 			if (view == null) break;
-			Brivelin.CyCore.IViewMapGeo viewMap4 = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
-			if (viewMap4 == null) break;
+			Brivelin.CyCore.IViewMapGeo zoomAllMap = view.ViewMap as Brivelin.CyCore.IViewMapGeo;
+			if (zoomAllMap == null) break;
 			if (mouseButton == MouseButtons.Left)
-				viewMap4.ZoomAll();
+				zoomAllMap.ZoomAll();
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
 
 		// Refreshing uses the application's active view, not the active MDI child.
 		case "RefreshView":
-			Brivelin.CyCore.IView view2 = Brivelin.CyCore.Application.ActiveView;
-			if (view2 == null || view2.ViewMap == null) break;
-			view2.ViewMap.UpdateView(ViewUpdateReason.RefreshView, null);
+			Brivelin.CyCore.IView activeView = Brivelin.CyCore.Application.ActiveView;
+			if (activeView == null || activeView.ViewMap == null) break;
+			activeView.ViewMap.UpdateView(ViewUpdateReason.RefreshView, null);
 			break;
 
 		// ShowCommon is set before the dialog opens and chooses between the common and the
@@ -321,9 +321,9 @@ private void HandleToolClick(
 				// matches the setting even if the two were out of step before.
 				Brivelin.CyCore.Application.Settings.Grid.Enabled = !Brivelin.CyCore.Application.Settings.Grid.Enabled;
 				Brivelin.CyCore.Application.Settings.Grid.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings, null);
-				StateButtonTool tool5 = this.utmMDIParentManagerBasis.Tools["Grid"] as StateButtonTool;
-				if (tool5 == null) break;
-				tool5.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
+				StateButtonTool gridButton = this.utmMDIParentManagerBasis.Tools["Grid"] as StateButtonTool;
+				if (gridButton == null) break;
+				gridButton.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -339,9 +339,9 @@ private void HandleToolClick(
 				// Unlike the grid, snapping raises no Changed event. Only the setting and the
 				// button state change.
 				Brivelin.CyCore.Application.Settings.Snap.Enabled = !Brivelin.CyCore.Application.Settings.Snap.Enabled;
-				StateButtonTool tool6 = this.utmMDIParentManagerBasis.Tools["Snap"] as StateButtonTool;
-				if (tool6 == null) break;
-				tool6.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
+				StateButtonTool snapButton = this.utmMDIParentManagerBasis.Tools["Snap"] as StateButtonTool;
+				if (snapButton == null) break;
+				snapButton.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -356,9 +356,9 @@ private void HandleToolClick(
 			if (mouseButton == MouseButtons.Left)
 			{
 				Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled = !Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
-				StateButtonTool tool7 = this.utmMDIParentManagerBasis.Tools["SnapOnObjects"] as StateButtonTool;
-				if (tool7 == null) break;
-				tool7.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
+				StateButtonTool snapOnObjectsButton = this.utmMDIParentManagerBasis.Tools["SnapOnObjects"] as StateButtonTool;
+				if (snapOnObjectsButton == null) break;
+				snapOnObjectsButton.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -373,9 +373,9 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.Common.ShowLineWidth = !Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 				Brivelin.CyCore.Application.Settings.Common.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings.Common, null);
-				StateButtonTool tool8 = this.utmMDIParentManagerBasis.Tools["ShowLineWidth"] as StateButtonTool;
-				if (tool8 == null) break;
-				tool8.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
+				StateButtonTool lineWidthButton = this.utmMDIParentManagerBasis.Tools["ShowLineWidth"] as StateButtonTool;
+				if (lineWidthButton == null) break;
+				lineWidthButton.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -385,9 +385,9 @@ private void HandleToolClick(
 			{
 				Brivelin.CyCore.Application.Settings.Common.ShowGuides = !Brivelin.CyCore.Application.Settings.Common.ShowGuides;
 				Brivelin.CyCore.Application.Settings.Common.InvokeEvent(DialogDataEventType.Changed, Brivelin.CyCore.Application.Settings.Common, null);
-				StateButtonTool tool9 = this.utmMDIParentManagerBasis.Tools["ShowGuides"] as StateButtonTool;
-				if (tool9 == null) break;
-				tool9.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
+				StateButtonTool showGuidesButton = this.utmMDIParentManagerBasis.Tools["ShowGuides"] as StateButtonTool;
+				if (showGuidesButton == null) break;
+				showGuidesButton.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -414,12 +414,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item3 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase sectionHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item3.Key == "SectionViewHow1")
+						if (sectionHowTool.Key == "SectionViewHow1")
 						{
-							item3.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item3);
+							sectionHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(sectionHowTool);
 						}
 					}
 				}
@@ -459,9 +459,9 @@ private void HandleToolClick(
 		case "TabbedMDI":
 			if (mouseButton == MouseButtons.Left)
 			{
-				StateButtonTool tool10 = item as StateButtonTool;
-				if (tool10 == null) break;
-				setTabbedMdiManagerState(tool10.Checked);
+				StateButtonTool tabbedMdiButton = item as StateButtonTool;
+				if (tabbedMdiButton == null) break;
+				setTabbedMdiManagerState(tabbedMdiButton.Checked);
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -517,9 +517,9 @@ private void HandleToolClick(
 				process.StartInfo.FileName = VersionResources.TrainingVideosUrl;
 				process.Start();
 			}
-			catch (System.Exception exc1)
+			catch (System.Exception exc)
 			{
-				Logging.Log(null, exc1);
+				Logging.Log(null, exc);
 			}
 			break;
 
@@ -541,14 +541,14 @@ private void HandleToolClick(
 					ResetToolStack();
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item21 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase selectHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item21.Key == "SelectHow1")
+						if (selectHowTool.Key == "SelectHow1")
 						{
-							item21.InstanceProps.Visible = DefaultableBoolean.True;
-							item21.SharedProps.Enabled = true;
-							tempModeTools.Add(item21);
-							((StateButtonTool)item21).Checked = true;
+							selectHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							selectHowTool.SharedProps.Enabled = true;
+							tempModeTools.Add(selectHowTool);
+							((StateButtonTool)selectHowTool).Checked = true;
 							break;
 						}
 					}
@@ -582,33 +582,33 @@ private void HandleToolClick(
 		// popup re-runs that kind's case. A right click passes the checked child's key to the
 		// guides context handler.
 		case "Guides":
-			PopupMenuTool tool11 = item as PopupMenuTool;
-			if (tool11 == null) break;
-			foreach (ToolBase item4 in tool11.Tools)
+			PopupMenuTool guidesPopup = item as PopupMenuTool;
+			if (guidesPopup == null) break;
+			foreach (ToolBase guideKind in guidesPopup.Tools)
 			{
-				if (item4 is StateButtonTool && ((StateButtonTool)item4).Checked)
+				if (guideKind is StateButtonTool && ((StateButtonTool)guideKind).Checked)
 				{
 					if (mouseButton == MouseButtons.Left)
 					{
 						// The family sections keep the child key set here as sHowPrefix instead of
 						// the popup key "Guides"; "GuideRange" jumps to the "GuideLine" section.
-						sHowPrefix = item4.Key;
-						if (item4.Key == "GuideLine")
+						sHowPrefix = guideKind.Key;
+						if (guideKind.Key == "GuideLine")
 							goto case "GuideLine";
-						else if (item4.Key == "GuideRange")
+						else if (guideKind.Key == "GuideRange")
 							goto case "GuideLine";
-						else if (item4.Key == "GuideRect")
+						else if (guideKind.Key == "GuideRect")
 							goto case "GuideRect";
-						else if (item4.Key == "GuideCircle")
+						else if (guideKind.Key == "GuideCircle")
 							goto case "GuideCircle";
-						else if (item4.Key == "GuideEllipse")
+						else if (guideKind.Key == "GuideEllipse")
 							goto case "GuideEllipse";
-						else if (item4.Key == "GuideLine3D")
+						else if (guideKind.Key == "GuideLine3D")
 							goto case "GuideLine3D";
 					}
 					else if (mouseButton == MouseButtons.Right)
 					{
-						Brivelin.CyCore.Guides.Guides.OnGuidesRightClick(view, item4.Key);
+						Brivelin.CyCore.Guides.Guides.OnGuidesRightClick(view, guideKind.Key);
 					}
 				}
 			}
@@ -630,12 +630,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item5 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase guideHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item5.Key == "GuideHow1" || item5.Key == "GuideHow2" || item5.Key == "GuideHow3" || item5.Key == "GuideHow4" || item5.Key == "GuideHow5" || item5.Key == "GuideHow6" || item5.Key == "GuideHow7" || item5.Key == "GuideHow8")
+						if (guideHowTool.Key == "GuideHow1" || guideHowTool.Key == "GuideHow2" || guideHowTool.Key == "GuideHow3" || guideHowTool.Key == "GuideHow4" || guideHowTool.Key == "GuideHow5" || guideHowTool.Key == "GuideHow6" || guideHowTool.Key == "GuideHow7" || guideHowTool.Key == "GuideHow8")
 						{
-							item5.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item5);
+							guideHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(guideHowTool);
 						}
 					}
 				}
@@ -653,24 +653,24 @@ private void HandleToolClick(
 				// checked, nothing starts and the click only reveals the options.
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool21 = obj as StateButtonTool;
-					if (tool21 == null || !tool21.Checked)
+					StateButtonTool checkedGuideHow = obj as StateButtonTool;
+					if (checkedGuideHow == null || !checkedGuideHow.Checked)
 						continue;
-					if (tool21.Key == "GuideHow1")
+					if (checkedGuideHow.Key == "GuideHow1")
 						goto case "GuideHow1";
-					else if (tool21.Key == "GuideHow2")
+					else if (checkedGuideHow.Key == "GuideHow2")
 						goto case "GuideHow2";
-					else if (tool21.Key == "GuideHow3")
+					else if (checkedGuideHow.Key == "GuideHow3")
 						goto case "GuideHow3";
-					else if (tool21.Key == "GuideHow4")
+					else if (checkedGuideHow.Key == "GuideHow4")
 						goto case "GuideHow4";
-					else if (tool21.Key == "GuideHow5")
+					else if (checkedGuideHow.Key == "GuideHow5")
 						goto case "GuideHow5";
-					else if (tool21.Key == "GuideHow6")
+					else if (checkedGuideHow.Key == "GuideHow6")
 						goto case "GuideHow6";
-					else if (tool21.Key == "GuideHow7")
+					else if (checkedGuideHow.Key == "GuideHow7")
 						goto case "GuideHow7";
-					else if (tool21.Key == "GuideHow8")
+					else if (checkedGuideHow.Key == "GuideHow8")
 						goto case "GuideHow8";
 				}
 			}
@@ -783,11 +783,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item6 = this.utmMDIParentManagerBasis.Tools["GuideRectHow1"];
-					if (item6 != null)
+					ToolBase guideRectHow = this.utmMDIParentManagerBasis.Tools["GuideRectHow1"];
+					if (guideRectHow != null)
 					{
-						item6.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item6);
+						guideRectHow.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(guideRectHow);
 					}
 				}
 				catch (System.Exception exc)
@@ -823,12 +823,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item7 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase guideCircleHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item7.Key == "GuideCircleHow1" || item7.Key == "GuideCircleHow2" || item7.Key == "GuideCircleHow3" || item7.Key == "GuideCircleHow4" || item7.Key == "GuideCircleHow5" || item7.Key == "GuideCircleHow6")
+						if (guideCircleHowTool.Key == "GuideCircleHow1" || guideCircleHowTool.Key == "GuideCircleHow2" || guideCircleHowTool.Key == "GuideCircleHow3" || guideCircleHowTool.Key == "GuideCircleHow4" || guideCircleHowTool.Key == "GuideCircleHow5" || guideCircleHowTool.Key == "GuideCircleHow6")
 						{
-							item7.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item7);
+							guideCircleHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(guideCircleHowTool);
 						}
 					}
 				}
@@ -843,20 +843,20 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool30 = obj as StateButtonTool;
-					if (tool30 == null || !tool30.Checked)
+					StateButtonTool checkedGuideCircleHow = obj as StateButtonTool;
+					if (checkedGuideCircleHow == null || !checkedGuideCircleHow.Checked)
 						continue;
-					if (tool30.Key == ("GuideCircleHow1"))
+					if (checkedGuideCircleHow.Key == ("GuideCircleHow1"))
 						goto case "GuideCircleHow1";
-					else if (tool30.Key == ("GuideCircleHow2"))
+					else if (checkedGuideCircleHow.Key == ("GuideCircleHow2"))
 						goto case "GuideCircleHow2";
-					else if (tool30.Key == ("GuideCircleHow3"))
+					else if (checkedGuideCircleHow.Key == ("GuideCircleHow3"))
 						goto case "GuideCircleHow3";
-					else if (tool30.Key == ("GuideCircleHow4"))
+					else if (checkedGuideCircleHow.Key == ("GuideCircleHow4"))
 						goto case "GuideCircleHow4";
-					else if (tool30.Key == ("GuideCircleHow5"))
+					else if (checkedGuideCircleHow.Key == ("GuideCircleHow5"))
 						goto case "GuideCircleHow5";
-					else if (tool30.Key == ("GuideCircleHow6"))
+					else if (checkedGuideCircleHow.Key == ("GuideCircleHow6"))
 						goto case "GuideCircleHow6";
 				}
 			}
@@ -915,12 +915,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item8 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase guideEllipseHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item8.Key == "GuideEllipseHow1" || item8.Key == "GuideEllipseHow2" || item8.Key == "GuideEllipseHow3")
+						if (guideEllipseHowTool.Key == "GuideEllipseHow1" || guideEllipseHowTool.Key == "GuideEllipseHow2" || guideEllipseHowTool.Key == "GuideEllipseHow3")
 						{
-							item8.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item8);
+							guideEllipseHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(guideEllipseHowTool);
 						}
 					}
 				}
@@ -935,14 +935,14 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool34 = obj as StateButtonTool;
-					if (tool34 == null || !tool34.Checked)
+					StateButtonTool checkedGuideEllipseHow = obj as StateButtonTool;
+					if (checkedGuideEllipseHow == null || !checkedGuideEllipseHow.Checked)
 						continue;
-					if (tool34.Key == ("GuideEllipseHow1"))
+					if (checkedGuideEllipseHow.Key == ("GuideEllipseHow1"))
 						goto case "GuideEllipseHow1";
-					else if (tool34.Key == ("GuideEllipseHow2"))
+					else if (checkedGuideEllipseHow.Key == ("GuideEllipseHow2"))
 						goto case "GuideEllipseHow2";
-					else if (tool34.Key == ("GuideEllipseHow3"))
+					else if (checkedGuideEllipseHow.Key == ("GuideEllipseHow3"))
 						goto case "GuideEllipseHow3";
 				}
 			}
@@ -980,12 +980,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item9 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase guide3DHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item9.Key == "Guide3DHow1" || item9.Key == "Guide3DHow2" || item9.Key == "Guide3DHow3" || item9.Key == "Guide3DHow4" || item9.Key == "Guide3DHow5" || item9.Key == "Guide3DHow6" || item9.Key == "Guide3DHow7" || item9.Key == "Guide3DHow8" || item9.Key == "Guide3DHow9" || item9.Key == "Guide3DHow10" || item9.Key == "Guide3DHow11" || item9.Key == "Guide3DHow12")
+						if (guide3DHowTool.Key == "Guide3DHow1" || guide3DHowTool.Key == "Guide3DHow2" || guide3DHowTool.Key == "Guide3DHow3" || guide3DHowTool.Key == "Guide3DHow4" || guide3DHowTool.Key == "Guide3DHow5" || guide3DHowTool.Key == "Guide3DHow6" || guide3DHowTool.Key == "Guide3DHow7" || guide3DHowTool.Key == "Guide3DHow8" || guide3DHowTool.Key == "Guide3DHow9" || guide3DHowTool.Key == "Guide3DHow10" || guide3DHowTool.Key == "Guide3DHow11" || guide3DHowTool.Key == "Guide3DHow12")
 						{
-							item9.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item9);
+							guide3DHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(guide3DHowTool);
 						}
 					}
 				}
@@ -1000,32 +1000,32 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool39 = obj as StateButtonTool;
-					if (tool39 == null || !tool39.Checked)
+					StateButtonTool checkedGuide3DHow = obj as StateButtonTool;
+					if (checkedGuide3DHow == null || !checkedGuide3DHow.Checked)
 						continue;
-					if (tool39.Key == "Guide3DHow1")
+					if (checkedGuide3DHow.Key == "Guide3DHow1")
 						goto case "Guide3DHow1";
-					else if (tool39.Key == "Guide3DHow2")
+					else if (checkedGuide3DHow.Key == "Guide3DHow2")
 						goto case "Guide3DHow2";
-					else if (tool39.Key == "Guide3DHow3")
+					else if (checkedGuide3DHow.Key == "Guide3DHow3")
 						goto case "Guide3DHow3";
-					else if (tool39.Key == "Guide3DHow4")
+					else if (checkedGuide3DHow.Key == "Guide3DHow4")
 						goto case "Guide3DHow4";
-					else if (tool39.Key == "Guide3DHow5")
+					else if (checkedGuide3DHow.Key == "Guide3DHow5")
 						goto case "Guide3DHow5";
-					else if (tool39.Key == "Guide3DHow6")
+					else if (checkedGuide3DHow.Key == "Guide3DHow6")
 						goto case "Guide3DHow6";
-					else if (tool39.Key == "Guide3DHow7")
+					else if (checkedGuide3DHow.Key == "Guide3DHow7")
 						goto case "Guide3DHow7";
-					else if (tool39.Key == "Guide3DHow8")
+					else if (checkedGuide3DHow.Key == "Guide3DHow8")
 						goto case "Guide3DHow8";
-					else if (tool39.Key == "Guide3DHow9")
+					else if (checkedGuide3DHow.Key == "Guide3DHow9")
 						goto case "Guide3DHow9";
-					else if (tool39.Key == "Guide3DHow10")
+					else if (checkedGuide3DHow.Key == "Guide3DHow10")
 						goto case "Guide3DHow10";
-					else if (tool39.Key == "Guide3DHow11")
+					else if (checkedGuide3DHow.Key == "Guide3DHow11")
 						goto case "Guide3DHow11";
-					else if (tool39.Key == "Guide3DHow12")
+					else if (checkedGuide3DHow.Key == "Guide3DHow12")
 						goto case "Guide3DHow12";
 				}
 			}
@@ -1130,12 +1130,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item10 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase measuringHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item10.Key == "MeasuringDistance" || item10.Key == "MeasuringLinePoint" || item10.Key == "MeasuringDistancePolygon" || item10.Key == "MeasuringAngle" || item10.Key == "MeasuringDistancePolygonText")
+						if (measuringHowTool.Key == "MeasuringDistance" || measuringHowTool.Key == "MeasuringLinePoint" || measuringHowTool.Key == "MeasuringDistancePolygon" || measuringHowTool.Key == "MeasuringAngle" || measuringHowTool.Key == "MeasuringDistancePolygonText")
 						{
-							item10.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item10);
+							measuringHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(measuringHowTool);
 						}
 					}
 				}
@@ -1150,18 +1150,18 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool53 = obj as StateButtonTool;
-					if (tool53 == null || !tool53.Checked)
+					StateButtonTool checkedMeasuringHow = obj as StateButtonTool;
+					if (checkedMeasuringHow == null || !checkedMeasuringHow.Checked)
 						continue;
-					if (tool53.Key == "MeasuringDistance")
+					if (checkedMeasuringHow.Key == "MeasuringDistance")
 						goto case "MeasuringDistance";
-					else if (tool53.Key == "MeasuringLinePoint")
+					else if (checkedMeasuringHow.Key == "MeasuringLinePoint")
 						goto case "MeasuringLinePoint";
-					else if (tool53.Key == "MeasuringDistancePolygon")
+					else if (checkedMeasuringHow.Key == "MeasuringDistancePolygon")
 						goto case "MeasuringDistancePolygon";
-					else if (tool53.Key == "MeasuringDistancePolygonText")
+					else if (checkedMeasuringHow.Key == "MeasuringDistancePolygonText")
 						goto case "MeasuringDistancePolygonText";
-					else if (tool53.Key == "MeasuringAngle")
+					else if (checkedMeasuringHow.Key == "MeasuringAngle")
 						goto case "MeasuringAngle";
 				}
 			}
@@ -1215,24 +1215,24 @@ private void HandleToolClick(
 		// This is a popup that replays the checked measurement kind. The chosen case then checks
 		// mouseButton itself, so left and right clicks both reach the child's own logic.
 		case "Measurement":
-			PopupMenuTool tool12 = item as PopupMenuTool;
-			if (tool12 == null) break;
-			foreach (ToolBase item11 in tool12.Tools)
+			PopupMenuTool measurementPopup = item as PopupMenuTool;
+			if (measurementPopup == null) break;
+			foreach (ToolBase measurementKind in measurementPopup.Tools)
 			{
-				StateButtonTool tool13 = item11 as StateButtonTool;
-				if (tool13 != null && tool13.Checked)
+				StateButtonTool measurementKindButton = measurementKind as StateButtonTool;
+				if (measurementKindButton != null && measurementKindButton.Checked)
 				{
-					if (item11.Key == "SingleMeasurement")
+					if (measurementKind.Key == "SingleMeasurement")
 						goto case "SingleMeasurement";
-					else if (item11.Key == "MultiMeasurement")
+					else if (measurementKind.Key == "MultiMeasurement")
 						goto case "MultiMeasurement";
-					else if (item11.Key == "MeasurementHeight1")
+					else if (measurementKind.Key == "MeasurementHeight1")
 						goto case "MeasurementHeight1";
-					else if (item11.Key == "MeasurementHeight2")
+					else if (measurementKind.Key == "MeasurementHeight2")
 						goto case "MeasurementHeight2";
-					else if (item11.Key == "CumulativeMeasurement")
+					else if (measurementKind.Key == "CumulativeMeasurement")
 						goto case "CumulativeMeasurement";
-					else if (item11.Key == "AngleMeasurement")
+					else if (measurementKind.Key == "AngleMeasurement")
 						goto case "AngleMeasurement";
 				}
 			}
@@ -1246,11 +1246,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item12 = this.utmMDIParentManagerBasis.Tools["AngleMeasurementHow1"];
-					if (item12 != null)
+					ToolBase angleMeasurementHow = this.utmMDIParentManagerBasis.Tools["AngleMeasurementHow1"];
+					if (angleMeasurementHow != null)
 					{
-						item12.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item12);
+						angleMeasurementHow.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(angleMeasurementHow);
 					}
 				}
 				catch (System.Exception exc)
@@ -1281,12 +1281,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item13 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase singleMeasurementHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item13.Key == "SingleMeasurementHow1" || item13.Key == "SingleMeasurementHow2" || item13.Key == "SingleMeasurementHow3" || item13.Key == "SingleMeasurementHow4" || item13.Key == "SingleMeasurementHow5")
+						if (singleMeasurementHowTool.Key == "SingleMeasurementHow1" || singleMeasurementHowTool.Key == "SingleMeasurementHow2" || singleMeasurementHowTool.Key == "SingleMeasurementHow3" || singleMeasurementHowTool.Key == "SingleMeasurementHow4" || singleMeasurementHowTool.Key == "SingleMeasurementHow5")
 						{
-							item13.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item13);
+							singleMeasurementHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(singleMeasurementHowTool);
 						}
 					}
 				}
@@ -1301,18 +1301,18 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool65 = obj as StateButtonTool;
-					if (tool65 == null || !tool65.Checked)
+					StateButtonTool checkedSingleMeasurementHow = obj as StateButtonTool;
+					if (checkedSingleMeasurementHow == null || !checkedSingleMeasurementHow.Checked)
 						continue;
-					if (tool65.Key == "SingleMeasurementHow1")
+					if (checkedSingleMeasurementHow.Key == "SingleMeasurementHow1")
 						goto case "SingleMeasurementHow1";
-					else if (tool65.Key == "SingleMeasurementHow2")
+					else if (checkedSingleMeasurementHow.Key == "SingleMeasurementHow2")
 						goto case "SingleMeasurementHow2";
-					else if (tool65.Key == "SingleMeasurementHow3")
+					else if (checkedSingleMeasurementHow.Key == "SingleMeasurementHow3")
 						goto case "SingleMeasurementHow3";
-					else if (tool65.Key == "SingleMeasurementHow4")
+					else if (checkedSingleMeasurementHow.Key == "SingleMeasurementHow4")
 						goto case "SingleMeasurementHow4";
-					else if (tool65.Key == "SingleMeasurementHow5")
+					else if (checkedSingleMeasurementHow.Key == "SingleMeasurementHow5")
 						goto case "SingleMeasurementHow5";
 				}
 			}
@@ -1331,12 +1331,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item14 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase multiMeasurementHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item14.Key == "MultiMeasurementHow1" || item14.Key == "MultiMeasurementHow2" || item14.Key == "MultiMeasurementHow3")
+						if (multiMeasurementHowTool.Key == "MultiMeasurementHow1" || multiMeasurementHowTool.Key == "MultiMeasurementHow2" || multiMeasurementHowTool.Key == "MultiMeasurementHow3")
 						{
-							item14.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item14);
+							multiMeasurementHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(multiMeasurementHowTool);
 						}
 					}
 				}
@@ -1351,14 +1351,14 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool70 = obj as StateButtonTool;
-					if (tool70 == null || !tool70.Checked)
+					StateButtonTool checkedMultiMeasurementHow = obj as StateButtonTool;
+					if (checkedMultiMeasurementHow == null || !checkedMultiMeasurementHow.Checked)
 						continue;
-					if (tool70.Key == "MultiMeasurementHow1")
+					if (checkedMultiMeasurementHow.Key == "MultiMeasurementHow1")
 						goto case "MultiMeasurementHow1";
-					else if (tool70.Key == "MultiMeasurementHow2")
+					else if (checkedMultiMeasurementHow.Key == "MultiMeasurementHow2")
 						goto case "MultiMeasurementHow2";
-					else if (tool70.Key == "MultiMeasurementHow3")
+					else if (checkedMultiMeasurementHow.Key == "MultiMeasurementHow3")
 						goto case "MultiMeasurementHow3";
 				}
 			}
@@ -1376,11 +1376,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item15 = this.utmMDIParentManagerBasis.Tools["MeasurementHeight1How1"];
-					if (item15 != null)
+					ToolBase measurementHeight1How = this.utmMDIParentManagerBasis.Tools["MeasurementHeight1How1"];
+					if (measurementHeight1How != null)
 					{
-						item15.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item15);
+						measurementHeight1How.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(measurementHeight1How);
 					}
 				}
 				catch (System.Exception exc)
@@ -1407,11 +1407,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item16 = this.utmMDIParentManagerBasis.Tools["MeasurementHeight2How1"];
-					if (item16 != null)
+					ToolBase measurementHeight2How = this.utmMDIParentManagerBasis.Tools["MeasurementHeight2How1"];
+					if (measurementHeight2How != null)
 					{
-						item16.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item16);
+						measurementHeight2How.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(measurementHeight2How);
 					}
 				}
 				catch (System.Exception exc)
@@ -1439,12 +1439,12 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					foreach (ToolBase item17 in this.utmMDIParentManagerBasis.Tools)
+					foreach (ToolBase cumulativeMeasurementHowTool in this.utmMDIParentManagerBasis.Tools)
 					{
-						if (item17.Key == "CumulativeMeasurementHow1" || item17.Key == "CumulativeMeasurementHow2")
+						if (cumulativeMeasurementHowTool.Key == "CumulativeMeasurementHow1" || cumulativeMeasurementHowTool.Key == "CumulativeMeasurementHow2")
 						{
-							item17.InstanceProps.Visible = DefaultableBoolean.True;
-							tempModeTools.Add(item17);
+							cumulativeMeasurementHowTool.InstanceProps.Visible = DefaultableBoolean.True;
+							tempModeTools.Add(cumulativeMeasurementHowTool);
 						}
 					}
 				}
@@ -1459,12 +1459,12 @@ private void HandleToolClick(
 
 				foreach (object obj in tempModeTools)
 				{
-					StateButtonTool tool77 = obj as StateButtonTool;
-					if (tool77 == null || !tool77.Checked)
+					StateButtonTool checkedCumulativeMeasurementHow = obj as StateButtonTool;
+					if (checkedCumulativeMeasurementHow == null || !checkedCumulativeMeasurementHow.Checked)
 						continue;
-					if (tool77.Key == "CumulativeMeasurementHow1")
+					if (checkedCumulativeMeasurementHow.Key == "CumulativeMeasurementHow1")
 						goto case "CumulativeMeasurementHow1";
-					else if (tool77.Key == "CumulativeMeasurementHow2")
+					else if (checkedCumulativeMeasurementHow.Key == "CumulativeMeasurementHow2")
 						goto case "CumulativeMeasurementHow2";
 				}
 			}
@@ -1581,16 +1581,16 @@ private void HandleToolClick(
 			break;
 
 		case "Text":
-			PopupMenuTool tool14 = item as PopupMenuTool;
-			if (tool14 == null) break;
-			foreach (ToolBase item18 in tool14.Tools)
+			PopupMenuTool textPopup = item as PopupMenuTool;
+			if (textPopup == null) break;
+			foreach (ToolBase textKind in textPopup.Tools)
 			{
-				StateButtonTool tool15 = item18 as StateButtonTool;
-				if (tool15 != null && tool15.Checked)
+				StateButtonTool textKindButton = textKind as StateButtonTool;
+				if (textKindButton != null && textKindButton.Checked)
 				{
-					if (item18.Key == "TextTool")
+					if (textKind.Key == "TextTool")
 						goto case "TextTool";
-					else if (item18.Key == "TextLabelTool")
+					else if (textKind.Key == "TextLabelTool")
 						goto case "TextLabelTool";
 				}
 			}
@@ -1604,11 +1604,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item19 = this.utmMDIParentManagerBasis.Tools["TextHow1"];
-					if (item19 != null)
+					ToolBase textHow = this.utmMDIParentManagerBasis.Tools["TextHow1"];
+					if (textHow != null)
 					{
-						item19.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item19);
+						textHow.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(textHow);
 					}
 				}
 				catch (System.Exception exc)
@@ -1642,11 +1642,11 @@ private void HandleToolClick(
 				{
 					suspendUpdate = this.BeginUpdateAndDisableToolClickEvent();
 					ResetModeTools();
-					ToolBase item20 = this.utmMDIParentManagerBasis.Tools["TextLabelHowLine"];
-					if (item20 != null)
+					ToolBase textLabelHow = this.utmMDIParentManagerBasis.Tools["TextLabelHowLine"];
+					if (textLabelHow != null)
 					{
-						item20.InstanceProps.Visible = DefaultableBoolean.True;
-						tempModeTools.Add(item20);
+						textLabelHow.InstanceProps.Visible = DefaultableBoolean.True;
+						tempModeTools.Add(textLabelHow);
 					}
 				}
 				catch (System.Exception exc)
@@ -2015,11 +2015,11 @@ private void HandleToolClick(
 			if (viewMapOrtho == null) break;
 			if (mouseButton == MouseButtons.Left)
 			{
-				StateButtonTool tool18 = item as StateButtonTool;
-				if (tool18 == null) break;
+				StateButtonTool viewOrthoButton = item as StateButtonTool;
+				if (viewOrthoButton == null) break;
 				// The view is set to the tool's Checked value rather than toggled. This assumes
 				// the toolbar has already flipped the state before this handler runs.
-				viewMapOrtho.IsOrtho = tool18.Checked;
+				viewMapOrtho.IsOrtho = viewOrthoButton.Checked;
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
@@ -2031,12 +2031,12 @@ private void HandleToolClick(
 			if (viewMapInternal == null) break;
 			if (mouseButton == MouseButtons.Left)
 			{
-				StateButtonTool tool55 = item as StateButtonTool;
-				if (tool55 == null) break;
+				StateButtonTool internalLightsButton = item as StateButtonTool;
+				if (internalLightsButton == null) break;
 				// The lights follow the button state, as with ViewOrtho. A right click opens the
 				// sun and moon settings instead, and those settings are applied only when the
 				// dialog returns OK.
-				viewMapInternal.InternalLightsOn = tool55.Checked;
+				viewMapInternal.InternalLightsOn = internalLightsButton.Checked;
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -2145,11 +2145,11 @@ private void HandleToolClick(
 		case "DisplayMode":
 			if (mouseButton == MouseButtons.Left)
 			{
-				PopupMenuTool tool17 = item as PopupMenuTool;
-				if (tool17 == null) break;
+				PopupMenuTool displayModePopup = item as PopupMenuTool;
+				if (displayModePopup == null) break;
 				// A left click just opens the dropdown, because the modes are its children. A
 				// right click opens the view settings of the 3D foil and applies them only on OK.
-				tool17.ShowPopup();
+				displayModePopup.ShowPopup();
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -2169,9 +2169,9 @@ private void HandleToolClick(
 		case "BackgroundMode":
 			if (mouseButton == MouseButtons.Left)
 			{
-				PopupMenuTool tool18 = item as PopupMenuTool;
-				if (tool18 == null) break;
-				tool18.ShowPopup();
+				PopupMenuTool backgroundModePopup = item as PopupMenuTool;
+				if (backgroundModePopup == null) break;
+				backgroundModePopup.ShowPopup();
 			}
 			else if (mouseButton == MouseButtons.Right)
 			{
@@ -2230,9 +2230,9 @@ private void HandleToolClick(
 				// like the other interactive tools.
 				if (view == null || !view.IsGraphicView || document == null)
 					break;
-				Tool tool16 = new ToolPOV(document, view.ActiveFoil,
+				Tool povTool = new ToolPOV(document, view.ActiveFoil,
 					ResourceHelper.GetString("strPlacingPOV"), null, Tool.ExclusiveMode.None);
-				view.Document.ToolStack.Push(tool16, true);
+				view.Document.ToolStack.Push(povTool, true);
 			}
 			else if (mouseButton == MouseButtons.Right) { }
 			break;
