@@ -49,18 +49,18 @@ namespace Brivelin.ZenlaFen
 			// and background sync below still runs.
 			try
 			{
-				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this._mainMenubar.Tools["ViewMenu"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
-				if (toolBase != null)
+				Infragistics.Win.UltraWinToolbars.ToolBase tool = this._mainMenubar.Tools["ViewMenu"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				if (tool != null)
 				{
-					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase;
-					Infragistics.Win.UltraWinToolbars.ToolBase toolBase2 = popupMenuTool.Tools["Adjust3DView"];
-					if (toolBase2 != null)
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool viewMenu = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)tool;
+					Infragistics.Win.UltraWinToolbars.ToolBase adjust3DViewTool = viewMenu.Tools["Adjust3DView"];
+					if (adjust3DViewTool != null)
 					{
-						toolBase2.SharedProps.Enabled = enabled;
+						adjust3DViewTool.SharedProps.Enabled = enabled;
 					}
 				}
-				toolBase = this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonView"].Groups["ViewNew"].Tools["AdjustView3D"];
-				toolBase.SharedProps.Enabled = enabled;
+				tool = this.utmMDIParentManagerBasis.Ribbon.Tabs["RibbonView"].Groups["ViewNew"].Tools["AdjustView3D"];
+				tool.SharedProps.Enabled = enabled;
 			}
 			catch (Exception)
 			{
@@ -69,146 +69,146 @@ namespace Brivelin.ZenlaFen
 			// whatever checked state they had.
 			if (enabled && view != null)
 			{
-				Infragistics.Win.UltraWinToolbars.ToolBase toolBase3 = this.m_viewBar.Tools["DisplayMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
-				if (toolBase3 != null)
+				Infragistics.Win.UltraWinToolbars.ToolBase viewBarTool = this.m_viewBar.Tools["DisplayMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool;
+				if (viewBarTool != null)
 				{
-					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool2 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool displayModeMenu = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)viewBarTool;
 					DisplayMode displayMode = view.DisplayMode;
-					Infragistics.Win.UltraWinToolbars.ToolBase toolBase4;
+					Infragistics.Win.UltraWinToolbars.ToolBase displayModeTool;
 					// A display mode not listed here leaves the menu's checked button and icon
 					// unchanged.
 					if (displayMode == DisplayMode.ModeWire)
 					{
-						toolBase4 = (popupMenuTool2.Tools["DispWire"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase4 != null)
+						displayModeTool = (displayModeMenu.Tools["DispWire"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (displayModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
-							stateButtonTool.Checked = true;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool displayModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)displayModeTool;
+							displayModeButton.Checked = true;
 							// The popup menu takes the active mode's icon, so the toolbar shows
 							// the current mode without opening the menu.
-							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool.SharedProps.AppearancesSmall.Appearance.Image;
+							displayModeMenu.SharedProps.AppearancesSmall.Appearance.Image = displayModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 						}
 					}
 					else if (displayMode == DisplayMode.ModeInklined)
 					{
-						toolBase4 = (popupMenuTool2.Tools["DispInklined"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase4 != null)
+						displayModeTool = (displayModeMenu.Tools["DispInklined"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (displayModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool5 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
-							stateButtonTool5.Checked = true;
-							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool5.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool displayModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)displayModeTool;
+							displayModeButton.Checked = true;
+							displayModeMenu.SharedProps.AppearancesSmall.Appearance.Image = displayModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 						}
 					}
 					else if (displayMode == DisplayMode.ModeFullFeatured)
 					{
-						toolBase4 = (popupMenuTool2.Tools["DispFullFeatured"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase4 != null)
+						displayModeTool = (displayModeMenu.Tools["DispFullFeatured"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (displayModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool4 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
-							stateButtonTool4.Checked = true;
-							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool4.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool displayModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)displayModeTool;
+							displayModeButton.Checked = true;
+							displayModeMenu.SharedProps.AppearancesSmall.Appearance.Image = displayModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 						}
 					}
 					else if (displayMode == DisplayMode.ModeGTex)
 					{
-						toolBase4 = (popupMenuTool2.Tools["DispGTex"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase4 != null)
+						displayModeTool = (displayModeMenu.Tools["DispGTex"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (displayModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool3 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
-							stateButtonTool3.Checked = true;
-							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool3.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool displayModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)displayModeTool;
+							displayModeButton.Checked = true;
+							displayModeMenu.SharedProps.AppearancesSmall.Appearance.Image = displayModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 						}
 					}
 					else if (displayMode == DisplayMode.ModeHiddenLine)
 					{
-						toolBase4 = (popupMenuTool2.Tools["DispHiddenLine"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase4 != null)
+						displayModeTool = (displayModeMenu.Tools["DispHiddenLine"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (displayModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase4;
-							stateButtonTool2.Checked = true;
-							popupMenuTool2.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool2.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool displayModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)displayModeTool;
+							displayModeButton.Checked = true;
+							displayModeMenu.SharedProps.AppearancesSmall.Appearance.Image = displayModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 						}
 					}
 				}
-				toolBase3 = (this.m_viewBar.Tools["ViewOrtho"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-				if (toolBase3 != null)
+				viewBarTool = (this.m_viewBar.Tools["ViewOrtho"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (viewBarTool != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool6 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
-					stateButtonTool6.Checked = view.IsOrtho;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool orthoButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)viewBarTool;
+					orthoButton.Checked = view.IsOrtho;
 				}
-				toolBase3 = (this.m_viewBar.Tools["InternalLights"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-				if (toolBase3 != null)
+				viewBarTool = (this.m_viewBar.Tools["InternalLights"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+				if (viewBarTool != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool7 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase3;
-					stateButtonTool7.Checked = view.InternalLightsOn;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool internalLightsButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)viewBarTool;
+					internalLightsButton.Checked = view.InternalLightsOn;
 				}
-				toolBase3 = (this.m_viewBar.Tools["BackgroundMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool);
-				if (toolBase3 != null)
+				viewBarTool = (this.m_viewBar.Tools["BackgroundMode"] as Infragistics.Win.UltraWinToolbars.PopupMenuTool);
+				if (viewBarTool != null)
 				{
-					Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool3 = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)toolBase3;
+					Infragistics.Win.UltraWinToolbars.PopupMenuTool backgroundModeMenu = (Infragistics.Win.UltraWinToolbars.PopupMenuTool)viewBarTool;
 					BackgroundMode backgroundMode = view.BackgroundMode;
-					Infragistics.Win.UltraWinToolbars.ToolBase toolBase5;
+					Infragistics.Win.UltraWinToolbars.ToolBase backgroundModeTool;
 					// Every case returns. Code added after this switch would never run, but the
 					// finally block still turns ToolClick back on.
 					switch (backgroundMode)
 					{
 					case BackgroundMode.None:
-						toolBase5 = (popupMenuTool3.Tools["BackColor"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackColor"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool8 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool8.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool8.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
 					case BackgroundMode.Image:
-						toolBase5 = (popupMenuTool3.Tools["BackPic"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackPic"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool9 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool9.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool9.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
 					case BackgroundMode.Tile:
-						toolBase5 = (popupMenuTool3.Tools["BackPicTile"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackPicTile"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool10 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool10.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool10.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
 					case BackgroundMode.Center:
-						toolBase5 = (popupMenuTool3.Tools["BackPicCenter"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackPicCenter"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool11 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool11.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool11.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
 					case BackgroundMode.Gradient:
-						toolBase5 = (popupMenuTool3.Tools["BackGradient"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackGradient"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool12 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool12.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool12.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
 					case BackgroundMode.Environment:
-						toolBase5 = (popupMenuTool3.Tools["BackPicEnvironment"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
-						if (toolBase5 != null)
+						backgroundModeTool = (backgroundModeMenu.Tools["BackPicEnvironment"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
+						if (backgroundModeTool != null)
 						{
-							Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool13 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase5;
-							stateButtonTool13.Checked = true;
-							popupMenuTool3.SharedProps.AppearancesSmall.Appearance.Image = stateButtonTool13.SharedProps.AppearancesSmall.Appearance.Image;
+							Infragistics.Win.UltraWinToolbars.StateButtonTool backgroundModeButton = (Infragistics.Win.UltraWinToolbars.StateButtonTool)backgroundModeTool;
+							backgroundModeButton.Checked = true;
+							backgroundModeMenu.SharedProps.AppearancesSmall.Appearance.Image = backgroundModeButton.SharedProps.AppearancesSmall.Appearance.Image;
 							return;
 						}
 						return;
@@ -239,32 +239,32 @@ namespace Brivelin.ZenlaFen
 				Infragistics.Win.UltraWinToolbars.ToolBase toolBase = this._standardBar.Tools["Grid"] as Infragistics.Win.UltraWinToolbars.StateButtonTool;
 				if (toolBase != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
-					stateButtonTool.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool button = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					button.Checked = Brivelin.CyCore.Application.Settings.Grid.Enabled;
 				}
 				toolBase = (this._standardBar.Tools["Snap"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
-					stateButtonTool2.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool button = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					button.Checked = Brivelin.CyCore.Application.Settings.Snap.Enabled;
 				}
 				toolBase = (this._standardBar.Tools["SnapOnObjects"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool3 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
-					stateButtonTool3.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool button = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					button.Checked = Brivelin.CyCore.Application.Settings.SnapOnObjects.Enabled;
 				}
 				toolBase = (this._standardBar.Tools["ShowLineWidth"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool4 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
-					stateButtonTool4.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool button = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					button.Checked = Brivelin.CyCore.Application.Settings.Common.ShowLineWidth;
 				}
 				toolBase = (this._standardBar.Tools["ShowGuides"] as Infragistics.Win.UltraWinToolbars.StateButtonTool);
 				if (toolBase != null)
 				{
-					Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool5 = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
-					stateButtonTool5.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
+					Infragistics.Win.UltraWinToolbars.StateButtonTool button = (Infragistics.Win.UltraWinToolbars.StateButtonTool)toolBase;
+					button.Checked = Brivelin.CyCore.Application.Settings.Common.ShowGuides;
 				}
 			}
 			finally
