@@ -49,51 +49,51 @@ namespace Brivelin.PlugIns.Update
             ribbonTabData.RibbonText = ResourceHelper.GetString("strUpdate");
             RibbonGroupData updateGroup = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupUpdate").ToString());
             updateGroup.GroupText = ResourceHelper.GetString("strRibbonGroupUpdate");
-            MenuEntry entry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchUpdates"));
-            entry.DocumentRelated = false;
+            MenuEntry searchUpdatesEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchUpdates"));
+            searchUpdatesEntry.DocumentRelated = false;
             // Starts a new visual group. The status entry below does the same to split it from the
             // three search entries.
-            entry.FirstInGroup = true;
-            entry.Text = ResourceHelper.GetString("strPlugInMenuSearchUpdates");
-            entry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
-            entry.ClickHandler = new MenuEntryClickEventHandler(OnSearchUpdates);
-            menuEntries.Add(entry);
-            updateGroup.MenuEntries.Add(entry);
-            MenuEntry entry2 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchAddOns"));
-            entry2.DocumentRelated = false;
-            entry2.FirstInGroup = false;
-            entry2.Text = ResourceHelper.GetString("strPlugInMenuSearchAddOns");
-            entry2.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgAddOn16"), Color.Transparent);
-            entry2.ClickHandler = new MenuEntryClickEventHandler(OnSearchAddOns);
-            menuEntries.Add(entry2);
-            updateGroup.MenuEntries.Add(entry2);
-            MenuEntry entry3 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchPlugIns"));
-            entry3.DocumentRelated = false;
-            entry3.FirstInGroup = false;
-            entry3.Text = ResourceHelper.GetString("strPlugInMenuSearchPlugIns");
-            entry3.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgPlugIn16"), Color.Transparent);
-            entry3.ClickHandler = new MenuEntryClickEventHandler(OnSearchPlugIns);
-            menuEntries.Add(entry3);
-            updateGroup.MenuEntries.Add(entry3);
-            MenuEntry entry4 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuStatus"));
-            entry4.DocumentRelated = false;
-            entry4.FirstInGroup = true;
-            entry4.Text = ResourceHelper.GetString("strPlugInMenuStatus");
-            entry4.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
-            entry4.ClickHandler = new MenuEntryClickEventHandler(OnShowStatus);
-            menuEntries.Add(entry4);
-            updateGroup.MenuEntries.Add(entry4);
+            searchUpdatesEntry.FirstInGroup = true;
+            searchUpdatesEntry.Text = ResourceHelper.GetString("strPlugInMenuSearchUpdates");
+            searchUpdatesEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
+            searchUpdatesEntry.ClickHandler = new MenuEntryClickEventHandler(OnSearchUpdates);
+            menuEntries.Add(searchUpdatesEntry);
+            updateGroup.MenuEntries.Add(searchUpdatesEntry);
+            MenuEntry searchAddOnsEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchAddOns"));
+            searchAddOnsEntry.DocumentRelated = false;
+            searchAddOnsEntry.FirstInGroup = false;
+            searchAddOnsEntry.Text = ResourceHelper.GetString("strPlugInMenuSearchAddOns");
+            searchAddOnsEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgAddOn16"), Color.Transparent);
+            searchAddOnsEntry.ClickHandler = new MenuEntryClickEventHandler(OnSearchAddOns);
+            menuEntries.Add(searchAddOnsEntry);
+            updateGroup.MenuEntries.Add(searchAddOnsEntry);
+            MenuEntry searchPlugInsEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSearchPlugIns"));
+            searchPlugInsEntry.DocumentRelated = false;
+            searchPlugInsEntry.FirstInGroup = false;
+            searchPlugInsEntry.Text = ResourceHelper.GetString("strPlugInMenuSearchPlugIns");
+            searchPlugInsEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgPlugIn16"), Color.Transparent);
+            searchPlugInsEntry.ClickHandler = new MenuEntryClickEventHandler(OnSearchPlugIns);
+            menuEntries.Add(searchPlugInsEntry);
+            updateGroup.MenuEntries.Add(searchPlugInsEntry);
+            MenuEntry statusEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuStatus"));
+            statusEntry.DocumentRelated = false;
+            statusEntry.FirstInGroup = true;
+            statusEntry.Text = ResourceHelper.GetString("strPlugInMenuStatus");
+            statusEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgUpdate16"), Color.Transparent);
+            statusEntry.ClickHandler = new MenuEntryClickEventHandler(OnShowStatus);
+            menuEntries.Add(statusEntry);
+            updateGroup.MenuEntries.Add(statusEntry);
             ribbonTabData.Groups.Add(updateGroup);
             RibbonGroupData miscGroup = new RibbonGroupData(ResourceHelper.GetGuid("RibbonGroupMisc").ToString());
             miscGroup.GroupText = ResourceHelper.GetString("strRibbonGroupMisc");
-            MenuEntry entry5 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuNews"));
-            entry5.DocumentRelated = false;
-            entry5.FirstInGroup = false;
-            entry5.Text = ResourceHelper.GetString("strPlugInMenuNews");
-            entry5.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgNews"), Color.Transparent);
-            entry5.ClickHandler = new MenuEntryClickEventHandler(OnShowNews);
-            menuEntries.Add(entry5);
-            miscGroup.MenuEntries.Add(entry5);
+            MenuEntry newsEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuNews"));
+            newsEntry.DocumentRelated = false;
+            newsEntry.FirstInGroup = false;
+            newsEntry.Text = ResourceHelper.GetString("strPlugInMenuNews");
+            newsEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgNews"), Color.Transparent);
+            newsEntry.ClickHandler = new MenuEntryClickEventHandler(OnShowNews);
+            menuEntries.Add(newsEntry);
+            miscGroup.MenuEntries.Add(newsEntry);
             // The link entries are optional. Each is added only when both its label and its URL
             // read as non-empty. An exception is logged and skipped, so any entries added before
             // it stay in the group.
@@ -107,58 +107,58 @@ namespace Brivelin.PlugIns.Update
                 string homepageText = VersionResources.ReadValue<string>("strUpdateMenuHomepage", string.Empty);
                 if (!string.IsNullOrEmpty(homepageText) && !string.IsNullOrEmpty(this._homepageUrl))
                 {
-                    MenuEntry entry6 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuHomepage"));
-                    entry6.DocumentRelated = false;
+                    MenuEntry homepageEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuHomepage"));
+                    homepageEntry.DocumentRelated = false;
                     // The homepage is always first when present, so it can set this directly.
-                    entry6.FirstInGroup = true;
-                    entry6.Text = homepageText;
-                    entry6.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgHomepage"), Color.Transparent);
-                    entry6.ClickHandler = new MenuEntryClickEventHandler(this.OnHomepage);
-                    menuEntries.Add(entry6);
+                    homepageEntry.FirstInGroup = true;
+                    homepageEntry.Text = homepageText;
+                    homepageEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgHomepage"), Color.Transparent);
+                    homepageEntry.ClickHandler = new MenuEntryClickEventHandler(this.OnHomepage);
+                    menuEntries.Add(homepageEntry);
                     firstInGroup = false;
-                    miscGroup.MenuEntries.Add(entry6);
+                    miscGroup.MenuEntries.Add(homepageEntry);
                 }
                 this._productsUrl = VersionResources.ReadValue<string>("strUpdateMenuProductsURL", string.Empty);
                 string productsText = VersionResources.ReadValue<string>("strUpdateMenuProducts", string.Empty);
                 if (!string.IsNullOrEmpty(productsText) && !string.IsNullOrEmpty(this._productsUrl))
                 {
-                    MenuEntry entry7 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuProducts"));
-                    entry7.DocumentRelated = false;
-                    entry7.FirstInGroup = firstInGroup;
-                    entry7.Text = productsText;
-                    entry7.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgProducts"), Color.Transparent);
-                    entry7.ClickHandler = new MenuEntryClickEventHandler(this.OnProducts);
-                    menuEntries.Add(entry7);
+                    MenuEntry productsEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuProducts"));
+                    productsEntry.DocumentRelated = false;
+                    productsEntry.FirstInGroup = firstInGroup;
+                    productsEntry.Text = productsText;
+                    productsEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgProducts"), Color.Transparent);
+                    productsEntry.ClickHandler = new MenuEntryClickEventHandler(this.OnProducts);
+                    menuEntries.Add(productsEntry);
                     firstInGroup = false;
-                    miscGroup.MenuEntries.Add(entry7);
+                    miscGroup.MenuEntries.Add(productsEntry);
                 }
                 this._supportUrl = VersionResources.ReadValue<string>("strUpdateMenuSupportURL", string.Empty);
                 if (!string.IsNullOrEmpty(VersionResources.ReadValue<string>("strUpdateMenuSupport", string.Empty)) && !string.IsNullOrEmpty(this._supportUrl))
                 {
-                    MenuEntry entry8 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSupport"));
-                    entry8.DocumentRelated = false;
-                    entry8.FirstInGroup = firstInGroup;
+                    MenuEntry supportEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuSupport"));
+                    supportEntry.DocumentRelated = false;
+                    supportEntry.FirstInGroup = firstInGroup;
                     // Only the resource value is tested for emptiness. The text shown comes from
                     // the plug-in's own strings. The newsletter entry below works the same way.
-                    entry8.Text = ResourceHelper.GetString("strPlugInMenuSupport");
-                    entry8.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgSupport"), Color.Transparent);
-                    entry8.ClickHandler = new MenuEntryClickEventHandler(this.OnSupport);
-                    menuEntries.Add(entry8);
+                    supportEntry.Text = ResourceHelper.GetString("strPlugInMenuSupport");
+                    supportEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgSupport"), Color.Transparent);
+                    supportEntry.ClickHandler = new MenuEntryClickEventHandler(this.OnSupport);
+                    menuEntries.Add(supportEntry);
                     firstInGroup = false;
-                    miscGroup.MenuEntries.Add(entry8);
+                    miscGroup.MenuEntries.Add(supportEntry);
                 }
                 this._newsletterUrl = VersionResources.ReadValue<string>("strUpdateMenuNewsletterURL", string.Empty);
                 if (!string.IsNullOrEmpty(VersionResources.ReadValue<string>("strUpdateMenuNewsletter", string.Empty)) && !string.IsNullOrEmpty(this._newsletterUrl))
                 {
-                    MenuEntry entry9 = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuNewsletter"));
-                    entry9.DocumentRelated = false;
-                    entry9.FirstInGroup = firstInGroup;
-                    entry9.Text = ResourceHelper.GetString("strPlugInMenuNewsletter");
-                    entry9.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgNewsletter"), Color.Transparent);
-                    entry9.ClickHandler = new MenuEntryClickEventHandler(this.OnNewsletter);
-                    menuEntries.Add(entry9);
+                    MenuEntry newsletterEntry = new MenuEntry(ResourceHelper.GetGuid("PlugInMenuNewsletter"));
+                    newsletterEntry.DocumentRelated = false;
+                    newsletterEntry.FirstInGroup = firstInGroup;
+                    newsletterEntry.Text = ResourceHelper.GetString("strPlugInMenuNewsletter");
+                    newsletterEntry.ImageIndex = icons.Images.Add(ResourceHelper.LoadBitmap("imgNewsletter"), Color.Transparent);
+                    newsletterEntry.ClickHandler = new MenuEntryClickEventHandler(this.OnNewsletter);
+                    menuEntries.Add(newsletterEntry);
                     // firstInGroup is not reset here because this is the last link entry.
-                    miscGroup.MenuEntries.Add(entry9);
+                    miscGroup.MenuEntries.Add(newsletterEntry);
                 }
             }
             catch (Exception exception)
