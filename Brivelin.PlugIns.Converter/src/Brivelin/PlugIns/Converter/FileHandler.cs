@@ -480,9 +480,9 @@ namespace Brivelin.PlugIns.Converter
 				{
 					Image img = ResourceHelper.LoadBitmap("imgDirUp24x24");;
 
-					Image img2 = ResourceHelper.LoadBitmap("imgDirUp48x48");
+					Image largeImg = ResourceHelper.LoadBitmap("imgDirUp48x48");
 
-					images.Images.Add(img2);
+					images.Images.Add(largeImg);
 					imagesSmall.Images.Add(img);
 					imageIndex++;
 
@@ -494,21 +494,21 @@ namespace Brivelin.PlugIns.Converter
 				for(int i=0; i<selNode.Nodes.Count; i++)
 				{
 					DirectoryInfo diCurrentDir = new DirectoryInfo(selNode.Nodes[i].Tag == null ? LogPath(selNode.Nodes[i].FullPath + Path.DirectorySeparatorChar) : selNode.Nodes[i].Name);
-					Image fileImage, fileImage2;
+					Image fileImage, largeFileImage;
 					if(IsDrive(diCurrentDir))
 					{
 						int imgIndex = GetDriveImageIndex(selNode.Nodes[i].Text, true);
 						fileImage = IconUtils.IconToAlphaBitmap(ShellIcons.IconFromFile(Path.Combine(Environment.SystemDirectory, "shell32.dll"), IconUtils.IconSize.Small, imgIndex));
 						
-						fileImage2 = IconUtils.IconToAlphaBitmap(ShellIcons.IconFromFile(Path.Combine(Environment.SystemDirectory, "shell32.dll"), IconUtils.IconSize.Large, imgIndex));
+						largeFileImage = IconUtils.IconToAlphaBitmap(ShellIcons.IconFromFile(Path.Combine(Environment.SystemDirectory, "shell32.dll"), IconUtils.IconSize.Large, imgIndex));
 					}
 					else
 					{
 						fileImage = ResourceHelper.LoadBitmap("imgFolder16x16");
-						fileImage2 = ResourceHelper.LoadBitmap("imgFolder48x48");
+						largeFileImage = ResourceHelper.LoadBitmap("imgFolder48x48");
 					}
 
-					images.Images.Add(fileImage2);
+					images.Images.Add(largeFileImage);
 					imagesSmall.Images.Add((Image)fileImage.Clone());
 					imageIndex++;
 
