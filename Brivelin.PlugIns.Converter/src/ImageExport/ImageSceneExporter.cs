@@ -90,7 +90,7 @@ namespace ImageExport
 		/// Builds a textured front plane; when Depth is non-zero it adds a back plane and four side
 		/// faces to form a box.
 		/// </summary>
-		private static ISceneNode CreateScene(ExportSettings dConvert,double dRatio,string sImageFilename,string sImageTitle)
+		private static ISceneNode CreateScene(ExportSettings settings,double dRatio,string sImageFilename,string sImageTitle)
 		{
 			Vector3 vecStart = new Vector3();
 			IGeometryNode[] nodesGeoPlane = new IGeometryNode[6];
@@ -105,34 +105,34 @@ namespace ImageExport
 			double dWidth;
 			// With aspect ratio the width follows the height, e.g. height 2 and ratio 1.5 give
 			// width 3.
-			if(dConvert.UseAspectRatio)
-				dWidth=dConvert.Height * dRatio;
+			if(settings.UseAspectRatio)
+				dWidth=settings.Height * dRatio;
 			else
-				dWidth=dConvert.Width;
+				dWidth=settings.Width;
 			// Starting at x+width with a negative width makes the front plane run right to left.
-			AddPlane(nodesGeoPlane[0],new Vector3(vecStart.x+dWidth, vecStart.y, vecStart.z),-dWidth,0,dConvert.Height,sImageFilename,sImageTitle);
+			AddPlane(nodesGeoPlane[0],new Vector3(vecStart.x+dWidth, vecStart.y, vecStart.z),-dWidth,0,settings.Height,sImageFilename,sImageTitle);
 			nodesGeoPlane[0].Parent=nodeGroup;
-			if(dConvert.Depth==0)
+			if(settings.Depth==0)
 			{
-				if(dConvert.BothSided)
+				if(settings.BothSided)
 					nodesGeoPlane[0].Material.TwoSided=true;
 			}
 			else
 			{
-				Vector3 pos = new Vector3(vecStart.x, vecStart.y+dConvert.Depth, vecStart.z);
+				Vector3 pos = new Vector3(vecStart.x, vecStart.y+settings.Depth, vecStart.z);
 				string txture="";
-				if(dConvert.BothSided)
+				if(settings.BothSided)
 					txture=sImageFilename;
-				AddPlane(nodesGeoPlane[1], pos,dWidth,0,dConvert.Height,txture,sImageTitle);
+				AddPlane(nodesGeoPlane[1], pos,dWidth,0,settings.Height,txture,sImageTitle);
 				nodesGeoPlane[1].Parent=nodeGroup;
 
-				AddPlane(nodesGeoPlane[2], vecStart,dWidth,dConvert.Depth,0,"",sImageTitle);
-				pos = new Vector3(vecStart.x+dWidth, vecStart.y, vecStart.z+dConvert.Height);
-				AddPlane(nodesGeoPlane[2], pos,-dWidth,dConvert.Depth,0,"",sImageTitle);
-				pos = new Vector3(vecStart.x, vecStart.y,vecStart.z+dConvert.Height);
-				AddPlane(nodesGeoPlane[2], pos,0,dConvert.Depth,-dConvert.Height,"",sImageTitle);
+				AddPlane(nodesGeoPlane[2], vecStart,dWidth,settings.Depth,0,"",sImageTitle);
+				pos = new Vector3(vecStart.x+dWidth, vecStart.y, vecStart.z+settings.Height);
+				AddPlane(nodesGeoPlane[2], pos,-dWidth,settings.Depth,0,"",sImageTitle);
+				pos = new Vector3(vecStart.x, vecStart.y,vecStart.z+settings.Height);
+				AddPlane(nodesGeoPlane[2], pos,0,settings.Depth,-settings.Height,"",sImageTitle);
 				pos = new Vector3(vecStart.x+dWidth, vecStart.y,vecStart.z);
-				AddPlane(nodesGeoPlane[2], pos,0,dConvert.Depth,dConvert.Height,"",sImageTitle);
+				AddPlane(nodesGeoPlane[2], pos,0,settings.Depth,settings.Height,"",sImageTitle);
 				nodesGeoPlane[2].Parent=nodeGroup;
 			}
 			return nodeGroup;
