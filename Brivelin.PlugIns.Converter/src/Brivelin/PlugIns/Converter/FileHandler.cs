@@ -272,9 +272,9 @@ namespace Brivelin.PlugIns.Converter
 				bool isAlreadyInTreeView = false;
 				// Drives that are already shown are matched by text, so calling this again adds
 				// only new drives and does not duplicate nodes.
-				foreach(TreeNode d in rootNode.Nodes)
+				foreach(TreeNode shownDrive in rootNode.Nodes)
 				{
-					if(d.Text==driveName)
+					if(shownDrive.Text==driveName)
 					{
 						isAlreadyInTreeView = true;
 						break;
