@@ -698,10 +698,9 @@ namespace Brivelin.PlugIns.Converter
 				if (Directory.Exists(path))
 				{
 					// files
-					ArrayList a = GetTheFiles(extensions, path);
 					// AddRange throws on a null result, and that is caught below so the files
 					// gathered so far are returned.
-					files.AddRange(a);
+					files.AddRange(GetTheFiles(extensions, path));
 
 					// Get current directory
 					string[] directories = Directory.GetDirectories(path);
