@@ -288,9 +288,9 @@ namespace Brivelin.ZenlaFen
                                                 {
                                                     checkedId = new Guid(sbtTool.Key);
                                                 }
-                                                catch (Exception e1)
+                                                catch (Exception ex)
                                                 {
-                                                    Logging.Log(this, "CategoryToolClick", e1.Message, LoggingType.Error);
+                                                    Logging.Log(this, "CategoryToolClick", ex.Message, LoggingType.Error);
                                                     // A checked child whose key is not a Guid is logged,
                                                     // and the whole right-click is abandoned rather than
                                                     // trying other children.
@@ -704,9 +704,9 @@ namespace Brivelin.ZenlaFen
                                             // next checked child.
                                             break;
                                         }
-                                        catch (Exception e1)
+                                        catch (Exception ex)
                                         {
-                                            Logging.Log(this, e1);
+                                            Logging.Log(this, ex);
                                         }
                                     }
                                 }
@@ -781,9 +781,9 @@ namespace Brivelin.ZenlaFen
                                                 this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
                                             }
                                         }
-                                        catch (Exception e1)
+                                        catch (Exception ex)
                                         {
-                                            Logging.Log(this, "CategoryToolClick", e1.Message, LoggingType.Error);
+                                            Logging.Log(this, "CategoryToolClick", ex.Message, LoggingType.Error);
                                         }
                                     }
                                 }

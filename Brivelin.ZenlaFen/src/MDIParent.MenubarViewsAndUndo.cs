@@ -185,11 +185,11 @@ namespace Brivelin.ZenlaFen
 			MenuData data = null;
 			// The first entry whose menuID matches is used. An unknown menu ID, or a tool that is
 			// not a PopupMenuTool, adds nothing.
-			foreach (MenuData d in m_MenuAllData)
+			foreach (MenuData menuData in m_MenuAllData)
 			{
-				if (menuID == d.menuID)
+				if (menuID == menuData.menuID)
 				{
-					data = d;
+					data = menuData;
 					break;
 				}
 			}

@@ -406,18 +406,18 @@ namespace Brivelin.ZenlaFen
 							StateButtonTool SBT = tb as StateButtonTool;
 							if (SBT != null && SBT.Checked)
 							{
-								Guid g;
+								Guid categoryId;
 								// Tool keys that are not GUIDs are logged and skipped.
-								try { g = new Guid(SBT.Key); }
+								try { categoryId = new Guid(SBT.Key); }
 								catch (Exception ex) { Logging.Log(this, ex); continue; }
-								CategoryToolsData c = m_categories[g] as CategoryToolsData;
-								if (c != null)
+								CategoryToolsData category = m_categories[categoryId] as CategoryToolsData;
+								if (category != null)
 								{
 									// The first checked category decides: if it has no right-click
 									// handler, the search stops and no category action runs.
-									if (c.CategoryToolRightClickHandler == null)
+									if (category.CategoryToolRightClickHandler == null)
 									{ break; }
-									ctd = c;
+									ctd = category;
 									break;
 								}
 							}
