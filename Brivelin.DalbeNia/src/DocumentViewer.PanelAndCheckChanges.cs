@@ -69,9 +69,9 @@ namespace Brivelin.DalbeNia
                         // Remove any earlier "RemoveFromCategory" so it is added again only when
                         // this view sits under a category; otherwise it would stay on views
                         // outside any category.
-                        int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
-                        if (q >= 0)
-                            _documentToolbarsManager.Tools.RemoveAt(q);
+                        int index = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
+                        if (index >= 0)
+                            _documentToolbarsManager.Tools.RemoveAt(index);
                         if (node.Parent.Tag is ViewCategory)
                         {
 
@@ -114,9 +114,9 @@ namespace Brivelin.DalbeNia
                                     // re-adding a button with the same key would clash.
                                     if (_documentToolbarsManager.Tools.Exists(item))
                                     {
-                                        q = _documentToolbarsManager.Tools.IndexOf(item);
-                                        if (q >= 0)
-                                            _documentToolbarsManager.Tools.RemoveAt(q);
+                                        index = _documentToolbarsManager.Tools.IndexOf(item);
+                                        if (index >= 0)
+                                            _documentToolbarsManager.Tools.RemoveAt(index);
                                     }
                                 }
                             }
@@ -141,11 +141,11 @@ namespace Brivelin.DalbeNia
             }
             else if (_documentToolbarsManager.Tools["ultraContextView"] is PopupMenuTool)
             {
-                int q = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
-                if (q >= 0)
-                    _documentToolbarsManager.Tools.RemoveAt(q);
-                q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
-                if (q >= 0)
+                int index = _documentToolbarsManager.Tools.IndexOf("RemoveFromCategory");
+                if (index >= 0)
+                    _documentToolbarsManager.Tools.RemoveAt(index);
+                index = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
+                if (index >= 0)
                 {
                     var sub = _documentToolbarsManager.Tools["MoveToCategory"] as PopupMenuTool;
                     if (sub != null)
@@ -156,17 +156,17 @@ namespace Brivelin.DalbeNia
                             {
                                 if (_documentToolbarsManager.Tools.Exists(item))
                                 {
-                                    q = _documentToolbarsManager.Tools.IndexOf(item);
-                                    if (q >= 0)
-                                        _documentToolbarsManager.Tools.RemoveAt(q);
+                                    index = _documentToolbarsManager.Tools.IndexOf(item);
+                                    if (index >= 0)
+                                        _documentToolbarsManager.Tools.RemoveAt(index);
                                 }
                             }
                         }
                     }
                     // The index is looked up again because removing the child buttons above can
                     // shift positions in the collection.
-                    q = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
-                    _documentToolbarsManager.Tools.RemoveAt(q);
+                    index = _documentToolbarsManager.Tools.IndexOf("MoveToCategory");
+                    _documentToolbarsManager.Tools.RemoveAt(index);
                 }
             }
             // Attach the context menu last, after its tools have been rebuilt.
@@ -244,13 +244,13 @@ namespace Brivelin.DalbeNia
             if (node.Tag is BFoil)
             {
                 BFoil foil = node.Tag as BFoil;
-                BStory dstory1;
+                BStory parentStory;
                 // Hiding a layer: if it was the story's current layer, the first still-checked
                 // sibling becomes current. If none is checked, the current layer stays unchanged.
                 if (!newState)
                 {
-                    dstory1 = node.Parent.Tag as BStory;
-                    if (dstory1 != null && foil == dstory1.CurrentFoil)
+                    parentStory = node.Parent.Tag as BStory;
+                    if (parentStory != null && foil == parentStory.CurrentFoil)
                     {
                         foreach (UltraTreeNode item in node.Parent.Nodes)
                         {
@@ -326,28 +326,28 @@ namespace Brivelin.DalbeNia
                     {
                         // Showing an ordinary layer makes it current only when the story's current
                         // layer is hidden, so a visible current layer is never replaced.
-                        bool checkBuilding = false;
-                        dstory1 = node.Parent.Tag as BStory;
-                        if (dstory1 != null)
+                        bool currentFoilHidden = false;
+                        parentStory = node.Parent.Tag as BStory;
+                        if (parentStory != null)
                         {
                             foreach (UltraTreeNode item in node.Parent.Nodes)
                             {
 
                                 if (item != node)
                                 {
-                                    BFoil tmpDoc = item.Tag as BFoil;
-                                if (tmpDoc != null && tmpDoc == dstory1.CurrentFoil)
+                                    BFoil siblingFoil = item.Tag as BFoil;
+                                if (siblingFoil != null && siblingFoil == parentStory.CurrentFoil)
                                 {
                                         if (item.CheckedState == CheckState.Unchecked)
                                         {
-                                            checkBuilding = true;
+                                            currentFoilHidden = true;
                                             break;
                                         }
                                     }
                                 }
                             }
                         }
-                        if (checkBuilding)
+                        if (currentFoilHidden)
                             ActivateFoil(foil);
                     }
                 }

@@ -115,7 +115,7 @@ namespace Brivelin.ZenlaFen
 				{
 					var toolName = toolsData.ToolID.ToString();
 
-					// A missing tool is created through fx and then fetched by key like an
+					// A missing tool is created through buildPopupSubToolbar and then fetched by key like an
 					// existing one.
 					if (!utmMDIParentManagerBasis.Tools.Exists(toolName))
 					{
@@ -185,11 +185,11 @@ namespace Brivelin.ZenlaFen
 			MenuData data = null;
 			// The first entry whose menuID matches is used. An unknown menu ID, or a tool that is
 			// not a PopupMenuTool, adds nothing.
-			foreach (MenuData d in m_MenuAllData)
+			foreach (MenuData menuData in m_MenuAllData)
 			{
-				if (menuID == d.menuID)
+				if (menuID == menuData.menuID)
 				{
-					data = d;
+					data = menuData;
 					break;
 				}
 			}
@@ -242,18 +242,18 @@ namespace Brivelin.ZenlaFen
 			{
 				if (itemName == data.tool.Key)
 				{
-					string s3 = menuEntryID.ToString();
+					string entryKey = menuEntryID.ToString();
 					foreach (KeyValuePair<ToolBase, MenuEntry> pair in data.toolMenuEntryMap)
 					{
 						ToolBase itool = pair.Key;
-						if (itool.Key == s3)
+						if (itool.Key == entryKey)
 						{
-							var itool2 = itool.Owner as PopupMenuTool;
-							if (null != itool2)
+							var owningMenu = itool.Owner as PopupMenuTool;
+							if (null != owningMenu)
 							{
 								// The instance is taken out of its owning popup before the tool is
 								// removed from the manager.
-								itool2.Tools.Remove(itool);
+								owningMenu.Tools.Remove(itool);
 							}
 							utmMDIParentManagerBasis.Tools.Remove(itool);
 							// The map is changed inside the foreach, and the method returns
@@ -287,11 +287,11 @@ namespace Brivelin.ZenlaFen
 			{
 				if (itemName == data.tool.Key)
 				{
-					string s3 = menuEntryID.ToString();
+					string entryKey = menuEntryID.ToString();
 					foreach (KeyValuePair<ToolBase, MenuEntry> pair in data.toolMenuEntryMap)
 					{
 						ToolBase itool = pair.Key;
-						if (itool.Key == s3)
+						if (itool.Key == entryKey)
 						{
 							// SharedProps affects every instance of the tool, not only the one in
 							// this menu.
@@ -590,7 +590,7 @@ namespace Brivelin.ZenlaFen
 		{
 			// A view that is already known is made visible and brought to front rather than added
 			// twice.
-			foreach (CyBaseChild view in cy)
+			foreach (CyBaseChild view in m_customViews)
 			{
 				if (view == childView)
 				{
@@ -600,7 +600,7 @@ namespace Brivelin.ZenlaFen
 				}
 			}
 
-			cy.Add(childView);
+			m_customViews.Add(childView);
 			childView.Show();
 		}
 
@@ -610,8 +610,8 @@ namespace Brivelin.ZenlaFen
 		/// <param name="childView">CyBaseChild-Instanz.</param>
 		public void RemoveCustomView(CyBaseChild childView)
 		{
-			// The view is closed but stays in cy.
-			foreach (CyBaseChild view in cy)
+			// The view is closed but stays in m_customViews.
+			foreach (CyBaseChild view in m_customViews)
 			{
 				if (view == childView)
 				{
@@ -983,9 +983,9 @@ namespace Brivelin.ZenlaFen
 				throw new BaseArgumentNullException("clickHandler");
 			}
 
-			// dz holds the tool id before the handler runs, and it is kept even if the handler
+			// m_lastPlugInToolId holds the tool id before the handler runs, and it is kept even if the handler
 			// throws.
-			dz = toolguid.ToString();
+			m_lastPlugInToolId = toolguid.ToString();
 			try
 			{
 				// Only a left-click handler gets EnsureObjectVisibility first. Handlers of any

@@ -40,15 +40,15 @@ namespace Brivelin.DalbeNia
 				var story = node.Tag as BStory;
 				var plane = new WorkingPlane(story.CurrentFoil.WorkingPlane);
 
-				var fm = new BFoilAEC(story.Document, story, ResourceHelper.GetString("strNewFoil"), plane);
-				if (fm.ShowDialog() != DialogResult.OK)
+				var foil = new BFoilAEC(story.Document, story, ResourceHelper.GetString("strNewFoil"), plane);
+				if (foil.ShowDialog() != DialogResult.OK)
 					return;
 
 				// The foil is inserted into the document with standard undo before it is added to
 				// the story.
-				story.Document.Insert(fm, null, Document.UndoMode.Standard);
+				story.Document.Insert(foil, null, Document.UndoMode.Standard);
 
-				story.AddFoil(fm);
+				story.AddFoil(foil);
 
                 var bld = story.Parent as BBuilding;
                 if (bld != null)
@@ -60,7 +60,7 @@ namespace Brivelin.DalbeNia
 
                 // Every view of the document switches to the new foil as its active foil.
                 foreach (var view in story.Document.Views)
-                    view.ViewMap.ActiveFoil = fm;
+                    view.ViewMap.ActiveFoil = foil;
 
 				UpdateDocumentNode(story.Document);
 			}
@@ -155,23 +155,22 @@ namespace Brivelin.DalbeNia
 		/// </summary>
 		private void cmdLowerRaiseViewModelHandle(UltraTreeNode node, bool raise)
 		{
-			var st = new {node};
-			var view = st.node.Tag as IView;
+			var view = node.Tag as IView;
 			if (view != null)
 			{
 				var doc = view.Document;
-				var parent = st.node.Parent;
+				var parent = node.Parent;
 				if (parent.Tag is ViewCollList)
 				{
 					//Counts folders
 					int folderCount = node.Parent.Nodes.Cast<UltraTreeNode>().Count(x => x.Tag is ViewCategory);
-					int currIndex = node.Parent.Nodes.IndexOf(st.node);
+					int currIndex = node.Parent.Nodes.IndexOf(node);
 
 					if (raise && currIndex > folderCount)
 					{
 						//Updates the tree
 						parent.Nodes.RemoveAt(currIndex);
-						parent.Nodes.Insert(currIndex - 1, st.node);
+						parent.Nodes.Insert(currIndex - 1, node);
 
 						parent.Nodes[currIndex - 1].Selected = true;
 						_documentTree.ActiveNode = parent.Nodes[currIndex - 1];
@@ -223,7 +222,7 @@ namespace Brivelin.DalbeNia
 					{
 						// Updates tree
 						parent.Nodes.RemoveAt(currIndex);
-						parent.Nodes.Insert(currIndex + 1, st.node);
+						parent.Nodes.Insert(currIndex + 1, node);
 
 						parent.Nodes[currIndex + 1].Selected = true;
 						_documentTree.ActiveNode = parent.Nodes[currIndex + 1];
@@ -272,7 +271,7 @@ namespace Brivelin.DalbeNia
 				{
 					//Working with view model
 					var viewCategory = doc.ViewCategories.Find(vc => vc.CategoryGuid == ((ViewCategory)parent.Tag).CategoryGuid);
-					var currIndex = node.Parent.Nodes.IndexOf(st.node);
+					var currIndex = node.Parent.Nodes.IndexOf(node);
 
 					if (raise && currIndex > 0)
 					{
@@ -541,16 +540,16 @@ namespace Brivelin.DalbeNia
 				// A story's only foil is never removed.
 				if (parent.Nodes.Count == 1)
 					return;
-				var sto = parent.Tag as BStory;
+				var story = parent.Tag as BStory;
 				
-				if (sto == null)
+				if (story == null)
 					return;
 
 				parent.Nodes.Remove(node); // remove the foil node
-				sto.RemoveFoil(foil, false, Document.UndoMode.Standard);
-				sto.Document.Remove(foil);
+				story.RemoveFoil(foil, false, Document.UndoMode.Standard);
+				story.Document.Remove(foil);
 
-				UpdateDocumentNode(sto.Document);
+				UpdateDocumentNode(story.Document);
 				
 			}
 
@@ -567,9 +566,9 @@ namespace Brivelin.DalbeNia
 					UpdateDocumentNode(doc);
 					// Removing a folder changes the view model, so it is rebuilt and the view
 					// panel is refreshed with the result.
-					var sto = FindDocumentNode(doc);
+					var documentNode = FindDocumentNode(doc);
 
-					UpdateCheckStates(null, sto);
+					UpdateCheckStates(null, documentNode);
 				}
 			}
 		}

@@ -31,9 +31,9 @@ namespace Brivelin.ZenlaFen
         /// </summary>
         /// <param name="tool">ツール</param>
         /// <param name="mouseButtons">マウスボタン</param>
-        private void fx(ToolBase tool, MouseButtons mouseButtons)
+        private void CategoryToolClick(ToolBase tool, MouseButtons mouseButtons)
         {
-            if (tool == null || this.dq)
+            if (tool == null || this.m_isLoading)
             {
                 return;
             }
@@ -107,7 +107,7 @@ namespace Brivelin.ZenlaFen
                 // ========================================================================
 
                 // 右メニューのトルーを判定する
-                ctData = cx[toolId] as CategoryToolsData;
+                ctData = m_categories[toolId] as CategoryToolsData;
                 if (ctData != null)
                 {
                     if (ctData.CategoryToolRightClickHandler != null)
@@ -135,7 +135,7 @@ namespace Brivelin.ZenlaFen
                         }
 
                         // リボンモード,toolIDはMenuTool.IDによる
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -227,7 +227,7 @@ namespace Brivelin.ZenlaFen
                     {
                         // An entry of a What bar drop-down: one of the sub-tools of the drop-down's tool.
                         bool isToolMenu = Guid.TryParse(togTool.OwningMenu.Key, out Guid menuId);
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             tosData = isToolMenu && ctData != null && ctData.CategoryTools != null ? ctData.CategoryTools[menuId] : null;
@@ -243,7 +243,7 @@ namespace Brivelin.ZenlaFen
                     else if (owningToolbar != null && owningToolbar.Key == "What")
                     {
                         // 通常ツールバー　Ｗｈａｔ
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -288,9 +288,9 @@ namespace Brivelin.ZenlaFen
                                                 {
                                                     checkedId = new Guid(sbtTool.Key);
                                                 }
-                                                catch (Exception e1)
+                                                catch (Exception ex)
                                                 {
-                                                    Logging.Log(this, "CategoryToolClick", e1.Message, LoggingType.Error);
+                                                    Logging.Log(this, "CategoryToolClick", ex.Message, LoggingType.Error);
                                                     // A checked child whose key is not a Guid is logged,
                                                     // and the whole right-click is abandoned rather than
                                                     // trying other children.
@@ -321,7 +321,7 @@ namespace Brivelin.ZenlaFen
                     else if (owningToolbar != null && owningToolbar.Key == "How")
                     {
                         // 通常ツールバー　ハウ
-                        foreach (DictionaryEntry item in this.cx)
+                        foreach (DictionaryEntry item in this.m_categories)
                         {
                             ctData = item.Value as CategoryToolsData;
                             if (ctData != null && ctData.CategoryTools != null)
@@ -390,7 +390,7 @@ namespace Brivelin.ZenlaFen
             }
 
             // カテゴリーツールの処理
-            ctData = cx[toolId] as CategoryToolsData;
+            ctData = m_categories[toolId] as CategoryToolsData;
             if (ctData != null)
             {
                 bool state = true;
@@ -400,7 +400,7 @@ namespace Brivelin.ZenlaFen
                     state = this.BeginUpdateAndDisableToolClickEvent();
 
                     // 前画面を表示消去する
-                    foreach (var item in this.cu)
+                    foreach (var item in this.m_shownWhatTools)
                     {
                         ToolBase tItem = item as ToolBase;
                         if (tItem != null)
@@ -409,7 +409,7 @@ namespace Brivelin.ZenlaFen
                         }
                     }
 
-                    this.cu.Clear();
+                    this.m_shownWhatTools.Clear();
 
                     // 新規に表示する
                     foreach (ToolsData td in ctData.CategoryTools)
@@ -417,14 +417,14 @@ namespace Brivelin.ZenlaFen
                         // Tools are looked up by the Guid's default string form, so keys in _whatBar
                         // must be written in that same form. Ids with no matching tool are
                         // skipped.
-                        ToolBase tool1 = this._whatBar.Tools[td.ToolID.ToString()];
-                        if (tool1 != null)
+                        ToolBase whatBarTool = this._whatBar.Tools[td.ToolID.ToString()];
+                        if (whatBarTool != null)
                         {
-                            tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                            tool1.SharedProps.Enabled = true;
+                            whatBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                            whatBarTool.SharedProps.Enabled = true;
                             // Each tool that is shown is recorded so that the next category click
                             // can hide it again.
-                            this.cu.Add(tool1);
+                            this.m_shownWhatTools.Add(whatBarTool);
                         }
                     }
                 }
@@ -455,7 +455,7 @@ namespace Brivelin.ZenlaFen
                 // 通常のツールクリック呼出し
 
                 // 通常トルー內容をチェックを呼び出す
-                foreach (DictionaryEntry item in cx)
+                foreach (DictionaryEntry item in m_categories)
                 {
                     ctData = item.Value as CategoryToolsData;
                     if (ctData != null && ctData.CategoryTools != null)
@@ -604,14 +604,14 @@ namespace Brivelin.ZenlaFen
                             {
                                 if (td != null && !td.IsHiddenByDefault)
                                 {
-                                    ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                    if (tool1 != null)
+                                    ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                    if (howBarTool != null)
                                     {
-                                        tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                        tool1.SharedProps.Enabled = true;
-                                        // ct collects the children shown, which parallels how cu
+                                        howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                        howBarTool.SharedProps.Enabled = true;
+                                        // m_shownHowTools collects the children shown, which parallels how m_shownWhatTools
                                         // holds the category tools.
-                                        this.ct.Add(tool1);
+                                        this.m_shownHowTools.Add(howBarTool);
                                     }
                                 }
                             }
@@ -704,9 +704,9 @@ namespace Brivelin.ZenlaFen
                                             // next checked child.
                                             break;
                                         }
-                                        catch (Exception e1)
+                                        catch (Exception ex)
                                         {
-                                            Logging.Log(this, e1);
+                                            Logging.Log(this, ex);
                                         }
                                     }
                                 }
@@ -724,12 +724,12 @@ namespace Brivelin.ZenlaFen
                                     {
                                         if (td != null && !td.IsHiddenByDefault)
                                         {
-                                            ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                            if (tool1 != null)
+                                            ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                            if (howBarTool != null)
                                             {
-                                                tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                                tool1.SharedProps.Enabled = true;
-                                                this.ct.Add(tool1);
+                                                howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                                howBarTool.SharedProps.Enabled = true;
+                                                this.m_shownHowTools.Add(howBarTool);
                                             }
                                         }
                                     }
@@ -781,9 +781,9 @@ namespace Brivelin.ZenlaFen
                                                 this.InvokeToolClickHandler(td.ToolClickHandler, vw, thisToolId, ctData, subTosData);
                                             }
                                         }
-                                        catch (Exception e1)
+                                        catch (Exception ex)
                                         {
-                                            Logging.Log(this, "CategoryToolClick", e1.Message, LoggingType.Error);
+                                            Logging.Log(this, "CategoryToolClick", ex.Message, LoggingType.Error);
                                         }
                                     }
                                 }
@@ -822,12 +822,12 @@ namespace Brivelin.ZenlaFen
                                     // _howBar are skipped.
                                     if (this._howBar.Tools.Exists(td.ToolID.ToString()))
                                     {
-                                        ToolBase tool1 = this._howBar.Tools[td.ToolID.ToString()];
-                                        if (tool1 != null)
+                                        ToolBase howBarTool = this._howBar.Tools[td.ToolID.ToString()];
+                                        if (howBarTool != null)
                                         {
-                                            tool1.InstanceProps.Visible = DefaultableBoolean.True;
-                                            tool1.SharedProps.Enabled = true;
-                                            this.ct.Add(tool1);
+                                            howBarTool.InstanceProps.Visible = DefaultableBoolean.True;
+                                            howBarTool.SharedProps.Enabled = true;
+                                            this.m_shownHowTools.Add(howBarTool);
                                         }
                                     }
                                 }

@@ -27,11 +27,11 @@ namespace Brivelin.ZenlaFen
 	{
 		/// <summary>
 		/// Pushes the clicked tool onto the top of the quick-access recent-commands menu. Nothing
-		/// is recorded while ds is false.
+		/// is recorded while m_startupDone is false.
 		/// </summary>
 		private void fastToolbarToolsRefresh(ToolBase tb)
 		{
-			if (ds == false)
+			if (m_startupDone == false)
 				return;
 
 			PopupMenuTool   pmt = (PopupMenuTool)this.utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"];
@@ -55,11 +55,11 @@ namespace Brivelin.ZenlaFen
 
 			// Element 0 is always the clicked tool's key; the ToolStackMenu handler in ToolClick
 			// replays the command from that element.
-			List<string> lts = new List<string>();
-			lts.Add(tb.Key);
+			List<string> toolKeys = new List<string>();
+			toolKeys.Add(tb.Key);
 
-			if (dz != string.Empty)
-				lts.Add(dz);
+			if (m_lastPlugInToolId != string.Empty)
+				toolKeys.Add(m_lastPlugInToolId);
 
 			int             i;
 			ButtonTool      bt;
@@ -87,7 +87,7 @@ namespace Brivelin.ZenlaFen
 				Infragistics.Win.Appearance ap = new Infragistics.Win.Appearance();
 				ap.Image = tb.SharedProps.AppearancesSmall.Appearance.Image;
 				rtb.SharedProps.AppearancesSmall.Appearance = ap;
-				rtb.SharedProps.Tag = lts;
+				rtb.SharedProps.Tag = toolKeys;
 				rtb.SharedProps.Caption = str;
 
 				// The "Recent" + key tool may already exist in the manager from an earlier use, so
@@ -104,7 +104,7 @@ namespace Brivelin.ZenlaFen
 				ButtonTool rtb = (ButtonTool)pmt.Tools[pmt.Tools.Count - 1];
 				pmt.Tools.Remove(rtb);
 
-				rtb.SharedProps.Tag = lts;
+				rtb.SharedProps.Tag = toolKeys;
 				rtb.SharedProps.AppearancesSmall.Appearance.Image = tb.SharedProps.AppearancesSmall.Appearance.Image;
 				rtb.SharedProps.Caption = str;
 
@@ -127,13 +127,13 @@ namespace Brivelin.ZenlaFen
 
 			if (e.Tool.Key == "UIRibbon")
 			{
-				// The ribbon/toolbar switch is ignored while dq or dw is set. showRibbonToolbars
-				// sets dw itself, so this stops re-entry while it changes the checked state of
+				// The ribbon/toolbar switch is ignored while m_isLoading or m_isSwitchingLayout is set. showRibbonToolbars
+				// sets m_isSwitchingLayout itself, so this stops re-entry while it changes the checked state of
 				// these buttons.
-				if (dq == false && dw == false)
+				if (m_isLoading == false && m_isSwitchingLayout == false)
 				{
-					if (((StateButtonTool)e.Tool).Checked && dy == false)
-						dy = !dy;
+					if (((StateButtonTool)e.Tool).Checked && m_ribbonMode == false)
+						m_ribbonMode = !m_ribbonMode;
 
 					showRibbonToolbars(true);
 				}
@@ -142,10 +142,10 @@ namespace Brivelin.ZenlaFen
 
 			if (e.Tool.Key == "UIToolBars")
 			{
-				if (dq == false && dw == false)
+				if (m_isLoading == false && m_isSwitchingLayout == false)
 				{
-					if (((StateButtonTool)e.Tool).Checked && dy == true)
-						dy = !dy;
+					if (((StateButtonTool)e.Tool).Checked && m_ribbonMode == true)
+						m_ribbonMode = !m_ribbonMode;
 
 					showRibbonToolbars(true);
 				}
@@ -156,11 +156,11 @@ namespace Brivelin.ZenlaFen
 			// key; they are not routed through the normal handling below.
 			if (e.Tool.OwningMenu == utmMDIParentManagerBasis.Ribbon.QuickAccessToolbar.Tools["ToolStackMenu"])
 			{
-				List<string> lts = e.Tool.SharedProps.Tag as List<string>;
+				List<string> toolKeys = e.Tool.SharedProps.Tag as List<string>;
 
-				if (lts != null && lts.Count > 0)
+				if (toolKeys != null && toolKeys.Count > 0)
 				{
-					ButtonClick(utmMDIParentManagerBasis.Tools[lts[0].ToString()], MouseButtons.Left);
+					ButtonClick(utmMDIParentManagerBasis.Tools[toolKeys[0].ToString()], MouseButtons.Left);
 				}
 				return;
 			}
@@ -201,11 +201,11 @@ namespace Brivelin.ZenlaFen
 				}
 
 				ToolBase tool = e.Tool;
-				UltraToolbar t = tool.OwningToolbar;
+				UltraToolbar toolbar = tool.OwningToolbar;
 				// Tools inside nested menus have no OwningToolbar of their own. The owner chain is
 				// walked up to the top menu, and that menu's toolbar decides which case below
 				// applies.
-				if (t == null && tool.OwnerIsMenu)
+				if (toolbar == null && tool.OwnerIsMenu)
 				{
 					ToolBase tb = tool;
 					do
@@ -214,12 +214,12 @@ namespace Brivelin.ZenlaFen
 					} while (tb != null && tb.OwnerIsMenu);
 
 					if (tb != null)
-						t = tb.OwningToolbar;
+						toolbar = tb.OwningToolbar;
 				}
 
-				if (t != null)
+				if (toolbar != null)
 				{
-					string sKeyName = t.Key;
+					string sKeyName = toolbar.Key;
 
 					switch (sKeyName)
 					{
@@ -230,27 +230,26 @@ namespace Brivelin.ZenlaFen
 						case "Window":
 							break;
 						case "What":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _modificationBar, false);
 							break;
 						case "How":
-							CheckExclusiveTool(tool, t, true);
+							CheckExclusiveTool(tool, toolbar, true);
 							// For "How" tools the matching ButtonDescriptor is the one whose
 							// ButtonGuid text equals the tool key. If several match, the last one
 							// wins.
-							foreach (object o in cv)
+							foreach (object o in m_temporaryHowButtons)
 							{
 								ButtonDescriptor bd = o as ButtonDescriptor;
 								if (bd != null)
 								{
-									Guid g = (Guid)bd.ButtonGuid;
-									if (g.ToString() == tool.Key)
+									if (bd.ButtonGuid.ToString() == tool.Key)
 										button = bd;
 								}
 							}
 							break;
 						case "PlugIn":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _whatBar, false);
 
 							_toolsMenuButton.SharedProps.AppearancesSmall.Appearance.Image
@@ -259,7 +258,7 @@ namespace Brivelin.ZenlaFen
 								= tool.SharedProps.Caption;
 							break;
 						case "Modification":
-							CheckExclusiveTool(tool, t, false);
+							CheckExclusiveTool(tool, toolbar, false);
 							CheckExclusiveTool(tool, _whatBar, false);
 
 							if (tool.OwnerIsMenu && tool.Owner == _modificationCategoriesButton)
@@ -273,11 +272,10 @@ namespace Brivelin.ZenlaFen
 				}
 				else
 				{
-					ToolBase tmp = tool; 
-					PopupMenuTool t2 = tmp.OwningMenu;
-					if (t2 != null && t2.Key.StartsWith("Ribbon"))
+					PopupMenuTool owningMenu = tool.OwningMenu;
+					if (owningMenu != null && owningMenu.Key.StartsWith("Ribbon"))
 					{
-						foreach (ToolBase tb in t2.Tools)
+						foreach (ToolBase tb in owningMenu.Tools)
 						{
 							StateButtonTool SBT = tb as StateButtonTool;
 							if(SBT != null)
@@ -310,19 +308,19 @@ namespace Brivelin.ZenlaFen
 
 		private void showRibbonToolbars(bool bFlag)
 		{
-			// dw marks a layout switch in progress. ToolbarModified ignores the events raised
+			// m_isSwitchingLayout marks a layout switch in progress. ToolbarModified ignores the events raised
 			// here, so the switch is not saved as a user change.
-			dw = true;
+			m_isSwitchingLayout = true;
 
 			// If the ribbon is already showing when switching to ribbon mode, bFlag is cleared so
 			// the saved toolbar layout is kept and not cleared.
-			if (dy == true && utmMDIParentManagerBasis.Ribbon.Visible == true)
+			if (m_ribbonMode == true && utmMDIParentManagerBasis.Ribbon.Visible == true)
 			{ bFlag = false;	}
 			else
-			{	utmMDIParentManagerBasis.Ribbon.Visible = dy;	}
+			{	utmMDIParentManagerBasis.Ribbon.Visible = m_ribbonMode;	}
 
-			utmMDIParentManagerBasis.HideToolbars = dy;
-			utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = !dy;
+			utmMDIParentManagerBasis.HideToolbars = m_ribbonMode;
+			utmMDIParentManagerBasis.Toolbars["MainMenubar"].IsMainMenuBar = !m_ribbonMode;
 
 			CyConfigCategory category = GlobalConfig.Categories[MDIParentPath, true];
 
@@ -330,12 +328,12 @@ namespace Brivelin.ZenlaFen
 			// InitializeChecked sets the state without raising a ToolClick, unlike the Checked
 			// assignment used for "UIToolbars" below.
 			if (SBT != null)
-				SBT.InitializeChecked(dy);
+				SBT.InitializeChecked(m_ribbonMode);
 			SBT = utmMDIParentManagerBasis.Tools["UIToolbars"] as StateButtonTool;
 			if (SBT != null)
-				SBT.Checked = !dy;
+				SBT.Checked = !m_ribbonMode;
 
-			if (dy == false)
+			if (m_ribbonMode == false)
 			{
 				// Every toolbar that has tools is shown before the saved layout is loaded, so the
 				// loaded settings can hide or place them. Empty toolbars stay hidden afterwards.
@@ -352,7 +350,7 @@ namespace Brivelin.ZenlaFen
 					clearCategoryToolbars(category);
 			}
 
-			if (dy == true)
+			if (m_ribbonMode == true)
 			{
 				foreach (UltraToolbar tb in utmMDIParentManagerBasis.Toolbars)
 				{
@@ -369,7 +367,7 @@ namespace Brivelin.ZenlaFen
 				}
 			}
 
-			dw = false;
+			m_isSwitchingLayout = false;
 		}
 
 		private void ultraToolbarsManager1_ToolKeyUpAction(object sender, ToolEventArgs e)
@@ -381,8 +379,8 @@ namespace Brivelin.ZenlaFen
 		{
 			UltraToolbarsManager UTM = sender as UltraToolbarsManager;
 
-			e.ShowToolbarMenuItems = !dy;
-			e.ShowLockToolbarsMenuItem = !dy;
+			e.ShowToolbarMenuItems = !m_ribbonMode;
+			e.ShowLockToolbarsMenuItem = !m_ribbonMode;
 
 			if (UTM == null || UTM.ActiveTool == null) 
 				return;
@@ -408,18 +406,18 @@ namespace Brivelin.ZenlaFen
 							StateButtonTool SBT = tb as StateButtonTool;
 							if (SBT != null && SBT.Checked)
 							{
-								Guid g;
+								Guid categoryId;
 								// Tool keys that are not GUIDs are logged and skipped.
-								try { g = new Guid(SBT.Key); }
+								try { categoryId = new Guid(SBT.Key); }
 								catch (Exception ex) { Logging.Log(this, ex); continue; }
-								CategoryToolsData c = cx[g] as CategoryToolsData;
-								if (c != null)
+								CategoryToolsData category = m_categories[categoryId] as CategoryToolsData;
+								if (category != null)
 								{
 									// The first checked category decides: if it has no right-click
 									// handler, the search stops and no category action runs.
-									if (c.CategoryToolRightClickHandler == null)
+									if (category.CategoryToolRightClickHandler == null)
 									{ break; }
-									ctd = c;
+									ctd = category;
 									break;
 								}
 							}
@@ -475,7 +473,7 @@ namespace Brivelin.ZenlaFen
 		private void ultraToolbarsManager1_ToolbarModified(object sender, ToolbarModifiedEventArgs e)
 		{
 			// Layout changes are not saved in ribbon mode or during showRibbonToolbars.
-			if (dy || dw)
+			if (m_ribbonMode || m_isSwitchingLayout)
 				return;
 
 			StateButtonTool SBT = null;
@@ -616,7 +614,7 @@ namespace Brivelin.ZenlaFen
 					{
 						MDIChild mdiv = child as MDIChild;
 						if (mdiv != null)
-						{ cw.Add(mdiv.ViewGuid, mdiv.FormProps.FormProps); }
+						{ m_viewFormProps.Add(mdiv.ViewGuid, mdiv.FormProps.FormProps); }
 					}
 
 					this._tabbedMdiManager.Enabled = _bViewMargin;
@@ -651,7 +649,7 @@ namespace Brivelin.ZenlaFen
 							if (mdiv != null)
 							{
 								ICyPersistFormProps cvp = mdiv.FormProps;
-								object cp = cw[mdiv.ViewGuid];
+								object cp = m_viewFormProps[mdiv.ViewGuid];
 								if (cp != null)
 								{ cvp.FormProps = (CyFormProps)cp; }
 							}
@@ -672,7 +670,7 @@ namespace Brivelin.ZenlaFen
 					{
 						// The stored properties are cleared even if restoring fails, so the next
 						// switch starts with an empty store.
-						cw.Clear();
+						m_viewFormProps.Clear();
 					}
 				}
 			}
