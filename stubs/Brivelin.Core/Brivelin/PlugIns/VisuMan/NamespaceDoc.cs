@@ -1,4 +1,4 @@
-// Stand-in for the namespace of the VisuMan plug-in (not a part of the first commit), which files import without naming one of its types.
+// Stand-in for the namespace of the VisuMan plug-in, which is not part of this program; files import it without naming one of its types.
 namespace Brivelin.PlugIns.VisuMan
 {
 	/// <summary>
