@@ -87,20 +87,20 @@ namespace Brivelin.PlugIns.SolarPlants
 			zoomImage = Brivelin.PlugIns.SolarPlants.Resources.Images.imgZoom;
 			// Icons are stacked down the left edge with a 4 px gap. A missing image leaves its
 			// rectangle empty and takes up no space.
-			int num = IconMargin;
+			int iconTop = IconMargin;
 			if (selectImage != null)
 			{
-				selectRect = new Rectangle(IconMargin, num, selectImage.Width, selectImage.Height);
-				num += selectImage.Height + IconMargin;
+				selectRect = new Rectangle(IconMargin, iconTop, selectImage.Width, selectImage.Height);
+				iconTop += selectImage.Height + IconMargin;
 			}
 			if (panImage != null)
 			{
-				panRect = new Rectangle(IconMargin, num, panImage.Width, panImage.Height);
-				num += panImage.Height + IconMargin;
+				panRect = new Rectangle(IconMargin, iconTop, panImage.Width, panImage.Height);
+				iconTop += panImage.Height + IconMargin;
 			}
 			if (zoomImage != null)
 			{
-				zoomRect = new Rectangle(IconMargin, num, zoomImage.Width, zoomImage.Height);
+				zoomRect = new Rectangle(IconMargin, iconTop, zoomImage.Width, zoomImage.Height);
 			}
 			DoubleClick += OnMapDoubleClick;
 			MouseDown += OnMapMouseDown;
@@ -229,8 +229,8 @@ namespace Brivelin.PlugIns.SolarPlants
 			{
 				return;
 			}
-			int num;
-			int num2;
+			int left;
+			int top;
 			if (isPanning)
 			{
 				if (toolTip.Active)
@@ -252,7 +252,7 @@ namespace Brivelin.PlugIns.SolarPlants
 					Point point = viewRect.Location;
 					x = point.X;
 				}
-				num = x;
+				left = x;
 				int y;
 				if (mapImage.Height >= viewRect.Height)
 				{
@@ -266,34 +266,34 @@ namespace Brivelin.PlugIns.SolarPlants
 					Point point = viewRect.Location;
 					y = point.Y;
 				}
-				num2 = y;
-				int num3 = num;
-				Point point2 = viewRect.Location;
+				top = y;
+				int num3 = left;
+				Point viewLocation = viewRect.Location;
 				// Nothing moved, so the redraw is skipped.
-				if (num3 == point2.X)
+				if (num3 == viewLocation.X)
 				{
-					int num4 = num2;
-					point2 = viewRect.Location;
-					if (num4 == point2.Y)
+					int num4 = top;
+					viewLocation = viewRect.Location;
+					if (num4 == viewLocation.Y)
 					{
 						return;
 					}
 				}
-				viewRect.Location = new Point(num, num2);
-				point2 = viewRect.Location;
-				if (point2.X < 0)
+				viewRect.Location = new Point(left, top);
+				viewLocation = viewRect.Location;
+				if (viewLocation.X < 0)
 				{
 					viewRect.Location = new Point(0, viewRect.Location.Y);
 				}
-				point2 = viewRect.Location;
-				if (point2.Y < 0)
+				viewLocation = viewRect.Location;
+				if (viewLocation.Y < 0)
 				{
 					viewRect.Location = new Point(viewRect.Location.X, 0);
 				}
-				point2 = viewRect.Location;
+				viewLocation = viewRect.Location;
 				// Clamps the view to the map edge. When the map is smaller than the view, the
 				// negative offset is halved, which centres it.
-				if (point2.X > mapImage.Width - viewRect.Width)
+				if (viewLocation.X > mapImage.Width - viewRect.Width)
 				{
 					if (mapImage.Width < viewRect.Width)
 					{
@@ -304,8 +304,8 @@ namespace Brivelin.PlugIns.SolarPlants
 						viewRect.Location = new Point(mapImage.Width - viewRect.Width, viewRect.Location.Y);
 					}
 				}
-				point2 = viewRect.Location;
-				if (point2.Y > mapImage.Height - viewRect.Height)
+				viewLocation = viewRect.Location;
+				if (viewLocation.Y > mapImage.Height - viewRect.Height)
 				{
 					if (mapImage.Height < viewRect.Height)
 					{
@@ -399,9 +399,9 @@ namespace Brivelin.PlugIns.SolarPlants
 			{
 				// The view is centred on the map. Example: for a 600x400 map, the aspect ratio is
 				// 1.5 and the zoom is 1.5, so the view is 600x600 at (0,-100).
-				float num = zoomFactor * (float)mapImage.Width / aspectRatio;
-				float num2 = zoomFactor * (float)mapImage.Height;
-				viewRect = new Rectangle((int)(0.5f * ((float)mapImage.Width - num)), (int)(0.5f * ((float)mapImage.Height - num2)), (int)num, (int)num2);
+				float viewWidth = zoomFactor * (float)mapImage.Width / aspectRatio;
+				float viewHeight = zoomFactor * (float)mapImage.Height;
+				viewRect = new Rectangle((int)(0.5f * ((float)mapImage.Width - viewWidth)), (int)(0.5f * ((float)mapImage.Height - viewHeight)), (int)viewWidth, (int)viewHeight);
 				Refresh();
 			}
 		}
@@ -492,26 +492,26 @@ namespace Brivelin.PlugIns.SolarPlants
 				// The table is cleared only after the config check. Without a config, the old
 				// locale's colours stay in place.
 				colorYields.Clear();
-				CyConfigCategory cyConfigCategory = GlobalConfig.SolarConfig.Categories[locale];
-				if (cyConfigCategory == null)
+				CyConfigCategory localeCategory = GlobalConfig.SolarConfig.Categories[locale];
+				if (localeCategory == null)
 				{
 					Logging.Log(null, string.Format("No category found in 'solarConfig' for locale '{0}'", locale));
 					return;
 				}
-				CyConfigCategory cyConfigCategory2 = cyConfigCategory.Categories["MapValues"];
-				if (cyConfigCategory2 == null || cyConfigCategory2.Categories.Count == 0)
+				CyConfigCategory mapValues = localeCategory.Categories["MapValues"];
+				if (mapValues == null || mapValues.Categories.Count == 0)
 				{
 					Logging.Log(null, string.Format("No map values found in 'solarConfig' for locale '{0}'", locale));
 					return;
 				}
-				foreach (CyConfigCategory category in cyConfigCategory2.Categories)
+				foreach (CyConfigCategory category in mapValues.Categories)
 				{
-					Color value = category.GetValue("Color", Color.Empty);
-					double value2 = category.GetValue("Min", 0.0);
-					double value3 = category.GetValue("Max", 0.0);
+					Color color = category.GetValue("Color", Color.Empty);
+					double minYield = category.GetValue("Min", 0.0);
+					double maxYield = category.GetValue("Max", 0.0);
 					// Add throws on a duplicate colour. The catch below then ends loading, leaving
 					// only the entries added so far.
-					colorYields.Add(value, new SolarYield((float)value2, (float)value3));
+					colorYields.Add(color, new SolarYield((float)minYield, (float)maxYield));
 				}
 			}
 			catch (Exception ex)
