@@ -267,14 +267,12 @@ namespace Brivelin.PlugIns.SolarPlants
 					y = point.Y;
 				}
 				top = y;
-				int num3 = left;
 				Point viewLocation = viewRect.Location;
 				// Nothing moved, so the redraw is skipped.
-				if (num3 == viewLocation.X)
+				if (left == viewLocation.X)
 				{
-					int num4 = top;
 					viewLocation = viewRect.Location;
-					if (num4 == viewLocation.Y)
+					if (top == viewLocation.Y)
 					{
 						return;
 					}
