@@ -167,9 +167,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 		public override void Compute()
 		{
 			base.Compute();
-			int length = fields.GetLength(0);
-			int length2 = fields.GetLength(1);
-			if (length == 0 || length2 == 0)
+			int fieldCountX = fields.GetLength(0);
+			int fieldCountY = fields.GetLength(1);
+			if (fieldCountX == 0 || fieldCountY == 0)
 			{
 				return;
 			}
@@ -192,9 +192,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 					gridRows[i] = new GridRow();
 				}
 			}
-			for (int i = 0; i < length2; i++)
+			for (int i = 0; i < fieldCountY; i++)
 			{
-				ComputeRow(length, i, genericFlatProperties);
+				ComputeRow(fieldCountX, i, genericFlatProperties);
 			}
 		}
 
@@ -208,26 +208,26 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 			// Cleared first, so a row without modules ends with both arrays null.
 			gridRow.AxisCoords = null;
 			gridRow.StandCoords = null;
-			bool flag = false;
-			for (int i = 0; i < fieldCountX && !flag; i++)
+			bool hasModule = false;
+			for (int i = 0; i < fieldCountX && !hasModule; i++)
 			{
 				if (fields[i, rowIndex].PlaceModule)
 				{
-					flag = true;
+					hasModule = true;
 				}
 			}
-			if (!flag)
+			if (!hasModule)
 			{
 				return;
 			}
 			Line3List line3List = new Line3List();
 			Vector2List vector2List = new Vector2List();
-			bool flag2 = false;
-			double num = 0.0;
-			int num2 = 1;
-			double num3 = plantProps.FieldSize.x / (double)num2;
+			bool inRun = false;
+			double runStartX = 0.0;
+			int intervalCount = 1;
+			double fieldWidth = plantProps.FieldSize.x / (double)intervalCount;
 			// Each axis line is extended by this amount at both ends.
-			double num4 = 0.004;
+			double axisExtension = 0.004;
 			for (int j = 0; j < fieldCountX; j++)
 			{
 				if (!fields[j, rowIndex].PlaceModule)
@@ -238,49 +238,49 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 				// The field point is the field centre. This shifts it to the left edge.
 				gridFieldPoint.x -= plantProps.FieldSize.x * 0.5;
 				// A run starts at the first column or after a column that places no module.
-				if (!flag2)
+				if (!inRun)
 				{
-					int num5 = j - 1;
-					if (num5 >= 0)
+					int previousColumn = j - 1;
+					if (previousColumn >= 0)
 					{
-						if (!fields[num5, rowIndex].PlaceModule)
+						if (!fields[previousColumn, rowIndex].PlaceModule)
 						{
-							num = gridFieldPoint.x;
-							flag2 = true;
+							runStartX = gridFieldPoint.x;
+							inRun = true;
 						}
 					}
 					else
 					{
-						flag2 = true;
-						num = gridFieldPoint.x;
+						inRun = true;
+						runStartX = gridFieldPoint.x;
 					}
 				}
 				// A run ends at the last column or before a column that places no module.
-				bool flag3 = false;
-				int num6 = j + 1;
-				if (num6 < fieldCountX)
+				bool runEnds = false;
+				int nextColumn = j + 1;
+				if (nextColumn < fieldCountX)
 				{
-					flag3 = !fields[num6, rowIndex].PlaceModule;
+					runEnds = !fields[nextColumn, rowIndex].PlaceModule;
 				}
 				else
 				{
-					flag3 = true;
+					runEnds = true;
 				}
 				if (plantProps.StandOnTheEnds)
 				{
 					vector2List.Add(new Vector2(gridFieldPoint.x, gridFieldPoint.y));
 				}
-				gridFieldPoint.x += num3;
-				if (flag3)
+				gridFieldPoint.x += fieldWidth;
+				if (runEnds)
 				{
 					if (plantProps.StandOnTheEnds)
 					{
 						vector2List.Add(new Vector2(gridFieldPoint.x, gridFieldPoint.y));
 					}
 					// The axis line runs half a stand length below the field point in y.
-					double num7 = gridFieldPoint.y - plantProps.StandLengthY * 0.5;
-					line3List.Add(new Line3(new Vector3(num - num4, num7, 0.0), new Vector3(gridFieldPoint.x + num4, num7, 0.0)));
-					flag2 = false;
+					double axisY = gridFieldPoint.y - plantProps.StandLengthY * 0.5;
+					line3List.Add(new Line3(new Vector3(runStartX - axisExtension, axisY, 0.0), new Vector3(gridFieldPoint.x + axisExtension, axisY, 0.0)));
+					inRun = false;
 				}
 			}
 			if (!plantProps.StandOnTheEnds)
@@ -289,8 +289,8 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 				{
 					// Usable length excludes both extensions. Runs shorter than 0.001 get no
 					// stands.
-					double num8 = item.Length - 2.0 * num4;
-					if (num8 < 0.001)
+					double usableLength = item.Length - 2.0 * axisExtension;
+					if (usableLength < 0.001)
 					{
 						continue;
 					}
@@ -298,29 +298,29 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 					// remainder. Because that is ≤ 0.6, the first stand is shifted by 0.1, giving
 					// stands at 0.1, 1.3, 2.5, 3.7 and 4.9 from the run start. With a remainder
 					// above 0.6, one extra stand is placed exactly at the run end instead.
-					int num9 = (int)(num8 / plantProps.StandDistance);
-					double num10 = plantProps.StandDistance * (double)num9;
-					double num11 = num8 - num10;
+					int fullIntervals = (int)(usableLength / plantProps.StandDistance);
+					double fullIntervalsLength = plantProps.StandDistance * (double)fullIntervals;
+					double remainder = usableLength - fullIntervalsLength;
 					// Stands are placed back at the field y, undoing the axis offset.
-					double num12 = item.p1.y + plantProps.StandLengthY * 0.5;
-					num2 = num9;
-					double num13 = item.p1.x + num4;
-					if (num11 <= 0.6)
+					double standY = item.p1.y + plantProps.StandLengthY * 0.5;
+					intervalCount = fullIntervals;
+					double standX = item.p1.x + axisExtension;
+					if (remainder <= 0.6)
 					{
-						num13 += num11 / 2.0;
+						standX += remainder / 2.0;
 					}
 					else
 					{
-						num2++;
+						intervalCount++;
 					}
-					for (int k = 0; k <= num2; k++)
+					for (int k = 0; k <= intervalCount; k++)
 					{
-						if (k > num9)
+						if (k > fullIntervals)
 						{
-							num13 = item.p1.x + num4 + num8;
+							standX = item.p1.x + axisExtension + usableLength;
 						}
-						vector2List.Add(new Vector2(num13, num12));
-						num13 += plantProps.StandDistance;
+						vector2List.Add(new Vector2(standX, standY));
+						standX += plantProps.StandDistance;
 					}
 				}
 			}
