@@ -112,45 +112,45 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 			{
 				// Profile tilt in radians is 90° minus the module slope. For example, a slope of
 				// 10° gives 80°, about 1.396 rad.
-				double num = (0.0 - (plantProps.ModuleSlope - 90.0)) * (Math.PI / 180.0);
+				double profileTilt = (0.0 - (plantProps.ModuleSlope - 90.0)) * (Math.PI / 180.0);
 				Matrix34 matrix = Matrix34.RotationX((0.0 - plantProps.ModuleSlope) * (Math.PI / 180.0));
 				// Offset from the axis line to the profile centre. It is half the profile height
 				// up and half its width across, rotated with the module plane.
-				Vector3 vector = new Vector3(0.0, plantProps.ProfileHeightH / 2.0, plantProps.ProfileWidthH / 2.0);
+				Vector3 profileOffset = new Vector3(0.0, plantProps.ProfileHeightH / 2.0, plantProps.ProfileWidthH / 2.0);
 				// The second profile lies AxisDistance further along the tilted plane than the
 				// first.
-				Vector3 vector2 = new Vector3(0.0, plantProps.AxisDistance, 0.0);
-				vector = matrix.MultNormalNotNormalize(vector);
-				vector2 = matrix.MultNormalNotNormalize(vector2);
+				Vector3 secondProfileOffset = new Vector3(0.0, plantProps.AxisDistance, 0.0);
+				profileOffset = matrix.MultNormalNotNormalize(profileOffset);
+				secondProfileOffset = matrix.MultNormalNotNormalize(secondProfileOffset);
 				SolidCollList solidCollList = new SolidCollList();
 				Line3[] array = axisCoords;
 				foreach (Line3 line in array)
 				{
-					Line3List line3List = new Line3List();
-					Vector3 vector3 = line.p2 - line.p1;
+					Line3List profileAxes = new Line3List();
+					Vector3 axisDirection = line.p2 - line.p1;
 					// Axis lines are stored at z = 0, so each profile is raised to StandHeight1
 					// here.
-					Vector3 vector4 = new Vector3(line.p1.x, line.p1.y, plantProps.StandHeight1) + vector;
-					Vector3 vector5 = vector4 + vector3;
-					Vector3 vector6 = vector4 + vector2;
-					Vector3 vector7 = vector6 + vector3;
-					Line3 item = new Line3(vector4, vector5);
-					Line3 item2 = new Line3(vector6, vector7);
-					line3List.Add(item);
-					line3List.Add(item2);
-					Line3List line3List2 = line3List;
-					foreach (Line3 item3 in line3List2)
+					Vector3 firstStart = new Vector3(line.p1.x, line.p1.y, plantProps.StandHeight1) + profileOffset;
+					Vector3 firstEnd = firstStart + axisDirection;
+					Vector3 secondStart = firstStart + secondProfileOffset;
+					Vector3 secondEnd = secondStart + axisDirection;
+					Line3 firstProfileAxis = new Line3(firstStart, firstEnd);
+					Line3 secondProfileAxis = new Line3(secondStart, secondEnd);
+					profileAxes.Add(firstProfileAxis);
+					profileAxes.Add(secondProfileAxis);
+					Line3List line3List2 = profileAxes;
+					foreach (Line3 profileAxis in line3List2)
 					{
-						Solid solid = plantProps.CreateProfileSolid(item3, num);
+						Solid solid = plantProps.CreateProfileSolid(profileAxis, profileTilt);
 						if (solid != null)
 						{
 							solidCollList.Add(solid);
 						}
 					}
 				}
-				foreach (Solid item4 in solidCollList)
+				foreach (Solid profileSolid in solidCollList)
 				{
-					ISceneNode iSceneNode = item4.VisualizationObject(visualizationMaterials);
+					ISceneNode iSceneNode = profileSolid.VisualizationObject(visualizationMaterials);
 					visualizationObject.AddChild(iSceneNode);
 				}
 			}
@@ -208,19 +208,19 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 			{
 				Matrix4.RotationZ(Math.PI / 2.0);
 			}
-			double num = 0.0;
+			double moduleRotationZ = 0.0;
 			if (genericFlatProperties.ModuleOrientation == eModulOrientation.horizontal)
 			{
-				num = Math.PI / 2.0;
+				moduleRotationZ = Math.PI / 2.0;
 			}
 			// Modules sit at the mean of both stand heights. For example, heights 0.3 and 0.7 give
 			// 0.5.
-			double num2 = (genericFlatProperties.StandHeight1 + genericFlatProperties.StandHeight2) / 2.0;
-			ISceneNode iSceneNode2 = genericFlatProperties.SolarModule;
+			double moduleHeight = (genericFlatProperties.StandHeight1 + genericFlatProperties.StandHeight2) / 2.0;
+			ISceneNode moduleNode = genericFlatProperties.SolarModule;
 			// Composed transform: lift by half the module thickness plus the profile height, turn
 			// for horizontal orientation, then tilt by the slope. The per-field translation is
 			// appended in the loop.
-			Matrix4 matrix = Matrix4.Translation(0.0, 0.0, 0.5 * iSceneNode2.WorldBounds.BoxHeight + genericFlatProperties.ProfileHeightH) * Matrix4.RotationZ(num) * Matrix4.RotationX((0.0 - genericFlatProperties.ModuleSlope) * (Math.PI / 180.0));
+			Matrix4 matrix = Matrix4.Translation(0.0, 0.0, 0.5 * moduleNode.WorldBounds.BoxHeight + genericFlatProperties.ProfileHeightH) * Matrix4.RotationZ(moduleRotationZ) * Matrix4.RotationX((0.0 - genericFlatProperties.ModuleSlope) * (Math.PI / 180.0));
 			for (int j = 0; j < fieldCountX; j++)
 			{
 				int rowIndex = rowProps.RowIndex;
@@ -229,18 +229,18 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 					continue;
 				}
 				Vector2 gridFieldPoint = genericFlatGrid.GetGridFieldPoint(j, rowIndex);
-				iSceneNode2 = genericFlatProperties.SolarModule.Clone() as ISceneNode;
-				Matrix4 matrix2 = matrix * Matrix4.Translation(gridFieldPoint.x, gridFieldPoint.y, num2);
-				iSceneNode2.LocalTransform.Transform(matrix2);
+				moduleNode = genericFlatProperties.SolarModule.Clone() as ISceneNode;
+				Matrix4 fieldTransform = matrix * Matrix4.Translation(gridFieldPoint.x, gridFieldPoint.y, moduleHeight);
+				moduleNode.LocalTransform.Transform(fieldTransform);
 				V2DObjectList symbol = moduleSymbol2D.Clone() as V2DObjectList;
-				((V2DObjectCollList)symbol).Transform(matrix2);
+				((V2DObjectCollList)symbol).Transform(fieldTransform);
 				foreach (V2DObject item in symbol)
 				{
 					// Assignable fields use the module line style, all others the system line
 					// style.
 					item.LineProps = (genericFlatGrid.Fields[j, rowProps.RowIndex].IsAssignable ? props.ModuleLineProps : props.SystemLineProps);
 				}
-				visualizationObject.AddChild(iSceneNode2);
+				visualizationObject.AddChild(moduleNode);
 				((V2DObjectCollList)replacement2D).AddRange(symbol);
 			}
 			AddAxisProfiles(genericFlatProperties, genericFlatGrid, gridRow.AxisCoords);
