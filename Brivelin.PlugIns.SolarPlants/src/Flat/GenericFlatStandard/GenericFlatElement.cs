@@ -123,8 +123,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 				profileOffset = matrix.MultNormalNotNormalize(profileOffset);
 				secondProfileOffset = matrix.MultNormalNotNormalize(secondProfileOffset);
 				SolidCollList solidCollList = new SolidCollList();
-				Line3[] array = axisCoords;
-				foreach (Line3 line in array)
+				foreach (Line3 line in axisCoords)
 				{
 					Line3List profileAxes = new Line3List();
 					Vector3 axisDirection = line.p2 - line.p1;
@@ -138,8 +137,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 					Line3 secondProfileAxis = new Line3(secondStart, secondEnd);
 					profileAxes.Add(firstProfileAxis);
 					profileAxes.Add(secondProfileAxis);
-					Line3List line3List2 = profileAxes;
-					foreach (Line3 profileAxis in line3List2)
+					foreach (Line3 profileAxis in profileAxes)
 					{
 						Solid solid = plantProps.CreateProfileSolid(profileAxis, profileTilt);
 						if (solid != null)
