@@ -72,14 +72,14 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
 		/// </summary>
 		internal static void ResetCache()
 		{
-			cachedString1 = "";
-			cachedString2 = "";
+			cachedStandFile = "";
+			cachedObjectFile = "";
 			moduleSymbol2D = null;
 		}
 
-		internal static string cachedString1 = "";
+		internal static string cachedStandFile = "";
 
-		internal static string cachedString2 = "";
+		internal static string cachedObjectFile = "";
 
 		/// <summary>
 		/// Only the first 3D view found decides visibility. With no document or no 3D view, the

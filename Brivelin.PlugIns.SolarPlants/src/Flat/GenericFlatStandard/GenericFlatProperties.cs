@@ -648,14 +648,14 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 // Stand object
                 try
                 {
-                    string str2 = System.IO.Path.Combine(SolarPlants.dataPath, SolarPlants.FlatRoofAreaIndexKey);
-                    str2 = System.IO.Path.Combine(str2, standFile);
+                    string standPath = System.IO.Path.Combine(SolarPlants.dataPath, SolarPlants.FlatRoofAreaIndexKey);
+                    standPath = System.IO.Path.Combine(standPath, standFile);
                     // Reloads only when the combined path differs from the last one recorded, or
                     // when no node is cached yet. This avoids reading the same file again for each
                     // instance.
-                    if ((string.Compare(GenericFlatElement.cachedString1, str2, StringComparison.OrdinalIgnoreCase) != 0) || (nodeStand == null))
+                    if ((string.Compare(GenericFlatElement.cachedStandFile, standPath, StringComparison.OrdinalIgnoreCase) != 0) || (nodeStand == null))
                     {
-                        if (System.IO.File.Exists(str2))
+                        if (System.IO.File.Exists(standPath))
                         {
                             // Disposes the previous scene node before the new one replaces it.
                             // Other instances may share this node through CopyMembersTo.
@@ -663,11 +663,11 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                             {
                                 SceneManager.DisposeSceneNode(nodeStand);
                             }
-                            nodeStand = SceneManager.LoadSceneNode(str2);
+                            nodeStand = SceneManager.LoadSceneNode(standPath);
                             // Centers the model so that placement code can position it by its
                             // center.
                             nodeStand.HardCenterObject();
-                            GenericFlatElement.cachedString1 = str2;
+                            GenericFlatElement.cachedStandFile = standPath;
                         }
                     }
                 }
@@ -675,47 +675,47 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 {
                     // Probably the file does not exist
                     standFile = null;
-                    GenericFlatElement.cachedString1 = "";
+                    GenericFlatElement.cachedStandFile = "";
                 }
 
                 // Module object
                 try
                 {
-                    string str = ObjectFile;
-                    if ((string.Compare(GenericFlatElement.cachedString2, str, StringComparison.OrdinalIgnoreCase) != 0) || (solarModule == null))
+                    string objectPath = ObjectFile;
+                    if ((string.Compare(GenericFlatElement.cachedObjectFile, objectPath, StringComparison.OrdinalIgnoreCase) != 0) || (solarModule == null))
                     {
-                        if (System.IO.File.Exists(str))
+                        if (System.IO.File.Exists(objectPath))
                         {
                             if (solarModule != null)
                             {
                                 SceneManager.DisposeSceneNode(solarModule);
                             }
-                            solarModule = SceneManager.LoadSceneNode(str);
+                            solarModule = SceneManager.LoadSceneNode(objectPath);
                             solarModule.HardCenterObject();
                             GenericFlatElement.moduleSymbol2D = SolarPlants.LoadModelObject(solarModule);
-                            GenericFlatElement.cachedString2 = str;
+                            GenericFlatElement.cachedObjectFile = objectPath;
                         }
                     }
                     if (solarModule != null)
                     {
-                        Vector3 v3 = solarModule.GetWorldExtends();
+                        Vector3 extents = solarModule.GetWorldExtends();
 
-                        if (v3 != null)
+                        if (extents != null)
                         {
                             // An infinite extent is handled by loading the model again before its
                             // size is read.
-                            if (Double.IsInfinity(v3.x))
+                            if (Double.IsInfinity(extents.x))
                             {
                                 SceneManager.DisposeSceneNode(solarModule);
-                                solarModule = SceneManager.LoadSceneNode(str);
+                                solarModule = SceneManager.LoadSceneNode(objectPath);
                                 solarModule.HardCenterObject();
                                 GenericFlatElement.moduleSymbol2D = SolarPlants.LoadModelObject(solarModule);
-                                GenericFlatElement.cachedString2 = str;
-                                v3 = solarModule.GetWorldExtends();
+                                GenericFlatElement.cachedObjectFile = objectPath;
+                                extents = solarModule.GetWorldExtends();
                             }
-                            width = v3.x;
-                            height = v3.y;
-                            depth = v3.z;
+                            width = extents.x;
+                            height = extents.y;
+                            depth = extents.z;
                         }
                         // A horizontal module is turned on its side, so its height runs along x
                         // and its width along y.
@@ -748,7 +748,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 {
                     // Probably the file does not exist
                     standFile = null;
-                    GenericFlatElement.cachedString1 = "";
+                    GenericFlatElement.cachedStandFile = "";
                 }
             }
             catch (Exception ex)
