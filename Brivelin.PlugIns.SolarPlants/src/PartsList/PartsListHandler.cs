@@ -120,17 +120,17 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             // Only changes from the active document are handled; other open documents are ignored.
             if (a == this.activeDocument)
             {
-                foreach (IBaseObject obj2 in b.Objects)
+                foreach (IBaseObject changedObject in b.Objects)
                 {
-                    if (obj2 is BaseRoofShapeEx)
+                    if (changedObject is BaseRoofShapeEx)
                     {
-                        SolarPlants.UpdateRoofSolarPlants(obj2.Document, (BaseRoofShapeEx) obj2);
+                        SolarPlants.UpdateRoofSolarPlants(changedObject.Document, (BaseRoofShapeEx) changedObject);
                     }
-                    if ((obj2 is BaseChimney) || (obj2 is BaseRoofWindow))
+                    if ((changedObject is BaseChimney) || (changedObject is BaseRoofWindow))
                     {
-                        this.UpdateAffectedPlants(obj2);
+                        this.UpdateAffectedPlants(changedObject);
                     }
-                    BaseSolarPlant plant = obj2 as BaseSolarPlant;
+                    BaseSolarPlant plant = changedObject as BaseSolarPlant;
                     if (plant != null)
                     {
                         // Detach before attaching so each plant holds this handler at most once,
@@ -148,7 +148,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             {
                 foreach (PlantListItem item in plantList)
                 {
-                    bool flag = false;
+                    bool needsUpdate = false;
                     BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                     if (plant != null)
                     {
@@ -160,31 +160,31 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                             BaseRoofSolarPlantProperties extendedProps = plant.ExtendedProps as BaseRoofSolarPlantProperties;
                             if ((extendedProps != null) && (extendedProps.InvalidIndizies.Count > 0))
                             {
-                                flag = true;
+                                needsUpdate = true;
                             }
                             else
                             {
-                                IBounds worldBounds = ((BConstructionalElement) a).GetVisualizationObject().WorldBounds;
-                                IBounds bounds2 = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
+                                IBounds chimneyBounds = ((BConstructionalElement) a).GetVisualizationObject().WorldBounds;
+                                IBounds plantBounds = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
                                 // World bounds are reduced to axis-aligned rectangles in plan (x,
                                 // y), so height is ignored in this test.
-                                Poly2 poly = new Poly2();
-                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMin.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMin.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMax.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMax.y));
-                                Poly2 poly2 = new Poly2();
-                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMin.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMin.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMax.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMax.y));
-                                if (poly2.IsAnyPointInside(poly))
+                                Poly2 chimneyOutline = new Poly2();
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMin.x, chimneyBounds.BoxMin.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMax.x, chimneyBounds.BoxMin.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMax.x, chimneyBounds.BoxMax.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMin.x, chimneyBounds.BoxMax.y));
+                                Poly2 plantOutline = new Poly2();
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMin.x, plantBounds.BoxMin.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMax.x, plantBounds.BoxMin.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMax.x, plantBounds.BoxMax.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMin.x, plantBounds.BoxMax.y));
+                                if (plantOutline.IsAnyPointInside(chimneyOutline))
                                 {
-                                    flag = true;
+                                    needsUpdate = true;
                                 }
                             }
                         }
-                        if (flag)
+                        if (needsUpdate)
                         {
                             // InitializeUpdate and FinalizeUpdate are paired in try/finally, so
                             // the update bracket is closed even if UpdateSolarPlant throws.
@@ -205,30 +205,30 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             // chimney both casts give null, so this loop does nothing.
             BaseRoofWindow window = a as BaseRoofWindow;
             BaseDormerShape shape = a as BaseDormerShape;
-            foreach (PlantListItem item2 in plantList)
+            foreach (PlantListItem item in plantList)
             {
-                BaseSolarPlant plant2 = a.Document.FindBaseObjectByGuid(item2.Guid) as BaseSolarPlant;
-                if (((shape != null) || (window != null)) && (plant2 != null))
+                BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                if (((shape != null) || (window != null)) && (plant != null))
                 {
-                    bool flag3;
+                    bool sameSection;
                     if (window != null)
                     {
-                        flag3 = plant2.ParentRoofCrease.ParentSection == window.ParentRoofCrease.ParentSection;
+                        sameSection = plant.ParentRoofCrease.ParentSection == window.ParentRoofCrease.ParentSection;
                     }
                     else
                     {
-                        flag3 = plant2.ParentRoofCrease.ParentSection == shape.ParentSection;
+                        sameSection = plant.ParentRoofCrease.ParentSection == shape.ParentSection;
                     }
-                    if (flag3)
+                    if (sameSection)
                     {
-                        bool flag4 = plant2.InitializeUpdate();
+                        bool initialized = plant.InitializeUpdate();
                         try
                         {
-                            plant2.UpdateSolarPlant(false, false, true, false);
+                            plant.UpdateSolarPlant(false, false, true, false);
                         }
                         finally
                         {
-                            plant2.FinalizeUpdate(flag4);
+                            plant.FinalizeUpdate(initialized);
                         }
                     }
                 }
@@ -357,17 +357,17 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             // recurse without end.
             for (int i = 1; i < plantList.Count; i++)
             {
-                PlantPartsList list2 = this.BuildPartsList(plantList[i].Guid);
-                foreach (PlantPartsListItem item2 in list2.ItemList)
+                PlantPartsList entryPartsList = this.BuildPartsList(plantList[i].Guid);
+                foreach (PlantPartsListItem entryItem in entryPartsList.ItemList)
                 {
-                    list.InsertPartsListData(item2);
+                    list.InsertPartsListData(entryItem);
                 }
             }
-            foreach (PartsListItem item3 in list.ItemList)
+            foreach (PartsListItem mergedItem in list.ItemList)
             {
                 // Round the net amount up to whole sales units. For example, AmountNet 10.5 with
                 // UnitAmount 3 gives 3.5, which becomes an Amount of 4.
-                item3.Amount = Math.Ceiling((item3.AmountNet / item3.UnitAmount));
+                mergedItem.Amount = Math.Ceiling((mergedItem.AmountNet / mergedItem.UnitAmount));
             }
             return list;
         }
@@ -381,10 +381,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             // For an unknown GUID or an object that is neither plant nor area, an empty list is
             // returned.
             PlantPartsList list = new PlantPartsList();
-            IBaseObject obj2 = activeDocument.FindBaseObjectByGuid(a);
-            if (obj2 is BaseSolarPlant)
+            IBaseObject listedObject = activeDocument.FindBaseObjectByGuid(a);
+            if (listedObject is BaseSolarPlant)
             {
-                BaseSolarPlant plant = (BaseSolarPlant) obj2;
+                BaseSolarPlant plant = (BaseSolarPlant) listedObject;
                 if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
                 {
                     list = (PlantPartsList)plant.PartsListProps.PartsList;
@@ -394,9 +394,9 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 list.ID = plant.ObjectGuid.ToString();
                 return list;
             }
-            if (!(obj2 is BaseSolarArea))
+            if (!(listedObject is BaseSolarArea))
                 return list;
-            BaseSolarArea solarArea = (BaseSolarArea) obj2;
+            BaseSolarArea solarArea = (BaseSolarArea) listedObject;
             SolarPlantPartsListProperties areaPartsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (areaPartsListProps != null)
             {
@@ -503,7 +503,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                         case BaseObjectEventDescription.ObjectModifyingAborted:
                             // If no entry matches, Find returns null and List.Remove(null) returns
                             // false without throwing, so an unknown object is ignored.
-                            plantList.Remove(plantList.Find(item2 => (item2.Guid == b.Sender.ObjectGuid)));
+                            plantList.Remove(plantList.Find(e => (e.Guid == b.Sender.ObjectGuid)));
                             if (this.PartsListRebuilded != null)
                             {
                                 this.PartsListRebuilded(null, null);
@@ -558,10 +558,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                 if (plant != null)
                 {
-                    PlantListItem item2 = plantList.Find(e => (e.Guid == plant.ObjectGuid));
-                    if (item2 != null)
+                    PlantListItem plantEntry = plantList.Find(e => (e.Guid == plant.ObjectGuid));
+                    if (plantEntry != null)
                     {
-                        item2.Name = plant.PlantProps.ObjectName;
+                        plantEntry.Name = plant.PlantProps.ObjectName;
                     }
                     this.RebuildPartsList(plant, true);
                     continue;
@@ -577,20 +577,20 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
                 if (area != null)
                 {
-                    PlantListItem item3 = plantList.Find(e => (e.Guid == area.ObjectGuid));
-                    if (item3 != null)
+                    PlantListItem areaEntry = plantList.Find(e => (e.Guid == area.ObjectGuid));
+                    if (areaEntry != null)
                     {
-                        item3.Name = area.Props.ObjectName;
+                        areaEntry.Name = area.Props.ObjectName;
                     }
                     this.RebuildAreaPartsList(area);
-                    foreach (IAECElement element2 in area.Children)
+                    foreach (IAECElement child in area.Children)
                     {
-                        SolarModulRowElement element3 = element2 as SolarModulRowElement;
+                        SolarModulRowElement row = child as SolarModulRowElement;
                         // Attach only to rows with no handler yet. Rows added after the area was
                         // set up get hooked once, and existing rows are not subscribed twice.
-                        if ((element3 != null) && (element3.RowRebuilded == null))
+                        if ((row != null) && (row.RowRebuilded == null))
                         {
-                            element3.RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                            row.RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
                         }
                     }
                 }
