@@ -262,12 +262,12 @@ namespace Brivelin.PlugIns.SolarPlants.Export
                 {
                     if (item is BFoil)
                     {
-                        BFoil br = item as BFoil;
+                        BFoil foil = item as BFoil;
 
-                        foreach (var item1 in br.BaseObjectList)
+                        foreach (var foilObject in foil.BaseObjectList)
                         {
-                            if (item1 is BaseSolarPanel && (item1 as BaseSolarPanel).SolarPanelProps != null && (item1 as BaseSolarPanel).SolarPanelProps.PanelType == CyAEC.Elements.RoofPanels.BaseRoofPanelProperties.RoofPanelType.Generic)
-                                elements.Add(item1 as BaseSolarPanel);
+                            if (foilObject is BaseSolarPanel && (foilObject as BaseSolarPanel).SolarPanelProps != null && (foilObject as BaseSolarPanel).SolarPanelProps.PanelType == CyAEC.Elements.RoofPanels.BaseRoofPanelProperties.RoofPanelType.Generic)
+                                elements.Add(foilObject as BaseSolarPanel);
                         }
                     }
                 }
