@@ -35,7 +35,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 
 		public override void Draw(Graphics graphics, IViewMapGeo viewMap, Vector3 point)
 		{
-			Point point2 = viewMap.WCtoDC(point);
+			Point devicePoint = viewMap.WCtoDC(point);
 			if (Tool is IPolyAreaTool polyAreaTool)
 			{
 				Lines3D.Clear();
@@ -54,13 +54,13 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 			{
 				// Crosshair arms are a fixed 10 device pixels each side, so its size does not
 				// change with zoom.
-				Point p = new Point(point2.X, point2.Y - 10);
-				Point p2 = new Point(point2.X, point2.Y + 10);
+				Point p = new Point(devicePoint.X, devicePoint.Y - 10);
+				Point p2 = new Point(devicePoint.X, devicePoint.Y + 10);
 				gdiXorDrawing.DrawLine(p, p2);
-				p.X = point2.X - 10;
-				p.Y = point2.Y;
-				p2.X = point2.X + 10;
-				p2.Y = point2.Y;
+				p.X = devicePoint.X - 10;
+				p.Y = devicePoint.Y;
+				p2.X = devicePoint.X + 10;
+				p2.Y = devicePoint.Y;
 				gdiXorDrawing.DrawLine(p, p2);
 			}
 		}
@@ -90,7 +90,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 				Poly3 poly = polyAreaTool.CreatePolygon(point);
 				if (poly != null)
 				{
-					Vector3 vector3 = null;
+					Vector3 normal = null;
 					// A plane needs at least three points; with fewer, the polygon is drawn with
 					// the unit Z normal.
 					if (poly.PointCount >= 3)
@@ -98,16 +98,16 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 						Plane polygonPlane = poly.GetPolygonPlane();
 						if (polygonPlane != null)
 						{
-							vector3 = polygonPlane.Normal;
+							normal = polygonPlane.Normal;
 							// The normal is flipped to face the camera, so the filled face is
 							// drawn toward the viewer.
-							if (viewMap3D.Camera.Direction.DotProduct(vector3) > 0.0)
+							if (viewMap3D.Camera.Direction.DotProduct(normal) > 0.0)
 							{
-								vector3.Invert();
+								normal.Invert();
 							}
 						}
 					}
-					DrawPolygon3D(poly, vector3 ?? Vector3.unitZ);
+					DrawPolygon3D(poly, normal ?? Vector3.unitZ);
 				}
 			}
 			viewMap3D.AddVisuObject(visuObject);

@@ -88,17 +88,17 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
             {
                 // A 10-pixel crosswire is drawn each way around the device point. XOR drawing lets
                 // a second identical draw erase it.
-                Point point2 = viewMap.WCtoDC(point);
+                Point devicePoint = viewMap.WCtoDC(point);
                 using (GdiXorDrawing xorDrawing = new GdiXorDrawing(graphics, this.lineWidth, this.lineColor))
                 {
-                    Point point1 = new Point(point2.X, point2.Y - 10);
-                    Point point3 = new Point(point2.X, point2.Y + 10);
-                    xorDrawing.DrawLine(point1, point3);
-                    point1.X = point2.X - 10;
-                    point1.Y = point2.Y;
-                    point3.X = point2.X + 10;
-                    point3.Y = point2.Y;
-                    xorDrawing.DrawLine(point1, point3);
+                    Point armStart = new Point(devicePoint.X, devicePoint.Y - 10);
+                    Point armEnd = new Point(devicePoint.X, devicePoint.Y + 10);
+                    xorDrawing.DrawLine(armStart, armEnd);
+                    armStart.X = devicePoint.X - 10;
+                    armStart.Y = devicePoint.Y;
+                    armEnd.X = devicePoint.X + 10;
+                    armEnd.Y = devicePoint.Y;
+                    xorDrawing.DrawLine(armStart, armEnd);
                 }
 
                 base.Draw(graphics, viewMap, point);
