@@ -76,13 +76,13 @@ namespace Brivelin.PlugIns.SolarPlants
                         // Clears the off-limits flag on every field of the requested grid, so
                         // modules left out earlier in this shared grid do not carry over into a
                         // new build.
-                        int num = (int)baseSolarPlantProperties.MountingGrid[i, j];
-                        if (Brivelin.CyUtil.FlagSet.AnyFlagsSet(num, MountingGridFieldFlags.AttachmentOfflimits))
+                        int fieldFlags = (int)baseSolarPlantProperties.MountingGrid[i, j];
+                        if (Brivelin.CyUtil.FlagSet.AnyFlagsSet(fieldFlags, MountingGridFieldFlags.AttachmentOfflimits))
                         {
                             // Removes flag value 4 from the field, the same bit tested as
                             // AttachmentOfflimits just above.
-                            Brivelin.CyUtil.FlagSet.RemoveFlag(ref num, 4);
-                            baseSolarPlantProperties.MountingGrid[i, j] = ((MountingGridFieldFlags)num);
+                            Brivelin.CyUtil.FlagSet.RemoveFlag(ref fieldFlags, 4);
+                            baseSolarPlantProperties.MountingGrid[i, j] = ((MountingGridFieldFlags)fieldFlags);
                         }
                     }
                 }
@@ -102,7 +102,7 @@ namespace Brivelin.PlugIns.SolarPlants
             // Graphic view managers are turned off during the insert. They are turned back on only
             // if this call turned them off, so an outer caller that already disabled them keeps
             // control.
-            bool flag = doc.DisableAllViewMans(ViewManEnableToggleFlags.Graphic);
+            bool viewMansDisabled = doc.DisableAllViewMans(ViewManEnableToggleFlags.Graphic);
             try
             {
                 // The roof is removed from the view managers before the plant is attached and
@@ -130,7 +130,7 @@ namespace Brivelin.PlugIns.SolarPlants
             }
             finally
             {
-                if (flag)
+                if (viewMansDisabled)
                 {
                     doc.EnableAllViewMans(true);
                 }
@@ -171,16 +171,16 @@ namespace Brivelin.PlugIns.SolarPlants
                 baseSolarArea.InitRows();
                 GenericFlatProperties genericFlatProperties = (Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), 0).GetTypedObject(typeof(GenericFlatProperties)) as GenericFlatProperties) ?? new GenericFlatProperties(typeof(BaseSolarArea), 0);
                 baseSolarArea.SetPlantProperties(genericFlatProperties);
-                SolarModulRowProperties solarModulRowProperties = (Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties) ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
-                SolarModulRowProperties solarModulRowProperties2 = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
-                solarModulRowProperties2.CopyValuesFrom(solarModulRowProperties);
-                solarModulRowProperties2.UseCommonRowDistance = true;
-                solarModulRowProperties2.DistanceToNext = 0.9973;
-                baseSolarArea.Properties.Add(solarModulRowProperties2);
+                SolarModulRowProperties defaultRowProperties = (Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties) ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
+                SolarModulRowProperties rowProperties = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
+                rowProperties.CopyValuesFrom(defaultRowProperties);
+                rowProperties.UseCommonRowDistance = true;
+                rowProperties.DistanceToNext = 0.9973;
+                baseSolarArea.Properties.Add(rowProperties);
                 baseSolarArea.Props.Grid = new GenericFlatGrid(baseSolarArea, genericFlatProperties.FieldSize);
                 // The flag from InitializeUpdate is handed to FinalizeUpdate so the grid changes
                 // are applied as one update.
-                bool flag = baseSolarArea.InitializeUpdate();
+                bool initialized = baseSolarArea.InitializeUpdate();
                 double x = solarAreaProperties.Contour[0].GetPointMin(AxisType.X).x;
                 double y = solarAreaProperties.Contour[0].GetPointMin(AxisType.Y).y;
                 Plane plane = solarAreaProperties.Contour[0].GetPolygonPlane() ?? Plane.planeXY;
@@ -196,7 +196,7 @@ namespace Brivelin.PlugIns.SolarPlants
                 {
                     baseSolarArea.Props.Grid.Initialize(plane, pointInPlane, new Vector3(1.0, 0.0, 0.0), new Vector3(0.0, 1.0, 0.0));
                 }
-                baseSolarArea.FinalizeUpdate(flag);
+                baseSolarArea.FinalizeUpdate(initialized);
             }
         }
 
