@@ -79,9 +79,8 @@ namespace Brivelin.PlugIns.SolarPlants
                         int fieldFlags = (int)baseSolarPlantProperties.MountingGrid[i, j];
                         if (Brivelin.CyUtil.FlagSet.AnyFlagsSet(fieldFlags, MountingGridFieldFlags.AttachmentOfflimits))
                         {
-                            // Removes flag value 4 from the field, the same bit tested as
-                            // AttachmentOfflimits just above.
-                            Brivelin.CyUtil.FlagSet.RemoveFlag(ref fieldFlags, 4);
+                            // Removes the AttachmentOfflimits bit tested just above from the field.
+                            Brivelin.CyUtil.FlagSet.RemoveFlag(ref fieldFlags, (int)MountingGridFieldFlags.AttachmentOfflimits);
                             baseSolarPlantProperties.MountingGrid[i, j] = ((MountingGridFieldFlags)fieldFlags);
                         }
                     }
