@@ -165,8 +165,8 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
             // layer, and index 1 without it gives vertical with a horizontal cross layer.
             mountingProps.CrossProfileDirection = MountingDirection.None;
 
-            var num = optLayerType.CheckedIndex;
-            if (num == 0)
+            var layerTypeIndex = optLayerType.CheckedIndex;
+            if (layerTypeIndex == 0)
             {
                 mountingProps.ProfileDirection = MountingDirection.Horizontal;
             }

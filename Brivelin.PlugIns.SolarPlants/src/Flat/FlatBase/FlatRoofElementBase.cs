@@ -95,7 +95,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.FlatBase
             System.Drawing.Graphics g = form.CreateGraphics(); 
             try {
 
-                Int32 num;
+                Int32 positionNumber;
                 int xCnt = grid.FieldCountX;
                 int yCnt = grid.FieldCountY;
                 if (xCnt > 0 && yCnt > 0) {
@@ -106,16 +106,16 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.FlatBase
                         int row = rowProps.RowIndex;
 
                         if (grid.Fields[col, row].PlaceModule) {
-                            num = grid.Fields[col, row].PositionNumber;
+                            positionNumber = grid.Fields[col, row].PositionNumber;
 
                             // Assignable fields show a number one higher than their stored
                             // PositionNumber.
                             if (grid.Fields[col, row].IsAssignable) {
-                                num++;
+                                positionNumber++;
                             }
 
                             // The east-west swap flag is passed inverted.
-                            string text = grid.Fields[col, row].GetDisplayText(num, !grid.SwapEastWest, this.displaySystemSetIndexOffset, this.displaySystemIndexOffset);
+                            string text = grid.Fields[col, row].GetDisplayText(positionNumber, !grid.SwapEastWest, this.displaySystemSetIndexOffset, this.displaySystemIndexOffset);
 
                             double textWidth = 0;
                             double textHeight = 0;
