@@ -537,15 +537,15 @@ namespace Brivelin.PlugIns.SolarPlants
             profileVPositions.Add(CyMath.Util.Round(rafterPositions[(rafterPositions[0] < firstPosition && rafterPositions.Count > 1) ? 1 : 0]));
             // Starts one step later if the first rafter was skipped, so the step stays relative to
             // the first profile.
-            int i2 = rafterPositions[0] < firstPosition ? (vertAnchorRaster + 1) : vertAnchorRaster;
-            while (i2 < rafterPositions.Count)
+            int rafterIndex = rafterPositions[0] < firstPosition ? (vertAnchorRaster + 1) : vertAnchorRaster;
+            while (rafterIndex < rafterPositions.Count)
             {
                 // The last rafter is excluded here and handled separately below.
-                if (i2 < rafterPositions.Count - 1 && !profileVPositions.Contains(CyMath.Util.Round(rafterPositions[i2])))
+                if (rafterIndex < rafterPositions.Count - 1 && !profileVPositions.Contains(CyMath.Util.Round(rafterPositions[rafterIndex])))
                 {
-                    profileVPositions.Add(CyMath.Util.Round(rafterPositions[i2]));
+                    profileVPositions.Add(CyMath.Util.Round(rafterPositions[rafterIndex]));
                 }
-                i2 += vertAnchorRaster;
+                rafterIndex += vertAnchorRaster;
             }
             if (!profileVPositions.Contains(CyMath.Util.Round(rafterPositions[rafterPositions.Count - 1])))
             {

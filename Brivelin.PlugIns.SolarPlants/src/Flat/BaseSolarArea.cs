@@ -1280,9 +1280,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat
             // The element's local -X direction is mapped to world space and its angle is added to
             // the north-arrow rotation. Only the first north arrow that has properties counts;
             // with none, the rotation is 0.
-            var m84 = Transformation.Matrix.GetMatrix34();
-            var clone = m84.MultNormal(new Vector3(-1, 0, 0));
-            var trueNorth = Math.Atan2(clone.y, clone.x) + retVal;
+            var matrix = Transformation.Matrix.GetMatrix34();
+            var minusXDirection = matrix.MultNormal(new Vector3(-1, 0, 0));
+            var trueNorth = Math.Atan2(minusXDirection.y, minusXDirection.x) + retVal;
             return trueNorth;
         }
 

@@ -429,7 +429,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// Builds a parts list for a flat-roof area; the target list is cleared first, so an early
         /// return leaves it empty.
         /// </summary>
-        internal static void GenerateList(BaseSolarArea props2, SolarPlantPartsListProperties properties)
+        internal static void GenerateList(BaseSolarArea area, SolarPlantPartsListProperties properties)
         {
             _upgradeAndCorrectionItemList = properties.PartsList.ItemList;
             _upgradeAndCorrectionItemList.Clear();
@@ -438,11 +438,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             string filename = string.Empty;
             _upgradeAndCorrectionItemList = new BaseList<PartsListItem>();
 
-            var mountinfo = props2.Props.Grid.IMountingInfo;
+            var mountinfo = area.Props.Grid.IMountingInfo;
             PlantBaseArticle horizontalProf = null;
 
             // Nothing is listed when there are no plant properties and no modules.
-            if (props2.IPlantProperties == null && mountinfo.ModuleCntCommon == 0)
+            if (area.IPlantProperties == null && mountinfo.ModuleCntCommon == 0)
             {
                 return;
             }
@@ -458,8 +458,8 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
               //ignore
             }
 
-            var props = props2.IPlantProperties as Flat.GenericFlatStandard.GenericFlatProperties;
-            var propsOp = props == null ? props2.IPlantProperties as Flat.GenericFlatOpposed.GenericFlatOpposedProperties : null;
+            var props = area.IPlantProperties as Flat.GenericFlatStandard.GenericFlatProperties;
+            var propsOp = props == null ? area.IPlantProperties as Flat.GenericFlatOpposed.GenericFlatOpposedProperties : null;
 
 
              if ((props != null || propsOp != null))

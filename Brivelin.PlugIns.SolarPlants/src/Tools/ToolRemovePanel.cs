@@ -190,8 +190,8 @@ namespace Brivelin.PlugIns.SolarPlants.Tools
 			foreach (IBaseObject obj in document.DocumentGroup.BaseObjectList) {
 				BFoil foil= obj as BFoil;
 				if(foil != null) {
-					foreach (IBaseObject obj2 in foil.BaseObjectList) {
-						BaseSolarPlant plant= obj2 as BaseSolarPlant;
+					foreach (IBaseObject foilObject in foil.BaseObjectList) {
+						BaseSolarPlant plant= foilObject as BaseSolarPlant;
 						if(plant != null) {
 							panels.Add(plant.ObjectGuid, plant.GetPanelPolys(false));
 						}

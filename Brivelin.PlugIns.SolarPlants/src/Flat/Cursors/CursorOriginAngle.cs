@@ -246,9 +246,9 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Cursors
                 if (t.Type == eCursorGridOriginType.rotateOrigin) {
 
                     list = CreateRotationLines(t, ae);
-                    Color4 clor2 = new Color4(Color.Red);
+                    Color4 rotationColor = new Color4(Color.Red);
                     foreach (var item in list) {
-                        DrawLine3D(item.p1, item.p2, clor2);
+                        DrawLine3D(item.p1, item.p2, rotationColor);
                     }
                 }
 
