@@ -31,8 +31,6 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
         public MountingSystemItem(string identifier) : base(identifier)
         {
 
-            // The parameter is copied into a local for use in the lambda below.
-            var identifier1 = identifier;
             this.offset = new Vector3();
             // Starting from zero, this adds together every defined value of each enum, so a new
             // item is associated with all of them.
@@ -47,7 +45,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
 
             // The article is looked up by matching the identifier to the article number. It is
             // null when the catalogue has no such article.
-            article = PartsListHandler.AssemblySystemArticles.Find(item => item.ArticleNumber == identifier1);
+            article = PartsListHandler.AssemblySystemArticles.Find(item => item.ArticleNumber == identifier);
         }
 
         /// <summary>
