@@ -176,7 +176,7 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
         }
 
         /// <summary>
-        /// Internals the set polygon2 d.
+        /// Adds a copy of the drawn polygon to the chosen solar plant as a hole.
         /// </summary>
         /// <returns><c>true</c> if the hole was added to the solar plant, <c>false</c> otherwise.</returns>
         private bool InternalSetPolygon2D()
