@@ -56,7 +56,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 						// BaseSolarArea.
 						GenericFlatProperties genericFlatProperties = (basePropertiesList.GetTypedObject(typeof(GenericFlatProperties)) as GenericFlatProperties) ?? new GenericFlatProperties(typeof(BaseSolarArea), (int)BaseProperties.AppProperties.genericProperties);
 						this.referenceArea.SetPlantProperties(genericFlatProperties);
-						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
+						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						// A new object is filled from the registered one, so turning on
 						// UseCommonRowDistance does not alter the registered template.
 						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
@@ -70,7 +70,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Tools
 					{
 						GenericFlatOpposedProperties genericFlatProperties = (basePropertiesList.GetTypedObject(typeof(GenericFlatOpposedProperties)) as GenericFlatOpposedProperties) ?? new GenericFlatOpposedProperties(typeof(BaseSolarArea), (int)BaseProperties.AppProperties.genericProperties);
 						this.referenceArea.SetPlantProperties(genericFlatProperties);
-						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), (int)SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
+						SolarModulRowProperties solarModulRowProperties = Brivelin.CyCore.Application.BaseProps.FindBasePropertiesList(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex).GetTypedObject(typeof(SolarModulRowProperties)) as SolarModulRowProperties ?? new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						SolarModulRowProperties solarModulRowPropertiesNew = new SolarModulRowProperties(typeof(BaseSolarArea), SolarPlants.RowPropertiesIndex);
 						solarModulRowPropertiesNew.CopyValuesFrom(solarModulRowProperties);
 						// Opposed systems get a fixed row distance of 0.05 here instead of the
