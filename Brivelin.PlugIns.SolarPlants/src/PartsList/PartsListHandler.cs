@@ -60,17 +60,17 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             plantList;
 
         /// <summary>
-        /// Inserts a row into the parts list of the plant or area with GUID b. OrderChanged is
+        /// Inserts a row into the parts list of the plant or area with this GUID. OrderChanged is
         /// raised whenever a plant or area is found, even if nothing was inserted.
         /// </summary>
-        internal void AddPartsListItem(PlantPartsListItem a, Guid b)
+        internal void AddPartsListItem(PlantPartsListItem item, Guid guid)
         {
-            BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarPlant;
+            BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(guid) as BaseSolarPlant;
             if (plant != null)
             {
                 if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
                 {
-                    ((BaseRoofSolarPlantProperties) plant.ExtendedProps).PartsList.InsertPartsListData(a);
+                    ((BaseRoofSolarPlantProperties) plant.ExtendedProps).PartsList.InsertPartsListData(item);
                 }
                 if (this.OrderChanged != null)
                 {
@@ -79,13 +79,13 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
             else
             {
-                BaseSolarArea solarArea = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarArea;
+                BaseSolarArea solarArea = this.activeDocument.FindBaseObjectByGuid(guid) as BaseSolarArea;
                 if (solarArea != null)
                 {
                     SolarPlantPartsListProperties partsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
                     if (partsListProps != null)
                     {
-                        partsListProps.PartsList.InsertPartsListData(a);
+                        partsListProps.PartsList.InsertPartsListData(item);
                     }
                     if (this.OrderChanged != null)
                     {
@@ -95,32 +95,32 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void OnDocumentLoaded(DocumentEventArgs a)
+        private void OnDocumentLoaded(DocumentEventArgs e)
         {
-            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            this.activeDocument = a.Document;
+            e.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            this.activeDocument = e.Document;
             this.RefreshPlantList(true);
         }
 
-        private void OnActiveDocumentChanged(DocumentEventArgs a)
+        private void OnActiveDocumentChanged(DocumentEventArgs e)
         {
-            this.activeDocument = a.Document;
+            this.activeDocument = e.Document;
             this.RefreshPlantList(false);
         }
 
-        private void OnDocumentCreated(DocumentEventArgs a)
+        private void OnDocumentCreated(DocumentEventArgs e)
         {
-            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            a.Document.SelectingBaseObject += new SelectObjectEventHandler(this.OnSelectingBaseObject);
-            this.activeDocument = a.Document;
+            e.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            e.Document.SelectingBaseObject += new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            this.activeDocument = e.Document;
         }
 
-        private void OnChangedObjects(object a, ChangeObjectsEventArgs b)
+        private void OnChangedObjects(object sender, ChangeObjectsEventArgs e)
         {
             // Only changes from the active document are handled; other open documents are ignored.
-            if (a == this.activeDocument)
+            if (sender == this.activeDocument)
             {
-                foreach (IBaseObject changedObject in b.Objects)
+                foreach (IBaseObject changedObject in e.Objects)
                 {
                     if (changedObject is BaseRoofShapeEx)
                     {
@@ -142,20 +142,20 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void UpdateAffectedPlants(IBaseObject a)
+        private void UpdateAffectedPlants(IBaseObject changedObject)
         {
-            if (a is BaseChimney)
+            if (changedObject is BaseChimney)
             {
                 foreach (PlantListItem item in plantList)
                 {
                     bool needsUpdate = false;
-                    BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                    BaseSolarPlant plant = changedObject.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                     if (plant != null)
                     {
                         // A chimney can only affect plants on the same roof. A plant that already
                         // has invalid module indices is always updated; any other plant is updated
                         // only if its bounds meet the chimney's bounds.
-                        if (plant.ParentRoofCrease.ParentRoof == ((BaseChimney) a).ParentRoof)
+                        if (plant.ParentRoofCrease.ParentRoof == ((BaseChimney) changedObject).ParentRoof)
                         {
                             BaseRoofSolarPlantProperties extendedProps = plant.ExtendedProps as BaseRoofSolarPlantProperties;
                             if ((extendedProps != null) && (extendedProps.InvalidIndizies.Count > 0))
@@ -164,7 +164,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                             }
                             else
                             {
-                                IBounds chimneyBounds = ((BConstructionalElement) a).GetVisualizationObject().WorldBounds;
+                                IBounds chimneyBounds = ((BConstructionalElement) changedObject).GetVisualizationObject().WorldBounds;
                                 IBounds plantBounds = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
                                 // World bounds are reduced to axis-aligned rectangles in plan (x,
                                 // y), so height is ignored in this test.
@@ -203,11 +203,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
             // Roof windows and dormers match plants by roof section rather than by geometry. For a
             // chimney both casts give null, so this loop does nothing.
-            BaseRoofWindow window = a as BaseRoofWindow;
-            BaseDormerShape shape = a as BaseDormerShape;
+            BaseRoofWindow window = changedObject as BaseRoofWindow;
+            BaseDormerShape shape = changedObject as BaseDormerShape;
             foreach (PlantListItem item in plantList)
             {
-                BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                BaseSolarPlant plant = changedObject.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                 if (((shape != null) || (window != null)) && (plant != null))
                 {
                     bool sameSection;
@@ -235,11 +235,11 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void OnDocumentClosed(DocumentEventArgs a)
+        private void OnDocumentClosed(DocumentEventArgs e)
         {
-            a.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
-            a.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            if (a.Document == this.activeDocument)
+            e.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            e.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            if (e.Document == this.activeDocument)
             {
                 plantList.Clear();
             }
@@ -249,7 +249,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// The flag attaches change handlers to each plant and area. The load path passes true;
         /// switching the active document passes false, so handlers are not attached a second time.
         /// </summary>
-        private void RefreshPlantList(bool a)
+        private void RefreshPlantList(bool attachHandlers)
         {
             // The counter restarts at 1 and grows by one per listed plant or area. New objects are
             // later named from it through strSolarPlantCounter.
@@ -274,7 +274,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
                 plantList.Add(new PlantListItem(plant.ObjectGuid, objectName));
                 this.plantCounter++;
-                if (a)
+                if (attachHandlers)
                 {
                     plant.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
                 }
@@ -284,7 +284,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 string objectName = area.Props.ObjectName;
                 plantList.Add(new PlantListItem(area.ObjectGuid, objectName));
                 this.plantCounter++;
-                if (a)
+                if (attachHandlers)
                 {
                     area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
                 }
@@ -295,10 +295,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private static void LoadMountingArticles(List<MountingArticle> a, string b)
+        private static void LoadMountingArticles(List<MountingArticle> articles, string fileName)
         {
-            a.Clear();
-            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            articles.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, fileName);
             if (File.Exists(path))
             {
                 DataTable table = new CsvFileLoader(path).Load();
@@ -310,21 +310,21 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     if ((string) row[1] != string.Empty)
                     {
                         string articleNumber = row[5].ToString();
-                        MountingArticle article = a.Find(e => e.ArticleNumber == articleNumber);
+                        MountingArticle article = articles.Find(e => e.ArticleNumber == articleNumber);
                         if (article == null)
                         {
                             article = new MountingArticle(row);
-                            a.Add(article);
+                            articles.Add(article);
                         }
                     }
                 }
             }
         }
 
-        private static void LoadModuleArticles(List<ModuleArticle> a, string b)
+        private static void LoadModuleArticles(List<ModuleArticle> articles, string fileName)
         {
-            a.Clear();
-            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            articles.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, fileName);
             if (File.Exists(path))
             {
                 DataTable table = new CsvFileLoader(path).Load();
@@ -336,7 +336,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     if (!string.IsNullOrEmpty(row[0].ToString()))
                     {
                         ModuleArticle item = new ModuleArticle(row);
-                        a.Add(item);
+                        articles.Add(item);
                     }
                 }
             }
@@ -372,16 +372,16 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             return list;
         }
 
-        internal PlantPartsList BuildPartsList(Guid a)
+        internal PlantPartsList BuildPartsList(Guid guid)
         {
-            if (a == Guid.Empty)
+            if (guid == Guid.Empty)
             {
                 return BuildSummaryPartsList();
             }
             // For an unknown GUID or an object that is neither plant nor area, an empty list is
             // returned.
             PlantPartsList list = new PlantPartsList();
-            IBaseObject listedObject = activeDocument.FindBaseObjectByGuid(a);
+            IBaseObject listedObject = activeDocument.FindBaseObjectByGuid(guid);
             if (listedObject is BaseSolarPlant)
             {
                 BaseSolarPlant plant = (BaseSolarPlant) listedObject;
@@ -406,16 +406,16 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             return list;
         }
 
-        internal void RebuildPartsList(BaseSolarPlant a, bool b = true)
+        internal void RebuildPartsList(BaseSolarPlant plant, bool notify = true)
         {
-            if (a.ExtendedProps is RoofMountingProfileSystemProperties ext)
+            if (plant.ExtendedProps is RoofMountingProfileSystemProperties ext)
             {
                 // A failure in the parts-list creator is logged and swallowed. Name, ID and the
                 // PartsListRebuilded event still follow.
                 try
                 {
-                    SolarPlantPartsListProperties partsListProps = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
-                    PartsListCreator.GenerateList(a.PlantProps, ext, partsListProps);
+                    SolarPlantPartsListProperties partsListProps = plant.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+                    PartsListCreator.GenerateList(plant.PlantProps, ext, partsListProps);
                 }
                 catch (Exception exception)
                 {
@@ -429,47 +429,47 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
             }
             // Callers pass false to rebuild without notifying listeners.
-            if (this.PartsListRebuilded != null && b)
+            if (this.PartsListRebuilded != null && notify)
             {
                 this.PartsListRebuilded(null, null);
             }
         }
 
-        private void OnSelectingBaseObject(object a, SelectObjectEventArgs b)
+        private void OnSelectingBaseObject(object sender, SelectObjectEventArgs e)
         {
-            if (b.BaseObject is BaseSolarPlant && this.SelectionChanged != null)
+            if (e.BaseObject is BaseSolarPlant && this.SelectionChanged != null)
             {
-                this.SelectionChanged(b.BaseObject, b);
+                this.SelectionChanged(e.BaseObject, e);
             }
         }
 
-        private void OnDocumentBaseObjectModified(Brivelin.CyCore.Document a, BaseObjectEventArgs b)
+        private void OnDocumentBaseObjectModified(Brivelin.CyCore.Document document, BaseObjectEventArgs args)
         {
-            if (a == this.activeDocument)
+            if (document == this.activeDocument)
             {
                 // Changes to roof windows, chimneys and dormers update neighbouring plants; plant
                 // and area events maintain the list.
-                if ((b.Sender is BaseRoofWindow) || (b.Sender is BaseChimney) || (b.Sender is BaseDormerShape))
+                if ((args.Sender is BaseRoofWindow) || (args.Sender is BaseChimney) || (args.Sender is BaseDormerShape))
                 {
-                    this.UpdateAffectedPlants(b.Sender);
+                    this.UpdateAffectedPlants(args.Sender);
                 }
-                else if ((b.Sender is BaseSolarPlant) || (b.Sender is BaseSolarArea))
+                else if ((args.Sender is BaseSolarPlant) || (args.Sender is BaseSolarArea))
                 {
-                    switch (b.Description)
+                    switch (args.Description)
                     {
                         case BaseObjectEventDescription.ObjectCreated:
                         case BaseObjectEventDescription.ObjectModified:
                         {
                             // An object not yet listed gets a new entry named from the counter.
                             // The name is then written back to the object from that last entry.
-                            bool listed = plantList.Exists(e => (e.Guid == b.Sender.ObjectGuid));
+                            bool listed = plantList.Exists(e => (e.Guid == args.Sender.ObjectGuid));
                             if (!listed)
                             {
-                                plantList.Add(new PlantListItem(b.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
+                                plantList.Add(new PlantListItem(args.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
                             }
-                            if (b.Sender is BaseSolarPlant)
+                            if (args.Sender is BaseSolarPlant)
                             {
-                                BaseSolarPlant sender = (BaseSolarPlant) b.Sender;
+                                BaseSolarPlant sender = (BaseSolarPlant) args.Sender;
                                 if (!listed)
                                 {
                                     sender.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
@@ -479,7 +479,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                             }
                             else
                             {
-                                BaseSolarArea area = (BaseSolarArea) b.Sender;
+                                BaseSolarArea area = (BaseSolarArea) args.Sender;
                                 if (!listed)
                                 {
                                     area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
@@ -503,7 +503,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                         case BaseObjectEventDescription.ObjectModifyingAborted:
                             // If no entry matches, Find returns null and List.Remove(null) returns
                             // false without throwing, so an unknown object is ignored.
-                            plantList.Remove(plantList.Find(e => (e.Guid == b.Sender.ObjectGuid)));
+                            plantList.Remove(plantList.Find(e => (e.Guid == args.Sender.ObjectGuid)));
                             if (this.PartsListRebuilded != null)
                             {
                                 this.PartsListRebuilded(null, null);
@@ -514,19 +514,19 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void RebuildAreaPartsList(BaseSolarArea a)
+        private void RebuildAreaPartsList(BaseSolarArea area)
         {
-            SolarPlantPartsListProperties properties = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+            SolarPlantPartsListProperties properties = area.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (properties == null)
             {
                 // Create the parts-list properties on first use so the creator always has a target
                 // to fill.
                 properties = new SolarPlantPartsListProperties(typeof(BaseSolarArea), 0);
-                a.Properties.Add((BaseProperties) properties);
+                area.Properties.Add((BaseProperties) properties);
             } 
             try
             {
-                PartsListCreator.GenerateList(a, properties);
+                PartsListCreator.GenerateList(area, properties);
             }
             catch (Exception exception)
             {
@@ -547,7 +547,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// <summary>
         /// Shared handler for plant dialog applies, area rebuilds and module-row rebuilds.
         /// </summary>
-        private void OnPlantOrAreaChanged(object a, object b)
+        private void OnPlantOrAreaChanged(object sender, object args)
         {
             // Every listed plant is renamed and rebuilt whatever the sender was. The area branch
             // depends only on the sender, either an area or a module row resolved to its parent
@@ -566,10 +566,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     this.RebuildPartsList(plant, true);
                     continue;
                 }
-                BaseSolarArea area = a as BaseSolarArea;
+                BaseSolarArea area = sender as BaseSolarArea;
                 if (area == null)
                 {
-                    SolarModulRowElement element = a as SolarModulRowElement;
+                    SolarModulRowElement element = sender as SolarModulRowElement;
                     if (element != null)
                     {
                         area = element.ParentAreaElement;
@@ -629,7 +629,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// <summary>
         /// Returns the first article with this number, or null if none matches.
         /// </summary>
-        internal static MountingArticle FindMountingArticle(string a) =>
-            AssemblySystemArticles.Find(e => (e.ArticleNumber == a));
+        internal static MountingArticle FindMountingArticle(string articleNumber) =>
+            AssemblySystemArticles.Find(e => (e.ArticleNumber == articleNumber));
     }
 }
