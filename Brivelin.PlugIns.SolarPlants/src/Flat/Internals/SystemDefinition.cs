@@ -21,7 +21,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
       public SystemDefinition(SystemDefinition source) : base(source) { }
       #endregion // Constructors
       #region DeserializationConstructors
-      protected SystemDefinition(SerializationInfo a, StreamingContext b) : base(a, b) { }
+      protected SystemDefinition(SerializationInfo info, StreamingContext context) : base(info, context) { }
       #endregion // DeserializationConstructors
       #region Copy
       public override object Clone() { return new SystemDefinition(this); }

@@ -24,11 +24,11 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
       /// If the stream holds no supposedGeneratorType, GetString throws and the field stays
       /// String.Empty.
       /// </summary>
-      protected SystemSet(SerializationInfo a, StreamingContext b) : base(a, b)
+      protected SystemSet(SerializationInfo info, StreamingContext context) : base(info, context)
        {
             try
             {
-                  supposedGeneratorType = a.GetString("supposedGeneratorType");
+                  supposedGeneratorType = info.GetString("supposedGeneratorType");
             }
             catch (Exception)
             { }

@@ -16,7 +16,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.Internals
       public SystemSetList(SystemSetList source) : base(source) { }
       #endregion // Constructors
       #region DeserializationConstructors
-      protected SystemSetList(SerializationInfo a, StreamingContext b) : base(a, b) { }
+      protected SystemSetList(SerializationInfo info, StreamingContext context) : base(info, context) { }
       #endregion // DeserializationConstructors
       #region Copy
       public override object Clone() { return new SystemSetList(this); }
