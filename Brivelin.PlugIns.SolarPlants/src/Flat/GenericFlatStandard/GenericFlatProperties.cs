@@ -761,21 +761,21 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
         /// Shares the cached scene nodes and the display filter instance instead of copying them,
         /// then loads the objects again for the target.
         /// </summary>
-        private void CopyMembersTo(GenericFlatProperties n)
+        private void CopyMembersTo(GenericFlatProperties target)
         {
-            n.profileFileH = profileFileH;
-            n.standFile = standFile;
-            n.nodeStand = nodeStand;
-            n.solarModule = solarModule;
-            n.modulDistance = modulDistance;
-            n.standDistance = standDistance;
-            n.standOnTheEnds = standOnTheEnds;
-            n.shadowDistAuto = shadowDistAuto;
-            n.endClampId = endClampId;
-            n.midClampId = midClampId;
-            n.modulesDisplayFilter = modulesDisplayFilter;
-            n.isOneTurn = isOneTurn;
-            n.LoadObjects();
+            target.profileFileH = profileFileH;
+            target.standFile = standFile;
+            target.nodeStand = nodeStand;
+            target.solarModule = solarModule;
+            target.modulDistance = modulDistance;
+            target.standDistance = standDistance;
+            target.standOnTheEnds = standOnTheEnds;
+            target.shadowDistAuto = shadowDistAuto;
+            target.endClampId = endClampId;
+            target.midClampId = midClampId;
+            target.modulesDisplayFilter = modulesDisplayFilter;
+            target.isOneTurn = isOneTurn;
+            target.LoadObjects();
         }
 
         #endregion Internal Methods
