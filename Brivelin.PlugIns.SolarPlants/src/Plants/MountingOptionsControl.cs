@@ -295,15 +295,15 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
                 return;
             // Fallback size used when the object size is not taken over or the file yields no
             // scene node: 1 x 1 with a depth of 0.05.
-            var vector = new Vector3(1.0, 1.0, 0.05);
+            var moduleSize = new Vector3(1.0, 1.0, 0.05);
             var newObject = SceneManager.LoadSceneNode(e.FileName);
             if (e.UseObjectSize && newObject != null)
             {
-                vector = newObject.GetWorldExtends();
-                if (vector != null)
+                moduleSize = newObject.GetWorldExtends();
+                if (moduleSize != null)
                 {
-                    numModuleLength.Value = Util.Round(vector.x, 4);
-                    numModuleHeight.Value = Util.Round(vector.y, 4);
+                    numModuleLength.Value = Util.Round(moduleSize.x, 4);
+                    numModuleHeight.Value = Util.Round(moduleSize.y, 4);
                 }
             }
 
@@ -321,10 +321,10 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
                     panelProps.PanelType = BaseRoofPanelProperties.RoofPanelType.FlatPanel;
                 }
 
-                if (vector != null)
+                if (moduleSize != null)
                 {
-                    numModuleLength.Value = Util.Round(vector.x, 4);
-                    numModuleHeight.Value = Util.Round(vector.y, 4);
+                    numModuleLength.Value = Util.Round(moduleSize.x, 4);
+                    numModuleHeight.Value = Util.Round(moduleSize.y, 4);
                 }
 
                 panelProps.PeakPower = numPeakPower.Value;
@@ -341,17 +341,17 @@ namespace Brivelin.PlugIns.SolarPlants.Plants
                     // selector file below does not re-enter this handler. For "Panel.obj" the
                     // article name becomes "Panel" and the article number "Panel_1".
                     updating = true;
-                    mountingProps.SystemSettings.Module = new ModuleArticle(vector.x, vector.y, 100.0, false, e.FileName);
-                    mountingProps.SystemSettings.Module.Depth = vector.z;
+                    mountingProps.SystemSettings.Module = new ModuleArticle(moduleSize.x, moduleSize.y, 100.0, false, e.FileName);
+                    mountingProps.SystemSettings.Module.Depth = moduleSize.z;
                     mountingProps.SystemSettings.Module.ArticleName = System.IO.Path.GetFileNameWithoutExtension(e.FileName);
                     mountingProps.SystemSettings.Module.ArticleNumber = mountingProps.SystemSettings.Module.ArticleName + "_1";
                     mountingProps.SystemSettings.Module.Price = 99.0;
                     partsListProps.ModulePrice = mountingProps.SystemSettings.Module.Price;
                     catalogFileSelector.File = mountingProps.SystemSettings.Module.ObjectFile;
                     updating = false;
-                    panelProps.Width = vector.x;
-                    panelProps.Height = vector.y;
-                    panelProps.Depth = vector.z;
+                    panelProps.Width = moduleSize.x;
+                    panelProps.Height = moduleSize.y;
+                    panelProps.Depth = moduleSize.z;
                     // An article built here keeps the file name it was created with, so the
                     // relative-path step further down is skipped.
                     return;
