@@ -99,7 +99,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed {
 		/// Only the first view that has a 3D view manager is checked; with none, the subtype counts
 		/// as visible.
 		/// </summary>
-		bool shouldYouHelp(int id) {
+		bool IsSubTypeVisible(int id) {
 			ViewMan3D viewMan = null;
 			if(objectDocument != null) {
 				foreach(IView v in objectDocument.Views) {
@@ -126,7 +126,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed {
 			if(props == null || visualizationObject == null) {
 				return;
 			}
-			if(!shouldYouHelp(1)) {
+			if(!IsSubTypeVisible(1)) {
 				return;
 			}
 			double diameter = 0;
