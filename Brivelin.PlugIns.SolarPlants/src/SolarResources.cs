@@ -19,11 +19,11 @@ namespace Brivelin.PlugIns.SolarPlants
             try
 			{
 				resourceReader = new ResourceReader(MapFilePath);
-				string text = string.Format("map{0}", locale.ToUpper());
+				string mapKey = string.Format("map{0}", locale.ToUpper());
 				IDictionaryEnumerator enumerator = resourceReader.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					if (string.Compare((string)enumerator.Key, text) == 0)
+					if (string.Compare((string)enumerator.Key, mapKey) == 0)
 					{
 						return (Image)enumerator.Value;
 					}
@@ -49,14 +49,14 @@ namespace Brivelin.PlugIns.SolarPlants
 		{
 			get
 			{
-				string text = Path.Combine(GlobalConfig.AppDataPath, "SolarMaps.resources");
+				string path = Path.Combine(GlobalConfig.AppDataPath, "SolarMaps.resources");
 				// Returning null makes the ResourceReader constructor throw, which ReadMap logs
 				// before returning null.
-				if (!File.Exists(text))
+				if (!File.Exists(path))
 				{
 					return null;
 				}
-				return text;
+				return path;
 			}
 		}
 	}
