@@ -60,17 +60,17 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             plantList;
 
         /// <summary>
-        /// Inserts a row into the parts list of the plant or area with GUID b. OrderChanged is
+        /// Inserts a row into the parts list of the plant or area with this GUID. OrderChanged is
         /// raised whenever a plant or area is found, even if nothing was inserted.
         /// </summary>
-        internal void AddPartsListItem(PlantPartsListItem a, Guid b)
+        internal void AddPartsListItem(PlantPartsListItem item, Guid guid)
         {
-            BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarPlant;
+            BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(guid) as BaseSolarPlant;
             if (plant != null)
             {
                 if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
                 {
-                    ((BaseRoofSolarPlantProperties) plant.ExtendedProps).PartsList.InsertPartsListData(a);
+                    ((BaseRoofSolarPlantProperties) plant.ExtendedProps).PartsList.InsertPartsListData(item);
                 }
                 if (this.OrderChanged != null)
                 {
@@ -79,13 +79,13 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
             else
             {
-                BaseSolarArea solarArea = this.activeDocument.FindBaseObjectByGuid(b) as BaseSolarArea;
+                BaseSolarArea solarArea = this.activeDocument.FindBaseObjectByGuid(guid) as BaseSolarArea;
                 if (solarArea != null)
                 {
                     SolarPlantPartsListProperties partsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
                     if (partsListProps != null)
                     {
-                        partsListProps.PartsList.InsertPartsListData(a);
+                        partsListProps.PartsList.InsertPartsListData(item);
                     }
                     if (this.OrderChanged != null)
                     {
@@ -95,42 +95,42 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void OnDocumentLoaded(DocumentEventArgs a)
+        private void OnDocumentLoaded(DocumentEventArgs e)
         {
-            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            this.activeDocument = a.Document;
+            e.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            this.activeDocument = e.Document;
             this.RefreshPlantList(true);
         }
 
-        private void OnActiveDocumentChanged(DocumentEventArgs a)
+        private void OnActiveDocumentChanged(DocumentEventArgs e)
         {
-            this.activeDocument = a.Document;
+            this.activeDocument = e.Document;
             this.RefreshPlantList(false);
         }
 
-        private void OnDocumentCreated(DocumentEventArgs a)
+        private void OnDocumentCreated(DocumentEventArgs e)
         {
-            a.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            a.Document.SelectingBaseObject += new SelectObjectEventHandler(this.OnSelectingBaseObject);
-            this.activeDocument = a.Document;
+            e.Document.DocumentBaseObjectModified += new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            e.Document.SelectingBaseObject += new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            this.activeDocument = e.Document;
         }
 
-        private void OnChangedObjects(object a, ChangeObjectsEventArgs b)
+        private void OnChangedObjects(object sender, ChangeObjectsEventArgs e)
         {
             // Only changes from the active document are handled; other open documents are ignored.
-            if (a == this.activeDocument)
+            if (sender == this.activeDocument)
             {
-                foreach (IBaseObject obj2 in b.Objects)
+                foreach (IBaseObject changedObject in e.Objects)
                 {
-                    if (obj2 is BaseRoofShapeEx)
+                    if (changedObject is BaseRoofShapeEx)
                     {
-                        SolarPlants.UpdateRoofSolarPlants(obj2.Document, (BaseRoofShapeEx) obj2);
+                        SolarPlants.UpdateRoofSolarPlants(changedObject.Document, (BaseRoofShapeEx) changedObject);
                     }
-                    if ((obj2 is BaseChimney) || (obj2 is BaseRoofWindow))
+                    if ((changedObject is BaseChimney) || (changedObject is BaseRoofWindow))
                     {
-                        this.UpdateAffectedPlants(obj2);
+                        this.UpdateAffectedPlants(changedObject);
                     }
-                    BaseSolarPlant plant = obj2 as BaseSolarPlant;
+                    BaseSolarPlant plant = changedObject as BaseSolarPlant;
                     if (plant != null)
                     {
                         // Detach before attaching so each plant holds this handler at most once,
@@ -142,49 +142,49 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void UpdateAffectedPlants(IBaseObject a)
+        private void UpdateAffectedPlants(IBaseObject changedObject)
         {
-            if (a is BaseChimney)
+            if (changedObject is BaseChimney)
             {
                 foreach (PlantListItem item in plantList)
                 {
-                    bool flag = false;
-                    BaseSolarPlant plant = a.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                    bool needsUpdate = false;
+                    BaseSolarPlant plant = changedObject.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                     if (plant != null)
                     {
                         // A chimney can only affect plants on the same roof. A plant that already
                         // has invalid module indices is always updated; any other plant is updated
                         // only if its bounds meet the chimney's bounds.
-                        if (plant.ParentRoofCrease.ParentRoof == ((BaseChimney) a).ParentRoof)
+                        if (plant.ParentRoofCrease.ParentRoof == ((BaseChimney) changedObject).ParentRoof)
                         {
                             BaseRoofSolarPlantProperties extendedProps = plant.ExtendedProps as BaseRoofSolarPlantProperties;
                             if ((extendedProps != null) && (extendedProps.InvalidIndizies.Count > 0))
                             {
-                                flag = true;
+                                needsUpdate = true;
                             }
                             else
                             {
-                                IBounds worldBounds = ((BConstructionalElement) a).GetVisualizationObject().WorldBounds;
-                                IBounds bounds2 = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
+                                IBounds chimneyBounds = ((BConstructionalElement) changedObject).GetVisualizationObject().WorldBounds;
+                                IBounds plantBounds = ((BConstructionalElement) plant).GetVisualizationObject().WorldBounds;
                                 // World bounds are reduced to axis-aligned rectangles in plan (x,
                                 // y), so height is ignored in this test.
-                                Poly2 poly = new Poly2();
-                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMin.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMin.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMax.x, worldBounds.BoxMax.y));
-                                poly.Points.Add(new Vector2(worldBounds.BoxMin.x, worldBounds.BoxMax.y));
-                                Poly2 poly2 = new Poly2();
-                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMin.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMin.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMax.x, bounds2.BoxMax.y));
-                                poly2.Points.Add(new Vector2(bounds2.BoxMin.x, bounds2.BoxMax.y));
-                                if (poly2.IsAnyPointInside(poly))
+                                Poly2 chimneyOutline = new Poly2();
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMin.x, chimneyBounds.BoxMin.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMax.x, chimneyBounds.BoxMin.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMax.x, chimneyBounds.BoxMax.y));
+                                chimneyOutline.Points.Add(new Vector2(chimneyBounds.BoxMin.x, chimneyBounds.BoxMax.y));
+                                Poly2 plantOutline = new Poly2();
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMin.x, plantBounds.BoxMin.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMax.x, plantBounds.BoxMin.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMax.x, plantBounds.BoxMax.y));
+                                plantOutline.Points.Add(new Vector2(plantBounds.BoxMin.x, plantBounds.BoxMax.y));
+                                if (plantOutline.IsAnyPointInside(chimneyOutline))
                                 {
-                                    flag = true;
+                                    needsUpdate = true;
                                 }
                             }
                         }
-                        if (flag)
+                        if (needsUpdate)
                         {
                             // InitializeUpdate and FinalizeUpdate are paired in try/finally, so
                             // the update bracket is closed even if UpdateSolarPlant throws.
@@ -203,43 +203,43 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
             // Roof windows and dormers match plants by roof section rather than by geometry. For a
             // chimney both casts give null, so this loop does nothing.
-            BaseRoofWindow window = a as BaseRoofWindow;
-            BaseDormerShape shape = a as BaseDormerShape;
-            foreach (PlantListItem item2 in plantList)
+            BaseRoofWindow window = changedObject as BaseRoofWindow;
+            BaseDormerShape shape = changedObject as BaseDormerShape;
+            foreach (PlantListItem item in plantList)
             {
-                BaseSolarPlant plant2 = a.Document.FindBaseObjectByGuid(item2.Guid) as BaseSolarPlant;
-                if (((shape != null) || (window != null)) && (plant2 != null))
+                BaseSolarPlant plant = changedObject.Document.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
+                if (((shape != null) || (window != null)) && (plant != null))
                 {
-                    bool flag3;
+                    bool sameSection;
                     if (window != null)
                     {
-                        flag3 = plant2.ParentRoofCrease.ParentSection == window.ParentRoofCrease.ParentSection;
+                        sameSection = plant.ParentRoofCrease.ParentSection == window.ParentRoofCrease.ParentSection;
                     }
                     else
                     {
-                        flag3 = plant2.ParentRoofCrease.ParentSection == shape.ParentSection;
+                        sameSection = plant.ParentRoofCrease.ParentSection == shape.ParentSection;
                     }
-                    if (flag3)
+                    if (sameSection)
                     {
-                        bool flag4 = plant2.InitializeUpdate();
+                        bool initialized = plant.InitializeUpdate();
                         try
                         {
-                            plant2.UpdateSolarPlant(false, false, true, false);
+                            plant.UpdateSolarPlant(false, false, true, false);
                         }
                         finally
                         {
-                            plant2.FinalizeUpdate(flag4);
+                            plant.FinalizeUpdate(initialized);
                         }
                     }
                 }
             }
         }
 
-        private void OnDocumentClosed(DocumentEventArgs a)
+        private void OnDocumentClosed(DocumentEventArgs e)
         {
-            a.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
-            a.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
-            if (a.Document == this.activeDocument)
+            e.Document.SelectingBaseObject -= new SelectObjectEventHandler(this.OnSelectingBaseObject);
+            e.Document.DocumentBaseObjectModified -= new Brivelin.CyCore.Document.DocumentBaseObjectEventHandler(this.OnDocumentBaseObjectModified);
+            if (e.Document == this.activeDocument)
             {
                 plantList.Clear();
             }
@@ -249,7 +249,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// The flag attaches change handlers to each plant and area. The load path passes true;
         /// switching the active document passes false, so handlers are not attached a second time.
         /// </summary>
-        private void RefreshPlantList(bool a)
+        private void RefreshPlantList(bool attachHandlers)
         {
             // The counter restarts at 1 and grows by one per listed plant or area. New objects are
             // later named from it through strSolarPlantCounter.
@@ -274,7 +274,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
                 plantList.Add(new PlantListItem(plant.ObjectGuid, objectName));
                 this.plantCounter++;
-                if (a)
+                if (attachHandlers)
                 {
                     plant.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
                 }
@@ -284,7 +284,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 string objectName = area.Props.ObjectName;
                 plantList.Add(new PlantListItem(area.ObjectGuid, objectName));
                 this.plantCounter++;
-                if (a)
+                if (attachHandlers)
                 {
                     area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
                 }
@@ -295,10 +295,10 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private static void LoadMountingArticles(List<MountingArticle> a, string b)
+        private static void LoadMountingArticles(List<MountingArticle> articles, string fileName)
         {
-            a.Clear();
-            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            articles.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, fileName);
             if (File.Exists(path))
             {
                 DataTable table = new CsvFileLoader(path).Load();
@@ -310,21 +310,21 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     if ((string) row[1] != string.Empty)
                     {
                         string articleNumber = row[5].ToString();
-                        MountingArticle article = a.Find(e => e.ArticleNumber == articleNumber);
+                        MountingArticle article = articles.Find(e => e.ArticleNumber == articleNumber);
                         if (article == null)
                         {
                             article = new MountingArticle(row);
-                            a.Add(article);
+                            articles.Add(article);
                         }
                     }
                 }
             }
         }
 
-        private static void LoadModuleArticles(List<ModuleArticle> a, string b)
+        private static void LoadModuleArticles(List<ModuleArticle> articles, string fileName)
         {
-            a.Clear();
-            string path = Path.Combine(GlobalConfig.AppCulturePath, b);
+            articles.Clear();
+            string path = Path.Combine(GlobalConfig.AppCulturePath, fileName);
             if (File.Exists(path))
             {
                 DataTable table = new CsvFileLoader(path).Load();
@@ -336,7 +336,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     if (!string.IsNullOrEmpty(row[0].ToString()))
                     {
                         ModuleArticle item = new ModuleArticle(row);
-                        a.Add(item);
+                        articles.Add(item);
                     }
                 }
             }
@@ -357,34 +357,34 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             // recurse without end.
             for (int i = 1; i < plantList.Count; i++)
             {
-                PlantPartsList list2 = this.BuildPartsList(plantList[i].Guid);
-                foreach (PlantPartsListItem item2 in list2.ItemList)
+                PlantPartsList entryPartsList = this.BuildPartsList(plantList[i].Guid);
+                foreach (PlantPartsListItem entryItem in entryPartsList.ItemList)
                 {
-                    list.InsertPartsListData(item2);
+                    list.InsertPartsListData(entryItem);
                 }
             }
-            foreach (PartsListItem item3 in list.ItemList)
+            foreach (PartsListItem mergedItem in list.ItemList)
             {
                 // Round the net amount up to whole sales units. For example, AmountNet 10.5 with
                 // UnitAmount 3 gives 3.5, which becomes an Amount of 4.
-                item3.Amount = Math.Ceiling((item3.AmountNet / item3.UnitAmount));
+                mergedItem.Amount = Math.Ceiling((mergedItem.AmountNet / mergedItem.UnitAmount));
             }
             return list;
         }
 
-        internal PlantPartsList BuildPartsList(Guid a)
+        internal PlantPartsList BuildPartsList(Guid guid)
         {
-            if (a == Guid.Empty)
+            if (guid == Guid.Empty)
             {
                 return BuildSummaryPartsList();
             }
             // For an unknown GUID or an object that is neither plant nor area, an empty list is
             // returned.
             PlantPartsList list = new PlantPartsList();
-            IBaseObject obj2 = activeDocument.FindBaseObjectByGuid(a);
-            if (obj2 is BaseSolarPlant)
+            IBaseObject listedObject = activeDocument.FindBaseObjectByGuid(guid);
+            if (listedObject is BaseSolarPlant)
             {
-                BaseSolarPlant plant = (BaseSolarPlant) obj2;
+                BaseSolarPlant plant = (BaseSolarPlant) listedObject;
                 if (plant.ExtendedProps is BaseRoofSolarPlantProperties)
                 {
                     list = (PlantPartsList)plant.PartsListProps.PartsList;
@@ -394,9 +394,9 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 list.ID = plant.ObjectGuid.ToString();
                 return list;
             }
-            if (!(obj2 is BaseSolarArea))
+            if (!(listedObject is BaseSolarArea))
                 return list;
-            BaseSolarArea solarArea = (BaseSolarArea) obj2;
+            BaseSolarArea solarArea = (BaseSolarArea) listedObject;
             SolarPlantPartsListProperties areaPartsListProps = solarArea.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (areaPartsListProps != null)
             {
@@ -406,16 +406,16 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             return list;
         }
 
-        internal void RebuildPartsList(BaseSolarPlant a, bool b = true)
+        internal void RebuildPartsList(BaseSolarPlant plant, bool notify = true)
         {
-            if (a.ExtendedProps is RoofMountingProfileSystemProperties ext)
+            if (plant.ExtendedProps is RoofMountingProfileSystemProperties ext)
             {
                 // A failure in the parts-list creator is logged and swallowed. Name, ID and the
                 // PartsListRebuilded event still follow.
                 try
                 {
-                    SolarPlantPartsListProperties partsListProps = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
-                    PartsListCreator.GenerateList(a.PlantProps, ext, partsListProps);
+                    SolarPlantPartsListProperties partsListProps = plant.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+                    PartsListCreator.GenerateList(plant.PlantProps, ext, partsListProps);
                 }
                 catch (Exception exception)
                 {
@@ -429,47 +429,47 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
             }
             // Callers pass false to rebuild without notifying listeners.
-            if (this.PartsListRebuilded != null && b)
+            if (this.PartsListRebuilded != null && notify)
             {
                 this.PartsListRebuilded(null, null);
             }
         }
 
-        private void OnSelectingBaseObject(object a, SelectObjectEventArgs b)
+        private void OnSelectingBaseObject(object sender, SelectObjectEventArgs e)
         {
-            if (b.BaseObject is BaseSolarPlant && this.SelectionChanged != null)
+            if (e.BaseObject is BaseSolarPlant && this.SelectionChanged != null)
             {
-                this.SelectionChanged(b.BaseObject, b);
+                this.SelectionChanged(e.BaseObject, e);
             }
         }
 
-        private void OnDocumentBaseObjectModified(Brivelin.CyCore.Document a, BaseObjectEventArgs b)
+        private void OnDocumentBaseObjectModified(Brivelin.CyCore.Document document, BaseObjectEventArgs args)
         {
-            if (a == this.activeDocument)
+            if (document == this.activeDocument)
             {
                 // Changes to roof windows, chimneys and dormers update neighbouring plants; plant
                 // and area events maintain the list.
-                if ((b.Sender is BaseRoofWindow) || (b.Sender is BaseChimney) || (b.Sender is BaseDormerShape))
+                if ((args.Sender is BaseRoofWindow) || (args.Sender is BaseChimney) || (args.Sender is BaseDormerShape))
                 {
-                    this.UpdateAffectedPlants(b.Sender);
+                    this.UpdateAffectedPlants(args.Sender);
                 }
-                else if ((b.Sender is BaseSolarPlant) || (b.Sender is BaseSolarArea))
+                else if ((args.Sender is BaseSolarPlant) || (args.Sender is BaseSolarArea))
                 {
-                    switch (b.Description)
+                    switch (args.Description)
                     {
                         case BaseObjectEventDescription.ObjectCreated:
                         case BaseObjectEventDescription.ObjectModified:
                         {
                             // An object not yet listed gets a new entry named from the counter.
                             // The name is then written back to the object from that last entry.
-                            bool listed = plantList.Exists(e => (e.Guid == b.Sender.ObjectGuid));
+                            bool listed = plantList.Exists(e => (e.Guid == args.Sender.ObjectGuid));
                             if (!listed)
                             {
-                                plantList.Add(new PlantListItem(b.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
+                                plantList.Add(new PlantListItem(args.Sender.ObjectGuid, string.Format(Strings.strSolarPlantCounter, this.plantCounter++)));
                             }
-                            if (b.Sender is BaseSolarPlant)
+                            if (args.Sender is BaseSolarPlant)
                             {
-                                BaseSolarPlant sender = (BaseSolarPlant) b.Sender;
+                                BaseSolarPlant sender = (BaseSolarPlant) args.Sender;
                                 if (!listed)
                                 {
                                     sender.PlantProps.AppliedToObject += new CyUpdateDialogEventHandler(this.OnPlantOrAreaChanged);
@@ -479,7 +479,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                             }
                             else
                             {
-                                BaseSolarArea area = (BaseSolarArea) b.Sender;
+                                BaseSolarArea area = (BaseSolarArea) args.Sender;
                                 if (!listed)
                                 {
                                     area.AreaRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
@@ -503,7 +503,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                         case BaseObjectEventDescription.ObjectModifyingAborted:
                             // If no entry matches, Find returns null and List.Remove(null) returns
                             // false without throwing, so an unknown object is ignored.
-                            plantList.Remove(plantList.Find(item2 => (item2.Guid == b.Sender.ObjectGuid)));
+                            plantList.Remove(plantList.Find(e => (e.Guid == args.Sender.ObjectGuid)));
                             if (this.PartsListRebuilded != null)
                             {
                                 this.PartsListRebuilded(null, null);
@@ -514,19 +514,19 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
             }
         }
 
-        private void RebuildAreaPartsList(BaseSolarArea a)
+        private void RebuildAreaPartsList(BaseSolarArea area)
         {
-            SolarPlantPartsListProperties properties = a.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
+            SolarPlantPartsListProperties properties = area.Properties.GetTypedObject(typeof(SolarPlantPartsListProperties)) as SolarPlantPartsListProperties;
             if (properties == null)
             {
                 // Create the parts-list properties on first use so the creator always has a target
                 // to fill.
                 properties = new SolarPlantPartsListProperties(typeof(BaseSolarArea), 0);
-                a.Properties.Add((BaseProperties) properties);
+                area.Properties.Add((BaseProperties) properties);
             } 
             try
             {
-                PartsListCreator.GenerateList(a, properties);
+                PartsListCreator.GenerateList(area, properties);
             }
             catch (Exception exception)
             {
@@ -547,7 +547,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// <summary>
         /// Shared handler for plant dialog applies, area rebuilds and module-row rebuilds.
         /// </summary>
-        private void OnPlantOrAreaChanged(object a, object b)
+        private void OnPlantOrAreaChanged(object sender, object args)
         {
             // Every listed plant is renamed and rebuilt whatever the sender was. The area branch
             // depends only on the sender, either an area or a module row resolved to its parent
@@ -558,18 +558,18 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 BaseSolarPlant plant = this.activeDocument.FindBaseObjectByGuid(item.Guid) as BaseSolarPlant;
                 if (plant != null)
                 {
-                    PlantListItem item2 = plantList.Find(e => (e.Guid == plant.ObjectGuid));
-                    if (item2 != null)
+                    PlantListItem plantEntry = plantList.Find(e => (e.Guid == plant.ObjectGuid));
+                    if (plantEntry != null)
                     {
-                        item2.Name = plant.PlantProps.ObjectName;
+                        plantEntry.Name = plant.PlantProps.ObjectName;
                     }
                     this.RebuildPartsList(plant, true);
                     continue;
                 }
-                BaseSolarArea area = a as BaseSolarArea;
+                BaseSolarArea area = sender as BaseSolarArea;
                 if (area == null)
                 {
-                    SolarModulRowElement element = a as SolarModulRowElement;
+                    SolarModulRowElement element = sender as SolarModulRowElement;
                     if (element != null)
                     {
                         area = element.ParentAreaElement;
@@ -577,20 +577,20 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                 }
                 if (area != null)
                 {
-                    PlantListItem item3 = plantList.Find(e => (e.Guid == area.ObjectGuid));
-                    if (item3 != null)
+                    PlantListItem areaEntry = plantList.Find(e => (e.Guid == area.ObjectGuid));
+                    if (areaEntry != null)
                     {
-                        item3.Name = area.Props.ObjectName;
+                        areaEntry.Name = area.Props.ObjectName;
                     }
                     this.RebuildAreaPartsList(area);
-                    foreach (IAECElement element2 in area.Children)
+                    foreach (IAECElement child in area.Children)
                     {
-                        SolarModulRowElement element3 = element2 as SolarModulRowElement;
+                        SolarModulRowElement row = child as SolarModulRowElement;
                         // Attach only to rows with no handler yet. Rows added after the area was
                         // set up get hooked once, and existing rows are not subscribed twice.
-                        if ((element3 != null) && (element3.RowRebuilded == null))
+                        if ((row != null) && (row.RowRebuilded == null))
                         {
-                            element3.RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
+                            row.RowRebuilded += new EventHandler(this.OnPlantOrAreaChanged);
                         }
                     }
                 }
@@ -629,7 +629,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
         /// <summary>
         /// Returns the first article with this number, or null if none matches.
         /// </summary>
-        internal static MountingArticle FindMountingArticle(string a) =>
-            AssemblySystemArticles.Find(e => (e.ArticleNumber == a));
+        internal static MountingArticle FindMountingArticle(string articleNumber) =>
+            AssemblySystemArticles.Find(e => (e.ArticleNumber == articleNumber));
     }
 }
