@@ -69,8 +69,8 @@ namespace Brivelin.PlugIns.StairConstruction
 				return false;
 			}
 
-			Vector3 vector3 = new Vector3(stairLandingTool.Poly.Points[stairLandingTool.Poly.PointCount - 1]);
-			Vector3 vector31 = new Vector3(point);
+			Vector3 lastPoint = new Vector3(stairLandingTool.Poly.Points[stairLandingTool.Poly.PointCount - 1]);
+			Vector3 cursorPoint = new Vector3(point);
 
 			// Works on a clone of the default stair properties, so preview edits never touch the
 			// stored defaults.
@@ -80,16 +80,16 @@ namespace Brivelin.PlugIns.StairConstruction
 			// Minimum run from the last point is 0.55 times the stair width. For example, a width
 			// of 1.0 gives 0.55; a closer cursor is pushed out along its direction to that
 			// distance.
-			double num = 0.55 * ascendingStair.StairWidth;
-			double num1 = vector3.GetDistanceTo(vector31);
-			if (num1 > num) {
-				ascendingStair.InputPolygon.Points.Add(vector31);
-			} else if (num1 > 1E-05) {
+			double minRun = 0.55 * ascendingStair.StairWidth;
+			double distance = lastPoint.GetDistanceTo(cursorPoint);
+			if (distance > minRun) {
+				ascendingStair.InputPolygon.Points.Add(cursorPoint);
+			} else if (distance > 1E-05) {
 				// set 0.55*StairWidth between start and end of stair
-				Vector3 vector32 = Vector3.Normalize(vector31 - vector3) * num;
-				ascendingStair.InputPolygon.Points.Add(vector3 + vector32);
+				Vector3 minRunOffset = Vector3.Normalize(cursorPoint - lastPoint) * minRun;
+				ascendingStair.InputPolygon.Points.Add(lastPoint + minRunOffset);
 			} else if (stairLandingTool.Poly.Points.Count == 1) {
-				ascendingStair.InputPolygon.Points.Add(vector3 + new Vector3(0.0, 1.0, 0.0)); // direction north
+				ascendingStair.InputPolygon.Points.Add(lastPoint + new Vector3(0.0, 1.0, 0.0)); // direction north
 			} else {
 				return false;
 			}
@@ -115,22 +115,22 @@ namespace Brivelin.PlugIns.StairConstruction
 				return false;
 			}
 
-			Vector3 vector3 = new Vector3(stairTool.Poly.Points[stairTool.Poly.PointCount - 1]);
-			Vector3 vector31 = new Vector3(point);
+			Vector3 lastPoint = new Vector3(stairTool.Poly.Points[stairTool.Poly.PointCount - 1]);
+			Vector3 cursorPoint = new Vector3(point);
 
 			BaseStairProperties ascendingStair = (BaseStairProperties)(Application.BaseProps.FindBaseProperties(typeof(BaseStair)) as BaseStairProperties).Clone();
 			ascendingStair.InputPolygon = stairTool.Poly.Clone() as Poly3;
 
-			double num = 0.55 * ascendingStair.StairWidth;
-			double num1 = vector3.GetDistanceTo(vector31);
-			if (num1 > num) {
-				ascendingStair.InputPolygon.Points.Add(vector31);
-			} else if (num1 > 1E-05) {
+			double minRun = 0.55 * ascendingStair.StairWidth;
+			double distance = lastPoint.GetDistanceTo(cursorPoint);
+			if (distance > minRun) {
+				ascendingStair.InputPolygon.Points.Add(cursorPoint);
+			} else if (distance > 1E-05) {
 				// set 0.55*StairWidth between start and end of stair
-				Vector3 vector32 = Vector3.Normalize(vector31 - vector3) * num;
-				ascendingStair.InputPolygon.Points.Add(vector3 + vector32);
+				Vector3 minRunOffset = Vector3.Normalize(cursorPoint - lastPoint) * minRun;
+				ascendingStair.InputPolygon.Points.Add(lastPoint + minRunOffset);
 			} else if (stairTool.Poly.Points.Count == 1) {
-				ascendingStair.InputPolygon.Points.Add(vector3 + new Vector3(0.0, 1.0, 0.0)); // direction north
+				ascendingStair.InputPolygon.Points.Add(lastPoint + new Vector3(0.0, 1.0, 0.0)); // direction north
 			} else {
 				return false;
 			}
@@ -379,14 +379,14 @@ namespace Brivelin.PlugIns.StairConstruction
 
 			// Add TOP and Botom 3D surface
 			foreach (Poly3 item in polyList3) {
-				foreach (Vector3 item0 in item.Points) {
-					geometryNode.AddVertex(item0.x, item0.y, item0.z, item0.x, item0.y);
+				foreach (Vector3 vertex in item.Points) {
+					geometryNode.AddVertex(vertex.x, vertex.y, vertex.z, vertex.x, vertex.y);
 				}
 				geometryNode.AddFace();
 
 				for (int i = item.Points.Count - 1; i >= 0; i--) {
-					Vector3 item0 = item.Points[i];
-					geometryNode.AddVertex(item0.x, item0.y, item0.z, item0.x, item0.y);
+					Vector3 vertex = item.Points[i];
+					geometryNode.AddVertex(vertex.x, vertex.y, vertex.z, vertex.x, vertex.y);
 				}
 				geometryNode.AddFace();
 			}
