@@ -83,19 +83,19 @@ namespace Brivelin.PlugIns.StairConstruction
 				base.SetStatusbarText();
 				return;
 			}
-			Brivelin.CyMath.Vector2 vector = new Brivelin.CyMath.Vector2(CurrentPoint.x, CurrentPoint.y);
-			Brivelin.CyMath.Vector2 vector2 = new Brivelin.CyMath.Vector2(Poly.Points[Poly.PointCount - 1].x, Poly.Points[Poly.PointCount - 1].y);
-			double num = vector2.Subtracted(vector).Length;
-			double num2 = vector.Subtracted(vector2).Angle;
+			Brivelin.CyMath.Vector2 cursorPoint = new Brivelin.CyMath.Vector2(CurrentPoint.x, CurrentPoint.y);
+			Brivelin.CyMath.Vector2 lastPoint = new Brivelin.CyMath.Vector2(Poly.Points[Poly.PointCount - 1].x, Poly.Points[Poly.PointCount - 1].y);
+			double length = lastPoint.Subtracted(cursorPoint).Length;
+			double angle = cursorPoint.Subtracted(lastPoint).Angle;
 			Brivelin.CyCore.Application.StatusbarText = string.Format("{0}  x: {1}, y: {2}, z: {3}; {4}: {5}; {6}: {7}", new object[] {
 				Brivelin.CyCore.ResourceHelper.GetString("CursorStart"),
 				Brivelin.CyMath.Util.Round(Poly.Points[Poly.PointCount - 1].x, 2),
 				Brivelin.CyMath.Util.Round(Poly.Points[Poly.PointCount - 1].y, 2),
 				Brivelin.CyMath.Util.Round(Poly.Points[Poly.PointCount - 1].z, 2),
 				Brivelin.CyCore.ResourceHelper.GetString("CursorLength"),
-				Brivelin.CyMath.Util.Round(num, 2),
+				Brivelin.CyMath.Util.Round(length, 2),
 				Brivelin.CyCore.ResourceHelper.GetString("CursorAngle"),
-				Brivelin.CyMath.Util.Round(Brivelin.CyMath.Util.RadiansToDegrees(num2), 2)
+				Brivelin.CyMath.Util.Round(Brivelin.CyMath.Util.RadiansToDegrees(angle), 2)
 			});
 		}
 
