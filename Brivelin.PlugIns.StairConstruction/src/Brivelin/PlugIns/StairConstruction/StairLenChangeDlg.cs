@@ -44,19 +44,19 @@ namespace Brivelin.PlugIns.StairConstruction
 			ultraLabel1.Name = "ultraLabel1";
 			opt.BorderStyle = Infragistics.Win.UIElementBorderStyle.None;
 			opt.CheckedIndex = 2;
-			Infragistics.Win.ValueListItem value = new Infragistics.Win.ValueListItem();
-			value.DataValue = 0;
-			resources.ApplyResources(value, "valueListItem1");
-			Infragistics.Win.ValueListItem value2 = new Infragistics.Win.ValueListItem();
-			value2.DataValue = 0.5;
-			resources.ApplyResources(value2, "valueListItem2");
-			Infragistics.Win.ValueListItem value3 = new Infragistics.Win.ValueListItem();
-			value3.DataValue = 1;
-			resources.ApplyResources(value3, "valueListItem3");
+			Infragistics.Win.ValueListItem valueListItem1 = new Infragistics.Win.ValueListItem();
+			valueListItem1.DataValue = 0;
+			resources.ApplyResources(valueListItem1, "valueListItem1");
+			Infragistics.Win.ValueListItem valueListItem2 = new Infragistics.Win.ValueListItem();
+			valueListItem2.DataValue = 0.5;
+			resources.ApplyResources(valueListItem2, "valueListItem2");
+			Infragistics.Win.ValueListItem valueListItem3 = new Infragistics.Win.ValueListItem();
+			valueListItem3.DataValue = 1;
+			resources.ApplyResources(valueListItem3, "valueListItem3");
 			opt.Items.AddRange(new Infragistics.Win.ValueListItem[] {
-				value,
-				value2,
-				value3
+				valueListItem1,
+				valueListItem2,
+				valueListItem3
 			});
 			opt.ItemSpacingHorizontal = 8;
 			opt.ItemSpacingVertical = 8;
