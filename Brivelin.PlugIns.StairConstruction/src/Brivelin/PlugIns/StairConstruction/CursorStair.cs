@@ -319,11 +319,11 @@ namespace Brivelin.PlugIns.StairConstruction
 					cr.GetPositionXY(cr.StartX, ref pp1);
 					cr.GetPositionXY(cr.EndX, ref pp2);
 					LandingElement sp = cr.Tag as LandingElement;
-					var ele2 = sp.GetPoly2(ascendingStairBase);
-					if (ele2 == null) {
+					var landingOutline = sp.GetPoly2(ascendingStairBase);
+					if (landingOutline == null) {
 						continue;
 					}
-					var poly3 = new Poly3(ele2, sp.mLevelZ);
+					var poly3 = new Poly3(landingOutline, sp.mLevelZ);
 					Lines3DAddPoly(poly3);
 					polyList3.Add(poly3);
 				}
@@ -353,17 +353,17 @@ namespace Brivelin.PlugIns.StairConstruction
 			mBBox = bb2.GetBBox();
 
 			// draw walking line
-			Poly2 r = ascendingStairBase.CurveWalkingLine.GetPointsXY();
-			for (int i = 1; i < r.Points.Count; i++) {
-				Vector3 p1 = new Vector3(r.Points[i - 1]);
-				Vector3 p2 = new Vector3(r.Points[i]);
+			Poly2 walkingLine = ascendingStairBase.CurveWalkingLine.GetPointsXY();
+			for (int i = 1; i < walkingLine.Points.Count; i++) {
+				Vector3 p1 = new Vector3(walkingLine.Points[i - 1]);
+				Vector3 p2 = new Vector3(walkingLine.Points[i]);
 				var cl = new Line3(p1, p2);
 				Lines3DAddLine(cl);
 			}
 
 			// We draw poly at stair end for selset direction of winding
-			Vector3 p = new Vector3(r.Points[r.Points.Count - 2]);
-			Vector3 p13 = new Vector3(r.Points[r.Points.Count - 1]);
+			Vector3 p = new Vector3(walkingLine.Points[walkingLine.Points.Count - 2]);
+			Vector3 p13 = new Vector3(walkingLine.Points[walkingLine.Points.Count - 1]);
 			Matrix34 matrix34 = Matrix34.FromTwoPoints(p, p13);
 			double dd = p.GetDistanceTo(p13);
 			Poly3 cp = new Poly3();
