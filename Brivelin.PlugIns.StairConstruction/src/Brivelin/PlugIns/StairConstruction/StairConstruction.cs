@@ -215,12 +215,12 @@ namespace Brivelin.PlugIns.StairConstruction
 				else
 					seeEvent.PageContainer.PageNodes.Add(page);
 
-				StairStructurePage page1 = new StairStructurePage(bFullCalcMode);
-				page1.SetDataReference(props);
+				StairStructurePage structurePage = new StairStructurePage(bFullCalcMode);
+				structurePage.SetDataReference(props);
 				if (seeEvent.ParentPageNode != null)
-					seeEvent.ParentPageNode.PageNodes.Add(page1);
+					seeEvent.ParentPageNode.PageNodes.Add(structurePage);
 				else
-					seeEvent.PageContainer.PageNodes.Add(page1);
+					seeEvent.PageContainer.PageNodes.Add(structurePage);
 
 				// LandingPage
 				if (bFullCalcMode)
@@ -235,28 +235,28 @@ namespace Brivelin.PlugIns.StairConstruction
 
 				}
 				// mit dieser Methode ist es Möglich eine neue Seite im Dialog einzugliedern an einem Betibigen Teilpunkt wenn das seeEvent.ParentPageNode entspricht
-				StairHandrailPage page2 = new StairHandrailPage(true);	// Geländerprofil
-				page2.SetDataReference(props);
+				StairHandrailPage handrailPage = new StairHandrailPage(true);	// Geländerprofil
+				handrailPage.SetDataReference(props);
 				if (seeEvent.ParentPageNode != null)
-					seeEvent.ParentPageNode.PageNodes.Add(page2);
+					seeEvent.ParentPageNode.PageNodes.Add(handrailPage);
 				else
-					seeEvent.PageContainer.PageNodes.Add(page2);
+					seeEvent.PageContainer.PageNodes.Add(handrailPage);
 
 				// The same page class with false shows the bar profile instead of the handrail
 				// profile.
-				StairHandrailPage page3 = new StairHandrailPage(false);	// Stabprofil
-				page3.SetDataReference(props);
+				StairHandrailPage barPage = new StairHandrailPage(false);	// Stabprofil
+				barPage.SetDataReference(props);
 				if (seeEvent.ParentPageNode != null)
-					seeEvent.ParentPageNode.PageNodes.Add(page3);
+					seeEvent.ParentPageNode.PageNodes.Add(barPage);
 				else
-					seeEvent.PageContainer.PageNodes.Add(page3);
+					seeEvent.PageContainer.PageNodes.Add(barPage);
 
-				StairAperturePage page4 = new StairAperturePage();
-				page4.SetDataReference(props);
+				StairAperturePage aperturePage = new StairAperturePage();
+				aperturePage.SetDataReference(props);
 				if (seeEvent.ParentPageNode != null)
-					seeEvent.ParentPageNode.PageNodes.Add(page4);
+					seeEvent.ParentPageNode.PageNodes.Add(aperturePage);
 				else
-					seeEvent.PageContainer.PageNodes.Add(page4);
+					seeEvent.PageContainer.PageNodes.Add(aperturePage);
 			}
 		}
 		//*****************************************************************
