@@ -105,15 +105,15 @@ namespace Brivelin.PlugIns.Quantities.Export
 		{
 			get
 			{
-				double num = 0.0;
-				foreach (RoomInfo current in this.roomListDin277)
+				double sum = 0.0;
+				foreach (RoomInfo room in this.roomListDin277)
 				{
-					if (current.Bounds == RoomAreaProperties.BoundaryType.A)
+					if (room.Bounds == RoomAreaProperties.BoundaryType.A)
 					{
-						num += current.AreaDin277;
+						sum += room.AreaDin277;
 					}
 				}
-				return num;
+				return sum;
 			}
 		}
 
@@ -121,15 +121,15 @@ namespace Brivelin.PlugIns.Quantities.Export
 		{
 			get
 			{
-				double num = 0.0;
-				foreach (RoomInfo current in this.roomListDin277)
+				double sum = 0.0;
+				foreach (RoomInfo room in this.roomListDin277)
 				{
-					if (current.Bounds == RoomAreaProperties.BoundaryType.B)
+					if (room.Bounds == RoomAreaProperties.BoundaryType.B)
 					{
-						num += current.AreaDin277;
+						sum += room.AreaDin277;
 					}
 				}
-				return num;
+				return sum;
 			}
 		}
 
@@ -137,15 +137,15 @@ namespace Brivelin.PlugIns.Quantities.Export
 		{
 			get
 			{
-				double num = 0.0;
-				foreach (RoomInfo current in this.roomListDin277)
+				double sum = 0.0;
+				foreach (RoomInfo room in this.roomListDin277)
 				{
-					if (current.Bounds == RoomAreaProperties.BoundaryType.C)
+					if (room.Bounds == RoomAreaProperties.BoundaryType.C)
 					{
-						num += current.AreaDin277;
+						sum += room.AreaDin277;
 					}
 				}
-				return num;
+				return sum;
 			}
 		}
 
@@ -184,12 +184,12 @@ namespace Brivelin.PlugIns.Quantities.Export
 		{
 			get
 			{
-				double num = 0.0;
-				foreach (RoomInfo current in this.roomListDin277)
+				double sum = 0.0;
+				foreach (RoomInfo room in this.roomListDin277)
 				{
-					num += current.VolumeDin277;
+					sum += room.VolumeDin277;
 				}
-				return num;
+				return sum;
 			}
 		}
 	}
