@@ -167,70 +167,70 @@ namespace Brivelin.PlugIns.Quantities.Export
             RoomBookExportData roomBookExportData = base.Data as RoomBookExportData;
             BEnvironment environment = AECManager.GetEnvironment(Brivelin.CyCore.Application.ActiveDocument);
             this.projectTree.Nodes.Clear();
-            foreach (BBuilding current in environment.Buildings)
+            foreach (BBuilding building in environment.Buildings)
             {
-                UltraTreeNode ultraTreeNode;
-                Guid objectGuid = current.ObjectGuid;
-                ultraTreeNode = new UltraTreeNode(objectGuid.ToString(), current.Props.ObjectName);
-                ultraTreeNode.Override.NodeStyle = NodeStyle.CheckBox;
-                this.projectTree.Nodes.Add(ultraTreeNode);
-                foreach (BApartment current2 in current.Apartments)
+                UltraTreeNode buildingNode;
+                Guid buildingGuid = building.ObjectGuid;
+                buildingNode = new UltraTreeNode(buildingGuid.ToString(), building.Props.ObjectName);
+                buildingNode.Override.NodeStyle = NodeStyle.CheckBox;
+                this.projectTree.Nodes.Add(buildingNode);
+                foreach (BApartment apartment in building.Apartments)
                 {
                     // Apartment and room nodes under apartments get a null key; only building,
                     // storey and unassigned room nodes are keyed by GUID.
-                    UltraTreeNode ultraTreeNode2 = new UltraTreeNode(null, current2.Props.ObjectName);
-                    ultraTreeNode2.Override.NodeStyle = NodeStyle.CheckBox;
-                    foreach (BRoom current3 in current2.Props.Rooms)
+                    UltraTreeNode apartmentNode = new UltraTreeNode(null, apartment.Props.ObjectName);
+                    apartmentNode.Override.NodeStyle = NodeStyle.CheckBox;
+                    foreach (BRoom room in apartment.Props.Rooms)
                     {
-                        UltraTreeNode ultraTreeNode3 = new UltraTreeNode(null, current3.Props.ObjectName);
-                        ultraTreeNode3.Override.NodeStyle = NodeStyle.CheckBox;
-                        ultraTreeNode3.Tag = current3;
-                        if (roomBookExportData != null && roomBookExportData.RoomGuids.Contains(current3.ObjectGuid))
+                        UltraTreeNode roomNode = new UltraTreeNode(null, room.Props.ObjectName);
+                        roomNode.Override.NodeStyle = NodeStyle.CheckBox;
+                        roomNode.Tag = room;
+                        if (roomBookExportData != null && roomBookExportData.RoomGuids.Contains(room.ObjectGuid))
                         {
-                            ultraTreeNode3.CheckedState = CheckState.Checked;
+                            roomNode.CheckedState = CheckState.Checked;
                         }
-                        ultraTreeNode2.Nodes.Add(ultraTreeNode3);
+                        apartmentNode.Nodes.Add(roomNode);
                         // Parent states are recomputed after each child is added, so a partly
                         // ticked apartment shows as indeterminate.
-                        UpdateParentCheckState(ultraTreeNode3);
+                        UpdateParentCheckState(roomNode);
                     }
-                    ultraTreeNode.Nodes.Add(ultraTreeNode2);
-                    UpdateParentCheckState(ultraTreeNode2);
+                    buildingNode.Nodes.Add(apartmentNode);
+                    UpdateParentCheckState(apartmentNode);
                 }
-                foreach (BStory current4 in current.Stories)
+                foreach (BStory story in building.Stories)
                 {
                     // The "NotAssigned" suffix keeps the storey key distinct from the building and
                     // room keys built from plain GUIDs.
-                    UltraTreeNode ultraTreeNode4 = new UltraTreeNode(current4.ObjectGuid.ToString() + "NotAssigned", current4.Props.ObjectName);
-                    ultraTreeNode4.Override.NodeStyle = NodeStyle.CheckBox;
-                    foreach (BRoom current5 in current4.Rooms)
+                    UltraTreeNode storyNode = new UltraTreeNode(story.ObjectGuid.ToString() + "NotAssigned", story.Props.ObjectName);
+                    storyNode.Override.NodeStyle = NodeStyle.CheckBox;
+                    foreach (BRoom room in story.Rooms)
                     {
-                        if (current5.Props.Apartment == null || !current.Apartments.Contains(current5.Props.Apartment))
+                        if (room.Props.Apartment == null || !building.Apartments.Contains(room.Props.Apartment))
                         {
-                            Guid objectGuid2 = current5.ObjectGuid;
-                            UltraTreeNode ultraTreeNode5 = new UltraTreeNode(objectGuid2.ToString(), current5.Props.ObjectName);
-                            ultraTreeNode5.Override.NodeStyle = NodeStyle.CheckBox;
-                            ultraTreeNode5.Tag = current5;
-                            if (roomBookExportData != null && roomBookExportData.RoomGuids.Contains(current5.ObjectGuid))
+                            Guid roomGuid = room.ObjectGuid;
+                            UltraTreeNode roomNode = new UltraTreeNode(roomGuid.ToString(), room.Props.ObjectName);
+                            roomNode.Override.NodeStyle = NodeStyle.CheckBox;
+                            roomNode.Tag = room;
+                            if (roomBookExportData != null && roomBookExportData.RoomGuids.Contains(room.ObjectGuid))
                             {
-                                ultraTreeNode5.CheckedState = CheckState.Checked;
+                                roomNode.CheckedState = CheckState.Checked;
                             }
-                            ultraTreeNode4.Nodes.Add(ultraTreeNode5);
-                            UpdateParentCheckState(ultraTreeNode5);
+                            storyNode.Nodes.Add(roomNode);
+                            UpdateParentCheckState(roomNode);
                         }
                     }
                     // Storeys with no unassigned rooms are left out of the tree.
-                    if (ultraTreeNode4.Nodes.Count > 0)
+                    if (storyNode.Nodes.Count > 0)
                     {
-                        if (ultraTreeNode.Nodes.Contains(ultraTreeNode4))
+                        if (buildingNode.Nodes.Contains(storyNode))
                         {
-                            Logging.Log(this, "Entry " + ultraTreeNode4.Text + " already exists", LoggingType.Warning);
+                            Logging.Log(this, "Entry " + storyNode.Text + " already exists", LoggingType.Warning);
                         }
-                        ultraTreeNode.Nodes.Add(ultraTreeNode4);
-                        UpdateParentCheckState(ultraTreeNode4);
+                        buildingNode.Nodes.Add(storyNode);
+                        UpdateParentCheckState(storyNode);
                     }
                 }
-                ultraTreeNode.ExpandAll();
+                buildingNode.ExpandAll();
             }
         }
 
@@ -257,38 +257,38 @@ namespace Brivelin.PlugIns.Quantities.Export
             this.updatingChecks = true;
             if (node.Parent != null)
             {
-                bool flag = false;
-                bool flag2 = false;
+                bool anyChecked = false;
+                bool anyUnchecked = false;
                 for (int i = 0; i < node.Parent.Nodes.Count; i++)
                 {
                     UltraTreeNode ultraTreeNode = node.Parent.Nodes[i];
                     if (ultraTreeNode.CheckedState == CheckState.Indeterminate)
                     {
-                        flag = true;
-                        flag2 = true;
+                        anyChecked = true;
+                        anyUnchecked = true;
                     }
                     if (ultraTreeNode.CheckedState == CheckState.Checked)
                     {
-                        flag = true;
+                        anyChecked = true;
                     }
                     if (ultraTreeNode.CheckedState == CheckState.Unchecked)
                     {
-                        flag2 = true;
+                        anyUnchecked = true;
                     }
                     // Once both kinds are seen the result is indeterminate, so the rest need not
                     // be scanned.
-                    if (flag && flag2)
+                    if (anyChecked && anyUnchecked)
                     {
                         break;
                     }
                 }
-                if (flag && flag2)
+                if (anyChecked && anyUnchecked)
                 {
                     node.Parent.CheckedState = CheckState.Indeterminate;
                 }
                 else
                 {
-                    if (flag)
+                    if (anyChecked)
                     {
                         node.Parent.CheckedState = CheckState.Checked;
                     }
