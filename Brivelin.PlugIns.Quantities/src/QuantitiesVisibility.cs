@@ -146,11 +146,11 @@ namespace Brivelin.PlugIns.Quantities
       quantitiesType = (QuantitiesType)info.GetValue("QuantitiesType", typeof(QuantitiesType));
 
       // check for explicit QUAFOIL serialization
-      SerializationContext context2 = context.Context as SerializationContext;
-      if (context2 == null ||
-        !(context2.CurrentLoader is DocumentLoader) ||
-        context2.FileVersionHigh > 0 ||
-        context2.FileVersionLow >= 2)
+      SerializationContext loadContext = context.Context as SerializationContext;
+      if (loadContext == null ||
+        !(loadContext.CurrentLoader is DocumentLoader) ||
+        loadContext.FileVersionHigh > 0 ||
+        loadContext.FileVersionLow >= 2)
       {
         // get data version
         dataVersion = info.GetInt32("DataVersion");
