@@ -1361,14 +1361,14 @@ namespace AcpDialogs
                     guideProperties.LineProps.PenStyle = GetPenStyle(penStyle);
                     guideProperties.LineProps.LineColor = lineColor;
 
-                    var position = new Vector3(fromPosition, foil.WorkingPlane.PlanePoint.z);
-                    position.Translate(Origin);
+                    var fromPoint = new Vector3(fromPosition, foil.WorkingPlane.PlanePoint.z);
+                    fromPoint.Translate(Origin);
 
-                    var toPosition2 = new Vector3(toPosition, foil.WorkingPlane.PlanePoint.z);
-                    toPosition2.Translate(Origin);
+                    var toPoint = new Vector3(toPosition, foil.WorkingPlane.PlanePoint.z);
+                    toPoint.Translate(Origin);
 
                     var extensionType = isInfinite ? Brivelin.CyCore.Guides.GuideLineExtensionType.eDOUBLE : Brivelin.CyCore.Guides.GuideLineExtensionType.eHALF;
-                    var bGuide = new Brivelin.CyCore.Guides.BGuide(document, false, Brivelin.CyCore.Guides.GuideType.eFREELINE, extensionType, Brivelin.CyCore.Guides.GuideLineType.eFRAMEWORK, guideProperties, position, toPosition2);
+                    var bGuide = new Brivelin.CyCore.Guides.BGuide(document, false, Brivelin.CyCore.Guides.GuideType.eFREELINE, extensionType, Brivelin.CyCore.Guides.GuideLineType.eFRAMEWORK, guideProperties, fromPoint, toPoint);
 
                     document.Insert(bGuide, foil, Brivelin.CyCore.Document.UndoMode.WithoutUndo);
 
@@ -2000,8 +2000,8 @@ namespace AcpDialogs
             var startPos = reader.BaseStream.Position;
             var recordSize = reader.ReadInt32(); // SYSREC size
             reader.BaseStream.Position += 4;
-            var vector1 = ReadVector2(reader);
-            var vector2 = ReadVector2(reader);
+            var wallStart = ReadVector2(reader);
+            var wallEnd = ReadVector2(reader);
             reader.ReadInt32();
             var wallKind = reader.ReadInt32(); // 1 Normal, 2/3 Special, 4/5 Partition, 6 Curtain
             var thickness = reader.ReadSingle();
@@ -2113,10 +2113,10 @@ namespace AcpDialogs
 
             layer.AdjustLayout(wallInfo.Thickness);
 
-            var baseWallStart = new Vector3(vector1.x, vector1.y, story.Level);
+            var baseWallStart = new Vector3(wallStart.x, wallStart.y, story.Level);
             baseWallStart.Translate(Origin);
 
-            var baseWallEnd = new Vector3(vector2.x, vector2.y, story.Level);
+            var baseWallEnd = new Vector3(wallEnd.x, wallEnd.y, story.Level);
             baseWallEnd.Translate(Origin);
 
             var baseWall = new Brivelin.CyAEC.Elements.BaseWall(document, story, baseWallStart, baseWallEnd, 0, 0, propsList);
