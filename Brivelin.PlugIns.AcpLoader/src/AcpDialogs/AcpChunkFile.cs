@@ -355,13 +355,13 @@ namespace AcpDialogs {
 			return vector3;
 		}
 		internal static Color ReadColorFloats(BinaryReader br) {
-			float f1 = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
-			float f2 = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
-			float f3 = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
+			float red = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
+			float green = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
+			float blue = Util.Min(Util.Max(0f, br.ReadSingle()), 1f) * 255f;
 			return Color.FromArgb(
-				Util.RoundToInt(Util.Round(f1)),
-				Util.RoundToInt(Util.Round(f2)),
-				Util.RoundToInt(Util.Round(f3)));
+				Util.RoundToInt(Util.Round(red)),
+				Util.RoundToInt(Util.Round(green)),
+				Util.RoundToInt(Util.Round(blue)));
 		}
 		internal static Color ReadColor(BinaryReader br) {
 			byte red = br.ReadByte();
@@ -426,11 +426,11 @@ namespace AcpDialogs {
 			int recSize = br.ReadInt32();
 			br.ReadInt32(); // version
 			if (!IsValidRecordSize(recSize, 1)) {
-				int recSize2 = SearchValidRecordSize(br, posStart, 1);
-				if (recSize2 < 0) {
+				int foundSize = SearchValidRecordSize(br, posStart, 1);
+				if (foundSize < 0) {
 					return null;
 				}
-				recSize = recSize2;
+				recSize = foundSize;
 				br.ReadInt32();
 			}
 			Color color = ReadColor(br);

@@ -338,9 +338,9 @@ namespace AcpDialogs
           BFoil foil = baseObj as BFoil;
           if (foil == null)
             continue;
-          foreach (IBaseObject baseObj2 in foil.BaseObjectList)
+          foreach (IBaseObject foilObject in foil.BaseObjectList)
           {
-            BaseObject obj = baseObj2 as BaseObject;
+            BaseObject obj = foilObject as BaseObject;
             if (obj == null)
               continue;
             
@@ -376,7 +376,7 @@ namespace AcpDialogs
                   ip.Evaluate(this, properties);
               }   //eo foreach (ITagItem ip in importObj)
             }   //eo for (int i = 0; i < e.Properties.Count; i++)
-          }   //eo foreach (IBaseObject baseObj2 in foil.BaseObjectList)
+          }   //eo foreach (IBaseObject foilObject in foil.BaseObjectList)
         }   //eo foreach (IBaseObject baseObj in obj.BaseObjectList)
 
         //============================================
@@ -483,12 +483,12 @@ namespace AcpDialogs
       // Searched two levels deep: top-level entries, then their StoryEntry children.
       foreach (InfoNode info in projInfo.Children)
       {
-        foreach (InfoNode info2 in info.Children)
+        foreach (InfoNode childInfo in info.Children)
         {
-          StoryEntry node = info2 as StoryEntry;
+          StoryEntry node = childInfo as StoryEntry;
           if ((node != null) && (node.StoryID == modelNodeID))
             return node.StoryRef;
-        }   //eo foreach (InfoNode info2 in info.Children)
+        }   //eo foreach (InfoNode childInfo in info.Children)
       }   //eo foreach (InfoNode info in this.projInfo.Children)
       return null;
     }   //eo method FindStoryById
