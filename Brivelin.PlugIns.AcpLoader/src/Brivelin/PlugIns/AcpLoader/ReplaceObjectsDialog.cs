@@ -257,12 +257,12 @@ namespace Brivelin.PlugIns.AcpLoader
             }
 
             // Update GUI.
-            ImportData importData1 = Data as ImportData;
-            if (importData1 != null)
+            ImportData importData = Data as ImportData;
+            if (importData != null)
             {
                 // Its return value is discarded. It runs before Refresh so that the redraw, which
                 // colours entries by IsMissing, comes after it.
-                importData1.HasMissingMeshObjects();
+                importData.HasMissingMeshObjects();
                 this.lbObjects.Refresh();
             }
         }

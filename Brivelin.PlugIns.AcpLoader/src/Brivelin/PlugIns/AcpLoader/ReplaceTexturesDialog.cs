@@ -259,12 +259,12 @@ namespace Brivelin.PlugIns.AcpLoader
             }
 
             // Update GUI.
-            ImportData importData1 = Data as ImportData;
-            if (importData1 != null)
+            ImportData importData = Data as ImportData;
+            if (importData != null)
             {
                 // Its return value is discarded. It runs before Refresh so that the redraw, which
                 // colours entries by IsMissing, comes after it.
-                importData1.HasMissingTextures();
+                importData.HasMissingTextures();
                 this.lbTextures.Refresh();
             }
         }
