@@ -289,12 +289,12 @@ namespace Brivelin.ZenlaFen
 			{
 				while (toolEnumerator.MoveNext())
 				{
-					Infragistics.Win.UltraWinToolbars.ToolBase current = toolEnumerator.Current;
+					Infragistics.Win.UltraWinToolbars.ToolBase toolbarTool = toolEnumerator.Current;
 					// With visibleOnly, only tools whose Visible is exactly True take part.
 					// Default and False are both skipped and keep their Checked state.
-					if (!visibleOnly || current.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
+					if (!visibleOnly || toolbarTool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
 					{
-						Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = current as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+						Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool = toolbarTool as Infragistics.Win.UltraWinToolbars.StateButtonTool;
 						if (stateButtonTool != null)
 						{
 							// Buttons are matched by instance, not by key. If tool is not on this
@@ -322,13 +322,13 @@ namespace Brivelin.ZenlaFen
 					{
 						while (toolEnumerator.MoveNext())
 						{
-							Infragistics.Win.UltraWinToolbars.ToolBase current2 = toolEnumerator.Current;
-							if (!visibleOnly || current2.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
+							Infragistics.Win.UltraWinToolbars.ToolBase menuTool = toolEnumerator.Current;
+							if (!visibleOnly || menuTool.InstanceProps.Visible == Infragistics.Win.DefaultableBoolean.True)
 							{
-								Infragistics.Win.UltraWinToolbars.StateButtonTool stateButtonTool2 = current2 as Infragistics.Win.UltraWinToolbars.StateButtonTool;
-								if (stateButtonTool2 != null)
+								Infragistics.Win.UltraWinToolbars.StateButtonTool menuStateButton = menuTool as Infragistics.Win.UltraWinToolbars.StateButtonTool;
+								if (menuStateButton != null)
 								{
-									stateButtonTool2.Checked = (stateButtonTool2 == tool);
+									menuStateButton.Checked = (menuStateButton == tool);
 								}
 							}
 						}
