@@ -545,13 +545,13 @@ namespace Brivelin.ZenlaFen
 			{
 				return;
 			}
-			int num = 0;
+			int toolbarIndex = 0;
 			// Toolbars are read as Toolbar:0, Toolbar:1, ... up to the first missing category,
 			// with a hard limit of 100. A bad entry is logged and skipped without stopping the
 			// loop.
 			do
 			{
-				Brivelin.CyUtil.Configuration.CyConfigCategory cyConfigCategory = configCatUI.Categories[string.Concat("Toolbar:", num), false];
+				Brivelin.CyUtil.Configuration.CyConfigCategory cyConfigCategory = configCatUI.Categories[string.Concat("Toolbar:", toolbarIndex), false];
 				if (cyConfigCategory == null)
 				{
 					break;
@@ -570,9 +570,9 @@ namespace Brivelin.ZenlaFen
 				{
 					Logging.Log(this, exception);
 				}
-				num++;
+				toolbarIndex++;
 			}
-			while (num < 100);
+			while (toolbarIndex < 100);
 		}
 
 		private void getToolbarConfigInternal(Infragistics.Win.UltraWinToolbars.UltraToolbar ultraToolbar, Brivelin.CyUtil.Configuration.CyConfigCategory cc, bool forceUse)
@@ -723,21 +723,21 @@ namespace Brivelin.ZenlaFen
 			// current count are not removed here; loading stops at the first gap or
 			// MaxItemsToDisplay.
 			item.Options.Clear();
-			int num = 0;
+			int mruIndex = 0;
 			ListToolItemsCollection.ListToolItemEnumerator enumerator = mruList.ListToolItems.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
 				{
-					Infragistics.Win.UltraWinToolbars.ListToolItem current = enumerator.Current;
-					Brivelin.CyUtil.Configuration.CyConfigCategory cyConfigCategory = item.Categories[string.Concat("MRUFile:", num), true];
+					Infragistics.Win.UltraWinToolbars.ListToolItem mruItem = enumerator.Current;
+					Brivelin.CyUtil.Configuration.CyConfigCategory cyConfigCategory = item.Categories[string.Concat("MRUFile:", mruIndex), true];
 					if (cyConfigCategory == null)
 					{
 						break;
 					}
-					cyConfigCategory.SetValue("Key", current.Key);
-					cyConfigCategory.SetValue("Text", current.Text);
-					num++;
+					cyConfigCategory.SetValue("Key", mruItem.Key);
+					cyConfigCategory.SetValue("Text", mruItem.Text);
+					mruIndex++;
 				}
 			}
 			finally {
