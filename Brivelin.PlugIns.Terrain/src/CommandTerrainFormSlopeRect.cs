@@ -34,9 +34,9 @@ namespace Brivelin.Plugins.Terrain
       {
         return base.GetPluginState(plugIns, model, activeHistoryItem, args);
       }
-      PluginState state1 = this.GetPluginStateFixed(plugIns, model, activeHistoryItem, args);
-      state1.Checked = true;
-      return state1;
+      PluginState state = this.GetPluginStateFixed(plugIns, model, activeHistoryItem, args);
+      state.Checked = true;
+      return state;
     }
 
     public override string GetText(string id)
@@ -54,24 +54,24 @@ namespace Brivelin.Plugins.Terrain
 
     public override ToolbarTool GetToolbarTool(Document doc, int eventId)
     {
-      ToolbarTool tool1 = null;
+      ToolbarTool tool = null;
       switch (eventId)
       {
         case 0:
-          tool1 = TerrainFormSlopeProperties.TypeProps.GetDefaultTool(doc, App.Props.InsertLayer.SelectedFoil, ResourceHelper.GetString("strInsertSlope"));
+          tool = TerrainFormSlopeProperties.TypeProps.GetDefaultTool(doc, App.Props.InsertLayer.SelectedFoil, ResourceHelper.GetString("strInsertSlope"));
           break;
 
         // Event 1 starts the rectangle tool on the active layer; every other event starts the
         // default slope tool on the insert layer.
         case 1:
-            tool1 = TerrainFormSlopeProperties.TypeProps.GetToolRect(doc, doc.ActiveFoil, ResourceHelper.GetString("strInsertSlope"));
+            tool = TerrainFormSlopeProperties.TypeProps.GetToolRect(doc, doc.ActiveFoil, ResourceHelper.GetString("strInsertSlope"));
             break;
 
         default:
-            tool1 = TerrainFormSlopeProperties.TypeProps.GetDefaultTool(doc, App.Props.InsertLayer.SelectedFoil, ResourceHelper.GetString("strInsertSlope"));
+            tool = TerrainFormSlopeProperties.TypeProps.GetDefaultTool(doc, App.Props.InsertLayer.SelectedFoil, ResourceHelper.GetString("strInsertSlope"));
             break;
       }
-      return tool1;
+      return tool;
     }
 
     public override BasePropertiesCollList GetProperties(string eventId, Document doc, bool hasToIterateThroughHistoryItems, int historyOffset, BaseProperties propsForActiveItem, string[] args)
