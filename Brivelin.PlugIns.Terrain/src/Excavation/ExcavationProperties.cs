@@ -87,17 +87,17 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                 args.PageContainer.PageNodes.Add(page);
             }         
             
-            TerrainElementsPropertiesPage page2 = new TerrainElementsPropertiesPage();
-            page2.SetDataReference(this);
-            page2.ListImage = Brivelin.Plugins.Terrain.ResourceHelper.LoadBitmap("imgRoad32");
+            TerrainElementsPropertiesPage elementsPage = new TerrainElementsPropertiesPage();
+            elementsPage.SetDataReference(this);
+            elementsPage.ListImage = Brivelin.Plugins.Terrain.ResourceHelper.LoadBitmap("imgRoad32");
             
             if (args.ParentPageNode != null)
             {
-                args.ParentPageNode.PageNodes.Add(page2);
+                args.ParentPageNode.PageNodes.Add(elementsPage);
             }
             else
             {
-                args.PageContainer.PageNodes.Add(page2);
+                args.PageContainer.PageNodes.Add(elementsPage);
             }
 
             ExcavationVolumesPage veolumepage = new ExcavationVolumesPage();
@@ -204,9 +204,9 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             BaseTerrain terrainElement = null;
             VolumeResult terrainResult = null;
             m_List = new List<ExcavationInfo>();
-            foreach (IBaseObject element1 in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList)
+            foreach (IBaseObject baseObject in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList)
             {
-                terrainElement = element1 as BaseTerrain;
+                terrainElement = baseObject as BaseTerrain;
                 if (terrainElement != null)
                 {
                     terrainResult = terrainElement.GetVolumeResult(new object[] { false }) ;
@@ -367,11 +367,11 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 
                 #region SolidSubstraction
 
-                List<BaseSolidSubtraction> mList2 = Brivelin.CyCore.Application.ActiveDocument
+                List<BaseSolidSubtraction> subtractions = Brivelin.CyCore.Application.ActiveDocument
                                                             .FindBaseObjectsByType<BaseSolidSubtraction>();
-                for (int mIndex = 0; mIndex < mList2.Count; mIndex++)
+                for (int mIndex = 0; mIndex < subtractions.Count; mIndex++)
                 {
-                    BaseSolidSubtraction baseElement = mList2[mIndex];
+                    BaseSolidSubtraction baseElement = subtractions[mIndex];
                     // Only subtraction bodies that apply to the terrain's foil are taken into
                     // account.
                     if (baseElement.SolidProps.ElementFoils.Contains(terrainElement.Foil))

@@ -159,9 +159,9 @@ namespace Brivelin.PlugIns.Terrain.Excavation
             BaseTerrain terrainElement = null;
             VolumeResult terrainResult = null;
             m_List = new List<ExcavationInfo>();
-            foreach ( IBaseObject element1 in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList )
+            foreach ( IBaseObject baseObject in Brivelin.CyCore.Application.ActiveDocument.FoilShell.BaseObjectList )
             {
-                terrainElement = element1 as BaseTerrain;
+                terrainElement = baseObject as BaseTerrain;
                 if ( terrainElement != null )
                 {
                     // Passing false as the only argument requests the terrain volume result; only
