@@ -152,12 +152,12 @@ namespace Brivelin.PlugIns.DxfImport
                 {
                     return 0;
                 }
-                int num = 0;
+                int count = 0;
                 foreach(AcadImportBlock block in mBlockList)
                 {
-                    num += block.Entities.Count;
+                    count += block.Entities.Count;
                 }
-                return num;
+                return count;
             }
         }
 
@@ -173,7 +173,7 @@ namespace Brivelin.PlugIns.DxfImport
                 {
                     return 0;
                 }
-                int num = 0;
+                int count = 0;
                 foreach(AcadImportBlock block in mBlockList)
                 {
                     if(block.Selected)
@@ -182,12 +182,12 @@ namespace Brivelin.PlugIns.DxfImport
                         {
                             if (e.Layer == null || e.Layer.Selected)
                             {
-                                num++;
+                                count++;
                             }
                         }
                     }
                 }
-                return num;
+                return count;
             }
         }
         /// <summary>
