@@ -753,21 +753,21 @@ namespace App.Scene
         {
             // Only non-internal, non-null nodes are saved; none means there is nothing to write
             // and false is returned.
-            int num = 0;
+            int count = 0;
 
             foreach (ISceneNode ntmp in sceneObjects)
             {
                 if (ntmp != null && !ntmp.IsInternal)
-                    num++;
+                    count++;
             }
 
-            if (num == 0)
+            if (count == 0)
             {
                 return false;
             }
 
             // A single object is written on its own instead of as a one-item list.
-            if (num == 1)
+            if (count == 1)
             {
                 foreach (ISceneNode ntmp in sceneObjects)
                 {
