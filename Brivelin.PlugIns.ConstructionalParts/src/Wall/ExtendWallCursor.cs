@@ -194,17 +194,17 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
       }
 
       // Need 2D polygons to calculate the hull
-      Poly2ExList list2 = new Poly2ExList();
+      Poly2ExList polys2D = new Poly2ExList();
       foreach (Poly3Ex poly3 in list)
       {
         Poly2Ex poly2 = new Poly2Ex(poly3);
-        list2.Add(poly2);
+        polys2D.Add(poly2);
       }
 
       // If area is smaller than 1mm^2 then it is unlikely we've done anything useful
       if (list.Area > 1e-5)
       {
-        return new Poly3(list2.ConvexHull());
+        return new Poly3(polys2D.ConvexHull());
       }
       return null;
 
