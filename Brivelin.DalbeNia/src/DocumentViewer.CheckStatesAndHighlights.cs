@@ -58,12 +58,12 @@ namespace Brivelin.DalbeNia
             BBuilding building = null;
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
-                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                BBuilding nodeBuilding = ultraTreeNode.Tag as BBuilding;
                 // This only triggers when the current building's node is unchecked. If the current
                 // building is already shown, the building branch below is skipped entirely.
-                if (building2 != null && building2 == environment.CurrentBuilding && ultraTreeNode.CheckedState == CheckState.Unchecked)
+                if (nodeBuilding != null && nodeBuilding == environment.CurrentBuilding && ultraTreeNode.CheckedState == CheckState.Unchecked)
                 {
-                    building = building2;
+                    building = nodeBuilding;
                     break;
                 }
             }
@@ -71,13 +71,13 @@ namespace Brivelin.DalbeNia
             {
                 foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
                 {
-                    BBuilding building2 = ultraTreeNode.Tag as BBuilding;
+                    BBuilding nodeBuilding = ultraTreeNode.Tag as BBuilding;
                     // Anything not Unchecked counts, so an Indeterminate building node also
                     // matches. Only the first such building is passed to ActivateBuilding before the highlights
                     // are rebuilt.
-                    if (building2 != null && building2 != building && ultraTreeNode.CheckedState != CheckState.Unchecked)
+                    if (nodeBuilding != null && nodeBuilding != building && ultraTreeNode.CheckedState != CheckState.Unchecked)
                     {
-                        this.ActivateBuilding(building2);
+                        this.ActivateBuilding(nodeBuilding);
                         this.HighlightActiveItems(viewMan, documentNode);
                         this.isPopulatingDocument = false;
                         return;
@@ -98,22 +98,22 @@ namespace Brivelin.DalbeNia
                 }
             }
             BStory story = null;
-            UltraTreeNode ultraTreeNode2 = null;
+            UltraTreeNode buildingNode = null;
             foreach (UltraTreeNode ultraTreeNode in documentNode.Nodes)
             {
-                BBuilding building2 = ultraTreeNode.Tag as BBuilding;
-                if (building2 != null)
+                BBuilding nodeBuilding = ultraTreeNode.Tag as BBuilding;
+                if (nodeBuilding != null)
                 {
-                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                    foreach (UltraTreeNode storyNode in ultraTreeNode.Nodes)
                     {
-                        BStory story2 = ultraTreeNode3.Tag as BStory;
+                        BStory nodeStory = storyNode.Tag as BStory;
                         // The break only leaves the inner story loop and the outer loop goes on.
                         // If several buildings have an unchecked current story, the last one in
                         // node order is kept, together with its building node.
-                        if (story2 != null && story2 == building2.CurrentStory && ultraTreeNode3.CheckedState == CheckState.Unchecked)
+                        if (nodeStory != null && nodeStory == nodeBuilding.CurrentStory && storyNode.CheckedState == CheckState.Unchecked)
                         {
-                            story = story2;
-                            ultraTreeNode2 = ultraTreeNode;
+                            story = nodeStory;
+                            buildingNode = ultraTreeNode;
                             break;
                         }
                     }
@@ -121,12 +121,12 @@ namespace Brivelin.DalbeNia
             }
             if (story != null)
             {
-                foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                foreach (UltraTreeNode storyNode in buildingNode.Nodes)
                 {
-                    BStory story2 = ultraTreeNode3.Tag as BStory;
-                    if (story2 != null && story2 != story && ultraTreeNode3.CheckedState != CheckState.Unchecked)
+                    BStory nodeStory = storyNode.Tag as BStory;
+                    if (nodeStory != null && nodeStory != story && storyNode.CheckedState != CheckState.Unchecked)
                     {
-                        ActivateStory(story2, false);
+                        ActivateStory(nodeStory, false);
                         this.HighlightActiveItems(viewMan, documentNode);
                         this.isPopulatingDocument = false;
                         return;
