@@ -166,40 +166,40 @@ namespace Brivelin.DalbeNia
             {
                 if (ultraTreeNode.Tag is ViewCollList)
                 {
-                    foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
+                    foreach (UltraTreeNode childNode in ultraTreeNode.Nodes)
                     {
-                        if (ultraTreeNode2.Tag is ViewCategory)
+                        if (childNode.Tag is ViewCategory)
                         {
                             // A category is checked when at least one of its views has a visible
                             // form. An empty category, or one with all forms hidden, ends up
                             // unchecked.
                             bool @checked = false;
-                            foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                            foreach (UltraTreeNode viewNode in childNode.Nodes)
                             {
-                                IView view = ultraTreeNode3.Tag as IView;
+                                IView view = viewNode.Tag as IView;
                                 if (view != null)
                                 {
-                                    ultraTreeNode3.CheckedState = CheckState.Unchecked;
+                                    viewNode.CheckedState = CheckState.Unchecked;
                                     if (view.ViewMap.ViewForm.Visible)
                                     {
-                                        ultraTreeNode3.CheckedState = CheckState.Checked;
+                                        viewNode.CheckedState = CheckState.Checked;
                                         @checked = true;
                                     }
                                 }
                             }
-                            ultraTreeNode2.CheckedState = CheckState.Unchecked;
+                            childNode.CheckedState = CheckState.Unchecked;
                             if (@checked)
                             {
-                                ultraTreeNode2.CheckedState = CheckState.Checked;
+                                childNode.CheckedState = CheckState.Checked;
                             }
                         }
-                        IView view2 = ultraTreeNode2.Tag as IView;
-                        if (view2 != null)
+                        IView childView = childNode.Tag as IView;
+                        if (childView != null)
                         {
-                            ultraTreeNode2.CheckedState = CheckState.Unchecked;
-                            if (view2.ViewMap.ViewForm.Visible)
+                            childNode.CheckedState = CheckState.Unchecked;
+                            if (childView.ViewMap.ViewForm.Visible)
                             {
-                                ultraTreeNode2.CheckedState = CheckState.Checked;
+                                childNode.CheckedState = CheckState.Checked;
                             }
                         }
                     }
@@ -258,16 +258,16 @@ namespace Brivelin.DalbeNia
                         story = nodeBuilding.CurrentStory;
                     }
                     bool anyStoryChecked = false;
-                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                    foreach (UltraTreeNode storyNode in ultraTreeNode.Nodes)
                     {
-                        BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                        BStory nodeStory = storyNode.Tag as BStory;
                         if (nodeStory != null)
                         {
                             bool isCurrentStory = nodeStory == story;
                             bool storyHasSelectedFoils = this.checkIfFoilsAreSelected(viewMan, nodeStory);
                             if (!buildingHasSelectedFoils)
                             {
-                                DisableNode(ultraTreeNode3);
+                                DisableNode(storyNode);
                             }
                             else
                             {
@@ -275,19 +275,19 @@ namespace Brivelin.DalbeNia
                                 // found, its building is the current one, and the story is the
                                 // chosen one. The chosen story is GetCurrentStory when that is non-null,
                                 // otherwise the building's CurrentStory.
-                                EnableNode(ultraTreeNode3, !shellHighlighted && isCurrentBuilding && isCurrentStory);
-                                ultraTreeNode3.CheckedState = CheckState.Unchecked;
+                                EnableNode(storyNode, !shellHighlighted && isCurrentBuilding && isCurrentStory);
+                                storyNode.CheckedState = CheckState.Unchecked;
                                 if (storyHasSelectedFoils)
                                 {
                                     anyStoryChecked = true;
-                                    ultraTreeNode3.CheckedState = CheckState.Checked;
+                                    storyNode.CheckedState = CheckState.Checked;
                                 }
                             }
                             bool anyFoilChecked = false;
                             bool currentFoilHidden = false;
-                            foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                            foreach (UltraTreeNode foilNode in storyNode.Nodes)
                             {
-                                BFoil foil = ultraTreeNode4.Tag as BFoil;
+                                BFoil foil = foilNode.Tag as BFoil;
                                 if (foil != null)
                                 {
                                     // Outside the isUpdatingVisiblity state, a layer that IsFoilVisible reports as not shown is
@@ -299,14 +299,14 @@ namespace Brivelin.DalbeNia
                                     {
                                         if (isCurrentFoil)
                                         {
-                                            EnableNode(ultraTreeNode4, false);
+                                            EnableNode(foilNode, false);
                                             currentFoilHidden = true;
                                         }
-                                        ultraTreeNode4.CheckedState = CheckState.Unchecked;
+                                        foilNode.CheckedState = CheckState.Unchecked;
                                     }
                                     if (!storyHasSelectedFoils)
                                     {
-                                        DisableNode(ultraTreeNode4);
+                                        DisableNode(foilNode);
                                     }
                                     else
                                     {
@@ -314,12 +314,12 @@ namespace Brivelin.DalbeNia
                                         // highlighted foil shell, the current building, the
                                         // current story, the current layer, and the current layer
                                         // was not just hidden.
-                                        EnableNode(ultraTreeNode4, !shellHighlighted && isCurrentBuilding && isCurrentStory && isCurrentFoil && !currentFoilHidden);
-                                        ultraTreeNode4.CheckedState = CheckState.Unchecked;
+                                        EnableNode(foilNode, !shellHighlighted && isCurrentBuilding && isCurrentStory && isCurrentFoil && !currentFoilHidden);
+                                        foilNode.CheckedState = CheckState.Unchecked;
                                         if (foilVisible)
                                         {
                                             anyFoilChecked = true;
-                                            ultraTreeNode4.CheckedState = CheckState.Checked;
+                                            foilNode.CheckedState = CheckState.Checked;
                                         }
                                     }
                                 }
@@ -330,13 +330,13 @@ namespace Brivelin.DalbeNia
                             // highlight the hidden current layer again.
                             if (currentFoilHidden)
                             {
-                                foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                                foreach (UltraTreeNode foilNode in storyNode.Nodes)
                                 {
-                                    BFoil foil = ultraTreeNode4.Tag as BFoil;
-                                    if (foil != nodeStory.CurrentFoil && ultraTreeNode4.CheckedState == CheckState.Checked)
+                                    BFoil foil = foilNode.Tag as BFoil;
+                                    if (foil != nodeStory.CurrentFoil && foilNode.CheckedState == CheckState.Checked)
                                     {
                                         this.ActivateFoil(foil);
-                                        EnableNode(ultraTreeNode4, true);
+                                        EnableNode(foilNode, true);
                                         break;
                                     }
                                 }
@@ -347,7 +347,7 @@ namespace Brivelin.DalbeNia
                             // marked even while it is hidden.
                             if (!anyFoilChecked)
                             {
-                                foreach (UltraTreeNode treeNode in ultraTreeNode3.Nodes)
+                                foreach (UltraTreeNode treeNode in storyNode.Nodes)
                                 {
                                     var foil = treeNode.Tag as BFoil;
                                     if (foil != null && isCurrentStory && foil == nodeStory.CurrentFoil)
@@ -364,15 +364,15 @@ namespace Brivelin.DalbeNia
                     // building.
                     if (!anyStoryChecked)
                     {
-                        foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode.Nodes)
+                        foreach (UltraTreeNode storyNode in ultraTreeNode.Nodes)
                         {
-                            BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                            BStory nodeStory = storyNode.Tag as BStory;
                             if (nodeStory != null)
                             {
                                 if (isCurrentBuilding && nodeStory == GetCurrentStory())
                                 {
-                                    EnableNode(ultraTreeNode3, true);
-                                    DisableNode(ultraTreeNode3);
+                                    EnableNode(storyNode, true);
+                                    DisableNode(storyNode);
                                     break;
                                 }
                             }
@@ -384,11 +384,11 @@ namespace Brivelin.DalbeNia
             // Checked shells keep whatever they had.
             if (!anyBuildingChecked)
             {
-                foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+                foreach (UltraTreeNode shellNode in documentNode.Nodes)
                 {
-                    if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Unchecked)
+                    if (shellNode.Tag is BFoilShell && shellNode.CheckedState == CheckState.Unchecked)
                     {
-                        EnableNode(ultraTreeNode2, false);
+                        EnableNode(shellNode, false);
                     }
                 }
             }
