@@ -443,39 +443,39 @@ namespace Brivelin.DalbeNia
                 }
                 viewMan = activeViewMap.ViewMan;
             }
-            UltraTreeNode ultraTreeNode = FindViewsNode(documentNode, document);
-            if (ultraTreeNode != null)
+            UltraTreeNode viewsNode = FindViewsNode(documentNode, document);
+            if (viewsNode != null)
             {
-                foreach (UltraTreeNode ultraTreeNode2 in ultraTreeNode.Nodes)
+                foreach (UltraTreeNode childNode in viewsNode.Nodes)
                 {
-                    if (ultraTreeNode2.Tag is ViewCategory)
+                    if (childNode.Tag is ViewCategory)
                     {
-                        foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                        foreach (UltraTreeNode viewNode in childNode.Nodes)
                         {
-                            IView view = ultraTreeNode3.Tag as IView;
+                            IView view = viewNode.Tag as IView;
                             if (view != null)
                             {
                                 if (view == Brivelin.CyCore.Application.ActiveView)
                                 {
-                                    EnableNode(ultraTreeNode3, true);
+                                    EnableNode(viewNode, true);
                                 }
                                 else
                                 {
-                                    EnableNode(ultraTreeNode3, false);
+                                    EnableNode(viewNode, false);
                                 }
                             }
                         }
                     }
-                    IView view2 = ultraTreeNode2.Tag as IView;
-                    if (view2 != null)
+                    IView childView = childNode.Tag as IView;
+                    if (childView != null)
                     {
-                        if (view2 == Brivelin.CyCore.Application.ActiveView)
+                        if (childView == Brivelin.CyCore.Application.ActiveView)
                         {
-                            EnableNode(ultraTreeNode2, true);
+                            EnableNode(childNode, true);
                         }
                         else
                         {
-                            EnableNode(ultraTreeNode2, false);
+                            EnableNode(childNode, false);
                         }
                     }
                 }
@@ -483,27 +483,27 @@ namespace Brivelin.DalbeNia
             // A checked foil shell that is the active foil of the active view map wins over every
             // building. It is highlighted, visibility is adjusted, and the method returns without
             // visiting any building, story or layer.
-            foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+            foreach (UltraTreeNode shellNode in documentNode.Nodes)
             {
-                BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
-                if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                BFoilShell foilShell = shellNode.Tag as BFoilShell;
+                if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && shellNode.CheckedState == CheckState.Checked)
                 {
-                    EnableNode(ultraTreeNode2, true);
+                    EnableNode(shellNode, true);
                     viewMan.AdjustVisibility();
                     return;
                 }
             }
             bool anyBuildingChecked = false;
             BBuilding building = GetCurrentBuilding(environment);
-            foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+            foreach (UltraTreeNode topNode in documentNode.Nodes)
             {
-                BBuilding nodeBuilding = ultraTreeNode2.Tag as BBuilding;
+                BBuilding nodeBuilding = topNode.Tag as BBuilding;
                 if (nodeBuilding == null)
                 {
-                    BFoilShell foilShell = ultraTreeNode2.Tag as BFoilShell;
-                    if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                    BFoilShell foilShell = topNode.Tag as BFoilShell;
+                    if (foilShell != null && Brivelin.CyCore.Application.ActiveViewMap.ActiveFoil == foilShell && topNode.CheckedState == CheckState.Checked)
                     {
-                        EnableNode(ultraTreeNode2, true);
+                        EnableNode(topNode, true);
                         continue;
                     }
                     continue;
@@ -512,7 +512,7 @@ namespace Brivelin.DalbeNia
                 {
                     BStory story = GetCurrentStory();
                     bool buildingChecked = false;
-                    bool @checked = ultraTreeNode2.CheckedState == CheckState.Checked;
+                    bool @checked = topNode.CheckedState == CheckState.Checked;
                     bool isCurrentBuilding = nodeBuilding == building;
                     if (@checked)
                     {
@@ -528,11 +528,11 @@ namespace Brivelin.DalbeNia
                         }
                         buildingChecked = true;
                         anyBuildingChecked = true;
-                        EnableNode(ultraTreeNode2, isCurrentBuilding);
+                        EnableNode(topNode, isCurrentBuilding);
                     }
                     else
                     {
-                        EnableNode(ultraTreeNode2, false);
+                        EnableNode(topNode, false);
                     }
                     // The chosen story falls back to the building's CurrentStory only for the
                     // current building. Other buildings keep GetCurrentStory, which may be null.
@@ -541,12 +541,12 @@ namespace Brivelin.DalbeNia
                         story = nodeBuilding.CurrentStory;
                     }
                     bool anyStoryChecked = false;
-                    foreach (UltraTreeNode ultraTreeNode3 in ultraTreeNode2.Nodes)
+                    foreach (UltraTreeNode storyNode in topNode.Nodes)
                     {
-                        BStory nodeStory = ultraTreeNode3.Tag as BStory;
+                        BStory nodeStory = storyNode.Tag as BStory;
                         if (nodeStory != null)
                         {
-                            bool storyChecked = ultraTreeNode3.CheckedState == CheckState.Checked;
+                            bool storyChecked = storyNode.CheckedState == CheckState.Checked;
                             bool isCurrentStory = nodeStory == story;
                             // enableChildren always equals buildingChecked. A story's children are highlighted only
                             // when their building node is checked; otherwise they go to DisableNode.
@@ -555,7 +555,7 @@ namespace Brivelin.DalbeNia
                             {
                                 if (isCurrentBuilding && @checked && isCurrentStory && storyChecked)
                                 {
-                                    EnableNode(ultraTreeNode3, true);
+                                    EnableNode(storyNode, true);
                                 }
                             }
                             else
@@ -567,28 +567,28 @@ namespace Brivelin.DalbeNia
                                 anyStoryChecked = true;
                             }
                             bool anyFoilChecked = false;
-                            foreach (UltraTreeNode ultraTreeNode4 in ultraTreeNode3.Nodes)
+                            foreach (UltraTreeNode foilNode in storyNode.Nodes)
                             {
-                                BFoil foil = ultraTreeNode4.Tag as BFoil;
+                                BFoil foil = foilNode.Tag as BFoil;
                                 if (foil != null)
                                 {
-                                    bool foilChecked = ultraTreeNode4.CheckedState == CheckState.Checked;
+                                    bool foilChecked = foilNode.CheckedState == CheckState.Checked;
                                     bool isCurrentFoil = foil == nodeStory.CurrentFoil;
                                     if (enableChildren)
                                     {
-                                        EnableNode(ultraTreeNode4, false);
+                                        EnableNode(foilNode, false);
                                         // The highlight is cleared first and then set again only
                                         // when all six conditions hold. The HighlightActiveFoil
                                         // call below can still mark nested layers.
                                         if (isCurrentBuilding && @checked && isCurrentStory && storyChecked && foilChecked && isCurrentFoil)
                                         {
-                                            EnableNode(ultraTreeNode4, true);
+                                            EnableNode(foilNode, true);
                                         }
-                                        HighlightActiveFoil(ultraTreeNode4);
+                                        HighlightActiveFoil(foilNode);
                                     }
                                     else
                                     {
-                                        DisableNode(ultraTreeNode4);
+                                        DisableNode(foilNode);
                                     }
                                     if (foilChecked)
                                     {
@@ -598,11 +598,11 @@ namespace Brivelin.DalbeNia
                             }
                             if (enableChildren)
                             {
-                                EnableNode(ultraTreeNode3, isCurrentStory);
+                                EnableNode(storyNode, isCurrentStory);
                             }
                             else
                             {
-                                DisableNode(ultraTreeNode3);
+                                DisableNode(storyNode);
                             }
                             // In the isUpdatingVisiblity state, a story whose layers are all unchecked gets the
                             // current layer of the building's current story checked and passed to
@@ -610,10 +610,10 @@ namespace Brivelin.DalbeNia
                             // current story, not the story being visited.
                             if (this.isUpdatingVisiblity && !anyFoilChecked)
                             {
-                                UltraTreeNode ultraTreeNode5 = FindNode(FindNode(ultraTreeNode2, nodeBuilding.CurrentStory), nodeBuilding.CurrentStory.CurrentFoil);
-                                EnableNode(ultraTreeNode5, false);
-                                ultraTreeNode5.CheckedState = CheckState.Checked;
-                                EnableNode(ultraTreeNode5, true);
+                                UltraTreeNode currentFoilNode = FindNode(FindNode(topNode, nodeBuilding.CurrentStory), nodeBuilding.CurrentStory.CurrentFoil);
+                                EnableNode(currentFoilNode, false);
+                                currentFoilNode.CheckedState = CheckState.Checked;
+                                EnableNode(currentFoilNode, true);
                                 this.ChangedCheckFoil(nodeBuilding.CurrentStory.CurrentFoil, viewMan, true);
                                 anyFoilChecked = true;
                             }
@@ -623,10 +623,10 @@ namespace Brivelin.DalbeNia
                     // checked. EnableNode is called with false before the check and with true after it.
                     if (this.isUpdatingVisiblity && !anyStoryChecked)
                     {
-                        UltraTreeNode ultraTreeNode5 = FindNode(ultraTreeNode2, nodeBuilding.CurrentStory);
-                        EnableNode(ultraTreeNode5, false);
-                        ultraTreeNode5.CheckedState = CheckState.Checked;
-                        EnableNode(ultraTreeNode5, true);
+                        UltraTreeNode currentStoryNode = FindNode(topNode, nodeBuilding.CurrentStory);
+                        EnableNode(currentStoryNode, false);
+                        currentStoryNode.CheckedState = CheckState.Checked;
+                        EnableNode(currentStoryNode, true);
                         anyStoryChecked = true;
                     }
                 }
@@ -634,11 +634,11 @@ namespace Brivelin.DalbeNia
             // When no building is checked, every checked foil shell is highlighted instead.
             if (!anyBuildingChecked)
             {
-                foreach (UltraTreeNode ultraTreeNode2 in documentNode.Nodes)
+                foreach (UltraTreeNode shellNode in documentNode.Nodes)
                 {
-                    if (ultraTreeNode2.Tag is BFoilShell && ultraTreeNode2.CheckedState == CheckState.Checked)
+                    if (shellNode.Tag is BFoilShell && shellNode.CheckedState == CheckState.Checked)
                     {
-                        EnableNode(ultraTreeNode2, true);
+                        EnableNode(shellNode, true);
                     }
                 }
             }
