@@ -308,13 +308,13 @@ namespace Brivelin.DalbeNia
 			{
 				return;
 			}
-			BBuilding bBuilding2 = new BBuilding(document, bEnvironment);
+			BBuilding newBuilding = new BBuilding(document, bEnvironment);
 			BasePropertiesCollList basePropertiesCollList = new BasePropertiesCollList();
-			string objectName = bBuilding2.Props.ObjectName;
-			bBuilding2.Props.CopyValuesFrom(bBuilding.Props);
-			bBuilding2.Props.Parent = document;
-			bBuilding2.Props.ObjectName = objectName;
-			basePropertiesCollList.Add(bBuilding2.Props);
+			string objectName = newBuilding.Props.ObjectName;
+			newBuilding.Props.CopyValuesFrom(bBuilding.Props);
+			newBuilding.Props.Parent = document;
+			newBuilding.Props.ObjectName = objectName;
+			basePropertiesCollList.Add(newBuilding.Props);
 			CyListDialog cyListDialog = new CyListDialog(DialogCreateFlags.OkButton | DialogCreateFlags.CancelButton)
 			{
 				CustomizedDialogTitle = ResourceHelper.GetString("strNewBuilding")
@@ -326,18 +326,18 @@ namespace Brivelin.DalbeNia
 				// Everything is added only after OK. Each new building starts with one default
 				// story at the building's base level, and every view is switched to that story's
 				// foil.
-				document.Insert(bBuilding2, bEnvironment.Foil, CyAEC.ResourceHelper.GetString("strDefaultBuildingName"));
+				document.Insert(newBuilding, bEnvironment.Foil, CyAEC.ResourceHelper.GetString("strDefaultBuildingName"));
 				StoryProperties storyProperties = new StoryProperties
 				{
 					ObjectName = ResourceHelper.GetString("strDefaultStoryName")
 				};
-				BStory bStory = new BStory(document, bBuilding2, storyProperties, bBuilding2.Props.BaseLevel);
+				BStory bStory = new BStory(document, newBuilding, storyProperties, newBuilding.Props.BaseLevel);
 				document.Insert(bStory, bEnvironment.Foil);
-				bEnvironment.AddBuilding(bBuilding2);
-				bBuilding2.AddStory(bStory);
+				bEnvironment.AddBuilding(newBuilding);
+				newBuilding.AddStory(bStory);
 				foreach (IView view in document.Views)
 				{
-					view.ViewMap.ActiveFoil = bBuilding2.CurrentStory.CurrentFoil;
+					view.ViewMap.ActiveFoil = newBuilding.CurrentStory.CurrentFoil;
 				}
 				UpdateDocumentNode(document);
 			}

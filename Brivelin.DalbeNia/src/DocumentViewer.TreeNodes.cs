@@ -549,20 +549,20 @@ namespace Brivelin.DalbeNia
 		private static bool
 		IsFoilVisible( ViewMan vm, BFoil foil )
 		{
-			ViewMan vm2 = vm;
+			ViewMan viewMan = vm;
 
-			if ( vm2 is null )
+			if ( viewMan is null )
 			{
-				IViewMap vm3 = Application.ActiveViewMap;
+				IViewMap activeViewMap = Application.ActiveViewMap;
 
-				if ( vm3 is null )
+				if ( activeViewMap is null )
 					return false;
 
-				vm2 = vm3.ViewMan;
+				viewMan = activeViewMap.ViewMan;
 			}
 
-			return !vm2.ViewVisibilities.ExcludedFoils.Contains( foil ) ||
-				   AnyChildFoilVisible( foil.BaseObjectList, vm2 );
+			return !viewMan.ViewVisibilities.ExcludedFoils.Contains( foil ) ||
+				   AnyChildFoilVisible( foil.BaseObjectList, viewMan );
 		}
 
 		private static

@@ -758,12 +758,12 @@ namespace Brivelin.DalbeNia
             }
             else if ((view = e.TreeNode.Tag as IView) != null)
             {
-                Document doc2 = view.Document;
+                Document viewDocument = view.Document;
                 BView baseView = view.ViewMap.ViewFoil;
                 // An undo entry is added only when none is open, so an edit made inside an
                 // existing undo step joins it.
-                if( doc2.DocUndoManager.CurrentEntry == null )
-                    doc2.DocUndoManager.AddOneEntry( UndoManager.UndoType.Update, baseView );
+                if( viewDocument.DocUndoManager.CurrentEntry == null )
+                    viewDocument.DocUndoManager.AddOneEntry( UndoManager.UndoType.Update, baseView );
                 string baseViewName;
                 var sep = e.TreeNode.Text.IndexOf(Document.docNameViewNameSeperator);
                 // A label typed without the separator is treated as the bare view name, and the
@@ -772,21 +772,21 @@ namespace Brivelin.DalbeNia
                 if (sep < 0)
                 {
                     baseViewName = e.TreeNode.Text;
-                    e.TreeNode.Text = doc2.DocumentName + Document.docNameViewNameSeperator + baseViewName;
+                    e.TreeNode.Text = viewDocument.DocumentName + Document.docNameViewNameSeperator + baseViewName;
                 }
                 else
                 {
                     // For example, with the separator " - ", the text "House - Plan" gives the
                     // base name "Plan" and the document name "House".
                     baseViewName = e.TreeNode.Text.Substring(sep + Document.docNameViewNameSeperator.Length);
-                    doc2.DocumentName = e.TreeNode.Text.Substring(0, sep);
+                    viewDocument.DocumentName = e.TreeNode.Text.Substring(0, sep);
                 }
 
                 baseView.ViewName = baseViewName;
                 view.ViewName = e.TreeNode.Text;
 
                 view.ViewMap.UpdateView( ViewUpdateReason.ViewChange, view.ViewMap );
-                UpdateDocumentNode( doc2 );
+                UpdateDocumentNode( viewDocument );
             }
             else if ((story = e.TreeNode.Tag as BStory) != null)
             {
