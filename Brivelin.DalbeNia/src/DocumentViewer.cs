@@ -814,9 +814,9 @@ namespace Brivelin.DalbeNia
             {
                 // A category node sits two levels below its document node, so the document is
                 // found through the grandparent's Tag.
-                var doc3 = e.TreeNode.Parent.Parent.Tag as Document;
-                if (doc3 != null)
-                    doc3.ViewCategories.Find(vc => vc == viewCategory).ViewCategoryName = e.TreeNode.Text;
+                var categoryDocument = e.TreeNode.Parent.Parent.Tag as Document;
+                if (categoryDocument != null)
+                    categoryDocument.ViewCategories.Find(vc => vc == viewCategory).ViewCategoryName = e.TreeNode.Text;
             }
         }
 
