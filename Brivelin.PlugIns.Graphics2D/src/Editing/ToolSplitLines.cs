@@ -245,13 +245,13 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
             foreach (V2DObject v2dObj in newGuidesV2dObjects) {
               V2DLine currLine = v2dObj as V2DLine;
               if (currLine != null) {
-                Line2 segment2 = new Line2(currLine.Line);
+                Line2 guideSegment = new Line2(currLine.Line);
                 // A line guide without extension is lengthened by 100 at each end so it can still
                 // cut objects beyond its drawn ends.
                 if (newGuide.Type == GuideType.Line && newGuide.ExtensionType == GuideLineExtensionType.None) {
-                  segment2.Extend(100, 100);
+                  guideSegment.Extend(100, 100);
                 }
-                cuttingSegments.Add(segment2);
+                cuttingSegments.Add(guideSegment);
                 continue;
               }
 
@@ -267,10 +267,10 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
 
       BaseLine line = this.outline as BaseLine;
       if (line != null) {
-        Line2 segment3 = new Line2(new Vector2(vm.WCtoViewManC(line.StartPoint)), new Vector2(vm.WCtoViewManC(line.EndPoint)));
+        Line2 lineSegment = new Line2(new Vector2(vm.WCtoViewManC(line.StartPoint)), new Vector2(vm.WCtoViewManC(line.EndPoint)));
         Vector2List intersections = new Vector2List();
-        foreach (Line2 segment4 in cuttingSegments) {
-          IntersectionResult iResult = segment3.Intersection(segment4);
+        foreach (Line2 cuttingSegment in cuttingSegments) {
+          IntersectionResult iResult = lineSegment.Intersection(cuttingSegment);
           // Both lambdas must lie in 0..1 so that only crossings inside both finite segments
           // count; crossings on the infinite extensions are ignored.
           if (iResult.IsIntersecting &&
@@ -285,15 +285,15 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
         // Sorting by distance from the start point makes consecutive hits bound consecutive
         // pieces; with hits at 0.3 and 0.7 of the length the pieces are p1..0.3, 0.3..0.7 and
         // 0.7..p2. With no hits nothing is added, so an uncut line yields no segments.
-        intersections.Sort(new VectorDistanceComparer(segment3.p1));
+        intersections.Sort(new VectorDistanceComparer(lineSegment.p1));
         for (int i = 0; i < intersections.Count; i++) {
           if (i == 0) {
-            this.segments.Add(new Line2(segment3.p1, intersections[i]));
+            this.segments.Add(new Line2(lineSegment.p1, intersections[i]));
           }
           // For a single hit, i is both first and last, giving exactly two pieces: start to hit
           // and hit to end.
           if (i == (intersections.Count - 1)) {
-            this.segments.Add(new Line2(intersections[i], segment3.p2));
+            this.segments.Add(new Line2(intersections[i], lineSegment.p2));
           }
           else {
             this.segments.Add(new Line2(intersections[i], intersections[i + 1]));
@@ -301,20 +301,20 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
         }
       }
 
-      BasePoly poly2 = this.outline as BasePoly;
-      if (poly2 != null) {
-        Poly2 oPoly = new Poly2(vm.WCtoViewManC(poly2.Polygon), AxisType.Noz);
+      BasePoly outlinePoly = this.outline as BasePoly;
+      if (outlinePoly != null) {
+        Poly2 oPoly = new Poly2(vm.WCtoViewManC(outlinePoly.Polygon), AxisType.Noz);
         Line2List oEdges = oPoly.GetEdges();
         foreach (Line2 edge in oEdges) {
           Vector2List mids = new Vector2List();
-          foreach (Line2 segment5 in cuttingSegments) {
-            IntersectionResult iResult2 = edge.Intersection(segment5);
-            if (iResult2.IsIntersecting &&
-                (iResult2.LambdaA >= 0) &&
-                (iResult2.LambdaA <= 1) &&
-                (iResult2.LambdaB >= 0) &&
-                (iResult2.LambdaB <= 1)) {
-              mids.Add(iResult2.Intersection2);
+          foreach (Line2 cuttingSegment in cuttingSegments) {
+            IntersectionResult iResult = edge.Intersection(cuttingSegment);
+            if (iResult.IsIntersecting &&
+                (iResult.LambdaA >= 0) &&
+                (iResult.LambdaA <= 1) &&
+                (iResult.LambdaB >= 0) &&
+                (iResult.LambdaB <= 1)) {
+              mids.Add(iResult.Intersection2);
             }
           }
           // Sorting only matters with two or more hits; a single hit splits the edge into two
