@@ -95,10 +95,10 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
     public override Tool.Result Finish(bool aborted) {
       Tool.Result result = base.Finish(aborted);
       if (!aborted && result == Tool.Result.Successful) {
-        CursorSplitLines cursor2 = this.cursor as CursorSplitLines;
+        CursorSplitLines splitCursor = this.cursor as CursorSplitLines;
         // Finishing with nothing picked keeps the tool running instead of ending it without
         // effect.
-        if (cursor2 == null || cursor2.SegmentsToDel.Count == 0) {
+        if (splitCursor == null || splitCursor.SegmentsToDel.Count == 0) {
           return Tool.Result.NewPoint; // Keep tool running
         }
         SplitLines();
@@ -115,22 +115,22 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
 
       currentPoint = point;
       // Let tool be finished when no function is in cursor
-      CursorSplitLines cursor2 = this.cursor as CursorSplitLines;
-      if (cursor2 == null) {
+      CursorSplitLines splitCursor = this.cursor as CursorSplitLines;
+      if (splitCursor == null) {
         return Tool.Result.Successful;
       }
 
       // The hover highlight is cleared before toggling so the just-clicked piece is shown by its
       // selection state.
-      cursor2.CurrentSegment = null;
+      splitCursor.CurrentSegment = null;
       Line2 segmenProp = FindSegmentInData();
       if (segmenProp != null) {
         // Clicking an already chosen piece unselects it, so each click toggles membership.
-        if (cursor2.SegmentsToDel.Contains(segmenProp)) {
-          cursor2.SegmentsToDel.Remove(segmenProp);
+        if (splitCursor.SegmentsToDel.Contains(segmenProp)) {
+          splitCursor.SegmentsToDel.Remove(segmenProp);
         }
         else {
-          cursor2.SegmentsToDel.Add(segmenProp);
+          splitCursor.SegmentsToDel.Add(segmenProp);
         }
       }
       // With Shift held the tool keeps collecting pieces; without it the split is done at once.
@@ -155,11 +155,11 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
       if (!(viewMap is ViewMap2D)) {
         return;
       }
-      CursorSplitLines cursor2 = this.cursor as CursorSplitLines;
-      if (cursor2 == null) {
+      CursorSplitLines splitCursor = this.cursor as CursorSplitLines;
+      if (splitCursor == null) {
         return;
       }
-      cursor2.CurrentSegment = FindSegmentInData();
+      splitCursor.CurrentSegment = FindSegmentInData();
     }
 
     /// <summary>
@@ -184,9 +184,9 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
     public override Tool.Result OnKeyDown(object sender, KeyEventArgs e, IViewMapGeo viewMap) {
       Tool.Result result = base.OnKeyDown(sender, e, viewMap);
       if (result == Tool.Result.Successful) {
-        CursorSplitLines cursor2 = this.cursor as CursorSplitLines;
+        CursorSplitLines splitCursor = this.cursor as CursorSplitLines;
         // Same rule as in Finish: a confirming key with no picked pieces keeps the tool active.
-        if (cursor2 == null || cursor2.SegmentsToDel.Count == 0) {
+        if (splitCursor == null || splitCursor.SegmentsToDel.Count == 0) {
           return Tool.Result.NewPoint; // Keep tool running
         }
         SplitLines();
@@ -372,13 +372,13 @@ namespace Brivelin.PlugIns.Graphics2D.Editing {
 
     private Line2List CalcSegmentsToAdd() {
       Line2List segmentsToAdd = new Line2List();
-      CursorSplitLines cursor2 = this.cursor as CursorSplitLines;
-      if (cursor2 == null) {
+      CursorSplitLines splitCursor = this.cursor as CursorSplitLines;
+      if (splitCursor == null) {
         return segmentsToAdd;
       }
       // This removes the chosen pieces from the stored list itself, so it must run only once per
       // split.
-      foreach (Line2 seg in cursor2.SegmentsToDel) {
+      foreach (Line2 seg in splitCursor.SegmentsToDel) {
         this.segments.Remove(seg);
       }
       segmentsToAdd.AddRange(this.segments);
