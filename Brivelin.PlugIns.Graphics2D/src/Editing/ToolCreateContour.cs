@@ -472,7 +472,7 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
       contourObjects.Add(objectToContour);
 
       // disable all view-mans during transaction
-      bool wasDisabled2 = document.DisableAllViewMans(ViewManEnableToggleFlags.HiddenViewMan); // avoids refreshing old object position (not removed by default since it does that itself via Collection events)
+      bool wasDisabled = document.DisableAllViewMans(ViewManEnableToggleFlags.HiddenViewMan); // avoids refreshing old object position (not removed by default since it does that itself via Collection events)
       try
       {
         // two steps
@@ -511,7 +511,7 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
       finally
       {
         // enable view-mans again
-        if (wasDisabled2)
+        if (wasDisabled)
           document.EnableAllViewMans(true);
       }
     }

@@ -426,15 +426,15 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
         {
             Type objT = this.foreObject.GetType();
             Type tarT = this.backObject.GetType();
-            Boolean result1 = false;
-            Boolean result2 = false;
+            Boolean objectSupported = false;
+            Boolean targetSupported = false;
 
             // The types must match exactly, so subclasses of BaseLine are rejected here.
             foreach (Type t in SupportedObjectTypes)
             {
                 if (objT == t)
                 {
-                    result1 = true;
+                    objectSupported = true;
                     break;
                 }
             }
@@ -443,12 +443,12 @@ namespace Brivelin.PlugIns.Graphics2D.Editing
             {
                 if (tarT == t)
                 {
-                    result2 = true;
+                    targetSupported = true;
                     break;
                 }
             }
 
-            if (result1 == false || result2 == false)
+            if (objectSupported == false || targetSupported == false)
             {
                 throw new BaseNotSupportedException("Selected object is not supported by the trim tool.");
             }
