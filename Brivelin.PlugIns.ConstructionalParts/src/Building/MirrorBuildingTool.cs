@@ -172,9 +172,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
                 foreach (IBaseObject foilObject in story.Foils.BaseObjectList)
                 {
                     var foil = (BFoil)foilObject;
-                    foreach (var bo2 in foil.BaseObjectList)
+                    foreach (var baseObject in foil.BaseObjectList)
                     {
-                        var bo = (BaseObject)bo2;
+                        var bo = (BaseObject)baseObject;
 
                         if (bo.IsMutableBy(Modifications.Mirrored))
                         {

@@ -70,10 +70,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
                     // first contour's box, in order min/min, max/min, max/max, min/max, so
                     // toggling snaps the cursor to a corner. Reference (5,5) with box
                     // (0,0)-(10,10) gives (5,5), (-5,5), (-5,-5), (5,-5).
-                    var pB3 = new BBox3();
-                    pB3.AddBounds(contour[0].GetBBox());
-                    var min = pB3.min;
-                    var max = pB3.max;
+                    var contourBox = new BBox3();
+                    contourBox.AddBounds(contour[0].GetBBox());
+                    var min = contourBox.min;
+                    var max = contourBox.max;
                     toggleOffsets.Add(startPoint - new Vector3(min.x, min.y, min.z));
                     toggleOffsets.Add(startPoint - new Vector3(max.x, min.y, min.z));
                     toggleOffsets.Add(startPoint - new Vector3(max.x, max.y, min.z));
@@ -101,10 +101,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
             if (startPoint == null)
             {
                 startPoint = new Vector3(currentPoint);
-                var pB3 = new BBox3();
-                pB3.AddBounds(contour[0].GetBBox());
-                var min = pB3.min;
-                var max = pB3.max;
+                var contourBox = new BBox3();
+                contourBox.AddBounds(contour[0].GetBBox());
+                var min = contourBox.min;
+                var max = contourBox.max;
                 toggleOffsets.Add(startPoint - new Vector3(min.x, min.y, min.z));
                 toggleOffsets.Add(startPoint - new Vector3(max.x, min.y, min.z));
                 toggleOffsets.Add(startPoint - new Vector3(max.x, max.y, min.z));
@@ -304,9 +304,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Building
                 foreach (IBaseObject foilObject in story.Foils.BaseObjectList)
                 {
                     var foil = (BFoil)foilObject;
-                    foreach (var bo2 in foil.BaseObjectList)
+                    foreach (var baseObject in foil.BaseObjectList)
                     {
-                        var bo = (BaseObject)bo2;
+                        var bo = (BaseObject)baseObject;
                         var o = bo as AECElement;
                         // Elements that are part of a tree are left out; any check that throws is
                         // logged and that object skipped so the rest still move.
