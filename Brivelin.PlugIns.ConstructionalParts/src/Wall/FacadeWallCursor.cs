@@ -143,7 +143,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                     }
                 }
 
-                var thickness2 = facadeWallTool.WallProps.Thickness / 2;
+                var halfThickness = facadeWallTool.WallProps.Thickness / 2;
                 var baseHeight = point.z;
                 var height = facadeWallTool.StoryHeight;
                 // With no start point, the points from the previous call are kept.
@@ -242,14 +242,14 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                     // is 0.15.
                     case WallTool.InputMode.Left:
                         var vec = eLoc2.Subtracted(sLoc2).Normalized().PerpendicularedRight();
-                        sLoc2.AddToPoint(thickness2, vec);
-                        eLoc2.AddToPoint(thickness2, vec);
+                        sLoc2.AddToPoint(halfThickness, vec);
+                        eLoc2.AddToPoint(halfThickness, vec);
                         break;
 
                     case WallTool.InputMode.Right:
                         vec = eLoc2.Subtracted(sLoc2).Normalized().Perpendiculared();
-                        sLoc2.AddToPoint(thickness2, vec);
-                        eLoc2.AddToPoint(thickness2, vec);
+                        sLoc2.AddToPoint(halfThickness, vec);
+                        eLoc2.AddToPoint(halfThickness, vec);
                         break;
 
                     case WallTool.InputMode.Axis:
@@ -266,10 +266,10 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 var dir = eLoc2.SubtractNormalized(sLoc2);
                 var leftDir = dir.Perpendiculared();
                 var rightDir = dir.PerpendicularedRight();
-                var c = sLoc2.AddedToPoint(thickness2, leftDir);
-                var d = sLoc2.AddedToPoint(thickness2, rightDir);
-                var a = eLoc2.AddedToPoint(thickness2, leftDir);
-                var b = eLoc2.AddedToPoint(thickness2, rightDir);
+                var c = sLoc2.AddedToPoint(halfThickness, leftDir);
+                var d = sLoc2.AddedToPoint(halfThickness, rightDir);
+                var a = eLoc2.AddedToPoint(halfThickness, leftDir);
+                var b = eLoc2.AddedToPoint(halfThickness, rightDir);
 
                 this.Lines3D.Clear();
 

@@ -73,18 +73,18 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                 this.document.Remove(base.CurrentWall,Document.UndoMode.EntireGlobalAction);
                 this.document.DocUndoManager.CloseEntry();
                 this.document.DocUndoManager.OpenEntry(UndoManager.UndoType.Group,ResourceHelper.GetString("strSplitWallUndo02"),null,false);
-                BaseWall baseWall = (BaseWall) CurrentWall.Clone();
-                baseWall.CenterLine.p2.CopyValuesFrom(position);
+                BaseWall startWall = (BaseWall) CurrentWall.Clone();
+                startWall.CenterLine.p2.CopyValuesFrom(position);
                 // Each clone's transformation is rebuilt to sit at its new start point, since the
                 // cloned one still refers to the original wall's start.
-                baseWall.Transformation.Reset(); 
-                baseWall.Transformation.MoveTo(baseWall.CenterLine.p1);
-                BaseWall baseWall2 = (BaseWall)CurrentWall.Clone();
-                baseWall2.CenterLine.p1.CopyValuesFrom(position);
-                baseWall2.Transformation.Reset(); 
-                baseWall2.Transformation.MoveTo(baseWall2.CenterLine.p1);
-                this.document.Insert(baseWall,foil,Document.UndoMode.EntireGlobalAction);
-                this.document.Insert(baseWall2,foil,Document.UndoMode.EntireGlobalAction);
+                startWall.Transformation.Reset(); 
+                startWall.Transformation.MoveTo(startWall.CenterLine.p1);
+                BaseWall endWall = (BaseWall)CurrentWall.Clone();
+                endWall.CenterLine.p1.CopyValuesFrom(position);
+                endWall.Transformation.Reset(); 
+                endWall.Transformation.MoveTo(endWall.CenterLine.p1);
+                this.document.Insert(startWall,foil,Document.UndoMode.EntireGlobalAction);
+                this.document.Insert(endWall,foil,Document.UndoMode.EntireGlobalAction);
                 foreach (IAECElement aecelement in aecelementList)
                 {
                     AECElement childElement = aecelement as AECElement;
@@ -93,13 +93,13 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                         // An opening goes to the first piece only if its origin lies on that
                         // piece's centre line; all others, including any off both lines, go to the
                         // second piece.
-                        if ( baseWall.CenterLine.OnLineSegment(childElement.Transformation.Matrix.Origin) )
+                        if ( startWall.CenterLine.OnLineSegment(childElement.Transformation.Matrix.Origin) )
                         {
-                            baseWall.AddChildElement(childElement, false);
+                            startWall.AddChildElement(childElement, false);
                         }
                         else
                         {
-                            baseWall2.AddChildElement(childElement, false);
+                            endWall.AddChildElement(childElement, false);
                         }
                         this.document.Insert(childElement,foil,Document.UndoMode.EntireGlobalAction);
                     }
@@ -163,9 +163,9 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
             // Status bar shows the projected point's distance to each end of the centre line,
             // which are the lengths the two new walls would get.
             Vector3 v = base.CurrentWall.CenterLine.PerpendicularPoint(currentPoint);
-            double distanceTo = base.CurrentWall.CenterLine.p1.GetDistanceTo(v);
-            double distanceTo2 = base.CurrentWall.CenterLine.p2.GetDistanceTo(v);
-            CyCore.Application.StatusbarText = string.Format("{0}; x: {1,6:F2}, y: {2,6:F2}, z: {3,6:F2};  {4}1: {5,6:F2}; {6}2: {7,6:F2})",ResourceHelper.GetString("strStatusSplitWall"),Util.Round(currentPoint.x,2),Util.Round(currentPoint.y,2),Util.Round(currentPoint.z,2),Brivelin.CyCore.ResourceHelper.GetString("strStatusToolLength"),Util.Round(distanceTo,2),Brivelin.CyCore.ResourceHelper.GetString("strStatusToolLength"),Util.Round(distanceTo2,2));
+            double distanceToStart = base.CurrentWall.CenterLine.p1.GetDistanceTo(v);
+            double distanceToEnd = base.CurrentWall.CenterLine.p2.GetDistanceTo(v);
+            CyCore.Application.StatusbarText = string.Format("{0}; x: {1,6:F2}, y: {2,6:F2}, z: {3,6:F2};  {4}1: {5,6:F2}; {6}2: {7,6:F2})",ResourceHelper.GetString("strStatusSplitWall"),Util.Round(currentPoint.x,2),Util.Round(currentPoint.y,2),Util.Round(currentPoint.z,2),Brivelin.CyCore.ResourceHelper.GetString("strStatusToolLength"),Util.Round(distanceToStart,2),Brivelin.CyCore.ResourceHelper.GetString("strStatusToolLength"),Util.Round(distanceToEnd,2));
         }
 
         public double CursorLineLength
