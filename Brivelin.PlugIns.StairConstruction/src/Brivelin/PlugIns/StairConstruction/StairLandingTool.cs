@@ -104,7 +104,7 @@ namespace Brivelin.PlugIns.StairConstruction
 			UpdateAllViews(Brivelin.CyCore.ViewUpdateReason.Geometry);
 			// Steps to the next eStairSide value. Anything past 2 wraps back to StairCenter.
 			inputMode = (Brivelin.CyAEC.Elements.eStairSide)((int)inputMode + 1);
-			if ((int)inputMode > 2) {
+			if ((int)inputMode > (int)Brivelin.CyAEC.Elements.eStairSide.StairRight) {
 				inputMode = Brivelin.CyAEC.Elements.eStairSide.StairCenter;
 			}
 		}

@@ -165,8 +165,8 @@ namespace Brivelin.PlugIns.StairConstruction
 
             // TAB cycles the input mode through the values 0, 1 and 2 and then wraps back to 0.
             mode++;
-            if ((int)mode > 2)
-                mode = 0;
+            if ((int)mode > (int)eStairSide.StairRight)
+                mode = eStairSide.StairCenter;
         }
 
         /// <summary>
