@@ -3527,82 +3527,82 @@ namespace AcpDialogs
                 return;
             }
 
-            var navigationData = roof.Tag as PropertyTagList;
-            if (navigationData == null)
+            var tags = roof.Tag as PropertyTagList;
+            if (tags == null)
             {
-                navigationData = new PropertyTagList(8);
-                roof.Tag = navigationData;
+                tags = new PropertyTagList(8);
+                roof.Tag = tags;
             }
 
-            TextureMapping navigationInfo;
+            TextureMapping texture;
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 0;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 0;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 1;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 1;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 4;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 4;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 2)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 5;
-                navigationInfo2.TexIndex = textureIds[2];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 5;
+                optionalTexture.TexIndex = textureIds[2];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 7;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 7;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 8;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 8;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 9;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 9;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 11;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 11;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
         }
 
         private static void AssignDormerTextures(Brivelin.CyAEC.Elements.BaseDormer dormer, List<int> textureIds)
@@ -3612,35 +3612,35 @@ namespace AcpDialogs
                 return;
             }
 
-            var navigationData = dormer.Tag as PropertyTagList;
-            if (navigationData == null)
+            var tags = dormer.Tag as PropertyTagList;
+            if (tags == null)
             {
-                navigationData = new PropertyTagList(3);
-                dormer.Tag = navigationData;
+                tags = new PropertyTagList(3);
+                dormer.Tag = tags;
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 1;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 1;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 9;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 9;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 11;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 11;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
         }
 
