@@ -1361,14 +1361,14 @@ namespace AcpDialogs
                     guideProperties.LineProps.PenStyle = GetPenStyle(penStyle);
                     guideProperties.LineProps.LineColor = lineColor;
 
-                    var position = new Vector3(fromPosition, foil.WorkingPlane.PlanePoint.z);
-                    position.Translate(Origin);
+                    var fromPoint = new Vector3(fromPosition, foil.WorkingPlane.PlanePoint.z);
+                    fromPoint.Translate(Origin);
 
-                    var toPosition2 = new Vector3(toPosition, foil.WorkingPlane.PlanePoint.z);
-                    toPosition2.Translate(Origin);
+                    var toPoint = new Vector3(toPosition, foil.WorkingPlane.PlanePoint.z);
+                    toPoint.Translate(Origin);
 
                     var extensionType = isInfinite ? Brivelin.CyCore.Guides.GuideLineExtensionType.eDOUBLE : Brivelin.CyCore.Guides.GuideLineExtensionType.eHALF;
-                    var bGuide = new Brivelin.CyCore.Guides.BGuide(document, false, Brivelin.CyCore.Guides.GuideType.eFREELINE, extensionType, Brivelin.CyCore.Guides.GuideLineType.eFRAMEWORK, guideProperties, position, toPosition2);
+                    var bGuide = new Brivelin.CyCore.Guides.BGuide(document, false, Brivelin.CyCore.Guides.GuideType.eFREELINE, extensionType, Brivelin.CyCore.Guides.GuideLineType.eFRAMEWORK, guideProperties, fromPoint, toPoint);
 
                     document.Insert(bGuide, foil, Brivelin.CyCore.Document.UndoMode.WithoutUndo);
 
@@ -2000,8 +2000,8 @@ namespace AcpDialogs
             var startPos = reader.BaseStream.Position;
             var recordSize = reader.ReadInt32(); // SYSREC size
             reader.BaseStream.Position += 4;
-            var vector1 = ReadVector2(reader);
-            var vector2 = ReadVector2(reader);
+            var wallStart = ReadVector2(reader);
+            var wallEnd = ReadVector2(reader);
             reader.ReadInt32();
             var wallKind = reader.ReadInt32(); // 1 Normal, 2/3 Special, 4/5 Partition, 6 Curtain
             var thickness = reader.ReadSingle();
@@ -2113,10 +2113,10 @@ namespace AcpDialogs
 
             layer.AdjustLayout(wallInfo.Thickness);
 
-            var baseWallStart = new Vector3(vector1.x, vector1.y, story.Level);
+            var baseWallStart = new Vector3(wallStart.x, wallStart.y, story.Level);
             baseWallStart.Translate(Origin);
 
-            var baseWallEnd = new Vector3(vector2.x, vector2.y, story.Level);
+            var baseWallEnd = new Vector3(wallEnd.x, wallEnd.y, story.Level);
             baseWallEnd.Translate(Origin);
 
             var baseWall = new Brivelin.CyAEC.Elements.BaseWall(document, story, baseWallStart, baseWallEnd, 0, 0, propsList);
@@ -3527,82 +3527,82 @@ namespace AcpDialogs
                 return;
             }
 
-            var navigationData = roof.Tag as PropertyTagList;
-            if (navigationData == null)
+            var tags = roof.Tag as PropertyTagList;
+            if (tags == null)
             {
-                navigationData = new PropertyTagList(8);
-                roof.Tag = navigationData;
+                tags = new PropertyTagList(8);
+                roof.Tag = tags;
             }
 
-            TextureMapping navigationInfo;
+            TextureMapping texture;
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 0;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 0;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 1;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 1;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 4;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 4;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 2)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 5;
-                navigationInfo2.TexIndex = textureIds[2];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 5;
+                optionalTexture.TexIndex = textureIds[2];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 7;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 7;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
             if (textureIds.Count > 3)
             {
-                var navigationInfo2 = new TextureMapping();
-                navigationInfo2.PropsIndex = 0;
-                navigationInfo2.MatIndex = 8;
-                navigationInfo2.TexIndex = textureIds[3];
+                var optionalTexture = new TextureMapping();
+                optionalTexture.PropsIndex = 0;
+                optionalTexture.MatIndex = 8;
+                optionalTexture.TexIndex = textureIds[3];
 
-                navigationData.Add(navigationInfo2);
+                tags.Add(optionalTexture);
             }
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 9;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 9;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
 
-            navigationInfo = new TextureMapping();
-            navigationInfo.PropsIndex = 0;
-            navigationInfo.MatIndex = 11;
-            navigationInfo.TexIndex = textureIds[0];
-            navigationData.Add(navigationInfo);
+            texture = new TextureMapping();
+            texture.PropsIndex = 0;
+            texture.MatIndex = 11;
+            texture.TexIndex = textureIds[0];
+            tags.Add(texture);
         }
 
         private static void AssignDormerTextures(Brivelin.CyAEC.Elements.BaseDormer dormer, List<int> textureIds)
@@ -3612,35 +3612,35 @@ namespace AcpDialogs
                 return;
             }
 
-            var navigationData = dormer.Tag as PropertyTagList;
-            if (navigationData == null)
+            var tags = dormer.Tag as PropertyTagList;
+            if (tags == null)
             {
-                navigationData = new PropertyTagList(3);
-                dormer.Tag = navigationData;
+                tags = new PropertyTagList(3);
+                dormer.Tag = tags;
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 1;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 1;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 9;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 9;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
 
             {
-                var navigationInfo = new TextureMapping();
-                navigationInfo.PropsIndex = 0;
-                navigationInfo.MatIndex = 11;
-                navigationInfo.TexIndex = textureIds[0];
-                navigationData.Add(navigationInfo);
+                var texture = new TextureMapping();
+                texture.PropsIndex = 0;
+                texture.MatIndex = 11;
+                texture.TexIndex = textureIds[0];
+                tags.Add(texture);
             }
         }
 
