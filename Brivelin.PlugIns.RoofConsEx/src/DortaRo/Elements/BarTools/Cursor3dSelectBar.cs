@@ -147,9 +147,9 @@ namespace DortaRo.Elements.BarTools
         {
             try
             {
-                foreach (object lis in theObjects)
+                foreach (object entry in theObjects)
                 {
-                    Triangle3List triList = lis as Triangle3List;
+                    Triangle3List triList = entry as Triangle3List;
                     DrawTriangleList2D(triList);
                 }
             }
@@ -170,18 +170,18 @@ namespace DortaRo.Elements.BarTools
                 {
                     foreach (Triangle3 tri in triList)
                     {
-                        Vector3 vector3 = new Vector3(0, 0, 0);
+                        Vector3 origin = new Vector3(0, 0, 0);
 
                         // Triangles whose p1 or p2 sits at the origin, or whose p2 equals p3, are
                         // skipped as unset or degenerate.
-                        if ((tri.p1 == vector3) || (tri.p2 == vector3) || (tri.p2 == tri.p3))
+                        if ((tri.p1 == origin) || (tri.p2 == origin) || (tri.p2 == tri.p3))
                             continue;
 
-                        Poly3 poly3 = new Poly3();
-                        poly3.Points.Add(tri.p1);
-                        poly3.Points.Add(tri.p2);
-                        poly3.Points.Add(tri.p3);
-                        Lines3DAddPoly(poly3);
+                        Poly3 outline = new Poly3();
+                        outline.Points.Add(tri.p1);
+                        outline.Points.Add(tri.p2);
+                        outline.Points.Add(tri.p3);
+                        Lines3DAddPoly(outline);
                     }
                 }
             }
@@ -199,10 +199,10 @@ namespace DortaRo.Elements.BarTools
         {
             Poly3ExList lis = null;
             lineColor = Color.Blue;
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
                 RayXYZ ray;
-                if ((ray = (obj2 as RayXYZ)) == null)
+                if ((ray = (entry as RayXYZ)) == null)
                     continue;
                 IBarNcBaseElement tag;
                 if ((tag = (ray.Tag as IBarNcBaseElement)) == null)
@@ -214,12 +214,12 @@ namespace DortaRo.Elements.BarTools
                     var solid = unitBox.Clone() as Solid;
                     lis = solid.FacesPolys();
                 }
-                bool flag = false;
+                bool onBegin = false;
                 Matrix34 matrix = null;
                 Vector3 vector = null;
                 // If the bar has no box parameters, the box is left out, but the axis line below
                 // is still drawn.
-                if (tag.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) tag.Bough).Tag as Vector3, ref flag))
+                if (tag.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) tag.Bough).Tag as Vector3, ref onBegin))
                 {
                     double lambdaPlumb = RayXYZ.GetLambdaPlumb(ray, matrix.Origin);
                     // The box length is replaced by the ray length, so the box covers the system
@@ -229,20 +229,20 @@ namespace DortaRo.Elements.BarTools
                     // origin on the ray, so it starts at the ray origin. Example: ray length 3,
                     // lambdaPlumb 0.5, y = 0.1, z = 0.2 gives x from -0.5 to 2.5 in the bar frame,
                     // y from -0.05 to 0.05 and z from -0.1 to 0.1.
-                    Matrix34 matrix2 =
+                    Matrix34 scaledMatrix =
                         Matrix34.Scaling(vector.x, vector.y, vector.z) *
                         Matrix34.Translation(-lambdaPlumb, (-0.5*vector.y), (-0.5*vector.z)) * matrix;
 
-                    foreach (Poly3Ex ex3 in lis)
+                    foreach (Poly3Ex face in lis)
                     {
-                        foreach (Poly3 poly3 in ex3.Contours)
+                        foreach (Poly3 contour in face.Contours)
                         {
-                            Poly3 poly5 = new Poly3();
-                            foreach (Vector3 vector2 in poly3.Points)
+                            Poly3 placedContour = new Poly3();
+                            foreach (Vector3 corner in contour.Points)
                             {
-                                poly5.Points.Add(matrix2.MultPoint(vector2));
+                                placedContour.Points.Add(scaledMatrix.MultPoint(corner));
                             }
-                            Lines3DAddPoly(poly5);
+                            Lines3DAddPoly(placedContour);
                         }
                     }
                 }
@@ -255,18 +255,18 @@ namespace DortaRo.Elements.BarTools
         /// </summary>
         private void DrawSystemNodes()
         {
-            double num = 0.05;
+            double halfSize = 0.05;
             lineColor = Color.Red;
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
                 Vector3 point;
-                if ((point = (obj2 as Vector3)) == null)
+                if ((point = (entry as Vector3)) == null)
                     continue;
                 Poly3 poly = new Poly3();
-                poly.Points.Add(new Vector3(point.x - num, point.y - num, point.z - num));
-                poly.Points.Add(new Vector3(point.x + num, point.y - num, point.z - num));
-                poly.Points.Add(new Vector3(point.x + num, point.y + num, point.z + num));
-                poly.Points.Add(new Vector3(point.x - num, point.y + num, point.z + num));
+                poly.Points.Add(new Vector3(point.x - halfSize, point.y - halfSize, point.z - halfSize));
+                poly.Points.Add(new Vector3(point.x + halfSize, point.y - halfSize, point.z - halfSize));
+                poly.Points.Add(new Vector3(point.x + halfSize, point.y + halfSize, point.z + halfSize));
+                poly.Points.Add(new Vector3(point.x - halfSize, point.y + halfSize, point.z + halfSize));
                 Lines3DAddPoly(poly);
             }
         }
@@ -274,9 +274,9 @@ namespace DortaRo.Elements.BarTools
         private void DrawLines2D()
         {
             lineColor = Color.Red;
-            foreach (object obj3 in theObjects)
+            foreach (object entry in theObjects)
             {
-                Line3 line = obj3 as Line3;
+                Line3 line = entry as Line3;
                 if (line != null)
                 {
                     Lines3DAddLine(line);
@@ -292,42 +292,42 @@ namespace DortaRo.Elements.BarTools
         {
             Matrix34 matrix = null;
             Vector3 vector = null;
-            bool flag = false;
+            bool onBegin = false;
             // A bar without box parameters draws nothing, not even its arrow or plane.
-            if (!bar.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) bar.Bough).Tag as Vector3, ref flag))
+            if (!bar.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) bar.Bough).Tag as Vector3, ref onBegin))
                 return;
 
             // The x edge starts at the bar origin and the cross-section is centred. Example: a 4 x
             // 0.1 x 0.2 bar spans x 0..4, y ±0.05 and z ±0.1.
-            Matrix34 matrix2 = Matrix34.Scaling(vector.x, vector.y, vector.z)*
+            Matrix34 scaledMatrix = Matrix34.Scaling(vector.x, vector.y, vector.z)*
                                Matrix34.Translation(0, (-0.5*vector.y), (-0.5*vector.z))*matrix;
             if (target)
             {
-                foreach (Poly3Ex ex in lis)
+                foreach (Poly3Ex face in lis)
                 {
-                    foreach (Poly3 poly3 in ex.Contours)
+                    foreach (Poly3 contour in face.Contours)
                     {
-                        Poly3 poly5 = new Poly3();
-                        foreach (Vector3 vector2 in poly3.Points)
+                        Poly3 placedContour = new Poly3();
+                        foreach (Vector3 corner in contour.Points)
                         {
-                            poly5.Points.Add(matrix2.MultPoint(vector2));
+                            placedContour.Points.Add(scaledMatrix.MultPoint(corner));
                         }
-                        Lines3DAddPoly(poly5);
+                        Lines3DAddPoly(placedContour);
                     }
                 }
             }
             else
             {
-                foreach (Poly3Ex ex2 in lis)
+                foreach (Poly3Ex face in lis)
                 {
-                    foreach (Poly3 poly6 in ex2.Contours)
+                    foreach (Poly3 contour in face.Contours)
                     {
-                        Poly3 poly7 = new Poly3();
-                        foreach (Vector3 vector3 in poly6.Points)
+                        Poly3 placedContour = new Poly3();
+                        foreach (Vector3 corner in contour.Points)
                         {
-                            poly7.Points.Add(matrix2.MultPoint(vector3));
+                            placedContour.Points.Add(scaledMatrix.MultPoint(corner));
                         }
-                        Lines3DAddPoly(poly7);
+                        Lines3DAddPoly(placedContour);
                     }
                 }
             }
@@ -335,42 +335,42 @@ namespace DortaRo.Elements.BarTools
             {
                 // The arrow is made 0.01 wider and taller than the bar so it is not hidden inside
                 // the box. Its length along the bar is fixed at 0.25.
-                double num = 0.01;
+                double arrowGrowth = 0.01;
                 Vector3 length ;
-                // flag from GetBoxParameter decides whether the start arrow or the end arrow is
+                // onBegin from GetBoxParameter decides whether the start arrow or the end arrow is
                 // drawn.
-                if (flag)
+                if (onBegin)
                 {
-                    length = new Vector3(vector.x, vector.y + num, vector.z + num);
-                    matrix2 =
+                    length = new Vector3(vector.x, vector.y + arrowGrowth, vector.z + arrowGrowth);
+                    scaledMatrix =
                         Matrix34.Scaling(0.25, length.y, length.z)*
-                        Matrix34.Translation(0, (-0.5*length.y), (-0.5*length.z - 0.5*(0.02 + num)))*matrix;
+                        Matrix34.Translation(0, (-0.5*length.y), (-0.5*length.z - 0.5*(0.02 + arrowGrowth)))*matrix;
                     foreach (Triangle3 triangle in startArrowTriangles)
                     {
-                        Triangle3 triangle2 = new Triangle3(matrix2.MultPoint(triangle.p1),
-                            matrix2.MultPoint(triangle.p2), matrix2.MultPoint(triangle.p3));
-                        Poly3 poly2 = new Poly3();
-                        poly2.Points.Add(triangle2.p1);
-                        poly2.Points.Add(triangle2.p2);
-                        poly2.Points.Add(triangle2.p3);
-                        Lines3DAddPoly(poly2);
+                        Triangle3 placed = new Triangle3(scaledMatrix.MultPoint(triangle.p1),
+                            scaledMatrix.MultPoint(triangle.p2), scaledMatrix.MultPoint(triangle.p3));
+                        Poly3 outline = new Poly3();
+                        outline.Points.Add(placed.p1);
+                        outline.Points.Add(placed.p2);
+                        outline.Points.Add(placed.p3);
+                        Lines3DAddPoly(outline);
                     }
                 }
                 else
                 {
-                    length = new Vector3(vector.x, vector.y + num, vector.z + num);
-                    matrix2 =
+                    length = new Vector3(vector.x, vector.y + arrowGrowth, vector.z + arrowGrowth);
+                    scaledMatrix =
                         Matrix34.Scaling(0.25, length.y, length.z)*
                         Matrix34.Translation(vector.x - 0.02, (-0.5*length.y), (-0.5*length.z))*matrix;
-                    foreach (Triangle3 triangle3 in endArrowTriangles)
+                    foreach (Triangle3 triangle in endArrowTriangles)
                     {
-                        Triangle3 triangle4 = new Triangle3(matrix2.MultPoint(triangle3.p1),
-                            matrix2.MultPoint(triangle3.p2), matrix2.MultPoint(triangle3.p3));
-                        Poly3 poly3 = new Poly3();
-                        poly3.Points.Add(triangle4.p1);
-                        poly3.Points.Add(triangle4.p2);
-                        poly3.Points.Add(triangle4.p3);
-                        Lines3DAddPoly(poly3);
+                        Triangle3 placed = new Triangle3(scaledMatrix.MultPoint(triangle.p1),
+                            scaledMatrix.MultPoint(triangle.p2), scaledMatrix.MultPoint(triangle.p3));
+                        Poly3 outline = new Poly3();
+                        outline.Points.Add(placed.p1);
+                        outline.Points.Add(placed.p2);
+                        outline.Points.Add(placed.p3);
+                        Lines3DAddPoly(outline);
                     }
                 }
             }
@@ -382,11 +382,11 @@ namespace DortaRo.Elements.BarTools
                 Vector3 tag = ((NcBaseNode) bar.Bough).Tag as Vector3;
                 if (tag != null)
                 {
-                    var tag2 = tag.Tag as PlanePN;
+                    var plane = tag.Tag as PlanePN;
 
-                    if (tag2 != null)
+                    if (plane != null)
                     {
-                        var triList = tag2.Point.Tag as Triangle3List;
+                        var triList = plane.Point.Tag as Triangle3List;
                         DrawTriangleList2D(triList);
                     }
                 }
@@ -401,37 +401,37 @@ namespace DortaRo.Elements.BarTools
             lineColor = Color.Red;
             var solid = unitBox.Clone() as Solid;
             Poly3ExList lis = solid.FacesPolys();
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
                 IBarNcBaseElement bar = null;
-                TargetBar bar2 = null;
-                SubBar bar3 = null;
-                if ((obj2 is IBarNcBaseElement))
+                TargetBar targetBar = null;
+                SubBar subBar = null;
+                if ((entry is IBarNcBaseElement))
                 {
-                    bar = obj2 as IBarNcBaseElement;
+                    bar = entry as IBarNcBaseElement;
                 }
-                else if ((obj2 is TargetBar))
+                else if ((entry is TargetBar))
                 {
-                    bar2 =  obj2 as TargetBar;
-                    if (bar2 != null)
-                        bar = bar2.Bar;
+                    targetBar =  entry as TargetBar;
+                    if (targetBar != null)
+                        bar = targetBar.Bar;
                 }
                 else
                 {
-                    if (!(obj2 is SubBar))
+                    if (!(entry is SubBar))
                         continue;
 
-                    bar3 = obj2 as SubBar;
+                    subBar = entry as SubBar;
 
-                    if (bar3 != null)
+                    if (subBar != null)
                     {
-                        bar = bar3.Bar;
+                        bar = subBar.Bar;
                     }
                 }
                 if (bar != null)
                 {
                     // Only TargetBar entries are passed with target set to true.
-                    DrawBarSelect(bar, lis, (bar2 != null));
+                    DrawBarSelect(bar, lis, (targetBar != null));
                 }
             }
         }
@@ -526,13 +526,13 @@ namespace DortaRo.Elements.BarTools
             try
             {
                 Poly3ExList lis = null;
-                Triangle3List list2 = null;
+                Triangle3List boxTriangles = null;
 
                 lineColor = Color.Blue;
-                foreach (object obj2 in theObjects)
+                foreach (object entry in theObjects)
                 {
                     RayXYZ ray;
-                    if ((ray = (obj2 as RayXYZ)) == null)
+                    if ((ray = (entry as RayXYZ)) == null)
                         continue;
 
                     IBarNcBaseElement tag;
@@ -545,30 +545,30 @@ namespace DortaRo.Elements.BarTools
                     {
                         lis = (unitBox.Clone() as Solid).FacesPolys();
 
-                        list2 = new Triangle3List();
+                        boxTriangles = new Triangle3List();
                         foreach (Poly3Ex ex in lis)
                         {
-                            Triangle3List list3 = Tesselator.Tesselate(ex);
-                            if (list3 != null)
-                                list2.AddRange(list3);
+                            Triangle3List faceTriangles = Tesselator.Tesselate(ex);
+                            if (faceTriangles != null)
+                                boxTriangles.AddRange(faceTriangles);
                         }
                     }
 
-                    bool flag = false;
+                    bool onBegin = false;
                     Matrix34 matrix = null;
                     Vector3 vector = null;
-                    if (tag.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) tag.Bough).Tag as Vector3, ref flag))
+                    if (tag.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) tag.Bough).Tag as Vector3, ref onBegin))
                     {
                         double lambdaPlumb = RayXYZ.GetLambdaPlumb(ray, matrix.Origin);
                         vector.x = ray.Dir.Length;
-                        Matrix34 matrix2 =
+                        Matrix34 scaledMatrix =
                             Matrix34.Scaling(vector.x, vector.y, vector.z) *
                             Matrix34.Translation(-lambdaPlumb, (-0.5*vector.y), (-0.5 * vector.z)) * matrix;
 
-                        foreach (Triangle3 tri in list2)
+                        foreach (Triangle3 tri in boxTriangles)
                         {
-                            var trinew = new Triangle3(matrix2.MultPoint(tri.p1),
-                                matrix2.MultPoint(tri.p2), matrix2.MultPoint(tri.p3));
+                            var trinew = new Triangle3(scaledMatrix.MultPoint(tri.p1),
+                                scaledMatrix.MultPoint(tri.p2), scaledMatrix.MultPoint(tri.p3));
 
                             barNode.AddVertex(trinew.p1, new Vector2(trinew.p1.x, trinew.p1.y));
                             barNode.AddVertex(trinew.p2, new Vector2(trinew.p2.x, trinew.p2.y));
@@ -581,33 +581,33 @@ namespace DortaRo.Elements.BarTools
                         var lineColor = new Color4(1, 1, 1);
                         foreach (Poly3Ex ex in lis)
                         {
-                            foreach (Poly3 poly3 in ex.Contours)
+                            foreach (Poly3 contour in ex.Contours)
                             {
                                 // Edges are taken between consecutive contour points only.
-                                for (int i = 0; i < poly3.Points.Count - 1; i++)
+                                for (int i = 0; i < contour.Points.Count - 1; i++)
                                 {
-                                    Vector3 p1 = poly3.Points[i];
-                                    Vector3 p2 = poly3.Points[i + 1];
-                                    var colouredLine3 = new ColoredLine3();
-                                    colouredLine3.Line.p1.CopyValuesFrom(matrix2.MultPoint(p1));
-                                    colouredLine3.Line.p2.CopyValuesFrom(matrix2.MultPoint(p2));
-                                    colouredLine3.Color = lineColor;
-                                    colouredLine3.Endless = false;
-                                    colouredLine3.ParentNode = visuObject;
-                                    visuObject.Lines3D.Add(colouredLine3);
+                                    Vector3 p1 = contour.Points[i];
+                                    Vector3 p2 = contour.Points[i + 1];
+                                    var edgeLine = new ColoredLine3();
+                                    edgeLine.Line.p1.CopyValuesFrom(scaledMatrix.MultPoint(p1));
+                                    edgeLine.Line.p2.CopyValuesFrom(scaledMatrix.MultPoint(p2));
+                                    edgeLine.Color = lineColor;
+                                    edgeLine.Endless = false;
+                                    edgeLine.ParentNode = visuObject;
+                                    visuObject.Lines3D.Add(edgeLine);
                                 }
                             }
                         }
                     }
 
-                    var colouredLine2 = new ColoredLine3();
+                    var axisLine = new ColoredLine3();
                     // Color4 is given 255 here, while other places use 1 for full intensity.
-                    colouredLine2.Color = new Color4(255, 0, 0);
-                    colouredLine2.Line.p1.CopyValuesFrom(ray.Org);
-                    colouredLine2.Line.p2.CopyValuesFrom(ray.End);
-                    colouredLine2.Endless = false;
-                    colouredLine2.ParentNode = visuObject;
-                    visuObject.Lines3D.Add(colouredLine2);
+                    axisLine.Color = new Color4(255, 0, 0);
+                    axisLine.Line.p1.CopyValuesFrom(ray.Org);
+                    axisLine.Line.p2.CopyValuesFrom(ray.End);
+                    axisLine.Endless = false;
+                    axisLine.ParentNode = visuObject;
+                    visuObject.Lines3D.Add(axisLine);
                 }
             }
             catch (Exception ex)
@@ -621,12 +621,12 @@ namespace DortaRo.Elements.BarTools
         /// </summary>
         private void DrawSystemNodes3D()
         {
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
-                Vector3 vector;
-                if ((vector = (obj2 as Vector3)) == null)
+                Vector3 node;
+                if ((node = (entry as Vector3)) == null)
                     continue;
-                DrawNode3D(vector, new Color4(1, 0, 0));
+                DrawNode3D(node, new Color4(1, 0, 0));
                 return;
             }
         }
@@ -637,18 +637,18 @@ namespace DortaRo.Elements.BarTools
         /// </summary>
         private void DrawLine3D()
         {
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
                 Line3 line;
-                if ((line = (obj2 as Line3)) == null)
+                if ((line = (entry as Line3)) == null)
                     continue;
-                var line2 = new ColoredLine3();
-                line2.Color = new Color4(255, 0, 0);
-                line2.Line.p1.CopyValuesFrom(line.p1);
-                line2.Line.p2.CopyValuesFrom(line.p2);
-                line2.Endless = false;
-                line2.ParentNode = visuObject;
-                visuObject.Lines3D.Add(line2);
+                var colouredLine = new ColoredLine3();
+                colouredLine.Color = new Color4(255, 0, 0);
+                colouredLine.Line.p1.CopyValuesFrom(line.p1);
+                colouredLine.Line.p2.CopyValuesFrom(line.p2);
+                colouredLine.Endless = false;
+                colouredLine.ParentNode = visuObject;
+                visuObject.Lines3D.Add(colouredLine);
                 if (FlagSet.AnyFlagsSet(flags, Cursor3dSelectBarFlags.cross))
                 {
                     DrawNode3D(line.p1, new Color4(1, 0, 0));
@@ -668,83 +668,83 @@ namespace DortaRo.Elements.BarTools
             try
             {
                 Poly3ExList lis = (unitBox.Clone() as Solid).FacesPolys();
-                Triangle3List list2 = new Triangle3List();
+                Triangle3List boxTriangles = new Triangle3List();
                 foreach (Poly3Ex ex in lis)
                 {
-                    Triangle3List list3 = Tesselator.Tesselate(ex);
-                    if (list3 != null)
-                        list2.AddRange(list3);
+                    Triangle3List faceTriangles = Tesselator.Tesselate(ex);
+                    if (faceTriangles != null)
+                        boxTriangles.AddRange(faceTriangles);
                 }
 
                 Matrix34 matrix = null;
                 Vector3 vector = null;
-                bool flag = false;
+                bool onBegin = false;
                 // Each box grows by 0.02 in every dimension, so it encloses the bar instead of
                 // lying on its surfaces.
-                double num = 0.02;
-                foreach (object obj2 in theObjects)
+                double growth = 0.02;
+                foreach (object entry in theObjects)
                 {
                     IBarNcBaseElement bar = null;
-                    TargetBar bar2 = null;
-                    SubBar bar3 = null;
-                    if ((obj2 is IBarNcBaseElement))
+                    TargetBar targetBar = null;
+                    SubBar subBar = null;
+                    if ((entry is IBarNcBaseElement))
                     {
-                        bar = obj2 as IBarNcBaseElement;
+                        bar = entry as IBarNcBaseElement;
                     }
-                    else if ((obj2 is TargetBar))
+                    else if ((entry is TargetBar))
                     {
-                        bar2 = obj2 as TargetBar;
-                        if (bar2 != null)
-                            bar = bar2.Bar;
+                        targetBar = entry as TargetBar;
+                        if (targetBar != null)
+                            bar = targetBar.Bar;
                     }
                     else
                     {
-                        if (!(obj2 is SubBar))
+                        if (!(entry is SubBar))
                             continue;
 
-                        bar3 = obj2 as SubBar;
+                        subBar = entry as SubBar;
 
-                        if (bar3 != null)
+                        if (subBar != null)
                         {
-                            bar = bar3.Bar;
-                            // From this entry on, num stays 0 for the rest of the loop.
-                            num = 0;
+                            bar = subBar.Bar;
+                            // From this entry on, growth stays 0 for the rest of the loop.
+                            growth = 0;
                         }
                     }
-                    // matrix, vector and flag are reused between bars. GetBoxParameter fills them
+                    // matrix, vector and onBegin are reused between bars. GetBoxParameter fills them
                     // in again for each bar.
                     if ((bar == null) ||
-                        !bar.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) bar.Bough).Tag as Vector3, ref flag))
+                        !bar.GetBoxParameter(ref matrix, ref vector, ((NcBaseNode) bar.Bough).Tag as Vector3, ref onBegin))
                         continue;
 
-                    // Example: with num = 0.02, a 4 x 0.1 x 0.2 bar becomes 4.02 x 0.12 x 0.22.
+                    // Example: with growth = 0.02, a 4 x 0.1 x 0.2 bar becomes 4.02 x 0.12 x 0.22.
                     // The x shift of -0.01 then centres it over both ends.
-                    vector.x += num;
-                    vector.y += num;
-                    vector.z += num;
-                    Matrix34 matrix2 = Matrix34.Scaling(vector.x, vector.y, vector.z) *
-                                       Matrix34.Translation(0d - 0.5*num, (-0.5*vector.y), (-0.5*vector.z)) *
+                    vector.x += growth;
+                    vector.y += growth;
+                    vector.z += growth;
+                    Matrix34 scaledMatrix = Matrix34.Scaling(vector.x, vector.y, vector.z) *
+                                       Matrix34.Translation(0d - 0.5*growth, (-0.5*vector.y), (-0.5*vector.z)) *
                                        matrix;
 
                     Color4 lineColor;
-                    if (bar2 != null)
+                    if (targetBar != null)
                     {
-                        foreach (Triangle3 tri in list2)
+                        foreach (Triangle3 tri in boxTriangles)
                         {
-                            var trinew = new Triangle3(matrix2.MultPoint(tri.p1), matrix2.MultPoint(tri.p2),
-                                matrix2.MultPoint(tri.p3));
+                            var trinew = new Triangle3(scaledMatrix.MultPoint(tri.p1), scaledMatrix.MultPoint(tri.p2),
+                                scaledMatrix.MultPoint(tri.p3));
                             targetBarNode.AddVertex(trinew.p1, new Vector2(trinew.p1.x, trinew.p1.y));
                             targetBarNode.AddVertex(trinew.p2, new Vector2(trinew.p2.x, trinew.p2.y));
                             targetBarNode.AddVertex(trinew.p3, new Vector2(trinew.p3.x, trinew.p3.y));
                             targetBarNode.AddFace();
                         }
                     }
-                    else if (bar3 != null)
+                    else if (subBar != null)
                     {
-                        foreach (Triangle3 tri in list2)
+                        foreach (Triangle3 tri in boxTriangles)
                         {
-                            var trinew = new Triangle3(matrix2.MultPoint(tri.p1), matrix2.MultPoint(tri.p2),
-                                matrix2.MultPoint(tri.p3));
+                            var trinew = new Triangle3(scaledMatrix.MultPoint(tri.p1), scaledMatrix.MultPoint(tri.p2),
+                                scaledMatrix.MultPoint(tri.p3));
                             subBarNode.AddVertex(trinew.p1, new Vector2(trinew.p1.x, trinew.p1.y));
                             subBarNode.AddVertex(trinew.p2, new Vector2(trinew.p2.x, trinew.p2.y));
                             subBarNode.AddVertex(trinew.p3, new Vector2(trinew.p3.x, trinew.p3.y));
@@ -753,10 +753,10 @@ namespace DortaRo.Elements.BarTools
                     }
                     else
                     {
-                        foreach (Triangle3 tri in list2)
+                        foreach (Triangle3 tri in boxTriangles)
                         {
-                            var trinew = new Triangle3(matrix2.MultPoint(tri.p1), matrix2.MultPoint(tri.p2),
-                                matrix2.MultPoint(tri.p3));
+                            var trinew = new Triangle3(scaledMatrix.MultPoint(tri.p1), scaledMatrix.MultPoint(tri.p2),
+                                scaledMatrix.MultPoint(tri.p3));
                             barNode.AddVertex(trinew.p1, new Vector2(trinew.p1.x, trinew.p1.y));
                             barNode.AddVertex(trinew.p2, new Vector2(trinew.p2.x, trinew.p2.y));
                             barNode.AddVertex(trinew.p3, new Vector2(trinew.p3.x, trinew.p3.y));
@@ -767,55 +767,55 @@ namespace DortaRo.Elements.BarTools
                     lineColor = new Color4(Color.Black);
                     foreach (Poly3Ex ex in lis)
                     {
-                        foreach (Poly3 poly3 in ex.Contours)
+                        foreach (Poly3 contour in ex.Contours)
                         {
-                            for (int i = 0; i < poly3.Points.Count - 1; i++)
+                            for (int i = 0; i < contour.Points.Count - 1; i++)
                             {
-                                Vector3 p1 = poly3.Points[i];
-                                Vector3 p2 = poly3.Points[i + 1];
-                                var colouredLine3 = new ColoredLine3();
-                                colouredLine3.Line.p1.CopyValuesFrom(matrix2.MultPoint(p1));
-                                colouredLine3.Line.p2.CopyValuesFrom(matrix2.MultPoint(p2));
-                                colouredLine3.Color = lineColor;
-                                colouredLine3.Endless = false;
-                                colouredLine3.ParentNode = visuObject;
-                                visuObject.Lines3D.Add(colouredLine3);
+                                Vector3 p1 = contour.Points[i];
+                                Vector3 p2 = contour.Points[i + 1];
+                                var edgeLine = new ColoredLine3();
+                                edgeLine.Line.p1.CopyValuesFrom(scaledMatrix.MultPoint(p1));
+                                edgeLine.Line.p2.CopyValuesFrom(scaledMatrix.MultPoint(p2));
+                                edgeLine.Color = lineColor;
+                                edgeLine.Endless = false;
+                                edgeLine.ParentNode = visuObject;
+                                visuObject.Lines3D.Add(edgeLine);
                             }
                         }
                     }
                     if (FlagSet.AnyFlagsSet(flags, Cursor3dSelectBarFlags.boxArrow))
                     {
-                        double num1 = 0.01;
+                        double arrowGrowth = 0.01;
                         Vector3 length;
-                        if (flag)
+                        if (onBegin)
                         {
-                            length = new Vector3(vector.x, vector.y + num1, vector.z + num1);
-                            matrix2 =
+                            length = new Vector3(vector.x, vector.y + arrowGrowth, vector.z + arrowGrowth);
+                            scaledMatrix =
                                 Matrix34.Scaling(0.25, length.y, length.z)*
                                 Matrix34.Translation(0d + 0.0*0, (-0.5*length.y), (-0.5*length.z))*matrix;
                             foreach (Triangle3 triangle in startArrowTriangles)
                             {
-                                var triangle2 = new Triangle3(matrix2.MultPoint(triangle.p1),
-                                    matrix2.MultPoint(triangle.p2), matrix2.MultPoint(triangle.p3));
-                                planeNode.AddVertex(triangle2.p1, new Vector2(triangle2.p1.x, triangle2.p1.y));
-                                planeNode.AddVertex(triangle2.p2, new Vector2(triangle2.p2.x, triangle2.p2.y));
-                                planeNode.AddVertex(triangle2.p3, new Vector2(triangle2.p3.x, triangle2.p3.y));
+                                var placed = new Triangle3(scaledMatrix.MultPoint(triangle.p1),
+                                    scaledMatrix.MultPoint(triangle.p2), scaledMatrix.MultPoint(triangle.p3));
+                                planeNode.AddVertex(placed.p1, new Vector2(placed.p1.x, placed.p1.y));
+                                planeNode.AddVertex(placed.p2, new Vector2(placed.p2.x, placed.p2.y));
+                                planeNode.AddVertex(placed.p3, new Vector2(placed.p3.x, placed.p3.y));
                                 planeNode.AddFace();
                             }
                         }
                         else
                         {
-                            length = new Vector3(vector.x, vector.y + num1, vector.z + num1);
-                            matrix2 =
+                            length = new Vector3(vector.x, vector.y + arrowGrowth, vector.z + arrowGrowth);
+                            scaledMatrix =
                                 Matrix34.Scaling(0.25, length.y, length.z)*
-                                Matrix34.Translation(vector.x - num, (-0.5*length.y), (-0.5*length.z))*matrix;
-                            foreach (Triangle3 triangle3 in endArrowTriangles)
+                                Matrix34.Translation(vector.x - growth, (-0.5*length.y), (-0.5*length.z))*matrix;
+                            foreach (Triangle3 triangle in endArrowTriangles)
                             {
-                                var triangle4 = new Triangle3(matrix2.MultPoint(triangle3.p1),
-                                    matrix2.MultPoint(triangle3.p2), matrix2.MultPoint(triangle3.p3));
-                                planeNode.AddVertex(triangle4.p1, new Vector2(triangle4.p1.x, triangle4.p1.y));
-                                planeNode.AddVertex(triangle4.p2, new Vector2(triangle4.p2.x, triangle4.p2.y));
-                                planeNode.AddVertex(triangle4.p3, new Vector2(triangle4.p3.x, triangle4.p3.y));
+                                var placed = new Triangle3(scaledMatrix.MultPoint(triangle.p1),
+                                    scaledMatrix.MultPoint(triangle.p2), scaledMatrix.MultPoint(triangle.p3));
+                                planeNode.AddVertex(placed.p1, new Vector2(placed.p1.x, placed.p1.y));
+                                planeNode.AddVertex(placed.p2, new Vector2(placed.p2.x, placed.p2.y));
+                                planeNode.AddVertex(placed.p3, new Vector2(placed.p3.x, placed.p3.y));
                                 planeNode.AddFace();
                             }
                         }
@@ -825,11 +825,11 @@ namespace DortaRo.Elements.BarTools
                         Vector3 tag = ((NcBaseNode) bar.Bough).Tag as Vector3;
                         if (tag != null)
                         {
-                            var tag2 = tag.Tag as PlanePN;
+                            var plane = tag.Tag as PlanePN;
 
-                            if (tag2 != null)
+                            if (plane != null)
                             {
-                                var triList = tag2.Point.Tag as Triangle3List;
+                                var triList = plane.Point.Tag as Triangle3List;
                                 DrawTriangleList3D(triList);
                             }
                         }
@@ -854,9 +854,9 @@ namespace DortaRo.Elements.BarTools
                 {
                     foreach (Triangle3 tri in triList)
                     {
-                        Vector3 vector3 = new Vector3(0, 0, 0);
+                        Vector3 origin = new Vector3(0, 0, 0);
 
-                        if ((tri.p1 == vector3) || (tri.p2 == vector3) || (tri.p2 == tri.p3))
+                        if ((tri.p1 == origin) || (tri.p2 == origin) || (tri.p2 == tri.p3))
                             continue;
 
                         planeNode.AddVertex(tri.p1, new Vector2(tri.p1.x, tri.p1.y));
@@ -864,14 +864,14 @@ namespace DortaRo.Elements.BarTools
                         planeNode.AddVertex(tri.p3, new Vector2(tri.p3.x, tri.p3.y));
                         planeNode.AddFace();
 
-                        var tri2 = tri.Clone() as Triangle3;
-                        Vector3 p = tri2.p1;
-                        tri2.p1 = tri2.p3;
-                        tri2.p3 = p;
+                        var flipped = tri.Clone() as Triangle3;
+                        Vector3 p = flipped.p1;
+                        flipped.p1 = flipped.p3;
+                        flipped.p3 = p;
 
-                        planeNode.AddVertex(tri2.p1, new Vector2(tri2.p1.x, tri2.p1.y));
-                        planeNode.AddVertex(tri2.p2, new Vector2(tri2.p2.x, tri2.p2.y));
-                        planeNode.AddVertex(tri2.p3, new Vector2(tri2.p3.x, tri2.p3.y));
+                        planeNode.AddVertex(flipped.p1, new Vector2(flipped.p1.x, flipped.p1.y));
+                        planeNode.AddVertex(flipped.p2, new Vector2(flipped.p2.x, flipped.p2.y));
+                        planeNode.AddVertex(flipped.p3, new Vector2(flipped.p3.x, flipped.p3.y));
                         planeNode.AddFace();
                     }
                 }
@@ -889,9 +889,9 @@ namespace DortaRo.Elements.BarTools
         {
             try
             {
-                foreach (object lis in theObjects)
+                foreach (object entry in theObjects)
                 {
-                    Triangle3List triList = lis as Triangle3List;
+                    Triangle3List triList = entry as Triangle3List;
                     DrawTriangleList3D(triList);
                 }
             }
@@ -942,9 +942,9 @@ namespace DortaRo.Elements.BarTools
 
         private void DrawPlane3DPoints()
         {
-            foreach (object lis in theObjects)
+            foreach (object entry in theObjects)
             {
-                Triangle3List list = lis as Triangle3List;
+                Triangle3List list = entry as Triangle3List;
                 if (list != null)
                 {
                     foreach (Triangle3 triangle in list)
@@ -954,14 +954,14 @@ namespace DortaRo.Elements.BarTools
                         if (triangle.Tag != null)
                             continue;
 
-                        Vector3 vector = new Vector3(0, 0, 0);
-                        if (triangle.p1 != vector)
+                        Vector3 origin = new Vector3(0, 0, 0);
+                        if (triangle.p1 != origin)
                             DrawNode3D(triangle.p1, new Color4(1, 0, 0));
 
-                        if (triangle.p2 != vector)
+                        if (triangle.p2 != origin)
                             DrawNode3D(triangle.p2, new Color4(1, 0, 0));
 
-                        if (triangle.p3 != vector)
+                        if (triangle.p3 != origin)
                             DrawNode3D(triangle.p3, new Color4(1, 0, 0));
                     }
                 }
@@ -980,11 +980,11 @@ namespace DortaRo.Elements.BarTools
         private void ClearType(Type type)
         {
             var dels = new ArrayList();
-            foreach (object obj2 in theObjects)
+            foreach (object entry in theObjects)
             {
-                Type type2 = obj2.GetType();
-                if ((type2.Equals(type) || type.IsAssignableFrom(type2)))
-                    dels.Add(obj2);
+                Type entryType = entry.GetType();
+                if ((entryType.Equals(type) || type.IsAssignableFrom(entryType)))
+                    dels.Add(entry);
             }
             foreach (var del in dels)
             {
