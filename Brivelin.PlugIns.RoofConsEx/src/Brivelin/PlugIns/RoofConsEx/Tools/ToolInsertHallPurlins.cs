@@ -50,13 +50,13 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                                 FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease brc1 = brs.FindParent(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease)) as FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease;
                                 FenviVan.MelvaTix.Elements.Roof.BaseRoofSection brsec1 = brc1.FindParent(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection)) as FenviVan.MelvaTix.Elements.Roof.BaseRoofSection;
                                 AECRoofElement aecrse1 = brsec1.FindParent(typeof(AECRoofElement)) as AECRoofElement;
-                                Brivelin.CyCore.Collections.BaseObjectCollList cl = brsec1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease), false);
-                                Brivelin.CyCore.Collections.BaseObjectCollList cl2 = aecrse1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection), false);
+                                Brivelin.CyCore.Collections.BaseObjectCollList creases = brsec1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease), false);
+                                Brivelin.CyCore.Collections.BaseObjectCollList sections = aecrse1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection), false);
                                 // The indexes are positions among direct children only
                                 // (FindChildren with false), matching the order of RoofSections
                                 // and RoofCreases in ShapeProps read after the dialog.
-                                int creaseIndex = cl.IndexOf(brc1);
-                                int sectionIndex = cl2.IndexOf(brsec1);
+                                int creaseIndex = creases.IndexOf(brc1);
+                                int sectionIndex = sections.IndexOf(brsec1);
                                 var theshape = aecrse1 as FenviVan.MelvaTix.Elements.Roof.BaseRoofShape;
                                 if (theshape != null)
                                 {

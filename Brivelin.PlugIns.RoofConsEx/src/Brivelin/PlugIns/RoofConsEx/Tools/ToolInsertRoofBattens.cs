@@ -47,12 +47,12 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                             FenviVan.MelvaTix.Elements.Roof.BaseRoofSection brsec1 = brc1.FindParent(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection)) as FenviVan.MelvaTix.Elements.Roof.BaseRoofSection;
                             AECRoofElement aecrse1 = brsec1.FindParent(typeof(AECRoofElement)) as AECRoofElement;
 
-                            Brivelin.CyCore.Collections.BaseObjectCollList cl = brsec1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease), false);
-                            Brivelin.CyCore.Collections.BaseObjectCollList cl2 = aecrse1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection), false);
+                            Brivelin.CyCore.Collections.BaseObjectCollList creases = brsec1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofCrease), false);
+                            Brivelin.CyCore.Collections.BaseObjectCollList sections = aecrse1.FindChildren(typeof(FenviVan.MelvaTix.Elements.Roof.BaseRoofSection), false);
                             // Positions among direct children, used to index RoofSections and
                             // RoofCreases of the properties the dialog edits.
-                            int creaseIndex = cl.IndexOf(brc1);
-                            int sectionIndex = cl2.IndexOf(brsec1);
+                            int creaseIndex = creases.IndexOf(brc1);
+                            int sectionIndex = sections.IndexOf(brsec1);
 
                             if (aecrse1 is FenviVan.MelvaTix.Elements.Roof.BaseRoofShape)
                             {
