@@ -13,22 +13,22 @@ namespace Brivelin.PlugIns.RoofConstruction
 	{
 		static ResourceManager resourceMan;
 		
-		static ResourceManager resourceMan2;
+		static ResourceManager imageMan;
 		
-		static ResourceManager resourceMan3;
+		static ResourceManager guidMan;
 
 		static ResourceHelper()
 		{
 			resourceMan = new ResourceManager("Brivelin.PlugIns.RoofConstruction.Resources.Strings", typeof(ResourceHelper).Assembly);
-			resourceMan2 = new ResourceManager("Brivelin.PlugIns.RoofConstruction.Resources.Images", typeof (ResourceHelper).Assembly);
-			resourceMan3 = new ResourceManager("Brivelin.PlugIns.RoofConstruction.Resources.Guids", typeof (ResourceHelper).Assembly);
+			imageMan = new ResourceManager("Brivelin.PlugIns.RoofConstruction.Resources.Images", typeof (ResourceHelper).Assembly);
+			guidMan = new ResourceManager("Brivelin.PlugIns.RoofConstruction.Resources.Guids", typeof (ResourceHelper).Assembly);
 		}
 
 		public static Bitmap LoadBitmap(string name)
 		{
 			// Copies the image into a new Bitmap, so the caller owns the result. An unknown name
 			// makes GetObject return null, which fails here.
-			return new Bitmap((Image) resourceMan2.GetObject(name));
+			return new Bitmap((Image) imageMan.GetObject(name));
 		}
 		
 		public static string GetString(string name)
@@ -39,7 +39,7 @@ namespace Brivelin.PlugIns.RoofConstruction
 		public static Guid GetGuid(string guidName)
 		{
 			// The stored string must parse as a GUID. A missing entry or a bad format throws.
-			return new Guid(resourceMan3.GetString(guidName));
+			return new Guid(guidMan.GetString(guidName));
 		}
 	}
 }

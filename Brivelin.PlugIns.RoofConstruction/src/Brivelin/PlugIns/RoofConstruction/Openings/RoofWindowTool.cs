@@ -137,7 +137,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
         return Brivelin.CyCore.Tools.Tool.Result.DEFAULT;
       // View updates are switched off during insertion; they are switched on again in finally only
       // if this call disabled them.
-      bool flag = this.document.DisableAllViewMans(ViewManEnableToggleFlags.TOOL_EXECUTION_ACTIVE);
+      bool disabled = this.document.DisableAllViewMans(ViewManEnableToggleFlags.TOOL_EXECUTION_ACTIVE);
       try
       {
         // A clone is inserted so the cursor object stays in use for the next placement.
@@ -163,7 +163,7 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
       }
       finally
       {
-        if (flag)
+        if (disabled)
           this.document.EnableAllViewMans(true);
       }
       return Brivelin.CyCore.Tools.Tool.Result.DEFAULT;

@@ -86,29 +86,29 @@ namespace Brivelin.PlugIns.RoofConstruction.Openings
               BaseRoofWindow rw = (BaseRoofWindow) baseOpening;
               // Each existing window centre is brought into the reference plane so its outline can
               // be built as an axis-aligned rectangle there.
-              Vector3 vector3_1 = toolPointRelativeTo.ReferencePlaneMatrixInvers.MultPoint(rw.Transformation.Matrix.Origin);
-              double num1 = rw.Width / 2.0;
-              double num2 = rw.Height / 2.0;
-              Poly3 poly3 = new Poly3();
+              Vector3 center = toolPointRelativeTo.ReferencePlaneMatrixInvers.MultPoint(rw.Transformation.Matrix.Origin);
+              double halfWidth = rw.Width / 2.0;
+              double halfHeight = rw.Height / 2.0;
+              Poly3 outline = new Poly3();
               // Corners are centre ± half width in x and ± half height in y; a 1.2 by 0.8 window
               // at (2,3) spans x 1.4..2.6 and y 2.6..3.4.
-              Vector3 vector = new Vector3(vector3_1.x - num1, vector3_1.y - num2, 0.0);
-              Vector3 vector2 = new Vector3(vector3_1.x + num1, vector3_1.y - num2, 0.0);
-              Vector3 v2 = new Vector3(vector3_1.x + num1, vector3_1.y + num2, 0.0);
-              Vector3 v3 = new Vector3(vector3_1.x - num1, vector3_1.y + num2, 0.0);
-              poly3.Points.Add(referencePlaneMatrix.MultPoint(vector));
-              poly3.Points.Add(referencePlaneMatrix.MultPoint(vector2));
-              poly3.Points.Add(referencePlaneMatrix.MultPoint(v2));
-              poly3.Points.Add(referencePlaneMatrix.MultPoint(v3));
+              Vector3 corner1 = new Vector3(center.x - halfWidth, center.y - halfHeight, 0.0);
+              Vector3 corner2 = new Vector3(center.x + halfWidth, center.y - halfHeight, 0.0);
+              Vector3 corner3 = new Vector3(center.x + halfWidth, center.y + halfHeight, 0.0);
+              Vector3 corner4 = new Vector3(center.x - halfWidth, center.y + halfHeight, 0.0);
+              outline.Points.Add(referencePlaneMatrix.MultPoint(corner1));
+              outline.Points.Add(referencePlaneMatrix.MultPoint(corner2));
+              outline.Points.Add(referencePlaneMatrix.MultPoint(corner3));
+              outline.Points.Add(referencePlaneMatrix.MultPoint(corner4));
               int index = 0;
-              while (index < poly3.Points.Count)
+              while (index < outline.Points.Count)
               {
                 // Modulo wraps the last corner to the first, giving four closed edges per window.
-                int num3 = (index + 1) % poly3.Points.Count;
-                Line3 line3 = new Line3();
-                line3.p1.CopyValuesFrom((IGeo3D) poly3.Points[index]);
-                line3.p2.CopyValuesFrom((IGeo3D) poly3.Points[num3]);
-                toolPointRelativeTo.OutsideLines.Add(line3);
+                int next = (index + 1) % outline.Points.Count;
+                Line3 edge = new Line3();
+                edge.p1.CopyValuesFrom((IGeo3D) outline.Points[index]);
+                edge.p2.CopyValuesFrom((IGeo3D) outline.Points[next]);
+                toolPointRelativeTo.OutsideLines.Add(edge);
                 ++index;
               }
             }
