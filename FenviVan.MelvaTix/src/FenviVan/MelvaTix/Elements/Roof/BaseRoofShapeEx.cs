@@ -122,16 +122,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			if (roofCladdingBottom != null)
 			{
 				Poly3List roofPolygons = roofCladdingBottom.GetRoofPolygons();
-				foreach (IBaseObject item2 in a)
+				foreach (IBaseObject item in a)
 				{
-					BaseRoofCrease baseRoofCrease2 = (BaseRoofCrease)item2;
-					foreach (Poly3 item3 in roofPolygons)
+					BaseRoofCrease baseRoofCrease = (BaseRoofCrease)item;
+					foreach (Poly3 polygon in roofPolygons)
 					{
-						CyRoofSurface cyRoofSurface = (CyRoofSurface)item3;
+						CyRoofSurface cyRoofSurface = (CyRoofSurface)polygon;
 						Crease crease = cyRoofSurface.Crease.CreaseDataReference as Crease;
-						if (baseRoofCrease2.ObjectGuid == crease.BaseObjectReference && !baseRoofCrease2.yw.Contains(cyRoofSurface))
+						if (baseRoofCrease.ObjectGuid == crease.BaseObjectReference && !baseRoofCrease.yw.Contains(cyRoofSurface))
 						{
-							baseRoofCrease2.yw.Add(cyRoofSurface);
+							baseRoofCrease.yw.Add(cyRoofSurface);
 						}
 					}
 				}
@@ -143,17 +143,17 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				return;
 			}
-			Poly3List roofPolygons2 = roofCladdingTop.GetRoofPolygons();
-			foreach (IBaseObject item4 in a)
+			Poly3List topPolygons = roofCladdingTop.GetRoofPolygons();
+			foreach (IBaseObject item in a)
 			{
-				BaseRoofCrease baseRoofCrease3 = (BaseRoofCrease)item4;
-				foreach (Poly3 item5 in roofPolygons2)
+				BaseRoofCrease baseRoofCrease = (BaseRoofCrease)item;
+				foreach (Poly3 polygon in topPolygons)
 				{
-					CyRoofSurface cyRoofSurface2 = (CyRoofSurface)item5;
-					Crease crease2 = cyRoofSurface2.Crease.CreaseDataReference as Crease;
-					if (baseRoofCrease3.ObjectGuid == crease2.BaseObjectReference && !baseRoofCrease3.TempGlobalTopCladdingSurfaceList.Contains(cyRoofSurface2))
+					CyRoofSurface cyRoofSurface = (CyRoofSurface)polygon;
+					Crease crease = cyRoofSurface.Crease.CreaseDataReference as Crease;
+					if (baseRoofCrease.ObjectGuid == crease.BaseObjectReference && !baseRoofCrease.TempGlobalTopCladdingSurfaceList.Contains(cyRoofSurface))
 					{
-						baseRoofCrease3.TempGlobalTopCladdingSurfaceList.Add(cyRoofSurface2);
+						baseRoofCrease.TempGlobalTopCladdingSurfaceList.Add(cyRoofSurface);
 					}
 				}
 			}
@@ -169,8 +169,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 			try
 			{
-				BaseObjectCollList baseObjectCollList = new BaseObjectCollList();
-				BaseObjectCollList baseObjectCollList2 = ComponentBaseUtils.FindChildrenOnlyNotGeometricManuel(creaseEle, typeof(RoofWindZoneElement), onlyParent: false);
+				BaseObjectCollList zones = new BaseObjectCollList();
+				BaseObjectCollList existingZones = ComponentBaseUtils.FindChildrenOnlyNotGeometricManuel(creaseEle, typeof(RoofWindZoneElement), onlyParent: false);
 				// Verge creases get no wind zones. Their existing zones are still removed by the
 				// trailing loop, unless yw.Count already covers them.
 				if (!creaseEle.CreaseProperties.Data.IsVerge)
@@ -182,11 +182,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						// returned, and the removal loop below is skipped.
 						if (cyRoofSurface.IsCurved)
 						{
-							return baseObjectCollList;
+							return zones;
 						}
-						if (i < baseObjectCollList2.Count)
+						if (i < existingZones.Count)
 						{
-							RoofWindZoneElement roofWindZoneElement = baseObjectCollList2[i] as RoofWindZoneElement;
+							RoofWindZoneElement roofWindZoneElement = existingZones[i] as RoofWindZoneElement;
 							roofWindZoneElement.RoofSurface = cyRoofSurface;
 							// Only zones marked Automatic follow the shared properties. Manually
 							// edited zones keep their own values and just get the new surface.
@@ -194,25 +194,25 @@ namespace FenviVan.MelvaTix.Elements.Roof
 							{
 								roofWindZoneElement.WindProperties.CopyValuesFrom(windProps);
 							}
-							baseObjectCollList.Add(roofWindZoneElement);
+							zones.Add(roofWindZoneElement);
 						}
 						else
 						{
 							// Each new zone gets its own clone, so later edits to one zone don't
 							// change the shared windProps.
-							RoofWindZoneElement roofWindZoneElement2 = new RoofWindZoneElement(creaseEle.Document, windProps.Clone() as RoofWindZoneProperties, cyRoofSurface);
-							creaseEle.AddChildElement(roofWindZoneElement2, onlyParent: false);
-							baseObjectCollList.Add(roofWindZoneElement2);
+							RoofWindZoneElement newZone = new RoofWindZoneElement(creaseEle.Document, windProps.Clone() as RoofWindZoneProperties, cyRoofSurface);
+							creaseEle.AddChildElement(newZone, onlyParent: false);
+							zones.Add(newZone);
 						}
 					}
 				}
 				// Removes surplus zones left over when the crease now has fewer surfaces than
 				// before.
-				for (int j = creaseEle.yw.Count; j < baseObjectCollList2.Count; j++)
+				for (int j = creaseEle.yw.Count; j < existingZones.Count; j++)
 				{
-					creaseEle.RemoveChildElement(baseObjectCollList2[j] as AECElement, onlyParent: false);
+					creaseEle.RemoveChildElement(existingZones[j] as AECElement, onlyParent: false);
 				}
-				return baseObjectCollList;
+				return zones;
 			}
 			catch
 			{
@@ -242,30 +242,30 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				{
 					return;
 				}
-				BaseObjectCollList baseObjectCollList = FindChildren(typeof(BaseRoofCrease), searchRec: true);
-				BaseObjectCollList baseObjectCollList2 = new BaseObjectCollList();
-				foreach (IBaseObject item in baseObjectCollList)
+				BaseObjectCollList creases = FindChildren(typeof(BaseRoofCrease), searchRec: true);
+				BaseObjectCollList zones = new BaseObjectCollList();
+				foreach (IBaseObject item in creases)
 				{
 					BaseRoofCrease creaseEle = (BaseRoofCrease)item;
-					baseObjectCollList2.AddRange(CreateWindZoneElements(creaseEle, roofWindZoneProperties));
+					zones.AddRange(CreateWindZoneElements(creaseEle, roofWindZoneProperties));
 				}
 				// The three passes run over all zones and must stay separate. Each zone's UpdateLocalCoordSys runs
 				// before any zone's ComputeSurfaces, and every ComputeSurfaces runs before any geometry is built.
-				foreach (IBaseObject item2 in baseObjectCollList2)
+				foreach (IBaseObject item in zones)
 				{
-					RoofWindZoneElement roofWindZoneElement = (RoofWindZoneElement)item2;
+					RoofWindZoneElement roofWindZoneElement = (RoofWindZoneElement)item;
 					roofWindZoneElement.UpdateLocalCoordSys(roofPolygons);
 				}
-				foreach (IBaseObject item3 in baseObjectCollList2)
+				foreach (IBaseObject item in zones)
 				{
-					RoofWindZoneElement roofWindZoneElement2 = (RoofWindZoneElement)item3;
-					roofWindZoneElement2.ComputeSurfaces(roofPolygons);
+					RoofWindZoneElement roofWindZoneElement = (RoofWindZoneElement)item;
+					roofWindZoneElement.ComputeSurfaces(roofPolygons);
 				}
-				foreach (IBaseObject item4 in baseObjectCollList2)
+				foreach (IBaseObject item in zones)
 				{
-					RoofWindZoneElement roofWindZoneElement3 = (RoofWindZoneElement)item4;
-					roofWindZoneElement3.ComputeAreas(GetLevelZ());
-					roofWindZoneElement3.ConstructSolidGeometry();
+					RoofWindZoneElement roofWindZoneElement = (RoofWindZoneElement)item;
+					roofWindZoneElement.ComputeAreas(GetLevelZ());
+					roofWindZoneElement.ConstructSolidGeometry();
 				}
 			}
 			catch
@@ -282,8 +282,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 			base.Reshape(reshapeData, createUndoEntry);
 			Poly3 poly = reshapeData.newGeo as Poly3;
-			Poly3 poly2 = reshapeData.oldGeo as Poly3;
-			if (poly != null && poly2 != null && poly.PointCount != poly2.PointCount)
+			Poly3 oldPoly = reshapeData.oldGeo as Poly3;
+			if (poly != null && oldPoly != null && poly.PointCount != oldPoly.PointCount)
 			{
 				BFoil foil = Foil;
 				RoofShapeProperties roofShapeProperties = (RoofShapeProperties)Application.BaseProps.FindBaseProperties(typeof(BaseRoofShape), 0) ?? new RoofShapeProperties();
@@ -308,7 +308,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			if (!p.IsFreeTimberWork)
 			{
 				Crease crease = p.DefaultCrease as Crease;
-				bool flag = crease.IsComponentUsed(RoofComponentType.CollarBeam);
+				bool collarBeamUsed = crease.IsComponentUsed(RoofComponentType.CollarBeam);
 				foreach (IBaseObject item in FindChildren(typeof(BaseRoofSection), searchRec: true))
 				{
 					BaseRoofSection baseRoofSection = (BaseRoofSection)item;
@@ -330,10 +330,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						{
 							for (int j = 0; j < data.Purlins.Count; j++)
 							{
-								TemplatePurlin item2 = data.Purlins[j];
-								if (item2 != null)
+								TemplatePurlin purlin = data.Purlins[j];
+								if (purlin != null)
 								{
-									item2.ToCreate = crease.IsComponentUsed(RoofComponentType.Purlin);
+									purlin.ToCreate = crease.IsComponentUsed(RoofComponentType.Purlin);
 								}
 							}
 						}
@@ -349,7 +349,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						{
 							tiePiece = data.TiePieces[0];
 						}
-						tiePiece.Create = flag;
+						tiePiece.Create = collarBeamUsed;
 						switch (crease.CollarBeamOpt)
 						{
 						// The Debug option maps to a double-sided alignment.
@@ -380,25 +380,25 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
 		public override bool SetTransparent(RoofSection section)
 		{
-			Section val = section as Section;
+			Section sectionData = section as Section;
 			foreach (IBaseObject item in FindChildren(typeof(SheetCladdingAreaElement), searchRec: true))
 			{
 				AECElement aECElement = (AECElement)(SheetCladdingAreaElement)item;
-				bool flag = false;
+				bool inSection = false;
 				BaseRoofSection baseRoofSection = aECElement.FindParent(typeof(BaseRoofSection)) as BaseRoofSection;
-				if (val != null && baseRoofSection != null)
+				if (sectionData != null && baseRoofSection != null)
 				{
-					flag = baseRoofSection.ObjectGuid == val.BaseObjectReference;
+					inSection = baseRoofSection.ObjectGuid == sectionData.BaseObjectReference;
 				}
 				foreach (IAECElement child in aECElement.Children)
 				{
-					AECElement aECElement2 = (AECElement)child;
-					if (aECElement2 is SheetBaseElement)
+					AECElement childElement = (AECElement)child;
+					if (childElement is SheetBaseElement)
 					{
-						ISceneNode visualizationObject = aECElement2.GetVisualizationObject();
+						ISceneNode visualizationObject = childElement.GetVisualizationObject();
 						if (visualizationObject != null)
 						{
-							visualizationObject.Transparent = flag;
+							visualizationObject.Transparent = inSection;
 						}
 					}
 				}
@@ -429,23 +429,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						// value is 0 or 1.
 						if (!Util.NearZero(polygonPlane.Normal.z))
 						{
-							double val = 0.0;
+							double buildUp = 0.0;
 							Crease data = baseRoofCrease.CreaseProperties.Data;
 							if (data.HallPurlins.CreateHallPurlin)
 							{
 								int typVarValue = data.HallPurlins.TypVarValue;
 								if (typVarValue == 0 || typVarValue == 1)
 								{
-									val += data.HallPurlins.PurlinHeight;
+									buildUp += data.HallPurlins.PurlinHeight;
 								}
-								val += data.HallPurlins.RoofDistance;
+								buildUp += data.HallPurlins.RoofDistance;
 							}
 							ISheetProfileData currentSheetProfileData = data.CurrentSheetProfileData;
 							if (currentSheetProfileData != null && currentSheetProfileData.Create)
 							{
-								val += currentSheetProfileData.LedgeHeight;
+								buildUp += currentSheetProfileData.LedgeHeight;
 							}
-							polygonPlane.D += val;
+							polygonPlane.D += buildUp;
 							pos.z = polygonPlane.GetZHeightAt(pos.x, pos.y);
 						}
 						pos.z += levelZ;
@@ -555,14 +555,14 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				{
 					return false;
 				}
-				BaseObjectCollList baseObjectCollList = FindChildren(typeof(BaseRoofSurface), searchRec: true);
+				BaseObjectCollList surfaces = FindChildren(typeof(BaseRoofSurface), searchRec: true);
 				foreach (IBaseObject item in zj)
 				{
 					BaseChimney baseChimney = (BaseChimney)item;
 					Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(baseChimney);
-					foreach (IBaseObject item2 in baseObjectCollList)
+					foreach (IBaseObject surfaceItem in surfaces)
 					{
-						BaseRoofSurface baseRoofSurface = (BaseRoofSurface)item2;
+						BaseRoofSurface baseRoofSurface = (BaseRoofSurface)surfaceItem;
 						if (!baseRoofSurface.ParentCreaseElement.CreaseProperties.Data.IsVerge && new Poly2((Poly3)baseRoofSurface.RoofSurface, Util.AxisType.View).IsAnyPointInside(poly) && base.TempChimneyClippSolidList != null)
 						{
 							chimList.Add(baseChimney);
@@ -571,9 +571,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				}
 				if (chimList.Count > 0)
 				{
-					foreach (BaseChimney item3 in chimList)
+					foreach (BaseChimney chimney in chimList)
 					{
-						ReAttachReferenceTo(item3);
+						ReAttachReferenceTo(chimney);
 					}
 					solidsToClipp = base.TempChimneyClippSolidList;
 					return true;
@@ -608,9 +608,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					{
 						continue;
 					}
-					foreach (Poly3 item2 in baseRoofCrease.TempGlobalTopCladdingSurfaceList)
+					foreach (Poly3 polygon in baseRoofCrease.TempGlobalTopCladdingSurfaceList)
 					{
-						CyRoofSurface cyRoofSurface = (CyRoofSurface)item2;
+						CyRoofSurface cyRoofSurface = (CyRoofSurface)polygon;
 						if (matrix == null)
 						{
 							poly3List.Add(cyRoofSurface);
@@ -654,7 +654,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			{
 				BaseObjectCollList baseObjectCollList = FindChildren(typeof(BaseRoofCrease), searchRec: true);
 				AssignCladdingSurfacesToCreases(baseObjectCollList);
-				PrepareConstruction(calcTimberDetails, showProgress, out var maximum, out var baseObjectCollList2);
+				PrepareConstruction(calcTimberDetails, showProgress, out var maximum, out var sections);
 				base.WithRoofStructure = false;
 				RoofStructureAutomatic roofStructureAutomatic = new RoofStructureAutomatic(this);
 				if (calcStaticalStructure)
@@ -679,9 +679,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 						baseDormerShape.ConstructSolidGeometry();
 						ShapeProps.IsFreeTimberWork = isFreeTimberWork;
 					}
-					foreach (IBaseObject item2 in baseObjectCollList2)
+					foreach (IBaseObject section in sections)
 					{
-						((BaseRoofSection)item2).ConstructSolidGeometry();
+						((BaseRoofSection)section).ConstructSolidGeometry();
 					}
 				}
 				if (base.RoofCladdingTop != null && base.RoofCladdingBottom != null)
@@ -753,10 +753,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					for (int i = 0; i < p.Materials.Count; i++)
 					{
 						AECMaterial aECMaterial = shapeProps.Materials[i] as AECMaterial;
-						AECMaterial aECMaterial2 = p.Materials[i] as AECMaterial;
-						if (!(aECMaterial2 == null) && !(aECMaterial == null))
+						AECMaterial sourceMaterial = p.Materials[i] as AECMaterial;
+						if (!(sourceMaterial == null) && !(aECMaterial == null))
 						{
-							aECMaterial.CopyValuesFrom(aECMaterial2);
+							aECMaterial.CopyValuesFrom(sourceMaterial);
 						}
 					}
 				}
@@ -808,7 +808,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				return;
 			}
 			List<BaseRoofShapeEx> list = baseRoofMergeGroup.Children.OfType<BaseRoofShapeEx>().ToList();
-			bool flag = Document.DisableAllViewMans(ViewManEnableToggleFlags.OnlyCAD2DSwitching);
+			bool disabled = Document.DisableAllViewMans(ViewManEnableToggleFlags.OnlyCAD2DSwitching);
 			baseRoofMergeGroup.RemoveChildren();
 			baseRoofMergeGroup.RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
 			baseRoofMergeGroup.Dispose();
@@ -822,15 +822,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					item.ConstructSolidGeometryEx(calcStaticalStructure: true, calcTimberDetails: true);
 				}
 				item.FinalizeUpdate(initializeResult);
-				foreach (BaseRoofWindow item2 in item.Children.OfType<BaseRoofWindow>())
+				foreach (BaseRoofWindow roofWindow in item.Children.OfType<BaseRoofWindow>())
 				{
-					bool initializeResult2 = item2.InitializeUpdate();
-					item2.OnParentChanged();
-					item2.ConstructSolidGeometry();
-					item2.FinalizeUpdate(initializeResult2);
+					bool windowInitializeResult = roofWindow.InitializeUpdate();
+					roofWindow.OnParentChanged();
+					roofWindow.ConstructSolidGeometry();
+					roofWindow.FinalizeUpdate(windowInitializeResult);
 				}
 			}
-			if (flag)
+			if (disabled)
 			{
 				Document.EnableAllViewMans(true);
 			}
@@ -843,7 +843,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// </summary>
 		public void CreateAndInsertRoof(Document doc, BFoil foil, string undoText, Poly3 roofPoly, RoofShapeProperties defaultProperties)
 		{
-			bool flag = false;
+			bool disabled = false;
 			try
 			{
 				BStory storyFromFoil = AECManager.GetStoryFromFoil(doc, foil);
@@ -863,7 +863,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					baseRoofShape.Dispose();
 					return;
 				}
-				flag = doc.DisableAllViewMans(ViewManEnableToggleFlags.OnlyCAD2DSwitching);
+				disabled = doc.DisableAllViewMans(ViewManEnableToggleFlags.OnlyCAD2DSwitching);
 				Document.Remove(this);
 				defaultProperties.Materials.CopyValuesFrom(baseRoofShape.RoofProps.Materials);
 				((AECRoofElement)baseRoofShape.ShapeProps.TheRoofBuffer).RoofProps.Materials.CopyValuesFrom(baseRoofShape.RoofProps.Materials);
@@ -888,7 +888,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			}
 			finally
 			{
-				if (flag)
+				if (disabled)
 				{
 					doc.EnableAllViewMans(true);
 				}
