@@ -2811,13 +2811,13 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
         /// <summary>
-        /// a is calcTimberDetails and b is showProgress. When a is false, generation is limited to
-        /// the restricted level list, which the caller clears in finally. c receives the crease
-        /// count used as the progress maximum; it is 0 without progress. d receives the direct
+        /// When calcTimberDetails is false, generation is limited to
+        /// the restricted level list, which the caller clears in finally. maximum receives the crease
+        /// count used as the progress maximum; it is 0 without progress. sections receives the direct
         /// sections.
         /// </summary>
-        internal void PrepareConstruction(bool a, bool b, out int c, out BaseObjectCollList d) {
-            if (!a) {
+        internal void PrepareConstruction(bool calcTimberDetails, bool showProgress, out int maximum, out BaseObjectCollList sections) {
+            if (!calcTimberDetails) {
                 SetRestrictGenLevelList();
             }
 
@@ -2829,9 +2829,9 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             }
 
             progressDialog = null;
-            c = 0;
+            maximum = 0;
 
-            if (b) {
+            if (showProgress) {
                 progressDialog = new CyProgressDialog();
                 progressDialog.Text = ResourceHelper.GetString("strRoofStructureProgressTitle");
                 progressDialog.OverallText = ResourceHelper.GetString("strRoofStructureProgressInitializing");
@@ -2841,18 +2841,18 @@ namespace FenviVan.MelvaTix.Elements.Roof {
 
                 BaseObjectCollList cl = FindChildren(typeof(BaseRoofCrease), true);
 
-                c = cl.Count;
-                progressDialog.OverallMaximum = c;
+                maximum = cl.Count;
+                progressDialog.OverallMaximum = maximum;
             }
 
             ClearSolidGeometry();
-            d = FindChildren(typeof(BaseRoofSection), false);
+            sections = FindChildren(typeof(BaseRoofSection), false);
 
 
             // For every crease, sheet-profile caches and geometry are dropped and material refs
             // reloaded. Purlins and hall constructions are deleted before purlins are reinserted,
             // so a rebuild never doubles them.
-            foreach (BaseRoofSection section in d) {
+            foreach (BaseRoofSection section in sections) {
                 foreach (BaseRoofCrease crease in section.FindChildren(typeof(BaseRoofCrease), true)) {
 
                     crease.CachedSheetProfile = null;
