@@ -264,20 +264,20 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Returning false means the sender's change does not alter the roof outline or planes, so
         /// RebuildTree skips RebuildRoofSurfaces.
         /// </summary>
-        internal static bool RequiresSurfaceRebuild(AECElement a) {
-            if (a is BaseRoofWindow) {
+        internal static bool RequiresSurfaceRebuild(AECElement changedElement) {
+            if (changedElement is BaseRoofWindow) {
                 return false;
             }
 
-            if (a is BaseBeamArea) {
+            if (changedElement is BaseBeamArea) {
                 return false;
             }
 
-            if (a is BeamAngleValley) {
+            if (changedElement is BeamAngleValley) {
                 return false;
             }
 
-            if (a is BeamValleyBoard) {
+            if (changedElement is BeamValleyBoard) {
                 return false;
             }
 
@@ -822,10 +822,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
-        internal bool ChangeSectionStructure(Section a) {
+        internal bool ChangeSectionStructure(Section sectionData) {
             try {
-                BaseRoofSection rSection = FindRoofSection(a.BaseObjectReference);
-                return rSection.ChangeSectionShapeStructure(a);
+                BaseRoofSection rSection = FindRoofSection(sectionData.BaseObjectReference);
+                return rSection.ChangeSectionShapeStructure(sectionData);
             }
             catch (Exception e) {
                 Logging.Log(this, e);
@@ -1120,13 +1120,13 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
-        private static void AssignCreaseGuids(BaseRoofSection a, Section b) {
+        private static void AssignCreaseGuids(BaseRoofSection section, Section sectionData) {
             try {
-                BaseObjectCollList bosl = a.FindChildren(typeof(BaseRoofCrease), false);
+                BaseObjectCollList bosl = section.FindChildren(typeof(BaseRoofCrease), false);
                 // Creases are assigned by position: crease data i receives the guid of the
                 // section's i-th crease element.
-                for (int i = 0; i < b.RoofCreases.Count; i++) {
-                    Crease cr = b.RoofCreases[i] as Crease;
+                for (int i = 0; i < sectionData.RoofCreases.Count; i++) {
+                    Crease cr = sectionData.RoofCreases[i] as Crease;
                     BaseRoofCrease obj = bosl[i] as BaseRoofCrease;
 
                     if (cr != null && obj != null) {
@@ -1140,13 +1140,13 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
         /// <summary>
-        /// Walks the original tree a and its clone d in parallel. Where b or c references a section
-        /// of a, the reference is moved to the matching section of d, together with its crease
+        /// Walks the original tree and its clone clonedTree in parallel. Where secData1 or secData2 references a section
+        /// of tree, the reference is moved to the matching section of clonedTree, together with its crease
         /// guids. Dormer sections are searched recursively the same way.
         /// </summary>
-        private static void MapSectionGuids(AECElement a, Section b, Section c, AECElement d) {
-            BaseObjectCollList list1 = a.FindChildren(typeof(BaseRoofSection), false);
-            BaseObjectCollList list2 = d.FindChildren(typeof(BaseRoofSection), false);
+        private static void MapSectionGuids(AECElement tree, Section secData1, Section secData2, AECElement clonedTree) {
+            BaseObjectCollList list1 = tree.FindChildren(typeof(BaseRoofSection), false);
+            BaseObjectCollList list2 = clonedTree.FindChildren(typeof(BaseRoofSection), false);
 
             // list2 must have at least as many entries as list1. This method has no catch, so a
             // shorter clone throws to the caller.
@@ -1155,16 +1155,16 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 BaseRoofSection section2 = list2[i] as BaseRoofSection;
 
                 if (section1 != null && section2 != null) {
-                    // Checking b before c lets both be remapped in one pass, even when both refer
+                    // Checking secData1 before secData2 lets both be remapped in one pass, even when both refer
                     // to the same section.
-                    if (b != null && b.BaseObjectReference == section1.ObjectGuid) {
-                        b.BaseObjectReference = section2.ObjectGuid;
-                        AssignCreaseGuids(section2, b);
+                    if (secData1 != null && secData1.BaseObjectReference == section1.ObjectGuid) {
+                        secData1.BaseObjectReference = section2.ObjectGuid;
+                        AssignCreaseGuids(section2, secData1);
                     }
 
-                    if (c != null && c.BaseObjectReference == section1.ObjectGuid) {
-                        c.BaseObjectReference = section2.ObjectGuid;
-                        AssignCreaseGuids(section2, c);
+                    if (secData2 != null && secData2.BaseObjectReference == section1.ObjectGuid) {
+                        secData2.BaseObjectReference = section2.ObjectGuid;
+                        AssignCreaseGuids(section2, secData2);
                     }
 
 
@@ -1173,7 +1173,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     for (int n = 0; n < col1.Count; n++) {
                         AECElement e1 = col1[n] as AECElement;
                         AECElement e2 = col2[n] as AECElement;
-                        MapSectionGuids(e1, b, c, e2);
+                        MapSectionGuids(e1, secData1, secData2, e2);
                     }
                 }
             }
@@ -1188,25 +1188,25 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
-        private static BaseRoofSection FindRoofSectionOf(AECRoofElement a, Guid b) {
-            if (a is BaseRoofShape) {
-                return (a as BaseRoofShape).FindRoofSection(b);
+        private static BaseRoofSection FindRoofSectionOf(AECRoofElement roofElement, Guid guid) {
+            if (roofElement is BaseRoofShape) {
+                return (roofElement as BaseRoofShape).FindRoofSection(guid);
             }
 
-            if (a is BaseDormerShape) {
-                return (a as BaseDormerShape).FindRoofSection(b);
+            if (roofElement is BaseDormerShape) {
+                return (roofElement as BaseDormerShape).FindRoofSection(guid);
             }
             return null;
         }
 
-        internal static void RestoreSectionReferences(AECRoofElement a, AECRoofElement b) {
+        internal static void RestoreSectionReferences(AECRoofElement target, AECRoofElement source) {
             try {
-                BaseObjectCollList l1 = a.FindChildren(typeof(BaseRoofSection), false);
-                BaseObjectCollList l2 = b.FindChildren(typeof(BaseRoofSection), false);
+                BaseObjectCollList l1 = target.FindChildren(typeof(BaseRoofSection), false);
+                BaseObjectCollList l2 = source.FindChildren(typeof(BaseRoofSection), false);
 
-                // Sections are paired by index: l1[i] in a corresponds to l2[i] in b. This assumes
-                // both lists have the same order, as left by a deep clone. If a has fewer sections
-                // than b, l1[i] throws; that exception is caught per section and logged.
+                // Sections are paired by index: l1[i] in target corresponds to l2[i] in source. This assumes
+                // both lists have the same order, as left by a deep clone. If target has fewer sections
+                // than source, l1[i] throws; that exception is caught per section and logged.
                 for (int i = 0; i < l2.Count; i++) {
                     try {
                         BaseRoofSection roofSection1 = l1[i] as BaseRoofSection;
@@ -1215,23 +1215,23 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                             continue;
                         }
 
-                        roofSection1.Parent = a;
+                        roofSection1.Parent = target;
                         Section s = roofSection1.SectionProperties.Data;
-                        // Every back reference of the section data is pointed at the new owner a.
-                        // Opposite links are cleared first so none still point into b.
+                        // Every back reference of the section data is pointed at the new owner target.
+                        // Opposite links are cleared first so none still point into source.
                         s.BaseObjectReference = roofSection1.ObjectGuid;
                         s.OppositeSection = null;
                         s.OppoSection = null;
-                        s.ParentObject = a;
+                        s.ParentObject = target;
                         s.SetParents();
 
                         RoofSectionProperties prop = roofSection2.SectionProperties;
                         if (prop.Data.OppositeSection != null) {
                             Section refSectionData = prop.Data.OppositeSection as Section;
                             if (refSectionData != null) {
-                                BaseRoofSection otherSec = FindRoofSectionOf(b, refSectionData.BaseObjectReference);
-                                // The opposite section is found in b and translated to a by its
-                                // index. When it is not among b's direct sections, index is -1 and
+                                BaseRoofSection otherSec = FindRoofSectionOf(source, refSectionData.BaseObjectReference);
+                                // The opposite section is found in source and translated to target by its
+                                // index. When it is not among source's direct sections, index is -1 and
                                 // the link stays null.
                                 int index = l2.IndexOf(otherSec);
 
@@ -1256,7 +1256,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                                 data.ParentSection = s;
                             }
                             catch (Exception e) {
-                                Logging.Log(b, e);
+                                Logging.Log(source, e);
                             }
 
                         }
@@ -1264,7 +1264,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                         // Dormers are recursed into only when the source is a whole roof. Dormer
                         // shapes passed in recursively stop here, so dormers nested inside dormers
                         // are not visited.
-                        if (b is BaseRoofShape) {
+                        if (source is BaseRoofShape) {
                             BaseObjectCollList dormers1 = roofSection1.FindChildren(typeof(BaseDormerShape), false);
                             BaseObjectCollList dormers2 = roofSection2.FindChildren(typeof(BaseDormerShape), false);
 
@@ -1286,12 +1286,12 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                         }
                     }
                     catch (Exception e) {
-                        Logging.Log(b, e);
+                        Logging.Log(source, e);
                     }
                 }
             }
             catch (Exception e) {
-                Logging.Log(b, e);
+                Logging.Log(source, e);
             }
 
         }
@@ -1330,11 +1330,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
 
 
 
-        private void CopyDormerDataTo(BaseRoofShape a)
+        private void CopyDormerDataTo(BaseRoofShape target)
         {
             // Dormers are paired by position in the depth-first child lists of both roofs. A
             // mismatch throws for that dormer only and is logged.
-            BaseObjectCollList list1 = a.FindChildren(typeof(BaseDormerShape), true);
+            BaseObjectCollList list1 = target.FindChildren(typeof(BaseDormerShape), true);
             BaseObjectCollList list2 = FindChildren(typeof(BaseDormerShape), true);
             for (int i = 0; i < list2.Count; i++)
             {
@@ -1447,12 +1447,12 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Dialog data is applied to the buffered clone, not to this roof; the roof picks it up
         /// when it rebuilds from the buffer.
         /// </summary>
-        internal void ApplyDataToRoofBuffer(RoofShapeProperties a) {
-            if (a == null || a.TheRoofBuffer == null) {
+        internal void ApplyDataToRoofBuffer(RoofShapeProperties props) {
+            if (props == null || props.TheRoofBuffer == null) {
                 return;
             }
-            a.TheRoofBuffer.ApplyDataToRoofShape(a);
-            a.TheRoofBuffer.CopyCladdingData(a.DefaultCrease as Crease);
+            props.TheRoofBuffer.ApplyDataToRoofShape(props);
+            props.TheRoofBuffer.CopyCladdingData(props.DefaultCrease as Crease);
         }
 
         public override bool ApplyDataToObject(CyDialogData data, CyDialogChangeEventArgs eventArgs) {
@@ -1633,12 +1633,12 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             return index;
         }
 
-        internal static void SetSectionParent(IAECElement a, AECElement b) {
+        internal static void SetSectionParent(IAECElement child, AECElement parent) {
             try {
-                BaseRoofSection section = a as BaseRoofSection;
+                BaseRoofSection section = child as BaseRoofSection;
                 if (section != null) {
                     Section data = section.SectionProperties.Data;
-                    data.ParentObject = b;
+                    data.ParentObject = parent;
                     data.BaseObjectReference = section.ObjectGuid;
                     data.SetParents();
                     foreach (BaseDormerShape dormer in section.FindChildren(typeof(BaseDormerShape), false)) {
@@ -2047,8 +2047,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         }
 
 
-        internal static void AssignSurfacesFromCreases(AECRoofElement a) {
-            foreach (BaseRoofSurface s in a.FindChildren(typeof(BaseRoofSurface), true, typeof(AECRoofElement))) {
+        internal static void AssignSurfacesFromCreases(AECRoofElement roofElement) {
+            foreach (BaseRoofSurface s in roofElement.FindChildren(typeof(BaseRoofSurface), true, typeof(AECRoofElement))) {
                 try {
                     BaseRoofCrease c = s.FindParent(typeof(BaseRoofCrease)) as BaseRoofCrease;
                     if (c == null || s is RoofWindZoneElement) {
@@ -2070,7 +2070,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     s.ConstructSolidGeometry();
                 }
                 catch (Exception e) {
-                    Logging.Log(a, e);
+                    Logging.Log(roofElement, e);
                 }
             }
         }
@@ -2492,10 +2492,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Only surfaces of non-verge creases whose footprint overlaps the chimney outline get a
         /// hole. The hole is also recorded in the section so later steps see it.
         /// </summary>
-        private void CutChimneyHole(BaseObjectCollList a, BaseChimney b) {
+        private void CutChimneyHole(BaseObjectCollList surfaces, BaseChimney chimney) {
             try {
-                Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(b);
-                foreach (BaseRoofSurface s in a) {
+                Poly2 poly = BaseRoofSurface.ChimneyBaseRectangle(chimney);
+                foreach (BaseRoofSurface s in surfaces) {
                     if (s.ParentCreaseElement.CreaseProperties.Data.IsVerge) {
                         continue;
                     }
@@ -2504,7 +2504,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                         continue;
                     }
 
-                    CyRoofSurface holeSurface = s.ChimneyAddBase(poly, b);
+                    CyRoofSurface holeSurface = s.ChimneyAddBase(poly, chimney);
                     if (holeSurface != null) {
                         s.RoofSurface.AddHole(holeSurface);
                         s.ParentSectionElement.HoleSurfaces.Add(holeSurface as Poly3);
@@ -2516,13 +2516,13 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             }
         }
 
-        private void CutChimneyHoles(BaseObjectCollList a) {
+        private void CutChimneyHoles(BaseObjectCollList surfaces) {
             try {
                 if (chimneyList == null || chimneyList.Count < 1) {
                     return;
                 }
-                foreach (BaseChimney b in chimneyList) {
-                    CutChimneyHole(a, b);
+                foreach (BaseChimney chimney in chimneyList) {
+                    CutChimneyHole(surfaces, chimney);
                 }
             }
             catch (Exception e) {
@@ -2535,11 +2535,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// since the squared distance is compared with 0.01. Chimneys stacked on several stories
         /// are therefore added once.
         /// </summary>
-        private static void AddChimneyIfNew(BaseChimney a, BaseObjectCollList b) {
-            Vector3 tr = a.Transformation.Matrix.Origin;
+        private static void AddChimneyIfNew(BaseChimney chimney, BaseObjectCollList chimneys) {
+            Vector3 tr = chimney.Transformation.Matrix.Origin;
             Vector2 vec = new Vector2(tr.x, tr.y);
 
-            foreach (BaseChimney o in b) {
+            foreach (BaseChimney o in chimneys) {
                 tr = o.Transformation.Matrix.Origin;
 
                 double dx = vec.x - tr.x;
@@ -2550,18 +2550,18 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 }
             }
 
-            b.Add(a);
+            chimneys.Add(chimney);
         }
 
         /// <summary>
         /// Chimneys are searched in every story of the current building, not only the roof's own
         /// story. Without a current building the list stays empty.
         /// </summary>
-        internal void CollectChimneys(ref BaseObjectCollList a) {
+        internal void CollectChimneys(ref BaseObjectCollList chimneys) {
             try {
                 // The list is replaced even on failure, so callers never see a partially reused
                 // list.
-                a = new BaseObjectCollList();
+                chimneys = new BaseObjectCollList();
                 BEnvironment env = AECManager.GetEnvironment(Document);
                 if (env.CurrentBuilding != null) {
                     foreach (BStory story in env.CurrentBuilding.Stories) {
@@ -2570,7 +2570,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                             foreach (BaseObject o1 in foil.BaseObjectList) {
                                 BaseObject ob = o1 as BaseObject;
                                 if (ob is BaseChimney) {
-                                    AddChimneyIfNew(ob as BaseChimney, a);
+                                    AddChimneyIfNew(ob as BaseChimney, chimneys);
                                 }
                             }
                         }
@@ -2590,15 +2590,15 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Tie pieces are inserted only when some crease needs them and the axis array could be
         /// built.
         /// </summary>
-        internal void InsertTiePieces(RoofStaticalStructure a) {
+        internal void InsertTiePieces(RoofStaticalStructure structure) {
             BaseObjectCollList col = RoofStaticalStructure.FindTiePieceCreases(this, null);
             if (col.Count <= 0) {
                 return;
             }
             RayXYZArray interAxisList, tAxis;
-            if (a.TiePiecesCreateAxisArray(out interAxisList, out tAxis)) {
-                a.TiePiecesInsertIntoRoof(interAxisList, col, false);
-                a.TiePiecesInsertTrimmerJoists(tAxis);
+            if (structure.TiePiecesCreateAxisArray(out interAxisList, out tAxis)) {
+                structure.TiePiecesInsertIntoRoof(interAxisList, col, false);
+                structure.TiePiecesInsertTrimmerJoists(tAxis);
             }
         }
 
@@ -2607,29 +2607,29 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Sections are built before their dormers. Rafters are cut only when a structure is given,
         /// and then also at double-roof tie pieces.
         /// </summary>
-        internal void ConstructSections(BaseObjectCollList a, RoofStaticalStructure b) {
-            foreach (BaseRoofSection sec in a) {
+        internal void ConstructSections(BaseObjectCollList sections, RoofStaticalStructure structure) {
+            foreach (BaseRoofSection sec in sections) {
                 sec.ConstructSolidGeometry();
                 foreach (BaseDormerShape dormerShape in sec.FindChildren(typeof(BaseDormerShape), false)) {
                     dormerShape.ConstructSolidGeometry();
                 }
             }
 
-            if (b != null) {
+            if (structure != null) {
                 foreach (BaseObject child in FindChildren(typeof(BaseRoofCrease), true)) {
-                    BaseRoofCrease c = child as BaseRoofCrease;
-                    b.CutRafters(c);
+                    BaseRoofCrease crease = child as BaseRoofCrease;
+                    structure.CutRafters(crease);
 
-                    Beams.BaseTiePiece td = c.DoubleRoofTiePiece;
+                    Beams.BaseTiePiece td = crease.DoubleRoofTiePiece;
                     if (td != null) {
-                        b.CutRafters(td);
+                        structure.CutRafters(td);
                     }
                 }
             }
         }
 
-        private void ResetRoofSurfaces(BaseObjectCollList a) {
-            foreach (BaseRoofSurface s in a) {
+        private void ResetRoofSurfaces(BaseObjectCollList surfaces) {
+            foreach (BaseRoofSurface s in surfaces) {
                 s.ResetRoofSurface();
             }
         }
@@ -2641,18 +2641,18 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// fixed index of RoofProps.Materials based on the beam drawing type and, for purlins, on
         /// the "Purlin" attribute. Types not listed keep their material.
         /// </summary>
-        private void UpdateBeamMaterial(AECNcNodeElement a) {
+        private void UpdateBeamMaterial(AECNcNodeElement beam) {
             try {
-                if (a == null) {
+                if (beam == null) {
                     return;
                 }
 
-                NcNode b = a.Bough;
+                NcNode bough = beam.Bough;
                 NcAttribute attribut = null;
-                if (!a.IsManuel(MelvaTix.Elements.Common.ComponentManuelFlags.material)) {
+                if (!beam.IsManuel(MelvaTix.Elements.Common.ComponentManuelFlags.material)) {
                     int matindex = -1;
                     AECMaterial mat;
-                    switch (a.BeamDrawingType) {
+                    switch (beam.BeamDrawingType) {
                         case eBeamDrawingType.eBeamAngleValley:
                         case eBeamDrawingType.eBeamRafter:
                         case eBeamDrawingType.eBeamTiePiece:
@@ -2661,7 +2661,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                             matindex = 7;
                             break;
                         case eBeamDrawingType.eBeamPurlin:
-                            attribut = (a.Bough as NcBaseNode).Attributes.Find("Purlin");
+                            attribut = (beam.Bough as NcBaseNode).Attributes.Find("Purlin");
 
                             if (attribut == null) {
                                 matindex = 0;
@@ -2691,8 +2691,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
 
                     // Copying only when the names differ avoids redundant material updates on
                     // every rebuild.
-                    if (mat != null && mat.Name != a.Material.Name) {
-                        a.CopyMaterialFrom(mat);
+                    if (mat != null && mat.Name != beam.Material.Name) {
+                        beam.CopyMaterialFrom(mat);
                     }
                 }
             }
@@ -2922,8 +2922,8 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// Crease lists of the section data are rebuilt from the element tree. An empty section
         /// gets one default crease, so the section data is never without a crease.
         /// </summary>
-        internal static void SetSectionParents(AECRoofElement a) {
-            foreach (BaseRoofSection section in a.FindChildren(typeof(BaseRoofSection), false)) {
+        internal static void SetSectionParents(AECRoofElement roofElement) {
+            foreach (BaseRoofSection section in roofElement.FindChildren(typeof(BaseRoofSection), false)) {
                 Section secData = section.SectionProperties.Data;
                 secData.RoofCreases.Clear();
 
@@ -2936,7 +2936,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                     secData.RoofCreases.Add(new Crease(secData));
                 }
 
-                secData.ParentObject = a;
+                secData.ParentObject = roofElement;
                 secData.SetParents();
 
                 foreach (BaseDormerShape dShape in section.FindChildren(typeof(BaseDormerShape), false)) {
@@ -2961,33 +2961,33 @@ namespace FenviVan.MelvaTix.Elements.Roof {
 
 
         /// <summary>
-        /// Each cladding type present in b is cloned into every crease, so the creases do not share
-        /// one instance. Types that are null in b keep each crease's own value.
+        /// Each cladding type present in source is cloned into every crease, so the creases do not share
+        /// one instance. Types that are null in source keep each crease's own value.
         /// </summary>
-        internal static void CopyCladdingData(BaseObjectCollList a, Crease b) {
-            TrapezProfileData trapeze = b.TrapezCladding;
-            CorrugatedSheetCladdingData trapeze2 = b.CorrugatedSheetCladding;
-            StandingSeamData trapeze3 = b.StandingSeamCladding;
+        internal static void CopyCladdingData(BaseObjectCollList creases, Crease source) {
+            TrapezProfileData trapeze = source.TrapezCladding;
+            CorrugatedSheetCladdingData corrugated = source.CorrugatedSheetCladding;
+            StandingSeamData standingSeam = source.StandingSeamCladding;
 
-            foreach (BaseRoofCrease c in a) {
+            foreach (BaseRoofCrease crease in creases) {
                 if (trapeze != null) {
-                    c.CreaseProperties.Data.TrapezCladding = trapeze.Clone() as TrapezProfileData;
+                    crease.CreaseProperties.Data.TrapezCladding = trapeze.Clone() as TrapezProfileData;
                 }
-                if (trapeze2 != null) {
-                    c.CreaseProperties.Data.CorrugatedSheetCladding = trapeze2.Clone() as CorrugatedSheetCladdingData;
+                if (corrugated != null) {
+                    crease.CreaseProperties.Data.CorrugatedSheetCladding = corrugated.Clone() as CorrugatedSheetCladdingData;
                 }
-                if (trapeze3 != null) {
-                    c.CreaseProperties.Data.StandingSeamCladding = trapeze3.Clone() as StandingSeamData;
+                if (standingSeam != null) {
+                    crease.CreaseProperties.Data.StandingSeamCladding = standingSeam.Clone() as StandingSeamData;
                 }
             }
         }
 
-        internal void CopyCladdingData(Crease a) {
-            if (a == null) {
+        internal void CopyCladdingData(Crease source) {
+            if (source == null) {
                 return;
             }
             // Dormer creases are excluded, so dormers keep their own cladding.
-            CopyCladdingData(FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormer)), a);
+            CopyCladdingData(FindChildren(typeof(BaseRoofCrease), true, typeof(BaseDormer)), source);
         }
 
 
@@ -3096,11 +3096,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             }
         }
 
-        private BaseObjectCollList FindDormersOfSection(BaseRoof a, RoofSection b) {
+        private BaseObjectCollList FindDormersOfSection(BaseRoof roof, RoofSection section) {
             BaseObjectCollList col = new BaseObjectCollList();
-            foreach (BaseDormer d in a.FindChildren(typeof(BaseDormer), false)) {
-                if (d.ParentSection.Equals(b)) {
-                    col.Add(d);
+            foreach (BaseDormer dormer in roof.FindChildren(typeof(BaseDormer), false)) {
+                if (dormer.ParentSection.Equals(section)) {
+                    col.Add(dormer);
                 }
             }
             return col;
@@ -3111,32 +3111,32 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// which are replaced by the converted copy. Walls are cloned, not moved, and then
         /// reassigned to the new dormer.
         /// </summary>
-        private BaseDormerShape ConvertDormer(BaseDormer a, Section b) {
+        private BaseDormerShape ConvertDormer(BaseDormer dormer, Section parentSection) {
             try {
-                DormerShapeProperties propy = new DormerShapeProperties(a.DormerProperties, false);
+                DormerShapeProperties propy = new DormerShapeProperties(dormer.DormerProperties, false);
                 BasePropertiesCollList list = new BasePropertiesCollList();
                 list.Add(propy);
 
-                foreach (BaseProperties p in a.Properties) {
+                foreach (BaseProperties p in dormer.Properties) {
                     AECProperties prop = p as AECProperties;
-                    if (!a.DormerProperties.Equals(prop)) {
+                    if (!dormer.DormerProperties.Equals(prop)) {
                         list.Add(prop);
                     }
                 }
 
-                BaseDormerShape c = new BaseDormerShape(a.Document, b, false, list);
-                c.CreateShapeStructure(propy.RoofSections);
+                BaseDormerShape converted = new BaseDormerShape(dormer.Document, parentSection, false, list);
+                converted.CreateShapeStructure(propy.RoofSections);
 
-                c.Document = a.Document;
-                BaseObjectCollList walls = a.FindChildren(typeof(BaseWall), false);
+                converted.Document = dormer.Document;
+                BaseObjectCollList walls = dormer.FindChildren(typeof(BaseWall), false);
                 foreach (BaseWall w in walls) {
-                    w.Document = a.Document;
-                    c.AddChildElement(w.Clone() as BaseWall, false);
+                    w.Document = dormer.Document;
+                    converted.AddChildElement(w.Clone() as BaseWall, false);
                 }
-                walls = c.FindChildren(typeof(BaseWall), false);
-                c.AssignWalls(walls);
+                walls = converted.FindChildren(typeof(BaseWall), false);
+                converted.AssignWalls(walls);
 
-                return c;
+                return converted;
             }
             catch (Exception e) {
                 Logging.Log(null, e);
@@ -3373,10 +3373,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// fails to convert is left as it is. The queue and handler are then dropped, so the
         /// conversion runs for one document load only.
         /// </summary>
-        private static void OnDocumentLoadedConvertRoofs(DocumentEventArgs a) {
+        private static void OnDocumentLoadedConvertRoofs(DocumentEventArgs args) {
             bool disAV = false;
             try {
-                disAV = a.Document.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
+                disAV = args.Document.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
 
                 if (roofsToConvert != null) {
                     foreach (BaseRoof roof in roofsToConvert) {
@@ -3398,7 +3398,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             }
             finally {
                 if (disAV) {
-                    a.Document.EnableAllViewMans(true);
+                    args.Document.EnableAllViewMans(true);
                 }
             }
         }
@@ -3407,11 +3407,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// The handler detaches itself in finally, so the removal runs exactly once even if it
         /// fails.
         /// </summary>
-        private void OnDocumentLoadedRemoveRoof(DocumentEventArgs a) {
+        private void OnDocumentLoadedRemoveRoof(DocumentEventArgs args) {
             bool disAV = false;
             try {
-                disAV = a.Document.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
-                a.Document.Remove(this);
+                disAV = args.Document.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
+                args.Document.Remove(this);
 
             }
             catch (Exception e) {
@@ -3420,7 +3420,7 @@ namespace FenviVan.MelvaTix.Elements.Roof {
             finally {
                 Application.DocManager.DocumentLoaded -= OnDocumentLoadedRemoveRoof;
                 if (disAV) {
-                    a.Document.EnableAllViewMans(true);
+                    args.Document.EnableAllViewMans(true);
                 }
             }
         }
