@@ -11,7 +11,7 @@ using Brivelin.CyUtil;
 namespace FenviVan.MelvaTix.Elements.Beams {
 
 	/// <summary>
-	/// Base properties of NC beams; copy and dialog handling go to the base class and the CpAR
+	/// Base properties of NC beams; copy and dialog handling go to the base class and the CopyBeamValues
 	/// helpers.
 	/// </summary>
 	[Serializable]
@@ -40,10 +40,10 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 		public virtual double Length { get; set; }
 
 		#region private methods
-		private static void CpAR(BaseNcBeamProperties destination, BaseNcBeamProperties source, bool b) {
+		private static void CopyBeamValues(BaseNcBeamProperties destination, BaseNcBeamProperties source, bool b) {
 		}
 
-		private static void CpAR(BaseNcBeamProperties destination, BaseNcBeamProperties source) {
+		private static void CopyBeamValues(BaseNcBeamProperties destination, BaseNcBeamProperties source) {
 		}
 		#endregion
 
@@ -69,7 +69,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 			if (destination == null)
 				throw new BaseArgumentNullException("destination");
 
-			// Copying onto itself is a no-op; the type check makes sure CpAR receives a
+			// Copying onto itself is a no-op; the type check makes sure CopyBeamValues receives a
 			// BaseNcBeamProperties.
 			if (destination == this)
 				return;
@@ -79,10 +79,10 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 			if (tmpDestination == null)
 				throw new BaseArgumentException("Parameter has not type 'BaseNcBeamProperties'.", "destination");
 
-			// Base values are copied first, then the beam-specific values through CpAR.
+			// Base values are copied first, then the beam-specific values through CopyBeamValues.
 			base.CopyValuesTo(destination);
 
-			CpAR(tmpDestination, this);
+			CopyBeamValues(tmpDestination, this);
 		}
 
 		/// <summary>The CopyValuesFrom method - Copy values from other dialog data to this one</summary>
@@ -102,7 +102,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 			// Same order as CopyValuesTo, with the roles of source and destination swapped.
 			base.CopyValuesFrom(source);
 
-			CpAR(this, tmpSource);
+			CopyBeamValues(this, tmpSource);
 		}
 
 	
