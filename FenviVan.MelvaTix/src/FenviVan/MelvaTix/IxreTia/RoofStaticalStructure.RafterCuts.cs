@@ -353,14 +353,14 @@ namespace FenviVan.MelvaTix.IxreTia
         /// </returns>
         internal RayXYZArray GetRafterPlanDirections(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
-            RayXYZArray array = new RayXYZArray();
+            RayXYZArray planRays = new RayXYZArray();
             if (rafters == null)
             {
-                return array;
+                return planRays;
             }
             if (rafters.Count < 1)
             {
-                return array;
+                return planRays;
             }
             // The crease transformation data is built on demand before its matrix yz is used.
             if (creaseElement.yy == null)
@@ -375,25 +375,25 @@ namespace FenviVan.MelvaTix.IxreTia
                 RafterAxisProps data = new RafterAxisProps();
                 data.parentBeam = rafter;
                 Matrix34 matrix = rafter.Bough.ComputeGlobalMatrix() * creaseElement.yz;
-                RayXYZ item = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(xAxis), data);
+                RayXYZ ray = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(xAxis), data);
                 // Dropping z before normalising makes Dir a unit vector in plan. Example: (3,0,4)
                 // becomes (1,0,0).
-                item.Dir.z = 0.0;
-                item.Dir.Normalize();
+                ray.Dir.z = 0.0;
+                ray.Dir.Normalize();
                 // Origins already within 0.00001 of z = 0 are kept as they are. If no intersection
                 // is found, the unprojected origin is kept.
-                if (Math.Abs(item.Org.z) > 0.00001)
+                if (Math.Abs(ray.Org.z) > 0.00001)
                 {
                     Vector3 axis = matrix.MultNormalNotNormalize(new Vector3(0.0, 0.0, 1.0));
-                    Vector3 intersection = section.Intersection(item.Org, item.Org + axis);
+                    Vector3 intersection = section.Intersection(ray.Org, ray.Org + axis);
                     if (intersection != null)
                     {
-                        item.Org.CopyValuesFrom(intersection);
+                        ray.Org.CopyValuesFrom(intersection);
                     }
                 }
-                array.Add(item);
+                planRays.Add(ray);
             }
-            return array;
+            return planRays;
         }
 
         /// <summary>
@@ -408,14 +408,14 @@ namespace FenviVan.MelvaTix.IxreTia
         /// <returns>Alle Sparren eines Dachs inclusive deren Projektionsstrahlen und den Schnittpunkten mit der 0-Ebene.</returns>
         internal RayXYZArray ProjectRaftersToPlan(BaseRoofCrease creaseElement, BaseObjectCollList rafters)
         {
-            RayXYZArray array = new RayXYZArray();
+            RayXYZArray planRays = new RayXYZArray();
             if (rafters == null)
             {
-                return array;
+                return planRays;
             }
             if (rafters.Count < 1)
             {
-                return array;
+                return planRays;
             }
             if (creaseElement.yy == null)
             {
@@ -432,31 +432,31 @@ namespace FenviVan.MelvaTix.IxreTia
                 // 0.001, so Dir never has zero length. Example: a length of 0 gives Dir length
                 // 0.001 before the matrix.
                 Vector3 length = new Vector3(Util.Max(rafter.Bough.Parameter[0].mVal.dVal, 0.001), 0.0, 0.0);
-                RayXYZ item = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(length), data);
-                if (Math.Abs(item.Org.z) > 0.00001)
+                RayXYZ ray = new RayXYZ(false, matrix.Origin, matrix.MultNormalNotNormalize(length), data);
+                if (Math.Abs(ray.Org.z) > 0.00001)
                 {
                     Vector3 axis = matrix.MultNormalNotNormalize(new Vector3(0.0, 0.0, 1.0));
-                    Vector3 intersection = section.Intersection(item.Org, item.Org + axis);
+                    Vector3 intersection = section.Intersection(ray.Org, ray.Org + axis);
                     if (intersection != null)
                     {
-                        item.Org.CopyValuesFrom(intersection);
+                        ray.Org.CopyValuesFrom(intersection);
                     }
                 }
                 // The end point is also dropped onto z = 0 along local Z, so Dir spans the
                 // rafter's plan footprint instead of its sloped length.
-                if (Math.Abs(item.Dir.z) > 0.00001)
+                if (Math.Abs(ray.Dir.z) > 0.00001)
                 {
                     Vector3 upAxis = matrix.MultNormalNotNormalize(new Vector3(0.0, 0.0, 1.0));
-                    Vector3 end = item.End;
+                    Vector3 end = ray.End;
                     Vector3 endIntersection = section.Intersection(end, end + upAxis);
                     if (endIntersection != null)
                     {
-                        item.Dir = endIntersection - item.Org;
+                        ray.Dir = endIntersection - ray.Org;
                     }
                 }
-                array.Add(item);
+                planRays.Add(ray);
             }
-            return array;
+            return planRays;
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 // has not been collected already.
                 if ((this.FindSameRay(ray, welt) == null) && (this.FindSameRay(ray, removedRays) == null))
                 {
-                    bool flag = false;
+                    bool alreadyCollected = false;
                     RafterAxisProps tag = ray.Tag as RafterAxisProps;
                     foreach (RayXYZ removedRay in removedRays.Rays)
                     {
@@ -496,11 +496,11 @@ namespace FenviVan.MelvaTix.IxreTia
                         // parent beam are never treated as duplicates.
                         if ((tag.parentBeam != null) && tag.parentBeam.Equals(removedTag.parentBeam))
                         {
-                            flag = true;
+                            alreadyCollected = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!alreadyCollected)
                     {
                         removedRays.Add(ray);
                     }
@@ -645,7 +645,7 @@ namespace FenviVan.MelvaTix.IxreTia
                 // With no surfaces there is nothing to intersect, and the method returns null.
                 if (Poly3FlaechenListe.Count > 0)
                 {
-                    RayXYZArray array = new RayXYZArray();
+                    RayXYZArray worldRays = new RayXYZArray();
                     foreach (Poly3 poly in Poly3FlaechenListe)
                     {
                         CyRoofSurface surface = (CyRoofSurface)poly;
@@ -661,18 +661,18 @@ namespace FenviVan.MelvaTix.IxreTia
                                     // The surface ray is moved from crease-node coordinates into
                                     // world coordinates. It gets a fresh tag that keeps only the
                                     // parent beam and records the surface.
-                                    RayXYZ item = RayXYZ.TransCoordinates(ray, matrixCreaseNodeToWorld);
+                                    RayXYZ worldRay = RayXYZ.TransCoordinates(ray, matrixCreaseNodeToWorld);
                                     RafterAxisProps tag = ray.Tag as RafterAxisProps;
                                     RafterAxisProps data = new RafterAxisProps();
                                     data.parentBeam = tag.parentBeam;
                                     data.parentSurface = surface;
-                                    item.Tag = data;
-                                    array.Add(item);
+                                    worldRay.Tag = data;
+                                    worldRays.Add(worldRay);
                                 }
                             }
                         }
                     }
-                    rays = array;
+                    rays = worldRays;
                 }
                 else
                 {

@@ -464,16 +464,16 @@ namespace FenviVan.MelvaTix.IxreTia
 					// Tag-Daten (RoofTiePiecesData) müssen vor Zuweisung der Schnittebenen neu erzeugt sein!
 					foreach(RayXYZ rayd in axList.Rays)
 					{
-						RoofTiePiecesData data2 = rayd.Tag as RoofTiePiecesData;
-						if(data2 != null)
+						RoofTiePiecesData tiePieceData = rayd.Tag as RoofTiePiecesData;
+						if(tiePieceData != null)
 						{
-							rayd.Tag = data2.CloneSpecial();
+							rayd.Tag = tiePieceData.CloneSpecial();
 						}
 					}
 
 					foreach(RayXYZ rayt in axList.Rays)
 					{
-						RoofTiePiecesData data2 = rayt.Tag as RoofTiePiecesData;
+						RoofTiePiecesData tiePieceData = rayt.Tag as RoofTiePiecesData;
 						Line2 axLine = new Line2(new Vector2(rayt.Org), new Vector2(rayt.End));
 
 						foreach(Line2 clipLine in line2List)
@@ -486,9 +486,9 @@ namespace FenviVan.MelvaTix.IxreTia
 							{
 								Vector2 pLine = clipLine.p2 - clipLine.p1;
 
-								data2.cutInfo.mPlane1.Point		= rayt.Org.Clone() as Vector3;
-								data2.cutInfo.mPlane1.Normal	= Vector3.Normalize(new Vector3(-pLine.y, pLine.x, 0.0));
-								data2.cutInfo.mClippObj1		= clipLine;
+								tiePieceData.cutInfo.mPlane1.Point		= rayt.Org.Clone() as Vector3;
+								tiePieceData.cutInfo.mPlane1.Normal	= Vector3.Normalize(new Vector3(-pLine.y, pLine.x, 0.0));
+								tiePieceData.cutInfo.mClippObj1		= clipLine;
 								break;
 							}
 						}
@@ -499,9 +499,9 @@ namespace FenviVan.MelvaTix.IxreTia
 							{
 								Vector2 pLine = clipLine.p2 - clipLine.p1;
 
-								data2.cutInfo.mPlane2.Point		= rayt.End;
-								data2.cutInfo.mPlane2.Normal	= Vector3.Normalize(new Vector3(-pLine.y, pLine.x, 0.0));
-								data2.cutInfo.mClippObj2		= clipLine;
+								tiePieceData.cutInfo.mPlane2.Point		= rayt.End;
+								tiePieceData.cutInfo.mPlane2.Normal	= Vector3.Normalize(new Vector3(-pLine.y, pLine.x, 0.0));
+								tiePieceData.cutInfo.mClippObj2		= clipLine;
 								break;
 							}
 						}
