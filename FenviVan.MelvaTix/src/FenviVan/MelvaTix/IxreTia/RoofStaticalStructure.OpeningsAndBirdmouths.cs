@@ -241,12 +241,12 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void PlaceAllRafterBirdmouths(BaseObjectCollList fC)
+		private void PlaceAllRafterBirdmouths(BaseObjectCollList purlins)
 		{
 			try
 			{
 				BaseObjectCollList bol = new BaseObjectCollList();
-				foreach (BeamPurlin item in fC)
+				foreach (BeamPurlin item in purlins)
 				{
 					BeamPurlin dr = item;
 					NcAttribute ncAtr = dr.Bough.Attributes.Find("Purlin");
@@ -283,7 +283,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void PlaceHipValleyBirdmouths(AECNcNodeElement a, BaseObjectCollList bL, BaseObjectCollList bJ)
+		private void PlaceHipValleyBirdmouths(AECNcNodeElement beam, BaseObjectCollList purlins, BaseObjectCollList valleys)
 		{
 			try
 			{
@@ -296,10 +296,10 @@ namespace FenviVan.MelvaTix.IxreTia
 				List<Vector3> dirX = new List<Vector3>();
 				List<Vector3> dirZ = new List<Vector3>();
 				List<RayXYZ> inters = new List<RayXYZ>();
-				foreach (IBaseObject item in bL)
+				foreach (IBaseObject item in purlins)
 				{
 					BeamPurlin pur = (BeamPurlin)item;
-					if (TestCollisonOfTwoElements(a, pur))
+					if (TestCollisonOfTwoElements(beam, pur))
 					{
 						// The top page of the purlin gives its local axes; the ray tagged with the
 						// page is later used to tell which supports are still unused.
@@ -319,7 +319,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						BeamPurlin pur3 = null;
 						// Only nodes of this type may pair two supports into one birdmouth; all
 						// others get one birdmouth per colliding support.
-						if (a.Bough.Typ == 10019)
+						if (beam.Bough.Typ == 10019)
 						{
 							for (int j = 0; j < supports.Count; j++)
 							{
@@ -367,7 +367,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						}
 						if (pur2 != null)
 						{
-							bMEv.birdMouthElement = a;
+							bMEv.birdMouthElement = beam;
 							bMEv.supportingElement1 = pur2;
 							bMEv.supportingElement2 = pur3;
 							bMEv.withMarkingOnSupportingElement = true;
@@ -379,14 +379,14 @@ namespace FenviVan.MelvaTix.IxreTia
 				}
 				// Saw joints against adjoining valleys are placed only when a candidate list is
 				// given, which PlaceAllHipValleyBirdmouths does only for the birdmouth node type.
-				if (bJ != null)
+				if (valleys != null)
 				{
-					PlaceValleyJointSaw(a as BeamAngleValley, bJ, ref placeBM);
+					PlaceValleyJointSaw(beam as BeamAngleValley, valleys, ref placeBM);
 				}
 				// Elements that received joints are queued so their solids are rebuilt afterwards.
 				if (placeBM)
 				{
-					constuctAgainList.Add(a);
+					constuctAgainList.Add(beam);
 				}
 			}
 			catch (Exception err)
@@ -477,7 +477,7 @@ namespace FenviVan.MelvaTix.IxreTia
 		/// quietly when bV is null, its edge has type 7, no adjoining valley is found, or the
 		/// planes cannot be built.
 		/// </summary>
-		private void PlaceValleyJointSaw(BeamAngleValley bV, BaseObjectCollList bJ, ref bool bT)
+		private void PlaceValleyJointSaw(BeamAngleValley bV, BaseObjectCollList valleys, ref bool placed)
 		{
 			try
 			{
@@ -497,7 +497,7 @@ namespace FenviVan.MelvaTix.IxreTia
 						v2 = vs;
 					}
 					BeamAngleValley bV3 = null;
-					foreach (IBaseObject item in bJ)
+					foreach (IBaseObject item in valleys)
 					{
 						AECNcNodeElement a = (AECNcNodeElement)item;
 						BeamAngleValley bV2 = a as BeamAngleValley;
@@ -566,7 +566,7 @@ namespace FenviVan.MelvaTix.IxreTia
 			}
 		}
 
-		private void PlaceAllHipValleyBirdmouths(BaseObjectCollList fC)
+		private void PlaceAllHipValleyBirdmouths(BaseObjectCollList purlins)
 		{
 			try
 			{
@@ -596,7 +596,7 @@ namespace FenviVan.MelvaTix.IxreTia
 					AECNcNodeElement bM = (AECNcNodeElement)item;
 					if (!bM.IsManuel(ComponentManuelFlags.removed_CNC))
 					{
-						PlaceHipValleyBirdmouths(bM, fC, bCL);
+						PlaceHipValleyBirdmouths(bM, purlins, bCL);
 					}
 				}
 				foreach (IBaseObject item in bCL)
@@ -604,7 +604,7 @@ namespace FenviVan.MelvaTix.IxreTia
 					AECNcNodeElement bM = (AECNcNodeElement)item;
 					if (!bM.IsManuel(ComponentManuelFlags.removed_CNC))
 					{
-						PlaceHipValleyBirdmouths(bM, fC, null);
+						PlaceHipValleyBirdmouths(bM, purlins, null);
 					}
 				}
 			}
