@@ -68,8 +68,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         }
 
-		protected BRoofSectionText(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b)
-            : base(a, b)
+		protected BRoofSectionText(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
         { }
 
         /// <summary>

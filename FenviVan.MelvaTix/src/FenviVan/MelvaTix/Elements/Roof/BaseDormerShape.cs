@@ -38,7 +38,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
         }
 
-        protected BaseDormerShape(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)
+        protected BaseDormerShape(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
         }
 

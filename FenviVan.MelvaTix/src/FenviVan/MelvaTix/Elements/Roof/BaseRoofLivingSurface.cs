@@ -19,8 +19,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		protected BaseRoofLivingSurface(SerializationInfo a, StreamingContext b)
-			: base(a, b)
+		protected BaseRoofLivingSurface(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 

@@ -24,8 +24,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		protected BaseRoofOuterSurface(SerializationInfo a, StreamingContext b)
-			: base(a, b)
+		protected BaseRoofOuterSurface(SerializationInfo info, StreamingContext context)
+			: base(info, context)
 		{
 		}
 	}

@@ -84,7 +84,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		protected BaseRoofShapeEx(SerializationInfo a, StreamingContext b) : base(a, b)
+		protected BaseRoofShapeEx(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}
 
@@ -108,9 +108,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// are cleared first, so creases with no matching surface end up empty rather than stale.
 		/// Every item must be a BaseRoofCrease, or the cast throws.
 		/// </summary>
-		internal void AssignCladdingSurfacesToCreases(BaseObjectCollList a)
+		internal void AssignCladdingSurfacesToCreases(BaseObjectCollList creases)
 		{
-			foreach (IBaseObject item in a)
+			foreach (IBaseObject item in creases)
 			{
 				BaseRoofCrease baseRoofCrease = (BaseRoofCrease)item;
 				baseRoofCrease.yw.Clear();
@@ -122,7 +122,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			if (roofCladdingBottom != null)
 			{
 				Poly3List roofPolygons = roofCladdingBottom.GetRoofPolygons();
-				foreach (IBaseObject item in a)
+				foreach (IBaseObject item in creases)
 				{
 					BaseRoofCrease baseRoofCrease = (BaseRoofCrease)item;
 					foreach (Poly3 polygon in roofPolygons)
@@ -144,7 +144,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				return;
 			}
 			Poly3List topPolygons = roofCladdingTop.GetRoofPolygons();
-			foreach (IBaseObject item in a)
+			foreach (IBaseObject item in creases)
 			{
 				BaseRoofCrease baseRoofCrease = (BaseRoofCrease)item;
 				foreach (Poly3 polygon in topPolygons)

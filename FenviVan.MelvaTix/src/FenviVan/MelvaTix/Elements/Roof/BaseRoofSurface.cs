@@ -90,7 +90,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 			return true;	
 		}
 		
-		private void disposingVisible(object a, EventArgs b)
+		private void disposingVisible(object sender, EventArgs e)
 		{
 			
 			
@@ -238,16 +238,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>
 		/// Erstellt ein Polygon mit den von Gauben erstellten Öffnungen
 		/// </summary>
-		internal static Poly3Ex GetMainPoly(CyRoofSurface a)
+		internal static Poly3Ex GetMainPoly(CyRoofSurface surface)
 		{
-			if (a != null)
+			if (surface != null)
 			{
 				// Only dormer holes are carried over; window holes are left out of the main
 				// polygon.
-				Poly3Ex ret = new Poly3Ex(a.Clone() as Poly3);
-				if (a.Holes != null)
+				Poly3Ex ret = new Poly3Ex(surface.Clone() as Poly3);
+				if (surface.Holes != null)
 				{
-					foreach (Poly3 p in a.Holes)
+					foreach (Poly3 p in surface.Holes)
 					{
 						CyRoofSurface pr = p as CyRoofSurface;
 						if (pr != null)
@@ -275,15 +275,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <param name="insideParts">Die Teile, die innerhalb der Höhe bleiben</param>
 		/// <param name="outsideParts">Die Teile, die ausserhalb der Höhe sind und entfernt werden müssen.</param>
 		/// <returns>True wenn es geschnitten werden konnte. False im Fehlerfall.</returns>
-		private static bool TrimSurfaceAtHeight(double z, BaseRoofSurface me, CyRoofSurface a, Poly3ExList insideParts, Poly3ExList outsideParts)
+		private static bool TrimSurfaceAtHeight(double z, BaseRoofSurface me, CyRoofSurface surface, Poly3ExList insideParts, Poly3ExList outsideParts)
 		{
 			try
 			{
-				Plane sectionPlane = a.GetPolygonPlane();
+				Plane sectionPlane = surface.GetPolygonPlane();
 				PlanePN cutPlane_helper = new PlanePN(new Vector3(0,0,z),new Vector3(0,0,1));
 				// The line where the surface plane meets the horizontal plane at height z; it is
 				// null when the two planes are parallel, and the trim then fails.
-				RayXYZ lineIsec = RayXYZ.GetInterRay(new PlanePN(a.Points[0], sectionPlane.Normal), cutPlane_helper);
+				RayXYZ lineIsec = RayXYZ.GetInterRay(new PlanePN(surface.Points[0], sectionPlane.Normal), cutPlane_helper);
 				if (lineIsec == null)
 					return false;
 				
@@ -295,7 +295,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				
 				double mLambda = 0;
 				Vector3 rayNormal = Vector3.Normalize(lineIsec.Dir);
-				foreach (Vector3 p in a.Points)
+				foreach (Vector3 p in surface.Points)
 				{
 					// z abhängig
 					mLambda = RayXYZ.GetLambdaPlumb(lineIsec, p);
@@ -312,7 +312,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				// All inside
 				if (maxHAll < z+1e-5)
 				{
-					Poly3Ex t=GetMainPoly( a);
+					Poly3Ex t=GetMainPoly( surface);
 					if(t!=null && t.Contours.Count>0 && t.Contours[0].PointCount>2 && t.Contours[0].Area>nullP){
 						t.Tag=me;
 						insideParts.Add(t);
@@ -323,7 +323,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				// All outside
 				if (minHAll > z)
 				{
-					Poly3Ex t=GetMainPoly( a);
+					Poly3Ex t=GetMainPoly( surface);
 					if(t!=null && t.Contours.Count>0 && t.Contours[0].PointCount>2 && t.Contours[0].Area>nullP){
 						t.Tag=me;
 						outsideParts.Add(t);
@@ -355,7 +355,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				intArea.AddPoint(orgA+rayNormalDelt);
 				// The first rectangle lies on one side of the cut line; Difference removes it, and
 				// what is left goes to insideParts.
-				GetRidOfOtherWindows(insideParts,me,a,intArea);
+				GetRidOfOtherWindows(insideParts,me,surface,intArea);
 				
 				// The second rectangle reverses the direction and takes the other side; its
 				// remainder goes to outsideParts.
@@ -364,7 +364,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				intArea.AddPoint(orgA);
 				intArea.AddPoint(orgA-rayNormalDelt);
 				intArea.AddPoint(orgB-rayNormalDelt);
-				GetRidOfOtherWindows(outsideParts,me,a,intArea);
+				GetRidOfOtherWindows(outsideParts,me,surface,intArea);
 				return  true;
 			}
 			catch
@@ -375,23 +375,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// <summary>
 		/// Search in poly for a point on any edge
 		/// </summary>
-		/// <param name="a"></param>
-		/// <param name="b"></param>
-		private static bool GetOnEdge(Vector2 a, Poly2 b)
+		/// <param name="point"></param>
+		/// <param name="poly"></param>
+		private static bool GetOnEdge(Vector2 point, Poly2 poly)
 		{
 			// Check edge
-			for (int i=0;i<b.Points.Count;i++)
+			for (int i=0;i<poly.Points.Count;i++)
 			{
 				// The last point closes the ring by joining the first one.
-				if (i == b.Points.Count-1)
+				if (i == poly.Points.Count-1)
 				{
-					if (a.OnLineSegment(b.Points[i], b.Points[0]))
+					if (point.OnLineSegment(poly.Points[i], poly.Points[0]))
 					{
 						return true;
 					}
 				}
 				else
-				if (a.OnLineSegment(b.Points[i], b.Points[i+1]))
+				if (point.OnLineSegment(poly.Points[i], poly.Points[i+1]))
 				{
 					return true;
 				}

@@ -67,8 +67,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
         }
 
-		protected BaseRoofSurfacePlate(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b)
-            : base(a, b)
+		protected BaseRoofSurfacePlate(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
         { }
 
         public RoofSurfacePlateProperties SurfacePlateProperties
