@@ -34,17 +34,17 @@ namespace FenviVan.MelvaTix.IxreTia
 		#region Einschnürpfetten (TiePiece) Berechnung
 
 		/// <summary>
-		/// Builds the trimmer and packing pieces for one opening outline b in one tie-piece layer
-		/// and appends their axes to axList. b must carry RoofSectionBoundariesData in its Tag. Any
+		/// Builds the trimmer and packing pieces for one opening outline in one tie-piece layer
+		/// and appends their axes to axList. outline must carry RoofSectionBoundariesData in its Tag. Any
 		/// exception is logged and swallowed, so axList may be left partly filled.
 		/// </summary>
-		private void TiePieceTransformCoordinates(Matrix34 				childToGlobalParent, Poly3 b, int tiePieceIndex, RayXYZArray tiePieceAxList, ref RayXYZArray axList) 
+		private void TiePieceTransformCoordinates(Matrix34 				childToGlobalParent, Poly3 outline, int tiePieceIndex, RayXYZArray tiePieceAxList, ref RayXYZArray axList) 
 		{
 			try 
             {
                 Matrix34 globalParentToChild = Matrix34.Invert(childToGlobalParent);
 
-				RoofSectionBoundariesData	data = b.Tag as RoofSectionBoundariesData;
+				RoofSectionBoundariesData	data = outline.Tag as RoofSectionBoundariesData;
 
 				TimberReplacementProperties rp = null;
 				// When several TiePiece replacement properties are attached to the chimney, the
@@ -143,7 +143,7 @@ namespace FenviVan.MelvaTix.IxreTia
 				Vector2 pTrimmer		= new Vector2(trimmerWidth, trimmerHeight);
 				Vector2 pPack			= new Vector2(packWidth, packHeight);
 
-				BBox3	bbox3			= b.GetBBox();
+				BBox3	bbox3			= outline.GetBBox();
 
 				#region horizontale/vertikale Wechselzwischenstücke
 				

@@ -701,7 +701,7 @@ namespace FenviVan.MelvaTix.IxreTia
         }
       }
     }
-    private void SetJoinNcMarker_Plumb(eRefPageTyp refTyp, RayXYZ ray, int startIndex, RayXYZ rayOriginal, ref bool b)
+    private void SetJoinNcMarker_Plumb(eRefPageTyp refTyp, RayXYZ ray, int startIndex, RayXYZ rayOriginal, ref bool sawPlaced)
     {
       try
       {
@@ -725,10 +725,10 @@ namespace FenviVan.MelvaTix.IxreTia
           pt = ray.End + ray.Dir;
         }
 
-        // b is only ever set to true here, so it reports whether any saw was placed across several
+        // sawPlaced is only ever set to true here, so it reports whether any saw was placed across several
         // calls.
         if (CncSaws.CNC_PlaceSaw(nodeTyp, pt, pn, null, 0, false) != null)
-          b = true;
+          sawPlaced = true;
 
       }
       catch (Exception e)
@@ -736,7 +736,7 @@ namespace FenviVan.MelvaTix.IxreTia
         Logging.Log(this, e);
       }
     }
-    private void SetJoinNcMarker_CrossMarker(RayXYZ ray, int startIndex, CyRoofEdge edge, ref bool b)
+    private void SetJoinNcMarker_CrossMarker(RayXYZ ray, int startIndex, CyRoofEdge edge, ref bool sawPlaced)
     {
       try
       {
@@ -772,7 +772,7 @@ namespace FenviVan.MelvaTix.IxreTia
             return;
         }
         if (CncSaws.CNC_PlaceSaw(nodeTyp, pt, pn, null, 0, false) != null)
-          b = true;
+          sawPlaced = true;
 
       }
       catch (Exception e)

@@ -827,10 +827,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
         /// <summary>
         /// Makes the corner trim from two lines that meet at the corner. Each line is moved
         /// sideways by its own correction, and the quad spans from the true corner to the corner of
-        /// the two moved lines. The flag b sets which point is the start, and so which side the
+        /// the two moved lines. The flag startAtCorner sets which point is the start, and so which side the
         /// quad lies on. Lines that do not meet give an empty polygon, and nothing is trimmed.
         /// </summary>
-        private static Poly2 ClipQuad(Line2 line1, double correct1, Line2 line2, double correct2, double f, bool b)
+        private static Poly2 ClipQuad(Line2 line1, double correct1, Line2 line2, double correct2, double relWidth, bool startAtCorner)
         {
             try
             {
@@ -848,11 +848,11 @@ namespace FenviVan.MelvaTix.Elements.Roof
                 {
                     return new Poly2();
                 }
-                if (b)
+                if (startAtCorner)
                 {
-                    return ClipQuad(inter.Intersection2, inter2.Intersection2, f, 0.0);
+                    return ClipQuad(inter.Intersection2, inter2.Intersection2, relWidth, 0.0);
                 }
-                return ClipQuad(inter2.Intersection2, inter.Intersection2, f, 0.0);
+                return ClipQuad(inter2.Intersection2, inter.Intersection2, relWidth, 0.0);
             }
             catch
             {
