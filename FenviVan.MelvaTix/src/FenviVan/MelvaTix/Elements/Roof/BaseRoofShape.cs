@@ -955,11 +955,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 }
                 else if (surList.Count > 1) {
                     AECRoofSurface rt = null;
-                    double val = 1e100;
+                    double minLambda = 1e100;
                     for (int i = 0; i < surList.Count; i++) {
-                        if (lmbds[i].Value < val) {
-                            val = lmbds[i].Value;
-                            outInterPt = ray.Org + ray.Dir * val;
+                        if (lmbds[i].Value < minLambda) {
+                            minLambda = lmbds[i].Value;
+                            outInterPt = ray.Org + ray.Dir * minLambda;
                             rt = surList[i];
                         }
                     }
@@ -1008,11 +1008,11 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 }
                 else if (surList.Count > 1) {
                     AECRoofSurface rt = null;
-                    double val = 1e100;
+                    double minLambda = 1e100;
                     for (int i = 0; i < surList.Count; i++) {
-                        if (lmbds[i].Value < val) {
-                            val = lmbds[i].Value;
-                            outInterPt = ray.Org + ray.Dir * val;
+                        if (lmbds[i].Value < minLambda) {
+                            minLambda = lmbds[i].Value;
+                            outInterPt = ray.Org + ray.Dir * minLambda;
                             Poly3W poly = surList[i] as Poly3W;
                             rt = (poly.Tag as AECRoofSurface);
                         }
@@ -1060,9 +1060,9 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 BStory story = AECManager.GetStoryFromFoil(doc, foil);
 
                 BaseRoofShape newRoof = new BaseRoofShape(doc, story, roofPoly, defaultProperties);
-                bool flag = (DialogResult.OK == newRoof.ShowDialog(Application.MDIWindow));
+                bool accepted = (DialogResult.OK == newRoof.ShowDialog(Application.MDIWindow));
 
-                if (flag) {
+                if (accepted) {
                     appActivated = doc.DisableAllViewMans(ViewManEnableToggleFlags.eExcludeBarScaled);
                     Document.Remove(this);
 
@@ -1127,10 +1127,10 @@ namespace FenviVan.MelvaTix.Elements.Roof {
                 // section's i-th crease element.
                 for (int i = 0; i < sectionData.RoofCreases.Count; i++) {
                     Crease cr = sectionData.RoofCreases[i] as Crease;
-                    BaseRoofCrease obj = bosl[i] as BaseRoofCrease;
+                    BaseRoofCrease creaseElement = bosl[i] as BaseRoofCrease;
 
-                    if (cr != null && obj != null) {
-                        cr.BaseObjectReference = obj.ObjectGuid;
+                    if (cr != null && creaseElement != null) {
+                        cr.BaseObjectReference = creaseElement.ObjectGuid;
                     }
                 }
             }
@@ -1145,31 +1145,31 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         /// guids. Dormer sections are searched recursively the same way.
         /// </summary>
         private static void MapSectionGuids(AECElement tree, Section secData1, Section secData2, AECElement clonedTree) {
-            BaseObjectCollList list1 = tree.FindChildren(typeof(BaseRoofSection), false);
-            BaseObjectCollList list2 = clonedTree.FindChildren(typeof(BaseRoofSection), false);
+            BaseObjectCollList sections = tree.FindChildren(typeof(BaseRoofSection), false);
+            BaseObjectCollList clonedSections = clonedTree.FindChildren(typeof(BaseRoofSection), false);
 
-            // list2 must have at least as many entries as list1. This method has no catch, so a
+            // clonedSections must have at least as many entries as sections. This method has no catch, so a
             // shorter clone throws to the caller.
-            for (int i = 0; i < list1.Count; i++) {
-                BaseRoofSection section1 = list1[i] as BaseRoofSection;
-                BaseRoofSection section2 = list2[i] as BaseRoofSection;
+            for (int i = 0; i < sections.Count; i++) {
+                BaseRoofSection section = sections[i] as BaseRoofSection;
+                BaseRoofSection clonedSection = clonedSections[i] as BaseRoofSection;
 
-                if (section1 != null && section2 != null) {
+                if (section != null && clonedSection != null) {
                     // Checking secData1 before secData2 lets both be remapped in one pass, even when both refer
                     // to the same section.
-                    if (secData1 != null && secData1.BaseObjectReference == section1.ObjectGuid) {
-                        secData1.BaseObjectReference = section2.ObjectGuid;
-                        AssignCreaseGuids(section2, secData1);
+                    if (secData1 != null && secData1.BaseObjectReference == section.ObjectGuid) {
+                        secData1.BaseObjectReference = clonedSection.ObjectGuid;
+                        AssignCreaseGuids(clonedSection, secData1);
                     }
 
-                    if (secData2 != null && secData2.BaseObjectReference == section1.ObjectGuid) {
-                        secData2.BaseObjectReference = section2.ObjectGuid;
-                        AssignCreaseGuids(section2, secData2);
+                    if (secData2 != null && secData2.BaseObjectReference == section.ObjectGuid) {
+                        secData2.BaseObjectReference = clonedSection.ObjectGuid;
+                        AssignCreaseGuids(clonedSection, secData2);
                     }
 
 
-                    BaseObjectCollList col1 = section1.FindChildren(typeof(BaseDormerShape), false);
-                    BaseObjectCollList col2 = section2.FindChildren(typeof(BaseDormerShape), false);
+                    BaseObjectCollList col1 = section.FindChildren(typeof(BaseDormerShape), false);
+                    BaseObjectCollList col2 = clonedSection.FindChildren(typeof(BaseDormerShape), false);
                     for (int n = 0; n < col1.Count; n++) {
                         AECElement e1 = col1[n] as AECElement;
                         AECElement e2 = col2[n] as AECElement;
@@ -1334,14 +1334,14 @@ namespace FenviVan.MelvaTix.Elements.Roof {
         {
             // Dormers are paired by position in the depth-first child lists of both roofs. A
             // mismatch throws for that dormer only and is logged.
-            BaseObjectCollList list1 = target.FindChildren(typeof(BaseDormerShape), true);
-            BaseObjectCollList list2 = FindChildren(typeof(BaseDormerShape), true);
-            for (int i = 0; i < list2.Count; i++)
+            BaseObjectCollList targetDormers = target.FindChildren(typeof(BaseDormerShape), true);
+            BaseObjectCollList dormers = FindChildren(typeof(BaseDormerShape), true);
+            for (int i = 0; i < dormers.Count; i++)
             {
                 try
                 {
-                    BaseDormerShape dormer = list2[i] as BaseDormerShape;
-                    (list1[i] as BaseDormerShape).CopyDormerDataFrom(dormer);
+                    BaseDormerShape dormer = dormers[i] as BaseDormerShape;
+                    (targetDormers[i] as BaseDormerShape).CopyDormerDataFrom(dormer);
                 }
                 catch (Exception e)
                 {
