@@ -275,9 +275,9 @@ namespace FenviVan.MelvaTix.IxreTia
 						{
 							// Each hole is stored as the part of the clipped polygon that lies
 							// inside that hole.
-							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
+							Poly2List holeParts = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
 
-							if (temp2 == null || temp2.Count == 0)
+							if (holeParts == null || holeParts.Count == 0)
 							{
 								n++;
 								continue;
@@ -285,7 +285,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 							CyRoofSurface hdp = new CyRoofSurface();
 
-							foreach (Poly2 p2 in temp2)
+							foreach (Poly2 p2 in holeParts)
 							{
 								foreach (Vector2 v in p2.Points)
 								{
@@ -391,9 +391,9 @@ namespace FenviVan.MelvaTix.IxreTia
 						int n = 0;
 						foreach (Poly2 hole in holePolyList)
 						{
-							Poly2List temp2 = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
+							Poly2List holeParts = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, temp, hole);
 
-							if (temp2 == null || temp2.Count == 0)
+							if (holeParts == null || holeParts.Count == 0)
 							{
 								n++;
 								continue;
@@ -401,7 +401,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 							CyRoofSurface hdp = new CyRoofSurface();
 
-							foreach (Poly2 p2 in temp2)
+							foreach (Poly2 p2 in holeParts)
 							{
 								foreach (Vector2 v in p2.Points)
 								{
@@ -481,12 +481,12 @@ namespace FenviVan.MelvaTix.IxreTia
 							{
 								// Assumes every roof polygon is a CyRoofSurface; any other type
 								// throws, and the method returns null.
-								CyRoofSurface ebene2 = (CyRoofSurface)ebene;
+								CyRoofSurface surface = (CyRoofSurface)ebene;
 								// This can return null, which DeletePolysWithLessPointsThan3
 								// tolerates; the null entry is still added to the result.
-								Poly3List temp2 = CreateLivingAreaListFinish(outline, ebene2);
-								DeletePolysWithLessPointsThan3(temp2);
-								c.Add(temp2);
+								Poly3List livingAreas = CreateLivingAreaListFinish(outline, surface);
+								DeletePolysWithLessPointsThan3(livingAreas);
+								c.Add(livingAreas);
 							}
 							return c;
 						}

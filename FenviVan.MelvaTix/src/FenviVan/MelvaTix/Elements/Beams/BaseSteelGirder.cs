@@ -129,7 +129,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 		/// </summary>
 		protected override void OnBaseObjectNotification(BaseObjectEventArgs eventArgs) {
 
-			bool flag = false;
+			bool disabled = false;
 
 			try {
 				// IMPORTANT! use AECElement's implementation first
@@ -156,7 +156,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 						case BaseObjectEventDescription.MovedHandleOnly:
 
 							//Disable ViewMen - Refresh
-							flag = Document.DisableAllViewMans(ViewManEnableToggleFlags.Update);
+							disabled = Document.DisableAllViewMans(ViewManEnableToggleFlags.Update);
 
 							foreach (AECElement element in iJoint.GetJointedElements()) {
 								if (iJoint.OnClipElement(element)) {
@@ -170,7 +170,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
 				return;
 			}
 			catch { return; }
-			finally { if (flag) Document.EnableAllViewMans(true); }
+			finally { if (disabled) Document.EnableAllViewMans(true); }
 		}
 		#endregion
 

@@ -146,9 +146,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
             try
             {
                 int
-                    status5 = 0;
-                FlagSet.SetFlag(ref status5, (int)flag);
-                this.DivideProperties.ManuelStatus = status5;
+                    status = 0;
+                FlagSet.SetFlag(ref status, (int)flag);
+                this.DivideProperties.ManuelStatus = status;
             }
             catch
             {
@@ -168,19 +168,19 @@ namespace FenviVan.MelvaTix.Elements.Beams
             try
             {
                 AECElement
-                    element1 = this.Parent as AECElement;
-                if(element1 != null  && !element1.Children.Contains(this))
+                    parentElement = this.Parent as AECElement;
+                if(parentElement != null  && !parentElement.Children.Contains(this))
                 {
-                    element1.AddChildElement(this, false);
+                    parentElement.AddChildElement(this, false);
                 }
                 if (!FlagSet.AnyFlagsSet(this.DivideProperties.ManuelStatus, (int)ComponentManuelFlags.IsManual))
                 {
                     // All children are dropped before the new beams are added, so repeated
                     // rebuilds never pile up duplicate beams.
                     this.RemoveChildren();
-                    foreach (IAECElement element2 in this.GetBeams())
+                    foreach (IAECElement beam in this.GetBeams())
                     {
-                        AECElement element = element2 as AECElement;
+                        AECElement element = beam as AECElement;
                         this.AddChildElement(element, false);
                     }
                 }

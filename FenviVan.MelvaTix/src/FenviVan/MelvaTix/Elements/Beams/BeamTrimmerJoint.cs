@@ -260,9 +260,9 @@ namespace FenviVan.MelvaTix.Elements.Beams
       }
       else
       {
-        int val = prop.ManuelStatus;
-        FlagSet.RemoveFlag(ref val, (int)ComponentManuelFlags.geometrical);
-        prop.ManuelStatus = val;
+        int status = prop.ManuelStatus;
+        FlagSet.RemoveFlag(ref status, (int)ComponentManuelFlags.geometrical);
+        prop.ManuelStatus = status;
       }
     }
 

@@ -186,9 +186,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>Adds a wind zone to the crease's children.</summary>
-		public virtual void AddChildElement(RoofWindZoneElement roofWindZoneElement2, bool onlyParent)
+		public virtual void AddChildElement(RoofWindZoneElement zone, bool onlyParent)
 		{
-			base.AddChildElement(roofWindZoneElement2, onlyParent);
+			base.AddChildElement(zone, onlyParent);
 		}
 
 		/// <summary>The roof surfaces that hang under this crease (with searchRec, also those further down).</summary>

@@ -203,9 +203,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
                   roofRef.Parent = null;
                   RemoveChildElement(roofRef, false);
                 }
-                bool flag = InitializeUpdate();
+                bool initializeResult = InitializeUpdate();
                 RemoveTreeFromDocument(TreeArgs.defaultTreeArgs);
-                FinalizeUpdate(flag);
+                FinalizeUpdate(initializeResult);
               }
             }
             break;

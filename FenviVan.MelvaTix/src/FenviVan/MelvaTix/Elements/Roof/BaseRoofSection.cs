@@ -31,10 +31,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		{
 		}
 
-		public BaseRoofSection(Document document, RoofSection section1)
+		public BaseRoofSection(Document document, RoofSection section)
 			: base(document)
 		{
-			SectionProperties = new RoofSectionProperties { Data = (Section)section1 };
+			SectionProperties = new RoofSectionProperties { Data = (Section)section };
 		}
 
 		/// <summary>
@@ -64,15 +64,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// Fills the section data handed in (a copy of this section's where none is) from this section: its type and, where
 		/// the section has crease elements, their data in their order.
 		/// </summary>
-		public virtual void CreateAndFillSectionData(ref Section section2)
+		public virtual void CreateAndFillSectionData(ref Section sectionData)
 		{
 			Section own = SectionProperties.Data;
-			if (section2 == null)
-				section2 = new Section(own);
-			section2.Type = own.Type;
+			if (sectionData == null)
+				sectionData = new Section(own);
+			sectionData.Type = own.Type;
 			List<RoofCrease> creases = FindChildren(typeof(BaseRoofCrease), false).Cast<BaseRoofCrease>().Select(c => (RoofCrease)c.CreaseProperties.Data).ToList();
 			if (creases.Count > 0)
-				section2.RoofCreases = creases;
+				sectionData.RoofCreases = creases;
 		}
 
 		/// <summary>Adds a crease element for the crease data to the section; the data refers to it by its guid.</summary>

@@ -63,16 +63,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// </summary>
 		public virtual bool SetTransparent(RoofSection section)
 		{
-			Section val = section as Section;
+			Section sectionData = section as Section;
 			bool found = false;
 			foreach (IBaseObject item in FindChildren(typeof(BaseRoofSection), true))
 			{
 				BaseRoofSection roofSection = (BaseRoofSection)item;
-				bool flag = val != null && roofSection.ObjectGuid == val.BaseObjectReference;
-				found |= flag;
+				bool inSection = sectionData != null && roofSection.ObjectGuid == sectionData.BaseObjectReference;
+				found |= inSection;
 				Brivelin.CyVisu.Public.ISceneNode node = roofSection.GetVisualizationObject();
 				if (node != null)
-					node.Transparent = flag;
+					node.Transparent = inSection;
 			}
 			return found;
 		}
@@ -122,10 +122,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		}
 
 		/// <summary>Points the clone's section data at the clone's own sections (their new guids), paired by index with the source's.</summary>
-		public static void SetNewGuids(BaseDormerShape shape1, BaseDormerShape baseDormerShape)
+		public static void SetNewGuids(BaseDormerShape clone, BaseDormerShape source)
 		{
-			if (shape1 != null)
-				RestoreSectionReferences(shape1, baseDormerShape);
+			if (clone != null)
+				RestoreSectionReferences(clone, source);
 		}
 
 		/// <summary>The element if it is this roof or one of its ancestors; null otherwise.</summary>
@@ -204,9 +204,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		public virtual List<Brivelin.CySolid.Solid> TempChimneyClippSolidList { get; set; }
 
 		/// <summary>Makes sure the roof refers to the chimney again.</summary>
-		public virtual void ReAttachReferenceTo(BaseChimney item3)
+		public virtual void ReAttachReferenceTo(BaseChimney chimney)
 		{
-			AddReferenceTo(item3);
+			AddReferenceTo(chimney);
 		}
 
 		public virtual bool WithRoofStructure { get; set; }

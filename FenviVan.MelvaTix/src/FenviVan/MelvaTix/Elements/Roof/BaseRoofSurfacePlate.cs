@@ -253,8 +253,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
             // ConstructSolidGeometry disposes it explicitly.
             if (visualizationObject == null && Solids != null)
 			{
-				IGroupNode obj = SceneManager.CreateGroupNode();
-				((ISceneNode)obj).GUID = base.ObjectGuid;
+				IGroupNode groupNode = SceneManager.CreateGroupNode();
+				((ISceneNode)groupNode).GUID = base.ObjectGuid;
 
 				foreach (Solid solid in solids)
 				{
@@ -269,13 +269,13 @@ namespace FenviVan.MelvaTix.Elements.Roof
                         solidGroup.Material.Transparency = 0.0;
 					}
 
-                    obj.AddChild(solidGroup);
+                    groupNode.AddChild(solidGroup);
 				}
 
-                visualizationObject = obj;
+                visualizationObject = groupNode;
                 
-                obj.Selectable = true;
-                obj.LockDispose = true;
+                groupNode.Selectable = true;
+                groupNode.LockDispose = true;
 			}
 
             return visualizationObject;

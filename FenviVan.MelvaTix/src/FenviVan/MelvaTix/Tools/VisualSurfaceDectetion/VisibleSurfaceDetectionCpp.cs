@@ -444,11 +444,11 @@ namespace FenviVan.MelvaTix.Tools.VisualSurfaceDectetion
                                     Poly3Ex headPoly = new Poly3Ex(visPoin);
                                     foreach (Poly3 jp in jointList)
                                     {
-                                        Poly3List list1 = new Poly3List();
-                                        list1.Add(visPoin);
-                                        Poly3List list2 = new Poly3List();
-                                        list2.Add(jp);
-                                        Poly3List isects = Poly3W.Intersection(list1, list2);
+                                        Poly3List visiblePolys = new Poly3List();
+                                        visiblePolys.Add(visPoin);
+                                        Poly3List jointPolys = new Poly3List();
+                                        jointPolys.Add(jp);
+                                        Poly3List isects = Poly3W.Intersection(visiblePolys, jointPolys);
                                         // jp becomes a hole only when it lies wholly inside this
                                         // visible piece, that is, when the intersection has jp's
                                         // full area.
