@@ -210,9 +210,9 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override int AddChildElement(IAECElement childElement, bool undoRedo)
         {
-            int num = base.AddChildElement(childElement, undoRedo);
+            int index = base.AddChildElement(childElement, undoRedo);
             BaseRoofShape.OnInsert(childElement, this);
-            return num;
+            return index;
         }
 
         public override bool IsMutableBy(Modifications modification)
@@ -294,22 +294,22 @@ namespace FenviVan.MelvaTix.Elements.Roof
             // The types and recursive arguments are ignored: all children are always cloned
             // recursively. New guids are then handed out, and the section's wall guids are
             // redirected to the cloned walls.
-            BaseDormerShape shape1 = base.CloneWithChildren(null, true, recursiveStop, guidsBeOver) as BaseDormerShape;
-            BaseRoofShape.SetNewGuids(shape1, this);
-            if (shape1 != null)
+            BaseDormerShape clone = base.CloneWithChildren(null, true, recursiveStop, guidsBeOver) as BaseDormerShape;
+            BaseRoofShape.SetNewGuids(clone, this);
+            if (clone != null)
             {
-                shape1.RefreshSectionReferences(this);
+                clone.RefreshSectionReferences(this);
             }
-            return shape1;
+            return clone;
         }
 
         public BaseRoofSection FindRoofSection(Guid sectionReference)
         {
-            foreach (BaseRoofSection section1 in base.FindChildren(typeof (BaseRoofSection), false))
+            foreach (BaseRoofSection section in base.FindChildren(typeof (BaseRoofSection), false))
             {
-                if ((section1 as BaseRoofSection).ObjectGuid == sectionReference)
+                if ((section as BaseRoofSection).ObjectGuid == sectionReference)
                 {
-                    return section1;
+                    return section;
                 }
             }
             return null;
@@ -317,10 +317,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public BaseRoofSection GetRoofSection(int index)
         {
-            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
-            if ((index >= 0) && (index < list1.Count))
+            BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
+            if ((index >= 0) && (index < sections.Count))
             {
-                return (list1[index] as BaseRoofSection);
+                return (sections[index] as BaseRoofSection);
             }
             return null;
         }
@@ -329,23 +329,23 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofCrease), true, null);
-                double num1 = base.GetLevelZ();
-                foreach (BaseRoofCrease crease1 in list1)
+                BaseObjectCollList creases = base.FindChildren(typeof (BaseRoofCrease), true, null);
+                double levelZ = base.GetLevelZ();
+                foreach (BaseRoofCrease crease in creases)
                 {
-                    BaseRoofSurface surface1 = crease1.IsPosInside(pos);
-                    if (surface1 != null)
+                    BaseRoofSurface surface = crease.IsPosInside(pos);
+                    if (surface != null)
                     {
-                        Plane plane1 = (surface1.RoofSurface).GetPolygonPlane();
+                        Plane plane = (surface.RoofSurface).GetPolygonPlane();
                         // A vertical surface plane gives no height, so pos.z is kept. The level is
                         // then added, so the result is an absolute height. Note that pos is
                         // changed only in this copy.
-                        if (!Util.NearZero(plane1.Normal.z))
+                        if (!Util.NearZero(plane.Normal.z))
                         {
-                            pos.z = plane1.GetZHeightAt(pos.x, pos.y);
+                            pos.z = plane.GetZHeightAt(pos.x, pos.y);
                         }
-                        pos.z += num1;
-                        return crease1.CreaseProperties.Data;
+                        pos.z += levelZ;
+                        return crease.CreaseProperties.Data;
                     }
                 }
                 return null;
@@ -361,10 +361,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-                if (properties1 != null)
+                DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+                if (dormerProps != null)
                 {
-                    properties1.ClearBuffer();
+                    dormerProps.ClearBuffer();
                 }
                 BaseRoofShape.SetRoofPropertyHandles(this);
             }
@@ -400,10 +400,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         private BaseLayoutProperties GetLayoutFromWallProperty(Guid wallGuid)
         {
-            BaseWall wall1 = base.FindChildren(typeof (BaseWall), false).GetByKey(wallGuid) as BaseWall;
-            if (wall1 != null)
+            BaseWall wall = base.FindChildren(typeof (BaseWall), false).GetByKey(wallGuid) as BaseWall;
+            if (wall != null)
             {
-                return wall1.LayoutProps;
+                return wall.LayoutProps;
             }
             return null;
         }
@@ -412,12 +412,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             get
             {
-                BaseWallProperties properties1 = base.FrontWallProps;
-                if (properties1 == null)
+                BaseWallProperties wallProps = base.FrontWallProps;
+                if (wallProps == null)
                 {
-                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.FRONT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                    wallProps = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.FRONT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
                 }
-                return properties1;
+                return wallProps;
             }
         }
 
@@ -425,12 +425,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             get
             {
-                BaseWallProperties properties1 = base.LeftWallProps;
-                if (properties1 == null)
+                BaseWallProperties wallProps = base.LeftWallProps;
+                if (wallProps == null)
                 {
-                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.LEFT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                    wallProps = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.LEFT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
                 }
-                return properties1;
+                return wallProps;
             }
         }
 
@@ -438,12 +438,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             get
             {
-                BaseWallProperties properties1 = base.RightWallProps;
-                if (properties1 == null)
+                BaseWallProperties wallProps = base.RightWallProps;
+                if (wallProps == null)
                 {
-                    properties1 = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.RIGHT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
+                    wallProps = Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.RIGHT), typeof(Brivelin.CyAEC.Elements.Wall.BaseWallProperties)) as Brivelin.CyAEC.Elements.Wall.BaseWallProperties;
                 }
-                return properties1;
+                return wallProps;
             }
         }
 
@@ -453,10 +453,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
             {
                 try
                 {
-                    BaseLayoutProperties wall2 = base.FrontWallLayoutProps;
-                    if (wall2 != null)
+                    BaseLayoutProperties layoutProps = base.FrontWallLayoutProps;
+                    if (layoutProps != null)
                     {
-                        return wall2;
+                        return layoutProps;
                     }
                     
                     // Order of lookup: the layout stored on the dormer, then the layout of the
@@ -482,10 +482,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
             {
                 try
                 {
-                    BaseLayoutProperties wall2 = base.LeftWallLayoutProps;
-                    if (wall2 != null)
+                    BaseLayoutProperties layoutProps = base.LeftWallLayoutProps;
+                    if (layoutProps != null)
                     {
-                        return wall2;
+                        return layoutProps;
                     }
                     return this.GetLayoutFromWallProperty(this.DormerProperties.SecLeft.WallInfo.WallGuid) 
                         ?? Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.LEFT), typeof(BaseLayoutProperties)) as BaseLayoutProperties;
@@ -507,10 +507,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
             {
                 try
                 {
-                    BaseLayoutProperties wall2 = base.RightWallLayoutProps;
-                    if (wall2 != null)
+                    BaseLayoutProperties layoutProps = base.RightWallLayoutProps;
+                    if (layoutProps != null)
                     {
-                        return wall2;
+                        return layoutProps;
                     }
                     return this.GetLayoutFromWallProperty(this.DormerProperties.SecRight.WallInfo.WallGuid) 
                         ?? Application.BaseProps.FindBaseProperties(typeof(BaseDormerShape), BaseDormer.WallSubType(WallLocation.RIGHT), typeof(BaseLayoutProperties)) as BaseLayoutProperties;
@@ -530,16 +530,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                foreach (RoofSection section1 in sections)
+                foreach (RoofSection sectionData in sections)
                 {
                     // Sections whose reference edge is shorter than 0.0001 are skipped, as they
                     // have no usable direction.
-                    if (section1.ReferenceEdge.Length > 0.0001)
+                    if (sectionData.ReferenceEdge.Length > 0.0001)
                     {
-                        section1.SetParents();
-                        BaseRoofSection section2 = new BaseRoofSection(this.Document, section1);
-                        this.AddChildElement(section2, false);
-                        section2.ChangeSectionShapeStructure(section2.SectionProperties.Data);
+                        sectionData.SetParents();
+                        BaseRoofSection sectionElement = new BaseRoofSection(this.Document, sectionData);
+                        this.AddChildElement(sectionElement, false);
+                        sectionElement.ChangeSectionShapeStructure(sectionElement.SectionProperties.Data);
                     }
                 }
                 // Template data is cleared once the child sections exist, so the structure is not
@@ -566,39 +566,39 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override void CopyValuesToCyRoof(CyRoofSection parentSection, CyRoofStyle destination, int dormerIndex)
         {
-            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
-            if (list1.Count < 1)
+            BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
+            if (sections.Count < 1)
             {
                 Trace.WriteLine("CopyValuesToCyRoof : Cursoring");
                 base.CopyValuesToCyRoof(parentSection, destination, dormerIndex);
             }
             else
             {
-                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-                if (properties1 != null)
+                DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+                if (dormerProps != null)
                 {
                     try
                     {
                         // Drops the cached derived data so that the copy below works from the
                         // current section values.
-                        properties1.ClearBuffer();
+                        dormerProps.ClearBuffer();
                         // Reads indexes 0 to 2 without a count check, so a dormer with only one or
                         // two sections throws. The catch below logs it, and
                         // base.CopyValuesToCyRoof still runs afterwards.
-                        for (int num1 = 0; num1 < 3; num1++)
+                        for (int i = 0; i < 3; i++)
                         {
-                            BaseRoofSection section1 = list1[num1] as BaseRoofSection;
-                            if (section1 != null)
+                            BaseRoofSection sectionElement = sections[i] as BaseRoofSection;
+                            if (sectionElement != null)
                             {
-                                IxreTia.Section section2 = section1.SectionProperties.Data;
-                                section1.CreateAndFillSectionData(ref section2);
+                                IxreTia.Section sectionData = sectionElement.SectionProperties.Data;
+                                sectionElement.CreateAndFillSectionData(ref sectionData);
                                 // Stamps each section and crease with its element's guid.
                                 // FindRoofSection and the window placement later find the tree
                                 // element again from this reference.
-                                section2.BaseObjectReference = section1.ObjectGuid;
-                                foreach (BaseRoofCrease crease1 in section1.FindChildren(typeof(BaseRoofCrease), false))
+                                sectionData.BaseObjectReference = sectionElement.ObjectGuid;
+                                foreach (BaseRoofCrease crease in sectionElement.FindChildren(typeof(BaseRoofCrease), false))
                                 {
-                                    crease1.CreaseProperties.Data.BaseObjectReference = crease1.ObjectGuid;
+                                    crease.CreaseProperties.Data.BaseObjectReference = crease.ObjectGuid;
                                 }
                             }
                         }
@@ -618,32 +618,32 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override AECElement GetSectionElement(RoofSection parentSection)
         {
-            IxreTia.Section section1 = parentSection as IxreTia.Section;
-            if (section1 == null)
+            IxreTia.Section sectionData = parentSection as IxreTia.Section;
+            if (sectionData == null)
             {
                 return null;
             }
-            BaseRoofShape shape1 = section1.ParentObject as BaseRoofShape;
-            if (shape1 == null)
+            BaseRoofShape roofShape = sectionData.ParentObject as BaseRoofShape;
+            if (roofShape == null)
             {
                 return null;
             }
             // Setting ParentSection here is a side effect, even when no element is found.
-            this.ParentSection = section1;
-            return shape1.FindRoofSection(section1.BaseObjectReference);
+            this.ParentSection = sectionData;
+            return roofShape.FindRoofSection(sectionData.BaseObjectReference);
         }
 
         public override bool InsertIntoRoof(AECElement roofSection)
         {
             try
             {
-                BaseRoofSection section1 = roofSection as BaseRoofSection;
-                if (section1 == null)
+                BaseRoofSection sectionElement = roofSection as BaseRoofSection;
+                if (sectionElement == null)
                 {
                     return false;
                 }
-                BaseRoofShape shape1 = section1.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
-                if (shape1 == null)
+                BaseRoofShape roofShape = sectionElement.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if (roofShape == null)
                 {
                     return false;
                 }
@@ -651,15 +651,15 @@ namespace FenviVan.MelvaTix.Elements.Roof
                 // If this dormer is already a child of the section, the roof is only recomputed.
                 // Otherwise it is added, the surfaces are rebuilt, and the walls are placed on the
                 // roof's foil.
-                if (section1.FindChildren(typeof(BaseDormerShape), false).Contains(this))
+                if (sectionElement.FindChildren(typeof(BaseDormerShape), false).Contains(this))
                 {
-                    shape1.CopyValuesTo(shape1.Roof);
-                    return shape1.Roof.ComputeRoof();
+                    roofShape.CopyValuesTo(roofShape.Roof);
+                    return roofShape.Roof.ComputeRoof();
                 }
-                section1.AddChildElement(this, false);
-                if (shape1.RebuildSurfaces(true))
+                sectionElement.AddChildElement(this, false);
+                if (roofShape.RebuildSurfaces(true))
                 {
-                    this.PlaceWalls(shape1.Foil, false);
+                    this.PlaceWalls(roofShape.Foil, false);
                     return true;
                 }
                 return false;
@@ -673,40 +673,40 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public override bool InsertIntoRoof(RoofSection parentSection, bool addChild)
         {
-            bool flag1 = false;
+            bool disabled = false;
             try
             {
                 // View updates stay off during the insert. They are turned back on in the finally
                 // block only when this call turned them off.
-                flag1 = this.Document.DisableAllViewMans(ViewManEnableToggleFlags.UPDATE_UNDO);
-                IxreTia.Section section1 = parentSection as IxreTia.Section;
-                if (section1 == null)
+                disabled = this.Document.DisableAllViewMans(ViewManEnableToggleFlags.UPDATE_UNDO);
+                IxreTia.Section sectionData = parentSection as IxreTia.Section;
+                if (sectionData == null)
                 {
                     return false;
                 }
-                BaseRoofShape shape1 = section1.ParentObject as BaseRoofShape;
-                if (shape1 == null)
+                BaseRoofShape roofShape = sectionData.ParentObject as BaseRoofShape;
+                if (roofShape == null)
                 {
                     return false;
                 }
                 // An undo entry for the whole roof shape is recorded before the roof is changed.
-                TreeUndoEntry entry1 = new TreeUndoEntry(this.Document, UndoManager.UndoType.TRANSFORMATION, FenviVan.MelvaTix.ResourceHelper.GetString("strInsertDormer"));
-                entry1.AddUndoElement(shape1);
-                entry1.CloseEntry();
-                this.ParentSection = section1;
-                BaseRoofSection section2 = shape1.FindRoofSection(section1.BaseObjectReference);
-                if (section2 == null)
+                TreeUndoEntry undoEntry = new TreeUndoEntry(this.Document, UndoManager.UndoType.TRANSFORMATION, FenviVan.MelvaTix.ResourceHelper.GetString("strInsertDormer"));
+                undoEntry.AddUndoElement(roofShape);
+                undoEntry.CloseEntry();
+                this.ParentSection = sectionData;
+                BaseRoofSection sectionElement = roofShape.FindRoofSection(sectionData.BaseObjectReference);
+                if (sectionElement == null)
                 {
                     return false;
                 }
                 this.SetSectionCoordinates(this.FindParent(typeof(BaseRoofSection)) as BaseRoofSection);
-                if (section2.FindChildren(typeof(BaseDormerShape), false).Contains(this))
+                if (sectionElement.FindChildren(typeof(BaseDormerShape), false).Contains(this))
                 {
-                    shape1.CopyValuesTo(shape1.Roof);
-                    return shape1.Roof.ComputeRoof();
+                    roofShape.CopyValuesTo(roofShape.Roof);
+                    return roofShape.Roof.ComputeRoof();
                 }
-                section2.AddChildElement(this, false);
-                return shape1.RebuildSurfaces(true);
+                sectionElement.AddChildElement(this, false);
+                return roofShape.RebuildSurfaces(true);
             }
             catch (Exception exception1)
             {
@@ -715,7 +715,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
             }
             finally
             {
-                if (flag1)
+                if (disabled)
                 {
                     this.Document.EnableAllViewMans(true);
                 }
@@ -727,12 +727,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
             BaseRoofSection parent = this.FindParent(typeof (BaseRoofSection)) as BaseRoofSection;
             if (parent != null)
             {
-                BaseRoofShape shape1 = parent.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
-                if (shape1 != null)
+                BaseRoofShape roofShape = parent.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if (roofShape != null)
                 {
                     // The roof is replaced in the document before the walls are placed, so that
                     // they are placed on the current roof.
-                    shape1.ReplaceRoofInDocument(true, foil);
+                    roofShape.ReplaceRoofInDocument(true, foil);
                     base.PlaceWalls(foil);
                 }
             }
@@ -749,30 +749,30 @@ namespace FenviVan.MelvaTix.Elements.Roof
             if (clone != null)
             {
                 Line3 edge = clone.SectionProperties.Data.ReferenceEdge;
-                Vector3 vector1 = edge.p2 - edge.p1;
+                Vector3 edgeDir = edge.p2 - edge.p1;
                 // Builds a frame on the parent section's reference edge: move to the dormer's
                 // local position, rotate by minus the edge's angle in plan, then move to the edge
                 // start p1. With an edge from (0,0) to (0,5), atan2 gives 90°, so the frame turns
                 // by -90°.
-                Matrix34 matrix1 = (Matrix34.Translation(dormerSourceProps.LocalPosition.x, dormerSourceProps.LocalPosition.y, 0.0) * Matrix34.RotationZ((double) -Util.Atan2(vector1.y, vector1.x))) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
+                Matrix34 frame = (Matrix34.Translation(dormerSourceProps.LocalPosition.x, dormerSourceProps.LocalPosition.y, 0.0) * Matrix34.RotationZ((double) -Util.Atan2(edgeDir.y, edgeDir.x))) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
                 // Local reference edges for the three sections, by index: 0 is the front edge
                 // along x, of length Width; 1 is the left edge from y=1 back to the origin; 2 is
                 // the right edge from the far end x=Width to y=1. Only the direction of the
                 // unit-length side edges matters.
-                Line3[] line1 = new Line3[] { new Line3(0.0, 0.0, 0.0, dormerSourceProps.Width, 0.0, 0.0), new Line3(0.0, 1.0, 0.0, 0.0, 0.0, 0.0), new Line3(dormerSourceProps.Width, 0.0, 0.0, dormerSourceProps.Width, 1.0, 0.0) };
+                Line3[] localEdges = new Line3[] { new Line3(0.0, 0.0, 0.0, dormerSourceProps.Width, 0.0, 0.0), new Line3(0.0, 1.0, 0.0, 0.0, 0.0, 0.0), new Line3(dormerSourceProps.Width, 0.0, 0.0, dormerSourceProps.Width, 1.0, 0.0) };
                 // Child sections are matched to these edges by position, so the order of the
                 // children fixes which one is front, left and right.
-                for (int num1 = 0; num1 < 3; num1++)
+                for (int i = 0; i < 3; i++)
                 {
                     // Fewer than three children leaves the missing edges unset, with no exception.
-                    if (num1 < cloneSections.Count)
+                    if (i < cloneSections.Count)
                     {
-                        BaseRoofSection section1 = cloneSections[num1] as BaseRoofSection;
-                        if (section1 != null)
+                        BaseRoofSection section = cloneSections[i] as BaseRoofSection;
+                        if (section != null)
                         {
-                            IxreTia.Section section2 = section1.SectionProperties.Data;
-                            section2.ReferenceEdge.p1 = matrix1.MultPoint(line1[num1].p1);
-                            section2.ReferenceEdge.p2 = matrix1.MultPoint(line1[num1].p2);
+                            IxreTia.Section sectionData = section.SectionProperties.Data;
+                            sectionData.ReferenceEdge.p1 = frame.MultPoint(localEdges[i].p1);
+                            sectionData.ReferenceEdge.p2 = frame.MultPoint(localEdges[i].p2);
                         }
                     }
                 }
@@ -781,12 +781,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         public void SetSectionCoordinates(BaseRoofSection parentSectionElement)
         {
-            DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-            if (properties1 != null)
+            DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+            if (dormerProps != null)
             {
-                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
-                this.GetSectionReferences(parentSectionElement, list1, properties1);
-                properties1.ClearBuffer();
+                BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
+                this.GetSectionReferences(parentSectionElement, sections, dormerProps);
+                dormerProps.ClearBuffer();
             }
         }
 
@@ -803,32 +803,32 @@ namespace FenviVan.MelvaTix.Elements.Roof
                 base.ClearSolidGeometry();
                 base.InitRoofSolids();
                 base.InitMaterials();
-                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
+                BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
                 // Sections 1 and 2, the left and right sides, point to each other as opposite
                 // sections. This is set only when exactly three sections exist.
-                if (list1.Count == 3)
+                if (sections.Count == 3)
                 {
-                    BaseRoofSection section1 = list1[1] as BaseRoofSection;
-                    BaseRoofSection section2 = list1[2] as BaseRoofSection;
-                    section1.SectionProperties.Data.OppoSection = section2.SectionProperties.Data;
-                    section2.SectionProperties.Data.OppoSection = section1.SectionProperties.Data;
+                    BaseRoofSection leftSection = sections[1] as BaseRoofSection;
+                    BaseRoofSection rightSection = sections[2] as BaseRoofSection;
+                    leftSection.SectionProperties.Data.OppoSection = rightSection.SectionProperties.Data;
+                    rightSection.SectionProperties.Data.OppoSection = leftSection.SectionProperties.Data;
                 }
                 // Creases are refreshed before their own section builds its solid, so the solid
                 // uses the current corners.
-                foreach (BaseRoofSection section3 in list1)
+                foreach (BaseRoofSection section in sections)
                 {
-                    foreach (BaseRoofCrease crease1 in section3.FindChildren(typeof (BaseRoofCrease), true))
+                    foreach (BaseRoofCrease crease in section.FindChildren(typeof (BaseRoofCrease), true))
                     {
-                        crease1.UpdateInternals();
-                        crease1.ComputeCorners();
+                        crease.UpdateInternals();
+                        crease.ComputeCorners();
                     }
-                    section3.ConstructSolidGeometry();
+                    section.ConstructSolidGeometry();
                 }
                 // Roof structure is built only when the enclosing roof shape is not free timber
                 // work. With no roof shape it stays off.
                 base.WithRoofStructure = false;
-                BaseRoofShape shape1 = base.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
-                if ((shape1 != null) && !shape1.ShapeProps.IsFreeTimberWork)
+                BaseRoofShape roofShape = base.FindParent(typeof (BaseRoofShape)) as BaseRoofShape;
+                if ((roofShape != null) && !roofShape.ShapeProps.IsFreeTimberWork)
                 {
                     base.WithRoofStructure = true;
                 }
@@ -842,22 +842,22 @@ namespace FenviVan.MelvaTix.Elements.Roof
                 // placed, so a wall that is turned off is not kept.
                 this.RemovePotentialWallConnections();
                 this.PlaceWalls();
-                BaseObjectCollList list2 = base.FindChildren(typeof (BaseWall), false);
-                if (list2.Count > 0)
+                BaseObjectCollList walls = base.FindChildren(typeof (BaseWall), false);
+                if (walls.Count > 0)
                 {
-                    PlanePN pn1 = base.GetBackPlane();
-                    foreach (BaseWall wall1 in list2)
+                    PlanePN backPlane = base.GetBackPlane();
+                    foreach (BaseWall wall in walls)
                     {
-                        Line3 line1 = base.GetWallAxis(wall1, pn1);
-                        if (line1 != null)
+                        Line3 axis = base.GetWallAxis(wall, backPlane);
+                        if (axis != null)
                         {
-                            wall1.CenterLine.CopyValuesFrom(line1);
+                            wall.CenterLine.CopyValuesFrom(axis);
                         }
                         // Auto-height walls follow the dormer's maximum height each time the
                         // geometry is rebuilt.
-                        if (wall1.Props.AutoHeight)
+                        if (wall.Props.AutoHeight)
                         {
-                            wall1.Height = base.GetMaxHeight();
+                            wall.Height = base.GetMaxHeight();
                         }
                     }
                 }
@@ -877,25 +877,25 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofWindow), false);
-                if (list1.Count >= 1)
+                BaseObjectCollList windows = base.FindChildren(typeof (BaseRoofWindow), false);
+                if (windows.Count >= 1)
                 {
-                    BaseObjectCollList list2 = base.FindChildren(typeof (BaseRoofCrease), true);
-                    DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-                    if (properties1 != null)
+                    BaseObjectCollList creases = base.FindChildren(typeof (BaseRoofCrease), true);
+                    DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+                    if (dormerProps != null)
                     {
-                        properties1.ClearBuffer();
+                        dormerProps.ClearBuffer();
                     }
-                    foreach (BaseRoofWindow window in list1)
+                    foreach (BaseRoofWindow window in windows)
                     {
                         window.OnParentChanged();
-                        IxreTia.Crease crease1 = window.ParentRoofCrease as IxreTia.Crease;
-                        if (crease1 != null)
+                        IxreTia.Crease crease = window.ParentRoofCrease as IxreTia.Crease;
+                        if (crease != null)
                         {
                             // A window is placed only when its crease belongs to this dormer.
-                            if (list2.GetByKey(crease1.BaseObjectReference) is BaseRoofCrease)
+                            if (creases.GetByKey(crease.BaseObjectReference) is BaseRoofCrease)
                             {
-                                crease1.PlaceRoofWindow(window);
+                                crease.PlaceRoofWindow(window);
                             }
                         }
                     }
@@ -911,16 +911,16 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                foreach (IAECElement element1 in base.Children)
+                foreach (IAECElement child in base.Children)
                 {
-                    BaseRoofPanel panel1 = (AECElement)element1 as BaseRoofPanel;
-                    if (panel1 != null)
+                    BaseRoofPanel panel = (AECElement)child as BaseRoofPanel;
+                    if (panel != null)
                     {
-                        panel1.OnParentChanged();
-                        IxreTia.Crease crease1 = panel1.ParentRoofCrease as IxreTia.Crease;
-                        if (crease1 != null)
+                        panel.OnParentChanged();
+                        IxreTia.Crease crease = panel.ParentRoofCrease as IxreTia.Crease;
+                        if (crease != null)
                         {
-                            crease1.PlaceRoofPanel(panel1);
+                            crease.PlaceRoofPanel(panel);
                         }
                     }
                 }
@@ -933,48 +933,48 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         private void PlaceWalls()
         {
-            BaseObjectCollList list1 = base.FindChildren(typeof (BaseWall), false);
-            PlanePN pn1 = this.GetBackPlane();
+            BaseObjectCollList walls = base.FindChildren(typeof (BaseWall), false);
+            PlanePN backPlane = this.GetBackPlane();
             // A wall is placed only when its section asks for one and no child wall carries that
             // section's guid already. This keeps repeated rebuilds from adding duplicate walls.
-            if ((this.DormerProperties.SecLeft.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecLeft.WallInfo.WallGuid))
+            if ((this.DormerProperties.SecLeft.WallInfo.Create == true) && !walls.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecLeft.WallInfo.WallGuid))
             {
-                base.PlaceSingleWall(null, pn1, WallLocation.LEFT, false);
+                base.PlaceSingleWall(null, backPlane, WallLocation.LEFT, false);
             }
-            if ((this.DormerProperties.SecRight.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecRight.WallInfo.WallGuid))
+            if ((this.DormerProperties.SecRight.WallInfo.Create == true) && !walls.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecRight.WallInfo.WallGuid))
             {
-                base.PlaceSingleWall(null, pn1, WallLocation.RIGHT, false);
+                base.PlaceSingleWall(null, backPlane, WallLocation.RIGHT, false);
             }
-            if ((this.DormerProperties.SecFront.WallInfo.Create == true) && !list1.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecFront.WallInfo.WallGuid))
+            if ((this.DormerProperties.SecFront.WallInfo.Create == true) && !walls.OfType<BaseWall>().Any<BaseWall>(wall => wall.ObjectGuid == this.DormerProperties.SecFront.WallInfo.WallGuid))
             {
-                base.PlaceSingleWall(null, pn1, WallLocation.FRONT, false);
+                base.PlaceSingleWall(null, backPlane, WallLocation.FRONT, false);
             }
         }
 
         private void RemovePotentialWallConnections()
         {
-            BaseObjectCollList list1 = base.FindChildren(typeof (BaseWall), false);
-            BaseObjectCollList list2 = new BaseObjectCollList();
-            if (list1.Count > 0)
+            BaseObjectCollList walls = base.FindChildren(typeof (BaseWall), false);
+            BaseObjectCollList wallsToRemove = new BaseObjectCollList();
+            if (walls.Count > 0)
             {
-                foreach (BaseWall wall1 in list1.OfType<BaseWall>())
+                foreach (BaseWall wall in walls.OfType<BaseWall>())
                 {
-                    foreach (RoofSection section1 in this.DormerProperties.RoofSections)
+                    foreach (RoofSection sectionData in this.DormerProperties.RoofSections)
                     {
                         // A wall is removed only when a section names it by guid and has Create
                         // turned off. Walls that no section names are kept.
-                        if (((section1.WallInfo != null) && !section1.WallInfo.Create) && (section1.WallInfo.WallGuid == wall1.ObjectGuid))
+                        if (((sectionData.WallInfo != null) && !sectionData.WallInfo.Create) && (sectionData.WallInfo.WallGuid == wall.ObjectGuid))
                         {
-                            list2.Add(wall1);
+                            wallsToRemove.Add(wall);
                         }
                     }
                 }
             }
             // Removal runs over a separate list so the children are not changed while they are
             // being enumerated.
-            foreach (BaseWall wall2 in list2.OfType<BaseWall>())
+            foreach (BaseWall wall in wallsToRemove.OfType<BaseWall>())
             {
-                this.RemoveChildElement(wall2, false);
+                this.RemoveChildElement(wall, false);
             }
         }
 
@@ -982,40 +982,40 @@ namespace FenviVan.MelvaTix.Elements.Roof
         {
             try
             {
-                BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
-                double num1 = 0.001;
-                foreach (BaseWall wall1 in walls)
+                BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
+                double distance = 0.001;
+                foreach (BaseWall wall in walls)
                 {
-                    RayXYZ ray1 = new RayXYZ(wall1.CenterLine, null);
-                    Vector3 vector1 = ray1.Dir.Normalized();
+                    RayXYZ wallRay = new RayXYZ(wall.CenterLine, null);
+                    Vector3 dir = wallRay.Dir.Normalized();
                     // Half the wall thickness along the left normal in plan. Subtracting it moves
                     // the centre line onto one face of the wall; a 0.3 thick wall shifts by 0.15.
-                    Vector3 vector2 = new Vector3(-vector1.y, vector1.x, 0.0) * (0.5 * wall1.Thickness);
-                    ray1.Org -= vector2;
-                    foreach (BaseRoofSection section1 in list1)
+                    Vector3 halfThickness = new Vector3(-dir.y, dir.x, 0.0) * (0.5 * wall.Thickness);
+                    wallRay.Org -= halfThickness;
+                    foreach (BaseRoofSection section in sections)
                     {
-                        RayXYZ ray2 = new RayXYZ(section1.SectionProperties.Data.ReferenceEdge, null);
+                        RayXYZ edgeRay = new RayXYZ(section.SectionProperties.Data.ReferenceEdge, null);
                         // Checks whether the shifted wall line lies on the section's reference
                         // edge within 0.001. On a match the section's wall guid is cleared and the
                         // wall's layout goes to the slot picked by its subtype. Subtypes 0/100,
                         // 1/101 and 2/102 map to front, left and right. Any other subtype is
                         // ignored.
-                        if (RayXYZ.LineAboutLine(ray1, ray2, 0.001, ref num1))
+                        if (RayXYZ.LineAboutLine(wallRay, edgeRay, 0.001, ref distance))
                         {
-                            section1.SectionProperties.Data.WallInfo.WallGuid = Guid.Empty;
-                            switch (wall1.LayoutProps.BaseObjectSubType)
+                            section.SectionProperties.Data.WallInfo.WallGuid = Guid.Empty;
+                            switch (wall.LayoutProps.BaseObjectSubType)
                             {
                                 case 0:
                                 case 100:
-                                    this.FrontWallLayoutProps = wall1.LayoutProps;
+                                    this.FrontWallLayoutProps = wall.LayoutProps;
                                     break;
                                 case 1:
                                 case 101:
-                                    this.LeftWallLayoutProps = wall1.LayoutProps;
+                                    this.LeftWallLayoutProps = wall.LayoutProps;
                                     break;
                                 case 2:
                                 case 102:
-                                    this.RightWallLayoutProps = wall1.LayoutProps;
+                                    this.RightWallLayoutProps = wall.LayoutProps;
                                     break;
                             }
                             // A wall is matched with at most one section; the first match wins.
@@ -1023,10 +1023,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
                         }
                     }
                 }
-                DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-                if (properties1 != null)
+                DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+                if (dormerProps != null)
                 {
-                    properties1.ClearBuffer();
+                    dormerProps.ClearBuffer();
                 }
             }
             catch (Exception exception1)
@@ -1037,30 +1037,30 @@ namespace FenviVan.MelvaTix.Elements.Roof
 
         internal void RefreshSectionReferences(BaseDormerShape source)
         {
-            BaseObjectCollList list1 = base.FindChildren(typeof (BaseRoofSection), false);
-            BaseObjectCollList list2 = source.FindChildren(typeof (BaseRoofSection), false);
-            BaseObjectCollList list3 = base.FindChildren(typeof (BaseWall), false);
-            BaseObjectCollList list4 = source.FindChildren(typeof (BaseWall), false);
+            BaseObjectCollList sections = base.FindChildren(typeof (BaseRoofSection), false);
+            BaseObjectCollList sourceSections = source.FindChildren(typeof (BaseRoofSection), false);
+            BaseObjectCollList walls = base.FindChildren(typeof (BaseWall), false);
+            BaseObjectCollList sourceWalls = source.FindChildren(typeof (BaseWall), false);
             // Pairs source and clone sections by index. A wall guid that the source section holds
             // becomes the clone's wall at the same child position. A missing index throws, and it
             // is logged for each pass of the loop.
-            for (int num1 = 0; num1 < 3; num1++)
+            for (int i = 0; i < 3; i++)
             {
                 try
                 {
-                    BaseRoofSection section1 = list2[num1] as BaseRoofSection;
-                    BaseRoofSection section2 = list1[num1] as BaseRoofSection;
-                    if ((section1 != null) && (section2 != null))
+                    BaseRoofSection sourceSection = sourceSections[i] as BaseRoofSection;
+                    BaseRoofSection section = sections[i] as BaseRoofSection;
+                    if ((sourceSection != null) && (section != null))
                     {
-                        int num2 = list4.IndexOfKey(section1.SectionProperties.Data.WallInfo.WallGuid);
+                        int wallIndex = sourceWalls.IndexOfKey(sourceSection.SectionProperties.Data.WallInfo.WallGuid);
                         // The clone is expected to hold its walls in the same order as the source.
                         // An index past the clone's wall count is skipped.
-                        if ((num2 >= 0) && (num2 < list3.Count))
+                        if ((wallIndex >= 0) && (wallIndex < walls.Count))
                         {
-                            BaseWall wall1 = list3[num2] as BaseWall;
-                            if (wall1 != null)
+                            BaseWall wall = walls[wallIndex] as BaseWall;
+                            if (wall != null)
                             {
-                                section2.SectionProperties.Data.WallInfo.WallGuid = wall1.ObjectGuid;
+                                section.SectionProperties.Data.WallInfo.WallGuid = wall.ObjectGuid;
                             }
                         }
                     }
@@ -1070,10 +1070,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
                     Logging.Log(null, MethodBase.GetCurrentMethod().Name, exception1, LoggingType.CONSOLE);
                 }
             }
-            DormerShapeProperties properties1 = this.DormerProperties as DormerShapeProperties;
-            if (properties1 != null)
+            DormerShapeProperties dormerProps = this.DormerProperties as DormerShapeProperties;
+            if (dormerProps != null)
             {
-                properties1.ClearBuffer();
+                dormerProps.ClearBuffer();
             }
         }
 
