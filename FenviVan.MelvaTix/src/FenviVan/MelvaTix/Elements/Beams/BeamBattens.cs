@@ -249,7 +249,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                     RayXYZ ray = lattRays.Item(i);
 
                     Solid latte = new Solid();
-                    lattenSize.x = (double)ray.Dir.Length;
+                    lattenSize.x = ray.Dir.Length;
                     // Pieces shorter than 0.001 left by clipping are skipped instead of producing
                     // degenerate boxes.
                     if (lattenSize.x < 0.001)
@@ -299,7 +299,7 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                         RayXYZ ray = lattenRays.Item(i);
 
                         Solid latte = new Solid();
-                        lattenSize.x = (double)ray.Dir.Length;
+                        lattenSize.x = ray.Dir.Length;
                         if (lattenSize.x < 0.001)
                             continue;
 

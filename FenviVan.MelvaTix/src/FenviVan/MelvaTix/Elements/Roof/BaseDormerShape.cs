@@ -754,7 +754,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
                 // local position, rotate by minus the edge's angle in plan, then move to the edge
                 // start p1. With an edge from (0,0) to (0,5), atan2 gives 90°, so the frame turns
                 // by -90°.
-                Matrix34 frame = (Matrix34.Translation(dormerSourceProps.LocalPosition.x, dormerSourceProps.LocalPosition.y, 0.0) * Matrix34.RotationZ((double) -Util.Atan2(edgeDir.y, edgeDir.x))) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
+                Matrix34 frame = (Matrix34.Translation(dormerSourceProps.LocalPosition.x, dormerSourceProps.LocalPosition.y, 0.0) * Matrix34.RotationZ(-Util.Atan2(edgeDir.y, edgeDir.x))) * Matrix34.Translation(edge.p1.x, edge.p1.y, edge.p1.z);
                 // Local reference edges for the three sections, by index: 0 is the front edge
                 // along x, of length Width; 1 is the left edge from y=1 back to the origin; 2 is
                 // the right edge from the far end x=Width to y=1. Only the direction of the
