@@ -143,7 +143,7 @@ namespace DortaRo.Common.Tools
         {
             // The views are disabled during the update so that each select call does not redraw.
             // They are turned back on only if this call was the one that turned them off.
-            bool flag = document.DisableAllViewMans(Brivelin.CyCore.ViewManEnableToggleFlags.MAIN_VIEWMANS | Brivelin.CyCore.ViewManEnableToggleFlags.SUB_VIEWMANS);
+            bool disabled = document.DisableAllViewMans(Brivelin.CyCore.ViewManEnableToggleFlags.MAIN_VIEWMANS | Brivelin.CyCore.ViewManEnableToggleFlags.SUB_VIEWMANS);
 
             try
             {
@@ -190,7 +190,7 @@ namespace DortaRo.Common.Tools
             }
             finally
             {
-                if (flag)
+                if (disabled)
                 {
                     //Enable all viewmans
                     document.EnableAllViewMans(true);
@@ -248,16 +248,16 @@ namespace DortaRo.Common.Tools
         {
             base.SetStatusbarText();
 
-            string statusText1 = "";
+            string todoText = "";
 
             // An empty statusTodo means the default selection prompt is used.
             if (statusTodo.Length < 1)
             {
-                statusText1 = Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSelectElements");
+                todoText = Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSelectElements");
             }
             else
             {
-                statusText1 = statusTodo;
+                todoText = statusTodo;
             }
 
             // The multi-select hint is shown for every count other than 1, in line with
@@ -267,14 +267,14 @@ namespace DortaRo.Common.Tools
 
 
                 Brivelin.CyCore.Application.StatusbarText = statusText + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSeparator") +
-                                                                        statusText1 + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSpace") +
+                                                                        todoText + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSpace") +
                                                                                Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusToolNextStep");
             }
             else
             {
 
                 Brivelin.CyCore.Application.StatusbarText = statusText + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSeparator") +
-                                                                        statusText1 + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSpace") +
+                                                                        todoText + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSpace") +
                                                                         Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusToolSelectMulti") + Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusSpace") +
                                                                         Brivelin.PlugIns.RoofConsEx.ResourceHelper.GetString("strStatusToolNextStep");
             }

@@ -224,9 +224,9 @@ namespace DortaRo.Elements.BarElements
                     Bough = tree.Root.InsertBough(Bough);
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Logging.Log(this, ex2.StackTrace, LoggingType.Error);
+                Logging.Log(this, ex.StackTrace, LoggingType.Error);
             }
         }
 
@@ -272,9 +272,9 @@ namespace DortaRo.Elements.BarElements
                 }
                 return this.Bough.Matrix.Origin;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Logging.Log(this, ex2.StackTrace, LoggingType.Error);
+                Logging.Log(this, ex.StackTrace, LoggingType.Error);
                 return new Vector3();
             }
         }
@@ -361,9 +361,9 @@ namespace DortaRo.Elements.BarElements
                 }
 
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                Logging.Log(this, ex2.StackTrace, LoggingType.Error);
+                Logging.Log(this, ex.StackTrace, LoggingType.Error);
             }
         }
 
