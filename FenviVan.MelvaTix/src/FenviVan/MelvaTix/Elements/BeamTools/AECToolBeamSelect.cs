@@ -445,9 +445,9 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
                     // Axis ray of the beam's global page, intersected below with the view ray
                     // through the clicked pixel.
                     RayXYZ xRay = new NcPage(beam.Bough, eRefPageTyp.Global, false).GetRay(0, 0);
-                    System.Drawing.Point dp1 = CurrentViewMap.WCtoDC(point);
-                    Ray ray3 = (CurrentViewMap as ViewMapGeo).GetViewRay(dp1);
-                    RayXYZ viewRay = new RayXYZ(false, ray3.origin, ray3.direction);
+                    System.Drawing.Point devicePoint = CurrentViewMap.WCtoDC(point);
+                    Ray pickRay = (CurrentViewMap as ViewMapGeo).GetViewRay(devicePoint);
+                    RayXYZ viewRay = new RayXYZ(false, pickRay.origin, pickRay.direction);
                     Vector3 pcp = RayXYZ.InterSectionTwoRays(xRay, viewRay);
                     // If the rays give no intersection, the tag keeps the raw click point set
                     // above.

@@ -523,20 +523,20 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				{
 					return TrimSurfaceAtHeight(bottom, this, mCyRoofSurface, insideParts, outsideParts);
 				}
-				Poly3ExList surfaceList = new Poly3ExList();
-				Poly3ExList surfaceList2 = new Poly3ExList();
+				Poly3ExList insideList = new Poly3ExList();
+				Poly3ExList outsideList = new Poly3ExList();
 				bool retVal = true;
 				foreach (Poly3 rung in mCyRoofSurface.Rungs)
 				{
 					CyRoofSurface sub = (CyRoofSurface)(object)rung;
-					bool boolVal = TrimSurfaceAtHeight(bottom, this, sub, surfaceList, surfaceList2);
+					bool boolVal = TrimSurfaceAtHeight(bottom, this, sub, insideList, outsideList);
 					// A single failed rung makes the result false, but the pieces from the other
 					// rungs are still returned.
 					if (!boolVal)
 						retVal = false;
 				}
-				insideParts=check3DPolysUnion(this,surfaceList);
-				outsideParts=check3DPolysUnion(this,surfaceList2);
+				insideParts=check3DPolysUnion(this,insideList);
+				outsideParts=check3DPolysUnion(this,outsideList);
 					
 				return retVal;
 			}
@@ -549,8 +549,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 		/// Unir Surface in 2d para find out inside holes ,after back on Surface3
 		/// </summary>
 		/// <param name="me"></param>
-		/// <param name="sList2"></param>
-		private static Poly3ExList check3DPolysUnion(BaseRoofSurface me, Poly3ExList sList2){
+		/// <param name="parts"></param>
+		private static Poly3ExList check3DPolysUnion(BaseRoofSurface me, Poly3ExList parts){
 			try
 			{
 				Poly3ExList ret = new Poly3ExList();
@@ -558,7 +558,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				
 				Poly3List surfaceAList=new Poly3List();
 				Poly3List surfaceHolesList=new Poly3List();
-				foreach(Poly3Ex sq in sList2)
+				foreach(Poly3Ex sq in parts)
 				{
 					// Contours are flattened onto XY before the union, so the merged parts lose
 					// their height.
