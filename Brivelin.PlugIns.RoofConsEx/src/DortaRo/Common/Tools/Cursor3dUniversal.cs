@@ -992,39 +992,39 @@ namespace DortaRo.Common.Tools
                 Poly3 poly = polyIN.Clone() as Poly3;
                 poly.Translate(0, 0, levelZ);
 
-                Poly3 poly1 = new Poly3();
+                Poly3 swept = new Poly3();
                 foreach (Vector3 v in poly.Points)
                 {
-                    poly1.Points.Add(v + sweepVec);
+                    swept.Points.Add(v + sweepVec);
                 }
 
                 for (int i = 0; i < poly.Points.Count; i++)
                 {
                     // The modulo closes the outline from the last point back to the first.
                     int j = (i + 1) % poly.Points.Count;
-                    ColoredLine3 cl2 = new ColoredLine3();
-                    if (col != null) cl2.Color = col;
-                    cl2.Line.p1.CopyValuesFrom(poly.Points[i]);
-                    cl2.Line.p2.CopyValuesFrom(poly.Points[j]);
-                    cl2.Endless = false;
-                    cl2.ParentNode = visuObject;
-                    visuObject.Lines3D.Add(cl2);
+                    ColoredLine3 edgeLine = new ColoredLine3();
+                    if (col != null) edgeLine.Color = col;
+                    edgeLine.Line.p1.CopyValuesFrom(poly.Points[i]);
+                    edgeLine.Line.p2.CopyValuesFrom(poly.Points[j]);
+                    edgeLine.Endless = false;
+                    edgeLine.ParentNode = visuObject;
+                    visuObject.Lines3D.Add(edgeLine);
 
-                    cl2 = new ColoredLine3();
-                    if (col != null) cl2.Color = col;
-                    cl2.Line.p1.CopyValuesFrom(poly1.Points[i]);
-                    cl2.Line.p2.CopyValuesFrom(poly1.Points[j]);
-                    cl2.Endless = false;
-                    cl2.ParentNode = visuObject;
-                    visuObject.Lines3D.Add(cl2);
+                    edgeLine = new ColoredLine3();
+                    if (col != null) edgeLine.Color = col;
+                    edgeLine.Line.p1.CopyValuesFrom(swept.Points[i]);
+                    edgeLine.Line.p2.CopyValuesFrom(swept.Points[j]);
+                    edgeLine.Endless = false;
+                    edgeLine.ParentNode = visuObject;
+                    visuObject.Lines3D.Add(edgeLine);
 
-                    cl2 = new ColoredLine3();
-                    if (col != null) cl2.Color = col;
-                    cl2.Line.p1.CopyValuesFrom(poly.Points[i]);
-                    cl2.Line.p2.CopyValuesFrom(poly1.Points[i]);
-                    cl2.Endless = false;
-                    cl2.ParentNode = visuObject;
-                    visuObject.Lines3D.Add(cl2);
+                    edgeLine = new ColoredLine3();
+                    if (col != null) edgeLine.Color = col;
+                    edgeLine.Line.p1.CopyValuesFrom(poly.Points[i]);
+                    edgeLine.Line.p2.CopyValuesFrom(swept.Points[i]);
+                    edgeLine.Endless = false;
+                    edgeLine.ParentNode = visuObject;
+                    visuObject.Lines3D.Add(edgeLine);
                 }
 
                 if (poly.Points.Count > 2)
@@ -1046,7 +1046,7 @@ namespace DortaRo.Common.Tools
                     }
 
                     // lower face
-                    tL = Tesselator.Tesselate(poly1);
+                    tL = Tesselator.Tesselate(swept);
                     if (tL != null)
                     {
                         foreach (Triangle3 t in tL)
@@ -1068,12 +1068,12 @@ namespace DortaRo.Common.Tools
                         int j = (i + 1) % poly.Points.Count;
                         nodeRed.AddVertex(poly.Points[i], new Vector2(0, 0));
                         nodeRed.AddVertex(poly.Points[j], new Vector2(1, 0));
-                        nodeRed.AddVertex(poly1.Points[i], new Vector2(0, 1));
+                        nodeRed.AddVertex(swept.Points[i], new Vector2(0, 1));
                         nodeRed.AddFace();
 
                         nodeRed.AddVertex(poly.Points[j], new Vector2(0, 0));
-                        nodeRed.AddVertex(poly1.Points[j], new Vector2(1, 1));
-                        nodeRed.AddVertex(poly1.Points[i], new Vector2(-1, 0));
+                        nodeRed.AddVertex(swept.Points[j], new Vector2(1, 1));
+                        nodeRed.AddVertex(swept.Points[i], new Vector2(-1, 0));
                         nodeRed.AddFace();
                     }
                 }
