@@ -113,6 +113,41 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
+        public void FinishPlatesOfASurfaceInRungsAreKeptForEveryRung()
+        {
+            Document doc = new Document();
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(doc, null, out roof);
+            Poly2 outline = new Poly2();
+            foreach (Vector2 p in new[] { new Vector2(-1, -1), new Vector2(11, -1), new Vector2(11, 2), new Vector2(-1, 2) })
+                outline.Points.Add(p);
+            roof.RoofList2DFromRoofSideFace = new Poly2List { outline };
+            // The surface in two rungs, x 0 to 4 and x 4 to 10.
+            surface.RoofSurface.Rungs = new Poly3List();
+            foreach (double[] x in new[] { new[] { 0.0, 4.0 }, new[] { 4.0, 10.0 } })
+            {
+                CyRoofSurface rung = new CyRoofSurface { Crease = surface.RoofSurface.Crease, IsRung = true };
+                foreach (Vector3 p in new[] { new Vector3(x[0], 0, 0), new Vector3(x[1], 0, 0), new Vector3(x[1], 4, 3), new Vector3(x[0], 4, 3) })
+                    rung.Points.Add(p);
+                surface.RoofSurface.Rungs.Add(rung);
+            }
+
+            BaseRoofSurfacePlate.FinishRoofSurfaceUpdateFinishRoofSurface(surface);
+
+            // Each rung has its living plate below y 2 and its outer plate above.
+            BaseObjectCollList living = surface.FindChildren(typeof(BaseRoofLivingSurface), false);
+            BaseObjectCollList outer = surface.FindChildren(typeof(BaseRoofOuterSurface), false);
+            Assert.Equal(new[] { "0 0 0 4 2 1.5", "4 0 0 10 2 1.5" }, living.Cast<BaseRoofSurfacePlate>().Select(p => Box(p.RoofSurface)));
+            Assert.Equal(new[] { "0 2 1.5 4 4 3", "4 2 1.5 10 4 3" }, outer.Cast<BaseRoofSurfacePlate>().Select(p => Box(p.RoofSurface)));
+
+            // Built again, every rung's plates are kept.
+            BaseRoofSurfacePlate.FinishRoofSurfaceUpdateFinishRoofSurface(surface);
+            Assert.Equal(living.Cast<object>(), surface.FindChildren(typeof(BaseRoofLivingSurface), false).Cast<object>());
+            Assert.Equal(outer.Cast<object>(), surface.FindChildren(typeof(BaseRoofOuterSurface), false).Cast<object>());
+            Assert.Equal("4 0 0 10 2 1.5", Box(((BaseRoofSurfacePlate)living[1]).RoofSurface));
+        }
+
+        [Fact]
         public void SurfaceListIsWrittenWithTheSlopeAreasOfSurfacesAndOpenings()
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -537,22 +537,24 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				if (delOutsidePlate == null)
 					delOutsidePlate = new RoofOuterSurfaceProperties(typeof(BaseRoofOuterSurface), 0);
 
-                // A surface with rungs gets its finish plates rebuilt per rung. Otherwise, the
-                // whole surface is used.
+                // A surface with rungs gets its finish plates rebuilt per rung, each rung's plates
+                // following those of the rungs before. Otherwise, the whole surface is used.
+                int living = 0, outside = 0, rung = 0;
                 if (roofSurface.RoofSurface.Rungs != null)
                 {
                     foreach (Poly3 poly3 in roofSurface.RoofSurface.Rungs)
                     {
                         CyRoofSurface rSf = (CyRoofSurface)(poly3);
+                        bool last = ++rung == roofSurface.RoofSurface.Rungs.Count;
 
-                        FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.livingArea, delLivingPlateArea, roofSurface, rSf);
-                        FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.outsideArea, delOutsidePlate, roofSurface, rSf);
+                        FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.livingArea, delLivingPlateArea, roofSurface, rSf, ref living, last);
+                        FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.outsideArea, delOutsidePlate, roofSurface, rSf, ref outside, last);
                     }
                 }
                 else
                 { 
-                    FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.livingArea, delLivingPlateArea, roofSurface, roofSurface.RoofSurface);
-                    FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.outsideArea, delOutsidePlate, roofSurface, roofSurface.RoofSurface);
+                    FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.livingArea, delLivingPlateArea, roofSurface, roofSurface.RoofSurface, ref living, true);
+                    FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp.outsideArea, delOutsidePlate, roofSurface, roofSurface.RoofSurface, ref outside, true);
                 }
 
 			}
@@ -563,11 +565,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
         }
 
         /// <summary>
-        /// Matches plates to generated outlines by position. The first N existing plates are
-        /// updated, extra outlines get new plates, and surplus plates are removed. Plates found by
+        /// Matches plates to generated outlines by position, from plate index first on, and moves
+        /// first past them. The next N existing plates are updated, extra outlines get new plates,
+        /// and on the last call surplus plates are removed. Plates found by
         /// FindChildrenOnlyNotGeometricManuel are the only ones touched.
         /// </summary>
-        internal static void FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp tyb, RoofSurfacePlateProperties delLivingPlateArea, BaseRoofSurface roofSurface, CyRoofSurface rSurface)
+        internal static void FinishRoofSurfaceUpdateFinishRoofSurface(eFinishRoofSurfaceTyp tyb, RoofSurfacePlateProperties delLivingPlateArea, BaseRoofSurface roofSurface, CyRoofSurface rSurface, ref int first, bool last)
         {
             try
             {
@@ -619,12 +622,12 @@ namespace FenviVan.MelvaTix.Elements.Roof
                     for (int i = 0; i < polyList.Count; i++)
                     {
 
-                            if (i < typedPlateList.Count)
+                            if (first + i < typedPlateList.Count)
                             {
                                
                                 if (tyb == eFinishRoofSurfaceTyp.livingArea)
                                 {
-                                    BaseRoofLivingSurface doAgain = typedPlateList[i] as BaseRoofLivingSurface;
+                                    BaseRoofLivingSurface doAgain = typedPlateList[first + i] as BaseRoofLivingSurface;
                                     doAgain.RoofSurface = polyList[i] as CyRoofSurface;
                                     // The clipped surface does not carry the crease, so it is
                                     // copied from the source before the plate is rebuilt.
@@ -637,7 +640,7 @@ namespace FenviVan.MelvaTix.Elements.Roof
                                 }
                                 else if (tyb == eFinishRoofSurfaceTyp.outsideArea)
                                 {
-                                    BaseRoofOuterSurface doAgain = typedPlateList[i] as BaseRoofOuterSurface;
+                                    BaseRoofOuterSurface doAgain = typedPlateList[first + i] as BaseRoofOuterSurface;
                                     doAgain.RoofSurface = polyList[i] as CyRoofSurface;
                                     doAgain.RoofSurface.Crease = rSurface.Crease;
 
@@ -675,9 +678,10 @@ namespace FenviVan.MelvaTix.Elements.Roof
 					}
 				}
 
-                // Removes plates beyond the generated count. This loop dereferences polyList, so a
-                // null result from FinishRoofSurfacePlateList ends in the catch.
-                for (int i = polyList.Count; i < typedPlateList.Count; i++)
+                // Removes plates beyond the generated count on the last call. This line dereferences
+                // polyList, so a null result from FinishRoofSurfacePlateList ends in the catch.
+                first += polyList.Count;
+                for (int i = first; last && i < typedPlateList.Count; i++)
 				{
 					roofSurface.RemoveChildElement(typedPlateList[i] as AECElement, false);
 				}
