@@ -273,6 +273,8 @@ namespace Brivelin.CyCatalog.Tests
             AddressDataHandler reread = new AddressDataHandler();
             Assert.True(reread.Categories.ContainsValue("Plumbing"));
             Assert.Equal(2, reread.OccupationGroups.Count);
+            // Read back, the new group has no occupations listed; one more can still be added.
+            Assert.NotNull(reread.AddOccupationGroup("Glazier"));
         }
 
         [Fact]

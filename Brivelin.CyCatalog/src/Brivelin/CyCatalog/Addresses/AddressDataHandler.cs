@@ -336,7 +336,7 @@ namespace Brivelin.CyCatalog.Addresses
                     // existing group. When that happens the method returns null and nothing is
                     // written.
                     if (group != null)
-                        if (group.Names[0] == occupation)
+                        if (group.Name == occupation)
                             return null;
                 }
                 //getting new id
