@@ -181,6 +181,23 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AStandOfAnotherNameTiltsTheModulesFromItsLowToItsHighEnd()
+        {
+            BaseSolarArea area = RectangleArea();
+            Start("ToolModuleClick");
+            Points(5, 3, 0, 0);
+            var props = area.Properties.OfType<GenericFlatProperties>().Single();
+
+            // A stand of a name the plug-in does not list (as an older drawing names it), confirmed in Edit > Properties:
+            // the modules' slope rises from the stand's low to its high end over its depth.
+            props.StandFile = "Stand.cyg";
+            m_document.Select(area, false);
+            Dialogs.Answer(() => m_program.Click("EditProperties"), f => DialogResult.OK);
+            Assert.Equal("Stand.cyg", props.StandFile);
+            Assert.Equal(props.StandHeight2 - props.StandHeight1, Math.Tan(props.ModuleSlope * Math.PI / 180) * props.StandLengthY, 6);
+        }
+
+        [Fact]
         public void GridOriginIsSetAtTheClickedPoint()
         {
             BaseSolarArea area = RectangleArea();

@@ -528,7 +528,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
             {
                 fieldSize.x = 2.04;
                 fieldSize.y = 0.517;
-                moduleSlope = Math.Atan2(96.0, 517.0) * 180.0 / Math.PI;
+                moduleSlope = Math.Atan2(186.0, 517.0) * 180.0 / Math.PI;
                 standHeight = 0.201;
                 standHeight2 = 0.387;
                 standLengthY = 0.517;
