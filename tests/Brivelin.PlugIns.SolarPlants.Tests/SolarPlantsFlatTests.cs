@@ -198,6 +198,29 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AnUnreadableModuleChosenInThePropertiesLeavesTheStand()
+        {
+            // An area too small for a module: its rows hold none.
+            Start("ToolAreaRectangleClick");
+            Points(0, 0, 0, 0, 1, 0.5);
+            BaseSolarArea area = Areas().Single();
+            Start("ToolModuleClick");
+            Points(0.5, 0.25, 0, 0);
+            var props = area.Properties.OfType<GenericFlatProperties>().Single();
+            string stand = props.StandFile;
+
+            // A module file that can't be read, chosen in Edit > Properties: the stand stays.
+            m_document.Select(area, false);
+            string module = UnreadableModule();
+            Dialogs.Answer(() => m_program.Click("EditProperties"), f =>
+            {
+                Find<Brivelin.CyGUI.Controls.CatalogFileSelector>(f, "catalogFileSelector").File = module;
+                return DialogResult.OK;
+            });
+            Assert.Equal(stand, props.StandFile);
+        }
+
+        [Fact]
         public void GridOriginIsSetAtTheClickedPoint()
         {
             BaseSolarArea area = RectangleArea();

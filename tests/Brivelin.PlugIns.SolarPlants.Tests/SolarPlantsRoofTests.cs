@@ -82,6 +82,14 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             return Objects<BaseSolarArea>().Single();
         }
 
+        /// <summary>A module file that can't be read as a model: text where the model's data should be.</summary>
+        protected string UnreadableModule()
+        {
+            string file = System.IO.Path.Combine(m_program.TempFolder, "Unreadable.cyg");
+            System.IO.File.WriteAllText(file, "no model");
+            return file;
+        }
+
         private static IEnumerable<ToolsData> Entries(ToolsData tool)
         {
             return new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList());

@@ -747,8 +747,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                 catch
                 {
                     // Probably the file does not exist
-                    standFile = null;
-                    GenericFlatElement.cachedStandFile = "";
+                    GenericFlatElement.cachedObjectFile = "";
                 }
             }
             catch (Exception ex)
