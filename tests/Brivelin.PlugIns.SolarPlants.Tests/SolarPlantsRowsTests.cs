@@ -73,6 +73,29 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.NotEmpty(area.FindChildren(typeof(GenericFlatOpposedElement), false));
         }
 
+        [Fact]
+        public void AnUnreadableModuleChosenInTheOpposedPropertiesLeavesTheStand()
+        {
+            // An area too small for a module: its opposed rows hold none.
+            Start("ToolAreaRectangleClick");
+            Points(0, 0, 0, 0, 1, 0.5);
+            BaseSolarArea area = Objects<BaseSolarArea>().Single();
+            Start("ToolModuleOppositeClick");
+            Points(0.5, 0.25, 0, 0);
+            var props = area.Properties.OfType<GenericFlatOpposedProperties>().Single();
+            string stand = props.StandFile;
+
+            // A module file that can't be read, chosen in Edit > Properties: the stand stays.
+            m_document.Select(area, false);
+            string module = UnreadableModule();
+            Menu("EditMenu", "EditProperties", f =>
+            {
+                Find<Brivelin.CyGUI.Controls.CatalogFileSelector>(f, "catalogFileSelector").File = module;
+                return DialogResult.OK;
+            });
+            Assert.Equal(stand, props.StandFile);
+        }
+
         /// <summary>Right-clicks the view at the point: the menu of the object there; its entry with the text.</summary>
         private MenuItem Task(double x, double y, string text)
         {

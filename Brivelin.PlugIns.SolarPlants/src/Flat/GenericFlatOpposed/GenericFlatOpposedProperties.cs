@@ -677,8 +677,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 }
                 catch
                 {
-                    standFile = null;
-                    GenericFlatOpposedElement.standFile = "";
+                    GenericFlatOpposedElement.g_objectFile = "";
                 }
             }
             catch (System.Exception exc)
