@@ -325,7 +325,7 @@ namespace Brivelin.PlugIns.SolarPlants.PartsList
                     case 3:
                         if (boList.Count > 0)
                         {
-                            pPartsListItem = (PlantPartsListItem)boList[0];
+                            pPartsListItem = (PlantPartsListItem)boList[e.RowIndex];
                             if (pPartsListItem.Amount == 0)
                             {
                                 boList.Remove(pPartsListItem);
