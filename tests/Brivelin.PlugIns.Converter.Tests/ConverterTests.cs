@@ -74,6 +74,22 @@ namespace Brivelin.PlugIns.Converter.Tests
         }
 
         [Fact]
+        public void AFolderNotYetInTheTreeIsFoundAndSelected()
+        {
+            Directory.CreateDirectory(Path.Combine(_objects, "Trees"));
+            TreeView tree = Get<TreeView>(Tab(), "folderTree");
+            Directory.CreateDirectory(Path.Combine(_objects, "Trees", "Oaks", "Old"));
+            Directory.CreateDirectory(Path.Combine(_objects, "Shrubs", "Low"));
+            var handler = new FileHandler();
+
+            TreeNode old = handler.FindDirectory(tree.Nodes[0], Path.Combine("Trees", "Oaks", "Old"));
+            Assert.Equal(new[] { "UserObjects", "Trees", "Oaks", "Old" }, old.FullPath.Split(tree.PathSeparator[0]));
+            Assert.Same(old, tree.SelectedNode);
+            TreeNode low = handler.FindDirectory(tree.Nodes[0], Path.Combine("Shrubs", "Low"));
+            Assert.Equal(new[] { "UserObjects", "Shrubs", "Low" }, low.FullPath.Split(tree.PathSeparator[0]));
+        }
+
+        [Fact]
         public void AFileIsLaunchedDeletedAndRenamedFromTheList()
         {
             string script = Path.Combine(_objects, "run.sh");

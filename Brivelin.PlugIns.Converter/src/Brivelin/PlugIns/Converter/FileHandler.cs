@@ -655,14 +655,14 @@ namespace Brivelin.PlugIns.Converter
 
 			string[] splitted = searchPath.Split( Path.DirectorySeparatorChar);
 			// The first two path parts are joined with a separator after the drive, e.g. "C:" and
-			// "Data" give "C:\Data". This needs at least two parts, so a bare drive path that was
-			// not found in the tree would throw here.
-			string result = AddPathSeperator(splitted[0]) + splitted[1];
+			// "Data" give "C:\Data", whose folders are added. A path of just two parts looks up its
+			// first part, one of one part takes the tree's first node; those add only their own folders.
+			string result = splitted.Length > 2 ? AddPathSeperator(splitted[0]) + splitted[1] : splitted[0];
 
-			TreeNode drive = FindDirectory(rootNode.TreeView.Nodes[0], result);
+			TreeNode drive = splitted.Length > 1 ? FindDirectory(rootNode.TreeView.Nodes[0], result) : rootNode.TreeView.Nodes[0];
 			if(drive!=null)
 			{
-				GetSubDirs(drive, true, "*.*", rootNode.Tag != null);
+				GetSubDirs(drive, splitted.Length > 2, "*.*", rootNode.Tag != null);
 				node = FindDirectory(rootNode.TreeView.Nodes[0], searchPath);
 				rootNode.TreeView.SelectedNode = node;
 				// This loop keeps expanding from the selected node until the path resolves to a
