@@ -90,6 +90,14 @@ namespace Brivelin.PlugIns.Converter.Tests
         }
 
         [Fact]
+        public void AFolderThatIsNotThereIsNotFoundInTheTree()
+        {
+            Directory.CreateDirectory(Path.Combine(_objects, "Trees"));
+            TreeView tree = Get<TreeView>(Tab(), "folderTree");
+            Assert.Null(new FileHandler().FindDirectory(tree.Nodes[0], Path.Combine("Trees", "Pines", "Young")));
+        }
+
+        [Fact]
         public void AFileIsLaunchedDeletedAndRenamedFromTheList()
         {
             string script = Path.Combine(_objects, "run.sh");

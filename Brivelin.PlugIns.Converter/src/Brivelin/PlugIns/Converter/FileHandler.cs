@@ -659,22 +659,24 @@ namespace Brivelin.PlugIns.Converter
 			// first part, one of one part takes the tree's first node; those add only their own folders.
 			string result = splitted.Length > 2 ? AddPathSeperator(splitted[0]) + splitted[1] : splitted[0];
 
+			int shown = rootNode.TreeView.GetNodeCount(true);
 			TreeNode drive = splitted.Length > 1 ? FindDirectory(rootNode.TreeView.Nodes[0], result) : rootNode.TreeView.Nodes[0];
 			if(drive!=null)
 			{
 				GetSubDirs(drive, splitted.Length > 2, "*.*", rootNode.Tag != null);
-				node = FindDirectory(rootNode.TreeView.Nodes[0], searchPath);
+				// Looked up again only when folders were added; otherwise the path cannot resolve.
+				node = rootNode.TreeView.GetNodeCount(true) > shown ? FindDirectory(rootNode.TreeView.Nodes[0], searchPath) : null;
 				rootNode.TreeView.SelectedNode = node;
 				// This loop keeps expanding from the selected node until the path resolves to a
-				// node still attached to a tree; it only ends once such a node exists.
-				while(node == null || node.TreeView == null)
+				// node still attached to a tree; with no node selected it ends with none.
+				while((node == null || node.TreeView == null) && rootNode.TreeView.SelectedNode != null)
 				{
 					GetSubDirs(rootNode.TreeView.SelectedNode, true, "*.*", rootNode.Tag != null);
 					node = FindDirectory(rootNode.TreeView.Nodes[0], searchPath);
 					rootNode.TreeView.SelectedNode = node;
 				}
 			}
-			return node;
+			return drive!=null ? node : null;
 		}
 
 		// Check if an item has hidden attribute
