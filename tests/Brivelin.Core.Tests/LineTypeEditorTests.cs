@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using Brivelin.CyGUI.Controls;
 using Brivelin.CyGUI.Drawing;
 using Xunit;
 
@@ -97,6 +98,78 @@ namespace Brivelin.Core.Tests
 
 			LineProperties.LoadUserTypes();
 			Assert.Equal(new[] { 0.0035, 0.001 }, LineProperties.UserLines.Single().UserFixedLinePattern);
+		}
+
+		[Fact]
+		public void SegmentsOfANewFixedLineCanBeEditedAndDeleted()
+		{
+			UserPenTypeDialog dialog = new UserPenTypeDialog();
+			Ui.Script(() => dialog.ShowDialog(),
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (editor == null) return false;
+					Ui.Find<TextBox>(editor, "txtName").Text = "Fixed 3-1";
+					Ui.Find<CheckBox>(editor, "chkFixedSementLength").Checked = true;
+					Ui.Click(editor, "btnNewSegment");
+					return true;
+				},
+				() => NewFixedSegment(0.003, 0.001),
+				() =>
+				{
+					if (Ui.Open<SegmentDistanceDialog>() != null) return false;
+					Ui.Click(Ui.Open<UserPenTypeDialog>(), "btnNewSegment");
+					return true;
+				},
+				() => NewFixedSegment(0.002, 0.001),
+				() =>
+				{
+					if (Ui.Open<SegmentDistanceDialog>() != null) return false;
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					Ui.Find<ListView>(editor, "listViewSegments").Items[0].Checked = true;
+					Ui.Click(editor, "btnEditSegment");
+					return true;
+				},
+				() =>
+				{
+					// The fixed segment's own dialog, with its 3 mm.
+					SegmentDistanceDialog segment = Ui.Open<SegmentDistanceDialog>();
+					if (segment == null) return false;
+					Assert.Equal(0.003, segment.LineLength, 9);
+					Ui.Find<NumericEditor>(segment, "numLength").Value = 0.004;
+					Ui.Click(segment, "btnOK");
+					return true;
+				},
+				() =>
+				{
+					if (Ui.Open<SegmentDistanceDialog>() != null) return false;
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					ListView list = Ui.Find<ListView>(editor, "listViewSegments");
+					list.Items[0].Checked = false;
+					list.Items[1].Checked = true;
+					Ui.Click(editor, "btnDeleteSegment");
+					return true;
+				},
+				() =>
+				{
+					Ui.Click(Ui.Open<UserPenTypeDialog>(), "btnOK");
+					return true;
+				});
+
+			LineProperties.LoadUserTypes();
+			LineData saved = LineProperties.UserLines.Single();
+			Assert.True(saved.FixedLength);
+			Assert.Equal(new[] { 0.004, 0.001 }, saved.UserFixedLinePattern);
+		}
+
+		private static bool NewFixedSegment(double length, double distance)
+		{
+			SegmentDistanceDialog segment = Ui.Open<SegmentDistanceDialog>();
+			if (segment == null) return false;
+			Ui.Find<NumericEditor>(segment, "numLength").Value = length;
+			Ui.Find<NumericEditor>(segment, "numDistance").Value = distance;
+			Ui.Click(segment, "btnOK");
+			return true;
 		}
 
 		[Fact]

@@ -416,7 +416,7 @@ namespace Brivelin.CyGUI.Drawing
             if (listViewSegments.CheckedItems.Count == 0)
                 return;
             ListViewItem lst = this.listViewSegments.CheckedItems[0];
-            if (m_lineData.FixedLength)
+            if (this.chkFixedSementLength.Checked)
             {
                 // Name holds fractional millimetres such as "3.5", so it is read as a double.
                 double dashLength;
@@ -462,7 +462,7 @@ namespace Brivelin.CyGUI.Drawing
             {
                 this.listViewSegments.Items.Remove(this.listViewSegments.CheckedItems[0]);
             }
-            if (this.m_lineData.FixedLength)
+            if (this.chkFixedSementLength.Checked)
             {
                 double[] dblPattern = this.m_lineData.UserFixedLinePattern;
                 // The pattern is rebuilt from the remaining rows in list order, two values per
