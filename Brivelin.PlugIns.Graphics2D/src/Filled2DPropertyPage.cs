@@ -116,13 +116,13 @@ namespace Brivelin.PlugIns.Graphics2D {
 				numWidth.Value=props.Width;
 				numHeight.Value=props.Height;
 				numSegments.Value=props.NumSegments;
-				result=UpdateDialogDataResult.UpdatedFromDialog;
+				result=UpdateDialogDataResult.Updated;
 			} else {
 				props.Width=numWidth.Value;
 				props.Height=numHeight.Value;
 				// The cast truncates, so a segment value of 3.7 is stored as 3.
 				props.NumSegments=(int)numSegments.Value;
-				result=UpdateDialogDataResult.Updated;
+				result=UpdateDialogDataResult.UpdatedFromDialog;
 			}
 			updatingDialogData=false;
 			return result;

@@ -8,6 +8,7 @@ using Brivelin.CyCore;
 using Brivelin.CyCore.Collections;
 using Brivelin.CyCore.Graphics2D;
 using Brivelin.CyCore.PlugIn;
+using Brivelin.CyGUI.Base;
 using Brivelin.CyGUI.Controls;
 using Brivelin.CyGUI.Drawing;
 using Brivelin.CyUtil.IO;
@@ -120,6 +121,22 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             }, DialogResult.OK);
             Assert.Equal(4, placed.Props2D.Height, 6);
             File.Delete(image);
+            Application.DocManager.CloseDocument(document);
+        }
+
+        [Fact]
+        public void TheFilledAreaPageReportsItsValuesTakenIntoTheData()
+        {
+            Document document = m_program.NewDocument();
+            Draw("RectHow1", 0, 2, 3, 4);
+            var results = new List<UpdateDialogDataResult>();
+            EditProperties<Filled2DPropertyPage>(0, 3, page =>
+            {
+                Get<NumericEditor>(page, "numWidth").Value = 5;
+                results.Add(page.ApplyDialogData());
+            }, DialogResult.OK);
+            Assert.NotEmpty(results);
+            Assert.All(results, r => Assert.Equal(UpdateDialogDataResult.DialogToData, r));
             Application.DocManager.CloseDocument(document);
         }
 
