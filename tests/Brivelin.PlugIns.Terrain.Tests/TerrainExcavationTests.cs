@@ -49,6 +49,27 @@ namespace Brivelin.PlugIns.Terrain.Tests
             Assert.Equal(rows.Select(r => string.Join("\t", r)), copied.TrimEnd('\r', '\n').Split(new[] { "\r\n", "\n" }, System.StringSplitOptions.None));
         }
 
+        [Fact]
+        public void ExcavationOpensWithItsPagesBeforeAnyTerrainElementIsDrawn()
+        {
+            string[] pages = null;
+            int[] trees = null;
+            Exception hiding = null;
+            Dialogs.Answer(() => Start("TerrainVolume"), form =>
+            {
+                pages = All(form).OfType<CyUserDialogPage>().Select(p => p.GetType().Name).ToArray();
+                trees = All(form).OfType<TreeView>().Select(t => t.Nodes.Count).ToArray();
+                // The user ticks "hide terrain" on both pages.
+                hiding = Record.Exception(() => All(form).OfType<CheckBox>().Where(c => c.Name == "chkHideTerrain").ToList().ForEach(c => c.Checked = true));
+                return DialogResult.Cancel;
+            });
+
+            Assert.Equal(new[] { nameof(ExcavationPropertiesPage), nameof(TerrainElementsPropertiesPage), nameof(ExcavationVolumesPage) }, pages);
+            // Both pages' trees hold the terrain alone, with nothing dug into it.
+            Assert.Equal(new[] { 1, 1 }, trees);
+            Assert.Null(hiding);
+        }
+
         /// <summary>
         /// A bed round the site (the terrain is the rectangle round its elements, 2 m deep), then a story below the
         /// building's ground story, inserted from the building's entry in the documents tree: the view draws into it.

@@ -164,8 +164,12 @@ namespace Brivelin.PlugIns.Terrain.Excavation
                 //create visual part
                 properties.Preview3D = brivelinPreview;
                 // The preview object is built after the tree, so Node and MainNode on each
-                // Excavation are expected to exist before any tree event touches them.
-                properties.CreatePreviewObject();
+                // Excavation are expected to exist before any tree event touches them; without
+                // a terrain solid there is nothing to show.
+                if (properties.TerrainSolid != null)
+                {
+                    properties.CreatePreviewObject();
+                }
 
                 red = new Color4(Color.Red);
                 shaded = new Color4(Color.LightGray);
@@ -338,7 +342,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 
         private void OnVisibilityChanged(object sender, EventArgs e)
         {
-            if (Data is ExcavationProperties properties)
+            if (Data is ExcavationProperties properties && properties.terrainCopy != null)
             {
                 // Hides only the terrain copy in the preview. The excavations keep their own
                 // visibility.

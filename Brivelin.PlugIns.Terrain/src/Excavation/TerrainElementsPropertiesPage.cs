@@ -439,7 +439,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 		private void chkHideTerrain_CheckedChanged( object sender, EventArgs e )
 		{
 			ExcavationProperties ep = Data as ExcavationProperties;
-			if( ep != null )
+			if( ep != null && ep.terrainNode != null )
 			{
 				ep.terrainNode.Visible = !chkHideTerrain.Checked;
 
