@@ -115,9 +115,12 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 			try
 			{
 				updateTreeView = true;
-				foreach (TreeNode node in TreeNodeAllChilds(treeExcavations.Nodes[0]))
+				if (treeExcavations.Nodes.Count > 0)
 				{
-					node.Checked = true;
+					foreach (TreeNode node in TreeNodeAllChilds(treeExcavations.Nodes[0]))
+					{
+						node.Checked = true;
+					}
 				}
 			}
 			finally { updateTreeView = false; }
