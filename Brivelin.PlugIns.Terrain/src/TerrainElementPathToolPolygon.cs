@@ -57,10 +57,16 @@ namespace Brivelin.Plugins.Terrain
         /// <summary>
         /// Builds the path element from the points drawn so far and inserts it on the terrain
         /// object's foil as one undoable step, then empties the point list for the next path.
+        /// Fewer than two distinct points make no path and are discarded.
         /// </summary>
         private void PlacePath()
         {           	
 			Poly.RemoveDuplicates();
+			if (Poly.Points.Count < 2)
+			{
+				Poly.Points.Clear();
+				return;
+			}
 			// The properties hold the tool's own Poly object, not a copy, which is why it must be
 			// built into the element before the points are cleared.
 			iProps.Poly = Poly;

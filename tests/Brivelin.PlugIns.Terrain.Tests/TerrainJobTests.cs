@@ -95,6 +95,23 @@ namespace Brivelin.PlugIns.Terrain.Tests
             Assert.True(path.Area > 0);
         }
 
+        [Theory]
+        [InlineData("TerrainElementPathToolPolygon")]
+        public void LineDoubleClickedAtItsFirstPointPutsNothingIn(string tool)
+        {
+            Start(tool);
+            // A double click alone, or on the point just clicked, gives a line of one point: nothing goes in.
+            Dialogs.Answer(() => DoubleClick(1, 1), f => DialogResult.OK);
+            Points(null, 2, 2);
+            Dialogs.Answer(() => DoubleClick(2, 2), f => DialogResult.OK);
+            Assert.Empty(InTerrain<BaseObject>());
+
+            // The next line starts at its own first point.
+            Points(null, 0, 0, 5, 0);
+            Dialogs.Answer(() => DoubleClick(5, 2), f => DialogResult.OK);
+            Assert.Equal(3, Assert.Single(InTerrain<BaseTerrainElement>()).ElementProps.Poly.Points.Count);
+        }
+
         [Fact]
         public void PathBySplineRunsEvenlyAlongStraightPoints()
         {
