@@ -52,11 +52,16 @@ namespace Brivelin.Plugins.Terrain
         /// <summary>
         /// Creates a water element from the drawn points and inserts it on the terrain foil as one
         /// undoable step. The properties keep a reference to Poly, so the points are cleared only
-        /// after the insert.
+        /// after the insert. Fewer than two distinct points make no river and are discarded.
         /// </summary>
         private void PlacePath()
         {            
 			Poly.RemoveDuplicates();
+			if (Poly.Points.Count < 2)
+			{
+				Poly.Points.Clear();
+				return;
+			}
 			iProps.Poly		= Poly;
 			// The style is set again here because the shared properties could have been changed by
 			// another tool or dialog after construction.

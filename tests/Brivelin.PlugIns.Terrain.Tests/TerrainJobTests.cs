@@ -97,6 +97,7 @@ namespace Brivelin.PlugIns.Terrain.Tests
 
         [Theory]
         [InlineData("TerrainElementPathToolPolygon")]
+        [InlineData("TerrainElementRiverToolPolygon")]
         public void LineDoubleClickedAtItsFirstPointPutsNothingIn(string tool)
         {
             Start(tool);
