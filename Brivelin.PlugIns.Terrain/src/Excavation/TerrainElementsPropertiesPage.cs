@@ -115,9 +115,12 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 			try
 			{
 				updateTreeView = true;
-				foreach (TreeNode node in TreeNodeAllChilds(treeExcavations.Nodes[0]))
+				if (treeExcavations.Nodes.Count > 0)
 				{
-					node.Checked = true;
+					foreach (TreeNode node in TreeNodeAllChilds(treeExcavations.Nodes[0]))
+					{
+						node.Checked = true;
+					}
 				}
 			}
 			finally { updateTreeView = false; }
@@ -439,7 +442,7 @@ namespace Brivelin.PlugIns.Terrain.Excavation
 		private void chkHideTerrain_CheckedChanged( object sender, EventArgs e )
 		{
 			ExcavationProperties ep = Data as ExcavationProperties;
-			if( ep != null )
+			if( ep != null && ep.terrainNode != null )
 			{
 				ep.terrainNode.Visible = !chkHideTerrain.Checked;
 
