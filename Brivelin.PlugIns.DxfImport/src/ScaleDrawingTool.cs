@@ -55,6 +55,9 @@ namespace Brivelin.PlugIns.DxfImport
             // Stretch scale factor required to make current distance equal to distance
             // measured during wizard.
             double dScaleZoom = (CurrentPoint - StartPoint).Length;
+            // Two picks of one point measure nothing to scale by; the next pick starts a new pair.
+            if (dScaleZoom == 0)
+                return result;
 
             // Convert this value to unit string.
             EditValueDialog dialog = new(dScaleZoom);
@@ -84,8 +87,7 @@ namespace Brivelin.PlugIns.DxfImport
                 AcadDrawingProperties? drawingProps = pDrawing.DrawingProps;
 
                 // The factor is the entered length divided by the picked distance: picking 50 and
-                // entering 100 gives 2, doubling both scales. Two identical picks give a distance
-                // of 0, which makes the factor infinite.
+                // entering 100 gives 2, doubling both scales.
                 if (symbolProps is not null && drawingProps is not null)
                 {
                     // Compute new scale factor on the fly.

@@ -138,6 +138,37 @@ namespace Brivelin.PlugIns.DxfImport.Tests
             Assert.Equal(2 * bounds.Height, drawing.Props.Height, 6);
         }
 
+        [Fact]
+        public void TheScaleTaskAsksNothingForTwoPicksOfOnePointAndScalesByTheNextTwo()
+        {
+            PlugInMenuEntry entry = Entry();
+            _program.NewDocument();
+            IView view = Application.ActiveView;
+            Answer(Export());
+            entry.EventHandler(view, entry.Key);
+            view.Document.ToolStack.Peek().HandlePoint(view.ViewMap, new Vector3(5, 5, 0));
+            BAcadDrawing drawing = view.Document.GetAllObjects(view.ActiveFoil).OfType<BAcadDrawing>().Single();
+            double scale = drawing.DrawingProps.ScaleX;
+            _program.HandPoint(5, 5);
+            var viewMap = (ViewMap2D)view.ViewMap;
+            Point pixel = viewMap.WCtoDC(new Vector3(5, 5, 0));
+            ProgramFixture.Invoke(viewMap.ViewControl, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, pixel.X, pixel.Y, 0));
+            viewMap.ViewControl.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == ResourceHelper.GetString("strScaleTitle")).PerformClick();
+            Func<Form, DialogResult> length50 = form =>
+            {
+                form.Controls["txtValue"].Text = "50";
+                return DialogResult.OK;
+            };
+
+            // The same point twice measures no distance: no length is asked for, the scales stay.
+            Assert.Empty(Dialogs.Answer(() => { _program.HandPoint(0, 0); _program.HandPoint(0, 0); }, length50));
+            Assert.Equal(scale, drawing.DrawingProps.ScaleX);
+            Assert.Equal(scale, drawing.DrawingProps.ScaleY);
+            // The next two picks measure 25 (to a pixel), 50 typed: twice the scale.
+            Assert.Single(Dialogs.Answer(() => { _program.HandPoint(0, 0); _program.HandPoint(25, 0); }, length50));
+            Assert.InRange(drawing.DrawingProps.ScaleX / scale, 1.9, 2.1);
+        }
+
         /// <summary>The select tool on the drawing's line, Edit > Properties: the change made on its symbol page, answered; the size the page showed.</summary>
         private double[] EditSymbolSize(Action<SymbolPropertiesPage> change, DialogResult answer)
         {
