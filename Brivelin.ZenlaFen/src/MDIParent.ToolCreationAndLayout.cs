@@ -109,9 +109,9 @@ namespace Brivelin.ZenlaFen
 					{
 						Infragistics.Win.Appearance subToolAppearance = new Infragistics.Win.Appearance();
 						// A sub-tool with its own children gets a nested ribbon popup, which is
-						// added to ribbonPopup. That only works when ribbonPopup was created above,
-						// i.e. the tool's ribbon type is PopupMenu.
-						if (ribbonTab != null && subOrHowTool.SubOrHowTools != null && subOrHowTool.SubOrHowTools.Count > 0)
+						// added to ribbonPopup when that was created above, i.e. the tab has the group
+						// and the tool's ribbon type is PopupMenu.
+						if (ribbonPopup != null && subOrHowTool.SubOrHowTools != null && subOrHowTool.SubOrHowTools.Count > 0)
 						{
 							subRibbonPopup = new PopupMenuTool(string.Concat(ribbonTab.Key, subOrHowTool.ToolID.ToString()));
 							subToolAppearance.Image = imageList16.Images[subOrHowTool.ToolImageIndex];

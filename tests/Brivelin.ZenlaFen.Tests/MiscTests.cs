@@ -51,6 +51,26 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void APopupToolWhoseSubToolHasToolsIsAddedForARibbonGroupThatItsTabLacksAndItsToolIsReached()
+        {
+            // A popup tool of a category, its popup sub tool and that one's tool, for a group that the Help tab does not have.
+            var images = new ImageList();
+            images.Images.Add(new System.Drawing.Bitmap(16, 16));
+            var category = new CategoryToolsData(Guid.NewGuid()) { CategoryName = "Test", CategoryAndToolsImageList = images, DocumentRelated = false };
+            int reached = 0;
+            var leaf = new ToolsData(Guid.NewGuid()) { ToolName = "Leaf", ToolType = ToolsData.TypeOfTool.Button, ToolClickHandler = (v, g) => reached++ };
+            var sub = new ToolsData(Guid.NewGuid()) { ToolName = "Sub", ToolType = ToolsData.TypeOfTool.PopupMenu, SubOrHowTools = new ToolsDataList { leaf } };
+            category.CategoryTools.Add(new ToolsData(Guid.NewGuid()) { ToolName = "Popup", ToolType = ToolsData.TypeOfTool.PopupMenu, SubOrHowTools = new ToolsDataList { sub } });
+            Application.PlugInHost.CategoryAddTools(category, ApplicationRibbonTabs.RibbonHelp, "TestGroup");
+
+            // The sub tool's tool goes to the group (made for it) on the Help tab, and its click reaches its handler.
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Assert.True(manager.Ribbon.Tabs["RibbonHelp"].Groups["TestGroup"].Tools.Exists(leaf.ToolID.ToString()));
+            m_program.Click(leaf.ToolID.ToString());
+            Assert.Equal(1, reached);
+        }
+
+        [Fact]
         public void TheToolbarLayoutIsRestoredAtTheNextStartAndRibbonAndToolbarsSwitch()
         {
             var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
