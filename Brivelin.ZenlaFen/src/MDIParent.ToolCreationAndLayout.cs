@@ -536,7 +536,7 @@ namespace Brivelin.ZenlaFen
 			IOManager.LoadFavPaths(categories);
 			this.m_ribbonMode = categories.GetValue<bool>("Ribbon", GlobalConfig.DefaultRibbonState);
 			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIRibbon"]).Checked = this.m_ribbonMode;
-			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = this.m_ribbonMode;
+			((StateButtonTool)this.utmMDIParentManagerBasis.Tools["UIToolBars"]).Checked = !this.m_ribbonMode;
 		}
 
 		private void doTheMenusFromAConfig(Brivelin.CyUtil.Configuration.CyConfigCategory configCatUI)

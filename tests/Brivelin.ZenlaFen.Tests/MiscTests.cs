@@ -97,6 +97,29 @@ namespace Brivelin.ZenlaFen.Tests
             manager.Toolbars["Window"].Visible = true;
         }
 
+        [Fact]
+        public void TheUserInterfaceChosenIsShownAtTheNextStartWithOnlyItsEntryChecked()
+        {
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            MenuItem(manager.Toolbars["MainMenubar"].ToolStrip, "ViewMenu", "UserInterface", "UIRibbon").PerformClick();
+            // Restoring the ribbon shows it before the window opens: the start's dialogs come then, and are answered.
+            Dialogs.Answer(() => m_program.ReopenWindow(), f => DialogResult.No);
+            manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            bool ribbon = manager.Ribbon.Visible, ribbonChecked = ((StateButtonTool)manager.Tools["UIRibbon"]).Checked, toolbarsChecked = ((StateButtonTool)manager.Tools["UIToolBars"]).Checked;
+
+            // Back to the toolbars, as the ribbon's application menu offers.
+            if (manager.Ribbon.Visible)
+            {
+                MenuItem((ToolStrip)manager.Ribbon.Control.Controls["ApplicationMenu"], "ApplicationMenuButton", "ViewMenu", "UserInterface", "UIToolBars").PerformClick();
+            }
+            Dialogs.Answer(() => m_program.ReopenWindow(), f => DialogResult.No);
+            manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Assert.True(ribbon && ribbonChecked && !toolbarsChecked);
+            Assert.False(manager.Ribbon.Visible);
+            Assert.False(((StateButtonTool)manager.Tools["UIRibbon"]).Checked);
+            Assert.True(((StateButtonTool)manager.Tools["UIToolBars"]).Checked);
+        }
+
         /// <summary>The item of a strip reached through the keys of the menus down to it.</summary>
         private static ToolStripItem MenuItem(ToolStrip strip, params string[] keys)
         {
