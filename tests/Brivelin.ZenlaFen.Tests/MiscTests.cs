@@ -51,6 +51,26 @@ namespace Brivelin.ZenlaFen.Tests
         }
 
         [Fact]
+        public void APopupToolWhoseSubToolHasToolsIsAddedForARibbonGroupThatItsTabLacksAndItsToolIsReached()
+        {
+            // A popup tool of a category, its popup sub tool and that one's tool, for a group that the Help tab does not have.
+            var images = new ImageList();
+            images.Images.Add(new System.Drawing.Bitmap(16, 16));
+            var category = new CategoryToolsData(Guid.NewGuid()) { CategoryName = "Test", CategoryAndToolsImageList = images, DocumentRelated = false };
+            int reached = 0;
+            var leaf = new ToolsData(Guid.NewGuid()) { ToolName = "Leaf", ToolType = ToolsData.TypeOfTool.Button, ToolClickHandler = (v, g) => reached++ };
+            var sub = new ToolsData(Guid.NewGuid()) { ToolName = "Sub", ToolType = ToolsData.TypeOfTool.PopupMenu, SubOrHowTools = new ToolsDataList { leaf } };
+            category.CategoryTools.Add(new ToolsData(Guid.NewGuid()) { ToolName = "Popup", ToolType = ToolsData.TypeOfTool.PopupMenu, SubOrHowTools = new ToolsDataList { sub } });
+            Application.PlugInHost.CategoryAddTools(category, ApplicationRibbonTabs.RibbonHelp, "TestGroup");
+
+            // The sub tool's tool goes to the group (made for it) on the Help tab, and its click reaches its handler.
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Assert.True(manager.Ribbon.Tabs["RibbonHelp"].Groups["TestGroup"].Tools.Exists(leaf.ToolID.ToString()));
+            m_program.Click(leaf.ToolID.ToString());
+            Assert.Equal(1, reached);
+        }
+
+        [Fact]
         public void TheToolbarLayoutIsRestoredAtTheNextStartAndRibbonAndToolbarsSwitch()
         {
             var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
@@ -75,6 +95,29 @@ namespace Brivelin.ZenlaFen.Tests
             Assert.False(manager.Ribbon.Visible);
             Assert.True(manager.Toolbars["MainMenubar"].ToolStrip.Visible);
             manager.Toolbars["Window"].Visible = true;
+        }
+
+        [Fact]
+        public void TheUserInterfaceChosenIsShownAtTheNextStartWithOnlyItsEntryChecked()
+        {
+            var manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            MenuItem(manager.Toolbars["MainMenubar"].ToolStrip, "ViewMenu", "UserInterface", "UIRibbon").PerformClick();
+            // Restoring the ribbon shows it before the window opens: the start's dialogs come then, and are answered.
+            Dialogs.Answer(() => m_program.ReopenWindow(), f => DialogResult.No);
+            manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            bool ribbon = manager.Ribbon.Visible, ribbonChecked = ((StateButtonTool)manager.Tools["UIRibbon"]).Checked, toolbarsChecked = ((StateButtonTool)manager.Tools["UIToolBars"]).Checked;
+
+            // Back to the toolbars, as the ribbon's application menu offers.
+            if (manager.Ribbon.Visible)
+            {
+                MenuItem((ToolStrip)manager.Ribbon.Control.Controls["ApplicationMenu"], "ApplicationMenuButton", "ViewMenu", "UserInterface", "UIToolBars").PerformClick();
+            }
+            Dialogs.Answer(() => m_program.ReopenWindow(), f => DialogResult.No);
+            manager = (UltraToolbarsManager)ProgramFixture.Field(m_program.Window, "utmMDIParentManagerBasis");
+            Assert.True(ribbon && ribbonChecked && !toolbarsChecked);
+            Assert.False(manager.Ribbon.Visible);
+            Assert.False(((StateButtonTool)manager.Tools["UIRibbon"]).Checked);
+            Assert.True(((StateButtonTool)manager.Tools["UIToolBars"]).Checked);
         }
 
         /// <summary>The item of a strip reached through the keys of the menus down to it.</summary>
