@@ -141,9 +141,51 @@ namespace Brivelin.PlugIns.QuantitySurvey.Tests
 
             string[] lines = Report("Wall and room areas", Path.Combine(_folder, "walls.csv"), form => DialogResult.OK);
 
-            // The south wall's first layer keeps the wall's volume; the second holds the mean of its outside face (10 m by
-            // 2.5 m) and inside face (9.52 m between the side walls), 24.4 m², times its width of 0.1 m.
-            Assert.Equal(new[] { ";;24.0;6.000;", ";;10.0;2.440;" }, lines.Skip(7).Take(2).Select(l => l.Trim()));
+            // Each of the south wall's layers holds the mean of its outside face (10 m by 2.5 m) and inside face (9.52 m
+            // between the side walls), 24.4 m², times its width of 0.24 m and 0.1 m.
+            Assert.Equal(new[] { ";;24.0;5.856;", ";;10.0;2.440;" }, lines.Skip(7).Take(2).Select(l => l.Trim()));
+        }
+
+        [Fact]
+        public void QuantityTreeGivesAWallAndAStripFoundationSplitIntoLayersTheirOwnVolume()
+        {
+            // The south wall's 0.24 m made of two layers, 0.14 m and 0.1 m: their volumes add up to no more than the
+            // wall's, which the quantity pane shows when its node is clicked.
+            BaseWall south = _document.FindBaseObjectsByType<BaseWall>().First(w => w.CenterLine.p1.y == 0 && w.CenterLine.p2.y == 0);
+            south.LayoutProps.Layers[0].Width = 0.14;
+            south.LayoutProps.Layers.Add(new BaseLayer(0.1));
+            Assert.Contains("Volume=6.000 m³", PaneRows(south));
+
+            // So for a strip foundation of 4 m by 0.24 m by 2.5 m drawn with its entry, its layout split the same way.
+            _program.Click(ConstructionalParts.ResourceHelper.GetGuid("FoundationToolSingleStrip").ToString());
+            _program.HandPoint(0, -5);
+            _program.HandPoint(4, -5);
+            _document.ToolStack.AbortAllTools();
+            BaseStripFoundation strip = _document.FindBaseObjectsByType<BaseStripFoundation>().Single();
+            List<BaseLayer> layers = strip.LayoutProps.Layers;
+            double width = layers[0].Width;
+            layers[0].Width = 0.14;
+            layers.Add(new BaseLayer(0.1));
+            try
+            {
+                Assert.Contains("Volume=2.400 m³", PaneRows(strip));
+            }
+            finally
+            {
+                layers.RemoveAt(1);
+                layers[0].Width = width;
+            }
+        }
+
+        /// <summary>The rows that the quantity pane of the main window, its tab clicked, lists for the object's node clicked in its tree.</summary>
+        private List<string> PaneRows(BaseObject element)
+        {
+            var pane = (QuantitySelectionControl)ProgramFixture.Field(PlugIn, "mQuantitySelectionControl");
+            var tab = (TabPage)pane.Parent;
+            ((TabControl)tab.Parent).SelectedTab = tab;
+            var tree = (TreeView)ProgramFixture.Field(pane, "quantitiesTree");
+            tree.SelectedNode = tree.Nodes.Find(element.ObjectGuid.ToString(), true).Single();
+            return ((ListView)ProgramFixture.Field(pane, "elementsList")).Items.Cast<ListViewItem>().Select(item => item.Text + "=" + item.SubItems[1].Text.Trim()).ToList();
         }
 
         [Fact]

@@ -278,9 +278,9 @@ namespace Foundation
 				var width = wall.LayoutProps.Layers[i].Width;
 				double volume = wall.GetVolume();
 
-				// The first layer, or a single layer, takes the whole element volume; later layers
-				// use their own face areas.
-				if (1 != numLayers && 0 < i)
+				// A single layer takes the whole element volume; with more layers each layer uses
+				// its own face areas.
+				if (1 != numLayers)
 				{
 					int i0 = 2 * i;
 					int i1 = i0 + 1;
@@ -342,7 +342,7 @@ namespace Foundation
 				var width = wall.LayoutProps.Layers[i].Width;
 				double volume = wall.GetVolume();
 
-				if (1 != numLayers && 0 < i)
+				if (1 != numLayers)
 				{
 					int i0 = 2 * i;
 					int i1 = i0 + 1;
@@ -354,8 +354,6 @@ namespace Foundation
 						volume = volume * 0.5 * width;
 					}
 				}
-				// Layer 0 adds the full element volume, so with more layers the total is larger
-				// than the element volume.
 				result += volume;
 			}
 

@@ -279,11 +279,11 @@ namespace Foundation
                 BaseLayer baseLayer = wall.LayoutProps.Layers[i];
                 IAECMaterial layerMaterial = wall.LayoutProps.Layers[i].Material;
                 double layerWidth = wall.LayoutProps.Layers[i].Width;
-                // The first layer, and a single layer, takes the whole wall volume; later layers
-                // use their face areas.
+                // A single layer takes the whole wall volume; with more layers each layer uses its
+                // face areas.
                 double layerVolume = wall.GetVolume();
 
-                if (numberOfLayers != 1 && i > 0)
+                if (numberOfLayers != 1)
                 {
                     int extIndex = 2 * i;
                     int intIndex = extIndex + 1;
@@ -365,7 +365,7 @@ namespace Foundation
                 double layerWidth = wall.LayoutProps.Layers[i].Width;
                 double layerSurface = wall.GetVolume();
 
-                if (numberOfLayers != 1 && i > 0)
+                if (numberOfLayers != 1)
                 {
                     int extIndex = 2 * i;
                     int intIndex = extIndex + 1;
