@@ -111,6 +111,28 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             Assert.Equal(2, Elements<BaseCeiling>().Count);
         }
 
+        [Fact]
+        public void BothCeilingToolsTakeTheirPointsOneCeilingThicknessBelowTheStoreyHeight()
+        {
+            var ceiling = (Brivelin.CyAEC.Elements.Ceiling.BaseCeilingProperties)Application.BaseProps.FindBaseProperties(typeof(BaseCeiling), 0, typeof(Brivelin.CyAEC.Elements.Ceiling.BaseCeilingProperties));
+            double thickness = ceiling.Thickness;
+            ceiling.Thickness = 0.2;
+            try
+            {
+                double storeyHeight = Brivelin.CyAEC.AECManager.GetEnvironment(m_document).Buildings[0].Stories[0].Height;
+                foreach (string entry in new[] { "CeilingHowRect", "CeilingHowPolygon" })
+                {
+                    Use(entry);
+                    Assert.Equal(storeyHeight - 0.2, m_document.ToolStack.Peek().WorkingPlaneOffset, 9);
+                    m_document.ToolStack.AbortAllTools();
+                }
+            }
+            finally
+            {
+                ceiling.Thickness = thickness;
+            }
+        }
+
         /// <summary>A square drawn with the rectangle entry and a triangle with the polygon entry, at x: two foundations.</summary>
         private void DrawsTwoFoundations(string rectangle, string polygon, double x)
         {

@@ -49,9 +49,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Ceiling
             var props = m_propsList.GetTypedObject(typeof(BaseCeilingProperties)) as BaseCeilingProperties;
             if (story != null && props != null)
             {
-                // Unlike the polygon tool, the plane sits at the full storey height with no
-                // thickness subtracted; props is only checked for null here.
-                workingPlaneOffset = story.Height;
+                // As in the polygon tool, the plane sits one ceiling thickness below the storey height.
+                workingPlaneOffset = story.Height - props.Thickness;
             }
 
             if (cursor == null)
