@@ -133,6 +133,23 @@ namespace Brivelin.PlugIns.ConstructionalParts.Tests
             }
         }
 
+        [Fact]
+        public void AStripFoundationIsLaidOutAsTheStripFoundationsLayoutDefaultsSay()
+        {
+            var layout = (Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties)Application.BaseProps.FindBaseProperties(typeof(BaseStripFoundation), 10, typeof(Brivelin.CyAEC.Elements.Layer.BaseLayoutProperties));
+            double width = layout.Layers[0].Width;
+            layout.Layers[0].Width = 0.5;
+            try
+            {
+                Use("FoundationToolSingleStrip", 0, 0, 4, 0);
+                Assert.Equal(0.5, Elements<BaseStripFoundation>().Single().LayoutProps.Thickness, 9);
+            }
+            finally
+            {
+                layout.Layers[0].Width = width;
+            }
+        }
+
         /// <summary>A square drawn with the rectangle entry and a triangle with the polygon entry, at x: two foundations.</summary>
         private void DrawsTwoFoundations(string rectangle, string polygon, double x)
         {

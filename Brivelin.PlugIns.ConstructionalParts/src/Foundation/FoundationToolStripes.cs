@@ -58,9 +58,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 			if (wallProps.Materials.Count == 0)
 				wallProps.CreateDefaultMaterials();
 			wallProps.Materials.InstantiateVisuMaterials(true);
-			layoutProps = (BaseLayoutProperties)Application.BaseProps.FindBaseProperties(typeof(BaseBearer), 10, typeof(BaseLayoutProperties));
-			// Layout defaults are looked up under BaseBearer here, but a fresh set is created for
-			// BaseStripFoundation when none is found.
+			layoutProps = (BaseLayoutProperties)Application.BaseProps.FindBaseProperties(typeof(BaseStripFoundation), 10, typeof(BaseLayoutProperties));
+			// No strip-foundation layout defaults are registered, so a fresh set is created.
 			if (layoutProps == null)
 			{
 				layoutProps = new BaseLayoutProperties(typeof(BaseStripFoundation), 10, true);
