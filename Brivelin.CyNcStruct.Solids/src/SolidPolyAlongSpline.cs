@@ -49,8 +49,8 @@ namespace Brivelin.CyNcStruct.Solids
 			clone.Copy(this);
 			clone.mPolyYKoords = mPolyYKoords.Clone();
 			clone.mPolyZKoords = mPolyZKoords.Clone();
-			// The clone gets its own list; CreateSolid writes section matrices into point tags.
-			clone.mSpline = new Vector3List(mSpline);
+			// The clone gets its own points; CreateSolid writes section matrices into point tags.
+			clone.mSpline = new Vector3List(mSpline.ConvertAll(point => new Vector3(point)));
 			return clone;
 		}
 

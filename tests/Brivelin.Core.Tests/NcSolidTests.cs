@@ -88,6 +88,15 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void LengtheningACloneOfASplineSolidLeavesTheOriginalAsItWas()
+		{
+			SolidPolyAlongSpline original = Spline(0, 0, 10, 0);
+			SolidPolyAlongSpline clone = (SolidPolyAlongSpline)original.Clone(null);
+			Assert.True(clone.ChangeLength(true, 2));
+			AssertBounds(Built(original, new Matrix34()), new Vector3(0, -0.5, -0.5), new Vector3(10, 0.5, 0.5));
+		}
+
+		[Fact]
 		public void MitreAfterADroppedSectionUsesTheLastKeptPoint()
 		{
 			// The short step back at (9.5, 0.2) makes the section at (10, 0) overlap and be dropped;
