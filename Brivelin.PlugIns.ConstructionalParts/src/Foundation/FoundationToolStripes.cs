@@ -59,7 +59,7 @@ namespace Brivelin.PlugIns.ConstructionalParts.Foundation
 				wallProps.CreateDefaultMaterials();
 			wallProps.Materials.InstantiateVisuMaterials(true);
 			layoutProps = (BaseLayoutProperties)Application.BaseProps.FindBaseProperties(typeof(BaseStripFoundation), 10, typeof(BaseLayoutProperties));
-			// No strip-foundation layout defaults are registered, so a fresh set is created.
+			// When no strip-foundation layout defaults are registered, a fresh set is created.
 			if (layoutProps == null)
 			{
 				layoutProps = new BaseLayoutProperties(typeof(BaseStripFoundation), 10, true);
