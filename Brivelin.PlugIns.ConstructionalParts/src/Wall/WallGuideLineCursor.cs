@@ -56,8 +56,8 @@ namespace Brivelin.PlugIns.ConstructionalParts.Wall
                // If there is no hit, DistanceToRefLine keeps its previous value.
                if(intersection.Hit)
                   tool.DistanceToRefLine = startPoint.GetDistanceTo(intersection.IntersectionPoint);
-               var p3 = data.WCtoDC(new Vector3(lineStart));
-               var p4 = data.WCtoDC(new Vector3(lineEnd));
+               var p3 = data.ViewManCtoDC(lineStart);
+               var p4 = data.ViewManCtoDC(lineEnd);
                xor.DrawLine(p3,p4);
             }
          }
