@@ -151,8 +151,9 @@ namespace Brivelin.PlugIns.RoofConsEx.Tools
                     _shape.InsertTreeToDocument(CyAEC.Elements.TreeArgs.defaultTreeArgs, foil, true);
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                Logging.Log(null, exc.StackTrace, LoggingType.Error);
             }
             finally
             {
