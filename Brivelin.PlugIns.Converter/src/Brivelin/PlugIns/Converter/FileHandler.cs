@@ -521,11 +521,9 @@ namespace Brivelin.PlugIns.Converter
 					{
 						try
 						{ 
-							// drives holds only the drives kept by the last FindDrives call, and
-							// it is indexed by the child position, so the tree's drive nodes must
-							// appear in that same order. Removing the character at index 2 turns
-							// "C:\" into "C:", the form used as the WMI device id.
-							string searchString = drives[i].Remove(2,1);
+							// The drive node's text is its drive without the separator, e.g. "C:",
+							// the form used as the WMI device id.
+							string searchString = selNode.Nodes[i].Text;
 							ManagementObject disk = new ManagementObject("win32_logicaldisk.deviceid=\"" + searchString + "\"");
 							disk.Get();
 
