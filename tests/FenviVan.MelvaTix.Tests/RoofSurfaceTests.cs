@@ -314,5 +314,18 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(50.0, Assert.Single(listed[0].surfaces).valCompArea, 6);
             Assert.Equal(2.0, Assert.Single(listed[1].surfaces).valCompArea, 6);
         }
+
+        [Fact]
+        public void SurfaceListTakesTheLivingAreaInsideTheStoreyOutlineAndTheOuterAreaOutsideIt()
+        {
+            BaseRoofShape roof;
+            CyRoofSurface surface = RoofWithOneSurface(new Document(), null, out roof).RoofSurface;
+            Poly2List outline = new Poly2List { Rectangle(-1, -1, 4, 5) };
+            RoofSurfaceListData data = new RoofSurfaceListData();
+
+            // The outline covers the first 4 of the 10 m eaves: 4 x 5 m of slope inside, 6 x 5 m outside.
+            Assert.Equal(20.0, Assert.Single(data.CreateLivingAreaListFinish(outline, surface)).Area, 6);
+            Assert.Equal(30.0, Assert.Single(data.CreateOuterCladdingListFinish(outline, surface)).Area, 6);
+        }
     }
 }

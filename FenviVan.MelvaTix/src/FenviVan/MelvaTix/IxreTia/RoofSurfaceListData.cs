@@ -164,7 +164,7 @@ namespace FenviVan.MelvaTix.IxreTia
 
 		#region internal Methods
 		/// <summary>
-		/// Returns the intersection with the outline for outsideArea and the difference for
+		/// Returns the difference with the outline for outsideArea and the intersection for
 		/// livingArea; any other type, or an empty polygon or outline, gives an empty list.
 		/// </summary>
 		internal Poly2List CreateLivingAreaListFinish(eFinishRoofSurfaceTyp type, Poly2 roofPolygon, Poly2List holePolygonList)
@@ -182,9 +182,9 @@ namespace FenviVan.MelvaTix.IxreTia
 				{
 					if (roofPolygon.PointCount > 0 && holePolygonList.Count > 0)
 					{
-						// The intersection keeps the part of the roof surface that lies inside the
-						// storey outline.
-						Poly2List t = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, new Poly2Ex(roofPolygon), holePolygonList);
+						// The difference removes the outline from the roof surface and keeps the
+						// part that lies outside it.
+						Poly2List t = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, new Poly2Ex(roofPolygon), holePolygonList);
 
 						if (t != null)
 						{
@@ -196,9 +196,9 @@ namespace FenviVan.MelvaTix.IxreTia
 				{
 					if (roofPolygon.PointCount > 0 && holePolygonList.Count > 0)
 					{
-						// The difference removes the outline from the roof surface and keeps the
-						// part that lies outside it.
-						Poly2List t = Poly2Clipper.Clip(Poly2Clipper.OperationType.Difference, new Poly2Ex(roofPolygon), holePolygonList);
+						// The intersection keeps the part of the roof surface that lies inside the
+						// storey outline.
+						Poly2List t = Poly2Clipper.Clip(Poly2Clipper.OperationType.Intersection, new Poly2Ex(roofPolygon), holePolygonList);
 
 						if (t != null)
 						{
