@@ -19,8 +19,8 @@ namespace FenviVan.MelvaTix.Tests
 {
     public class BattensTests
     {
-        [Fact]
-        public void BattensOfACreaseAreCutToItsRoofSurface()
+        // Battens on a crease of a roof with one hip surface; a verge overhang given by its points is hung under the crease.
+        private static BeamBattens HipCreaseBattens(params Vector3[] overhang)
         {
             Document doc = new Document();
             BaseRoofShape roof = new BaseRoofShape(doc, new BStory(doc, null, new StoryProperties(), 0.0), new RoofShapeProperties());
@@ -38,8 +38,16 @@ namespace FenviVan.MelvaTix.Tests
             roof.AddChildElement(crease, false);
             BeamBattens battens = new BeamBattens(doc, new BaseNcBeamProperties(typeof(BeamBattens), eNcBeamTypes.FreeTimber, true));
             crease.AddChildElement(battens, false);
-
+            if (overhang.Length == 3)
+                crease.AddChildElement(new BaseRoofDragg(doc, new RoofDraggMainProperties { P1 = overhang[0], P2 = overhang[1], P3 = overhang[2] }), false);
             battens.ConstructSolidGeometry();
+            return battens;
+        }
+
+        [Fact]
+        public void BattensOfACreaseAreCutToItsRoofSurface()
+        {
+            BeamBattens battens = HipCreaseBattens();
 
             // The eaves batten over the whole eaves, then laths at 0.3, 1.3 and 2.3 up the slope (3.3 would
             // end above the ridge), each as long as the surface is wide there.
@@ -47,6 +55,16 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(new[] { 0.0, 0.3, 1.3, 2.3 }, rays.Select(r => System.Math.Round(r.Org.y, 6)));
             Assert.Equal(new[] { 4.0, 3.8, 4.0 - 2.6 / 3.0, 4.0 - 4.6 / 3.0 }.Select(l => System.Math.Round(l, 6)), rays.Select(r => System.Math.Round(r.Dir.Length, 6)));
             Assert.Equal(new[] { 0.0, 0.1, 1.3 / 3.0, 2.3 / 3.0 }.Select(x => System.Math.Round(x, 6)), rays.Select(r => System.Math.Round(r.Org.x, 6)));
+        }
+
+        [Fact]
+        public void AnOverhangAboveTheFirstLathAddsNoSecondEavesBatten()
+        {
+            // The overhang lies 0.5 to 1 up the slope, above where laths below the eaves batten would start.
+            BeamBattens battens = HipCreaseBattens(new Vector3(1, 0.5, 0), new Vector3(2, 0.5, 0), new Vector3(1, 1, 0));
+
+            RayXYZ[] rays = ((IEnumerable<Solid>)battens.Solids).Select(s => (RayXYZ)s.Tag).ToArray();
+            Assert.Equal(new[] { 0.0, 0.3, 1.3, 2.3 }, rays.Select(r => System.Math.Round(r.Org.y, 6)));
         }
 
         [Fact]

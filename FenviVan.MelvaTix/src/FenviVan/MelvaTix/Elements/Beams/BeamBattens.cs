@@ -273,10 +273,10 @@ namespace FenviVan.MelvaTix.Elements.Beams {
                     }
                     double firstLattY = tiefenRay.Org.y + battens.FirstLathingDistance - battens.LathingDistance - battens.LathHeight;
                     // Example: firstLattY 2.0, kofMin 0.5, lathing distance 0.3 gives (1.5 / 0.3)
-                    // + 1 = 6 rays; a non-positive count keeps the previous eaves rays.
+                    // + 1 = 6 rays; a non-positive count gives none.
                     int numRays = (int)((firstLattY - kofMin) / battens.LathingDistance) + 1;
+                    lattenRays = new RayXYZArray();
                     if (numRays > 0) {
-                        lattenRays = new RayXYZArray();
                         double lattY = firstLattY;
                         for (int i = 0; i < numRays; i++) {
                             lattenRays.Add(new RayXYZ(minX, lattY, 0, widthX, 0, 0));
