@@ -4,10 +4,12 @@ using Brivelin.CyAEC.Model;
 using Brivelin.CyCore;
 using Brivelin.CyMath;
 using Brivelin.CyMath.Geo3D;
+using Brivelin.CyNcStruct;
 using Brivelin.CyNcStruct.Lib3D;
 using Brivelin.CyRoof;
 using Brivelin.CyUtil;
 using FenviVan.MelvaTix.Elements.Beams;
+using FenviVan.MelvaTix.Elements.BeamTools;
 using FenviVan.MelvaTix.Elements.Roof;
 using FenviVan.MelvaTix.GeoTools;
 using Xunit;
@@ -128,6 +130,23 @@ namespace FenviVan.MelvaTix.Tests
                 dialog.DialogResult = result;
             };
             timer.Start();
+        }
+
+        [Fact]
+        public void ATopViewLineSelectsABeamOnlyWhereItCrossesTheBeam()
+        {
+            Document doc = new Document();
+            BFoil foil = new BFoil(doc, "Beams");
+            // A beam along x from the origin, 2 long.
+            AECNcNodeElement beam = new AECNcNodeElement(doc) { Bough = new NcBough(null) { Matrix = new Matrix34() } };
+            beam.Bough.SetParaDouble("LX", 2.0);
+            foil.BaseObjectList.Add(beam);
+            ToolBeamsOnLine tool = new ToolBeamsOnLine(doc, foil, "Beams on line", null);
+            tool.HandlePoint(new ViewManTopView(doc, null).CreateViewMap(null), new Vector3(1, -1, 0));
+
+            Assert.Single(tool.GetBeamsOnLine(new Line3(new Vector3(1, -1, 0), new Vector3(1, 1, 0))));
+            // Across the axis 1 beyond the beam's end.
+            Assert.Empty(tool.GetBeamsOnLine(new Line3(new Vector3(3, -1, 0), new Vector3(3, 1, 0))));
         }
     }
 }

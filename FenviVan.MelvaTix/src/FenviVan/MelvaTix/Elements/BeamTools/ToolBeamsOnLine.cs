@@ -96,10 +96,10 @@ namespace FenviVan.MelvaTix.Elements.BeamTools
                                     RayXYZ xRay = RayXYZ.GetXAxis(toWorld, dim.x);
                                     double dbLambda = xRay.GetLambdaInterSection(plSelName);
                                     Vector3 viewPoint = xRay.Org + (xRay.Dir * dbLambda);
-                                    // The hit must lie strictly after the axis start, within the
-                                    // axis length, and on the drawn segment itself, not its
-                                    // extension.
-                                    if (dbLambda > 1e-05 && dbLambda < xRay.Dir.Length &&
+                                    // The hit must lie strictly after the axis start, before its
+                                    // end (the parameter runs from 0 to 1 along the axis), and on
+                                    // the drawn segment itself, not its extension.
+                                    if (dbLambda > 1e-05 && dbLambda < 1.0 &&
                                         bl.OnLineSegment(viewPoint))
                                     {
                                         beam1.Bough.Tag = viewPoint;
