@@ -271,6 +271,28 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
+        public void SurfaceInRungsTrimmedAtAHeightKeepsItsPartsOnTheSlope()
+        {
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(new Document(), null, out roof);
+            // The surface in two rungs, x 0 to 4 and x 4 to 10.
+            surface.RoofSurface.Rungs = new Poly3List();
+            foreach (double[] x in new[] { new[] { 0.0, 4.0 }, new[] { 4.0, 10.0 } })
+            {
+                CyRoofSurface rung = new CyRoofSurface { Crease = surface.RoofSurface.Crease, IsRung = true };
+                foreach (Vector3 p in new[] { new Vector3(x[0], 0, 0), new Vector3(x[1], 0, 0), new Vector3(x[1], 4, 3), new Vector3(x[0], 4, 3) })
+                    rung.Points.Add(p);
+                surface.RoofSurface.Rungs.Add(rung);
+            }
+
+            Poly3ExList inside, outside;
+            Assert.True(surface.TrimGeometry(1.5, out inside, out outside));
+
+            Assert.Equal(new[] { "0 0 0 4 2 1.5", "4 0 0 10 2 1.5" }, inside.Cast<Poly3Ex>().Select(p => Box(p.Contours[0])));
+            Assert.Equal(new[] { "0 2 1.5 4 4 3", "4 2 1.5 10 4 3" }, outside.Cast<Poly3Ex>().Select(p => Box(p.Contours[0])));
+        }
+
+        [Fact]
         public void ChimneyOutlineTurnsWithTheChimney()
         {
             BaseChimney chimney = new BaseChimney { Width = 1.0, Depth = 0.5 };

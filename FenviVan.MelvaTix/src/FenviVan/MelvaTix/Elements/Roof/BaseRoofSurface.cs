@@ -560,8 +560,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				Poly3List surfaceHolesList=new Poly3List();
 				foreach(Poly3Ex sq in parts)
 				{
-					// Contours are flattened onto XY before the union, so the merged parts lose
-					// their height.
+					// Contours are flattened onto XY for the union; the merged parts are raised
+					// back onto the rungs after it.
 					surfaceAList.Add(new Poly3(new Poly2(sq.Contours[0],Util.AxisType.Z)));
 					for(int i=1;i<sq.Contours.Count;i++){
 						surfaceHolesList.Add(new Poly3(new Poly2(sq.Contours[i],Util.AxisType.Z)));
@@ -569,8 +569,8 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				}
 				
 				
-				Poly3List surfaces=Poly3W.Union(surfaceAList);
-				Poly3List holes = Poly3W.Union(surfaceHolesList);
+				Poly3List surfaces=OntoRungs(me,Poly3W.Union(surfaceAList));
+				Poly3List holes = OntoRungs(me,Poly3W.Union(surfaceHolesList));
 				foreach(Poly3 p3 in surfaces){
 					Poly3Ex expoly = new Poly3Ex(p3);
 					expoly.Tag = me;
@@ -590,6 +590,26 @@ namespace FenviVan.MelvaTix.Elements.Roof
 				Logging.Log(null,ex.StackTrace, LoggingType.Error);
 				return new  Poly3ExList();
 			}
+		}
+		/// <summary>
+		/// Raises each point of the plan polygons onto the plane of the surface's rung that holds it in
+		/// plan; null stays null.
+		/// </summary>
+		private static Poly3List OntoRungs(BaseRoofSurface me, Poly3List polys)
+		{
+			if (polys == null)
+				return null;
+			foreach (Poly3 poly in polys)
+				foreach (Vector3 p in poly.Points)
+					foreach (Poly3 rung in me.mCyRoofSurface.Rungs)
+						if (new Poly2(rung, Util.AxisType.Z).IsPointInside(new Vector2(p.x, p.y), true, false))
+						{
+							Vector3 onRung = Vector3.PiercingVertialWidthPlane(p, rung.Points[0], rung.GetPolygonPlane().Normal);
+							if (onRung != null)
+								p.z = onRung.z;
+							break;
+						}
+			return polys;
 		}
 		public override void ConstructSolidGeometry()
 		{
