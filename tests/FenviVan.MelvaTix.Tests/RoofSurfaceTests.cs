@@ -271,6 +271,28 @@ namespace FenviVan.MelvaTix.Tests
         }
 
         [Fact]
+        public void SurfaceInRungsTrimmedAtAHeightKeepsItsPartsOnTheSlope()
+        {
+            BaseRoofShape roof;
+            BaseRoofSurface surface = RoofWithOneSurface(new Document(), null, out roof);
+            // The surface in two rungs, x 0 to 4 and x 4 to 10.
+            surface.RoofSurface.Rungs = new Poly3List();
+            foreach (double[] x in new[] { new[] { 0.0, 4.0 }, new[] { 4.0, 10.0 } })
+            {
+                CyRoofSurface rung = new CyRoofSurface { Crease = surface.RoofSurface.Crease, IsRung = true };
+                foreach (Vector3 p in new[] { new Vector3(x[0], 0, 0), new Vector3(x[1], 0, 0), new Vector3(x[1], 4, 3), new Vector3(x[0], 4, 3) })
+                    rung.Points.Add(p);
+                surface.RoofSurface.Rungs.Add(rung);
+            }
+
+            Poly3ExList inside, outside;
+            Assert.True(surface.TrimGeometry(1.5, out inside, out outside));
+
+            Assert.Equal(new[] { "0 0 0 4 2 1.5", "4 0 0 10 2 1.5" }, inside.Cast<Poly3Ex>().Select(p => Box(p.Contours[0])));
+            Assert.Equal(new[] { "0 2 1.5 4 4 3", "4 2 1.5 10 4 3" }, outside.Cast<Poly3Ex>().Select(p => Box(p.Contours[0])));
+        }
+
+        [Fact]
         public void ChimneyOutlineTurnsWithTheChimney()
         {
             BaseChimney chimney = new BaseChimney { Width = 1.0, Depth = 0.5 };
@@ -313,6 +335,19 @@ namespace FenviVan.MelvaTix.Tests
             Assert.Equal(new[] { ResourceHelper.GetString("strRoof") + " 1", ResourceHelper.GetString("strDormer") + " 1" }, listed.Select(r => r.name));
             Assert.Equal(50.0, Assert.Single(listed[0].surfaces).valCompArea, 6);
             Assert.Equal(2.0, Assert.Single(listed[1].surfaces).valCompArea, 6);
+        }
+
+        [Fact]
+        public void SurfaceListTakesTheLivingAreaInsideTheStoreyOutlineAndTheOuterAreaOutsideIt()
+        {
+            BaseRoofShape roof;
+            CyRoofSurface surface = RoofWithOneSurface(new Document(), null, out roof).RoofSurface;
+            Poly2List outline = new Poly2List { Rectangle(-1, -1, 4, 5) };
+            RoofSurfaceListData data = new RoofSurfaceListData();
+
+            // The outline covers the first 4 of the 10 m eaves: 4 x 5 m of slope inside, 6 x 5 m outside.
+            Assert.Equal(20.0, Assert.Single(data.CreateLivingAreaListFinish(outline, surface)).Area, 6);
+            Assert.Equal(30.0, Assert.Single(data.CreateOuterCladdingListFinish(outline, surface)).Area, 6);
         }
     }
 }
