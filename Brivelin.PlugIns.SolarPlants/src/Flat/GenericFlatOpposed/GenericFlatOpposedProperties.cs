@@ -89,7 +89,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
                 ridgeDistance = info.GetDouble("ridgeDistance");
                 standDistance = info.GetDouble("standDistance");
                 shadowDistAuto = info.GetBoolean("shadowDistAuto");
-                moduleSlope = info.GetInt16("moduleSlope");
+                moduleSlope = info.GetDouble("moduleSlope");
                 // The orientation is read as a boxed Enum and cast. GetObjectData stores the field
                 // directly, so both sides must keep the same enum type.
                 moduleOrientation = (eModulOrientation)info.GetValue("moduleOrientation", typeof(Enum));
