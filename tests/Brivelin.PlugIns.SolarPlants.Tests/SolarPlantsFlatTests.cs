@@ -221,6 +221,30 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
         }
 
         [Fact]
+        public void AModuleChosenInACancelledPropertiesDialogLeavesTheAreasModule()
+        {
+            Start("ToolAreaRectangleClick");
+            Points(0, 0, 0, 0, 1, 0.5);
+            BaseSolarArea area = Areas().Single();
+            Start("ToolModuleClick");
+            Points(0.5, 0.25, 0, 0);
+            var props = area.Properties.OfType<GenericFlatProperties>().Single();
+            var module = new DisposableNode();
+            props.SolarModule = module;
+
+            // The dialog's copy loads another module and is cancelled: the area's module node is still whole.
+            m_document.Select(area, false);
+            string file = UnreadableModule();
+            Dialogs.Answer(() => m_program.Click("EditProperties"), f =>
+            {
+                Find<Brivelin.CyGUI.Controls.CatalogFileSelector>(f, "catalogFileSelector").File = file;
+                return DialogResult.Cancel;
+            });
+            Assert.Same(module, props.SolarModule);
+            Assert.False(module.Disposed);
+        }
+
+        [Fact]
         public void GridOriginIsSetAtTheClickedPoint()
         {
             BaseSolarArea area = RectangleArea();

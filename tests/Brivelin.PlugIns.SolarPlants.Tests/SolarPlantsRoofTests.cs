@@ -90,6 +90,15 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             return file;
         }
 
+        /// <summary>A scene node that notes its disposal, as a node loaded from a model file frees its resources.</summary>
+        [Serializable]
+        protected class DisposableNode : Brivelin.CyVisu.SceneGraph.GroupNode, IDisposable
+        {
+            public bool Disposed;
+
+            public void Dispose() { Disposed = true; }
+        }
+
         private static IEnumerable<ToolsData> Entries(ToolsData tool)
         {
             return new[] { tool }.Concat(tool.SubOrHowTools ?? new ToolsDataList());

@@ -96,6 +96,30 @@ namespace Brivelin.PlugIns.SolarPlants.Tests
             Assert.Equal(stand, props.StandFile);
         }
 
+        [Fact]
+        public void AModuleChosenInACancelledOpposedPropertiesDialogLeavesTheAreasModule()
+        {
+            Start("ToolAreaRectangleClick");
+            Points(0, 0, 0, 0, 1, 0.5);
+            BaseSolarArea area = Objects<BaseSolarArea>().Single();
+            Start("ToolModuleOppositeClick");
+            Points(0.5, 0.25, 0, 0);
+            var props = area.Properties.OfType<GenericFlatOpposedProperties>().Single();
+            var module = new DisposableNode();
+            props.SolarModule = module;
+
+            // The dialog's copy loads another module and is cancelled: the area's module node is still whole.
+            m_document.Select(area, false);
+            string file = UnreadableModule();
+            Menu("EditMenu", "EditProperties", f =>
+            {
+                Find<Brivelin.CyGUI.Controls.CatalogFileSelector>(f, "catalogFileSelector").File = file;
+                return DialogResult.Cancel;
+            });
+            Assert.Same(module, props.SolarModule);
+            Assert.False(module.Disposed);
+        }
+
         /// <summary>Right-clicks the view at the point: the menu of the object there; its entry with the text.</summary>
         private MenuItem Task(double x, double y, string text)
         {

@@ -68,7 +68,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
         {
             if (source == null)
                 throw new BaseArgumentNullException("source");
-            // The copy also shares the scene nodes and the display filter by reference, and
+            // The copy gets copies of the scene nodes, shares the display filter by reference, and
             // rebuilds model data on the copy.
             source.CopyPropertiesTo(this);
         }
@@ -695,10 +695,10 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatOpposed
         {
             destination.profileFileH = this.profileFileH;
             destination.standFile = this.standFile;
-            // The scene nodes and the display filter are shared, not cloned. Disposing a node
-            // through one instance affects the other.
-            destination.standNode = this.standNode;
-            destination.moduleNode = this.moduleNode;
+            // The scene nodes are cloned, because a rebuild disposes the node it replaces; the
+            // display filter is shared.
+            destination.standNode = this.standNode?.Clone();
+            destination.moduleNode = this.moduleNode?.Clone();
             destination.moduleDistance = this.moduleDistance;
             destination.ridgeDistance = this.ridgeDistance;
             destination.standDistance = this.standDistance;

@@ -658,7 +658,7 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
                         if (System.IO.File.Exists(standPath))
                         {
                             // Disposes the previous scene node before the new one replaces it.
-                            // Other instances may share this node through CopyMembersTo.
+                            // CopyMembersTo gives other instances copies of it, not this node.
                             if (nodeStand != null)
                             {
                                 SceneManager.DisposeSceneNode(nodeStand);
@@ -757,15 +757,15 @@ namespace Brivelin.PlugIns.SolarPlants.Flat.GenericFlatStandard
         }
 
         /// <summary>
-        /// Shares the cached scene nodes and the display filter instance instead of copying them,
-        /// then loads the objects again for the target.
+        /// Copies the cached scene nodes, because LoadObjects disposes the node it replaces, and
+        /// shares the display filter instance, then loads the objects again for the target.
         /// </summary>
         private void CopyMembersTo(GenericFlatProperties target)
         {
             target.profileFileH = profileFileH;
             target.standFile = standFile;
-            target.nodeStand = nodeStand;
-            target.solarModule = solarModule;
+            target.nodeStand = nodeStand?.Clone();
+            target.solarModule = solarModule?.Clone();
             target.modulDistance = modulDistance;
             target.standDistance = standDistance;
             target.standOnTheEnds = standOnTheEnds;
