@@ -299,6 +299,27 @@ namespace Brivelin.CyCatalog.Tests
             Assert.Null(handler.AddOccupationGroup("Roofer"));
         }
 
+        [Fact]
+        public void OccupationGroupChange_KeepsTheGroupId_IsSavedWithItsLists_CanBeRepeated()
+        {
+            AddressDatabase();
+            AddressDataHandler handler = new AddressDataHandler();
+            BusinessSegmentInfo group = new BusinessSegmentInfo("Roofer", string.Empty);
+            handler.ChangeOccupationGroup(group);
+            group.Categories.Add("Roofing");
+            handler.ChangeOccupationGroup(group);
+            Assert.Same(group, handler.OccupationGroups.GetByKey("0"));
+            Assert.Equal(1, handler.Categories.Count);
+
+            BusinessSegmentInfo saved = Assert.Single(new AddressDataHandler().GetBusinessSegments());
+            Assert.Equal("0", saved.ID);
+            Assert.Equal(new[] { "Roofer" }, saved.Names);
+            Assert.Equal(new[] { "Roofing" }, saved.Categories);
+            // Rewritten addresses still refer to the group.
+            handler.ReplaceAddresses(handler.ReadAddressData());
+            Assert.Equal("0", new AddressDataHandler().ReadAddressData()[0].BusinessesInfo.ID);
+        }
+
         static string SymbolFile(string dir, string name, params FileChunk[] chunks)
         {
             string path = Path.Combine(dir, name);

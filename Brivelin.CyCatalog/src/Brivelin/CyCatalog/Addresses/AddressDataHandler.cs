@@ -376,17 +376,23 @@ namespace Brivelin.CyCatalog.Addresses
                 if (businessSegment != null)
                     if (businessSegment.Name == newOccupation.Name)
                     {
-                        businessSegment = newOccupation;
-                        this._categories.Add(this._newCategory.ToString(), newOccupation);
+                        // The group keeps its ID, under which addresses refer to it.
+                        newOccupation.ID = pair.Key;
+                        pair.Value = newOccupation;
                         string path = Path.Combine(GlobalConfig.DatabasePath, @"Addresses\OccupationGroups.xml");
                         XmlDocument doc = new XmlDocument();
                         doc.Load(path);
                         XPathNavigator nav = doc.CreateNavigator();
-                        string xpath = "//Professions/OccupationGroup//*[contains(@ID,'$')]".Replace("$", businessSegment.ID);
-                        nav.Select(xpath).Current.DeleteSelf();
+                        string xpath = "//Professions/OccupationGroup[@ID='$']".Replace("$", pair.Key);
+                        XPathNodeIterator oldGroup = nav.Select(xpath);
+                        oldGroup.MoveNext();
+                        oldGroup.Current.DeleteSelf();
                         var mainNode = doc.FirstChild;
                         var element = doc.CreateElement("OccupationGroup");
-                        element.SetAttribute("ID", _newOccupationGroup.ToString());
+                        element.SetAttribute("ID", pair.Key);
+                        element.SetAttribute("Names", GetValueFromList(newOccupation.Names, _occupations));
+                        element.SetAttribute("Categories", GetValueFromList(newOccupation.Categories, _categories));
+                        element.SetAttribute("MainCategories", GetValueFromList(newOccupation.MainCategories, _mainCategories));
                         mainNode.AppendChild(element);
                         doc.Save(path);
                         break;//break for
