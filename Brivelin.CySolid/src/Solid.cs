@@ -462,7 +462,9 @@ namespace Brivelin.CySolid
 
 			try
 			{
-				// The result replaces this solid's handle with a copy of the accumulated body.
+				// The result replaces this solid's handle with a copy of the accumulated body. The
+				// old handle is freed first, so a failed copy leaves a null handle and throws below.
+				Adapter.DisposeSolid(ref solid);
 				solid = Adapter.CopySolid(solids1[0].solid);
 			}
 			catch (Exception ex)

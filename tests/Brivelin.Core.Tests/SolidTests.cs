@@ -106,6 +106,23 @@ namespace Brivelin.Core.Tests
 			}
 		}
 
+		private class HandleSolid : Solid
+		{
+			public IntPtr Handle { get { return solid; } }
+		}
+
+		[Fact]
+		public void PolyBoxWithHolesFreesTheHandleItReplaces()
+		{
+			HandleSolid slab = new HandleSolid();
+			IntPtr old = slab.Handle;
+			Poly2List contours = new Poly2List();
+			contours.Add(Brivelin.CyMath.Geo2D.Poly2.CreateShapeRectangular(2, 3));
+			slab.PolyBoxWithHoles(contours, 0, 1);
+			Assert.Equal(6.0, slab.Volume(), 6);
+			Assert.Throws<Brivelin.CyUtil.BaseArgumentException>(() => Brivelin.CyOpenSolid.Adapter.IsEmpty(old));
+		}
+
 		[Fact]
 		public void InvalidSweepInputIsRejectedOrLeavesTheSolidEmpty()
 		{
