@@ -462,9 +462,9 @@ namespace Brivelin.CyNcStruct.Solids
 				Line3 firstSegment = new Line3(mSpline[0], mSpline[1]);
 				if (Vector3.IntersectionLinePlane(firstSegment.p1, firstSegment.p2, beginPlane.Point, beginPlane.Normal, ref intersection))
 				{
-					// The first point moves only if the result lies more than 0.01 beyond its
-					// current x, so the start can only grow outward.
-					double limitX = firstSegment.p1.x - 1e-2;
+					// The first point moves only while it stays more than 0.01 before the second
+					// point.
+					double limitX = firstSegment.p2.x - 1e-2;
 					if (intersection.x < limitX)
 					{
 						mSpline[0].CopyValuesFrom(intersection);

@@ -97,6 +97,19 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void ChangingTheBeginLengthMovesTheFirstPointOntoTheNewBeginPlane()
+		{
+			// Length 10 from x = -5 to 5. Moving the begin by 2 leaves 8 and by -2 gives 12, both
+			// centred on x = 0.
+			SolidPolyAlongSpline shortened = Spline(-5, 0, 5, 0);
+			Assert.True(shortened.ChangeLength(false, 2));
+			AssertBounds(Built(shortened, new Matrix34()), new Vector3(-4, -0.5, -0.5), new Vector3(4, 0.5, 0.5));
+			SolidPolyAlongSpline lengthened = Spline(-5, 0, 5, 0);
+			Assert.True(lengthened.ChangeLength(false, -2));
+			AssertBounds(Built(lengthened, new Matrix34()), new Vector3(-6, -0.5, -0.5), new Vector3(6, 0.5, 0.5));
+		}
+
+		[Fact]
 		public void MitreAfterADroppedSectionUsesTheLastKeptPoint()
 		{
 			// The short step back at (9.5, 0.2) makes the section at (10, 0) overlap and be dropped;
