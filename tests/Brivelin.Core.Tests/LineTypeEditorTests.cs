@@ -173,6 +173,31 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void EditedPredefinedLineIsSavedAsANewUserLineAndStaysAsItWas()
+		{
+			LineData predefined = new LineData();
+			predefined.Name = "Predefined";
+			predefined.UserLinePattern = new float[] { 2, 1 };
+			predefined.IsPreDefined = true;
+			LineProperties.UserLines.Add(predefined);
+			UserPenTypeDialog dialog = new UserPenTypeDialog(0, true);
+			Ui.Script(() => dialog.ShowDialog(),
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (editor == null) return false;
+					Ui.Find<TextBox>(editor, "txtName").Text = "Own";
+					Ui.Click(editor, "btnOK");
+					return true;
+				});
+
+			Assert.True(predefined.IsPreDefined);
+			Assert.Equal("Predefined", predefined.Name);
+			LineProperties.LoadUserTypes();
+			Assert.Equal("Own", LineProperties.UserLines.Single().Name);
+		}
+
+		[Fact]
 		public void CancelledEditorLeavesTheUserLineTypes()
 		{
 			UserPenTypeDialog dialog = new UserPenTypeDialog();

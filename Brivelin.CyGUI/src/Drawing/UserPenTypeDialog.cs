@@ -398,10 +398,13 @@ namespace Brivelin.CyGUI.Drawing
                     m_lineData.LineGuid = Guid.NewGuid();
                     LineProperties.AddUserLinePen(m_lineData);
                 }
-                // Writes the edited values into the listed entry at m_index, then stores the user
-                // types.
-                LineProperties.UserLines[m_index].CopyValuesFrom(m_lineData);
-                LineProperties.WriteUserTypes(m_lineData.IsPreDefined);
+                else
+                {
+                    // Writes the edited values into the listed entry at m_index, then stores the
+                    // user types.
+                    LineProperties.UserLines[m_index].CopyValuesFrom(m_lineData);
+                    LineProperties.WriteUserTypes(m_lineData.IsPreDefined);
+                }
             }
             else if (m_lineData.UserLinePattern?.Length > 0 ||
                      m_lineData.UserFixedLinePattern?.Length > 0)
