@@ -198,6 +198,42 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void DeletingAllSegmentsEmptiesTheLinePreview()
+		{
+			LineData stretching = new LineData();
+			stretching.UserLinePattern = new float[] { 3, 1 };
+			LineProperties.AddUserLinePen(stretching);
+			LineProperties.AddUserLinePen(FixedLine(0.002, 0.001));
+			Assert.Equal(new[] { 0, 0 }, new[] { PreviewAfterDeletingAllSegments(0), PreviewAfterDeletingAllSegments(1) });
+		}
+
+		/// <summary>The alpha of the line preview's first pixel once the only segment is deleted.</summary>
+		private static int PreviewAfterDeletingAllSegments(int index)
+		{
+			int firstPixel = -1;
+			UserPenTypeDialog dialog = new UserPenTypeDialog(index, true);
+			Ui.Script(() => dialog.ShowDialog(),
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (editor == null) return false;
+					Ui.Find<ListView>(editor, "listViewSegments").Items[0].Checked = true;
+					Ui.Click(editor, "btnDeleteSegment");
+					return true;
+				},
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (Ui.Find<ListView>(editor, "listViewSegments").Items.Count > 0) return false;
+					System.Drawing.Bitmap preview = (System.Drawing.Bitmap)Ui.Find<PictureBox>(editor, "pblinePreview").Image;
+					firstPixel = preview.GetPixel(0, 0).A;
+					Ui.Click(editor, "btnCancel");
+					return true;
+				});
+			return firstPixel;
+		}
+
+		[Fact]
 		public void CancelledEditorLeavesTheUserLineTypes()
 		{
 			UserPenTypeDialog dialog = new UserPenTypeDialog();

@@ -148,6 +148,14 @@ namespace Brivelin.CyGUI.Drawing
             this.sketchSegment.WorldWidth = this.sketchSegment.Width;
             this.sketchSegment.AutoScroll = false;
             this.sketchSegment.Clear(true);
+            // Columns the pattern does not reach stay empty instead of keeping an older pattern.
+            for (int c = 0; c < this.m_bitmap.Width; ++c)
+            {
+                for (int r = 0; r < this.m_bitmap.Height; ++r)
+                {
+                    this.m_bitmap.SetPixel(c, r, Color.Transparent);
+                }
+            }
             for (int j = 0; j < patternCount; ++j)
             {
                 for (int i = 0; i < m_lineData.UserLinePattern.Length; ++i)
@@ -249,6 +257,13 @@ namespace Brivelin.CyGUI.Drawing
             this.sketchSegment.WorldWidth = this.sketchSegment.Width;
             this.sketchSegment.AutoScroll = false;
             this.sketchSegment.Clear(true);
+            for (int c = 0; c < this.m_bitmap.Width; ++c)
+            {
+                for (int r = 0; r < this.m_bitmap.Height; ++r)
+                {
+                    this.m_bitmap.SetPixel(c, r, Color.Transparent);
+                }
+            }
             int bitmapX = 0;
             {
                 // The bitmap shows six repeats, and each segment takes its share of the sketch
