@@ -198,16 +198,20 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
-		public void DeletingAllSegmentsEmptiesTheLinePreview()
+		public void DeletingAllSegmentsEmptiesTheLinePreviewAndAddsNoLine()
 		{
 			LineData stretching = new LineData();
 			stretching.UserLinePattern = new float[] { 3, 1 };
 			LineProperties.AddUserLinePen(stretching);
 			LineProperties.AddUserLinePen(FixedLine(0.002, 0.001));
+			LineProperties.LoadUserTypes();
 			Assert.Equal(new[] { 0, 0 }, new[] { PreviewAfterDeletingAllSegments(0), PreviewAfterDeletingAllSegments(1) });
+			// The emptied lines are not written back, and no copy of them is added either.
+			LineProperties.LoadUserTypes();
+			Assert.Equal(2, LineProperties.UserLines.Count);
 		}
 
-		/// <summary>The alpha of the line preview's first pixel once the only segment is deleted.</summary>
+		/// <summary>The alpha of the line preview's first pixel once the only segment is deleted and OK is pressed.</summary>
 		private static int PreviewAfterDeletingAllSegments(int index)
 		{
 			int firstPixel = -1;
@@ -227,7 +231,7 @@ namespace Brivelin.Core.Tests
 					if (Ui.Find<ListView>(editor, "listViewSegments").Items.Count > 0) return false;
 					System.Drawing.Bitmap preview = (System.Drawing.Bitmap)Ui.Find<PictureBox>(editor, "pblinePreview").Image;
 					firstPixel = preview.GetPixel(0, 0).A;
-					Ui.Click(editor, "btnCancel");
+					Ui.Click(editor, "btnOK");
 					return true;
 				});
 			return firstPixel;

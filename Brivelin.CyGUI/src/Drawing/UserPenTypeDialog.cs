@@ -421,8 +421,8 @@ namespace Brivelin.CyGUI.Drawing
                     LineProperties.WriteUserTypes(m_lineData.IsPreDefined);
                 }
             }
-            else if (m_lineData.UserLinePattern?.Length > 0 ||
-                     m_lineData.UserFixedLinePattern?.Length > 0)
+            else if (m_index < 0 && (m_lineData.UserLinePattern?.Length > 0 ||
+                                     m_lineData.UserFixedLinePattern?.Length > 0))
             {
                 LineProperties.AddUserLinePen(m_lineData);
             }
