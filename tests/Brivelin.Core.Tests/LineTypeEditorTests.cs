@@ -173,6 +173,71 @@ namespace Brivelin.Core.Tests
 		}
 
 		[Fact]
+		public void EditedPredefinedLineIsSavedAsANewUserLineAndStaysAsItWas()
+		{
+			LineData predefined = new LineData();
+			predefined.Name = "Predefined";
+			predefined.UserLinePattern = new float[] { 2, 1 };
+			predefined.IsPreDefined = true;
+			LineProperties.UserLines.Add(predefined);
+			UserPenTypeDialog dialog = new UserPenTypeDialog(0, true);
+			Ui.Script(() => dialog.ShowDialog(),
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (editor == null) return false;
+					Ui.Find<TextBox>(editor, "txtName").Text = "Own";
+					Ui.Click(editor, "btnOK");
+					return true;
+				});
+
+			Assert.True(predefined.IsPreDefined);
+			Assert.Equal("Predefined", predefined.Name);
+			LineProperties.LoadUserTypes();
+			Assert.Equal("Own", LineProperties.UserLines.Single().Name);
+		}
+
+		[Fact]
+		public void DeletingAllSegmentsEmptiesTheLinePreviewAndAddsNoLine()
+		{
+			LineData stretching = new LineData();
+			stretching.UserLinePattern = new float[] { 3, 1 };
+			LineProperties.AddUserLinePen(stretching);
+			LineProperties.AddUserLinePen(FixedLine(0.002, 0.001));
+			LineProperties.LoadUserTypes();
+			Assert.Equal(new[] { 0, 0 }, new[] { PreviewAfterDeletingAllSegments(0), PreviewAfterDeletingAllSegments(1) });
+			// The emptied lines are not written back, and no copy of them is added either.
+			LineProperties.LoadUserTypes();
+			Assert.Equal(2, LineProperties.UserLines.Count);
+		}
+
+		/// <summary>The alpha of the line preview's first pixel once the only segment is deleted and OK is pressed.</summary>
+		private static int PreviewAfterDeletingAllSegments(int index)
+		{
+			int firstPixel = -1;
+			UserPenTypeDialog dialog = new UserPenTypeDialog(index, true);
+			Ui.Script(() => dialog.ShowDialog(),
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (editor == null) return false;
+					Ui.Find<ListView>(editor, "listViewSegments").Items[0].Checked = true;
+					Ui.Click(editor, "btnDeleteSegment");
+					return true;
+				},
+				() =>
+				{
+					UserPenTypeDialog editor = Ui.Open<UserPenTypeDialog>();
+					if (Ui.Find<ListView>(editor, "listViewSegments").Items.Count > 0) return false;
+					System.Drawing.Bitmap preview = (System.Drawing.Bitmap)Ui.Find<PictureBox>(editor, "pblinePreview").Image;
+					firstPixel = preview.GetPixel(0, 0).A;
+					Ui.Click(editor, "btnOK");
+					return true;
+				});
+			return firstPixel;
+		}
+
+		[Fact]
 		public void CancelledEditorLeavesTheUserLineTypes()
 		{
 			UserPenTypeDialog dialog = new UserPenTypeDialog();

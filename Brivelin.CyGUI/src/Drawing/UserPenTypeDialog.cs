@@ -148,6 +148,14 @@ namespace Brivelin.CyGUI.Drawing
             this.sketchSegment.WorldWidth = this.sketchSegment.Width;
             this.sketchSegment.AutoScroll = false;
             this.sketchSegment.Clear(true);
+            // Columns the pattern does not reach stay empty instead of keeping an older pattern.
+            for (int c = 0; c < this.m_bitmap.Width; ++c)
+            {
+                for (int r = 0; r < this.m_bitmap.Height; ++r)
+                {
+                    this.m_bitmap.SetPixel(c, r, Color.Transparent);
+                }
+            }
             for (int j = 0; j < patternCount; ++j)
             {
                 for (int i = 0; i < m_lineData.UserLinePattern.Length; ++i)
@@ -249,6 +257,13 @@ namespace Brivelin.CyGUI.Drawing
             this.sketchSegment.WorldWidth = this.sketchSegment.Width;
             this.sketchSegment.AutoScroll = false;
             this.sketchSegment.Clear(true);
+            for (int c = 0; c < this.m_bitmap.Width; ++c)
+            {
+                for (int r = 0; r < this.m_bitmap.Height; ++r)
+                {
+                    this.m_bitmap.SetPixel(c, r, Color.Transparent);
+                }
+            }
             int bitmapX = 0;
             {
                 // The bitmap shows six repeats, and each segment takes its share of the sketch
@@ -398,13 +413,16 @@ namespace Brivelin.CyGUI.Drawing
                     m_lineData.LineGuid = Guid.NewGuid();
                     LineProperties.AddUserLinePen(m_lineData);
                 }
-                // Writes the edited values into the listed entry at m_index, then stores the user
-                // types.
-                LineProperties.UserLines[m_index].CopyValuesFrom(m_lineData);
-                LineProperties.WriteUserTypes(m_lineData.IsPreDefined);
+                else
+                {
+                    // Writes the edited values into the listed entry at m_index, then stores the
+                    // user types.
+                    LineProperties.UserLines[m_index].CopyValuesFrom(m_lineData);
+                    LineProperties.WriteUserTypes(m_lineData.IsPreDefined);
+                }
             }
-            else if (m_lineData.UserLinePattern?.Length > 0 ||
-                     m_lineData.UserFixedLinePattern?.Length > 0)
+            else if (m_index < 0 && (m_lineData.UserLinePattern?.Length > 0 ||
+                                     m_lineData.UserFixedLinePattern?.Length > 0))
             {
                 LineProperties.AddUserLinePen(m_lineData);
             }
