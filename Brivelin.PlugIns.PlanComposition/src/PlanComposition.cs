@@ -128,15 +128,15 @@ namespace Brivelin.PlugIns.PlanComposition
 			// Tools are added to the host only after all four tool entries are in the list.
 			plugInHost.CategoryAddTools(this.categoryToolsData, ApplicationRibbonTabs.Layout, LayoutRibbonGroups.Categories.ToString());
 			this.helpFilePath = plugInHost.GetHelpFilePath(ResourceHelper.GetString("strHelpFile"));
-			// The help menu entry and both base object type registrations happen only when a help
-			// file path is found. Without one, BPlanChild2D and BViewPlan stay unregistered.
+			// The help menu entry is added only when a help file path is found; both base object
+			// types are registered either way.
 			if (this.helpFilePath != null)
 			{
 				PlugInMenuEntry pentry = new PlugInMenuEntry(this, ResourceHelper.GetString("PlugInName"), MenuCategories.Document, SubMenuCategories.DocumentDataMgmt, new MenuEntryEventHandler(OnHelpMenuEntry), -1, null);
 				plugInHost.MenuAddEntry(pentry);
-				Application.RegisterInternalBaseObjectType(typeof(BPlanChild2D), null);
-				Application.RegisterInternalBaseObjectType(typeof(BViewPlan), null);
 			}
+			Application.RegisterInternalBaseObjectType(typeof(BPlanChild2D), null);
+			Application.RegisterInternalBaseObjectType(typeof(BViewPlan), null);
 		}
 		public void Dispose()
 		{
