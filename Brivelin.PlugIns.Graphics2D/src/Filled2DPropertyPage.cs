@@ -82,8 +82,9 @@ namespace Brivelin.PlugIns.Graphics2D {
 					prvFillProperties.Enabled=false;
 					lblFilling.Enabled=false;
 				}
-				// Height is editable unless the parent is a circle item whose type is not Circle.
-				if (circle==null || props.Filled2DType==Filled2DType.Circle) {
+				// Height is editable unless the parent is a circle item of type Circle, whose one
+				// size is its width.
+				if (circle==null || props.Filled2DType!=Filled2DType.Circle) {
 					numHeight.Enabled=true;
 					lblHeight.Enabled=true;
 				} else {

@@ -140,6 +140,29 @@ namespace Brivelin.PlugIns.Graphics2D.Tests
             Application.DocManager.CloseDocument(document);
         }
 
+        /// <summary>The page for a circle item's properties (their parent the item): a true circle's one size is its width,
+        /// an ellipse or pie wedge also takes a height.</summary>
+        [Fact]
+        public void TheFilledAreaPageOffersAHeightForACircleItemOnlyWhenItIsNoTrueCircle()
+        {
+            Document document = m_program.NewDocument();
+            Draw("CircleHow1", 0, 0, 2, 0);
+            BaseCircle circle = Application.ActiveView.ActiveFoil.BaseObjectList.OfType<BaseCircle>().Single();
+            foreach (Filled2DType type in new[] { Filled2DType.Circle, Filled2DType.Ellipse, Filled2DType.PieWedge })
+            {
+                var props = (Filled2DProperties)circle.Props2D.Clone();
+                props.Parent = circle;
+                props.Filled2DType = type;
+                using (var page = new Filled2DPropertyPage())
+                {
+                    page.SetDataReference(props);
+                    page.InitDialogPage();
+                    Assert.Equal(type != Filled2DType.Circle, Get<NumericEditor>(page, "numHeight").Enabled);
+                }
+            }
+            Application.DocManager.CloseDocument(document);
+        }
+
         [Fact]
         public void ASymbolImportedFromADrawingShowsItsPageWhoseSizeReachesTheSymbolOnOkOnly()
         {
