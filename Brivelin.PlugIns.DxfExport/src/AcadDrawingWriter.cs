@@ -930,10 +930,10 @@ namespace Brivelin.PlugIns.DxfExport
 			if (modifier != null)
 			{
 				bool changeBaseline = false;
-				// textInd is where the plain text starts inside the wrapper, so a modification's
-				// StartIndex, which counts from the start of the plain text, is shifted by the
-				// length of the font prefix.
-				int textInd = formattedText.IndexOf(text);
+				// textInd is where the plain text starts inside the wrapper (it ends just before the
+				// closing brace), so a modification's StartIndex, which counts from the start of the
+				// plain text, is shifted by the length of the font prefix.
+				int textInd = formattedText.Length - 1 - text.Length;
 
 				// acc is a dumb class used to hold onto old text, new text, and start index
 				List<ModificationAcc> acc = new List<ModificationAcc>(1);
@@ -982,8 +982,9 @@ namespace Brivelin.PlugIns.DxfExport
 					}
 				} // next thisMod
 
-				// Replacements are applied in list order, each splicing NewText over the OldText
-				// span measured before any splicing.
+				// Replacements are applied from the last span back to the first, so each splices
+				// NewText over an OldText span that no earlier splice has moved.
+				acc.Sort((a, b) => b.Index.CompareTo(a.Index));
 				for(int i = 0; i < acc.Count; i++)
 				{
 					int index	= acc[i].Index;

@@ -107,6 +107,35 @@ namespace Brivelin.PlugIns.DxfExport.Tests
             Assert.False(new AcadDrawingWriter { ExportData = data }.Write(data.SelectedV2DObjects, Path.Combine(_folder, "a.dwg")));
         }
 
+        /// <summary>A text's raised, lowered and scaled spans are written on their own characters.</summary>
+        [Fact]
+        public void ATextsModifiedSpansAreWrittenOnTheirOwnCharacters()
+        {
+            Draw("LineHow1", 0, 0, 5, 0);
+            var data = new AcadExportData((ViewMan2D)Application.ActiveView.ViewMap.ViewMan);
+            data.Initialize();
+            var objects = new V2DObjectList();
+            objects.Add(Text(data, "m2 H2O", new V2DTextModification { StartIndex = 1, EndIndex = 1, ModificationType = V2DTextModificationType.Superscript },
+                                             new V2DTextModification { StartIndex = 4, EndIndex = 4, ModificationType = V2DTextModificationType.Subscript }));
+            objects.Add(Text(data, "i", new V2DTextModification { StartIndex = 0, EndIndex = 0, Scale = 0.5, ModificationType = V2DTextModificationType.Character }));
+            string file = Path.Combine(_folder, "text.dxf");
+
+            Assert.True(new AcadDrawingWriter { ExportData = data }.Write(objects, file));
+
+            List<string> written = new AcadApplication().Documents.Open(file, true, string.Empty).ModelSpace.Cast<object>().OfType<IAcadMText>().Select(t => t.TextString).ToList();
+            Assert.Contains(written, t => t.EndsWith(@";m\S^2; H\S2^;O}"));
+            Assert.Contains(written, t => t.EndsWith(@";\H0.5x;i}"));
+        }
+
+        /// <summary>A text owned by the first object of the export, with the modifications.</summary>
+        private static V2DText Text(AcadExportData data, string text, params V2DTextModification[] modifications)
+        {
+            var v2dText = new V2DText(new Vector2(0, 0), text, new System.Drawing.Font("Arial", 10), 3, 20, true, 0, System.Drawing.Color.Black, 1,
+                                      HAlignment.Left, VAlignment.Bottom, 0, 0) { Owner = data.SelectedV2DObjects[0].Owner, TextModifier = new V2DTextModifier() };
+            v2dText.TextModifier.Modifications.AddRange(modifications);
+            return v2dText;
+        }
+
         /// <summary>Clicks the 2D tool's button and hands its two points through the view; ends the tool.</summary>
         private void Draw(string tool, double x1, double y1, double x2, double y2)
         {
