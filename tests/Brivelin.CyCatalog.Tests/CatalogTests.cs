@@ -231,12 +231,12 @@ namespace Brivelin.CyCatalog.Tests
         {
             string dir = Path.Combine(db, "Addresses");
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "Categories.xml"), "<Categories><Category ID='1' Name='Roofing'/><MainCategory ID='1' Name='Construction'/></Categories>");
-            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<Professions><Occupations><Occupation ID='1' Name='Roofer'/></Occupations><OccupationGroup ID='0' Names='1' Categories='1' MainCategories='1'/></Professions>");
+            File.WriteAllText(Path.Combine(dir, "Categories.xml"), "<?xml version='1.0' encoding='utf-8'?><Categories><Category ID='1' Name='Roofing'/><MainCategory ID='1' Name='Construction'/></Categories>");
+            File.WriteAllText(Path.Combine(dir, "OccupationGroups.xml"), "<?xml version='1.0' encoding='utf-8'?><Professions><Occupations><Occupation ID='1' Name='Roofer'/><Occupation ID='2' Name='Plumber'/></Occupations><OccupationGroup ID='0' Names='1' Categories='1' MainCategories='1'/></Professions>");
             File.WriteAllText(Path.Combine(dir, "Countries.xml"), "<Countries><Germany><FederaleState ID='BY' Name='Bavaria'/></Germany></Countries>");
             File.WriteAllText(Path.Combine(dir, "Addresses.xml"), "<CatalogEntries><Entries>"
                 + "<Entry Company='Alpha Roofs' Name='Maier' FirstName='Eva' PostalCode='80331' Town='Munich' WorkingStatus='0'><OccupationGroup ID='0'><Names ID='1'/><Category ID='1'/><MainCategory ID='1'/><WorkingRadius ID='BY'/></OccupationGroup></Entry>"
-                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin'><OccupationGroup ID='0'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
+                + "<Entry Company='Beta Build' Name='Schulz' PostalCode='10115' Town='Berlin' WorkingRadius='XX'><OccupationGroup ID='0'><Names ID=''/><Category ID=''/><MainCategory ID=''/><WorkingRadius ID=''/></OccupationGroup></Entry>"
                 + "</Entries></CatalogEntries>");
         }
 
@@ -273,8 +273,10 @@ namespace Brivelin.CyCatalog.Tests
             AddressDataHandler reread = new AddressDataHandler();
             Assert.True(reread.Categories.ContainsValue("Plumbing"));
             Assert.Equal(2, reread.OccupationGroups.Count);
-            // Read back, the new group has no occupations listed; one more can still be added.
-            Assert.NotNull(reread.AddOccupationGroup("Glazier"));
+            Assert.Equal(new[] { "Plumber" }, ((BusinessSegmentInfo)reread.OccupationGroups.GetByKey(group.ID)).Names);
+            // A group whose occupation has no ID reads back with none; one more can still be added.
+            reread.AddOccupationGroup("Glazier");
+            Assert.NotNull(new AddressDataHandler().AddOccupationGroup("Tiler"));
         }
 
         [Fact]
@@ -297,6 +299,10 @@ namespace Brivelin.CyCatalog.Tests
 
             Assert.Equal("00123", new AddressDataFilter { PostalCodeMin = "123" }.PostalCodeMin);
             Assert.Null(handler.AddOccupationGroup("Roofer"));
+
+            File.WriteAllText(Path.Combine(db, "Addresses", "Addresses.xml"), "<CatalogEntries><Entries/></CatalogEntries>");
+            Assert.Empty(handler.ReadAddressData());
+            Assert.Empty(handler.ReadFilteredAddressData(new AddressDataFilter { Name = string.Empty }));
         }
 
         [Fact]

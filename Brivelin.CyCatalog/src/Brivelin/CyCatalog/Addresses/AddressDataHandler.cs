@@ -145,14 +145,16 @@ namespace Brivelin.CyCatalog.Addresses
                 var xpathDocument = new XPathDocument(_addressesFilePath);
                 // Only the first Entries element is read. Its children are the address entries.
                 var entrys = xpathDocument.CreateNavigator().Select("CatalogEntries/Entries");
-                entrys.MoveNext();
-                entrys.Current.MoveToFirstChild();
-                // The first child is read before the loop because MoveToNext only walks the
-                // following siblings.
-                addresses.Add(AddValueAddressData(entrys.Current));
-                while (entrys.Current.MoveToNext())
+                // A file without Entries, or with no entry in them, gives an empty list.
+                if (entrys.MoveNext() && entrys.Current.MoveToFirstChild())
                 {
+                    // The first child is read before the loop because MoveToNext only walks the
+                    // following siblings.
                     addresses.Add(AddValueAddressData(entrys.Current));
+                    while (entrys.Current.MoveToNext())
+                    {
+                        addresses.Add(AddValueAddressData(entrys.Current));
+                    }
                 }
             }
             return addresses;
@@ -165,18 +167,20 @@ namespace Brivelin.CyCatalog.Addresses
             {
                 var xpathDocument = new XPathDocument(_addressesFilePath);
                 var entrys = xpathDocument.CreateNavigator().Select("CatalogEntries/Entries");
-                entrys.MoveNext();
-                entrys.Current.MoveToFirstChild();
-                // A do-while is used so the first child is tested before moving to its siblings.
-                do
+                if (entrys.MoveNext() && entrys.Current.MoveToFirstChild())
                 {
-                    // Each entry is expected to have an OccupationGroup child holding the ID lists
-                    // the filter checks.
-                    var it = entrys.Current.Select("OccupationGroup");
-                    it.MoveNext();
-                    this.CheckFilterCriterias(it.Current, filter, entrys.Current, addresses);
+                    // A do-while is used so the first child is tested before moving to its
+                    // siblings.
+                    do
+                    {
+                        // Each entry is expected to have an OccupationGroup child holding the ID
+                        // lists the filter checks.
+                        var it = entrys.Current.Select("OccupationGroup");
+                        it.MoveNext();
+                        this.CheckFilterCriterias(it.Current, filter, entrys.Current, addresses);
+                    }
+                    while (entrys.Current.MoveToNext());
                 }
-                while (entrys.Current.MoveToNext());
             }
             return addresses;
         }
@@ -350,12 +354,12 @@ namespace Brivelin.CyCatalog.Addresses
                 string path = Path.Combine(GlobalConfig.DatabasePath, @"Addresses\OccupationGroups.xml");
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
-                // The new element is appended under the first child of the document, which must be
-                // the root element.
-                var mainNode = doc.FirstChild;
+                // The new element is appended under the root element. Like the reader, it lists
+                // the group's occupations by their IDs.
+                var mainNode = doc.DocumentElement;
                 var element = doc.CreateElement("OccupationGroup");
                 element.SetAttribute("ID", _newOccupationGroup.ToString());
-                element.SetAttribute("Name", occupation);
+                element.SetAttribute("Names", GetValueFromList(newGroup.Names, _occupations));
                 mainNode.AppendChild(element);
                 doc.Save(path);
             }
@@ -387,7 +391,7 @@ namespace Brivelin.CyCatalog.Addresses
                         XPathNodeIterator oldGroup = nav.Select(xpath);
                         oldGroup.MoveNext();
                         oldGroup.Current.DeleteSelf();
-                        var mainNode = doc.FirstChild;
+                        var mainNode = doc.DocumentElement;
                         var element = doc.CreateElement("OccupationGroup");
                         element.SetAttribute("ID", pair.Key);
                         element.SetAttribute("Names", GetValueFromList(newOccupation.Names, _occupations));
@@ -418,7 +422,7 @@ namespace Brivelin.CyCatalog.Addresses
                 string path = Path.Combine(GlobalConfig.DatabasePath, @"Addresses\Categories.xml");
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
-                var mainNode = doc.FirstChild;
+                var mainNode = doc.DocumentElement;
                 var element = doc.CreateElement("Category");
                 element.SetAttribute("ID", _newCategory.ToString());
                 element.SetAttribute("Name", category);
@@ -447,7 +451,8 @@ namespace Brivelin.CyCatalog.Addresses
             //adding each area seperatly
             foreach (var val in values)
             {
-                if (!string.IsNullOrEmpty(val))
+                // An ID with no federal state is dropped, as GetNamesFromIds does.
+                if (!string.IsNullOrEmpty(val) && this._federalStates.GetByKey(val) != null)
                 {
                     // This sets a first value from the entry's own WorkingRadius attribute. A
                     // WorkingRadius child under OccupationGroup replaces the whole list further
